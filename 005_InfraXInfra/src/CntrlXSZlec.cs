@@ -1,0 +1,223 @@
+using System;
+using System.Windows.Forms;
+using System.Data.SqlClient;
+using System.Collections;
+using Infra.Formy;
+using Infra.Zasoby;
+using Infra.Bezpieczenstwo;
+using Infra.DB;
+using Infra.Narzedzia;
+using Infra.Raporty;
+using Infra.Standardy;
+using Infra.Narzedzia.SQLBase;
+using Infra.XInfra.Refleksja;
+
+namespace Infra.XInfra
+{
+    [InfraExecutable("Infra", "Słownik zleceń")]
+    [DbVersion(1, 45)]
+    public class CntrlXSZlec
+    {
+        public const String SySlow = "XZL";
+        public const String KlasaXSlKth = "Infra.XInfra.XSlKth";
+        public const String KlasaXStanKosz = "Infra.XInfra.XStanKosz";
+        public const Char KategoriaKontrahentow = 'K';
+        #region Konstruktor
+        Uprawnienia upr = null;
+        public CntrlXSZlec(Uprawnienia upr)
+        {
+            this.upr = upr;
+        }
+        #endregion
+        /// <summary>
+        /// Each call returns a new controller bound to the given permissions. No instance is
+        /// shared.
+        /// </summary>
+        public static CntrlXSZlec DajUchwyt(Uprawnienia upr)
+        {
+            return new CntrlXSZlec(upr);
+        }
+        #region Procedury
+
+        [InfraExecutable("Infra", "Słownik zleceń")]
+        [InfraPerm("XX","SLOW","ZLEC")]
+        public void PokazSlownik()
+        {
+            if (upr.CzyUprawniony("XX", "SLOW", "ZLEC"))
+            {
+                FrmXSZlec frm = new FrmXSZlec(upr, this, CntrlXOkresy.okresFirmy);
+                frm.ShowDialog();
+            }
+            else
+            {
+                OknaDialogowe.BrakUprawnieniaDoFunkcji();
+            }
+        }
+
+        /// <summary>
+        /// Returns null both when the search is cancelled and when the user lacks permission. In
+        /// the second case the user has already been notified.
+        /// </summary>
+        public Order2 Szukaj(IWin32Window oknoRodzica)
+        {
+            if (upr.CzyUprawniony("XX", "SLOW", "ZLEC"))
+            {
+                FrmXSZlecCechyOgolne frm = new FrmXSZlecCechyOgolne(upr, this, CntrlXOkresy.okresFirmy);
+                return frm.Szukaj(oknoRodzica);
+            }
+            else
+            {
+                OknaDialogowe.BrakUprawnieniaDoFunkcji();
+                return null;
+            }
+        }
+
+        public Boolean CzyIstniejeFragmentXSZlec(String syZlec, Int32 okresO, Int32 odZnaku)
+        {
+            return Order2.CzyIstniejeFragmentXSZlec(syZlec, okresO, odZnaku);
+        }
+
+        public Int32 DajIloscWierszy(Int32 okresO)
+        {
+            return Order2.IloscWierszy(okresO);
+        }
+
+        public Order2 DajZlecenie(Int32 okresO, String syZlec)
+        {
+            return Order2.DajObiekt(okresO, syZlec);
+        }
+        #endregion
+        #region EMAT
+
+        internal DSXSZlecMod GetData(DSXSZlecMod ds, Int32 okresO)
+        {
+            // The table is cleared first so repeated loads into the same dataset do not pile up
+            // rows from earlier periods.
+            ds.XSZlec.Clear();
+            Order2.DajWszystkoOkresOMod(ds, okresO);
+            return ds;
+        }
+
+        internal String NzSlow(String syJezyka)
+        {
+            DictionaryEntry nagObEw = DictionaryEntry.GetEntry(CntrlXSZlec.SySlow);
+
+            String wyrazPolski = nagObEw.nzSlow;
+            // For "PL" the dictionary's own name is used. Other languages take the translated term
+            // and fall back to that name when the translation is empty.
+            if (syJezyka == "PL")
+                wyrazPolski = nagObEw.nzSlow;
+            else
+            {
+                LanguageTerm ewJez = LanguageTerm.DajObiekt(syJezyka, CntrlXSZlec.SySlow);
+                if (ewJez.WordName != "")
+                    wyrazPolski = ewJez.WordName;
+                else
+                    wyrazPolski = nagObEw.nzSlow;
+            }
+            return wyrazPolski;
+        }
+
+        internal Boolean CzyIstniejeStrukturaSymbolu()
+        {
+            CntrlXStruSymb contrXStruSymb = new CntrlXStruSymb(upr);
+            return contrXStruSymb.DajStruktureSymbolu("XSZlec", CntrlXOkresy.okresFirmy.okresO) != null;
+        }
+
+        internal String PobierzSymbol(String syZlec, IWin32Window oknoRodzica)
+        {
+            CntrlXProcSymb contrXProcSymb = new CntrlXProcSymb(upr);
+            CntrlXStruSymb contrXStruSymb = new CntrlXStruSymb(upr);
+            CntrlRefleksja contrRefleksja = new CntrlRefleksja(upr);
+            // The symbol structure is looked up for the firm's current period, so symbols built
+            // here follow that period's structure.
+            XStruSymb xStruSymb = contrXStruSymb.DajStruktureSymbolu("XSZlec", CntrlXOkresy.okresFirmy.okresO);
+            Int32? rok = contrRefleksja.EMATEMParGlobDajParametrRokStruSym(CntrlXOkresy.okresFirmy.okresO);
+            // With no year for the symbol structure in the global parameters, the current calendar
+            // year is used and the user is told which year that is.
+            if (!rok.HasValue)
+            {
+                rok = DateTime.Now.Year;
+                OknaDialogowe.AsteriskSzablon("W parametrach globalnych aplikacji nie jest zdefiniowany rok dla struktury symbolu. Zostanie użyty rok = " + rok.ToString());
+            }
+            return contrXProcSymb.ZbudujSymbol(syZlec, xStruSymb, rok.Value, oknoRodzica);
+        }
+
+        internal bool CzyMoznaZamknacZlecenie(Order2 zlec)
+        {
+            CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
+            // An order with no performers cannot be closed. Closing needs at least one performer,
+            // and none of them may still be open.
+            return contrXSZlecWyk.DajLiczbeWykonawcow(zlec.okresO.Value, zlec.syZlec) > 0 &&
+                       contrXSZlecWyk.DajLiczbeNiezamknietychWykonawcow(zlec.okresO.Value, zlec.syZlec) == 0;
+        }
+
+        internal bool CzyMoznaUsunacZlecenie(Order2 ent)
+        {
+            CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
+            Int32 liczbaWykonawcow = contrXSZlecWyk.DajLiczbeWykonawcow(ent.okresO.Value, ent.syZlec);
+            return !ent.ClosedDay.HasValue && liczbaWykonawcow > 0;
+        }
+
+        internal DateTime DajDateZamkniecia(Order2 zlec)
+        {
+            CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
+            // The proposed date is unwrapped with .Value, so this throws InvalidOperationException
+            // when no closing date can be proposed. Call it only for an order that has a proposal.
+            return contrXSZlecWyk.ZaproponujDateZamkniecia(zlec.okresO.Value, zlec.syZlec).Value;
+        }
+
+        internal DateTime? DajNajstarszaDateOtwWyk(int okresO, string syZlec)
+        {
+            CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
+            return contrXSZlecWyk.DajNajstarszaDateOtwarciaWyk(okresO, syZlec);
+        }
+
+        internal Order2 Dodaj(IWin32Window oknoRodzica)
+		{
+            DictionaryEntry xNagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(CntrlXSZlec.SySlow);
+            FrmXSZlecDM frm = new FrmXSZlecDM(upr, this, CntrlXOkresy.okresFirmy, xNagObEw);
+            return frm.Dodaj(oknoRodzica);
+		}
+
+        internal Order2 DodajPrzezKreator(IWin32Window oknoRodzica)
+        {
+            Order2 zlec = Dodaj(oknoRodzica);
+            // A null result means the user cancelled adding the order, so no performers or
+            // materials are added. Performers are added before materials.
+            if (zlec != null)
+            {
+                CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
+                contrXSZlecWyk.Dodaj(zlec, oknoRodzica);
+                CntrlXSZlecMat contrXSZlecMat = new CntrlXSZlecMat(upr);
+                contrXSZlecMat.Dodaj(zlec, oknoRodzica);
+            }
+            return zlec;
+        }
+
+        internal Order2 Modyfikuj(Order2 ent, IWin32Window oknoRodzica)
+        {
+            DictionaryEntry xNagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(CntrlXSZlec.SySlow);
+            FrmXSZlecDM frm = new FrmXSZlecDM(upr, this, CntrlXOkresy.okresFirmy, xNagObEw);
+            return frm.Modyfikuj(ent, oknoRodzica);
+        }
+
+        internal void DodajInt(Order2 ent)
+        {
+            ent.DopiszDataOtw();
+        }
+
+        internal void ModyfikujInt(Order2 ent)
+        {
+            ent.Modyfikuj();
+        }
+
+        internal void Usun(Order2 ent)
+        {
+            ent.Usun();
+        }
+
+        #endregion
+
+    }
+}
