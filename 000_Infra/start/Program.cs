@@ -1,0 +1,12 @@
+using System;
+
+namespace Infra.Start
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+        }
+    }
+}
