@@ -1,4 +1,10 @@
+// Start programu: otwiera bazę z ustawienia Polaczenie, wczytuje uprawnienia operatora (ustawienie
+// Uzytkownik albo login systemu), przekazuje je klasom [InitDb]/[InitUpr] i pokazuje menu zadań.
 using System;
+using System.Configuration;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
 
 namespace Infra.Start
 {
@@ -7,6 +13,28 @@ namespace Infra.Start
         [STAThread]
         static void Main()
         {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            try
+            {
+                string polaczenie = ConfigurationManager.AppSettings["Polaczenie"];
+                string login = ConfigurationManager.AppSettings["Uzytkownik"];
+                if (String.IsNullOrEmpty(login))
+                    login = Environment.UserName;
+                if (String.IsNullOrEmpty(polaczenie))
+                    throw new ConfigurationErrorsException("Brak ustawienia Polaczenie w InfraStart.exe.config.");
+
+                DostepBd baza = FabrykaDostepu.DajDostepBd(polaczenie);
+                Uprawnienia upr = Uprawnienia.Wczytaj(baza, login, "InfraStart");
+                MenuProgramu menu = new MenuProgramu(baza, upr);
+                menu.Inicjuj();
+                Application.Run(new OknoGlowne(menu, upr));
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message, "Start programu", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Environment.ExitCode = 1;
+            }
         }
     }
 }

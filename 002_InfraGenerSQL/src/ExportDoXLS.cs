@@ -9,7 +9,7 @@ namespace Infra.GenerSQL
     using System.IO;
     using System.Windows.Forms;
     using Infra.Bazy;
-    using Infra.Formy.RaportPostepuBGW;
+    using Infra.Formy;
     using Infra.Narzedzia;
     using Infra.Standardy;
     using Infra.Typy;

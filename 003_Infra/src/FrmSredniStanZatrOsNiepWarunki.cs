@@ -12,13 +12,13 @@ namespace Infra
             /// </summary>
             public partial class FrmSredniStanZatrOsNiepWarunki : Form
             {
-                private Bezpieczenstwo.Uprawnienia upr;
+                private Infra.Bezpieczenstwo.Uprawnienia upr;
 
                 /// <summary>
                 /// Konstruktor okna
                 /// </summary>
                 /// <param name="upr">Uprawnienia</param>
-                public FrmSredniStanZatrOsNiepWarunki(Bezpieczenstwo.Uprawnienia upr)
+                public FrmSredniStanZatrOsNiepWarunki(Infra.Bezpieczenstwo.Uprawnienia upr)
                 {
                     InitializeComponent();
                     this.upr = upr;

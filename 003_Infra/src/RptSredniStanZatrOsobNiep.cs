@@ -12,7 +12,6 @@ using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Statystyki;
-using Infra.KP.Statystyki.Dziedzinowa;
 using Infra.Formy;
 
 namespace Infra
@@ -26,7 +25,7 @@ namespace Infra
             /// </summary>
             public partial class RptSredniStanZatrOsobNiep : Form
             {
-                private Bezpieczenstwo.Uprawnienia upr;
+                private Infra.Bezpieczenstwo.Uprawnienia upr;
 
                 private Wydruki.Prezentacja.FrmWydruk cWydruk;
 
@@ -34,7 +33,7 @@ namespace Infra
                 /// Konstruktor okna
                 /// </summary>
                 /// <param name="upr">Uprawnienia</param>
-                public RptSredniStanZatrOsobNiep(Bezpieczenstwo.Uprawnienia upr)
+                public RptSredniStanZatrOsobNiep(Infra.Bezpieczenstwo.Uprawnienia upr)
                 {
                     InitializeComponent();
                     this.upr = upr;

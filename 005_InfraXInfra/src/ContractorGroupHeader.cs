@@ -423,7 +423,7 @@ namespace Infra.XInfra
             return "";
         }
 
-        public string GetKey()
+        public string I_DajKlucz()
         {
             return "";
         }

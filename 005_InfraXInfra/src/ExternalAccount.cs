@@ -250,7 +250,7 @@ using System.Data;
         public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { return null; }
         public bool I_SprawdzPoprawnosc(string klucz) { return false;}
         public string I_PobierzOpis(string klucz) { return "";}
-        public string GetKey() { return "";}
+        public string I_DajKlucz() { return "";}
 
 
         public static  DataSet DajWszystkieNowe(int rok, string rodzajDokumentow, string nrSystemu, DataSet ds)

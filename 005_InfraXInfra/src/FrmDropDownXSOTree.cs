@@ -74,7 +74,7 @@ namespace Infra.XInfra
     /// </summary>
     private void FrmDropDownXSOTree_VisibleChanged(object sender, System.EventArgs e)
     {
-      if (Narzedzia.DesignMode)
+      if (Formy.Narzedzia.DesignMode)
         return;
 
       if (Visible)

@@ -9,7 +9,6 @@ using Infra.Narzedzia;
 using Infra.Formy;
 using Infra.Standardy;
 using System.Windows.Forms;
-using Infra.Aplikacje.Sidsi.Src.Formy.Wydruki.HB;
 using System.Collections.Generic;
 
 #endregion

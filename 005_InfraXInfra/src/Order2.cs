@@ -363,7 +363,7 @@ namespace Infra.XInfra
         if (p_TPK != null && p_TPK.DajWartosc() == bool.TrueString)
         {
           // The analytic description takes naZlec as both the short name and the full name.
-          XTPKOpis.AktualizujNazweAnalityki(CntrlXOkresy.okresFirmy.okresO, sySlow, syZlec, GetShortName(), DajNazwePelna());
+          XTPKOpis.AktualizujNazweAnalityki(CntrlXOkresy.okresFirmy.okresO, sySlow, syZlec, DajNazweSkr(), DajNazwePelna());
 
         }
         if (otw)
@@ -480,7 +480,7 @@ namespace Infra.XInfra
     /// Both name interfaces return naZlec. Modyfikuj passes the two results to the analytic
     /// description.
     /// </summary>
-    public string GetShortName()
+    public string DajNazweSkr()
     {
       return naZlec;
     }

@@ -799,7 +799,7 @@ namespace Infra.XInfra
 
         #region IKlasaForm
 
-        public String GetKey()
+        public String I_DajKlucz()
         {
             // Always returns an empty string and does not depend on the object's fields.
             return "";

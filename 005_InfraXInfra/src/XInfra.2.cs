@@ -240,7 +240,7 @@ namespace Infra.XInfra
 		return GetByKey(CntrlXOkresy.okresFirmy.okresO, klucz).naOperacji;
 	}
 
-	public string GetKey()
+	public string I_DajKlucz()
 	{
 		return syOperacji;
 	}

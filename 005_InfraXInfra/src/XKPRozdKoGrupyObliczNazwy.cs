@@ -3,7 +3,6 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Standardy;
 using Infra.Bezpieczenstwo;
-using Infra.Tszd;
 using Wydruki;
 
 namespace Infra.XInfra{

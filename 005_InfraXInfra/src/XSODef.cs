@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 
 using Infra.Bazy;
-using Infra.Definicje;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;

@@ -7,9 +7,7 @@ using System.Data.Common;
 using System.Windows.Forms;
 
 using Infra.Bazy;
-using Infra.Wyjatki;
 using Infra.Narzedzia;
-using Infra.Tekst;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.XInfra;

@@ -290,6 +290,6 @@ namespace Infra.XInfra
             // one.
             return GetByBankNumber(klucz).ShortName;
         }
-        public string GetKey() { return (nrBanku); }
+        public string I_DajKlucz() { return (nrBanku); }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Infra.Wydruki;
 using Infra.Bazy;
 using Infra.Narzedzia;
 using Infra.Standardy;
@@ -228,7 +227,7 @@ namespace Infra.XInfra
             }
         }
 
-        public string GetKey()
+        public string I_DajKlucz()
         {
             return hBProgram;
         }

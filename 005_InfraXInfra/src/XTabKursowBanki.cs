@@ -5,7 +5,6 @@ using Infra.Formy;
 using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
-using Infra.Tekst_funkcje;
 
 namespace Infra.XInfra
 {

@@ -6,7 +6,6 @@ using Infra.Formy;
 using Infra.Standardy;
 using System.Data.Common;
 using Infra.Narzedzia;
-using Infra.Wydruki;
 
 namespace Infra.XInfra
 {
@@ -255,7 +254,7 @@ namespace Infra.XInfra
             return s;
         }
 
-        public string GetKey()
+        public string I_DajKlucz()
         {
 
 
@@ -535,7 +534,7 @@ namespace Infra.XInfra
             return s;
         }
 
-        public string GetKey()
+        public string I_DajKlucz()
         {
 
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Infra;
 using Infra.Formy;
 using Infra.Bezpieczenstwo;
-using Infra.Wymagania;
 using Wydruki.Podstawy;
 
 namespace Wydruki.Wykaz

@@ -14,10 +14,10 @@ namespace Infra.KP.Alerty
 {
     public class AlertPPKNoweOsoby : Alert
     {
-        private readonly Bezpieczenstwo.Uprawnienia upr;
+        private readonly Infra.Bezpieczenstwo.Uprawnienia upr;
         private readonly DSKPAlerty ds;
 
-        public AlertPPKNoweOsoby(Bezpieczenstwo.Uprawnienia upr, DSKPAlerty ds)
+        public AlertPPKNoweOsoby(Infra.Bezpieczenstwo.Uprawnienia upr, DSKPAlerty ds)
         {
             this.Nazwa = "PPK - nowe osoby do zgłoszenia";
             this.upr = upr;

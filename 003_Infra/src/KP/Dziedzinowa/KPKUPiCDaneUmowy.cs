@@ -3,16 +3,10 @@ using System.Linq;
 using System.Data; 
 using Infra.Bazy;
 using Infra.Standardy;
-using Raporty;
-using Infra.Formularze;
 using Infra.Formy;
-using Infra.Opisy;
 using Infra.Bezpieczenstwo;
-using Infra.XMLBaza;
-using WspolneInterfejsy;
 using Infra.Narzedzia;
 using System.Windows.Forms;
-using Infra.Raporty;
 using Infra;
 
 namespace Infra.KP.Dziedzinowa

@@ -7,9 +7,7 @@ namespace Infra.KP.Dziedzinowa {
 	using Infra.Narzedzia;
 	using Infra.Standardy;
 	using Infra.Typy;
-	using Infra.Wydruki;
 	using Infra.Bezpieczenstwo;
-	using Infra.XInfra.Metadana;
 
 	[InitDb]
 	[InitUpr]

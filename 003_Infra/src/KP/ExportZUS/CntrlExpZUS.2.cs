@@ -7,9 +7,6 @@ using Infra.XInfra.XKP;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.FS;
-using Infra.FS.Xml;
-using Infra.KP.FormularzeZUS_2_12;
 using Infra.KP.FormularzeZUS_2_10;
 using Infra.KP.FormularzeZUS_2_2;
 using Infra.Bazy;
@@ -137,7 +134,7 @@ namespace Infra.KP.ExportZUS {
 				foreach( DSExportZus.KPWyplatyRejestrRow rowPlacRej in ds.KPWyplatyRejestr) {
 					KPWyplatySkladniki[] skladnikiWyplatRejestru;
 					
-						skladnikiWyplatRejestru = Narzedzia.DataTable2Obiekt(
+						skladnikiWyplatRejestru = Bazy.Narzedzia.DataTable2Obiekt(
 							KPWyplatySkladniki.DajWszystkoOkresORokMiesRejestrLPNrListy(
 								new System.Data.DataSet(),rowPlacRej.OkresO
 								, rowPlacRej.RokObrach, rowPlacRej.McObrach, rowPlacRej.RejestrLP[0], rowPlacRej.NrListy

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Infra;
-using Infra.Baza;
 using Infra.Narzedzia;
 using Infra.Formy;
 using Infra.Standardy;

@@ -17,14 +17,14 @@ namespace Infra.KP.ImportZUS
     [InfraExecutable("Infra", "e-ZLA - Import dokumentów ZUS")]
     public class CntrlImportZUS
     {
-        private CntrlImportZUS(Bezpieczenstwo.Uprawnienia upr)
+        private CntrlImportZUS(Infra.Bezpieczenstwo.Uprawnienia upr)
         {
             this.upr = upr;
         }
 
-        private Bezpieczenstwo.Uprawnienia upr = null;
+        private Infra.Bezpieczenstwo.Uprawnienia upr = null;
 
-        public static CntrlImportZUS DajUchwyt(Bezpieczenstwo.Uprawnienia upr)
+        public static CntrlImportZUS DajUchwyt(Infra.Bezpieczenstwo.Uprawnienia upr)
         {
             return new CntrlImportZUS(upr);
         }

@@ -6,13 +6,8 @@ using Infra.Formy;
 
 using Infra.KP.Wspolne.DostepDoDanych;
 using Infra.KP.Wspolne.Logika;
-using Infra.KP.Kadry.KPEKP.DostepDoDanych;
-using Infra.KP.Kadry.KPZATR.DostepDoDanych;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPZATR.Logika;
-using Infra.KP.Import.EInfra.DostepDoDanych;
-using Infra.KP.Import.EInfra.Logika;
-using Infra.KP.Slowniki.KPTPowEKPLp.Logika;
 
 namespace Infra.KP.Konfiguracja {
     /// <summary>

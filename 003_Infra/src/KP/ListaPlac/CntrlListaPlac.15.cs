@@ -5,17 +5,7 @@ namespace Infra.KP.ListaPlac
    using System;
    using System.Data;
    using Infra.Formy;
-   using Infra.OKRESY;
-   using Infra.OKRESACC;
    using Infra.KP.Wspolne;
-   using Infra.KP.Specjalized;
-   using Infra.OPERACJELD;
-   using Infra.KONFIGURACJE;
-   using Infra.KP.KGENERAL;
-   using Infra.KPKGENERAL;
-   using Infra.KP.OZNKP;
-   using Infra.DOKPLAT;
-   using Infra.POMOC;
 
     public partial class CntrlListaPlac
     {

@@ -7,10 +7,10 @@ namespace Infra.KP.PPK
 {
     public partial class FrmPPKExpImp : Form
     {
-        private Bezpieczenstwo.Uprawnienia upr = null;
+        private Infra.Bezpieczenstwo.Uprawnienia upr = null;
         private CntrlExportImport cntrl = null;
 
-        internal FrmPPKExpImp(Bezpieczenstwo.Uprawnienia pUpr, CntrlExportImport pCntrl)
+        internal FrmPPKExpImp(Infra.Bezpieczenstwo.Uprawnienia pUpr, CntrlExportImport pCntrl)
         {
             InitializeComponent();
             cntrl = pCntrl;

@@ -7,10 +7,10 @@ namespace Infra.KP.PPK
     public partial class FrmPPKExportWykazExportowanychDanych : Form
     {
         private CntrlExportImport cntrl = null;
-        private Bezpieczenstwo.Uprawnienia upr = null;
+        private Infra.Bezpieczenstwo.Uprawnienia upr = null;
         DataTable dt;
 
-        public FrmPPKExportWykazExportowanychDanych(Bezpieczenstwo.Uprawnienia pUpr, CntrlExportImport pCntrl, DataTable pDT, string pLabel)
+        public FrmPPKExportWykazExportowanychDanych(Infra.Bezpieczenstwo.Uprawnienia pUpr, CntrlExportImport pCntrl, DataTable pDT, string pLabel)
         {
             InitializeComponent();
             cntrl = pCntrl;

@@ -1,7 +1,6 @@
 using Infra;
 using Infra.Bazy;
 using Infra.Formy;
-using Infra.OkresyDzialy;
 using Infra.Standardy;
 using System;
 using System.Data;
@@ -19,14 +18,14 @@ namespace Infra.KP.Slowniki
         /// called, since every query goes through baza and writes read upr.Login.
         /// </summary>
         private static DostepBd baza;
-	    private static Bezpieczenstwo.Uprawnienia upr;
+	    private static Infra.Bezpieczenstwo.Uprawnienia upr;
 
 	    public static void SetBaza(DostepBd baza1)
 	    {
 		    baza = baza1;
 	    }
 	
-	    public static void SetUprawnienia(Bezpieczenstwo.Uprawnienia upr1)
+	    public static void SetUprawnienia(Infra.Bezpieczenstwo.Uprawnienia upr1)
 	    {
 		    upr = upr1;
 	    }

@@ -5,9 +5,7 @@ using Infra.Bazy;
 using Infra.Formy;
 using Infra.XInfra;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XInfra.RaportyInf;
 using Infra.Standardy;
-using Infra.XKsiegowosc;
 using System.Windows.Forms;
 using Infra.Narzedzia;
 

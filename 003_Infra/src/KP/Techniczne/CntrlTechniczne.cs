@@ -2,7 +2,6 @@ using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
 using System;
-using Infra.Standardy.OknaDialogowe;
 
 namespace Infra.KP.Techniczne
 {

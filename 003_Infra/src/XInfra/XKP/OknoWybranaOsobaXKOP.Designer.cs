@@ -426,12 +426,12 @@ namespace Infra.XInfra.XKP
         protected OknoWybranaOsobaXKOP()  //Nie wywoływać. Wymagane przez programistyczne dziedziczenie
         {
             InitializeComponent();
-            Narzedzia.PoprawUlozenieToolStrip(toolStripContainer.TopToolStripPanel);
+            Formy.Narzedzia.PoprawUlozenieToolStrip(toolStripContainer.TopToolStripPanel);
         }
         public OknoWybranaOsobaXKOP(ICtrlOknoWybranaOsobaXKOP ctrl)
         {
             InitializeComponent();
-            Narzedzia.PoprawUlozenieToolStrip(toolStripContainer.TopToolStripPanel);
+            Formy.Narzedzia.PoprawUlozenieToolStrip(toolStripContainer.TopToolStripPanel);
             ShowInTaskbar = false;
             ctrlokno = ctrl;
             InicjowanieKontrolek();

@@ -258,7 +258,7 @@ namespace Infra.GarmeTor
             return "";
         }
 
-        public string GetKey()
+        public string I_DajKlucz()
         {
             return "";
         }

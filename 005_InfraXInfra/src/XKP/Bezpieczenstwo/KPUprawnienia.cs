@@ -1,4 +1,3 @@
-using Infra.Bazadanych;
 using Infra.Bezpieczenstwo;
 
 namespace Infra.XInfra.XKP.Bezpieczenstwo

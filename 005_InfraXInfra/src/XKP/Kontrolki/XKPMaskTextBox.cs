@@ -207,7 +207,7 @@ namespace Infra.XInfra.XKP.Kontrolki
 				{
 					try
 					{
-						base.EditMask = Narzedzia.InfraMask2C1Mask(value);	
+						base.EditMask = Konwersje.Strings.InfraMask2C1Mask(value);	
 					}
 					catch
 					{

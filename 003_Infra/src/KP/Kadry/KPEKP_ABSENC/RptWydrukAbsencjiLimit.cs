@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Wydruki.Prezentacja;
-using Wydruki.Raporty;
 using C1.Win.C1Report;
 using Infra;
 using Infra.Bezpieczenstwo;

@@ -82,7 +82,7 @@ namespace Infra.KP.Kadry.KPPLA
 
             // This runs after all four buttons have been added, so each one gets the preferred
             // width of 72.
-            Narzedzia.UstawPreferowanaSzerokoscToolStripItems(toolPasekNarzedzi.Items, 72);
+            Formy.Narzedzia.UstawPreferowanaSzerokoscToolStripItems(toolPasekNarzedzi.Items, 72);
 
             var mnuAkcjeZbiorowe = new ToolStripMenuItem("Aktualizacje kartotek");
             var mnuKPPlaStaleAkcjzAkcjeGlobalneDopNowMD = new ToolStripMenuItem("Kartoteka składników stałych - dopisanie / zmiana wartości");

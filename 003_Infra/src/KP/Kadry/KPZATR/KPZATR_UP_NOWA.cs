@@ -12,7 +12,6 @@ using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
 using Infra.Standardy;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.KMZacLib;
 

@@ -98,7 +98,7 @@ namespace Infra.KP.Kadry.KPZATR
             base.InitToolStrip();
 
             //Inicjowanie przycisków toolstrip na bazie klasy narzędzi
-            Narzedzia.UstawPreferowanaSzerokoscToolStripItems(toolOknoWyboruKP.Items, 72);
+            Formy.Narzedzia.UstawPreferowanaSzerokoscToolStripItems(toolOknoWyboruKP.Items, 72);
 
             #region Menu
             //Dodanie menu

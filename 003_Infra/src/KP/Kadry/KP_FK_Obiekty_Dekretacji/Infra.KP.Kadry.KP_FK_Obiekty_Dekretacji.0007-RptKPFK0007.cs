@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Wydruki.Tools;
 using Infra.Bezpieczenstwo;
 using Wydruki.Prezentacja;
 

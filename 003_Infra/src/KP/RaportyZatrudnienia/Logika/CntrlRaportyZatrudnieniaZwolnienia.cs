@@ -1,4 +1,3 @@
-using Infra.KP.RaportyZatrudnienia.DostepDoDanych;
 using Infra.XInfra;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;

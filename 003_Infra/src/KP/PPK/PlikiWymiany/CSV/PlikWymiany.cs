@@ -45,11 +45,11 @@ namespace Infra.KP.PPK.PlikiWymiany.CSV
 
 
             
-            var config = new CsvConfiguration();
+            var config = new Configuration();
             config.Delimiter = ";";
             // Missing columns do not throw; their properties stay unset and the checks below then
             // reject or skip the row.
-            config.WillThrowOnMissingField = false;
+            config.MissingFieldFound = null; config.HeaderValidated = null;
 
             IdentyfikatorPPKzCSV[] dane;
 

@@ -28,7 +28,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
             return "KORSKLADKA_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".csv";
         }
 
-        public override CsvClassMap DajCSVClassMap()
+        public override ClassMap DajCSVClassMap()
         {
             return new SkladkaKorektaPPKzCSVClassMap();
         }
@@ -76,7 +76,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
         public PlikPPKSkladki(string sciezkaFolderu, List<string> bledyIUwagi)
             : base(sciezkaFolderu, bledyIUwagi) { }
 
-        public override CsvClassMap DajCSVClassMap()
+        public override ClassMap DajCSVClassMap()
         {
             return new SkladkaPPKzCSVClassMap();
         }
@@ -131,7 +131,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
 
         protected abstract object[] TworzDaneSzczegolowe(string idPPK, DSPPK ds);
         public abstract string DajNazwePliku();
-        public abstract CsvClassMap DajCSVClassMap();
+        public abstract ClassMap DajCSVClassMap();
         #endregion
 
         public PlikPPKEksportBazowy(string sciezkaFolderu, List<string> bledyIUwagi)

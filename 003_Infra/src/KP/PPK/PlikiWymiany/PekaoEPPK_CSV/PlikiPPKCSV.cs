@@ -56,7 +56,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
     /// Column order is fixed by Index; the import reads the plan ID and account from the same
     /// positions, 14 and 15, so moving them breaks the round trip.
     /// </summary>
-    public sealed class SkladkaPPKzCSVClassMap : CsvClassMap<SkladkaPPKzCSV>
+    public sealed class SkladkaPPKzCSVClassMap : ClassMap<SkladkaPPKzCSV>
     {
         public SkladkaPPKzCSVClassMap()
         {
@@ -175,11 +175,11 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
             List<int> naryNieWczytane = new List<int>();
             List<string> bledyIUwagi = new List<string>();
 
-            CsvConfiguration czytaczCSVConfig = new CsvConfiguration();
+            Configuration czytaczCSVConfig = new Configuration();
 
             czytaczCSVConfig.Delimiter = ";";
             // Short rows do not throw; missing fields come through empty.
-            czytaczCSVConfig.WillThrowOnMissingField = false;
+            czytaczCSVConfig.MissingFieldFound = null;
             czytaczCSVConfig.HasHeaderRecord = false;
             czytaczCSVConfig.Encoding = Encoding.GetEncoding(1250);
 
@@ -340,7 +340,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
             return zapisanyPlik;
         }
 
-        string ZapiszCSVDoPliku(string sciezkaFolderu, string nazwaPliku, object[] dane, CsvClassMap classMap)
+        string ZapiszCSVDoPliku(string sciezkaFolderu, string nazwaPliku, object[] dane, ClassMap classMap)
         {
             string zapisanaNazwa = null;
 
@@ -359,10 +359,10 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
                     File.Delete(zapisanaNazwa);
                 }
 
-                CsvConfiguration wyjsciowyCSVConfig = new CsvConfiguration();
+                Configuration wyjsciowyCSVConfig = new Configuration();
 
                 wyjsciowyCSVConfig.Delimiter = ";";
-                wyjsciowyCSVConfig.WillThrowOnMissingField = false;
+                wyjsciowyCSVConfig.MissingFieldFound = null;
                 wyjsciowyCSVConfig.HasHeaderRecord = true;
                 wyjsciowyCSVConfig.Encoding = Encoding.GetEncoding(1250);
                 // The Polish culture formats decimals with a comma, for example 123,45.
@@ -383,7 +383,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
 
                     // The header is taken from the runtime type of the first record, so all
                     // records must be of that one type.
-                    csvWriter.WriteHeader(dane[0].GetType());
+                    csvWriter.WriteHeader(dane[0].GetType()); csvWriter.NextRecord();
                     csvWriter.WriteRecords(dane);
                 }
             }

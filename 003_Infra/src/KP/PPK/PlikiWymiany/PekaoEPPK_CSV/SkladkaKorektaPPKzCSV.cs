@@ -8,7 +8,7 @@ namespace Infra.KP.PPK.PlikiWymiany.PekaoEPPK_CSV
     /// Binds CSV columns by position, not header name, so the column order in the file must match
     /// these indexes exactly.
     /// </summary>
-    public sealed class SkladkaKorektaPPKzCSVClassMap : CsvClassMap<SkladkaKorektaPPKzCSV>
+    public sealed class SkladkaKorektaPPKzCSVClassMap : ClassMap<SkladkaKorektaPPKzCSV>
     {
         public SkladkaKorektaPPKzCSVClassMap()
         {

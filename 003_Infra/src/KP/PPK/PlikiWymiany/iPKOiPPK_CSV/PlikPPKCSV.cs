@@ -61,7 +61,7 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
     }
 
 
-    public sealed class SkladkaKorektaPPKzCSVClassMap : CsvClassMap<SkladkaKorektaPPKzCSV>
+    public sealed class SkladkaKorektaPPKzCSVClassMap : ClassMap<SkladkaKorektaPPKzCSV>
     {
         public SkladkaKorektaPPKzCSVClassMap()
         {
@@ -82,7 +82,7 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
         }
     }
 
-    public sealed class SkladkaPPKzCSVClassMap : CsvClassMap<SkladkaPPKzCSV>
+    public sealed class SkladkaPPKzCSVClassMap : ClassMap<SkladkaPPKzCSV>
     {
         public SkladkaPPKzCSVClassMap()
         {
@@ -116,7 +116,7 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
 
         protected abstract object[] TworzDaneSzczegolowe(string idPPK, DSPPK ds);
         public abstract string DajNazwePliku();
-        public abstract CsvClassMap DajCSVClassMap();
+        public abstract ClassMap DajCSVClassMap();
         #endregion
 
         public PlikPPKEksportBazowy(string sciezkaFolderu, List<string> bledyIUwagi)

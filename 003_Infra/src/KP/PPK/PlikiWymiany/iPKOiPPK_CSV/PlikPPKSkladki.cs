@@ -15,7 +15,7 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
         {
         }
 
-        public override CsvClassMap DajCSVClassMap()
+        public override ClassMap DajCSVClassMap()
         {
             return new SkladkaPPKzCSVClassMap();
         }

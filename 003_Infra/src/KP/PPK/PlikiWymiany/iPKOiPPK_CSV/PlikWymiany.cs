@@ -93,7 +93,7 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
         }
 
 
-        private string ZapiszCSVDoPliku(string sciezkaFolderu, string nazwaPliku, object[] dane, CsvClassMap classMap)
+        private string ZapiszCSVDoPliku(string sciezkaFolderu, string nazwaPliku, object[] dane, ClassMap classMap)
         {
             string sciezkaPliku = null;
             // Returns null without touching the disk when there are no rows, and the caller uses
@@ -109,9 +109,9 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
                     File.Delete(sciezkaPliku);
                 }
 
-                var csvConfiguration = new CsvConfiguration();
+                var csvConfiguration = new Configuration();
                 csvConfiguration.Delimiter = ";";
-                csvConfiguration.WillThrowOnMissingField = false;
+                csvConfiguration.MissingFieldFound = null;
                 csvConfiguration.HasHeaderRecord = true;
                 // Code page 1250 is used for both the stream and the configuration so that Polish
                 // characters are written consistently.
@@ -129,7 +129,7 @@ namespace Infra.KP.PPK.PlikiWymiany.iPKOiPPK_CSV
 
                     // The header uses the type of the first element, so all elements in dane must
                     // be of the same type.
-                    csv.WriteHeader(dane[0].GetType());
+                    csv.WriteHeader(dane[0].GetType()); csv.NextRecord();
                     csv.WriteRecords(dane);
 
                 }

@@ -1,5 +1,4 @@
 using Infra.Bezpieczenstwo;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
 using Infra.KP.Dziedzinowa;

@@ -1,6 +1,6 @@
 using System;
 using Infra.Bezpieczenstwo;
-using Infra.Standardy.OknaDialogowe;
+using Infra.Standardy;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
 using Infra.KP.Dziedzinowa;

@@ -1,0 +1,112 @@
+// Narzędzia formularzy: wyrównanie szerokości przycisków pasków narzędzi i ułożenie pasków
+// w panelu; atrybut widoczności właściwości zależnej od innej właściwości.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infra.Formy
+{
+	/// <summary>
+	/// Pomocnicze operacje na kontrolkach formularzy.
+	/// </summary>
+	public static class Narzedzia
+	{
+		/// <summary>
+		/// Czy kod działa w projektancie formularzy (a nie w uruchomionym programie).
+		/// </summary>
+		public static bool DesignMode
+		{
+			get
+			{
+				if (System.ComponentModel.LicenseManager.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime)
+					return true;
+				try
+				{
+					string proces = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
+					return string.Equals(proces, "devenv", StringComparison.OrdinalIgnoreCase);
+				}
+				catch (InvalidOperationException)
+				{
+					return false;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Ustawia przyciskom paska szerokość co najmniej podaną (tekst dłuższy dostaje więcej),
+		/// żeby przyciski paska były równe.
+		/// </summary>
+		public static void UstawPreferowanaSzerokoscToolStripItems(ToolStripItemCollection elementy, int szerokosc)
+		{
+			if (elementy == null) return;
+			foreach (ToolStripItem e in elementy)
+			{
+				if (e is ToolStripSeparator) continue;
+				int preferowana = e.GetPreferredSize(Size.Empty).Width;
+				e.AutoSize = false;
+				e.Width = Math.Max(szerokosc, preferowana);
+			}
+		}
+
+		/// <summary>
+		/// Układa paski narzędzi panelu w jednym rzędzie, jeden za drugim od lewej, w kolejności
+		/// ich bieżących położeń (bez przerw i nakładania się).
+		/// </summary>
+		public static void PoprawUlozenieToolStrip(ToolStripPanel panel)
+		{
+			if (panel == null) return;
+			List<ToolStrip> paski = new List<ToolStrip>();
+			foreach (Control c in panel.Controls)
+			{
+				ToolStrip t = c as ToolStrip;
+				if (t != null && t.Visible) paski.Add(t);
+			}
+			paski.Sort(delegate(ToolStrip a, ToolStrip b)
+			{
+				int w = a.Top.CompareTo(b.Top);
+				return w != 0 ? w : a.Left.CompareTo(b.Left);
+			});
+			panel.SuspendLayout();
+			int x = 0;
+			foreach (ToolStrip t in paski)
+			{
+				panel.Join(t, new Point(x + 3, 0));
+				x = t.Right;
+			}
+			panel.ResumeLayout(true);
+		}
+	}
+
+	/// <summary>
+	/// Właściwość widoczna w oknie właściwości tylko wtedy, gdy właściwość logiczna o podanej
+	/// nazwie ma wartość true (czyta ją ICustomTypeDescriptor kontrolki).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
+	public sealed class DynamicBrowsableAttribute : Attribute
+	{
+		private readonly string nazwaWlasciwosci;
+
+		public DynamicBrowsableAttribute(string nazwaWlasciwosci)
+		{
+			this.nazwaWlasciwosci = nazwaWlasciwosci;
+		}
+
+		/// <summary>Nazwa właściwości logicznej decydującej o widoczności.</summary>
+		public string PropertyName
+		{
+			get { return nazwaWlasciwosci; }
+		}
+
+		/// <summary>
+		/// Czy właściwość z tym atrybutem ma być widoczna dla obiektu.
+		/// </summary>
+		public bool CzyWidoczna(object obiekt)
+		{
+			if (obiekt == null) return true;
+			System.Reflection.PropertyInfo p = obiekt.GetType().GetProperty(nazwaWlasciwosci);
+			if (p == null || p.PropertyType != typeof(bool)) return true;
+			return (bool)p.GetValue(obiekt, null);
+		}
+	}
+}
