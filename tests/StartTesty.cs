@@ -59,5 +59,19 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Throws<BrakUprawnienException>(() => menu.Wywolaj(pozycje[1], null));
 			Assert.Equal("OPER", ZadanieProbne.Wywolano);
 		}
+
+		[Fact]
+		public void MenuProgramuListujeZadaniaZBudowy()
+		{
+			DostepBd baza = Baza.Dostep();
+			Uprawnienia upr = Uprawnienia.Wczytaj(baza, "INFRA", "INFRA");
+			MenuProgramu menu = new MenuProgramu(baza, upr);
+			menu.Inicjuj();
+			PozycjaMenu wykaz = menu.DajPozycje().Single(p => p.Klasa.FullName == "Wydruki.Wykaz.CntrlWykazWydrukow");
+			Assert.Equal("Infra", wykaz.Modul);
+			Assert.Equal("Wykaz wydruków", wykaz.Opis);
+			Assert.True(menu.CzyDozwolona(wykaz));
+			Assert.Empty(menu.Bledy);
+		}
 	}
 }
