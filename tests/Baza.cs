@@ -1,5 +1,9 @@
-// The database stand-in that the tests share: MariaDB started by 000_Infra/baza.sh.
+// The database stand-in that the tests share: MariaDB started by 000_Infra/baza.sh. The domain
+// classes keep their connection in static fields (SetBaza), so test classes run one at a time.
 using Infra.Bazy;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Infra.Testy.Jednostkowe
 {

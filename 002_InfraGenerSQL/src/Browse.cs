@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.Remoting;
@@ -85,7 +86,7 @@ namespace Infra.GenerSQL
             ArrayList tabelyAll = new ArrayList();
             tabelyAll = analBazy.DajNazwyTabel();
             // The Log button is shown only when a table named with the "_LOG" suffix exists.
-            bLog.Visible = tabelyAll.IndexOf(tabela + "_LOG") >= 0;
+            bLog.Visible = tabelyAll.ToArray().Any(t => string.Equals(t.ToString(), tabela + "_LOG", StringComparison.OrdinalIgnoreCase));
 
 			UstawPocz();
 		}

@@ -268,7 +268,7 @@ namespace Infra.GenerSQL
 			wiatrak.Maximum = check.Count;
 			wiatrak.Value = 0;
 			foreach (string tabela in check)
-				Exportuj(tabela, opcje.p, opcje.w);
+				Exportuj(tabela, opcje.ParamNames, opcje.ParamValues);
 			DajTabeleDoCheckBoxa();
 			wiatrak.Visible = false;
 			Cursor.Show();

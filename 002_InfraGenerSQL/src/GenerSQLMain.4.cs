@@ -116,7 +116,7 @@ namespace Infra.GenerSQL
             // The log table itself is skipped so that writing to INFRALog never fires a logging
             // trigger on INFRALog.
             for (int i = 0; i < tabele.Count; i++)
-                if (tabele[i].ToString() != "INFRALog")
+                if (!string.Equals(tabele[i].ToString(), "INFRALog", StringComparison.OrdinalIgnoreCase))
                 {
                     // The progress bar counts only logged tables, so it stays short of Maximum by
                     // one when INFRALog is in the list.
@@ -156,7 +156,7 @@ namespace Infra.GenerSQL
             wiatrak.Value = 0;
             string nazwaTabeli;
             for (int i = 0; i < tabele.Count; i++)
-                if (tabele[i].ToString() != "INFRALog")
+                if (!string.Equals(tabele[i].ToString(), "INFRALog", StringComparison.OrdinalIgnoreCase))
                 {
                     wiatrak.Value++;
                     nazwaTabeli = tabele[i].ToString();

@@ -27,37 +27,10 @@ namespace Infra.GenerSQL
 {
     public partial class ImportMagic : Form
     {
-        private DostepBd baza;
-        private Uprawnienia upr;
-        private StreamWriter plikLog;
-        private StreamWriter plikKPWyplSkl;
-        private String nazwaPlikuLog;
-        private String nazwaPlikuKPWyplSkl;
-
-        private string oper;
-
-        private TextBox folderPlikow;
-        private Button dajFolder;
-        private FolderBrowserDialog folderBrowserDialog;
-        private Label labelPlik;
-        private ProgressBar progressBar;
-        private BackgroundWorker backgroundWorkerWczytaj;
-        private Panel panelKlawisze;
-        private BackgroundWorker backgroundWorkerZapiszKP;
-        private CheckBox checkBoxToXml;
-        private CheckBox checkBoxWyplSklDoPliku;
-        private DataSet ds_TabeleMagic;
-        private XOkresy xokres;
-        private XOkresy xokresBiezacyKP;
-        private CntrlXOkresy cntrlXOKRES;
 
 
         #region Zapisz
-        private int vRokBiezacy;
-        private int vMcStart;
-        private Boolean zalozonoOkres0;
 
-        private bool wymusZamkniecie;
 
         private void backgroundWorkerZapisz_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -348,7 +321,7 @@ namespace Infra.GenerSQL
                 Infra.Testy.ZrodlaObiektow.TworzaceZrodloObiektow zrodlo = new Infra.Testy.ZrodlaObiektow.TworzaceZrodloObiektow();
                 // These registrations under "IMPORT" let objects resolved through IoC use the same
                 // database connection as the import.
-                zrodlo.RejestrujTyp<Infra.XInfra.Wspolne.ITransakcjaBD>(() => baza);
+                zrodlo.RejestrujTyp<Infra.XInfra.Wspolne.ITransakcjaBD>(() => new Infra.XInfra.Wspolne.TransakcjaBDDostepBd(baza));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPEKP.DostepDoDanych.IDaneHarmonogramy>(() => new Infra.KP.Kadry.KPEKP.DostepDoDanych.DaneHarmonogramy(baza));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPEKP.DostepDoDanych.IDaneAbsencje>(() => new Infra.KP.Kadry.KPEKP.DostepDoDanych.DaneAbsencje(baza));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPZATR.DostepDoDanych.IDaneZatrudnienie>(() => new Infra.KP.Kadry.KPZATR.DostepDoDanych.DaneDaneZatrudnienie(baza));

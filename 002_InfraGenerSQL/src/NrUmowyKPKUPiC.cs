@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using Infra.Bazy;
 using Infra.Narzedzia;
-using Infra.Zmienne;
-using Infralib.Dane;
 
 namespace Infra.GenerSQL
 {

@@ -12,6 +12,7 @@ using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Statystyki;
+using Infra.KP.Statystyki.Dziedzinowa;
 using Infra.Formy;
 
 namespace Infra

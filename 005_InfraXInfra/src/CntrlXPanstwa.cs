@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using CurrencyList = Infra.XInfra.XWykazWalut;
 
 namespace Infra.XInfra
 {

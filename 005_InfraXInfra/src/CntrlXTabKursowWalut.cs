@@ -5,6 +5,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 using Infra.Formy;
 using Infra.Internet;
+using CurrencyList = Infra.XInfra.XWykazWalut;
 
 namespace Infra.XInfra
 {

@@ -16,6 +16,7 @@ using Infra.XInfra;
 using Infra.XInfra.XKPSlowniki;
 using Infra.XInfra.XKP;
 using Infra.Urzadzenia.Drukarki;
+using SalaryComponent = Infra.XInfra.XSlSkPl;
 
 namespace Infra.XInfra
 {

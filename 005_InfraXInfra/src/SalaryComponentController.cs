@@ -3,6 +3,7 @@ using System;
 using INFRA = Infra;
 using SYS = System;
 using DB = System.Data;
+using SalaryComponent = Infra.XInfra.XSlSkPl;
 
 namespace Infra.XInfra
 {

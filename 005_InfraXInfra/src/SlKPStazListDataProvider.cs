@@ -4,6 +4,7 @@ using System.Data;
 
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using SalaryComponent = Infra.XInfra.XSlSkPl;
 
 namespace Infra.XInfra
 {

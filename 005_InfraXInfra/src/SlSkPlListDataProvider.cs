@@ -4,6 +4,7 @@ using System.Data;
 using Infra.Standardy;
 using Infra.XInfra.XKP.Ogolne;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using SalaryComponent = Infra.XInfra.XSlSkPl;
 
 namespace Infra.XInfra{
 

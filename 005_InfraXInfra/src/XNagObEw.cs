@@ -8,7 +8,12 @@ using Infra.Bazy;
 using System.Windows.Forms;
 using Infra.Standardy;
 using Infra.Formy;
+using Infra.LogicaBiznesowa;
+using Infra.Delegaty;
+using Infra.FormyMdi;
+using Infra.Tekst;
 using Infra.Typy;
+using DSSlownikiTableAdapters;
 
 namespace Infra.XInfra
 {	[InitDb]

@@ -410,5 +410,14 @@ namespace Infra.XInfra
                         if (dt.Rows.Count > 0) x = DataRow2XSlGmin(dt.Rows[0]);
                         return x;
                 }
+
+                #region Nazwy, pod którymi wołają inne części
+                // Callers name these operations in Polish; they run the methods above.
+                public static XSlGmin DajObiekt(int lpGmina) { return GetByNo(lpGmina); }
+                public static XSlGmin DajObiekt(int lpPow, string nazwa) { return GetByCountyAndName(lpPow, nazwa); }
+                public static DataSet DajWszystko(DataSet ds) { return GetAll(ds); }
+                public static bool ModyfikujGUSWoj(string staryGusFiltr, string nowyGusFiltr) { return UpdateGusCodeVoivodeship(staryGusFiltr, nowyGusFiltr); }
+                public bool Modyfikuj() { return Update(); }
+                #endregion
         }
 }

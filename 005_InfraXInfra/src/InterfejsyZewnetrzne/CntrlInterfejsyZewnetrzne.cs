@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 using Infra.Formy;
+using Infra.Dane;
 using Infra.Bazy;
 
 namespace Infra.XInfra.InterfejsyZewnetrzne

@@ -11,6 +11,7 @@ using C1.Win.C1TrueDBGrid;
 using Infra.Formy;
 using Infra.Narzedzia;
 using Infra.Standardy;
+using Infra.Standardy.KlasaStaleDlaForm;
 using Infra.XInfra.XKP;
 
 namespace Infra.XInfra.XKPSlowniki

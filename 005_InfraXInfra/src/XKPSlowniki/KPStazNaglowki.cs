@@ -10,7 +10,7 @@ using System.Data.Common;
 using Infra.Bazy;
 using Infra.Formy;
 using Infra.Standardy;
-using Infra.Tekst;
+using SalaryComponent = Infra.XInfra.XSlSkPl;
 
 namespace Infra.XInfra.XKPSlowniki {
 	[InitDb]

@@ -6,8 +6,11 @@ namespace Infra.KP.ExportZUS
   using System.Linq;
   using System.Windows.Forms;
 
+  using Infra.Statyczne;
+  using Tablice;
   using Dziedzinowa;
   using XInfra;
+  using Infra.Metody.DataSetTableAdapters;
 
   partial class CntrlExpZus
   {

@@ -18,7 +18,6 @@ namespace Infra.KP.ExportZUS
 {
     internal partial class CntrlExpZus
     {
-        private static DostepBd baza=null;
 
         internal void KPEXPZUS_Zgloszenia_ZWUA_z_FrmKPZUS_OKUB(KPKUPiCUZUS uzus, DateTime? dataZakoncz)
         {

@@ -6,9 +6,13 @@ using Infra.Formy;
 
 using Infra.KP.Wspolne.DostepDoDanych;
 using Infra.KP.Wspolne.Logika;
+using Infra.XInfra.Wspolne;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPZATR.Logika;
 
+using Infra.KP.Import.EInfra.DostepDoDanych;
+using Infra.KP.Import.EInfra.Logika;
+using Infra.KP.Slowniki.KPTPowEKPLp.Logika;
 namespace Infra.KP.Konfiguracja {
     /// <summary>
     /// Rejestracja wybranych instancji usług.
@@ -32,6 +36,7 @@ namespace Infra.KP.Konfiguracja {
             zrodlo.RejestrujTyp<IDaneAbsencje>(() => new DaneAbsencje(baza));
             zrodlo.RejestrujTyp<IDaneZatrudnienie>(() => new DaneZatrudnienie(baza));
             zrodlo.RejestrujTyp<IEInfraDane>(() => new EInfraDane(baza));
+            zrodlo.RejestrujTyp<ITransakcjaBD>(() => new TransakcjaBDDostepBd(baza));
             #endregion
             #region Logika
             // Logic controllers get the permission set rather than the connection, so each one

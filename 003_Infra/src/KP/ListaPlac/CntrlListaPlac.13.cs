@@ -15,7 +15,7 @@ namespace Infra.KP.ListaPlac
 {
     [InfraExecutable("Infra", "Lista płac")]
     [DbVersion(1, 84)]
-    public class CntrlListaPlac
+    public partial class CntrlListaPlac
     {
         Infra.Bezpieczenstwo.Uprawnienia upr;
 

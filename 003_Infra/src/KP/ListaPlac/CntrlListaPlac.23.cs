@@ -25,11 +25,9 @@ namespace Infra.KP.ListaPlac
 {
 	[InfraExecutable("Infra", "Lista płac")]
     [DbVersion(1, 84)]
-    public class CntrlListaPlac
+    public partial class CntrlListaPlac
     {
 
-		//Uprawnienia
-		Uprawnienia upr;
         
         //algorytm 16 -- Zasiłki
         public decimal KPAlgorytm16_Oblicz(int pIdAlgorytmu, decimal pWartPocz, KPWyplatySkladniki pKPWS, DateTime pDataWyplaty, decimal pWartWaga, DataTable pRobSkladniki)

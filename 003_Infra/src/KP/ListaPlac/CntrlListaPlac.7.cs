@@ -22,7 +22,7 @@ namespace Infra.KP.ListaPlac
     /// </summary>
     [InfraExecutable("Infra", "Lista płac")]
     [DbVersion(1, 84)]
-    public class CntrlListaPlac
+    public partial class CntrlListaPlac
     {
         #region funkcje listpocz
 

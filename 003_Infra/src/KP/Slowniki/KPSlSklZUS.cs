@@ -1,6 +1,7 @@
 using Infra;
 using Infra.Bazy;
 using Infra.Formy;
+using Infra.OkresyDzialy;
 using Infra.Standardy;
 using System;
 using System.Data;

@@ -13,7 +13,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
    /// <summary>
    /// Kontroler harmonogramów
    /// </summary>
-   public class CntrlHarmonogramy : ICntrlHarmonogramy
+   public partial class CntrlHarmonogramy : ICntrlHarmonogramy
    {
       /// <summary>
       /// Wylicza zestawienia wg składników dla wydruku z ewidencji czasu pracy.

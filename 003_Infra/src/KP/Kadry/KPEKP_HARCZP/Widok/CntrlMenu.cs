@@ -6,6 +6,7 @@ using Infra.XInfra;
 using C1.Win.C1Report;
 using System.Windows.Forms;
 using Infra.KP.Kadry.KPEKP.Model;
+using Infra.KP.Kadry.KPEKP.Widok;
 using Infra.KP.Kadry.KPEKP.Logika;
 
 namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok

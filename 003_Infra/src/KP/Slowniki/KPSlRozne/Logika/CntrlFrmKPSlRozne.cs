@@ -1,4 +1,5 @@
 using Infra.Bezpieczenstwo;
+using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
 using Infra.Funkcje;

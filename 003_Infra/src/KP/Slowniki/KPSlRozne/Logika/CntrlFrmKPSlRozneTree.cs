@@ -1,5 +1,6 @@
 using System;
 using Infra.Bezpieczenstwo;
+using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
 using Infra.Funkcje;

@@ -1,4 +1,6 @@
+using Infra.Wydruki;
 using Infra.Formy;
+using Infra.XInfra.XKP.Slowniki;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 

@@ -1,0 +1,190 @@
+-- Słowniki XInfra (część 005_InfraXInfra): podział administracyjny (XSlWoj, XSlPow, XSlGmin,
+-- XSlMiast), banki (XSlBank), parametry globalne (XParGlob), cechy firmy (XFirmaCechy) i składniki
+-- płac (XSlSkPl), państwa (XPanstwa) i waluty (XWykazWalut).
+-- Kolumny i typy z zapytań, parametrów (DbType) i odczytów wierszy w 005_InfraXInfra/src
+-- (XSlWoj.cs, XSlPow.cs, XSlGmin.cs, XSlMiast.cs, XSlBank.cs, XParGlob.cs, XFirmaCechy.cs, XSlSkPl.cs, XPanstwa.cs, XWykazWalut.cs) oraz
+-- z instalacji danych 001_DaneInstallWS (insert into XSlWoj / XSlPow / XPanstwa / XWykazWalut).
+
+CREATE TABLE IF NOT EXISTS XSlWoj (
+    SyWoj varchar(2) NOT NULL,
+    KodGus varchar(7) NULL,
+    NWojew varchar(60) NULL,
+    Status varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyWoj)
+);
+
+CREATE TABLE IF NOT EXISTS XSlPow (
+    LpPow smallint NOT NULL,
+    SyWoj varchar(2) NULL,
+    KodGus varchar(7) NULL,
+    NPowiat varchar(60) NULL,
+    Status varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (LpPow)
+);
+
+CREATE TABLE IF NOT EXISTS XSlGmin (
+    LpGmina smallint NOT NULL,
+    NGmina varchar(60) NULL,
+    Status varchar(10) NULL,
+    LpPow smallint NULL,
+    KodGus varchar(7) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (LpGmina)
+);
+
+CREATE TABLE IF NOT EXISTS XSlMiast (
+    NrMiasta smallint NOT NULL,
+    NMiasta varchar(60) NULL,
+    LpGmina smallint NULL,
+    NazwaKlucz varchar(60) NULL,
+    SyKraj varchar(3) NULL,
+    KomentarzKodPoczt varchar(60) NULL,
+    KomentarzSyWoj varchar(2) NULL,
+    MiastoWies char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrMiasta)
+);
+
+CREATE TABLE IF NOT EXISTS XSlBank (
+    NrBanku varchar(20) NOT NULL,
+    SyKraj varchar(3) NULL,
+    NzBank1 varchar(60) NULL,
+    NzBank2 varchar(60) NULL,
+    NazwaSkr varchar(35) NULL,
+    WzorKonta varchar(40) NULL,
+    KodSwift varchar(11) NULL,
+    KodPoczt varchar(10) NULL,
+    NrMiasta smallint NULL,
+    Ulica varchar(60) NULL,
+    NrDomu varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrBanku)
+);
+
+CREATE TABLE IF NOT EXISTS XParGlob (
+    OkresO smallint NOT NULL,
+    SyParam varchar(20) NOT NULL,
+    Typ char(1) NULL,
+    NaParam varchar(100) NULL,
+    SyGrupy varchar(20) NULL,
+    NaGrupy varchar(100) NULL,
+    TekstParam varchar(500) NULL,
+    DodOpisParam varchar(500) NULL,
+    TabelaListaWartosci varchar(200) NULL,
+    Status varchar(10) NULL,
+    Aktywna bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyParam)
+);
+
+CREATE TABLE IF NOT EXISTS XFirmaCechy (
+    OkresO smallint NOT NULL,
+    SySlow varchar(5) NOT NULL,
+    SyPodm varchar(5) NOT NULL,
+    DataObowOd datetime NULL,
+    SyKraj varchar(3) NULL,
+    NaSkrFirmy varchar(35) NULL,
+    NaFirmy1 varchar(60) NULL,
+    NaFirmy2 varchar(60) NULL,
+    NaFirmy3 varchar(60) NULL,
+    NaFirmy4 varchar(60) NULL,
+    IdPocztaMiejsc smallint NULL,
+    KodPoczt varchar(10) NULL,
+    IdMiejscowosc smallint NULL,
+    Ulica varchar(60) NULL,
+    NrDomu varchar(10) NULL,
+    NrLokalu varchar(10) NULL,
+    SyFormyPraw varchar(5) NULL,
+    PlaciVAT bit NULL,
+    NIP varchar(20) NULL,
+    NIPKlucz varchar(20) NULL,
+    NIPUE varchar(20) NULL,
+    PESEL varchar(11) NULL,
+    Regon varchar(14) NULL,
+    Regon2 varchar(14) NULL,
+    Regon3 varchar(14) NULL,
+    SyWaluty varchar(3) NULL,
+    DataRozpDzial datetime NULL,
+    OrganRejestr varchar(100) NULL,
+    DokRejestr varchar(100) NULL,
+    OpisFirmy1 varchar(100) NULL,
+    OpisFirmy2 varchar(100) NULL,
+    OperOtw varchar(30) NULL,
+    DataOtw datetime NULL,
+    Aktywny bit NULL,
+    Status varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SySlow, SyPodm)
+);
+
+CREATE TABLE IF NOT EXISTS XSlSkPl (
+    KodSkl varchar(10) NOT NULL,
+    SySlowSkPl char(1) NULL,
+    NazwaSkr varchar(60) NULL,
+    NazwaDoPaska varchar(60) NULL,
+    RodzajMiaryEw char(1) NULL,
+    TypSkPl varchar(60) NULL,
+    Kod1 char(1) NULL,
+    DrukAngaz bit NULL,
+    WylacznoscKadr bit NULL,
+    PisacSlownie bit NULL,
+    SyWaluty varchar(60) NULL,
+    KolejnoscOblicz int NULL,
+    KolejnoscPotrac int NULL,
+    KolumnaPaska char(1) NULL,
+    SposKorektyTerU char(1) NULL,
+    Cykl char(1) NULL,
+    ZaliczacSwieta bit NULL,
+    ZawieszaUmowe bit NULL,
+    ObnizaWymCzP bit NULL,
+    MetodaZaokr char(1) NULL,
+    Dokladnosc decimal(18,4) NULL,
+    NrTablicyKP int NULL,
+    KodZusP varchar(60) NULL,
+    KodZusPKorekta varchar(60) NULL,
+    KodZusP3 varchar(60) NULL,
+    KodPrzych varchar(60) NULL,
+    Oper varchar(60) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodSkl)
+);
+
+CREATE TABLE IF NOT EXISTS XPanstwa (
+    SyKraj varchar(3) NOT NULL,
+    NaPL varchar(60) NULL,
+    NaAng varchar(60) NULL,
+    Kontynent varchar(60) NULL,
+    CzyUE bit NULL,
+    Status varchar(60) NULL,
+    Aktywne bit NULL,
+    SyWaluty varchar(60) NULL,
+    WTO bit NULL,
+    EFTA bit NULL,
+    LDC bit NULL,
+    DEV bit NULL,
+    ISO int NULL,
+    Oper varchar(60) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyKraj)
+);
+
+CREATE TABLE IF NOT EXISTS XWykazWalut (
+    SyWaluty varchar(3) NOT NULL,
+    NaWaluty varchar(60) NULL,
+    JePrzelicz int NULL,
+    ISO int NULL,
+    Aktywny bit NULL,
+    Status varchar(60) NULL,
+    Oper varchar(60) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyWaluty)
+);

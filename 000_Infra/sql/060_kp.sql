@@ -1,0 +1,270 @@
+-- Tabele modułu KP (kadry-płace) używane przez klasy dziedzinowe części 003_Infra
+-- (Infra.KP.Dziedzinowa); kolumny i typy z zapytań kodu, parametrów (DbType) i odczytów wierszy.
+-- Daty "bez końca" (zakończenie umowy, data "do") zapisuje się jako NULL.
+
+-- Umowy osób (KPKUPiC): TypUmowy '1' umowa o pracę, inne - cywilnoprawne; PodstDodat 'P'/'D'.
+CREATE TABLE IF NOT EXISTS KPKUPiC (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    PodstDodat char(1) NULL,
+    KodUmowy varchar(10) NULL,
+    DataUmowyOd datetime NULL,
+    DataUmowyDo datetime NULL,
+    DataZakoncz datetime NULL,
+    KodZakoncz varchar(10) NULL,
+    LLMMDD varchar(10) NULL,
+    PierwszaPraca bit NULL,
+    KierunPrzyj varchar(10) NULL,
+    StatusZatrudn varchar(2) NULL,
+    PrzedmUC varchar(500) NULL,
+    NrUmSwiadPr varchar(20) NULL,
+    SkOkWyp bit NULL,
+    SkOkWypPodst varchar(500) NULL,
+    DzienWypl int NULL,
+    IloscRatUC int NULL,
+    IlMcyPowt int NULL,
+    KodPrzych varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrUmowy)
+);
+
+-- Absencje (KPAbsenc): numer absencji kolejny w osobie i typie umów.
+CREATE TABLE IF NOT EXISTS KPAbsenc (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrAbsencji int NOT NULL,
+    NrUmowy varchar(20) NULL,
+    PodstDodat char(1) NULL,
+    KodAbsencji varchar(10) NULL,
+    DataOd datetime NULL,
+    DataDo datetime NULL,
+    Godzinowa bit NULL,
+    GodzRozpocz datetime NULL,
+    GodzZakoncz datetime NULL,
+    DniKalend int NULL,
+    DniRobocze int NULL,
+    GodzRobocze decimal(18,2) NULL,
+    TrybUdzielenia char(1) NULL,
+    Zawiesza char(1) NULL,
+    DCiagAbsencji datetime NULL,
+    DCiagOkresZas datetime NULL,
+    DCiagPodstawy datetime NULL,
+    OdlOkrOd datetime NULL,
+    OdlOkrDo datetime NULL,
+    Anulowanie bit NULL,
+    DataAnul datetime NULL,
+    NrAbsAnul int NULL,
+    SyDokumentu varchar(10) NULL,
+    NrDokumentu varchar(30) NULL,
+    Opis10 varchar(100) NULL,
+    PodstawaPrawna varchar(500) NULL,
+    LLMMDD varchar(10) NULL,
+    DataUrodzCzR datetime NULL,
+    NazwiskoImieCzR varchar(100) NULL,
+    PokrewienstwoCzR char(1) NULL,
+    WyPrywatne bit NULL,
+    WniosekData datetime NULL,
+    WniosekAkceptacja bit NULL,
+    WniosekDataAkcept datetime NULL,
+    WniosekOperAkcept varchar(30) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrAbsencji)
+);
+
+-- Słownik rodzajów umów (nazwa umowy wg typu i kodu) i słownik sposobów zakończenia umów
+-- (wersje wg daty zmiany ustawy); czytane przy krótkich danych umowy (KPKUPiC, UCDane).
+CREATE TABLE IF NOT EXISTS KPSlUmowy (
+    TypUmowy char(1) NOT NULL,
+    Kod varchar(10) NOT NULL,
+    Nazwa varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, Kod)
+);
+
+CREATE TABLE IF NOT EXISTS KPSlZUmowy (
+    TypUmowy char(1) NOT NULL,
+    Kod varchar(10) NOT NULL,
+    DataZmUstawy datetime NOT NULL,
+    Nazwa varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, Kod, DataZmUstawy)
+);
+
+-- Historia warunków zatrudnienia umowy (KPKHP): TypZmiany 'U' zawarcie, 'A' aneks, 'P' zmiana płacy,
+-- 'Z' zakończenie; kolumny Nz* - nazwy symboli.
+CREATE TABLE IF NOT EXISTS KPKHP (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    TypZmiany char(1) NULL,
+    KodUmowy varchar(10) NULL,
+    DataUmowy datetime NULL,
+    DataWazn datetime NULL,
+    DataZakoncz datetime NULL,
+    Zaklad varchar(10) NULL,
+    NzZaklad varchar(100) NULL,
+    Komorka varchar(20) NULL,
+    NzKomorka varchar(100) NULL,
+    StanowPr varchar(20) NULL,
+    NzStanowPr varchar(100) NULL,
+    MiejscePracy varchar(100) NULL,
+    SysWynagr varchar(10) NULL,
+    NzSysWynagr varchar(100) NULL,
+    Kalendarz int NULL,
+    NzKalendarz varchar(100) NULL,
+    Etat varchar(10) NULL,
+    MiejsceWypl varchar(10) NULL,
+    NzMiejsceWypl varchar(100) NULL,
+    KodZawiesz varchar(10) NULL,
+    DZawieszOd datetime NULL,
+    DZawieszDo datetime NULL,
+    KodZwoln varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, DataZmiany)
+);
+
+-- Okresy i tytuły ubezpieczenia ZUS umów (KPKUPiCUZUS): UbPodstDodat 'P'/'D', UbezpieczPrzerwa '1'
+-- okres przerwy (KodZUSPrzerwy).
+CREATE TABLE IF NOT EXISTS KPKUPiCUZUS (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    KodUbZUS varchar(10) NOT NULL,
+    OkresOd datetime NOT NULL,
+    OkresDo datetime NULL,
+    StatusUb char(1) NULL,
+    KodNFZ varchar(10) NULL,
+    UbPodstDodat char(1) NULL,
+    UbezpieczPrzerwa char(1) NULL,
+    DataDokZglosz datetime NULL,
+    DataDokWyrej datetime NULL,
+    KodZUSPrzerwy varchar(10) NULL,
+    KodAbsUbDodat varchar(10) NULL,
+    OpisPrzyczynyUbDod varchar(500) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd)
+);
+
+-- Słownik algorytmów KP (KPSlAlgorytm): do ośmiu parametrów (typ, format, opis) na algorytm.
+CREATE TABLE IF NOT EXISTS KPSlAlgorytm (
+    NrAlgorytmu int NOT NULL,
+    Opis varchar(200) NULL,
+    Par1_typ char(1) NULL,
+    Par1_Format varchar(30) NULL,
+    Par1_Opis varchar(100) NULL,
+    Par2_Typ char(1) NULL,
+    Par2_Format varchar(30) NULL,
+    Par2_Opis varchar(100) NULL,
+    Par3_Typ char(1) NULL,
+    Par3_Format varchar(30) NULL,
+    Par3_Opis varchar(100) NULL,
+    Par4_Typ char(1) NULL,
+    Par4_Format varchar(30) NULL,
+    Par4_Opis varchar(100) NULL,
+    Par5_Typ char(1) NULL,
+    Par5_Format varchar(30) NULL,
+    Par5_Opis varchar(100) NULL,
+    Par6_Typ char(1) NULL,
+    Par6_Format varchar(30) NULL,
+    Par6_Opis varchar(100) NULL,
+    Par7_Typ char(1) NULL,
+    Par7_Format varchar(30) NULL,
+    Par7_Opis varchar(100) NULL,
+    Par8_Typ char(1) NULL,
+    Par8_Format varchar(30) NULL,
+    Par8_Opis varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrAlgorytmu)
+);
+
+-- Osoby na listach płac (KPWyplatyOsoby): RejestrLP 'P' umowy o pracę, 'C' cywilnoprawne.
+CREATE TABLE IF NOT EXISTS KPWyplatyOsoby (
+    OkresO int NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    RokObrach int NOT NULL,
+    McObrach int NOT NULL,
+    NrListy int NOT NULL,
+    NrEwid int NOT NULL,
+    NrUmowyWyplaty varchar(20) NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    PodsDodat char(1) NULL,
+    MiejsceWypl varchar(10) NULL,
+    Zaklad varchar(10) NULL,
+    Komorka varchar(20) NULL,
+    NrDefSO int NULL,
+    LpPozSO int NULL,
+    Etap varchar(5) NULL,
+    NzMiejsceWypl varchar(100) NULL,
+    NazwiskoImie varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy)
+);
+
+-- Roczne limity absencji pracownika (KPLimityAbsPrac) z kolejnymi zapisami zmian (Akcja3).
+CREATE TABLE IF NOT EXISTS KPLimityAbsPrac (
+    NrEwid int NOT NULL,
+    Rok int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    PodstDodat char(1) NOT NULL,
+    KodSkl varchar(10) NOT NULL,
+    DataUprawn datetime NOT NULL,
+    LpZapisu int NOT NULL,
+    NrUmowy varchar(20) NULL,
+    Akcja3 varchar(5) NULL,
+    Opis varchar(200) NULL,
+    LimitDni decimal(18,4) NULL,
+    LimitGodz decimal(18,4) NULL,
+    LimitNaZadanie decimal(18,4) NULL,
+    NormaDob decimal(18,4) NULL,
+    WymEtatu varchar(10) NULL,
+    WymNabytyStaz decimal(18,4) NULL,
+    WymNabytyStazEtat decimal(18,4) NULL,
+    WymPrzysPropDni decimal(18,4) NULL,
+    CzyProporcja bit NULL,
+    IlMcyZatrudn int NULL,
+    ZapisOperatora bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu)
+);
+
+-- Algorytmy obliczeń płac (KPAlgorytmy): algorytm ze słownika KPSlAlgorytm dla składnika.
+CREATE TABLE IF NOT EXISTS KPAlgorytmy (
+    IdAlgorytmu int NOT NULL,
+    NrAlgorytmu int NULL,
+    SysWynagr varchar(10) NULL,
+    KodSkladn varchar(10) NULL,
+    KodSklPodstawy varchar(10) NULL,
+    KodSklIlosc varchar(10) NULL,
+    Aktywny bit NULL,
+    IloscMcyWstecz int NULL,
+    McStartowyPrzesun int NULL,
+    OkresKontrolny char(1) NULL,
+    SposobSumowania char(1) NULL,
+    KontrolujWynik bit NULL,
+    SklPodstawyJestMnoznikiem bit NULL,
+    SklZakresuWyniku varchar(20) NULL,
+    WagaOpis varchar(200) NULL,
+    WagaWyrazenie varchar(500) NULL,
+    Wart_Par1 varchar(100) NULL,
+    Wart_Par2 varchar(100) NULL,
+    Wart_Par3 varchar(100) NULL,
+    Wart_Par4 varchar(100) NULL,
+    Wart_Par5 varchar(100) NULL,
+    Wart_Par6 varchar(100) NULL,
+    Wart_Par7 varchar(100) NULL,
+    Wart_Par8 varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdAlgorytmu)
+);

@@ -1,0 +1,153 @@
+// Zasoby (ikony przycisków) modułu KP czytane przez formularze jako Infra.KP.Properties.Resources.X.
+// Plik zasobów nie jest w repozytorium; ikony w najprostszej działającej postaci: kwadrat w kolorze
+// czynności ze znakiem (✓ OK, ✗ Anuluj, + dopisz, − usuń, litera dla pozostałych), rysowane raz.
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+
+namespace Infra.KP.Properties
+{
+    /// <summary>
+    /// Ikony modułu KP (16x16, a z przyrostkiem _48 - 48x48).
+    /// </summary>
+    internal static class Resources
+    {
+        private static readonly Dictionary<string, Bitmap> ikony = new Dictionary<string, Bitmap>();
+
+        /// <summary>Ikona o nazwie: rysowana przy pierwszym użyciu, potem ta sama.</summary>
+        private static Bitmap Ikona(string nazwa, string znak, Color kolor, int rozmiar)
+        {
+            lock (ikony)
+            {
+                Bitmap b;
+                if (ikony.TryGetValue(nazwa, out b)) return b;
+                b = new Bitmap(rozmiar, rozmiar);
+                using (Graphics g = Graphics.FromImage(b))
+                {
+                    g.SmoothingMode = SmoothingMode.AntiAlias;
+                    g.TextRenderingHint = TextRenderingHint.AntiAlias;
+                    g.Clear(Color.Transparent);
+                    using (Brush tlo = new SolidBrush(kolor))
+                        g.FillRectangle(tlo, 1, 1, rozmiar - 2, rozmiar - 2);
+                    using (Font f = new Font(FontFamily.GenericSansSerif, rozmiar * (znak.Length > 1 ? 0.35f : 0.55f), FontStyle.Bold, GraphicsUnit.Pixel))
+                    using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                        g.DrawString(znak, f, Brushes.White, new RectangleF(0, 0, rozmiar, rozmiar), sf);
+                }
+                ikony[nazwa] = b;
+                return b;
+            }
+        }
+
+
+        internal static Bitmap Add
+        {
+            get { return Ikona("Add", "+", Color.ForestGreen, 16); }
+        }
+
+        internal static Bitmap Delete
+        {
+            get { return Ikona("Delete", "−", Color.Firebrick, 16); }
+        }
+
+        internal static Bitmap Dopisywanie
+        {
+            get { return Ikona("Dopisywanie", "+", Color.ForestGreen, 16); }
+        }
+
+        internal static Bitmap Drukowanie
+        {
+            get { return Ikona("Drukowanie", "D", Color.DimGray, 16); }
+        }
+
+        internal static Bitmap Modyfikacja
+        {
+            get { return Ikona("Modyfikacja", "M", Color.SteelBlue, 16); }
+        }
+
+        internal static Bitmap Modyfikacja_zestaw
+        {
+            get { return Ikona("Modyfikacja_zestaw", "M", Color.SteelBlue, 16); }
+        }
+
+        internal static Bitmap Umowy_cywilnoprawne_48
+        {
+            get { return Ikona("Umowy_cywilnoprawne_48", "UC", Color.DarkOrange, 48); }
+        }
+
+        internal static Bitmap Umowy_o_prace_48
+        {
+            get { return Ikona("Umowy_o_prace_48", "UP", Color.SteelBlue, 48); }
+        }
+
+        internal static Bitmap Usuwanie
+        {
+            get { return Ikona("Usuwanie", "−", Color.Firebrick, 16); }
+        }
+
+        internal static Bitmap Zapisz
+        {
+            get { return Ikona("Zapisz", "S", Color.SteelBlue, 16); }
+        }
+
+        internal static Bitmap button_Anuluj
+        {
+            get { return Ikona("button_Anuluj", "✗", Color.Firebrick, 16); }
+        }
+
+        internal static Bitmap button_OK
+        {
+            get { return Ikona("button_OK", "✓", Color.ForestGreen, 16); }
+        }
+
+        internal static Bitmap do_archiwum16
+        {
+            get { return Ikona("do_archiwum16", "A", Color.SaddleBrown, 16); }
+        }
+
+        internal static Bitmap excel
+        {
+            get { return Ikona("excel", "X", Color.DarkGreen, 16); }
+        }
+
+        internal static Bitmap generuj
+        {
+            get { return Ikona("generuj", "G", Color.DarkOrange, 16); }
+        }
+
+        internal static Bitmap informationImage
+        {
+            get { return Ikona("informationImage", "i", Color.RoyalBlue, 16); }
+        }
+
+        internal static Bitmap miesiac
+        {
+            get { return Ikona("miesiac", "31", Color.SteelBlue, 16); }
+        }
+
+        internal static Bitmap otworz
+        {
+            get { return Ikona("otworz", "O", Color.Goldenrod, 16); }
+        }
+
+        internal static Bitmap plan
+        {
+            get { return Ikona("plan", "P", Color.SteelBlue, 16); }
+        }
+
+        internal static Bitmap wykres
+        {
+            get { return Ikona("wykres", "W", Color.MediumPurple, 16); }
+        }
+
+        internal static Bitmap z_archiwum16
+        {
+            get { return Ikona("z_archiwum16", "A", Color.DarkCyan, 16); }
+        }
+
+        internal static Bitmap zamknij
+        {
+            get { return Ikona("zamknij", "Z", Color.Firebrick, 16); }
+        }
+    }
+}
