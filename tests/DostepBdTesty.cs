@@ -13,7 +13,7 @@ namespace Infra.Testy.Jednostkowe
 		public DostepBdTesty()
 		{
 			baza.PolBezW("drop table if exists TestDostepBd");
-			baza.PolBezW("create table TestDostepBd (Id int auto_increment primary key, Nazwa varchar(30), Kwota decimal(10,2), Data datetime)");
+			baza.PolBezW("create table TestDostepBd (Id int auto_increment primary key, Nazwa varchar(30), Kwota decimal(10,2), Data datetime, Flaga bit not null default 1)");
 		}
 
 		public void Dispose()
@@ -31,6 +31,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new DateTime(2020, 1, 2), baza.PolDajDateTime("select Data from TestDostepBd"));
 			DataTable dt = baza.PolDajDT_DA("select Kwota from TestDostepBd where Id = @0", 1, DbType.Int32, 4);
 			Assert.Equal(12.35m, (decimal)dt.Rows[0]["Kwota"]);
+			// bit(1) jak w SQL Server: bool (MariaDB podaje UInt64).
+			Assert.True((bool)baza.PolDajDT_DA("select Flaga from TestDostepBd").Rows[0]["Flaga"]);
 		}
 
 		[Fact]

@@ -1,8 +1,10 @@
 -- Słowniki XInfra (część 005_InfraXInfra): podział administracyjny (XSlWoj, XSlPow, XSlGmin,
 -- XSlMiast), banki (XSlBank), parametry globalne (XParGlob), cechy firmy (XFirmaCechy) i składniki
--- płac (XSlSkPl), państwa (XPanstwa) i waluty (XWykazWalut).
+-- płac (XSlSkPl), państwa (XPanstwa) i waluty (XWykazWalut), nagłówki obiektów ewidencyjnych (XNagObEw),
+-- zlecenia produkcyjne (XSZlec) z normami materiałowymi (XSZlecMat) i kartoteką materiałów EMKAIM,
+-- z której normy czytają nazwę i jednostkę materiału, zakłady (XZaklady).
 -- Kolumny i typy z zapytań, parametrów (DbType) i odczytów wierszy w 005_InfraXInfra/src
--- (XSlWoj.cs, XSlPow.cs, XSlGmin.cs, XSlMiast.cs, XSlBank.cs, XParGlob.cs, XFirmaCechy.cs, XSlSkPl.cs, XPanstwa.cs, XWykazWalut.cs) oraz
+-- (XSlWoj.cs, XSlPow.cs, XSlGmin.cs, XSlMiast.cs, XSlBank.cs, XParGlob.cs, XFirmaCechy.cs, XSlSkPl.cs, XPanstwa.cs, XWykazWalut.cs, XNagObEw.cs, Order2.cs (XSZlec), XSZlecMat.cs, XZaklady.cs) oraz
 -- z instalacji danych 001_DaneInstallWS (insert into XSlWoj / XSlPow / XPanstwa / XWykazWalut).
 
 CREATE TABLE IF NOT EXISTS XSlWoj (
@@ -187,4 +189,92 @@ CREATE TABLE IF NOT EXISTS XWykazWalut (
     Oper varchar(60) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (SyWaluty)
+);
+
+CREATE TABLE IF NOT EXISTS XNagObEw (
+    SySlow varchar(20) NOT NULL,
+    Kategoria char(1) NULL,
+    CechaKat char(1) NULL,
+    LpPrezentacji smallint NULL,
+    NzSlow varchar(100) NULL,
+    KlasaDanych varchar(100) NULL,
+    NzKlasyDanych varchar(100) NULL,
+    TypSymb char(1) NULL,
+    DlSymbInst smallint NULL,
+    DlSymbUzyt smallint NULL,
+    CzySymbWgStrukt bit NULL,
+    Opis varchar(500) NULL,
+    ZakresOd varchar(40) NULL,
+    ZakresDo varchar(40) NULL,
+    NrAuto bit NULL,
+    PodzOkresy bit NULL,
+    Tabela varchar(60) NULL,
+    SymbolModulu varchar(20) NULL,
+    Akceptacja bit NULL,
+    OperA varchar(30) NULL,
+    DataCzasA datetime NULL,
+    Obraz varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    KonstrukcjaWykazu char(1) NULL,
+    UdostepnioneFK bit NULL,
+    PRIMARY KEY (SySlow)
+);
+
+CREATE TABLE IF NOT EXISTS XSZlec (
+    OkresO smallint NOT NULL,
+    SyZlec varchar(30) NOT NULL,
+    SySlow varchar(20) NULL,
+    SyZak varchar(20) NULL,
+    NaZlec varchar(100) NULL,
+    SyGrZlec varchar(20) NULL,
+    SyStan varchar(20) NULL,
+    DzOtw datetime NULL,
+    DzZam datetime NULL,
+    DzTerminWyk datetime NULL,
+    Dawca bit NULL,
+    SySlowKth varchar(20) NULL,
+    SyKth varchar(20) NULL,
+    Opis varchar(500) NULL,
+    Status varchar(10) NULL,
+    OperOtw varchar(30) NULL,
+    DataOtw datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyZlec)
+);
+
+CREATE TABLE IF NOT EXISTS XSZlecMat (
+    OkresO smallint NOT NULL,
+    SyZlec varchar(30) NOT NULL,
+    SyMat varchar(30) NOT NULL,
+    NormaIlo decimal(12,3) NULL,
+    NormaWar decimal(12,2) NULL,
+    Opis varchar(500) NULL,
+    Status varchar(10) NULL,
+    Aktywny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyZlec, SyMat)
+);
+
+CREATE TABLE IF NOT EXISTS EMKAIM (
+    OkresO smallint NOT NULL,
+    SyMat varchar(30) NOT NULL,
+    NaMat varchar(100) NULL,
+    SyJeMi varchar(10) NULL,
+    PRIMARY KEY (OkresO, SyMat)
+);
+
+CREATE TABLE IF NOT EXISTS XZaklady (
+    OkresO smallint NOT NULL,
+    SySlow varchar(20) NULL,
+    SyZak varchar(20) NOT NULL,
+    GrZak varchar(20) NULL,
+    NaZak varchar(100) NULL,
+    Lokalizacja varchar(100) NULL,
+    Opis varchar(500) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyZak)
 );

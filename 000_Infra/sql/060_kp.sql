@@ -268,3 +268,60 @@ CREATE TABLE IF NOT EXISTS KPAlgorytmy (
     DataCzas datetime NULL,
     PRIMARY KEY (IdAlgorytmu)
 );
+
+-- Zasady opłacania składek ZUS dla tytułu ubezpieczenia (KPSlSklZUS): TypSkladki np. 'OE' emerytalna,
+-- ObowPlatnik/ObowUbezp 'O' obowiązkowa, 'N' nie; obowiązują od DataZmiany.
+CREATE TABLE IF NOT EXISTS KPSlSklZUS (
+    KodUbZUS varchar(4) NOT NULL,
+    StatusUb char(1) NOT NULL,
+    TypSkladki varchar(5) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    ObowPlatnik char(1) NULL,
+    ObowUbezp char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodUbZUS, StatusUb, TypSkladki, DataZmiany)
+);
+
+-- Tablica domyślnych powiązań karty pracy z listą płac (KPTPowEKPLp): dla rodzaju godzin pracy
+-- kody składników płac godzin 2. i 3. zmiany (i nocnych), świąt i niedziel, dni wolnych.
+CREATE TABLE IF NOT EXISTS KPTPowEKPLp (
+    RodzajGodzin varchar(4) NOT NULL,
+    KodGodz2ZM varchar(10) NULL,
+    KodGodz3Zm varchar(10) NULL,
+    KodGodzSIN varchar(10) NULL,
+    KodGodzWolne varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (RodzajGodzin)
+);
+
+-- Przydział umów do kont i stanowisk kosztów (KPKUPiCStKosz): zakład (SyZak), stanowisko kosztów
+-- (SyStan), konto kosztów, zlecenie (SyZlec); obowiązuje od DataZmiany, w okresie firmy OkresO.
+CREATE TABLE IF NOT EXISTS KPKUPiCStKosz (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    OkresO int NOT NULL,
+    DataZmiany datetime NOT NULL,
+    KontoKosztow varchar(30) NULL,
+    SyZak varchar(10) NULL,
+    SyStan varchar(20) NULL,
+    SyZlec varchar(20) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, OkresO, DataZmiany)
+);
+
+-- Słownik komórek organizacyjnych (KPSlKOrg): obszar słownika SySlow (np. XSK), kod komórki,
+-- nazwa pełna i skrócona, lokalizacja.
+CREATE TABLE IF NOT EXISTS KPSlKOrg (
+    SySlow varchar(10) NOT NULL,
+    Kod varchar(20) NOT NULL,
+    Nazwa varchar(200) NULL,
+    NazwaSkr varchar(35) NULL,
+    Lokalizacja varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, Kod)
+);

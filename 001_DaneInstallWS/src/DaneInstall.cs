@@ -4,6 +4,7 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 
+using Infra;
 using Infra.Standardy;
 using Infra.Narzedzia;
 using Infra.XInfra;

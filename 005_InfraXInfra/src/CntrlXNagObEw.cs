@@ -226,11 +226,11 @@ namespace Infra.XInfra
 			ds.XNagObEw.Clear();
 			if (this.kategorie == null)
 			{
-				DictionaryEntry.DajWszystkoSingleTableKategoria(ds, kategoria, this.konstrukcjaWykazu);
+				XNagObEw.DajWszystkoSingleTableKategoria(ds, kategoria, this.konstrukcjaWykazu);
 			}
 			else
 			{
-				DictionaryEntry.DajWszystkoSingleTableKategoria(ds, kategorie);
+				XNagObEw.DajWszystkoSingleTableKategoria(ds, kategorie);
 			}
 		}
 
@@ -250,7 +250,7 @@ namespace Infra.XInfra
 			daneDoSlownika.XNagObEwExpand.Rows.Clear();
 			daneDoSlownika.XNagObEwMain.Rows.Clear();
 
-			DictionaryEntry.GetAll(daneDoSlownika, this.kategoria);
+			XNagObEw.GetAll(daneDoSlownika, this.kategoria);
 
 			// Any exception during the pre-fill is swallowed, leaving the rows added so far.
 			try
@@ -432,8 +432,8 @@ namespace Infra.XInfra
 		/// Pokazuje formularz do dodania wiersza w tabeli słownikowej
 		/// </summary>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry z danymi nowo utworzonego słownika nagłówków obiektów ewidencyjnych</returns>
-		public DictionaryEntry Dodaj(IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw z danymi nowo utworzonego słownika nagłówków obiektów ewidencyjnych</returns>
+		public XNagObEw Dodaj(IWin32Window oknoRodzica)
 		{
 			return Dodaj("", oknoRodzica);
 		}
@@ -443,8 +443,8 @@ namespace Infra.XInfra
 		/// </summary>
 		/// <param name="modul">Sygnatura modułu</param>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry z danymi nowo utworzonego słownika nagłówków obiektów ewidencyjnych</returns>
-		public DictionaryEntry Dodaj(string modul, IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw z danymi nowo utworzonego słownika nagłówków obiektów ewidencyjnych</returns>
+		public XNagObEw Dodaj(string modul, IWin32Window oknoRodzica)
 		{
 			FrmXNagObEwDM frm = new FrmXNagObEwDM(this);
 			// No category set on this controller, so the form is opened without one.
@@ -459,13 +459,13 @@ namespace Infra.XInfra
 		}
 
 		/// <summary>
-		/// Metoda przyjmująca parametr obiektu DictionaryEntry
+		/// Metoda przyjmująca parametr obiektu XNagObEw
 		/// Pokazuje formularz do modyfikacji wiersza w tabeli słownikowej; ustawia w widokach formularza parametry przekazanego obiektu
 		/// </summary>
-		/// <param name="xNag">Obiekt DictionaryEntry z danymi słownika nagłówków obiektów ewidencyjnych</param>
+		/// <param name="xNag">Obiekt XNagObEw z danymi słownika nagłówków obiektów ewidencyjnych</param>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry z danymi zmodyfikowanego słownika nagłówków obiektów ewidencyjnych</returns>
-		public DictionaryEntry Modyfikuj(DictionaryEntry xNag, IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw z danymi zmodyfikowanego słownika nagłówków obiektów ewidencyjnych</returns>
+		public XNagObEw Modyfikuj(XNagObEw xNag, IWin32Window oknoRodzica)
 		{
 			FrmXNagObEwDM frm = new FrmXNagObEwDM(this);
 			return frm.UstawModyfikacje(xNag, upr.Login, oknoRodzica);
@@ -475,18 +475,18 @@ namespace Infra.XInfra
 		/// Pobranie danych ze słownika nagłówków obiektów ewidencyjnych 
 		/// </summary>
 		/// <param name="sySlow">Symbol słownika nagłówków obiektów ewidencyjnych</param>
-		/// <returns>Obiekt DictionaryEntry</returns>
-		public DictionaryEntry DajXNagObEw(string sySlow)
+		/// <returns>Obiekt XNagObEw</returns>
+		public XNagObEw DajXNagObEw(string sySlow)
 		{
-			return DictionaryEntry.GetEntry(sySlow);
+			return XNagObEw.DajXNagObEw(sySlow);
 		}
 
 		/// <summary>
 		/// Modalne okno wyboru słownika nagłówków obiektów ewidencyjnych
 		/// </summary>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry</returns>
-		public DictionaryEntry Szukaj(IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw</returns>
+		public XNagObEw Szukaj(IWin32Window oknoRodzica)
 		{
 			return Szukaj("", oknoRodzica);
 		}
@@ -496,8 +496,8 @@ namespace Infra.XInfra
 		/// </summary>
 		/// <param name="kategoria">Kategoria słownika nagłówków obiektów ewiencyjnych</param>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry</returns>
-		public DictionaryEntry Szukaj(char kategoria, IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw</returns>
+		public XNagObEw Szukaj(char kategoria, IWin32Window oknoRodzica)
 		{
 			// The category stays set on the controller for later calls.
 			this.kategoria = kategoria;
@@ -510,8 +510,8 @@ namespace Infra.XInfra
 		/// <param name="kategoria">Kategoria słownika nagłówków obiektów ewiencyjnych</param>
 		/// <param name="sySlow">Sygnatura słownika nagłówków obiektów ewidencyjnych</param>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry</returns>
-		public DictionaryEntry Szukaj(char kategoria, string sySlow, IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw</returns>
+		public XNagObEw Szukaj(char kategoria, string sySlow, IWin32Window oknoRodzica)
 		{
 			this.kategoria = kategoria;
 			return Szukaj(sySlow, oknoRodzica);
@@ -522,8 +522,8 @@ namespace Infra.XInfra
 		/// </summary>
 		/// <param name="sySlow">Sygnatura słownika nagłówków obiektów ewidencyjnych</param>
 		/// <param name="oknoRodzica">Okno rodzica wyświetlanego okna</param>
-		/// <returns>Obiekt DictionaryEntry</returns>
-		public DictionaryEntry Szukaj(string sySlow, IWin32Window oknoRodzica)
+		/// <returns>Obiekt XNagObEw</returns>
+		public XNagObEw Szukaj(string sySlow, IWin32Window oknoRodzica)
 		{
 			// A new form and a full reload on every search, filtered by the category last set on
 			// this instance.

@@ -164,7 +164,7 @@ namespace Infra.XInfra
                     catch { }
                     break;
                 case Slownik.XSlBank:
-                    XSlBank xSB = XSlBank.GetByBankNumber(ent.nrBanku);
+                    XSlBank xSB = XSlBank.DajObiekt(ent.nrBanku);
                     nazwa = xSB.nzBank1 + " " + xSB.nzBank2;
                     try
                     {

@@ -16,7 +16,7 @@ namespace Infra.XInfra {
         public const string KlasaEmTypyAsort = "Infra.NEM.EMTypyAsort";
         public const string KlasaXStanKosz = "Infra.XInfra.XStanKosz";
         public const string KlasaXStruSymbSlow = "Infra.XInfra.XStruSymbSlow";
-        public const string KlasaXSZlec = "Infra.XInfra.Order2";
+        public const string KlasaXSZlec = "Infra.XInfra.XSZlec";
 
         // nazwy dll do wczytywania
         public const string Ematdll = "Emat.dll";

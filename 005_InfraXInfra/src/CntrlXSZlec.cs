@@ -58,7 +58,7 @@ namespace Infra.XInfra
         /// Returns null both when the search is cancelled and when the user lacks permission. In
         /// the second case the user has already been notified.
         /// </summary>
-        public Order2 Szukaj(IWin32Window oknoRodzica)
+        public XSZlec Szukaj(IWin32Window oknoRodzica)
         {
             if (upr.CzyUprawniony("XX", "SLOW", "ZLEC"))
             {
@@ -74,17 +74,17 @@ namespace Infra.XInfra
 
         public Boolean CzyIstniejeFragmentXSZlec(String syZlec, Int32 okresO, Int32 odZnaku)
         {
-            return Order2.CzyIstniejeFragmentXSZlec(syZlec, okresO, odZnaku);
+            return XSZlec.CzyIstniejeFragmentXSZlec(syZlec, okresO, odZnaku);
         }
 
         public Int32 DajIloscWierszy(Int32 okresO)
         {
-            return Order2.IloscWierszy(okresO);
+            return XSZlec.IloscWierszy(okresO);
         }
 
-        public Order2 DajZlecenie(Int32 okresO, String syZlec)
+        public XSZlec DajZlecenie(Int32 okresO, String syZlec)
         {
-            return Order2.DajObiekt(okresO, syZlec);
+            return XSZlec.DajObiekt(okresO, syZlec);
         }
         #endregion
         #region EMAT
@@ -94,13 +94,13 @@ namespace Infra.XInfra
             // The table is cleared first so repeated loads into the same dataset do not pile up
             // rows from earlier periods.
             ds.XSZlec.Clear();
-            Order2.DajWszystkoOkresOMod(ds, okresO);
+            XSZlec.DajWszystkoOkresOMod(ds, okresO);
             return ds;
         }
 
         internal String NzSlow(String syJezyka)
         {
-            DictionaryEntry nagObEw = DictionaryEntry.GetEntry(CntrlXSZlec.SySlow);
+            XNagObEw nagObEw = XNagObEw.DajXNagObEw(CntrlXSZlec.SySlow);
 
             String wyrazPolski = nagObEw.nzSlow;
             // For "PL" the dictionary's own name is used. Other languages take the translated term
@@ -143,7 +143,7 @@ namespace Infra.XInfra
             return contrXProcSymb.ZbudujSymbol(syZlec, xStruSymb, rok.Value, oknoRodzica);
         }
 
-        internal bool CzyMoznaZamknacZlecenie(Order2 zlec)
+        internal bool CzyMoznaZamknacZlecenie(XSZlec zlec)
         {
             CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
             // An order with no performers cannot be closed. Closing needs at least one performer,
@@ -152,14 +152,14 @@ namespace Infra.XInfra
                        contrXSZlecWyk.DajLiczbeNiezamknietychWykonawcow(zlec.okresO.Value, zlec.syZlec) == 0;
         }
 
-        internal bool CzyMoznaUsunacZlecenie(Order2 ent)
+        internal bool CzyMoznaUsunacZlecenie(XSZlec ent)
         {
             CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
             Int32 liczbaWykonawcow = contrXSZlecWyk.DajLiczbeWykonawcow(ent.okresO.Value, ent.syZlec);
             return !ent.ClosedDay.HasValue && liczbaWykonawcow > 0;
         }
 
-        internal DateTime DajDateZamkniecia(Order2 zlec)
+        internal DateTime DajDateZamkniecia(XSZlec zlec)
         {
             CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
             // The proposed date is unwrapped with .Value, so this throws InvalidOperationException
@@ -173,16 +173,16 @@ namespace Infra.XInfra
             return contrXSZlecWyk.DajNajstarszaDateOtwarciaWyk(okresO, syZlec);
         }
 
-        internal Order2 Dodaj(IWin32Window oknoRodzica)
+        internal XSZlec Dodaj(IWin32Window oknoRodzica)
 		{
-            DictionaryEntry xNagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(CntrlXSZlec.SySlow);
+            XNagObEw xNagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(CntrlXSZlec.SySlow);
             FrmXSZlecDM frm = new FrmXSZlecDM(upr, this, CntrlXOkresy.okresFirmy, xNagObEw);
             return frm.Dodaj(oknoRodzica);
 		}
 
-        internal Order2 DodajPrzezKreator(IWin32Window oknoRodzica)
+        internal XSZlec DodajPrzezKreator(IWin32Window oknoRodzica)
         {
-            Order2 zlec = Dodaj(oknoRodzica);
+            XSZlec zlec = Dodaj(oknoRodzica);
             // A null result means the user cancelled adding the order, so no performers or
             // materials are added. Performers are added before materials.
             if (zlec != null)
@@ -195,24 +195,24 @@ namespace Infra.XInfra
             return zlec;
         }
 
-        internal Order2 Modyfikuj(Order2 ent, IWin32Window oknoRodzica)
+        internal XSZlec Modyfikuj(XSZlec ent, IWin32Window oknoRodzica)
         {
-            DictionaryEntry xNagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(CntrlXSZlec.SySlow);
+            XNagObEw xNagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(CntrlXSZlec.SySlow);
             FrmXSZlecDM frm = new FrmXSZlecDM(upr, this, CntrlXOkresy.okresFirmy, xNagObEw);
             return frm.Modyfikuj(ent, oknoRodzica);
         }
 
-        internal void DodajInt(Order2 ent)
+        internal void DodajInt(XSZlec ent)
         {
             ent.DopiszDataOtw();
         }
 
-        internal void ModyfikujInt(Order2 ent)
+        internal void ModyfikujInt(XSZlec ent)
         {
             ent.Modyfikuj();
         }
 
-        internal void Usun(Order2 ent)
+        internal void Usun(XSZlec ent)
         {
             ent.Usun();
         }

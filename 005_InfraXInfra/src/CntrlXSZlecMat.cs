@@ -50,7 +50,7 @@ namespace Infra.XInfra
     //--------------------------------------------------------------------------
     //--------------------------------------------------------------------------
 
-    internal XSZlecMat Dodaj(Order2 zlec, IWin32Window oknoRodzica)
+    internal XSZlecMat Dodaj(XSZlec zlec, IWin32Window oknoRodzica)
     {
       FrmXSZlecMatDM frmSzMatDM = new FrmXSZlecMatDM(upr, this, CntrlXOkresy.okresFirmy);
       return frmSzMatDM.Dodaj(zlec, oknoRodzica);

@@ -109,7 +109,7 @@ namespace Infra.XInfra
 
 		#region GUI metody dostepowe
 
-		internal XSZlecWyk Dodaj(Order2 zlec, IWin32Window oknoRodzica)
+		internal XSZlecWyk Dodaj(XSZlec zlec, IWin32Window oknoRodzica)
 		{
 			FrmXSZlecWykDM dm = new FrmXSZlecWykDM(upr, this, CntrlXOkresy.okresFirmy);
 			return dm.Dodaj(zlec, oknoRodzica);
@@ -129,7 +129,7 @@ namespace Infra.XInfra
 
 		/// <summary>Poprawia date zamkniecia, gdy zostały dodane/zmodyfikowane czynności zlecenia
 		/// </summary>
-		internal bool PoprawDefinicjeXSZlecModyfikacja(Order2 zlec, XSZlecWyk wykonawca)
+		internal bool PoprawDefinicjeXSZlecModyfikacja(XSZlec zlec, XSZlecWyk wykonawca)
 		{
 			if (!zlec.ClosedDay.HasValue && wykonawca.dzZam.HasValue)
 			{
@@ -179,7 +179,7 @@ namespace Infra.XInfra
 		/// executors' latest date if that is earlier, or to null when no other executor is closed
 		/// or none remain.
 		/// </summary>
-		internal bool PoprawDefinicjeXSZlecUsuwanie(Order2 zlec, XSZlecWyk wykonawca)
+		internal bool PoprawDefinicjeXSZlecUsuwanie(XSZlec zlec, XSZlecWyk wykonawca)
 		{
 			if (zlec.ClosedDay.HasValue && wykonawca.dzZam.HasValue)
 			{
@@ -216,7 +216,7 @@ namespace Infra.XInfra
 			return dm.Modyfikuj(ent, oknoRodzica);
 		}
 
-		internal void DodajInt(XSZlecWyk ent, Order2 zlec)
+		internal void DodajInt(XSZlecWyk ent, XSZlec zlec)
 		{
 			CntrlXSZlec ctrlZlec = new CntrlXSZlec(upr);
 			Bazy.DostepBd dk = upr.DajDostepBd();
@@ -244,7 +244,7 @@ namespace Infra.XInfra
 
 		}
 
-		internal void ModyfikujInt(XSZlecWyk ent, Order2 zlec)
+		internal void ModyfikujInt(XSZlecWyk ent, XSZlec zlec)
 		{
 			CntrlXSZlec ctrlZlec = new CntrlXSZlec(upr);
 			Bazy.DostepBd dk = upr.DajDostepBd();
@@ -274,7 +274,7 @@ namespace Infra.XInfra
 			CntrlXSZlec ctrlZlec = new CntrlXSZlec(upr);
 			// The order is read before the transaction, and the correction must run before the
 			// delete so the removed executor is still present to be left out by syStan.
-			Order2 zlec = ctrlZlec.DajZlecenie(ent.okresO.Value, ent.syZlec);
+			XSZlec zlec = ctrlZlec.DajZlecenie(ent.okresO.Value, ent.syZlec);
 			Bazy.DostepBd dk = upr.DajDostepBd();
 			dk.OtworzPolaczenie();
 			try

@@ -61,7 +61,7 @@ namespace Infra.XInfra
 
         internal void IntModyfikuj(XSlBank ent)
         {
-            ent.Update();
+            ent.Modyfikuj();
         }
 
         internal void IntDodaj(XSlBank ent)
@@ -76,7 +76,7 @@ namespace Infra.XInfra
 
         internal XSlBank DajObiekt(string symbol)
         {
-            return XSlBank.GetByBankNumber(symbol);
+            return XSlBank.DajObiekt(symbol);
         }
 
         internal void Usun(XSlBank ent)

@@ -86,7 +86,7 @@ namespace Infra.XInfra
         string[] DajWszystkieSySlows()
         {
             DataSet dsSlowniki = new DataSet();
-            DictionaryEntry.DajWszystkoSingleTableKategoria(dsSlowniki, 'K');
+            XNagObEw.DajWszystkoSingleTableKategoria(dsSlowniki, 'K');
             string[] retslowniki = new string[dsSlowniki.Tables[0].Rows.Count];
             for (int i = 0; i < retslowniki.Length; i++) {
                 retslowniki[i] = dsSlowniki.Tables[0].Rows[i]["SySlow"].ToString();
@@ -272,7 +272,7 @@ namespace Infra.XInfra
         internal void GetDataSySlows(DSXSlKth ds)
         {
             ds.XNagObEw.Clear();
-            DictionaryEntry.DajWszystkoSingleTableKategoria(ds, 'K');
+            XNagObEw.DajWszystkoSingleTableKategoria(ds, 'K');
         }
 
         public DSXSlKth DajDSXslkth()
@@ -350,7 +350,7 @@ namespace Infra.XInfra
             ds.XNagObEw.Clear();
             ds.XSlKthKoresp.Clear();
             XFormyPrawne.DajWszystko(ds);
-            DictionaryEntry.DajWszystkoDlaSySlows(ds, sySlows);
+            XNagObEw.DajWszystkoDlaSySlows(ds, sySlows);
             XSlKthKoresp.DajWszystko(ds);
         }
 

@@ -67,7 +67,7 @@ namespace Infra.XInfra
             // The dictionary symbol is fixed here. If no header is defined for it, the user gets a
             // warning and no form opens.
             String sySlow = "XSZ"; // ZAKŁADY
-            DictionaryEntry nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
+            XNagObEw nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
             if (nOb != null)
             {
                 DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -86,7 +86,7 @@ namespace Infra.XInfra
         public void DefiniowanieOgraniczenStanowiskaKosztow()
         {
             String sySlow = "XST"; // STANOWISKA KOSZTÓW
-            DictionaryEntry nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
+            XNagObEw nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
             if (nOb != null)
             {
                 DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -111,7 +111,7 @@ namespace Infra.XInfra
             if (symbole != null && symbole.Length > 0)
             {
                 string sySlow = symbole[0];
-                DictionaryEntry nOb = cNob.DajXNagObEw(sySlow);
+                XNagObEw nOb = cNob.DajXNagObEw(sySlow);
                 if (nOb != null)
                 {
                     DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -137,7 +137,7 @@ namespace Infra.XInfra
             if (symbole != null && symbole.Length > 0)
             {
                 string sySlow = symbole[0];
-                DictionaryEntry nOb = cNob.DajXNagObEw(sySlow);
+                XNagObEw nOb = cNob.DajXNagObEw(sySlow);
                 if (nOb != null)
                 {
                     DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -157,7 +157,7 @@ namespace Infra.XInfra
         public void DefiniowanieOgraniczenKomorkiOrganizacyjne()
         {
             String sySlow = "XSK"; // KOMÓRKI ORGANIZACYJNE
-            DictionaryEntry nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
+            XNagObEw nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
             if (nOb != null)
             {
                 DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -176,7 +176,7 @@ namespace Infra.XInfra
         public void DefiniowanieOgraniczenStanowiskaPracy()
         {
             String sySlow = "XSS"; // STANOWISKA PRACY (KADRY)
-            DictionaryEntry nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
+            XNagObEw nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
             if (nOb != null)
             {
                 DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -195,7 +195,7 @@ namespace Infra.XInfra
         public void DefiniowanieOgraniczenSystemyWynagradzania()
         {
             String sySlow = "XSW"; // SYSTEMY WYNAGRADZANIA (KADRY)
-            DictionaryEntry nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
+            XNagObEw nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
             if (nOb != null)
             {
                 DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -219,7 +219,7 @@ namespace Infra.XInfra
             if (symbole != null && symbole.Length > 0)
             {
                 string sySlow = symbole[0];
-                DictionaryEntry nOb = cNob.DajXNagObEw(sySlow);
+                XNagObEw nOb = cNob.DajXNagObEw(sySlow);
                 if (nOb != null)
                 {
                     DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -244,7 +244,7 @@ namespace Infra.XInfra
             else
             {
                 string sySlow = XKPConst.SymbolXNagObEw;
-                DictionaryEntry nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
+                XNagObEw nOb = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sySlow);
                 if (nOb != null)
                 {
                     DefiniowanieOgraniczen(nOb.tabela, nOb.sySlow, nOb.nzSlow);
@@ -317,7 +317,7 @@ namespace Infra.XInfra
             // An empty symbole also gives an empty array. Duplicates in symbole are kept.
             List<String> ret = new List<String>();
 
-            DictionaryEntry nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
+            XNagObEw nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
             if (nlist != null)
             {
                 String tabela = nlist.tabela;
@@ -368,7 +368,7 @@ namespace Infra.XInfra
             // Same evaluation as the overload above, but the rules are read as of dataSprawdzenia.
             List<String> ret = new List<String>();
 
-            DictionaryEntry nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
+            XNagObEw nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
             if (nlist != null)
             {
                 String tabela = nlist.tabela;
@@ -411,7 +411,7 @@ namespace Infra.XInfra
         {
             // Resolves the table from the dictionary header. A missing header means denial, not
             // the open default that applies when there are no rules.
-            DictionaryEntry nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
+            XNagObEw nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
             if (nlist == null)
             {
                 return false;
@@ -432,7 +432,7 @@ namespace Infra.XInfra
         public Boolean CzyUprawniony(String sySlow, String oper, String dzialanie, String symbol, DateTime dataSprawdzenia)
         {
             // Date-aware variant. A missing header again returns false.
-            DictionaryEntry nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
+            XNagObEw nlist = new CntrlXNagObEw(upr).DajXNagObEw(sySlow);
             if (nlist == null)
             {
                 return false;

@@ -202,7 +202,7 @@ namespace Infra.XInfra
 		/// Finds the dictionary header whose system code is tied to the given table. The switch
 		/// must list the same tables as DajKodKolumnyCzlonu.
 		/// </summary>
-		internal DictionaryEntry DajNagObEwDlaTabeli(string nazwaTabeli)
+		internal XNagObEw DajNagObEwDlaTabeli(string nazwaTabeli)
 		{
 			string sysNaglowkaSlow;
 			switch(nazwaTabeli)
@@ -228,14 +228,14 @@ namespace Infra.XInfra
 				default:
 					throw new ArgumentException("Nieznana nazwa tabeli.");
 			}
-			DictionaryEntry nagObEw = CntrlXNagObEw.DajUchwyt(upr).GetEntry(sysNaglowkaSlow);
+			XNagObEw nagObEw = CntrlXNagObEw.DajUchwyt(upr).DajXNagObEw(sysNaglowkaSlow);
 			return nagObEw;
 		}
 		/// <summary>
 		/// Lenient on purpose compared with DajNazweTypu: any header type other than 'N' is shown
 		/// as alphanumeric, so this never throws.
 		/// </summary>
-		internal string DajNazweTypuDlaNaglowka(DictionaryEntry nagObEw)
+		internal string DajNazweTypuDlaNaglowka(XNagObEw nagObEw)
 		{
 			if(nagObEw.typSymb == TypNumeryk)
 			{

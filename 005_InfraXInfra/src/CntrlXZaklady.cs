@@ -41,7 +41,7 @@ namespace Infra.XInfra
 			if (upr.CzyUprawniony("XX", "SLOW", "ZAKLAD"))
 			{
 				XOkresy okres = CntrlXOkresy.okresFirmy;
-				DictionaryEntry ew = DictionaryEntry.GetEntry(SySlow);
+				XNagObEw ew = XNagObEw.DajXNagObEw(SySlow);
 
 				FrmXZaklady frm = new FrmXZaklady(upr, this, okres, ew);
 				frm.ShowDialog(oknoRodzica);
@@ -62,7 +62,7 @@ namespace Infra.XInfra
 		{
 			if (upr.CzyUprawniony("XX", "SLOW", "ZAKLAD"))
 			{
-				DictionaryEntry ew = DictionaryEntry.GetEntry(SySlow);
+				XNagObEw ew = XNagObEw.DajXNagObEw(SySlow);
 				FrmXZaklady frm = new FrmXZaklady(upr, this, okres, ew);
 				return frm.Szukaj(oknoRodzica);
 			}
@@ -107,7 +107,7 @@ namespace Infra.XInfra
 		/// </summary>
 		internal string GetName(string syJezyka)
 		{
-			DictionaryEntry rowObEw = DictionaryEntry.GetEntry(CntrlXZaklady.SySlow);
+			XNagObEw rowObEw = XNagObEw.DajXNagObEw(CntrlXZaklady.SySlow);
 			string nzKonta = rowObEw.nzSlow;
 
 			if (syJezyka == "PL")
@@ -142,21 +142,21 @@ namespace Infra.XInfra
 
 		internal XZaklady Dodaj(int okresO, IWin32Window oknoRodzica)
 		{
-			DictionaryEntry rowObEw = DictionaryEntry.GetEntry(CntrlXZaklady.SySlow);
+			XNagObEw rowObEw = XNagObEw.DajXNagObEw(CntrlXZaklady.SySlow);
 			FrmXZakladyDM frm = new FrmXZakladyDM(upr, this, rowObEw);
 			return frm.Dodaj(okresO, oknoRodzica);
 		}
 
 		internal XZaklady Update(XZaklady ent, IWin32Window oknoRodzica)
 		{
-			DictionaryEntry rowObEw = DictionaryEntry.GetEntry(CntrlXZaklady.SySlow);
+			XNagObEw rowObEw = XNagObEw.DajXNagObEw(CntrlXZaklady.SySlow);
 			FrmXZakladyDM frm = new FrmXZakladyDM(upr, this, rowObEw);
 			return frm.Modyfikuj(ent, oknoRodzica);
 		}
 
 		internal void ShowMetadata(XZaklady ent, IWin32Window oknoRodzica)
 		{
-			DictionaryEntry rowObEw = DictionaryEntry.GetEntry(CntrlXZaklady.SySlow);
+			XNagObEw rowObEw = XNagObEw.DajXNagObEw(CntrlXZaklady.SySlow);
 			FrmXZakladyDM frm = new FrmXZakladyDM(upr, this, rowObEw);
 			frm.Metryczka(ent, oknoRodzica);
 		}

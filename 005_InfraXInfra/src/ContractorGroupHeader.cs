@@ -15,7 +15,7 @@ namespace Infra.XInfra
     /// </summary>
     [InitDb]
     [InitUpr]
-    public class ContractorGroupHeader : IKlasaDziedzinowa
+    public class XGrKthNag : IKlasaDziedzinowa
     {
         #region InitDb, InitUpr
         static DostepBd baza;
@@ -90,7 +90,7 @@ namespace Infra.XInfra
         /// <summary>
         /// Konstruktor obiektu nagłówka grupy kontrahentów
         /// </summary>
-		public ContractorGroupHeader( string syGrKth, string syGrKth2, string nzGrKth, string opisGrKth, bool? czyAuto, string funkcjaAuto, bool? czy2PoziomyGr, DateTime? dataAuto, string operAuto, string oper, DateTime? dataCzas )
+		public XGrKthNag( string syGrKth, string syGrKth2, string nzGrKth, string opisGrKth, bool? czyAuto, string funkcjaAuto, bool? czy2PoziomyGr, DateTime? dataAuto, string operAuto, string oper, DateTime? dataCzas )
         {
             this.GroupCode = syGrKth;
             this.ContractorCode = syGrKth2;
@@ -108,7 +108,7 @@ namespace Infra.XInfra
         /// <summary>
         /// Konstruktor wypełniający domyślnie obiekt nagłówka grupy kontrahentów
         /// </summary>
-		public ContractorGroupHeader()
+		public XGrKthNag()
         {
         }
 
@@ -132,9 +132,9 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Pobranie obiektu ContractorGroupHeader z bazy danych
+        /// Pobranie obiektu XGrKthNag z bazy danych
         /// </summary>
-		public static ContractorGroupHeader GetObject( string syGrKth, string syGrKth2 )
+		public static XGrKthNag DajObiekt( string syGrKth, string syGrKth2 )
         {
             // A null code is sent as DBNull with size 1; SQL equality with NULL never matches, so
             // a null key finds no row and the method returns null.
@@ -143,7 +143,7 @@ namespace Infra.XInfra
                   "from XGrKthNag where SyGrKth=@0 AND SyGrKth2=@1",
                   (object)syGrKth ?? DBNull.Value, DbType.AnsiString, syGrKth == null ? 1 : syGrKth.Length,
                   (object)syGrKth2 ?? DBNull.Value, DbType.AnsiString, syGrKth2 == null ? 1 : syGrKth2.Length );
-            ContractorGroupHeader it = null;
+            XGrKthNag it = null;
             // Only the first row is used; the two-part key should make it the only one.
             if( dt.Rows.Count > 0 )
                 it = DataRow2XGrKthNag( dt.Rows[ 0 ] );
@@ -151,12 +151,12 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Sprawdza istnienie obiektu ContractorGroupHeader
+        /// Sprawdza istnienie obiektu XGrKthNag
         /// </summary>
         public static bool CzyIstnieje( string syGrKth, string syGrKth2 )
         {
             int iRows = 0;
-            // Same null rule as GetObject: a null code always gives a count of 0 and so false.
+            // Same null rule as DajObiekt: a null code always gives a count of 0 and so false.
             iRows = baza.PolDajInt(
               "select count(*) from XGrKthNag where SyGrKth=@0 AND SyGrKth2=@1",
               (object)syGrKth ?? DBNull.Value, DbType.AnsiString, syGrKth == null ? 1 : syGrKth.Length,
@@ -166,7 +166,7 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Zapis obiektu ContractorGroupHeader do bazy danych
+        /// Zapis obiektu XGrKthNag do bazy danych
         /// </summary>
 		public Boolean Dopisz( )
         {
@@ -193,7 +193,7 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Modyfikacja obiektu ContractorGroupHeader w bazie danych
+        /// Modyfikacja obiektu XGrKthNag w bazie danych
         /// </summary>
 		public Boolean Update( )
         {
@@ -220,7 +220,7 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Usunięcie obiektu ContractorGroupHeader z bazy danych 
+        /// Usunięcie obiektu XGrKthNag z bazy danych 
         /// </summary>
 		public Boolean Usun( )
         {
@@ -260,15 +260,15 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Konstruktor tworzący obiekt ContractorGroupHeader ze zadanego wiersza zbioru danych
+        /// Konstruktor tworzący obiekt XGrKthNag ze zadanego wiersza zbioru danych
         /// </summary>
-		public static ContractorGroupHeader DataRow2XGrKthNag( DataRow dr )
+		public static XGrKthNag DataRow2XGrKthNag( DataRow dr )
         {
             // Each column is read in its own try, so a missing or unparsable column leaves that
             // field null and the remaining fields are still filled.
             try
             {
-                ContractorGroupHeader it = new ContractorGroupHeader();
+                XGrKthNag it = new XGrKthNag();
                 try
                 {
                     it.GroupCode = dr.IsNull( "SyGrKth" ) ? null : dr[ "SyGrKth" ].ToString();
@@ -361,7 +361,7 @@ namespace Infra.XInfra
         /// <summary>
         /// Poszukiwanie pozycji w danych tabeli
         /// </summary>
-        public static int FindPositionInTable( ContractorGroupHeader x, DataTable dt )
+        public static int FindPositionInTable( XGrKthNag x, DataTable dt )
         {
             if( x != null )
             {
@@ -383,7 +383,7 @@ namespace Infra.XInfra
         /// Poszukiwanie pozycji w danych tabeli po danej kolumnie
         /// <returns>Obiekt grupy gdy znaleziony lub null, gdy taki obiekt nie istnieje</returns>
         /// </summary>
-        public static ContractorGroupHeader FindByColumn( string nazwaKolumny, string wartKolumny, DataTable dt )
+        public static XGrKthNag FindByColumn( string nazwaKolumny, string wartKolumny, DataTable dt )
         {
             // Compares the text form of the column with the given value, so a null wartKolumny
             // matches no row, and an unknown column name ends in null through the catch.
@@ -486,7 +486,7 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Usunięcie obiektu ContractorGroupHeader z bazy danych 
+        /// Usunięcie obiektu XGrKthNag z bazy danych 
         /// </summary>
         public Boolean UsunZPodgrupami()
         {

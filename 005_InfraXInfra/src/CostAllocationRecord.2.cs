@@ -5,7 +5,7 @@ using Infra.Standardy;
 using Infra.Narzedzia;
 
 namespace Infra.XInfra {
-	public partial class CostAllocationRecord : IKlasaDziedzinowa {
+	public partial class XKPRozdKo : IKlasaDziedzinowa {
 		public System.Nullable<int> okresO = null;
 		public System.Nullable<char> rejestrLP = null;
 		public String nrDokumentu = null;
@@ -38,7 +38,7 @@ namespace Infra.XInfra {
 		/// <summary>
 		/// Takes the columns in table order; rodzajKosztow and rok land in CostType and Year.
 		/// </summary>
-		public CostAllocationRecord( System.Nullable<int> okresO, System.Nullable<char> rejestrLP, String nrDokumentu, String rodzajKosztow, System.Nullable<int> rok, System.Nullable<int> miesiac, System.Nullable<int> listaPlac, System.Nullable<int> nrEwid, String nrUmowy, String kontoKosztow, String grupaZdarz, String symbolZdarz, System.Nullable<char> rodzajDokumentow, System.Nullable<char> nrSystemu, System.Nullable<decimal> wartoscLPPodst, System.Nullable<decimal> wartoscLPWylac, System.Nullable<decimal> wartoscDoPodzialu, System.Nullable<decimal> wspolczPodzialu, System.Nullable<decimal> procentOdpisu, System.Nullable<decimal> wartoscKosztu, String kluczInfo, String info2, String info3, String info4, String info5, String oper, System.Nullable<DateTime> dataCzas ) {
+		public XKPRozdKo( System.Nullable<int> okresO, System.Nullable<char> rejestrLP, String nrDokumentu, String rodzajKosztow, System.Nullable<int> rok, System.Nullable<int> miesiac, System.Nullable<int> listaPlac, System.Nullable<int> nrEwid, String nrUmowy, String kontoKosztow, String grupaZdarz, String symbolZdarz, System.Nullable<char> rodzajDokumentow, System.Nullable<char> nrSystemu, System.Nullable<decimal> wartoscLPPodst, System.Nullable<decimal> wartoscLPWylac, System.Nullable<decimal> wartoscDoPodzialu, System.Nullable<decimal> wspolczPodzialu, System.Nullable<decimal> procentOdpisu, System.Nullable<decimal> wartoscKosztu, String kluczInfo, String info2, String info3, String info4, String info5, String oper, System.Nullable<DateTime> dataCzas ) {
 			this.okresO = okresO;
 			this.rejestrLP = rejestrLP;
 			this.nrDokumentu = nrDokumentu;
@@ -68,7 +68,7 @@ namespace Infra.XInfra {
 			this.dataCzas = dataCzas;
 		}
 		
-		public CostAllocationRecord() {
+		public XKPRozdKo() {
 		}
 
 		
@@ -88,7 +88,7 @@ namespace Infra.XInfra {
 		/// argument is sent as DBNull, and "=" never matches NULL in SQL, so a key with any null
 		/// part finds nothing.
 		/// </summary>
-		public static CostAllocationRecord FindByKey( System.Nullable<int> okresO, System.Nullable<char> rejestrLP, String nrDokumentu, String rodzajKosztow, System.Nullable<int> rok, System.Nullable<int> miesiac, System.Nullable<int> listaPlac, System.Nullable<int> nrEwid, String nrUmowy, String kontoKosztow, String grupaZdarz, String symbolZdarz ) {
+		public static XKPRozdKo FindByKey( System.Nullable<int> okresO, System.Nullable<char> rejestrLP, String nrDokumentu, String rodzajKosztow, System.Nullable<int> rok, System.Nullable<int> miesiac, System.Nullable<int> listaPlac, System.Nullable<int> nrEwid, String nrUmowy, String kontoKosztow, String grupaZdarz, String symbolZdarz ) {
 			var dost = baza;
 			var s = "select okresO, rejestrLP, nrDokumentu, rodzajKosztow, rok, miesiac, listaPlac, nrEwid, nrUmowy, kontoKosztow, grupaZdarz, symbolZdarz, rodzajDokumentow, nrSystemu, wartoscLPPodst, wartoscLPWylac, wartoscDoPodzialu, wspolczPodzialu, procentOdpisu, wartoscKosztu, kluczInfo, info2, info3, info4, info5, oper, dataCzas from XKPRozdKo where OkresO=@0 AND RejestrLP=@1 AND NrDokumentu=@2 AND RodzajKosztow=@3 AND Rok=@4 AND Miesiac=@5 AND ListaPlac=@6 AND NrEwid=@7 AND NrUmowy=@8 AND KontoKosztow=@9 AND GrupaZdarz=@10 AND SymbolZdarz=@11";
 			// Each parameter takes three slots: value, type and size. Sizes are 2 for Int16, 4 for
@@ -96,7 +96,7 @@ namespace Infra.XInfra {
 			// parameters make 36 slots.
 			object[] o = new object[36] {okresO==null?(object)DBNull.Value:okresO, System.Data.DbType.Int16, okresO==null?1:2, rejestrLP==null?(object)DBNull.Value:rejestrLP, System.Data.DbType.StringFixedLength, rejestrLP==null?1:1, nrDokumentu==null?(object)DBNull.Value:nrDokumentu, System.Data.DbType.AnsiString, nrDokumentu==null?1:nrDokumentu.Length, rodzajKosztow==null?(object)DBNull.Value:rodzajKosztow, System.Data.DbType.AnsiString, rodzajKosztow==null?1:rodzajKosztow.Length, rok==null?(object)DBNull.Value:rok, System.Data.DbType.Int16, rok==null?1:2, miesiac==null?(object)DBNull.Value:miesiac, System.Data.DbType.Int16, miesiac==null?1:2, listaPlac==null?(object)DBNull.Value:listaPlac, System.Data.DbType.Int16, listaPlac==null?1:2, nrEwid==null?(object)DBNull.Value:nrEwid, System.Data.DbType.Int32, nrEwid==null?1:4, nrUmowy==null?(object)DBNull.Value:nrUmowy, System.Data.DbType.AnsiString, nrUmowy==null?1:nrUmowy.Length, kontoKosztow==null?(object)DBNull.Value:kontoKosztow, System.Data.DbType.AnsiString, kontoKosztow==null?1:kontoKosztow.Length, grupaZdarz==null?(object)DBNull.Value:grupaZdarz, System.Data.DbType.AnsiString, grupaZdarz==null?1:grupaZdarz.Length, symbolZdarz==null?(object)DBNull.Value:symbolZdarz, System.Data.DbType.AnsiString, symbolZdarz==null?1:symbolZdarz.Length};
 			var t = dost.PolDajDT_DA(s, o);
-			CostAllocationRecord ret = null;
+			XKPRozdKo ret = null;
 			if (t.Rows.Count>0) ret = DataRow2XKPRozdKo(t.Rows[0]);
 			return ret;
 		}
@@ -184,9 +184,9 @@ namespace Infra.XInfra {
 		/// column that is missing or fails to parse leaves that field null instead of losing the
 		/// whole record. Char columns keep only their first character.
 		/// </summary>
-		public static CostAllocationRecord DataRow2XKPRozdKo( System.Data.DataRow dr ) {
+		public static XKPRozdKo DataRow2XKPRozdKo( System.Data.DataRow dr ) {
 			try {
-				CostAllocationRecord tmp = new CostAllocationRecord();
+				XKPRozdKo tmp = new XKPRozdKo();
 				System.Nullable<int> i = null;
 				try { tmp.okresO = dr.IsNull("OkresO")?i:(System.Nullable<int>) int.Parse(dr["OkresO"].ToString()); } catch{ }
 				System.Nullable<char> c = null;
@@ -229,7 +229,7 @@ namespace Infra.XInfra {
 		/// text, or -1 for a null x or no match. Null key fields in x compare as an empty string
 		/// against the row's text.
 		/// </summary>
-		public static int IndexOfRow(CostAllocationRecord x, DataTable dt) {
+		public static int IndexOfRow(XKPRozdKo x, DataTable dt) {
 			if (x != null) {
 				int i = 0;
 				while(i < dt.Rows.Count)
@@ -258,7 +258,7 @@ namespace Infra.XInfra {
 		/// Linear search comparing one column's text with wartKolumny; returns the first matching
 		/// row as an object, or null when nothing matches or the column does not exist.
 		/// </summary>
-		public static CostAllocationRecord FindInTableByColumn(string nazwaKolumny, string wartKolumny, DataTable dt) {
+		public static XKPRozdKo FindInTableByColumn(string nazwaKolumny, string wartKolumny, DataTable dt) {
 			try {
 				int i = 0;
 				while(i < dt.Rows.Count) if(dt.Rows[i][nazwaKolumny].ToString() != wartKolumny) ++i; else break;

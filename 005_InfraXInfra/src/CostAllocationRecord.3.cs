@@ -4,7 +4,7 @@ using Infra.XInfra;
 using Infra.Bazy;
 
 namespace Infra.XInfra {
-	public partial class CostAllocationRecord {
+	public partial class XKPRozdKo {
 		/// <summary>
 		/// Totals per account for one year, month and payroll list. SUM of wartoscLPPodst +
 		/// wartoscKosztu skips any row where either value is NULL, because the sum of the pair is

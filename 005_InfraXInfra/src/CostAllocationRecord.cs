@@ -1,7 +1,7 @@
 namespace Infra.XInfra {
 	[Formy.InitDb]
 	[Formy.InitUpr]
-    public partial class CostAllocationRecord {
+    public partial class XKPRozdKo {
 		/// <summary>
 		/// Static wiring: every query and command in this class goes through this shared
 		/// connection, so it must be set before any other member is called.

@@ -39,7 +39,7 @@ namespace Infra.XInfra
 			// declared permission and the checked one drift apart.
 			if (upr.CzyUprawniony("XX", "SLOW", "XMPK"))
 			{
-				DictionaryEntry xNagObEw = DictionaryEntry.GetEntry(CostCenterController.SySlow);
+				XNagObEw xNagObEw = XNagObEw.DajXNagObEw(CostCenterController.SySlow);
 				// The window always opens on the company's current period.
 				DictionaryForm frm = new DictionaryForm(upr, this, CntrlXOkresy.okresFirmy, xNagObEw);
 				frm.ShowDialog();
@@ -65,7 +65,7 @@ namespace Infra.XInfra
 		#region GetLocalizedName
 		internal string GetLocalizedName(string syJezyka)
 		{
-			DictionaryEntry xNagObEw = DictionaryEntry.GetEntry(SySlow);
+			XNagObEw xNagObEw = XNagObEw.DajXNagObEw(SySlow);
 			string nzSlow = xNagObEw.nzSlow;	//nazwa polska.
 			// Polish is the base language, so "PL" never looks up a translation.
 			if (syJezyka == "PL")
@@ -92,13 +92,13 @@ namespace Infra.XInfra
 		/// </summary>
 		internal CostCenter Dodaj(IWin32Window oknoRodzica)
 		{
-			DictionaryEntry xNagObEw = DictionaryEntry.GetEntry(CostCenterController.SySlow);
+			XNagObEw xNagObEw = XNagObEw.DajXNagObEw(CostCenterController.SySlow);
 			DictionaryEditForm frm = new DictionaryEditForm(upr, this, xNagObEw);
 			return frm.Dodaj(oknoRodzica);
 		}
 		internal CostCenter Edit(CostCenter ent, IWin32Window oknoRodzica)
 		{
-			DictionaryEntry xNagObEw = DictionaryEntry.GetEntry(CostCenterController.SySlow);
+			XNagObEw xNagObEw = XNagObEw.DajXNagObEw(CostCenterController.SySlow);
 			DictionaryEditForm frm = new DictionaryEditForm(upr, this, xNagObEw);
 			return frm.Modyfikuj(ent, oknoRodzica);
 		}

@@ -187,7 +187,7 @@ namespace Infra.XInfra
                                 pskEdytorGrida.MaxLength = 8;
                                 break;
                             case "XNAGOBEW":
-                                pskEdytorGrida.UstawKlaseDziedzinowa("Infra.XInfra.DictionaryEntry", "XInfra.dll", string.Empty, string.Empty);
+                                pskEdytorGrida.UstawKlaseDziedzinowa("Infra.XInfra.XNagObEw", "XInfra.dll", string.Empty, string.Empty);
                                 pskEdytorGrida.MaxLength = 3;
                                 break;
                             // An unknown dictionary name gets no custom editor.
@@ -274,7 +274,7 @@ namespace Infra.XInfra
                     char? kategoria = null;
                     // The current text seeds the search only when it is an acceptable symbol
                     // prefix; otherwise the search starts empty.
-                    var poczatek = DictionaryEntry.PoszukiwanyXNagObEwSymbol(pskEdytorGrida.Text) ? pskEdytorGrida.Text : "";
+                    var poczatek = XNagObEw.PoszukiwanyXNagObEwSymbol(pskEdytorGrida.Text) ? pskEdytorGrida.Text : "";
                     if (skladoweAtrybuty.Length > 1)
                     {
                         // The second list part may limit the search to a category: the letter
@@ -300,7 +300,7 @@ namespace Infra.XInfra
 
         private void OtworzOknoWyszukiwaniaXSlSkPl(ProstySlownikKontrolka psk, XKP.StrukturyDanychKP.TypSkladnikaPlacy typSkPl, System.Windows.Forms.IWin32Window oknoRodzica)
         {
-            SalaryComponentController ctrlXSlSkPl = SalaryComponentController.DajUchwyt(upr);
+            CtrlXSlSkPl ctrlXSlSkPl = CtrlXSlSkPl.DajUchwyt(upr);
             SalaryComponent edytowanySkladnik = psk.Wartosc as SalaryComponent;
             SalaryComponent zwroconySkladnik = ctrlXSlSkPl.WywolanieSlSkPlPomoc(XInfra.CntrlXOkresy.okresFirmy.okresO, typSkPl, edytowanySkladnik, oknoRodzica);
             if (zwroconySkladnik != null)
@@ -615,7 +615,7 @@ namespace Infra.XInfra
                                         }
                                         break;
                                     case "XNAGOBEW":
-                                        DictionaryEntry nagObEw = DictionaryEntry.GetEntry(parametryRow.TekstParam);
+                                        XNagObEw nagObEw = XNagObEw.DajXNagObEw(parametryRow.TekstParam);
                                         if (nagObEw == null)
                                         {
                                             e.CriticalError = true;

@@ -103,7 +103,7 @@ namespace Infra.XInfra
 			txtNrBanku.Text = ent.nrBanku;
 			txtNrBanku.Enabled = false;
 			txtSyKraj.Text = ent.CountryCode;
-			txtNazwaSkr.Text = ent.ShortName;
+			txtNazwaSkr.Text = ent.nazwaSkr;
 			txtNzBank1.Text = ent.nzBank1;
 			txtNzBank2.Text = ent.nzBank2;
 			txtWzorKonta.Text = ent.wzorKonta;

@@ -483,7 +483,7 @@ namespace Infra.XInfra
                     dsKontaBank = new DSXKontaBankowe();
                     dsSlBank = new DSXSlBank();
                     XKontaBankowe.DajWszystko(dsKontaBank);
-                    XSlBank.GetAll(dsSlBank);
+                    XSlBank.DajWszystko(dsSlBank);
                 }
                 #endregion
             }

@@ -16,7 +16,7 @@ namespace Infra.XInfra
   /// </summary>
   [InitDb]
   [InitUpr]
-  public class Order2 : IKlasaDziedzinowa, INazwaSkr, INazwaPelna
+  public class XSZlec : IKlasaDziedzinowa, INazwaSkr, INazwaPelna
   {
     static DostepBd baza;
     static Uprawnienia upr;
@@ -51,7 +51,7 @@ namespace Infra.XInfra
     public string oper = null;
     public DateTime? dataCzas = null;  
     
-    public Order2(int? okresO, string syZlec, string sySlow, string syZak, string naZlec, string syGrZlec, string syStan, DateTime? dzOtw, DateTime? dzZam, DateTime? dzTerminWyk, bool? dawca, string sySlowKth, string syKth, string opis, string status, string operOtw, DateTime? dataOtw, string oper, DateTime? dataCzas)
+    public XSZlec(int? okresO, string syZlec, string sySlow, string syZak, string naZlec, string syGrZlec, string syStan, DateTime? dzOtw, DateTime? dzZam, DateTime? dzTerminWyk, bool? dawca, string sySlowKth, string syKth, string opis, string status, string operOtw, DateTime? dataOtw, string oper, DateTime? dataCzas)
     {
       this.okresO = okresO;
       this.syZlec = syZlec;
@@ -74,7 +74,7 @@ namespace Infra.XInfra
       this.dataCzas = dataCzas;
     }
 
-    public Order2()
+    public XSZlec()
     {
     }
 
@@ -87,12 +87,12 @@ namespace Infra.XInfra
       return ds;
     }
 
-    public static Order2 DajObiekt(int? okresO, string syZlec)
+    public static XSZlec DajObiekt(int? okresO, string syZlec)
     {
       // Query parameters come in triples of value, DbType and size. A null value is sent as DBNull
       // with size 1. A set Int16 has size 2, and a string's size is its length.
       DataTable tabela = baza.PolDajDT_DA("select okresO, syZlec, sySlow, syZak, naZlec, syGrZlec, syStan, dzOtw, dzZam, dzTerminWyk, dawca, sySlowKth, syKth, opis, status, operOtw, dataOtw, oper, dataCzas from XSZlec where OkresO=@0 AND SyZlec=@1", new object[] { okresO.HasValue ? (object) okresO : DBNull.Value, DbType.Int16, okresO.HasValue ? 2 : 1, syZlec != null ? (object) syZlec : DBNull.Value, DbType.AnsiString, syZlec == null ? 1 : syZlec.Length });
-      Order2 zlec = null;
+      XSZlec zlec = null;
       if (tabela.Rows.Count > 0) zlec = DataRow2XSZlec(tabela.Rows[0]);
       return zlec;
     }
@@ -156,11 +156,11 @@ namespace Infra.XInfra
     /// Each column is read in its own try block. A value that is missing or cannot be parsed leaves
     /// that field null, and the rest of the row still loads.
     /// </summary>
-    public static Order2 DataRow2XSZlec(DataRow dr)
+    public static XSZlec DataRow2XSZlec(DataRow dr)
     {
       try
       {
-        Order2 n = new Order2();
+        XSZlec n = new XSZlec();
 
         try { n.okresO = dr.IsNull("OkresO") ? (int?) null : int.Parse(dr["OkresO"].ToString()); }
         catch { }
@@ -229,7 +229,7 @@ namespace Infra.XInfra
       }
     }
 
-    public static int SzukajPozWDT(Order2 x, DataTable dt)
+    public static int SzukajPozWDT(XSZlec x, DataTable dt)
     {
       if (x != null)
       {
@@ -248,7 +248,7 @@ namespace Infra.XInfra
         return -1;
     }
 
-    public static Order2 SzukajPozWDTPoKolumnie(string nazwaKolumny, string wartKolumny, DataTable dt)
+    public static XSZlec SzukajPozWDTPoKolumnie(string nazwaKolumny, string wartKolumny, DataTable dt)
     {
       try
       {

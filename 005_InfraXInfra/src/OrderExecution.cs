@@ -8,10 +8,10 @@ using Infra.Standardy;
 namespace Infra.XInfra
 {
     /// <summary>
-  /// Klasa OrderExecution
+  /// Klasa XSZlecWyk
   /// </summary>
 	[InitDb, InitUpr]
-  public class OrderExecution : IKlasaDziedzinowa
+  public class XSZlecWyk : IKlasaDziedzinowa
   {
     #region Implementacja
     /// <summary>
@@ -42,7 +42,7 @@ namespace Infra.XInfra
         public DateTime? dataCzas = null;
 
         //Konstruktory
-        public OrderExecution(int? okresO, string syStan, string syZlec, DateTime? dzOtw, DateTime? dzZam, DateTime? dzTerminWyk, string opis, string status, string operOtw, DateTime? dataOtw, string oper, DateTime? dataCzas)
+        public XSZlecWyk(int? okresO, string syStan, string syZlec, DateTime? dzOtw, DateTime? dzZam, DateTime? dzTerminWyk, string opis, string status, string operOtw, DateTime? dataOtw, string oper, DateTime? dataCzas)
         {
             this.okresO = okresO;
             this.syStan = syStan;
@@ -58,7 +58,7 @@ namespace Infra.XInfra
             this.dataCzas = dataCzas;
         }
 
-        public OrderExecution() { }
+        public XSZlecWyk() { }
 
         public static DataSet GetAll(DataSet ds)
         {
@@ -74,7 +74,7 @@ namespace Infra.XInfra
 			return ds;
         }
 
-        public static OrderExecution GetObject(int? okresO, string syStan, string syZlec)
+        public static XSZlecWyk GetObject(int? okresO, string syStan, string syZlec)
         {
 			DataTable dt = baza.PolDajDT_DA("select okresO, syStan, syZlec, dzOtw, dzZam, dzTerminWyk, opis, status, operOtw, dataOtw, oper, dataCzas from XSZlecWyk" +
                                             " where OkresO=@0 AND SyStan=@1 AND SyZlec=@2", 
@@ -82,7 +82,7 @@ namespace Infra.XInfra
                                             syStan != null ? (object)syStan : DBNull.Value, DbType.AnsiString, syStan != null ? syStan.Length : 1,
                                             syZlec != null ? (object)syZlec : DBNull.Value, DbType.AnsiString, syZlec != null ? syZlec.Length : 1);
 
-            OrderExecution xZW = null;
+            XSZlecWyk xZW = null;
             // Only the first row is used; the three key columns are expected to identify one row.
             if(dt.Rows.Count > 0)
                 xZW = DataRow2XSZlecWyk(dt.Rows[0]);
@@ -192,11 +192,11 @@ namespace Infra.XInfra
         }
 
         // Konwersje
-        public static OrderExecution DataRow2XSZlecWyk(DataRow dr)
+        public static XSZlecWyk DataRow2XSZlecWyk(DataRow dr)
 		{
 			try
 			{
-                OrderExecution xZW = new OrderExecution();
+                XSZlecWyk xZW = new XSZlecWyk();
                 // Each column is read in its own try, so a missing column or a failed parse leaves
                 // only that field unset. A DBNull date leaves the field null because Parse("")
                 // throws. A DBNull text column becomes "", not null, because DBNull.ToString()
@@ -222,7 +222,7 @@ namespace Infra.XInfra
 			}
 		}
 
-        public static int FindRowIndex(OrderExecution x, DataTable dt)
+        public static int FindRowIndex(XSZlecWyk x, DataTable dt)
         {
             if (x != null)
             {
@@ -236,7 +236,7 @@ namespace Infra.XInfra
                 return -1;
         }
 
-        public static OrderExecution FindByColumn(string nazwaKolumny, string wartKolumny, DataTable dt)
+        public static XSZlecWyk FindByColumn(string nazwaKolumny, string wartKolumny, DataTable dt)
         {
             try
             {

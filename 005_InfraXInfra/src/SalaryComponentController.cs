@@ -18,11 +18,11 @@ namespace Infra.XInfra
     using XKPSLO = INFRA.XInfra.XKPSlowniki;
 
     /// <summary>
-    /// SalaryComponentController jest klasą kontrolera słowników składników płac.
+    /// CtrlXSlSkPl jest klasą kontrolera słowników składników płac.
     /// dataset jest składową z DataSetem.
     /// </summary>
     [INFRA.Formy.InitDb]
-    public class SalaryComponentController : WywolaniePozycjiInfraMenu<IObslugaWOkresieWywolaniaInfraMenu>
+    public class CtrlXSlSkPl : WywolaniePozycjiInfraMenu<IObslugaWOkresieWywolaniaInfraMenu>
     {
         public static void SetBaza(INFRA.Bazy.DostepBd baza1) { baza = baza1; }
         static INFRA.Bazy.DostepBd baza = null;
@@ -77,7 +77,7 @@ namespace Infra.XInfra
 
 
         
-        SalaryComponentController(INFRA.Bezpieczenstwo.Uprawnienia par_uprawnienia)
+        CtrlXSlSkPl(INFRA.Bezpieczenstwo.Uprawnienia par_uprawnienia)
             : base(par_uprawnienia)
         { }
 
@@ -85,9 +85,9 @@ namespace Infra.XInfra
         /// Returns null instead of a half-built controller when any part of initialisation fails,
         /// so callers must check the result.
         /// </summary>
-        public static SalaryComponentController DajUchwyt(INFRA.Bezpieczenstwo.Uprawnienia par_uprawnienia)
+        public static CtrlXSlSkPl DajUchwyt(INFRA.Bezpieczenstwo.Uprawnienia par_uprawnienia)
         {
-            SalaryComponentController nowy_CtrlXSlSkPl = new SalaryComponentController(par_uprawnienia);
+            CtrlXSlSkPl nowy_CtrlXSlSkPl = new CtrlXSlSkPl(par_uprawnienia);
             if (nowy_CtrlXSlSkPl.InicjowanieObiektow()) return nowy_CtrlXSlSkPl;
             else return null;
         }

@@ -180,7 +180,7 @@ namespace Infra.XInfra
     /// <summary>
     /// Referencja do klasy kontrolnej składnika płacowego
     /// </summary>
-    SalaryComponentController refCtrlXSlSkPl = null;
+    CtrlXSlSkPl refCtrlXSlSkPl = null;
 
     /// <summary>
     /// Konstruktor
@@ -200,7 +200,7 @@ namespace Infra.XInfra
     /// przekazanie do wskazanej kontrolki danych, Metoda do wypełnienia ListContent Obydwu stron!
     /// </summary>
     /// <param name="ctrl"></param>
-    public void ReloadData(SalaryComponentController ctrl, SalaryComponent kpsl)
+    public void ReloadData(CtrlXSlSkPl ctrl, SalaryComponent kpsl)
     {
       refXSlSkPl = kpsl;
       refCtrlXSlSkPl = ctrl;

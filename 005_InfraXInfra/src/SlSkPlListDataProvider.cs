@@ -94,7 +94,7 @@ namespace Infra.XInfra{
             get { return new ZapisListContentTableHandler(ZapisKPOpisKlZal); } }
 
         private SalaryComponent refXSlSkPl = null;
-        private SalaryComponentController refCtrlXSlSkPl = null;
+        private CtrlXSlSkPl refCtrlXSlSkPl = null;
 
         public SlSkPlListDataProvider() {
             // Empty tables let the dialog bind before ReloadData, which replaces both tables with
@@ -116,7 +116,7 @@ namespace Infra.XInfra{
 
 
         ///------------------------------
-        public void ReloadData(SalaryComponentController ctrl, SalaryComponent kpsl) {
+        public void ReloadData(CtrlXSlSkPl ctrl, SalaryComponent kpsl) {
             refXSlSkPl = kpsl;
             refCtrlXSlSkPl = ctrl;
                 // SOURCE - lista symboli kluczy zaliczenia

@@ -548,7 +548,7 @@ WHERE k.NrBanku=b.NrBanku AND k.SySlow=@0 AND k.SyKth=@1"
         // NullReferenceException.
         XKontaBankowe ob=(XKontaBankowe)(I_PobierzObiekt(klucz));
         if(ob.nrKonta != null) {
-            XSlBank xSlBank=XSlBank.GetByBankNumber(ob.nrBanku);
+            XSlBank xSlBank=XSlBank.DajObiekt(ob.nrBanku);
             if(xSlBank != null)
                 return xSlBank.nzBank1+" ("+ob.kodTytuluKonta+")";
         }

@@ -8,17 +8,12 @@ using Infra.Bazy;
 using System.Windows.Forms;
 using Infra.Standardy;
 using Infra.Formy;
-using Infra.LogicaBiznesowa;
-using Infra.Delegaty;
-using Infra.FormyMdi;
-using Infra.Tekst;
 using Infra.Typy;
-using DSSlownikiTableAdapters;
 
 namespace Infra.XInfra
 {	[InitDb]
 	[InitUpr]
-	public class DictionaryEntry : IKlasaDziedzinowa
+	public class XNagObEw : IKlasaDziedzinowa
 	{
 		/// <summary>
 		/// Kategoria obiektu ewidencji
@@ -179,12 +174,12 @@ namespace Infra.XInfra
 
 		public string sySlow = "";
 
-		public DictionaryEntry()
+		public XNagObEw()
 		{
 
 		}
 
-		public DictionaryEntry(string sySlow, char kategoria, char cechaKat, int lpPrezentacji, string nzSlow, string klasaDanych, string nzKlasyDanych, char typSymb, int dlSymbInst, int dlSymbUzyt, bool czySymbWgStrukt, string opis, string zakresOd, string zakresDo, bool nrAuto, bool podzOkresy, string tabela, string symbolModulu, bool akceptacja, string operA, DateTime dataCzasA, string obraz, string oper, DateTime dataCzas, char konstrukcjaWykazu, bool udostepnioneFK)
+		public XNagObEw(string sySlow, char kategoria, char cechaKat, int lpPrezentacji, string nzSlow, string klasaDanych, string nzKlasyDanych, char typSymb, int dlSymbInst, int dlSymbUzyt, bool czySymbWgStrukt, string opis, string zakresOd, string zakresDo, bool nrAuto, bool podzOkresy, string tabela, string symbolModulu, bool akceptacja, string operA, DateTime dataCzasA, string obraz, string oper, DateTime dataCzas, char konstrukcjaWykazu, bool udostepnioneFK)
 		{
 			this.sySlow = sySlow;
 			this.kategoria = kategoria;
@@ -221,7 +216,7 @@ namespace Infra.XInfra
 		/// <param name="baza">Połączenie z bazą danych</param>
 		public static void SetBaza(DostepBd baza)
 		{
-			DictionaryEntry.baza = baza;
+			XNagObEw.baza = baza;
 		}
 
 		/// <summary>
@@ -273,7 +268,7 @@ namespace Infra.XInfra
 		public static DataSet DajWszystkoSingleTableKategoria(DataSet ds, char kategoria)
 		{
 			if (kategoria == '\0')
-				return DictionaryEntry.DajWszystkoSingleTable(ds);
+				return XNagObEw.DajWszystkoSingleTable(ds);
 			else
 			{
 				baza.PolDajDS_DA("select * from XNagObEw WHERE Kategoria=@0",
@@ -314,10 +309,10 @@ namespace Infra.XInfra
 			// '\0' for the list construction drops that filter; a '\0' category then loads every
 			// entry regardless of the list construction.
 			if (pKonstrukcjaWykazu == '\0')
-				return DictionaryEntry.DajWszystkoSingleTableKategoria(ds, kategoria);
+				return XNagObEw.DajWszystkoSingleTableKategoria(ds, kategoria);
 			else
 				if (kategoria == '\0')
-					return DictionaryEntry.DajWszystkoSingleTable(ds);
+					return XNagObEw.DajWszystkoSingleTable(ds);
 				else
 				{
 					baza.PolDajDS_DA("select * from XNagObEw WHERE Kategoria=@0 and KonstrukcjaWykazu=@1",
@@ -346,7 +341,7 @@ namespace Infra.XInfra
 		{
 			// An empty array loads all entries instead of none.
 			if (kategorie.Length == 0)
-				return DictionaryEntry.DajWszystkoSingleTable(ds);
+				return XNagObEw.DajWszystkoSingleTable(ds);
 			else
 			{
 				string zapytanie = "select * from XNagObEw WHERE Kategoria IN (";
@@ -494,10 +489,10 @@ WHERE
 		/// <summary>
 		/// Returns null when the symbol is not found or a column cannot be parsed.
 		/// </summary>
-		public static DictionaryEntry GetEntry(string sySlow)
+		public static XNagObEw DajXNagObEw(string sySlow)
 		{
-			DictionaryEntry rowX = new DictionaryEntry();
-			return rowX.I_PobierzObiekt(sySlow) as DictionaryEntry;
+			XNagObEw rowX = new XNagObEw();
+			return rowX.I_PobierzObiekt(sySlow) as XNagObEw;
 		}
 
 		/// <summary>
@@ -546,7 +541,7 @@ WHERE
 			// exception.
 			try
 			{
-				return new DictionaryEntry(tmptbl.Rows[0]["SySlow"].ToString(),
+				return new XNagObEw(tmptbl.Rows[0]["SySlow"].ToString(),
 				                    tmptbl.Rows[0]["Kategoria"].ToString()[0],
 				                    tmptbl.Rows[0]["CechaKat"].ToString()[0],
 				                    int.Parse(tmptbl.Rows[0]["LpPrezentacji"].ToString()),
@@ -581,14 +576,14 @@ WHERE
 
 		public bool I_SprawdzPoprawnosc(string klucz)
 		{
-			DictionaryEntry rowX = DictionaryEntry.GetEntry(klucz);
+			XNagObEw rowX = XNagObEw.DajXNagObEw(klucz);
 			return (rowX != null);
 		}
 
 		public string I_PobierzOpis(string klucz)
 		{
-			DictionaryEntry rowX = DictionaryEntry.GetEntry(klucz);
-			// Throws when the key is not found, because GetEntry then returns null.
+			XNagObEw rowX = XNagObEw.DajXNagObEw(klucz);
+			// Throws when the key is not found, because DajXNagObEw then returns null.
 			return rowX.nzSlow;
 		}
 
@@ -616,9 +611,9 @@ WHERE
 			return nrWykazuDomyslny;
 		}
 
-		public static DictionaryEntry DajPierwszyObiektDlaKategorii(char kategoria)
+		public static XNagObEw DajPierwszyObiektDlaKategorii(char kategoria)
 		{
-			return GetEntry(DajPierwszyDlaKategorii(kategoria));
+			return DajXNagObEw(DajPierwszyDlaKategorii(kategoria));
 		}
 
 		public static KodOpis[] DajSlownikiKthOsobyPracownicySkrot()

@@ -510,7 +510,7 @@ ORDER BY a.SySlow ASC, a.SyAnal ASC",
 				case TrybAuto.Kolejny:
 
 					int maximum = 0;
-					DictionaryEntry xNagObEw = DictionaryEntry.GetEntry(sySlow);
+					XNagObEw xNagObEw = XNagObEw.DajXNagObEw(sySlow);
 					try
 					{
 						string mk = baza.PolDajStr("SELECT MAX (SyAnal) FROM XSlAnal WHERE SySlow=@0 AND OkresO=@1", sySlow, System.Data.DbType.String, sySlow.Length, CntrlXOkresy.okresFirmy.okresO, System.Data.DbType.Int16, 2);

@@ -80,7 +80,7 @@ namespace Infra.XInfra
         public String CountryCode = "";
         public String nzBank1 = "";
         public String nzBank2 = "";
-        public String ShortName = "";
+        public String nazwaSkr = "";
         public String wzorKonta = "";
         public String kodSwift = "";
         public String PostalCode = "";
@@ -99,7 +99,7 @@ namespace Infra.XInfra
             this.CountryCode = syKraj;
             this.nzBank1 = nzBank1;
             this.nzBank2 = nzBank2;
-            this.ShortName = nazwaSkr;
+            this.nazwaSkr = nazwaSkr;
             this.wzorKonta = wzorKonta;
             this.kodSwift = kodSwift;
             this.PostalCode = kodPoczt;
@@ -113,7 +113,7 @@ namespace Infra.XInfra
         {
         }
 
-        public static System.Data.DataSet GetAll(System.Data.DataSet ds)
+        public static System.Data.DataSet DajWszystko(System.Data.DataSet ds)
         {
             baza.PolDajDS_DA("select nrBanku, syKraj, nzBank1, nzBank2, nazwaSkr, wzorKonta, kodSwift, kodPoczt, nrMiasta, ulica, nrDomu, oper, dataCzas from XSlBank", "XSlBank", ds);
             // The key on NrBanku lets callers use Rows.Find on the bank number. Adding rows with a
@@ -129,7 +129,7 @@ namespace Infra.XInfra
             return ds;
         }
 
-        public static XSlBank GetByBankNumber(String nrBanku)
+        public static XSlBank DajObiekt(String nrBanku)
         {
             DataTable dt= baza.PolDajDT_DA("select nrBanku, syKraj, nzBank1, nzBank2, nazwaSkr, wzorKonta, kodSwift, kodPoczt, nrMiasta, ulica, nrDomu, oper, dataCzas from XSlBank where NrBanku=@0",
                                      nrBanku, DbType.AnsiString, nrBanku.Length);
@@ -154,15 +154,15 @@ namespace Infra.XInfra
             // A city number of 0 is stored as NULL. When read back, NULL fails int.Parse and
             // leaves nrMiasta at 0, so 0 survives a round trip.
             baza.PolBezW("insert into XSlBank(NrBanku, SyKraj, NzBank1, NzBank2, NazwaSkr, WzorKonta, KodSwift, KodPoczt, NrMiasta, Ulica, NrDomu, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)",
-             nrBanku, DbType.AnsiString, nrBanku.Length,CountryCode, DbType.AnsiString, CountryCode.Length,nzBank1, DbType.AnsiString, nzBank1.Length,nzBank2, DbType.AnsiString, nzBank2.Length,ShortName, DbType.AnsiString, ShortName.Length,wzorKonta, DbType.AnsiString, wzorKonta.Length,kodSwift, DbType.AnsiString, kodSwift.Length,PostalCode, DbType.AnsiString, PostalCode.Length,nrMiasta == 0 ? (Object) DBNull.Value : nrMiasta, DbType.Int16, nrMiasta == 0 ? 1 : 2,ulica, DbType.AnsiString, ulica.Length,nrDomu, DbType.AnsiString, nrDomu.Length,oper, DbType.AnsiString, oper.Length,dataCzas, DbType.DateTime, 4);
+             nrBanku, DbType.AnsiString, nrBanku.Length,CountryCode, DbType.AnsiString, CountryCode.Length,nzBank1, DbType.AnsiString, nzBank1.Length,nzBank2, DbType.AnsiString, nzBank2.Length,nazwaSkr, DbType.AnsiString, nazwaSkr.Length,wzorKonta, DbType.AnsiString, wzorKonta.Length,kodSwift, DbType.AnsiString, kodSwift.Length,PostalCode, DbType.AnsiString, PostalCode.Length,nrMiasta == 0 ? (Object) DBNull.Value : nrMiasta, DbType.Int16, nrMiasta == 0 ? 1 : 2,ulica, DbType.AnsiString, ulica.Length,nrDomu, DbType.AnsiString, nrDomu.Length,oper, DbType.AnsiString, oper.Length,dataCzas, DbType.DateTime, 4);
             return true;
         }
-        public bool Update()
+        public bool Modyfikuj()
         {
             // The row is found by the current nrBanku, which is also written back. This means the
             // bank number itself cannot be changed here.
             baza.PolBezW("update XSlBank set NrBanku=@0, SyKraj=@1, NzBank1=@2, NzBank2=@3, NazwaSkr=@4, WzorKonta=@5, KodSwift=@6, KodPoczt=@7, NrMiasta=@8, Ulica=@9, NrDomu=@10, Oper=@11, DataCzas=@12 where NrBanku=@13",
-             nrBanku, DbType.AnsiString, nrBanku.Length,CountryCode, DbType.AnsiString, CountryCode.Length,nzBank1, DbType.AnsiString, nzBank1.Length,nzBank2, DbType.AnsiString, nzBank2.Length,ShortName, DbType.AnsiString, ShortName.Length,wzorKonta, DbType.AnsiString, wzorKonta.Length,kodSwift, DbType.AnsiString, kodSwift.Length,PostalCode, DbType.AnsiString, PostalCode.Length,nrMiasta == 0 ? (Object) DBNull.Value : nrMiasta, DbType.Int16, nrMiasta == 0 ? 1 : 2,ulica, DbType.AnsiString, ulica.Length,nrDomu, DbType.AnsiString, nrDomu.Length,oper, DbType.AnsiString, oper.Length,dataCzas, DbType.DateTime, 4,nrBanku, DbType.AnsiString, nrBanku.Length);
+             nrBanku, DbType.AnsiString, nrBanku.Length,CountryCode, DbType.AnsiString, CountryCode.Length,nzBank1, DbType.AnsiString, nzBank1.Length,nzBank2, DbType.AnsiString, nzBank2.Length,nazwaSkr, DbType.AnsiString, nazwaSkr.Length,wzorKonta, DbType.AnsiString, wzorKonta.Length,kodSwift, DbType.AnsiString, kodSwift.Length,PostalCode, DbType.AnsiString, PostalCode.Length,nrMiasta == 0 ? (Object) DBNull.Value : nrMiasta, DbType.Int16, nrMiasta == 0 ? 1 : 2,ulica, DbType.AnsiString, ulica.Length,nrDomu, DbType.AnsiString, nrDomu.Length,oper, DbType.AnsiString, oper.Length,dataCzas, DbType.DateTime, 4,nrBanku, DbType.AnsiString, nrBanku.Length);
             return true;
         }
         /// <summary>
@@ -180,7 +180,7 @@ namespace Infra.XInfra
             {
                 // The update must run before the delete, so the operator and time are written in
                 // the same transaction.
-                this.Update(); // by zapisać dane o tym, kto usunął i kiedy.
+                this.Modyfikuj(); // by zapisać dane o tym, kto usunął i kiedy.
                 baza.PolBezW("delete from XSlBank where NrBanku=@0 " ,
              nrBanku, DbType.AnsiString, nrBanku.Length);
                 if (czyOtwarlem)
@@ -220,7 +220,7 @@ namespace Infra.XInfra
             catch { }
             try { o.nzBank2 = dr["NzBank2"].ToString(); }
             catch { }
-            try { o.ShortName = dr["NazwaSkr"].ToString(); }
+            try { o.nazwaSkr = dr["NazwaSkr"].ToString(); }
             catch { }
             try { o.wzorKonta = dr["WzorKonta"].ToString(); }
             catch { }
@@ -277,7 +277,7 @@ namespace Infra.XInfra
         }
         public IKlasaDziedzinowa I_PobierzObiekt(string klucz)
         {
-            return GetByBankNumber(klucz);
+            return DajObiekt(klucz);
         }
 
         public bool I_SprawdzPoprawnosc(string klucz)
@@ -286,9 +286,9 @@ namespace Infra.XInfra
         }
         public string I_PobierzOpis(string klucz)
         {
-            // Expects an existing bank number, since GetByBankNumber returns null for an unknown
+            // Expects an existing bank number, since DajObiekt returns null for an unknown
             // one.
-            return GetByBankNumber(klucz).ShortName;
+            return DajObiekt(klucz).nazwaSkr;
         }
         public string I_DajKlucz() { return (nrBanku); }
     }

@@ -1,9 +1,11 @@
 // Infra.Bazy.DostepBd: the project's access to its database over ADO.NET (MySqlConnector, the
 // stand-in for SQL Server). One object holds one connection and at most one transaction; the SQL
-// of the callers passes through the T-SQL rewrite of stubs/SqlServer before it is executed.
+// of the callers passes through the T-SQL rewrite of stubs/SqlServer before it is executed, and
+// bit(1) columns come back as Boolean, as from SQL Server (CzytnikBitJakoBool).
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.Common;
 using MySqlConnector;
 using Stubs.SqlServer;
 
@@ -192,7 +194,7 @@ namespace Infra.Bazy
 		/// </summary>
 		public string PolDajStr(string polecenie, params object[] parametry)
 		{
-			object w = Wykonaj(polecenie, parametry, k => k.ExecuteScalar());
+			object w = Wykonaj(polecenie, parametry, Skalar);
 			if (w == null || w == DBNull.Value)
 				return null;
 			return Convert.ToString(w);
@@ -223,11 +225,7 @@ namespace Infra.Bazy
 				parametry = reszta;
 			}
 			DataTable tabela = nazwa == null ? new DataTable() : new DataTable(nazwa);
-			Wykonaj(polecenie, parametry, k =>
-			{
-				using (MySqlDataAdapter da = new MySqlDataAdapter(k))
-					return da.Fill(tabela);
-			});
+			Wykonaj(polecenie, parametry, k => Wypelnij(k, tabela));
 			return tabela;
 		}
 
@@ -246,8 +244,8 @@ namespace Infra.Bazy
 				ds = new DataSet();
 			Wykonaj(polecenie, parametry, k =>
 			{
-				using (MySqlDataAdapter da = new MySqlDataAdapter(k))
-					return da.Fill(ds, tabela);
+				using (DbDataReader r = Czytnik(k, CommandBehavior.Default))
+					return new WypelnianieZCzytnika().Wypelnij(ds, tabela, r);
 			});
 			return ds;
 		}
@@ -274,7 +272,7 @@ namespace Infra.Bazy
 			try
 			{
 				MySqlCommand k = Polecenie(polecenie, parametry);
-				return k.ExecuteReader(bylaOtwarta ? CommandBehavior.Default : CommandBehavior.CloseConnection);
+				return Czytnik(k, bylaOtwarta ? CommandBehavior.Default : CommandBehavior.CloseConnection);
 			}
 			catch
 			{
@@ -292,7 +290,7 @@ namespace Infra.Bazy
 			ArrayList lista = new ArrayList();
 			Wykonaj(polecenie, parametry, k =>
 			{
-				using (MySqlDataReader r = k.ExecuteReader())
+				using (DbDataReader r = Czytnik(k, CommandBehavior.Default))
 					while (r.Read())
 						lista.Add(r.GetValue(0));
 				return lista.Count;
@@ -312,20 +310,51 @@ namespace Infra.Bazy
 			for (int i = 0; i < ile; i++)
 				nazwy[i] = "@" + i;
 			DataTable tabela = new DataTable(procedura);
-			Wykonaj("call " + procedura + "(" + string.Join(", ", nazwy) + ")", parametry, k =>
-			{
-				using (MySqlDataAdapter da = new MySqlDataAdapter(k))
-					return da.Fill(tabela);
-			});
+			Wykonaj("call " + procedura + "(" + string.Join(", ", nazwy) + ")", parametry, k => Wypelnij(k, tabela));
 			return tabela;
 		}
 
 		private object Wartosc(string polecenie, object[] parametry)
 		{
-			object w = Wykonaj(polecenie, parametry, k => k.ExecuteScalar());
+			object w = Wykonaj(polecenie, parametry, Skalar);
 			if (w == null || w == DBNull.Value)
 				throw new InvalidCastException("Zapytanie nie zwróciło wartości: " + polecenie);
 			return w;
+		}
+
+		/// <summary>
+		/// Czytnik wyniku polecenia, w którym kolumny bit(1) są typu bool (jak w SQL Server).
+		/// </summary>
+		private static DbDataReader Czytnik(MySqlCommand k, CommandBehavior zachowanie)
+		{
+			return new CzytnikBitJakoBool(k.ExecuteReader(zachowanie));
+		}
+
+		/// <summary>
+		/// Wypełnia tabelę pierwszym wynikiem polecenia (kolumny bit(1) jako bool).
+		/// </summary>
+		private static int Wypelnij(MySqlCommand k, DataTable tabela)
+		{
+			using (DbDataReader r = Czytnik(k, CommandBehavior.Default))
+				return new WypelnianieZCzytnika().Wypelnij(tabela, r);
+		}
+
+		/// <summary>
+		/// Pierwsza kolumna pierwszego wiersza wyniku (jak ExecuteScalar; bit(1) jako bool);
+		/// null, gdy żaden wynik nie ma wierszy.
+		/// </summary>
+		private static object Skalar(MySqlCommand k)
+		{
+			using (DbDataReader r = Czytnik(k, CommandBehavior.Default))
+			{
+				do
+				{
+					if (r.FieldCount > 0 && r.Read())
+						return r.GetValue(0);
+				}
+				while (r.NextResult());
+			}
+			return null;
 		}
 
 		/// <summary>

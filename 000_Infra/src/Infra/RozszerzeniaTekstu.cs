@@ -1,6 +1,7 @@
 // Framework type (missing from the given parts): extension methods on strings used across the
-// parts (first/last characters, a substring that never runs past the end, removal of white
-// space). In the root namespace Infra, so every part namespace (Infra.*) sees them without a using.
+// parts (first/last characters, a substring that never runs past the end, optionally padded to a
+// fixed width, removal of white space). In the root namespace Infra, so every part namespace
+// (Infra.*) sees them without a using; other namespaces take them with `using Infra;`.
 using System;
 using System.Text;
 
@@ -37,6 +38,26 @@ namespace Infra
             if (poczatek < 0) poczatek = 0;
             if (poczatek >= tekst.Length || dlugosc <= 0) return "";
             return tekst.Substring(poczatek, Math.Min(dlugosc, tekst.Length - poczatek));
+        }
+
+        /// <summary>
+        /// Fragment tekstu od podanej pozycji do końca (pusty, gdy pozycja jest za końcem; null
+        /// zostaje null).
+        /// </summary>
+        public static string Substr(this string tekst, int poczatek)
+        {
+            if (tekst == null) return null;
+            return Substr(tekst, poczatek, tekst.Length);
+        }
+
+        /// <summary>
+        /// Fragment tekstu jak <see cref="Substr(string, int, int)"/>; gdy <paramref name="dopelnij"/>,
+        /// krótszy fragment jest dopełniany spacjami do podanej długości (pole o stałej szerokości).
+        /// </summary>
+        public static string Substr(this string tekst, int poczatek, int dlugosc, bool dopelnij)
+        {
+            string wynik = Substr(tekst, poczatek, dlugosc);
+            return dopelnij && wynik != null ? wynik.PadRight(Math.Max(dlugosc, 0)) : wynik;
         }
 
         /// <summary>Tekst bez białych znaków (spacji, tabulatorów, końców wierszy).</summary>

@@ -219,7 +219,7 @@ namespace Infra.Narzedzia
             string domyslna = S(r, "COLUMN_DEFAULT");
             d.wartoscDomyslna = domyslna.Equals("NULL", StringComparison.OrdinalIgnoreCase) ? "" : domyslna;
             d.nullable = S(r, "IS_NULLABLE").Equals("YES", StringComparison.OrdinalIgnoreCase);
-            d.isIdentity = S(r, "EXTRA").IndexOf("auto_increment", StringComparison.OrdinalIgnoreCase) >= 0;
+            d.isIdentity = S(r, "EXTRA").IndexOf("auto_increment", StringComparison.OrdinalIgnoreCase) >= 0 ? 1 : 0;
             d.wyrazenie = r.Table.Columns.Contains("GENERATION_EXPRESSION") ? S(r, "GENERATION_EXPRESSION") : "";
             return d;
         }
@@ -389,7 +389,7 @@ namespace Infra.Narzedzia
             sb.Append(d.nullable || wymusNull ? " null" : " not null");
             if (!string.IsNullOrEmpty(d.wartoscDomyslna))
                 sb.Append(" default " + d.wartoscDomyslna);
-            if (d.isIdentity)
+            if (d.isIdentity == 1)
                 sb.Append(" auto_increment");
             return sb.ToString();
         }

@@ -92,7 +92,7 @@ namespace Infra.Narzedzia
             foreach (DataColumn c in wiersz.Table.Columns)
             {
                 DefPolTabeli d;
-                if (!kolumny.TryGetValue(c.ColumnName, out d) || d.isIdentity)
+                if (!kolumny.TryGetValue(c.ColumnName, out d) || d.isIdentity == 1)
                     continue;
                 object v = okres != null && string.Equals(d.nazwa, "OkresO", StringComparison.OrdinalIgnoreCase) ? okres : Wartosc(wiersz[c], d);
                 wartosci.Add(new KeyValuePair<DefPolTabeli, object>(d, v));

@@ -31,8 +31,8 @@ namespace Infra.Narzedzia
         /// którą kolumna jest wypełniana (np. nazwa innej kolumny).
         /// </summary>
         public string wyrazenie = "";
-        /// <summary>Czy kolumna jest numerowana automatycznie (identity).</summary>
-        public bool isIdentity;
+        /// <summary>Czy kolumna jest numerowana automatycznie (identity): 1 - tak, 0 - nie.</summary>
+        public int isIdentity;
 
         /// <summary>Pusta definicja.</summary>
         public DefPolTabeli()
@@ -41,7 +41,7 @@ namespace Infra.Narzedzia
 
         /// <summary>Definicja pola.</summary>
         public DefPolTabeli(int pozycja, string nazwa, string typ, int rozmiar, int precyzja, int skala,
-            string wartoscDomyslna, bool nullable, string wyrazenie = "", bool isIdentity = false)
+            string wartoscDomyslna, bool nullable, string wyrazenie = "", int isIdentity = 0)
         {
             this.pozycja = pozycja;
             this.nazwa = nazwa ?? "";

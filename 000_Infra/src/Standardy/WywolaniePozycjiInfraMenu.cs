@@ -11,7 +11,10 @@ namespace Infra.Standardy
 	/// <typeparam name="T">Interfejs okna wywoływanego z menu.</typeparam>
 	public abstract class WywolaniePozycjiInfraMenu<T> where T : class
 	{
-		private readonly Uprawnienia uprawnieniaOperatora;
+		/// <summary>
+		/// Uprawnienia operatora, który wywołał pozycję menu (dla kontrolerów pochodnych).
+		/// </summary>
+		protected readonly Uprawnienia uprawnienia;
 		private T obslugaWywolaniaInfraMenu;
 
 		/// <summary>
@@ -19,7 +22,7 @@ namespace Infra.Standardy
 		/// </summary>
 		protected WywolaniePozycjiInfraMenu(Uprawnienia uprawnienia)
 		{
-			uprawnieniaOperatora = uprawnienia;
+			this.uprawnienia = uprawnienia;
 		}
 
 		/// <summary>
@@ -27,7 +30,7 @@ namespace Infra.Standardy
 		/// </summary>
 		public Uprawnienia UprawnieniaOperatora
 		{
-			get { return uprawnieniaOperatora; }
+			get { return uprawnienia; }
 		}
 
 		/// <summary>

@@ -29,7 +29,7 @@ public class CntrlDaneFirmy
 	public string NzSlow(string syJezyka)
 	{
 
-		DictionaryEntry nag = DictionaryEntry.GetEntry(sySlow);
+		XNagObEw nag = XNagObEw.DajXNagObEw(sySlow);
 
 		if (syJezyka == "PL")
 			return nag.nzSlow;

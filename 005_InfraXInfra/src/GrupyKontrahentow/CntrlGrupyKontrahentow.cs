@@ -68,7 +68,7 @@ namespace Infra.XInfra.GrupyKontrahentow
         /// <summary>
         /// Szuka grupy kontrahentów
         /// </summary>
-        public ContractorGroupHeader Szukaj()
+        public XGrKthNag Szukaj()
         {
             if (!upr.CzyUprawniony("XX", "SLOW", "GRKTH"))
             {
@@ -90,7 +90,7 @@ namespace Infra.XInfra.GrupyKontrahentow
             // rows.
             ds.XGrKthNag.Clear();
             ds.XGrSyKth.Clear();
-            ContractorGroupHeader.DajWszystkoGrupyKontrahentow(ds);
+            XGrKthNag.DajWszystkoGrupyKontrahentow(ds);
             XGrSyKth.DajWszystkoGrupyKontrahentow(ds);
         }
 
@@ -98,7 +98,7 @@ namespace Infra.XInfra.GrupyKontrahentow
         /// Modyfikuje obiekt
         /// </summary>
         /// <param name="ent">obiekt który chcemy zmodyfikować</param>
-        internal void ModyfikujGrInt(ContractorGroupHeader ent)
+        internal void ModyfikujGrInt(XGrKthNag ent)
         {
             ent.Update();
         }
@@ -107,7 +107,7 @@ namespace Infra.XInfra.GrupyKontrahentow
         /// Dopisuje obiekt
         /// </summary>
         /// <param name="ent">obiekt do dopisania</param>
-        internal void DopiszGrInt(ContractorGroupHeader ent)
+        internal void DopiszGrInt(XGrKthNag ent)
         {
             ent.Dopisz();
         }
@@ -116,12 +116,12 @@ namespace Infra.XInfra.GrupyKontrahentow
         /// Usuwa obiekt
         /// </summary>
         /// <param name="ent">Obiekt do usunienia</param>
-        internal void UsunGrInt(ContractorGroupHeader ent)
+        internal void UsunGrInt(XGrKthNag ent)
         {
             // The && chain stops early, so the subgroup query runs only for a group's own header
             // row that is flagged two-level. Such a group deletes its subgroups too, but only
             // after a Yes. The default button is No.
-            if (ent.GroupCode == ent.ContractorCode && ent.czy2PoziomyGr.Value && ContractorGroupHeader.CzySaPodgrupy(ent.GroupCode))
+            if (ent.GroupCode == ent.ContractorCode && ent.czy2PoziomyGr.Value && XGrKthNag.CzySaPodgrupy(ent.GroupCode))
             {
                 if (System.Windows.Forms.MessageBox.Show("Grupa posiada podgrupy. Czy usunąć mimo to?", "Usunąć?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
@@ -151,7 +151,7 @@ namespace Infra.XInfra.GrupyKontrahentow
         {
             ds.XNagObEw.Clear();
             ds.XSlKth.Clear();
-            DictionaryEntry.DajWszystkoSingleTableKategoria(ds, 'K');
+            XNagObEw.DajWszystkoSingleTableKategoria(ds, 'K');
             XSlKth.DajWszystko(ds);
         }
 
@@ -159,7 +159,7 @@ namespace Infra.XInfra.GrupyKontrahentow
         /// Dopisuje kontrachenta do grupy
         /// </summary>
         /// <returns>dopisany kontrahent grupy</returns>
-        internal XGrSyKth DopiszKontrahentaDoGrupy(ContractorGroupHeader grupa, IWin32Window oknoRodzica)
+        internal XGrSyKth DopiszKontrahentaDoGrupy(XGrKthNag grupa, IWin32Window oknoRodzica)
         {
             XGrSyKth row = null;
             FrmGrupyKontrahentowDopisanieKontrahenta f = new FrmGrupyKontrahentowDopisanieKontrahenta(this, upr, grupa);

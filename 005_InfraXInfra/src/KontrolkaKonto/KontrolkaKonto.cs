@@ -2171,10 +2171,10 @@ p30.DajWartosc(), upr, KontoZZaslepka, SlownikZaslepka);
                 // set.
                 if (XTPKOpis.CzyIstnieje(okresO, konto2) == false && !BlokadaDopisywaniaKonta)
                 {
-                    DictionaryEntry daneObiektu = null;
+                    XNagObEw daneObiektu = null;
                     if (s.kontoDefinicyjne.sySlow != null && s.kontoDefinicyjne.sySlow != "")
                     {
-                        daneObiektu = DictionaryEntry.GetEntry(s.kontoDefinicyjne.sySlow);
+                        daneObiektu = XNagObEw.DajXNagObEw(s.kontoDefinicyjne.sySlow);
                     }
                     string t = temp[i];
                     // A bracketed symbol longer than the dictionary's symbol length is stored

@@ -16,13 +16,13 @@ namespace Infra.XInfra.XKPSlowniki
 {
     /// <summary>
     /// Controller for the dictionary of allocation keys and their descriptions. Its data set
-    /// belongs to the SalaryComponentController it is paired with.
+    /// belongs to the CtrlXSlSkPl it is paired with.
     /// </summary>
     [Infra.Formy.InitDb]
     public class CtrlKPKlZal : WywolaniePozycjiInfraMenu<IObslugaWywolaniaInfraMenu>
     {
 
-        public SalaryComponentController RefCtrlXSlSkPl { get { return refCtrlXSlSkPL; } }
+        public CtrlXSlSkPl RefCtrlXSlSkPl { get { return refCtrlXSlSkPL; } }
 
         enum TrybWspolpracyEnum { Indywidualny = 0, PolaczenieXSlSkPl = 1 };
 
@@ -30,7 +30,7 @@ namespace Infra.XInfra.XKPSlowniki
         /// Shared by all instances. SetBaza must be called before any save, copy or delete.
         /// </summary>
         private static Infra.Bazy.DostepBd baza = null;
-        private SalaryComponentController refCtrlXSlSkPL = null;
+        private CtrlXSlSkPl refCtrlXSlSkPL = null;
         private XKP.StrukturyDanychKP.TrybPracySlownikaEnum trybPracySlownika = XKP.StrukturyDanychKP.TrybPracySlownikaEnum.PelnaObsluga;
 
         public static void SetBaza(DostepBd baza1)
@@ -43,16 +43,16 @@ namespace Infra.XInfra.XKPSlowniki
         private CtrlKPKlZal(Uprawnienia par_uprawnienia) : base(par_uprawnienia) { }
 
         /// <summary>
-        /// An instance is obtained only through the SalaryComponentController, which creates it.
+        /// An instance is obtained only through the CtrlXSlSkPl, which creates it.
         /// Returns null when that controller cannot be obtained.
         /// </summary>
         public static CtrlKPKlZal DajUchwyt(Uprawnienia par_uprawnienia)
         {
-            SalaryComponentController result = SalaryComponentController.DajUchwyt(par_uprawnienia);
+            CtrlXSlSkPl result = CtrlXSlSkPl.DajUchwyt(par_uprawnienia);
             if (result == null) return null;
             return result.RefCtrlKPKlZal;
         }
-        internal static CtrlKPKlZal Init4CtrlXSlSkPl(Uprawnienia par_uprawnienia, SalaryComponentController ctrlxslskpl)
+        internal static CtrlKPKlZal Init4CtrlXSlSkPl(Uprawnienia par_uprawnienia, CtrlXSlSkPl ctrlxslskpl)
         {
             CtrlKPKlZal Local_Result = new CtrlKPKlZal(par_uprawnienia);
             Local_Result.refCtrlXSlSkPL = ctrlxslskpl;

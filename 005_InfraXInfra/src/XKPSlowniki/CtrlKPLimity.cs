@@ -30,7 +30,7 @@ namespace Infra.XInfra.XKPSlowniki
         }
 
         /// <summary>
-        /// The DataSet belongs to the linked SalaryComponentController; it throws if this
+        /// The DataSet belongs to the linked CtrlXSlSkPl; it throws if this
         /// controller was not made through Init4CtrlXSlSkPl.
         /// </summary>
         public KPSKLPLDataSet KPSlLimityDataSet { get { return refCtrlXSlSkPL.SKLPLDataSet; } }
@@ -651,7 +651,7 @@ namespace Infra.XInfra.XKPSlowniki
         #endregion
 
         #region Metody powiązane z konkretnymi wywołaniami
-        private SalaryComponentController refCtrlXSlSkPL = null;
+        private CtrlXSlSkPl refCtrlXSlSkPL = null;
 
         public enum KlasaTabeliEnum { TabelaLimitow, TabelaProgresywna };
         StrukturyDanychKP.TrybPracySlownikaEnum trybPracySlownika = StrukturyDanychKP.TrybPracySlownikaEnum.PelnaObsluga;
@@ -676,12 +676,12 @@ namespace Infra.XInfra.XKPSlowniki
         }
 
         /// <summary>
-        /// The instance is owned by the shared SalaryComponentController, so all callers get the
+        /// The instance is owned by the shared CtrlXSlSkPl, so all callers get the
         /// same controller and the same DataSet.
         /// </summary>
         public static CtrlKPLimity DajUchwyt(Uprawnienia par_uprawnienia)
         {
-            SalaryComponentController ctrlxslskpl = SalaryComponentController.DajUchwyt(par_uprawnienia); ;
+            CtrlXSlSkPl ctrlxslskpl = CtrlXSlSkPl.DajUchwyt(par_uprawnienia); ;
             if (ctrlxslskpl == null) return null;
             return ctrlxslskpl.RefCtrlKPLimity;
         }
@@ -691,7 +691,7 @@ namespace Infra.XInfra.XKPSlowniki
         /// </summary>
         /// <param name="par_uprawnienia"></param>
         /// <returns></returns>
-        internal static CtrlKPLimity Init4CtrlXSlSkPl(Uprawnienia par_uprawnienia, SalaryComponentController ctrlxslskpl)
+        internal static CtrlKPLimity Init4CtrlXSlSkPl(Uprawnienia par_uprawnienia, CtrlXSlSkPl ctrlxslskpl)
         {
             // The back-reference has to be set before use, since every data access goes through
             // it.

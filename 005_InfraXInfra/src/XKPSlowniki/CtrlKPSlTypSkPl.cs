@@ -22,7 +22,7 @@ namespace Infra.XInfra.XKPSlowniki {
     /// <summary>
     /// Odpowiada za referencje do kontrolera nadrzednego od slownikow
     /// </summary>
-    private SalaryComponentController refCtrlXSlSkPL = null;
+    private CtrlXSlSkPl refCtrlXSlSkPL = null;
 
     #endregion Pola i stale
 
@@ -81,7 +81,7 @@ namespace Infra.XInfra.XKPSlowniki {
     /// instance the parent holds.
     /// </summary>
     public static CtrlKPSlTypSkPl DajUchwyt(Uprawnienia par_uprawnienia) {
-      SalaryComponentController ctrlXSlSkPl = SalaryComponentController.DajUchwyt(par_uprawnienia);
+      CtrlXSlSkPl ctrlXSlSkPl = CtrlXSlSkPl.DajUchwyt(par_uprawnienia);
       if (ctrlXSlSkPl == null)
         return null;
       return ctrlXSlSkPl.RefCtrlKPSlTypSkPl;
@@ -92,7 +92,7 @@ namespace Infra.XInfra.XKPSlowniki {
     #region Metody
 
     internal static CtrlKPSlTypSkPl Init4CtrlXSlSkPl(
-          Uprawnienia par_uprawnienia, SalaryComponentController ctrlxslskpl) {
+          Uprawnienia par_uprawnienia, CtrlXSlSkPl ctrlxslskpl) {
       CtrlKPSlTypSkPl ctrl = new CtrlKPSlTypSkPl(par_uprawnienia);
       ctrl.refCtrlXSlSkPL = ctrlxslskpl;
       // Returns null when the parent has no limits controller.

@@ -4,7 +4,7 @@ namespace Infra.XInfra.XKPSlowniki {
   using System;
   using Infra.XInfra.XKP.StrukturyDanychKP;
   using Infra.Standardy;
-  using Infra.XInfra.XKP.KomunikatyXINFRA;
+  using static Infra.XInfra.XKP.KomunikatyXINFRA;
 
   /// <summary>
   /// Dialog for adding or editing one settlement key. It edits the KPSlKlZal object it is given and

@@ -20,7 +20,7 @@ namespace Infra.KP.Dziedzinowa
         }
 
         /// <summary>Krótkie dane umowy (nazwy ze słowników KPSlUmowy i KPSlZUmowy).</summary>
-        private static KrotkieDaneUmowy DajKrotkieDaneUmowy(KPKUPiC u)
+        internal static KrotkieDaneUmowy DajKrotkieDaneUmowy(KPKUPiC u)
         {
             KrotkieDaneUmowy k = new KrotkieDaneUmowy();
             k.TypUmowy = u.typUmowy;

@@ -9,6 +9,8 @@ using Infra.KP.Wspolne.Logika;
 using Infra.XInfra.Wspolne;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPZATR.Logika;
+using Infra.KP.Kadry.KPEKP.DostepDoDanych;
+using Infra.KP.Kadry.KPZATR.DostepDoDanych;
 
 using Infra.KP.Import.EInfra.DostepDoDanych;
 using Infra.KP.Import.EInfra.Logika;

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Infra.KP.Slowniki;
 using Infra.Typy;
-using Infra.XInfra.HB;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XSystem;
 
 namespace Infra.KP.Kadry.KPEKP.Model
 {

@@ -1,6 +1,4 @@
-using Infra.Wydruki;
 using Infra.Formy;
-using Infra.XInfra.XKP.Slowniki;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 

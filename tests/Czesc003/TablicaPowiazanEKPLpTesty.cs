@@ -1,0 +1,93 @@
+// Test zadania "Obsługa tablicy domyślnych powiązań karty pracy z listą płac" części 003
+// (Infra.KP.Slowniki.KPTPowEKPLp.Widok.CntrlMenu.PokazSlownik): menu programu otwiera okno z
+// wierszami tablicy KPTPowEKPLp z bazy (prawo KP-EKP-PLACE), zmiana w oknie zapisuje się do bazy,
+// a kontroler daje powiązanie dla rodzaju godzin. Wiersze własne testu: rodzaje godzin 'T91', 'T92'.
+// Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+using Infra.KP.Slowniki.KPTPowEKPLp.Logika;
+using Infra.KP.Slowniki.KPTPowEKPLp.Widok;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class TablicaPowiazanEKPLpTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		Uprawnienia Prawa(params string[] moduly)
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			foreach (string m in moduly) t.Rows.Add(m, "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
+
+		void Usun() { baza.PolBezW("delete from KPTPowEKPLp where RodzajGodzin in ('T91', 'T92')"); }
+
+		public TablicaPowiazanEKPLpTesty()
+		{
+			Usun();
+			baza.PolBezW("insert into KPTPowEKPLp (RodzajGodzin, KodGodz2ZM, KodGodz3Zm, KodGodzSIN, KodGodzWolne) values ('T91', 'D2Z', 'D3Z', 'DSN', null)");
+			baza.PolBezW("insert into KPTPowEKPLp (RodzajGodzin, KodGodz2ZM, KodGodz3Zm, KodGodzSIN, KodGodzWolne) values ('T92', null, null, null, 'DDW')");
+		}
+
+		public void Dispose() { Usun(); }
+
+		/// <summary>Uruchamia akcję, a po pokazaniu okna tablicy woła naOknie i je zamyka.</summary>
+		static void ZOknem(Action akcja, Action<FrmKPTPowEKPLp> naOknie)
+		{
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPTPowEKPLp okno = Application.OpenForms.OfType<FrmKPTPowEKPLp>().FirstOrDefault();
+				if (okno == null)
+				{
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				naOknie(okno);
+				if (okno.Visible) okno.Close();
+			};
+			zegar.Start();
+			try { akcja(); } finally { zegar.Dispose(); }
+		}
+
+		[Fact]
+		public void MenuOtwieraTabliceAZmianaZapisujeSieDoBazy()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlMenu).Assembly);
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlMenu) && p.Metoda.Name == "PokazSlownik");
+			Assert.Equal("Obsługa tablicy domyślnych powiązań karty pracy z listą płac", poz.Opis);
+			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlMenu).Assembly).CzyDozwolona(poz));
+
+			string[] rodzaje = null;
+			ZOknem(() => menu.Wywolaj(poz, null), okno =>
+			{
+				DataTable dt = (DataTable)okno.Controls.OfType<InfraFlexGrid>().Single().DataSource;
+				rodzaje = dt.Rows.Cast<DataRow>().Select(r => (string)r["RodzajGodzin"]).Where(r => r.StartsWith("T9")).ToArray();
+				dt.Rows.Find("T92")["KodGodzWolne"] = "DDX";
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+			});
+			Assert.Equal(new[] { "T91", "T92" }, rodzaje);
+
+			var lp = new CntrlKPTPowEKPLp(Prawa("KP")).DajKPTPowEKPLp("T92");
+			Assert.Equal("DDX", lp.KodGodzWolne);
+			Assert.Null(lp.KodGodz2ZM);
+			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPTPowEKPLp where RodzajGodzin='T92'"));
+			Assert.Null(new CntrlKPTPowEKPLp(Prawa("KP")).DajKPTPowEKPLp("T93"));
+		}
+	}
+}
