@@ -278,3 +278,15 @@ CREATE TABLE IF NOT EXISTS XZaklady (
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, SyZak)
 );
+
+CREATE TABLE IF NOT EXISTS XSZlecGrupy (
+    OkresO smallint NOT NULL,
+    SyGrZlec varchar(20) NOT NULL,
+    NaGrZlec varchar(100) NULL,
+    Opis varchar(500) NULL,
+    Aktywna bit NULL,
+    Status varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyGrZlec)
+);

@@ -325,3 +325,40 @@ CREATE TABLE IF NOT EXISTS KPSlKOrg (
     DataCzas datetime NULL,
     PRIMARY KEY (SySlow, Kod)
 );
+
+-- Słownik rodzajów umów (KPSlUmowy): kolumny czytane i zapisywane przez klasę KPSlUmowy (limity,
+-- przerwy, status zatrudnienia, sposób numeracji) dokładane do tabeli utworzonej wyżej.
+ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS LimitIlosc int NULL;
+ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS MaxPrzerwaMce int NULL;
+ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS MaxPrzerwaDni int NULL;
+ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS StatusZatrud varchar(1) NULL;
+ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS SposNumeracji char(1) NULL;
+
+-- Słownik systemów wynagradzania (KPSlSysPl): obszar SySlow, kod, nazwa skrócona, rodzaj stawki,
+-- kod zasad, termin wypłaty, okres obowiązywania.
+CREATE TABLE IF NOT EXISTS KPSlSysPl (
+    SySlow varchar(10) NOT NULL,
+    Kod varchar(10) NOT NULL,
+    NazwaSkr varchar(35) NULL,
+    RodzajStawki varchar(10) NULL,
+    KodZasad varchar(10) NULL,
+    TerminWyp int NULL,
+    OdDnia datetime NULL,
+    DoDnia datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, Kod)
+);
+
+-- Zestawy dokumentów do umowy (KPZDokU): dla typu umowy, rodzaju umowy (KodUmowy) i systemu
+-- wynagradzania - symbol wzorca dokumentu przy typie zmiany umowy (TypDok, np. U, A, P).
+CREATE TABLE IF NOT EXISTS KPZDokU (
+    TypUmowy char(1) NOT NULL,
+    KodUmowy varchar(10) NOT NULL,
+    SysWynagr varchar(10) NOT NULL,
+    TypDok char(1) NOT NULL,
+    SymbolDok varchar(30) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, KodUmowy, SysWynagr, TypDok)
+);

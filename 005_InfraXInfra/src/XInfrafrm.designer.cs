@@ -2,10 +2,7 @@ using Infra.Standardy;
 using Infra.Bezpieczenstwo;
 using Infra.Bazy;
 using Infra.Narzedzia;
-using Infra.Wydruki;
 using Infra.Formy;
-using Infra.XOkresy;
-using Infra.Okresy;
 
 namespace Infra.XInfra {
     #region class ProductionOrderGroupController :: CONTROLLER Klasy modelu ProductionOrderGroup

@@ -492,7 +492,7 @@ namespace Infra.XInfra
             catch { return ""; }
         }
 
-        public String BuildKey()
+        public String I_DajKlucz()
         {
             // The parts are joined with '\n', so a key part containing '\n' would not split back
             // into the same three parts.
