@@ -1,154 +1,62 @@
 // FrmXSlBank: the banks dictionary window (list of banks with their towns) opened by
 // CntrlXSlBank.PokazSlownik; adds, changes and deletes banks through the controller, and in
 // search mode (Szukaj) returns the chosen bank.
-using System;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
-using Infra.Formy;
-using Infra.Standardy;
 
 namespace Infra.XInfra
 {
 	/// <summary>
 	/// Okno słownika banków.
 	/// </summary>
-	public class FrmXSlBank : Form
+	public class FrmXSlBank : FrmXSlownikLista<XSlBank>
 	{
-		private readonly Uprawnienia upr;
 		private readonly CntrlXSlBank cntrl;
 		private readonly DSXSlBank ds = new DSXSlBank();
-		private readonly BindingSource bds = new BindingSource();
-		private readonly DataGridView grid = new DataGridView();
-		private readonly InfraForm4Buttons przyciski = new InfraForm4Buttons();
-		private bool trybSzukaj = false;
-		private XSlBank wybrany = null;
 
 		internal FrmXSlBank(Uprawnienia upr, CntrlXSlBank cntrl)
+			: base(upr, "Słownik banków", new Size(760, 420), "NrBanku")
 		{
-			this.upr = upr;
 			this.cntrl = cntrl;
-			this.Text = "Słownik banków";
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.ClientSize = new Size(760, 420);
-
-			grid.Dock = DockStyle.Fill;
-			grid.ReadOnly = true;
-			grid.AllowUserToAddRows = false;
-			grid.AllowUserToDeleteRows = false;
-			grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-			grid.MultiSelect = false;
-			grid.AutoGenerateColumns = false;
 			DodajKolumne("NrBanku", "Nr banku", 90);
 			DodajKolumne("SyKraj", "Kraj", 45);
 			DodajKolumne("NazwaSkr", "Nazwa skrócona", 150);
 			DodajKolumne("NzBank1", "Nazwa", 220);
 			DodajKolumne("KodSwift", "SWIFT", 90);
 			DodajKolumne("NMiasta", "Miejscowość", 130);
-			bds.DataSource = ds;
-			bds.DataMember = ds.XSlBank.TableName;
-			grid.DataSource = bds;
-			grid.CellDoubleClick += delegate(object s, DataGridViewCellEventArgs e) { if (e.RowIndex >= 0) PodwojneKlikniecie(); };
-
-			przyciski.Dock = DockStyle.Bottom;
-			przyciski.Height = 34;
-			przyciski.OkClick += delegate { Wybierz(); };
-			przyciski.DopiszClick += delegate { Dopisz(); };
-			przyciski.ZmienClick += delegate { Zmien(); };
-			przyciski.UsunClick += delegate { Usun(); };
-			przyciski.BtnOkVisible = false;
-
-			this.Controls.Add(grid);
-			this.Controls.Add(przyciski);
-			this.Load += delegate { Odswiez(null); };
+			Wiaz(ds, ds.XSlBank.TableName);
 		}
 
-		private void DodajKolumne(string kolumna, string naglowek, int szerokosc)
+		protected override void Wczytaj()
 		{
-			DataGridViewTextBoxColumn k = new DataGridViewTextBoxColumn();
-			k.DataPropertyName = kolumna;
-			k.Name = kolumna;
-			k.HeaderText = naglowek;
-			k.Width = szerokosc;
-			grid.Columns.Add(k);
+			cntrl.GetData(ds);
 		}
 
-		/// <summary>
-		/// Pokazuje słownik do wyboru; zwraca wybrany bank albo null, gdy wybór anulowano.
-		/// </summary>
-		internal XSlBank Szukaj(IWin32Window oknoRodzica)
+		protected override XSlBank Wpis(DataRow r)
 		{
-			trybSzukaj = true;
-			przyciski.BtnOkVisible = true;
-			this.ShowDialog(oknoRodzica);
-			return wybrany;
+			return XSlBank.DataRow2XSlBank((DSXSlBank.XSlBankRow)r);
 		}
 
-		/// <summary>Ponownie wczytuje banki i ustawia kursor na banku o podanym numerze.</summary>
-		private void Odswiez(string nrBanku)
+		protected override object Klucz(XSlBank wpis)
 		{
-			try
-			{
-				cntrl.GetData(ds);
-			}
-			catch (Exception ex)
-			{
-				OknaDialogowe.ErrorSzablon(this, ex);
-				return;
-			}
-			if (nrBanku != null)
-			{
-				int i = bds.Find("NrBanku", nrBanku);
-				if (i >= 0) bds.Position = i;
-			}
+			return wpis.nrBanku;
 		}
 
-		private XSlBank Biezacy()
+		protected override XSlBank DopiszWpis()
 		{
-			DSXSlBank.XSlBankRow r = bds.Current == null ? null : (DSXSlBank.XSlBankRow)((System.Data.DataRowView)bds.Current).Row;
-			return r == null ? null : XSlBank.DataRow2XSlBank(r);
+			return cntrl.Dodaj(this);
 		}
 
-		private void PodwojneKlikniecie()
+		protected override XSlBank ZmienWpis(XSlBank wpis)
 		{
-			if (trybSzukaj) Wybierz(); else Zmien();
+			return cntrl.Modyfikuj(wpis, this);
 		}
 
-		private void Wybierz()
+		protected override void UsunWpis(XSlBank wpis)
 		{
-			wybrany = Biezacy();
-			if (wybrany != null) this.Close();
-		}
-
-		private void Dopisz()
-		{
-			XSlBank nowy = cntrl.Dodaj(this);
-			if (nowy != null) Odswiez(nowy.nrBanku);
-		}
-
-		private void Zmien()
-		{
-			XSlBank ent = Biezacy();
-			if (ent == null) return;
-			XSlBank zmieniony = cntrl.Modyfikuj(ent, this);
-			if (zmieniony != null) Odswiez(zmieniony.nrBanku);
-		}
-
-		private void Usun()
-		{
-			XSlBank ent = Biezacy();
-			if (ent == null) return;
-			if (OknaDialogowe.Usunac(this) != DialogResult.Yes) return;
-			try
-			{
-				cntrl.Usun(ent);
-			}
-			catch (Exception ex)
-			{
-				OknaDialogowe.UsuniecieNiePowiodloSie(this, ex);
-				return;
-			}
-			Odswiez(null);
+			cntrl.Usun(wpis);
 		}
 	}
 }
