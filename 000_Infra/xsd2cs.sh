@@ -9,7 +9,7 @@ nazwa=$(basename "$xsd_plik" .xsd)
 tmp=$(mktemp -d)
 xsd "$xsd_plik" /dataset /namespace:"$ns" /o:"$tmp" > "$tmp/log" || { cat "$tmp/log"; exit 1; }
 perl -0777 -pe '
-  s/public class (\w+)DataTable : System\.Data\.DataTable, System\.Collections\.IEnumerable \{/public partial class $1DataTable : System.Data.DataTable, System.Collections.Generic.IEnumerable<$1Row> {\n            public System.Collections.Generic.IEnumerator<$1Row> GetEnumerator() { foreach ($1Row r in this.Rows) yield return r; }/g;
+  s/public class (\w+)DataTable : System\.Data\.DataTable, System\.Collections\.IEnumerable \{/public partial class $1DataTable : System.Data.DataTable, System.Collections.Generic.IEnumerable<$1Row> {\n            public System.Collections.Generic.IEnumerator<$1Row> GetEnumerator() { foreach ($1Row r in this.Rows) yield return r; }\n            public System.Collections.Generic.IEnumerable<$1Row> AsEnumerable() { return this; }/g;
   s/public System\.Collections\.IEnumerator GetEnumerator\(\) \{/System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {/g;
   s/public class /public partial class /g;
   s/internal System\.Data\.DataColumn /public System.Data.DataColumn /g;

@@ -290,3 +290,124 @@ CREATE TABLE IF NOT EXISTS XSZlecGrupy (
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, SyGrZlec)
 );
+
+-- Plan kont (XTPKOpis.cs: insert/update, DajWszystko...Skrot, AktualizujNazweAnalityki).
+CREATE TABLE IF NOT EXISTS XTPKOpis (
+    OkresO smallint NOT NULL,
+    Poziom smallint NULL,
+    Konto varchar(60) NOT NULL,
+    NzKonta varchar(100) NULL,
+    NzPelnaKonta varchar(255) NULL,
+    KontoParent varchar(60) NULL,
+    SySlow varchar(20) NULL,
+    Analityka varchar(60) NULL,
+    StatusDopisaniaInt smallint NULL,
+    Ksiegowalny bit NULL,
+    TpKonta varchar(10) NULL,
+    RdKonta varchar(10) NULL,
+    StronaSalda varchar(10) NULL,
+    Typsalda char(1) NULL,
+    JakieSaldo char(1) NULL,
+    Walutowe bit NULL,
+    KartotekaRozr char(1) NULL,
+    Rozrachunkowe bit NULL,
+    RodzRozrach char(1) NULL,
+    Blokada bit NULL,
+    Komentarz512 varchar(512) NULL,
+    OperZaloz varchar(30) NULL,
+    DataCzasZaloz datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Konto)
+);
+
+-- Parametry modułu KP (XKP/Dziedzinowa/KPParGlob.cs; ParametryKP czyta je z okresu 0).
+CREATE TABLE IF NOT EXISTS KPParGlob (
+    OkresO smallint NOT NULL,
+    SyParam varchar(20) NOT NULL,
+    Typ char(1) NULL,
+    NaParam varchar(100) NULL,
+    SyGrupy varchar(20) NULL,
+    NaGrupy varchar(100) NULL,
+    TekstParam varchar(500) NULL,
+    DodOpisParam varchar(500) NULL,
+    TabelaListaWartosci varchar(200) NULL,
+    Status varchar(10) NULL,
+    Aktywna bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyParam)
+);
+
+-- Definicje analityk kont (000_Infra/src/NFK/FKTPKDefinicjaKonta.cs; KontrolkaKonto, import planu kont GenerSQL).
+CREATE TABLE IF NOT EXISTS FKTPKDefinicjaKonta (
+    OkresO smallint NOT NULL,
+    Konto varchar(60) NOT NULL,
+    Poziom smallint NULL,
+    RodzDefAnal char(1) NULL,
+    SySlow varchar(20) NULL,
+    TypSymb char(1) NULL,
+    DlSymb smallint NULL,
+    Obraz varchar(60) NULL,
+    RodzAktWgListy char(1) NULL,
+    OperZaloz varchar(30) NULL,
+    DataCzasZaloz datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Konto)
+);
+
+-- Słowniki KP składników płac (005 XKPSlowniki/KPSlKlZal.cs, KPOpisKlZal.cs, KPSlTypSkPl.cs):
+-- klucze zaliczenia, ich opis składnikami i typy składników w obszarach słownika.
+CREATE TABLE IF NOT EXISTS KPSlKlZal (
+    KodKlucza varchar(10) NOT NULL,
+    NazwaSkr varchar(60) NULL,
+    Prywatny bit NULL,
+    NrTablicyKP int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodKlucza)
+);
+
+CREATE TABLE IF NOT EXISTS KPOpisKlZal (
+    KodKlucza varchar(10) NOT NULL,
+    KodSkl varchar(10) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodKlucza, KodSkl)
+);
+
+CREATE TABLE IF NOT EXISTS KPSlTypSkPl (
+    SySlowSkPl char(1) NOT NULL,
+    TypSkPl varchar(10) NOT NULL,
+    NazwaSkr varchar(60) NULL,
+    Prywatny bit NULL,
+    NrTablicyKP int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlowSkPl, TypSkPl)
+);
+
+-- Składniki absencji i opisy typów powiązań składników płac (005 XSlSkPlAbs.cs; XSlSkPlPowiazania.cs czyta Opis).
+CREATE TABLE IF NOT EXISTS XSlSkPlAbs (
+    KodSkl varchar(10) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodSkl)
+);
+
+CREATE TABLE IF NOT EXISTS XSlSkPlPowiazaniaOpisy (
+    TypPowiazania varchar(10) NOT NULL,
+    Opis varchar(100) NULL,
+    PRIMARY KEY (TypPowiazania)
+);
+
+CREATE TABLE IF NOT EXISTS XSlSkPlPowiazania (
+    KodSkladnika varchar(10) NOT NULL,
+    TypPowiazania varchar(10) NOT NULL,
+    KodSkladnikaPowiazanego varchar(10) NOT NULL,
+    Aktywne bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodSkladnika, TypPowiazania, KodSkladnikaPowiazanego)
+);

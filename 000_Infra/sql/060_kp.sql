@@ -362,3 +362,78 @@ CREATE TABLE IF NOT EXISTS KPZDokU (
     DataCzas datetime NULL,
     PRIMARY KEY (TypUmowy, KodUmowy, SysWynagr, TypDok)
 );
+
+-- Kartoteka osób (XKOP, klasa Infra.XInfra.XKP.XKOP): rejestr SySlow (XKP - kadry-płace), numer
+-- ewidencyjny, dane osobowe, adresy stały (AdSt*), tymczasowy (AdT*) i korespondencyjny (AdK*, AdNrKPoczta)
+-- z numerami miast (XSlMiast); Status 'P','U','T','S','O', archiwalny 'A'+status; ZgodaNaPrzetw '1'/'0'.
+CREATE TABLE IF NOT EXISTS XKOP (
+    SySlow varchar(10) NOT NULL,
+    NrEwid int NOT NULL,
+    Nazwisko varchar(60) NULL,
+    Imie1 varchar(30) NULL,
+    Imie2 varchar(30) NULL,
+    NazwaSkr varchar(35) NULL,
+    Status varchar(2) NULL,
+    PESEL varchar(11) NULL,
+    NIP varchar(13) NULL,
+    Plec char(1) NULL,
+    DataUrodz datetime NULL,
+    NrAkt varchar(20) NULL,
+    NrUS varchar(10) NULL,
+    AdStKraj varchar(3) NULL,
+    AdStNrMiasta int NULL,
+    AdStNrPoczta int NULL,
+    AdStKod varchar(10) NULL,
+    AdStUlica varchar(60) NULL,
+    AdStNrDomu varchar(10) NULL,
+    AdStNrMiesz varchar(10) NULL,
+    AdTKraj varchar(3) NULL,
+    AdTNrMiasta int NULL,
+    AdTNrPoczta int NULL,
+    AdTKod varchar(10) NULL,
+    AdTUlica varchar(60) NULL,
+    AdTNrDomu varchar(10) NULL,
+    AdTNrMiesz varchar(10) NULL,
+    AdKKraj varchar(3) NULL,
+    AdKNrMiasta int NULL,
+    AdNrKPoczta int NULL,
+    AdKKod varchar(10) NULL,
+    AdKUlica varchar(60) NULL,
+    AdKNrDomu varchar(10) NULL,
+    AdKNrMiesz varchar(10) NULL,
+    DataZaloz datetime NULL,
+    OperZaloz varchar(30) NULL,
+    ZgodaNaPrzetw char(1) NULL,
+    ZrodloInfor varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, NrEwid)
+);
+
+-- Słownik rodzajów przychodów (KPSlRodzPrzy): RejestrLP 'P'/'C', TypKUP 'P'/'S'/'B', TypPodatku 'Z'/'R';
+-- Skl*/KodSkl* - kody składników płac (XSlSkPl) procentu i kwoty kosztów uzyskania oraz podatku.
+CREATE TABLE IF NOT EXISTS KPSlRodzPrzy (
+    KodPrzych varchar(10) NOT NULL,
+    Nazwa varchar(100) NULL,
+    RejestrLP char(1) NULL,
+    TypKUP char(1) NULL,
+    TypPodatku char(1) NULL,
+    SklProcKUP varchar(10) NULL,
+    SklProcPodatku varchar(10) NULL,
+    KodSklKUP varchar(10) NULL,
+    KodSklPodatku varchar(10) NULL,
+    NrTablicyKPPodR int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodPrzych)
+);
+
+-- Nagłówki obiektów ewidencyjnych, bez których kontrolery KP nie startują (CtrlKPSlKOrg, CtrlXKOPEWOS,
+-- okna wyboru osób): kartoteka osób XKP (tabela XKOP, numeracja od ZakresOd) i komórki organizacyjne XSK.
+INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow, KlasaDanych, NzKlasyDanych, TypSymb, DlSymbInst,
+    DlSymbUzyt, CzySymbWgStrukt, Opis, ZakresOd, ZakresDo, NrAuto, PodzOkresy, Tabela, SymbolModulu, Akceptacja, OperA, DataCzasA,
+    Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
+VALUES ('XKP', 'O', 'P', 1, 'Kartoteka osób', 'XKOP', 'Osoby', 'N', 6, 6, 0, 'Kartoteka osobowa kadr i płac', '1', '999999', 1, 0,
+    'XKOP', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0),
+    ('XSK', 'S', 'S', 2, 'Komórki organizacyjne', 'KPSlKOrg', 'Komórki', 'T', 7, 7, 0, 'Słownik komórek organizacyjnych', '', '', 0, 0,
+    'KPSlKOrg', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);

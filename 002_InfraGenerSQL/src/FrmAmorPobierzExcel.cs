@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using Infra.Bazy;
 using System.IO;
-using Infra.Tablice;
 using System.Data.SqlTypes;
 
 namespace Infra.GenerSQL

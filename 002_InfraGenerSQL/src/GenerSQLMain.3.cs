@@ -3,12 +3,8 @@ using System.Collections;
 using System.Windows.Forms;
 using System.IO;
 using System.Data.SqlClient;
-using Narzedzia;
-using ModelDanych;
 using System.Data;
 using System.Diagnostics;
-using Bazy;
-using Okresy;
 ///\addtogroup modulGeneratorSQL
 ///@{
 namespace Infra.GenerSQL

@@ -9,15 +9,9 @@ using System.Text;
 using Infra.Narzedzia;
 using Infra.Bazy;
 using Infra.Standardy;
-using Infra.Preferencje;
-using Infra.Enumeratory;
-using Infra.Sieci;
-using Infra.Dziedzinowa;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.KP.Dziedzinowa;
-using Infra.PlacyZasilki.Dziedzinowa;
-using Infra.RCP;
 using DaneInstallWS;
 
 namespace Infra.GenerSQL

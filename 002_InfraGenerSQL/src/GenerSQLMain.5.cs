@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using kp_netto;
 using Infra.Narzedzia;
 using Infra.Typy;
 using Infra.Standardy;

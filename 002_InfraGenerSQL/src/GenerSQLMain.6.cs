@@ -5,9 +5,6 @@ using System.Windows.Forms;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP;
 using Infra.Bazy;
-using Infra.XInfra.XNFZ;
-using Infra.XInfra.XPIT;
-using Infra.XInfra.XZFSS;
 
 namespace Infra.GenerSQL
 {

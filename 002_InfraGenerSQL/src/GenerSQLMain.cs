@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 using Infra.Narzedzia;
-using Infra.Simple;
 using System.IO;
 using Microsoft.Win32;
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.Diagnostics;
 using Infra.Bazy;
 using Infra.XInfra;
-using Infra.Kontrolki;
 using System.Timers;
 
 namespace Infra.GenerSQL

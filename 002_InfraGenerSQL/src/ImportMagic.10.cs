@@ -4,11 +4,10 @@ using System.Windows.Forms;
 using OfficeOpenXml;
 
 using Infra;
-using Infra.Utils;
-using Infra.Interfejs.UserIfa;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;
+using Infra.GarmeTor;
 using Infra.XInfra.XKPSlowniki;
 
 using System.Data.SqlClient;
@@ -567,7 +566,7 @@ namespace Infra.GenerSQL
                 if (!XSOModel.CzyIstnieje(1, 0, (int)wys.nrSegm)) wys.Dopisz();
                 // Copy errors for the model are ignored, and the import continues with the
                 // dictionaries.
-                try { XSOModel.KopiujTabeleDoNowegoOkresu(upr, xokresBiezacyKP.okresO, 0); }
+                try { XSOModel.KopiujTabeleDoNowegoOkresu(upr, xokresBiezacyKP.okresO, 0, new short[0]); }
                 catch { }
                 // słownik Stanowiska jako kategorie SPI
 
@@ -673,7 +672,7 @@ namespace Infra.GenerSQL
                 }
                 // The finished tree is copied to the current period only after all rows are
                 // written. Copy errors are ignored.
-                try { XSODef.KopiujTabeleDoNowegoOkresu(upr, xokresBiezacyKP.okresO, 0); }
+                try { XSODef.KopiujTabeleDoNowegoOkresu(upr, xokresBiezacyKP.okresO, 0, new short[0]); }
                 catch { }
 
             }

@@ -7,7 +7,6 @@ using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
 using Infra.XInfra.XKPSlowniki;
-using DaneInstall;
 
 namespace Infra.GenerSQL {
   public partial class ImportMagic : System.Windows.Forms.Form {

@@ -12,10 +12,10 @@ using System.Data.OleDb;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;
+using Infra.GarmeTor;
 
 
 using Infra.KP.Dziedzinowa;
-using Infra.Ixlelia;
 using Infra.Konwersje;
 using Infra.GenerSQL.Indywidualne_pobrania;
 
@@ -199,7 +199,7 @@ namespace Infra.GenerSQL
         /// pRodzSkl is filled. With no conversion and no source row, "" is returned and pRodzSkl
         /// stays "".
         /// </summary>
-        string Daj_KodSkladnika(string pKodSkl, out string pRodzSkl, WierszTabeli pRowSLSKPL)
+        string Daj_KodSkladnika(string pKodSkl, out string pRodzSkl, WierszTabeli pRowSLSKPL = null)
         {
             DSImportMagicPom.TSkladnikiKonwersjaDataTable tTSkladnikiKonwersja = this.ds_POM.TSkladnikiKonwersja;
             DSImportMagicPom.TSkladnikiKonwersjaRow rowSklKonwersji = null;
@@ -504,11 +504,11 @@ namespace Infra.GenerSQL
                 if (obiekt != null)
                 {
                     string adresZapis = obiekt.adresPop + obiekt.sySlowSegm + obiekt.kodElem;
-                    XSOModel segm = XSOModel.DajObiekt(nrDefSO, pOkresO, "XSS");
+                    XSOModel segm = XSOModel.FindBySymbol(nrDefSO, pOkresO, "XSS");
                     bool czyStanowisko = (segm == null || adresZapis.Contains("XSS" + pStanowisko));
-                    segm = XSOModel.DajObiekt(nrDefSO, pOkresO, "XSK");
+                    segm = XSOModel.FindBySymbol(nrDefSO, pOkresO, "XSK");
                     bool czyKomorka = (segm == null || adresZapis.Contains("XSK" + pKomorka));
-                    segm = XSOModel.DajObiekt(nrDefSO, pOkresO, "XSZ");
+                    segm = XSOModel.FindBySymbol(nrDefSO, pOkresO, "XSZ");
                     bool czyZaklad = (segm == null || adresZapis.Contains("XSZ" + pZaklad));
                     if (czyStanowisko && czyKomorka && czyZaklad)
                     {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Security.Cryptography;
 using KP;
-using KPNet;
 using Infra.Bazy;
 using Infra.XInfra;
 

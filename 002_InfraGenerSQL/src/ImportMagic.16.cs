@@ -9,11 +9,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Bazy;
 using Infra.XInfra;
 using Infra.Narzedzia;
-using Infra.Konfiguracja;
 using Infra.NFK;
-using Infra.Uzytkownicy;
-using Infra.Dane;
-using DaneInstall;
 
 namespace Infra.GenerSQL
 {

@@ -4,17 +4,13 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Infra.Standardy;
-using Configuration = Infra.Standardy.Configuration;
 using Infra.NFK;
 using Infra.XInfra;
 
 namespace Infra.GenerSQL
 {
     using Infra.XInfra.KontrolkaKonto;
-    using Infra.XInfra.UtilityKontrolki;
-    using Okresy;
     using System.ComponentModel.Design;
-    using Wszystkie;
 
     public partial class ImportMagic : Form
     {

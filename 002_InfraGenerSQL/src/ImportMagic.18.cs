@@ -1,15 +1,7 @@
-using Infra.Akumulatory;
 using Infra.Bazy;
-using Infra.GenerSQL.Properties;
 using Infra.NFK;
-using Infra.Slowniki;
-using Infra.SQL;
-using Infra.XCollections;
 using Infra.XInfra;
 using Infra.XInfra.KontrolkaKonto;
-using Infra.XREJESTRY;
-using Narzedzia;
-using Narzedzia.TextBoxes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -13,15 +13,12 @@ using Infra.Konwersje;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;
-using Infra.FunkcjeCS;
-using Infra.Seriale;
 using Infra.Testy;
 using Infra.KP;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPEKP.DostepDoDanych;
 using Infra.KP.Kadry.KPZATR.DostepDoDanych;
-using Infra.KP.Kadry.KPEKP.Wyjatki;
 using Infra.KP.Kadry.KPEKP.Model;
 namespace Infra.GenerSQL
 {
@@ -324,7 +321,7 @@ namespace Infra.GenerSQL
                 zrodlo.RejestrujTyp<Infra.XInfra.Wspolne.ITransakcjaBD>(() => new Infra.XInfra.Wspolne.TransakcjaBDDostepBd(baza));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPEKP.DostepDoDanych.IDaneHarmonogramy>(() => new Infra.KP.Kadry.KPEKP.DostepDoDanych.DaneHarmonogramy(baza));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPEKP.DostepDoDanych.IDaneAbsencje>(() => new Infra.KP.Kadry.KPEKP.DostepDoDanych.DaneAbsencje(baza));
-                zrodlo.RejestrujTyp<Infra.KP.Kadry.KPZATR.DostepDoDanych.IDaneZatrudnienie>(() => new Infra.KP.Kadry.KPZATR.DostepDoDanych.DaneDaneZatrudnienie(baza));
+                zrodlo.RejestrujTyp<Infra.KP.Kadry.KPZATR.DostepDoDanych.IDaneZatrudnienie>(() => new Infra.KP.Kadry.KPZATR.DostepDoDanych.DaneZatrudnienie(baza));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPEKP.Logika.ICntrlHarmonogramy>(() => new Infra.KP.Kadry.KPEKP.Logika.CntrlHarmonogramy(upr,
                     zrodlo.Pobierz<Infra.KP.Kadry.KPEKP.DostepDoDanych.IDaneHarmonogramy>()));
                 zrodlo.RejestrujTyp<Infra.KP.Kadry.KPEKP.Logika.ICntrlAbsencje>(() => new Infra.KP.Kadry.KPEKP.Logika.CntrlAbsencje(upr,

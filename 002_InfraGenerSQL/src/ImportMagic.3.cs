@@ -6,15 +6,12 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
-using Infra.Kody;
 using Infra.NFK;
 using Infra.Standardy;
-using Infra.Wyjatki;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XKPSlowniki.Tablice;
 
 namespace Infra.GenerSQL
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Infra.Narzedzia;
 using C1.Win.C1FlexGrid;
 using Infra.XInfra;
-using Infra.NFK.FK;
 using Infra.XInfra.XKP;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;

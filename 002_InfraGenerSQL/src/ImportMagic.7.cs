@@ -9,7 +9,6 @@ using Infra.KP.Slowniki;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XOkresy.Slowniki;
 
 namespace Infra.GenerSQL
 {

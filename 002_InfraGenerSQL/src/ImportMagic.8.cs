@@ -3,22 +3,16 @@ using System.Data;
 using System.Windows.Forms;
 
 using Infra.Bazy;
-using Infra.BazyDane;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Wspolne.Model;
 using Infra.Typy;
 
-using Infra.Wspolne;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XOKres;
-using Infra.XInfra.XOKres.Bazy;
 
-using Infra.KP.Ubezpieczenia;
-using Infra.XInfra.XKP.Ubezpieczenia;
 using Infra.KP.Slowniki;
 
 namespace Infra.GenerSQL

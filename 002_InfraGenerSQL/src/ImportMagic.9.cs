@@ -5,15 +5,9 @@ using Infra.Konwersje;
 using System.Data;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
-using Infra.XInfra.XZarzadzanieInfra;
 using Infra.XInfra;
-using Infra.DaneInstall.InstalS;
-using Infra.XInfra.XKP.WatkiKP;
 using Infra.KP.Slowniki;
 using Infra.KP.Slowniki.KPSlRozne.Logika;
-using Infra.XInfra.XKPSlowniki.SlOpisowosc;
-using Infra.KP.Dziedzinowa.KPKPRCO;
-using Infra.IPKM.Logika;
 
 namespace Infra.GenerSQL
 {

@@ -6,10 +6,7 @@ using System.IO;
 
 using Infra;
 using Infra.Narzedzia;
-using Infra.Zmienne;
 using Infra.Bazy;
-using Infra.Komunikaty;
-using Infra.Okna;
 using Infra.Formy;
 
 namespace Infra.GenerSQL

@@ -1,7 +1,8 @@
 // Stand-in for the install-data web service (DaneInstallWS.InfraDane.InfraDane, an outside
 // server): versioned data sets (WOJEWODZTWA, POWIATY, GMINY, BANKI, PKDDzialy, PKD, ...) served
 // from local files in <INFRA_USLUGI>/InfraDane: <KOD>.<wersja>.xml, each a DataTable written with
-// its schema (DataTable.WriteXml(..., XmlWriteMode.WriteSchema)). Called members only.
+// its schema (DataTable.WriteXml(..., XmlWriteMode.WriteSchema)). SQL commands sent to the service's
+// database (WykonajSQL) are appended to Komendy.sql there. Called members only.
 using System;
 using System.IO;
 
@@ -42,6 +43,17 @@ namespace DaneInstallWS.InfraDane
 			if (!File.Exists(plik))
 				throw new InvalidOperationException("Brak danych " + pKodDanych + " w wersji " + pWersjaDanych);
 			return File.ReadAllText(plik);
+		}
+
+		/// <summary>
+		/// Polecenie SQL w bazie usługi. Bazy usługi tu nie ma: zastępca dopisuje polecenie do pliku
+		/// Komendy.sql w katalogu usługi i odpowiada "true", jak usługa po wykonaniu bez błędu.
+		/// </summary>
+		public string WykonajSQL(string pSQL)
+		{
+			File.AppendAllText(Path.Combine(UslugaLokalna.Katalog(Usluga), "Komendy.sql"),
+				pSQL + Environment.NewLine, System.Text.Encoding.UTF8);
+			return "true";
 		}
 	}
 }

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
-using Infra.XKadryPlace;
-using Infra.Kadry;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra;

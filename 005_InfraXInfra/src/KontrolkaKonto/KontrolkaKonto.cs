@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Infra.XInfra.Refleksja;
-using Infra.XInfra.Audyty;
 using C1.Win.C1Input;
 using Infra.Formy;
 using Infra.Standardy;
 using Infra.NFK;
-using Infra.NFK.Generatory;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
-using Infra.XOkresy;
 
 namespace Infra.XInfra.KontrolkaKonto
 {
@@ -1865,7 +1862,7 @@ p30.DajWartosc(), upr, KontoZZaslepka, SlownikZaslepka);
         #endregion
 
         #region Świadome, czy wszystko gra
-        public bool IsOk()
+        public bool _IsOk()
         {
             #region designtime
             if (System.ComponentModel.LicenseManager.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime || this.DesignMode)
@@ -2143,7 +2140,7 @@ p30.DajWartosc(), upr, KontoZZaslepka, SlownikZaslepka);
                 throw new Exception("Konta z segmentem wyliczanym w późniejszym terminie nie mogą być zapisane");
             }
 
-            if ((sprawdzajPoprawnosc && !IsOk()) && sprawdzajPoprawnosc)
+            if ((sprawdzajPoprawnosc && !_IsOk()) && sprawdzajPoprawnosc)
             {
                 return false;
             }

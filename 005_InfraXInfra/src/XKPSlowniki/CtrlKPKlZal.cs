@@ -7,10 +7,7 @@ using Infra.Bazy;
 using Infra.Formy;
 using Infra.Standardy;
 using Infra.XInfra.XKP.Ogolne;
-using Infra.XInfra.XKP.XformatmenuKP;
 using Wydruki;
-using Infra.XInfra.Ogolne;
-using Narzedzia;
 
 namespace Infra.XInfra.XKPSlowniki
 {

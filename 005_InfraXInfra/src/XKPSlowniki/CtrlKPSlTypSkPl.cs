@@ -7,7 +7,6 @@ namespace Infra.XInfra.XKPSlowniki {
   using Infra.Bazy;
   using System.Data;
   using System.Windows.Forms;
-  using Infra.XInfra.XSrodki;
 
   [InitDb()]
   public class CtrlKPSlTypSkPl: WywolaniePozycjiInfraMenu<IObslugaWOkresieWywolaniaInfraMenu> {

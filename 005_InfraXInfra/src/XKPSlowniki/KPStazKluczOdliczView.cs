@@ -11,7 +11,6 @@ using C1.Win.C1TrueDBGrid;
 using Infra.Formy;
 using Infra.Narzedzia;
 using Infra.Standardy;
-using Infra.Standardy.KlasaStaleDlaForm;
 using Infra.XInfra.XKP;
 
 namespace Infra.XInfra.XKPSlowniki

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
-using ZUSKedu_2_1;
+using Infra.KP.ZUSKedu_2_1;
 
 
 

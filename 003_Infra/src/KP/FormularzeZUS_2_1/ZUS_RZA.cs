@@ -7,7 +7,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using Infra.KP;
 using Infra.KP.FormularzeZUS_2_1;
-using ZUSKedu_2_1;
+using Infra.KP.ZUSKedu_2_1;
 
 namespace Infra.KP.FormularzeZUS_2_1
 {

@@ -1,11 +1,5 @@
 using System;
-using Deklaracje.ZUS_DRA_2_20140101;
-using Infra.ZUS.DRA;
-using Infra.ZUS;
-using NFK;
 using System.Xml.Serialization;
-using Infra.ZUS.ZLA;
-using Infra.ZUS.ZUA;
 
 namespace Infra.KP.FormularzeZUS_2_1
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKP;
-using ZUSKedu_2_10;
+using Infra.KP.ZUSKedu_2_10;
 using Infra.XInfra;
 
 namespace Infra.KP.FormularzeZUS_2_10

@@ -1,5 +1,5 @@
 using System;
-using ZUSKedu_2_10;
+using Infra.KP.ZUSKedu_2_10;
 
 namespace Infra.KP.FormularzeZUS_2_10
 {

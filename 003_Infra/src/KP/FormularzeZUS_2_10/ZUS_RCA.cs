@@ -4,7 +4,7 @@ using System.Linq;
 using System.Xml;
 using System.IO;
 using System.Xml.Serialization;
-using ZUSKedu_2_10;
+using Infra.KP.ZUSKedu_2_10;
 
 namespace Infra.KP.FormularzeZUS_2_10
 {

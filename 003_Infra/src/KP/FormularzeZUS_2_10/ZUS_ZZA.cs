@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using ZUSKedu_2_10;
+using Infra.KP.ZUSKedu_2_10;
 
 namespace Infra.KP.FormularzeZUS_2_10
 {

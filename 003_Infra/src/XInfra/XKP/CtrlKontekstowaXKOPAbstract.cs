@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
-using Infra.Kontrolki;
 using Infra.Standardy;
-using Infra.XInfra.XI_IKP;
 
 namespace Infra.XInfra.XKP
 {    

@@ -5,7 +5,7 @@ namespace Infra.XInfra.XKP
     /// <summary>
     /// Klasa okna wyboru osoby XKOP
     /// </summary>
-    public abstract class CtrlOknoWybranaOsobaXKOP : ICtrlOknoWybranaOsobaXKOP, Wydruki.IWywolanieOknaElementemKolekcji
+    public abstract class CtrlOknoWybranaOsobaXKOP : ICtrlOknoWybranaOsobaXKOP, IWywolanieOknaElementemKolekcji
     {
         #region atrybuty
 

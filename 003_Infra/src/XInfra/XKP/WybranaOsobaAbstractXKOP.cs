@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Infra.OInfra;
 
 namespace Infra.XInfra.XKP {
   /// <summary>

@@ -6,11 +6,11 @@ namespace Infra.XInfra.XKP
     /// Registered windows keyed by identifier; Values returns them in ascending identifier order,
     /// not in the order they were added.
     /// </summary>
-    public class WywolaniaOkienKolekcjaWyborOsobXKOP : Wydruki.WywolaniaOkienKolekcja
+    public class WywolaniaOkienKolekcjaWyborOsobXKOP : WywolaniaOkienKolekcja
     {
         #region atrybuty
 
-        System.Collections.Generic.SortedList<string, Wydruki.IWywolaniaOkienElementKolekcji> sortedlist = null;
+        System.Collections.Generic.SortedList<string, IWywolaniaOkienElementKolekcji> sortedlist = null;
         System.Collections.Hashtable ht = null;
 
         #endregion
@@ -19,19 +19,19 @@ namespace Infra.XInfra.XKP
 
         public WywolaniaOkienKolekcjaWyborOsobXKOP()
         {
-            sortedlist = new System.Collections.Generic.SortedList<string, Wydruki.IWywolaniaOkienElementKolekcji>();
+            sortedlist = new System.Collections.Generic.SortedList<string, IWywolaniaOkienElementKolekcji>();
             ht = new System.Collections.Hashtable();
         }
-        public override Wydruki.IWywolaniaOkienElementKolekcji this[string idelementkolekcji]
+        public override IWywolaniaOkienElementKolekcji this[string idelementkolekcji]
         {
             get
             {
                 // An identifier that was never added throws KeyNotFoundException instead of
                 // returning null.
-                return sortedlist[idelementkolekcji] as Wydruki.IWywolaniaOkienElementKolekcji;
+                return sortedlist[idelementkolekcji] as IWywolaniaOkienElementKolekcji;
             }
         }
-        public override void Add(Wydruki.IWywolaniaOkienElementKolekcji elementkolekcji)
+        public override void Add(IWywolaniaOkienElementKolekcji elementkolekcji)
         {
             // A duplicate or null IDElementKolekcji throws, so each identifier can be registered
             // only once.
@@ -41,9 +41,9 @@ namespace Infra.XInfra.XKP
         {
             get { return sortedlist.Count; }
         }
-        public override IEnumerable<Wydruki.IWywolaniaOkienElementKolekcji> Values
+        public override IEnumerable<IWywolaniaOkienElementKolekcji> Values
         {
-            get { return sortedlist.Values as IEnumerable<Wydruki.IWywolaniaOkienElementKolekcji>; }
+            get { return sortedlist.Values as IEnumerable<IWywolaniaOkienElementKolekcji>; }
         }
 
         #endregion

@@ -8,7 +8,7 @@ using Infra.Bazy;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
-using Infra.KP.Kadry.KPEKP.Model.DSAbsencje;
+using static Infra.KP.Kadry.KPEKP.Model.DSAbsencje;
 using Infra.KP.Ogolne;
 using Infra.Standardy;
 using Infra.Testy;

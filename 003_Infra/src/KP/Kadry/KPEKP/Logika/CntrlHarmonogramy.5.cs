@@ -10,8 +10,8 @@ namespace Infra.KP.Kadry.KPEKP.Logika
     using Infra.KP.Kadry.KPEKP.DostepDoDanych;
     using Infra.KP.Kadry.KPEKP.LogikaRaporty;
     using Infra.KP.Kadry.KPEKP.Model;
-    using Infra.KP.Kadry.KPEKP.Model.DSAbsencje;
-    using Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
+    using static Infra.KP.Kadry.KPEKP.Model.DSAbsencje;
+    using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
     using Infra.KP.Kadry.KPZATR.Logika;
     using Infra.KP.Wspolne.Logika;
     using Infra.KP.Wspolne.Model;

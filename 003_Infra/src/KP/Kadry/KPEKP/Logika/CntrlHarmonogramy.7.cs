@@ -5,7 +5,7 @@ using System.Linq;
 using Infra.CL4.Narzedzia;
 using Infra.KP.Kadry.KPEKP.DostepDoDanych;
 using Infra.KP.Kadry.KPEKP.Model;
-using Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
+using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
 using Infra.KP.Wspolne.Logika;
 using Infra.Testy;
 using Infra.Typy;

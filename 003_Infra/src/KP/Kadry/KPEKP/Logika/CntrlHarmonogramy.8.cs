@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Infra.KP.Kadry.KPEKP.Model;
-using Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
+using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
 using Infra.KP.Slowniki;
 using Infra.KP.Wspolne.Logika;
 using Infra.Typy;

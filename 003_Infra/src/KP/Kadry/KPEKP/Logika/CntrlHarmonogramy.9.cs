@@ -8,7 +8,7 @@ using System.Data;
 using Infra.Testy;
 using Infra.KP.Kadry.KPEKP.Model;
 using Infra.KP.Wspolne.Logika;
-using Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
+using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.Typy;
 

@@ -1,19 +1,15 @@
 // Interfejs kontrolera absencji, spisany z jego implementacji (CntrlAbsencje.cs).
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Kadry.KPEKP.DostepDoDanych;
 using Infra.KP.Kadry.KPEKP.Model;
 using Infra.KP.Kadry.KPEKP_ABSENC.Model;
 using Infra.KP.Kadry.KPZATR.Logika;
-using Infra.KP.Wspolne.Logika;
 using Infra.KP.Wspolne.Model;
 using Infra.Obliczenia;
 using Infra.Testy;
 using Infra.Typy;
 using Infra.XInfra.Wspolne;
-using Infra.XInfra.XKP.StrukturyDanychKP.TypySkladnikowPlac;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XInfra.XKP.Wspolne.DostepDoDanych;
 using Infra.XInfra.XKP.Wspolne.Model;
 using Infra.XInfra.XKP;
 using Infra.XInfra;

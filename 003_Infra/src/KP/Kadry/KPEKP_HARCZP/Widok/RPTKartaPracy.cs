@@ -13,7 +13,7 @@ using Infra.Typy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Wydruki.Prezentacja;
-using Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
+using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
 
 
 namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok {

@@ -1,0 +1,60 @@
+-- Tabele kadr (003_Infra/src/KP/Kadry: harmonogramy, ewidencja czasu pracy) używane przez klasy
+-- dziedzinowe KP i dostęp do danych KPEKP; kolumny i typy z zapytań kodu, parametrów i odczytów wierszy.
+
+-- Harmonogram czasu pracy (KPHarmCzP): dzień umowy z normą godzin (GodzNomin, godziny.minuty),
+-- planem rozpoczęcia pracy i zmiany, absencją (NrAbsencji, GodzAbs); Zamkniety - miesiąc zamknięty.
+CREATE TABLE IF NOT EXISTS KPHarmCzP (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataDD datetime NOT NULL,
+    OkresR int NULL,
+    NrKal int NULL,
+    GodzNomin decimal(18,2) NULL,
+    RodzajDnia varchar(2) NULL,
+    PlanRozpPracy datetime NULL,
+    PlanNrZmiany char(1) NULL,
+    NrAbsencji int NULL,
+    GodzAbs decimal(18,2) NULL,
+    TypZapisu char(1) NULL,
+    PlanGodzPrzerwy decimal(18,2) NULL,
+    Zamkniety bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrUmowy, DataDD)
+);
+
+-- Ewidencja czasu pracy (KPCzPEwid): zapisy dnia umowy (LpZapisu) z rodzajem godzin, od-do
+-- (data + godziny.minuty), czasem pracy, godzinami nocnymi i świątecznymi, przelicznikiem wolnego.
+CREATE TABLE IF NOT EXISTS KPCzPEwid (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    LpZapisu int NOT NULL,
+    TypZapisu char(1) NULL,
+    RodzajGodzin char(1) NULL,
+    DataDD datetime NULL,
+    NrKal int NULL,
+    RodzajDnia varchar(2) NULL,
+    CzasPracy decimal(18,2) NULL,
+    DataRozpPracy datetime NULL,
+    DataZakPracy datetime NULL,
+    NrZmiany char(1) NULL,
+    GodzRozpPracy decimal(18,2) NULL,
+    GodzZakPracy decimal(18,2) NULL,
+    KodSklGodzin varchar(10) NULL,
+    LiczycDodZmianowy bit NULL,
+    GodzNocne decimal(18,2) NULL,
+    GodzSwiatNiedz decimal(18,2) NULL,
+    PrzelicznikCzasuWolnego decimal(18,2) NULL,
+    NrAbsencji int NULL,
+    SyDokumentu varchar(10) NULL,
+    NrDokumentu varchar(30) NULL,
+    GNPozaLimitem decimal(18,2) NULL,
+    RokMcListyPlac int NULL,
+    NrListyPlac int NULL,
+    DataGenerLP datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, LpZapisu)
+);

@@ -1,0 +1,161 @@
+-- Tabele płacowych folderów części 003_Infra (okresy sprawozdawcze NKP, PPK); kolumny i typy
+-- z zapytań kodu, parametrów (DbType) i odczytów wierszy.
+
+-- Miesiące sprawozdawcze modułu NKP w okresie obrachunkowym (KPOkresySprawozdawcze); Status
+-- 'O' otwarty, 'Z' zamknięty, 'OZ' ponownie otwarty. Miesiąc 0 roku 0 - miejsce raportów błędów
+-- kopiowania tabel przy otwarciu okresu.
+CREATE TABLE IF NOT EXISTS KPOkresySprawozdawcze (
+    OkresO smallint NOT NULL,
+    Rok smallint NOT NULL,
+    Mies smallint NOT NULL,
+    SymbolModulu varchar(20) NULL,
+    Status varchar(2) NULL,
+    CzyPonowneOtwarcie bit NULL,
+    CzyArchiwum bit NULL,
+    OperOtw varchar(30) NULL,
+    DataOtw datetime NULL,
+    DataZamkn datetime NULL,
+    OperZamkn varchar(30) NULL,
+    DataPonowneOtw datetime NULL,
+    OperPonowneOtw varchar(30) NULL,
+    DataArch datetime NULL,
+    OperArch varchar(30) NULL,
+    DataOstOper datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Rok, Mies)
+);
+
+-- Raporty otwarcia / zamknięcia miesięcy sprawozdawczych i zdarzeń list płac
+-- (KPOkresySprawRaporty); Etap '0' otwarcie, '4' zamknięcie; LpZapisu kolejny w etapie.
+CREATE TABLE IF NOT EXISTS KPOkresySprawRaporty (
+    OkresO smallint NOT NULL,
+    Rok smallint NOT NULL,
+    Mies smallint NOT NULL,
+    Etap varchar(2) NOT NULL,
+    LpZapisu int NOT NULL,
+    Komentarz256 varchar(256) NULL,
+    NrBledu int NULL,
+    RejestrLp char(1) NULL,
+    NrListy int NULL,
+    NrEwid int NULL,
+    Nazwisko varchar(60) NULL,
+    NrUmowy varchar(20) NULL,
+    IdPozycjiLp varchar(20) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Rok, Mies, Etap, LpZapisu)
+);
+
+-- Instytucje PPK firmy (XFirmaCechyPPK); Aktywny - instytucja domyślna.
+CREATE TABLE IF NOT EXISTS XFirmaCechyPPK (
+    IdPPK varchar(20) NOT NULL,
+    NazwaPPK varchar(120) NULL,
+    DataUruchomienia datetime NULL,
+    Aktywny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdPPK)
+);
+
+-- Zdarzenia uczestników PPK (KPKOP_PPK): REJESTRACJA, ZMIANA, ZMIANAKONTAKTU, ODMOWA,
+-- REZYGNACJA, WZNOWIENIE, KONIECZATRUDNIENIA; Zgloszono - przekazane instytucji.
+CREATE TABLE IF NOT EXISTS KPKOP_PPK (
+    NrEwid int NOT NULL,
+    IdPPK varchar(20) NOT NULL,
+    DataPrzystapieniaZmiany datetime NOT NULL,
+    Zdarzenie varchar(20) NOT NULL,
+    Data1Naliczenia datetime NULL,
+    CzyIndywWplata bit NULL,
+    IndywWplataProcent decimal(9,2) NULL,
+    IndywWplataDodatProcent decimal(9,2) NULL,
+    FirmaDodProcent decimal(9,2) NULL,
+    FirmaDodProcOpis varchar(100) NULL,
+    RachunekPPK varchar(50) NULL,
+    IdEPPK varchar(20) NULL,
+    DataWystapienia datetime NULL,
+    PrzyczynaWystapienia char(1) NULL,
+    DataAutoWznowienia datetime NULL,
+    KontaktTelefon varchar(30) NULL,
+    KontaktEMail varchar(100) NULL,
+    Aktywny bit NULL,
+    Zgloszono bit NULL,
+    NrEksportu int NULL,
+    DataEksportu datetime NULL,
+    DataZapisuKStale datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie)
+);
+
+-- Dane identyfikacyjne uczestników PPK przekazywane instytucji (KPKOP_PPKInfo).
+CREATE TABLE IF NOT EXISTS KPKOP_PPKInfo (
+    NrEwid int NOT NULL,
+    Nazwisko varchar(60) NULL,
+    Imie varchar(30) NULL,
+    Imie2 varchar(30) NULL,
+    PESEL varchar(11) NULL,
+    Plec char(1) NULL,
+    NrKadrowy varchar(20) NULL,
+    Obywatelstwo varchar(10) NULL,
+    NrDokTozsamosci varchar(30) NULL,
+    TypDokTozsamosciXkop varchar(10) NULL,
+    AdStalyUlica varchar(60) NULL,
+    AdStalyNrDomu varchar(10) NULL,
+    AdStalyNrMieszkania varchar(10) NULL,
+    AdStalyKodPocztowy varchar(10) NULL,
+    AdStalyMiejscowosc varchar(60) NULL,
+    AdStalyPoczta varchar(60) NULL,
+    AdStalyKraj varchar(10) NULL,
+    AdKorespUlica varchar(60) NULL,
+    AdKorespNrDomu varchar(10) NULL,
+    AdkoresNrMieszkania varchar(10) NULL,
+    AdSKorespKodPocztowy varchar(10) NULL,
+    AdSKorespMiejscowosc varchar(60) NULL,
+    AdKorespPoczta varchar(60) NULL,
+    AdSKorespKraj varchar(10) NULL,
+    InneInformacje varchar(200) NULL,
+    DataUrodzenia datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid)
+);
+
+-- Składki PPK z list płac miesiąca (PPKSkladki) i ich korekty - zwroty (PPKKorekty).
+CREATE TABLE IF NOT EXISTS PPKSkladki (
+    IdPPK varchar(20) NOT NULL,
+    NrEwid int NOT NULL,
+    Rok int NOT NULL,
+    Mies int NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    SkladkaPodZak decimal(15,2) NULL,
+    SkladkaPodUcz decimal(15,2) NULL,
+    SkladkaDodZak decimal(15,2) NULL,
+    SkladkaDodUcz decimal(15,2) NULL,
+    PodstawaSkladek decimal(15,2) NULL,
+    PodstSkladkaObnizona char(1) NULL,
+    DataObliczeniaPodatku datetime NULL,
+    DataPrzekazaniaPliku datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdPPK, NrEwid, Rok, Mies, RejestrLP)
+);
+
+CREATE TABLE IF NOT EXISTS PPKKorekty (
+    IdPPK varchar(20) NOT NULL,
+    NrEwid int NOT NULL,
+    Rok int NOT NULL,
+    Mies int NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    SkladkaPodZak decimal(15,2) NULL,
+    SkladkaPodUcz decimal(15,2) NULL,
+    SkladkaDodZak decimal(15,2) NULL,
+    SkladkaDodUcz decimal(15,2) NULL,
+    PodstawaSkladek decimal(15,2) NULL,
+    PodstSkladkaObnizona char(1) NULL,
+    DataObliczeniaPodatku datetime NULL,
+    DataPrzekazaniaPliku datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdPPK, NrEwid, Rok, Mies, RejestrLP)
+);

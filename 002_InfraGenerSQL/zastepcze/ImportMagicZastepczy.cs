@@ -1,0 +1,16 @@
+// Temporary stand-in for the Magic import window (src/ImportMagic*.cs, another helper's work) while
+// src/ImportMagic.cs is out of the build: only the constructor that the main window's button calls
+// (GenerSQLMain.importMagic_Click). GenerSQL.csproj compiles this file only while poza_budowa.txt
+// lists src/ImportMagic.cs; it drops out by itself when the real class comes in.
+using System.Windows.Forms;
+
+namespace Infra.GenerSQL
+{
+	public partial class ImportMagic : Form
+	{
+		public ImportMagic(Infra.Bazy.DostepBd pBaza)
+		{
+			Text = "Import Magic";
+		}
+	}
+}

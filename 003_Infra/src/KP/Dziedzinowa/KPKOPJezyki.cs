@@ -1,0 +1,59 @@
+// Klasa dziedzinowa tabeli KPKOPJezyki (język obcy pracownika). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Język obcy pracownika (tabela KPKOPJezyki); klucz: NrEwid, SyJezyka.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPKOPJezyki
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPKOPJezyki w kolejności zapytań.</summary>
+        internal const string Kolumny = "NrEwid, SyJezyka, StopZnajom, Oper, DataCzas";
+
+        public int nrEwid = 0;
+        public string syJezyka = "";
+        public string stopZnajom = "";
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public KPKOPJezyki() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int nrEwid, string syJezyka)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPJezyki where NrEwid=@0 AND SyJezyka=@1", Razem(P(nrEwid, DbType.Int32), P(syJezyka, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPKOPJezyki (" + Kolumny + ") values (@0, @1, @2, @3, @4)",
+                Razem(P(nrEwid, DbType.Int32), P(syJezyka, DbType.AnsiString), P(stopZnajom, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

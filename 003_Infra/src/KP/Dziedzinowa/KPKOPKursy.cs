@@ -1,0 +1,66 @@
+// Klasa dziedzinowa tabeli KPKOPKursy (kurs (szkolenie) pracownika). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Kurs (szkolenie) pracownika (tabela KPKOPKursy); klucz: NrEwid, DataRozpoczecia, KodKursu.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPKOPKursy
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPKOPKursy w kolejności zapytań.</summary>
+        internal const string Kolumny = "NrEwid, DataRozpoczecia, KodKursu, DataUkonczenia, NrDokumentu, KodSpecjalizacji, DataWaznosci, KodNastKursu, NazwaPodmiotu, Komentarz, Oper, DataCzas";
+
+        public int nrEwid = 0;
+        public DateTime dataRozpoczecia = new DateTime(1900, 1, 1);
+        public string kodKursu = "";
+        public DateTime? dataUkonczenia = null;
+        public string nrDokumentu = "";
+        public string kodSpecjalizacji = "";
+        public DateTime? dataWaznosci = null;
+        public string kodNastKursu = "";
+        public string nazwaPodmiotu = "";
+        public string komentarz = "";
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public KPKOPKursy() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int nrEwid, DateTime dataRozpoczecia, string kodKursu)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPKursy where NrEwid=@0 AND DataRozpoczecia=@1 AND KodKursu=@2", Razem(P(nrEwid, DbType.Int32), P(dataRozpoczecia, DbType.DateTime), P(kodKursu, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPKOPKursy (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11)",
+                Razem(P(nrEwid, DbType.Int32), P(dataRozpoczecia, DbType.DateTime), P(kodKursu, DbType.AnsiString), P(dataUkonczenia, DbType.DateTime), P(nrDokumentu, DbType.AnsiString), P(kodSpecjalizacji, DbType.AnsiString), P(dataWaznosci, DbType.DateTime), P(kodNastKursu, DbType.AnsiString), P(nazwaPodmiotu, DbType.AnsiString), P(komentarz, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+// Klasa dziedzinowa tabeli KPPodstUrlop (miesięczna podstawa wynagrodzenia urlopowego). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Miesięczna podstawa wynagrodzenia urlopowego (tabela KPPodstUrlop); klucz: NrEwid, KodUrlopu, PodstDodat, RokPodstawy, MiesPodstawy.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPPodstUrlop
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPPodstUrlop w kolejności zapytań.</summary>
+        internal const string Kolumny = "NrEwid, KodUrlopu, TypUmowy, PodstDodat, RokPodstawy, MiesPodstawy, PlacaZasadnicza, Etat, PodsZmiennaWypl, PodsZmiennaObr, PodsZasadnWypl, PodsZasadnObr, CzasPracy, SysWynagr, Oper, DataCzas";
+
+        public int? nrEwid = null;
+        public string kodUrlopu = "";
+        public char? typUmowy = null;
+        public char? podstDodat = null;
+        public int? rokPodstawy = null;
+        public int? miesPodstawy = null;
+        public decimal? placaZasadnicza = null;
+        public string etat = "";
+        public decimal? podsZmiennaWypl = null;
+        public decimal? podsZmiennaObr = null;
+        public decimal? podsZasadnWypl = null;
+        public decimal? podsZasadnObr = null;
+        public decimal? czasPracy = null;
+        public string sysWynagr = "";
+        public string oper = "";
+        public DateTime? dataCzas = null;
+
+        public KPPodstUrlop() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+        private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int? nrEwid, string kodUrlopu, char? podstDodat, int? rokPodstawy, int? miesPodstawy)
+        {
+            return baza.PolDajInt("select count(*) from KPPodstUrlop where NrEwid=@0 AND KodUrlopu=@1 AND PodstDodat=@2 AND RokPodstawy=@3 AND MiesPodstawy=@4", Razem(P(nrEwid, DbType.Int32), P(kodUrlopu, DbType.AnsiString), P(podstDodat, DbType.AnsiStringFixedLength), P(rokPodstawy, DbType.Int32), P(miesPodstawy, DbType.Int32))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPPodstUrlop (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15)",
+                Razem(P(nrEwid, DbType.Int32), P(kodUrlopu, DbType.AnsiString), P(typUmowy, DbType.AnsiStringFixedLength), P(podstDodat, DbType.AnsiStringFixedLength), P(rokPodstawy, DbType.Int32), P(miesPodstawy, DbType.Int32), P(placaZasadnicza, DbType.Decimal), P(etat, DbType.AnsiString), P(podsZmiennaWypl, DbType.Decimal), P(podsZmiennaObr, DbType.Decimal), P(podsZasadnWypl, DbType.Decimal), P(podsZasadnObr, DbType.Decimal), P(czasPracy, DbType.Decimal), P(sysWynagr, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

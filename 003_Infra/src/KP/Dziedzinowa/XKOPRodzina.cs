@@ -1,0 +1,78 @@
+// Klasa dziedzinowa tabeli XKOPRodzina (członek rodziny osoby z kartoteki osobowej). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Członek rodziny osoby z kartoteki osobowej (tabela XKOPRodzina); klucz: SySlow, NrEwid, LpCzR.</summary>
+    [InitDb]
+    [InitUpr]
+    public class XKOPRodzina
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli XKOPRodzina w kolejności zapytań.</summary>
+        internal const string Kolumny = "SySlow, NrEwid, LpCzR, KodPokrew, Nazwisko, Imie1, Imie2, Pesel, NIP, DataUrodz, InnyAdresZam, CzyUtrzymOsUbezp, CzyWspGospDom, TypDokum, NrDokum, AdStKod, AdStUlica, AdStNrDomu, AdStNrMiesz, KodStNiepelnospr, CzyUbezpZUS, Oper, DataCzas";
+
+        public string sySlow = "";
+        public int nrEwid = 0;
+        public int lpCzR = 0;
+        public string kodPokrew = "";
+        public string nazwisko = "";
+        public string imie1 = "";
+        public string imie2 = "";
+        public string pesel = "";
+        public string nIP = "";
+        public DateTime dataUrodz = new DateTime(1900, 1, 1);
+        public bool innyAdresZam = false;
+        public char czyUtrzymOsUbezp = ' ';
+        public char czyWspGospDom = ' ';
+        public string typDokum = "";
+        public string nrDokum = "";
+        public string adStKod = "";
+        public string adStUlica = "";
+        public string adStNrDomu = "";
+        public string adStNrMiesz = "";
+        public char kodStNiepelnospr = ' ';
+        public bool czyUbezpZUS = false;
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public XKOPRodzina() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+        private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(string sySlow, int nrEwid, int lpCzR)
+        {
+            return baza.PolDajInt("select count(*) from XKOPRodzina where SySlow=@0 AND NrEwid=@1 AND LpCzR=@2", Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(lpCzR, DbType.Int32))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into XKOPRodzina (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22)",
+                Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(lpCzR, DbType.Int32), P(kodPokrew, DbType.AnsiString), P(nazwisko, DbType.AnsiString), P(imie1, DbType.AnsiString), P(imie2, DbType.AnsiString), P(pesel, DbType.AnsiString), P(nIP, DbType.AnsiString), P(dataUrodz, DbType.DateTime), P(innyAdresZam, DbType.Boolean), P(czyUtrzymOsUbezp, DbType.AnsiStringFixedLength), P(czyWspGospDom, DbType.AnsiStringFixedLength), P(typDokum, DbType.AnsiString), P(nrDokum, DbType.AnsiString), P(adStKod, DbType.AnsiString), P(adStUlica, DbType.AnsiString), P(adStNrDomu, DbType.AnsiString), P(adStNrMiesz, DbType.AnsiString), P(kodStNiepelnospr, DbType.AnsiStringFixedLength), P(czyUbezpZUS, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

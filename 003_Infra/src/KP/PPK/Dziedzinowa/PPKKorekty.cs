@@ -1,0 +1,96 @@
+// Klasa dziedzinowa tabeli PPKKorekty (korekty składek PPK (zwroty: ujemne kwoty składek z list płac miesiąca); RejestrLP - rejestr list płac, PodstSkladkaObnizona
+// '1' - obniżona wpłata podstawowa uczestnika). Brakowała w częściach; pola i metody z wywołań
+// (CntrlPPK, FrmUczestnicyPPK, CntrlListaPlac, pliki wymiany PPK).
+using System;
+using System.Data;
+using Infra.Bazy;
+using Infra.Formy;
+using Infra.Typy;
+using static Infra.KP.PPK.PolaPPK;
+
+namespace Infra.KP.PPK
+{
+    [InitDb]
+    public class PPKKorekty
+    {
+        private static DostepBd baza;
+
+        /// <summary>Ustawia obiekt bazy na rzecz klasy.</summary>
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        internal const string Kolumny = "IdPPK, NrEwid, Rok, Mies, RejestrLP, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas";
+
+        public string idPPK;
+        public int? nrEwid;
+        public int? rok;
+        public int? mies;
+        public char? rejestrLP;
+        public decimal? skladkaPodZak;
+        public decimal? skladkaPodUcz;
+        public decimal? skladkaDodZak;
+        public decimal? skladkaDodUcz;
+        public decimal? podstawaSkladek;
+        public char? podstSkladkaObnizona;
+        public DateTime? dataObliczeniaPodatku;
+        public DateTime? dataPrzekazaniaPliku;
+        public string oper;
+        public DateTime? dataCzas;
+
+        /// <summary>Obiekt z wiersza tabeli PPKKorekty.</summary>
+        public static PPKKorekty DataRow2PPKKorekty(DataRow dr)
+        {
+            return new PPKKorekty
+            {
+                idPPK = Napis(dr, "IdPPK"),
+                nrEwid = Int(dr, "NrEwid"),
+                rok = Int(dr, "Rok"),
+                mies = Int(dr, "Mies"),
+                rejestrLP = Znak(dr, "RejestrLP"),
+                skladkaPodZak = Dec(dr, "SkladkaPodZak"),
+                skladkaPodUcz = Dec(dr, "SkladkaPodUcz"),
+                skladkaDodZak = Dec(dr, "SkladkaDodZak"),
+                skladkaDodUcz = Dec(dr, "SkladkaDodUcz"),
+                podstawaSkladek = Dec(dr, "PodstawaSkladek"),
+                podstSkladkaObnizona = Znak(dr, "PodstSkladkaObnizona"),
+                dataObliczeniaPodatku = Dt(dr, "DataObliczeniaPodatku"),
+                dataPrzekazaniaPliku = Dt(dr, "DataPrzekazaniaPliku"),
+                oper = Napis(dr, "Oper"),
+                dataCzas = Dt(dr, "DataCzas"),
+            };
+        }
+
+        /// <summary>Wiersze instytucji za miesiąc z rejestru list płac.</summary>
+        public static DataSet DajWszystkoDlaIdPPKRokMiesiacRejestrLp(string idPPK, int rok, int mies, char rejestrLP, DataSet ds)
+        {
+            return baza.PolDajDS_DA("select " + Kolumny + " from PPKKorekty where IdPPK=@0 AND Rok=@1 AND Mies=@2 AND RejestrLP=@3 order by NrEwid", "PPKKorekty", ds,
+                Razem(Tekst(idPPK), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
+        }
+
+        /// <summary>
+        /// Przekazane instytucji, a jeszcze nieopodatkowane wiersze osoby do miesiąca włącznie.
+        /// </summary>
+        public static DataSet DajPrzekazaneBezPodatku(string idPPK, int nrEwid, int mies, int rok, DataSet ds)
+        {
+            return baza.PolDajDS_DA("select " + Kolumny + " from PPKKorekty where IdPPK=@0 AND NrEwid=@1 AND Rok*100+Mies<=@2 AND DataPrzekazaniaPliku IS NOT NULL AND DataObliczeniaPodatku IS NULL order by DataPrzekazaniaPliku", "PPKKorekty", ds,
+                Razem(Tekst(idPPK), Liczba(nrEwid), Liczba(rok * 100 + mies)));
+        }
+
+        /// <summary>Dopisuje wiersz; DataCzas - czas serwera.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into PPKKorekty (" + Kolumny + ") values (" + Parametry(14) + ", GetDate())",
+                Razem(Tekst(idPPK), Liczba(nrEwid), Liczba(rok), Liczba(mies), Znak(rejestrLP), Kwota(skladkaPodZak), Kwota(skladkaPodUcz), Kwota(skladkaDodZak),
+                    Kwota(skladkaDodUcz), Kwota(podstawaSkladek), Znak(podstSkladkaObnizona), Data(dataObliczeniaPodatku), Data(dataPrzekazaniaPliku), Tekst(oper)));
+            return true;
+        }
+
+        /// <summary>Zapisuje kwoty, daty i operatora wiersza.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update PPKKorekty set SkladkaPodZak=@0, SkladkaPodUcz=@1, SkladkaDodZak=@2, SkladkaDodUcz=@3, PodstawaSkladek=@4, PodstSkladkaObnizona=@5, DataObliczeniaPodatku=@6, DataPrzekazaniaPliku=@7, Oper=@8, DataCzas=GetDate() where IdPPK=@9 AND NrEwid=@10 AND Rok=@11 AND Mies=@12 AND RejestrLP=@13",
+                Razem(Kwota(skladkaPodZak), Kwota(skladkaPodUcz), Kwota(skladkaDodZak), Kwota(skladkaDodUcz), Kwota(podstawaSkladek), Znak(podstSkladkaObnizona),
+                    Data(dataObliczeniaPodatku), Data(dataPrzekazaniaPliku), Tekst(oper), Tekst(idPPK), Liczba(nrEwid), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
+            return true;
+        }
+    }
+}

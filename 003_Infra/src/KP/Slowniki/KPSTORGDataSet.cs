@@ -1,0 +1,39 @@
+// Uzupełnienie KPSTORGDataSet (KPSTORGDataSet.xsd) o operacje, których używa kontroler CtrlKPSlKOrg:
+// czyszczenie przed wczytaniem, przepisanie komórki do jej wiersza i usunięcie wiersza.
+namespace Infra.KP.Slowniki
+{
+    public partial class KPSTORGDataSet
+    {
+        public void CzyszczeniePrzedWczytaniemDanych()
+        {
+            KPSlKOrg.Clear();
+        }
+
+        public partial class KPSlKOrgDataTable
+        {
+            /// <summary>Przepisuje komórkę do jej wiersza (dopisuje go, gdy go nie ma).</summary>
+            public void AktualizujRekord(Infra.KP.Slowniki.KPSlKOrg k)
+            {
+                KPSlKOrgRow r = FindBySySlowKod(k.sySlow, k.kod);
+                bool nowy = r == null;
+                if (nowy) { r = NewKPSlKOrgRow(); r.SySlow = k.sySlow; r.Kod = k.kod; }
+                r.Nazwa = k.nazwa;
+                r.NazwaSkr = k.nazwaSkr;
+                r.Lokalizacja = k.lokalizacja;
+                r.Oper = k.oper;
+                r.DataCzas = k.dataCzas;
+                if (nowy) AddKPSlKOrgRow(r);
+                r.AcceptChanges();
+            }
+
+            /// <summary>Usuwa wiersz komórki (brak wiersza - bez zmian).</summary>
+            public void UsunZapisSlownika(string sySlow, string kod)
+            {
+                KPSlKOrgRow r = FindBySySlowKod(sySlow, kod);
+                if (r == null) return;
+                RemoveKPSlKOrgRow(r);
+                AcceptChanges();
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+// Klasa dziedzinowa tabeli XNotatnik (notatka do obiektu słownika (np. kontrahenta)). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.XInfra
+{
+    /// <summary>Notatka do obiektu słownika (np. kontrahenta) (tabela XNotatnik); klucz: SySlow, SyKlucz, SyNotatki.</summary>
+    [InitDb]
+    [InitUpr]
+    public class XNotatnik
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli XNotatnik w kolejności zapytań.</summary>
+        internal const string Kolumny = "SySlow, SyKlucz, SyNotatki, SyKth, Aktywna, Poufna, GrNotatek, Notatka1, Notatka2, Notatka3, Oper, OperPoufny, DataOtw";
+
+        public string sySlow = "";
+        public string syKlucz = "";
+        public string syNotatki = "";
+        public string syKth = "";
+        public bool aktywna = false;
+        public bool poufna = false;
+        public string grNotatek = "";
+        public string notatka1 = "";
+        public string notatka2 = "";
+        public string notatka3 = "";
+        public string oper = "";
+        public string operPoufny = "";
+        public DateTime dataOtw = new DateTime(1900, 1, 1);
+
+        public XNotatnik() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(string sySlow, string syKlucz, string syNotatki)
+        {
+            return baza.PolDajInt("select count(*) from XNotatnik where SySlow=@0 AND SyKlucz=@1 AND SyNotatki=@2", Razem(P(sySlow, DbType.AnsiString), P(syKlucz, DbType.AnsiString), P(syNotatki, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into XNotatnik (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)",
+                Razem(P(sySlow, DbType.AnsiString), P(syKlucz, DbType.AnsiString), P(syNotatki, DbType.AnsiString), P(syKth, DbType.AnsiString), P(aktywna, DbType.Boolean), P(poufna, DbType.Boolean), P(grNotatek, DbType.AnsiString), P(notatka1, DbType.AnsiString), P(notatka2, DbType.AnsiString), P(notatka3, DbType.AnsiString), P(oper, DbType.AnsiString), P(operPoufny, DbType.AnsiString), P(dataOtw, DbType.DateTime)));
+            return true;
+        }
+    }
+}

@@ -1,0 +1,66 @@
+// Klasa dziedzinowa tabeli XSlMedia (słownik rodzajów mediów (kanałów kontaktu)). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.XInfra
+{
+    /// <summary>Słownik rodzajów mediów (kanałów kontaktu) (tabela XSlMedia); klucz: SyMedia.</summary>
+    [InitDb]
+    [InitUpr]
+    public class XSlMedia
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli XSlMedia w kolejności zapytań.</summary>
+        internal const string Kolumny = "SyMedia, Opis, Oper, DataCzas";
+
+        public string syMedia = "";
+        public string opis = "";
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public XSlMedia() { }
+
+        public XSlMedia(string syMedia, string opis, string oper, DateTime dataCzas)
+        {
+            this.syMedia = syMedia;
+            this.opis = opis;
+            this.oper = oper;
+            this.dataCzas = dataCzas;
+        }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(string syMedia)
+        {
+            return baza.PolDajInt("select count(*) from XSlMedia where SyMedia=@0", Razem(P(syMedia, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into XSlMedia (" + Kolumny + ") values (@0, @1, @2, @3)",
+                Razem(P(syMedia, DbType.AnsiString), P(opis, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

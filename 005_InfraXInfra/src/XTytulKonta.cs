@@ -1,0 +1,79 @@
+// Klasa dziedzinowa tabeli XTytulKonta (tytuł rachunku bankowego). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.XInfra
+{
+    /// <summary>Tytuł rachunku bankowego (tabela XTytulKonta); klucz: SyTytulu.</summary>
+    [InitDb]
+    [InitUpr]
+    public class XTytulKonta
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli XTytulKonta w kolejności zapytań.</summary>
+        internal const string Kolumny = "SyTytulu, Opis, Oper, DataCzas";
+
+        public string syTytulu = "";
+        public string opis = "";
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public XTytulKonta() { }
+
+        public XTytulKonta(string syTytulu, string opis, string oper, DateTime dataCzas)
+        {
+            this.syTytulu = syTytulu;
+            this.opis = opis;
+            this.oper = oper;
+            this.dataCzas = dataCzas;
+        }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Wiersz o kluczu; brak - null.</summary>
+        public static XTytulKonta DajObiekt(string syTytulu)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from XTytulKonta where SyTytulu=@0", Razem(P(syTytulu, DbType.AnsiString)));
+            return dt.Rows.Count == 0 ? null : DataRow2XTytulKonta(dt.Rows[0]);
+        }
+
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli XTytulKonta).</summary>
+        public static XTytulKonta DataRow2XTytulKonta(DataRow dr)
+        {
+            XTytulKonta o = new XTytulKonta();
+            DataColumnCollection c = dr.Table.Columns;
+            if (c.Contains("SyTytulu") && !dr.IsNull("SyTytulu")) o.syTytulu = Convert.ToString(dr["SyTytulu"]).Trim();
+            if (c.Contains("Opis") && !dr.IsNull("Opis")) o.opis = Convert.ToString(dr["Opis"]).Trim();
+            if (c.Contains("Oper") && !dr.IsNull("Oper")) o.oper = Convert.ToString(dr["Oper"]).Trim();
+            if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            return o;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into XTytulKonta (" + Kolumny + ") values (@0, @1, @2, @3)",
+                Razem(P(syTytulu, DbType.AnsiString), P(opis, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}
