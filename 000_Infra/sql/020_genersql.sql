@@ -253,3 +253,47 @@ CREATE TABLE IF NOT EXISTS AMDefKont (
     UdzialProcent decimal(7,2) NOT NULL DEFAULT 0,
     PRIMARY KEY (Rok, Mies, KRST, NrInw, NrKol)
 );
+
+-- Słownik kontrahentów (Infra.XInfra.XSlKth; czytają i zapisują go m.in. uzupełnienie miejscowości
+-- kontrahentów i import grupowy GenerSQL): numery miejscowości z XSlMiast, brak - NULL.
+CREATE TABLE IF NOT EXISTS XSlKth (
+    SySlow varchar(10) NOT NULL,
+    SyKth varchar(20) NOT NULL,
+    TypKth char(1) NOT NULL DEFAULT ' ',
+    SyKraj varchar(3) NOT NULL DEFAULT '',
+    NaSkrKth varchar(35) NOT NULL DEFAULT '',
+    NaKth1 varchar(35) NOT NULL DEFAULT '',
+    NaKth2 varchar(35) NOT NULL DEFAULT '',
+    NaKth3 varchar(35) NOT NULL DEFAULT '',
+    NaKth4 varchar(35) NOT NULL DEFAULT '',
+    NaKth5 varchar(35) NOT NULL DEFAULT '',
+    NaKth6 varchar(35) NOT NULL DEFAULT '',
+    NIP varchar(20) NOT NULL DEFAULT '',
+    NIPKlucz varchar(20) NOT NULL DEFAULT '',
+    NIPUE varchar(20) NOT NULL DEFAULT '',
+    Regon varchar(14) NOT NULL DEFAULT '',
+    KodPoczt varchar(10) NOT NULL DEFAULT '',
+    IdPocztaMiejsc smallint NULL,
+    IdMiejscowosc smallint NULL,
+    Ulica varchar(60) NOT NULL DEFAULT '',
+    NrDomu varchar(10) NOT NULL DEFAULT '',
+    NrLokalu varchar(10) NOT NULL DEFAULT '',
+    PlaciVAT bit NOT NULL DEFAULT 0,
+    OperOtw varchar(30) NULL,
+    DataOtw datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, SyKth)
+);
+
+-- Wersja struktury bazy InfraSQL (tabela techniczna, AnalizaBazySql.TabelaWersji): GenerSQL pokazuje ją
+-- w tytule okna, z nią pokazuje tabele techniczne i zakładkę dzienników zmian, i podaje ją usłudze
+-- danych instalacyjnych. Jeden wiersz: wersja struktury, którą zakłada ten schemat.
+CREATE TABLE IF NOT EXISTS WersjaBazy (
+    Wersja1 int NOT NULL,
+    Wersja2 int NOT NULL,
+    DataWersji datetime NULL,
+    PRIMARY KEY (Wersja1, Wersja2)
+);
+INSERT INTO WersjaBazy (Wersja1, Wersja2, DataWersji)
+SELECT 1, 0, '2026-12-13' FROM DUAL WHERE NOT EXISTS (SELECT * FROM WersjaBazy);

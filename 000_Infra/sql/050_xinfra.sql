@@ -411,3 +411,12 @@ CREATE TABLE IF NOT EXISTS XSlSkPlPowiazania (
     DataCzas datetime NULL,
     PRIMARY KEY (KodSkladnika, TypPowiazania, KodSkladnikaPowiazanego)
 );
+
+-- Grupy notatek (005 XGrNotatek.cs; notatki XNotatnik.GrNotatek należą do grupy).
+CREATE TABLE IF NOT EXISTS XGrNotatek (
+    GrNotatek varchar(60) NOT NULL,
+    NaGrNotatek varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (GrNotatek)
+);

@@ -437,3 +437,13 @@ VALUES ('XKP', 'O', 'P', 1, 'Kartoteka osób', 'XKOP', 'Osoby', 'N', 6, 6, 0, 'K
     'XKOP', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0),
     ('XSK', 'S', 'S', 2, 'Komórki organizacyjne', 'KPSlKOrg', 'Komórki', 'T', 7, 7, 0, 'Słownik komórek organizacyjnych', '', '', 0, 0,
     'KPSlKOrg', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
+
+-- Tablica przychodów PIT (KPTPrzychPIT): pola formularzy PIT, do których trafia rodzaj przychodu.
+CREATE TABLE IF NOT EXISTS KPTPrzychPIT (
+    KodPrzych varchar(10) NOT NULL,
+    Formularz varchar(20) NOT NULL,
+    Pole varchar(20) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodPrzych, Formularz, Pole)
+);

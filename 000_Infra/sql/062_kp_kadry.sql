@@ -58,3 +58,26 @@ CREATE TABLE IF NOT EXISTS KPCzPEwid (
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, LpZapisu)
 );
+
+-- Odbiór wolnego za nadgodziny (KPCzPOdbiorWolnego): zapis ewidencji (LpZapisu umowy) powiązany
+-- z absencją udzieloną jako wolne (NrUmowyAbs, NrAbsencji) w dniu odbioru; LpPoz kolejny w osobie.
+CREATE TABLE IF NOT EXISTS KPCzPOdbiorWolnego (
+    NrEwid int NOT NULL,
+    LpPoz int NOT NULL,
+    TypZapisu char(1) NULL,
+    TypUmowy char(1) NULL,
+    NrUmowy varchar(20) NULL,
+    LpZapisu int NULL,
+    NrUmowyAbs varchar(20) NULL,
+    NrAbsencji int NULL,
+    DataOdbioru datetime NULL,
+    GodzWybrane decimal(18,2) NULL,
+    DecyzjaPracodawcy bit NULL,
+    Rozliczone bit NULL,
+    DataRozliczenia datetime NULL,
+    GodzRozliczone decimal(18,2) NULL,
+    GodzPozostale decimal(18,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, LpPoz)
+);

@@ -51,6 +51,8 @@ CREATE TABLE IF NOT EXISTS KPOkresySprawRaporty (
 CREATE TABLE IF NOT EXISTS XFirmaCechyPPK (
     IdPPK varchar(20) NOT NULL,
     NazwaPPK varchar(120) NULL,
+    NrUmowyPPK varchar(50) NULL,
+    FirmaKontakt varchar(200) NULL,
     DataUruchomienia datetime NULL,
     Aktywny bit NULL,
     Oper varchar(30) NULL,

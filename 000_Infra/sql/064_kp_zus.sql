@@ -65,3 +65,18 @@ CREATE TABLE IF NOT EXISTS KPImportZLAUmowy (
     DataCzas datetime NULL,
     PRIMARY KEY (Seria, Numer, Pesel, NrUmowy)
 );
+
+-- Wnioski urlopowe pobrane z serwera e-usługi (Infra.KP.Import.EInfra: CntrlEInfra, EInfraDane): numer
+-- wniosku na serwerze, absencja (KPAbsenc), którą się stał, i status: P - czeka na akceptację,
+-- A - zaakceptowany, O - odrzucony.
+CREATE TABLE IF NOT EXISTS KPEUslugiWnioski (
+    IdWniosku varchar(40) NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrAbsencji int NOT NULL,
+    Status char(1) NOT NULL,
+    DataPobrania datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdWniosku)
+);

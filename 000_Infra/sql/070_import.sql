@@ -477,8 +477,8 @@ CREATE TABLE IF NOT EXISTS FKRejestryRodzaje (
     PRIMARY KEY (OkresO, RdRejestru)
 );
 
--- Kartoteka osobowa i słowniki XInfra zapisywane przez import Magic (klasy w 003_Infra/src/KP/Dziedzinowa
--- i 005_InfraXInfra/src, pisane dla importu): kolumny jak pola klas.
+-- Kartoteka osobowa, słowniki KP i XInfra zapisywane przez import Magic (klasy pisane dla importu w
+-- 003_Infra/src i 005_InfraXInfra/src): kolumny jak pola klas.
 
 -- Nagroda pracownika w kartotece osobowej (003_Infra/src/KP/Dziedzinowa/KPKOPNagrody.cs).
 CREATE TABLE IF NOT EXISTS KPKOPNagrody (
@@ -769,3 +769,4 @@ CREATE TABLE IF NOT EXISTS XSlKthInfo (
     Opis varchar(255) NULL,
     PRIMARY KEY (SySlow, SyKth, SyInfo)
 );
+

@@ -32,6 +32,7 @@ namespace DaneInstallWS
             string r = "";
             try
             {
+                r = infraDane.WykonajSQL(sSQL);
                 return r;
             }
             catch (Exception e)

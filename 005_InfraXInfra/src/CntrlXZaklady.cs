@@ -2,7 +2,6 @@ using Infra.Standardy;
 using System.Windows.Forms;
 using Infra.Formy;
 using Infra.Bezpieczenstwo;
-using Infra.LogicaBiznesowa;
 using Infra.XInfra.Slowniki;
 using System.Data;
 using Infra.Bazy;

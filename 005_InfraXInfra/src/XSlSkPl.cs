@@ -108,6 +108,13 @@ namespace Infra.XInfra
 		{
 			return baza.PolDajInt("select count(*) from XSlSkPl where KodPrzych=@0", kodPrzych, DbType.AnsiString, kodPrzych.Length) > 0;
 		}
+		/// <summary>Wiersz składnika o kodzie w tabeli składników słownika płac; brak - null.</summary>
+		public static KPSKLPLDataSet.XSlSkPlRow FindByKodSkl(KPSKLPLDataSet.XSlSkPlDataTable dt, string kodSkl)
+		{
+			foreach (KPSKLPLDataSet.XSlSkPlRow r in dt)
+				if (r.RowState != DataRowState.Deleted && r.KodSkl == kodSkl) return r;
+			return null;
+		}
 		public static XSlSkPl DajObiekt(string kodSkl)
 		{
 			if (kodSkl == null) return null;

@@ -54,5 +54,14 @@ namespace Infra.Standardy
 		{
 			return "";
 		}
+
+		/// <summary>
+		/// Klucz obiektu z członów, każdy w osobnej linii, tak jak klasy pochodne dzielą go z powrotem
+		/// w I_PobierzObiekt (klucz.Split()).
+		/// </summary>
+		protected static string BudowanieKluczaCzlonPrzediKlucz_Linie(object[] czlony)
+		{
+			return string.Join("\n", czlony);
+		}
 	}
 }

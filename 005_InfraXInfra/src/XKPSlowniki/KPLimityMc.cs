@@ -38,7 +38,7 @@ namespace Infra.XInfra.XKPSlowniki
 			// stored date.
 			if( dataZmiany<XKPConst.DataMinimalna )
 				dataZmiany = Infra.XInfra.XKP.XKPConst.DataMinimalna;
-			int dataMSSQL=Pomocnicze.MSSQLServerConverter.DateAsSQLvalue(dataZmiany);
+			int dataMSSQL=XKP.Pomocnicze.MSSQLServerConverter.DateAsSQLvalue(dataZmiany);
 
 			string sqlNajwyzszyNrLp="execute ('select max(lp) from kplimitymc where NrTablicyKP="+this.nrTablicyKP.ToString()+
 				" and DataZmiany= cast("+dataMSSQL.ToString()+" as datetime)')";
@@ -78,7 +78,7 @@ namespace Infra.XInfra.XKPSlowniki
 			if( dataZmiany<XKPConst.DataMinimalna )
 				dataZmiany = Infra.XInfra.XKP.XKPConst.DataMinimalna;
 
-			int dataMSSQL=Pomocnicze.MSSQLServerConverter.DateAsSQLvalue(dataZmiany);
+			int dataMSSQL=XKP.Pomocnicze.MSSQLServerConverter.DateAsSQLvalue(dataZmiany);
 
 			string sqlNajwyzszyNrLp="execute ('select max(lp) from kplimitymc where NrTablicyKP="+this.nrTablicyKP.ToString()+
 				" and DataZmiany= cast("+dataMSSQL.ToString()+" as datetime)')";

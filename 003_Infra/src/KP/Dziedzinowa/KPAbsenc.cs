@@ -332,6 +332,15 @@ namespace Infra.KP.Dziedzinowa
             return ds;
         }
 
+        /// <summary>Wszystkie absencje pracownika wg daty rozpoczęcia rosnąco.</summary>
+        public static DataSet DajWszystkoNrEwidDataOdRosnaco(int nrEwid, DataSet ds)
+        {
+            if (ds.Tables.Contains("KPAbsenc")) ds.Tables["KPAbsenc"].Clear();
+            baza.PolDajDS_DA("select " + Kolumny + " from KPAbsenc where NrEwid=@0 order by DataOd, NrAbsencji", "KPAbsenc", ds,
+                nrEwid, DbType.Int32, 4);
+            return ds;
+        }
+
         /// <summary>Absencje umowy zachodzące na okres od-do (bez anulowanych, gdy bezAnulowanych), wg daty rozpoczęcia.</summary>
         public static KPAbsenc[] DajAbsencjeWOkresie(UmowaIdentyfikator umowa, DateTime dataOd, DateTime dataDo, bool bezAnulowanych)
         {

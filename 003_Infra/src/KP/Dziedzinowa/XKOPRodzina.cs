@@ -65,6 +65,18 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from XKOPRodzina where SySlow=@0 AND NrEwid=@1 AND LpCzR=@2", Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(lpCzR, DbType.Int32))) > 0;
         }
 
+        /// <summary>Pierwszy (wg LpCzR) członek rodziny osoby urodzony podanego dnia; brak - null.</summary>
+        public static XKOPRodzina DajObiektDataUrodz(string sySlow, int? nrEwid, DateTime dataUrodz)
+        {
+            DataTable dt = baza.PolDajDT_DA("select SySlow, NrEwid, LpCzR, Nazwisko, Imie1, Imie2, DataUrodz from XKOPRodzina where SySlow=@0 AND NrEwid=@1 AND DataUrodz=@2 order by LpCzR",
+                Razem(P(sySlow, DbType.AnsiString), P(nrEwid ?? 0, DbType.Int32), P(dataUrodz.Date, DbType.DateTime)));
+            if (dt.Rows.Count == 0) return null;
+            DataRow r = dt.Rows[0];
+            return new XKOPRodzina { sySlow = r["SySlow"].ToString(), nrEwid = Convert.ToInt32(r["NrEwid"]), lpCzR = Convert.ToInt32(r["LpCzR"]),
+                nazwisko = Convert.ToString(r["Nazwisko"]), imie1 = Convert.ToString(r["Imie1"]), imie2 = Convert.ToString(r["Imie2"]),
+                dataUrodz = Convert.ToDateTime(r["DataUrodz"]) };
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Dziedzinowa.EZLA;
 using C1.C1Excel;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;

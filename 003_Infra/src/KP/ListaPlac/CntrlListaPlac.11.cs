@@ -2,20 +2,13 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 
-using Infra.Wydruki;
 
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
-using Infra.InfraUtils;
 using Infra.KP.ListaPlac;
 using Infra.XInfra;
 using Infra.XInfra.XKPSlowniki;
-using Infra.FK.Dziedzinowa.Walidacja;
-using Infra.FK.Dziedzinowa.ListUtworzonychPodczasProcesow;
-using Infra.FK.Dziedzinowa;
-using Infra.KP.Dziedzinowa.Walidacja;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Dziedzinowa.ListWPosczasProcesow;
 
 namespace Infra.KP.ListaPlac
 {

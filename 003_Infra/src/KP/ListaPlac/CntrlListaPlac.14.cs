@@ -7,13 +7,8 @@ using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.Typy;
 using Infra.KP.Slowniki;
-using Infra.KP.Wydruki;
 using Infra.Formy;
-using Infra.Tablice;
-using Infra.System.IO;
-using Infra.Typy.WydrukiTypy;
 using Infra.KP.Dziedzinowa;
-using Infra.XInfra.XKPImport;
 using Infra.XInfra.XKPSlowniki;
 
 namespace Infra.KP.ListaPlac

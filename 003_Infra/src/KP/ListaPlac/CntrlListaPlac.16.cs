@@ -8,7 +8,6 @@ using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPZATR.Logika;
 using Infra.KP.Wspolne.Model;
-using Infra.Raporty;
 using Infra.Typy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;

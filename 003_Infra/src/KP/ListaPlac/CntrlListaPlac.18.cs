@@ -6,16 +6,9 @@ using C1.Win.C1Chart;
 using C1.Win.C1TrueDBGrid;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.ListaPlac.DziedzinoweDDL._Asysta;
-using Infra.KP.ListaPlac.DziedzinoweDDL.Parametry;
-using Infra.KP.ListaPlac.Narzędziowe;
-using Infra.KP.Narzedziowe;
 using Infra.KP.Slowniki;
-using Infra.Leki.Slowniki;
 using Infra.Typy;
-using Infra.Utils;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XLekiSlowniki;
 
 #endregion
 

@@ -4,14 +4,9 @@ using C1.Win.C1TrueDBGrid;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra;
 using Infra.Bezpieczenstwo;
-using Infra.Dziedziny;
-using Infra.Dziedziny.Okresowe;
 using Infra.Formy;
-using Infra.Grid;
-using Infra.GridParams;
 using Infra.Testy;
 using Infra.Typy;
-using Infra.Wydruki;
 using Infra.XInfra.XKP;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
@@ -19,8 +14,6 @@ using Infra.KP.Kadry.KPZATR.Logika;
 using Infra.KP.Slowniki;
 using Infra.KP.Wspolne.Logika;
 using Infra.KP.Wspolne.Model;
-using Infra.XOkresyRozliczeniowe;
-using Infra.XOkresyRozliczeniowe.OpisyFormOkresow;
 
 #pragma warning disable 659 // Not overriding GetHashCode() since we do not know which fields would be used for hash
 

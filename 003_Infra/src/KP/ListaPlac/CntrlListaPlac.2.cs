@@ -9,18 +9,13 @@ using System.Text;
 using System.Windows.Forms;
 using Infra.KP.Dziedzinowa;
 using Infra.Standardy;
-using Infra.Standardy.Szczegoly;
 using Infra.Typy;
 using Infra.XInfra;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra.XKP;
-using Infra.XInfra.XNarzedzia;
-using Infra.XInfra.XNarzedzia.CaApp;
-using Infra.XInfra.XNarzedzia.HPermissions;
 using Infra.Formy;
 using Infra.KP.ListaPlac.Rejestr;
 using Infra.Testy;
-using Infra.XOkresy;
 
 #endregion
 

@@ -8,7 +8,6 @@ using System.Resources;
 
 #region Narzedzia
 
-using Narzedzia;
 
 #endregion
 
@@ -28,24 +27,14 @@ using Wydruki;
 
 #region Aplikacja
 
-using Infra.Aplikacja.Dzialania;
 
 #endregion
 
 #region Infralib
 
 using Infra;
-using Infra.Zakres2;
-using Infra.Formaty;
 using Infra.Formy;
-using Infra.Przyciski;
-using Infra.Upr;
-using Infra.UsrObrazy;
-using Infra.Schowki;
-using Infra.Globalna;
 using Infra.XInfra;
-using Infra.Slowniki;
-using Infra.XString;
 using Infra.Typy;
 
 #endregion
@@ -59,15 +48,8 @@ using Infra.KP.Dziedzinowa;
 #region KP XInfra XSlowniki
 
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XKPPlaca;
-using Infra.Zakres;
-using Infra.XPodmiot;
-using Infra.Gui;
 using Infra.KP.Slowniki;
-using Infra.XInfra.XKP.Kontrole;
-using Infra.XInfra.XRoznePliki;
 using Microsoft.SqlServer.Server;
-using Infra.XInfra.XMDB;
 
 #endregion
 

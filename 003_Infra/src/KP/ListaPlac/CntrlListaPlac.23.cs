@@ -4,20 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Infra;
-using Infra.Slowniki;
 using Infra.Formy;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
-using Infra.Dostep.Wyrazenia;
 using Infra.XInfra;
-using Infra.XKadry;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
-using Infra.KP.Wydruki.ListaPlac;
-using Infra.KP.Wydruki.SkladnikiPlac;
-using Infra.Standardy.SpecParametrDny;
-using Infra.Utils;
-using Infra.Standardy.Dane;
 using Infra.Typy;
 
 

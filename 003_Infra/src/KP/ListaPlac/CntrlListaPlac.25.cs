@@ -10,14 +10,8 @@ using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.KP;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.KPLPZmienne;
-using Infra.KP.ListaPlac.ObliczLoznd;
-using Infra.KP.JPK;
 using Infra.KP.ListaPlac.Przelewy;
 using Infra.Formy;
-using Infra.KP.UpdateSystemu;
-using Infra.NFK.Dziedzinowa;
-using Infra.NFK.Kontrolki;
 using Infra.Konwersje;
 using System.IO;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Infra.NFK.Przelewy;
 using Infra.KP.Dziedzinowa;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;

@@ -5,23 +5,15 @@ using System.Data;
 using System.Windows.Forms;
 using Infra.Narzedzia;
 using Infra.Typy;
-using Infra.Komunikaty;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
-using Infra.Raporty;
 using Infra.Formy;
-using Infra.Parametry;
-using Infra.Wydruki;
-using Infra.ObslugaDanychDS;
-using Infra.XOkresy;
 using Infra.KP.ListaPlac.Wydruki;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
-using Infra.KP.Rejestry;
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.ListaPlac.Przelewy;
-using Infra.XInfra.Protokol_Sesji;
 
 namespace Infra.KP.ListaPlac
 {

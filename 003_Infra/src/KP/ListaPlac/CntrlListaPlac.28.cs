@@ -2,16 +2,12 @@ using System.Windows.Forms;
 using Infra.Formy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.Typy;
-using Infra.KP.ListaPlac.Lista;
 using Infra.Narzedzia;
 using Wydruki;
 using Infra.XInfra.XKP;
 using Infra.KP.Slowniki;
 using Infra.KP.Wspolne;
-using Infra.KP.Slowniki.Okres;
-using Infra.KP.Wspolne.Algorytmy;
 using Infra.KP.ListaPlac.Rejestr;
-using Infra.KP.Wspolne.RozliczenieMC;
 using Infra.XInfra;
 using Infra.KP.Dziedzinowa;
 

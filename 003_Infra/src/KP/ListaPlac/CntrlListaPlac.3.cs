@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using Infra.Okna;
-using Infra.Menu;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra;

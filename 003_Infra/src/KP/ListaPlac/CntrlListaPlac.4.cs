@@ -1,41 +1,19 @@
 #define ImpAutoPotracenie
 
 using C1.Win.C1TrueDBGrid;
-using ClassLibrary1;
-using Dalnerix.KsiegaWiecznosciInfra.KP.Dziedzinowa;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Dziedzinowa.KPP;
-using Infra.KP.Eksporty;
-using Infra.KP.Komponenty;
-using Infra.KP.Raporty;
-using Infra.Krok;
-using Infra.Krok.Nazwy;
-using Infra.KS;
-using Infra.rejestry.export;
-using Infra.Report;
-using Infra.Stan;
 using Infra.Testy;
 using Infra.Typy;
-using Infra.Wiadomosc;
-using Infra.Wiadomosc.KP;
-using Infra.Wspolne;
 using Infra.XInfra;
-using Infra.XInfra.DaneStruktury;
-using Infra.XInfra.Formularze.Text;
-using Infra.XInfra.Imp;
-using Infra.XInfra.Render;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.XInfra.XKS.Dziedzinowa;
 using Infra.XInfra.XOkresy;
 using Infra.XInfra.XOkresy.Cz.Dziedzinowa;
-using Infra.XInfra.XRestrykcje.Cz.Dziedzinowa;
 using System;
 using System.Windows.Forms;
 using Infra.KP.ListaPlac.Rejestr;
-using Dalnerix.KsiegaWiecznosciInfra.KP.CSV;
 
 namespace Infra.KP.ListaPlac
 {

@@ -5,31 +5,17 @@ using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1TrueDBGrid;
 using Infra.Bezpieczenstwo;
-using Infra.DaneMod;
 using Infra.Formy;
-using Infra.Gr.Win;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.ListaPlac.Generowanie;
 using Infra.KP.ListaPlac.Przelewy;
-using Infra.KP.ListaPlac.Raport;
 using Infra.KP.ListaPlac.Rejestr;
-using Infra.PIT;
 using Infra.Standardy;
 using Infra.Testy;
 using Infra.Typy;
 using Infra.XInfra;
-using Infra.XInfra.Baza;
-using Infra.XInfra.Obiekty;
 using Infra.XInfra.Wspolne;
-using Infra.XInfra.XKP.Obiekty;
 using Infra.XInfra.XKPSlowniki;
-using Infra.KP.ListaPlac.EtapUmowa;
-using Infra.KP.ListaPlac.Kwalifikacja;
-using Infra.XInfra.XKP.Comparers;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.KP.ListaPlac.Ewidencja;
-using Infra.KP.ListaPlac.Skladniki;
-using Infra.XInfra.XKadrMD;
 
 
 namespace Infra.KP.ListaPlac

@@ -1,22 +1,17 @@
 using System;
 using System.Collections.Generic;
-using Infra.Baza;
 using Infra.Bezpieczenstwo;
 using System.Windows.Forms;
 using Infra.Standardy;
 using System.Data;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Dziedzinowa.Logika;
 using Infra.XInfra;
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.Messages;
-using Infra.Utils;
 using Infra.Typy;
 using Infra.Formy;
 using Infra.XInfra.XKP;
-using Infra.XInfra.KPKalkulator.FormyKP;
 using Infra.Obliczenia;
 
 namespace Infra.KP.ListaPlac

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 
 using Infra.KP.ListaPlac.Rejestr;
-using Infra.KP.ListaPlac.Wzorce;
 
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
@@ -14,10 +13,8 @@ using Infra.Testy;
 using Infra.XInfra.Wspolne;
 using Infra.Standardy;
 using Infra.Typy;
-using Infra.Formulki;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
-using Infra.XWydruki.KP;
 
 namespace Infra.KP.ListaPlac
 {

@@ -10,24 +10,14 @@ using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.XInfra.XSlSk;
 
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
 using Infra.Typy;
-using Infra.Rozne;
-using Wydruki.KP;
-using Wydruki.KPGen;
-using Wydruki.UlepRozne;
-using Wydruki.UlepSlowniki;
 
 
-using Infra.Pasek;
 using Infra.Narzedzia;
-using Calculator;
-using Infra.RaportyKP;
 using CsvHelper;
-using Infra.XInfra.XKPAnaliza;
 #endregion
 
 

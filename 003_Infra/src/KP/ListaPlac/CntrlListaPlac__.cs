@@ -1,25 +1,18 @@
 using System;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Wspolne;
-using Infra.KP.ListaPlac.Filtr;
 using Infra.Typy;
 using Infra.Testy;
-using Infra.KP.Wspolne.KPWyplaty.SkladnikiFunkcjeBiznesowe;
 using Infra.Bezpieczenstwo;
 using Infra.KP.OkresyObrachunkowe.Dziedzinowa;
-using Infra.KP.ListaPlac.HBRegulaBs;
 using Infra.Formy;
 using Infra.XInfra;
-using Infra.KP.ListaPlac.PanelePrac;
 using Infra.KP.ListaPlac.Rejestr;
-using Infra.KP.ListaPlac.Wprowadz;
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.KP.Wspolne.Model;
-using Infra.KP.ListaPlac.SkladnikBSWspolne;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.KP.Wspolne.KPWyplaty.KPWyplatyOsoby;
 
 namespace Infra.KP.ListaPlac
 {

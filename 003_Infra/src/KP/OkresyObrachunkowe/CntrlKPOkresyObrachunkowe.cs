@@ -127,7 +127,7 @@ namespace Infra.KP.OkresyObrachunkowe
         {
             FrmKPOkresySprawozdawcze frmSpraw = new FrmKPOkresySprawozdawcze(upr, this, okresO);
             frmSpraw.StatusFiltr = status;
-            frmSpraw.TrybPracy = StrukturyDanychKP.TrybPracySlownikaEnum.Wyszukiwanie;
+            frmSpraw.TrybPracy = Infra.XInfra.XKP.StrukturyDanychKP.TrybPracySlownikaEnum.Wyszukiwanie;
             frmSpraw.ShowDialog(oknoRodzica);
 
             return frmSpraw.WybranyOkres;

@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using Infra;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
-using Infralib;
 using Infra.Standardy;
-using Infralib.Drukowanie;
 
 namespace Infra.KP.PFRON {
     // Kontroler, który można podstawić w module. 

@@ -1,14 +1,11 @@
 using System.Windows.Forms;
 using System;
 using Infra.XInfra;
-using Infra.Kadry.Kadry;
-using Infra.Kadry.dodatki;
 using CsvHelper;
 using Infra.KP.PPK.PlikiWymiany;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using Infra.Formy;
-using Obliczenia;
 using Infra.KP.PPK.PlikiWymiany.GrupaPPK_XML;
 
 namespace Infra.KP.PPK

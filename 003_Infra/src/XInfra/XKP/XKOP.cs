@@ -8,6 +8,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using Infra.Standardy;
 
 namespace Infra.XInfra.XKP
 {
@@ -88,7 +89,7 @@ namespace Infra.XInfra.XKP
     /// <summary>
     /// Osoba kartoteki (tabela XKOP) z operacjami odczytu i zapisu.
     /// </summary>
-    public class XKOP : XKOPBase
+    public class XKOP : XKOPBase, IKlasaDziedzinowa, IDajWszystko
     {
         /// <summary>Rejestr osób domyślny (kadry-płace).</summary>
         public static string DefaultSymbolXNagObEw { get { return XKPConst.SymbolXNagObEw; } }
@@ -121,6 +122,14 @@ namespace Infra.XInfra.XKP
                 t.PrimaryKey = new DataColumn[] { t.Columns["SySlow"], t.Columns["NrEwid"] };
             return ds;
         }
+
+        /// <summary>Osoby rejestru jako słownik rodzaju "O" (CntrlRefleksja).</summary>
+        public DataSet DajWszystkoOkresO(DataSet ds, string sySlow) { return DajWszystko(ds, sySlow); }
+
+        public string I_DajKlucz() { return nrEwid.ToString(); }
+        public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { int n; return int.TryParse(klucz, out n) ? DajObiekt(sySlow, n) : null; }
+        public bool I_SprawdzPoprawnosc(string klucz) { return I_PobierzObiekt(klucz) != null; }
+        public string I_PobierzOpis(string klucz) { XKOP o = I_PobierzObiekt(klucz) as XKOP; return o == null ? "" : (o.nazwisko + " " + o.imie1).Trim(); }
 
         /// <summary>Wczytuje osoby rejestru do tabeli "XKOP" zbioru danych.</summary>
         public static DataSet DajWszystko(DataSet ds, string sySlow)

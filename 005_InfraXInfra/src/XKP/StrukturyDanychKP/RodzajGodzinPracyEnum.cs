@@ -13,6 +13,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		OHP,
 		OHPP,
 		H,
-		G
+		G,
+		LiczbaEwid
 	}
 }

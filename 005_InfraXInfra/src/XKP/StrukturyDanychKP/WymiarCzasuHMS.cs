@@ -109,6 +109,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 			w.UstawSekundy(w1.SekundyOgolem - w2.SekundyOgolem);
 			return w;
 		}
+		public static WymiarCzasuHMS operator *(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return FromDecimalHM(w1.DecimalHM * w2.DecimalHM); }
 		public static bool operator ==(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return w1.SekundyOgolem == w2.SekundyOgolem; }
 		public static bool operator !=(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return w1.SekundyOgolem != w2.SekundyOgolem; }
 		public static bool operator <(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return w1.SekundyOgolem < w2.SekundyOgolem; }

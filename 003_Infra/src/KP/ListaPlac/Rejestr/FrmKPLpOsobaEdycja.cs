@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Infra.Dane;
 using Infra.KP.Kadry.KPZATR_UC_UMOWA;
-using Infra.KP.ListaPlac.Raport;
 using Infra.KP.ListaPlac.Wydruki;
 using Infra.KP.Wspolne.Model;
 using Infra.KP.Wspolne.Widok;
@@ -18,7 +16,6 @@ using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji;
-using Infra.ObIndef;
 using DrawMode = C1.Win.C1FlexGrid.DrawModeEnum;
 using AutoSizeMode = C1.Win.C1FlexGrid.AutoSizeModeEnum;
 using Infra.Automaty;

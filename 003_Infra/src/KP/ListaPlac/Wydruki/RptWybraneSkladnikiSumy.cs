@@ -7,17 +7,13 @@ using C1.Win.C1Report;
 using Infra;
 using Infra.Narzedzia;
 using Infra.Bezpieczenstwo;
-using Infra.Dane;
 using Wydruki;
 using Wydruki.Prezentacja;
 using Infra.XInfra;
-using Infra.XInfra.Kontrolki;
 using Infra.Formy;
 using Infra.KP.ListaPlac.Rejestr;
 using Infra.Obliczenia;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.ListaPlac.Obliczenia;
-using Infra.Komunikaty;
 
 namespace Infra.KP.ListaPlac.Wydruki
 {

@@ -18,7 +18,7 @@ namespace Infra.KP.PPK
         /// <summary>Ustawia obiekt bazy na rzecz klasy.</summary>
         public static void SetBaza(DostepBd baza1) { baza = baza1; }
 
-        internal const string Kolumny = "IdPPK, NrEwid, Rok, Mies, RejestrLP, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas";
+        internal const string Kolumny = "IdPPK, NrEwid, Rok, mies, RejestrLP, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas";
 
         public string idPPK;
         public int? nrEwid;
@@ -44,7 +44,7 @@ namespace Infra.KP.PPK
                 idPPK = Napis(dr, "IdPPK"),
                 nrEwid = Int(dr, "NrEwid"),
                 rok = Int(dr, "Rok"),
-                mies = Int(dr, "Mies"),
+                mies = Int(dr, "mies"),
                 rejestrLP = Znak(dr, "RejestrLP"),
                 skladkaPodZak = Dec(dr, "SkladkaPodZak"),
                 skladkaPodUcz = Dec(dr, "SkladkaPodUcz"),
@@ -62,7 +62,7 @@ namespace Infra.KP.PPK
         /// <summary>Wiersze instytucji za miesiąc z rejestru list płac.</summary>
         public static DataSet DajWszystkoDlaIdPPKRokMiesiacRejestrLp(string idPPK, int rok, int mies, char rejestrLP, DataSet ds)
         {
-            return baza.PolDajDS_DA("select " + Kolumny + " from PPKKorekty where IdPPK=@0 AND Rok=@1 AND Mies=@2 AND RejestrLP=@3 order by NrEwid", "PPKKorekty", ds,
+            return baza.PolDajDS_DA("select " + Kolumny + " from PPKKorekty where IdPPK=@0 AND Rok=@1 AND mies=@2 AND RejestrLP=@3 order by NrEwid", "PPKKorekty", ds,
                 Razem(Tekst(idPPK), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
         }
 
@@ -71,7 +71,7 @@ namespace Infra.KP.PPK
         /// </summary>
         public static DataSet DajPrzekazaneBezPodatku(string idPPK, int nrEwid, int mies, int rok, DataSet ds)
         {
-            return baza.PolDajDS_DA("select " + Kolumny + " from PPKKorekty where IdPPK=@0 AND NrEwid=@1 AND Rok*100+Mies<=@2 AND DataPrzekazaniaPliku IS NOT NULL AND DataObliczeniaPodatku IS NULL order by DataPrzekazaniaPliku", "PPKKorekty", ds,
+            return baza.PolDajDS_DA("select " + Kolumny + " from PPKKorekty where IdPPK=@0 AND NrEwid=@1 AND Rok*100+mies<=@2 AND DataPrzekazaniaPliku IS NOT NULL AND DataObliczeniaPodatku IS NULL order by DataPrzekazaniaPliku", "PPKKorekty", ds,
                 Razem(Tekst(idPPK), Liczba(nrEwid), Liczba(rok * 100 + mies)));
         }
 
@@ -87,7 +87,7 @@ namespace Infra.KP.PPK
         /// <summary>Zapisuje kwoty, daty i operatora wiersza.</summary>
         public bool Modyfikuj()
         {
-            baza.PolBezW("update PPKKorekty set SkladkaPodZak=@0, SkladkaPodUcz=@1, SkladkaDodZak=@2, SkladkaDodUcz=@3, PodstawaSkladek=@4, PodstSkladkaObnizona=@5, DataObliczeniaPodatku=@6, DataPrzekazaniaPliku=@7, Oper=@8, DataCzas=GetDate() where IdPPK=@9 AND NrEwid=@10 AND Rok=@11 AND Mies=@12 AND RejestrLP=@13",
+            baza.PolBezW("update PPKKorekty set SkladkaPodZak=@0, SkladkaPodUcz=@1, SkladkaDodZak=@2, SkladkaDodUcz=@3, PodstawaSkladek=@4, PodstSkladkaObnizona=@5, DataObliczeniaPodatku=@6, DataPrzekazaniaPliku=@7, Oper=@8, DataCzas=GetDate() where IdPPK=@9 AND NrEwid=@10 AND Rok=@11 AND mies=@12 AND RejestrLP=@13",
                 Razem(Kwota(skladkaPodZak), Kwota(skladkaPodUcz), Kwota(skladkaDodZak), Kwota(skladkaDodUcz), Kwota(podstawaSkladek), Znak(podstSkladkaObnizona),
                     Data(dataObliczeniaPodatku), Data(dataPrzekazaniaPliku), Tekst(oper), Tekst(idPPK), Liczba(nrEwid), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
             return true;

@@ -18,7 +18,7 @@ namespace Infra.KP.PPK
         /// <summary>Ustawia obiekt bazy na rzecz klasy.</summary>
         public static void SetBaza(DostepBd baza1) { baza = baza1; }
 
-        internal const string Kolumny = "IdPPK, NrEwid, Rok, Mies, RejestrLP, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas";
+        internal const string Kolumny = "IdPPK, NrEwid, Rok, mies, RejestrLP, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas";
 
         public string idPPK;
         public int? nrEwid;
@@ -44,7 +44,7 @@ namespace Infra.KP.PPK
                 idPPK = Napis(dr, "IdPPK"),
                 nrEwid = Int(dr, "NrEwid"),
                 rok = Int(dr, "Rok"),
-                mies = Int(dr, "Mies"),
+                mies = Int(dr, "mies"),
                 rejestrLP = Znak(dr, "RejestrLP"),
                 skladkaPodZak = Dec(dr, "SkladkaPodZak"),
                 skladkaPodUcz = Dec(dr, "SkladkaPodUcz"),
@@ -62,7 +62,7 @@ namespace Infra.KP.PPK
         /// <summary>Wiersze instytucji za miesiąc z rejestru list płac.</summary>
         public static DataSet DajWszystkoDlaIdPPKRokMiesiacRejestrLp(string idPPK, int rok, int mies, char rejestrLP, DataSet ds)
         {
-            return baza.PolDajDS_DA("select " + Kolumny + " from PPKSkladki where IdPPK=@0 AND Rok=@1 AND Mies=@2 AND RejestrLP=@3 order by NrEwid", "PPKSkladki", ds,
+            return baza.PolDajDS_DA("select " + Kolumny + " from PPKSkladki where IdPPK=@0 AND Rok=@1 AND mies=@2 AND RejestrLP=@3 order by NrEwid", "PPKSkladki", ds,
                 Razem(Tekst(idPPK), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
         }
 
@@ -71,7 +71,7 @@ namespace Infra.KP.PPK
         /// </summary>
         public static DataSet DajPrzekazaneBezPodatku(string idPPK, int nrEwid, int mies, int rok, char rejestrLP, DataSet ds)
         {
-            return baza.PolDajDS_DA("select " + Kolumny + " from PPKSkladki where IdPPK=@0 AND NrEwid=@1 AND Rok*100+Mies<=@2 AND DataPrzekazaniaPliku IS NOT NULL AND DataObliczeniaPodatku IS NULL AND RejestrLP=@3 order by DataPrzekazaniaPliku", "PPKSkladki", ds,
+            return baza.PolDajDS_DA("select " + Kolumny + " from PPKSkladki where IdPPK=@0 AND NrEwid=@1 AND Rok*100+mies<=@2 AND DataPrzekazaniaPliku IS NOT NULL AND DataObliczeniaPodatku IS NULL AND RejestrLP=@3 order by DataPrzekazaniaPliku", "PPKSkladki", ds,
                 Razem(Tekst(idPPK), Liczba(nrEwid), Liczba(rok * 100 + mies), Znak(rejestrLP)));
         }
 
@@ -87,18 +87,18 @@ namespace Infra.KP.PPK
         /// <summary>Zapisuje kwoty, daty i operatora wiersza.</summary>
         public bool Modyfikuj()
         {
-            baza.PolBezW("update PPKSkladki set SkladkaPodZak=@0, SkladkaPodUcz=@1, SkladkaDodZak=@2, SkladkaDodUcz=@3, PodstawaSkladek=@4, PodstSkladkaObnizona=@5, DataObliczeniaPodatku=@6, DataPrzekazaniaPliku=@7, Oper=@8, DataCzas=GetDate() where IdPPK=@9 AND NrEwid=@10 AND Rok=@11 AND Mies=@12 AND RejestrLP=@13",
+            baza.PolBezW("update PPKSkladki set SkladkaPodZak=@0, SkladkaPodUcz=@1, SkladkaDodZak=@2, SkladkaDodUcz=@3, PodstawaSkladek=@4, PodstSkladkaObnizona=@5, DataObliczeniaPodatku=@6, DataPrzekazaniaPliku=@7, Oper=@8, DataCzas=GetDate() where IdPPK=@9 AND NrEwid=@10 AND Rok=@11 AND mies=@12 AND RejestrLP=@13",
                 Razem(Kwota(skladkaPodZak), Kwota(skladkaPodUcz), Kwota(skladkaDodZak), Kwota(skladkaDodUcz), Kwota(podstawaSkladek), Znak(podstSkladkaObnizona),
                     Data(dataObliczeniaPodatku), Data(dataPrzekazaniaPliku), Tekst(oper), Tekst(idPPK), Liczba(nrEwid), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
             return true;
         }
 
-        private const string Wplaty = "select IdPPK, NrEwid, Rok, Mies, RejestrLP, '{0}' as RodzajWplaty, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas from {1} where IdPPK=@0 AND (@1 IS NULL OR RejestrLP=@1) AND {2}";
+        private const string Wplaty = "select IdPPK, NrEwid, Rok, mies, RejestrLP, '{0}' as RodzajWplaty, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona, DataObliczeniaPodatku, DataPrzekazaniaPliku, Oper, DataCzas from {1} where IdPPK=@0 AND (@1 IS NULL OR RejestrLP=@1) AND {2}";
 
         private static DataSet DajWplaty(string warunek, DataSet ds, params object[] parametry)
         {
             string sql = string.Format(Wplaty, "SKLADKA", "PPKSkladki", warunek) + " union all " + string.Format(Wplaty, "KOREKTA", "PPKKorekty", warunek)
-                + " order by NrEwid, Rok, Mies, RejestrLP, RodzajWplaty";
+                + " order by NrEwid, Rok, mies, RejestrLP, RodzajWplaty";
             return baza.PolDajDS_DA(sql, "PPKWplaty", ds, parametry);
         }
 
@@ -109,7 +109,7 @@ namespace Infra.KP.PPK
         public static DataSet DajSkladkiIKorektyJakoWplatyDlaIdPPK(string idPPK, char? rejestrLP, RokMiesiac? rokMiesiac, DataSet ds)
         {
             int? rm = rokMiesiac.HasValue ? rokMiesiac.Value.Rok * 100 + rokMiesiac.Value.Miesiac : (int?)null;
-            return DajWplaty("(@2 IS NULL OR Rok*100+Mies=@2)", ds, Razem(Tekst(idPPK), Znak(rejestrLP), Liczba(rm)));
+            return DajWplaty("(@2 IS NULL OR Rok*100+mies=@2)", ds, Razem(Tekst(idPPK), Znak(rejestrLP), Liczba(rm)));
         }
 
         /// <summary>Składki i korekty instytucji jako wpłaty, przekazane w roku.</summary>

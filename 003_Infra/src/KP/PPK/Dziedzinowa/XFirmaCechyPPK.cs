@@ -1,5 +1,6 @@
 // Klasa dziedzinowa tabeli XFirmaCechyPPK (instytucje finansowe PPK, z którymi firma zawarła umowy;
-// aktywna - domyślna dla naliczeń i zgłoszeń). Brakowała w częściach; pola i metody z wywołań
+// numer umowy o prowadzenie PPK i kontakt do osoby uprawnionej; aktywna - domyślna dla naliczeń
+// i zgłoszeń). Brakowała w częściach; pola i metody z wywołań
 // (CntrlPPK, FrmUczestnicyPPK, CntrlListaPlac, CntrlKPZATR_UC_UMOWA).
 using System;
 using System.Data;
@@ -17,10 +18,12 @@ namespace Infra.KP.PPK
         /// <summary>Ustawia obiekt bazy na rzecz klasy.</summary>
         public static void SetBaza(DostepBd baza1) { baza = baza1; }
 
-        internal const string Kolumny = "IdPPK, NazwaPPK, DataUruchomienia, Aktywny, Oper, DataCzas";
+        internal const string Kolumny = "IdPPK, NazwaPPK, NrUmowyPPK, FirmaKontakt, DataUruchomienia, Aktywny, Oper, DataCzas";
 
         public string idPPK;
         public string nazwaPPK;
+        public string nrUmowyPPK;
+        public string firmaKontakt;
         public DateTime? dataUruchomienia;
         public bool? aktywny;
         public string oper;
@@ -33,6 +36,8 @@ namespace Infra.KP.PPK
             {
                 idPPK = Napis(dr, "IdPPK"),
                 nazwaPPK = Napis(dr, "NazwaPPK"),
+                nrUmowyPPK = Napis(dr, "NrUmowyPPK"),
+                firmaKontakt = Napis(dr, "FirmaKontakt"),
                 dataUruchomienia = Dt(dr, "DataUruchomienia"),
                 aktywny = Bool(dr, "Aktywny"),
                 oper = Napis(dr, "Oper"),

@@ -4,7 +4,6 @@ using System.Globalization;
 
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
-using Infra.Izolacja;
 using Infra.Konwersje;
 using Infra.XInfra;
 

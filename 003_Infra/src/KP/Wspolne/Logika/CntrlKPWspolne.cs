@@ -7,7 +7,6 @@ using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Wspolne.DostepDoDanych;
 using Infra.KP.Wspolne.Model;
 using Infra.XInfra.XKP;
-using Infra.Wydruki;
 using Infra.Standardy;
 using Infra.Formy;
 using Infra.KP.Kadry.KPZATR.Logika;

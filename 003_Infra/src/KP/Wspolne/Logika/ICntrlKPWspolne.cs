@@ -8,7 +8,6 @@ using Infra.KP.Wspolne.DostepDoDanych;
 using Infra.KP.Wspolne.Model;
 using Infra.Standardy;
 using Infra.Testy;
-using Infra.Wydruki;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKP.Wspolne.Model;
 using Infra.XInfra.XKP;

@@ -9,7 +9,7 @@ using Infra.Testy;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XInfra.XKP.StrukturyDanychKP.TypySkladnikowPlac;
+using static Infra.XInfra.XKP.StrukturyDanychKP.TypySkladnikowPlac;
 using Infra.XInfra.XKP;
 using Infra.Obliczenia;
 using Infra.KP.Kadry.KPZATR.Logika;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Infra.Typy;
-using Infra.XInfra.HB;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Kadry.KPEKP.Model

@@ -7,7 +7,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 
-namespace Infra.KP.Dziedzinowa.EZLA
+namespace Infra.KP.Dziedzinowa
 {
     /// <summary>
     /// Zwolnienie lekarskie e-ZLA (tabela KPImportZLA).

@@ -7,7 +7,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 
-namespace Infra.KP.Dziedzinowa.EZLA
+namespace Infra.KP.Dziedzinowa
 {
     /// <summary>
     /// Umowa przypisana do zwolnienia e-ZLA (tabela KPImportZLAUmowy).

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 
-namespace Infra.KP.Dziedzinowa.EZLA
+namespace Infra.KP.Dziedzinowa
 {
     internal static class KolumnyEZLA
     {

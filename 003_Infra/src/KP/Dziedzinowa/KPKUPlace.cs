@@ -1,0 +1,69 @@
+// Klasa dziedzinowa tabeli KPKUPlace (składnik płacy umowy od daty zmiany). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Składnik płacy umowy od daty zmiany (tabela KPKUPlace); klucz: NrEwid, TypUmowy, NrUmowy, DataZmiany, KodSkladn.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPKUPlace
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPKUPlace w kolejności zapytań.</summary>
+        internal const string Kolumny = "NrEwid, TypUmowy, NrUmowy, DataZmiany, KodSkladn, KodSklPodstawy, KwotaBazowa, ProcPodstawy, DataWazn, Kateg, Waluta, Wartosc, Oper, DataCzas";
+
+        public int? nrEwid = null;
+        public char? typUmowy = null;
+        public string nrUmowy = "";
+        public DateTime? dataZmiany = null;
+        public string kodSkladn = "";
+        public string kodSklPodstawy = "";
+        public decimal? kwotaBazowa = null;
+        public decimal? procPodstawy = null;
+        public DateTime? dataWazn = null;
+        public string kateg = "";
+        public string waluta = "";
+        public decimal? wartosc = null;
+        public string oper = "";
+        public DateTime? dataCzas = null;
+
+        public KPKUPlace() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+        private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int? nrEwid, char? typUmowy, string nrUmowy, DateTime? dataZmiany, string kodSkladn)
+        {
+            return baza.PolDajInt("select count(*) from KPKUPlace where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataZmiany=@3 AND KodSkladn=@4", Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataZmiany, DbType.DateTime), P(kodSkladn, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPKUPlace (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13)",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataZmiany, DbType.DateTime), P(kodSkladn, DbType.AnsiString), P(kodSklPodstawy, DbType.AnsiString), P(kwotaBazowa, DbType.Decimal), P(procPodstawy, DbType.Decimal), P(dataWazn, DbType.DateTime), P(kateg, DbType.AnsiString), P(waluta, DbType.AnsiString), P(wartosc, DbType.Decimal), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

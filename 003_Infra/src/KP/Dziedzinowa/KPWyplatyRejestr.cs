@@ -1,0 +1,137 @@
+// Klasa dziedzinowa tabeli KPWyplatyRejestr (lista płac w rejestrze list płac okresu (rejestr, rok i miesiąc obrachunkowy, numer listy), z datami i operatorami etapów). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Lista płac w rejestrze list płac okresu (rejestr, rok i miesiąc obrachunkowy, numer listy), z datami i operatorami etapów (tabela KPWyplatyRejestr); klucz: OkresO, RejestrLP, RokObrach, McObrach, NrListy.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPWyplatyRejestr
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPWyplatyRejestr w kolejności zapytań.</summary>
+        internal const string Kolumny = "OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Opis, Etap, DataWyplaty, Wzorzec, SyWaluty, DataZamkniecia, OperZamyka, DataOtwarcia, OperOtwiera, DataObliczenia, OperOblicza, DataZatwierdzenia, OperZatwierdza, Oper, DataCzas";
+
+        public int? okresO = null;
+        public char? rejestrLP = null;
+        public int? rokObrach = null;
+        public int? mcObrach = null;
+        public int? nrListy = null;
+        public string tytulListy = "";
+        public string opis = "";
+        public int? etap = null;
+        public DateTime? dataWyplaty = null;
+        public string wzorzec = "";
+        public string syWaluty = "";
+        public DateTime? dataZamkniecia = null;
+        public string operZamyka = "";
+        public DateTime? dataOtwarcia = null;
+        public string operOtwiera = "";
+        public DateTime? dataObliczenia = null;
+        public string operOblicza = "";
+        public DateTime? dataZatwierdzenia = null;
+        public string operZatwierdza = "";
+        public string oper = "";
+        public DateTime? dataCzas = null;
+
+        public KPWyplatyRejestr() { }
+
+        public KPWyplatyRejestr(int? okresO, char? rejestrLP, int? rokObrach, int? mcObrach, int? nrListy, string tytulListy, string opis, int? etap, DateTime? dataWyplaty, string wzorzec, string syWaluty, DateTime? dataZamkniecia, string operZamyka, DateTime? dataOtwarcia, string operOtwiera, DateTime? dataObliczenia, string operOblicza, DateTime? dataZatwierdzenia, string operZatwierdza, string oper, DateTime? dataCzas)
+        {
+            this.okresO = okresO;
+            this.rejestrLP = rejestrLP;
+            this.rokObrach = rokObrach;
+            this.mcObrach = mcObrach;
+            this.nrListy = nrListy;
+            this.tytulListy = tytulListy;
+            this.opis = opis;
+            this.etap = etap;
+            this.dataWyplaty = dataWyplaty;
+            this.wzorzec = wzorzec;
+            this.syWaluty = syWaluty;
+            this.dataZamkniecia = dataZamkniecia;
+            this.operZamyka = operZamyka;
+            this.dataOtwarcia = dataOtwarcia;
+            this.operOtwiera = operOtwiera;
+            this.dataObliczenia = dataObliczenia;
+            this.operOblicza = operOblicza;
+            this.dataZatwierdzenia = dataZatwierdzenia;
+            this.operZatwierdza = operZatwierdza;
+            this.oper = oper;
+            this.dataCzas = dataCzas;
+        }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+        private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int? okresO, char? rejestrLP, int? rokObrach, int? mcObrach, int? nrListy)
+        {
+            return baza.PolDajInt("select count(*) from KPWyplatyRejestr where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4", Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32))) > 0;
+        }
+
+        /// <summary>Wiersz o kluczu; brak - null.</summary>
+        public static KPWyplatyRejestr DajObiekt(int? okresO, char? rejestrLP, int? rokObrach, int? mcObrach, int? nrListy)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPWyplatyRejestr where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4", Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32)));
+            return dt.Rows.Count == 0 ? null : DataRow2KPWyplatyRejestr(dt.Rows[0]);
+        }
+
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPWyplatyRejestr).</summary>
+        public static KPWyplatyRejestr DataRow2KPWyplatyRejestr(DataRow dr)
+        {
+            KPWyplatyRejestr o = new KPWyplatyRejestr();
+            DataColumnCollection c = dr.Table.Columns;
+            if (c.Contains("OkresO") && !dr.IsNull("OkresO")) o.okresO = Convert.ToInt32(dr["OkresO"]);
+            if (c.Contains("RejestrLP") && !dr.IsNull("RejestrLP")) o.rejestrLP = Znak(dr["RejestrLP"]);
+            if (c.Contains("RokObrach") && !dr.IsNull("RokObrach")) o.rokObrach = Convert.ToInt32(dr["RokObrach"]);
+            if (c.Contains("McObrach") && !dr.IsNull("McObrach")) o.mcObrach = Convert.ToInt32(dr["McObrach"]);
+            if (c.Contains("NrListy") && !dr.IsNull("NrListy")) o.nrListy = Convert.ToInt32(dr["NrListy"]);
+            if (c.Contains("TytulListy") && !dr.IsNull("TytulListy")) o.tytulListy = Convert.ToString(dr["TytulListy"]).Trim();
+            if (c.Contains("Opis") && !dr.IsNull("Opis")) o.opis = Convert.ToString(dr["Opis"]).Trim();
+            if (c.Contains("Etap") && !dr.IsNull("Etap")) o.etap = Convert.ToInt32(dr["Etap"]);
+            if (c.Contains("DataWyplaty") && !dr.IsNull("DataWyplaty")) o.dataWyplaty = Convert.ToDateTime(dr["DataWyplaty"]);
+            if (c.Contains("Wzorzec") && !dr.IsNull("Wzorzec")) o.wzorzec = Convert.ToString(dr["Wzorzec"]).Trim();
+            if (c.Contains("SyWaluty") && !dr.IsNull("SyWaluty")) o.syWaluty = Convert.ToString(dr["SyWaluty"]).Trim();
+            if (c.Contains("DataZamkniecia") && !dr.IsNull("DataZamkniecia")) o.dataZamkniecia = Convert.ToDateTime(dr["DataZamkniecia"]);
+            if (c.Contains("OperZamyka") && !dr.IsNull("OperZamyka")) o.operZamyka = Convert.ToString(dr["OperZamyka"]).Trim();
+            if (c.Contains("DataOtwarcia") && !dr.IsNull("DataOtwarcia")) o.dataOtwarcia = Convert.ToDateTime(dr["DataOtwarcia"]);
+            if (c.Contains("OperOtwiera") && !dr.IsNull("OperOtwiera")) o.operOtwiera = Convert.ToString(dr["OperOtwiera"]).Trim();
+            if (c.Contains("DataObliczenia") && !dr.IsNull("DataObliczenia")) o.dataObliczenia = Convert.ToDateTime(dr["DataObliczenia"]);
+            if (c.Contains("OperOblicza") && !dr.IsNull("OperOblicza")) o.operOblicza = Convert.ToString(dr["OperOblicza"]).Trim();
+            if (c.Contains("DataZatwierdzenia") && !dr.IsNull("DataZatwierdzenia")) o.dataZatwierdzenia = Convert.ToDateTime(dr["DataZatwierdzenia"]);
+            if (c.Contains("OperZatwierdza") && !dr.IsNull("OperZatwierdza")) o.operZatwierdza = Convert.ToString(dr["OperZatwierdza"]).Trim();
+            if (c.Contains("Oper") && !dr.IsNull("Oper")) o.oper = Convert.ToString(dr["Oper"]).Trim();
+            if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            return o;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPWyplatyRejestr (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20)",
+                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(etap, DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

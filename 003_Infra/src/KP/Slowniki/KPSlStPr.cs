@@ -1,0 +1,63 @@
+// Klasa dziedzinowa tabeli KPSlStPr (stanowisko pracy (obszar słownika SySlow, np. XSS, kod)). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Slowniki
+{
+    /// <summary>Stanowisko pracy (obszar słownika SySlow, np. XSS, kod) (tabela KPSlStPr); klucz: SySlow, Kod.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPSlStPr
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPSlStPr w kolejności zapytań.</summary>
+        internal const string Kolumny = "SySlow, Kod, Nazwa, NazwaSkr, RodzajStPr, Waga, Oper, DataCzas";
+
+        public string sySlow = "";
+        public string kod = "";
+        public string nazwa = "";
+        public string nazwaSkr = "";
+        public char rodzajStPr = ' ';
+        public int waga = 0;
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public KPSlStPr() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+        private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(string sySlow, string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPSlStPr where SySlow=@0 AND Kod=@1", Razem(P(sySlow, DbType.AnsiString), P(kod, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPSlStPr (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7)",
+                Razem(P(sySlow, DbType.AnsiString), P(kod, DbType.AnsiString), P(nazwa, DbType.AnsiString), P(nazwaSkr, DbType.AnsiString), P(rodzajStPr, DbType.AnsiStringFixedLength), P(waga, DbType.Int32), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

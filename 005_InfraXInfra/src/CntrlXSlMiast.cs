@@ -1,0 +1,50 @@
+// Kontroler słownika miejscowości (XSlMiast): automatyczne wyszukanie albo dopisanie miejscowości
+// podczas importu danych (GenerSQL ImportMagic.DajMiasto, ImportGrupowyTXT). Brakował w częściach;
+// członkowie z wywołań.
+using System;
+using Infra.Bezpieczenstwo;
+
+namespace Infra.XInfra
+{
+    /// <summary>Obsługa słownika miejscowości.</summary>
+    public class CntrlXSlMiast
+    {
+        private Uprawnienia upr;
+
+        public CntrlXSlMiast(Uprawnienia upr)
+        {
+            this.upr = upr;
+        }
+
+        /// <summary>
+        /// Miejscowość o nazwie w kraju (w Polsce także po kluczu nazwy); brak - dopisana pod
+        /// następnym numerem z kodem pocztowym w komentarzu. Ujemna gmina: tylko wyszukanie. Gdy
+        /// miejscowości nie ma i nie została dopisana, wynik ma numer 0.
+        /// </summary>
+        public XSlMiast DopiszMiastoAutomat(string nazwa, string kodPocztowy, string syKraj, string oper, int lpGmina)
+        {
+            nazwa = (nazwa ?? "").Trim();
+            syKraj = string.IsNullOrEmpty(syKraj) ? "PL" : syKraj.Trim();
+            if (nazwa == "")
+                return new XSlMiast();
+            int nr = XSlMiast.SzukajNMiastaWKraj(nazwa, syKraj);
+            if (nr == 0 && syKraj == "PL")
+                nr = XSlMiast.SzukajNMiastaPLpoKluczu(nazwa);
+            if (nr > 0)
+                return XSlMiast.DajObiekt(nr);
+            if (lpGmina < 0)
+                return new XSlMiast();
+            XSlMiast miasto = new XSlMiast();
+            miasto.nrMiasta = miasto.DajNumerKolejny();
+            miasto.nMiasta = nazwa;
+            miasto.lpGmina = lpGmina;
+            miasto.nazwaKlucz = XSlMiast.ObliczNazwaKlucz(nazwa);
+            miasto.syKraj = syKraj;
+            miasto.komentarzKodPoczt = kodPocztowy ?? "";
+            miasto.oper = upr != null ? upr.Login : oper;
+            miasto.dataCzas = DateTime.Now;
+            miasto.Dopisz();
+            return miasto;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+// Klasa dziedzinowa tabeli KPKalenNorRok (roczne normy czasu pracy kalendarza). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.XInfra.XKPSlowniki
+{
+    /// <summary>Roczne normy czasu pracy kalendarza (tabela KPKalenNorRok); klucz: NrKal, Rok.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPKalenNorRok
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPKalenNorRok w kolejności zapytań.</summary>
+        internal const string Kolumny = "NrKal, Rok, DlugoscOkresuRoz, JednOkresuRoz, SrNorDobPelnyWym, SrNorTygPelnyWym, MaxNorDobPelnyWym, MaxNorTygPelnyWym, OdpoczynekDob, OdpoczynekTyg, WolnyDT, CyklDniRob, CyklDniWolne, Oper, DataCzas";
+
+        public int nrKal = 0;
+        public int rok = 0;
+        public int dlugoscOkresuRoz = 0;
+        public char jednOkresuRoz = ' ';
+        public decimal srNorDobPelnyWym = 0;
+        public decimal srNorTygPelnyWym = 0;
+        public decimal maxNorDobPelnyWym = 0;
+        public decimal maxNorTygPelnyWym = 0;
+        public decimal odpoczynekDob = 0;
+        public decimal odpoczynekTyg = 0;
+        public int wolnyDT = 0;
+        public int cyklDniRob = 0;
+        public int cyklDniWolne = 0;
+        public string oper = "";
+        public DateTime dataCzas = new DateTime(1900, 1, 1);
+
+        public KPKalenNorRok() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+        private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int nrKal, int rok)
+        {
+            return baza.PolDajInt("select count(*) from KPKalenNorRok where NrKal=@0 AND Rok=@1", Razem(P(nrKal, DbType.Int32), P(rok, DbType.Int32))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPKalenNorRok (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14)",
+                Razem(P(nrKal, DbType.Int32), P(rok, DbType.Int32), P(dlugoscOkresuRoz, DbType.Int32), P(jednOkresuRoz, DbType.AnsiStringFixedLength), P(srNorDobPelnyWym, DbType.Decimal), P(srNorTygPelnyWym, DbType.Decimal), P(maxNorDobPelnyWym, DbType.Decimal), P(maxNorTygPelnyWym, DbType.Decimal), P(odpoczynekDob, DbType.Decimal), P(odpoczynekTyg, DbType.Decimal), P(wolnyDT, DbType.Int32), P(cyklDniRob, DbType.Int32), P(cyklDniWolne, DbType.Int32), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}

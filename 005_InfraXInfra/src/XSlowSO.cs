@@ -1,0 +1,62 @@
+// Klasa dziedzinowa tabeli XSlowSO (pozycja słownika struktury organizacyjnej w okresie (SySlow, np. SPI, kod)). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.XInfra
+{
+    /// <summary>Pozycja słownika struktury organizacyjnej w okresie (SySlow, np. SPI, kod) (tabela XSlowSO); klucz: SySlow, OkresO, Kod.</summary>
+    [InitDb]
+    [InitUpr]
+    public class XSlowSO
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli XSlowSO w kolejności zapytań.</summary>
+        internal const string Kolumny = "SySlow, OkresO, Kod, NazwaSkr, Opis, Wirtualny, Oper, DataCzas";
+
+        public string sySlow = "";
+        public int? okresO = null;
+        public string kod = "";
+        public string nazwaSkr = "";
+        public string opis = "";
+        public bool? wirtualny = null;
+        public string oper = "";
+        public DateTime? dataCzas = null;
+
+        public XSlowSO() { }
+
+        #region Zapytania
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
+        private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(string sySlow, int? okresO, string kod)
+        {
+            return baza.PolDajInt("select count(*) from XSlowSO where SySlow=@0 AND OkresO=@1 AND Kod=@2", Razem(P(sySlow, DbType.AnsiString), P(okresO, DbType.Int32), P(kod, DbType.AnsiString))) > 0;
+        }
+
+        #endregion
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into XSlowSO (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7)",
+                Razem(P(sySlow, DbType.AnsiString), P(okresO, DbType.Int32), P(kod, DbType.AnsiString), P(nazwaSkr, DbType.AnsiString), P(opis, DbType.AnsiString), P(wirtualny, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+    }
+}
