@@ -8,7 +8,7 @@ bash 000_Infra/baza.sh
 export MONO_IOMAP=all
 dotnet build Infra.sln
 if [ -z "$DISPLAY" ]; then
-    xvfb-run -a dotnet test tests/Tests.csproj --no-build
+    xvfb-run -a dotnet test tests/Tests.csproj --no-build --blame-hang-timeout 5m
 else
-    dotnet test tests/Tests.csproj --no-build
+    dotnet test tests/Tests.csproj --no-build --blame-hang-timeout 5m
 fi

@@ -297,3 +297,21 @@ CREATE TABLE IF NOT EXISTS WersjaBazy (
 );
 INSERT INTO WersjaBazy (Wersja1, Wersja2, DataWersji)
 SELECT 1, 0, '2026-12-13' FROM DUAL WHERE NOT EXISTS (SELECT * FROM WersjaBazy);
+
+-- Dane umowy (Infra.KP.Dziedzinowa.KPKUPiCDaneUmowy; zapisują je zmiana numerów umów i zamiana umów
+-- zleceń na umowy o pracę w GenerSQL): numer własny i zawarcie umowy, kolumny z zapytań klasy.
+CREATE TABLE IF NOT EXISTS KPKUPiCDaneUmowy (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    NrWlasnyUmowy varchar(20) NULL,
+    DataZawarcia datetime NULL,
+    CzyOdInnegoPracodawcy bit NULL,
+    NazwaInnegoPracodawcy varchar(100) NULL,
+    DataZawarciaUInnegoPracodaw datetime NULL,
+    DataPrzekazOdInnegoPracodaw datetime NULL,
+    PodstawaPrawnaPrzekaz varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrUmowy)
+);

@@ -383,10 +383,12 @@ CREATE TABLE IF NOT EXISTS KPSlTypSkPl (
     NazwaSkr varchar(60) NULL,
     Prywatny bit NULL,
     NrTablicyKP int NULL,
+    ZaliczacSwieta bit NULL,
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (SySlowSkPl, TypSkPl)
 );
+ALTER TABLE KPSlTypSkPl ADD COLUMN IF NOT EXISTS ZaliczacSwieta bit NULL;
 
 -- Składniki absencji i opisy typów powiązań składników płac (005 XSlSkPlAbs.cs; XSlSkPlPowiazania.cs czyta Opis).
 CREATE TABLE IF NOT EXISTS XSlSkPlAbs (
@@ -419,4 +421,75 @@ CREATE TABLE IF NOT EXISTS XGrNotatek (
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (GrNotatek)
+);
+
+-- Miejsca powstawania kosztów okresu (005 XMPK.cs, pod nazwą CostCenter w CostCenterController; XTPKOpis łączy je z kontami).
+CREATE TABLE IF NOT EXISTS XMPK (
+    OkresO smallint NOT NULL,
+    SySlow varchar(20) NOT NULL,
+    SyMPK varchar(20) NOT NULL,
+    NaMPKSkr varchar(60) NULL,
+    NaMPKPelna varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SySlow, SyMPK)
+);
+
+-- Tabele kursów banków okresu (005 XTabKursowBanki.cs; okno CntrlXTabKursowBanki).
+CREATE TABLE IF NOT EXISTS XTabKursowBanki (
+    OkresO smallint NOT NULL,
+    TKursuBank varchar(20) NOT NULL,
+    RodzTab char(1) NULL,
+    KodDostepu varchar(60) NULL,
+    BankNazwa varchar(100) NULL,
+    DataCzasTran datetime NULL,
+    OperTran varchar(30) NULL,
+    StatusTran char(1) NULL,
+    Http varchar(255) NULL,
+    OperZaloz varchar(30) NULL,
+    DataCzasZaloz datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, TKursuBank)
+);
+
+-- Konta bankowe obiektów słowników, np. kontrahentów (005 XKontaBankowe.cs: insert/update; klucz z członów).
+CREATE TABLE IF NOT EXISTS XKontaBankowe (
+    SySlow varchar(20) NOT NULL,
+    SyKlucz varchar(60) NOT NULL,
+    SyKraj varchar(3) NOT NULL,
+    NrBanku varchar(20) NOT NULL,
+    NrKonta varchar(60) NOT NULL,
+    KodTytuluKonta varchar(20) NULL,
+    KontoIBAN varchar(60) NULL,
+    SyWaluty varchar(3) NULL,
+    CzyGlowne bit NULL,
+    HBProgram varchar(20) NULL,
+    Aktywny bit NULL,
+    SyKth varchar(20) NULL,
+    SyPodm varchar(20) NULL,
+    DoDnia datetime NULL,
+    WBFormat varchar(20) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, SyKlucz, SyKraj, NrBanku, NrKonta)
+);
+
+-- Adresy korespondencyjne kontrahentów (005 XSlKthKoresp.cs; okna kontrahentów CntrlXSlKth).
+CREATE TABLE IF NOT EXISTS XSlKthKoresp (
+    SySlow varchar(10) NOT NULL,
+    SyKth varchar(20) NOT NULL,
+    NrKol smallint NOT NULL,
+    Domyslny bit NULL,
+    Nazwa varchar(100) NULL,
+    SyKraj varchar(3) NULL,
+    KodPoczt varchar(10) NULL,
+    IdPocztaMiejsc smallint NULL,
+    IdMiejscowosc smallint NULL,
+    Ulica varchar(60) NULL,
+    NrDomu varchar(10) NULL,
+    NrLokalu varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, SyKth, NrKol)
 );

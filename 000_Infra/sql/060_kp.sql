@@ -447,3 +447,88 @@ CREATE TABLE IF NOT EXISTS KPTPrzychPIT (
     DataCzas datetime NULL,
     PRIMARY KEY (KodPrzych, Formularz, Pole)
 );
+
+-- Słownik tytułów ubezpieczenia ZUS (KPSlTytUZUS) i definicje składek tytułu (KPSlTytUZUSDef): składniki
+-- płac składki ubezpieczonego i płatnika (kwota, procent), dni ubezpieczenia, klucz podstawy; od OdDnia.
+CREATE TABLE IF NOT EXISTS KPSlTytUZUS (
+    KodUbZUS varchar(4) NOT NULL,
+    Nazwa varchar(200) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodUbZUS)
+);
+
+CREATE TABLE IF NOT EXISTS KPSlTytUZUSDef (
+    KodUbZUS varchar(4) NOT NULL,
+    TypSkladki varchar(5) NOT NULL,
+    OdDnia datetime NOT NULL,
+    KodDniUbezp varchar(10) NULL,
+    KodSklUbezp varchar(10) NULL,
+    KodProcSklUbezp varchar(10) NULL,
+    KodSklPlatnik varchar(10) NULL,
+    KodProcSklPlatnik varchar(10) NULL,
+    KluczPodstawy varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (KodUbZUS, TypSkladki, OdDnia)
+);
+
+-- Obowiązek składek ZUS ustalony dla umowy (KPKUPiCSklZUS): tytuł ubezpieczenia od OkresOd, typ składki od
+-- DataZmiany; ObowUbezp/ObowPlatnik 'O' obowiązkowa, 'D' dobrowolna, 'N' nie podlega.
+CREATE TABLE IF NOT EXISTS KPKUPiCSklZUS (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    KodUbZUS varchar(4) NOT NULL,
+    OkresOd datetime NOT NULL,
+    TypSkladki varchar(5) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    ObowUbezp char(1) NULL,
+    ObowPlatnik char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, KodUbZUS, OkresOd, TypSkladki, DataZmiany)
+);
+
+-- Składniki list płac, absencji i zasiłków (KPWyplatySkladniki): pozycja IdPozycjiLP listy (OkresO, RejestrLP,
+-- RokObrach, McObrach, NrListy), osoba i umowa, składnik płac, wartości i okresy należne.
+CREATE TABLE IF NOT EXISTS KPWyplatySkladniki (
+    OkresO smallint NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    RokObrach smallint NOT NULL,
+    McObrach smallint NOT NULL,
+    NrListy smallint NOT NULL,
+    IdPozycjiLP int NOT NULL,
+    NrEwid int NULL,
+    NrUmowyWyplaty varchar(20) NULL,
+    TypUmowy char(1) NULL,
+    NrUmowy varchar(20) NULL,
+    PodstDodat char(1) NULL,
+    KodSkPl varchar(10) NULL,
+    OpisPzycji varchar(100) NULL,
+    WartoscLP decimal(16,4) NULL,
+    NrAbsencji int NULL,
+    NrZasilku int NULL,
+    OkresAbsOd datetime NULL,
+    OkresAbsDo datetime NULL,
+    RokNalezny smallint NULL,
+    McNalezny smallint NULL,
+    KwartalNalezny smallint NULL,
+    SyWaluty varchar(3) NULL,
+    KursDoWalutyBilansowej decimal(10,5) NULL,
+    WartoscBilansowa decimal(16,2) NULL,
+    KursDoWalutyLP decimal(10,5) NULL,
+    WartoscWalutyLP decimal(16,2) NULL,
+    SymbDokPlac varchar(100) NULL,
+    NrDokumZrodlo varchar(100) NULL,
+    PochodzenieEtap varchar(10) NULL,
+    KolejnoscObliczania smallint NULL,
+    KolejnoscPotracania smallint NULL,
+    IloscDniPracy smallint NULL,
+    DniRobAbsencji decimal(7,4) NULL,
+    GodzRobAbsencji decimal(8,4) NULL,
+    IndeksK int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP)
+);

@@ -81,3 +81,18 @@ CREATE TABLE IF NOT EXISTS KPCzPOdbiorWolnego (
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, LpPoz)
 );
+
+-- Przydział umów do segmentów struktury organizacyjnej (KPKUPiCSlowSO): segment KodSO słownika SySlow
+-- (XSlowSO) w okresie firmy OkresO, obowiązuje od DataZmiany.
+CREATE TABLE IF NOT EXISTS KPKUPiCSlowSO (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    OkresO int NOT NULL,
+    SySlow varchar(60) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    KodSO varchar(60) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, OkresO, SySlow, DataZmiany)
+);

@@ -161,3 +161,29 @@ CREATE TABLE IF NOT EXISTS PPKKorekty (
     DataCzas datetime NULL,
     PRIMARY KEY (IdPPK, NrEwid, Rok, Mies, RejestrLP)
 );
+
+-- Wzorce list płac (KPWyplatyWzorce): jak brać składniki zestawów A, E, P, S (typ S, typ U), U, Z
+-- - '0' wcale, '1' wszystkie, '2' tylko wskazane w KPWyplatyWzorceSkladniki.
+CREATE TABLE IF NOT EXISTS KPWyplatyWzorce (
+    WzorzecLP varchar(20) NOT NULL,
+    Opis varchar(100) NULL,
+    RejestrLP char(1) NULL,
+    JakZSA char(1) NULL,
+    JakZSE char(1) NULL,
+    JakZSP char(1) NULL,
+    JakZSS_typS char(1) NULL,
+    JakZSS_typU char(1) NULL,
+    JakZSU char(1) NULL,
+    JakZSZ char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (WzorzecLP)
+);
+
+CREATE TABLE IF NOT EXISTS KPWyplatyWzorceSkladniki (
+    WzorzecLP varchar(20) NOT NULL,
+    KodSkl varchar(10) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (WzorzecLP, KodSkl)
+);

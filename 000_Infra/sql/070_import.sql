@@ -770,3 +770,249 @@ CREATE TABLE IF NOT EXISTS XSlKthInfo (
     PRIMARY KEY (SySlow, SyKth, SyInfo)
 );
 
+
+-- Pozycja słowników różnych kadr i płac (obszar SymbSlow, kod) (003_Infra/src/KP/Dziedzinowa/KPSlRozne.cs).
+CREATE TABLE IF NOT EXISTS KPSlRozne (
+    SymbSlow varchar(60) NOT NULL,
+    Kod varchar(60) NOT NULL,
+    Nazwa varchar(60) NULL,
+    KodGUS varchar(60) NULL,
+    KodZus varchar(60) NULL,
+    Opis varchar(255) NULL,
+    Domyslny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SymbSlow, Kod)
+);
+
+-- Stanowisko pracy (obszar słownika SySlow, np. XSS, kod) (003_Infra/src/KP/Slowniki/KPSlStPr.cs).
+CREATE TABLE IF NOT EXISTS KPSlStPr (
+    SySlow varchar(60) NOT NULL,
+    Kod varchar(60) NOT NULL,
+    Nazwa varchar(60) NULL,
+    NazwaSkr varchar(60) NULL,
+    RodzajStPr char(1) NULL,
+    Waga int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, Kod)
+);
+
+-- Sposób zakończenia umowy wg stanu ustawy (typ umowy, kod, data zmiany ustawy) (003_Infra/src/KP/Slowniki/KPSlZUmowy.cs).
+-- Tabela z 060_kp.sql: kolumny, których tam brak.
+ALTER TABLE KPSlZUmowy ADD COLUMN IF NOT EXISTS PodstPrawna varchar(60) NULL;
+ALTER TABLE KPSlZUmowy ADD COLUMN IF NOT EXISTS TrybZakoncz char(1) NULL;
+
+-- Pozycja słownika struktury organizacyjnej w okresie (SySlow, np. SPI, kod) (005_InfraXInfra/src/XSlowSO.cs).
+CREATE TABLE IF NOT EXISTS XSlowSO (
+    SySlow varchar(60) NOT NULL,
+    OkresO int NOT NULL,
+    Kod varchar(60) NOT NULL,
+    NazwaSkr varchar(60) NULL,
+    Opis varchar(255) NULL,
+    Wirtualny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, OkresO, Kod)
+);
+
+-- Model (definicja) struktury organizacyjnej w okresie (005_InfraXInfra/src/XSOWykaz.cs).
+CREATE TABLE IF NOT EXISTS XSOWykaz (
+    NrDef int NOT NULL,
+    OkresO int NOT NULL,
+    SymbolModZal varchar(60) NULL,
+    NzDefSO varchar(60) NULL,
+    Status varchar(60) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrDef, OkresO)
+);
+
+-- Pozycja tabeli stawek VAT w okresie (005_InfraXInfra/src/XTabVat.cs).
+CREATE TABLE IF NOT EXISTS XTabVat (
+    OkresO int NOT NULL,
+    PozVat varchar(60) NOT NULL,
+    ProcVat int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, PozVat)
+);
+
+-- Dokument tożsamości osoby z kartoteki osobowej (005_InfraXInfra/src/XKP/Dziedzinowa/XKOPDokId.cs).
+CREATE TABLE IF NOT EXISTS XKOPDokId (
+    SySlow varchar(60) NOT NULL,
+    NrEwid int NOT NULL,
+    TypDokum varchar(60) NOT NULL,
+    NrDokum varchar(60) NOT NULL,
+    DataWyd datetime NULL,
+    OrganWyd varchar(60) NULL,
+    MiejsceWyd varchar(60) NULL,
+    DoUrzSkarbowego bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, NrEwid, TypDokum, NrDokum)
+);
+
+-- Roczne normy czasu pracy kalendarza (005_InfraXInfra/src/XKPSlowniki/KPKalenNorRok.cs).
+CREATE TABLE IF NOT EXISTS KPKalenNorRok (
+    NrKal int NOT NULL,
+    Rok int NOT NULL,
+    DlugoscOkresuRoz int NULL,
+    JednOkresuRoz char(1) NULL,
+    SrNorDobPelnyWym decimal(18,2) NULL,
+    SrNorTygPelnyWym decimal(18,2) NULL,
+    MaxNorDobPelnyWym decimal(18,2) NULL,
+    MaxNorTygPelnyWym decimal(18,2) NULL,
+    OdpoczynekDob decimal(18,2) NULL,
+    OdpoczynekTyg decimal(18,2) NULL,
+    WolnyDT int NULL,
+    CyklDniRob int NULL,
+    CyklDniWolne int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrKal, Rok)
+);
+
+-- Dzień kalendarza pracy z okresem rozliczeniowym (005_InfraXInfra/src/XKPSlowniki/KPKalenDaty.cs).
+CREATE TABLE IF NOT EXISTS KPKalenDaty (
+    NrKal int NOT NULL,
+    DataDD datetime NOT NULL,
+    OkresR int NULL,
+    PRIMARY KEY (NrKal, DataDD)
+);
+-- Rodzaj dnia i godziny nominalne (godziny.minuty) czyta KP/Kadry (DSHarmonogramy, DSAbsencje, DaneAbsencje).
+ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS RodzajDnia varchar(2) NULL;
+ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS GodzNom decimal(18,2) NULL;
+
+-- Stały składnik płacy umowy (003_Infra/src/KP/Dziedzinowa/KPStaleSkladniki.cs).
+CREATE TABLE IF NOT EXISTS KPStaleSkladniki (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(60) NOT NULL,
+    KodSkladnika varchar(60) NOT NULL,
+    Identyfikator int NOT NULL,
+    OdDnia datetime NULL,
+    DoDnia datetime NULL,
+    Wartosc decimal(18,2) NULL,
+    SyWaluty varchar(60) NULL,
+    IndeksK int NULL,
+    Kategor varchar(60) NULL,
+    CzyWartoscWgTabeli bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator)
+);
+
+-- Składnik płacy umowy od daty zmiany (003_Infra/src/KP/Dziedzinowa/KPKUPlace.cs).
+CREATE TABLE IF NOT EXISTS KPKUPlace (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(60) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    KodSkladn varchar(60) NOT NULL,
+    KodSklPodstawy varchar(60) NULL,
+    KwotaBazowa decimal(18,2) NULL,
+    ProcPodstawy decimal(18,2) NULL,
+    DataWazn datetime NULL,
+    Kateg varchar(60) NULL,
+    Waluta varchar(60) NULL,
+    Wartosc decimal(18,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, DataZmiany, KodSkladn)
+);
+
+-- Dane kadrowe osoby z kartoteki osobowej (003_Infra/src/XInfra/XKP/KPKOP.cs).
+CREATE TABLE IF NOT EXISTS KPKOP (
+    SySlow varchar(60) NOT NULL,
+    NrEwid int NOT NULL,
+    StatusUm char(1) NULL,
+    ImieOjca varchar(60) NULL,
+    ImieMatki varchar(60) NULL,
+    NazRodMatki varchar(60) NULL,
+    NazRodowe varchar(60) NULL,
+    MiejsceUrodz varchar(60) NULL,
+    Plec char(1) NULL,
+    KodWykszt varchar(60) NULL,
+    TytulNauk varchar(60) NULL,
+    EmRen char(1) NULL,
+    DataEmRen datetime NULL,
+    DataAtual datetime NULL,
+    OperAkual varchar(30) NULL,
+    OperKadr varchar(30) NULL,
+    OperPlac varchar(30) NULL,
+    StanCyw varchar(60) NULL,
+    Narodowosc varchar(60) NULL,
+    ObywKraj varchar(60) NULL,
+    KodZawoduWyucz varchar(60) NULL,
+    KodZawoduWykon varchar(60) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, NrEwid)
+);
+
+
+-- Lista płac w rejestrze list płac okresu (rejestr, rok i miesiąc obrachunkowy, numer listy), z datami i operatorami etapów (003_Infra/src/KP/Dziedzinowa/KPWyplatyRejestr.cs).
+CREATE TABLE IF NOT EXISTS KPWyplatyRejestr (
+    OkresO int NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    RokObrach int NOT NULL,
+    McObrach int NOT NULL,
+    NrListy int NOT NULL,
+    TytulListy varchar(60) NULL,
+    Opis varchar(255) NULL,
+    Etap int NULL,
+    DataWyplaty datetime NULL,
+    Wzorzec varchar(60) NULL,
+    SyWaluty varchar(60) NULL,
+    DataZamkniecia datetime NULL,
+    OperZamyka varchar(30) NULL,
+    DataOtwarcia datetime NULL,
+    OperOtwiera varchar(30) NULL,
+    DataObliczenia datetime NULL,
+    OperOblicza varchar(30) NULL,
+    DataZatwierdzenia datetime NULL,
+    OperZatwierdza varchar(30) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy)
+);
+
+
+-- Roczny limit tablicy limitów KP od daty zmiany (005_InfraXInfra/src/XKPSlowniki/KPLimityRok.cs).
+CREATE TABLE IF NOT EXISTS KPLimityRok (
+    NrTablicyKP int NOT NULL,
+    DataZmiany datetime NOT NULL,
+    Lp int NOT NULL,
+    CzyPrzedzial bit NULL,
+    Kateg varchar(60) NULL,
+    Stopa decimal(18,2) NULL,
+    MinRok decimal(18,2) NULL,
+    MaxRok decimal(18,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrTablicyKP, DataZmiany, Lp)
+);
+
+
+-- Uprawnienia operatorów do zakresów słowników (005_InfraXInfra/src/XSlowOperator.cs); import Magic
+-- czyta i zapisuje w niej operatora pobrania (SySlow NFK, Tabela POBRANIE).
+CREATE TABLE IF NOT EXISTS XSlowOperator (
+    Operator varchar(30) NOT NULL,
+    SySlow varchar(20) NOT NULL,
+    Tabela varchar(60) NOT NULL,
+    Kod32 varchar(32) NOT NULL,
+    Okres int NOT NULL,
+    Lp int NOT NULL,
+    ZakresOd32 varchar(32) NULL,
+    ZakresDo32 varchar(32) NULL,
+    KodToMaska bit NULL,
+    Dozwolone bit NULL,
+    DataWaznosciOd datetime NULL,
+    DataWaznosciDo datetime NULL,
+    Dzialanie varchar(10) NULL,
+    Priorytet int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (Operator, SySlow, Tabela, Kod32, Okres, Lp)
+);

@@ -177,8 +177,7 @@ namespace Infra.GenerSQL
 			                               "kod", 
 			                               "PL", 
 			                               "Magic",
-			                               out bDodac,
-			                               out bKodPocztowyNaliczono);
+			                               0);
 			return sm.nrMiasta;
 		}
 	}

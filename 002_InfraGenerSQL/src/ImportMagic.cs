@@ -286,9 +286,9 @@ namespace Infra.GenerSQL
             string nazwaPliku;
             foreach (string path in filesArray)
             {
-                // The text after the last backslash is uppercased so it matches the uppercase
+                // The file name is uppercased so it matches the uppercase
                 // names in spisPlikow. For example, "C:\x\kop.txt" gives "KOP.TXT".
-                nazwaPliku = path.Substring(path.LastIndexOf("\\") + 1).ToUpper();
+                nazwaPliku = Path.GetFileName(path).ToUpper();
                 if (importAga)
                 {
                     // Every RVAT* file in the folder joins the preselection list on the fly, so it
@@ -304,7 +304,7 @@ namespace Infra.GenerSQL
                 {
                     DataRow newRow = ds_TabeleMagic.Tables["WykazTabel"].NewRow();
                     newRow[0] = spisPlikow.Contains(nazwaPliku); newRow[1] = nazwaPliku;
-                    newRow[2] = false; newRow[3] = path.ToUpper(); newRow[4] = false;
+                    newRow[2] = false; newRow[3] = path; newRow[4] = false;
                     // The priority is fixed per file name, and any file not named here gets 2. It
                     // is stored in the hidden Priorytet column.
                     switch (nazwaPliku)

@@ -131,7 +131,7 @@ namespace Infra.XInfra
 		/// </summary>
 		internal bool PoprawDefinicjeXSZlecModyfikacja(XSZlec zlec, XSZlecWyk wykonawca)
 		{
-			if (!zlec.ClosedDay.HasValue && wykonawca.dzZam.HasValue)
+			if (!zlec.ClosedDay.HasValue && wykonawca.ClosedDay.HasValue)
 			{
 				int ileNiezamkn = DajLiczbeNiezamknietychInnychWyk(zlec.okresO.Value, zlec.syZlec,
 				wykonawca.syStan);
@@ -141,11 +141,11 @@ namespace Infra.XInfra
 					wykonawca.syStan);
 					if (!nowaData.HasValue)
 					{
-						nowaData = wykonawca.dzZam;
+						nowaData = wykonawca.ClosedDay;
 					}
-					else if (nowaData < wykonawca.dzZam.Value)
+					else if (nowaData < wykonawca.ClosedDay.Value)
 					{
-						nowaData = wykonawca.dzZam;
+						nowaData = wykonawca.ClosedDay;
 					}
 					zlec.ClosedDay = nowaData;
 					return true;
@@ -154,7 +154,7 @@ namespace Infra.XInfra
 			else if (zlec.ClosedDay.HasValue)
 			{
 				// Reopening one executor reopens the whole order.
-				if (!wykonawca.dzZam.HasValue)
+				if (!wykonawca.ClosedDay.HasValue)
 				{
 					zlec.ClosedDay = null;
 					return true;
@@ -162,9 +162,9 @@ namespace Infra.XInfra
 				}
 				DateTime? nowaData = ZaproponujDateZamknieciaBezWyk(zlec.okresO.Value, zlec.syZlec, wykonawca.syStan);
 				if (!nowaData.HasValue)
-				{ nowaData = wykonawca.dzZam; }
-				else if (nowaData < wykonawca.dzZam.Value)
-				{ nowaData = wykonawca.dzZam; }
+				{ nowaData = wykonawca.ClosedDay; }
+				else if (nowaData < wykonawca.ClosedDay.Value)
+				{ nowaData = wykonawca.ClosedDay; }
 
 				// Saves only when the recomputed date differs, so an unchanged executor leaves the
 				// order as it is.
@@ -181,12 +181,12 @@ namespace Infra.XInfra
 		/// </summary>
 		internal bool PoprawDefinicjeXSZlecUsuwanie(XSZlec zlec, XSZlecWyk wykonawca)
 		{
-			if (zlec.ClosedDay.HasValue && wykonawca.dzZam.HasValue)
+			if (zlec.ClosedDay.HasValue && wykonawca.ClosedDay.HasValue)
 			{
 				DateTime? nowaData = ZaproponujDateZamknieciaBezWyk(zlec.okresO.Value, zlec.syZlec, wykonawca.syStan);
 				if (nowaData.HasValue)
 				{
-					if (nowaData.Value < wykonawca.dzZam.Value)
+					if (nowaData.Value < wykonawca.ClosedDay.Value)
 					{
 						zlec.ClosedDay = nowaData;
 						return true;
@@ -255,7 +255,7 @@ namespace Infra.XInfra
 				bool czyZmDefZlec = PoprawDefinicjeXSZlecModyfikacja(zlec, ent);
 				if (czyZmDefZlec)
 				{ ctrlZlec.ModyfikujInt(zlec); }
-				ent.Modyfikuj();
+				ent.Update();
 				dk.ZamknijTransakcje(true);
 			}
 			catch

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Infra.Formy;
-using Infra.Instancje;
 using Infra.Standardy;
 using Infra.Konwersje;
 using Infra.Bezpieczenstwo;

@@ -1,4 +1,5 @@
 using Infralib;
+using CostCenter = Infra.XInfra.XMPK;
 using System.Windows.Forms;
 using Infra.Formy;
 using Infra.Standardy;

@@ -24,13 +24,15 @@ namespace Infra.XInfra
         public static void SetBaza(DostepBd baza1) { baza = baza1; }
         public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
 
-        internal const string Kolumny = "SySlowSkPl, TypSkPl, NazwaSkr, Prywatny, NrTablicyKP, Oper, DataCzas";
+        internal const string Kolumny = "SySlowSkPl, TypSkPl, NazwaSkr, Prywatny, NrTablicyKP, ZaliczacSwieta, Oper, DataCzas";
 
         public char sySlowSkPl = ' ';
         public string typSkPl = "";
         public string nazwaSkr = "";
         public bool prywatny = false;
         public int nrTablicyKP = 0;
+        /// <summary>Czy typ zalicza święta (ustawia import GenerSQL).</summary>
+        public bool zaliczacSwieta = false;
         public string oper = "";
         public DateTime dataCzas = XKPConst.DataZerowa;
 
@@ -121,6 +123,7 @@ namespace Infra.XInfra
             if (c.Contains("NazwaSkr") && !dr.IsNull("NazwaSkr")) k.nazwaSkr = Convert.ToString(dr["NazwaSkr"]).Trim();
             if (c.Contains("Prywatny") && !dr.IsNull("Prywatny")) k.prywatny = Convert.ToBoolean(dr["Prywatny"]);
             if (c.Contains("NrTablicyKP") && !dr.IsNull("NrTablicyKP")) k.nrTablicyKP = Convert.ToInt32(dr["NrTablicyKP"]);
+            if (c.Contains("ZaliczacSwieta") && !dr.IsNull("ZaliczacSwieta")) k.zaliczacSwieta = Convert.ToBoolean(dr["ZaliczacSwieta"]);
             if (c.Contains("Oper") && !dr.IsNull("Oper")) k.oper = Convert.ToString(dr["Oper"]).Trim();
             if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) k.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
             return k;
@@ -130,18 +133,18 @@ namespace Infra.XInfra
 
         public bool Dopisz()
         {
-            baza.PolBezW("insert into KPSlTypSkPl (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, GetDate())",
+            baza.PolBezW("insert into KPSlTypSkPl (" + Kolumny + ") values (@0, @1, @2, @3, @4, @6, @5, GetDate())",
                 sySlowSkPl.ToString(), DbType.StringFixedLength, 1, typSkPl, DbType.AnsiString, Math.Max(1, typSkPl.Length),
                 nazwaSkr ?? "", DbType.AnsiString, Math.Max(1, (nazwaSkr ?? "").Length), prywatny, DbType.Boolean, 1,
-                nrTablicyKP, DbType.Int32, 4, Operator, DbType.AnsiString, Operator.Length);
+                nrTablicyKP, DbType.Int32, 4, Operator, DbType.AnsiString, Operator.Length, zaliczacSwieta, DbType.Boolean, 1);
             return true;
         }
 
         public bool Modyfikuj()
         {
-            baza.PolBezW("update KPSlTypSkPl set NazwaSkr=@0, Prywatny=@1, NrTablicyKP=@2, Oper=@3, DataCzas=GetDate() where SySlowSkPl=@4 AND TypSkPl=@5",
+            baza.PolBezW("update KPSlTypSkPl set NazwaSkr=@0, Prywatny=@1, NrTablicyKP=@2, Oper=@3, ZaliczacSwieta=@6, DataCzas=GetDate() where SySlowSkPl=@4 AND TypSkPl=@5",
                 nazwaSkr ?? "", DbType.AnsiString, Math.Max(1, (nazwaSkr ?? "").Length), prywatny, DbType.Boolean, 1, nrTablicyKP, DbType.Int32, 4,
-                Operator, DbType.AnsiString, Operator.Length, sySlowSkPl.ToString(), DbType.StringFixedLength, 1, typSkPl, DbType.AnsiString, Math.Max(1, typSkPl.Length));
+                Operator, DbType.AnsiString, Operator.Length, sySlowSkPl.ToString(), DbType.StringFixedLength, 1, typSkPl, DbType.AnsiString, Math.Max(1, typSkPl.Length), zaliczacSwieta, DbType.Boolean, 1);
             return true;
         }
 

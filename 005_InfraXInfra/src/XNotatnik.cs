@@ -48,6 +48,12 @@ namespace Infra.XInfra
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
         private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
+        /// <summary>Wiersze kontrahenta do tabeli "XNotatnik" (metryczka kontrahenta).</summary>
+        public static DataSet DajWszystkoXSlKthMetryczka(DataSet ds, string sySlow, string syKth)
+        {
+            return baza.PolDajDS_DA("select " + Kolumny + " from XNotatnik where SySlow=@0 AND SyKth=@1", "XNotatnik", ds, Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
+        }
+
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
         public static bool CzyIstnieje(string sySlow, string syKlucz, string syNotatki)
         {

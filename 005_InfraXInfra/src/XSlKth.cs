@@ -7,13 +7,14 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using Infra.Standardy;
 
 namespace Infra.XInfra
 {
 	/// <summary>Kontrahent (tabela XSlKth); klucz: SySlow, SyKth.</summary>
 	[InitDb]
 	[InitUpr]
-	public class XSlKth
+	public class XSlKth : IKlasaDziedzinowa, IDajWszystko
 	{
 		private static DostepBd baza = null;
 		private static Uprawnienia upr = null;
@@ -82,6 +83,68 @@ namespace Infra.XInfra
 		}
 
 		/// <summary>Kontrahent o kluczu; brak - null.</summary>
+		/// <summary>Usuwa kontrahenta o kluczu obiektu.</summary>
+		public bool Usun()
+		{
+			baza.PolBezW("delete from XSlKth where SySlow=@0 AND SyKth=@1", Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
+			return true;
+		}
+
+		/// <summary>Czy kontrahent jest użyty poza swoim słownikiem (zlecenia XSZlec, konta bankowe XKontaBankowe).</summary>
+		public static bool SprawdzReferencje(string sySlow, string syKth)
+		{
+			object[] k = Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString));
+			return baza.PolDajInt("select count(*) from XSZlec where SySlowKth=@0 AND SyKth=@1", k) > 0
+				|| baza.PolDajInt("select count(*) from XKontaBankowe where SySlow=@0 AND SyKlucz=@1", k) > 0;
+		}
+
+		/// <summary>Kontrahenci podanych słowników (a przy podanym kraju - tylko z tego kraju) do tabeli "XSlKth".</summary>
+		public static DataSet DajWszystkoPrezentacjaDlaSySlows(DataSet ds, string[] sySlows, string syKraj)
+		{
+			foreach (string sySlow in sySlows ?? new string[0])
+			{
+				if (string.IsNullOrEmpty(syKraj))
+					baza.PolDajDS_DA("select " + Kolumny + " from XSlKth where SySlow=@0 order by SyKth", "XSlKth", ds, P(sySlow, DbType.AnsiString));
+				else
+					baza.PolDajDS_DA("select " + Kolumny + " from XSlKth where SySlow=@0 AND SyKraj=@1 order by SyKth", "XSlKth", ds, Razem(P(sySlow, DbType.AnsiString), P(syKraj, DbType.AnsiString)));
+			}
+			return ds;
+		}
+
+		/// <summary>Kontrahent o kluczu do tabeli "XSlKth" (metryczka).</summary>
+		public static DataSet DajWszystkoMetryczka(DataSet ds, string sySlow, string syKth)
+		{
+			return baza.PolDajDS_DA("select " + Kolumny + " from XSlKth where SySlow=@0 AND SyKth=@1", "XSlKth", ds, Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
+		}
+
+		/// <summary>Ostatni (największy) symbol kontrahenta słownika; brak - pusty.</summary>
+		public static string DajOstatniSymbolDlaSySlow(string sySlow)
+		{
+			DataTable dt = baza.PolDajDT_DA("select max(SyKth) from XSlKth where SySlow=@0", P(sySlow, DbType.AnsiString));
+			return dt.Rows.Count == 0 || dt.Rows[0].IsNull(0) ? "" : Convert.ToString(dt.Rows[0][0]).Trim();
+		}
+
+		/// <summary>Liczba kontrahentów słownika.</summary>
+		public static int DajIloscPozycjiDlaSySlow(string sySlow)
+		{
+			return baza.PolDajInt("select count(*) from XSlKth where SySlow=@0", P(sySlow, DbType.AnsiString));
+		}
+
+		/// <summary>Kontrahenci słownika do tabeli "XSlKth" zbioru danych.</summary>
+		public DataSet DajWszystkoOkresO(DataSet ds, string sySlow)
+		{
+			return baza.PolDajDS_DA("select " + Kolumny + " from XSlKth where SySlow=@0 order by SyKth", "XSlKth", ds, P(sySlow, DbType.AnsiString));
+		}
+
+		public string I_DajKlucz() { return sySlow + "\n" + syKth; }
+		public IKlasaDziedzinowa I_PobierzObiekt(string klucz)
+		{
+			string[] c = (klucz ?? "").Split(new[] { '\n' }, 2);
+			return c.Length < 2 ? null : DajObiekt(c[0], c[1]);
+		}
+		public bool I_SprawdzPoprawnosc(string klucz) { return I_PobierzObiekt(klucz) != null; }
+		public string I_PobierzOpis(string klucz) { XSlKth k = I_PobierzObiekt(klucz) as XSlKth; return k == null ? "" : k.naSkrKth; }
+
 		public static XSlKth DajObiekt(string sySlow, string syKth)
 		{
 			DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from XSlKth where SySlow=@0 AND SyKth=@1", Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));

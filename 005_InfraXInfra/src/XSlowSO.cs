@@ -6,13 +6,14 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using Infra.Standardy;
 
 namespace Infra.XInfra
 {
     /// <summary>Pozycja słownika struktury organizacyjnej w okresie (SySlow, np. SPI, kod) (tabela XSlowSO); klucz: SySlow, OkresO, Kod.</summary>
     [InitDb]
     [InitUpr]
-    public class XSlowSO
+    public class XSlowSO : IKlasaDziedzinowa, IDajWszystko
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -41,6 +42,34 @@ namespace Infra.XInfra
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+
+        /// <summary>Segment o kluczu; brak - null (CntrlRefleksja).</summary>
+        public static XSlowSO DajObiekt(string sySlow, int okresO, string kod)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from XSlowSO where SySlow=@0 AND OkresO=@1 AND Kod=@2",
+                Razem(P(sySlow, DbType.AnsiString), P(okresO, DbType.Int16), P(kod, DbType.AnsiString)));
+            if (dt.Rows.Count == 0) return null;
+            DataRow r = dt.Rows[0];
+            XSlowSO o = new XSlowSO();
+            o.sySlow = Convert.ToString(r["SySlow"]).Trim();
+            o.okresO = Convert.ToInt32(r["OkresO"]);
+            o.kod = Convert.ToString(r["Kod"]).Trim();
+            o.nazwaSkr = r.IsNull("NazwaSkr") ? "" : Convert.ToString(r["NazwaSkr"]);
+            o.opis = r.IsNull("Opis") ? "" : Convert.ToString(r["Opis"]);
+            return o;
+        }
+
+        /// <summary>Segmenty słownika w bieżącym okresie firmy do tabeli "XSlowSO".</summary>
+        public DataSet DajWszystkoOkresO(DataSet ds, string sySlow)
+        {
+            return baza.PolDajDS_DA("select " + Kolumny + " from XSlowSO where SySlow=@0 AND OkresO=@1 order by Kod", "XSlowSO", ds,
+                Razem(P(sySlow, DbType.AnsiString), P(CntrlXOkresy.okresFirmy.okresO, DbType.Int16)));
+        }
+
+        public string I_DajKlucz() { return kod; }
+        public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { return DajObiekt(sySlow, CntrlXOkresy.okresFirmy.okresO, klucz); }
+        public bool I_SprawdzPoprawnosc(string klucz) { return I_PobierzObiekt(klucz) != null; }
+        public string I_PobierzOpis(string klucz) { XSlowSO o = I_PobierzObiekt(klucz) as XSlowSO; return o == null ? "" : o.nazwaSkr; }
         private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>

@@ -370,6 +370,11 @@ namespace Infra.Bazy
 				using (MySqlCommand k = Polecenie(polecenie, parametry))
 					return akcja(k);
 			}
+			catch (MySqlException e) when (e.ErrorCode == MySqlErrorCode.DuplicateKeyEntry)
+			{
+				// Powtórzony klucz w słowach SQL Server, których wywołujący szukają w treści błędu.
+				throw new DataException("Violation of PRIMARY KEY constraint. Cannot insert duplicate key in object. " + e.Message, e);
+			}
 			finally
 			{
 				if (!bylaOtwarta && transakcja == null && licznikOtwarc == 0)

@@ -33,5 +33,11 @@ namespace Infra.XInfra.XKP {
 			if (string.IsNullOrEmpty(kod)) throw new ArgumentException("Brak kodu grupy umów", "kod");
 			return DajTypUmowyOPrace(kod.Trim()[0]);
 		}
+		/// <summary>Tryb udzielenia absencji z kodu (odwrotność KPEnumRozszerzenia.DajKod); kod pusty albo nieznany - bez trybu.</summary>
+		public static TrybUdzieleniaAbsencjiEnum DajTrybUdzieleniaAbsencji(string kod) {
+			foreach (TrybUdzieleniaAbsencjiEnum t in Enum.GetValues(typeof(TrybUdzieleniaAbsencjiEnum)))
+				if (!string.IsNullOrEmpty(kod) && t.DajKod() == kod.Substring(0, 1).ToUpper()) return t;
+			return TrybUdzieleniaAbsencjiEnum.Pusty;
+		}
 	}
 }

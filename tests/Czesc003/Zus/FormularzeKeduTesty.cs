@@ -2,7 +2,8 @@
 // uruchomione z menu programu buduje ZZA bez pozycji i kończy się NullReferenceException, jak jego
 // kod; formularz ZZA osoby zapisany do katalogu z parametru DIR_PP i odczytany z pliku ma jej dane
 // (PESEL wypiera NIP), a tytuł ubezpieczenia "24..." przenosi datę z sekcji VI (obowiązkowe) do VII
-// (dobrowolne). Parametry DIR_PP i NaSkrZUSPP (okres 0) ustawia test i przywraca na końcu; bez
+// (dobrowolne); raport RCA (KEDU 2.10) numeruje bloki osób wg nazwisk i zapisuje kwoty z dwoma
+// miejscami po kropce. Parametry DIR_PP i NaSkrZUSPP (okres 0) ustawia test i przywraca na końcu; bez
 // aktywnego płatnika XFC dopisuje własnego (T9ZUS). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -109,6 +110,26 @@ namespace Infra.Testy.Jednostkowe
 			XmlDocument dobrowolne = new ZUS_ZZA().TworzFormularz(Osoba("2400"), true, "", 2, new DateTime(2026, 3, 5));
 			Assert.Null(Wartosc(dobrowolne, "/KEDU/ZUSZZA/VI/p1"));
 			Assert.Equal("2026-03-02", Wartosc(dobrowolne, "/KEDU/ZUSZZA/VII/p1"));
+		}
+
+		static KP.FormularzeZUS_2_10.ZUS_RCA_Item Pozycja(string nazwisko, string pesel, decimal podstawa)
+		{
+			// Argumenty: nazwisko, imię, typ i identyfikator, kod tytułu, przekroczenie, wymiar etatu, potem same kwoty.
+			var konstruktor = typeof(KP.FormularzeZUS_2_10.ZUS_RCA_Item).GetConstructors().Single();
+			object[] arg = konstruktor.GetParameters().Select(p => p.ParameterType == typeof(decimal) ? (object)podstawa : null).ToArray();
+			new object[] { nazwisko, "JAN", "P", pesel, "011000", "0", "1/1" }.CopyTo(arg, 0);
+			return (KP.FormularzeZUS_2_10.ZUS_RCA_Item)konstruktor.Invoke(arg);
+		}
+
+		[Fact]
+		public void RCANumerujeBlokiWgNazwiskAKwotyMajaDwaMiejscaPoKropce()
+		{
+			XmlDocument d = new KP.FormularzeZUS_2_10.ZUS_RCA().TworzFormularz(new[] {
+				Pozycja("ZIELINSKI", "80010112345", 1234.5m), Pozycja("ADAMSKI", "70010112345", 10m) }, "1", "3", "2026", new DateTime(2026, 4, 10));
+			Assert.Equal("1202603", d.SelectSingleNode("/KEDU/ZUSRCA/@id_dokumentu").Value);
+			Assert.Equal(new[] { "1 ADAMSKI 10.00", "2 ZIELINSKI 1234.50" }, d.SelectNodes("/KEDU/ZUSRCA/III").Cast<XmlNode>()
+				.Select(n => n.Attributes["id_bloku"].Value + " " + n.SelectSingleNode("A/p1").InnerText + " " + n.SelectSingleNode("B/p4").InnerText));
+			Assert.True(File.Exists(Path.Combine(katalog, "ZUS_RCA_3_2026.XML")));
 		}
 	}
 }

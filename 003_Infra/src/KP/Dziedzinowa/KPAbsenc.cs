@@ -366,6 +366,12 @@ namespace Infra.KP.Dziedzinowa
             return DajAbsencjeWOkresie(umowa, dzien, dzien, true);
         }
 
+        /// <summary>Jak niżej, grupa umów podana kodem tekstowym ('P'/'D').</summary>
+        public static KPAbsenc[] DajAbsencjeBezAnulowanychDlaTypuWRoku(char typUmowy, int nrEwid, string podstDodat, string typSkPl, int rok)
+        {
+            return DajAbsencjeBezAnulowanychDlaTypuWRoku(typUmowy, nrEwid, podstDodat[0], typSkPl, rok);
+        }
+
         /// <summary>Nieanulowane absencje osoby w roku, których składnik (kod absencji) jest danego typu.</summary>
         public static KPAbsenc[] DajAbsencjeBezAnulowanychDlaTypuWRoku(char typUmowy, int nrEwid, char podstDodat, string typSkPl, int rok)
         {

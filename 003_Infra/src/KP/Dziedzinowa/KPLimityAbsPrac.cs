@@ -34,24 +34,24 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Kolumny tabeli KPLimityAbsPrac w kolejności zapytań.</summary>
         internal const string Kolumny = "NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, Opis, LimitDni, LimitGodz, LimitNaZadanie, NormaDob, WymEtatu, WymNabytyStaz, WymNabytyStazEtat, WymPrzysPropDni, CzyProporcja, IlMcyZatrudn, ZapisOperatora, Oper, DataCzas";
 
-        public int? nrEwid = null;
+        public int nrEwid;
         public int? rok = null;
         public char? typUmowy = null;
         public char? podstDodat = null;
         public string kodSkl = null;
-        public DateTime? dataUprawn = null;
+        public DateTime dataUprawn;
         public int? lpZapisu = null;
         public string nrUmowy = null;
         public string akcja3 = null;
         public string opis = null;
-        public decimal? limitDni = null;
-        public decimal? limitGodz = null;
-        public decimal? limitNaZadanie = null;
-        public decimal? normaDob = null;
+        public decimal limitDni;
+        public decimal limitGodz;
+        public decimal limitNaZadanie;
+        public decimal normaDob;
         public string wymEtatu = null;
-        public decimal? wymNabytyStaz = null;
-        public decimal? wymNabytyStazEtat = null;
-        public decimal? wymPrzysPropDni = null;
+        public decimal wymNabytyStaz;
+        public decimal wymNabytyStazEtat;
+        public decimal wymPrzysPropDni;
         public bool? czyProporcja = null;
         public int? ilMcyZatrudn = null;
         public bool? zapisOperatora = null;
@@ -60,7 +60,7 @@ namespace Infra.KP.Dziedzinowa
 
         public KPLimityAbsPrac() { }
 
-        public KPLimityAbsPrac(int? nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime? dataUprawn, int? lpZapisu, string nrUmowy, string akcja3, string opis, decimal? limitDni, decimal? limitGodz, decimal? limitNaZadanie, decimal? normaDob, string wymEtatu, decimal? wymNabytyStaz, decimal? wymNabytyStazEtat, decimal? wymPrzysPropDni, bool? czyProporcja, int? ilMcyZatrudn, bool? zapisOperatora, string oper, DateTime? dataCzas)
+        public KPLimityAbsPrac(int nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime dataUprawn, int? lpZapisu, string nrUmowy, string akcja3, string opis, decimal limitDni, decimal limitGodz, decimal limitNaZadanie, decimal normaDob, string wymEtatu, decimal wymNabytyStaz, decimal wymNabytyStazEtat, decimal wymPrzysPropDni, bool? czyProporcja, int? ilMcyZatrudn, bool? zapisOperatora, string oper, DateTime? dataCzas)
         {
             this.nrEwid = nrEwid;
             this.rok = rok;
@@ -99,27 +99,27 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Pobiera wiersz o podanym kluczu; brak - null.</summary>
         public static KPLimityAbsPrac DajObiekt(int? nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime? dataUprawn, int? lpZapisu)
         {
-            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", nrEwid == null ? System.DBNull.Value : (object)nrEwid.Value, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), dataUprawn == null ? System.DBNull.Value : (object)dataUprawn.Value, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
             return dt.Rows.Count > 0 ? DataRow2KPLimityAbsPrac(dt.Rows[0]) : null;
         }
 
         /// <summary>Czy istnieje wiersz o podanym kluczu.</summary>
         public static bool CzyIstnieje(int? nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime? dataUprawn, int? lpZapisu)
         {
-            return baza.PolDajInt("select count(*) from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", nrEwid == null ? System.DBNull.Value : (object)nrEwid.Value, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), dataUprawn == null ? System.DBNull.Value : (object)dataUprawn.Value, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4) > 0;
+            return baza.PolDajInt("select count(*) from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4) > 0;
         }
 
         /// <summary>Dopisuje wiersz do tabeli KPLimityAbsPrac; Oper - login operatora, DataCzas - czas serwera.</summary>
         public bool Dopisz()
         {
-            baza.PolBezW("insert into KPLimityAbsPrac(NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, Opis, LimitDni, LimitGodz, LimitNaZadanie, NormaDob, WymEtatu, WymNabytyStaz, WymNabytyStazEtat, WymPrzysPropDni, CzyProporcja, IlMcyZatrudn, ZapisOperatora, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, GetDate())", nrEwid == null ? System.DBNull.Value : (object)nrEwid.Value, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), dataUprawn == null ? System.DBNull.Value : (object)dataUprawn.Value, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4, nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), limitDni == null ? System.DBNull.Value : (object)limitDni.Value, DbType.Decimal, 17, limitGodz == null ? System.DBNull.Value : (object)limitGodz.Value, DbType.Decimal, 17, limitNaZadanie == null ? System.DBNull.Value : (object)limitNaZadanie.Value, DbType.Decimal, 17, normaDob == null ? System.DBNull.Value : (object)normaDob.Value, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), wymNabytyStaz == null ? System.DBNull.Value : (object)wymNabytyStaz.Value, DbType.Decimal, 17, wymNabytyStazEtat == null ? System.DBNull.Value : (object)wymNabytyStazEtat.Value, DbType.Decimal, 17, wymPrzysPropDni == null ? System.DBNull.Value : (object)wymPrzysPropDni.Value, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, ilMcyZatrudn == null ? System.DBNull.Value : (object)ilMcyZatrudn.Value, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length));
+            baza.PolBezW("insert into KPLimityAbsPrac(NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, Opis, LimitDni, LimitGodz, LimitNaZadanie, NormaDob, WymEtatu, WymNabytyStaz, WymNabytyStazEtat, WymPrzysPropDni, CzyProporcja, IlMcyZatrudn, ZapisOperatora, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, GetDate())", (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4, nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), (object)limitDni, DbType.Decimal, 17, (object)limitGodz, DbType.Decimal, 17, (object)limitNaZadanie, DbType.Decimal, 17, (object)normaDob, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), (object)wymNabytyStaz, DbType.Decimal, 17, (object)wymNabytyStazEtat, DbType.Decimal, 17, (object)wymPrzysPropDni, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, ilMcyZatrudn == null ? System.DBNull.Value : (object)ilMcyZatrudn.Value, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length));
             return true;
         }
 
         /// <summary>Zapisuje zmiany wiersza o kluczu obiektu.</summary>
         public bool Modyfikuj()
         {
-            baza.PolBezW("update KPLimityAbsPrac set NrUmowy=@0, Akcja3=@1, Opis=@2, LimitDni=@3, LimitGodz=@4, LimitNaZadanie=@5, NormaDob=@6, WymEtatu=@7, WymNabytyStaz=@8, WymNabytyStazEtat=@9, WymPrzysPropDni=@10, CzyProporcja=@11, IlMcyZatrudn=@12, ZapisOperatora=@13, Oper=@14, DataCzas=GetDate() where NrEwid=@15 AND Rok=@16 AND TypUmowy=@17 AND PodstDodat=@18 AND KodSkl=@19 AND DataUprawn=@20 AND LpZapisu=@21", nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), limitDni == null ? System.DBNull.Value : (object)limitDni.Value, DbType.Decimal, 17, limitGodz == null ? System.DBNull.Value : (object)limitGodz.Value, DbType.Decimal, 17, limitNaZadanie == null ? System.DBNull.Value : (object)limitNaZadanie.Value, DbType.Decimal, 17, normaDob == null ? System.DBNull.Value : (object)normaDob.Value, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), wymNabytyStaz == null ? System.DBNull.Value : (object)wymNabytyStaz.Value, DbType.Decimal, 17, wymNabytyStazEtat == null ? System.DBNull.Value : (object)wymNabytyStazEtat.Value, DbType.Decimal, 17, wymPrzysPropDni == null ? System.DBNull.Value : (object)wymPrzysPropDni.Value, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, ilMcyZatrudn == null ? System.DBNull.Value : (object)ilMcyZatrudn.Value, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length), nrEwid == null ? System.DBNull.Value : (object)nrEwid.Value, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), dataUprawn == null ? System.DBNull.Value : (object)dataUprawn.Value, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
+            baza.PolBezW("update KPLimityAbsPrac set NrUmowy=@0, Akcja3=@1, Opis=@2, LimitDni=@3, LimitGodz=@4, LimitNaZadanie=@5, NormaDob=@6, WymEtatu=@7, WymNabytyStaz=@8, WymNabytyStazEtat=@9, WymPrzysPropDni=@10, CzyProporcja=@11, IlMcyZatrudn=@12, ZapisOperatora=@13, Oper=@14, DataCzas=GetDate() where NrEwid=@15 AND Rok=@16 AND TypUmowy=@17 AND PodstDodat=@18 AND KodSkl=@19 AND DataUprawn=@20 AND LpZapisu=@21", nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), (object)limitDni, DbType.Decimal, 17, (object)limitGodz, DbType.Decimal, 17, (object)limitNaZadanie, DbType.Decimal, 17, (object)normaDob, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), (object)wymNabytyStaz, DbType.Decimal, 17, (object)wymNabytyStazEtat, DbType.Decimal, 17, (object)wymPrzysPropDni, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, ilMcyZatrudn == null ? System.DBNull.Value : (object)ilMcyZatrudn.Value, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length), (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
             return true;
         }
 
@@ -131,7 +131,7 @@ namespace Infra.KP.Dziedzinowa
             try
             {
                 this.Modyfikuj();
-                baza.PolBezW("delete from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", nrEwid == null ? System.DBNull.Value : (object)nrEwid.Value, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), dataUprawn == null ? System.DBNull.Value : (object)dataUprawn.Value, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
+                baza.PolBezW("delete from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
                 if (czyTransakcja)
                 {
                     baza.ZamknijTransakcje(true);
@@ -156,24 +156,24 @@ namespace Infra.KP.Dziedzinowa
             if (dr == null) return null;
             KPLimityAbsPrac x = new KPLimityAbsPrac();
             DataColumnCollection k = dr.Table.Columns;
-            try { if (k.Contains("NrEwid") && !dr.IsNull("NrEwid")) x.nrEwid = (int?)Convert.ToInt32(dr["NrEwid"]); } catch { }
+            try { if (k.Contains("NrEwid") && !dr.IsNull("NrEwid")) x.nrEwid = Convert.ToInt32(dr["NrEwid"]); } catch { }
             try { if (k.Contains("Rok") && !dr.IsNull("Rok")) x.rok = (int?)Convert.ToInt32(dr["Rok"]); } catch { }
             try { if (k.Contains("TypUmowy") && !dr.IsNull("TypUmowy")) x.typUmowy = (char?)dr["TypUmowy"].ToString()[0]; } catch { }
             try { if (k.Contains("PodstDodat") && !dr.IsNull("PodstDodat")) x.podstDodat = (char?)dr["PodstDodat"].ToString()[0]; } catch { }
             try { if (k.Contains("KodSkl") && !dr.IsNull("KodSkl")) x.kodSkl = dr["KodSkl"].ToString(); } catch { }
-            try { if (k.Contains("DataUprawn") && !dr.IsNull("DataUprawn")) x.dataUprawn = (DateTime?)Convert.ToDateTime(dr["DataUprawn"]); } catch { }
+            try { if (k.Contains("DataUprawn") && !dr.IsNull("DataUprawn")) x.dataUprawn = Convert.ToDateTime(dr["DataUprawn"]); } catch { }
             try { if (k.Contains("LpZapisu") && !dr.IsNull("LpZapisu")) x.lpZapisu = (int?)Convert.ToInt32(dr["LpZapisu"]); } catch { }
             try { if (k.Contains("NrUmowy") && !dr.IsNull("NrUmowy")) x.nrUmowy = dr["NrUmowy"].ToString(); } catch { }
             try { if (k.Contains("Akcja3") && !dr.IsNull("Akcja3")) x.akcja3 = dr["Akcja3"].ToString(); } catch { }
             try { if (k.Contains("Opis") && !dr.IsNull("Opis")) x.opis = dr["Opis"].ToString(); } catch { }
-            try { if (k.Contains("LimitDni") && !dr.IsNull("LimitDni")) x.limitDni = (decimal?)Convert.ToDecimal(dr["LimitDni"]); } catch { }
-            try { if (k.Contains("LimitGodz") && !dr.IsNull("LimitGodz")) x.limitGodz = (decimal?)Convert.ToDecimal(dr["LimitGodz"]); } catch { }
-            try { if (k.Contains("LimitNaZadanie") && !dr.IsNull("LimitNaZadanie")) x.limitNaZadanie = (decimal?)Convert.ToDecimal(dr["LimitNaZadanie"]); } catch { }
-            try { if (k.Contains("NormaDob") && !dr.IsNull("NormaDob")) x.normaDob = (decimal?)Convert.ToDecimal(dr["NormaDob"]); } catch { }
+            try { if (k.Contains("LimitDni") && !dr.IsNull("LimitDni")) x.limitDni = Convert.ToDecimal(dr["LimitDni"]); } catch { }
+            try { if (k.Contains("LimitGodz") && !dr.IsNull("LimitGodz")) x.limitGodz = Convert.ToDecimal(dr["LimitGodz"]); } catch { }
+            try { if (k.Contains("LimitNaZadanie") && !dr.IsNull("LimitNaZadanie")) x.limitNaZadanie = Convert.ToDecimal(dr["LimitNaZadanie"]); } catch { }
+            try { if (k.Contains("NormaDob") && !dr.IsNull("NormaDob")) x.normaDob = Convert.ToDecimal(dr["NormaDob"]); } catch { }
             try { if (k.Contains("WymEtatu") && !dr.IsNull("WymEtatu")) x.wymEtatu = dr["WymEtatu"].ToString(); } catch { }
-            try { if (k.Contains("WymNabytyStaz") && !dr.IsNull("WymNabytyStaz")) x.wymNabytyStaz = (decimal?)Convert.ToDecimal(dr["WymNabytyStaz"]); } catch { }
-            try { if (k.Contains("WymNabytyStazEtat") && !dr.IsNull("WymNabytyStazEtat")) x.wymNabytyStazEtat = (decimal?)Convert.ToDecimal(dr["WymNabytyStazEtat"]); } catch { }
-            try { if (k.Contains("WymPrzysPropDni") && !dr.IsNull("WymPrzysPropDni")) x.wymPrzysPropDni = (decimal?)Convert.ToDecimal(dr["WymPrzysPropDni"]); } catch { }
+            try { if (k.Contains("WymNabytyStaz") && !dr.IsNull("WymNabytyStaz")) x.wymNabytyStaz = Convert.ToDecimal(dr["WymNabytyStaz"]); } catch { }
+            try { if (k.Contains("WymNabytyStazEtat") && !dr.IsNull("WymNabytyStazEtat")) x.wymNabytyStazEtat = Convert.ToDecimal(dr["WymNabytyStazEtat"]); } catch { }
+            try { if (k.Contains("WymPrzysPropDni") && !dr.IsNull("WymPrzysPropDni")) x.wymPrzysPropDni = Convert.ToDecimal(dr["WymPrzysPropDni"]); } catch { }
             try { if (k.Contains("CzyProporcja") && !dr.IsNull("CzyProporcja")) x.czyProporcja = (bool?)Convert.ToBoolean(dr["CzyProporcja"]); } catch { }
             try { if (k.Contains("IlMcyZatrudn") && !dr.IsNull("IlMcyZatrudn")) x.ilMcyZatrudn = (int?)Convert.ToInt32(dr["IlMcyZatrudn"]); } catch { }
             try { if (k.Contains("ZapisOperatora") && !dr.IsNull("ZapisOperatora")) x.zapisOperatora = (bool?)Convert.ToBoolean(dr["ZapisOperatora"]); } catch { }
@@ -198,7 +198,7 @@ namespace Infra.KP.Dziedzinowa
         #endregion
 
         /// <summary>Nowy zapis limitu (klucz bez numeru zapisu, data uprawnienia, numer zapisu).</summary>
-        public KPLimityAbsPrac(int? nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime? dataUprawn, int? lpZapisu)
+        public KPLimityAbsPrac(int nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime dataUprawn, int? lpZapisu)
         {
             this.nrEwid = nrEwid;
             this.rok = rok;

@@ -124,6 +124,62 @@ namespace Infra.KP.Dziedzinowa
             return o;
         }
 
+        /// <summary>Warunek miesiąca (rok*100+miesiąc; miesiąc -1 - cały rok) na kolumnach rok/miesiąc.</summary>
+        private static string WarunekMiesiecy(string rok, string mies, int nrOd, int nrDo)
+        {
+            return "(" + rok + "*100+" + mies + ")>=@" + nrOd + " AND (" + rok + "*100+" + mies + ")<=@" + nrDo;
+        }
+
+        private static int Od(Infra.Typy.RokMiesiac rm) { return rm.Rok * 100 + (rm.Miesiac == -1 ? 1 : rm.Miesiac); }
+        private static int Do(Infra.Typy.RokMiesiac rm) { return rm.Rok * 100 + (rm.Miesiac == -1 ? 12 : rm.Miesiac); }
+
+        /// <summary>Wypełnia tabelę (także typowaną, w zbiorze danych) wynikiem zapytania.</summary>
+        private static void Wypelnij(string warunek, DataTable dt, object[] parametry)
+        {
+            string sql = "select " + Kolumny + " from KPWyplatyRejestr where NrListy<>0 AND " + warunek + " order by RejestrLP, RokObrach, McObrach, NrListy";
+            dt.Clear();
+            if (dt.DataSet != null)
+                baza.PolDajDS_DA(sql, dt.TableName, dt.DataSet, parametry);
+            else
+                dt.Merge(baza.PolDajDT_DA(sql, parametry));
+        }
+
+        /// <summary>Listy rejestru (null - wszystkich rejestrów) z miesięcy obrachunku od-do.</summary>
+        public static void DajListyPlacDlaRejestruMcyObrachBezListy0(char? rejestrLP, Infra.Typy.RokMiesiac od, Infra.Typy.RokMiesiac @do, DataTable dt)
+        {
+            Wypelnij("(@0 IS NULL OR RejestrLP=@0) AND " + WarunekMiesiecy("RokObrach", "McObrach", 1, 2), dt,
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(od), DbType.Int32), P(Do(@do), DbType.Int32)));
+        }
+
+        /// <summary>Listy rejestru w walucie z miesiąca obrachunku.</summary>
+        public static void DajListyPlacDlaRejestruWalutyMcaObrachBezListy0(char rejestrLP, Infra.Typy.RokMiesiac rm, string syWaluty, DataTable dt)
+        {
+            Wypelnij("RejestrLP=@0 AND SyWaluty=@3 AND " + WarunekMiesiecy("RokObrach", "McObrach", 1, 2), dt,
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32), P(syWaluty, DbType.AnsiString)));
+        }
+
+        /// <summary>Listy rejestru z datą wypłaty w miesiącu.</summary>
+        public static void DajListyPlacDlaRejestruMcaWyplatyBezListy0(char rejestrLP, Infra.Typy.RokMiesiac rm, DataTable dt)
+        {
+            Wypelnij("RejestrLP=@0 AND " + WarunekMiesiecy("Year(DataWyplaty)", "Month(DataWyplaty)", 1, 2), dt,
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32)));
+        }
+
+        /// <summary>Listy rejestru w walucie z datą wypłaty w miesiącu.</summary>
+        public static void DajListyPlacDlaRejestruWalutyMcaWyplatyBezListy0(char rejestrLP, Infra.Typy.RokMiesiac rm, string syWaluty, DataTable dt)
+        {
+            Wypelnij("RejestrLP=@0 AND SyWaluty=@3 AND " + WarunekMiesiecy("Year(DataWyplaty)", "Month(DataWyplaty)", 1, 2), dt,
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32), P(syWaluty, DbType.AnsiString)));
+        }
+
+        /// <summary>Dowolna (pierwsza) otwarta lista płac miesiąca obrachunku okresu; brak - null.</summary>
+        public static KPWyplatyRejestr DajDowolnyRejestrOtwartejListyPlac(int okresO, int rok, int mies)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPWyplatyRejestr where OkresO=@0 AND RokObrach=@1 AND McObrach=@2 AND NrListy<>0 AND DataZamkniecia IS NULL order by RejestrLP, NrListy",
+                Razem(P(okresO, DbType.Int32), P(rok, DbType.Int32), P(mies, DbType.Int32)));
+            return dt.Rows.Count == 0 ? null : DataRow2KPWyplatyRejestr(dt.Rows[0]);
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

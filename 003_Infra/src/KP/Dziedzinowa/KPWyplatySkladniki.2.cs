@@ -1,13 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using InfLib;
-using Infra.Ogolne;
 using Infra.Formy;
-using Infra.Uprawnienia;
 using Infra.Standardy;
-using Infra.KP.Unit;
-using Infra.KK.Unit;
 using Infra.Bazy;
 using System.Data;
 

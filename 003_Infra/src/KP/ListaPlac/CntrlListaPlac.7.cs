@@ -725,7 +725,7 @@ namespace Infra.KP.ListaPlac
 
             if (idListyDegr != null && idListyDegr != 0)
             {
-                XKPSlowniki.KPLimityNaglowki sl = XKPSlowniki.KPLimityNaglowki.DajObiekt(idListyDegr);
+                XInfra.XKPSlowniki.KPLimityNaglowki sl = XInfra.XKPSlowniki.KPLimityNaglowki.DajObiekt(idListyDegr);
 
                 // Limits defined by categories are handled elsewhere; wynik is returned unchanged.
                 if (sl.czyKategorie.Value)
@@ -744,7 +744,7 @@ namespace Infra.KP.ListaPlac
                     decimal maxExcess = 0;
                     if (czyKalendarzowo)
                     {
-                        XKPSlowniki.KPLimityMc limitMc = XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(
+                        XInfra.XKPSlowniki.KPLimityMc limitMc = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(
                             idListyDegr.Value, dataWyplaty);
                         if (limitMc != null)
                         {
@@ -764,7 +764,7 @@ namespace Infra.KP.ListaPlac
                     //obrachunkowo
                     else
                     {
-                        XKPSlowniki.KPLimityMc limitMc = XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(
+                        XInfra.XKPSlowniki.KPLimityMc limitMc = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(
                             idListyDegr.Value, rokMiesiacObrach.PoczatekMiesiaca);
                         if (limitMc != null)
                         {
@@ -800,7 +800,7 @@ namespace Infra.KP.ListaPlac
                     if (czyKalendarzowo)
                     {
                         // The yearly limit is looked up as of January 1 of the payout year.
-                        XKPSlowniki.KPLimityRok limitRok = XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(
+                        XInfra.XKPSlowniki.KPLimityRok limitRok = XInfra.XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(
                             idListyDegr.Value, new DateTime(dataWyplaty.Year, 1, 1));
                         if (limitRok != null)
                         {
@@ -822,7 +822,7 @@ namespace Infra.KP.ListaPlac
                     {
                         // In settlement mode the yearly limit is looked up as of January 1 of the
                         // settlement year.
-                        XKPSlowniki.KPLimityRok limitRok = XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(
+                        XInfra.XKPSlowniki.KPLimityRok limitRok = XInfra.XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(
                             idListyDegr.Value, new DateTime((int)rokMiesiacObrach.Rok, 1, 1));
                         if (limitRok != null)
                         {

@@ -18,14 +18,7 @@ using Infra.XInfra.XKP;
 
 namespace Infra.KP.ListaPlac
 {
-    using Raporty;
     using Formy;
-    using Infra.Raporty;
-    using Infra.KPSkladniki;
-    using XInfra.XCnApp;
-    using Slowniki.Nieobecnosci;
-    using Infra.PKPIR;
-    using Slowniki.Defaults;
 
     [InfraExecutable("Infra", "Lista płac")]
     [DbVersion(1, 84)]

@@ -4,21 +4,12 @@ namespace Infra.KP.ListaPlac {
     using System.Data;
     using Infra.KP.Slowniki;
     using Narzedzia;
-    using Infra.KP.Ustawienia;
-    using Infra.Formularze;
-    using XInfra.XKP.XL4;
     using Infra.XInfra.XKP;
-    using Infra.XInfra.XKP.XSlowniki;
-    using Infra.KP.ZestawieniaHist;
-    using Infra.KP.SlownikiObLokalne;
-    using Infra.Bazadanych;
-    using Infra.KP.Rejestry;
     using System.Linq.Expressions;
     using System.Xml.Linq;
     using System.Windows.Forms;
     using Infra.KP.Dziedzinowa;
     using Infra.Bezpieczenstwo;
-    using Infra.XInfra.XObOkr;
     using NFK;
 
     public partial class CntrlListaPlac {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Infra.DB;
 using Infra.KP.ListaPlac.Rejestr;
 using Infra.Typy;
 

@@ -1,15 +1,12 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
-using Infra.XInfra.XKP.Slowniki;
 using Infra.Formy;
 using Infra.Bazy;
 using Infra.KP.Slowniki;
 using Infra.KP.Dziedzinowa;
 using Infra.Standardy;
-using Infra.KP.Generic;
 using Infra.Bezpieczenstwo;
-using Infra.X.Kadry;
 
 namespace Infra.KP.Slowniki
 {

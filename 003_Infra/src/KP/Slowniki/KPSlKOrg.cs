@@ -35,6 +35,18 @@ namespace Infra.KP.Slowniki
 
         public string sySlow = "";
         public string kod = "";
+
+        /// <summary>Komórki są równe, gdy mają ten sam klucz (SySlow, Kod).</summary>
+        public override bool Equals(object obj)
+        {
+            KPSlKOrg k = obj as KPSlKOrg;
+            return k != null && k.sySlow == sySlow && k.kod == kod;
+        }
+
+        public override int GetHashCode()
+        {
+            return ((sySlow ?? "") + "|" + (kod ?? "")).GetHashCode();
+        }
         public string nazwa = "";
         public string nazwaSkr = "";
         public string lokalizacja = "";

@@ -1,7 +1,6 @@
 using Infra;
 using Infra.Bazy;
 using Infra.Formy;
-using Infra.OkresyDzialy;
 using Infra.Standardy;
 using System;
 using System.Data;

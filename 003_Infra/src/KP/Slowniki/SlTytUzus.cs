@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using C1.Win.C1List;
 using Infra.KP.Slowniki;
 using Infra.Standardy;
-using Infra.XInfra.KadryIPlace;
 using Infra.XInfra;
 using Infra.Narzedzia;
 using Infra.Bezpieczenstwo;

@@ -12,6 +12,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Typy;
 using ICSharpCode.SharpZipLib.Zip;
 using Infra;
+using Infra.XInfra;
 
 #pragma warning disable 1591
 

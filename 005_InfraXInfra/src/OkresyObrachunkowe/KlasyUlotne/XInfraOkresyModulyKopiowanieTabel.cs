@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Text;
+using CostCenter = Infra.XInfra.XMPK;
 
 namespace Infra.XInfra.OkresyObrachunkowe.KlasyUlotne
 {

@@ -6,8 +6,8 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 	/// </summary>
 	public struct DniGodzRobocze {
 		/// <summary>Liczba dni roboczych.</summary>
-		public int DniRobocze { get; set; }
+		public int DniRobocze;
 		/// <summary>Godziny robocze.</summary>
-		public WymiarCzasuHMS GodzinyRobocze { get; set; }
+		public WymiarCzasuHMS GodzinyRobocze;
 	}
 }

@@ -100,5 +100,22 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 				default: return DajKod(typ);
 			}
 		}
+		/// <summary>
+		/// Kod trybu udzielenia absencji (KPAbsenc.TrybUdzielenia), z symboli TrybUdzielenia: ' ' bez trybu,
+		/// 'W' kadry (wniosek pracownika), 'T' na żądanie, 'P' automatycznie (plan urlopów), 'O' rozliczenie
+		/// standardowe (odbiór wolnego).
+		/// </summary>
+		public static string DajKod(this TrybUdzieleniaAbsencjiEnum tryb) {
+			switch (tryb) {
+				case TrybUdzieleniaAbsencjiEnum.Kadrowy: return TrybUdzielenia.Wniosek.Symbol;
+				case TrybUdzieleniaAbsencjiEnum.NaŻądanie: return TrybUdzielenia.TelZadanie.Symbol;
+				case TrybUdzieleniaAbsencjiEnum.Automatycznie: return TrybUdzielenia.Plan.Symbol;
+				case TrybUdzieleniaAbsencjiEnum.RozliczenieStandardowe: return TrybUdzielenia.Oddelegowanie.Symbol;
+				default: return TrybUdzielenia.Pusty.Symbol;
+			}
+		}
+		public static string DajOpis(this TrybUdzieleniaAbsencjiEnum tryb) {
+			return TrybUdzielenia.OpisSymbolu(DajKod(tryb)[0]);
+		}
 	}
 }

@@ -673,8 +673,8 @@ namespace Infra.KP.Kadry.KPZATR
 				// field unchanged; the dictionary is then reloaded into the shared
 				// ZATRANEKSDataSet, also ignoring errors.
 				if (refctrlXZaklady == null)
-					refctrlXZaklady = CntrlXZaklady.DajUchwyt(UprawnieniaOperatora);
-				zakladProstySlStrukt.Wartosc = refctrlXZaklady.Szukaj(okresObrach, this);
+					refctrlXZaklady = CntrlXZaklady.GetHandle(UprawnieniaOperatora);
+				zakladProstySlStrukt.Wartosc = refctrlXZaklady.Search(okresObrach, this);
 			}
 			catch
 			{

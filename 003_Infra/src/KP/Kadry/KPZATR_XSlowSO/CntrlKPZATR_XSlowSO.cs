@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 
 using System.Windows.Forms;
-using Infra.Sluzby.Okna;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
 using Infra.XInfra;
-using Infra.XInfra.KP.Dziedzinowa;
 using Infra.XInfra.XKP;
 using Infra.Bazy;
-using Infra.XInfra.Dziedzinowa;
-using Infra.Logic;
 using Infra.KP.Dziedzinowa;
 
 namespace Infra.KP.Kadry.KPZATR_XSlowSO

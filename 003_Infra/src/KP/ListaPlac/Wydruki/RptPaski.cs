@@ -193,7 +193,7 @@ namespace Infra.KP.ListaPlac.Wydruki
 				this.rptPaskiDetale.Sections[SectionTypeEnum.GroupHeader1].Visible = false;
 				this.rptPaskiDetale.Sections[SectionTypeEnum.GroupFooter1].Visible = false;
 			}
-			if (this.warunki.KryteriumDodatkowe != KryteriumDodatkoweListyPlacEnum.Nie)
+			if (this.warunki.KryteriumDodatkowe != DodatkoweKryteriumPodzialuEnum._bez)
 			{
 				if (this.warunki.CzyDrukowacSumyKryteriumDodatkowego)
 				{
@@ -353,7 +353,7 @@ namespace Infra.KP.ListaPlac.Wydruki
 			{
 				sortDS.Add(this.dsWydruk.OsobyDoPaska.MiejsceWyplColumn.ColumnName + " ASC");
 			}
-			if (warunki.KryteriumDodatkowe != KryteriumDodatkoweListyPlacEnum.Nie)
+			if (warunki.KryteriumDodatkowe != DodatkoweKryteriumPodzialuEnum._bez)
 			{
 				sortDS.Add(this.dsWydruk.OsobyDoPaska.KryteriumDodatkoweKluczColumn.ColumnName + " ASC");
 			}

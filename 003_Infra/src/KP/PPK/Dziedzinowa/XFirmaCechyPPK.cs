@@ -75,6 +75,25 @@ namespace Infra.KP.PPK
             return baza.PolDajDS_DA("select " + Kolumny + " from XFirmaCechyPPK order by Aktywny desc, IdPPK", "XFirmaCechyPPK", ds);
         }
 
+        private object[] Wartosci()
+        {
+            return Razem(Tekst(idPPK), Tekst(nazwaPPK), Tekst(nrUmowyPPK), Tekst(firmaKontakt), Data(dataUruchomienia), Bit(aktywny), Tekst(oper));
+        }
+
+        /// <summary>Dopisuje instytucję; DataCzas - czas serwera.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into XFirmaCechyPPK (" + Kolumny + ") values (" + Parametry(7) + ", GetDate())", Wartosci());
+            return true;
+        }
+
+        /// <summary>Zapisuje dane instytucji o identyfikatorze idPPK.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XFirmaCechyPPK set NazwaPPK=@1, NrUmowyPPK=@2, FirmaKontakt=@3, DataUruchomienia=@4, Aktywny=@5, Oper=@6, DataCzas=GetDate() where IdPPK=@0", Wartosci());
+            return true;
+        }
+
         /// <summary>Usuwa instytucję.</summary>
         public void Usun()
         {

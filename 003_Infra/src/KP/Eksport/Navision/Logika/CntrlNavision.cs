@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 
-using HTSNieruch;
 using System.IO;
 using System.Windows.Forms;
 

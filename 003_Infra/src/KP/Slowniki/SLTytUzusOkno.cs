@@ -1,0 +1,107 @@
+// Okno słownika tytułów ubezpieczenia ZUS (CntrlKPSLTytUZUS.KPSLTYTUZUSView): brakowało go w częściach.
+// Siatka tytułów i pod nią zasady opłacania składek wskazanego tytułu (KPSLTYTUZUSDataSet kontrolera);
+// Dopisz / Zmień / Usuń tytuł i Dopisz zasadę przez kontrolery; OK zwraca wskazany tytuł (row).
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Infra.Bezpieczenstwo;
+
+namespace Infra.KP.Slowniki
+{
+    public class SLTytUzus : Form
+    {
+        private readonly CntrlKPSLTytUZUS cntrl;
+        private readonly Uprawnienia upr;
+        private readonly BindingSource bsTytuly = new BindingSource();
+        private readonly BindingSource bsSkladki = new BindingSource();
+        private DataGridView gridTytuly, gridSkladki;
+
+        /// <summary>Tytuł wybrany przyciskiem OK.</summary>
+        public KPSLTYTUZUSDataSet.KPSlTytUZUSRow row;
+
+        public SLTytUzus(CntrlKPSLTytUZUS cntrl, int tryb, Uprawnienia upr)
+        {
+            this.cntrl = cntrl;
+            this.upr = upr;
+            Text = "Słownik tytułów ubezpieczenia ZUS";
+            ClientSize = new Size(660, 500);
+            StartPosition = FormStartPosition.CenterParent;
+            gridTytuly = Siatka("gridTytuly", 8, 250);
+            gridSkladki = Siatka("gridSkladki", 266, 190);
+            gridTytuly.DoubleClick += (s, e) => Wybierz();
+            string[] przyciski = { "Dopisz", "Zmień", "Usuń", "Dopisz zasadę", "OK", "Zamknij" };
+            EventHandler[] akcje = {
+                (s, e) => { cntrl.CntrlDopisz(this); Pokaz(); },
+                (s, e) => { string k = Kod(); if (k != null) { cntrl.CntrlZmien(k, this); Pokaz(k); } },
+                (s, e) => { string k = Kod(); if (k != null) { cntrl.CntrlUsun(k); Pokaz(); } },
+                (s, e) => DopiszZasade(),
+                (s, e) => Wybierz(),
+                (s, e) => Close() };
+            for (int i = 0; i < przyciski.Length; i++)
+            {
+                Button b = new Button { Text = przyciski[i], Location = new Point(8 + i * 108, 464), Size = new Size(100, 26) };
+                b.Click += akcje[i];
+                Controls.Add(b);
+                if (przyciski[i] == "Zamknij") CancelButton = b;
+            }
+            if (cntrl.dsKPSLTYTUZUS == null) cntrl.dsKPSLTYTUZUS = new KPSLTYTUZUSDataSet();
+            cntrl.OdswiezDS();
+            bsTytuly.DataSource = cntrl.dsKPSLTYTUZUS;
+            bsTytuly.DataMember = cntrl.dsKPSLTYTUZUS.KPSlTytUZUS.TableName;
+            bsTytuly.Sort = "KodUbZUS";
+            bsTytuly.CurrentChanged += (s, e) => Filtruj();
+            bsSkladki.DataSource = cntrl.dsKPSLTYTUZUS;
+            bsSkladki.DataMember = cntrl.dsKPSLTYTUZUS.KPSlSklZUS.TableName;
+            bsSkladki.Sort = "StatusUb, TypSkladki, DataZmiany";
+            gridTytuly.DataSource = bsTytuly;
+            gridSkladki.DataSource = bsSkladki;
+            Filtruj();
+        }
+
+        private DataGridView Siatka(string nazwa, int y, int wysokosc)
+        {
+            DataGridView g = new DataGridView { Name = nazwa, Location = new Point(8, y), Size = new Size(644, wysokosc), ReadOnly = true,
+                AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
+            Controls.Add(g);
+            return g;
+        }
+
+        private string Kod()
+        {
+            DataRowView v = bsTytuly.Current as DataRowView;
+            return v == null ? null : (string)v["KodUbZUS"];
+        }
+
+        private void Filtruj()
+        {
+            string k = Kod();
+            bsSkladki.Filter = "KodUbZUS = '" + (k ?? "").Replace("'", "''") + "'";
+        }
+
+        private void Pokaz(string kod = null)
+        {
+            if (kod != null) { int p = bsTytuly.Find("KodUbZUS", kod); if (p >= 0) bsTytuly.Position = p; }
+            Filtruj();
+        }
+
+        private void DopiszZasade()
+        {
+            string k = Kod();
+            if (k == null) return;
+            CntrlKPSlSklZUS skladki = CntrlKPSlSklZUS.DajUchwyt(upr);
+            skladki.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
+            skladki.CntrlDopisz(k, this);
+            Pokaz(k);
+        }
+
+        private void Wybierz()
+        {
+            DataRowView v = bsTytuly.Current as DataRowView;
+            if (v == null) return;
+            row = (KPSLTYTUZUSDataSet.KPSlTytUZUSRow)v.Row;
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+    }
+}

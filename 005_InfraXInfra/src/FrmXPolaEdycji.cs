@@ -1,0 +1,60 @@
+// FrmXPolaEdycji: the common base of the small XInfra edit windows of the contractors dictionary
+// (contractor, address, REGON search): labelled text fields one under another and OK / Anuluj; OK
+// calls Zatwierdz, which closes the window when it returns true.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infra.XInfra
+{
+	/// <summary>Okno edycji pól tekstowych z przyciskami OK i Anuluj.</summary>
+	public abstract class FrmXPolaEdycji : Form
+	{
+		private int top = 10;
+		private readonly Button btnOk = new Button();
+		private readonly Button btnAnuluj = new Button();
+
+		protected FrmXPolaEdycji(string tytul)
+		{
+			this.Text = tytul;
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.MaximizeBox = this.MinimizeBox = false;
+			this.StartPosition = FormStartPosition.CenterParent;
+			btnOk.Text = "&OK";
+			btnOk.Click += delegate { if (Zatwierdz()) { this.DialogResult = DialogResult.OK; this.Close(); } };
+			btnAnuluj.Text = "&Anuluj";
+			btnAnuluj.DialogResult = DialogResult.Cancel;
+			this.Controls.Add(btnOk);
+			this.Controls.Add(btnAnuluj);
+			this.AcceptButton = btnOk;
+			this.CancelButton = btnAnuluj;
+			Rozmiesc();
+		}
+
+		/// <summary>Dodaje pole z etykietą pod ostatnim.</summary>
+		protected TextBox Pole(string etykieta, int dlugosc)
+		{
+			Label l = new Label();
+			l.Text = etykieta;
+			l.SetBounds(10, top + 3, 130, 20);
+			TextBox t = new TextBox();
+			t.SetBounds(145, top, 285, 20);
+			t.MaxLength = dlugosc;
+			this.Controls.Add(l);
+			this.Controls.Add(t);
+			top += 27;
+			Rozmiesc();
+			return t;
+		}
+
+		private void Rozmiesc()
+		{
+			btnOk.SetBounds(270, top + 5, 75, 23);
+			btnAnuluj.SetBounds(355, top + 5, 75, 23);
+			this.ClientSize = new Size(440, top + 38);
+		}
+
+		/// <summary>Sprawdza i zapisuje pola; true - okno się zamyka.</summary>
+		protected abstract bool Zatwierdz();
+	}
+}

@@ -1,0 +1,72 @@
+// Test przydziału osób do kont i stanowisk kosztów (okno CntrlKPZATR_StKosz, dane z
+// KPKUPiCStKosz.DajUmowySTKosz): w dniu obowiązuje ostatni przydział umowy, "komu brak" daje umowy bez
+// przydziału, bez "wszystkie" tylko umowy trwające w dniu, z filtrem typu - tylko umowy o pracę; zmiana
+// przydziału z tą samą datą zmiany nadpisuje go. Wiersze własne testu: osoby 900611-900613. Baza: 000_Infra/baza.sh.
+using System;
+using System.Linq;
+using Infra.Bazy;
+using Infra.KP.Dziedzinowa;
+using Infra.KP.Kadry.KPZATR_Stkosz;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class PrzydzialKosztowTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		void Usun()
+		{
+			foreach (string t in new[] { "KPKUPiCStKosz", "KPKHP", "KPKUPiC" })
+				baza.PolBezW("delete from " + t + " where NrEwid between 900611 and 900613");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid between 900611 and 900613");
+		}
+
+		public PrzydzialKosztowTesty()
+		{
+			Usun();
+			KPKUPiCStKosz.SetBaza(baza);
+			KPKUPiCStKosz.SetUprawnienia(null);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900611, 'Kosztowska', 'Anna')");
+			// 900611: umowa o pracę od 2020 z komórką; 900612: zlecenie; 900613: umowa o pracę zakończona w 2021.
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900611, 'T611', 'P', 'NO', '2020-01-01')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('2', 900612, 'T612', 'P', 'ZL', '2020-01-01')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataZakoncz) values ('1', 900613, 'T613', 'P', 'NO', '2020-01-01', '2021-06-30')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, StanowPr) values (900611, '1', 'T611', '2020-01-01', 'K1', 'S1')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, StanowPr) values (900611, '1', 'T611', '2023-01-01', 'K2', 'S2')");
+		}
+
+		public void Dispose() { Usun(); }
+
+		static string[] Umowy(DateTime dzien, bool typ1, bool brakujace, bool wszystkie)
+		{
+			DSKPZATR_StKosz ds = new DSKPZATR_StKosz();
+			KPKUPiCStKosz.DajUmowySTKosz(ds, dzien, typ1, brakujace, wszystkie);
+			return ds.KPKUPiCStKosz.Where(w => w.NrEwid >= 900611 && w.NrEwid <= 900613)
+				.Select(w => w.NrUmowy + (w.IsKontoKosztowNull() ? "" : ":" + w.KontoKosztow)).OrderBy(s => s).ToArray();
+		}
+
+		[Fact]
+		public void KomuBrakTrwajaceITypUmowyWybierajaUmowy()
+		{
+			new KPKUPiCStKosz(900611, '1', "T611", 1, new DateTime(2024, 1, 1), "501", "Z1", "ST1", null, "TEST", DateTime.Now).Dopisz();
+			new KPKUPiCStKosz(900611, '1', "T611", 1, new DateTime(2024, 5, 1), "502", "Z1", "ST2", null, "TEST", DateTime.Now).Dopisz();
+
+			Assert.Equal(new[] { "T611:502", "T612" }, Umowy(new DateTime(2024, 6, 1), false, false, false));
+			Assert.Equal(new[] { "T611:501", "T612", "T613" }, Umowy(new DateTime(2024, 3, 1), false, false, true));
+			Assert.Equal(new[] { "T611" }, Umowy(new DateTime(2023, 12, 31), true, true, false));
+			Assert.Equal(new[] { "T613" }, Umowy(new DateTime(2024, 6, 1), true, true, true));
+
+			DSKPZATR_StKosz d = new DSKPZATR_StKosz();
+			KPKUPiCStKosz.DajUmowySTKosz(d, new DateTime(2024, 6, 1), true, false, false);
+			DSKPZATR_StKosz.KPKUPiCStKoszRow r = d.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611");
+			Assert.Equal("Kosztowska Anna K2 S2 ST2", r.ImieNazwisko + " " + r.Komorka + " " + r.StanowPr + " " + r.SyStan);
+
+			KPKUPiCStKosz zmiana = new KPKUPiCStKosz(900611, '1', "T611", 1, new DateTime(2024, 5, 1), "503", "Z1", "ST3", "ZL", "TEST", DateTime.Now);
+			Assert.True(KPKUPiCStKosz.CzyIstnieje(900611, '1', "T611", 1, new DateTime(2024, 5, 1)));
+			zmiana.Modyfikuj();
+			Assert.Equal("503", KPKUPiCStKosz.DajObiektNajstarszyDoDaty(900611, '1', "T611", new DateTime(2024, 6, 1)).kontoKosztow);
+		}
+	}
+}

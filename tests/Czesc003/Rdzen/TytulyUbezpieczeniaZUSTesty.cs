@@ -1,0 +1,92 @@
+// Test zadania "Słownik tytułów ubezpieczenia ZUS" części 003 (Infra.KP.Slowniki.CntrlKPSLTytUZUS.KPSLTYTUZUSView):
+// menu otwiera okno z tytułami z bazy i zasadami składek wskazanego tytułu, zmiana nazwy w oknie zmiany
+// zapisuje się, a OK zwraca wskazany tytuł. Wiersze własne testu: tytuły 'T901', 'T902'. Okna potrzebują
+// ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Slowniki;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class TytulyUbezpieczeniaZUSTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		void Usun()
+		{
+			baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS like 'T90%'");
+			baza.PolBezW("delete from KPSlSklZUS where KodUbZUS like 'T90%'");
+			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl='T9E'");
+		}
+
+		public TytulyUbezpieczeniaZUSTesty()
+		{
+			Usun();
+			baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values ('T901', 'Tytuł próbny'), ('T902', 'Tytuł drugi')");
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('T901', 'P', 'T9E', '1999-01-01', 'O', 'O')");
+			baza.PolBezW("insert into KPSlTypSkPl (SySlowSkPl, TypSkPl, NazwaSkr) values ('U', 'T9E', 'Składka próbna')");
+		}
+
+		public void Dispose() { Usun(); }
+
+		[Fact]
+		public void OknoPokazujeTytulyZeSkladkamiZmianaZapisujeSieAOkZwracaTytul()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, u, typeof(CntrlKPSLTytUZUS).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS));
+			Assert.Equal("Słownik tytułów ubezpieczenia ZUS", poz.Opis);
+
+			int krok = 0, skladki = -1;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				SLTytUzus okno = Application.OpenForms.OfType<SLTytUzus>().FirstOrDefault();
+				SLTytUzusDopisz zmiana = Application.OpenForms.OfType<SLTytUzusDopisz>().FirstOrDefault();
+				Button przycisk(Form f, string tekst) => f.Controls.OfType<Button>().Single(b => b.Text == tekst);
+				if (krok == 0 && okno != null)
+				{
+					krok = 1;
+					DataGridView grid = (DataGridView)okno.Controls.Find("gridTytuly", false)[0];
+					DataGridViewRow w = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901");
+					grid.CurrentCell = w.Cells["KodUbZUS"];
+					skladki = ((BindingSource)((DataGridView)okno.Controls.Find("gridSkladki", false)[0]).DataSource).Count;
+					okno.BeginInvoke((Action)(() => przycisk(okno, "Zmień").PerformClick()));
+				}
+				else if (krok == 1 && zmiana != null)
+				{
+					krok = 2;
+					zmiana.Controls.Find("textNazwa", false)[0].Text = "Tytuł zmieniony";
+					zmiana.BeginInvoke((Action)(() => przycisk(zmiana, "OK").PerformClick()));
+				}
+				else if (krok == 2 && zmiana == null && okno != null)
+				{
+					krok = 3;
+					zegar.Stop();
+					przycisk(okno, "OK").PerformClick();
+				}
+			};
+			zegar.Start();
+			object wynik;
+			try { wynik = menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+
+			Assert.Equal(1, skladki);
+			Assert.Equal("T901", ((KPSLTYTUZUSDataSet.KPSlTytUZUSRow)wynik).KodUbZUS);
+			Assert.Equal("Tytuł zmieniony", KPSlTytUZUS.DajObiekt("T901").nazwa);
+			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPSlTytUZUS where KodUbZUS='T901'"));
+		}
+	}
+}

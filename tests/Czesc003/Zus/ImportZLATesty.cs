@@ -1,0 +1,141 @@
+// Testy zadań e-ZLA (Infra.KP.ImportZUS.CntrlImportZUS): "Import zwolnień lekarskich z ZUS" z menu
+// programu czyta pliki CSV z folderu parametru DIR_eZLA, przypisuje zwolnienie osobie po PESEL i jej
+// umowie o pracę, a osobie nieznanej daje błąd 1; wiersze zapisane w bazie odczytuje się z powrotem,
+// plik dostaje końcówkę _OK. "Dysponowanie zwolnień" pokazuje niezarejestrowane zwolnienia. Wiersze
+// własne testu: serie 'T9...', osoba 900901 (XKOP, KPKUPiC); parametr DIR_eZLA przywracany na końcu.
+// Baza: 000_Infra/baza.sh; okna potrzebują ekranu (Xvfb).
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Dziedzinowa;
+using Infra.KP.ImportZUS;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class ImportZLATesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly MenuProgramu menu;
+		readonly string katalog = Path.Combine(Path.GetTempPath(), "ezla_" + Guid.NewGuid().ToString("N"));
+		readonly object bylo;
+		readonly string seria = "T9" + new Random().Next(1000, 9999);
+		const int NrEwid = 900901;
+		const string Pesel = "81020354321";
+
+		public ImportZLATesty()
+		{
+			Directory.CreateDirectory(katalog);
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			Uprawnienia upr = new Uprawnienia(prawa, "Operator", "TEST", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlImportZUS).Assembly);
+			menu.Inicjuj();
+			Usun();
+			DataTable dt = baza.PolDajDT_DA("select TekstParam from KPParGlob where OkresO=0 and SyParam='DIR_eZLA'");
+			bylo = dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
+			baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam='DIR_eZLA'");
+			baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, 'DIR_eZLA', 'C', @0, 1)", katalog, DbType.AnsiString, katalog.Length);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, PESEL, DataUrodz) values ('XKP', @0, 'NOWAK', 'ANNA', @1, @2)",
+				NrEwid, DbType.Int32, 4, Pesel, DbType.AnsiString, 11, new DateTime(1981, 2, 3), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd, Oper, DataCzas) values ('1', @0, '1', 'P', @1, 'TEST', @1)",
+				NrEwid, DbType.Int32, 4, new DateTime(2020, 1, 1), DbType.DateTime, 8);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from KPImportZLAUmowy where Seria like 'T9%'");
+			baza.PolBezW("delete from KPImportZLA where Seria like 'T9%'");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", NrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", NrEwid, DbType.Int32, 4);
+		}
+
+		public void Dispose()
+		{
+			Usun();
+			baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam='DIR_eZLA'");
+			if (bylo != null)
+				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, 'DIR_eZLA', 'C', @0, 1)", bylo.ToString(), DbType.AnsiString, Math.Max(1, bylo.ToString().Length));
+			Directory.Delete(katalog, true);
+		}
+
+		/// <summary>Wiersz pliku: pola 0-33 w kolejności kolumn KPImportZLA i pole końcowe (nieczytane).</summary>
+		static string Wiersz(string seria, string numer, string pesel, string imie, string nazwisko, string od, string @do)
+		{
+			string[] p = Enumerable.Repeat("", 35).ToArray();
+			p[0] = seria; p[1] = numer; p[2] = pesel; p[3] = imie; p[4] = nazwisko; p[5] = "A"; p[6] = "1"; p[7] = "1981-02-03";
+			p[13] = od; p[14] = od; p[15] = @do; p[17] = "1234567"; p[18] = "LEKARZ"; p[19] = "JAN"; p[30] = "5";
+			return string.Join(",", p);
+		}
+
+		/// <summary>Uruchamia pozycję menu; zegar zamyka okna (komunikaty) i zbiera je przed zamknięciem.</summary>
+		void Uruchom(string opis, Action<Form> przyOknie)
+		{
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlImportZUS) && p.Opis == opis);
+			int tykniecia = 0;
+			var zamkniete = new System.Collections.Generic.HashSet<Form>();
+			var widziane = new System.Collections.Generic.HashSet<Form>();
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !zamkniete.Contains(f) && !widziane.Add(f)).ToArray())
+				{
+					przyOknie(f);
+					zamkniete.Add(f);
+					f.Close();
+				}
+				if (++tykniecia > 40) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+		}
+
+		[Fact]
+		public void ImportPrzypisujeZwolnieniaOsobieIUmowieZPliku()
+		{
+			string plik = Path.Combine(katalog, "ezla.csv");
+			File.WriteAllLines(plik, new[] { "SERIA,NUMER,PESEL",
+				Wiersz(seria, "0001", Pesel, "ANNA", "NOWAK", "2026-03-02", "2026-03-06"),
+				Wiersz(seria, "0002", "99999999999", "JAN", "NIEZNANY", "2026-03-02", "2026-03-03") });
+
+			Uruchom("e-ZLA - Import zwolnień lekarskich z ZUS", f => { });
+
+			KPImportZLA zla = KPImportZLA.DajObiekt(seria, "0001", Pesel);
+			Assert.Equal(NrEwid, zla.nrEwid);
+			Assert.Equal(new DateTime(2026, 3, 6), zla.doDnia);
+			Assert.Equal(5, zla.liczbaDni);
+			Assert.False(zla.zarejestrowany);
+			KPImportZLAUmowy umowa = KPImportZLAUmowy.DajObiekt(seria, "0001", Pesel, "1");
+			Assert.Equal('1', umowa.typUmowy);
+			Assert.True(umowa.zakonczona);
+
+			KPImportZLA obcy = KPImportZLA.DajObiekt(seria, "0002", "99999999999");
+			Assert.Null(obcy.nrEwid);
+			Assert.Equal(1, obcy.nrBledu);
+			Assert.False(KPImportZLAUmowy.CzyIstnieje(seria, "0002", "99999999999", "1"));
+			Assert.True(File.Exists(plik + "_OK"));
+			Assert.False(File.Exists(plik));
+
+			string wiersze = null;
+			Uruchom("e-ZLA - Dysponowanie zwolnień lekarskich z ZUS", f =>
+			{
+				if (f is FrmEZLA_Dysponowanie)
+				{
+					DataSet ds = (DataSet)f.GetType().GetField("ds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
+					wiersze = string.Join(";", ds.Tables["KPImportZLA"].Rows.Cast<DataRow>().Where(r => ((string)r["Seria"]) == seria)
+						.Select(r => r["Numer"] + " " + r["CustNazwiskoImie"].ToString().Replace(Environment.NewLine, " ")));
+				}
+			});
+			Assert.Equal("0001 NOWAK ANNA;0002 NIEZNANY JAN", wiersze);
+		}
+	}
+}
