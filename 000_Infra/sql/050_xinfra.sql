@@ -493,3 +493,14 @@ CREATE TABLE IF NOT EXISTS XSlKthKoresp (
     DataCzas datetime NULL,
     PRIMARY KEY (SySlow, SyKth, NrKol)
 );
+
+-- Formy prawne kontrahentów (005 XFormyPrawne.cs; okna kontrahentów CntrlXSlKth).
+CREATE TABLE IF NOT EXISTS XFormyPrawne (
+    SyFormyPraw varchar(20) NOT NULL,
+    NrKol smallint NULL,
+    Nazwa varchar(100) NULL,
+    OsobaPrawna bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyFormyPraw)
+);

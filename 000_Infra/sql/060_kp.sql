@@ -532,3 +532,15 @@ CREATE TABLE IF NOT EXISTS KPWyplatySkladniki (
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP)
 );
+
+-- Słownik miejsc wypłaty (KPSlMWyp): numer (kolejny), nazwa i lokalizacja, obowiązuje od - do.
+CREATE TABLE IF NOT EXISTS KPSlMWyp (
+    NrMWyp varchar(10) NOT NULL,
+    NazwaSkr varchar(60) NULL,
+    Lokalizacja varchar(100) NULL,
+    OdDnia datetime NULL,
+    DoDnia datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrMWyp)
+);

@@ -96,3 +96,35 @@ CREATE TABLE IF NOT EXISTS KPKUPiCSlowSO (
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, OkresO, SySlow, DataZmiany)
 );
+
+-- Bilans czasu pracy (KPCzPBilans): umowa w miesiącu i okresie rozliczeniowym (OkresR) kalendarza NrKal;
+-- godziny (godziny.minuty): norma, przepracowane, nadliczbowe płatne i za wolne, absencje, bilanse okresu (BZOR).
+CREATE TABLE IF NOT EXISTS KPCzPBilans (
+    NrEwid int NOT NULL,
+    Rok int NOT NULL,
+    Miesiac int NOT NULL,
+    PodstDodat char(1) NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    OkresR int NOT NULL,
+    NrKal int NOT NULL,
+    OkresPracyOd datetime NULL,
+    OkresPracyDo datetime NULL,
+    OdbCzasGraf decimal(18,2) NULL,
+    OdbCzasOdm decimal(18,2) NULL,
+    OdbCzasRazem decimal(18,2) NULL,
+    Zamkniety bit NULL,
+    GodzNomMC decimal(18,2) NULL,
+    GodzNadlPlatne decimal(18,2) NULL,
+    GodzAbsencji decimal(18,2) NULL,
+    GodzNadlZaWolneWnPrac decimal(18,2) NULL,
+    GodzNadlZaWolneWnZak decimal(18,2) NULL,
+    GodzNadlZaWolnePrzel decimal(18,2) NULL,
+    GodzPracyH decimal(18,2) NULL,
+    GodzWolneZaNadl decimal(18,2) NULL,
+    GodzBZOR decimal(18,2) NULL,
+    GodzBZORNT decimal(18,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, Rok, Miesiac, PodstDodat, TypUmowy, NrUmowy, OkresR, NrKal)
+);

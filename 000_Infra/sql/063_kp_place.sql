@@ -187,3 +187,51 @@ CREATE TABLE IF NOT EXISTS KPWyplatyWzorceSkladniki (
     DataCzas datetime NULL,
     PRIMARY KEY (WzorzecLP, KodSkl)
 );
+
+-- Zapisy o błędach i operacjach list płac (KPWyplatyRaport, KPWyplatyRaport.Dopisz/DajWszystkoDlaListyPlac);
+-- Identyfikator nadaje baza.
+CREATE TABLE IF NOT EXISTS KPWyplatyRaport (
+    Identyfikator int NOT NULL AUTO_INCREMENT,
+    RejestrLP char(1) NULL,
+    RokObrach smallint NULL,
+    McObrach smallint NULL,
+    NrListy smallint NULL,
+    DataZapisu datetime NULL,
+    NrBledu smallint NULL,
+    Komentarz varchar(1000) NULL,
+    NrEwid int NULL,
+    Wartosc decimal(10,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (Identyfikator)
+);
+
+-- Przelewy list płac (KPWyplatyPrzelewy): przelew osoby listy na rachunek (kolumny konstruktora
+-- KPWyplatyPrzelewy z CntrlListaPlac); DostepnyDlaHB, PrzekazanyDoHB, NrWysylki - wysyłka do home bankingu.
+CREATE TABLE IF NOT EXISTS KPWyplatyPrzelewy (
+    OkresO int NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    RokObrach int NOT NULL,
+    McObrach int NOT NULL,
+    NrListy int NOT NULL,
+    NrEwid int NOT NULL,
+    Rachunek varchar(50) NOT NULL,
+    NrUmowyWyplaty varchar(20) NOT NULL,
+    NrBanku varchar(20) NULL,
+    SyWaluty varchar(3) NULL,
+    Kwota decimal(16,2) NULL,
+    NazwaRachunku varchar(100) NULL,
+    TytulPrzelewu varchar(140) NULL,
+    DataPrzelewu datetime NULL,
+    KodSkladnika varchar(10) NULL,
+    KodKB varchar(20) NULL,
+    TypUmowy char(1) NULL,
+    BankPlatnika varchar(20) NULL,
+    RachunekPlatnika varchar(50) NULL,
+    PrzekazanyDoHB bit NULL,
+    DostepnyDlaHB bit NULL,
+    NrWysylki int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, Rachunek, NrUmowyWyplaty)
+);

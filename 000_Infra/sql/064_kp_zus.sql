@@ -80,3 +80,197 @@ CREATE TABLE IF NOT EXISTS KPEUslugiWnioski (
     DataCzas datetime NULL,
     PRIMARY KEY (IdWniosku)
 );
+
+-- Statystyki zatrudnienia (Infra.KP.Statystyki: CntrlKPStatystyki, klasy Dziedzinowa/KPSt*): stan na
+-- dzień (KPStZatrD, naliczenie w KPStArchD) i stan miesiąca (KPStZatrS, naliczenie w KPStArchS,
+-- LpNaliczenia = rok*100+miesiąc); przypisania umów do słowników modeli struktury (KPStZatrSoD/SoS).
+-- StatusZatr P/U/T/S (pracownik, uczeń, tymczasowy, stażysta), StatusUmowy W ważna, Z zawieszona,
+-- Etat "licznik/mianownik", EtatDec - ułamek, DniEtatoPrac - dni umowy w miesiącu.
+CREATE TABLE IF NOT EXISTS KPStArchD (
+    SySlow varchar(20) NOT NULL,
+    DataStanu datetime NOT NULL,
+    OkresO int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, DataStanu)
+);
+CREATE TABLE IF NOT EXISTS KPStArchS (
+    SySlow varchar(20) NOT NULL,
+    LpNaliczenia int NOT NULL,
+    Rok int NULL,
+    Miesiac int NULL,
+    OkresO int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, LpNaliczenia)
+);
+CREATE TABLE IF NOT EXISTS KPStZatrD (
+    SySlow varchar(20) NOT NULL,
+    DataStanu datetime NOT NULL,
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    PodstDodat char(1) NULL,
+    StatusZatr char(1) NULL,
+    Plec char(1) NULL,
+    Wiek int NULL,
+    EmRen char(1) NULL,
+    KodUmowy varchar(10) NULL,
+    StatusUmowy char(1) NULL,
+    KodZwoln varchar(10) NULL,
+    KodZawiesz varchar(10) NULL,
+    KodInwal varchar(10) NULL,
+    KodWykszt varchar(60) NULL,
+    KodWyksztGUS varchar(60) NULL,
+    KodZawodu varchar(60) NULL,
+    KodZawoduGUS varchar(60) NULL,
+    Zaklad varchar(10) NULL,
+    Komorka varchar(20) NULL,
+    StanowPr varchar(20) NULL,
+    RodzStanPr varchar(10) NULL,
+    SysWynagr varchar(10) NULL,
+    MiejsceWyplaty varchar(10) NULL,
+    Etat varchar(10) NULL,
+    EtatDec decimal(18,6) NULL,
+    PRIMARY KEY (SySlow, DataStanu, NrEwid, TypUmowy, NrUmowy)
+);
+CREATE TABLE IF NOT EXISTS KPStZatrS (
+    SySlow varchar(20) NOT NULL,
+    LpNaliczenia int NOT NULL,
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    PodstDodat char(1) NULL,
+    StatusZatr char(1) NULL,
+    Plec char(1) NULL,
+    Wiek int NULL,
+    EmRen char(1) NULL,
+    KodUmowy varchar(10) NULL,
+    StatusUmowy char(1) NULL,
+    KodZwoln varchar(10) NULL,
+    KodZawiesz varchar(10) NULL,
+    KodInwal varchar(10) NULL,
+    KodWykszt varchar(60) NULL,
+    KodWyksztGUS varchar(60) NULL,
+    KodZawodu varchar(60) NULL,
+    KodZawoduGUS varchar(60) NULL,
+    Zaklad varchar(10) NULL,
+    Komorka varchar(20) NULL,
+    StanowPr varchar(20) NULL,
+    RodzStanPr varchar(10) NULL,
+    SysWynagr varchar(10) NULL,
+    MiejsceWyplaty varchar(10) NULL,
+    Etat varchar(10) NULL,
+    DniEtatoPrac decimal(18,6) NULL,
+    DniEtatoChoroby decimal(18,6) NULL,
+    PRIMARY KEY (SySlow, LpNaliczenia, NrEwid, TypUmowy, NrUmowy, DataZmiany)
+);
+CREATE TABLE IF NOT EXISTS KPStZatrSoD (
+    SySlow varchar(20) NOT NULL,
+    DataStanu datetime NOT NULL,
+    NrDef int NOT NULL,
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    SySlowElem varchar(60) NOT NULL,
+    KodElem varchar(60) NULL,
+    LpPrez int NULL,
+    AdresPop varchar(200) NULL,
+    PRIMARY KEY (SySlow, DataStanu, NrDef, NrEwid, TypUmowy, NrUmowy, SySlowElem)
+);
+CREATE TABLE IF NOT EXISTS KPStZatrSoS (
+    SySlow varchar(20) NOT NULL,
+    LpNaliczenia int NOT NULL,
+    NrDef int NOT NULL,
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    SySlowElem varchar(60) NOT NULL,
+    KodElem varchar(60) NULL,
+    LpPrez int NULL,
+    AdresPop varchar(200) NULL,
+    PRIMARY KEY (SySlow, LpNaliczenia, NrDef, NrEwid, TypUmowy, NrUmowy, DataZmiany, SySlowElem)
+);
+
+-- Procedury naliczeń (wołane przez KPStatytykiProcedurySkladowane): umowy trwające w dniu / miesiącu
+-- (KPKUPiC) z warunkami zatrudnienia obowiązującymi wtedy (ostatnia zmiana KPKHP), osoba z XKOP/KPKOP.
+DELIMITER //
+CREATE OR REPLACE PROCEDURE KPGenStanZatrData(pData datetime, pOper varchar(30))
+BEGIN
+    DELETE FROM KPStZatrD WHERE SySlow = 'XKP' AND DataStanu = pData;
+    INSERT INTO KPStZatrD (SySlow, DataStanu, NrEwid, TypUmowy, NrUmowy, PodstDodat, StatusZatr, Plec, Wiek, EmRen,
+        KodUmowy, StatusUmowy, KodZwoln, KodZawiesz, KodWykszt, KodZawodu, Zaklad, Komorka, StanowPr, SysWynagr,
+        MiejsceWyplaty, Etat, EtatDec)
+    SELECT 'XKP', pData, u.NrEwid, u.TypUmowy, u.NrUmowy, u.PodstDodat, IFNULL(NULLIF(u.StatusZatrudn, ''), 'P'), o.Plec,
+        TIMESTAMPDIFF(YEAR, o.DataUrodz, pData), k.EmRen, IFNULL(h.KodUmowy, u.KodUmowy),
+        IF(h.KodZawiesz IS NOT NULL AND h.DZawieszOd <= pData AND (h.DZawieszDo IS NULL OR h.DZawieszDo >= pData), 'Z', 'W'),
+        h.KodZwoln, h.KodZawiesz, k.KodWykszt, k.KodZawoduWykon, h.Zaklad, h.Komorka, h.StanowPr, h.SysWynagr,
+        h.MiejsceWypl, h.Etat,
+        IFNULL(CAST(SUBSTRING_INDEX(h.Etat, '/', 1) AS DECIMAL(18,6)) / NULLIF(CAST(SUBSTRING_INDEX(h.Etat, '/', -1) AS DECIMAL(18,6)), 0), 0)
+    FROM KPKUPiC u
+    LEFT JOIN XKOP o ON o.SySlow = 'XKP' AND o.NrEwid = u.NrEwid
+    LEFT JOIN KPKOP k ON k.SySlow = 'XKP' AND k.NrEwid = u.NrEwid
+    LEFT JOIN KPKHP h ON h.NrEwid = u.NrEwid AND h.TypUmowy = u.TypUmowy AND h.NrUmowy = u.NrUmowy
+        AND h.DataZmiany = (SELECT MAX(h2.DataZmiany) FROM KPKHP h2 WHERE h2.NrEwid = u.NrEwid AND h2.TypUmowy = u.TypUmowy
+            AND h2.NrUmowy = u.NrUmowy AND h2.DataZmiany <= pData)
+    WHERE u.DataUmowyOd <= pData AND (u.DataZakoncz IS NULL OR u.DataZakoncz >= pData)
+        AND (u.DataUmowyDo IS NULL OR u.DataUmowyDo >= pData);
+    DELETE FROM KPStArchD WHERE SySlow = 'XKP' AND DataStanu = pData;
+    INSERT INTO KPStArchD (SySlow, DataStanu, OkresO, Oper, DataCzas)
+    SELECT 'XKP', pData, (SELECT MIN(OkresO) FROM XOkresy WHERE DataOd <= pData AND DataDo >= pData), pOper, NOW(3);
+END //
+CREATE OR REPLACE PROCEDURE KPGenStanZatrMc(pLp int, pRok int, pMiesiac int, pOper varchar(30))
+BEGIN
+    DECLARE vOd datetime DEFAULT MAKEDATE(pRok, 1) + INTERVAL (pMiesiac - 1) MONTH;
+    DECLARE vDo datetime DEFAULT LAST_DAY(MAKEDATE(pRok, 1) + INTERVAL (pMiesiac - 1) MONTH);
+    DELETE FROM KPStZatrS WHERE SySlow = 'XKP' AND LpNaliczenia = pLp;
+    INSERT INTO KPStZatrS (SySlow, LpNaliczenia, NrEwid, TypUmowy, NrUmowy, DataZmiany, PodstDodat, StatusZatr, Plec, Wiek,
+        EmRen, KodUmowy, StatusUmowy, KodZwoln, KodZawiesz, KodWykszt, KodZawodu, Zaklad, Komorka, StanowPr, SysWynagr,
+        MiejsceWyplaty, Etat, DniEtatoPrac)
+    SELECT 'XKP', pLp, s.NrEwid, s.TypUmowy, s.NrUmowy, s.Od, s.PodstDodat, s.StatusZatr, s.Plec, TIMESTAMPDIFF(YEAR, s.DataUrodz, s.Od),
+        s.EmRen, s.KodUmowy, IF(s.KodZawiesz IS NULL, 'W', 'Z'), s.KodZwoln, s.KodZawiesz, s.KodWykszt, s.KodZawodu, s.Zaklad,
+        s.Komorka, s.StanowPr, s.SysWynagr, s.MiejsceWypl, IFNULL(s.Etat, '000/001'), DATEDIFF(s.Do, s.Od) + 1
+    FROM (
+        SELECT u.NrEwid, u.TypUmowy, u.NrUmowy, u.PodstDodat, IFNULL(NULLIF(u.StatusZatrudn, ''), 'P') AS StatusZatr, o.Plec, o.DataUrodz,
+            k.EmRen, k.KodWykszt, k.KodZawoduWykon AS KodZawodu, IFNULL(h.KodUmowy, u.KodUmowy) AS KodUmowy, h.KodZwoln, h.KodZawiesz,
+            h.Zaklad, h.Komorka, h.StanowPr, h.SysWynagr, h.MiejsceWypl, h.Etat,
+            GREATEST(vOd, u.DataUmowyOd, IFNULL(h.DataZmiany, vOd)) AS Od,
+            LEAST(vDo, IFNULL(u.DataZakoncz, vDo), IFNULL(u.DataUmowyDo, vDo),
+                IFNULL((SELECT MIN(h3.DataZmiany) FROM KPKHP h3 WHERE h3.NrEwid = u.NrEwid AND h3.TypUmowy = u.TypUmowy
+                    AND h3.NrUmowy = u.NrUmowy AND h3.DataZmiany > h.DataZmiany) - INTERVAL 1 DAY, vDo)) AS Do
+        FROM KPKUPiC u
+        LEFT JOIN XKOP o ON o.SySlow = 'XKP' AND o.NrEwid = u.NrEwid
+        LEFT JOIN KPKOP k ON k.SySlow = 'XKP' AND k.NrEwid = u.NrEwid
+        LEFT JOIN KPKHP h ON h.NrEwid = u.NrEwid AND h.TypUmowy = u.TypUmowy AND h.NrUmowy = u.NrUmowy AND h.DataZmiany <= vDo
+        WHERE u.DataUmowyOd <= vDo AND (u.DataZakoncz IS NULL OR u.DataZakoncz >= vOd) AND (u.DataUmowyDo IS NULL OR u.DataUmowyDo >= vOd)
+    ) s
+    WHERE s.Do >= s.Od;
+    DELETE FROM KPStArchS WHERE SySlow = 'XKP' AND LpNaliczenia = pLp;
+    INSERT INTO KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO, Oper, DataCzas)
+    SELECT 'XKP', pLp, pRok, pMiesiac, (SELECT MIN(OkresO) FROM XOkresy WHERE DataOd <= vDo AND DataDo >= vDo), pOper, NOW(3);
+END //
+-- Przypisania umów stanu do słowników struktury (ostatnia zmiana KPKUPiCSlowSO okresu do daty) dla modelu NrDef.
+CREATE OR REPLACE PROCEDURE KPGenStanSOData(pData datetime, pNrDef int, pOkresO int)
+BEGIN
+    DELETE FROM KPStZatrSoD WHERE SySlow = 'XKP' AND DataStanu = pData AND NrDef = pNrDef;
+    INSERT INTO KPStZatrSoD (SySlow, DataStanu, NrDef, NrEwid, TypUmowy, NrUmowy, SySlowElem, KodElem, LpPrez, AdresPop)
+    SELECT 'XKP', pData, pNrDef, z.NrEwid, z.TypUmowy, z.NrUmowy, s.SySlow, s.KodSO, 0, ''
+    FROM KPStZatrD z JOIN KPKUPiCSlowSO s ON s.NrEwid = z.NrEwid AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy
+        AND s.OkresO = pOkresO AND s.DataZmiany = (SELECT MAX(s2.DataZmiany) FROM KPKUPiCSlowSO s2 WHERE s2.NrEwid = s.NrEwid
+            AND s2.TypUmowy = s.TypUmowy AND s2.NrUmowy = s.NrUmowy AND s2.OkresO = s.OkresO AND s2.SySlow = s.SySlow AND s2.DataZmiany <= pData)
+    WHERE z.SySlow = 'XKP' AND z.DataStanu = pData;
+END //
+CREATE OR REPLACE PROCEDURE KPGenStanSOMc(pLp int, pRok int, pMiesiac int, pNrDef int, pOkresO int)
+BEGIN
+    DECLARE vDo datetime DEFAULT LAST_DAY(MAKEDATE(pRok, 1) + INTERVAL (pMiesiac - 1) MONTH);
+    DELETE FROM KPStZatrSoS WHERE SySlow = 'XKP' AND LpNaliczenia = pLp AND NrDef = pNrDef;
+    INSERT INTO KPStZatrSoS (SySlow, LpNaliczenia, NrDef, NrEwid, TypUmowy, NrUmowy, DataZmiany, SySlowElem, KodElem, LpPrez, AdresPop)
+    SELECT 'XKP', pLp, pNrDef, z.NrEwid, z.TypUmowy, z.NrUmowy, z.DataZmiany, s.SySlow, s.KodSO, 0, ''
+    FROM KPStZatrS z JOIN KPKUPiCSlowSO s ON s.NrEwid = z.NrEwid AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy
+        AND s.OkresO = pOkresO AND s.DataZmiany = (SELECT MAX(s2.DataZmiany) FROM KPKUPiCSlowSO s2 WHERE s2.NrEwid = s.NrEwid
+            AND s2.TypUmowy = s.TypUmowy AND s2.NrUmowy = s.NrUmowy AND s2.OkresO = s.OkresO AND s2.SySlow = s.SySlow AND s2.DataZmiany <= vDo)
+    WHERE z.SySlow = 'XKP' AND z.LpNaliczenia = pLp;
+END //
+DELIMITER ;

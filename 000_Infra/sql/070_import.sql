@@ -880,9 +880,6 @@ CREATE TABLE IF NOT EXISTS KPKalenDaty (
     OkresR int NULL,
     PRIMARY KEY (NrKal, DataDD)
 );
--- Rodzaj dnia i godziny nominalne (godziny.minuty) czyta KP/Kadry (DSHarmonogramy, DSAbsencje, DaneAbsencje).
-ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS RodzajDnia varchar(2) NULL;
-ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS GodzNom decimal(18,2) NULL;
 
 -- Stały składnik płacy umowy (003_Infra/src/KP/Dziedzinowa/KPStaleSkladniki.cs).
 CREATE TABLE IF NOT EXISTS KPStaleSkladniki (
@@ -976,6 +973,42 @@ CREATE TABLE IF NOT EXISTS KPWyplatyRejestr (
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy)
+);
+
+
+-- Zasiłek chorobowy (zasiłek z ubezpieczenia chorobowego) pracownika za okres absencji (003_Infra/src/KP/Dziedzinowa/KPZasChor.cs).
+CREATE TABLE IF NOT EXISTS KPZasChor (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrZasilku int NOT NULL,
+    NrUmowy varchar(60) NULL,
+    PodstDodat char(1) NULL,
+    OkrZasOd datetime NULL,
+    OkrZasDo datetime NULL,
+    NrAbsencji int NULL,
+    KodZasilku varchar(60) NULL,
+    DniKalend int NULL,
+    CzyKorekta bit NULL,
+    DniKorekty int NULL,
+    PodstawaNetto decimal(18,2) NULL,
+    LMcyDoPodstawy int NULL,
+    LMcyZaliczonych int NULL,
+    RokMc1Podstawy varchar(60) NULL,
+    ProcZasilku int NULL,
+    WyrownanieDoMin decimal(18,2) NULL,
+    StawkaDz decimal(18,2) NULL,
+    WskWaloryzacji decimal(18,2) NULL,
+    StawkaDzZwalor decimal(18,2) NULL,
+    KwotaZasilku decimal(18,2) NULL,
+    InneWyplatyNetto decimal(18,2) NULL,
+    RokMcLPAbs varchar(60) NULL,
+    NrListyAbs int NULL,
+    RokMcLPZas varchar(60) NULL,
+    NrListyZas int NULL,
+    NrZasilkuMagic int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrZasilku)
 );
 
 

@@ -43,6 +43,8 @@ namespace Infra.XInfra
         public string regon = "";//25
         public string krs = "";//26
         public bool fizyczna = false;
+        public int? adSiedzMiejscowosc_Nr = null;
+        public int? adSiedzMiejscowoscPoczty_Nr = null;
     }
 
     [InfraExecutable("Infra", "Słownik kontrahentów")]
@@ -626,6 +628,8 @@ namespace Infra.XInfra
                         }
                         catch { InfraToastNotifier.Blad("Błąd przy zapisie miejscowości " + poczmiastoXT.nMiasta + ". Proszę uzupełnić",""); }
                     }
+                    if (miastoXT != null) wynik.adSiedzMiejscowosc_Nr = miastoXT.nrMiasta;
+                    if (poczmiastoXT != null) wynik.adSiedzMiejscowoscPoczty_Nr = poczmiastoXT.nrMiasta;
                 }
                 #endregion
             }

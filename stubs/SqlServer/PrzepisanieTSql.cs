@@ -10,6 +10,8 @@
 //   dbo.Tabela                                 -> Tabela
 //   a + 'tekst' + b (concatenation)            -> CONCAT(a, 'tekst', b)
 //   IF [NOT] EXISTS (...) polecenie            -> BEGIN NOT ATOMIC IF ... THEN polecenie; END IF; END
+//   IF [NOT] EXISTS (...) BEGIN ... END        -> BEGIN NOT ATOMIC IF ... THEN polecenia; END IF; END
+//   PRIMARY KEY CLUSTERED                      -> PRIMARY KEY
 //   ... EXECUTE ('polecenie')                  -> ...; polecenie
 //   polecenie SELECT ... (no ';' between)      -> polecenie; SELECT ...
 //   UPDATE t SET ... FROM t JOIN ... WHERE ... -> UPDATE t JOIN ... SET ... WHERE ...
@@ -272,6 +274,9 @@ namespace Stubs.SqlServer
 			for (int i = 0; i < l.Count; i++)
 			{
 				Wezel x = l[i];
+				// PRIMARY KEY CLUSTERED / NONCLUSTERED: rodzaju indeksu MariaDB nie zna.
+				if (x.Jest("CLUSTERED") || x.Jest("NONCLUSTERED"))
+					continue;
 				if (x.Jest("dbo") && i + 1 < l.Count && l[i + 1].JestZnak("."))
 				{
 					i++;
@@ -657,6 +662,9 @@ namespace Stubs.SqlServer
 		}
 
 		/// <summary>IF [NOT] EXISTS (...) polecenie -> BEGIN NOT ATOMIC IF ... THEN polecenie; END IF; END.</summary>
+		/// <summary>Słowa, od których zaczyna się polecenie w bloku BEGIN ... END.</summary>
+		private static readonly string[] PoczatekPolecenia = { "CREATE", "ALTER", "DROP", "INSERT", "UPDATE", "DELETE" };
+
 		private static List<Wezel> IfExists(List<Wezel> l)
 		{
 			int i = Nastepny(l, 0);
@@ -671,8 +679,23 @@ namespace Stubs.SqlServer
 			if (g >= l.Count || l[g].Rodzaj != Rodzaj.Grupa)
 				return l;
 			int s = Nastepny(l, g + 1);
-			if (s >= l.Count || l[s].Jest("BEGIN"))
+			if (s >= l.Count)
 				return l;
+			if (l[s].Jest("BEGIN"))
+			{
+				// IF ... BEGIN polecenia END: polecenia bloku; następne zaczyna się w nowym wierszu od słowa polecenia.
+				List<Wezel> blok = Przytnij(l.GetRange(s + 1, l.Count - s - 1));
+				if (blok.Count == 0 || !blok[blok.Count - 1].Jest("END"))
+					return l;
+				l = l.GetRange(0, s);
+				for (int k = 0; k < blok.Count - 1; k++)
+				{
+					if (k > 0 && blok[k - 1].Rodzaj == Rodzaj.Odstep && blok[k - 1].Tekst.Contains("\n")
+						&& Array.Exists(PoczatekPolecenia, p => blok[k].Jest(p)))
+						l.Add(new Wezel(Rodzaj.Znak, ";"));
+					l.Add(blok[k]);
+				}
+			}
 			List<Wezel> w = new List<Wezel>();
 			w.Add(new Wezel(Rodzaj.Nazwa, "BEGIN NOT ATOMIC "));
 			w.AddRange(l.GetRange(i, g - i + 1));

@@ -100,7 +100,8 @@ namespace Infra.Testy.Jednostkowe
 			Zestaw(UrzadSkarbowy.KodDanych, 1, new[] { "KodUrzedu", "Nazwa", "Miasto", "KodPocztowy", "Ulica" },
 				new[] { woj + "71", "Urząd Skarbowy w Testowie", miasto, "99-999", "Skarbowa 1" });
 
-			new DaneInst(baza).WczytajWszystko(0, 0);
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+				gs.Klik("dajDane");
 
 			Assert.Equal("TESTOWE", Pole("select NWojew from XSlWoj where SyWoj=@0", woj, DbType.AnsiString, 2));
 			string lpPow = Pole("select LpPow from XSlPow where KodGus=@0", woj + "01", DbType.AnsiString, 4);

@@ -1491,9 +1491,11 @@ namespace C1.Win.C1FlexGrid
 					if (!ukryte && r.Visible) mapaWierszy.Add(i);
 					if (r.IsNode && r.Node.Collapsed && !ukryte) { ukryte = true; poziomZwiniecia = r.Node.Level; }
 				}
-				dgv.RowCount = mapaWierszy.Count;
+				// A DataGridView without columns holds no rows (Mono throws on RowCount > 0 then).
+				int wierszy = mapaKolumn.Count > 0 ? mapaWierszy.Count : 0;
+				dgv.RowCount = wierszy;
 				dgv.AllowUserToAddRows = allowAddNew && mapaKolumn.Count > 0;
-				for (int i = 0; i < mapaWierszy.Count; i++)
+				for (int i = 0; i < wierszy; i++)
 				{
 					Row r = rows[mapaWierszy[i]];
 					if (r.Height >= 0) dgv.Rows[i].Height = Math.Max(r.Height, 2);

@@ -1,12 +1,18 @@
-// Test przydziału osób do kont i stanowisk kosztów (okno CntrlKPZATR_StKosz, dane z
-// KPKUPiCStKosz.DajUmowySTKosz): w dniu obowiązuje ostatni przydział umowy, "komu brak" daje umowy bez
-// przydziału, bez "wszystkie" tylko umowy trwające w dniu, z filtrem typu - tylko umowy o pracę; zmiana
-// przydziału z tą samą datą zmiany nadpisuje go. Wiersze własne testu: osoby 900611-900613. Baza: 000_Infra/baza.sh.
+// Test zadań "Przydział osób do kont i stanowisk kosztów" części 003 (CntrlKPZATR_StKosz): menu
+// programu otwiera okno "komu brak" (prawo KP-ZATR-KOSZTY) z umowami bez przydziału, przydział wpisany
+// w oknie zapisuje się do bazy od dnia z okna i umowa znika z listy; reguły danych okna
+// (KPKUPiCStKosz.DajUmowySTKosz): w dniu obowiązuje ostatni przydział umowy, bez "wszystkie" tylko umowy
+// trwające w dniu, z filtrem typu - tylko umowy o pracę; zmiana z tą samą datą zmiany nadpisuje przydział.
+// Wiersze własne testu: osoby 900611-900613. Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
+using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using Infra.Bazy;
+using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPZATR_Stkosz;
+using Infra.Start;
 using Xunit;
 
 namespace Infra.Testy.Jednostkowe
@@ -15,6 +21,17 @@ namespace Infra.Testy.Jednostkowe
 	public class PrzydzialKosztowTesty : IDisposable
 	{
 		readonly DostepBd baza = Baza.Dostep();
+
+		Uprawnienia Prawa(params string[] moduly)
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			foreach (string m in moduly) t.Rows.Add(m, "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
 
 		void Usun()
 		{
@@ -67,6 +84,57 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(KPKUPiCStKosz.CzyIstnieje(900611, '1', "T611", 1, new DateTime(2024, 5, 1)));
 			zmiana.Modyfikuj();
 			Assert.Equal("503", KPKUPiCStKosz.DajObiektNajstarszyDoDaty(900611, '1', "T611", new DateTime(2024, 6, 1)).kontoKosztow);
+		}
+
+		/// <summary>Uruchamia akcję, a po pokazaniu okna przydziału woła naOknie i je zamyka.</summary>
+		static void ZOknem(Action akcja, Action<FrmKPZATR_StKosz> naOknie)
+		{
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPZATR_StKosz okno = Application.OpenForms.OfType<FrmKPZATR_StKosz>().FirstOrDefault();
+				if (okno == null)
+				{
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				naOknie(okno);
+				if (okno.Visible) okno.Close();
+			};
+			zegar.Start();
+			try { akcja(); } finally { zegar.Dispose(); }
+		}
+
+		[Fact]
+		public void KomuBrakPokazujeUmoweAPrzydzialZapisanyWOknieUsuwaJaZListy()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_StKosz).Assembly);
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_StKosz) && p.Metoda.Name == "PokazSlownikBrakujace");
+			Assert.Equal("Przydział osób do kont i stanowisk kosztów - komu brak", poz.Opis);
+			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPZATR_StKosz).Assembly).CzyDozwolona(poz));
+
+			string osoba = null;
+			bool poZapisie = true;
+			ZOknem(() => menu.Wywolaj(poz, null), okno =>
+			{
+				DSKPZATR_StKosz.KPKUPiCStKoszRow w = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611");
+				osoba = w.ImieNazwisko + " " + w.Komorka + " " + w.StanowPr;
+				w.KontoKosztow = "501-611";
+				w.SyStan = "ST611";
+				Assert.True(okno.Zapisz());
+				poZapisie = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611") != null;
+			});
+			Assert.Equal("Kosztowska Anna K2 S2", osoba);
+			Assert.False(poZapisie);
+
+			KPKUPiCStKosz.SetBaza(baza);
+			KPKUPiCStKosz p = KPKUPiCStKosz.DajObiektNajstarszyDoDaty(900611, '1', "T611", DateTime.Today);
+			Assert.Equal("501-611", p.kontoKosztow);
+			Assert.Equal("ST611", p.syStan);
+			Assert.Equal(DateTime.Today, p.dataZmiany);
+			Assert.Equal("PLACE", p.oper);
 		}
 	}
 }

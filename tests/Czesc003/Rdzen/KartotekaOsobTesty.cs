@@ -21,6 +21,7 @@ namespace Infra.Testy.Jednostkowe
 			Dispose();
 			XKOPBase.SetBaza(baza);
 			XKOPBase.SetUprawnienia(null);
+			Infra.XInfra.XNagObEw.SetBaza(baza);
 		}
 
 		public void Dispose()

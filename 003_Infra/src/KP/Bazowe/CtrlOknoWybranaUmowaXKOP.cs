@@ -7,8 +7,6 @@ using C1.Win.C1List;
 using Infra.Typy;
 using Infra.Formy;
 using Infra.XInfra;
-using Infra.XInfra.XEwid;
-using Infra.XInfra.XOkresy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Dziedzinowa;

@@ -180,6 +180,54 @@ namespace Infra.KP.Dziedzinowa
             return dt.Rows.Count == 0 ? null : DataRow2KPWyplatyRejestr(dt.Rows[0]);
         }
 
+        /// <summary>Listy rejestru z miesiąca obrachunku okresu do tabeli KPWyplatyRejestr zbioru danych, z liczbą
+        /// przelewów dopuszczonych do HB (KPWyplatyPrzelewyIleDostepnyDoHB) i najwyższym etapem składników
+        /// (KPWyplatySkladnikiMaxEtap, tekst).</summary>
+        public static void DajWszystkoOkresRejestrRokMcMod(int okresO, char rejestrLP, Infra.Typy.RokMiesiac rm, DataSet ds)
+        {
+            baza.PolDajDS_DA("select r." + Kolumny.Replace(", ", ", r.") +
+                ", (select count(*) from KPWyplatyPrzelewy p where p.OkresO=r.OkresO AND p.RejestrLP=r.RejestrLP AND p.RokObrach=r.RokObrach AND p.McObrach=r.McObrach AND p.NrListy=r.NrListy AND p.DostepnyDlaHB=1) KPWyplatyPrzelewyIleDostepnyDoHB" +
+                ", (select max(s.PochodzenieEtap + 0) from KPWyplatySkladniki s where s.OkresO=r.OkresO AND s.RejestrLP=r.RejestrLP AND s.RokObrach=r.RokObrach AND s.McObrach=r.McObrach AND s.NrListy=r.NrListy) KPWyplatySkladnikiMaxEtap" +
+                " from KPWyplatyRejestr r where r.OkresO=@0 AND r.RejestrLP=@1 AND r.RokObrach=@2 AND r.McObrach=@3 order by r.NrListy",
+                "KPWyplatyRejestr", ds, Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rm.Rok, DbType.Int32), P(rm.Miesiac, DbType.Int32)));
+        }
+
+        /// <summary>Kolejny numer listy rejestru w miesiącu obrachunku (największy + 1; brak list - 1).</summary>
+        public static int DajKolejnyNrListy(char rejestrLP, Infra.Typy.RokMiesiac rm)
+        {
+            return baza.PolDajInt("select coalesce(max(NrListy), 0) + 1 from KPWyplatyRejestr where RejestrLP=@0 AND RokObrach=@1 AND McObrach=@2",
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(rm.Rok, DbType.Int32), P(rm.Miesiac, DbType.Int32)));
+        }
+
+        /// <summary>Czy jest lista rejestru o numerze w miesiącu obrachunku (w dowolnym okresie).</summary>
+        public static bool CzyIstniejeBezOkresu(char rejestrLP, int rokObrach, int mcObrach, int nrListy)
+        {
+            return baza.PolDajInt("select count(*) from KPWyplatyRejestr where RejestrLP=@0 AND RokObrach=@1 AND McObrach=@2 AND NrListy=@3",
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32))) > 0;
+        }
+
+        /// <summary>Waluta listy; brak listy - null.</summary>
+        public static string DajSyWaluty(int okresO, char rejestrLP, Infra.Typy.RokMiesiac rm, int nrListy)
+        {
+            KPWyplatyRejestr r = DajObiekt(okresO, rejestrLP, rm.Rok, rm.Miesiac, nrListy);
+            return r == null ? null : r.syWaluty;
+        }
+
+        /// <summary>Czy lista jest zamknięta (ma datę zamknięcia); brak listy - nie.</summary>
+        public static bool DajCzyListaZamknieta(int okresO, char rejestrLP, Infra.Typy.RokMiesiac rm, int nrListy)
+        {
+            KPWyplatyRejestr r = DajObiekt(okresO, rejestrLP, rm.Rok, rm.Miesiac, nrListy);
+            return r != null && r.dataZamkniecia.HasValue;
+        }
+
+        /// <summary>Etap listy = najwyższy etap osób listy (KPWyplatyOsoby.Etap; brak osób - 0).</summary>
+        public static void AktualizujEtapRejestru(int okresO, char rejestrLP, Infra.Typy.RokMiesiac rm, int nrListy)
+        {
+            object[] klucz = Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rm.Rok, DbType.Int32), P(rm.Miesiac, DbType.Int32), P(nrListy, DbType.Int32));
+            int etap = baza.PolDajInt("select coalesce(max(Etap + 0), 0) from KPWyplatyOsoby where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4", klucz);
+            baza.PolBezW("update KPWyplatyRejestr set Etap=@5 where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4", Razem(klucz, P(etap, DbType.Int32)));
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>
@@ -188,6 +236,21 @@ namespace Infra.KP.Dziedzinowa
             baza.PolBezW("insert into KPWyplatyRejestr (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20)",
                 Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(etap, DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
+        }
+
+        /// <summary>Zapisuje pola wiersza o kluczu obiektu.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPWyplatyRejestr set TytulListy=@5, Opis=@6, Etap=@7, DataWyplaty=@8, Wzorzec=@9, SyWaluty=@10, DataZamkniecia=@11, OperZamyka=@12, DataOtwarcia=@13, OperOtwiera=@14, DataObliczenia=@15, OperOblicza=@16, DataZatwierdzenia=@17, OperZatwierdza=@18, Oper=@19, DataCzas=@20 where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4",
+                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(etap, DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz o kluczu obiektu.</summary>
+        public void Usun()
+        {
+            baza.PolBezW("delete from KPWyplatyRejestr where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4",
+                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32)));
         }
     }
 }

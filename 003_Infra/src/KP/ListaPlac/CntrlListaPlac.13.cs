@@ -17,7 +17,6 @@ namespace Infra.KP.ListaPlac
     [DbVersion(1, 84)]
     public partial class CntrlListaPlac
     {
-        Infra.Bezpieczenstwo.Uprawnienia upr;
 
         /// <summary>
         /// Funkcja sprawdza czy wszystkie waluty Skladnikow maja ustawiony kurs. Jeśli nie pozwala na wpisanie daty do zatwierdzenia i pobiera tabele walut. W zależności czy aktualna data jest datą pobierania tabel, jeśli tak pobiera te kursy.

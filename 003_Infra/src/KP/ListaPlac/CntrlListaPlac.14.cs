@@ -95,7 +95,7 @@ namespace Infra.KP.ListaPlac
                     KPKHP kpkhp = KPKHP.DajObiektOstatniPrzedData(pNrEwid, pTypUmowy, pNrUmowyWyplaty, dataWyplaty);
                     if (kPLimityMc != null)
                     {
-                        StrukturyDanychKP.WymiarEtatu wymiarEtatu;
+                        XInfra.XKP.StrukturyDanychKP.WymiarEtatu wymiarEtatu;
                         // A progressive table supplies its rate and any other table its monthly
                         // minimum. When the amount is scaled by work time, the scaling is left out
                         // if the work-time text cannot be read, and the unscaled amount is used.
@@ -104,7 +104,7 @@ namespace Infra.KP.ListaPlac
                         {
                             try
                             {
-                                wymiarEtatu = new StrukturyDanychKP.WymiarEtatu();
+                                wymiarEtatu = new XInfra.XKP.StrukturyDanychKP.WymiarEtatu();
                                 wymiarEtatu = wymiarEtatu.FromString00L00M(kpkhp.etat);
                                 kwotaSkladnikaWyplaty *= wymiarEtatu.DecimalEtat;
                             }

@@ -9,8 +9,6 @@ using Infra.Typy;
 using Infra.XInfra;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.XInfra.XOkresy;
-using Infra.XInfra.XOkresy.Cz.Dziedzinowa;
 using System;
 using System.Windows.Forms;
 using Infra.KP.ListaPlac.Rejestr;

@@ -142,11 +142,11 @@ namespace Infra.KP.ListaPlac
                         // Any register other than 'C' opens the employment-contract tab.
                         if (rejestr == 'C')
                         {
-                            frm.AktywnaZakladka = StrukturyDanychKP.TypUmowyEnum.cywilna;
+                            frm.AktywnaZakladka = XInfra.XKP.StrukturyDanychKP.TypUmowyEnum.cywilna;
                         }
                         else
                         {
-                            frm.AktywnaZakladka = StrukturyDanychKP.TypUmowyEnum.umowaOPrace;
+                            frm.AktywnaZakladka = XInfra.XKP.StrukturyDanychKP.TypUmowyEnum.umowaOPrace;
                         }
                         KPWyplatyWzorce wzorceRow = null;
                         DialogResult res = frm.ShowDialog(oknoRodzica);
@@ -267,8 +267,8 @@ namespace Infra.KP.ListaPlac
 
         public KodOpis[] DajDostepneSklanikiDlaZestawu(String sySlowSkPl, String typSkPl)
         {
-            StrukturyDanychKP.TypSkladnikaPlacy typSkPlacy = new StrukturyDanychKP.TypSkladnikaPlacy(sySlowSkPl, typSkPl);
-            StrukturyDanychKP.SymbolOpis[] skladniki = XSlSkPl.DajSkladniki(typSkPlacy);
+            XInfra.XKP.StrukturyDanychKP.TypSkladnikaPlacy typSkPlacy = new XInfra.XKP.StrukturyDanychKP.TypSkladnikaPlacy(sySlowSkPl, typSkPl);
+            XInfra.XKP.StrukturyDanychKP.SymbolOpis[] skladniki = XSlSkPl.DajSkladniki(typSkPlacy);
 
             return skladniki.Select(s => (KodOpis)s).ToArray();
         }

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
-using Infra.Funkcje.Konwersje;
-using Infra.Funkcje.Sort;
 using Infra.Standardy;
 using Infra.XInfra;
 using Infra.XInfra.Refleksja;

@@ -50,6 +50,17 @@ namespace Infra.KP.Slowniki
             return baza.PolDajInt("select count(*) from KPSlStPr where SySlow=@0 AND Kod=@1", Razem(P(sySlow, DbType.AnsiString), P(kod, DbType.AnsiString))) > 0;
         }
 
+        /// <summary>Stanowisko o kluczu; brak - null.</summary>
+        public static KPSlStPr DajObiekt(string sySlow, string kod)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPSlStPr where SySlow=@0 AND Kod=@1", Razem(P(sySlow ?? "", DbType.AnsiString), P(kod ?? "", DbType.AnsiString)));
+            if (dt.Rows.Count == 0) return null;
+            DataRow r = dt.Rows[0];
+            return new KPSlStPr { sySlow = Convert.ToString(r["SySlow"]), kod = Convert.ToString(r["Kod"]), nazwa = Convert.ToString(r["Nazwa"]),
+                nazwaSkr = Convert.ToString(r["NazwaSkr"]), rodzajStPr = Znak(r["RodzajStPr"]), waga = r.IsNull("Waga") ? 0 : Convert.ToInt32(r["Waga"]),
+                oper = Convert.ToString(r["Oper"]), dataCzas = r.IsNull("DataCzas") ? new DateTime(1900, 1, 1) : Convert.ToDateTime(r["DataCzas"]) };
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

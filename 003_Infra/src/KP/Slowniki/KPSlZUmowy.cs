@@ -50,6 +50,16 @@ namespace Infra.KP.Slowniki
             return baza.PolDajInt("select count(*) from KPSlZUmowy where TypUmowy=@0 AND Kod=@1 AND DataZmUstawy=@2", Razem(P(typUmowy, DbType.AnsiStringFixedLength), P(kod, DbType.AnsiString), P(dataZmUstawy, DbType.DateTime))) > 0;
         }
 
+        /// <summary>Wersja kodu (typ umów, kod) obowiązująca w dniu: najmłodsza z DataZmUstawy nie późniejszą niż data; brak - null.</summary>
+        public static KPSlZUmowy DajNajmlodszyObiektDoDaty(char typUmowy, string kod, DateTime data)
+        {
+            DataTable dt = baza.PolDajDT_DA("select TypUmowy, Kod, DataZmUstawy, Nazwa from KPSlZUmowy where TypUmowy=@0 AND Kod=@1 AND DataZmUstawy<=@2 order by DataZmUstawy desc",
+                Razem(P(typUmowy, DbType.AnsiStringFixedLength), P(kod ?? "", DbType.AnsiString), P(data, DbType.DateTime)));
+            if (dt.Rows.Count == 0) return null;
+            DataRow r = dt.Rows[0];
+            return new KPSlZUmowy { typUmowy = Znak(r["TypUmowy"]), kod = Convert.ToString(r["Kod"]), dataZmUstawy = Convert.ToDateTime(r["DataZmUstawy"]), nazwa = Convert.ToString(r["Nazwa"]) };
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

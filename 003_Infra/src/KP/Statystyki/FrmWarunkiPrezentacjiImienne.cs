@@ -11,18 +11,14 @@ using Infra.KP.Statystyki.DataSety;
 using Infra.KP.Statystyki.Dziedzinowa;
 using Infra.KP.Statystyki.KlasyUlotne;
 using Infra.KP.Statystyki.Prezentacja;
-using Infra.KP.Tlumaczenia.Wydruki;
 using Infra.KP.Wspolne.Model;
 using Infra.Formy;
 using Infra.KP.Slowniki;
 using Infra.KP.Kadry;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Standardy;
-using Infra.KP.Wydruki.Prezentacja;
 using Infra.Standardy;
 using Infra.XInfra;
-using Infra.XInfra.Standardy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 
@@ -208,7 +204,7 @@ namespace Infra.KP.Statystyki {
             rptDetale.Fields["iloscOsob"].Text = DajLiczbeOsobROBa().ToString();
             rptDetale.Fields["Lp"].Value = 0;
             int ss = dsROBOsoby.Tables.Count;
-            Infra.KP.Wydruki.Prezentacja.FrmWydruk oknoWyd = new Infra.KP.Wydruki.Prezentacja.FrmWydruk(this, upr,
+            global::Wydruki.Prezentacja.FrmWydruk oknoWyd = new global::Wydruki.Prezentacja.FrmWydruk(this, upr,
                 "NKP", "KP-ST-ZATRSI", 
                 rptNaglowek, null, rptTabelaNazwy, rptTabelaNumery, rptDetale, null,
                 bdsROBOsoby, nazwyPol, new string[] { 

@@ -93,7 +93,7 @@ namespace Infra.XInfra.XKP
     {
         string SymbolXNagObEw { get; }
         IWYBOROSOBDataSet WyborOsobDataSet { get; }
-        BindingSource WyborOsobBindingSource { get; set; }
+        BindingSource WyborOsobBindingSource { get; }
         IWywolaniaOkienKolekcja WywolaniaOkienWyborOsob { get; set; }
     }
 

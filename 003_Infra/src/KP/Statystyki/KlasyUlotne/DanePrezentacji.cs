@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;
-using Infra.Okresy;
 using Infra.XInfra.XKP;
 
 namespace Infra.KP.Statystyki.KlasyUlotne
@@ -570,7 +569,7 @@ namespace Infra.KP.Statystyki.KlasyUlotne
             {
                 // The fixed internal dictionary code selects the disability list. A missing entry
                 // gives "Brak".
-                Dziedzinowa.KPSlRozne inwalid = Dziedzinowa.KPSlRozne.DajObiekt(SySlowKodInwal, row.KodInwal);
+                Infra.KP.Dziedzinowa.KPSlRozne inwalid = Infra.KP.Dziedzinowa.KPSlRozne.DajObiekt(SySlowKodInwal, row.KodInwal);
                 string opis = (inwalid != null) ? inwalid.nazwa : BrakDanychLubInne;
                 cacheKryt.Add(klucz, opis);
             }
@@ -589,7 +588,7 @@ namespace Infra.KP.Statystyki.KlasyUlotne
             {
                 // The fixed internal dictionary code selects the education list. A missing entry
                 // gives "Brak".
-                Dziedzinowa.KPSlRozne wyksztalcenie = Dziedzinowa.KPSlRozne.DajObiekt(SySlowKodWykszt, row.KodWykszt);
+                Infra.KP.Dziedzinowa.KPSlRozne wyksztalcenie = Infra.KP.Dziedzinowa.KPSlRozne.DajObiekt(SySlowKodWykszt, row.KodWykszt);
                 string opis = (wyksztalcenie != null) ? wyksztalcenie.nazwa : BrakDanychLubInne;
                 cacheKryt.Add(klucz, opis);
             }
@@ -625,7 +624,7 @@ namespace Infra.KP.Statystyki.KlasyUlotne
             {
                 // The fixed internal dictionary code selects the occupation list. A missing entry
                 // gives "Brak".
-                Dziedzinowa.KPSlRozne zawod = Dziedzinowa.KPSlRozne.DajObiekt(SySlowKodZawodu, row.KodZawodu);
+                Infra.KP.Dziedzinowa.KPSlRozne zawod = Infra.KP.Dziedzinowa.KPSlRozne.DajObiekt(SySlowKodZawodu, row.KodZawodu);
                 string opis = (zawod != null) ? zawod.nazwa : BrakDanychLubInne;
                 cacheKryt.Add(klucz, opis);
             }

@@ -1,0 +1,22 @@
+-- Stand-in for SQL Server (part of it): the catalog view sysobjects - the tables, views and
+-- triggers of the current database, each with a number id - and the functions OBJECT_ID(name) and
+-- OBJECTPROPERTY(id, 'IsUserTable') with which the project's SQL reads it (GenerSQL: the INFRALog
+-- table and the triggers of a foreign database). An object's id is the CRC32 of its lower-case name
+-- (names are unique among tables, views and triggers); xtype 'U' table, 'V' view, 'TR' trigger.
+-- Loaded by 000_Infra/baza.sh, reloadable.
+
+CREATE OR REPLACE VIEW sysobjects AS
+	SELECT CRC32(LOWER(table_name)) AS id, table_name AS name, IF(table_type = 'VIEW', 'V', 'U') AS xtype
+		FROM information_schema.tables WHERE table_schema = DATABASE()
+	UNION ALL
+	SELECT CRC32(LOWER(trigger_name)), trigger_name, 'TR'
+		FROM information_schema.triggers WHERE trigger_schema = DATABASE();
+
+-- OBJECT_ID(nazwa): id of the table, view or trigger of that name; NULL when there is none.
+CREATE OR REPLACE FUNCTION object_id(nazwa VARCHAR(256)) RETURNS BIGINT NOT DETERMINISTIC READS SQL DATA
+	RETURN (SELECT id FROM sysobjects WHERE name = nazwa LIMIT 1);
+
+-- OBJECTPROPERTY(id, wlasciwosc): 'IsUserTable' - 1 for a table, 0 for another object; NULL for
+-- other properties.
+CREATE OR REPLACE FUNCTION OBJECTPROPERTY(obiekt BIGINT, wlasciwosc VARCHAR(60)) RETURNS INT NOT DETERMINISTIC READS SQL DATA
+	RETURN IF(wlasciwosc = 'IsUserTable', (SELECT COUNT(*) FROM sysobjects WHERE id = obiekt AND xtype = 'U'), NULL);

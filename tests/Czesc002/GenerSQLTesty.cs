@@ -1,0 +1,132 @@
+// Tests of GenerSQL (002): the program starts from its Main on the database its UDL file names, and
+// the main window's buttons do their work on the database stand-in (window: OknoGenerSQL). The
+// test's table ("P010_T...") and its log table are dropped at the end.
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.GenerSQL;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	public class GenerSQLTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly string tabela = "P010_T" + new Random().Next(10000, 99999);
+		readonly OknoGenerSQL gs;
+
+		public GenerSQLTesty()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null)");
+			baza.PolBezW("insert into " + tabela + " (Id, Nazwa) values (1, 'pierwszy'), (2, 'drugi')");
+			gs = new OknoGenerSQL();
+		}
+
+		public void Dispose()
+		{
+			gs.Dispose();
+			baza.PolBezW("drop table if exists " + tabela + "_LOG");
+			baza.PolBezW("drop table if exists " + tabela);
+		}
+
+		[Fact]
+		public void ProgramStartujeZPlikiemUDL()
+		{
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(typeof(GenerSQLMain).Assembly.Location));
+			string udl = Path.Combine(gs.Katalog, "GenerSQL.udl");
+			File.WriteAllLines(udl, OknoGenerSQL.Udl);
+			using (Process p = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" \"" + udl + "\"")
+				{ UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true }))
+			{
+				bool skonczyl = p.WaitForExit(8000);
+				if (!skonczyl) p.Kill();
+				Assert.False(skonczyl, p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd());
+			}
+		}
+
+		[Fact]
+		public void OknoPokazujeTabeleBazyIWersje()
+		{
+			Assert.True(GenerSQLMain.uruchom);
+			Assert.Contains("Baza InfraSQL: 1.0", gs.Okno.Text);
+			Assert.Contains(gs.Lista("tabeleCheck"), w => w.EndsWith(". " + tabela, StringComparison.OrdinalIgnoreCase));
+			Assert.Contains(gs.Lista("tabeleTechniczne"), w => w.EndsWith(". WersjaBazy", StringComparison.OrdinalIgnoreCase));
+		}
+
+		[Fact]
+		public void GenerowanieIUsuniecieDziennikaZmianTabeli()
+		{
+			gs.Zaznacz(tabela);
+			gs.Klik("generuj");
+
+			Assert.Contains(gs.Lista("tabeleCheck"), w => w.EndsWith(". " + tabela + " - Log", StringComparison.OrdinalIgnoreCase));
+			baza.PolBezW("update " + tabela + " set Nazwa='zmieniony' where Id=1");
+			DataTable log = baza.PolDajDT_DA("select Id, Nazwa, LogAkcja from " + tabela + "_LOG");
+			Assert.Equal("1 pierwszy UPDATE", string.Join(";", log.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2])));
+
+			gs.Zaznacz(tabela);
+			gs.Klik("usun");
+			Assert.Contains(gs.Lista("tabeleCheck"), w => w.EndsWith(". " + tabela, StringComparison.OrdinalIgnoreCase));
+			Assert.Equal(0, baza.PolDajInt("select count(*) from information_schema.tables where table_schema=database() and table_name=@0",
+				tabela + "_LOG", DbType.AnsiString, tabela.Length + 4));
+		}
+
+		[Fact]
+		public void EksportIImportTabeli()
+		{
+			string folder = Path.Combine(gs.Katalog, "eksport");
+			Directory.CreateDirectory(folder);
+			gs.Pole<FolderBrowserDialog>("folderDialog").SelectedPath = folder;
+			gs.Zaznacz(tabela);
+			gs.Klik("export", f => OknoGenerSQL.Nacisnij(f, "OK", "O.K."));
+			string plik = Directory.GetFiles(folder).Single();
+			Assert.Equal(new[] { "[Id],[Nazwa]", "1,'pierwszy'", "2,'drugi'" }, File.ReadAllLines(plik));
+
+			baza.PolBezW("update " + tabela + " set Nazwa='zmieniony' where Id=1");
+			baza.PolBezW("delete from " + tabela + " where Id=2");
+			gs.Zaznacz(tabela);
+			// Bez czyszczenia tabeli i bez wymiany wartości: wiersz o istniejącym kluczu zostaje, brakujący wraca.
+			gs.Klik("import", f => OknoGenerSQL.Nacisnij(f, "No", "OK"));
+			Assert.Equal("1 zmieniony;2 drugi", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa from " + tabela + " order by Id")
+				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1])));
+			Assert.True(File.Exists(plik + ".wczytano"));
+		}
+
+		[Fact]
+		public void PrzegladTabeli()
+		{
+			string wiersze = null;
+			gs.Zaznacz(tabela);
+			gs.Klik("bBrowse", f =>
+			{
+				C1.Win.C1FlexGrid.C1FlexGrid siatka = (C1.Win.C1FlexGrid.C1FlexGrid)OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "grid");
+				wiersze = string.Join(";", Enumerable.Range(siatka.Rows.Fixed, siatka.Rows.Count - siatka.Rows.Fixed)
+					.Select(r => string.Join(" ", Enumerable.Range(siatka.Cols.Fixed, siatka.Cols.Count - siatka.Cols.Fixed).Select(c => Convert.ToString(siatka[r, c])))));
+				return false;
+			});
+			Assert.Equal("1 pierwszy;2 drugi", wiersze);
+		}
+
+		[Fact]
+		public void StrukturaTabeliDoPliku()
+		{
+			// Plik raportu wybiera się w oknie otwierania pliku (musi istnieć); na końcu program otwiera go
+			// programem skojarzonym, czego Mono nie umie (Win32Exception) - raport jest już zapisany.
+			string plik = Path.Combine(gs.Katalog, "struktura.txt");
+			File.WriteAllText(plik, "");
+			gs.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+			gs.Zaznacz(tabela);
+			Exception blad = Record.Exception(() => gs.Klik("btnStruktura", f => OknoGenerSQL.Nacisnij(f, "Yes", "Open")));
+			Assert.True(blad == null || blad is System.ComponentModel.Win32Exception, blad == null ? "" : blad.ToString());
+
+			string[] raport = File.ReadAllLines(plik);
+			Assert.StartsWith("definicja tabeli " + tabela.ToLower(), raport[0].ToLower());
+			Assert.Contains(raport, w => w.StartsWith("   1.  Id ") && w.Contains(" int"));
+			Assert.Contains(raport, w => w.StartsWith("   2.  Nazwa ") && w.Contains(" 20 ") && w.Contains("NULL"));
+		}
+	}
+}

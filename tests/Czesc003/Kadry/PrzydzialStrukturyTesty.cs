@@ -1,0 +1,97 @@
+// Test zadań "Przydział osób do segmentu struktury organizacyjnej" części 003 (CntrlKPZATR_XSlowSO):
+// menu programu otwiera okno "komu brak" (prawo KP-ZATR-SLOWSO) z umowami trwającymi w dniu bez
+// przydziału w słowniku wybranym w oknie, segment wpisany w oknie zapisuje się do bazy w bieżącym
+// okresie firmy i umowa znika z listy "komu brak". Wiersze własne testu: osoba 900621, słownik 'T9SO'.
+// Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPZATR_XSlowSO;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class PrzydzialStrukturyTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		Uprawnienia Prawa(params string[] moduly)
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			foreach (string m in moduly) t.Rows.Add(m, "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
+
+		void Usun()
+		{
+			foreach (string t in new[] { "KPKUPiCSlowSO", "KPKHP", "KPKUPiC" })
+				baza.PolBezW("delete from " + t + " where NrEwid=900621");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900621");
+			baza.PolBezW("delete from XSlowSO where SySlow='T9SO'");
+		}
+
+		public PrzydzialStrukturyTesty()
+		{
+			Usun();
+			baza.PolBezW("insert into XSlowSO (SySlow, OkresO, Kod, NazwaSkr) select 'T9SO', OkresO, 'A1', 'Dział A1' from XOkresy where DataOd<=CURDATE() AND DataDo>=CURDATE()");
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900621, 'Strukturalna', 'Ewa')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900621, 'T621', 'P', 'NO', '2020-01-01')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, StanowPr) values (900621, '1', 'T621', '2020-01-01', 'K621', 'S621')");
+		}
+
+		public void Dispose() { Usun(); }
+
+		static void ZOknem(Action akcja, Action<FrmKPZATR_XSlowSO> naOknie)
+		{
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPZATR_XSlowSO okno = Application.OpenForms.OfType<FrmKPZATR_XSlowSO>().FirstOrDefault();
+				if (okno == null)
+				{
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				naOknie(okno);
+				if (okno.Visible) okno.Close();
+			};
+			zegar.Start();
+			try { akcja(); } finally { zegar.Dispose(); }
+		}
+
+		[Fact]
+		public void KomuBrakPokazujeUmoweASegmentZapisanyWOknieUsuwaJaZListy()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_XSlowSO).Assembly);
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_XSlowSO) && p.Metoda.Name == "PokazSlownikBrakujace");
+			Assert.Equal("Przydział osób do segmentu struktury organizacyjnej - komu brak", poz.Opis);
+			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPZATR_XSlowSO).Assembly).CzyDozwolona(poz));
+
+			string osoba = null;
+			bool poZapisie = true;
+			ZOknem(() => menu.Wywolaj(poz, null), okno =>
+			{
+				okno.Controls.OfType<ComboBox>().Single().SelectedItem = "T9SO";
+				DSKPZATR_SlowSO.KPKUPiCSlowSORow w = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621");
+				osoba = w.ImieNazwisko + " " + w.Komorka + " " + w.StanowPr;
+				w.KodSO = "A1";
+				Assert.True(okno.Zapisz());
+				poZapisie = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621") != null;
+			});
+			Assert.Equal("Strukturalna Ewa K621 S621", osoba);
+			Assert.False(poZapisie);
+			Assert.Equal("A1", baza.PolDajStr("select KodSO from KPKUPiCSlowSO where NrEwid=900621 AND SySlow='T9SO' AND DataZmiany=CURDATE()"));
+		}
+	}
+}

@@ -1,0 +1,87 @@
+// Test okna wyboru osób KP (Infra.XInfra.XKP.OknoWyborOsobXKOP na OknoWyboruKP), podstawy okien wyboru
+// zatrudnienia, ewidencji czasu pracy i kartotek osobowych: okno pokazuje osoby rejestru kontekstu bez
+// archiwalnych, a odznaczenie statusu w drzewie statusów zawęża siatkę. Kontekst testu: WyborOsobAKontekst
+// z osobami wczytanymi przez XKOP.DajXKOPEWOSwgDS. Wiersze własne testu: rejestr 'T9W'. Okno potrzebuje
+// ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kontekst.WyborOsobA;
+using Infra.Start;
+using Infra.XInfra;
+using Infra.XInfra.XKP;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class OknoWyboruOsobTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		/// <summary>Kontekst kontrolera: rejestr 'T9W', osoby z bazy.</summary>
+		class Kontekst : ICtrlKontekstowaXKOP
+		{
+			readonly WyborOsobAKontekst wybor = new WyborOsobAKontekst(null);
+			public Uprawnienia UprawnieniaOperatora { get; set; }
+			public DataSet DataSetKontekstowej { get { return null; } }
+			public IWyborOsobKontekst WyborOsobKontekst { get { return wybor; } }
+			public WybranaOsobaXKOP WybranaOsoba { get; } = new WybranaOsobaXKOP();
+			public Form OknoWlasciciela { get { return null; } }
+			public XNagObEw XKPNagObEw { get { return null; } }
+			public XFirmaCechy XKPFirmaCechy { get { return null; } }
+			public string SymbolXNagObEw { get { return "T9W"; } }
+			public IWYBOROSOBDataSet WyborOsobDataSet { get { return wybor.WyborOsobDataSet; } }
+			public void WczytanieDanychWYBOROSOBDataSet()
+			{
+				WyborOsobDataSet.CzyszczeniePrzedWczytaniemDanych();
+				XKOP.DajXKOPEWOSwgDS(WyborOsobDataSet.ObiektDataSet, WyborOsobDataSet.XKOPforWYBOROSOB.TableName, SymbolXNagObEw);
+			}
+			public void WczytanieNrEwidWYBOROSOBDataSet(int nrewid) { }
+		}
+
+		public OknoWyboruOsobTesty()
+		{
+			Dispose();
+			XKOPBase.SetBaza(baza);
+			foreach (var o in new[] { new { Nr = 9201, N = "Adamska", S = "P" }, new { Nr = 9202, N = "Bednarz", S = "U" }, new { Nr = 9203, N = "Cichy", S = "AP" } })
+				new XKOP(o.Nr, "T9W") { nazwisko = o.N, imie1 = "Ewa", status = o.S, oper = "TEST" }.Dopisz();
+		}
+
+		public void Dispose() { baza.PolBezW("delete from XKOP where SySlow='T9W'"); }
+
+		[Fact]
+		public void OknoPokazujeOsobyBezArchiwalnychAStatusZawezaSiatke()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(XKOP).Assembly).Inicjuj();
+			Kontekst ctx = new Kontekst { UprawnieniaOperatora = upr };
+			string[] naPoczatku = null, bezPracownikow = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobXKOP okno = Application.OpenForms.OfType<OknoWyborOsobXKOP>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				Func<string[]> nazwiska = () => ((BindingSource)okno.GridOknoWyboruKP.DataSource).Cast<DataRowView>().Select(v => (string)v["Nazwisko"]).OrderBy(n => n).ToArray();
+				naPoczatku = nazwiska();
+				TreeView statusy = (TreeView)okno.Controls.Find("treeStatus", true)[0];
+				statusy.Nodes[0].Nodes["PracownikNode"].Checked = false;
+				bezPracownikow = nazwiska();
+				okno.Close();
+			};
+			zegar.Start();
+			try { new OknoWyborOsobXKOP(ctx).WywolanieInfraMenu(null); } finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "Adamska", "Bednarz" }, naPoczatku);
+			Assert.Equal(new[] { "Bednarz" }, bezPracownikow);
+		}
+	}
+}

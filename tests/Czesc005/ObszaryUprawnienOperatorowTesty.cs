@@ -1,0 +1,104 @@
+// Testy ograniczeń operatorów do obszarów danych słowników (Infra.XInfra.CntrlXSlowOperator): zadanie
+// "Obszary uprawnień dla zakładów" ze startu programu (MenuProgramu) pokazuje operatorów programu i tych
+// z regułami dla zakładów (XSlowOperator) ze znacznikami działań; reguła sprawdzania (CzyUprawniony):
+// bez reguł wolno wszystko, z regułami decyduje pierwsza pasująca wg priorytetu, a symbol spoza reguł
+// jest zabroniony. Test dopisuje własne reguły (operator TOPER1, okres 1) i nagłówek XSZ, gdy go nie ma,
+// i usuwa je na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class ObszaryUprawnienOperatorowTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly bool dopisanyNaglowek;
+		readonly XOkresy poprzedni;
+
+		public ObszaryUprawnienOperatorowTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			XSlowOperator.SetBaza(baza);
+			XSlowOperator.SetUprawnienia(upr);
+			XNagObEw.SetBaza(baza);
+			Usun();
+			if (XNagObEw.DajXNagObEw("XSZ") == null)
+			{
+				new XNagObEw("XSZ", 'X', 'N', 99, "Zakłady", "", "", 'A', 20, 20, false, "", "", "", false, true, "XZaklady", "", false, "TESTER", DateTime.Now, "", "TESTER", DateTime.Now, 'D', false).Dodaj();
+				dopisanyNaglowek = true;
+			}
+			poprzedni = CntrlXOkresy.okresFirmy;
+			XOkresy okres = new XOkresy();
+			okres.okresO = 1;
+			CntrlXOkresy.UstawOkresUzytkownika(okres);
+		}
+
+		void Regula(int lp, int priorytet, string kod, string od, string @do, bool dozwolone)
+		{
+			new XSlowOperator("TOPER1", "XSZ", "XZaklady", kod, 1, lp, od, @do, false, dozwolone, null, null, CntrlXSlowOperator.DzialanieWybor, priorytet, "TESTER", DateTime.Now).Dopisz();
+		}
+
+		void Usun() { baza.PolBezW("delete from XSlowOperator where Operator=@0", "TOPER1", DbType.AnsiString, 6); }
+
+		public void Dispose()
+		{
+			Usun();
+			if (dopisanyNaglowek) baza.PolBezW("delete from XNagObEw where SySlow=@0", "XSZ", DbType.String, 3);
+			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+		}
+
+		[Fact]
+		public void ZadanieZMenuPokazujeOperatorowZRegulami()
+		{
+			Regula(1, 1, "Z1", "", "", true);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSlowOperator).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlowOperator) && p.Opis == "Obszary uprawnień dla zakładów");
+			List<string> wiersze = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlowOperatorWyborOperatora okno = Application.OpenForms.OfType<FrmXSlowOperatorWyborOperatora>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single().Rows)
+					wiersze.Add(r.Cells["Operator"].Value + "/" + r.Cells["Wybor"].Value + "/" + r.Cells["Dopisz"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "TESTER/False/False", "TOPER1/True/False" }, wiersze.OrderBy(w => w).ToArray());
+		}
+
+		[Fact]
+		public void PierwszaPasujacaRegulaDecydujeASymbolSpozaRegulJestZabroniony()
+		{
+			CntrlXSlowOperator cntrl = new CntrlXSlowOperator(upr);
+			Assert.True(cntrl.CzyUprawniony("XZaklady", "XSZ", "TOPER1", CntrlXSlowOperator.DzialanieWybor, "Z1"));
+			Regula(1, 1, "Z1", "", "", false);
+			Regula(2, 2, "", "A", "Z", true);
+			Assert.False(cntrl.CzyUprawniony("XZaklady", "XSZ", "TOPER1", CntrlXSlowOperator.DzialanieWybor, "Z1"));
+			Assert.True(cntrl.CzyUprawniony("XZaklady", "XSZ", "TOPER1", CntrlXSlowOperator.DzialanieWybor, "B7"));
+			Assert.False(cntrl.CzyUprawniony("XZaklady", "XSZ", "TOPER1", CntrlXSlowOperator.DzialanieWybor, "ZZ"));
+			Assert.True(cntrl.CzyUprawniony("XZaklady", "XSZ", "TOPER1", CntrlXSlowOperator.DzialanieDopisz, "ZZ"));
+		}
+	}
+}

@@ -1,0 +1,87 @@
+// Test zadania "Słownik kontrahentów" (Infra.XInfra.CntrlXSlKth.PokazSlownik): start programu
+// (MenuProgramu) uruchamia zadanie, okno FrmXSlKth pokazuje kontrahentów słowników kategorii K z bazy
+// (XSlKth); oraz usunięcie kontrahenta użytego w zleceniu jest wstrzymane (SprawdzReferencje). Test
+// dopisuje własny słownik (XNagObEw) i kontrahentów i usuwa je na końcu. Okno potrzebuje ekranu.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class SlownikKontrahentowTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly MenuProgramu menu;
+
+		public SlownikKontrahentowTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlXSlKth).Assembly);
+			menu.Inicjuj();
+			Usun();
+			new XNagObEw("TKK", 'K', 'N', 99, "Kontrahenci próbni", "", "", 'A', 20, 20, false, "", "", "", false, false, "XSlKth", "", false, "TESTER", DateTime.Now, "", "TESTER", DateTime.Now, 'D', false).Dodaj();
+			foreach (string[] k in new[] { new[] { "K1", "Pierwszy" }, new[] { "K2", "Drugi" } })
+			{
+				XSlKth x = new XSlKth();
+				x.sySlow = "TKK"; x.syKth = k[0]; x.naSkrKth = k[1]; x.syKraj = "PL"; x.oper = "TESTER";
+				x.Dopisz();
+			}
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XSlKth where SySlow=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XSZlec where SySlowKth=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TKK", DbType.String, 3);
+		}
+
+		public void Dispose() { Usun(); }
+
+		[Fact]
+		public void ZadanieZMenuPokazujeKontrahentowSlownika()
+		{
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlKth) && p.Opis == "Słownik kontrahentów");
+			List<string> wiersze = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlKth okno = Application.OpenForms.OfType<FrmXSlKth>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single().Rows)
+					if (Convert.ToString(r.Cells["SySlow"].Value) == "TKK") wiersze.Add(r.Cells["SyKth"].Value + "/" + r.Cells["NaSkrKth"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "K1/Pierwszy", "K2/Drugi" }, wiersze.OrderBy(w => w).ToArray());
+		}
+
+		[Fact]
+		public void KontrahentUzytyWZleceniuMaReferencje()
+		{
+			Assert.False(XSlKth.SprawdzReferencje("TKK", "K1"));
+			baza.PolBezW("insert into XSZlec (OkresO, SyZlec, SySlowKth, SyKth) values (@0, @1, @2, @3)",
+				9751, DbType.Int16, 2, "TZK1", DbType.AnsiString, 4, "TKK", DbType.AnsiString, 3, "K1", DbType.AnsiString, 2);
+			Assert.True(XSlKth.SprawdzReferencje("TKK", "K1"));
+			Assert.False(XSlKth.SprawdzReferencje("TKK", "K2"));
+		}
+	}
+}
