@@ -504,3 +504,53 @@ CREATE TABLE IF NOT EXISTS XFormyPrawne (
     DataCzas datetime NULL,
     PRIMARY KEY (SyFormyPraw)
 );
+
+-- Jednostki miary GUS (005 XJeMiaryGUS.cs; jednostki XJeMiary.SyJmGUS wskazują na nie).
+CREATE TABLE IF NOT EXISTS XJeMiaryGUS (
+    SyJmGUS varchar(10) NOT NULL,
+    NaJmGUS varchar(100) NULL,
+    Status varchar(1) NULL,
+    Aktywna bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyJmGUS)
+);
+
+-- Jednostki miary (005 XJeMiary.cs, słownik CntrlXJeMiary); MasaNetto - jednostka masy netto (jedna).
+CREATE TABLE IF NOT EXISTS XJeMiary (
+    SyJedn varchar(10) NOT NULL,
+    NaJedn varchar(60) NULL,
+    SyJmGUS varchar(10) NULL,
+    MasaNetto bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyJedn)
+);
+
+-- Grupy kontrahentów (005 ContractorGroupHeader.cs, klasa XGrKthNag; CntrlGrupyKontrahentow): SyGrKth2 = SyGrKth - grupa,
+-- inny SyGrKth2 - jej podgrupa (Czy2PoziomyGr); kontrahenci grup w XGrSyKth.
+CREATE TABLE IF NOT EXISTS XGrKthNag (
+    SyGrKth varchar(60) NOT NULL,
+    SyGrKth2 varchar(60) NOT NULL,
+    NzGrKth varchar(100) NULL,
+    OpisGrKth varchar(255) NULL,
+    CzyAuto bit NULL,
+    FunkcjaAuto varchar(100) NULL,
+    Czy2PoziomyGr bit NULL,
+    DataAuto datetime NULL,
+    OperAuto varchar(30) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyGrKth, SyGrKth2)
+);
+
+-- Nazwy grup kontrahentów w językach obcych (005 XGrKthNagJez.cs).
+CREATE TABLE IF NOT EXISTS XGrKthNagJez (
+    SyJezyka varchar(3) NOT NULL,
+    SyGrKth varchar(60) NOT NULL,
+    SyGrKth2 varchar(60) NOT NULL,
+    NzGrKthJez varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyJezyka, SyGrKth, SyGrKth2)
+);

@@ -1,9 +1,7 @@
-using Infralib;
 using CostCenter = Infra.XInfra.XMPK;
 using System.Windows.Forms;
 using Infra.Formy;
 using Infra.Standardy;
-using Infra.Dane;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra;
 

@@ -72,6 +72,20 @@ namespace Infra.XInfra
             return o;
         }
 
+        /// <summary>Wszyscy kontrahenci wszystkich grup (z nazwą i NIP kontrahenta) do tabeli "XGrSyKth" (okno grup kontrahentów).</summary>
+        public static DataSet DajWszystkoGrupyKontrahentow(DataSet ds)
+        {
+            baza.PolDajDS_DA("select g.SyGrKth, g.SyGrKth2, g.SySlow, g.SyKth, k.NaSkrKth NzSkr, k.NIP, k.NaKth1, k.NaKth2, k.NaKth3, k.NaKth4, k.NaKth5, k.NaKth6, g.Oper, g.DataCzas"
+                + " from XGrSyKth g left join XSlKth k on k.SySlow=g.SySlow AND k.SyKth=g.SyKth order by g.SyGrKth, g.SyGrKth2, g.SySlow, g.SyKth", "XGrSyKth", ds);
+            return ds;
+        }
+
+        /// <summary>Czy grupa (syGrKth, syGrKth2) ma przypisanych kontrahentów.</summary>
+        public static bool CzySaWiersze(string syGrKth, string syGrKth2)
+        {
+            return baza.PolDajInt("select count(*) from XGrSyKth where SyGrKth=@0 AND SyGrKth2=@1", Razem(P(syGrKth, DbType.AnsiString), P(syGrKth2, DbType.AnsiString))) > 0;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>
@@ -79,6 +93,13 @@ namespace Infra.XInfra
         {
             baza.PolBezW("insert into XGrSyKth (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5)",
                 Razem(P(syGrKth, DbType.AnsiString), P(syGrKth2, DbType.AnsiString), P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XGrSyKth where SyGrKth=@0 AND SyGrKth2=@1 AND SySlow=@2 AND SyKth=@3",
+                Razem(P(syGrKth, DbType.AnsiString), P(syGrKth2, DbType.AnsiString), P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
             return true;
         }
     }

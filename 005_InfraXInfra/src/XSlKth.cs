@@ -98,6 +98,12 @@ namespace Infra.XInfra
 				|| baza.PolDajInt("select count(*) from XKontaBankowe where SySlow=@0 AND SyKlucz=@1", k) > 0;
 		}
 
+		/// <summary>Wszyscy kontrahenci do tabeli "XSlKth" (dopisanie kontrahenta do grupy).</summary>
+		public static DataSet DajWszystko(DataSet ds)
+		{
+			return baza.PolDajDS_DA("select " + Kolumny + " from XSlKth order by SySlow, SyKth", "XSlKth", ds);
+		}
+
 		/// <summary>Kontrahenci podanych słowników (a przy podanym kraju - tylko z tego kraju) do tabeli "XSlKth".</summary>
 		public static DataSet DajWszystkoPrezentacjaDlaSySlows(DataSet ds, string[] sySlows, string syKraj)
 		{

@@ -3,14 +3,17 @@
 -- OBJECTPROPERTY(id, 'IsUserTable') with which the project's SQL reads it (GenerSQL: the INFRALog
 -- table and the triggers of a foreign database). An object's id is the CRC32 of its lower-case name
 -- (names are unique among tables, views and triggers); xtype 'U' table, 'V' view, 'TR' trigger.
+-- A SQL Server trigger for several events stands here as one trigger an event, named with the
+-- suffix _I, _U or _D: sysobjects lists them once, under the name without the suffix.
 -- Loaded by 000_Infra/baza.sh, reloadable.
 
 CREATE OR REPLACE VIEW sysobjects AS
 	SELECT CRC32(LOWER(table_name)) AS id, table_name AS name, IF(table_type = 'VIEW', 'V', 'U') AS xtype
 		FROM information_schema.tables WHERE table_schema = DATABASE()
 	UNION ALL
-	SELECT CRC32(LOWER(trigger_name)), trigger_name, 'TR'
-		FROM information_schema.triggers WHERE trigger_schema = DATABASE();
+	SELECT DISTINCT CRC32(LOWER(n)), n, 'TR' FROM (
+		SELECT IF(trigger_name REGEXP '_[IUD]$', LEFT(trigger_name, CHAR_LENGTH(trigger_name) - 2), trigger_name) AS n
+			FROM information_schema.triggers WHERE trigger_schema = DATABASE()) AS w;
 
 -- OBJECT_ID(nazwa): id of the table, view or trigger of that name; NULL when there is none.
 CREATE OR REPLACE FUNCTION object_id(nazwa VARCHAR(256)) RETURNS BIGINT NOT DETERMINISTIC READS SQL DATA

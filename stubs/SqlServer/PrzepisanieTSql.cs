@@ -12,6 +12,7 @@
 //   IF [NOT] EXISTS (...) polecenie            -> BEGIN NOT ATOMIC IF ... THEN polecenie; END IF; END
 //   IF [NOT] EXISTS (...) BEGIN ... END        -> BEGIN NOT ATOMIC IF ... THEN polecenia; END IF; END
 //   PRIMARY KEY CLUSTERED                      -> PRIMARY KEY
+//   DROP TRIGGER x                             -> also x_I, x_U, x_D (one trigger an event)
 //   ... EXECUTE ('polecenie')                  -> ...; polecenie
 //   polecenie SELECT ... (no ';' between)      -> polecenie; SELECT ...
 //   UPDATE t SET ... FROM t JOIN ... WHERE ... -> UPDATE t JOIN ... SET ... WHERE ...
@@ -277,6 +278,19 @@ namespace Stubs.SqlServer
 				// PRIMARY KEY CLUSTERED / NONCLUSTERED: rodzaju indeksu MariaDB nie zna.
 				if (x.Jest("CLUSTERED") || x.Jest("NONCLUSTERED"))
 					continue;
+				// DROP TRIGGER x: wyzwalacz SQL Server na kilka zdarzeń to w MariaDB trzy (x_I, x_U, x_D).
+				int t = Nastepny(l, i + 1);
+				if (x.Jest("DROP") && t < l.Count && l[t].Jest("TRIGGER") && Nastepny(l, t + 1) < l.Count && !l[Nastepny(l, t + 1)].Jest("IF"))
+				{
+					int n = Nastepny(l, t + 1), k = n;
+					while (k < l.Count && l[k].Rodzaj != Rodzaj.Odstep && !l[k].JestZnak(";"))
+						k++;
+					string nazwa = Tekst(l.GetRange(n, k - n)).Trim('[', ']');
+					w.Add(new Wezel(Rodzaj.Nazwa, "DROP TRIGGER IF EXISTS " + nazwa + "; DROP TRIGGER IF EXISTS " + nazwa + "_I; DROP TRIGGER IF EXISTS "
+						+ nazwa + "_U; DROP TRIGGER IF EXISTS " + nazwa + "_D"));
+					i = k - 1;
+					continue;
+				}
 				if (x.Jest("dbo") && i + 1 < l.Count && l[i + 1].JestZnak("."))
 				{
 					i++;

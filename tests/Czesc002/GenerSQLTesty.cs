@@ -128,5 +128,22 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(raport, w => w.StartsWith("   1.  Id ") && w.Contains(" int"));
 			Assert.Contains(raport, w => w.StartsWith("   2.  Nazwa ") && w.Contains(" 20 ") && w.Contains("NULL"));
 		}
+
+		[Fact]
+		public void KopiaBazyDoPliku()
+		{
+			string plik = Path.Combine(gs.Katalog, "kopia.bak");
+			gs.Klik("btnBackup", f =>
+			{
+				if (f.Name != "FrmBackup")
+					return false;
+				OknoGenerSQL.Wszystkie(f).OfType<TextBox>().Single(t => t.Name == "tbxPlik").Text = plik;
+				OknoGenerSQL.Nacisnij(f, "Wykonaj");
+				return false;
+			});
+			string kopia = File.ReadAllText(plik);
+			Assert.Contains(tabela, kopia, StringComparison.OrdinalIgnoreCase);
+			Assert.Contains("'pierwszy'", kopia);
+		}
 	}
 }

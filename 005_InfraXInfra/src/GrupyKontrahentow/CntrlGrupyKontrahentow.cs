@@ -90,7 +90,7 @@ namespace Infra.XInfra.GrupyKontrahentow
             // rows.
             ds.XGrKthNag.Clear();
             ds.XGrSyKth.Clear();
-            XGrKthNag.DajWszystkoGrupyKontrahentow(ds);
+            XGrKthNag.GetAll(ds);
             XGrSyKth.DajWszystkoGrupyKontrahentow(ds);
         }
 

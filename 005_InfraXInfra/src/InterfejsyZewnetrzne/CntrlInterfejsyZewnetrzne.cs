@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 using Infra.Formy;
-using Infra.Dane;
 using Infra.Bazy;
 
 namespace Infra.XInfra.InterfejsyZewnetrzne
@@ -137,7 +136,7 @@ namespace Infra.XInfra.InterfejsyZewnetrzne
             if (string.IsNullOrEmpty(CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1) == false)
             {
                 CntrlXSlKth cntrlXSlKth = CntrlXSlKth.DajUchwyt(upr);
-                kontrahent = cntrlXSlKth.Szukaj(CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1, CntrlXOkresyRefleksja.poZalogowaniuUruchomArg2);
+                kontrahent = cntrlXSlKth.Szukaj(CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1, CntrlXOkresyRefleksja.poZalogowaniuUruchomArg2, null);
             }
 
             if (kontrahent == null)
@@ -164,7 +163,7 @@ namespace Infra.XInfra.InterfejsyZewnetrzne
             if (string.IsNullOrEmpty(CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1) == false)
             {
                 CntrlXSlKth cntrlXSlKth = CntrlXSlKth.DajUchwyt(upr);
-                cntrlXSlKth.PokazSlownik(new String[] { CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1 }, true);
+                cntrlXSlKth.PokazSlownik(new String[] { CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1 }, true, null);
             }
         }
     }

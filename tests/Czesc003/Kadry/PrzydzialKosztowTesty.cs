@@ -111,6 +111,7 @@ namespace Infra.Testy.Jednostkowe
 		public void KomuBrakPokazujeUmoweAPrzydzialZapisanyWOknieUsuwaJaZListy()
 		{
 			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_StKosz).Assembly);
+			menu.Inicjuj();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_StKosz) && p.Metoda.Name == "PokazSlownikBrakujace");
 			Assert.Equal("Przydział osób do kont i stanowisk kosztów - komu brak", poz.Opis);
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPZATR_StKosz).Assembly).CzyDozwolona(poz));

@@ -74,6 +74,7 @@ namespace Infra.Testy.Jednostkowe
 		public void KomuBrakPokazujeUmoweASegmentZapisanyWOknieUsuwaJaZListy()
 		{
 			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_XSlowSO).Assembly);
+			menu.Inicjuj();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_XSlowSO) && p.Metoda.Name == "PokazSlownikBrakujace");
 			Assert.Equal("Przydział osób do segmentu struktury organizacyjnej - komu brak", poz.Opis);
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPZATR_XSlowSO).Assembly).CzyDozwolona(poz));

@@ -23,7 +23,7 @@ namespace Infra.KP.ListaPlac
         /// </summary>
         public void KPLPEtap10Petla(DataTable kpWyplatyOsoby, DateTime vDataOd, DateTime vDataDo, string pWzorzecLP,
             char pRejestr, int pRok, int pMiesiac, int pNrListy, int pOkres, int pRokNalezny, int pMiesNalezny, char pPodstDodat,
-            IRaportPostepu raporter)
+            IRaportPostepu raporter = null)
         {
             // The parameter is read once for the whole list; only the exact value "T" switches
             // loan handling on.

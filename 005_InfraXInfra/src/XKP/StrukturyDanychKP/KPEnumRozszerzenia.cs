@@ -117,5 +117,25 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		public static string DajOpis(this TrybUdzieleniaAbsencjiEnum tryb) {
 			return TrybUdzielenia.OpisSymbolu(DajKod(tryb)[0]);
 		}
+			/// <summary>
+		/// Kod rodzaju godzin (KPCzPEwid.RodzajGodzin, klucz KPTPowEKPLp). Godziny pracy podstawowej
+		/// (harmonogramu) mają kod "0" - tylko takie wiersze z czasem pracy liczą się jako dni przepracowane
+		/// (CntrlHarmonogramy); gotowość "G"; rodzaje godzin z dodatkami (NHP, SHP, OHP, OHPP) mają kod
+		/// równy nazwie, jak klucze tablicy powiązań z listą płac; pozostałe - pierwszą literę nazwy.
+		/// </summary>
+		public static string DajKod(this RodzajGodzinPracyEnum rodzaj) {
+			switch (rodzaj) {
+				case RodzajGodzinPracyEnum.Praca:
+				case RodzajGodzinPracyEnum.Podstawowe:
+				case RodzajGodzinPracyEnum.GodzinyPodstawowe:
+				case RodzajGodzinPracyEnum.H: return "0";
+				case RodzajGodzinPracyEnum.NHP:
+				case RodzajGodzinPracyEnum.SHP:
+				case RodzajGodzinPracyEnum.OHP:
+				case RodzajGodzinPracyEnum.OHPP:
+				case RodzajGodzinPracyEnum.G: return rodzaj.ToString();
+				default: return rodzaj.ToString().Substring(0, 1);
+			}
+		}
 	}
 }

@@ -174,11 +174,23 @@ namespace Infra.KP.Kadry.KPZATR_Stkosz
             nazwyPol.Add("SYSTAN", "Stanowisko kosztów");
             nazwyPol.Add("SYZLEC", "Zlecenie");
             nazwyPol.Add("DATAZMIANY", "Data zmiany");
+            // Raporty wydruku: detale - po polu na kolumnę wykazu, raport wyboru - legenda warunków.
             C1Report detale = new C1Report();
             detale.ReportName = "KPKUPiCStKosz Report";
             detale.DataSource.Recordset = bds;
+            double lewo = 0;
+            foreach (string kolumna in new[] { "NrEwid", "ImieNazwisko", "KodUmowy", "Komorka", "KontoKosztow", "SyZak", "SyStan", "SyZlec", "DataZmiany" })
+            {
+                double szer = kolumna == "ImieNazwisko" ? 2600 : 1100;
+                detale.Fields.Add(kolumna, "[" + kolumna + "]", lewo, 0, szer, 255).Calculated = true;
+                lewo += szer;
+            }
             C1Report wybor = new C1Report();
             wybor.ReportName = "RptRaportWyboru";
+            string legenda = "";
+            foreach (DSKPZATR_StKosz.LegendaRow lr in ds.Legenda.Rows)
+                legenda += lr.Opis + " " + lr.Tekst + "\n";
+            wybor.Fields.Add("txtRaportWyboru", legenda, 0, 0, 10000, 255);
             FrmWydruk f = new FrmWydruk(this, upr, "NKP", "KP-RK-STKOSZ", wybor, null, null, null, detale, null, bds, nazwyPol,
                 new string[] { "NREWID", "IMIENAZWISKO", "KODUMOWY", "KOMORKA", "KONTOKOSZTOW", "SYZAK", "SYSTAN", "SYZLEC", "DATAZMIANY" });
             if (!f.Anuluj) f.PokazSlownik();

@@ -1,17 +1,12 @@
 using System;
 using System.ComponentModel;
-using Infra.XInfra.OB_k;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using System.Linq.Expressions;
-using Infra.Interfejsy;
 
 
-using Infra.XOkresy;
-using XkpDataModel;
 using Infra.XInfra.Slowniki;
 
 
-using Infra.KP.RaportyZatrudnienia.Helpers;
 
 namespace Infra.KP.RaportyZatrudnienia.Model
 {

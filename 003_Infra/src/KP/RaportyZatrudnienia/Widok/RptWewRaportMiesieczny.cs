@@ -418,7 +418,7 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
         {
             // For Oba nothing is filtered and the input array itself is returned. For any other
             // status, Array.FindAll builds a new array, which can be empty.
-            if (this.warunki.StatusOsob != StatusOsobEnum.Oba)
+            if (this.warunki.StatusOsob != StatusUmowyEnum.Wszystkie)
             {
                 string statusKod = WewRaportMiesiecznyWarunki.DajKod(this.warunki.StatusOsob);
                 dane = Array.FindAll(dane, (WewRuchZatrudnienia ruch) =>

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Infra.Bazy;
-using Infra.Dziedzinowa;
 using Infra.Konwersje;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Statystyki;

@@ -1,0 +1,21 @@
+// Brakujący element CntrlListaPlac: dopisanie osoby do listy płac (wołają CntrlListaPlac.2, .12, __ i
+// FrmKPLpOsobaEdycja przed dopisaniem składników i generowaniem); osoba już będąca na liście zostaje.
+using System;
+using Infra.KP.Dziedzinowa;
+
+namespace Infra.KP.ListaPlac
+{
+    public partial class CntrlListaPlac
+    {
+        /// <summary>Dopisuje osobę (umowę wypłaty) do listy płac z etapem pochodzenia, jeśli jej tam nie ma.</summary>
+        public void KPWyplaty_Osoby_Dopisz(char rejestrLP, int okresO, int rokObrach, int mcObrach, int nrListy, int nrEwid,
+            char typUmowy, string nrUmowy, char podstDodat, string etap)
+        {
+            if (KPWyplatyOsoby.CzyIstnieje(okresO, rejestrLP, rokObrach, mcObrach, nrListy, nrEwid, nrUmowy, typUmowy))
+                return;
+            XInfra.XKP.XKOP osoba = XInfra.XKP.XKOP.DajObiekt("XKP", nrEwid);
+            new KPWyplatyOsoby(okresO, rejestrLP, rokObrach, mcObrach, nrListy, nrEwid, nrUmowy, typUmowy, podstDodat,
+                null, null, null, null, null, etap, null, osoba == null ? null : osoba.nazwaSkr, upr.Login, DateTime.Now).Dopisz();
+        }
+    }
+}
