@@ -554,3 +554,19 @@ CREATE TABLE IF NOT EXISTS XGrKthNagJez (
     DataCzas datetime NULL,
     PRIMARY KEY (SyJezyka, SyGrKth, SyGrKth2)
 );
+
+-- Tabela VAT okresu (tabela z 070_import.sql, XTabVat.cs); tu kolumny okna CntrlXTabVat (nazwa, kolejność, użycie
+-- w sprzedaży / zakupie, blokada). CREATE jak w 070_import.sql, bo ten plik wczytuje się wcześniej.
+CREATE TABLE IF NOT EXISTS XTabVat (
+    OkresO int NOT NULL,
+    PozVat varchar(60) NOT NULL,
+    ProcVat int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, PozVat)
+);
+ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS NaPozVat varchar(60) NULL;
+ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS LpPrezentacji int NULL;
+ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS PozAktywnaSprzedaz bit NULL;
+ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS PozAktywnaZakup bit NULL;
+ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS Blokada bit NULL;

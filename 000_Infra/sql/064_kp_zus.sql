@@ -166,6 +166,7 @@ CREATE TABLE IF NOT EXISTS KPStZatrS (
     DniEtatoChoroby decimal(18,6) NULL,
     PRIMARY KEY (SySlow, LpNaliczenia, NrEwid, TypUmowy, NrUmowy, DataZmiany)
 );
+ALTER TABLE KPStZatrS ADD COLUMN IF NOT EXISTS DniEtatoChoroby decimal(18,6) NULL;
 CREATE TABLE IF NOT EXISTS KPStZatrSoD (
     SySlow varchar(20) NOT NULL,
     DataStanu datetime NOT NULL,

@@ -3,19 +3,12 @@ using System.Windows.Forms;
 
 using Infra.Formy;
 using Infra.Standardy;
-using Infra.Klasy;
-using Garderex.Aps;
-using Garderex.Okna;
-using Garderex.Drzewa;
-using Garderex.Dane;
 
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
-using Infra.Kontrolki;
 using Infra.XInfra;
 using System.Data.Common;
 using System.Resources;
-using Infra.XOkresy;
 
 namespace Infra.XInfra
 {

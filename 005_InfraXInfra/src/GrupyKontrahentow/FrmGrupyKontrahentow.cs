@@ -115,10 +115,11 @@ namespace Infra.XInfra.GrupyKontrahentow
 		{
 			// Wiersze wczytywane z bazy nie są zapisywane (Zapisz po opuszczeniu wiersza).
 			wczytywanie = true;
-			System.IO.File.AppendAllText("/tmp/p005dbg.txt", "ODSW\n");
-			try { cntrl.GetData(ds); System.IO.File.AppendAllText("/tmp/p005dbg.txt", "N=" + ds.XGrKthNag.Count + "\n"); }
-			catch (Exception ex) { System.IO.File.AppendAllText("/tmp/p005dbg.txt", ex.ToString()); OknaDialogowe.ErrorSzablon(this, ex); }
+			gridGrupy.DataSource = null;
+			try { cntrl.GetData(ds); }
+			catch (Exception ex) { OknaDialogowe.ErrorSzablon(this, ex); }
 			finally { wczytywanie = false; }
+			gridGrupy.DataSource = bdsGrupy;
 			Filtruj();
 		}
 

@@ -1,0 +1,97 @@
+// Test zadania "Grupy kontrahentów" (Infra.XInfra.GrupyKontrahentow.CntrlGrupyKontrahentow.PokazSlownik):
+// start programu (MenuProgramu) uruchamia zadanie, okno FrmGrupyKontrahentow pokazuje grupy z bazy
+// (XGrKthNag) i kontrahentów bieżącej grupy (XGrSyKth); oraz usunięcie grupy z podgrupami przez
+// kontroler. Test używa własnych symboli i usuwa je na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Infra.XInfra.GrupyKontrahentow;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class GrupyKontrahentowTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+
+		public GrupyKontrahentowTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			XGrKthNag.SetBaza(baza);
+			XGrKthNag.SetUprawnienia(upr);
+			XGrSyKth.SetBaza(baza);
+			Usun();
+			new XGrKthNag("TGK1", "TGK1", "Grupa pierwsza", null, false, null, true, null, null, null, null).Dopisz();
+			new XGrKthNag("TGK1", "TGK1A", "Podgrupa", null, false, null, false, null, null, null, null).Dopisz();
+			new XGrSyKth("TGK1", "TGK1", "TGKS", "TGKK1", "TESTER", DateTime.Now).Dopisz();
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XGrSyKth where SyGrKth like @0", "TGK%", DbType.AnsiString, 4);
+			baza.PolBezW("delete from XGrKthNag where SyGrKth like @0", "TGK%", DbType.AnsiString, 4);
+		}
+
+		public void Dispose() { Usun(); }
+
+		[Fact]
+		public void ZadanieZMenuPokazujeGrupyIKontrahentow()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow));
+			List<string> grupy = new List<string>();
+			List<string> kth = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
+				if (okno == null) return;
+				DataGridView[] siatki = okno.Controls.OfType<DataGridView>().ToArray();
+				if (siatki[0].Rows.Count < 2) return;
+				zegar.Stop();
+				foreach (DataGridViewRow r in siatki[0].Rows)
+				{
+					if (r.IsNewRow || !Convert.ToString(r.Cells["SyGrKth"].Value).StartsWith("TGK")) continue;
+					grupy.Add(r.Cells["SyGrKth2"].Value + "/" + r.Cells["NzGrKth"].Value);
+					if (Convert.ToString(r.Cells["SyGrKth2"].Value) == "TGK1")
+					{
+						siatki[0].CurrentCell = r.Cells["SyGrKth"];
+						foreach (DataGridViewRow k in siatki[1].Rows) kth.Add(k.Cells["SySlow"].Value + "/" + k.Cells["SyKth"].Value);
+					}
+				}
+				// Zamknięcie po starcie pętli okna (zegar bywa obsłużony jeszcze w trakcie Load).
+				okno.BeginInvoke(new Action(okno.Close));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "TGK1/Grupa pierwsza", "TGK1A/Podgrupa" }, grupy.OrderBy(g => g).ToArray());
+			Assert.Equal(new[] { "TGKS/TGKK1" }, kth.ToArray());
+		}
+
+		[Fact]
+		public void UsunieciePodgrupyZostawiaGrupe()
+		{
+			CntrlGrupyKontrahentow cntrl = CntrlGrupyKontrahentow.DajUchwyt(upr);
+			cntrl.UsunGrInt(XGrKthNag.DajObiekt("TGK1", "TGK1A"));
+			Assert.True(XGrKthNag.CzyIstnieje("TGK1", "TGK1"));
+			Assert.False(XGrKthNag.CzyIstnieje("TGK1", "TGK1A"));
+		}
+	}
+}
