@@ -570,3 +570,41 @@ ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS LpPrezentacji int NULL;
 ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS PozAktywnaSprzedaz bit NULL;
 ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS PozAktywnaZakup bit NULL;
 ALTER TABLE XTabVat ADD COLUMN IF NOT EXISTS Blokada bit NULL;
+
+-- Święta (005 XSwieta.cs): jeden rekord na datę.
+CREATE TABLE IF NOT EXISTS XSwieta (
+    DataDD datetime NOT NULL,
+    NazwaSwieta varchar(100) NULL,
+    RodzajSwieta varchar(10) NULL,
+    ObnizaWymCZP bit NULL,
+    DataOK bit NULL,
+    Aktywny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (DataDD)
+);
+
+-- Okresy norm kalendarza pracy (005 XKPSlowniki/KPKalenNorOkres.cs); klucze smallint (KPKanelNorOkresIdentyfikator).
+CREATE TABLE IF NOT EXISTS KPKalenNorOkres (
+    NrKal smallint NOT NULL,
+    Rok smallint NOT NULL,
+    OkresNormy smallint NOT NULL,
+    OkresNOd datetime NULL,
+    OkresNDo datetime NULL,
+    CzyNDPodstawowa bit NULL,
+    IlGodzPrzerw decimal(4,2) NULL,
+    GRoz1Zm datetime NULL,
+    GRoz2Zm datetime NULL,
+    GRoz3Zm datetime NULL,
+    GrozNoc datetime NULL,
+    ND1 decimal(4,2) NULL,
+    ND2 decimal(4,2) NULL,
+    ND3 decimal(4,2) NULL,
+    ND4 decimal(4,2) NULL,
+    ND5 decimal(4,2) NULL,
+    ND6 decimal(4,2) NULL,
+    ND7 decimal(4,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrKal, Rok, OkresNormy)
+);

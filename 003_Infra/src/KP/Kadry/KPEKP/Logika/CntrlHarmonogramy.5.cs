@@ -8,7 +8,6 @@ namespace Infra.KP.Kadry.KPEKP.Logika
     using Infra.Bezpieczenstwo;
     using Infra.KP.Dziedzinowa;
     using Infra.KP.Kadry.KPEKP.DostepDoDanych;
-    using Infra.KP.Kadry.KPEKP.LogikaRaporty;
     using Infra.KP.Kadry.KPEKP.Model;
     using static Infra.KP.Kadry.KPEKP.Model.DSAbsencje;
     using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
@@ -24,7 +23,6 @@ namespace Infra.KP.Kadry.KPEKP.Logika
     using Infra.XInfra.XKP.StrukturyDanychKP;
     using Infra.XInfra.XKP.Wspolne.Model;
     using Infra.XInfra.XKPSlowniki;
-    using OI = Infra.Narzedzia.OperatoryInfra;
 
     public partial class CntrlHarmonogramy : ICntrlHarmonogramy
     {

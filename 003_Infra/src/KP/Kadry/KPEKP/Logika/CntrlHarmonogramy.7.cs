@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Infra.CL4.Narzedzia;
 using Infra.KP.Kadry.KPEKP.DostepDoDanych;
 using Infra.KP.Kadry.KPEKP.Model;
 using static Infra.KP.Kadry.KPEKP.Model.DSHarmonogramy;
@@ -12,7 +11,6 @@ using Infra.Typy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKPSlowniki;
-using Infra.Helpery;
 
 namespace Infra.KP.Kadry.KPEKP.Logika
 {

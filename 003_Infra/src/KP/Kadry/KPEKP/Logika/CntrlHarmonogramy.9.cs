@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
-using Infra.XInfra.Infrastruktura;
 using System.Data;
 using Infra.Testy;
 using Infra.KP.Kadry.KPEKP.Model;
