@@ -315,3 +315,13 @@ CREATE TABLE IF NOT EXISTS KPKUPiCDaneUmowy (
     DataCzas datetime NULL,
     PRIMARY KEY (TypUmowy, NrEwid, NrUmowy)
 );
+
+-- Wzorce dokumentów (szablony Word): GenerSQL zapisuje je do plików Kategoria_-_Typ_-_Symbol.doc i wczytuje
+-- z powrotem (btnZapiszBackup, btnWczytajBackup).
+CREATE TABLE IF NOT EXISTS Wzorce (
+    Kategoria varchar(60) NOT NULL,
+    Typ varchar(60) NOT NULL,
+    Symbol varchar(60) NOT NULL,
+    Dokument longblob NULL,
+    PRIMARY KEY (Kategoria, Typ, Symbol)
+);

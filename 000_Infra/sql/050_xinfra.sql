@@ -608,3 +608,243 @@ CREATE TABLE IF NOT EXISTS KPKalenNorOkres (
     DataCzas datetime NULL,
     PRIMARY KEY (NrKal, Rok, OkresNormy)
 );
+
+-- Modele struktury organizacyjnej użytkowane przez moduły (005 XSOUser.cs): typ '0' podstawowy, '1' alternatywny.
+CREATE TABLE IF NOT EXISTS XSOUser (
+    OkresO smallint NOT NULL,
+    NrDef smallint NOT NULL,
+    TypModulUser char(1) NULL,
+    SymbolModulu varchar(20) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, NrDef, SymbolModulu)
+);
+
+-- Segmenty (poziomy) modelu struktury organizacyjnej (005 Infra/GarmeTor/XSOModel.cs).
+CREATE TABLE IF NOT EXISTS XSOModel (
+    NrDef smallint NOT NULL,
+    OkresO smallint NOT NULL,
+    NrSegm smallint NOT NULL,
+    Kategoria char(1) NULL,
+    SySlowSegm varchar(60) NULL,
+    Czerwony smallint NULL,
+    Niebieski smallint NULL,
+    Zielony smallint NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrDef, OkresO, NrSegm)
+);
+
+-- Węzły drzewa definicji modelu struktury organizacyjnej (005 XSODef.cs).
+CREATE TABLE IF NOT EXISTS XSODef (
+    OkresO smallint NOT NULL,
+    NrDef smallint NOT NULL,
+    LpPoz smallint NOT NULL,
+    NrSegmPop smallint NULL,
+    SySlowPop varchar(60) NULL,
+    KodPop varchar(60) NULL,
+    SySlowSegm varchar(60) NULL,
+    KodElem varchar(60) NULL,
+    AdresPop varchar(255) NULL,
+    OdDnia datetime NULL,
+    DoDnia datetime NULL,
+    LpPrez smallint NULL,
+    IloscEtatow decimal(10,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, NrDef, LpPoz)
+);
+
+-- Kursy walut tabel kursów banków w okresie (005 XTabKursowWalut.cs): RodzajAkt 'U' - wpisany przez użytkownika;
+-- DataObDo tylko w tabelach kursów celnych (XTabKursowBanki.RodzTab '3').
+CREATE TABLE IF NOT EXISTS XTabKursowWalut (
+    OkresO smallint NOT NULL,
+    TKursuBank varchar(20) NOT NULL,
+    SyWaluty varchar(3) NOT NULL,
+    DataObOd datetime NOT NULL,
+    DataObDo datetime NULL,
+    NrTabeli varchar(30) NULL,
+    KursKupno decimal(12,4) NULL,
+    KursSprzedaz decimal(12,4) NULL,
+    KursSredni decimal(12,4) NULL,
+    RodzajAkt char(1) NULL,
+    OperZaloz varchar(30) NULL,
+    DataCzasZaloz datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, TKursuBank, SyWaluty, DataObOd)
+);
+
+-- Tablice konwersji obiektów słownika na konto lub analitykę w okresie (005 Infra/GarmeTor/5_15_41_53xTabKonwWyk.cs)
+-- i ich pozycje - symbol słownika z kontem / analityką okresu docelowego (005 XTabKonwSymbole.cs).
+CREATE TABLE IF NOT EXISTS XTabKonwWyk (
+    OkresO smallint NOT NULL,
+    SyTabKonw varchar(20) NOT NULL,
+    SySlow varchar(5) NULL,
+    NzTabKonw varchar(100) NULL,
+    AlgKonw char(1) NULL,
+    OkresODocelowy smallint NULL,
+    SySlowAnal varchar(5) NULL,
+    Opis255 varchar(255) NULL,
+    OperZaloz varchar(30) NULL,
+    DataCzasZaloz datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyTabKonw)
+);
+
+CREATE TABLE IF NOT EXISTS XTabKonwSymbole (
+    OkresO smallint NOT NULL,
+    SyTabKonw varchar(20) NOT NULL,
+    SymbolSySlow varchar(30) NOT NULL,
+    NzSymbolSySlow varchar(100) NULL,
+    OkresODocelowy smallint NULL,
+    Konto varchar(60) NULL,
+    Analityka varchar(30) NULL,
+    NzAnalitykiKonta varchar(100) NULL,
+    OperZaloz varchar(30) NULL,
+    DataCzasZaloz datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyTabKonw, SymbolSySlow)
+);
+
+-- Logo podmiotu firmy w okresie (005 XFirmaCechyLogo.cs; zapis z okna danych firmy, odczyt m.in. na wydrukach listy płac).
+CREATE TABLE IF NOT EXISTS XFirmaCechyLogo (
+    OkresO smallint NOT NULL,
+    SySlow varchar(5) NOT NULL,
+    SyPodm varchar(5) NOT NULL,
+    Logo longblob NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SySlow, SyPodm)
+);
+
+-- Nominały (banknoty i monety) waluty (005 XWalutyNominaly.cs; sorty pieniężne listy płac).
+CREATE TABLE IF NOT EXISTS XWalutyNominaly (
+    SyWaluty varchar(3) NOT NULL,
+    Nominal decimal(12,2) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyWaluty, Nominal)
+);
+
+-- Struktury symboli kolumn tablic w okresie (005 XStruSymb.cs), ich człony (XStruSymbCzl.cs) i słownik wartości
+-- członów (XStruSymbSlow.Designer.cs).
+CREATE TABLE IF NOT EXISTS XStruSymb (
+    OkresO smallint NOT NULL,
+    Tablica varchar(30) NOT NULL,
+    Kolumna varchar(30) NOT NULL,
+    NaKolumny varchar(100) NULL,
+    DlugKol smallint NULL,
+    IloCzl smallint NULL,
+    OpisDef varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Tablica, Kolumna)
+);
+
+CREATE TABLE IF NOT EXISTS XStruSymbCzl (
+    OkresO smallint NOT NULL,
+    Tablica varchar(30) NOT NULL,
+    Kolumna varchar(30) NOT NULL,
+    NrCzl smallint NOT NULL,
+    DlCzl smallint NULL,
+    Funkcja varchar(10) NULL,
+    TablicaCzl varchar(30) NULL,
+    KolumnaCzl varchar(30) NULL,
+    OdZnaku smallint NULL,
+    ZnakRozdz char(1) NULL,
+    ObrazCzl char(1) NULL,
+    DefKontr bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Tablica, Kolumna, NrCzl)
+);
+
+CREATE TABLE IF NOT EXISTS XStruSymbSlow (
+    OkresO smallint NOT NULL,
+    Symbol varchar(30) NOT NULL,
+    Nazwa varchar(100) NULL,
+    Opis varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, Symbol)
+);
+
+-- Wykonawcy zleceń (stanowiska kosztów) w okresie (005 OrderExecution.cs, klasa XSZlecWyk).
+CREATE TABLE IF NOT EXISTS XSZlecWyk (
+    OkresO smallint NOT NULL,
+    SyStan varchar(20) NOT NULL,
+    SyZlec varchar(30) NOT NULL,
+    DzOtw datetime NULL,
+    DzZam datetime NULL,
+    DzTerminWyk datetime NULL,
+    Opis varchar(500) NULL,
+    Status varchar(10) NULL,
+    OperOtw varchar(30) NULL,
+    DataOtw datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyStan, SyZlec)
+);
+
+-- Stanowiska kosztów (wykonawcy zleceń) zakładów w okresie (005 XStanKosz.cs).
+CREATE TABLE IF NOT EXISTS XStanKosz (
+    OkresO smallint NOT NULL,
+    SySlow varchar(5) NULL,
+    SyZak varchar(20) NULL,
+    SyStan varchar(20) NOT NULL,
+    NaStan varchar(100) NULL,
+    Lokalizacja varchar(100) NULL,
+    Zlecenie varchar(30) NULL,
+    Opis varchar(255) NULL,
+    Aktywna bit NULL,
+    Status varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyStan)
+);
+
+-- Parametry operacji dokumentów w okresie (005 XInfra.2.cs, klasa DocumentParameter): operacja przychodowa,
+-- rozchodowa, specjalna, moduły (EM, WY, BH, AM), aktywność.
+CREATE TABLE IF NOT EXISTS XParDok (
+    OkresO smallint NOT NULL,
+    SyOperacji varchar(10) NOT NULL,
+    LpPrezentacji smallint NULL,
+    NaOperacji varchar(100) NULL,
+    Przych bit NULL,
+    Rozch bit NULL,
+    Specj bit NULL,
+    EM bit NULL,
+    WY bit NULL,
+    BH bit NULL,
+    AM bit NULL,
+    Opis varchar(255) NULL,
+    Aktywny bit NULL,
+    Status varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyOperacji)
+);
+
+-- Typy dokumentów w okresie (005 XSDok.cs): operacja (XParDok), działanie ('+'/'-' przychodu lub rozchodu,
+-- specjalne), autogenerowanie (CntrlXSDok.Auto*), obsługa zleceń.
+CREATE TABLE IF NOT EXISTS XSDok (
+    OkresO smallint NOT NULL,
+    SyDok varchar(10) NOT NULL,
+    NaDok varchar(100) NULL,
+    SymbolModulu varchar(20) NULL,
+    SyOperacji varchar(10) NULL,
+    SyGrNr varchar(10) NULL,
+    PrzychFun char(1) NULL,
+    RozchFun char(1) NULL,
+    Specj bit NULL,
+    Auto varchar(2) NULL,
+    Zlecenia bit NULL,
+    Aktywny bit NULL,
+    Opis varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyDok)
+);

@@ -544,3 +544,73 @@ CREATE TABLE IF NOT EXISTS KPSlMWyp (
     DataCzas datetime NULL,
     PRIMARY KEY (NrMWyp)
 );
+
+-- Nagłówki słowników różnych kadr i płac (003_Infra/src/KP/Dziedzinowa/KPSlowniki.cs); symbole 500-599
+-- to słowniki użytkownika (kreator słowników), TypKoduDostepu 'K' kod użytkownika, 'N' numer automatyczny.
+CREATE TABLE IF NOT EXISTS KPSlowniki (
+    SymbSlow varchar(10) NOT NULL,
+    Nazwa varchar(100) NULL,
+    KlasyfGus bit NULL,
+    KlasyfZus bit NULL,
+    TypKoduDostepu char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SymbSlow)
+);
+
+-- Niepełnosprawność pracownika (003_Infra/src/KP/Dziedzinowa/KPKOPInwal.cs); kody ze słowników KPSlRozne
+-- (stopień niepełnosprawności, kod schorzenia).
+CREATE TABLE IF NOT EXISTS KPKOPInwal (
+    NrEwid int NOT NULL,
+    DataPrzyznania datetime NOT NULL,
+    StopNiepelnospr varchar(60) NULL,
+    DataWaznosci datetime NULL,
+    NrOrzeczenia varchar(60) NULL,
+    KodSchorzenia varchar(60) NULL,
+    CzyPsychiczne bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, DataPrzyznania)
+);
+
+-- Okresy pracy osoby w warunkach szczególnych (003_Infra/src/KP/Dziedzinowa/KPKOPWarunkiSzczegolne.cs);
+-- ZrodloDanych 'S' - naliczone ze stanowisk pracy (harmonogramy).
+CREATE TABLE IF NOT EXISTS KPKOPWarunkiSzczegolne (
+    NrEwid int NOT NULL,
+    Rok int NULL,
+    PodstDodat char(1) NOT NULL,
+    OdDnia datetime NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    DoDnia datetime NULL,
+    StanowPr varchar(60) NULL,
+    KodWarunku varchar(60) NOT NULL,
+    KodZUS varchar(60) NULL,
+    LiczbaDni int NULL,
+    Opis varchar(80) NULL,
+    MetodaObliczDni char(1) NULL,
+    ZrodloDanych char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, PodstDodat, OdDnia, KodWarunku)
+);
+
+-- Warunki szczególne stanowisk pracy (003_Infra/src/KP/Slowniki/KPSlWarSzczeg_StanowSl.cs): warunek to pozycja
+-- słownika KPSlRozne (SymbSlow, Kod); ZrodloDanych 'S' - stanowiska.
+CREATE TABLE IF NOT EXISTS KPSlWarSzczeg_StanowSl (
+    KodStPr varchar(60) NOT NULL,
+    SymbSlow varchar(60) NOT NULL,
+    Kod varchar(60) NOT NULL,
+    OdDnia datetime NOT NULL,
+    DoDnia datetime NULL,
+    MetodaObliczDni char(1) NULL,
+    ZrodloDanych char(1) NULL,
+    PRIMARY KEY (KodStPr, SymbSlow, Kod, OdDnia)
+);
+
+-- Nagłówek słownika stanowisk służbowych XSS (CtrlKPSlStPr nie startuje bez niego; tabela KPSlStPr).
+INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow, KlasaDanych, NzKlasyDanych, TypSymb, DlSymbInst,
+    DlSymbUzyt, CzySymbWgStrukt, Opis, ZakresOd, ZakresDo, NrAuto, PodzOkresy, Tabela, SymbolModulu, Akceptacja, OperA, DataCzasA,
+    Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
+VALUES ('XSS', 'S', 'S', 3, 'Stanowiska służbowe', 'KPSlStPr', 'Stanowiska', 'T', 7, 7, 0, 'Słownik stanowisk służbowych', '', '', 0, 0,
+    'KPSlStPr', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);

@@ -235,3 +235,75 @@ CREATE TABLE IF NOT EXISTS KPWyplatyPrzelewy (
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, Rachunek, NrUmowyWyplaty)
 );
+
+-- Roczne oświadczenia podatkowe osoby (KPPodatkiOswiadczRok): adres do PIT, odliczenia, zaniechanie poboru,
+-- zwolnienie PIT-0 (listy płac, KPPla, eksport PIT); klucz osoba i rok.
+CREATE TABLE IF NOT EXISTS KPPodatkiOswiadczRok (
+    NrEwid int NOT NULL,
+    Rok int NOT NULL,
+    AdresDoPit char(1) NULL,
+    AdKraj varchar(60) NULL,
+    AdWojew varchar(60) NULL,
+    AdPowiat varchar(60) NULL,
+    AdGmina varchar(60) NULL,
+    AdNrGminy int NULL,
+    AdMiasto varchar(60) NULL,
+    AdNrMiasta int NULL,
+    AdUlica varchar(60) NULL,
+    AdNrDomu varchar(10) NULL,
+    AdNrLokalu varchar(10) NULL,
+    AdKod varchar(10) NULL,
+    AdPoczta varchar(60) NULL,
+    DataGenerowPit datetime NULL,
+    RodzGenerowPit varchar(10) NULL,
+    CzyRozliczaZaklad bit NULL,
+    CzyOpozniacProgi bit NULL,
+    CzyPodnosicStopePodatkuUC bit NULL,
+    KwotaZaniechaniaPodatku decimal(16,2) NULL,
+    DataOdZaniechaniaPodatku datetime NULL,
+    SkladkiZUS decimal(16,2) NULL,
+    KwotaOdliczOdPodat decimal(16,2) NULL,
+    RodzajOdliczOdPodatk varchar(100) NULL,
+    KwotaOdliczOdPrzych decimal(16,2) NULL,
+    RodzajOdliczOdPrzych varchar(100) NULL,
+    CzyZwolnieniePIT0 bit NULL,
+    ZwolnieniePIT0OdDnia datetime NULL,
+    ZwolnieniePIT0DoDnia datetime NULL,
+    PIT0Rodzina bit NULL,
+    PIT0RodzinaOdDnia datetime NULL,
+    BlokadaOdroczeniaPodatku2022 bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, Rok)
+);
+
+-- Rachunki (raty wypłat) umów cywilnoprawnych (KPUCRachunki): numer rachunku 0 - rata jeszcze nie wypłacana;
+-- NrDokumZrodlo łączy rachunek ze składnikami listy płac.
+CREATE TABLE IF NOT EXISTS KPUCRachunki (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataRachunku datetime NOT NULL,
+    NrRachunku int NOT NULL,
+    NrDokumZrodlo varchar(30) NULL,
+    WskWyplaty bit NULL,
+    SposobWyplaty char(1) NULL,
+    KontoBank varchar(50) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku)
+);
+
+-- Słownik kalendarzy czasu pracy (KPSlKalen, klasa 005 XKPSlowniki): numer kalendarza, wzorcowy, nazwa, system
+-- czasu pracy, okres ważności. Czyta go roczna karta pracy (CntrlRocznaKartaPracy.ObliczGodziny).
+CREATE TABLE IF NOT EXISTS KPSlKalen (
+    NrKal smallint NOT NULL,
+    Wzor bit NULL,
+    NazwaSkr varchar(60) NULL,
+    SystemCzasuPracy char(1) NULL,
+    OdDnia datetime NULL,
+    DoDnia datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrKal)
+);

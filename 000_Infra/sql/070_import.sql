@@ -971,9 +971,13 @@ CREATE TABLE IF NOT EXISTS KPWyplatyRejestr (
     DataZatwierdzenia datetime NULL,
     OperZatwierdza varchar(30) NULL,
     Oper varchar(30) NULL,
+    DataPrzekazFK datetime NULL,
+    OperPrzekazFK varchar(30) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy)
 );
+ALTER TABLE KPWyplatyRejestr ADD COLUMN IF NOT EXISTS DataPrzekazFK datetime NULL;
+ALTER TABLE KPWyplatyRejestr ADD COLUMN IF NOT EXISTS OperPrzekazFK varchar(30) NULL;
 
 
 -- Zasiłek chorobowy (zasiłek z ubezpieczenia chorobowego) pracownika za okres absencji (003_Infra/src/KP/Dziedzinowa/KPZasChor.cs).
@@ -1048,4 +1052,42 @@ CREATE TABLE IF NOT EXISTS XSlowOperator (
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (Operator, SySlow, Tabela, Kod32, Okres, Lp)
+);
+
+-- Członek rodziny: nr miasta i poczty adresu, daty niepełnosprawności, ubezpieczenia ZUS i dokumentów
+-- zgłoszenia/wyrejestrowania (pobranie indywidualne FrmDormenexPobierz).
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS AdStNrMiasta int NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS AdStNrPoczta int NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS DataOdNiepelnospr datetime NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS DataDoNiepelnospr datetime NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS DataOdZUS datetime NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS DataDoZUS datetime NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS DataDokZglosz datetime NULL;
+ALTER TABLE XKOPRodzina ADD COLUMN IF NOT EXISTS DataDokWyrej datetime NULL;
+
+-- Uprawnienie zawodowe pracownika (003_Infra/src/KP/Dziedzinowa/KPKOPUprZawod.cs).
+CREATE TABLE IF NOT EXISTS KPKOPUprZawod (
+    NrEwid int NOT NULL,
+    KodUprZawod varchar(60) NOT NULL,
+    DataNabycia datetime NOT NULL,
+    DataDokum datetime NULL,
+    NrDokumentu varchar(60) NULL,
+    NazwaPodmiotu varchar(150) NULL,
+    Komentarz varchar(254) NULL,
+    PRIMARY KEY (NrEwid, KodUprZawod, DataNabycia)
+);
+
+-- Rozliczenia pozycji rozrachunkowych dekretów: zmiana numerów analityk (FrmFKUtilAnal) przepisuje w nich
+-- OstatnieKonto w okresie i miesiącach, jak w FKRDekrety.
+CREATE TABLE IF NOT EXISTS FKRDekretyRozliczenia (
+    OkresO smallint NOT NULL,
+    Rok int NOT NULL,
+    Mies int NOT NULL,
+    DowodNr varchar(60) NOT NULL,
+    NrPozycjiKs int NOT NULL,
+    NrDekretu int NOT NULL,
+    ZStrony varchar(60) NOT NULL,
+    NrPozycjiRozr int NOT NULL,
+    OstatnieKonto varchar(60) NULL,
+    PRIMARY KEY (OkresO, Rok, Mies, DowodNr, NrPozycjiKs, NrDekretu, ZStrony, NrPozycjiRozr)
 );

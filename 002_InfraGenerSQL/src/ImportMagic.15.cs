@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Security.Cryptography;
-using KP;
 using Infra.Bazy;
 using Infra.XInfra;
 

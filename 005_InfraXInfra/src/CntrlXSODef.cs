@@ -1,7 +1,12 @@
 // Kontroler definicji struktury organizacyjnej (brakował w częściach): uchwyt tworzony z uprawnień operatora
 // (konstruktor albo DajUchwyt), przekazywany oknom wyboru osób i kontrolerom kartoteki osób; członkowie
-// z wywołań.
+// z wywołań (opis węzła - statystyki KP i lista płac, nazwa firmy i edycja definicji - okna modeli).
+using System.Data;
+using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
+using Infra.Standardy;
+using Infra.XInfra.DaneFirmy;
+using Infra.XInfra.Refleksja;
 
 namespace Infra.XInfra
 {
@@ -21,6 +26,78 @@ namespace Infra.XInfra
         public static CntrlXSODef DajUchwyt(Uprawnienia upr)
         {
             return upr == null ? null : new CntrlXSODef(upr);
+        }
+
+        /// <summary>Nazwa skrócona firmy (korzeń drzewa modelu) albo komunikat o jej braku.</summary>
+        public string DajNazweFirmy()
+        {
+            XFirmaCechy firma = CntrlDaneFirmy.DajDomyslneXFirmaCechy();
+            return firma != null ? firma.naSkrFirmy : "Nie zdefiniowano nazwy firmy";
+        }
+
+        /// <summary>Opis węzła (elementu kod słownika sySlow) w okresie firmy.</summary>
+        public string DajOpisWezla(string sySlow, string kod)
+        {
+            return DajOpisWezla(sySlow, kod, CntrlXOkresy.okresFirmy.okresO);
+        }
+
+        /// <summary>Opis węzła w okresie: kod i opis elementu słownika (jak w drzewie modelu).</summary>
+        public string DajOpisWezla(string sySlow, string kod, int okresO)
+        {
+            return UcXSOTree.DajOpisWezla(new WezelModelu { Kod = (kod ?? "").Trim(), Nazwa = DajNazweElementu(sySlow, kod, okresO) });
+        }
+
+        /// <summary>Opis elementu kod słownika sySlow w okresie (brak elementu - sam kod).</summary>
+        internal string DajNazweElementu(string sySlow, string kod, int okresO)
+        {
+            string nazwa = (kod ?? "").Trim();
+            if (!string.IsNullOrEmpty(sySlow) && nazwa != "")
+            {
+                IKlasaDziedzinowa element = new CntrlRefleksja(upr).DajObiekt(sySlow.Trim(), nazwa, okresO);
+                string opis = element == null ? null : element.I_PobierzOpis(nazwa);
+                if (!string.IsNullOrEmpty(opis)) nazwa = opis.Trim();
+            }
+            return nazwa;
+        }
+
+        /// <summary>
+        /// Węzeł modelu nrDef (okres firmy), którego pełny adres (adres nadrzędnego, symbol słownika i kod elementu
+        /// dopełniony do 7 znaków) zawiera wszystkie podane wartości "SySlow+kod"; z kilku - najgłębszy; brak - null.
+        /// </summary>
+        public XSODef DajWezelZawierajacyWartosciWAdresie(int nrDef, string[] wartosci)
+        {
+            XSODef wynik = null;
+            string adresWyniku = null;
+            DataSet ds = XSODef.DajWszystkoDlaModeluPoNrSegmPopLpPrez(CntrlXOkresy.okresFirmy.okresO, nrDef, new DataSet());
+            foreach (DataRow r in ds.Tables["XSODef"].Rows)
+            {
+                XSODef d = XSODef.DataRow2XSODef(r);
+                string adres = (d.adresPop ?? "") + (d.sySlowSegm ?? "") + (d.kodElem ?? "").PadRight(XSODef.DlugoscKod);
+                bool wszystkie = true;
+                foreach (string w in wartosci)
+                    if (w.Length < XSODef.DlugoscSySlow || !adres.Contains(w.Substring(0, XSODef.DlugoscSySlow) + w.Substring(XSODef.DlugoscSySlow).PadRight(XSODef.DlugoscKod)))
+                        wszystkie = false;
+                if (wszystkie && (adresWyniku == null || adres.Length > adresWyniku.Length))
+                {
+                    wynik = d;
+                    adresWyniku = adres;
+                }
+            }
+            return wynik;
+        }
+
+        /// <summary>Węzły definicji modelu nrDef w okresie do tabeli XSODef zbioru (wg węzła nadrzędnego i kolejności prezentacji).</summary>
+        public void DajModelStruktury(int nrDef, int okresO, DSXSODef ds)
+        {
+            XSODef.DajWszystkoDlaModeluPoNrSegmPopLpPrez(okresO, nrDef, ds);
+        }
+
+        /// <summary>Okno definicji modelu: drzewo węzłów, nazwa i status modelu.</summary>
+        public void ModyfikujDefinicje(XSOWykaz model, bool showInTaskbar, IWin32Window oknoRodzica)
+        {
+            FrmXSODef f = new FrmXSODef(this, model);
+            f.ShowInTaskbar = showInTaskbar;
+            f.ShowDialog(oknoRodzica);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
-using Infra.Narzedzia.Utils;
 using Infra.XInfra.Wspolne;
 using System.Linq;
 using Infra.XInfra.DaneFirmy;

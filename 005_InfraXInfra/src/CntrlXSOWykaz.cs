@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using Infra.XInfra.XOkresFirmy;
 using Infra.Formy;
 using Infra.Bezpieczenstwo;
 
@@ -116,7 +115,7 @@ namespace Infra.XInfra
             // This text is returned when no default company data exists.
             string wynik = "Nie zdefiniowano nazwy firmy";
 
-            Infra.XInfra.DaneFirmy.XFirmaCechy cechyFirmy = Infra.XInfra.DaneFirmy.CntrlDaneFirmy.DajDomyslneXFirmaCechy();
+            XFirmaCechy cechyFirmy = Infra.XInfra.DaneFirmy.CntrlDaneFirmy.DajDomyslneXFirmaCechy();
             if (cechyFirmy != null)
             {
                 wynik = cechyFirmy.naSkrFirmy;

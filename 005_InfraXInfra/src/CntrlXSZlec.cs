@@ -3,13 +3,9 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Collections;
 using Infra.Formy;
-using Infra.Zasoby;
 using Infra.Bezpieczenstwo;
-using Infra.DB;
 using Infra.Narzedzia;
-using Infra.Raporty;
 using Infra.Standardy;
-using Infra.Narzedzia.SQLBase;
 using Infra.XInfra.Refleksja;
 
 namespace Infra.XInfra

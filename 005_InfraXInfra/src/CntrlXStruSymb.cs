@@ -5,10 +5,7 @@ using Infra.Bazy;
 using Infra.XInfra.Refleksja;
 using Infra.Standardy;
 using System.Windows.Forms;
-using Infra.KatFirm;
-using Infra.Okresy;
 using Infra.XInfra;
-using Infra.Administracja;
 using Infra.Formy;
 
 namespace Infra.XInfra {

@@ -15,7 +15,6 @@ using Infra.Typy;
 using Infra.XInfra;
 using Infra.XInfra.XKPSlowniki;
 using Infra.XInfra.XKP;
-using Infra.Urzadzenia.Drukarki;
 using SalaryComponent = Infra.XInfra.XSlSkPl;
 
 namespace Infra.XInfra

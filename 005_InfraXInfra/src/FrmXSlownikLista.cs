@@ -56,6 +56,16 @@ namespace Infra.XInfra
 			this.Load += delegate { Odswiez(null); };
 		}
 
+		/// <summary>Przyciski okna (wybór, dopisanie, zmiana, usunięcie).</summary>
+		protected InfraForm4Buttons Przyciski { get { return przyciski; } }
+
+		/// <summary>Wpis wskazany kursorem; brak - null.</summary>
+		protected T Biezacy()
+		{
+			DataRow r = bds.Current == null ? null : ((DataRowView)bds.Current).Row;
+			return r == null ? null : Wpis(r);
+		}
+
 		/// <summary>Wiąże siatkę z tabelą słownika.</summary>
 		protected void Wiaz(DataSet ds, string tabela)
 		{
@@ -108,7 +118,7 @@ namespace Infra.XInfra
 		}
 
 		/// <summary>Ponownie wczytuje słownik i ustawia kursor na wpisie o podanym kluczu.</summary>
-		private void Odswiez(object klucz)
+		protected void Odswiez(object klucz)
 		{
 			try
 			{
@@ -124,12 +134,6 @@ namespace Infra.XInfra
 				int i = bds.Find(kolumnaKlucza, klucz);
 				if (i >= 0) bds.Position = i;
 			}
-		}
-
-		private T Biezacy()
-		{
-			DataRow r = bds.Current == null ? null : ((DataRowView)bds.Current).Row;
-			return r == null ? null : Wpis(r);
 		}
 
 		private void PodwojneKlikniecie()

@@ -11,7 +11,7 @@ namespace Infra.XInfra
     /// <summary>Węzeł modelu struktury organizacyjnej: pozycja definicji, kod i nazwa elementu.</summary>
     public class WezelModelu
     {
-        public int? LpPoz { get; set; }
+        public short? LpPoz { get; set; }
         public string Kod { get; set; }
         public string Nazwa { get; set; }
     }
@@ -49,7 +49,7 @@ namespace Infra.XInfra
             foreach (DataRow r in ds.Tables["XSODef"].Rows)
             {
                 XSODef d = XSODef.DataRow2XSODef(r);
-                WezelModelu w = new WezelModelu { LpPoz = d.lpPoz, Kod = (d.kodElem ?? "").Trim(), Nazwa = (d.kodElem ?? "").Trim() };
+                WezelModelu w = new WezelModelu { LpPoz = (short?)d.lpPoz, Kod = (d.kodElem ?? "").Trim(), Nazwa = ctrlxsodef != null ? ctrlxsodef.DajNazweElementu(d.sySlowSegm, d.kodElem, okresO) : (d.kodElem ?? "").Trim() };
                 TreeNode n = new TreeNode(DajOpisWezla(w)) { Tag = w };
                 if (d.lpPoz.HasValue) wezly[d.lpPoz.Value] = n;
                 rodzice.Add(new KeyValuePair<int?, TreeNode>(d.nrSegmPop, n));

@@ -17,6 +17,8 @@ namespace Infra.XInfra
 	[InitDb, InitUpr]
 	public class XSODef : IKlasaDziedzinowa
 	{
+	    /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+	    public const string NazwaTabeli = "XSODef";
 		private static DostepBd baza;
 		private static Uprawnienia upr;
 

@@ -20,6 +20,8 @@ namespace Infra.XInfra
     [InitUpr()]
     public class XSOUser : IKlasaDziedzinowa
     {
+        /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+        public const string NazwaTabeli = "XSOUser";
         ////////////////////////////////////////
         //łączenie z klasą dziedzinową bazy SQL
 

@@ -14,6 +14,8 @@ namespace Infra.XInfra
     [InitUpr]
     public class XSOWykaz
     {
+        /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+        public const string NazwaTabeli = "XSOWykaz";
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
         /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
@@ -89,7 +91,66 @@ namespace Infra.XInfra
                 Razem(P(okres, DbType.Int32), P(upr != null ? upr.Login : "", DbType.AnsiString), P(popOkres, DbType.Int32)));
         }
 
+        /// <summary>Numery definicji modeli okresu.</summary>
+        public static short[] DajNrDefZOkresu(int okres)
+        {
+            DataTable dt = baza.PolDajDT_DA("select NrDef from XSOWykaz where OkresO=@0 order by NrDef", P(okres, DbType.Int32));
+            List<short> wynik = new List<short>();
+            foreach (DataRow r in dt.Rows) wynik.Add(Convert.ToInt16(r[0]));
+            return wynik.ToArray();
+        }
+
+        /// <summary>Następny wolny numer definicji (wspólny dla wszystkich okresów).</summary>
+        public static int DajNumerKolejny()
+        {
+            return baza.PolDajInt("select isnull(max(NrDef), 0) + 1 from XSOWykaz");
+        }
+
+        /// <summary>Wszystkie modele okresu do tabeli "XSOWykaz", ze statusem słownie (R - roboczy, S - skończony).</summary>
+        public static DataSet DajWszystkoStatusSlownie(int okresO, DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + ", CASE Status WHEN 'R' THEN 'Roboczy' WHEN 'S' THEN 'Skończony' END AS StatusSlownie"
+                + " from XSOWykaz where OkresO=@0 order by NrDef", "XSOWykaz", ds, P(okresO, DbType.Int32));
+            return ds;
+        }
+
+        /// <summary>
+        /// Numery definicji modeli, których moduł używa w okresie i których każdy segment (XSOModel) jest słownikiem z listy.
+        /// </summary>
+        public static int[] DajNumeryDefinicjiDlaModeliZSegmentami(int okresO, string modul, string[] symboleSegmentow)
+        {
+            List<object[]> par = new List<object[]> { P(okresO, DbType.Int32), P(modul, DbType.AnsiString) };
+            List<string> znaczniki = new List<string>();
+            foreach (string s in symboleSegmentow)
+            {
+                znaczniki.Add("@" + par.Count);
+                par.Add(P(s, DbType.AnsiString));
+            }
+            string sql = "select u.NrDef from XSOUser u where u.OkresO=@0 and u.SymbolModulu=@1"
+                + (znaczniki.Count == 0 ? "" : " and not exists (select 1 from XSOModel m where m.OkresO=u.OkresO and m.NrDef=u.NrDef and m.SySlowSegm not in (" + string.Join(", ", znaczniki) + "))")
+                + " order by u.NrDef";
+            DataTable dt = baza.PolDajDT_DA(sql, Razem(par.ToArray()));
+            List<int> wynik = new List<int>();
+            foreach (DataRow r in dt.Rows) wynik.Add(Convert.ToInt32(r[0]));
+            return wynik.ToArray();
+        }
+
         #endregion
+
+        /// <summary>Zmienia nazwę, moduł założenia i status modelu.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XSOWykaz set SymbolModZal=@0, NzDefSO=@1, Status=@2, Oper=@3, DataCzas=GetDate() where NrDef=@4 AND OkresO=@5",
+                Razem(P(symbolModZal, DbType.AnsiString), P(nzDefSO, DbType.AnsiString), P(status, DbType.AnsiString), P(upr != null ? upr.Login : oper, DbType.AnsiString), P(nrDef, DbType.Int32), P(okresO, DbType.Int32)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz.</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XSOWykaz where NrDef=@0 AND OkresO=@1", Razem(P(nrDef, DbType.Int32), P(okresO, DbType.Int32)));
+            return true;
+        }
 
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()

@@ -54,6 +54,9 @@ namespace Infra.XInfra
             return ds;
         }
         //===============================================
+        /// <summary>Program bankowości o symbolu (GetObject).</summary>
+        public static XSlHBProgram DajObiekt(string hBProgram) { return GetObject(hBProgram); }
+
         public static XSlHBProgram GetObject(string hBProgram)
         {
             // A null code is sent as DBNull with length 1, and "HBProgram = NULL" matches no row,

@@ -247,6 +247,37 @@ namespace Infra.XInfra
 			baza.PolDajDS_DA("select " + Kolumny + " from XSlSkPl order by KolejnoscOblicz, KodSkl", dt.TableName, ds);
 			return dt;
 		}
+		/// <summary>Czy składnik kodSkl jest użyty (stałe składniki umów) - blokada usunięcia.</summary>
+		public static bool PowiazaniaKodSkl(string kodSkl)
+		{
+			return baza.PolDajInt("select count(*) from KPStaleSkladniki where KodSkladnika=@0", kodSkl, DbType.AnsiString, Math.Max(1, kodSkl.Length)) > 0;
+		}
+		/// <summary>Filtr DataTable.Select składników słownika typu (SySlowSkPl) o typie zgodnym z maską (początek TypSkPl).</summary>
+		public static string FiltrTypSkPl_EXPMP(TypSkladnikaPlacy typ)
+		{
+			string f = "SySlowSkPl='" + typ.SymbolSlSkPl.Replace("'", "''") + "'";
+			if (!string.IsNullOrEmpty(typ.MaskaTypu)) f += " AND TypSkPl LIKE '" + typ.MaskaTypu.Replace("'", "''").TrimEnd('*', '%') + "%'";
+			return f;
+		}
+		/// <summary>Składniki klucza zaliczania (KPOpisKlZal) jako kod i nazwa skrócona.</summary>
+		public static KodOpis[] DajSkladnikiDlaKluczaZal(string kodKlucza)
+		{
+			return KodyOpisy(baza.PolDajDT_DA("select s.KodSkl, s.NazwaSkr from XSlSkPl s, KPOpisKlZal k where k.KodSkl=s.KodSkl and k.KodKlucza=@0 order by s.KodSkl",
+				kodKlucza, DbType.AnsiString, kodKlucza.Length));
+		}
+		/// <summary>Składniki słownika sySlowSkPl należące do klucza zaliczania (kod, nazwa skrócona).</summary>
+		public static KodOpis[] DajSkladnikiDlaSySlowKluczaZal(string sySlowSkPl, string kodKlucza)
+		{
+			return KodyOpisy(baza.PolDajDT_DA("select s.KodSkl, s.NazwaSkr from XSlSkPl s, KPOpisKlZal k where k.KodSkl=s.KodSkl and k.KodKlucza=@0 and s.SySlowSkPl=@1 order by s.KodSkl",
+				kodKlucza, DbType.AnsiString, kodKlucza.Length, sySlowSkPl, DbType.AnsiString, sySlowSkPl.Length));
+		}
+		/// <summary>Składniki występujące na liście płac do tabeli "XSlSkPl".</summary>
+		public static DataSet DajSkladnikiZListyPlac(int okresO, char rejestr, Infra.Typy.RokMiesiac rokMiesiac, int nrListy, DataSet ds)
+		{
+			baza.PolDajDS_DA("select " + Kolumny + " from XSlSkPl where KodSkl in (select w.KodSkPl from KPWyplatySkladniki w where w.OkresO=@0 and w.RejestrLP=@1 and w.RokObrach=@2 and w.McObrach=@3 and w.NrListy=@4) order by KodSkl",
+				"XSlSkPl", ds, okresO, DbType.Int16, 2, rejestr.ToString(), DbType.AnsiStringFixedLength, 1, rokMiesiac.Rok, DbType.Int16, 2, rokMiesiac.Miesiac, DbType.Int16, 2, nrListy, DbType.Int16, 2);
+			return ds;
+		}
 		private static KodOpis[] KodyOpisy(DataTable dt)
 		{
 			List<KodOpis> lista = new List<KodOpis>();

@@ -15,6 +15,8 @@ namespace Infra.XInfra
     [InitUpr]
     public class XSlowSO : IKlasaDziedzinowa, IDajWszystko
     {
+        /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+        public const string NazwaTabeli = "XSlowSO";
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
         /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
@@ -76,6 +78,20 @@ namespace Infra.XInfra
         public static bool CzyIstnieje(string sySlow, int? okresO, string kod)
         {
             return baza.PolDajInt("select count(*) from XSlowSO where SySlow=@0 AND OkresO=@1 AND Kod=@2", Razem(P(sySlow, DbType.AnsiString), P(okresO, DbType.Int32), P(kod, DbType.AnsiString))) > 0;
+        }
+
+        /// <summary>Kopiuje segmenty okresu popOkres, których brak w okresie okres (login operatora, bieżący czas).</summary>
+        public static int KopiujWartosciZOkresuO(int popOkres, int okres)
+        {
+            return KopiujTabeleDoNowegoOkresu(upr, okres, popOkres);
+        }
+
+        /// <summary>Kopiuje segmenty okresu popOkres, których brak w okresie okres (login wołającego); zwraca liczbę dopisanych.</summary>
+        public static int KopiujTabeleDoNowegoOkresu(Uprawnienia upr, int okres, int popOkres)
+        {
+            return baza.PolBezW("insert into XSlowSO (" + Kolumny + ") select t1.SySlow, @0, t1.Kod, t1.NazwaSkr, t1.Opis, t1.Wirtualny, @1, GetDate() from XSlowSO t1"
+                + " where t1.OkresO=@2 and not exists (select 1 from XSlowSO t2 where t2.OkresO=@0 and t2.SySlow=t1.SySlow and t2.Kod=t1.Kod)",
+                Razem(P(okres, DbType.Int32), P(upr != null ? upr.Login : "", DbType.AnsiString), P(popOkres, DbType.Int32)));
         }
 
         #endregion

@@ -14,6 +14,8 @@ namespace Infra.XInfra
     [InitDb, InitUpr]
     public class XStanKosz : IKlasaDziedzinowa, IDajWszystko, INazwaPelna, INazwaSkr
     {
+        /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+        public const string NazwaTabeli = "XStanKosz";
         /// <summary>
         /// Reference to an electronic database
         /// </summary>

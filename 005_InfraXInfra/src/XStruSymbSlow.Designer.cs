@@ -1,3 +1,4 @@
+using System;
 using Infra.Bazy;
 
 namespace Infra.XInfra {

@@ -9,6 +9,8 @@ namespace Infra.XInfra {
 [Infra.Formy.InitUpr]
 public class XZaklady : Infra.Standardy.IKlasaDziedzinowa, Infra.Standardy.INazwaPelna, Infra.Standardy.INazwaSkr, Infra.Standardy.IDajWszystko
 {
+    /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+    public const string NazwaTabeli = "XZaklady";
     private static DostepBd baza;
     private static Uprawnienia upr;
     public static void SetBaza (DostepBd baza1) {baza = baza1;}

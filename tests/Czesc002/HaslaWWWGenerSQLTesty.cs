@@ -4,7 +4,10 @@
 // ZalozKontrahenta: login from the names, password from the service) and an employee's password
 // (button "dajHasloPracownik", which first says the function was removed, then DajHasloPracownika);
 // and the e-services activity log (button "dajLogEUslugi": the service's log, EUslugi.xml of the
-// stand-in, counted by user and entity into the chosen text file).
+// stand-in, counted by user and entity into the chosen text file) and the e-taxpayer declarations log
+// (button "dajLogEpodatnik": EPodatnik.xml of the stand-in into the chosen text file); the contractors'
+// books: the company service's list written to a text file (button "ksiegi") and that file's lines sent
+// to the e-services firm service (button "zapiszKsiegi", with the tax number and a marker appended).
 using System;
 using System.Data;
 using System.IO;
@@ -106,6 +109,49 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("            FIRMA A", raport);
 			Assert.Contains("            PRAC", raport);
 			Assert.Contains("    1     1 EWA", raport);
+		}
+
+		[Fact]
+		public void LogDeklaracjiEPodatnika()
+		{
+			DataTable log = new DataTable("EPodatnik");
+			foreach (string k in new[] { "Uzytkownik", "Podmiot", "Deklaracja", "IleDeklaracji", "DataCzas" })
+				log.Columns.Add(k, typeof(string));
+			log.Rows.Add("jan", "Firma A", "PIT-11", "3", "2026-01-31 10:20:30.000");
+			string usluga = Path.Combine(gs.Katalog, "uslugi", "EUslugiLog");
+			Directory.CreateDirectory(usluga);
+			log.WriteXml(Path.Combine(usluga, "EPodatnik.xml"), XmlWriteMode.WriteSchema);
+			string plik = Path.Combine(gs.Katalog, "log.txt");
+			File.WriteAllText(plik, "");
+			gs.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+
+			Exception blad = Record.Exception(() => gs.Klik("dajLogEpodatnik", f => OknoGenerSQL.Nacisnij(f, "Open")));
+			Assert.True(blad == null || blad is System.ComponentModel.Win32Exception, blad == null ? "" : blad.ToString());
+			string[] raport = File.ReadAllLines(plik).Select(w => w.TrimEnd()).ToArray();
+			Assert.Contains("    1     3 JAN", raport);
+			Assert.Contains("            FIRMA A", raport);
+			Assert.Contains("            PIT-11                                   - 2026-01-31 10:20:30", raport);
+		}
+
+		[Fact]
+		public void KsiegiKontrahentowZUslugiDoPlikuIZPlikuDoUslugi()
+		{
+			DataTable kontrah = new DataTable("Kontrah");
+			kontrah.Columns.Add("Nazwa", typeof(string));
+			kontrah.Columns.Add("NIP", typeof(string));
+			kontrah.Rows.Add("Firma 'Alfa'", "123-456-78-90");
+			string usluga = Path.Combine(gs.Katalog, "uslugi", "InfraInfraPl");
+			Directory.CreateDirectory(usluga);
+			kontrah.WriteXml(Path.Combine(usluga, "Kontrah.xml"), XmlWriteMode.WriteSchema);
+			string plik = Path.Combine(gs.Katalog, "KontrahFIS.txt");
+			gs.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+			gs.Klik("ksiegi", f => OknoGenerSQL.Nacisnij(f, "Open"));
+			Assert.Equal(new[] { "'Firma \"Alfa\"','123-456-78-90'" }, File.ReadAllLines(plik));
+
+			gs.Pole<FolderBrowserDialog>("folderDialog").SelectedPath = gs.Katalog;
+			gs.Klik("zapiszKsiegi", f => OknoGenerSQL.Nacisnij(f, "OK"));
+			Assert.Equal(new[] { "'Firma \"Alfa\"','123-456-78-90','1234567890','Kopia',getdate()" },
+				File.ReadAllLines(Path.Combine(gs.Katalog, "uslugi", "EUslugiFirma", "Kontrahenci.txt")));
 		}
 	}
 }

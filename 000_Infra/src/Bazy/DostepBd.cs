@@ -25,6 +25,8 @@ namespace Infra.Bazy
 		private MySqlTransaction transakcja;
 		/// <summary>Ile razy otwarto połączenie (OtworzPolaczenie) bez zamknięcia.</summary>
 		private int licznikOtwarc;
+		/// <summary>Licznik otwarć w chwili rozpoczęcia transakcji (-1 bez transakcji).</summary>
+		private int licznikPrzyTransakcji = -1;
 
 		/// <summary>
 		/// Tworzy dostęp do bazy wskazanej tekstem połączenia (w postaci MySqlConnector;
@@ -59,13 +61,16 @@ namespace Infra.Bazy
 		}
 
 		/// <summary>
-		/// Zamyka połączenie otwarte przez <see cref="OtworzPolaczenie"/>. Trwającej transakcji
-		/// nie przerywa: połączenie zamknie się wtedy po <see cref="ZamknijTransakcje"/>.
+		/// Zamyka połączenie otwarte przez <see cref="OtworzPolaczenie"/>. Transakcji rozpoczętej
+		/// wewnątrz tego otwarcia i niezakończonej wycofuje (jak SQL Server przy zamknięciu połączenia);
+		/// transakcji rozpoczętej wcześniej nie przerywa: połączenie zamknie się po <see cref="ZamknijTransakcje"/>.
 		/// </summary>
 		public void ZamknijPolaczenie()
 		{
 			if (licznikOtwarc > 0)
 				licznikOtwarc--;
+			if (transakcja != null && licznikOtwarc < licznikPrzyTransakcji)
+				ZamknijTransakcje(false);
 			if (licznikOtwarc == 0 && transakcja == null)
 				Zamknij();
 		}
@@ -92,6 +97,7 @@ namespace Infra.Bazy
 				return false;
 			Otworz();
 			transakcja = polaczenie.BeginTransaction(poziom);
+			licznikPrzyTransakcji = licznikOtwarc;
 			return true;
 		}
 
@@ -105,6 +111,7 @@ namespace Infra.Bazy
 				return;
 			MySqlTransaction t = transakcja;
 			transakcja = null;
+			licznikPrzyTransakcji = -1;
 			try
 			{
 				if (zatwierdz)
@@ -414,6 +421,25 @@ namespace Infra.Bazy
 					p.Value = wartosc ?? DBNull.Value;
 					k.Parameters.Add(p);
 				}
+			}
+			// Stand-in: a T-SQL LIKE pattern with a [..] class, given as a parameter, becomes a MariaDB RLIKE on the equivalent regex.
+			foreach (MySqlParameter p in k.Parameters)
+			{
+				string w = p.Value as string;
+				if (w == null || w.IndexOf('[') < 0) continue;
+				System.Text.RegularExpressions.Regex like = new System.Text.RegularExpressions.Regex(@"\bLIKE(\s+" + p.ParameterName + @")\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+				if (!like.IsMatch(k.CommandText)) continue;
+				k.CommandText = like.Replace(k.CommandText, "RLIKE$1");
+				System.Text.StringBuilder r = new System.Text.StringBuilder("^");
+				for (int j = 0; j < w.Length; j++)
+				{
+					char c = w[j];
+					if (c == '%') r.Append(".*");
+					else if (c == '_') r.Append('.');
+					else if (c == '[') { int z = w.IndexOf(']', j); if (z < 0) { r.Append(@"\["); continue; } r.Append(w, j, z - j + 1); j = z; }
+					else r.Append(System.Text.RegularExpressions.Regex.Escape(c.ToString()));
+				}
+				p.Value = r.Append('$').ToString();
 			}
 			return k;
 		}

@@ -266,7 +266,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
                     string nrdef = wiersz.UMOWA.Trim().Right(1);
                     if (Char.IsLetter(nrdef[0]))
                         nrdef = "1";
-                    Infra.KP.Wspolne.Model.KrotkieDaneUmowy kdUm = Infra.KP.Dziedzinowa.KPKUPiC.DajKrotkieDaneUmowy(new StrukturyDanychKP.UmowaIdentyfikator(osoba, '1', nrdef));
+                    Infra.KP.Wspolne.Model.KrotkieDaneUmowy kdUm = Infra.KP.Dziedzinowa.KPKUPiC.DajKrotkieDaneUmowy(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(osoba, '1', nrdef));
                     int okrRok = Convert.ToInt32(wiersz.OKRESROK);
                     int okrMc = Convert.ToInt32(wiersz.OKRESMC);
 
@@ -838,7 +838,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
 
                 a.kodZawiesz = "";
                 a.kodZwoln = "";
-                Infra.XInfra.XKP.StrukturyDanychKP.WymiarEtatu w = new StrukturyDanychKP.WymiarEtatu();
+                Infra.XInfra.XKP.StrukturyDanychKP.WymiarEtatu w = new Infra.XInfra.XKP.StrukturyDanychKP.WymiarEtatu();
                 w.DecimalEtat = umz.WYMZATR;
                 a.etat = w.ToString();
                 if (!umz.IsLISTAPLACNull())
@@ -1014,7 +1014,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
             {
                 um.dataZakoncz = u.UMOWAKON;
                 um.kodZakoncz = u.FORMAZWOLN.Trim();
-                Infra.XInfra.XKP.StrukturyDanychKP.WymiarCzasuLMD lm = new StrukturyDanychKP.WymiarCzasuLMD(um.dataUmowyOd, um.dataZakoncz);
+                Infra.XInfra.XKP.StrukturyDanychKP.WymiarCzasuLMD lm = new Infra.XInfra.XKP.StrukturyDanychKP.WymiarCzasuLMD(um.dataUmowyOd, um.dataZakoncz);
                 um.lLMMDD = lm.ToString();
             }
             um.pierwszaPraca = false;

@@ -566,7 +566,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajS(string klucz, string sySlow, int okresO)
 				{
-						return XSlowSO.DajObiekt(sySlow, okresO, sySlow);
+						return XSlowSO.DajObiekt(sySlow, okresO, klucz);
 				}
 
 				private IKlasaDziedzinowa DajXUS(string klucz)

@@ -1,15 +1,10 @@
 using System;
 using Infra.Bazy;
 using Infra.Formy;
-using Infra.Formy.Drukuj;
-using Infra.Formy.Drukuj.Typy;
-using Infra.Sqlowe;
 using Infra.Standardy;
-using Infra.Standardy.Parametry;
 using System.Data;
-using Infra.Slowniki;
 using Infra.XInfra.Refleksja;
-using Infra.XInfra.PrawaDostepu;
+using Infra.GarmeTor;
 
 namespace Infra.XInfra.TabKonwObKonto
 {

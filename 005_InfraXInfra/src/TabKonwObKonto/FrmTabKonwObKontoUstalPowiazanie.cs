@@ -4,6 +4,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 using Infra.XInfra.KontrolkaKonto;
 using Infra.Formy;
+using Infra.GarmeTor;
 
 namespace Infra.XInfra.TabKonwObKonto
 {

@@ -39,5 +39,13 @@ namespace Infra.XInfra.XKP {
 				if (!string.IsNullOrEmpty(kod) && t.DajKod() == kod.Substring(0, 1).ToUpper()) return t;
 			return TrybUdzieleniaAbsencjiEnum.Pusty;
 		}
+		/// <summary>Rodzaj godzin pracy z kodu KPCzPEwid.RodzajGodzin (odwrotność KPEnumRozszerzenia.DajKod); "0" - godziny podstawowe.</summary>
+		public static RodzajGodzinPracyEnum DajRodzajGodzinPracy(string kod) {
+			if (string.IsNullOrEmpty(kod)) throw new ArgumentException("Brak kodu rodzaju godzin", "kod");
+			if (kod.Trim() == "0") return RodzajGodzinPracyEnum.GodzinyPodstawowe;
+			foreach (RodzajGodzinPracyEnum r in Enum.GetValues(typeof(RodzajGodzinPracyEnum)))
+				if (r.DajKod() == kod.Trim()) return r;
+			throw new ArgumentException("Nieznany kod rodzaju godzin: '" + kod + "'", "kod");
+		}
 	}
 }

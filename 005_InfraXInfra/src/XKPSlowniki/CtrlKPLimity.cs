@@ -8,11 +8,9 @@ using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 using Infra.Formy;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XKPWprowadzanieDanych;
 using Infra.XInfra.XKP.Pomocnicze;
-using Infra.XKnfSlowniki;
-using Infra.Tradycyjne;
 using Infra.XInfra.XKP;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.XInfra.XKPSlowniki
 {

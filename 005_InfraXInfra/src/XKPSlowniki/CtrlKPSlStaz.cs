@@ -6,7 +6,6 @@ using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra.XKP.Ogolne;
 using Infra.Formy;
-using Infra.XInfra.XKP.Slowniki;
 
 namespace Infra.XInfra.XKPSlowniki
 {

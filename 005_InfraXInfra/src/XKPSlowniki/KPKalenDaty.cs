@@ -6,6 +6,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.XInfra.XKPSlowniki
 {
@@ -24,11 +25,17 @@ namespace Infra.XInfra.XKPSlowniki
         public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
 
         /// <summary>Kolumny tabeli KPKalenDaty w kolejności zapytań.</summary>
-        internal const string Kolumny = "NrKal, DataDD, OkresR";
+        internal const string Kolumny = "NrKal, DataDD, OkresR, RodzajDnia, GodzNom, RodzajDniaNorma, GodzNomNorma";
 
         public int nrKal = 0;
         public DateTime dataDD = new DateTime(1900, 1, 1);
         public int okresR = 0;
+        /// <summary>Rodzaj dnia (RodzajDnia.Symbol: R - roboczy) i jego godziny nominalne.</summary>
+        public string rodzajDnia = "";
+        public decimal godzNom = 0;
+        /// <summary>Rodzaj dnia i godziny wg normy (kalendarz bez zmian użytkownika).</summary>
+        public string rodzajDniaNorma = "";
+        public decimal godzNomNorma = 0;
 
         public KPKalenDaty() { }
 
@@ -45,6 +52,40 @@ namespace Infra.XInfra.XKPSlowniki
             return dt.Rows.Count == 0 ? null : DataRow2KPKalenDaty(dt.Rows[0]);
         }
 
+        /// <summary>Wiersze kalendarza nrKal od dataOd do dataDo włącznie, po dacie.</summary>
+        public static DataTable DajWierszeZaOkres(int nrKal, DateTime dataOd, DateTime dataDo)
+        {
+            return baza.PolDajDT_DA("select " + Kolumny + " from KPKalenDaty where NrKal=@0 AND DataDD>=@1 AND DataDD<=@2 order by DataDD",
+                Razem(P(nrKal, DbType.Int32), P(dataOd.Date, DbType.DateTime), P(dataDo.Date, DbType.DateTime)));
+        }
+
+        /// <summary>Liczba dni roboczych (nominalnych) kalendarza nrKal od dataOd do dataDo włącznie.</summary>
+        public static int DajSumeDniNomDlaKalIOkresu(int nrKal, DateTime dataOd, DateTime dataDo)
+        {
+            return baza.PolDajInt("select count(*) from KPKalenDaty where NrKal=@0 AND DataDD>=@1 AND DataDD<=@2 AND RodzajDnia=@3",
+                Razem(P(nrKal, DbType.Int32), P(dataOd.Date, DbType.DateTime), P(dataDo.Date, DbType.DateTime), P(RodzajDnia.Roboczy.Symbol, DbType.AnsiString)));
+        }
+
+        /// <summary>Suma godzin nominalnych kalendarza nrKal od dataOd do dataDo włącznie.</summary>
+        public static decimal DajSumeGodzNomDlaKalIOkresu(int nrKal, DateTime dataOd, DateTime dataDo)
+        {
+            DataTable dt = baza.PolDajDT_DA("select coalesce(sum(GodzNom), 0) from KPKalenDaty where NrKal=@0 AND DataDD>=@1 AND DataDD<=@2",
+                Razem(P(nrKal, DbType.Int32), P(dataOd.Date, DbType.DateTime), P(dataDo.Date, DbType.DateTime)));
+            return Convert.ToDecimal(dt.Rows[0][0]);
+        }
+
+        /// <summary>Pierwszy dzień roboczy kalendarza nrKal od dataOd do dataDo (null, gdy żadnego); false, gdy kalendarz nie ma w tym
+        /// okresie żadnej daty.</summary>
+        public static bool DajPierwszyDzienRoboczyDlaKalIOkresu(int nrKal, DateTime dataOd, DateTime dataDo, out DateTime? dzien)
+        {
+            dzien = null;
+            DataTable dt = DajWierszeZaOkres(nrKal, dataOd, dataDo);
+            foreach (DataRow dr in dt.Rows)
+                if (!dzien.HasValue && Convert.ToString(dr["RodzajDnia"]) == RodzajDnia.Roboczy.Symbol)
+                    dzien = Convert.ToDateTime(dr["DataDD"]);
+            return dt.Rows.Count > 0;
+        }
+
         /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPKalenDaty).</summary>
         public static KPKalenDaty DataRow2KPKalenDaty(DataRow dr)
         {
@@ -53,6 +94,10 @@ namespace Infra.XInfra.XKPSlowniki
             if (c.Contains("NrKal") && !dr.IsNull("NrKal")) o.nrKal = Convert.ToInt32(dr["NrKal"]);
             if (c.Contains("DataDD") && !dr.IsNull("DataDD")) o.dataDD = Convert.ToDateTime(dr["DataDD"]);
             if (c.Contains("OkresR") && !dr.IsNull("OkresR")) o.okresR = Convert.ToInt32(dr["OkresR"]);
+            if (c.Contains("RodzajDnia") && !dr.IsNull("RodzajDnia")) o.rodzajDnia = Convert.ToString(dr["RodzajDnia"]);
+            if (c.Contains("GodzNom") && !dr.IsNull("GodzNom")) o.godzNom = Convert.ToDecimal(dr["GodzNom"]);
+            if (c.Contains("RodzajDniaNorma") && !dr.IsNull("RodzajDniaNorma")) o.rodzajDniaNorma = Convert.ToString(dr["RodzajDniaNorma"]);
+            if (c.Contains("GodzNomNorma") && !dr.IsNull("GodzNomNorma")) o.godzNomNorma = Convert.ToDecimal(dr["GodzNomNorma"]);
             return o;
         }
 
@@ -61,8 +106,9 @@ namespace Infra.XInfra.XKPSlowniki
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()
         {
-            baza.PolBezW("insert into KPKalenDaty (" + Kolumny + ") values (@0, @1, @2)",
-                Razem(P(nrKal, DbType.Int32), P(dataDD, DbType.DateTime), P(okresR, DbType.Int32)));
+            baza.PolBezW("insert into KPKalenDaty (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6)",
+                Razem(P(nrKal, DbType.Int32), P(dataDD, DbType.DateTime), P(okresR, DbType.Int32), P(rodzajDnia, DbType.AnsiString),
+                    P(godzNom, DbType.Decimal), P(rodzajDniaNorma, DbType.AnsiString), P(godzNomNorma, DbType.Decimal)));
             return true;
         }
     }

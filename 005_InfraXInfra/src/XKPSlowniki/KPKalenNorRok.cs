@@ -57,6 +57,38 @@ namespace Infra.XInfra.XKPSlowniki
             return baza.PolDajInt("select count(*) from KPKalenNorRok where NrKal=@0 AND Rok=@1", Razem(P(nrKal, DbType.Int32), P(rok, DbType.Int32))) > 0;
         }
 
+        /// <summary>Normy kalendarza nrKal w roku rok; brak - null.</summary>
+        public static KPKalenNorRok DajObiekt(int nrKal, int rok)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPKalenNorRok where NrKal=@0 AND Rok=@1", Razem(P(nrKal, DbType.Int32), P(rok, DbType.Int32)));
+            return dt.Rows.Count == 0 ? null : DataRow2KPKalenNorRok(dt.Rows[0]);
+        }
+
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPKalenNorRok); null z null.</summary>
+        public static KPKalenNorRok DataRow2KPKalenNorRok(DataRow dr)
+        {
+            if (dr == null) return null;
+            KPKalenNorRok o = new KPKalenNorRok();
+            DataColumnCollection c = dr.Table.Columns;
+            Func<string, bool> jest = k => c.Contains(k) && !dr.IsNull(k);
+            if (jest("NrKal")) o.nrKal = Convert.ToInt32(dr["NrKal"]);
+            if (jest("Rok")) o.rok = Convert.ToInt32(dr["Rok"]);
+            if (jest("DlugoscOkresuRoz")) o.dlugoscOkresuRoz = Convert.ToInt32(dr["DlugoscOkresuRoz"]);
+            if (jest("JednOkresuRoz")) o.jednOkresuRoz = Znak(dr["JednOkresuRoz"]);
+            if (jest("SrNorDobPelnyWym")) o.srNorDobPelnyWym = Convert.ToDecimal(dr["SrNorDobPelnyWym"]);
+            if (jest("SrNorTygPelnyWym")) o.srNorTygPelnyWym = Convert.ToDecimal(dr["SrNorTygPelnyWym"]);
+            if (jest("MaxNorDobPelnyWym")) o.maxNorDobPelnyWym = Convert.ToDecimal(dr["MaxNorDobPelnyWym"]);
+            if (jest("MaxNorTygPelnyWym")) o.maxNorTygPelnyWym = Convert.ToDecimal(dr["MaxNorTygPelnyWym"]);
+            if (jest("OdpoczynekDob")) o.odpoczynekDob = Convert.ToDecimal(dr["OdpoczynekDob"]);
+            if (jest("OdpoczynekTyg")) o.odpoczynekTyg = Convert.ToDecimal(dr["OdpoczynekTyg"]);
+            if (jest("WolnyDT")) o.wolnyDT = Convert.ToInt32(dr["WolnyDT"]);
+            if (jest("CyklDniRob")) o.cyklDniRob = Convert.ToInt32(dr["CyklDniRob"]);
+            if (jest("CyklDniWolne")) o.cyklDniWolne = Convert.ToInt32(dr["CyklDniWolne"]);
+            if (jest("Oper")) o.oper = Convert.ToString(dr["Oper"]);
+            if (jest("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            return o;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

@@ -57,5 +57,71 @@ namespace Infra.XInfra.XKPSlowniki
 				dataCzas, DbType.DateTime, 8);
 			return true;
 		}
+		private const string Kolumny = "NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinRok, MaxRok, Oper, DataCzas";
+
+		/// <summary>Limity tablicy z ostatniej daty zmiany nie późniejszej niż dataMax (tabela KPLimityRok w ds), od najniższej
+		/// granicy dolnej - jak KPLimityMc.DajWszystkoDlaTabeliIDaty.</summary>
+		public static void DajWszystkoDlaTabeliIDaty(int nrTabeliKP, DateTime dataMax, DataSet ds)
+		{
+			baza.PolDajDS_DA("select " + Kolumny + " from KPLimityRok where NrTablicyKP=@0 and DataZmiany=(select max(DataZmiany) from KPLimityRok w "
+				+ "where w.NrTablicyKP=@0 and w.DataZmiany<=@1) order by MinRok", "KPLimityRok", ds, nrTabeliKP, DbType.Int32, 4, dataMax, DbType.DateTime, 8);
+		}
+
+		/// <summary>Limit o najniższym Lp z ostatniej daty zmiany nie późniejszej niż data; brak - null.</summary>
+		public static KPLimityRok DajObiektNajnowszyDoDatyMinLP(int nrTablicyKP, DateTime data)
+		{
+			DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityRok where NrTablicyKP=@0 and DataZmiany<=@1 order by DataZmiany desc, Lp",
+				nrTablicyKP, DbType.Int32, 4, data, DbType.DateTime, 8);
+			return dt.Rows.Count > 0 ? DataRow2KPLimityRok(dt.Rows[0]) : null;
+		}
+
+		/// <summary>Limit o numerze lp z ostatniej daty zmiany nie późniejszej niż data (jak KPLimityMc.DajObiektNajstarszyDoDaty); brak - null.</summary>
+		public static KPLimityRok DajObiektNajstarszyDoDaty(int nrTablicyKP, DateTime data, int lp)
+		{
+			DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityRok where NrTablicyKP=@0 and DataZmiany<=@1 and Lp=@2 order by DataZmiany desc",
+				nrTablicyKP, DbType.Int32, 4, data, DbType.DateTime, 8, lp, DbType.Int32, 4);
+			return dt.Rows.Count > 0 ? DataRow2KPLimityRok(dt.Rows[0]) : null;
+		}
+
+		/// <summary>Wszystkie limity roczne (tabela KPLimityRok w ds).</summary>
+		public static DataSet DajWszystko(DataSet ds)
+		{
+			return baza.PolDajDS_DA("select " + Kolumny + " from KPLimityRok", "KPLimityRok", ds);
+		}
+
+		/// <summary>Limity roczne tablicy od daty zmiany (tabela KPLimityRok w ds).</summary>
+		public static void DajTabliceDataZmiany(DataSet ds, int nrTablicyKP, DateTime dataZmiany)
+		{
+			baza.PolDajDS_DA("select " + Kolumny + " from KPLimityRok where NrTablicyKP=@0 and DataZmiany=@1", "KPLimityRok", ds,
+				nrTablicyKP, DbType.Int32, 4, dataZmiany, DbType.DateTime, 8);
+		}
+
+		/// <summary>Limity roczne tablicy od daty zmiany utworzone z miesięcznych tej daty (granice razy 12), w miejsce dotychczasowych.</summary>
+		public static void InitDataZmiany_ROKwgMC(int nrTablicyKP, DateTime dataZmiany, string oper, DateTime dataCzas)
+		{
+			baza.PolBezW("delete from KPLimityRok where NrTablicyKP=@0 and DataZmiany=@1", nrTablicyKP, DbType.Int32, 4, dataZmiany, DbType.DateTime, 8);
+			baza.PolBezW("insert into KPLimityRok (" + Kolumny + ") select NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinMc*12, MaxMc*12, @2, @3 "
+				+ "from KPLimityMc where NrTablicyKP=@0 and DataZmiany=@1", nrTablicyKP, DbType.Int32, 4, dataZmiany, DbType.DateTime, 8,
+				oper ?? "", DbType.AnsiString, Math.Max(1, (oper ?? "").Length), dataCzas, DbType.DateTime, 8);
+		}
+
+		/// <summary>Obiekt z wiersza (kolumny jak w tabeli KPLimityRok).</summary>
+		public static KPLimityRok DataRow2KPLimityRok(DataRow dr)
+		{
+			KPLimityRok l = new KPLimityRok();
+			DataColumnCollection c = dr.Table.Columns;
+			Func<string, bool> jest = k => c.Contains(k) && !dr.IsNull(k);
+			if (jest("NrTablicyKP")) l.nrTablicyKP = Convert.ToInt32(dr["NrTablicyKP"]);
+			if (jest("DataZmiany")) l.dataZmiany = Convert.ToDateTime(dr["DataZmiany"]);
+			if (jest("Lp")) l.lp = Convert.ToInt32(dr["Lp"]);
+			if (jest("CzyPrzedzial")) l.czyPrzedzial = Convert.ToBoolean(dr["CzyPrzedzial"]);
+			if (jest("Kateg")) l.kateg = Convert.ToString(dr["Kateg"]);
+			if (jest("Stopa")) l.stopa = Convert.ToDecimal(dr["Stopa"]);
+			if (jest("MinRok")) l.minRok = Convert.ToDecimal(dr["MinRok"]);
+			if (jest("MaxRok")) l.maxRok = Convert.ToDecimal(dr["MaxRok"]);
+			if (jest("Oper")) l.oper = Convert.ToString(dr["Oper"]);
+			if (jest("DataCzas")) l.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+			return l;
+		}
 	}
 }

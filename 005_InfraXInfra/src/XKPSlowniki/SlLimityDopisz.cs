@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using System.Linq;
-using Okresy;
 using Infra.Formy;
 using Infra.Standardy;
 using C1.Win.C1Input;

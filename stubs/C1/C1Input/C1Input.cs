@@ -166,8 +166,21 @@ namespace C1.Win.C1Input
 	}
 
 	/// <summary>A text box holding a typed value.</summary>
-	public class C1TextBox : TextBox, ISupportInitialize
+	public class C1TextBox : TextBox, ISupportInitialize, ICustomTypeDescriptor
 	{
+		AttributeCollection ICustomTypeDescriptor.GetAttributes() { return TypeDescriptor.GetAttributes(this, true); }
+		string ICustomTypeDescriptor.GetClassName() { return TypeDescriptor.GetClassName(this, true); }
+		string ICustomTypeDescriptor.GetComponentName() { return TypeDescriptor.GetComponentName(this, true); }
+		TypeConverter ICustomTypeDescriptor.GetConverter() { return TypeDescriptor.GetConverter(this, true); }
+		EventDescriptor ICustomTypeDescriptor.GetDefaultEvent() { return TypeDescriptor.GetDefaultEvent(this, true); }
+		PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty() { return TypeDescriptor.GetDefaultProperty(this, true); }
+		object ICustomTypeDescriptor.GetEditor(Type editorBaseType) { return TypeDescriptor.GetEditor(this, editorBaseType, true); }
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents() { return TypeDescriptor.GetEvents(this, true); }
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents(Attribute[] attributes) { return TypeDescriptor.GetEvents(this, attributes, true); }
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties() { return TypeDescriptor.GetProperties(this, true); }
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes) { return TypeDescriptor.GetProperties(this, attributes, true); }
+		object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd) { return this; }
+
 		object value = DBNull.Value;
 		Type dataType = typeof(string);
 		FormatTypeEnum formatType = FormatTypeEnum.DefaultFormat;

@@ -1,10 +1,14 @@
 // Testy naliczeń statystyk zatrudnienia (Infra.KP.Statystyki.Dziedzinowa): stan dnia i stan miesiąca
-// z umów (KPKUPiC) i warunków zatrudnienia (KPKHP), na których stoją statystyki, PFRON i harmonogramy.
+// z umów (KPKUPiC) i warunków zatrudnienia (KPKHP), na których stoją statystyki, PFRON i harmonogramy;
+// sumy dnia kontrolera (CntrlKPStatystyki) i eksport stanu dnia do Excela (PrezentacjaExcel), czytany z pliku.
 // Wiersze własne testu: osoby 900951-900953, czerwiec 1990; usuwane na końcu. Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
+using System.Linq;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.KP.Statystyki;
+using Infra.KP.Statystyki.KlasyUlotne;
 using Infra.KP.Statystyki.DataSety;
 using Infra.KP.Statystyki.Dziedzinowa;
 using Xunit;
@@ -93,6 +97,40 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(2, ds.KPStZatrS.Rows.Count);
 			Assert.Equal(new DateTime(1990, 6, 16), ds.KPStZatrS[0].DataZmiany);
 			Assert.Equal(15m, ds.KPStZatrS[0].DniEtatoPrac);
+		}
+
+		[Fact]
+		public void SumyDniaBezKryteriumTypuUmowyPomijajaCywilnoprawne()
+		{
+			KPStatytykiProcedurySkladowane.KPGenStanZatrData(baza, upr, Dzien);
+			// W dniu: umowa o pracę 900952 i cywilnoprawna 900953; ta druga wchodzi tylko wg typu umowy (eksport niżej).
+			var razem = new CntrlKPStatystyki(upr).SumujStatystykiDzienne(Dzien, CntrlKPStatystyki.KryteriumPusteKod, CntrlKPStatystyki.KryteriumPusteKod, "", null);
+			// Sumowanie otwiera transakcję i kończy tylko połączenie (w SQL Server to ją wycofuje); DostepBd trzyma ją dalej.
+			baza.ZamknijTransakcje(false);
+			StatystykiSuma suma = razem.Values.SelectMany(d => d.Values).Single();
+			Assert.Equal(1m, suma.IloscOKNZ);
+			Assert.Equal(0.5m, suma.IloscEKNZ);
+		}
+
+		[Fact]
+		public void EksportDniaDoExcelaMaSumyWgTypuUmowy()
+		{
+			KPStatytykiProcedurySkladowane.KPGenStanZatrData(baza, upr, Dzien);
+			string plik = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "statystyki_900951.xlsx");
+			DanePrezentacji dane = new DanePrezentacji { Naglowek = "Statystyki", StanNaOpis = "Stan na dzień", StanNaWartosc = Dzien.ToShortDateString(),
+				KryteriumPodstawoweNazwa = "Typ umowy", StatusZatrudnionych = "Wszyscy", JednostkaSumowania = "O" };
+			new CntrlKPStatystyki(upr).PokazStatystykiDzienne(Dzien, CntrlKPStatystyki.Kryterium2Kod, CntrlKPStatystyki.KryteriumPusteKod, "",
+				new DSPrzedzialWieku(), -1, new Infra.KP.Statystyki.Prezentacja.PrezentacjaExcel(dane, plik), null);
+			baza.ZamknijTransakcje(false);
+			using (var pakiet = new OfficeOpenXml.ExcelPackage(new System.IO.FileInfo(plik)))
+			{
+				// Arkusz statystyk: kolumna kryterium i liczby osób; obie osoby dnia to kobiety na pół etatu.
+				var arkusz = pakiet.Workbook.Worksheets.Single(a => Convert.ToString(a.Cells[1, 1].Value) == "Typ umowy");
+				int kolumna = Enumerable.Range(1, 10).Single(k => Convert.ToString(arkusz.Cells[1, k].Value) == "Niepełnozatrudnieni - kobiety");
+				var liczby = Enumerable.Range(2, arkusz.Dimension.End.Row - 1).Select(w => Convert.ToDecimal(arkusz.Cells[w, kolumna].Value)).ToArray();
+				Assert.Equal(new[] { 1m, 1m, 2m }, liczby);
+			}
+			System.IO.File.Delete(plik);
 		}
 	}
 }

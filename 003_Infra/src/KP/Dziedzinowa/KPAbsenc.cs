@@ -236,6 +236,15 @@ namespace Infra.KP.Dziedzinowa
             return wynik;
         }
 
+        /// <summary>Absencje przecinające miesiąc do eksportu (kolumny wg położenia: rodzaj id, id, kod, nazwisko, imię, od dnia, od godz., do dnia, do godz., anulowana).</summary>
+        public static DataTable FEPA_EksportAbcencji(DateTime miesiac)
+        {
+            DateTime od = new DateTime(miesiac.Year, miesiac.Month, 1);
+            return baza.PolDajDT_DA("select 'EWID', a.NrEwid, a.KodAbsencji, x.Nazwisko, x.Imie1, a.DataOd, coalesce(a.GodzRozpocz, a.DataOd), a.DataDo, coalesce(a.GodzZakoncz, a.DataDo), coalesce(a.Anulowanie, 0)"
+                + " from KPAbsenc a join XKOP x on x.SySlow='XKP' AND x.NrEwid=a.NrEwid where a.DataOd<=@1 AND a.DataDo>=@0 order by a.NrEwid, a.DataOd",
+                od, DbType.DateTime, 8, od.AddMonths(1).AddDays(-1), DbType.DateTime, 8);
+        }
+
         #region IKlasaDziedzinowa
         public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { return null; }
         public bool I_SprawdzPoprawnosc(string klucz) { return false; }

@@ -39,6 +39,12 @@ namespace Infra.KP.Dziedzinowa
 
         public KPKOPBadania() { }
 
+        public KPKOPBadania(int nrEwid, char typUmowy, string nrUmowy, DateTime? dataBadania, string kodBadania, string wynikBadania, DateTime? dataNastBad, string kodNastBad, string oper, DateTime dataCzas)
+        {
+            this.nrEwid = nrEwid; this.typUmowy = typUmowy; this.nrUmowy = nrUmowy; this.dataBadania = dataBadania.Value; this.kodBadania = kodBadania;
+            this.wynikBadania = wynikBadania; this.dataNastBad = dataNastBad; this.kodNastBad = kodNastBad; this.oper = oper; this.dataCzas = dataCzas;
+        }
+
         #region Zapytania
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
@@ -47,9 +53,15 @@ namespace Infra.KP.Dziedzinowa
         private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
 
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
-        public static bool CzyIstnieje(int nrEwid, char typUmowy, string nrUmowy, DateTime dataBadania, string kodBadania)
+        public static bool CzyIstnieje(int nrEwid, char typUmowy, string nrUmowy, DateTime? dataBadania, string kodBadania)
         {
             return baza.PolDajInt("select count(*) from KPKOPBadania where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataBadania=@3 AND KodBadania=@4", Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataBadania, DbType.DateTime), P(kodBadania, DbType.AnsiString))) > 0;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPBadania.</summary>
+        public static bool CzyIstniejeKodBadania(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPBadania where KodBadania=@0", P(kod, DbType.AnsiString)) > 0;
         }
 
         #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Infra.Standardy;
-using Infra.Wydruki;
 
 namespace Infra.KP.Dziedzinowa
 {

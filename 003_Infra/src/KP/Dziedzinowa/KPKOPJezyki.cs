@@ -46,6 +46,12 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from KPKOPJezyki where NrEwid=@0 AND SyJezyka=@1", Razem(P(nrEwid, DbType.Int32), P(syJezyka, DbType.AnsiString))) > 0;
         }
 
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPJezyki.</summary>
+        public static bool CzyIstniejeStopienZnajomosci(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPJezyki where StopZnajom=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

@@ -53,6 +53,12 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from KPKOPKary where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataKary=@3", Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataKary, DbType.DateTime))) > 0;
         }
 
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPKary.</summary>
+        public static bool CzyIstniejeKodKary(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPKary where KodKary=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

@@ -40,6 +40,12 @@ namespace Infra.KP.Dziedzinowa
 
         public KPKOPKursBHP() { }
 
+        public KPKOPKursBHP(int nrEwid, char typUmowy, string nrUmowy, DateTime dataKursu, string kodKursu, DateTime? dataNastKursu, string kodNastKursu, string nrSwiadectwa, string nazwaPodmiotu, string oper, DateTime dataCzas)
+        {
+            this.nrEwid = nrEwid; this.typUmowy = typUmowy; this.nrUmowy = nrUmowy; this.dataKursu = dataKursu; this.kodKursu = kodKursu; this.dataNastKursu = dataNastKursu;
+            this.kodNastKursu = kodNastKursu; this.nrSwiadectwa = nrSwiadectwa; this.nazwaPodmiotu = nazwaPodmiotu; this.oper = oper; this.dataCzas = dataCzas;
+        }
+
         #region Zapytania
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
@@ -51,6 +57,12 @@ namespace Infra.KP.Dziedzinowa
         public static bool CzyIstnieje(int nrEwid, char typUmowy, string nrUmowy, DateTime dataKursu, string kodKursu)
         {
             return baza.PolDajInt("select count(*) from KPKOPKursBHP where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataKursu=@3 AND KodKursu=@4", Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataKursu, DbType.DateTime), P(kodKursu, DbType.AnsiString))) > 0;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPKursBHP.</summary>
+        public static bool CzyIstniejeKodKursuBHP(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPKursBHP where KodKursu=@0", P(kod, DbType.AnsiString)) > 0;
         }
 
         #endregion

@@ -53,6 +53,18 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from KPKOPKursy where NrEwid=@0 AND DataRozpoczecia=@1 AND KodKursu=@2", Razem(P(nrEwid, DbType.Int32), P(dataRozpoczecia, DbType.DateTime), P(kodKursu, DbType.AnsiString))) > 0;
         }
 
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPKursy.</summary>
+        public static bool CzyIstniejeKodKursu(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPKursy where KodKursu=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPKursy.</summary>
+        public static bool CzyIstniejeKodSpecjalizacji(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPKursy where KodSpecjalizacji=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

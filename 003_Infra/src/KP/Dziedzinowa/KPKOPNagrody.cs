@@ -52,6 +52,12 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from KPKOPNagrody where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataNagrody=@3", Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataNagrody, DbType.DateTime))) > 0;
         }
 
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPNagrody.</summary>
+        public static bool CzyIstniejeKodNagrody(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPNagrody where KodNagrody=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

@@ -59,6 +59,18 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from KPKOPWykszt where NrEwid=@0 AND GlowneRownol=@1 AND DataUkonczenia=@2", Razem(P(nrEwid, DbType.Int32), P(glowneRownol, DbType.AnsiStringFixedLength), P(dataUkonczenia, DbType.DateTime))) > 0;
         }
 
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPWykszt.</summary>
+        public static bool CzyIstniejeKodZawodu(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPWykszt where KodZawoduWyucz=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOPWykszt.</summary>
+        public static bool CzyIstniejeKodWykszt(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPWykszt where KodWykszt=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

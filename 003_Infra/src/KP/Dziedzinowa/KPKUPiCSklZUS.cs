@@ -50,5 +50,14 @@ namespace Infra.KP.Dziedzinowa
                 dataZmiany = Convert.ToDateTime(r["DataZmiany"]), obowUbezp = zn("ObowUbezp"), obowPlatnik = zn("ObowPlatnik")
             };
         }
+        /// <summary>Obowiązki składek umowy dla tytułu ubezpieczenia od początku okresu, wg typu składki i daty zmiany.</summary>
+        public static DataTable DajWiersze(int nrEwid, char typUmowy, string nrUmowy, string kodUbZUS, DateTime okresOd)
+        {
+            List<object> p = new List<object>();
+            p.AddRange(P(nrEwid, DbType.Int32)); p.AddRange(P(typUmowy, DbType.AnsiString)); p.AddRange(P(nrUmowy, DbType.AnsiString));
+            p.AddRange(P(kodUbZUS, DbType.AnsiString)); p.AddRange(P(okresOd, DbType.DateTime));
+            return baza.PolDajDT_DA("select NrEwid, TypUmowy, NrUmowy, KodUbZUS, OkresOd, TypSkladki, DataZmiany, ObowUbezp, ObowPlatnik from KPKUPiCSklZUS "
+                + "where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND KodUbZUS=@3 AND OkresOd=@4 order by TypSkladki, DataZmiany", p.ToArray());
+        }
     }
 }

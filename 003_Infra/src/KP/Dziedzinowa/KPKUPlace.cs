@@ -43,6 +43,11 @@ namespace Infra.KP.Dziedzinowa
 
         public KPKUPlace() { }
 
+        public KPKUPlace(int? nrEwid, char? typUmowy, string nrUmowy, DateTime? dataZmiany, string kodSkladn)
+        {
+            this.nrEwid = nrEwid; this.typUmowy = typUmowy; this.nrUmowy = nrUmowy; this.dataZmiany = dataZmiany; this.kodSkladn = kodSkladn;
+        }
+
         #region Zapytania
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>

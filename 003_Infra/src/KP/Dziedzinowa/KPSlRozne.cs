@@ -32,13 +32,13 @@ namespace Infra.KP.Dziedzinowa
         public string kodGUS = "";
         public string kodZus = "";
         public string opis = "";
-        public bool domyslny = false;
+        public bool? domyslny = false;
         public string oper = "";
-        public DateTime dataCzas = new DateTime(1900, 1, 1);
+        public DateTime? dataCzas = new DateTime(1900, 1, 1);
 
         public KPSlRozne() { }
 
-        public KPSlRozne(string symbSlow, string kod, string nazwa, string kodGUS, string kodZus, string opis, bool domyslny, string oper, DateTime dataCzas)
+        public KPSlRozne(string symbSlow, string kod, string nazwa, string kodGUS, string kodZus, string opis, bool? domyslny, string oper, DateTime? dataCzas)
         {
             this.symbSlow = symbSlow;
             this.kod = kod;
@@ -106,13 +106,73 @@ namespace Infra.KP.Dziedzinowa
             return ostatni;
         }
 
+        /// <summary>Pozycje obszaru słownika (kolumny tabeli KPSlRozne), wg kodu.</summary>
+        public static DataTable DajWszystkoSymbSlow(string symbSlow)
+        {
+            return baza.PolDajDT_DA("select " + Kolumny + " from KPSlRozne where SymbSlow=@0 order by Kod", P(symbSlow, DbType.AnsiString));
+        }
+
+        /// <summary>Pozycje obszaru słownika do tabeli KPSlRozne podanego DataSetu.</summary>
+        public static void DajWszystkoSymbSlow(string symbSlow, DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPSlRozne where SymbSlow=@0 order by Kod", "KPSlRozne", ds, P(symbSlow, DbType.AnsiString));
+        }
+
+        /// <summary>Pozycje słowników o symbolu pasującym do maski (LIKE) do tabeli KPSlRozne podanego DataSetu.</summary>
+        public static void DajWszystkoSymbSlowMaska(string maska, DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPSlRozne where SymbSlow like @0 order by SymbSlow, Kod", "KPSlRozne", ds, P(maska, DbType.AnsiString));
+        }
+
+        /// <summary>Kod pierwszej pozycji obszaru słownika o podanej nazwie; brak - null.</summary>
+        public static string DajKodDlaNazwy(string symbSlow, string nazwa)
+        {
+            KPSlRozne o = DajObiektPoNazwie(symbSlow, nazwa);
+            return o == null ? null : o.kod;
+        }
+
+        /// <summary>Kod pierwszej pozycji słowników pasujących do maski (LIKE) o podanej nazwie; brak - null.</summary>
+        public static string DajKodDlaNazwyIMaski(string maskaSymbSlow, string nazwa)
+        {
+            DataTable dt = baza.PolDajDT_DA("select Kod from KPSlRozne where SymbSlow like @0 AND Nazwa=@1 order by SymbSlow, Kod", Razem(P(maskaSymbSlow, DbType.AnsiString), P(nazwa, DbType.String)));
+            return dt.Rows.Count == 0 ? null : Convert.ToString(dt.Rows[0][0]).Trim();
+        }
+
+        /// <summary>Pozycja domyślna obszaru słownika; brak - null.</summary>
+        public static KPSlRozne DajObiektDomyslny(string symbSlow)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPSlRozne where SymbSlow=@0 AND Domyslny=@1 order by Kod", Razem(P(symbSlow, DbType.AnsiString), P(true, DbType.Boolean)));
+            return dt.Rows.Count == 0 ? null : DataRow2KPSlRozne(dt.Rows[0]);
+        }
+
+        /// <summary>Zdejmuje znacznik domyślności z pozycji obszaru słownika.</summary>
+        public static void WyczyscDomyslnePozycje(string symbSlow)
+        {
+            baza.PolBezW("update KPSlRozne set Domyslny=@1 where SymbSlow=@0", Razem(P(symbSlow, DbType.AnsiString), P(false, DbType.Boolean)));
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()
         {
             baza.PolBezW("insert into KPSlRozne (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8)",
-                Razem(P(symbSlow, DbType.AnsiString), P(kod, DbType.AnsiString), P(nazwa, DbType.AnsiString), P(kodGUS, DbType.AnsiString), P(kodZus, DbType.AnsiString), P(opis, DbType.AnsiString), P(domyslny, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+                Razem(P(symbSlow, DbType.AnsiString), P(kod, DbType.AnsiString), P(nazwa, DbType.AnsiString), P(kodGUS, DbType.AnsiString), P(kodZus, DbType.AnsiString), P(opis, DbType.AnsiString), P(domyslny ?? false, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas ?? DateTime.Now, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Zmienia pola wiersza o kluczu (SymbSlow, Kod).</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPSlRozne set Nazwa=@2, KodGUS=@3, KodZus=@4, Opis=@5, Domyslny=@6, Oper=@7, DataCzas=@8 where SymbSlow=@0 AND Kod=@1",
+                Razem(P(symbSlow, DbType.AnsiString), P(kod, DbType.AnsiString), P(nazwa, DbType.AnsiString), P(kodGUS, DbType.AnsiString), P(kodZus, DbType.AnsiString), P(opis, DbType.AnsiString), P(domyslny ?? false, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas ?? DateTime.Now, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz o kluczu (SymbSlow, Kod).</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from KPSlRozne where SymbSlow=@0 AND Kod=@1", Razem(P(symbSlow, DbType.AnsiString), P(kod, DbType.AnsiString)));
             return true;
         }
     }

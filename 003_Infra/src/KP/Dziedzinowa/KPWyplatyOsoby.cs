@@ -269,5 +269,92 @@ namespace Infra.KP.Dziedzinowa
             baza.PolBezW("update KPWyplatyOsoby set PodsDodat=@0 where NrEwid=@1 AND TypUmowy=@2 AND NrUmowyWyplaty=@3",
                 Razem(Znak(podstDodat), Liczba(nrEwid), Znak(typUmowy), Tekst(nrUmowy)));
         }
+            /// <summary>Osoby listy płac do tabeli KPWyplatyOsoby zbioru danych (wg numeru ewidencyjnego); wyczysc -
+        /// tabela czyszczona przed wypełnieniem, inaczej osoby kolejnych list się dopisują.</summary>
+        public static void DajWszystkoDlaRejestru(int okresO, char rejestrLP, RokMiesiac rokMiesiac, int nrListy, bool wyczysc, DataSet ds)
+        {
+            if (wyczysc && ds.Tables.Contains("KPWyplatyOsoby")) ds.Tables["KPWyplatyOsoby"].Clear();
+            baza.PolDajDS_DA("select " + Kolumny + " from KPWyplatyOsoby where " + WarunekListy + " order by NrEwid, NrUmowyWyplaty",
+                "KPWyplatyOsoby", ds, Lista(okresO, rejestrLP, rokMiesiac.Rok, rokMiesiac.Miesiac, nrListy));
+        }
+
+        /// <summary>Osoby list płac rejestru z datą wypłaty w miesiącu do tabeli KPWyplatyOsoby zbioru danych.</summary>
+        public static void DajWszystkoDlaRejestruMiesiacaWyplaty(char rejestrLP, RokMiesiac rokMiesiacWyplaty, DataSet ds)
+        {
+            baza.PolDajDS_DA("select o." + Kolumny.Replace(", ", ", o.") + " from KPWyplatyOsoby o join KPWyplatyRejestr r on r.OkresO=o.OkresO AND r.RejestrLP=o.RejestrLP AND r.RokObrach=o.RokObrach AND r.McObrach=o.McObrach AND r.NrListy=o.NrListy" +
+                " where o.RejestrLP=@0 AND Year(r.DataWyplaty)=@1 AND Month(r.DataWyplaty)=@2 order by o.NrEwid, o.NrListy",
+                "KPWyplatyOsoby", ds, Razem(Znak(rejestrLP), Liczba(rokMiesiacWyplaty.Rok), Liczba(rokMiesiacWyplaty.Miesiac)));
+        }
+
+        /// <summary>Najwyższy etap osób listy płac; lista bez osób - null.</summary>
+        public static string DajMaksymalnyEtapDlaRejestru(int okresO, char rejestrLP, RokMiesiac rokMiesiac, int nrListy)
+        {
+            DataTable dt = baza.PolDajDT_DA("select max(Etap) from KPWyplatyOsoby where " + WarunekListy, Lista(okresO, rejestrLP, rokMiesiac.Rok, rokMiesiac.Miesiac, nrListy));
+            return dt.Rows.Count == 0 || dt.Rows[0].IsNull(0) ? null : Convert.ToString(dt.Rows[0][0]).Trim();
+        }
+
+        /// <summary>Liczba zapisów osoby na liście płac (umowy wypłaty).</summary>
+        public static int IleRejestrOkresRokMiesNrListyDlaNrEwid(char rejestrLP, int okresO, int rokObrach, int mcObrach, int nrListy, int nrEwid)
+        {
+            return baza.PolDajInt("select count(*) from KPWyplatyOsoby where " + WarunekListy + " AND NrEwid=@5",
+                Razem(Lista(okresO, rejestrLP, rokObrach, mcObrach, nrListy), Liczba(nrEwid)));
+        }
+
+        /// <summary>Komórki organizacyjne osób listy płac (bez powtórzeń, bez pustych).</summary>
+        public static string[] DajKomorkiOrganizacyjnePracownikowZListy(int okresO, char rejestrLP, RokMiesiac rokMiesiac, int nrListy)
+        {
+            DataTable dt = baza.PolDajDT_DA("select distinct Komorka from KPWyplatyOsoby where " + WarunekListy + " AND Komorka IS NOT NULL AND Komorka<>''",
+                Lista(okresO, rejestrLP, rokMiesiac.Rok, rokMiesiac.Miesiac, nrListy));
+            List<string> w = new List<string>();
+            foreach (DataRow r in dt.Rows) w.Add(Convert.ToString(r[0]).Trim());
+            return w.ToArray();
+        }
+            /// <summary>Wybór osób: umowy (KPKUPiC) ważne w miesiącu z ostatnim przed końcem miesiąca zapisem historii
+        /// warunków (KPKHP: komórka, stanowisko, etat) i nazwiskiem z kartoteki (XKOP). Grupa umów 'P' - umowy
+        /// o pracę (typ '1'), inna - cywilnoprawne; null - obie. Filtry null nie ograniczają; status - XKOP.Status.</summary>
+        private static void WyborOsob(RokMiesiac rokMiesiac, char? grupaUmow, char? statusZatrudnienia, string[] uprawnioneKomorki, string komorkaFiltr, string warunekDodatkowy, object[] parDodatkowe, DataTable dt)
+        {
+            List<object> par = new List<object>(Razem(P(rokMiesiac.PoczatekMiesiaca, DbType.DateTime, 8), P(rokMiesiac.KoniecMiesiaca, DbType.DateTime, 8)));
+            string sql = "select u.NrEwid, u.TypUmowy, u.NrUmowy, concat(coalesce(x.Nazwisko, ''), ' ', coalesce(x.Imie1, '')) NazwiskoImie, u.PodstDodat, h.Komorka, h.StanowPr, h.NzStanowPr, h.Etat" +
+                " from KPKUPiC u left join XKOP x on x.NrEwid=u.NrEwid" +
+                " left join KPKHP h on h.NrEwid=u.NrEwid AND h.TypUmowy=u.TypUmowy AND h.NrUmowy=u.NrUmowy AND h.DataZmiany=(select max(h2.DataZmiany) from KPKHP h2 where h2.NrEwid=u.NrEwid AND h2.TypUmowy=u.TypUmowy AND h2.NrUmowy=u.NrUmowy AND h2.DataZmiany<=@1)" +
+                " where u.DataUmowyOd<=@1 AND (u.DataZakoncz IS NULL OR u.DataZakoncz>=@0) AND (u.DataUmowyDo IS NULL OR u.DataUmowyDo>=@0)";
+            if (grupaUmow.HasValue) sql += grupaUmow.Value == 'P' ? " AND u.TypUmowy='1'" : " AND u.TypUmowy<>'1'";
+            if (statusZatrudnienia.HasValue) { sql += " AND x.Status=@" + (par.Count / 3); par.AddRange(Znak(statusZatrudnienia)); }
+            if (!string.IsNullOrEmpty(komorkaFiltr)) { sql += " AND h.Komorka=@" + (par.Count / 3); par.AddRange(Tekst(komorkaFiltr)); }
+            if (uprawnioneKomorki != null)
+            {
+                List<string> w = new List<string>();
+                foreach (string k in uprawnioneKomorki) { w.Add("@" + (par.Count / 3)); par.AddRange(Tekst(k)); }
+                sql += w.Count == 0 ? " AND 1=0" : " AND h.Komorka IN (" + string.Join(", ", w.ToArray()) + ")";
+            }
+            if (warunekDodatkowy != null)
+            {
+                sql += " AND " + string.Format(warunekDodatkowy, par.Count / 3, par.Count / 3 + 1, par.Count / 3 + 2, par.Count / 3 + 3, par.Count / 3 + 4);
+                par.AddRange(parDodatkowe);
+            }
+            dt.Clear();
+            dt.Merge(baza.PolDajDT_DA(sql + " order by NazwiskoImie, u.NrEwid, u.TypUmowy, u.NrUmowy", par.ToArray()), false, MissingSchemaAction.Ignore);
+        }
+
+        /// <summary>Osoby z umowami ważnymi w miesiącu, do wyboru na listę płac rejestru (operator płac - bez przydziału w bazie, nie ogranicza).</summary>
+        public static void DajOsobyDoWyboruDoListyPlacWgKupic(char rejestrLP, RokMiesiac rokMiesiac, char? grupaUmow, char? statusZatrudnienia, string operPlac, string[] uprawnioneKomorki, string komorkaFiltr, int okresO, int nrListy, DataTable dt)
+        {
+            WyborOsob(rokMiesiac, grupaUmow ?? rejestrLP, statusZatrudnienia, uprawnioneKomorki, komorkaFiltr, null, null, dt);
+        }
+
+        /// <summary>Osoby z umowami ważnymi w miesiącu, które są na liście płac (wypłata z tej umowy).</summary>
+        public static void DajOsobyDoWyboruDoListyPlacWgListyPlac(int okresO, char rejestrLP, RokMiesiac rokMiesiac, int nrListy, char? grupaUmow, char? statusZatrudnienia, string operPlac, string[] uprawnioneKomorki, string komorkaFiltr, DataTable dt)
+        {
+            WyborOsob(rokMiesiac, grupaUmow, statusZatrudnienia, uprawnioneKomorki, komorkaFiltr,
+                "exists (select 1 from KPWyplatyOsoby o where o.OkresO=@{0} AND o.RejestrLP=@{1} AND o.RokObrach=@{2} AND o.McObrach=@{3} AND o.NrListy=@{4} AND o.NrEwid=u.NrEwid AND o.NrUmowyWyplaty=u.NrUmowy)",
+                Lista(okresO, rejestrLP, rokMiesiac.Rok, rokMiesiac.Miesiac, nrListy), dt);
+        }
+
+        /// <summary>Pracownicy (umowy o pracę ważne w miesiącu), do wyboru na listę płac.</summary>
+        public static void DajOsobyDoWyboruDoListyPlacBezUmowyCywil(RokMiesiac rokMiesiac, string operPlac, DataTable dt)
+        {
+            WyborOsob(rokMiesiac, 'P', null, null, null, null, null, dt);
+        }
     }
 }

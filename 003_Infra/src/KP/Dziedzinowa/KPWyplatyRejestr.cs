@@ -24,7 +24,7 @@ namespace Infra.KP.Dziedzinowa
         public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
 
         /// <summary>Kolumny tabeli KPWyplatyRejestr w kolejności zapytań.</summary>
-        internal const string Kolumny = "OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Opis, Etap, DataWyplaty, Wzorzec, SyWaluty, DataZamkniecia, OperZamyka, DataOtwarcia, OperOtwiera, DataObliczenia, OperOblicza, DataZatwierdzenia, OperZatwierdza, Oper, DataCzas";
+        internal const string Kolumny = "OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Opis, Etap, DataWyplaty, Wzorzec, SyWaluty, DataZamkniecia, OperZamyka, DataOtwarcia, OperOtwiera, DataObliczenia, OperOblicza, DataZatwierdzenia, OperZatwierdza, Oper, DataCzas, DataPrzekazFK, OperPrzekazFK";
 
         public int? okresO = null;
         public char? rejestrLP = null;
@@ -33,7 +33,10 @@ namespace Infra.KP.Dziedzinowa
         public int? nrListy = null;
         public string tytulListy = "";
         public string opis = "";
-        public int? etap = null;
+        public string etap = null;
+        /// <summary>Data i operator przekazania listy do księgowości (FK); nieprzekazana - null / pusty.</summary>
+        public DateTime? dataPrzekazFK = null;
+        public string operPrzekazFK = "";
         public DateTime? dataWyplaty = null;
         public string wzorzec = "";
         public string syWaluty = "";
@@ -59,7 +62,7 @@ namespace Infra.KP.Dziedzinowa
             this.nrListy = nrListy;
             this.tytulListy = tytulListy;
             this.opis = opis;
-            this.etap = etap;
+            this.etap = etap == null ? null : etap.Value.ToString();
             this.dataWyplaty = dataWyplaty;
             this.wzorzec = wzorzec;
             this.syWaluty = syWaluty;
@@ -107,7 +110,7 @@ namespace Infra.KP.Dziedzinowa
             if (c.Contains("NrListy") && !dr.IsNull("NrListy")) o.nrListy = Convert.ToInt32(dr["NrListy"]);
             if (c.Contains("TytulListy") && !dr.IsNull("TytulListy")) o.tytulListy = Convert.ToString(dr["TytulListy"]).Trim();
             if (c.Contains("Opis") && !dr.IsNull("Opis")) o.opis = Convert.ToString(dr["Opis"]).Trim();
-            if (c.Contains("Etap") && !dr.IsNull("Etap")) o.etap = Convert.ToInt32(dr["Etap"]);
+            if (c.Contains("Etap") && !dr.IsNull("Etap")) o.etap = Convert.ToString(dr["Etap"]).Trim();
             if (c.Contains("DataWyplaty") && !dr.IsNull("DataWyplaty")) o.dataWyplaty = Convert.ToDateTime(dr["DataWyplaty"]);
             if (c.Contains("Wzorzec") && !dr.IsNull("Wzorzec")) o.wzorzec = Convert.ToString(dr["Wzorzec"]).Trim();
             if (c.Contains("SyWaluty") && !dr.IsNull("SyWaluty")) o.syWaluty = Convert.ToString(dr["SyWaluty"]).Trim();
@@ -121,6 +124,8 @@ namespace Infra.KP.Dziedzinowa
             if (c.Contains("OperZatwierdza") && !dr.IsNull("OperZatwierdza")) o.operZatwierdza = Convert.ToString(dr["OperZatwierdza"]).Trim();
             if (c.Contains("Oper") && !dr.IsNull("Oper")) o.oper = Convert.ToString(dr["Oper"]).Trim();
             if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            if (c.Contains("DataPrzekazFK") && !dr.IsNull("DataPrzekazFK")) o.dataPrzekazFK = Convert.ToDateTime(dr["DataPrzekazFK"]);
+            if (c.Contains("OperPrzekazFK") && !dr.IsNull("OperPrzekazFK")) o.operPrzekazFK = Convert.ToString(dr["OperPrzekazFK"]).Trim();
             return o;
         }
 
@@ -172,6 +177,84 @@ namespace Infra.KP.Dziedzinowa
                 Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32), P(syWaluty, DbType.AnsiString)));
         }
 
+        /// <summary>Listy rejestru (null - wszystkich rejestrów) z miesiąca obrachunku.</summary>
+        public static void DajListyPlacDlaRejestruMcaObrachBezListy0(char? rejestrLP, Infra.Typy.RokMiesiac rm, DataTable dt)
+        {
+            DajListyPlacDlaRejestruMcyObrachBezListy0(rejestrLP, rm, rm, dt);
+        }
+
+        /// <summary>Listy rejestru z datą wypłaty.</summary>
+        public static void DajListyPlacDlaRejestruDatyWyplatyBezListy0(char rejestrLP, DateTime dataWyplaty, DataTable dt)
+        {
+            Wypelnij("RejestrLP=@0 AND DataWyplaty=@1", dt, Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(dataWyplaty.Date, DbType.DateTime)));
+        }
+
+        /// <summary>Listy rejestru w walucie z datą wypłaty.</summary>
+        public static void DajListyPlacDlaRejestruWalutyDatyWyplatyBezListy0(char rejestrLP, DateTime dataWyplaty, string syWaluty, DataTable dt)
+        {
+            Wypelnij("RejestrLP=@0 AND DataWyplaty=@1 AND SyWaluty=@2", dt, Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(dataWyplaty.Date, DbType.DateTime), P(syWaluty, DbType.AnsiString)));
+        }
+
+        /// <summary>Listy rejestru (null - wszystkich) z datą wypłaty w przedziale.</summary>
+        public static void DajListyPlacDlaRejestruDatWyplatyBezListy0(char? rejestrLP, DateTime dataWyplatyOd, DateTime dataWyplatyDo, DataTable dt)
+        {
+            Wypelnij("(@0 IS NULL OR RejestrLP=@0) AND DataWyplaty>=@1 AND DataWyplaty<=@2", dt,
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(dataWyplatyOd.Date, DbType.DateTime), P(dataWyplatyDo.Date, DbType.DateTime)));
+        }
+
+        /// <summary>Listy rejestru (null - wszystkich) z datą wypłaty w przedziale, jako nowa tabela.</summary>
+        public static DataTable DajListyPlacDlaRejestruDatWyplatyBezListy0(char? rejestrLP, DateTime dataWyplatyOd, DateTime dataWyplatyDo)
+        {
+            DataTable dt = new DataTable("KPWyplatyRejestr");
+            DajListyPlacDlaRejestruDatWyplatyBezListy0(rejestrLP, dataWyplatyOd, dataWyplatyDo, dt);
+            return dt;
+        }
+
+        /// <summary>Listy rejestru (null - wszystkich), na których są składniki należne za miesiące od-do (do null - bez końca).</summary>
+        public static void DajListyPlacDlaRejestruMcyNaleznychBezListy0(char? rejestrLP, Infra.Typy.RokMiesiac od, Infra.Typy.RokMiesiac? @do, DataTable dt)
+        {
+            Wypelnij("(@0 IS NULL OR RejestrLP=@0) AND exists (select 1 from KPWyplatySkladniki s where s.OkresO=KPWyplatyRejestr.OkresO AND s.RejestrLP=KPWyplatyRejestr.RejestrLP"
+                + " AND s.RokObrach=KPWyplatyRejestr.RokObrach AND s.McObrach=KPWyplatyRejestr.McObrach AND s.NrListy=KPWyplatyRejestr.NrListy AND "
+                + WarunekMiesiecy("s.RokNalezny", "s.McNalezny", 1, 2) + ")", dt,
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(od), DbType.Int32), P(@do.HasValue ? Do(@do.Value) : 999912, DbType.Int32)));
+        }
+
+        /// <summary>Różne daty wypłaty list rejestru z miesiąca obrachunku okresu.</summary>
+        public static DateTime[] DajDatyWyplatyDlaRejestruIMcaBezListy0(int okresO, char rejestrLP, Infra.Typy.RokMiesiac rm)
+        {
+            List<DateTime> l = new List<DateTime>();
+            foreach (DataRow r in baza.PolDajDT_DA("select distinct DataWyplaty from KPWyplatyRejestr where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy<>0 AND DataWyplaty IS NOT NULL order by DataWyplaty",
+                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rm.Rok, DbType.Int32), P(rm.Miesiac, DbType.Int32))).Rows)
+                l.Add(Convert.ToDateTime(r[0]));
+            return l.ToArray();
+        }
+
+        private static string[] Waluty(string warunek, object[] parametry)
+        {
+            List<string> l = new List<string>();
+            foreach (DataRow r in baza.PolDajDT_DA("select distinct SyWaluty from KPWyplatyRejestr where NrListy<>0 AND SyWaluty IS NOT NULL AND " + warunek + " order by SyWaluty", parametry).Rows)
+                l.Add(Convert.ToString(r[0]).Trim());
+            return l.ToArray();
+        }
+
+        /// <summary>Różne waluty list rejestru z datą wypłaty.</summary>
+        public static string[] DajWalutyListPlacDlaRejestruIDatyWyplatyBezListy0(char rejestrLP, DateTime dataWyplaty)
+        {
+            return Waluty("RejestrLP=@0 AND DataWyplaty=@1", Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(dataWyplaty.Date, DbType.DateTime)));
+        }
+
+        /// <summary>Różne waluty list rejestru z miesiąca obrachunku.</summary>
+        public static string[] DajWalutyListPlacDlaRejestruIMcaObrachBezListy0(char rejestrLP, Infra.Typy.RokMiesiac rm)
+        {
+            return Waluty("RejestrLP=@0 AND " + WarunekMiesiecy("RokObrach", "McObrach", 1, 2), Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32)));
+        }
+
+        /// <summary>Różne waluty list rejestru z datą wypłaty w miesiącu.</summary>
+        public static string[] DajWalutyListPlacDlaRejestruIMcaWyplatyBezListy0(char rejestrLP, Infra.Typy.RokMiesiac rm)
+        {
+            return Waluty("RejestrLP=@0 AND " + WarunekMiesiecy("Year(DataWyplaty)", "Month(DataWyplaty)", 1, 2), Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32)));
+        }
+
         /// <summary>Dowolna (pierwsza) otwarta lista płac miesiąca obrachunku okresu; brak - null.</summary>
         public static KPWyplatyRejestr DajDowolnyRejestrOtwartejListyPlac(int okresO, int rok, int mies)
         {
@@ -220,6 +303,14 @@ namespace Infra.KP.Dziedzinowa
             return r != null && r.dataZamkniecia.HasValue;
         }
 
+        /// <summary>Lista rejestru o numerze w miesiącu obrachunku (w dowolnym okresie, najnowszy okres); brak - null.</summary>
+        public static KPWyplatyRejestr DajObiektBezOkresu(char rejestrLP, int rokObrach, int mcObrach, int nrListy)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPWyplatyRejestr where RejestrLP=@0 AND RokObrach=@1 AND McObrach=@2 AND NrListy=@3 order by OkresO desc",
+                Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32)));
+            return dt.Rows.Count == 0 ? null : DataRow2KPWyplatyRejestr(dt.Rows[0]);
+        }
+
         /// <summary>Etap listy = najwyższy etap osób listy (KPWyplatyOsoby.Etap; brak osób - 0).</summary>
         public static void AktualizujEtapRejestru(int okresO, char rejestrLP, Infra.Typy.RokMiesiac rm, int nrListy)
         {
@@ -233,16 +324,16 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()
         {
-            baza.PolBezW("insert into KPWyplatyRejestr (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20)",
-                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(etap, DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            baza.PolBezW("insert into KPWyplatyRejestr (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22)",
+                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(string.IsNullOrEmpty(etap) ? (object)null : int.Parse(etap), DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime), P(dataPrzekazFK, DbType.DateTime), P(operPrzekazFK, DbType.AnsiString)));
             return true;
         }
 
         /// <summary>Zapisuje pola wiersza o kluczu obiektu.</summary>
         public bool Modyfikuj()
         {
-            baza.PolBezW("update KPWyplatyRejestr set TytulListy=@5, Opis=@6, Etap=@7, DataWyplaty=@8, Wzorzec=@9, SyWaluty=@10, DataZamkniecia=@11, OperZamyka=@12, DataOtwarcia=@13, OperOtwiera=@14, DataObliczenia=@15, OperOblicza=@16, DataZatwierdzenia=@17, OperZatwierdza=@18, Oper=@19, DataCzas=@20 where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4",
-                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(etap, DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            baza.PolBezW("update KPWyplatyRejestr set TytulListy=@5, Opis=@6, Etap=@7, DataWyplaty=@8, Wzorzec=@9, SyWaluty=@10, DataZamkniecia=@11, OperZamyka=@12, DataOtwarcia=@13, OperOtwiera=@14, DataObliczenia=@15, OperOblicza=@16, DataZatwierdzenia=@17, OperZatwierdza=@18, Oper=@19, DataCzas=@20, DataPrzekazFK=@21, OperPrzekazFK=@22 where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4",
+                Razem(P(okresO, DbType.Int32), P(rejestrLP, DbType.AnsiStringFixedLength), P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32), P(tytulListy, DbType.AnsiString), P(opis, DbType.AnsiString), P(string.IsNullOrEmpty(etap) ? (object)null : int.Parse(etap), DbType.Int32), P(dataWyplaty, DbType.DateTime), P(wzorzec, DbType.AnsiString), P(syWaluty, DbType.AnsiString), P(dataZamkniecia, DbType.DateTime), P(operZamyka, DbType.AnsiString), P(dataOtwarcia, DbType.DateTime), P(operOtwiera, DbType.AnsiString), P(dataObliczenia, DbType.DateTime), P(operOblicza, DbType.AnsiString), P(dataZatwierdzenia, DbType.DateTime), P(operZatwierdza, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime), P(dataPrzekazFK, DbType.DateTime), P(operPrzekazFK, DbType.AnsiString)));
             return true;
         }
 

@@ -24,7 +24,7 @@ namespace Infra.KP.Dziedzinowa
         public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
 
         /// <summary>Kolumny tabeli XKOPRodzina w kolejności zapytań.</summary>
-        internal const string Kolumny = "SySlow, NrEwid, LpCzR, KodPokrew, Nazwisko, Imie1, Imie2, Pesel, NIP, DataUrodz, InnyAdresZam, CzyUtrzymOsUbezp, CzyWspGospDom, TypDokum, NrDokum, AdStKod, AdStUlica, AdStNrDomu, AdStNrMiesz, KodStNiepelnospr, CzyUbezpZUS, Oper, DataCzas";
+        internal const string Kolumny = "SySlow, NrEwid, LpCzR, KodPokrew, Nazwisko, Imie1, Imie2, Pesel, NIP, DataUrodz, InnyAdresZam, CzyUtrzymOsUbezp, CzyWspGospDom, TypDokum, NrDokum, AdStKod, AdStUlica, AdStNrDomu, AdStNrMiesz, KodStNiepelnospr, CzyUbezpZUS, AdStNrMiasta, AdStNrPoczta, DataOdNiepelnospr, DataDoNiepelnospr, DataOdZUS, DataDoZUS, DataDokZglosz, DataDokWyrej, Oper, DataCzas";
 
         public string sySlow = "";
         public int nrEwid = 0;
@@ -47,6 +47,14 @@ namespace Infra.KP.Dziedzinowa
         public string adStNrMiesz = "";
         public char kodStNiepelnospr = ' ';
         public bool czyUbezpZUS = false;
+        public int? adStNrMiasta = null;
+        public int? adStNrPoczta = null;
+        public DateTime? dataOdNiepelnospr = null;
+        public DateTime? dataDoNiepelnospr = null;
+        public DateTime? dataOdZUS = null;
+        public DateTime? dataDoZUS = null;
+        public DateTime? dataDokZglosz = null;
+        public DateTime? dataDokWyrej = null;
         public string oper = "";
         public DateTime dataCzas = new DateTime(1900, 1, 1);
 
@@ -82,8 +90,8 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()
         {
-            baza.PolBezW("insert into XKOPRodzina (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22)",
-                Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(lpCzR, DbType.Int32), P(kodPokrew, DbType.AnsiString), P(nazwisko, DbType.AnsiString), P(imie1, DbType.AnsiString), P(imie2, DbType.AnsiString), P(pesel, DbType.AnsiString), P(nIP, DbType.AnsiString), P(dataUrodz, DbType.DateTime), P(innyAdresZam, DbType.Boolean), P(czyUtrzymOsUbezp, DbType.AnsiStringFixedLength), P(czyWspGospDom, DbType.AnsiStringFixedLength), P(typDokum, DbType.AnsiString), P(nrDokum, DbType.AnsiString), P(adStKod, DbType.AnsiString), P(adStUlica, DbType.AnsiString), P(adStNrDomu, DbType.AnsiString), P(adStNrMiesz, DbType.AnsiString), P(kodStNiepelnospr, DbType.AnsiStringFixedLength), P(czyUbezpZUS, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            baza.PolBezW("insert into XKOPRodzina (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24, @25, @26, @27, @28, @29, @30)",
+                Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(lpCzR, DbType.Int32), P(kodPokrew, DbType.AnsiString), P(nazwisko, DbType.AnsiString), P(imie1, DbType.AnsiString), P(imie2, DbType.AnsiString), P(pesel, DbType.AnsiString), P(nIP, DbType.AnsiString), P(dataUrodz, DbType.DateTime), P(innyAdresZam, DbType.Boolean), P(czyUtrzymOsUbezp, DbType.AnsiStringFixedLength), P(czyWspGospDom, DbType.AnsiStringFixedLength), P(typDokum, DbType.AnsiString), P(nrDokum, DbType.AnsiString), P(adStKod, DbType.AnsiString), P(adStUlica, DbType.AnsiString), P(adStNrDomu, DbType.AnsiString), P(adStNrMiesz, DbType.AnsiString), P(kodStNiepelnospr, DbType.AnsiStringFixedLength), P(czyUbezpZUS, DbType.Boolean), P(adStNrMiasta, DbType.Int32), P(adStNrPoczta, DbType.Int32), P(dataOdNiepelnospr, DbType.DateTime), P(dataDoNiepelnospr, DbType.DateTime), P(dataOdZUS, DbType.DateTime), P(dataDoZUS, DbType.DateTime), P(dataDokZglosz, DbType.DateTime), P(dataDokWyrej, DbType.DateTime), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
         }
     }

@@ -7,33 +7,22 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
-using C1.C1Report;
 
 using Infra;
 using Infra.Narzedzia;
 using Infra.Bezpieczenstwo;
-using Infra.Czas;
 using Infra.Formy;
-using Infra.Wyjatki;
 
-using Infra.Dane;
-using Infra.Dziedzinowa;
 using Infra.Typy;
 
 using Infra.XInfra;
-using Infra.XInfra.Typy;
 
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Obrachunki;
-using Infra.KP.OkreslPar;
 using Infra.KP.Slowniki;
 using Infra.KP.ListaPlac;
-using Infra.KP.Wydruki;
 
 
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.XInfra.XKP.Komponenty;
-using Infra.XInfra.XKP.Slowniki;
 
 
 

@@ -15,18 +15,12 @@ using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Dziedzinowa;
 
 using Infra.KP.ExportZUS;
-using Infra.KP.ExportZUS.RCA_1;
-using Infra.KP.ExportZUS.RSA_1;
 using Infra.KP.Dziedzinowa;
 
-using Infra.Padry;
 using Infra.Formy;
 using Infra.Standardy;
 
 using Infra.Bezpieczenstwo;
-using Infra.Formulariusze.Administracja;
-using Infra.Formulariusze.Kadry;
-using Infra.Formulariusze.Narzedzia;
 
 using Infra.KP.FormularzeZUS_2_1;
 

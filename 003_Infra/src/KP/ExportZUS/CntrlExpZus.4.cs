@@ -6,11 +6,8 @@ namespace Infra.KP.ExportZUS
   using System.Linq;
   using System.Windows.Forms;
 
-  using Infra.Statyczne;
-  using Tablice;
   using Dziedzinowa;
   using XInfra;
-  using Infra.Metody.DataSetTableAdapters;
 
   partial class CntrlExpZus
   {

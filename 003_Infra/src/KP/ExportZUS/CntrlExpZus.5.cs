@@ -8,7 +8,6 @@ using Infra.KP.FormularzeZUS_2_1;
 using Infra.XInfra.XKP;
 using Infra.KP.Slowniki;
 using Infra.KP.ExportZUS;
-using Infra.KP.Eksploratory;
 using Infra.KP;
 
 namespace Infra.KP.ExportZUS

@@ -5,13 +5,16 @@ using Infra.Konwersje;
 using Infra.KP.FormularzeZUS_2_1;
 using Infra.KP.Slowniki;
 using Infra.KP.FormularzeZUS_2_10;
+using ZUS_ZUA = Infra.KP.FormularzeZUS_2_10.ZUS_ZUA;
+using ZUS_ZUA_Item = Infra.KP.FormularzeZUS_2_10.ZUS_ZUA_Item;
+using ZUS_ZZA = Infra.KP.FormularzeZUS_2_10.ZUS_ZZA;
+using ZUS_ZZA_Item = Infra.KP.FormularzeZUS_2_10.ZUS_ZZA_Item;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.XInfra.XKP.Dziedzinowa.XKPArchiwalne;
 using Infra.Formy;
 
 namespace Infra.KP.ExportZUS

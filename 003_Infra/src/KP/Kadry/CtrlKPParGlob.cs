@@ -22,7 +22,7 @@ namespace Infra.KP.Kadry
     public CtrlKPParGlob(Uprawnienia upr, string sygrupy)
       : base(upr, sygrupy)
     {
-      this.upr = upr;
+      this.permissions = upr;
       syGrupy = sygrupy;
     }
 
@@ -40,7 +40,7 @@ namespace Infra.KP.Kadry
       // The default is written once, and later calls load it.
       if (par == null)
       {
-        par = new KPParGlob(0, "GFKABSFEP", 'S', "Klucz absencji odliczanych z FEP", "GFOBL", "Parametry obliczeń", "", "", "KPSlKlZal", "", true, upr.Login, DateTime.Now);
+        par = new KPParGlob(0, "GFKABSFEP", 'S', "Klucz absencji odliczanych z FEP", "GFOBL", "Parametry obliczeń", "", "", "KPSlKlZal", "", true, permissions.Login, DateTime.Now);
         par.Dopisz();
       }
 
@@ -89,7 +89,7 @@ namespace Infra.KP.Kadry
               if (File.Exists(r.TekstParam))
               {
 
-                CntrlXPliki cP = new CntrlXPliki( upr );
+                CntrlXPliki cP = new CntrlXPliki( permissions );
 
                 /// jeżeli było wcześniej skojarzenie to je usuwamy
                 if (!r.IsTabelaListaWartosciNull() && int.TryParse(r.TabelaListaWartosci, out nr))

@@ -15,6 +15,7 @@ using Infra.KP.Kadry.KPZATR.DostepDoDanych;
 using Infra.KP.Import.EInfra.DostepDoDanych;
 using Infra.KP.Import.EInfra.Logika;
 using Infra.KP.Slowniki.KPTPowEKPLp.Logika;
+using Infra.XInfra.XKP.Wspolne.DostepDoDanych;
 namespace Infra.KP.Konfiguracja {
     /// <summary>
     /// Rejestracja wybranych instancji usług.
@@ -39,6 +40,7 @@ namespace Infra.KP.Konfiguracja {
             zrodlo.RejestrujTyp<IDaneZatrudnienie>(() => new DaneZatrudnienie(baza));
             zrodlo.RejestrujTyp<IEInfraDane>(() => new EInfraDane(baza));
             zrodlo.RejestrujTyp<ITransakcjaBD>(() => new TransakcjaBDDostepBd(baza));
+            zrodlo.RejestrujTyp<IDaneWspolne>(() => new DaneWspolne(baza));
             #endregion
             #region Logika
             // Logic controllers get the permission set rather than the connection, so each one

@@ -118,7 +118,7 @@ namespace Infra.KP.ListaPlac
                     var okresUmowy = new PrzedzialCzasu(a.DataUmowyOd, a.DataZakoncz ?? a.DataUmowyDo ?? DateTime.MaxValue);
                     var okresWsplolny = okresUmowy.CzescWspolna(okresListy);
 
-                    WymiarCzasuHMS wymiarCzasuDlaNadgodzin;
+                    DniGodzRobocze wymiarCzasuDlaNadgodzin;
                     cntAbs.KPKalCzasRob(okresWsplolny.DataOd.Value, okresWsplolny.DataDo.Value, a.DajIdentyfikator(), out wymiarCzasuDlaNadgodzin);
                     dniGodzRoboczeP.DniRobocze = dniGodzRoboczeP.DniRobocze + wymiarCzasuDlaNadgodzin.DniRobocze;
                     dniGodzRoboczeP.GodzinyRobocze = dniGodzRoboczeP.GodzinyRobocze + wymiarCzasuDlaNadgodzin.GodzinyRobocze;
@@ -174,7 +174,7 @@ namespace Infra.KP.ListaPlac
                     var okresUmowy = new PrzedzialCzasu(a.DataUmowyOd, a.DataZakoncz ?? a.DataUmowyDo ?? DateTime.MaxValue);
                     var okresWsplolny = okresUmowy.CzescWspolna(okresZal2);
 
-                    WymiarCzasuHMS wymiarCzasuDlaNadgodzin;
+                    DniGodzRobocze wymiarCzasuDlaNadgodzin;
                     cntAbs.KPKalCzasRob(okresWsplolny.DataOd.Value, okresWsplolny.DataDo.Value, a.DajIdentyfikator(), out wymiarCzasuDlaNadgodzin);
                     dniGodzRoboczeN.DniRobocze = dniGodzRoboczeN.DniRobocze + wymiarCzasuDlaNadgodzin.DniRobocze;
                     dniGodzRoboczeN.GodzinyRobocze = dniGodzRoboczeN.GodzinyRobocze + wymiarCzasuDlaNadgodzin.GodzinyRobocze;

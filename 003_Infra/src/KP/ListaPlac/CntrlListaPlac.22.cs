@@ -13,11 +13,6 @@ using Infra.XInfra;
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;
 using Infra.KP.ListaPlac;
-using static Infra.Cons;
-using static Infra.KP.Dziedzinowa.KPWyplatyListyJsonLogger;
-using static Infra.KP.Umowy.Helpers.KPUmowyCntrlStale;
-using static Infra.KP.Umowy.Helpers.KPUmowyCntrlStaleMeldAbsencPodwyzki;
-using static Infra.Narzedzia.NarzCodeFirst;
 using s = Infra.XInfra.XKPSlowniki;
 
 namespace Infra.KP.ListaPlac

@@ -675,9 +675,9 @@ namespace Infra.KP.RocznaKartaPracy
 							    // the last qualifying entry in array order wins.
 							    if (wtUmowyArkuszUrlopow[ia].dataUprawn <= wTmp && wTmp > wPodstDataU && wtUmowyArkuszUrlopow[ia].normaDob > 0)
 							    {
-								    wPodstDataU = wtUmowyArkuszUrlopow[ia].dataUprawn.Value;
+								    wPodstDataU = wtUmowyArkuszUrlopow[ia].dataUprawn;
 								    wPodstLpZ = wtUmowyArkuszUrlopow[ia].lpZapisu.Value;
-								    wPodstNormaDob = wtUmowyArkuszUrlopow[ia].normaDob.Value;
+								    wPodstNormaDob = wtUmowyArkuszUrlopow[ia].normaDob;
 							    }
 						    }
 						    // Counts a leave day as a fraction of the daily norm in effect. With a

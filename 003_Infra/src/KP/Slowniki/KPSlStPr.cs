@@ -61,7 +61,37 @@ namespace Infra.KP.Slowniki
                 oper = Convert.ToString(r["Oper"]), dataCzas = r.IsNull("DataCzas") ? new DateTime(1900, 1, 1) : Convert.ToDateTime(r["DataCzas"]) };
         }
 
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPSlStPr).</summary>
+        public static KPSlStPr DataRow2KPSlStPr(DataRow r)
+        {
+            return new KPSlStPr { sySlow = Convert.ToString(r["SySlow"]).Trim(), kod = Convert.ToString(r["Kod"]).Trim(), nazwa = Convert.ToString(r["Nazwa"]).Trim(),
+                nazwaSkr = Convert.ToString(r["NazwaSkr"]).Trim(), rodzajStPr = Znak(r["RodzajStPr"]), waga = r.IsNull("Waga") ? 0 : Convert.ToInt32(r["Waga"]),
+                oper = Convert.ToString(r["Oper"]), dataCzas = r.IsNull("DataCzas") ? new DateTime(1900, 1, 1) : Convert.ToDateTime(r["DataCzas"]) };
+        }
+
+        /// <summary>Stanowiska obszaru słownika do tabeli "KPSlStPr" zbioru danych, wg kodu.</summary>
+        public static DataSet DajObszarSlownika(string sySlow, DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPSlStPr where SySlow=@0 order by Kod", "KPSlStPr", ds, P(sySlow, DbType.AnsiString));
+            return ds;
+        }
+
         #endregion
+
+        /// <summary>Zapisuje pola wiersza o kluczu obiektu.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPSlStPr set Nazwa=@2, NazwaSkr=@3, RodzajStPr=@4, Waga=@5, Oper=@6, DataCzas=@7 where SySlow=@0 AND Kod=@1",
+                Razem(P(sySlow, DbType.AnsiString), P(kod, DbType.AnsiString), P(nazwa, DbType.AnsiString), P(nazwaSkr, DbType.AnsiString), P(rodzajStPr, DbType.AnsiStringFixedLength), P(waga, DbType.Int32), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz o kluczu obiektu.</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from KPSlStPr where SySlow=@0 AND Kod=@1", Razem(P(sySlow, DbType.AnsiString), P(kod, DbType.AnsiString)));
+            return true;
+        }
 
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()

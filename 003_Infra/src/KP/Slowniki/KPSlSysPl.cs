@@ -7,10 +7,7 @@ using Infra.Bazy;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XInfra.Narzedzia;
 using Infra.XInfra.Refleksja;
-using Infra.XInfra.Refleksja.JezykFormul;
-using Infra.Okresy;
 using Infra.Formy;
 
 namespace Infra.KP.Slowniki

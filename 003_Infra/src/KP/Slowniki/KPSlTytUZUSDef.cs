@@ -33,5 +33,50 @@ namespace Infra.KP.Slowniki
             return baza.PolDajDS_DA("select KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, "
                 + "KluczPodstawy, Oper, DataCzas from KPSlTytUZUSDef order by KodUbZUS, TypSkladki, OdDnia", "KPSlTytUZUSDef", ds);
         }
+        private const string Kolumny = "KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy, Oper, DataCzas";
+
+        /// <summary>Definicja z wiersza (kolumny jak w tabeli).</summary>
+        public static KPSlTytUZUSDef DataRow2KPSlTytUZUSDef(DataRow r)
+        {
+            Func<string, string> t = k => r.IsNull(k) ? "" : Convert.ToString(r[k]).Trim();
+            return new KPSlTytUZUSDef { kodUbZUS = t("KodUbZUS"), typSkladki = t("TypSkladki"), odDnia = r.IsNull("OdDnia") ? (DateTime?)null : Convert.ToDateTime(r["OdDnia"]),
+                kodDniUbezp = t("KodDniUbezp"), kodSklUbezp = t("KodSklUbezp"), kodProcSklUbezp = t("KodProcSklUbezp"), kodSklPlatnik = t("KodSklPlatnik"),
+                kodProcSklPlatnik = t("KodProcSklPlatnik"), kluczPodstawy = t("KluczPodstawy"), oper = t("Oper"), dataCzas = r.IsNull("DataCzas") ? (DateTime?)null : Convert.ToDateTime(r["DataCzas"]) };
+        }
+
+        private static KPSlTytUZUSDef[] Obiekty(string warunek, params object[] parametry)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPSlTytUZUSDef where " + warunek + " order by KodUbZUS, TypSkladki, OdDnia", parametry);
+            KPSlTytUZUSDef[] w = new KPSlTytUZUSDef[dt.Rows.Count];
+            for (int i = 0; i < w.Length; i++) w[i] = DataRow2KPSlTytUZUSDef(dt.Rows[i]);
+            return w;
+        }
+
+        /// <summary>Definicje tytułu ubezpieczenia (wszystkie typy składek i daty).</summary>
+        public static KPSlTytUZUSDef[] DajObiekty(string kodUbZUS)
+        {
+            return Obiekty("KodUbZUS=@0", kodUbZUS, DbType.AnsiString, Math.Max(1, kodUbZUS.Length));
+        }
+
+        /// <summary>Definicje wszystkich tytułów dla typu składki.</summary>
+        public static KPSlTytUZUSDef[] DajObiektyDlaTypuSkladki(string typSkladki)
+        {
+            return Obiekty("TypSkladki=@0", typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length));
+        }
+
+        /// <summary>Definicje typu składki tytułów, których kod zaczyna się od podanego.</summary>
+        public static KPSlTytUZUSDef[] DajObiekty_KodUbZusZaczynaSieOd_TypSkladki(string poczatekKodu, string typSkladki)
+        {
+            string maska = poczatekKodu + "%";
+            return Obiekty("KodUbZUS like @0 AND TypSkladki=@1", maska, DbType.AnsiString, maska.Length, typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length));
+        }
+
+        /// <summary>Definicja tytułu i typu składki obowiązująca w dniu (najpóźniejsza od dnia nie późniejszego); brak - null.</summary>
+        public static KPSlTytUZUSDef DajObiektDoDaty(string kodUbZUS, string typSkladki, DateTime data)
+        {
+            KPSlTytUZUSDef[] w = Obiekty("KodUbZUS=@0 AND TypSkladki=@1 AND OdDnia<=@2", kodUbZUS, DbType.AnsiString, Math.Max(1, kodUbZUS.Length),
+                typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length), data, DbType.DateTime, 8);
+            return w.Length == 0 ? null : w[w.Length - 1];
+        }
     }
 }

@@ -53,6 +53,8 @@ namespace Infra.XInfra.XKP
 
         public KPKOP() { }
 
+        public KPKOP(string sySlow, int nrEwid) { this.sySlow = sySlow; this.nrEwid = nrEwid; }
+
         #region Zapytania
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
@@ -103,6 +105,24 @@ namespace Infra.XInfra.XKP
             if (c.Contains("Oper") && !dr.IsNull("Oper")) o.oper = Convert.ToString(dr["Oper"]).Trim();
             if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
             return o;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOP.</summary>
+        public static bool CzyIstniejeKodNarodowosci(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOP where Narodowosc=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOP.</summary>
+        public static bool CzyIstniejeKodZawodu(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOP where KodZawoduWyucz=@0 OR KodZawoduWykon=@0", P(kod, DbType.AnsiString)) > 0;
+        }
+
+        /// <summary>Czy kod słownika różnych (KPSlRozne) jest użyty w tabeli KPKOP.</summary>
+        public static bool CzyIstniejeKodWykszt(string kod)
+        {
+            return baza.PolDajInt("select count(*) from KPKOP where KodWykszt=@0", P(kod, DbType.AnsiString)) > 0;
         }
 
         #endregion

@@ -101,6 +101,9 @@ namespace Infra.XInfra.XKP
             public void AktualizujRekord(Infra.XInfra.XKP.XKOP xkop) { WyborOsobPomoc.AktualizujRekord(this, xkop); }
         }
 
+        /// <summary>Osoba wybrana jako klucz osoby kontekstu okien KP (KontekstWybranychOsob).</summary>
+        public partial class XKOPWybraneOsobyRow : IKluczXKOP { }
+
         public partial class XKOPWybraneOsobyDataTable : IXKOPWybraneOsobyDataTable
         {
             public void AktualizujRekord(Infra.XInfra.XKP.XKOP xkop)

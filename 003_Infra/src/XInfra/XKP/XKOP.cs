@@ -306,6 +306,12 @@ namespace Infra.XInfra.XKP
 
         #endregion
 
+        /// <summary>Nazwisko i pierwsze imię osoby.</summary>
+        public string DajNazweSkr()
+        {
+            return (nazwisko + " " + imie1).Trim();
+        }
+
         /// <summary>Login zapisywany w kolumnie Oper: operatora z uprawnień, a bez nich - pole oper.</summary>
         private string Operator { get { return upr != null ? upr.Login : (string.IsNullOrEmpty(oper) ? " " : oper); } }
 

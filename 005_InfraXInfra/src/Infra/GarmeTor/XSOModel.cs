@@ -3,7 +3,7 @@ using System.Data;
 
 using Infra;
 
-namespace Infra.GarmeTor
+namespace Infra.XInfra
 {
   //XSO   = co ona robi      - struktura obliczeń - zawiera informację o kombinacji segmentów do wykonania obliczen 
     
@@ -272,6 +272,18 @@ namespace Infra.GarmeTor
             ds.Tables["XSOModel"].PrimaryKey = new DataColumn[] { ds.Tables["XSOModel"].Columns["NrDef"], ds.Tables["XSOModel"].Columns["OkresO"], ds.Tables["XSOModel"].Columns["NrSegm"] };
             return ds;
         }
+
+        /// <summary>Nazwa tabeli (kopiowanie okresów).</summary>
+        public const string NazwaTabeli = "XSOModel";
+
+        /// <summary>Segment o kluczu (FindByKey); brak - null.</summary>
+        public static XSOModel DajObiekt(int nrDef, int okresO, int nrSegm) { return FindByKey(nrDef, okresO, nrSegm); }
+
+        /// <summary>Segment modelu o symbolu słownika (FindBySymbol); brak - null.</summary>
+        public static XSOModel DajObiekt(int nrDef, int okresO, string sySlowSegm) { return FindBySymbol(nrDef, okresO, sySlowSegm); }
+
+        /// <summary>Segmenty modelu wg numeru, z nazwą słownika segmentu (LoadAllSortedBySegmentName).</summary>
+        public static DataSet DajWszystkoSortNrSegmZNazwaSegm(int okresO, int nrDef, DataSet ds) { return LoadAllSortedBySegmentName(okresO, nrDef, ds); }
 
         public static DataSet LoadAllSortedBySegmentName(int okresO, int nrDef, DataSet ds)
         {

@@ -8,7 +8,6 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		Wszystkie = 0,
 		Wszyscy = Wszystkie,
 		Realizacja,
-		Aktywna = Realizacja,
 		Aktywne = Realizacja,
 		Wszystkie_czynne = Realizacja,
 		Zawieszona,
@@ -30,6 +29,8 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		/// <summary>status zatrudnienia 'A'</summary>
 		Zleceniobiorcy,
 		/// <summary>status zatrudnienia 'O'</summary>
-		Obcy
+		Obcy,
+		/// <summary>umowa o pracę aktywna (raporty zatrudnienia); różna od Realizacja (umowy cywilnoprawne)</summary>
+		Aktywna
 	}
 }

@@ -111,6 +111,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		}
 		public static WymiarCzasuHMS operator *(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return FromDecimalHM(w1.DecimalHM * w2.DecimalHM); }
 		public static WymiarCzasuHMS operator *(WymiarCzasuHMS w, decimal d) { return FromDecimalHM(w.DecimalHM * d); }
+		public static WymiarCzasuHMS operator /(WymiarCzasuHMS w, decimal d) { return FromDecimalHM(w.DecimalHM / d); }
 		public static bool operator ==(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return w1.SekundyOgolem == w2.SekundyOgolem; }
 		public static bool operator !=(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return w1.SekundyOgolem != w2.SekundyOgolem; }
 		public static bool operator <(WymiarCzasuHMS w1, WymiarCzasuHMS w2) { return w1.SekundyOgolem < w2.SekundyOgolem; }

@@ -7,23 +7,17 @@ using Infra.Automaty;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Kadry.Ewidencja;
 using Infra.KP.Kadry.KPEKP;
 using Infra.KP.Kadry.KPEKP.Logika;
-using Infra.KP.Kadry.KPEKP_OKRNALDOD;
-using Infra.KP.Kadry.KPEKP_REKRUTR.Model;
 using Infra.KP.Slowniki;
 using Infra.Standardy;
-using Infra.TabM;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using System.Data;
 using Application = System.Windows.Forms.Application;
 using DataTable = System.Data.DataTable;
-using Infra.KP.Kadry.KPEKP_ABSENC.Logika;
 using Infra.KP.Kadry.KPEKP_ABSENC.Model;
-using Infra.KP.Kadry.KPEKP_OKRNALDOD.Model;
 
 namespace Infra.KP.Kadry.KPEKP_ABSENC
 {

@@ -118,5 +118,17 @@ namespace Infra.KP.PPK
             return DajWplaty("DataPrzekazaniaPliku>=@2 AND DataPrzekazaniaPliku<@3", ds,
                 Razem(Tekst(idPPK), Znak(rejestrLP), Data(new DateTime(rok, 1, 1)), Data(new DateTime(rok + 1, 1, 1))));
         }
+            /// <summary>
+        /// Przy zamknięciu listy płac: przekazany instytucji, a jeszcze nieopodatkowany wiersz osoby z rejestru do miesiąca wypłaty,
+        /// przekazany w dniu zapisanym w numerze dokumentu składnika S5PPK (data przekazania jako tekst); brak lub inny numer - null.
+        /// </summary>
+        public static PPKSkladki DajObiektDlaZamknieciaListyPPK(int nrEwid, char rejestrLP, DateTime dataWyplaty, string nrDokumZrodlo)
+        {
+            DateTime dataPrzekazania;
+            if (!DateTime.TryParse(nrDokumZrodlo, out dataPrzekazania)) return null;
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from PPKSkladki where NrEwid=@0 AND RejestrLP=@1 AND Rok*100+mies<=@2 AND DataObliczeniaPodatku IS NULL AND DataPrzekazaniaPliku>=@3 AND DataPrzekazaniaPliku<@4 order by Rok, mies",
+                Razem(Liczba(nrEwid), Znak(rejestrLP), Liczba(dataWyplaty.Year * 100 + dataWyplaty.Month), Data(dataPrzekazania.Date), Data(dataPrzekazania.Date.AddDays(1))));
+            return dt.Rows.Count == 0 ? null : DataRow2PPKSkladki(dt.Rows[0]);
+        }
     }
 }

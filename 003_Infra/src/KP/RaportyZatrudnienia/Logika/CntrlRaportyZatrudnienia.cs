@@ -7,7 +7,6 @@ using Infra.Standardy;
 using Infra.KP.RaportyZatrudnienia.DostepDoDanych;
 using Infra.KP.RaportyZatrudnienia.Widok;
 using System.Windows.Forms;
-using Infra.KP.Narzedzia.Funkcje;
 using Infra.XInfra;
 using Infra.KP.RaportyZatrudnienia.Model;
 using Infra.Narzedzia;

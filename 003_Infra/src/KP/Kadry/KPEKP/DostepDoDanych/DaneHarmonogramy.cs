@@ -241,6 +241,20 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
 
         public SymbolOpis DajStanowikoPracyPracNaDzien(UmowaIdentyfikator umowaId, DateTime dzien) { return Historia(umowaId, dzien, "StanowPr", "NzStanowPr"); }
 
+        /// <summary>
+        /// Plany urlopów przecinające okres z nazwiskiem osoby i komórką umowy (wg historii pracy na początek planu);
+        /// komórka pusta - wszystkie komórki.
+        /// </summary>
+        public DataTable DajPlanyUrlopowWOkresie(DateTime dataOd, DateTime dataDo, string komorka)
+        {
+            return baza.PolDajDT_DA("select p.NrEwid, x.Nazwisko, x.Imie1, h.Komorka, p.KodAbsencji, p.OkresOd, p.OkresDo, p.NrAbsencji from KPPlanUrlopu p"
+                + " join XKOP x on x.SySlow='XKP' AND x.NrEwid=p.NrEwid"
+                + " left join KPKHP h on h.NrEwid=p.NrEwid AND h.TypUmowy=p.TypUmowy AND h.NrUmowy=p.NrUmowy AND h.DataZmiany="
+                + "(select max(h2.DataZmiany) from KPKHP h2 where h2.NrEwid=p.NrEwid AND h2.TypUmowy=p.TypUmowy AND h2.NrUmowy=p.NrUmowy AND h2.DataZmiany<=p.OkresOd)"
+                + " where p.OkresOd<=@1 AND p.OkresDo>=@0 AND (@2='' OR h.Komorka=@2) order by x.Nazwisko, x.Imie1, p.OkresOd",
+                Razem(Data(dataOd.Date), Data(dataDo.Date), Tekst(komorka ?? "")));
+        }
+
         public void ZmienWierszPlanUrlopu(KPPlanUrlopu plan) { plan.Modyfikuj(); }
 
         #endregion
@@ -257,6 +271,29 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
             baza.PolBezW("update KPCzPEwid set TypZapisu=@4, RodzajGodzin=@5, DataDD=@6, NrKal=@7, RodzajDnia=@8, CzasPracy=@9, DataRozpPracy=@10, DataZakPracy=@11,"
                 + " NrZmiany=@12, GodzRozpPracy=@13, GodzZakPracy=@14, KodSklGodzin=@15, LiczycDodZmianowy=@16, GodzNocne=@17, GodzSwiatNiedz=@18,"
                 + " PrzelicznikCzasuWolnego=@19, NrAbsencji=@20, Oper=@21, DataCzas=GetDate() where " + WarunekUmowy + " AND LpZapisu=@3",
+                w.nrEwid, DbType.Int32, 4, w.typUmowy?.ToString(), DbType.StringFixedLength, 1, w.nrUmowy, DbType.AnsiString, 20, w.lpZapisu, DbType.Int32, 4,
+                w.typZapisu?.ToString(), DbType.StringFixedLength, 1, w.rodzajGodzin?.ToString(), DbType.StringFixedLength, 1, w.dataDD, DbType.DateTime, 8,
+                w.nrKal, DbType.Int32, 4, w.rodzajDnia, DbType.AnsiString, 2, w.czasPracy, DbType.Decimal, 9, w.dataRozpPracy, DbType.DateTime, 8,
+                w.dataZakPracy, DbType.DateTime, 8, w.nrZmiany?.ToString(), DbType.StringFixedLength, 1, w.godzRozpPracy, DbType.Decimal, 9,
+                w.godzZakPracy, DbType.Decimal, 9, w.kodSklGodzin, DbType.AnsiString, 10, w.liczycDodZmianowy, DbType.Boolean, 1, w.godzNocne, DbType.Decimal, 9,
+                w.godzSwiatNiedz, DbType.Decimal, 9, w.przelicznikCzasuWolnego, DbType.Decimal, 9, w.nrAbsencji, DbType.Int32, 4, w.oper ?? " ", DbType.AnsiString, 30);
+        }
+
+        public KPCzPEwid[] DajEwidencjeCzasuPracy(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo)
+        {
+            return Wiersze("select " + KPCzPEwid.Kolumny + " from KPCzPEwid where " + WarunekUmowy + " AND DataDD>=@3 AND DataDD<=@4 order by DataDD, LpZapisu",
+                Razem(Umowa(umowaId), Data(dataOd.Date), Data(dataDo.Date)), KPCzPEwid.DataRow2KPCzPEwid);
+        }
+
+        /// <summary>Dopisuje wpis z kolejnym numerem zapisu umowy (nadanym tu, gdy wpis go nie ma).</summary>
+        public void DopiszEwidencjeCzasuPracy(KPCzPEwid w)
+        {
+            UmowaIdentyfikator u = new UmowaIdentyfikator(w.nrEwid.Value, KPEnumParser.DajTypUmowy(w.typUmowy.Value), w.nrUmowy);
+            if (!w.lpZapisu.HasValue)
+                w.lpZapisu = baza.PolDajInt("select coalesce(max(LpZapisu), 0) + 1 from KPCzPEwid where " + WarunekUmowy, Umowa(u));
+            baza.PolBezW("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, TypZapisu, RodzajGodzin, DataDD, NrKal, RodzajDnia, CzasPracy, DataRozpPracy, DataZakPracy,"
+                + " NrZmiany, GodzRozpPracy, GodzZakPracy, KodSklGodzin, LiczycDodZmianowy, GodzNocne, GodzSwiatNiedz, PrzelicznikCzasuWolnego, NrAbsencji, Oper, DataCzas)"
+                + " values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, GetDate())",
                 w.nrEwid, DbType.Int32, 4, w.typUmowy?.ToString(), DbType.StringFixedLength, 1, w.nrUmowy, DbType.AnsiString, 20, w.lpZapisu, DbType.Int32, 4,
                 w.typZapisu?.ToString(), DbType.StringFixedLength, 1, w.rodzajGodzin?.ToString(), DbType.StringFixedLength, 1, w.dataDD, DbType.DateTime, 8,
                 w.nrKal, DbType.Int32, 4, w.rodzajDnia, DbType.AnsiString, 2, w.czasPracy, DbType.Decimal, 9, w.dataRozpPracy, DbType.DateTime, 8,

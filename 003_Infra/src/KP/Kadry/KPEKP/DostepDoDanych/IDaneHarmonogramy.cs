@@ -54,11 +54,14 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
         SymbolOpis DajKomorkePracownikaNaDzien(UmowaIdentyfikator umowaId, DateTime dzien);
         SymbolOpis DajStanowikoPracyPracNaDzien(UmowaIdentyfikator umowaId, DateTime dzien);
         void ZmienWierszPlanUrlopu(KPPlanUrlopu plan);
+        System.Data.DataTable DajPlanyUrlopowWOkresie(DateTime dataOd, DateTime dataDo, string komorka);
         #endregion
 
         #region Ewidencja czasu pracy
         KPCzPEwid DajWierszKPCzPEwid(UmowaIdentyfikator umowaId, int lpZapisu);
         void ZmienWierszEwidencjiCzasuPracy(KPCzPEwid wiersz);
+        KPCzPEwid[] DajEwidencjeCzasuPracy(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo);
+        void DopiszEwidencjeCzasuPracy(KPCzPEwid wiersz);
         void UsunEwidencjeCzasuPracy(UmowaIdentyfikator umowaId, int lpZapisu);
         /// <summary>Okres pracy innego zapisu umowy nakładający się na okres; brak - null.</summary>
         PrzedzialCzasu DajOkresNakladajasySieEwidencjiCzasuPracy(UmowaIdentyfikator umowaId, PrzedzialCzasu okresPracy, int? lpZapisuDoPominiecia);

@@ -323,7 +323,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
             Pomocnicze.RaportPoczatekPracy(reporter, dt.Count);
 
-            OrderedEnumerableRowCollection<DSHarmonogramy.KPCzEwidZamknijRow> dte = (from umowaRow in dt.Cast<DSHarmonogramy.KPCzEwidZamknijRow>()
+            IOrderedEnumerable<DSHarmonogramy.KPCzEwidZamknijRow> dte = (from umowaRow in dt.Cast<DSHarmonogramy.KPCzEwidZamknijRow>()
                                                                     orderby umowaRow.NrEwid, umowaRow.TypUmowy, umowaRow.DataUmowyOd
                                                                     select umowaRow);
             // The three elements start as nulls, so the first row never matches and always

@@ -47,7 +47,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 			{
 				var nrAbs = cntrlAbs.KPEKP_ABS_Zapisz(plan.nrEwid.Value, plan.typUmowy.Value.ToString(), plan.nrUmowy, plan.kodAbsencji, XInfra.XKP.XKPConst.SymbolModulu, plan.okresOd.Value.Year,
 													  data, TrybUdzieleniaAbsencjiEnum.Automatycznie, CzasAbsencjiEnum.Bezprzerwowo, plan.okresOd.Value, plan.okresDo.Value, default (WymiarCzasuHMS), default (WymiarCzasuHMS),
-													  false, trybRejestracji, uwagi);
+													  false, trybRejestracji, uwagi, null, null, true, true);
 				plan.nrAbsencji = nrAbs.nrAbsencji.Value;
 				dane.ZmienWierszPlanUrlopu(plan);
 				// Set last, so any exception while saving the absence or updating the plan closes
@@ -90,7 +90,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 			var dataMax = rokMiesiac.KoniecMiesiaca;
 			var godzinyPodstawoweType = RodzajGodzinPracyEnum.GodzinyPodstawowe.DajKod();
 			var kpCzPEwid = daneKPCzPEwid.Cast<Model.DSHarmonogramy.KPCzPEwidRow>();
-			var godzinyPodstawowe = kpCzPEwid.Where(w => w.TypWiersza == godzinyPodstawoweType);
+			var godzinyPodstawowe = kpCzPEwid.Where(w => w.RodzajGodzin == godzinyPodstawoweType);
 
 			ICntrlZatrudnienie cntrlZatrudnienie = Testy.IoC.DajObiekt<Kadry.KPZATR.Logika.ICntrlZatrudnienie>();
 
@@ -112,8 +112,8 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 			var absencjeMiesiaca = cntrlAbsencje.DajAbsencjeWOkresie(umowaId, dataMin, dataMax, true);
 			//To na razie dla wszystkich umów przy ustalaniu godzin ze służbowej delegacji
 			var skladnikiDelegacje = XInfra.XSlSkPl.DajSkladnikiOTypieLubSySlow(delegacjeDoTylkowKraju, "D");
-			// Only absences settled as working time are shown on the sheet.
-			absencjeMiesiaca = absencjeMiesiaca.Where(a => { return a.typRozlProcent == TypRozlProc.CzasWRobo; }).ToArray();
+			// Business trips are working time, so their components are left out of the absences shown.
+			absencjeMiesiaca = absencjeMiesiaca.Where(a => { return a.kodAbsencji == null || !skladnikiDelegacje.Select(s => s.Kod).Contains(a.kodAbsencji); }).ToArray();
 
 			// One day either side of the month is fetched, because the loop also reads the day
 			// before and the day after each date.
@@ -130,7 +130,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 					corocznomiesieczneWData.Add(kalOkr.KPKalenDatyDataDD, RodzajDnia.RodzajDniaSymbol(kalOkr.KPKalenDatyRodzajDnia));
 				}
 
-				var ksl = kalendarze.FirstOrDefault(k => k.nrEwid == kalOkr.Kalendarz);
+				var ksl = kalendarze.FirstOrDefault(k => k.nrKal == kalOkr.Kalendarz);
 				if (ksl != null)
 				{
 					rodzajeCzasuPracyWData.Add(kalOkr.KPKalenDatyDataDD, ksl.systemCzasuPracy);
@@ -207,9 +207,9 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
 
 
-				var godzinyPodstawoweCzEwid = godzinyPodstawowe.FirstOrDefault(q => q.Dzien == dataDD);
+				var godzinyPodstawoweCzEwid = godzinyPodstawowe.FirstOrDefault(q => q.DataDD == dataDD);
 				PrzepiszDaneDoWydrukuKPCzPEwid(wiersz, godzinyPodstawoweCzEwid, okresKalNa, okresKalNaPop, okresKalNaNast, corocznomiesieczneWData, rodzajeCzasuPracyWData);
-				var absenSzczegoly = absencjeMiesiaca.Where(a => a.okresOd.Value.Date == dataDD).ToArray();
+				var absenSzczegoly = absencjeMiesiaca.Where(a => a.dataOd.Value.Date == dataDD).ToArray();
 				// A single absence on a day with no scheduled hours fills the day's own row with
 				// the nominal hours; otherwise each absence gets its own row with its own hours.
 				if (absenSzczegoly.Length == 1 && !wiersz.GodzPracyHarm.HasValue)
@@ -241,10 +241,10 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
 				}
 
-				var inneWiersze = kpCzPEwid.Where(w => w.Dzien == dataDD);
+				var inneWiersze = kpCzPEwid.Where(w => w.DataDD == dataDD);
 				// Rows of other hour types for the same day follow the day's basic row and its
 				// absences, so the output stays grouped by date.
-				foreach (var wierszDoDodania in inneWiersze.Where(w => w.TypWiersza != godzinyPodstawoweType))
+				foreach (var wierszDoDodania in inneWiersze.Where(w => w.RodzajGodzin != godzinyPodstawoweType))
 				{
 					var wierszKpCz = new Model.KPCzPEwidWydrukDanePracy();
 					wierszKpCz.DataDD = dataDD;

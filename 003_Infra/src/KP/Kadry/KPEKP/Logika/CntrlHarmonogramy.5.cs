@@ -59,7 +59,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
             var skDel = XSlSkPl.DajSkladnikiOTypieLubSySlow("D", "D");
             // Absences with no component are kept. A null component list removes nothing, so every
             // absence stays in the split.
-            arrayAbsencji = arrayAbsencji.Where(k => skDel == null || k.skladnik == null || !skDel.Select(s => s.skladnik).Contains(k.skladnik)).ToArray();
+            arrayAbsencji = arrayAbsencji.Where(k => skDel == null || k.kodAbsencji == null || !skDel.Select(s => s.Kod).Contains(k.kodAbsencji)).ToArray();
 
             // The range is widened by one day on each side, so the day type and time system are
             // known for the days next to the first and last day of the month.
@@ -76,7 +76,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 }
 
                 var nrKal = kalRow.Kalendarz;
-                var daneSyst = daneKalendarzy.FirstOrDefault(k => string.Equals(k.KalendarzNr, nrKal, StringComparison.CurrentCultureIgnoreCase));
+                var daneSyst = daneKalendarzy.FirstOrDefault(k => k.nrKal == nrKal);
                 if (daneSyst != null)
                 {
                     dodSystemCzasu.Add(kalRow.KPKalenDatyDataDD, daneSyst.systemCzasuPracy);
@@ -159,11 +159,11 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
                 // Only the basic-hours row of this exact day, month and year drives the main
                 // entry. The code comparison ignores case.
-                var godzinyPodstawoweCzEwid = rw.FirstOrDefault(k => k.KPCzPEwidEkpDataDD == dataDD && k.KPCzPEwidEkpDataMM == dataDD.Month && k.KPCzPEwidEkpDataRR == dataDD.Year && string.Equals(k.KPCzPEwidEkpRodzajGodzin, rodzajGodzinPodstawoweKod, StringComparison.OrdinalIgnoreCase));
+                var godzinyPodstawoweCzEwid = rw.FirstOrDefault(k => k.DataDD == dataDD && string.Equals(k.RodzajGodzin, rodzajGodzinPodstawoweKod, StringComparison.OrdinalIgnoreCase));
 
                 PrzepiszDaneDoWydrukuKPCzPEwid(nowa, godzinyPodstawoweCzEwid, knorOkresBiezacy, knorOkresPoprzedni, knorOkresNast, dodRodzajDnia, dodSystemCzasu);
 
-                var zdSimple = arrayAbsencji.Where(k => k.zdarzenie == dataDD).ToArray();
+                var zdSimple = arrayAbsencji.Where(k => k.dataOd == dataDD).ToArray();
                 if (zdSimple.Length == 0)
                 {
                     dpTmp.Add(nowa);
@@ -248,7 +248,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
                 // All non-basic hour rows of the day follow the split entries, one printout row
                 // each, with no absence split applied to them.
-                IEnumerable<DSHarmonogramy.KPCzPEwidRow> kpego = rw.Where(k => k.KPCzPEwidEkpDataDD == dataDD && k.KPCzPEwidEkpDataMM == dataDD.Month && k.KPCzPEwidEkpDataRR == dataDD.Year && !string.Equals(k.KPCzPEwidEkpRodzajGodzin, rodzajGodzinPodstawoweKod, StringComparison.OrdinalIgnoreCase));
+                IEnumerable<DSHarmonogramy.KPCzPEwidRow> kpego = rw.Where(k => k.DataDD == dataDD && !string.Equals(k.RodzajGodzin, rodzajGodzinPodstawoweKod, StringComparison.OrdinalIgnoreCase));
                 foreach (var item in kpego)
                 {
                     KPCzPEwidWydrukDanePracy gg = new KPCzPEwidWydrukDanePracy();

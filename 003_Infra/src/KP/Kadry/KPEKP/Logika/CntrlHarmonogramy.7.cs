@@ -389,7 +389,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
             var rows = dane.Cast<KPCzPBilansRow>().Where(row => row.NrKal == parametry.NrKal);
 
             // Status A means all persons, so no status filter is applied.
-            if (parametry.StatusOsob != StatusOsobEnum.A)
+            if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
             {
                 rows = rows.Where(d => d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod());
             }

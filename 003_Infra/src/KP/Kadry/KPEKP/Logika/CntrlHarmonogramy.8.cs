@@ -30,7 +30,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
             var danePoFiltrach = dane.Where(row => row.NrKal == parametry.NrKal);
 
             // The "all" status skips the filter; any other status is compared by its code.
-            if (parametry.StatusOsob != KPStatusyZatr.Wszystkie)
+            if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
             {
                 danePoFiltrach = danePoFiltrach.Where(d => d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod());
             }
@@ -96,7 +96,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
             var danePoFiltrach = dane.Where(row => row.NrKal == parametry.NrKal);
 
-            if (parametry.StatusOsob != KPStatusyZatr.Wszystkie)
+            if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
             {
                 danePoFiltrach = danePoFiltrach.Where(d => d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod());
             }
@@ -167,7 +167,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
             var danePoFiltrach = dane.Where(row => row.NrKal == parametry.NrKal);
 
-            if (parametry.StatusOsob != KPStatusyZatr.Wszystkie)
+            if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
             {
                 danePoFiltrach = danePoFiltrach.Where(d => d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod());
             }

@@ -34,7 +34,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
       // obydwa means no employment-status filter. Any other value keeps only rows whose status
       // code equals DajKod().
-      if (parametry.StatusOsob != KPEnumOsobaStatusZatrudn.obydwa)
+      if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
         daneFiltrWstepny = from d in daneFiltrWstepny where d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod() select d;
 
       // A null Komorka means all departments. Otherwise only rows whose KPKHPKomorka equals its
@@ -95,7 +95,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                              select row;
 
 
-      if (parametry.StatusOsob != KPEnumOsobaStatusZatrudn.obydwa)
+      if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
         daneFiltrWstepny = from d in daneFiltrWstepny where d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod() select d;
 
       if (parametry.Komorka != null)
@@ -174,7 +174,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
 
 
-      if (parametry.StatusOsob != KPEnumOsobaStatusZatrudn.obydwa)
+      if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
         daneFiltrWstepny = from d in daneFiltrWstepny where d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod() select d;
 
       if (parametry.Komorka != null)
@@ -241,7 +241,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                              select row;
 
 
-      if (parametry.StatusOsob != KPEnumOsobaStatusZatrudn.obydwa)
+      if (parametry.StatusOsob != StatusUmowyEnum.Wszystkie)
         daneFiltrWstepny = from d in daneFiltrWstepny where d.KPKUPiCStatusZatrudn == parametry.StatusOsob.DajKod() select d;
 
       if (parametry.Komorka != null)

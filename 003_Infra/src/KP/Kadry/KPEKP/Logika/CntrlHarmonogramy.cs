@@ -25,6 +25,12 @@ namespace Infra.KP.Kadry.KPEKP.Logika
             this.upr = upr;
         }
 
+        /// <summary>Kontroler z dostępem do danych podanym przez wołającego (import); dane bierze i tak z IoC, gdzie wołający rejestruje ten sam obiekt.</summary>
+        public CntrlHarmonogramy(Uprawnienia upr, IDaneHarmonogramy bazaDanych)
+            : this(upr)
+        {
+        }
+
         /// <summary>
         /// Builds one schedule day for an employment contract from the working-time calendar that
         /// applies to it on that date, scaled by the contract's employment fraction.
@@ -176,7 +182,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
             ICntrlXSlowOperator cntrlOperator = Infra.Testy.IoC.DajObiekt<ICntrlXSlowOperator>();
             IDaneHarmonogramy iDaneHarm = Infra.Testy.IoC.DajObiekt<IDaneHarmonogramy>();
             iDaneHarm.DajDaneHarCzPOtworzZamknijMC(dt, warunki.NrKalendarza, warunki.RokMiesiac.Rok, warunki.RokMiesiac.Miesiac
-                , warunki.WybraneKomorki.Select(kom => kom.Kod).ToArray(), warunki.GrupaUmow);
+                , warunki.WybraneKomorki.Select(kom => kom.kod).ToArray(), warunki.GrupaUmow);
             DateTime dataAkt = DateTime.Now;
             foreach (DSHarmonogramy.HarCzPOtwZamkMCRow row in dt)
             {

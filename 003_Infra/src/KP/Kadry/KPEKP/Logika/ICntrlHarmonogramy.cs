@@ -327,5 +327,11 @@ namespace Infra.KP.Kadry.KPEKP.Logika
         /// used, then Sunday, and any other day is a day off.
         /// </summary>
         string UstalRodzajDniaDlaHarmonogramow(decimal godzNom, DateTime dataDD);
+        void KPEKP_CZEWID_Generuj(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo, KPHarmCzP[] harmonogram, IRaportPostepu reporter);
+        void KPEKP_CZEWID_Aktualizuj(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo, KPHarmCzP[] harmonogram, IRaportPostepu reporter);
+        void DopiszEwidencjeCzasuPracy(KPCzPEwid kpCzPEwid);
+        WymiarCzasuHMS WyliczGodzinyNocne(UmowaIdentyfikator umowaId, PrzedzialCzasu okresPracy);
+        WymiarCzasuHMS WyliczGodzinySwiatINiedziel(short nrKal, PrzedzialCzasu okresPracy);
+        SymbolOpis[] DajSkladnikiPlac(TypSkladnikaPlacy typSkladnika);
     }
 }

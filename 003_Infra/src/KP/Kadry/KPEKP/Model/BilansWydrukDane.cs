@@ -20,6 +20,14 @@ namespace Infra.KP.Kadry.KPEKP.Model
         public WymiarCzasuHMS BilansOkresu { get; set; }
         public WymiarCzasuHMS BilansNormyTyg { get; set; }
         public WymiarCzasuHMS GodzNadlWnZak { get; set; }
+        // Wartości w postaci godziny.minuty do pól wydruków.
+        public decimal GodzNomPracHM { get { return GodzNomPrac.InfraSqlHM; } }
+        public decimal GodzPrzepracOgolemHM { get { return GodzPrzepracOgolem.InfraSqlHM; } }
+        public decimal GodzPrzepracNadlPlatneHM { get { return GodzPrzepracNadlPlatne.InfraSqlHM; } }
+        public decimal GodzAbsencHM { get { return GodzAbsenc.InfraSqlHM; } }
+        public decimal BilansOkresuHM { get { return BilansOkresu.InfraSqlHM; } }
+        public decimal BilansNormyTygHM { get { return BilansNormyTyg.InfraSqlHM; } }
+        public decimal GodzNadlWnZakHM { get { return GodzNadlWnZak.InfraSqlHM; } }
     }
 
     /// <summary>Bilans czasu pracy osoby wg miesięcy.</summary>
@@ -56,6 +64,11 @@ namespace Infra.KP.Kadry.KPEKP.Model
         public WymiarCzasuHMS GodzNadlZaWolneWnZak { get; set; }
         public WymiarCzasuHMS GodzWolneZaNadl { get; set; }
         public WymiarCzasuHMS Bilans { get; set; }
+        // Wartości w postaci godziny.minuty do pól wydruków.
+        public decimal GodzNadlZaWolneWnPracHM { get { return GodzNadlZaWolneWnPrac.InfraSqlHM; } }
+        public decimal GodzNadlZaWolneWnZakHM { get { return GodzNadlZaWolneWnZak.InfraSqlHM; } }
+        public decimal GodzWolneZaNadlHM { get { return GodzWolneZaNadl.InfraSqlHM; } }
+        public decimal BilansHM { get { return Bilans.InfraSqlHM; } }
     }
 
     /// <summary>Godziny nadliczbowe za wolne w komórce.</summary>

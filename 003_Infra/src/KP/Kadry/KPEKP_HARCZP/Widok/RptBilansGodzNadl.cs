@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data;
 using Infra.XInfra.XKP;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPEKP.Model;
 

@@ -1,16 +1,15 @@
 using Infra.Bezpieczenstwo;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
-using Infra.Funkcje;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki.KPSlRozne.Model;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using System.Windows.Forms;
-using Infra.Pdk.Komunikaty;
 
 namespace Infra.KP.Slowniki.KPSlRozne.Logika
 {
+    using KPSlRozne = Infra.KP.Dziedzinowa.KPSlRozne;
+
     /// <summary>
     /// Controller for the window of one dictionary's entries, used either for editing or for
     /// picking an entry.

@@ -1,5 +1,4 @@
 using Infra.Bezpieczenstwo;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
 using Infra.KP.Dziedzinowa;
@@ -8,6 +7,8 @@ using System.Windows.Forms;
 
 namespace Infra.KP.Slowniki.KPSlRozne.Logika
 {
+    using KPSlRozne = Infra.KP.Dziedzinowa.KPSlRozne;
+
     /// <summary>
     /// Controller for the add and modify dialogs of a single dictionary entry.
     /// </summary>

@@ -1,18 +1,16 @@
 using System;
 using Infra.Bezpieczenstwo;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
-using Infra.Funkcje;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki.KPSlRozne.Model;
-using Infra.Pdk.Komunikaty;
 using System.Windows.Forms;
-using Infra.Biblioteki;
 
 
 namespace Infra.KP.Slowniki.KPSlRozne.Logika
 {
+    using KPSlRozne = Infra.KP.Dziedzinowa.KPSlRozne;
+
     /// <summary>
     /// Controller for picking an entry name from a tree of dictionaries matching a mask. It also
     /// allows adding a new entry quickly.

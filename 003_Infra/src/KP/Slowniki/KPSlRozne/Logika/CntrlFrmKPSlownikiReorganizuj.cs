@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infra.Bezpieczenstwo;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
-using Infra.Funkcje;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki.KPSlRozne.Model;
 
 namespace Infra.KP.Slowniki.KPSlRozne.Logika
 {
+    using KPSlRozne = Infra.KP.Dziedzinowa.KPSlRozne;
+
     /// <summary>
     /// Controller that moves entries from other user dictionaries into one target dictionary.
     /// Changes are tracked in two lists and written in a single call on OK.

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Slowniki.KPSlRozne.Kontrolki;
 using Infra.KP.Slowniki.KPSlRozne.Widok;
 using Infra.Standardy;
 using Infra.XInfra.XKP.StrukturyDanychKP;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Slowniki.KPSlRozne.Kontrolki;
 using Infra.KP.Slowniki.KPSlRozne.Model;
 using Infra.XInfra.XKP;
 

@@ -1,0 +1,57 @@
+// Klasa dziedzinowa tabeli KPKOPUprZawod (uprawnienie zawodowe pracownika). Brakowała w częściach; pola z przypisań
+// wywołującego (GenerSQL, pobranie indywidualne FrmDormenexPobierz), metody z jego wywołań.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Uprawnienie zawodowe pracownika (tabela KPKOPUprZawod); klucz: NrEwid, KodUprZawod, DataNabycia.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPKOPUprZawod
+    {
+        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
+        private static DostepBd baza = null;
+        /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        /// <summary>Kolumny tabeli KPKOPUprZawod w kolejności zapytań.</summary>
+        internal const string Kolumny = "NrEwid, KodUprZawod, DataNabycia, DataDokum, NrDokumentu, NazwaPodmiotu, Komentarz";
+
+        public int nrEwid = 0;
+        public string kodUprZawod = "";
+        public DateTime dataNabycia = new DateTime(1900, 1, 1);
+        public DateTime? dataDokum = null;
+        public string nrDokumentu = "";
+        public string nazwaPodmiotu = "";
+        public string komentarz = "";
+
+        public KPKOPUprZawod() { }
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar).</summary>
+        private static object[] P(object w, DbType t) { return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
+        public static bool CzyIstnieje(int nrEwid, string kodUprZawod, DateTime dataNabycia)
+        {
+            return baza.PolDajInt("select count(*) from KPKOPUprZawod where NrEwid=@0 AND KodUprZawod=@1 AND DataNabycia=@2", Razem(P(nrEwid, DbType.Int32), P(kodUprZawod, DbType.AnsiString), P(dataNabycia, DbType.DateTime))) > 0;
+        }
+
+        /// <summary>Dopisuje wiersz.</summary>
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPKOPUprZawod (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6)",
+                Razem(P(nrEwid, DbType.Int32), P(kodUprZawod, DbType.AnsiString), P(dataNabycia, DbType.DateTime), P(dataDokum, DbType.DateTime), P(nrDokumentu, DbType.AnsiString), P(nazwaPodmiotu, DbType.AnsiString), P(komentarz, DbType.AnsiString)));
+            return true;
+        }
+    }
+}

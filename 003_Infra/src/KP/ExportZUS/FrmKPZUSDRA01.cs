@@ -1,0 +1,59 @@
+// Wydruk zestawienia składek do DRA (brakowało w części; woła go CntrlExpZus.KPEXPZUS_DRUK_DRA_Warunki)
+// przez FrmWydruk (KP-ZUS-DRA01): nagłówek - zakład, okres, warianty i progi FP/FGŚP; pozycje - wiersze
+// RobRCZA w kolejności źródła (osoba lub lista płac, podstawy i składki ubezpieczeń).
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1Report;
+using Infra.Bezpieczenstwo;
+using Infra.XInfra.XKP;
+using Wydruki.Prezentacja;
+
+namespace Infra.KP.ExportZUS
+{
+    internal class FrmKPZUSDRA01
+    {
+        private readonly Uprawnienia upr;
+
+        public FrmKPZUSDRA01(Uprawnienia upr)
+        {
+            this.upr = upr;
+        }
+
+        public void DrukujZPodgladem(BindingSource bs, string syZak, char wariant, bool miesiacObr, string zakres, bool wynNal, bool sklFP, bool sklFGSP,
+            bool czyFEP, decimal sumaOdUbMin, decimal sumaOdUbMax, IWin32Window oknoRodzica)
+        {
+            List<string> kolumny = new List<string> { "Zaklad", "NrEwid", "Nazwisko", "Imie1", "KodUbZUS" };
+            if (wariant != '1')
+                kolumny.InsertRange(1, new[] { "RejestrLP", "RokObrach", "McObrach", "NrListy" });
+            kolumny.AddRange(new[] { "OE_Podst", "OE_Ub", "OE_Pl", "OR_Ub", "OR_Pl", "OC_Ub", "OW_Pl", "OZ_Podst", "OZ_Pl", "WyplatyZUS" });
+            if (czyFEP)
+                kolumny.Add("FEP");
+            DataTable zrodlo = ((DataSet)bs.DataSource).Tables[bs.DataMember];
+            DataTable dane = new DataTable("DRA");
+            foreach (string k in kolumny)
+                dane.Columns.Add(k, zrodlo.Columns[k].DataType);
+            foreach (DataRowView w in bs)
+                dane.Rows.Add(kolumny.Select(k => w.Row[k]).ToArray());
+            C1Report naglowek = new C1Report { ReportName = "DRA01Naglowek" };
+            naglowek.Fields.Add("Zaklad", "Zestawienie składek do DRA" + (string.IsNullOrEmpty(syZak) ? "" : " - zakład " + syZak), 0, 0, 8000, 300);
+            naglowek.Fields.Add("Okres", zakres + (wynNal ? " (kwoty naliczone)" : ""), 0, 300, 8000, 300);
+            if (sklFP)
+                naglowek.Fields.Add("FP", "FP od sumy podstaw ponad " + sumaOdUbMin.ToString("0.00"), 0, 600, 8000, 300);
+            if (sklFGSP)
+                naglowek.Fields.Add("FGSP", "FGŚP od sumy podstaw ponad " + sumaOdUbMax.ToString("0.00"), 0, 900, 8000, 300);
+            C1Report detale = new C1Report { ReportName = "DRA01Wariant" + wariant };
+            double lewy = 0;
+            foreach (DataColumn k in dane.Columns)
+            {
+                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1200, 300);
+                f.Calculated = true;
+                lewy += 1200;
+            }
+            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA01", null, null, naglowek, null, detale, null, dane,
+                new Dictionary<string, string>());
+            fw.PokazSlownik(oknoRodzica);
+        }
+    }
+}

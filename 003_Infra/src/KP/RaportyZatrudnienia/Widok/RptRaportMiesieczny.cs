@@ -1,0 +1,86 @@
+// Wydruk raportu zatrudnienia w miesiącu (brakowało w części; woła go
+// CntrlRaportyZatrudnienia.PokazRaportMiesieczny) przez FrmWydruk (KP-ST-ZATRRM): nagłówek z warunkami
+// i stanem zatrudnienia na dzień przed miesiącem (ze statystyk), pozycje - ruchy zatrudnienia
+// (wariant szczegółowy: osoba i opis zmiany, zbiorczy: liczba osób wg rodzaju i kodu zmiany).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1Report;
+using Infra.Bezpieczenstwo;
+using Infra.KP.RaportyZatrudnienia.Logika;
+using Infra.KP.RaportyZatrudnienia.Model;
+using Infra.Standardy;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+using Wydruki.Prezentacja;
+
+namespace Infra.KP.RaportyZatrudnienia.Widok
+{
+    internal class RptRaportMiesieczny
+    {
+        private const string SymbolWydruku = "KP-ST-ZATRRM";
+        private readonly Uprawnienia upr;
+        private readonly CntrlRaportyZatrudnienia cntrl;
+
+        public RptRaportMiesieczny(Uprawnienia upr, CntrlRaportyZatrudnienia cntrl)
+        {
+            this.upr = upr;
+            this.cntrl = cntrl;
+        }
+
+        public void PokazRaport(RuchZatrudnienia[] ruch, RaportMiesiecznyWarunki warunki, Dictionary<StatusUmowyEnum, int> stanZatrudnienia, IWin32Window oknoRodzica)
+        {
+            DataTable dane = new DataTable("Ruch");
+            bool zbiorczy = warunki.WariantRaportu == WariantRaportuEnum.Zbiorczy;
+            if (zbiorczy)
+            {
+                dane.Columns.Add("RodzajZmiany", typeof(string));
+                dane.Columns.Add("OpisZmiany", typeof(string));
+                dane.Columns.Add("Licznik", typeof(int));
+                foreach (var g in ruch.GroupBy(r => new { r.RodzajZmianyOpis, r.OpisZmianyZbiorczy }).OrderBy(g => g.Key.RodzajZmianyOpis))
+                    dane.Rows.Add(g.Key.RodzajZmianyOpis, g.Key.OpisZmianyZbiorczy, g.Sum(r => r.Licznik));
+            }
+            else
+            {
+                dane.Columns.Add("DataZmiany", typeof(DateTime));
+                dane.Columns.Add("NrEwid", typeof(int));
+                dane.Columns.Add("NazwiskoImiona", typeof(string));
+                dane.Columns.Add("RodzajZmiany", typeof(string));
+                dane.Columns.Add("OpisZmiany", typeof(string));
+                dane.Columns.Add("Komorka", typeof(string));
+                dane.Columns.Add("Etat", typeof(string));
+                foreach (RuchZatrudnienia r in ruch.OrderBy(r => r.DataZmiany).ThenBy(r => r.NazwiskoImiona))
+                    dane.Rows.Add(r.DataZmiany, r.NrEwid, r.NazwiskoImiona, r.RodzajZmianyOpis, r.OpisZmianyImienny, r.Komorka, r.EtatSlownie);
+            }
+            if (dane.Rows.Count == 0)
+            {
+                OknaDialogowe.WarningSzablon("Brak zmian zatrudnienia w miesiącu " + warunki.Miesiac + "." + warunki.Rok);
+                return;
+            }
+            C1Report naglowek = new C1Report { ReportName = "RaportMiesiecznyNaglowek" };
+            naglowek.Fields.Add("Miesiac", "Raport zatrudnienia za miesiąc " + warunki.Miesiac.ToString("00") + "." + warunki.Rok, 0, 0, 8000, 300);
+            naglowek.Fields.Add("Warunki", (warunki.RodzajZatrudnienia == TypUmowyEnum.UmowaOPrace ? "Umowy o pracę" : "Umowy cywilnoprawne")
+                + ", status osób: " + warunki.StatusOsob, 0, 300, 8000, 300);
+            DateTime dzienStanu = cntrl.DajDateNaliczeniaStanuZatrudnienia(warunki);
+            double gora = 600;
+            foreach (KeyValuePair<StatusUmowyEnum, int> s in stanZatrudnienia)
+            {
+                naglowek.Fields.Add("Stan" + s.Key, "Stan na " + dzienStanu.ToShortDateString() + " (" + s.Key + "): " + s.Value, 0, gora, 8000, 300);
+                gora += 300;
+            }
+            C1Report detale = new C1Report { ReportName = zbiorczy ? "RaportMiesiecznyZbiorczy" : "RaportMiesiecznySzczegolowy" };
+            double lewy = 0;
+            foreach (DataColumn k in dane.Columns)
+            {
+                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1600, 300);
+                f.Calculated = true;
+                lewy += 1600;
+            }
+            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, SymbolWydruku, null, null, naglowek, null, detale, null, dane,
+                new Dictionary<string, string>());
+            fw.PokazSlownik(oknoRodzica);
+        }
+    }
+}

@@ -1,0 +1,100 @@
+// Wspólna część brakujących okien słowników KP (składniki płac, typy składników, klucze zaliczenia,
+// tablice limitów): siatka wierszy tabeli zbioru danych kontrolera (z filtrem), Usuń przez kontroler
+// w pełnej obsłudze, OK (albo dwuklik) zwracające wskazany wiersz w trybie pomocy, Zamknij.
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Infra.Standardy;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+
+namespace Infra.XInfra.XKPSlowniki
+{
+    public abstract class SlownikSiatkaKP : Form
+    {
+        protected readonly BindingSource bs = new BindingSource();
+        protected readonly DataGridView grid;
+        private readonly Button buttonUsun, buttonOK;
+        /// <summary>Wiersz wybrany OK (tryb pomocy) albo null.</summary>
+        protected DataRow wybrany;
+
+        protected SlownikSiatkaKP(string tytul)
+        {
+            Text = tytul;
+            ClientSize = new Size(640, 420);
+            StartPosition = FormStartPosition.CenterParent;
+            grid = new DataGridView { Name = "grid", Location = new Point(8, 8), Size = new Size(624, 366), ReadOnly = true, AllowUserToAddRows = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
+            grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
+            Controls.Add(grid);
+            buttonUsun = Przycisk("Usuń", 8, (s, e) => Usun());
+            buttonOK = Przycisk("OK", 460, (s, e) => Wybierz());
+            Button zamknij = Przycisk("Zamknij", 548, (s, e) => Close());
+            CancelButton = zamknij;
+        }
+
+        private Button Przycisk(string tekst, int x, EventHandler klik)
+        {
+            Button b = new Button { Name = "button" + tekst, Text = tekst, Location = new Point(x, 386), Size = new Size(84, 26), Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
+            b.Click += klik;
+            Controls.Add(b);
+            return b;
+        }
+
+        /// <summary>Tabela słownika w zbiorze danych kontrolera.</summary>
+        protected abstract DataTable Tabela { get; }
+        /// <summary>Kolumny pokazywane w siatce.</summary>
+        protected abstract string[] Kolumny { get; }
+        /// <summary>Tryb pracy słownika ustawiony przez kontroler.</summary>
+        protected abstract TrybPracySlownikaEnum Tryb { get; }
+        /// <summary>Usuwa wiersz przez kontroler (z bazy i ze zbioru danych); false - nie usunięto.</summary>
+        protected abstract bool UsunWiersz(DataRow r);
+
+        /// <summary>Wiąże siatkę z tabelą (z filtrem), ustawia wiersz spełniający warunek i pokazuje okno.</summary>
+        protected void Pokaz(string filtr, string pozycja, IWin32Window oknoRodzica)
+        {
+            bs.DataSource = Tabela.DataSet;
+            bs.DataMember = Tabela.TableName;
+            bs.Filter = filtr;
+            grid.DataSource = bs;
+            foreach (DataGridViewColumn c in grid.Columns)
+                c.Visible = Array.IndexOf(Kolumny, c.Name) >= 0;
+            if (!string.IsNullOrEmpty(pozycja))
+            {
+                DataRow[] r = Tabela.Select(pozycja);
+                if (r.Length > 0)
+                    for (int i = 0; i < bs.Count; i++)
+                        if (((DataRowView)bs[i]).Row == r[0]) bs.Position = i;
+            }
+            buttonUsun.Visible = Tryb != TrybPracySlownikaEnum.Pomoc;
+            buttonOK.Visible = Tryb == TrybPracySlownikaEnum.Pomoc || Tryb == TrybPracySlownikaEnum.PelnaObslugaBezWyboru;
+            wybrany = null;
+            ShowDialog(oknoRodzica);
+        }
+
+        protected DataRow Biezacy()
+        {
+            DataRowView v = bs.Current as DataRowView;
+            return v == null ? null : v.Row;
+        }
+
+        private void Usun()
+        {
+            DataRow r = Biezacy();
+            if (r == null || OknaDialogowe.Usunac(this) != DialogResult.Yes) return;
+            if (!UsunWiersz(r))
+                OknaDialogowe.AsteriskSzablon("Nie usunięto pozycji", Text, this);
+        }
+
+        private void Wybierz()
+        {
+            wybrany = Biezacy();
+            Close();
+        }
+
+        protected static string Tekst(string s)
+        {
+            return "'" + (s ?? "").Replace("'", "''") + "'";
+        }
+    }
+}

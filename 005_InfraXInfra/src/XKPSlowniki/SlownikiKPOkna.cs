@@ -1,0 +1,126 @@
+// Brakujące okna słowników KP wołane przez ich kontrolery (SlSkPl - składniki płac, CtrlXSlSkPl; SlTypSkPl -
+// typy składników, CtrlKPSlTypSkPl; SlKlZal - klucze zaliczenia, CtrlKPKlZal; SlLimity - tablice limitów
+// i wskaźników, CtrlKPLimity): siatka słownika ze zbioru danych KPSKLPLDataSet (SlownikSiatkaKP).
+using System.Data;
+using System.Windows.Forms;
+using Infra.Standardy;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+
+namespace Infra.XInfra
+{
+    /// <summary>Słownik składników płac obszaru (SymbolSlSkPl) i maski typu kontrolera.</summary>
+    public class SlSkPl : XKPSlowniki.SlownikSiatkaKP, IObslugaWOkresieWywolaniaInfraMenu
+    {
+        private readonly CtrlXSlSkPl ctrl;
+        private SlSkPl(CtrlXSlSkPl ctrl) : base("Słownik składników płac") { this.ctrl = ctrl; }
+        public static SlSkPl InitSlSkPl(CtrlXSlSkPl ctrl) { return new SlSkPl(ctrl); }
+
+        protected override DataTable Tabela { get { return ctrl.SKLPLDataSet.XSlSkPl; } }
+        protected override string[] Kolumny { get { return new[] { "KodSkl", "SySlowSkPl", "NazwaSkr", "TypSkPl" }; } }
+        protected override TrybPracySlownikaEnum Tryb { get { return ctrl.TrybPracySlownika; } }
+        protected override bool UsunWiersz(DataRow r) { return ctrl.UsuniecieZapisu(XSlSkPl.DataRow2XSlSkPl(r), this); }
+
+        private string Filtr()
+        {
+            string f = string.IsNullOrEmpty(ctrl.SymbolSlSkPl) ? "" : "SySlowSkPl=" + Tekst(ctrl.SymbolSlSkPl);
+            if (!string.IsNullOrEmpty(ctrl.MaskaTypSkPl))
+                f += (f == "" ? "" : " AND ") + "TypSkPl LIKE " + Tekst(ctrl.MaskaTypSkPl.TrimEnd('*', '%') + "%");
+            return f;
+        }
+
+        public void WywolanieInfraMenu(int okresObrachunkowy, IWin32Window oknoRodzica) { Pokaz(Filtr(), null, oknoRodzica); }
+
+        /// <summary>Okno pomocy ustawione na składniku xslskpl: zwraca składnik wybrany OK albo null.</summary>
+        public XSlSkPl Szukaj(int okresObrachunkowy, XSlSkPl xslskpl, IWin32Window oknoRodzica)
+        {
+            Pokaz(Filtr(), xslskpl == null ? null : "KodSkl=" + Tekst(xslskpl.kodSkl), oknoRodzica);
+            return wybrany == null ? null : XSlSkPl.DataRow2XSlSkPl(wybrany);
+        }
+    }
+}
+
+namespace Infra.XInfra.XKPSlowniki
+{
+    /// <summary>Słownik typów składników płac obszaru kontrolera.</summary>
+    public class SlTypSkPl : SlownikSiatkaKP, IObslugaWOkresieWywolaniaInfraMenu
+    {
+        private readonly CtrlKPSlTypSkPl ctrl;
+        private SlTypSkPl(CtrlKPSlTypSkPl ctrl) : base("Słownik typów składników płac") { this.ctrl = ctrl; }
+        public static SlTypSkPl InitSlTypSkPl(CtrlKPSlTypSkPl ctrl) { return new SlTypSkPl(ctrl); }
+
+        protected override DataTable Tabela { get { return ctrl.SKLPLDataSet.KPSlTypSkPl; } }
+        protected override string[] Kolumny { get { return new[] { "SySlowSkPl", "TypSkPl", "NazwaSkr", "NrTablicyKP" }; } }
+        protected override TrybPracySlownikaEnum Tryb { get { return ctrl.TrybPracySlownika; } }
+        protected override bool UsunWiersz(DataRow r) { return ctrl.UsuniecieZapisu(KPSlTypSkPl.DataRow2KPSlTypSkPl(r), this); }
+
+        private string Filtr()
+        {
+            string f = string.IsNullOrEmpty(ctrl.SymbolSlSkPl) ? "" : "SySlowSkPl=" + Tekst(ctrl.SymbolSlSkPl);
+            if (!string.IsNullOrEmpty(ctrl.MaskaTypSkPl))
+                f += (f == "" ? "" : " AND ") + "TypSkPl LIKE " + Tekst(ctrl.MaskaTypSkPl.TrimEnd('*', '%') + "%");
+            return f;
+        }
+
+        public void WywolanieInfraMenu(int okresObrachunkowy, IWin32Window oknoRodzica) { Pokaz(Filtr(), null, oknoRodzica); }
+
+        public KPSlTypSkPl Szukaj(int okresObrachunkowy, IWin32Window oknoRodzica)
+        {
+            Pokaz(Filtr(), null, oknoRodzica);
+            return wybrany == null ? null : KPSlTypSkPl.DataRow2KPSlTypSkPl(wybrany);
+        }
+    }
+
+    /// <summary>Słownik kluczy zaliczenia.</summary>
+    public class SlKlZal : SlownikSiatkaKP, IObslugaWywolaniaInfraMenu
+    {
+        private readonly CtrlKPKlZal ctrl;
+        private SlKlZal(CtrlKPKlZal ctrl) : base("Klucze zaliczenia") { this.ctrl = ctrl; }
+        public static SlKlZal InitSlKlZal(CtrlKPKlZal ctrl) { return new SlKlZal(ctrl); }
+        public CtrlKPKlZal RefCtrl { get { return ctrl; } }
+
+        protected override DataTable Tabela { get { return ctrl.KPSklPlDataSet.KPSlKlZal; } }
+        protected override string[] Kolumny { get { return new[] { "KodKlucza", "NazwaSkr", "NrTablicyKP" }; } }
+        protected override TrybPracySlownikaEnum Tryb { get { return ctrl.TrybPracySlownika; } }
+        protected override bool UsunWiersz(DataRow r) { return ctrl.UsuniecieZapisu(KPSlKlZal.DataRow2KPSlKlZal(r), this); }
+
+        public void WywolanieInfraMenu(IWin32Window oknoRodzica) { Pokaz("", null, oknoRodzica); }
+
+        public KPSlKlZal Szukaj(KPSlKlZal klucz, IWin32Window oknoRodzica)
+        {
+            Pokaz("", klucz == null ? null : "KodKlucza=" + Tekst(klucz.kodKlucza), oknoRodzica);
+            return wybrany == null ? null : KPSlKlZal.DataRow2KPSlKlZal(wybrany);
+        }
+    }
+
+    /// <summary>Tablice limitów i wskaźników: wszystkie, same limity albo same progresywne (wg wywołania kontrolera).</summary>
+    public class SlLimity : SlownikSiatkaKP, IObslugaWOkresieWywolaniaInfraMenu
+    {
+        private readonly CtrlKPLimity ctrl;
+        private SlLimity(CtrlKPLimity ctrl) : base("Tabele limitów i wskaźników") { this.ctrl = ctrl; }
+        public static SlLimity InitSlLimityNaglowki(CtrlKPLimity ctrl) { return new SlLimity(ctrl); }
+        public CtrlKPLimity RefCtrl { get { return ctrl; } }
+
+        protected override DataTable Tabela { get { return ctrl.KPSlLimityDataSet.KPLimityNaglowki; } }
+        protected override string[] Kolumny { get { return new[] { "NrTablicyKP", "NazwaSkr", "CzyProgresja", "Opis255" }; } }
+        protected override TrybPracySlownikaEnum Tryb { get { return ctrl.TrybPracySlownika; } }
+        protected override bool UsunWiersz(DataRow r) { return ctrl.UsuniecieZapisu(KPLimityNaglowki.DataRow2KPLimityNaglowki(r), this); }
+
+        private string Filtr()
+        {
+            switch (ctrl.TrybWywolaniaSlownika)
+            {
+                case CtrlKPLimity.TrybWywolaniaSlownikaEnum.TabeleLimitow: return "CzyProgresja IS NULL OR CzyProgresja=false";
+                case CtrlKPLimity.TrybWywolaniaSlownikaEnum.TabeleProgresywne: return "CzyProgresja=true";
+                default: return "";
+            }
+        }
+
+        public void WywolanieInfraMenu(int okresObrachunkowy, IWin32Window oknoRodzica) { Pokaz(Filtr(), null, oknoRodzica); }
+
+        public KPLimityNaglowki Szukaj(KPLimityNaglowki naglowek, IWin32Window oknoRodzica)
+        {
+            Pokaz(Filtr(), naglowek == null || !naglowek.nrTablicyKP.HasValue ? null : "NrTablicyKP=" + naglowek.nrTablicyKP.Value, oknoRodzica);
+            return wybrany == null ? null : KPLimityNaglowki.DataRow2KPLimityNaglowki(wybrany);
+        }
+    }
+}

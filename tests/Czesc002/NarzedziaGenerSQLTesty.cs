@@ -1,0 +1,314 @@
+// Tests of GenerSQL's tools (002): the change of analytic account numbers on the FK tab (btnFKUtilAnal,
+// FrmFKUtilAnal), the restore of a backup file (btnRestore; the file holds only the test's own table)
+// the install data read from the DaneInstalacyjne folder beside the program (dane, wszyskieOkresy) and
+// the printout of the employees' change logs (drukujLogPracowniczy, LogRaport) and the document
+// templates saved to files and read back (btnZapiszBackup, btnWczytajBackup), and the drop of the
+// checked tables (btnUsunTabele; only the test's own table is checked) and their export to Excel
+// workbooks (btnDoXLS, ExportDoXLS); the lists of checked tables (btnLista) and of the column types
+// of the whole database (dajTypy), the structure of checked views (tab "widoki", btnStrukturaWidokow) and
+// the definitions of checked procedures (tab "procedury", btnDefProc) written to the chosen text file.
+// The test's rows, tables, files and folder are removed at the end.
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using OfficeOpenXml;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	public class NarzedziaGenerSQLTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		static readonly int los = new Random().Next(10000, 99999);
+		readonly string tabela = "P002_T" + los, dowod = "P002/" + los;
+		readonly short okresO = (short)(800 + los % 100);
+		readonly string katalog = Path.Combine(Path.GetTempPath(), "p002_" + los);
+		readonly string daneInst = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DaneInstalacyjne");
+
+		public NarzedziaGenerSQLTesty()
+		{
+			Directory.CreateDirectory(katalog);
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from FKDekrety where DowodNr=@0", dowod, DbType.AnsiString, dowod.Length);
+			baza.PolBezW("delete from FKRDekretyRozliczenia where DowodNr=@0", dowod, DbType.AnsiString, dowod.Length);
+			baza.PolBezW("delete from Wzorce where Kategoria=@0", tabela, DbType.AnsiString, tabela.Length);
+			baza.PolBezW("drop view if exists " + tabela + "_V");
+			baza.PolBezW("drop procedure if exists " + tabela + "_P");
+			baza.PolBezW("drop table if exists " + tabela + "_LOG");
+			baza.PolBezW("drop table if exists " + tabela);
+			Directory.Delete(katalog, true);
+			string plik = Path.Combine(daneInst, tabela + ".xml");
+			if (File.Exists(plik))
+				File.Delete(plik);
+			if (Directory.Exists(daneInst) && !Directory.EnumerateFileSystemEntries(daneInst).Any())
+				Directory.Delete(daneInst);
+		}
+
+		static void Wpisz(Form f, string pole, string tekst)
+		{
+			OknoGenerSQL.Wszystkie(f).Single(c => c.Name == pole).Text = tekst;
+		}
+
+		void Dekret(int mies, int nr)
+		{
+			baza.PolBezW("insert into FKDekrety (OkresO, Rok, Mies, DowodNr, NrPozycjiKs, NrDekretu, KontoWN, KontoMA) values (@0, 2026, @1, @2, 1, @3, '201-01', '202-01')",
+				okresO, DbType.Int16, 2, mies, DbType.Int32, 4, dowod, DbType.AnsiString, dowod.Length, nr, DbType.Int32, 4);
+		}
+
+		[Fact]
+		public void ZmianaAnalitykPrzepisujeKontaWOkresieIMiesiacach()
+		{
+			Dekret(3, 1);
+			Dekret(5, 2);
+			baza.PolBezW("insert into FKRDekretyRozliczenia (OkresO, Rok, Mies, DowodNr, NrPozycjiKs, NrDekretu, ZStrony, NrPozycjiRozr, OstatnieKonto) values (@0, 2026, 3, @1, 1, 1, 'WN', 1, '201-01')",
+				okresO, DbType.Int16, 2, dowod, DbType.AnsiString, dowod.Length);
+
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+				gs.Klik("btnFKUtilAnal", f =>
+				{
+					if (f.Name != "FrmFKUtilAnal")
+						return OknoGenerSQL.Nacisnij(f, "OK");
+					Wpisz(f, "tbxOkresO", okresO.ToString());
+					Wpisz(f, "tbxMcOd", "1");
+					Wpisz(f, "tbxMcDo", "4");
+					Wpisz(f, "tbxSynt", "201-");
+					Wpisz(f, "tbxAnalOld", "01");
+					Wpisz(f, "tbxAnalNew", "05");
+					OknoGenerSQL.Nacisnij(f, "Wykonaj zmianę");
+					return false;
+				});
+
+			DataTable dekrety = baza.PolDajDT_DA("select Mies, KontoWN, KontoMA from FKDekrety where DowodNr=@0 order by Mies", dowod, DbType.AnsiString, dowod.Length);
+			Assert.Equal("3 201-05 202-01;5 201-01 202-01", string.Join(";", dekrety.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2])));
+			Assert.Equal("201-05", baza.PolDajStr("select OstatnieKonto from FKRDekretyRozliczenia where DowodNr=@0", dowod, DbType.AnsiString, dowod.Length));
+		}
+
+		[Fact]
+		public void OdtworzenieWykonujePoleceniaPlikuKopii()
+		{
+			File.WriteAllLines(Path.Combine(katalog, "kopia.bak"), new[] {
+				"-- Kopia testowa",
+				"drop table if exists " + tabela + ";",
+				"create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null);",
+				"insert into " + tabela + " (Id, Nazwa) values (7, 'odtworzony');" });
+
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+				gs.Klik("btnRestore", f =>
+				{
+					if (f.GetType().Name != "DialogForm")
+						return OknoGenerSQL.Nacisnij(f, "OK");
+					// Okno wyboru pliku (Mono): najpierw katalog, potem nazwa pliku w nim.
+					ComboBox nazwa = OknoGenerSQL.Wszystkie(f).OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1);
+					nazwa.Text = katalog;
+					OknoGenerSQL.Nacisnij(f, "Open");
+					nazwa.Text = "kopia.bak";
+					OknoGenerSQL.Nacisnij(f, "Open");
+					return true;
+				});
+
+			Assert.Equal("odtworzony", baza.PolDajStr("select Nazwa from " + tabela + " where Id=7"));
+		}
+
+		void PlikDanychInstalacyjnych(params object[][] wiersze)
+		{
+			DataTable t = baza.PolDajDT_DA("select * from " + tabela + " where 1=0");
+			t.TableName = tabela;
+			foreach (object[] w in wiersze)
+				t.Rows.Add(w);
+			DataSet ds = new DataSet("DaneInstalacyjne");
+			ds.Tables.Add(t);
+			Directory.CreateDirectory(daneInst);
+			ds.WriteXml(Path.Combine(daneInst, tabela + ".xml"));
+		}
+
+		[Fact]
+		public void DaneInstalacyjneDopisujaTylkoBrakujaceWiersze()
+		{
+			baza.PolBezW("create table " + tabela + " (Kod varchar(10) not null primary key, Nazwa varchar(30) null)");
+			baza.PolBezW("insert into " + tabela + " (Kod, Nazwa) values ('A', 'zmieniona')");
+			PlikDanychInstalacyjnych(new object[] { "A", "pierwsza" }, new object[] { "B", "druga" });
+
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+				gs.Klik("dane", f => OknoGenerSQL.Nacisnij(f, "OK"));
+
+			DataTable t = baza.PolDajDT_DA("select Kod, Nazwa from " + tabela + " order by Kod");
+			Assert.Equal("A zmieniona;B druga", string.Join(";", t.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1])));
+		}
+
+		[Fact]
+		public void DaneInstalacyjneWszystkichOkresowTrafiajaDoKazdegoOkresu()
+		{
+			baza.PolBezW("create table " + tabela + " (OkresO int not null, Kod varchar(10) not null, primary key (OkresO, Kod))");
+			PlikDanychInstalacyjnych(new object[] { 1, "X" });
+
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+				gs.Klik("wszyskieOkresy", f => OknoGenerSQL.Nacisnij(f, "OK"));
+
+			string okresy = string.Join(";", baza.PolDajDT_DA("select OkresO from XOkresy order by OkresO").Rows.Cast<DataRow>().Select(r => r[0]));
+			string wiersze = string.Join(";", baza.PolDajDT_DA("select OkresO from " + tabela + " where Kod='X' order by OkresO").Rows.Cast<DataRow>().Select(r => r[0]));
+			Assert.NotEqual("", okresy);
+			Assert.Equal(okresy, wiersze);
+		}
+
+		[Fact]
+		public void LogPracownikowPokazujeZmianyWierszyPracownika()
+		{
+			baza.PolBezW("create table " + tabela + " (NrEwid int not null primary key, Nazwa varchar(20) null)");
+			baza.PolBezW("insert into " + tabela + " (NrEwid, Nazwa) values (901, 'przed')");
+			DataTable raport = null;
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				gs.Klik("generuj");
+				baza.PolBezW("update " + tabela + " set Nazwa='po' where NrEwid=901");
+				gs.Klik("drukujLogPracowniczy", f =>
+				{
+					if (f.Name == "LogRaport")
+						raport = ((Infra.GenerSQL.LogRaport)f).Raport;
+					return false;
+				});
+			}
+
+			DataRow w = raport.Rows.Cast<DataRow>().Single(r => string.Equals((string)r["Tabela"], tabela, StringComparison.OrdinalIgnoreCase));
+			Assert.Equal("UPDATE", w["Akcja"]);
+			Assert.Equal(901, w["NrEwid"]);
+			Assert.Contains("Nazwa=przed;", (string)w["Dane"]);
+		}
+
+		[Fact]
+		public void WzorceZapisaneDoPlikowWracajaZPlikow()
+		{
+			baza.PolBezW("insert into Wzorce (Kategoria, Typ, Symbol, Dokument) values (@0, 'UMOWA', 'U1', @1)",
+				tabela, DbType.AnsiString, tabela.Length, new byte[] { 1, 2, 3 }, DbType.Binary, 3);
+			string plik = Path.Combine(katalog, tabela + "_-_UMOWA_-_U1.doc");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Pole<FolderBrowserDialog>("folderDialog").SelectedPath = katalog;
+				gs.Klik("btnZapiszBackup", f => OknoGenerSQL.Nacisnij(f, "OK"));
+				Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(plik));
+
+				File.WriteAllBytes(plik, new byte[] { 9, 8 });
+				gs.Klik("btnWczytajBackup", f => OknoGenerSQL.Nacisnij(f, "OK"));
+			}
+			Assert.Equal(new byte[] { 9, 8 }, (byte[])baza.PolDajDT_DA("select Dokument from Wzorce where Kategoria=@0", tabela, DbType.AnsiString, tabela.Length).Rows[0][0]);
+		}
+
+		[Fact]
+		public void UsuniecieZaznaczonejTabeli()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key)");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				Assert.Single(gs.Pole<CheckedListBox>("tabeleCheck").CheckedItems.Cast<object>());
+				Assert.Empty(gs.Pole<CheckedListBox>("tabeleTechniczne").CheckedItems.Cast<object>());
+				gs.Klik("btnUsunTabele", f => OknoGenerSQL.Nacisnij(f, "Yes"));
+				Assert.DoesNotContain(gs.Lista("tabeleCheck"), w => w.EndsWith(". " + tabela, StringComparison.OrdinalIgnoreCase));
+			}
+			Assert.Equal(0, baza.PolDajInt("select count(*) from information_schema.tables where table_schema=database() and table_name=@0",
+				tabela, DbType.AnsiString, tabela.Length));
+		}
+
+		[Fact]
+		public void EksportZaznaczonejTabeliDoSkoroszytu()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null)");
+			baza.PolBezW("insert into " + tabela + " (Id, Nazwa) values (1, 'pierwszy')");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				gs.Klik("btnDoXLS", f =>
+				{
+					if (f.Name != "ExportDoXLS")
+						return OknoGenerSQL.Nacisnij(f, "OK");
+					Wpisz(f, "tbxFolderPlikow", katalog);
+					OknoGenerSQL.Wszystkie(f).OfType<RadioButton>().Single(r => r.Name == "rbnPojedynczo").Checked = true;
+					OknoGenerSQL.Nacisnij(f, "Wykonaj");
+					return true;
+				});
+			}
+			string plik = Directory.GetFiles(katalog, "*.xlsx").Single();
+			using (ExcelPackage p = new ExcelPackage(new FileInfo(plik)))
+			{
+				ExcelWorksheet ws = p.Workbook.Worksheets.Single();
+				Assert.Equal("Nazwa", ws.Cells[1, 2].Text);
+				Assert.Equal("pierwszy", ws.Cells[2, 2].Text);
+			}
+		}
+
+		/// <summary>Naciska przycisk listy do pliku tekstowego; Mono nie otwiera pliku programem skojarzonym (Win32Exception).</summary>
+		string[] Wykaz(OknoGenerSQL gs, string przycisk)
+		{
+			string plik = Path.Combine(katalog, "wykaz.txt");
+			gs.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+			Exception blad = Record.Exception(() => gs.Klik(przycisk, f => OknoGenerSQL.Nacisnij(f, "Open")));
+			Assert.True(blad == null || blad is System.ComponentModel.Win32Exception, blad == null ? "" : blad.ToString());
+			return File.ReadAllLines(plik).Select(w => w.TrimEnd()).ToArray();
+		}
+
+		[Fact]
+		public void ListaZaznaczonychTabel()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key)");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				Assert.Contains("    1 " + gs.Lista("tabeleCheck").Single(w => w.EndsWith(". " + tabela, StringComparison.OrdinalIgnoreCase)).Substring(5).Trim(),
+					Wykaz(gs, "btnLista"));
+			}
+		}
+
+		[Fact]
+		public void ListaTypowKolumnCalejBazy()
+		{
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				string[] wykaz = Wykaz(gs, "dajTypy");
+				Assert.StartsWith("Lista typów używanych w całej bazie", wykaz[0]);
+				Assert.Contains(wykaz, w => w.StartsWith("        1    "));
+				Assert.Contains(wykaz, w => w.EndsWith(" varchar"));
+			}
+		}
+
+		/// <summary>Przechodzi na zakładkę i zaznacza na liście tylko pozycję o podanej nazwie.</summary>
+		static void ZaznaczNaZakladce(OknoGenerSQL gs, string zakladka, string nazwa)
+		{
+			TabControl tc = gs.Pole<TabControl>("tabControl");
+			tc.SelectedTab = tc.TabPages.Cast<TabPage>().Single(t => t.Name == zakladka);
+			Application.DoEvents();
+			CheckedListBox lista = gs.Pole<CheckedListBox>("tabeleCheck");
+			lista.SetItemChecked(gs.Lista("tabeleCheck").FindIndex(w => w.Trim().Equals(nazwa, StringComparison.OrdinalIgnoreCase)), true);
+		}
+
+		[Fact]
+		public void StrukturaZaznaczonegoWidoku()
+		{
+			baza.PolBezW("create view " + tabela + "_V as (select 1 as Jeden, 'x' as Znak)");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				ZaznaczNaZakladce(gs, "widoki", tabela + "_V");
+				string[] wykaz = Wykaz(gs, "btnStrukturaWidokow");
+				Assert.StartsWith("definicja tabeli " + tabela.ToLower() + "_v", wykaz[0].ToLower());
+				Assert.Contains(wykaz, w => w.StartsWith("   1.  Jeden "));
+				Assert.Contains(wykaz, w => w.StartsWith("   2.  Znak "));
+			}
+		}
+
+		[Fact]
+		public void DefinicjaZaznaczonejProcedury()
+		{
+			baza.PolBezW("create procedure " + tabela + "_P() (select 42 as Odpowiedz)");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				ZaznaczNaZakladce(gs, "procedury", tabela + "_P");
+				Assert.Contains(Wykaz(gs, "btnDefProc"), w => w.Contains("select 42 as Odpowiedz"));
+			}
+		}
+	}
+}

@@ -1,0 +1,85 @@
+// Test zadania "Raporty zatrudnienia w miesiącu - NKP" (CntrlRaportyZatrudnienia): okno warunków
+// otwiera się z menu programu; ruch miesiąca to m.in. przyjęcie (A): umowa o pracę zaczęta w miesiącu
+// z warunkami zatrudnienia (KPKHP 'U') z tego dnia, bez wcześniejszej zakończonej. Osoba 900962
+// (XKOP, KPKUPiC, KPKHP; rodzaj umowy T962 w KPSlUmowy) przyjęta 10 lipca 1990; wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.RaportyZatrudnienia.Logika;
+using Infra.KP.RaportyZatrudnienia.Model;
+using Infra.Start;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class RaportyZatrudnieniaTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly MenuProgramu menu;
+		readonly Uprawnienia upr;
+
+		public RaportyZatrudnieniaTesty()
+		{
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("HR/PULPITM/STATYS", "T");
+			upr = new Uprawnienia(prawa, "Operator", "TEST", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlRaportyZatrudnienia).Assembly);
+			menu.Inicjuj();
+			Usun();
+		}
+
+		void Usun()
+		{
+			foreach (string t in new[] { "XKOP", "KPKUPiC", "KPKHP" })
+				baza.PolBezW("delete from " + t + " where NrEwid=900962");
+			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' AND Kod='T962'");
+		}
+
+		public void Dispose()
+		{
+			Usun();
+		}
+
+		[Fact]
+		public void RaportPokazujePrzyjecieWMiesiacu()
+		{
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 900962, 'MIESIECZNY', 'JAN', 'M')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900962, '1', 'P', 'T962', '1990-07-10')");
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', 'T962', 'na okres próbny')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900962, '1', '1', '1990-07-10', 'U', 'K1', '001/001')");
+
+			bool okno = false;
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyZatrudnienia));
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.OfType<Infra.KP.RaportyZatrudnienia.Widok.FrmKPRaportMiesiecznyWarunki>().Where(f => f.Visible).ToArray())
+				{
+					okno = true;
+					f.Close();
+				}
+				if (++tykniecia > 60) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			Assert.True(okno);
+
+			var warunki = new RaportMiesiecznyWarunki { Rok = 1990, Miesiac = 7, RodzajZatrudnienia = TypUmowyEnum.UmowaOPrace, StatusOsob = StatusUmowyEnum.Aktywna };
+			var ruch = new CntrlRaportyZatrudnienia(upr).GenerujDaneWydruku(warunki).Where(r => r.NrEwid == 900962).ToList();
+			Assert.Single(ruch);
+			Assert.Equal("A", ruch[0].RodzajZmiany);
+			Assert.Equal(new DateTime(1990, 7, 10), ruch[0].DataZmiany);
+			Assert.StartsWith("T962 na okres próbny", ruch[0].OpisZmianyImienny);
+		}
+	}
+}

@@ -1,0 +1,81 @@
+// Test zadań "Statystyki zatrudnienia - stany dzienne / średnie / średnie imienne / punktowe - XKP"
+// (CntrlKPStatystyki): każde z menu programu otwiera swoje okno wyboru z naliczeniami okresu firmy
+// zapisanymi w bazie (KPStArchD - dzienne i punktowe, KPStArchS - średnie). Naliczenia testu:
+// dzień 3 i miesiąc 99 lat wstecz w okresie firmy (LpNaliczenia 999901), usuwane na końcu.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Statystyki;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class StatystykiZadaniaTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly MenuProgramu menu;
+		readonly DateTime dzien;
+
+		public StatystykiZadaniaTesty()
+		{
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("HR/PULPITM/STATYS", "T");
+			Uprawnienia upr = new Uprawnienia(prawa, "Operator", "TEST", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlKPStatystyki).Assembly);
+			menu.Inicjuj();
+			dzien = CntrlXOkresy.okresFirmy.dataOd.Date.AddDays(2);
+			Usun();
+			int okresO = CntrlXOkresy.okresFirmy.okresO;
+			baza.PolBezW("insert into KPStArchD (SySlow, DataStanu, OkresO) values ('XKP', @0, @1)", dzien, DbType.DateTime, 8, okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO) values ('XKP', 999901, 9999, 1, @0)", okresO, DbType.Int32, 4);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu=@0", dzien, DbType.DateTime, 8);
+			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
+		}
+
+		public void Dispose()
+		{
+			Usun();
+		}
+
+		[Theory]
+		[InlineData("StatystykiDzienneXKP", "DataStanu")]
+		[InlineData("StatystykiPunktoweXKP", "DataStanu")]
+		[InlineData("StatystykiSredniomiesieczneXKP", "LpNaliczenia")]
+		[InlineData("StatystykiSredniomiesieczneImienneXKP", "LpNaliczenia")]
+		public void OknoWyboruPokazujeNaliczeniaOkresu(string metoda, string kolumna)
+		{
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == metoda);
+			object[] naliczenia = null;
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += delegate
+			{
+				foreach (FrmStatystykiWybor f in Application.OpenForms.OfType<FrmStatystykiWybor>().Where(f => f.Visible).ToArray())
+				{
+					DataGridView siatka = f.Controls.OfType<DataGridView>().Single();
+					naliczenia = siatka.Rows.Cast<DataGridViewRow>().Select(w => ((DataRowView)w.DataBoundItem).Row[kolumna]).ToArray();
+					f.Close();
+				}
+				if (++tykniecia > 60) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			Assert.NotNull(naliczenia);
+			Assert.Contains(kolumna == "DataStanu" ? (object)dzien : 999901, naliczenia);
+		}
+	}
+}

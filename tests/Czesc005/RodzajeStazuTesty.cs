@@ -1,0 +1,82 @@
+// Zadanie "Słownik rodzajów stażu z pełną obsługą" (CtrlKPSlStaz.WywolanieSlownikPelnaObsluga) ze startu
+// programu (MenuProgramu): okno SlKPStazNaglowki pokazuje rodzaje stażu z bazy z opisem jednostki
+// wymiaru, a Nowy / Zapisz dopisuje rodzaj pod kolejnym numerem. Test dopisuje własne rodzaje (nazwy
+// losowe) i usuwa je na końcu.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra.XKPSlowniki;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class RodzajeStazuTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly string nazwa;
+
+		public RodzajeStazuTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("KP", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			KPStazNaglowki.SetBaza(baza);
+			nazwa = "STAŻ T" + new Random().Next(100000, 999999);
+			new KPStazNaglowki(0, nazwa + " A", false, false, false, "L", 'K', 0, null, "TESTER", DateTime.Now).Dopisz();
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from KPStazNaglowki where NazwaSkr like @0", nazwa + "%", DbType.AnsiString, nazwa.Length + 1);
+		}
+
+		[Fact]
+		public void ZadanieZMenuPokazujeIDopisujeRodzajStazu()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPSlStaz).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPSlStaz) && p.Opis == "Słownik rodzajów stażu z pełną obsługą");
+
+			List<string> przed = new List<string>(), po = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				SlKPStazNaglowki okno = Application.OpenForms.OfType<SlKPStazNaglowki>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				DataGridView siatka = (DataGridView)okno.Controls.Find("grid", true).Single();
+				foreach (DataGridViewRow r in siatka.Rows)
+					przed.Add(r.Cells["NazwaSkr"].Value + "/" + r.Cells["_WymiarOpis"].Value);
+				((Button)okno.Controls.Find("buttonNowy", true).Single()).PerformClick();
+				okno.Controls.Find("textNazwaSkr", true).Single().Text = nazwa + " B";
+				((ComboBox)okno.Controls.Find("comboJednostka", true).Single()).SelectedValue = "D";
+				((Button)okno.Controls.Find("buttonZapisz", true).Single()).PerformClick();
+				foreach (DataGridViewRow r in siatka.Rows)
+					po.Add(r.Cells["NazwaSkr"].Value + "/" + r.Cells["_WymiarOpis"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+
+			Assert.Contains(nazwa + " A/lata", przed);
+			Assert.DoesNotContain(nazwa + " B/dni", przed);
+			Assert.Contains(nazwa + " B/dni", po);
+			DataTable dt = baza.PolDajDT_DA("select RodzStazu, SyJeWymiaru from KPStazNaglowki where NazwaSkr like @0 order by NazwaSkr", nazwa + "%", DbType.AnsiString, nazwa.Length + 1);
+			Assert.Equal(2, dt.Rows.Count);
+			Assert.Equal("D", dt.Rows[1]["SyJeWymiaru"]);
+			Assert.True(Convert.ToInt32(dt.Rows[1]["RodzStazu"]) > Convert.ToInt32(dt.Rows[0]["RodzStazu"]));
+		}
+	}
+}

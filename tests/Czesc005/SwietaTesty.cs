@@ -1,0 +1,88 @@
+// Zadanie "Słownik świąt z pełną obsługą" (CtrlXSwieta.WywolanieSlXSwietaPelnaObsluga) ze startu
+// programu (MenuProgramu): w oknie SlXSwieta rok 2038 i Generuj - święta stałe przechodzą z roku
+// poprzedniego (w niedzielę nie obniżają wymiaru czasu pracy), ruchome liczą się od Wielkanocy
+// (2038: 25 kwietnia). Test dopisuje święta stałe roku 2037 i usuwa lata 2037-2038 na końcu.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class SwietaTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+
+		public SwietaTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			XSwieta.SetBaza(baza);
+			Dispose();
+			new XSwieta(new DateTime(2037, 5, 3), "Święto Konstytucji", "SS", true, true, true, "TESTER", DateTime.Now).Dopisz();
+			new XSwieta(new DateTime(2037, 8, 15), "Wniebowzięcie", "SS", true, true, true, "TESTER", DateTime.Now).Dopisz();
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2037, 1, 1), DbType.DateTime, 8, new DateTime(2039, 1, 1), DbType.DateTime, 8);
+		}
+
+		[Fact]
+		public void GenerowanieSwiatRokuZOknaZMenu()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlXSwieta).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSwieta) && p.Opis == "Słownik świąt z pełną obsługą");
+
+			Dictionary<DateTime, string> swieta = new Dictionary<DateTime, string>();
+			int krok = 0;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				SlXSwieta okno = Application.OpenForms.OfType<SlXSwieta>().FirstOrDefault();
+				if (okno == null) return;
+				if (krok == 1)
+				{
+					// komunikat o błędzie generowania: zamknąć, by test nie czekał
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != okno).ToList()) f.Close();
+					return;
+				}
+				if (krok != 0) return;
+				krok = 1;
+				((NumericUpDown)okno.Controls.Find("numRok", true).Single()).Value = 2038;
+				((Button)okno.Controls.Find("buttonGeneruj", true).Single()).PerformClick();
+				krok = 2;
+				zegar.Stop();
+				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
+					swieta[(DateTime)r.Cells["DataDD"].Value] = r.Cells["NazwaSwieta"].Value + "/" + r.Cells["ObnizaWymCZP"].Value;
+				okno.Close();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+
+			Assert.Equal("Wielkanoc - niedziela/False", swieta[new DateTime(2038, 4, 25)]);
+			Assert.Equal("Wielkanoc - poniedziałek/True", swieta[new DateTime(2038, 4, 26)]);
+			Assert.Equal("Zielone Świątki/False", swieta[new DateTime(2038, 6, 13)]);
+			Assert.Equal("Boże Ciało/True", swieta[new DateTime(2038, 6, 24)]);
+			Assert.Equal("Święto Konstytucji/True", swieta[new DateTime(2038, 5, 3)]);
+			Assert.Equal("Wniebowzięcie/False", swieta[new DateTime(2038, 8, 15)]);
+			Assert.Equal(6, swieta.Count);
+			Assert.Equal(6, baza.PolDajInt("select count(*) from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2038, 1, 1), DbType.DateTime, 8, new DateTime(2039, 1, 1), DbType.DateTime, 8));
+		}
+	}
+}

@@ -1,0 +1,154 @@
+// Test zadania "Tabela kursów walut" (CntrlXTabKursowWalut.PokazSlownik): start programu (MenuProgramu)
+// uruchamia zadanie, okno FrmXTabKursowWalut pokazuje tabele kursów banków okresu i kursy wybranej tabeli
+// (XTabKursowWalut z nazwą waluty); oraz reguła kursu średniego, gdy bazie go brak: kurs z ostatniej tabeli
+// źródła kursów średnich (zastępca czyta plik w katalogu INFRA_USLUGI) nie późniejszej niż dzień, zapisany
+// pod dniem tej tabeli. Test używa własnego okresu i katalogu usług, usuwa swoje wiersze na końcu.
+// Okno potrzebuje ekranu (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DaneInstallWS;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class TabelaKursowWalutTesty : IDisposable
+	{
+		const int OkresTestu = 9734;
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+		readonly string poprzedniKatalog = Environment.GetEnvironmentVariable(UslugaLokalna.ZmiennaKatalogu);
+		readonly string katalog = Path.Combine(Path.GetTempPath(), "uslugi_kursy_" + Guid.NewGuid().ToString("N"));
+
+		public TabelaKursowWalutTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			upr.SetBaza(baza);
+			foreach (Type t in new[] { typeof(XTabKursowWalut), typeof(XTabKursowBanki), typeof(XWykazWalut) })
+			{
+				t.GetMethod("SetBaza").Invoke(null, new object[] { baza });
+				t.GetMethod("SetUprawnienia").Invoke(null, new object[] { upr });
+			}
+			UstawOkres();
+			Usun();
+			new XTabKursowBanki(OkresTestu, "TKW", '1', "", "Bank walut", null, "", null, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			new XTabKursowWalut(OkresTestu, "TKW", "EUR", new DateTime(2026, 3, 2), null, "41/A/2026", 4.21m, 4.29m, 0, 'U', "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			Environment.SetEnvironmentVariable(UslugaLokalna.ZmiennaKatalogu, katalog);
+		}
+
+		static void UstawOkres()
+		{
+			XOkresy okres = new XOkresy();
+			okres.okresO = OkresTestu;
+			CntrlXOkresy.UstawOkresUzytkownika(okres);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XTabKursowWalut where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from XTabKursowBanki where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from XWykazWalut where SyWaluty='TQX'");
+		}
+
+		public void Dispose()
+		{
+			Usun();
+			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+			Environment.SetEnvironmentVariable(UslugaLokalna.ZmiennaKatalogu, poprzedniKatalog);
+			if (Directory.Exists(katalog)) Directory.Delete(katalog, true);
+		}
+
+		[Fact]
+		public void ZadanieZMenuPokazujeKursyTabeliBanku()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXTabKursowWalut).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXTabKursowWalut));
+			List<string> banki = new List<string>();
+			List<string> kursy = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXTabKursowWalut okno = Application.OpenForms.OfType<FrmXTabKursowWalut>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				DataGridView[] siatki = okno.Controls.Find("dgBanki", true).Concat(okno.Controls.Find("dgKursy", true)).Cast<DataGridView>().ToArray();
+				foreach (DataGridViewRow r in siatki[0].Rows)
+					banki.Add(r.Cells["TKursuBank"].Value + "/" + r.Cells["BankNazwa"].Value);
+				foreach (DataGridViewRow r in siatki[1].Rows)
+					kursy.Add(r.Cells["SyWaluty"].Value + "/" + Convert.ToDecimal(r.Cells["KursKupno"].Value).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "/" + r.Cells["NrTabeli"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "TKW/Bank walut" }, banki.ToArray());
+			Assert.Equal(new[] { "EUR/4.21/41/A/2026" }, kursy.ToArray());
+		}
+
+		[Fact]
+		public void AktualizacjaZapisujeWpisaneKursyDnia()
+		{
+			baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values ('TQX', 'Waluta testowa', 1, @0)", true, DbType.Boolean, 1);
+			CntrlXTabKursowWalut cntrl = CntrlXTabKursowWalut.DajUchwyt(upr);
+			List<string> waluty = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXTabKursowWalutDM okno = Application.OpenForms.OfType<FrmXTabKursowWalutDM>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				BindingSource bds = (BindingSource)((C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dg", true)[0]).DataSource;
+				foreach (DataRowView r in bds.List)
+				{
+					waluty.Add(Convert.ToString(r["SyWaluty"]));
+					if (Convert.ToString(r["SyWaluty"]) == "TQX") { r["KursKupno"] = 4.5m; r["KursSprzedaz"] = 4.6m; r.EndEdit(); }
+				}
+				((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick();
+			};
+			zegar.Start();
+			try { cntrl.Aktualizacja(XTabKursowBanki.DajObiekt(OkresTestu, "TKW"), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Contains("TQX", waluty);
+			XTabKursowWalut kurs = XTabKursowWalut.DajObiekt(OkresTestu, "TKW", "TQX", DateTime.Today);
+			Assert.Equal(4.5m, kurs.kursKupno);
+			Assert.Equal(4.6m, kurs.kursSprzedaz);
+		}
+
+		[Fact]
+		public void KursSredniBrakujacyWBazieBranyZOstatniejTabeliZrodla()
+		{
+			new XTabKursowBanki(OkresTestu, "TKS", '2', "", "Kursy średnie", null, "", null, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			File.WriteAllLines(Path.Combine(UslugaLokalna.Katalog("KursyWalut"), "KursySrednie.txt"),
+				new[] { "2026-03-02;EUR;4.2000", "2026-03-05;EUR;4.2500", "2026-03-09;EUR;4.3000", "2026-03-05;USD;3.9000" });
+			CntrlXTabKursowWalut cntrl = CntrlXTabKursowWalut.DajUchwyt(upr);
+
+			// Sobota 7 marca: ostatnia tabela z 5 marca.
+			XTabKursowWalut kurs = cntrl.DajKursZBazyLubInternetu(OkresTestu, "EUR", "TKS", new DateTime(2026, 3, 7));
+			Assert.Equal(4.25m, kurs.kursSredni);
+			Assert.Equal(new DateTime(2026, 3, 5), kurs.dataObOd);
+			Assert.Equal(4.25m, XTabKursowWalut.DajObiekt(OkresTestu, "TKS", "EUR", new DateTime(2026, 3, 5)).kursSredni);
+
+			Assert.Throws<ApplicationException>(() => cntrl.DajKursZBazyLubInternetu(OkresTestu, "EUR", "TKS", new DateTime(2026, 3, 1)));
+		}
+	}
+}

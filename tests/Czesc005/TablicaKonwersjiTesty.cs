@@ -1,0 +1,100 @@
+// Test zadania "Tablica konwersji obiekty - konto" (CntrlTabKonwObKonto.PokazSlownik): start programu
+// (MenuProgramu) uruchamia zadanie, okno FrmTabKonwObKonto pokazuje tablice konwersji okresu z nazwą słownika
+// i rodzajem konwersji (XTabKonwWyk z XNagObEw), a pod nimi symbole wybranej tablicy z kontem
+// (XTabKonwSymbole). Test używa własnego okresu i usuwa swoje wiersze na końcu. Okno potrzebuje ekranu
+// (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.GarmeTor;
+using Infra.Start;
+using Infra.XInfra;
+using Infra.XInfra.TabKonwObKonto;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class TablicaKonwersjiTesty : IDisposable
+	{
+		const int OkresTestu = 9735;
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+
+		public TablicaKonwersjiTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			upr.SetBaza(baza);
+			XTabKonwWyk.SetBaza(baza);
+			XTabKonwWyk.SetUprawnienia(upr);
+			XTabKonwSymbole.SetBaza(baza);
+			XTabKonwSymbole.SetUprawnienia(upr);
+			UstawOkres();
+			Usun();
+			if (baza.PolDajInt("select count(*) from XNagObEw where SySlow='XSK'") == 0)
+				baza.PolBezW("insert into XNagObEw (SySlow, NzSlow) values ('XSK', 'Komórki organizacyjne')");
+			new XTabKonwWyk(OkresTestu, "TKO1", "XSK", "Konwersja testowa", 'K', OkresTestu, "", "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			new XTabKonwSymbole(OkresTestu, "TKO1", "K1", "Dział", OkresTestu, "402-01", "", "Koszty działu", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+		}
+
+		static void UstawOkres()
+		{
+			XOkresy okres = new XOkresy();
+			okres.okresO = OkresTestu;
+			CntrlXOkresy.UstawOkresUzytkownika(okres);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2);
+		}
+
+		public void Dispose()
+		{
+			Usun();
+			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+		}
+
+		[Fact]
+		public void ZadanieZMenuPokazujeTabliceISymboleZKontem()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto));
+			List<string> tablice = new List<string>();
+			List<string> symbole = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				DataGridView[] siatki = okno.Controls.OfType<DataGridView>().ToArray();
+				foreach (DataGridViewRow r in siatki.Single(s => s.Name != "dgSymbole").Rows)
+					tablice.Add(r.Cells["SyTabKonw"].Value + "/" + r.Cells["NzSlow"].Value + "/" + r.Cells["RodzKonw"].Value);
+				foreach (DataGridViewRow r in siatki.Single(s => s.Name == "dgSymbole").Rows)
+					symbole.Add(r.Cells["SymbolSySlow"].Value + "/" + r.Cells["Konto"].Value + "/" + r.Cells["NzAnalitykiKonta"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "TKO1/" + baza.PolDajStr("select NzSlow from XNagObEw where SySlow='XSK'") + "/Słownik XSK - konta" }, tablice.ToArray());
+			Assert.Equal(new[] { "K1/402-01/Koszty działu" }, symbole.ToArray());
+		}
+	}
+}
