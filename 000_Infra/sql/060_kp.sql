@@ -614,3 +614,20 @@ INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow,
     Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
 VALUES ('XSS', 'S', 'S', 3, 'Stanowiska służbowe', 'KPSlStPr', 'Stanowiska', 'T', 7, 7, 0, 'Słownik stanowisk służbowych', '', '', 0, 0,
     'KPSlStPr', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
+
+-- Terminy kadr i płac (003_Infra/src/KP/Slowniki/KPTerminy.cs): rodzaj terminu (np. wypłaty), numer terminu i kod.
+CREATE TABLE IF NOT EXISTS KPTerminy (
+    AkcjaTermin varchar(10) NOT NULL,
+    Termin int NOT NULL,
+    KodTerminu varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (AkcjaTermin, Termin)
+);
+
+-- Nagłówek słownika systemów płacy XSW (CtrlKPSlSysPl nie startuje bez niego; tabela KPSlSysPl).
+INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow, KlasaDanych, NzKlasyDanych, TypSymb, DlSymbInst,
+    DlSymbUzyt, CzySymbWgStrukt, Opis, ZakresOd, ZakresDo, NrAuto, PodzOkresy, Tabela, SymbolModulu, Akceptacja, OperA, DataCzasA,
+    Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
+VALUES ('XSW', 'S', 'S', 4, 'Systemy płacy', 'KPSlSysPl', 'Systemy płacy', 'T', 10, 10, 0, 'Słownik systemów płacy', '', '', 0, 0,
+    'KPSlSysPl', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);

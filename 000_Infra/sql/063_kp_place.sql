@@ -307,3 +307,64 @@ CREATE TABLE IF NOT EXISTS KPSlKalen (
     DataCzas datetime NULL,
     PRIMARY KEY (NrKal)
 );
+
+-- Obiekty dekretacji list płac do FK (XSlObiektyDekretacjiKP): klucz zaliczania kosztów rejestru
+-- list płac okresu z kontami Wn/Ma, wzorcem konta rozdzielnika kosztów i rejestrem FK.
+CREATE TABLE IF NOT EXISTS XSlObiektyDekretacjiKP (
+    OkresO smallint NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    NrKolejny int NOT NULL,
+    KodKlucza varchar(10) NULL,
+    SumujSkladniki bit NULL,
+    SumujOsoby bit NULL,
+    SyZak varchar(10) NULL,
+    KontoFKWn varchar(60) NULL,
+    KontoFKMa varchar(60) NULL,
+    RozdzielnikKosztow bit NULL,
+    KontoKosztowWNWzor varchar(60) NULL,
+    SyRejestru varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, NrKolejny)
+);
+
+-- Pozycja VAT rodzaju kosztów (kodu klucza zaliczania) okresu w eksporcie do FK (XSlObiektyDekretacjiKP_VAT).
+CREATE TABLE IF NOT EXISTS XSlObiektyDekretacjiKP_VAT (
+    OkresO smallint NOT NULL,
+    KodKlucza varchar(10) NOT NULL,
+    PozVAT varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, KodKlucza)
+);
+
+-- Składniki rachunków umów cywilnoprawnych (KPUCRachSkl): kwota lub ilość składnika płacy rachunku,
+-- podstawa, tabela procentowa, waluta, etap pochodzenia ('10' ze wzorca, '20' wyliczony).
+CREATE TABLE IF NOT EXISTS KPUCRachSkl (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataRachunku datetime NOT NULL,
+    NrRachunku int NOT NULL,
+    DataZmiany datetime NULL,
+    KodSkladn varchar(10) NOT NULL,
+    NrDokZlec varchar(60) NULL,
+    KodKlucza varchar(10) NULL,
+    KodSklPodstawy varchar(10) NULL,
+    KwotaBazowa decimal(18,2) NULL,
+    ProcPodstawy decimal(18,4) NULL,
+    Ilosc decimal(18,4) NULL,
+    Wartosc decimal(18,2) NULL,
+    NrTabeliProc int NULL,
+    Metoda char(1) NULL,
+    KodSklProgIlosc varchar(10) NULL,
+    DataWazn datetime NULL,
+    Kateg varchar(60) NULL,
+    Waluta varchar(10) NULL,
+    PochodzenieEtap varchar(10) NULL,
+    OkresO smallint NULL,
+    IndeksK int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku, KodSkladn)
+);

@@ -145,7 +145,7 @@ namespace Infra.Start
         {
             Type t = p.Klasa;
             IEnumerable<MethodBase> sposoby = t.GetMethods(Wszystkie | BindingFlags.FlattenHierarchy)
-                .Where(m => m.IsStatic && (m.Name == "GetHandle" || m.Name == "DajUchwyt") && t.IsAssignableFrom(m.ReturnType))
+                .Where(m => m.IsStatic && (m.Name == "GetHandle" || m.Name == "DajUchwyt" || m.Name == "Create") && t.IsAssignableFrom(m.ReturnType))
                 .Cast<MethodBase>()
                 .Concat(t.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance));
             // Pierwszy sposób, którego wszystkie parametry są znane (Uprawnienia, DostepBd, moduł);

@@ -69,8 +69,8 @@ namespace Infra.XInfra
 		/// <summary>Składniki jednego słownika (symbol słownika, np. "Z", "A") do tabeli "XSlSkPl".</summary>
 		public static DataSet DajObszarSlownika(string sySlowSkPl, DataSet ds)
 		{
-			baza.PolDajDS_DA("select " + Kolumny + " from XSlSkPl where SySlowSkPl=@0 order by KodSkl", "XSlSkPl", ds,
-				sySlowSkPl, DbType.AnsiStringFixedLength, 1);
+			baza.PolDajDS_DA("select " + Kolumny + " from XSlSkPl where (@0='' or SySlowSkPl=@0) order by KodSkl", "XSlSkPl", ds,
+				sySlowSkPl ?? "", DbType.AnsiString, Math.Max(1, (sySlowSkPl ?? "").Length));
 			return ds;
 		}
 		/// <summary>Składniki o kodzie ZUS (kodZusP) do tabeli "XSlSkPl".</summary>

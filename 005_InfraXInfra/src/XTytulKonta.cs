@@ -54,6 +54,19 @@ namespace Infra.XInfra
             return dt.Rows.Count == 0 ? null : DataRow2XTytulKonta(dt.Rows[0]);
         }
 
+        /// <summary>Wszystkie tytuły kont (wg symbolu) do tabeli "XTytulKonta".</summary>
+        public static DataSet DajWszystko(DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from XTytulKonta order by SyTytulu", "XTytulKonta", ds);
+            return ds;
+        }
+
+        /// <summary>Czy istnieje tytuł o symbolu.</summary>
+        public static bool CzyIstnieje(string syTytulu)
+        {
+            return baza.PolDajInt("select count(*) from XTytulKonta where SyTytulu=@0", Razem(P(syTytulu, DbType.AnsiString))) > 0;
+        }
+
         /// <summary>Obiekt z wiersza (kolumny jak w tabeli XTytulKonta).</summary>
         public static XTytulKonta DataRow2XTytulKonta(DataRow dr)
         {
@@ -73,6 +86,21 @@ namespace Infra.XInfra
         {
             baza.PolBezW("insert into XTytulKonta (" + Kolumny + ") values (@0, @1, @2, @3)",
                 Razem(P(syTytulu, DbType.AnsiString), P(opis, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Zmienia opis tytułu.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XTytulKonta set Opis=@1, Oper=@2, DataCzas=@3 where SyTytulu=@0",
+                Razem(P(syTytulu, DbType.AnsiString), P(opis, DbType.AnsiString), P(upr != null ? upr.Login : oper, DbType.AnsiString), P(DateTime.Now, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Usuwa tytuł.</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XTytulKonta where SyTytulu=@0", Razem(P(syTytulu, DbType.AnsiString)));
             return true;
         }
     }

@@ -1,12 +1,12 @@
-// Tests of GenerSQL's tools (002): the change of analytic account numbers on the FK tab (btnFKUtilAnal,
-// FrmFKUtilAnal), the restore of a backup file (btnRestore; the file holds only the test's own table)
-// the install data read from the DaneInstalacyjne folder beside the program (dane, wszyskieOkresy) and
-// the printout of the employees' change logs (drukujLogPracowniczy, LogRaport) and the document
-// templates saved to files and read back (btnZapiszBackup, btnWczytajBackup), and the drop of the
-// checked tables (btnUsunTabele; only the test's own table is checked) and their export to Excel
-// workbooks (btnDoXLS, ExportDoXLS); the lists of checked tables (btnLista) and of the column types
-// of the whole database (dajTypy), the structure of checked views (tab "widoki", btnStrukturaWidokow) and
-// the definitions of checked procedures (tab "procedury", btnDefProc) written to the chosen text file.
+// Tests of GenerSQL's tools (002), each through its button on the main window: the change of analytic
+// account numbers (btnFKUtilAnal, FrmFKUtilAnal); the restore of a backup file (btnRestore; the file holds
+// only the test's own table); the install data of the DaneInstalacyjne folder beside the program (dane,
+// wszyskieOkresy); the change-log printouts (drukujLog, drukujLogPracowniczy: LogRaport); the document
+// templates saved to files and read back (btnZapiszBackup, btnWczytajBackup); the drop of the checked
+// tables (btnUsunTabele; only the test's own table is checked) and their export to Excel (btnDoXLS,
+// ExportDoXLS); and the text-file lists: checked tables (btnLista), column types of the database
+// (dajTypy), structure of checked views (tab "widoki", btnStrukturaWidokow), definitions of checked
+// procedures (tab "procedury", btnDefProc), tables holding the columns chosen in WczytajKolumny (button2).
 // The test's rows, tables, files and folder are removed at the end.
 using System;
 using System.Data;
@@ -154,6 +154,30 @@ namespace Infra.Testy.Jednostkowe
 			string wiersze = string.Join(";", baza.PolDajDT_DA("select OkresO from " + tabela + " where Kod='X' order by OkresO").Rows.Cast<DataRow>().Select(r => r[0]));
 			Assert.NotEqual("", okresy);
 			Assert.Equal(okresy, wiersze);
+		}
+
+		[Fact]
+		public void LogZmianPokazujeKluczZmienionegoWiersza()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null)");
+			baza.PolBezW("insert into " + tabela + " (Id, Nazwa) values (7, 'przed')");
+			DataTable raport = null;
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				gs.Klik("generuj");
+				baza.PolBezW("delete from " + tabela + " where Id=7");
+				gs.Klik("drukujLog", f =>
+				{
+					if (f.Name == "LogRaport")
+						raport = ((Infra.GenerSQL.LogRaport)f).Raport;
+					return false;
+				});
+			}
+
+			DataRow w = raport.Rows.Cast<DataRow>().Single(r => string.Equals((string)r["Tabela"], tabela, StringComparison.OrdinalIgnoreCase));
+			Assert.Equal("DELETE", w["Akcja"]);
+			Assert.Equal("7", w["Klucz"]);
 		}
 
 		[Fact]
@@ -309,6 +333,34 @@ namespace Infra.Testy.Jednostkowe
 				ZaznaczNaZakladce(gs, "procedury", tabela + "_P");
 				Assert.Contains(Wykaz(gs, "btnDefProc"), w => w.Contains("select 42 as Odpowiedz"));
 			}
+		}
+
+		[Fact]
+		public void TabeleZWybranaKolumna()
+		{
+			string kolumna = "P002K" + los;
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key, " + kolumna + " varchar(12) null)");
+			string[] wykaz;
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				string plik = Path.Combine(katalog, "wykaz.txt");
+				gs.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+				Exception blad = Record.Exception(() => gs.Klik("button2", f =>
+				{
+					if (f.Name != "WczytajKolumny")
+						return OknoGenerSQL.Nacisnij(f, "Open");
+					CheckedListBox kolumny = OknoGenerSQL.Wszystkie(f).OfType<CheckedListBox>().Single();
+					kolumny.SetItemChecked(kolumny.Items.Cast<object>().ToList().FindIndex(k => k.ToString().Equals(kolumna, StringComparison.OrdinalIgnoreCase)), true);
+					OknoGenerSQL.Nacisnij(f, "OK");
+					return true;
+				}));
+				Assert.True(blad == null || blad is System.ComponentModel.Win32Exception, blad == null ? "" : blad.ToString());
+				wykaz = File.ReadAllLines(plik).Select(w => w.TrimEnd()).ToArray();
+			}
+			int i = Array.FindIndex(wykaz, w => w.Equals(kolumna, StringComparison.OrdinalIgnoreCase));
+			Assert.True(i > 0, string.Join(Environment.NewLine, wykaz));
+			Assert.StartsWith("     " + tabela.ToLower() + " ", wykaz[i + 1].ToLower());
+			Assert.Contains("varchar", wykaz[i + 1]);
 		}
 	}
 }

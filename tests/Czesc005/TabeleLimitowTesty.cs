@@ -1,7 +1,7 @@
 // Zadania tablic limitów KP (CtrlKPLimity: "Tabele limitów i wskaźników", "Tabele limitów", "Tabele
 // progresywne") ze startu programu (MenuProgramu): okno SlLimity pokazuje nagłówki tablic z bazy -
-// wszystkie, tylko tablice limitów albo tylko progresywne. Test dopisuje własne tablice (numery losowe)
-// i usuwa je na końcu.
+// wszystkie, tylko tablice limitów albo tylko progresywne - a Dopisz (okno SlLimityDopisz) dopisuje
+// tablicę pod nowym numerem. Test dopisuje własne tablice (numery losowe) i usuwa je na końcu.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -41,20 +41,37 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			baza.PolBezW("delete from KPLimityNaglowki where NrTablicyKP in (@0, @1)", limity, DbType.Int16, 2, limity + 1, DbType.Int16, 2);
+			baza.PolBezW("delete from KPLimityNaglowki where NrTablicyKP in (@0, @1) or NazwaSkr=@2", limity, DbType.Int16, 2, limity + 1, DbType.Int16, 2,
+				"NOWA TEST " + limity, DbType.AnsiString, 20);
 		}
 
-		List<int> Tablice(MenuProgramu menu, string opis)
+		/// <summary>Tablice pokazane przez zadanie opis; z nazwaNowej najpierw dopisuje tablicę (Dopisz, okno SlLimityDopisz).</summary>
+		List<int> Tablice(MenuProgramu menu, string opis, string nazwaNowej = null)
 		{
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPLimity) && p.Opis == opis);
 			List<int> numery = new List<int>();
-			Timer zegar = new Timer();
-			zegar.Interval = 200;
+			Timer zegar = new Timer(), zegarDopisz = new Timer();
+			zegar.Interval = zegarDopisz.Interval = 200;
+			// okno dopisania jest modalne: obsługuje je drugi zegar
+			zegarDopisz.Tick += delegate
+			{
+				SlLimityDopisz dopisz = Application.OpenForms.OfType<SlLimityDopisz>().FirstOrDefault();
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("nazwaTextBox", true).Single().Text = nazwaNowej;
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
 			zegar.Tick += delegate
 			{
 				SlLimity okno = Application.OpenForms.OfType<SlLimity>().FirstOrDefault();
 				if (okno == null) return;
 				zegar.Stop();
+				if (nazwaNowej != null)
+				{
+					zegarDopisz.Start();
+					((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				}
 				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
 					numery.Add(Convert.ToInt32(r.Cells["NrTablicyKP"].Value));
 				okno.Close();
@@ -62,6 +79,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
+			zegarDopisz.Dispose();
 			return numery;
 		}
 
@@ -75,9 +93,13 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(limity, wszystkie);
 			Assert.Contains(progresja, wszystkie);
 
-			List<int> tylkoLimity = Tablice(menu, "Tabele limitów");
+			List<int> tylkoLimity = Tablice(menu, "Tabele limitów", "NOWA TEST " + limity);
 			Assert.Contains(limity, tylkoLimity);
 			Assert.DoesNotContain(progresja, tylkoLimity);
+			DataTable nowa = baza.PolDajDT_DA("select NrTablicyKP, CzyProgresja from KPLimityNaglowki where NazwaSkr=@0", "NOWA TEST " + limity, DbType.AnsiString, 20);
+			Assert.Equal(1, nowa.Rows.Count);
+			Assert.False(Convert.ToBoolean(nowa.Rows[0]["CzyProgresja"]));
+			Assert.Contains(Convert.ToInt32(nowa.Rows[0]["NrTablicyKP"]), tylkoLimity);
 
 			List<int> tylkoProgresywne = Tablice(menu, "Tabele progresywne");
 			Assert.Contains(progresja, tylkoProgresywne);

@@ -153,7 +153,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajOSzukanie(string sySlow, IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.XInfra.OKPEWOS.CntrlOKPEWOSParWywolanieMenu");
 						// A name-only lookup, so the loaded type must keep exactly one public
 						// method named DajUchwyt, or this throws AmbiguousMatchException.
@@ -173,7 +173,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajXSKSzukanie(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlKOrg");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object ctrlKPSlKOrg = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -189,7 +189,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajXSSSzukanie(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlStPr");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object cntrlKPSlStPr = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -201,7 +201,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajXSWSzukanie(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlSysPl");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object ctrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -233,7 +233,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajXMWSzukanie(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlMWyp");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -255,7 +255,7 @@ namespace Infra.XInfra.Refleksja
 				/// </summary>
 				public IKlasaDziedzinowa DajKPSlRodzPrzySzukanie(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CntrlKPSlRodzPrzy");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -267,7 +267,7 @@ namespace Infra.XInfra.Refleksja
 
 				public IKlasaDziedzinowa DajKPSlRodzPrzySzukanie(string kodPrzych, IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CntrlKPSlRodzPrzy");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -367,7 +367,7 @@ namespace Infra.XInfra.Refleksja
 
 				private void DajOSlownik(string sySlow, IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.XInfra.OKPEWOS.CntrlOKPEWOSParWywolanieMenu");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -392,7 +392,7 @@ namespace Infra.XInfra.Refleksja
 
 				private void DajXSKSlownik(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlKOrg");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -403,7 +403,7 @@ namespace Infra.XInfra.Refleksja
 
 				private void DajXSSSlownik(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlStPr");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object cntrlKPSlStPr = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -414,7 +414,7 @@ namespace Infra.XInfra.Refleksja
 
 				private void DajXSWSlownik(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlSysPl");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -442,7 +442,7 @@ namespace Infra.XInfra.Refleksja
 
 				private void DajXMWSlownik(IWin32Window oknoRodzica)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.CtrlKPSlMWyp");
 						MethodInfo cntrlDajUchwyt = type.GetMethod("DajUchwyt");
 						Object CtrlKPSlHYwT = cntrlDajUchwyt.Invoke(null, BindingFlags.InvokeMethod, new SimpleBinder(), new object[] { upr }, CultureInfo.CurrentUICulture);
@@ -581,7 +581,7 @@ namespace Infra.XInfra.Refleksja
 				/// </summary>
 				private IKlasaDziedzinowa DajXSK(string klucz, string sySlow)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlKOrg");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -594,7 +594,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajXSS(string klucz, string sySlow)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlStPr");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -605,7 +605,7 @@ namespace Infra.XInfra.Refleksja
 
 				private IKlasaDziedzinowa DajXSW(string klucz, string sySlow)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlSysPl");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -689,7 +689,7 @@ namespace Infra.XInfra.Refleksja
 				/// </summary>
 				private IKlasaDziedzinowa DajXMW(string klucz, string sySlow)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlMWyp");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -811,7 +811,7 @@ namespace Infra.XInfra.Refleksja
 
 				private DataSet DajWszystkoXSK(string sySlow, DataSet ds)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlKOrg");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -824,7 +824,7 @@ namespace Infra.XInfra.Refleksja
 
 				private DataSet DajWszystkoXSS(string sySlow, DataSet ds)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlStPr");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -834,7 +834,7 @@ namespace Infra.XInfra.Refleksja
 
 				private DataSet DajWszystkoXSW(string sySlow, DataSet ds)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlSysPl");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -906,7 +906,7 @@ namespace Infra.XInfra.Refleksja
 
 				private DataSet DajWszystkoXMW(string sySlow, DataSet ds)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Slowniki.KPSlMWyp");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { });
 
@@ -1183,7 +1183,7 @@ namespace Infra.XInfra.Refleksja
 				/// </summary>
 				public void DajKPZATRXSlowSO(string sySlow)
 				{
-						Assembly asm = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + @"kpnet.dll");
+						Assembly asm = typeof(CntrlRefleksja).Assembly;
 						Type type = asm.GetType(@"Infra.KP.Kadry.KPZATR_XSlowSO.CntrlKPZATR_XSlowSO");
 						ConstructorInfo konstruktor = type.GetConstructor(new Type[] { typeof(Uprawnienia), typeof(string) });
 						MethodInfo cntrlMetoda = type.GetMethod("PokazSlownikWszystkie", new Type[] { });

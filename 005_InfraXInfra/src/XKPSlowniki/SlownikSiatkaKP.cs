@@ -1,6 +1,6 @@
 // Wspólna część brakujących okien słowników KP (składniki płac, typy składników, klucze zaliczenia,
 // tablice limitów): siatka wierszy tabeli zbioru danych kontrolera (z filtrem), Usuń przez kontroler
-// w pełnej obsłudze, OK (albo dwuklik) zwracające wskazany wiersz w trybie pomocy, Zamknij.
+// (i przyciski okna pochodnego) w pełnej obsłudze, OK (albo dwuklik) zwracające wskazany wiersz w trybie pomocy, Zamknij.
 using System;
 using System.Data;
 using System.Drawing;
@@ -15,6 +15,7 @@ namespace Infra.XInfra.XKPSlowniki
         protected readonly BindingSource bs = new BindingSource();
         protected readonly DataGridView grid;
         private readonly Button buttonUsun, buttonOK;
+        private readonly System.Collections.Generic.List<Button> przyciskiEdycji = new System.Collections.Generic.List<Button>();
         /// <summary>Wiersz wybrany OK (tryb pomocy) albo null.</summary>
         protected DataRow wybrany;
 
@@ -31,6 +32,14 @@ namespace Infra.XInfra.XKPSlowniki
             buttonOK = Przycisk("OK", 460, (s, e) => Wybierz());
             Button zamknij = Przycisk("Zamknij", 548, (s, e) => Close());
             CancelButton = zamknij;
+        }
+
+        /// <summary>Przycisk pełnej obsługi (widoczny jak Usuń) na pozycji x.</summary>
+        protected Button PrzyciskEdycji(string tekst, int x, EventHandler klik)
+        {
+            Button b = Przycisk(tekst, x, klik);
+            przyciskiEdycji.Add(b);
+            return b;
         }
 
         private Button Przycisk(string tekst, int x, EventHandler klik)
@@ -67,6 +76,7 @@ namespace Infra.XInfra.XKPSlowniki
                         if (((DataRowView)bs[i]).Row == r[0]) bs.Position = i;
             }
             buttonUsun.Visible = Tryb != TrybPracySlownikaEnum.Pomoc;
+            foreach (Button b in przyciskiEdycji) b.Visible = Tryb != TrybPracySlownikaEnum.Pomoc;
             buttonOK.Visible = Tryb == TrybPracySlownikaEnum.Pomoc || Tryb == TrybPracySlownikaEnum.PelnaObslugaBezWyboru;
             wybrany = null;
             ShowDialog(oknoRodzica);

@@ -96,7 +96,26 @@ namespace Infra.XInfra.XKPSlowniki
     public class SlLimity : SlownikSiatkaKP, IObslugaWOkresieWywolaniaInfraMenu
     {
         private readonly CtrlKPLimity ctrl;
-        private SlLimity(CtrlKPLimity ctrl) : base("Tabele limitów i wskaźników") { this.ctrl = ctrl; }
+        private SlLimity(CtrlKPLimity ctrl) : base("Tabele limitów i wskaźników")
+        {
+            this.ctrl = ctrl;
+            PrzyciskEdycji("Dopisz", 96, (s, e) => Edytuj(new KPLimityNaglowki(0, "", false, false, false, false, "", "", null, "", null, "", System.DateTime.Now),
+                XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Dopisz, ctrl.TrybWywolaniaSlownika == CtrlKPLimity.TrybWywolaniaSlownikaEnum.TabeleProgresywne));
+            PrzyciskEdycji("Zmień", 184, (s, e) =>
+            {
+                DataRow r = Biezacy();
+                if (r == null) return;
+                KPLimityNaglowki n = KPLimityNaglowki.DataRow2KPLimityNaglowki(r);
+                Edytuj(n, XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Modyfikuj, n.czyProgresja == true);
+            });
+        }
+
+        /// <summary>Okno dopisania / zmiany nagłówka tablicy (SlLimityDopisz), limitów albo progresywnej.</summary>
+        private void Edytuj(KPLimityNaglowki n, XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum tryb, bool progresywna)
+        {
+            using (SlLimityDopisz okno = new SlLimityDopisz(this))
+                okno.OtworzDoEdycji(n, tryb, progresywna ? CtrlKPLimity.KlasaTabeliEnum.TabelaProgresywna : CtrlKPLimity.KlasaTabeliEnum.TabelaLimitow, this);
+        }
         public static SlLimity InitSlLimityNaglowki(CtrlKPLimity ctrl) { return new SlLimity(ctrl); }
         public CtrlKPLimity RefCtrl { get { return ctrl; } }
 

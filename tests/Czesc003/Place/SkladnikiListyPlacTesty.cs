@@ -2,8 +2,10 @@
 // list płac (sumy SS_*, SK_* algorytmów) i cofanie etapów: zakresy sumowania (lista, miesiąc obrachunku,
 // miesiąc kalendarzowy daty wypłaty), wartość wg miary ewidencyjnej i waluty sumowania, składniki klucza
 // "0000003" z minusem, usuwanie składników etapu. Wiersze własne testu: osoba 900971, składniki TZ*,
-// klucz TZK, lipiec 1990; usuwane na końcu. Baza: 000_Infra/baza.sh.
+// klucz TZK, lipiec 1990; usuwane na końcu. Oraz wybór osób na listę wg umów: umowy ważne w miesiącu, grupa
+// umów rejestru, komórka z warunków zatrudnienia. Baza: 000_Infra/baza.sh.
 using System;
+using System.Linq;
 using Infra.Bazy;
 using Infra.KP.Dziedzinowa;
 using Infra.Typy;
@@ -49,6 +51,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=1990 AND McObrach=7");
 			baza.PolBezW("delete from KPOpisKlZal where KodSkl like 'TZ%'");
 			baza.PolBezW("delete from XSlSkPl where KodSkl like 'TZ%'");
+			foreach (string t in new[] { "KPKHP", "KPKUPiC" })
+				baza.PolBezW("delete from " + t + " where NrEwid between 900971 and 900973");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid between 900971 and 900973");
 		}
 
 		public void Dispose() { Usun(); }
@@ -66,6 +71,24 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(135m, KPWyplatySkladniki.SumujSkladnikNalDoKluczaListy_SK_LP(900971, 'P', lipiec, 1, "TZK", 'B', ""));
 			Assert.Equal(108m, KPWyplatySkladniki.SumujSkladnikNalDoKluczaListy_SK_LP(900971, 'P', lipiec, 1, "TZK", 'L', "U1"));
 			Assert.Equal(185m, KPWyplatySkladniki.SumujSkladnikNalDoKluczaZRokuObrach_SK_MO(900971, 'P', 1990, "TZK", 'B'));
+		}
+
+		[Fact]
+		public void WyborOsobWgUmowWaznychWMiesiacu()
+		{
+			KPWyplatyOsoby.SetBaza(baza);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900971, 'Lipcowa', 'Ala'), ('XKP', 900972, 'Zlecona', 'Ola'), ('XKP', 900973, 'Dawna', 'Ela')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 900971, 'U1', 'P', '1990-01-01'), ('2', 900972, 'C1', 'P', '1990-07-10')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd, DataZakoncz) values ('1', 900973, 'U3', 'P', '1990-01-01', '1990-06-30')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, Etat) values (900971, '1', 'U1', '1990-01-01', 'K1', '001/001'), (900971, '1', 'U1', '1990-08-01', 'K2', '001/001')");
+
+			Infra.KP.ListaPlac.Rejestr.DSKPLpWyborOsob ds = new Infra.KP.ListaPlac.Rejestr.DSKPLpWyborOsob();
+			KPWyplatyOsoby.DajOsobyDoWyboruDoListyPlacWgKupic('P', lipiec, null, null, null, null, null, 1, 1, ds.WyborOsob);
+			var osoby = ds.WyborOsob.Where(r => r.NrEwid >= 900971 && r.NrEwid <= 900973).ToList();
+			Assert.Single(osoby);
+			Assert.Equal("U1/K1/Lipcowa Ala", osoby[0].NrUmowy + "/" + osoby[0].Komorka + "/" + osoby[0].NazwiskoImie);
+			KPWyplatyOsoby.DajOsobyDoWyboruDoListyPlacWgKupic('C', lipiec, null, null, null, null, null, 1, 1, ds.WyborOsob);
+			Assert.Equal(new[] { 900972 }, ds.WyborOsob.Where(r => r.NrEwid >= 900971 && r.NrEwid <= 900973).Select(r => r.NrEwid).ToArray());
 		}
 
 		[Fact]

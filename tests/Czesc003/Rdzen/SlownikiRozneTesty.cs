@@ -2,7 +2,7 @@
 // z osobą" (CntrlFrmWyborSlownika.PokazSlownik) - okno wyboru słownika pokazuje słownik z bazy, "Edytuj"
 // otwiera jego pozycje, pozycja dopisana w oknie zapisuje się z operatorem; pozycji użytej w kartotece
 // osobowej nie wolno usunąć. "Kreator słowników użytkownika" (CntrlFrmKPSlownikiKreator.PokazSlownik) -
-// nowy słownik wpisany w oknie dostaje pierwszy wolny symbol 5xx. Wiersze własne testu: słownik 'T9A',
+// nowy słownik wpisany w oknie dostaje pierwszy wolny symbol 5xx i staje na liście słowników użytkownika. Wiersze własne testu: słownik 'T9A',
 // słowniki użytkownika o nazwie 'T9 słownik', języki osoby 9191. Okna potrzebują ekranu (Xvfb).
 using System;
 using System.Data;
@@ -142,6 +142,7 @@ namespace Infra.Testy.Jednostkowe
 			string ostatni = baza.PolDajStr("select coalesce(max(SymbSlow), '499') from KPSlowniki where SymbSlow like '5%'");
 
 			int krok = 0;
+			string[] lista = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -163,6 +164,7 @@ namespace Infra.Testy.Jednostkowe
 				else if (nazwa == null && kreator != null && krok == 2)
 				{
 					zegar.Stop();
+					lista = Kody(kreator, "Nazwa");
 					kreator.Close();
 				}
 			};
@@ -171,6 +173,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal((int.Parse(ostatni) + 1).ToString(), baza.PolDajStr("select SymbSlow from KPSlowniki where Nazwa='T9 słownik'"));
 			Assert.Equal("N", baza.PolDajStr("select TypKoduDostepu from KPSlowniki where Nazwa='T9 słownik'"));
+			Assert.Contains("T9 słownik", lista);
 		}
 	}
 }

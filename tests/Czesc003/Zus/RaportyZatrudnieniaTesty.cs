@@ -1,7 +1,8 @@
 // Test zadania "Raporty zatrudnienia w miesiącu - NKP" (CntrlRaportyZatrudnienia): okno warunków
-// otwiera się z menu programu; ruch miesiąca to m.in. przyjęcie (A): umowa o pracę zaczęta w miesiącu
-// z warunkami zatrudnienia (KPKHP 'U') z tego dnia, bez wcześniejszej zakończonej. Osoba 900962
-// (XKOP, KPKUPiC, KPKHP; rodzaj umowy T962 w KPSlUmowy) przyjęta 10 lipca 1990; wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
+// otwiera się z menu programu; ruch miesiąca (który liczy Wydruk okna) to m.in. przyjęcie (A): umowa o pracę zaczęta w miesiącu z warunkami (KPKHP 'U')
+// z tego dnia, bez wcześniejszej zakończonej. Osoba 900962 (XKOP, KPKUPiC, KPKHP; rodzaj umowy T962
+// w KPSlUmowy) przyjęta 10. dnia miesiąca, który okno proponuje; wiersze i naliczenie statystyk dnia
+// przed miesiącem usuwane na końcu. Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
 using System.Linq;
@@ -10,7 +11,9 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.KP.RaportyZatrudnienia.Logika;
 using Infra.KP.RaportyZatrudnienia.Model;
+using Infra.KP.RaportyZatrudnienia.Widok;
 using Infra.Start;
+using Infra.XInfra;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Xunit;
 
@@ -21,6 +24,7 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		readonly MenuProgramu menu;
+		readonly DateTime miesiac;
 		readonly Uprawnienia upr;
 
 		public RaportyZatrudnieniaTesty()
@@ -33,6 +37,11 @@ namespace Infra.Testy.Jednostkowe
 			upr.SetBaza(baza);
 			menu = new MenuProgramu(baza, upr, typeof(CntrlRaportyZatrudnienia).Assembly);
 			menu.Inicjuj();
+			// Miesiąc, który okno proponuje: bieżący, a poza okresem firmy - pierwszy miesiąc okresu.
+			XOkresy okres = CntrlXOkresy.okresFirmy;
+			miesiac = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+			if (miesiac < okres.dataOd || miesiac > okres.dataDo)
+				miesiac = new DateTime(okres.dataOd.Year, okres.dataOd.Month, 1);
 			Usun();
 		}
 
@@ -41,6 +50,8 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "XKOP", "KPKUPiC", "KPKHP" })
 				baza.PolBezW("delete from " + t + " where NrEwid=900962");
 			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' AND Kod='T962'");
+			foreach (string t in new[] { "KPStZatrD", "KPStArchD" })
+				baza.PolBezW("delete from " + t + " where DataStanu=@0", miesiac.AddDays(-1), DbType.DateTime, 8);
 		}
 
 		public void Dispose()
@@ -52,9 +63,11 @@ namespace Infra.Testy.Jednostkowe
 		public void RaportPokazujePrzyjecieWMiesiacu()
 		{
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 900962, 'MIESIECZNY', 'JAN', 'M')");
-			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900962, '1', 'P', 'T962', '1990-07-10')");
 			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', 'T962', 'na okres próbny')");
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900962, '1', '1', '1990-07-10', 'U', 'K1', '001/001')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900962, '1', 'P', 'T962', @0)",
+				miesiac.AddDays(9), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900962, '1', '1', @0, 'U', 'K1', '001/001')",
+				miesiac.AddDays(9), DbType.DateTime, 8);
 
 			bool okno = false;
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyZatrudnienia));
@@ -62,7 +75,7 @@ namespace Infra.Testy.Jednostkowe
 			int tykniecia = 0;
 			zegar.Tick += delegate
 			{
-				foreach (Form f in Application.OpenForms.OfType<Infra.KP.RaportyZatrudnienia.Widok.FrmKPRaportMiesiecznyWarunki>().Where(f => f.Visible).ToArray())
+				foreach (FrmKPRaportMiesiecznyWarunki f in Application.OpenForms.OfType<FrmKPRaportMiesiecznyWarunki>().Where(f => f.Visible).ToArray())
 				{
 					okno = true;
 					f.Close();
@@ -74,11 +87,11 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Dispose();
 			Assert.True(okno);
 
-			var warunki = new RaportMiesiecznyWarunki { Rok = 1990, Miesiac = 7, RodzajZatrudnienia = TypUmowyEnum.UmowaOPrace, StatusOsob = StatusUmowyEnum.Aktywna };
+			var warunki = new RaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, RodzajZatrudnienia = TypUmowyEnum.UmowaOPrace, StatusOsob = StatusUmowyEnum.Aktywna };
 			var ruch = new CntrlRaportyZatrudnienia(upr).GenerujDaneWydruku(warunki).Where(r => r.NrEwid == 900962).ToList();
 			Assert.Single(ruch);
 			Assert.Equal("A", ruch[0].RodzajZmiany);
-			Assert.Equal(new DateTime(1990, 7, 10), ruch[0].DataZmiany);
+			Assert.Equal(miesiac.AddDays(9), ruch[0].DataZmiany);
 			Assert.StartsWith("T962 na okres próbny", ruch[0].OpisZmianyImienny);
 		}
 	}

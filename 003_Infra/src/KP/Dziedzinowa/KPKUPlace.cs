@@ -61,6 +61,44 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select count(*) from KPKUPlace where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataZmiany=@3 AND KodSkladn=@4", Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataZmiany, DbType.DateTime), P(kodSkladn, DbType.AnsiString))) > 0;
         }
 
+        /// <summary>Wiersze składników umowy zmienionych do daty doDaty (włącznie, gdy wlacznie), wg dat zmian i kodów.</summary>
+        public static DataTable DajWierszeNrEwidTypUmowyNrUmowyDoDaty(int nrEwid, char typUmowy, string nrUmowy, DateTime doDaty, bool wlacznie)
+        {
+            return baza.PolDajDT_DA("select " + Kolumny + " from KPKUPlace where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataZmiany" + (wlacznie ? "<=" : "<") + "@3 order by DataZmiany, KodSkladn",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(doDaty, DbType.DateTime)));
+        }
+
+        /// <summary>Czy składnik umowy ma zmianę z datą dataZmiany.</summary>
+        public static bool CzyIstniejeDataZmianyDlaSkladnika(int nrEwid, char typUmowy, string nrUmowy, string kodSkladn, DateTime dataZmiany)
+        {
+            return CzyIstnieje(nrEwid, typUmowy, nrUmowy, dataZmiany, kodSkladn);
+        }
+
+        /// <summary>Składnik umowy w brzmieniu z ostatniej zmiany do daty data (włącznie); null, gdy go nie ma.</summary>
+        public static KPKUPlace DajObiektPrzedData(int nrEwid, char typUmowy, string nrUmowy, DateTime data, string kodSkladn)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPKUPlace where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataZmiany<=@3 AND KodSkladn=@4 order by DataZmiany desc",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(data, DbType.DateTime), P(kodSkladn, DbType.AnsiString)));
+            return dt.Rows.Count > 0 ? DataRow2KPKUPlace(dt.Rows[0]) : null;
+        }
+
+        /// <summary>Obiekt z wiersza o kolumnach tabeli KPKUPlace.</summary>
+        public static KPKUPlace DataRow2KPKUPlace(DataRow dr)
+        {
+            KPKUPlace k = new KPKUPlace(Convert.ToInt32(dr["NrEwid"]), Znak(dr["TypUmowy"]), Convert.ToString(dr["NrUmowy"]),
+                dr.IsNull("DataZmiany") ? (DateTime?)null : Convert.ToDateTime(dr["DataZmiany"]), Convert.ToString(dr["KodSkladn"]).Trim());
+            k.kodSklPodstawy = dr.IsNull("KodSklPodstawy") ? "" : Convert.ToString(dr["KodSklPodstawy"]);
+            if (!dr.IsNull("KwotaBazowa")) k.kwotaBazowa = Convert.ToDecimal(dr["KwotaBazowa"]);
+            if (!dr.IsNull("ProcPodstawy")) k.procPodstawy = Convert.ToDecimal(dr["ProcPodstawy"]);
+            if (!dr.IsNull("DataWazn")) k.dataWazn = Convert.ToDateTime(dr["DataWazn"]);
+            k.kateg = dr.IsNull("Kateg") ? "" : Convert.ToString(dr["Kateg"]);
+            k.waluta = dr.IsNull("Waluta") ? "" : Convert.ToString(dr["Waluta"]);
+            if (!dr.IsNull("Wartosc")) k.wartosc = Convert.ToDecimal(dr["Wartosc"]);
+            k.oper = dr.IsNull("Oper") ? "" : Convert.ToString(dr["Oper"]);
+            if (!dr.IsNull("DataCzas")) k.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            return k;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>

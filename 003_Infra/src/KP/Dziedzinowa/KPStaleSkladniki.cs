@@ -64,6 +64,68 @@ namespace Infra.KP.Dziedzinowa
             return baza.PolDajInt("select coalesce(max(Identyfikator), 0) + 1 from KPStaleSkladniki");
         }
 
+        /// <summary>Wiersze stałych składników umów osoby o numerze nrUmowy (wszystkich typów), wg kodów i dat.</summary>
+        public static DataTable DajWiersze(int nrEwid, string nrUmowy)
+        {
+            return baza.PolDajDT_DA("select " + Kolumny + " from KPStaleSkladniki where NrEwid=@0 AND NrUmowy=@1 order by TypUmowy, KodSkladnika, OdDnia",
+                Razem(P(nrEwid, DbType.Int32), P(nrUmowy, DbType.AnsiString)));
+        }
+
+        /// <summary>Składnik o kodzie umowy ważny na dzień naDzien (o najpóźniejszej dacie od); null, gdy go nie ma.</summary>
+        public static KPStaleSkladniki DajSkladnikDlaNrEwidTypUmowyNrUmowyData(int? nrEwid, char? typUmowy, string nrUmowy, string kodSkladnika, DateTime naDzien)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPStaleSkladniki where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND KodSkladnika=@3 " +
+                "AND (OdDnia is null OR OdDnia<=@4) AND (DoDnia is null OR DoDnia>=@4) order by OdDnia desc",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(kodSkladnika, DbType.AnsiString), P(naDzien.Date, DbType.DateTime)));
+            return dt.Rows.Count > 0 ? DataRow2KPStaleSkladniki(dt.Rows[0]) : null;
+        }
+
+        /// <summary>Składnik o kodzie umowy (ostatni wg daty od); null, gdy umowa go nie ma.</summary>
+        public static KPStaleSkladniki DajSkladnikDlaNrEwidTypUmowyNrUmowyKodSkladnika(int? nrEwid, char? typUmowy, string nrUmowy, string kodSkladnika)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPStaleSkladniki where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND KodSkladnika=@3 order by OdDnia desc",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(kodSkladnika, DbType.AnsiString)));
+            return dt.Rows.Count > 0 ? DataRow2KPStaleSkladniki(dt.Rows[0]) : null;
+        }
+
+        /// <summary>
+        /// Składniki o kodzie kodSkladnika (ze słownika składników sySlowSkPl, indeks K indeksK) umów typu
+        /// typUmowy i rodzaju podstDodat ważnych na dzień naDzien, same ważne na ten dzień.
+        /// </summary>
+        public static KPStaleSkladniki[] DajSkladnikiDlaTypuUmowyWaznychUmow(char typUmowy, DateTime naDzien, char sySlowSkPl, int indeksK, string kodSkladnika, char podstDodat)
+        {
+            DataTable dt = baza.PolDajDT_DA("select s.NrEwid, s.TypUmowy, s.NrUmowy, s.KodSkladnika, s.Identyfikator, s.OdDnia, s.DoDnia, s.Wartosc, s.SyWaluty, s.IndeksK, s.Kategor, s.CzyWartoscWgTabeli, s.Oper, s.DataCzas " +
+                "from KPStaleSkladniki s join KPKUPiC u on u.TypUmowy=s.TypUmowy AND u.NrEwid=s.NrEwid AND u.NrUmowy=s.NrUmowy " +
+                "where s.TypUmowy=@0 AND u.PodstDodat=@1 AND s.KodSkladnika=@2 AND s.IndeksK=@3 " +
+                "AND u.DataUmowyOd<=@4 AND (u.DataZakoncz is null OR u.DataZakoncz>=@4) AND (s.OdDnia is null OR s.OdDnia<=@4) AND (s.DoDnia is null OR s.DoDnia>=@4) " +
+                "AND exists (select 1 from XSlSkPl k where k.KodSkl=s.KodSkladnika AND k.SySlowSkPl=@5) order by s.NrEwid, s.NrUmowy",
+                Razem(P(typUmowy, DbType.AnsiStringFixedLength), P(podstDodat, DbType.AnsiStringFixedLength), P(kodSkladnika, DbType.AnsiString), P(indeksK, DbType.Int32), P(naDzien.Date, DbType.DateTime), P(sySlowSkPl, DbType.AnsiStringFixedLength)));
+            List<KPStaleSkladniki> lista = new List<KPStaleSkladniki>();
+            foreach (DataRow dr in dt.Rows) lista.Add(DataRow2KPStaleSkladniki(dr));
+            return lista.ToArray();
+        }
+
+        /// <summary>Obiekt z wiersza zapytania o kolumnach Kolumny.</summary>
+        public static KPStaleSkladniki DataRow2KPStaleSkladniki(DataRow dr)
+        {
+            KPStaleSkladniki s = new KPStaleSkladniki();
+            s.nrEwid = Convert.ToInt32(dr["NrEwid"]);
+            s.typUmowy = Znak(dr["TypUmowy"]);
+            s.nrUmowy = Convert.ToString(dr["NrUmowy"]);
+            s.kodSkladnika = Convert.ToString(dr["KodSkladnika"]);
+            s.identyfikator = Convert.ToInt32(dr["Identyfikator"]);
+            if (!dr.IsNull("OdDnia")) s.odDnia = Convert.ToDateTime(dr["OdDnia"]);
+            if (!dr.IsNull("DoDnia")) s.doDnia = Convert.ToDateTime(dr["DoDnia"]);
+            if (!dr.IsNull("Wartosc")) s.wartosc = Convert.ToDecimal(dr["Wartosc"]);
+            s.syWaluty = dr.IsNull("SyWaluty") ? "" : Convert.ToString(dr["SyWaluty"]);
+            if (!dr.IsNull("IndeksK")) s.indeksK = Convert.ToInt32(dr["IndeksK"]);
+            s.kategor = dr.IsNull("Kategor") ? "" : Convert.ToString(dr["Kategor"]);
+            if (!dr.IsNull("CzyWartoscWgTabeli")) s.czyWartoscWgTabeli = Convert.ToBoolean(dr["CzyWartoscWgTabeli"]);
+            s.oper = dr.IsNull("Oper") ? "" : Convert.ToString(dr["Oper"]);
+            if (!dr.IsNull("DataCzas")) s.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            return s;
+        }
+
         #endregion
 
         /// <summary>Dopisuje wiersz.</summary>
@@ -71,6 +133,15 @@ namespace Infra.KP.Dziedzinowa
         {
             baza.PolBezW("insert into KPStaleSkladniki (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13)",
                 Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(kodSkladnika, DbType.AnsiString), P(identyfikator, DbType.Int32), P(odDnia, DbType.DateTime), P(doDnia, DbType.DateTime), P(wartosc, DbType.Decimal), P(syWaluty, DbType.AnsiString), P(indeksK, DbType.Int32), P(kategor, DbType.AnsiString), P(czyWartoscWgTabeli, DbType.Boolean), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Zapisuje wartość, daty, walutę, indeks, kategorię i znacznik tabeli wiersza o kluczu obiektu.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPStaleSkladniki set OdDnia=@5, DoDnia=@6, Wartosc=@7, SyWaluty=@8, IndeksK=@9, Kategor=@10, CzyWartoscWgTabeli=@11, Oper=@12, DataCzas=GetDate() " +
+                "where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND KodSkladnika=@3 AND Identyfikator=@4",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(kodSkladnika, DbType.AnsiString), P(identyfikator, DbType.Int32), P(odDnia, DbType.DateTime), P(doDnia, DbType.DateTime), P(wartosc, DbType.Decimal), P(syWaluty, DbType.AnsiString), P(indeksK, DbType.Int32), P(kategor, DbType.AnsiString), P(czyWartoscWgTabeli, DbType.Boolean), P(upr == null ? " " : upr.Login, DbType.AnsiString)));
             return true;
         }
     }

@@ -334,7 +334,9 @@ namespace Infra.KP.Dziedzinowa
                 par.AddRange(parDodatkowe);
             }
             dt.Clear();
-            dt.Merge(baza.PolDajDT_DA(sql + " order by NazwiskoImie, u.NrEwid, u.TypUmowy, u.NrUmowy", par.ToArray()), false, MissingSchemaAction.Ignore);
+            sql += " order by NazwiskoImie, u.NrEwid, u.TypUmowy, u.NrUmowy";
+            if (dt.DataSet != null) baza.PolDajDS_DA(sql, dt.TableName, dt.DataSet, par.ToArray());
+            else dt.Merge(baza.PolDajDT_DA(sql, par.ToArray()));
         }
 
         /// <summary>Osoby z umowami ważnymi w miesiącu, do wyboru na listę płac rejestru (operator płac - bez przydziału w bazie, nie ogranicza).</summary>

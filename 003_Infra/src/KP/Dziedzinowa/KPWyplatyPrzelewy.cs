@@ -200,8 +200,10 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Przelewy osoby z umowy wypłaty na liście do tabeli (także typowanej).</summary>
         public static void DajPrzelewyDlaListyPlacOsobySkrot(int okresO, char rejestrLP, int nrEwid, RokMiesiac rm, int nrListy, string nrUmowyWyplaty, char typUmowy, DataTable dt)
         {
-            dt.Merge(baza.PolDajDT_DA("select " + Kolumny + " from KPWyplatyPrzelewy where " + WarunekOsoby + " order by Rachunek",
-                Razem(Lista(okresO, rejestrLP, rm.Rok, rm.Miesiac, nrListy), P(nrEwid, DbType.Int32), P(nrUmowyWyplaty, DbType.AnsiString), P(typUmowy, DbType.AnsiStringFixedLength))), false, MissingSchemaAction.Ignore);
+            string sql = "select " + Kolumny + " from KPWyplatyPrzelewy where " + WarunekOsoby + " order by Rachunek";
+            object[] par = Razem(Lista(okresO, rejestrLP, rm.Rok, rm.Miesiac, nrListy), P(nrEwid, DbType.Int32), P(nrUmowyWyplaty, DbType.AnsiString), P(typUmowy, DbType.AnsiStringFixedLength));
+            if (dt.DataSet != null) baza.PolDajDS_DA(sql, dt.TableName, dt.DataSet, par);
+            else dt.Merge(baza.PolDajDT_DA(sql, par));
         }
 
         /// <summary>Przelewy osoby z umowy wypłaty na liście do tabeli KPWyplatyPrzelewy zbioru danych.</summary>

@@ -24,9 +24,23 @@ namespace Infra.KP.Dziedzinowa
             return string.IsNullOrEmpty(nrUmowyWyplaty) ? z : z.Dodaj("s.NrUmowyWyplaty=", nrUmowyWyplaty, DbType.AnsiString);
         }
 
+        private static string SelectWierszy(Zakres z, string porzadek)
+        {
+            return "select s." + KolumnySkladnika.Replace(", ", ", s.") + " from KPWyplatySkladniki s where " + z.Sql + " order by " + porzadek;
+        }
+
         private static DataTable Wiersze(Zakres z, string porzadek)
         {
-            return baza.PolDajDT_DA("select s." + KolumnySkladnika.Replace(", ", ", s.") + " from KPWyplatySkladniki s where " + z.Sql + " order by " + porzadek, z.parametry.ToArray());
+            return baza.PolDajDT_DA(SelectWierszy(z, porzadek), z.parametry.ToArray());
+        }
+
+        /// <summary>Wypełnia tabelę wierszami składników: tabelę zbioru danych (typowaną) przez PolDajDS_DA, inną - przez Merge.</summary>
+        private static void Wypelnij(Zakres z, string porzadek, DataTable dt)
+        {
+            if (dt.DataSet != null)
+                baza.PolDajDS_DA(SelectWierszy(z, porzadek), dt.TableName, dt.DataSet, z.parametry.ToArray());
+            else
+                dt.Merge(Wiersze(z, porzadek));
         }
 
         private static bool Istnieje(Zakres z)
@@ -247,16 +261,10 @@ namespace Infra.KP.Dziedzinowa
             Usun(WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy).Dodaj("s.NrEwid=", nrEwid, DbType.Int32).PodstDodat(podstDodat).Dodaj("s.PochodzenieEtap=", etap, DbType.AnsiString), "s.KodSkPl", kodySkladnikow));
         }
 
-        /// <summary>Wypełnia tabelę (także typowaną) wierszami składników; kolumny spoza tabeli pomijane.</summary>
-        private static void Wypelnij(DataTable wiersze, DataTable dt)
-        {
-            dt.Merge(wiersze, false, MissingSchemaAction.Ignore);
-        }
-
         /// <summary>Składniki osoby z umowy wypłaty na liście (okno edycji osoby listy), wg kolejności obliczania.</summary>
         public static void DajSkladnikiDoWprowadzaniaDanychDoLP(int okresO, char rejestr, int nrEwid, RokMiesiac rm, int nrListy, string nrUmowyWyplaty, char typUmowy, char walutaSumowania, DataTable dt)
         {
-            Wypelnij(Wiersze(Umowa(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy).Dodaj("s.NrEwid=", nrEwid, DbType.Int32).Dodaj("s.TypUmowy=", typUmowy, DbType.AnsiStringFixedLength), nrUmowyWyplaty), "s.KolejnoscObliczania, s.IdPozycjiLP"), dt);
+            Wypelnij(Umowa(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy).Dodaj("s.NrEwid=", nrEwid, DbType.Int32).Dodaj("s.TypUmowy=", typUmowy, DbType.AnsiStringFixedLength), nrUmowyWyplaty), "s.KolejnoscObliczania, s.IdPozycjiLP", dt);
         }
 
         private static Zakres Dokument(int okresO, char rejestr, RokMiesiac rm, int nrListy, string syDok, string nrDokZrodlo)
@@ -267,7 +275,7 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Składniki listy z dokumentu źródłowego (symbol i numer dokumentu).</summary>
         public static void DajSkladnikiCalyDokument(int okresO, char rejestr, RokMiesiac rm, int nrListy, string syDok, string nrDokZrodlo, DataTable dt)
         {
-            Wypelnij(Wiersze(Dokument(okresO, rejestr, rm, nrListy, syDok, nrDokZrodlo), "s.NrEwid, s.IdPozycjiLP"), dt);
+            Wypelnij(Dokument(okresO, rejestr, rm, nrListy, syDok, nrDokZrodlo), "s.NrEwid, s.IdPozycjiLP", dt);
         }
 
         /// <summary>Sumy WartoscLP składników dokumentu źródłowego na liście, wg kodu składnika.</summary>
@@ -283,7 +291,7 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Składniki listy o kodach z zestawu.</summary>
         public static void DajSkladnikiZZestawu(int okresO, char rejestr, RokMiesiac rm, int nrListy, string[] kodySkladnikow, DataTable dt)
         {
-            Wypelnij(Wiersze(WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy), "s.KodSkPl", kodySkladnikow ?? new string[0]), "s.NrEwid, s.IdPozycjiLP"), dt);
+            Wypelnij(WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy), "s.KodSkPl", kodySkladnikow ?? new string[0]), "s.NrEwid, s.IdPozycjiLP", dt);
         }
     }
 }

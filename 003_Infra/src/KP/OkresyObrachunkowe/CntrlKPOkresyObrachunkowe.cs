@@ -16,6 +16,7 @@ using Infra.Testy;
 using Infra.XInfra;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;
 
 namespace Infra.KP.OkresyObrachunkowe

@@ -3,13 +3,10 @@ using Infra.Standardy;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XInfra.ObslugaWydrukow;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using System.Windows.Forms;
-using KomunikatyKP;
 using Infra.Formy;
-using Infra.Tpm;
 
 namespace Infra.KP.Slowniki
 {

@@ -6,7 +6,6 @@ using Infra.Standardy;
 using Infra.Bezpieczenstwo;
 using Infra.Bazy;
 using Infra.Formy;
-using Infra.XInfra.Okienka;
 
 namespace Infra.KP.Slowniki
 {

@@ -12,7 +12,7 @@ namespace Infra.KP.Slowniki
     /// <summary>Stanowisko pracy (obszar słownika SySlow, np. XSS, kod) (tabela KPSlStPr); klucz: SySlow, Kod.</summary>
     [InitDb]
     [InitUpr]
-    public class KPSlStPr
+    public class KPSlStPr : Infra.Standardy.IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -92,6 +92,38 @@ namespace Infra.KP.Slowniki
             baza.PolBezW("delete from KPSlStPr where SySlow=@0 AND Kod=@1", Razem(P(sySlow, DbType.AnsiString), P(kod, DbType.AnsiString)));
             return true;
         }
+
+        #region IKlasaDziedzinowa (klucz: obszar słownika i kod, rozdzielone znakiem XKPConst.ZnakiCzlonyKluczaPSK)
+
+        private static string[] Czlony(string klucz)
+        {
+            return (klucz ?? "").Split(Infra.XInfra.XKP.XKPConst.ZnakiCzlonyKluczaPSK, 2, StringSplitOptions.None);
+        }
+
+        public Infra.Standardy.IKlasaDziedzinowa I_PobierzObiekt(string klucz)
+        {
+            string[] c = Czlony(klucz);
+            return c.Length < 2 ? null : DajObiekt(c[0], c[1]);
+        }
+
+        public bool I_SprawdzPoprawnosc(string klucz)
+        {
+            string[] c = Czlony(klucz);
+            return c.Length == 2 && CzyIstnieje(c[0], c[1]);
+        }
+
+        public string I_PobierzOpis(string klucz)
+        {
+            KPSlStPr k = I_PobierzObiekt(klucz) as KPSlStPr;
+            return k == null ? "" : k.nazwaSkr;
+        }
+
+        public string I_DajKlucz()
+        {
+            return sySlow + Infra.XInfra.XKP.XKPConst.ZnakiCzlonyKluczaPSK[0] + kod;
+        }
+
+        #endregion
 
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()

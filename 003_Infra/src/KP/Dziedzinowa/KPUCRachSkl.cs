@@ -1,0 +1,118 @@
+// Klasa dziedzinowa tabeli KPUCRachSkl (składnik rachunku umowy cywilnoprawnej: kwota lub ilość składnika
+// płacy rachunku, jego podstawa, tabela procentowa, waluta i etap, z którego pochodzi). Brakowała w
+// częściach; pola z konstruktora wołanego przez CntrlKPZATR_UC_UMOWA, metody z wywołań listy płac
+// (CntrlListaPlac: składniki rachunku na listę) i okna rachunków.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+
+namespace Infra.KP.Dziedzinowa
+{
+    /// <summary>Składnik rachunku umowy cywilnoprawnej (tabela KPUCRachSkl); klucz: NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku, KodSkladn.</summary>
+    [InitDb]
+    [InitUpr]
+    public class KPUCRachSkl
+    {
+        private static DostepBd baza = null;
+        private static Uprawnienia upr = null;
+
+        public static void SetBaza(DostepBd baza1) { baza = baza1; }
+        public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
+
+        internal const string Kolumny = "NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku, DataZmiany, KodSkladn, NrDokZlec, KodKlucza, KodSklPodstawy, KwotaBazowa, ProcPodstawy, Ilosc, Wartosc, "
+            + "NrTabeliProc, Metoda, KodSklProgIlosc, DataWazn, Kateg, Waluta, PochodzenieEtap, OkresO, IndeksK, Oper, DataCzas";
+
+        public int? nrEwid = null;
+        public char? typUmowy = null;
+        public string nrUmowy = "";
+        public DateTime? dataRachunku = null;
+        public int? nrRachunku = null;
+        public DateTime? dataZmiany = null;
+        public string kodSkladn = "";
+        public string nrDokZlec = "";
+        public string kodKlucza = "";
+        public string kodSklPodstawy = null;
+        public decimal? kwotaBazowa = null;
+        public decimal? procPodstawy = null;
+        public decimal? ilosc = null;
+        public decimal? wartosc = null;
+        public int? nrTabeliProc = null;
+        public char? metoda = null;
+        public string kodSklProgIlosc = null;
+        public DateTime? dataWazn = null;
+        public string kateg = "";
+        public string waluta = "";
+        public string pochodzenieEtap = "";
+        public int? okresO = null;
+        public int? indeksK = null;
+        public string oper = "";
+        public DateTime? dataCzas = null;
+
+        public KPUCRachSkl() { }
+
+        public KPUCRachSkl(int? nrEwid, char? typUmowy, string nrUmowy, DateTime? dataRachunku, int? nrRachunku, DateTime? dataZmiany, string kodSkladn, string nrDokZlec,
+            string kodKlucza, string kodSklPodstawy, decimal? kwotaBazowa, decimal? procPodstawy, decimal? ilosc, decimal? wartosc, int? nrTabeliProc, char? metoda,
+            string kodSklProgIlosc, DateTime? dataWazn, string kateg, string waluta, string pochodzenieEtap, int? okresO, int? indeksK, string oper, DateTime? dataCzas)
+        {
+            this.nrEwid = nrEwid; this.typUmowy = typUmowy; this.nrUmowy = nrUmowy; this.dataRachunku = dataRachunku; this.nrRachunku = nrRachunku;
+            this.dataZmiany = dataZmiany; this.kodSkladn = kodSkladn; this.nrDokZlec = nrDokZlec; this.kodKlucza = kodKlucza; this.kodSklPodstawy = kodSklPodstawy;
+            this.kwotaBazowa = kwotaBazowa; this.procPodstawy = procPodstawy; this.ilosc = ilosc; this.wartosc = wartosc; this.nrTabeliProc = nrTabeliProc;
+            this.metoda = metoda; this.kodSklProgIlosc = kodSklProgIlosc; this.dataWazn = dataWazn; this.kateg = kateg; this.waluta = waluta;
+            this.pochodzenieEtap = pochodzenieEtap; this.okresO = okresO; this.indeksK = indeksK; this.oper = oper; this.dataCzas = dataCzas;
+        }
+
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst, brak wartości jako DBNull.</summary>
+        private static object[] P(object w, DbType t)
+        {
+            if (w is char) w = (char)w == '\0' ? "" : w.ToString();
+            return new object[] { w ?? DBNull.Value, t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
+        }
+        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
+
+        private object[] Wartosci()
+        {
+            return Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataRachunku, DbType.DateTime), P(nrRachunku, DbType.Int32),
+                P(dataZmiany, DbType.DateTime), P(kodSkladn, DbType.AnsiString), P(nrDokZlec, DbType.AnsiString), P(kodKlucza, DbType.AnsiString), P(kodSklPodstawy, DbType.AnsiString),
+                P(kwotaBazowa, DbType.Decimal), P(procPodstawy, DbType.Decimal), P(ilosc, DbType.Decimal), P(wartosc, DbType.Decimal), P(nrTabeliProc, DbType.Int32),
+                P(metoda, DbType.AnsiStringFixedLength), P(kodSklProgIlosc, DbType.AnsiString), P(dataWazn, DbType.DateTime), P(kateg, DbType.AnsiString), P(waluta, DbType.AnsiString),
+                P(pochodzenieEtap, DbType.AnsiString), P(okresO, DbType.Int16), P(indeksK, DbType.Int32), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime));
+        }
+
+        public static KPUCRachSkl DataRow2KPUCRachSkl(DataRow dr)
+        {
+            Func<string, string> t = k => dr.IsNull(k) ? null : Convert.ToString(dr[k]);
+            Func<string, decimal?> d = k => dr.IsNull(k) ? (decimal?)null : Convert.ToDecimal(dr[k]);
+            Func<string, int?> i = k => dr.IsNull(k) ? (int?)null : Convert.ToInt32(dr[k]);
+            Func<string, DateTime?> dt = k => dr.IsNull(k) ? (DateTime?)null : Convert.ToDateTime(dr[k]);
+            Func<string, char?> z = k => string.IsNullOrEmpty(t(k)) ? (char?)null : t(k)[0];
+            return new KPUCRachSkl(i("NrEwid"), z("TypUmowy"), t("NrUmowy"), dt("DataRachunku"), i("NrRachunku"), dt("DataZmiany"), t("KodSkladn"), t("NrDokZlec") ?? "",
+                t("KodKlucza") ?? "", t("KodSklPodstawy"), d("KwotaBazowa"), d("ProcPodstawy"), d("Ilosc"), d("Wartosc"), i("NrTabeliProc"), z("Metoda"),
+                t("KodSklProgIlosc"), dt("DataWazn"), t("Kateg") ?? "", t("Waluta") ?? "", t("PochodzenieEtap") ?? "", i("OkresO"), i("IndeksK"), t("Oper") ?? "", dt("DataCzas"));
+        }
+
+        /// <summary>Składniki rachunku o dacie i numerze umowy osoby, w kolejności kodów.</summary>
+        public static KPUCRachSkl[] DajRachSklDlaPozycjiKPUCRachunki(int nrEwid, char typUmowy, string nrUmowy, DateTime dataRachunku, int nrRachunku)
+        {
+            DataTable tab = baza.PolDajDT_DA("select " + Kolumny + " from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataRachunku=@3 AND NrRachunku=@4 order by KodSkladn",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataRachunku, DbType.DateTime), P(nrRachunku, DbType.Int32)));
+            List<KPUCRachSkl> lista = new List<KPUCRachSkl>();
+            foreach (DataRow dr in tab.Rows) lista.Add(DataRow2KPUCRachSkl(dr));
+            return lista.ToArray();
+        }
+
+        public bool Dopisz()
+        {
+            baza.PolBezW("insert into KPUCRachSkl (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24)", Wartosci());
+            return true;
+        }
+
+        public bool Usun()
+        {
+            baza.PolBezW("delete from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataRachunku=@3 AND NrRachunku=@4 AND KodSkladn=@6", Wartosci());
+            return true;
+        }
+    }
+}

@@ -1,0 +1,89 @@
+// Testy zadań parametrów aplikacji (CntrlXParGlob): "Instaluj parametry testowe" dopisuje parametry VAT i
+// InfraDok okresu firmy, a "Parametry VAT" (PokazSlownik500VAT; "Parametry aplikacji INFRA" i "Parametry
+// InfraDok" idą tą samą drogą, PokazSlownik) otwiera okno FrmXParGlob z parametrami grupy z bazy. Start
+// programu (MenuProgramu) uruchamia zadania. Test używa własnego okresu i usuwa jego parametry na końcu.
+// Okno potrzebuje ekranu (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class ParametryAplikacjiTesty : IDisposable
+	{
+		const int OkresTestu = 9737;
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+
+		public ParametryAplikacjiTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			upr.SetBaza(baza);
+			UstawOkres();
+			Usun();
+		}
+
+		static void UstawOkres()
+		{
+			XOkresy okres = new XOkresy();
+			okres.okresO = OkresTestu;
+			CntrlXOkresy.UstawOkresUzytkownika(okres);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XParGlob where OkresO=@0", OkresTestu, DbType.Int16, 2);
+		}
+
+		public void Dispose()
+		{
+			Usun();
+			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+		}
+
+		[Fact]
+		public void InstalacjaIParametryVatZMenu()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXParGlob).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Instaluj parametry testowe"), null);
+			Assert.Equal("C", XParGlob.DajObiekt(OkresTestu, "50Jak%Vat").tekstParam);
+			Assert.Equal("600IDK", XParGlob.DajObiekt(OkresTestu, "10ConStr").syGrupy);
+
+			List<string> parametry = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				Infra.Formy.InfraFlexGrid siatka = (Infra.Formy.InfraFlexGrid)okno.Controls.Find("dgMain", true)[0];
+				foreach (DataRowView r in (DataView)siatka._DataView)
+					parametry.Add(r["SyGrupy"] + "/" + r["SyParam"] + "/" + r["TekstParam"]);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Parametry VAT"), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Contains("500VAT/50Jak%Vat/C", parametry);
+			Assert.All(parametry, w => Assert.StartsWith("500VAT/", w));
+		}
+	}
+}

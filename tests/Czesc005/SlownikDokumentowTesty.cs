@@ -1,0 +1,105 @@
+// Test zadania "Słownik dokumentów" (CntrlXSDok.PokazSlownik): start programu (MenuProgramu) uruchamia
+// zadanie, okno FrmXSDok pokazuje typy dokumentów okresu z nazwą operacji (XParDok) i opisem działania; oraz
+// reguły typu dokumentu: działanie zapisane jako funkcja przychodu / rozchodu / specjalna wraca tym samym
+// opisem, autogenerowanie tylko dla zwiększenia przy operacjach przesunięcia i zużycia. Test używa własnego
+// okresu i usuwa swoje wiersze na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class SlownikDokumentowTesty : IDisposable
+	{
+		const int OkresTestu = 9738;
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+
+		public SlownikDokumentowTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			upr.SetBaza(baza);
+			XSDok.SetBaza(baza);
+			XSDok.SetUprawnienia(upr);
+			UstawOkres();
+			Usun();
+			baza.PolBezW("insert into XParDok (OkresO, SyOperacji, NaOperacji, Przych, Rozch, Specj, Aktywny) values (@0, 'PRZMAG', 'Przesunięcie między magazynami', 1, 1, 0, 1)", OkresTestu, DbType.Int16, 2);
+			new XSDok { okresO = OkresTestu, syDok = "MM", naDok = "Przesunięcie", symbolModulu = "NEM", syOperacji = "PRZMAG", przychFun = ' ', rozchFun = '+', specj = false, aktywny = true }.Dopisz();
+		}
+
+		static void UstawOkres()
+		{
+			XOkresy okres = new XOkresy();
+			okres.okresO = OkresTestu;
+			CntrlXOkresy.UstawOkresUzytkownika(okres);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XSDok where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from XParDok where OkresO=@0", OkresTestu, DbType.Int16, 2);
+		}
+
+		public void Dispose()
+		{
+			Usun();
+			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+		}
+
+		[Fact]
+		public void ZadanieZMenuPokazujeTypyDokumentowZDzialaniem()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSDok).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSDok));
+			List<string> wiersze = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSDok okno = Application.OpenForms.OfType<FrmXSDok>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single().Rows)
+					wiersze.Add(r.Cells["SyDok"].Value + "/" + r.Cells["NaOperacji"].Value + "/" + r.Cells["DzialanieOpis"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "MM/Przesunięcie między magazynami/Zwiększa rozchody" }, wiersze.ToArray());
+		}
+
+		[Fact]
+		public void DzialanieIAutogenerowanieTypuDokumentu()
+		{
+			CntrlXSDok cntrl = CntrlXSDok.DajUchwyt(upr);
+			char przych, rozch;
+			bool specj;
+			cntrl.UstalParametryDzialania(CntrlXSDok.PrzychZmniejszaPrzychodyOpis, out przych, out rozch, out specj);
+			Assert.Equal(CntrlXSDok.PrzychZmniejszaPrzychodyOpis, cntrl.DajDzialanieOpis(new XSDok { przychFun = przych, rozchFun = rozch, specj = specj }));
+			Assert.Throws<ArgumentException>(() => cntrl.DajDzialanieOpis(new XSDok { przychFun = ' ', rozchFun = ' ', specj = false }));
+
+			DocumentParameter przesuniecie = DocumentParameter.GetByKey(OkresTestu, "PRZMAG");
+			Assert.True(cntrl.CzyMozliwaAutoGeneracja(CntrlXSDok.RozchZwiekszaRozchodyOpis, przesuniecie));
+			Assert.False(cntrl.CzyMozliwaAutoGeneracja(CntrlXSDok.RozchZmniejszaRozchodyOpis, przesuniecie));
+			Assert.Equal(CntrlXSDok.AutoMagazyny, cntrl.DajKodAutogenerowania("PRZMAG"));
+		}
+	}
+}

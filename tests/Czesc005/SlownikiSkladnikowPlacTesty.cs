@@ -1,0 +1,93 @@
+// Zadania słowników składników płac ze startu programu (MenuProgramu): "Słownik składników wynagrodzeń
+// z pełną obsługą" (CtrlXSlSkPl, okno SlSkPl pokazuje tylko składniki swojego obszaru, S), "Słownik
+// typów składników płac z pełną obsługą" (CtrlKPSlTypSkPl, SlTypSkPl) i "Klucze zaliczenia"
+// (CtrlKPKlZal, SlKlZal). Test dopisuje własne wiersze (kody losowe) i usuwa je.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Infra.XInfra.XKPSlowniki;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class SlownikiSkladnikowPlacTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly string kod;
+
+		public SlownikiSkladnikowPlacTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("KP", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			kod = "T" + new Random().Next(100000, 999999);
+			Dispose();
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values (@0, 'S', 'PŁACA TEST', 'T')", kod, DbType.AnsiString, kod.Length);
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values (@0, 'A', 'ABSENCJA TEST', 'T')", kod + "A", DbType.AnsiString, kod.Length + 1);
+			baza.PolBezW("insert into KPSlTypSkPl (SySlowSkPl, TypSkPl, NazwaSkr) values ('S', @0, 'TYP TEST')", kod, DbType.AnsiString, kod.Length);
+			baza.PolBezW("insert into KPSlKlZal (KodKlucza, NazwaSkr) values (@0, 'KLUCZ TEST')", kod, DbType.AnsiString, kod.Length);
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1);
+			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl=@0", kod, DbType.AnsiString, kod.Length);
+			baza.PolBezW("delete from KPSlKlZal where KodKlucza=@0", kod, DbType.AnsiString, kod.Length);
+		}
+
+		/// <summary>Uruchamia zadanie z menu i czyta kolumnę siatki jego okna T.</summary>
+		List<string> Siatka<T>(Type klasa, string opis, string kolumna) where T : Form
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlXSlSkPl).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == klasa && p.Opis == opis);
+			List<string> wartosci = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
+					wartosci.Add(Convert.ToString(r.Cells[kolumna].Value));
+				okno.Close();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			return wartosci;
+		}
+
+		[Fact]
+		public void SlownikSkladnikowWynagrodzenPokazujeTylkoSwojObszar()
+		{
+			List<string> kody = Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl");
+			Assert.Contains(kod, kody);
+			Assert.DoesNotContain(kod + "A", kody);
+		}
+
+		[Fact]
+		public void SlownikTypowSkladnikowPokazujeTypy()
+		{
+			Assert.Contains(kod, Siatka<SlTypSkPl>(typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl"));
+		}
+
+		[Fact]
+		public void KluczeZaliczeniaPokazujaKlucze()
+		{
+			Assert.Contains(kod, Siatka<SlKlZal>(typeof(CtrlKPKlZal), "Klucze zaliczenia", "KodKlucza"));
+		}
+	}
+}
