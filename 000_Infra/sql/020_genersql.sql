@@ -112,9 +112,11 @@ CREATE TABLE IF NOT EXISTS KPPodatki (
     PodatekZaniechany decimal(15,2) NOT NULL DEFAULT 0,
     PodatekRozliczenie decimal(15,2) NOT NULL DEFAULT 0,
     Oper varchar(30) NULL,
+    SyZak varchar(10) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, LpZapisu)
 );
+ALTER TABLE KPPodatki ADD COLUMN IF NOT EXISTS SyZak varchar(10) NULL;
 
 -- Środki trwałe (Infra.GenerSQL.AMNKaSTra, AMDefKont; zapisuje je wczytanie nowych środków z arkusza
 -- Excel, FrmAmorPobierzExcel): stan środka w miesiącu i konta kosztów jego amortyzacji.

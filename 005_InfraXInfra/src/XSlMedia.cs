@@ -53,7 +53,40 @@ namespace Infra.XInfra
             return baza.PolDajInt("select count(*) from XSlMedia where SyMedia=@0", Razem(P(syMedia, DbType.AnsiString))) > 0;
         }
 
+        /// <summary>Wszystkie rodzaje mediów (wg symbolu) do tabeli "XSlMedia".</summary>
+        public static DataSet DajWszystko(DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from XSlMedia order by SyMedia", "XSlMedia", ds);
+            return ds;
+        }
+
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli XSlMedia).</summary>
+        public static XSlMedia DataRow2XSlMedia(DataRow dr)
+        {
+            XSlMedia o = new XSlMedia();
+            o.syMedia = Convert.ToString(dr["SyMedia"]).Trim();
+            o.opis = Convert.ToString(dr["Opis"]);
+            o.oper = Convert.ToString(dr["Oper"]);
+            if (!dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
+            return o;
+        }
+
         #endregion
+
+        /// <summary>Zmienia opis.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XSlMedia set Opis=@1, Oper=@2, DataCzas=@3 where SyMedia=@0",
+                Razem(P(syMedia, DbType.AnsiString), P(opis, DbType.AnsiString), P(upr != null ? upr.Login : oper, DbType.AnsiString), P(DateTime.Now, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz.</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XSlMedia where SyMedia=@0", Razem(P(syMedia, DbType.AnsiString)));
+            return true;
+        }
 
         /// <summary>Dopisuje wiersz.</summary>
         public bool Dopisz()

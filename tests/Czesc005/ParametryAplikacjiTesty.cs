@@ -70,7 +70,9 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Interval = 200;
 			zegar.Tick += delegate
 			{
-				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault();
+				// Okno tego testu (grupa 500VAT): inny test może mieć w tej chwili otwarte własne okno FrmXParGlob.
+				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault(o => o.Controls.Find("dgMain", true).OfType<Infra.Formy.InfraFlexGrid>()
+					.Any(g => g._DataView != null && ((DataView)g._DataView).Table.Rows.Cast<DataRow>().Any(r => Convert.ToString(r["SyGrupy"]).Trim() == "500VAT")));
 				if (okno == null) return;
 				zegar.Stop();
 				Infra.Formy.InfraFlexGrid siatka = (Infra.Formy.InfraFlexGrid)okno.Controls.Find("dgMain", true)[0];

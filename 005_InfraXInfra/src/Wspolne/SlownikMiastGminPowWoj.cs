@@ -1,6 +1,5 @@
 using System;
 
-using Infra.XInfra.Xokresy.Dziedzinowa;
 
 namespace Infra.XInfra.Wspolne
 {

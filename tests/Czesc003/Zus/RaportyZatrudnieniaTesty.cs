@@ -1,8 +1,8 @@
 // Test zadania "Raporty zatrudnienia w miesiącu - NKP" (CntrlRaportyZatrudnienia): okno warunków
-// otwiera się z menu programu; ruch miesiąca (który liczy Wydruk okna) to m.in. przyjęcie (A): umowa o pracę zaczęta w miesiącu z warunkami (KPKHP 'U')
-// z tego dnia, bez wcześniejszej zakończonej. Osoba 900962 (XKOP, KPKUPiC, KPKHP; rodzaj umowy T962
-// w KPSlUmowy) przyjęta 10. dnia miesiąca, który okno proponuje; wiersze i naliczenie statystyk dnia
-// przed miesiącem usuwane na końcu. Baza: 000_Infra/baza.sh.
+// otwiera się z menu programu; ruch miesiąca (który liczy Wydruk okna) to m.in. przyjęcie (A): umowa
+// o pracę zaczęta w miesiącu z warunkami (KPKHP 'U') z tego dnia, bez wcześniejszej zakończonej. Osoba 900962 (XKOP, KPKUPiC, KPKHP; rodzaj umowy T962
+// w KPSlUmowy) przyjęta 10. dnia miesiąca, który okno proponuje; wiersze usuwane na końcu.
+// Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
 using System.Linq;
@@ -50,8 +50,6 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "XKOP", "KPKUPiC", "KPKHP" })
 				baza.PolBezW("delete from " + t + " where NrEwid=900962");
 			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' AND Kod='T962'");
-			foreach (string t in new[] { "KPStZatrD", "KPStArchD" })
-				baza.PolBezW("delete from " + t + " where DataStanu=@0", miesiac.AddDays(-1), DbType.DateTime, 8);
 		}
 
 		public void Dispose()

@@ -105,8 +105,6 @@ namespace Infra.Testy.Jednostkowe
 			KPStatytykiProcedurySkladowane.KPGenStanZatrData(baza, upr, Dzien);
 			// W dniu: umowa o pracę 900952 i cywilnoprawna 900953; ta druga wchodzi tylko wg typu umowy (eksport niżej).
 			var razem = new CntrlKPStatystyki(upr).SumujStatystykiDzienne(Dzien, CntrlKPStatystyki.KryteriumPusteKod, CntrlKPStatystyki.KryteriumPusteKod, "", null);
-			// Sumowanie otwiera transakcję i kończy tylko połączenie (w SQL Server to ją wycofuje); DostepBd trzyma ją dalej.
-			baza.ZamknijTransakcje(false);
 			StatystykiSuma suma = razem.Values.SelectMany(d => d.Values).Single();
 			Assert.Equal(1m, suma.IloscOKNZ);
 			Assert.Equal(0.5m, suma.IloscEKNZ);
@@ -121,7 +119,6 @@ namespace Infra.Testy.Jednostkowe
 				KryteriumPodstawoweNazwa = "Typ umowy", StatusZatrudnionych = "Wszyscy", JednostkaSumowania = "O" };
 			new CntrlKPStatystyki(upr).PokazStatystykiDzienne(Dzien, CntrlKPStatystyki.Kryterium2Kod, CntrlKPStatystyki.KryteriumPusteKod, "",
 				new DSPrzedzialWieku(), -1, new Infra.KP.Statystyki.Prezentacja.PrezentacjaExcel(dane, plik), null);
-			baza.ZamknijTransakcje(false);
 			using (var pakiet = new OfficeOpenXml.ExcelPackage(new System.IO.FileInfo(plik)))
 			{
 				// Arkusz statystyk: kolumna kryterium i liczby osób; obie osoby dnia to kobiety na pół etatu.

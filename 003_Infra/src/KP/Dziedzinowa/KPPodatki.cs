@@ -52,6 +52,7 @@ namespace Infra.KP.Dziedzinowa
 		public decimal? podatekZaniechany;
 		public decimal? podatekRozliczenie;
 		public string oper = null;
+		public string syZak = null;
 		public DateTime? dataCzas;
 
 		public KPPodatki() { }
@@ -76,7 +77,7 @@ namespace Infra.KP.Dziedzinowa
 		}
 
 		private const string Kolumny = "NrEwid, LpZapisu, RejestrLP, RokObrach, McObrach, NrListy, DataPrzychodu, KodPrzych, TypPodatku, TypZapisu, Przychod, KosztyUzyskania, KosztyKategoria, "
-			+ "KosztyKorekta, Ulga, UlgaKategoria, UlgaKorekta, SkladkiZUS, SkladkiUZ, SkladkiUZOdlicz, SumaOdliczOdPrzych, SumaOdliczOdPodat, StopaPodatku, PodatekPobrany, PodatekZaniechany, PodatekRozliczenie, Oper, DataCzas";
+			+ "KosztyKorekta, Ulga, UlgaKategoria, UlgaKorekta, SkladkiZUS, SkladkiUZ, SkladkiUZOdlicz, SumaOdliczOdPrzych, SumaOdliczOdPodat, StopaPodatku, PodatekPobrany, PodatekZaniechany, PodatekRozliczenie, Oper, DataCzas, SyZak";
 
 		/// <summary>Obiekt z wiersza o kolumnach tabeli KPPodatki.</summary>
 		public static KPPodatki DataRow2KPPodatki(DataRow dr)
@@ -93,7 +94,7 @@ namespace Infra.KP.Dziedzinowa
 			p.ulga = d("Ulga"); p.ulgaKategoria = t("UlgaKategoria"); p.ulgaKorekta = d("UlgaKorekta"); p.skladkiZUS = d("SkladkiZUS"); p.skladkiUZ = d("SkladkiUZ");
 			p.skladkiUZOdlicz = d("SkladkiUZOdlicz"); p.sumaOdliczOdPrzych = d("SumaOdliczOdPrzych"); p.sumaOdliczOdPodat = d("SumaOdliczOdPodat"); p.stopaPodatku = d("StopaPodatku");
 			p.podatekPobrany = d("PodatekPobrany"); p.podatekZaniechany = d("PodatekZaniechany"); p.podatekRozliczenie = d("PodatekRozliczenie");
-			p.oper = t("Oper"); p.dataCzas = dr.IsNull("DataCzas") ? (DateTime?)null : Convert.ToDateTime(dr["DataCzas"]);
+			p.oper = t("Oper"); p.syZak = t("SyZak"); p.dataCzas = dr.IsNull("DataCzas") ? (DateTime?)null : Convert.ToDateTime(dr["DataCzas"]);
 			return p;
 		}
 
@@ -147,8 +148,8 @@ namespace Infra.KP.Dziedzinowa
 		{
 			baza.PolBezW("insert into KPPodatki (NrEwid, LpZapisu, RejestrLP, RokObrach, McObrach, NrListy, DataPrzychodu, KodPrzych, TypPodatku, TypZapisu, "
 				+ "Przychod, KosztyUzyskania, KosztyKategoria, KosztyKorekta, Ulga, UlgaKategoria, UlgaKorekta, SkladkiZUS, SkladkiUZ, SkladkiUZOdlicz, "
-				+ "SumaOdliczOdPrzych, SumaOdliczOdPodat, StopaPodatku, PodatekPobrany, PodatekZaniechany, PodatekRozliczenie, Oper, DataCzas) values "
-				+ "(@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24, @25, @26, GetDate())",
+				+ "SumaOdliczOdPrzych, SumaOdliczOdPodat, StopaPodatku, PodatekPobrany, PodatekZaniechany, PodatekRozliczenie, Oper, DataCzas, SyZak) values "
+				+ "(@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24, @25, @26, GetDate(), @27)",
 				nrEwid, DbType.Int32, 4, lpZapisu, DbType.Int32, 4, rejestrLp, DbType.StringFixedLength, 1,
 				rokObrach, DbType.Int16, 2, mcObrach, DbType.Int16, 2, nrListy, DbType.Int32, 4, dataPrzychodu, DbType.DateTime, 8,
 				kodPrzych ?? "", DbType.AnsiString, Math.Max(1, (kodPrzych ?? "").Length), typPodatku, DbType.StringFixedLength, 1, typZapisu, DbType.StringFixedLength, 1,
@@ -157,7 +158,8 @@ namespace Infra.KP.Dziedzinowa
 				ulgaKorekta, DbType.Decimal, 16, skladkiZUS, DbType.Decimal, 16, skladkiUZ, DbType.Decimal, 16, skladkiUZOdlicz, DbType.Decimal, 16,
 				sumaOdliczOdPrzych, DbType.Decimal, 16, sumaOdliczOdPodat, DbType.Decimal, 16, stopaPodatku, DbType.Decimal, 16,
 				podatekPobrany, DbType.Decimal, 16, podatekZaniechany, DbType.Decimal, 16, podatekRozliczenie, DbType.Decimal, 16,
-				upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : upr.Login.Length);
+				upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : upr.Login.Length,
+				(object)syZak ?? DBNull.Value, DbType.AnsiString, Math.Max(1, (syZak ?? "").Length));
 			return true;
 		}
 	}

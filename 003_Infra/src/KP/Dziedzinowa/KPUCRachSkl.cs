@@ -103,6 +103,50 @@ namespace Infra.KP.Dziedzinowa
             return lista.ToArray();
         }
 
+        private const string KluczPelny = "NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataRachunku=@3 AND NrRachunku=@4 AND DataZmiany=@5 AND KodSkladn=@6 AND coalesce(NrDokZlec, '')=@7";
+
+        private static object[] ParametryPelne(int? nrEwid, char? typUmowy, string nrUmowy, DateTime? dataRachunku, int? nrRachunku, DateTime? dataZmiany, string kodSkladn, string nrDokZlec)
+        {
+            return Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataRachunku, DbType.DateTime), P(nrRachunku, DbType.Int32),
+                P(dataZmiany, DbType.DateTime), P(kodSkladn, DbType.AnsiString), P(nrDokZlec ?? "", DbType.AnsiString));
+        }
+
+        /// <summary>Czy rachunek ma składnik o kodzie z datą zmiany wzorca i dokumentem zlecenia.</summary>
+        public static bool CzyIstnieje(int? nrEwid, char? typUmowy, string nrUmowy, DateTime? dataRachunku, int? nrRachunku, DateTime? dataZmiany, string kodSkladn, string nrDokZlec)
+        {
+            return baza.PolDajInt("select count(*) from KPUCRachSkl where " + KluczPelny, ParametryPelne(nrEwid, typUmowy, nrUmowy, dataRachunku, nrRachunku, dataZmiany, kodSkladn, nrDokZlec)) > 0;
+        }
+
+        /// <summary>Składnik rachunku o kodzie z datą zmiany wzorca i dokumentem zlecenia; null, gdy go nie ma.</summary>
+        public static KPUCRachSkl DajObiekt(int? nrEwid, char? typUmowy, string nrUmowy, DateTime? dataRachunku, int? nrRachunku, DateTime? dataZmiany, string kodSkladn, string nrDokZlec)
+        {
+            DataTable tab = baza.PolDajDT_DA("select " + Kolumny + " from KPUCRachSkl where " + KluczPelny, ParametryPelne(nrEwid, typUmowy, nrUmowy, dataRachunku, nrRachunku, dataZmiany, kodSkladn, nrDokZlec));
+            return tab.Rows.Count > 0 ? DataRow2KPUCRachSkl(tab.Rows[0]) : null;
+        }
+
+        /// <summary>Składnik o kodzie rachunku o numerze nrRachunku umowy; null, gdy go nie ma.</summary>
+        public static KPUCRachSkl DajObiekt(int? nrEwid, char? typUmowy, string nrUmowy, int? nrRachunku, string kodSkladn)
+        {
+            DataTable tab = baza.PolDajDT_DA("select " + Kolumny + " from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND NrRachunku=@3 AND KodSkladn=@4 order by DataRachunku desc",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(nrRachunku, DbType.Int32), P(kodSkladn, DbType.AnsiString)));
+            return tab.Rows.Count > 0 ? DataRow2KPUCRachSkl(tab.Rows[0]) : null;
+        }
+
+        /// <summary>Symbol waluty składników rachunku (pierwszy niepusty wg kodów); pusty, gdy rachunek go nie ma.</summary>
+        public static string DajSymbolWalutyRachunku(int? nrEwid, char? typUmowy, string nrUmowy, int? nrRachunku)
+        {
+            DataTable tab = baza.PolDajDT_DA("select Waluta from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND NrRachunku=@3 AND coalesce(Waluta, '')<>'' order by KodSkladn",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(nrRachunku, DbType.Int32)));
+            return tab.Rows.Count > 0 ? Convert.ToString(tab.Rows[0][0]).Trim() : "";
+        }
+
+        /// <summary>Usuwa wszystkie składniki rachunku.</summary>
+        public static void UsunSkladnikiRachunku(KPUCRachunki rachunek)
+        {
+            baza.PolBezW("delete from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataRachunku=@3 AND NrRachunku=@4",
+                Razem(P(rachunek.nrEwid, DbType.Int32), P(rachunek.typUmowy, DbType.AnsiStringFixedLength), P(rachunek.nrUmowy, DbType.AnsiString), P(rachunek.dataRachunku, DbType.DateTime), P(rachunek.nrRachunku, DbType.Int32)));
+        }
+
         public bool Dopisz()
         {
             baza.PolBezW("insert into KPUCRachSkl (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24)", Wartosci());

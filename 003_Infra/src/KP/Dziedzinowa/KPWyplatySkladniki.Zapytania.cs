@@ -293,5 +293,13 @@ namespace Infra.KP.Dziedzinowa
         {
             Wypelnij(WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy), "s.KodSkPl", kodySkladnikow ?? new string[0]), "s.NrEwid, s.IdPozycjiLP", dt);
         }
+
+        /// <summary>Pozycja listy płac o kluczu (okres, rejestr, rok i miesiąc, numer listy, identyfikator pozycji); null, gdy jej nie ma.</summary>
+        public static KPWyplatySkladniki DajObiekt(int okresO, char rejestrLP, int rokObrach, int mcObrach, int nrListy, int idPozycjiLP)
+        {
+            DataTable dt = baza.PolDajDT_DA("select * from KPWyplatySkladniki where OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4 AND IdPozycjiLP=@5",
+                okresO, DbType.Int16, 2, rejestrLP.ToString(), DbType.StringFixedLength, 1, rokObrach, DbType.Int16, 2, mcObrach, DbType.Int16, 2, nrListy, DbType.Int16, 2, idPozycjiLP, DbType.Int32, 4);
+            return dt.Rows.Count > 0 ? DataRow2KPWyplatySkladniki(dt.Rows[0]) : null;
+        }
     }
 }

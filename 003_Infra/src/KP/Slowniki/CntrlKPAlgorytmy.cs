@@ -11,7 +11,6 @@ using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.KP.Kadry.KPZATR.Logika;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.XInfra.Wspolne;
-using Infra.KP.Kadry.KPZATR.Model;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra;
 using Infra.KP.Kadry.KPEKP.Model;
@@ -47,7 +46,7 @@ namespace Infra.KP.Slowniki
         [InfraExecutable("Infra", "Algorytmy KP - test okna dopisywania")]
         public void TestOknaDM()
         {
-            FrmKPAlgorytmyDM f = new FrmKPAlgorytmyDM(upr, this, "test");
+            Infra.KP.Techniczne.FrmKPAlgorytmyDM f = new Infra.KP.Techniczne.FrmKPAlgorytmyDM(upr, this, "test");
             f.ShowDialog();
         }
 

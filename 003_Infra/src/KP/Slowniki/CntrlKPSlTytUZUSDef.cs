@@ -6,9 +6,8 @@ using Infra.Standardy;
 using Infra.XInfra;
 
 
-using Infra.XInfra.KP;
 using Infra.XInfra.XKP;
-using Infra.XInfra.X;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 using System.Data;
 
 namespace Infra.KP.Slowniki

@@ -78,5 +78,61 @@ namespace Infra.KP.Slowniki
                 typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length), data, DbType.DateTime, 8);
             return w.Length == 0 ? null : w[w.Length - 1];
         }
+
+        public KPSlTytUZUSDef() { }
+
+        public KPSlTytUZUSDef(string kodUbZUS, string typSkladki, DateTime? odDnia, string kodDniUbezp, string kodSklUbezp, string kodProcSklUbezp,
+            string kodSklPlatnik, string kodProcSklPlatnik, string kluczPodstawy, string oper, DateTime? dataCzas)
+        {
+            this.kodUbZUS = kodUbZUS; this.typSkladki = typSkladki; this.odDnia = odDnia; this.kodDniUbezp = kodDniUbezp; this.kodSklUbezp = kodSklUbezp;
+            this.kodProcSklUbezp = kodProcSklUbezp; this.kodSklPlatnik = kodSklPlatnik; this.kodProcSklPlatnik = kodProcSklPlatnik;
+            this.kluczPodstawy = kluczPodstawy; this.oper = oper; this.dataCzas = dataCzas;
+        }
+
+        private object[] Wartosci()
+        {
+            return new object[] { kodUbZUS, DbType.AnsiString, Math.Max(1, kodUbZUS.Length), typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length), odDnia, DbType.DateTime, 8,
+                kodDniUbezp, DbType.AnsiString, Math.Max(1, kodDniUbezp.Length), kodSklUbezp, DbType.AnsiString, Math.Max(1, kodSklUbezp.Length),
+                kodProcSklUbezp, DbType.AnsiString, Math.Max(1, kodProcSklUbezp.Length), kodSklPlatnik, DbType.AnsiString, Math.Max(1, kodSklPlatnik.Length),
+                kodProcSklPlatnik, DbType.AnsiString, Math.Max(1, kodProcSklPlatnik.Length), kluczPodstawy, DbType.AnsiString, Math.Max(1, kluczPodstawy.Length),
+                oper, DbType.AnsiString, Math.Max(1, oper.Length), dataCzas, DbType.DateTime, 8 };
+        }
+
+        /// <summary>Dopisuje definicję.</summary>
+        public void Dopisz()
+        {
+            baza.PolBezW("insert into KPSlTytUZUSDef (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10)", Wartosci());
+        }
+
+        /// <summary>Zapisuje definicję (klucz: tytuł, typ składki, od dnia).</summary>
+        public void Modyfikuj()
+        {
+            baza.PolBezW("update KPSlTytUZUSDef set KodDniUbezp=@3, KodSklUbezp=@4, KodProcSklUbezp=@5, KodSklPlatnik=@6, KodProcSklPlatnik=@7, KluczPodstawy=@8, Oper=@9, DataCzas=@10"
+                + " where KodUbZUS=@0 AND TypSkladki=@1 AND OdDnia=@2", Wartosci());
+        }
+
+        /// <summary>Usuwa definicję.</summary>
+        public void Usun()
+        {
+            baza.PolBezW("delete from KPSlTytUZUSDef where KodUbZUS=@0 AND TypSkladki=@1 AND OdDnia=@2", kodUbZUS, DbType.AnsiString, Math.Max(1, kodUbZUS.Length),
+                typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length), odDnia, DbType.DateTime, 8);
+        }
+
+        /// <summary>Definicja o kluczu (tytuł, typ składki, od dnia); brak - null.</summary>
+        public static KPSlTytUZUSDef DajObiekt(string kodUbZUS, string typSkladki, DateTime odDnia)
+        {
+            KPSlTytUZUSDef[] w = Obiekty("KodUbZUS=@0 AND TypSkladki=@1 AND OdDnia=@2", kodUbZUS, DbType.AnsiString, Math.Max(1, kodUbZUS.Length),
+                typSkladki, DbType.AnsiString, Math.Max(1, typSkladki.Length), odDnia, DbType.DateTime, 8);
+            return w.Length == 0 ? null : w[0];
+        }
+
+        /// <summary>Najpóźniejsza data "od dnia" definicji tytułu; brak definicji - DateTime.MinValue.</summary>
+        public static DateTime DajMaxData(string kodUbZUS)
+        {
+            DateTime data = DateTime.MinValue;
+            foreach (KPSlTytUZUSDef d in DajObiekty(kodUbZUS))
+                if (d.odDnia.HasValue && d.odDnia.Value > data) data = d.odDnia.Value;
+            return data;
+        }
     }
 }
