@@ -1,5 +1,5 @@
 -- Słowniki KP części 005_InfraXInfra (kalendarze, święta, okresy): kolumny i tabele, których
--- potrzebują ich zadania. Plik p005b; tabele z innych plików dostają kolumny przez ADD COLUMN IF NOT EXISTS.
+-- potrzebują ich zadania. Plik części 005 (słowniki KP); tabele z innych plików dostają kolumny przez ADD COLUMN IF NOT EXISTS.
 
 -- Dzień kalendarza pracy (005 XKPSlowniki/KPKalenDaty.cs): rodzaj dnia (R - roboczy) i godziny
 -- nominalne, wg kalendarza i wg normy. Tworzona też w 070_import.sql (tam bez tych kolumn).

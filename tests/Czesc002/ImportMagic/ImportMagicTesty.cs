@@ -49,7 +49,7 @@ namespace Infra.Testy.Jednostkowe
 			struktura = Path.Combine(Application.StartupPath, "EXStruktury.XML");
 			bylaStruktura = File.Exists(struktura);
 			if (bylaStruktura)
-				File.Copy(struktura, struktura + ".p002", true);
+				File.Copy(struktura, struktura + ".kopia", true);
 			s.WriteXml(struktura, XmlWriteMode.WriteSchema);
 
 			XOkresy.SetBaza(baza);
@@ -75,8 +75,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XSlowOperator where Operator='TESTMAGIC'");
 			baza.PolBezW("delete from XOkresy where OkresO=@0", okresO, DbType.Int32, 4);
 			if (bylaStruktura)
-				File.Copy(struktura + ".p002", struktura, true);
-			File.Delete(bylaStruktura ? struktura + ".p002" : struktura);
+				File.Copy(struktura + ".kopia", struktura, true);
+			File.Delete(bylaStruktura ? struktura + ".kopia" : struktura);
 			Directory.Delete(folder, true);
 			foreach (string log in Directory.GetFiles(Directory.GetCurrentDirectory(), "IMPORT_*.LOG").Where(p => File.GetLastWriteTime(p) >= start))
 				File.Delete(log);

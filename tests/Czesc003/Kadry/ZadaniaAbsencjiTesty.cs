@@ -21,7 +21,7 @@ namespace Infra.Testy.Jednostkowe
 	public class ZadaniaAbsencjiTesty : IDisposable
 	{
 		readonly DostepBd baza = Baza.Dostep();
-		readonly string folder = Path.Combine(Path.GetTempPath(), "p003k_fepa_" + Guid.NewGuid().ToString("N"));
+		readonly string folder = Path.Combine(Path.GetTempPath(), "fepa_" + Guid.NewGuid().ToString("N"));
 
 		void Usun()
 		{
