@@ -160,36 +160,9 @@ CREATE TABLE IF NOT EXISTS XSlSkPl (
     PRIMARY KEY (KodSkl)
 );
 
-CREATE TABLE IF NOT EXISTS XPanstwa (
-    SyKraj varchar(3) NOT NULL,
-    NaPL varchar(60) NULL,
-    NaAng varchar(60) NULL,
-    Kontynent varchar(60) NULL,
-    CzyUE bit NULL,
-    Status varchar(60) NULL,
-    Aktywne bit NULL,
-    SyWaluty varchar(60) NULL,
-    WTO bit NULL,
-    EFTA bit NULL,
-    LDC bit NULL,
-    DEV bit NULL,
-    ISO int NULL,
-    Oper varchar(60) NULL,
-    DataCzas datetime NULL,
-    PRIMARY KEY (SyKraj)
-);
+-- XPanstwa: created in 020_genersql.sql.
 
-CREATE TABLE IF NOT EXISTS XWykazWalut (
-    SyWaluty varchar(3) NOT NULL,
-    NaWaluty varchar(60) NULL,
-    JePrzelicz int NULL,
-    ISO int NULL,
-    Aktywny bit NULL,
-    Status varchar(60) NULL,
-    Oper varchar(60) NULL,
-    DataCzas datetime NULL,
-    PRIMARY KEY (SyWaluty)
-);
+-- XWykazWalut: created in 020_genersql.sql.
 
 CREATE TABLE IF NOT EXISTS XNagObEw (
     SySlow varchar(20) NOT NULL,

@@ -828,15 +828,7 @@ CREATE TABLE IF NOT EXISTS XSOWykaz (
     PRIMARY KEY (NrDef, OkresO)
 );
 
--- Pozycja tabeli stawek VAT w okresie (005_InfraXInfra/src/XTabVat.cs).
-CREATE TABLE IF NOT EXISTS XTabVat (
-    OkresO int NOT NULL,
-    PozVat varchar(60) NOT NULL,
-    ProcVat int NULL,
-    Oper varchar(30) NULL,
-    DataCzas datetime NULL,
-    PRIMARY KEY (OkresO, PozVat)
-);
+-- XTabVat: created in 050_xinfra.sql.
 
 -- Dokument tożsamości osoby z kartoteki osobowej (005_InfraXInfra/src/XKP/Dziedzinowa/XKOPDokId.cs).
 CREATE TABLE IF NOT EXISTS XKOPDokId (
@@ -873,13 +865,7 @@ CREATE TABLE IF NOT EXISTS KPKalenNorRok (
     PRIMARY KEY (NrKal, Rok)
 );
 
--- Dzień kalendarza pracy z okresem rozliczeniowym (005_InfraXInfra/src/XKPSlowniki/KPKalenDaty.cs).
-CREATE TABLE IF NOT EXISTS KPKalenDaty (
-    NrKal int NOT NULL,
-    DataDD datetime NOT NULL,
-    OkresR int NULL,
-    PRIMARY KEY (NrKal, DataDD)
-);
+-- KPKalenDaty: created in 052_xinfra_kp.sql.
 
 -- Stały składnik płacy umowy (003_Infra/src/KP/Dziedzinowa/KPStaleSkladniki.cs).
 CREATE TABLE IF NOT EXISTS KPStaleSkladniki (
