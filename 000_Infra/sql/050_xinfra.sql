@@ -434,7 +434,7 @@ CREATE TABLE IF NOT EXISTS XKontaBankowe (
     NrBanku varchar(20) NOT NULL,
     NrKonta varchar(60) NOT NULL,
     KodTytuluKonta varchar(20) NULL,
-    KontoIBAN varchar(60) NULL,
+    KontoIBAN bit NULL,
     SyWaluty varchar(3) NULL,
     CzyGlowne bit NULL,
     HBProgram varchar(20) NULL,
@@ -447,6 +447,8 @@ CREATE TABLE IF NOT EXISTS XKontaBankowe (
     DataCzas datetime NULL,
     PRIMARY KEY (SySlow, SyKlucz, SyKraj, NrBanku, NrKonta)
 );
+-- KontoIBAN is a flag (XKontaBankowe.kontoIBAN bool?, DbType.Boolean); an older load made it varchar.
+ALTER TABLE XKontaBankowe MODIFY COLUMN KontoIBAN bit NULL;
 
 -- Adresy korespondencyjne kontrahentów (005 XSlKthKoresp.cs; okna kontrahentów CntrlXSlKth).
 CREATE TABLE IF NOT EXISTS XSlKthKoresp (
@@ -820,4 +822,92 @@ CREATE TABLE IF NOT EXISTS XSDok (
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, SyDok)
+);
+
+-- Adresy korespondencyjne podmiotów firmy w okresie (005 XFirmaCechyKoresp.cs; zakładka okna danych firmy,
+-- kopiowane do nowego okresu).
+CREATE TABLE IF NOT EXISTS XFirmaCechyKoresp (
+    OkresO smallint NOT NULL,
+    SySlow varchar(5) NOT NULL,
+    SyPodm varchar(5) NOT NULL,
+    NrKol smallint NOT NULL,
+    Domyslny bit NULL,
+    Nazwa varchar(100) NULL,
+    SyKraj varchar(3) NULL,
+    KodPoczt varchar(10) NULL,
+    IdPocztaMiejsc smallint NULL,
+    IdMiejscowosc smallint NULL,
+    Ulica varchar(60) NULL,
+    NrDomu varchar(10) NULL,
+    NrLokalu varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SySlow, SyPodm, NrKol)
+);
+
+-- Działalności PKD podmiotu słownika: firmy (XFirmaCechy) albo kontrahenta (XSlKth) (005 XPKDPodmiot.cs;
+-- zakładka okna danych firmy). Kod PKD z XPKD roku okresu modułu.
+CREATE TABLE IF NOT EXISTS XPKDPodmiot (
+    SySlow varchar(20) NOT NULL,
+    SyKlucz varchar(60) NOT NULL,
+    Rok smallint NOT NULL,
+    SyPKD varchar(10) NOT NULL,
+    Glowna bit NULL,
+    SyKth varchar(20) NULL,
+    SyPodm varchar(20) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, SyKlucz, Rok, SyPKD)
+);
+
+-- Grupy mediów (rodzaje kontaktów: telefon, e-mail, ...) (005 XMediaInstal.cs; TypMedia jednoznakowy).
+CREATE TABLE IF NOT EXISTS XMediaInstal (
+    GrMedia varchar(20) NOT NULL,
+    NaGrMedia varchar(60) NULL,
+    NaSkrMed varchar(20) NULL,
+    TypMedia char(1) NULL,
+    Opis varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (GrMedia)
+);
+
+-- Media (kontakty) obiektów słowników: firmy, kontrahenta, osoby, banku, urzędu skarbowego (005 XMedia.cs;
+-- zakładka okna danych firmy, okna kontrahentów i kartoteki osobowej).
+CREATE TABLE IF NOT EXISTS XMedia (
+    SySlow varchar(20) NOT NULL,
+    SyKlucz varchar(60) NOT NULL,
+    IdMedia varchar(20) NOT NULL,
+    SyMedia varchar(20) NULL,
+    KategoriaM varchar(60) NULL,
+    GrMedia varchar(20) NULL,
+    NaMedia varchar(60) NULL,
+    Stanowisko varchar(60) NULL,
+    Nazwisko varchar(60) NULL,
+    Imie varchar(60) NULL,
+    Zawartosc varchar(255) NULL,
+    Poufny bit NULL,
+    SyKth varchar(20) NULL,
+    NrBanku varchar(20) NULL,
+    SyPodm varchar(20) NULL,
+    NrEwid int NULL,
+    NrUS varchar(20) NULL,
+    Opis varchar(255) NULL,
+    OperPoufny varchar(30) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SySlow, SyKlucz, IdMedia)
+);
+
+-- Rodzaje informacji dodatkowych tabel (np. informacji dodatkowych kontrahenta XSlKthInfo) (005 XInfoInstal.cs;
+-- CntrlXInfoInstal, CntrlXSlKthInfo).
+CREATE TABLE IF NOT EXISTS XInfoInstal (
+    Tabela varchar(60) NOT NULL,
+    SyInfo varchar(60) NOT NULL,
+    NaInfo varchar(100) NULL,
+    GrupaInfo varchar(60) NULL,
+    Opis varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (Tabela, SyInfo)
 );

@@ -13,6 +13,14 @@ ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS RodzajDnia varchar(1) NULL;
 ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS GodzNom decimal(6,2) NULL;
 ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS RodzajDniaNorma varchar(1) NULL;
 ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS GodzNomNorma decimal(6,2) NULL;
+-- Numer dnia w cyklu, sposób zapisu (1 - generowanie, 0 - zmiana użytkownika) i ślad zmiany (słownik kalendarzy
+-- CtrlKPKalendarze); rodzaj dnia ma symbole dwuznakowe (SB, SR, SS - święta).
+ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS NrwCyklu int NULL;
+ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS TypZapisu char(1) NULL;
+ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS Oper varchar(30) NULL;
+ALTER TABLE KPKalenDaty ADD COLUMN IF NOT EXISTS DataCzas datetime NULL;
+ALTER TABLE KPKalenDaty MODIFY COLUMN RodzajDnia varchar(2) NULL;
+ALTER TABLE KPKalenDaty MODIFY COLUMN RodzajDniaNorma varchar(2) NULL;
 
 -- Wymiary tablic stażu (005 XKPSlowniki/KPStazTWymiary.cs): dla rodzaju stażu i tablicy od daty zmiany
 -- wymiar (np. dni urlopu) w przedziale stażu StazMin-StazMax.

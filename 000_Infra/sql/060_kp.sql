@@ -631,3 +631,38 @@ INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow,
     Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
 VALUES ('XSW', 'S', 'S', 4, 'Systemy płacy', 'KPSlSysPl', 'Systemy płacy', 'T', 10, 10, 0, 'Słownik systemów płacy', '', '', 0, 0,
     'KPSlSysPl', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
+
+-- Rachunki bankowe osób (klasa Infra.XInfra.XKP.XKOPBank; zakładka kont kartoteki osobowej, przelewy listy płac):
+-- priorytet (0 - pierwszy), stałe zlecenie kwotowe lub procentowe, składnik płacowy przelewu (KodSklad, puste - wypłata).
+CREATE TABLE IF NOT EXISTS XKOPBank (
+    NrEwid int NOT NULL,
+    SySlow varchar(60) NOT NULL,
+    Rachunek varchar(60) NOT NULL,
+    NrBanku varchar(20) NULL,
+    OdDnia datetime NULL,
+    DoDnia datetime NULL,
+    SyWaluty varchar(3) NULL,
+    SyKraj varchar(3) NULL,
+    Priorytet int NULL,
+    ZLStKwota decimal(10,2) NULL,
+    ZlStProc decimal(6,2) NULL,
+    KodSklad varchar(20) NULL,
+    NazwaRach varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, SySlow, Rachunek)
+);
+
+-- Przenumerowanie priorytetów rachunków osoby (XKOPBank.XKOPBankPriorytetNumer): rachunek dostaje podany priorytet,
+-- pozostałe rachunki osoby kolejne numery od 0 z pominięciem tego priorytetu (w dotychczasowej kolejności); wynik -
+-- rachunki osoby z priorytetami.
+DELIMITER //
+CREATE OR REPLACE PROCEDURE XKOPBankPriorytetNumer(pSySlow varchar(60), pNrEwid int, pRachunek varchar(60), pPriorytet int)
+BEGIN
+    SET @nr := -1;
+    UPDATE XKOPBank SET Priorytet = pPriorytet WHERE SySlow = pSySlow AND NrEwid = pNrEwid AND Rachunek = pRachunek;
+    UPDATE XKOPBank SET Priorytet = (@nr := @nr + 1 + (@nr + 1 = pPriorytet))
+        WHERE SySlow = pSySlow AND NrEwid = pNrEwid AND Rachunek <> pRachunek ORDER BY Priorytet, Rachunek;
+    SELECT NrEwid, SySlow, Rachunek, Priorytet FROM XKOPBank WHERE SySlow = pSySlow AND NrEwid = pNrEwid ORDER BY Priorytet;
+END //
+DELIMITER ;

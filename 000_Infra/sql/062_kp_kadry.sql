@@ -128,3 +128,40 @@ CREATE TABLE IF NOT EXISTS KPCzPBilans (
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, Rok, Miesiac, PodstDodat, TypUmowy, NrUmowy, OkresR, NrKal)
 );
+
+-- Wzór płac umowy cywilnoprawnej (KPUCPlaceWzor): składniki płacy umowy od daty zmiany z wartością,
+-- tabelą procentową, kategorią limitu, walutą i końcem ważności (DataWazn); z nich rachunek bierze składniki.
+CREATE TABLE IF NOT EXISTS KPUCPlaceWzor (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    DataZmiany datetime NOT NULL,
+    KodSkladn varchar(10) NOT NULL,
+    KodKluczaWzor varchar(10) NULL,
+    KodSklPodstawy varchar(10) NULL,
+    KwotaBazowa decimal(18,2) NULL,
+    ProcPodstawy decimal(18,4) NULL,
+    Ilosc decimal(18,4) NULL,
+    Wartosc decimal(18,4) NULL,
+    NrTabeliProc int NULL,
+    Metoda char(1) NULL,
+    KodSklProgIlosc varchar(10) NULL,
+    DataWazn datetime NULL,
+    Kateg varchar(60) NULL,
+    Waluta varchar(10) NULL,
+    JMiary varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, DataZmiany, KodSkladn)
+);
+
+-- Obowiązki składek umowy (KPKUPiCSklZUS, tabela w 060_kp.sql): rodzaj zapisu ('1' - ustalony w oknie okresów ubezpieczeń).
+ALTER TABLE KPKUPiCSklZUS ADD COLUMN IF NOT EXISTS TypZapisu char(1) NULL;
+
+-- Słownik przedmiotów umów cywilnoprawnych (XSlPrzedmUC, CntrlXSlPrzedmUC): opis przedmiotu umowy.
+CREATE TABLE IF NOT EXISTS XSlPrzedmUC (
+    Opis varchar(500) NOT NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (Opis)
+);

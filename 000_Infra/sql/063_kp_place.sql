@@ -368,3 +368,47 @@ CREATE TABLE IF NOT EXISTS KPUCRachSkl (
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku, KodSkladn)
 );
+
+-- Parametry modułu KP, które generowanie i obliczanie list płac oraz wydruk pasków czytają zawsze (CntrlListaPlac:
+-- KPParGlob.DajObiekt(0, ...).tekstParam): wartości neutralne - bez programu pożyczek (ProgPS), bez składnika
+-- ekwiwalentu urlopowego (GFSDNI_EKU), ulgi (GFSULGA) i składnika ZUS odliczanego (GFKZUSODPP), paski bez sum netto.
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, Aktywna)
+SELECT 0, p.SyParam, 'S', p.NaParam, 'LP', 'Listy płac', p.TekstParam, 1 FROM (
+    SELECT 'ProgPS' AS SyParam, 'Program pożyczek socjalnych (T - potrącenia rat na listach)' AS NaParam, 'N' AS TekstParam
+    UNION ALL SELECT 'GFSDNI_EKU', 'Składnik ekwiwalentu za urlop', ''
+    UNION ALL SELECT 'GFSULGA', 'Składnik ulgi podatkowej', ''
+    UNION ALL SELECT 'GFKZUSODPP', 'Klucz składek ZUS odliczanych od przychodu', ''
+    UNION ALL SELECT 'GFCzyNetto1', 'Pasek: suma netto 1 (TAK)', 'NIE'
+    UNION ALL SELECT 'GFCzyNetto2', 'Pasek: suma netto 2 (TAK)', 'NIE'
+) p WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = p.SyParam);
+
+-- Indeksy kosztów (005 XIndeksKosztow): numer indeksu zestawu symboli kosztów (zakład, stanowisko kosztów, konto,
+-- zlecenie) zapisywany na składnikach list płac (IndeksK); listy tworzą indeks, gdy zestawu brak.
+CREATE TABLE IF NOT EXISTS XIndeksKosztow (
+    OkresO int NULL,
+    IndeksK int NOT NULL,
+    SyZak varchar(10) NULL,
+    SyStan varchar(20) NULL,
+    KontoKosztow varchar(60) NULL,
+    SyZlec varchar(60) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IndeksK)
+);
+
+-- Kursy walut listy płac (KPWyplatyKursyWalut): kurs waluty do waluty bilansowej przyjęty dla listy, z datą i tabelą kursów.
+CREATE TABLE IF NOT EXISTS KPWyplatyKursyWalut (
+    OkresO int NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    RokObrach int NOT NULL,
+    McObrach int NOT NULL,
+    NrListy int NOT NULL,
+    SyWaluty varchar(10) NOT NULL,
+    KursDoWalutyBilansowej decimal(18,6) NULL,
+    DataKursu datetime NULL,
+    TKursowBank varchar(10) NULL,
+    RodzTabeli char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, SyWaluty)
+);

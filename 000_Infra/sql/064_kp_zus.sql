@@ -81,6 +81,28 @@ CREATE TABLE IF NOT EXISTS KPEUslugiWnioski (
     PRIMARY KEY (IdWniosku)
 );
 
+-- Dokumenty zgłoszeniowe ZUS wysłane dla osoby (Infra.KP.Dziedzinowa.KPZUSDokZglosz; eksport ZUS CntrlExpZus):
+-- formularz (ZIUA, ZCNA, ZSWA, ...), data dokumentu, osoba i członek rodziny (LpCzR, 0 - sama osoba), dane podane w zgłoszeniu.
+CREATE TABLE IF NOT EXISTS KPZUSDokZglosz (
+    SyForm varchar(10) NOT NULL,
+    DataDok datetime NOT NULL,
+    NrEwid int NOT NULL,
+    LpCzR int NOT NULL,
+    Pesel varchar(11) NULL,
+    NIPZUS varchar(10) NULL,
+    DokumentZUS varchar(30) NULL,
+    NazwiskoZUS varchar(60) NULL,
+    Imie1ZUS varchar(30) NULL,
+    DataUrodz datetime NULL,
+    KodPokrewZUS varchar(10) NULL,
+    CzyUtrzymOsUbezp char(1) NULL,
+    CzyWspolneGospDom char(1) NULL,
+    KodStNiepelnospr char(1) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyForm, DataDok, NrEwid, LpCzR)
+);
+
 -- Statystyki zatrudnienia (Infra.KP.Statystyki: CntrlKPStatystyki, klasy Dziedzinowa/KPSt*): stan na
 -- dzień (KPStZatrD, naliczenie w KPStArchD) i stan miesiąca (KPStZatrS, naliczenie w KPStArchS,
 -- LpNaliczenia = rok*100+miesiąc); przypisania umów do słowników modeli struktury (KPStZatrSoD/SoS).

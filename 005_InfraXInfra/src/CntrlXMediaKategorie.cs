@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using Narzedzia;
-using Infra.Wyjatki;
-using Slowniki;
 using Infra.Bezpieczenstwo;
 
 namespace Infra.XInfra

@@ -1,5 +1,6 @@
 // FrmXPolaEdycji: the common base of the small XInfra edit windows of the contractors dictionary
-// (contractor, address, REGON search): labelled text fields one under another and OK / Anuluj; OK
+// (contractor, address, REGON search, company data and its tabs): labelled text fields, check boxes and
+// lists one under another and OK / Anuluj; OK
 // calls Zatwierdz, which closes the window when it returns true.
 using System;
 using System.Drawing;
@@ -45,6 +46,37 @@ namespace Infra.XInfra
 			top += 27;
 			Rozmiesc();
 			return t;
+		}
+
+		/// <summary>Dodaje pole wyboru pod ostatnim polem.</summary>
+		protected CheckBox Znacznik(string etykieta)
+		{
+			CheckBox c = new CheckBox();
+			c.Text = etykieta;
+			c.SetBounds(145, top, 285, 20);
+			this.Controls.Add(c);
+			top += 27;
+			Rozmiesc();
+			return c;
+		}
+
+		/// <summary>Dodaje listę wyboru (wartość i opis z kolumn tabeli) z etykietą pod ostatnim polem.</summary>
+		protected ComboBox Lista(string etykieta, System.Data.DataTable tabela, string kolumnaWartosci, string kolumnaOpisu)
+		{
+			Label l = new Label();
+			l.Text = etykieta;
+			l.SetBounds(10, top + 3, 130, 20);
+			ComboBox c = new ComboBox();
+			c.DropDownStyle = ComboBoxStyle.DropDownList;
+			c.SetBounds(145, top, 285, 20);
+			c.DataSource = tabela;
+			c.ValueMember = kolumnaWartosci;
+			c.DisplayMember = kolumnaOpisu;
+			this.Controls.Add(l);
+			this.Controls.Add(c);
+			top += 27;
+			Rozmiesc();
+			return c;
 		}
 
 		private void Rozmiesc()

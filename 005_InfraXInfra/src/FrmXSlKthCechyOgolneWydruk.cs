@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
@@ -10,7 +11,7 @@ using C1.Win.C1Report;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Wydruki.Prezentacja;
-using Narzedzia;
+using Infra.Narzedzia;
 
 namespace Infra.XInfra
 {
@@ -574,7 +575,7 @@ namespace Infra.XInfra
                         // Media rows are matched to the partner by SySlow and by SyKlucz equal to
                         // SyKth. Types T, K and S print with the "T: " prefix, F prints with "F:
                         // ", and any other type is left out.
-                        EnumerableRowCollection<DSXMedia.XMediaRow> erc = dsMedia.XMedia.Where(m => m.SySlow == kontrahent.SySlow && m.SyKlucz == kontrahent.SyKth);
+                        IEnumerable<DSXMedia.XMediaRow> erc = dsMedia.XMedia.Where(m => m.SySlow == kontrahent.SySlow && m.SyKlucz == kontrahent.SyKth);
                         StringBuilder sb = new StringBuilder();
                         foreach (DSXMedia.XMediaRow media in erc)
                         {
@@ -598,7 +599,7 @@ namespace Infra.XInfra
                         // The IsSyKthNull test has to come before the SyKth comparison, because
                         // the typed row accessor throws when the column holds DBNull. Accounts
                         // with no SyKth are never listed.
-                        EnumerableRowCollection<DSXKontaBankowe.XKontaBankoweRow> erc = dsKontaBank.XKontaBankowe.Where(b => b.SySlow == kontrahent.SySlow && !b.IsSyKthNull() && b.SyKth == kontrahent.SyKth);
+                        IEnumerable<DSXKontaBankowe.XKontaBankoweRow> erc = dsKontaBank.XKontaBankowe.Where(b => b.SySlow == kontrahent.SySlow && !b.IsSyKthNull() && b.SyKth == kontrahent.SyKth);
                         StringBuilder sb = new StringBuilder();
                         foreach (DSXKontaBankowe.XKontaBankoweRow bank in erc)
                         {

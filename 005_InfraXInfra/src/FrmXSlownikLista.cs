@@ -111,11 +111,26 @@ namespace Infra.XInfra
 		/// </summary>
 		internal T Szukaj(IWin32Window oknoRodzica)
 		{
-			trybSzukaj = true;
-			przyciski.BtnOkVisible = true;
+			PokazOK();
 			this.ShowDialog(oknoRodzica);
 			return wybrany;
 		}
+
+		/// <summary>Tryb wyboru: przycisk OK i podwójne kliknięcie wybierają wpis i zamykają okno.</summary>
+		protected void PokazOK()
+		{
+			trybSzukaj = true;
+			przyciski.BtnOkVisible = true;
+		}
+
+		/// <summary>Wpis wybrany w trybie wyboru; brak - null.</summary>
+		protected T Wybrany { get { return wybrany; } }
+
+		/// <summary>Czy wpis może być wybrany (w trybie wyboru); odmowa zostawia okno otwarte.</summary>
+		protected virtual bool MoznaWybrac(T wpis) { return true; }
+
+		/// <summary>Zamyka okno po wyborze wpisu (okno osadzone zamyka okno, w którym leży).</summary>
+		protected virtual void ZamknijPoWyborze() { this.Close(); }
 
 		/// <summary>Ponownie wczytuje słownik i ustawia kursor na wpisie o podanym kluczu.</summary>
 		protected void Odswiez(object klucz)
@@ -143,8 +158,10 @@ namespace Infra.XInfra
 
 		private void Wybierz()
 		{
-			wybrany = Biezacy();
-			if (wybrany != null) this.Close();
+			T ent = Biezacy();
+			if (ent == null || !MoznaWybrac(ent)) return;
+			wybrany = ent;
+			ZamknijPoWyborze();
 		}
 
 		private void Dopisz()

@@ -47,6 +47,18 @@ namespace Infra.XInfra
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
         private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
+        /// <summary>Wszystkie kategorie do tabeli "XMediaKategorie".</summary>
+        public static DataSet DajWszystko(DataSet ds)
+        {
+            return baza.PolDajDS_DA("select " + Kolumny + " from XMediaKategorie order by Kategoria", "XMediaKategorie", ds);
+        }
+
+        public static XMediaKategorie DataRow2XMediaKategorie(DataRow dr)
+        {
+            return new XMediaKategorie(Convert.ToString(dr["Kategoria"]).Trim(), dr.IsNull("Opis") ? "" : Convert.ToString(dr["Opis"]),
+                dr.IsNull("Oper") ? "" : Convert.ToString(dr["Oper"]), dr.IsNull("DataCzas") ? new DateTime(1900, 1, 1) : Convert.ToDateTime(dr["DataCzas"]));
+        }
+
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
         public static bool CzyIstnieje(string kategoria)
         {
@@ -60,6 +72,20 @@ namespace Infra.XInfra
         {
             baza.PolBezW("insert into XMediaKategorie (" + Kolumny + ") values (@0, @1, @2, @3)",
                 Razem(P(kategoria, DbType.AnsiString), P(opis, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Zapisuje opis kategorii.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XMediaKategorie set Opis=@1, Oper=@2, DataCzas=@3 where Kategoria=@0",
+                Razem(P(kategoria, DbType.AnsiString), P(opis, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XMediaKategorie where Kategoria=@0", Razem(P(kategoria, DbType.AnsiString)));
             return true;
         }
     }

@@ -39,6 +39,11 @@ namespace Infra.XInfra
         public string oper = "";
         public string operPoufny = "";
         public DateTime dataOtw = new DateTime(1900, 1, 1);
+        /// <summary>Klucz obiektu w jego słowniku (firma, osoba, bank, urząd skarbowy): czytany z SyKlucz zapytań danego słownika.</summary>
+        public string syPodm = null;
+        public int? nrEwid = null;
+        public string nrBanku = null;
+        public string nrUS = null;
 
         public XNotatnik() { }
 
@@ -54,6 +59,67 @@ namespace Infra.XInfra
             return baza.PolDajDS_DA("select " + Kolumny + " from XNotatnik where SySlow=@0 AND SyKth=@1", "XNotatnik", ds, Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
         }
 
+        private static DataSet Wczytaj(DataSet ds, string kolumnaKlucza, string warunek, object[] parametry)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + (kolumnaKlucza == null ? "" : ", SyKlucz as " + kolumnaKlucza) + " from XNotatnik where " + warunek + " order by DataOtw, SyNotatki", "XNotatnik", ds, parametry);
+            return ds;
+        }
+
+        /// <summary>Notatki podmiotu firmy (słownik "XFC").</summary>
+        public static DataSet DajWszystkoXFirmaCechy(DataSet ds, string syPodm)
+        {
+            return Wczytaj(ds, "SyPodm", "SySlow='XFC' AND SyKlucz=@0", P(syPodm, DbType.AnsiString));
+        }
+
+        /// <summary>Notatki osoby słownika osób.</summary>
+        public static DataSet DajWszystkoXKOP(DataSet ds, string sySlow, string nrEwid)
+        {
+            return Wczytaj(ds, "NrEwid", "SySlow=@0 AND SyKlucz=@1", Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.AnsiString)));
+        }
+
+        /// <summary>Notatki banku (słownik "XBA").</summary>
+        public static DataSet DajWszystkoXSlBank(DataSet ds, string nrBanku)
+        {
+            return Wczytaj(ds, "NrBanku", "SySlow='XBA' AND SyKlucz=@0", P(nrBanku, DbType.AnsiString));
+        }
+
+        /// <summary>Notatki kontrahenta.</summary>
+        public static DataSet DajWszystkoXSlKth(DataSet ds, string sySlow, string syKth)
+        {
+            return Wczytaj(ds, null, "SySlow=@0 AND SyKth=@1", Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
+        }
+
+        /// <summary>Notatki urzędu skarbowego (słownik "XUS").</summary>
+        public static DataSet DajWszystkoXSlUS(DataSet ds, string nrUS)
+        {
+            return Wczytaj(ds, "NrUS", "SySlow='XUS' AND SyKlucz=@0", P(nrUS, DbType.AnsiString));
+        }
+
+        /// <summary>Następny symbol notatki obiektu (liczba o jeden większa od największej; "1" dla pierwszej).</summary>
+        public static string DajNumer(string sySlow, string syKlucz)
+        {
+            int n = 0;
+            foreach (DataRow r in baza.PolDajDT_DA("select SyNotatki from XNotatnik where SySlow=@0 AND SyKlucz=@1", Razem(P(sySlow, DbType.AnsiString), P(syKlucz, DbType.AnsiString))).Rows)
+            {
+                int i;
+                if (int.TryParse(Convert.ToString(r[0]).Trim(), out i) && i > n) n = i;
+            }
+            return (n + 1).ToString();
+        }
+
+        public static XNotatnik DataRow2XNotatnik(DataRow dr)
+        {
+            XNotatnik x = new XNotatnik();
+            foreach (System.Reflection.FieldInfo pole in typeof(XNotatnik).GetFields())
+            {
+                if (!dr.Table.Columns.Contains(pole.Name) || dr.IsNull(pole.Name)) continue;
+                object w = dr[pole.Name];
+                Type typ = Nullable.GetUnderlyingType(pole.FieldType) ?? pole.FieldType;
+                pole.SetValue(x, typ == typeof(string) ? Convert.ToString(w).Trim() : Convert.ChangeType(w, typ));
+            }
+            return x;
+        }
+
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
         public static bool CzyIstnieje(string sySlow, string syKlucz, string syNotatki)
         {
@@ -67,6 +133,20 @@ namespace Infra.XInfra
         {
             baza.PolBezW("insert into XNotatnik (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)",
                 Razem(P(sySlow, DbType.AnsiString), P(syKlucz, DbType.AnsiString), P(syNotatki, DbType.AnsiString), P(syKth, DbType.AnsiString), P(aktywna, DbType.Boolean), P(poufna, DbType.Boolean), P(grNotatek, DbType.AnsiString), P(notatka1, DbType.AnsiString), P(notatka2, DbType.AnsiString), P(notatka3, DbType.AnsiString), P(oper, DbType.AnsiString), P(operPoufny, DbType.AnsiString), P(dataOtw, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Zapisuje zmiany notatki (klucz bez zmian).</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XNotatnik set SyKth=@3, Aktywna=@4, Poufna=@5, GrNotatek=@6, Notatka1=@7, Notatka2=@8, Notatka3=@9, Oper=@10, OperPoufny=@11, DataOtw=@12 where SySlow=@0 AND SyKlucz=@1 AND SyNotatki=@2",
+                Razem(P(sySlow, DbType.AnsiString), P(syKlucz, DbType.AnsiString), P(syNotatki, DbType.AnsiString), P(syKth, DbType.AnsiString), P(aktywna, DbType.Boolean), P(poufna, DbType.Boolean), P(grNotatek, DbType.AnsiString), P(notatka1, DbType.AnsiString), P(notatka2, DbType.AnsiString), P(notatka3, DbType.AnsiString), P(oper, DbType.AnsiString), P(operPoufny, DbType.AnsiString), P(dataOtw, DbType.DateTime)));
+            return true;
+        }
+
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XNotatnik where SySlow=@0 AND SyKlucz=@1 AND SyNotatki=@2", Razem(P(sySlow, DbType.AnsiString), P(syKlucz, DbType.AnsiString), P(syNotatki, DbType.AnsiString)));
             return true;
         }
     }

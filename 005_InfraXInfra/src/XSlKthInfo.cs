@@ -49,6 +49,21 @@ namespace Infra.XInfra
             return baza.PolDajDS_DA("select " + Kolumny + " from XSlKthInfo where SySlow=@0 AND SyKth=@1", "XSlKthInfo", ds, Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
         }
 
+        /// <summary>Informacje dodatkowe kontrahenta z nazwą informacji (XInfoInstal) do tabeli "XSlKthInfo".</summary>
+        public static DataSet DajWszystkoXSlKth(DataSet ds, string sySlow, string syKth)
+        {
+            return baza.PolDajDS_DA("select k.SySlow, k.SyKth, k.SyInfo, k.Info1War, k.Info2War, k.Tabela, k.GrupaInfo, k.Opis, i.NaInfo from XSlKthInfo k left join XInfoInstal i on i.Tabela='XSlKthInfo' AND i.SyInfo=k.SyInfo where k.SySlow=@0 AND k.SyKth=@1 order by k.SyInfo", "XSlKthInfo", ds, Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
+        }
+
+        public static XSlKthInfo DataRow2XSlKthInfo(DataRow dr)
+        {
+            XSlKthInfo x = new XSlKthInfo();
+            foreach (System.Reflection.FieldInfo pole in typeof(XSlKthInfo).GetFields())
+                if (pole.FieldType == typeof(string) && dr.Table.Columns.Contains(pole.Name) && !dr.IsNull(pole.Name))
+                    pole.SetValue(x, Convert.ToString(dr[pole.Name]).Trim());
+            return x;
+        }
+
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
         public static bool CzyIstnieje(string sySlow, string syKth, string syInfo)
         {
@@ -62,6 +77,20 @@ namespace Infra.XInfra
         {
             baza.PolBezW("insert into XSlKthInfo (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7)",
                 Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString), P(syInfo, DbType.AnsiString), P(info1War, DbType.AnsiString), P(info2War, DbType.AnsiString), P(tabela, DbType.AnsiString), P(grupaInfo, DbType.AnsiString), P(opis, DbType.AnsiString)));
+            return true;
+        }
+
+        /// <summary>Zapisuje wartości informacji (klucz bez zmian).</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update XSlKthInfo set Info1War=@3, Info2War=@4, Tabela=@5, GrupaInfo=@6, Opis=@7 where SySlow=@0 AND SyKth=@1 AND SyInfo=@2",
+                Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString), P(syInfo, DbType.AnsiString), P(info1War, DbType.AnsiString), P(info2War, DbType.AnsiString), P(tabela, DbType.AnsiString), P(grupaInfo, DbType.AnsiString), P(opis, DbType.AnsiString)));
+            return true;
+        }
+
+        public bool Usun()
+        {
+            baza.PolBezW("delete from XSlKthInfo where SySlow=@0 AND SyKth=@1 AND SyInfo=@2", Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString), P(syInfo, DbType.AnsiString)));
             return true;
         }
     }

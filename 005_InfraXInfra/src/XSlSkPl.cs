@@ -167,6 +167,15 @@ namespace Infra.XInfra
 			if (kodPrzych == null) return 0;
 			return baza.PolDajInt("select coalesce(max(KolejnoscOblicz), 0) from XSlSkPl where KodPrzych=@0", kodPrzych, DbType.AnsiString, kodPrzych.Length);
 		}
+		/// <summary>Największa kolejność obliczenia składników klucza zaliczania kodKlucza (KPOpisKlZal), bez składnika kodSkl.</summary>
+		public static int DajMaxKolejnoscObliczeniaDlaKlZalBezSkladnika(string kodKlucza, string kodSkl)
+		{
+			if (kodKlucza == null) return 0;
+			kodKlucza = kodKlucza.Trim();
+			kodSkl = (kodSkl ?? "").Trim();
+			return baza.PolDajInt("select coalesce(max(s.KolejnoscOblicz), 0) from XSlSkPl s join KPOpisKlZal k on k.KodSkl=s.KodSkl where k.KodKlucza=@0 AND s.KodSkl<>@1",
+				kodKlucza, DbType.AnsiString, Math.Max(1, kodKlucza.Length), kodSkl, DbType.AnsiString, Math.Max(1, kodSkl.Length));
+		}
 		/// <summary>Największa kolejność potrącania w słowniku.</summary>
 		public static int DajMaxKolejnoscPotracania()
 		{

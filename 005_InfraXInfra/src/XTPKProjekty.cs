@@ -6,7 +6,6 @@ using Infra.Standardy;
 using Infra.Narzedzia;
 using Infra.Bazy;
 using Infra.Formy;
-using Infra.Klucze;
 using Infra.Konwersje;
 using Infra.Bezpieczenstwo;
 

@@ -14,7 +14,7 @@ namespace Infra.Standardy
 		/// <summary>
 		/// Uprawnienia operatora, który wywołał pozycję menu (dla kontrolerów pochodnych).
 		/// </summary>
-		protected readonly Uprawnienia uprawnienia;
+		protected Uprawnienia uprawnienia;
 		private T obslugaWywolaniaInfraMenu;
 
 		/// <summary>

@@ -5,7 +5,6 @@ using Infra.Bezpieczenstwo;
 using Wydruki;
 using Infra.Bazy;
 using Infra.Formy;
-using Infra.Okresy;
 using Infra.Standardy;
 using Infra.XInfra.Slowniki;
 using Infra.XInfra.MDF;

@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
-using Infra.Audyt;
 using Infra.Standardy;
-using Infra.XInfra.Raporty;
 using Infra.XInfra.Slowniki;
 
 public class FrmDaneFirmy: Form

@@ -1,7 +1,6 @@
 using System;
 using Infra.Bezpieczenstwo;
 using Infra.Bazy;
-using Infra.Dane;
 using System.Data;
 using Infra.XInfra.MDF;
 using System.ServiceModel;

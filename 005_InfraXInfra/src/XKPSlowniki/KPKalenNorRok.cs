@@ -1,5 +1,5 @@
 // Klasa dziedzinowa tabeli KPKalenNorRok (roczne normy czasu pracy kalendarza). Brakowała w częściach; pola z przypisań
-// wywołującego (GenerSQL ImportMagic), metody z jego wywołań.
+// wywołujących (GenerSQL ImportMagic, słownik kalendarzy CtrlKPKalendarze), metody z ich wywołań.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -64,6 +64,20 @@ namespace Infra.XInfra.XKPSlowniki
             return dt.Rows.Count == 0 ? null : DataRow2KPKalenNorRok(dt.Rows[0]);
         }
 
+        /// <summary>Wczytuje normy wszystkich kalendarzy i lat do tabeli KPKalenNorRok zbioru ds.</summary>
+        public static DataSet DajWszystko(DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPKalenNorRok", "KPKalenNorRok", ds);
+            return ds;
+        }
+
+        /// <summary>Usuwa normy kalendarza nrkal we wszystkich latach.</summary>
+        public static bool UsunNrKal(int nrkal)
+        {
+            baza.PolBezW("delete from KPKalenNorRok where NrKal=@0", P(nrkal, DbType.Int32));
+            return true;
+        }
+
         /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPKalenNorRok); null z null.</summary>
         public static KPKalenNorRok DataRow2KPKalenNorRok(DataRow dr)
         {
@@ -95,6 +109,14 @@ namespace Infra.XInfra.XKPSlowniki
         public bool Dopisz()
         {
             baza.PolBezW("insert into KPKalenNorRok (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14)",
+                Razem(P(nrKal, DbType.Int32), P(rok, DbType.Int32), P(dlugoscOkresuRoz, DbType.Int32), P(jednOkresuRoz, DbType.AnsiStringFixedLength), P(srNorDobPelnyWym, DbType.Decimal), P(srNorTygPelnyWym, DbType.Decimal), P(maxNorDobPelnyWym, DbType.Decimal), P(maxNorTygPelnyWym, DbType.Decimal), P(odpoczynekDob, DbType.Decimal), P(odpoczynekTyg, DbType.Decimal), P(wolnyDT, DbType.Int32), P(cyklDniRob, DbType.Int32), P(cyklDniWolne, DbType.Int32), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
+            return true;
+        }
+
+        /// <summary>Zapisuje zmiany wiersza o kluczu NrKal, Rok.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPKalenNorRok set DlugoscOkresuRoz=@2, JednOkresuRoz=@3, SrNorDobPelnyWym=@4, SrNorTygPelnyWym=@5, MaxNorDobPelnyWym=@6, MaxNorTygPelnyWym=@7, OdpoczynekDob=@8, OdpoczynekTyg=@9, WolnyDT=@10, CyklDniRob=@11, CyklDniWolne=@12, Oper=@13, DataCzas=@14 where NrKal=@0 AND Rok=@1",
                 Razem(P(nrKal, DbType.Int32), P(rok, DbType.Int32), P(dlugoscOkresuRoz, DbType.Int32), P(jednOkresuRoz, DbType.AnsiStringFixedLength), P(srNorDobPelnyWym, DbType.Decimal), P(srNorTygPelnyWym, DbType.Decimal), P(maxNorDobPelnyWym, DbType.Decimal), P(maxNorTygPelnyWym, DbType.Decimal), P(odpoczynekDob, DbType.Decimal), P(odpoczynekTyg, DbType.Decimal), P(wolnyDT, DbType.Int32), P(cyklDniRob, DbType.Int32), P(cyklDniWolne, DbType.Int32), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
         }

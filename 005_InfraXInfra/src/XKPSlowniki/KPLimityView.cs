@@ -9,5 +9,8 @@ namespace Infra.XInfra.XKPSlowniki
     {
         /// <summary>Widok tablicy: limity (DopiszLimit) albo progi progresywne (DopiszProgres, kategoria = Lp).</summary>
         public enum WidokKontrolkiEnum { TablicaLimitow, TablicaProgres }
+
+        /// <summary>Dane zdarzenia zmiany numeru tablicy KP przez użytkownika (obsługuje je okno kalendarzy KPSlKalendarze).</summary>
+        public class UserChangedNrTablicyKPEventArgs : System.EventArgs { }
     }
 }

@@ -1482,7 +1482,7 @@ namespace Infra.XInfra.XKPSlowniki
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(KPSlKalendarze));
 			this.bindingSource = new System.Windows.Forms.BindingSource(this.components);
-			this.kpkalendDataSet = new Infra.XInfra.XKP.KPKALENDDataSet();
+			this.kpkalendDataSet = new Infra.XInfra.XKPSlowniki.KPKALENDDataSet();
 			this.toolStripContainer = new System.Windows.Forms.ToolStripContainer();
 			this.statusStrip = new System.Windows.Forms.StatusStrip();
 			this.statusDataAktualizacjiOpis = new System.Windows.Forms.ToolStripStatusLabel();

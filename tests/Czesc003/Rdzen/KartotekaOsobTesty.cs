@@ -68,7 +68,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("K02", ds.XKOP.FindBySySlowNrEwid("T9O", 9101)._KomorkaKod);
 			Assert.True(ds.XKOP.FindBySySlowNrEwid("T9O", 9102).Is_KomorkaKodNull());
 
-			IXKOPWybraneOsobyDataTable wybrane = ds.WybraneOsoby(null);
+			IXKOPWybraneOsobyDataTable wybrane = ds.WybraneOsoby((Infra.Formy.InfraFlexGrid)null);
 			Assert.Equal(0, wybrane.Count);
 			foreach (DataRow r in ds.XKOP.Rows) ds.XKOPWybraneOsoby.ImportRow(r);
 			wybrane.DefaultView.Sort = "Nazwisko DESC";

@@ -16,7 +16,7 @@ namespace Infra.KP.Dziedzinowa
     /// Absencja pracownika (tabela KPAbsenc); klucz: TypUmowy, NrEwid, NrAbsencji.
     /// </summary>
     [InitDb, InitUpr]
-    public class KPAbsenc : IKlasaDziedzinowa
+    public partial class KPAbsenc : IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza;

@@ -61,5 +61,44 @@ namespace Infra.KP.Dziedzinowa
                 Razem(P(nrEwid, DbType.Int32), P(syJezyka, DbType.AnsiString), P(stopZnajom, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
         }
+
+        #region Kartoteka osobowa (XKOPEWOS)
+
+        /// <summary>Wiersze osoby do tabeli KPKOPJezyki zbioru kartoteki osobowej.</summary>
+        public static Infra.XInfra.XKP.XKOPEWOS.XKOPEWOSDataSet DajWszystkoXKOPEWOSDataSet(Infra.XInfra.XKP.XKOPEWOS.XKOPEWOSDataSet ds, int nrEwid)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPKOPJezyki where NrEwid=@0", ds.KPKOPJezyki.TableName, ds, P(nrEwid, DbType.Int32));
+            return ds;
+        }
+
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPKOPJezyki).</summary>
+        public static KPKOPJezyki DataRow2KPKOPJezyki(DataRow dr)
+        {
+            if (dr == null) return null;
+            KPKOPJezyki o = new KPKOPJezyki();
+            o.nrEwid = dr.IsNull("NrEwid") ? 0 : Convert.ToInt32(dr["NrEwid"]);
+            o.syJezyka = dr.IsNull("SyJezyka") ? "" : dr["SyJezyka"].ToString();
+            o.stopZnajom = dr.IsNull("StopZnajom") ? "" : dr["StopZnajom"].ToString();
+            o.oper = dr.IsNull("Oper") ? "" : dr["Oper"].ToString();
+            o.dataCzas = dr.IsNull("DataCzas") ? new DateTime(1900, 1, 1) : Convert.ToDateTime(dr["DataCzas"]);
+            return o;
+        }
+
+        /// <summary>Zapisuje zmiany wiersza o wartościach klucza sprzed zmiany (klucz też może się zmienić).</summary>
+        public bool Modyfikuj(string syJezykaPocz)
+        {
+            baza.PolBezW("update KPKOPJezyki set NrEwid=@0, SyJezyka=@1, StopZnajom=@2, Oper=@3, DataCzas=@4 where NrEwid=@5 AND SyJezyka=@6",
+                Razem(P(nrEwid, DbType.Int32), P(syJezyka, DbType.AnsiString), P(stopZnajom, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime), P(nrEwid, DbType.Int32), P(syJezykaPocz, DbType.AnsiString)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz o kluczu obiektu.</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from KPKOPJezyki where NrEwid=@0 AND SyJezyka=@1", Razem(P(nrEwid, DbType.Int32), P(syJezyka, DbType.AnsiString)));
+            return true;
+        }
+
+        #endregion
     }
 }

@@ -31,14 +31,14 @@ namespace Infra.KP.Dziedzinowa
 
         public int nrEwid = 0;
         public int rok = 0;
-        public char podstDodat = ' ';
-        public DateTime odDnia = new DateTime(1900, 1, 1);
+        public char? podstDodat = ' ';
+        public DateTime? odDnia = new DateTime(1900, 1, 1);
         public string nrUmowy = "";
-        public char typUmowy = ' ';
-        public DateTime doDnia = new DateTime(1900, 1, 1);
+        public char? typUmowy = ' ';
+        public DateTime? doDnia = new DateTime(1900, 1, 1);
         public string stanowPr = "";
         public string kodWarunku = "";
-        public string kodZus = "";
+        public string kodZUS = "";
         public int liczbaDni = 0;
         public string opis = "";
         public char metodaObliczDni = ' ';
@@ -61,7 +61,7 @@ namespace Infra.KP.Dziedzinowa
             this.doDnia = doDnia;
             this.stanowPr = stanowPr;
             this.kodWarunku = kodWarunku;
-            this.kodZus = kodZus;
+            this.kodZUS = kodZus;
             this.liczbaDni = liczbaDni;
             this.opis = opis;
             this.metodaObliczDni = metodaObliczDni;
@@ -117,7 +117,7 @@ namespace Infra.KP.Dziedzinowa
             baza.PolBezW("insert into KPKOPWarunkiSzczegolne (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15)",
                 Razem(P(nrEwid, DbType.Int32), P(rok, DbType.Int32), P(podstDodat, DbType.AnsiStringFixedLength), P(odDnia, DbType.DateTime),
                     P(nrUmowy ?? "", DbType.AnsiString), P(typUmowy, DbType.AnsiStringFixedLength), P(doDnia, DbType.DateTime), P(stanowPr ?? "", DbType.AnsiString),
-                    P(kodWarunku ?? "", DbType.AnsiString), P(kodZus ?? "", DbType.AnsiString), P(liczbaDni, DbType.Int32), P(opis ?? "", DbType.AnsiString),
+                    P(kodWarunku ?? "", DbType.AnsiString), P(kodZUS ?? "", DbType.AnsiString), P(liczbaDni, DbType.Int32), P(opis ?? "", DbType.AnsiString),
                     P(metodaObliczDni, DbType.AnsiStringFixedLength), P(zrodloDanych, DbType.AnsiStringFixedLength), P(oper ?? "", DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
         }

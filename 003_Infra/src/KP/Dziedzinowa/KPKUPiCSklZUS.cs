@@ -10,7 +10,7 @@ using Infra.Formy;
 namespace Infra.KP.Dziedzinowa
 {
     [InitDb]
-    public class KPKUPiCSklZUS
+    public partial class KPKUPiCSklZUS
     {
         private static DostepBd baza = null;
 
@@ -20,7 +20,7 @@ namespace Infra.KP.Dziedzinowa
         public char typUmowy = ' ';
         public string nrUmowy = "";
         public string kodUbZUS = "";
-        public DateTime okresOd;
+        public DateTime? okresOd;
         public string typSkladki = "";
         public DateTime dataZmiany;
         public char? obowUbezp = null;
@@ -32,7 +32,7 @@ namespace Infra.KP.Dziedzinowa
         /// Obowiązek zapisany dla umowy, tytułu (od początku okresu) i typu składki, z najpóźniejszą datą zmiany nie
         /// późniejszą niż data; brak - null.
         /// </summary>
-        public static KPKUPiCSklZUS DajObiekt_EksportZus(int nrEwid, char typUmowy, string nrUmowy, string kodUbZUS, DateTime okresOd, string typSkladki, DateTime data)
+        public static KPKUPiCSklZUS DajObiekt_EksportZus(int nrEwid, char typUmowy, string nrUmowy, string kodUbZUS, DateTime? okresOd, string typSkladki, DateTime data)
         {
             List<object> p = new List<object>();
             p.AddRange(P(nrEwid, DbType.Int32)); p.AddRange(P(typUmowy, DbType.AnsiString)); p.AddRange(P(nrUmowy, DbType.AnsiString));

@@ -19,7 +19,7 @@ namespace Infra.KP.Dziedzinowa
     /// UbezpieczPrzerwa '1' - okres przerwy (kod KodZUSPrzerwy).
     /// </summary>
     [InitDb, InitUpr]
-    public class KPKUPiCUZUS : IKlasaDziedzinowa
+    public partial class KPKUPiCUZUS : IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza;

@@ -61,27 +61,6 @@ namespace Infra.KP.Dziedzinowa
             return dt.Rows.Count == 0 ? null : DataRow2KPObcyPrac(dt.Rows[0]);
         }
 
-        /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPObcyPrac).</summary>
-        public static KPObcyPrac DataRow2KPObcyPrac(DataRow dr)
-        {
-            KPObcyPrac o = new KPObcyPrac();
-            DataColumnCollection c = dr.Table.Columns;
-            if (c.Contains("NrEwid") && !dr.IsNull("NrEwid")) o.nrEwid = Convert.ToInt32(dr["NrEwid"]);
-            if (c.Contains("LpZapisu") && !dr.IsNull("LpZapisu")) o.lpZapisu = Convert.ToInt32(dr["LpZapisu"]);
-            if (c.Contains("DzZatrOd") && !dr.IsNull("DzZatrOd")) o.dzZatrOd = Convert.ToDateTime(dr["DzZatrOd"]);
-            if (c.Contains("DzZatrDo") && !dr.IsNull("DzZatrDo")) o.dzZatrDo = Convert.ToDateTime(dr["DzZatrDo"]);
-            if (c.Contains("NZaklad") && !dr.IsNull("NZaklad")) o.nZaklad = Convert.ToString(dr["NZaklad"]).Trim();
-            if (c.Contains("KodZwoln") && !dr.IsNull("KodZwoln")) o.kodZwoln = Convert.ToString(dr["KodZwoln"]).Trim();
-            if (c.Contains("LLMMDD") && !dr.IsNull("LLMMDD")) o.lLMMDD = Convert.ToString(dr["LLMMDD"]).Trim();
-            if (c.Contains("StPracy") && !dr.IsNull("StPracy")) o.stPracy = Convert.ToString(dr["StPracy"]).Trim();
-            if (c.Contains("Etat") && !dr.IsNull("Etat")) o.etat = Convert.ToString(dr["Etat"]).Trim();
-            if (c.Contains("KodZawodu") && !dr.IsNull("KodZawodu")) o.kodZawodu = Convert.ToString(dr["KodZawodu"]).Trim();
-            if (c.Contains("SyKraj") && !dr.IsNull("SyKraj")) o.syKraj = Convert.ToString(dr["SyKraj"]).Trim();
-            if (c.Contains("Oper") && !dr.IsNull("Oper")) o.oper = Convert.ToString(dr["Oper"]).Trim();
-            if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
-            return o;
-        }
-
         /// <summary>Następny numer zapisu pracownika (największy + 1).</summary>
         public static int DajKolejnyLpZapisu(int nrEwid)
         {
@@ -96,6 +75,67 @@ namespace Infra.KP.Dziedzinowa
             baza.PolBezW("insert into KPObcyPrac (" + Kolumny + ") values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)",
                 Razem(P(nrEwid, DbType.Int32), P(lpZapisu, DbType.Int32), P(dzZatrOd, DbType.DateTime), P(dzZatrDo, DbType.DateTime), P(nZaklad, DbType.AnsiString), P(kodZwoln, DbType.AnsiString), P(lLMMDD, DbType.AnsiString), P(stPracy, DbType.AnsiString), P(etat, DbType.AnsiString), P(kodZawodu, DbType.AnsiString), P(syKraj, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
+        }
+
+        #region Kartoteka osobowa (XKOPEWOS)
+
+        /// <summary>Wiersze osoby do tabeli KPObcyPrac zbioru kartoteki osobowej.</summary>
+        public static Infra.XInfra.XKP.XKOPEWOS.XKOPEWOSDataSet DajWszystkoXKOPEWOSDataSet(Infra.XInfra.XKP.XKOPEWOS.XKOPEWOSDataSet ds, int nrEwid)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPObcyPrac where NrEwid=@0", ds.KPObcyPrac.TableName, ds, P(nrEwid, DbType.Int32));
+            return ds;
+        }
+
+        /// <summary>Obiekt z wiersza (kolumny jak w tabeli KPObcyPrac).</summary>
+        public static KPObcyPrac DataRow2KPObcyPrac(DataRow dr)
+        {
+            if (dr == null) return null;
+            KPObcyPrac o = new KPObcyPrac();
+            o.nrEwid = dr.IsNull("NrEwid") ? (int?)null : Convert.ToInt32(dr["NrEwid"]);
+            o.lpZapisu = dr.IsNull("LpZapisu") ? (int?)null : Convert.ToInt32(dr["LpZapisu"]);
+            o.dzZatrOd = dr.IsNull("DzZatrOd") ? (DateTime?)null : Convert.ToDateTime(dr["DzZatrOd"]);
+            o.dzZatrDo = dr.IsNull("DzZatrDo") ? (DateTime?)null : Convert.ToDateTime(dr["DzZatrDo"]);
+            o.nZaklad = dr.IsNull("NZaklad") ? "" : dr["NZaklad"].ToString();
+            o.kodZwoln = dr.IsNull("KodZwoln") ? "" : dr["KodZwoln"].ToString();
+            o.lLMMDD = dr.IsNull("LLMMDD") ? "" : dr["LLMMDD"].ToString();
+            o.stPracy = dr.IsNull("StPracy") ? "" : dr["StPracy"].ToString();
+            o.etat = dr.IsNull("Etat") ? "" : dr["Etat"].ToString();
+            o.kodZawodu = dr.IsNull("KodZawodu") ? "" : dr["KodZawodu"].ToString();
+            o.syKraj = dr.IsNull("SyKraj") ? "" : dr["SyKraj"].ToString();
+            o.oper = dr.IsNull("Oper") ? "" : dr["Oper"].ToString();
+            o.dataCzas = dr.IsNull("DataCzas") ? (DateTime?)null : Convert.ToDateTime(dr["DataCzas"]);
+            return o;
+        }
+
+        /// <summary>Zapisuje zmiany wiersza o kluczu obiektu.</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPObcyPrac set DzZatrOd=@0, DzZatrDo=@1, NZaklad=@2, KodZwoln=@3, LLMMDD=@4, StPracy=@5, Etat=@6, KodZawodu=@7, SyKraj=@8, Oper=@9, DataCzas=@10 where NrEwid=@11 AND LpZapisu=@12",
+                Razem(P(dzZatrOd, DbType.DateTime), P(dzZatrDo, DbType.DateTime), P(nZaklad, DbType.AnsiString), P(kodZwoln, DbType.AnsiString), P(lLMMDD, DbType.AnsiString), P(stPracy, DbType.AnsiString), P(etat, DbType.AnsiString), P(kodZawodu, DbType.AnsiString), P(syKraj, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime), P(nrEwid, DbType.Int32), P(lpZapisu, DbType.Int32)));
+            return true;
+        }
+
+        /// <summary>Usuwa wiersz o kluczu obiektu.</summary>
+        public bool Usun()
+        {
+            baza.PolBezW("delete from KPObcyPrac where NrEwid=@0 AND LpZapisu=@1", Razem(P(nrEwid, DbType.Int32), P(lpZapisu, DbType.Int32)));
+            return true;
+        }
+
+        #endregion
+
+        /// <summary>Nazwy pracodawców wpisane w okresach zatrudnienia u innych pracodawców (do podpowiedzi).</summary>
+        public static string[] DajNazwyObcychPracodawcow() { return Rozne("NZaklad"); }
+
+        /// <summary>Nazwy stanowisk wpisane w okresach zatrudnienia u innych pracodawców (do podpowiedzi).</summary>
+        public static string[] DajNazwyObcychStanowiskPracy() { return Rozne("StPracy"); }
+
+        private static string[] Rozne(string kolumna)
+        {
+            DataTable dt = baza.PolDajDT_DA("select distinct " + kolumna + " from KPObcyPrac where " + kolumna + " is not null AND " + kolumna + "<>'' order by " + kolumna);
+            List<string> w = new List<string>();
+            foreach (DataRow r in dt.Rows) w.Add(Convert.ToString(r[0]));
+            return w.ToArray();
         }
     }
 }

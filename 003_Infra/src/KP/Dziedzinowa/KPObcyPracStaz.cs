@@ -75,5 +75,32 @@ namespace Infra.KP.Dziedzinowa
                 Razem(P(nrEwid, DbType.Int32), P(lpZapisu, DbType.Int32), P(rodzStazu, DbType.Int32), P(podstDodat, DbType.AnsiStringFixedLength), P(zaOkrOd, DbType.DateTime), P(zaOkrDo, DbType.DateTime), P(czyZalicz, DbType.AnsiStringFixedLength), P(lLMMDD, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
         }
+
+        /// <summary>Usuwa okresy stażu osoby wyliczone z zatrudnienia u innych pracodawców.</summary>
+        public static void UsunWszystkieDlaPrac(int nrEwid)
+        {
+            baza.PolBezW("delete from KPObcyPracStaz where NrEwid=@0", P(nrEwid, DbType.Int32));
+        }
+
+        /// <summary>Usuwa okresy stażu wyliczone z jednego okresu zatrudnienia u innego pracodawcy.</summary>
+        public static void UsunWszystkieDlaKPObcyPrac(int nrEwid, int lpZapisu)
+        {
+            baza.PolBezW("delete from KPObcyPracStaz where NrEwid=@0 AND LpZapisu=@1", Razem(P(nrEwid, DbType.Int32), P(lpZapisu, DbType.Int32)));
+        }
+
+        /// <summary>Okresy stażu osoby danego rodzaju (wg początku okresu).</summary>
+        public static KPObcyPracStaz[] DajWszystkoDlaPracIStazu(int nrEwid, int rodzStazu)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPObcyPracStaz where NrEwid=@0 AND RodzStazu=@1 order by ZaOkrOd",
+                Razem(P(nrEwid, DbType.Int32), P(rodzStazu, DbType.Int32)));
+            List<KPObcyPracStaz> w = new List<KPObcyPracStaz>();
+            foreach (DataRow r in dt.Rows)
+                w.Add(new KPObcyPracStaz(Convert.ToInt32(r["NrEwid"]), Convert.ToInt32(r["LpZapisu"]), Convert.ToInt32(r["RodzStazu"]),
+                    r.IsNull("PodstDodat") ? (char?)null : (Convert.ToString(r["PodstDodat"]) + " ")[0],
+                    r.IsNull("ZaOkrOd") ? (DateTime?)null : Convert.ToDateTime(r["ZaOkrOd"]), r.IsNull("ZaOkrDo") ? (DateTime?)null : Convert.ToDateTime(r["ZaOkrDo"]),
+                    r.IsNull("CzyZalicz") ? (char?)null : (Convert.ToString(r["CzyZalicz"]) + " ")[0], Convert.ToString(r["LLMMDD"]),
+                    Convert.ToString(r["Oper"]), r.IsNull("DataCzas") ? (DateTime?)null : Convert.ToDateTime(r["DataCzas"])));
+            return w.ToArray();
+        }
     }
 }

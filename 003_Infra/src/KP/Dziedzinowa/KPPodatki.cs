@@ -11,7 +11,7 @@ using Infra.Formy;
 namespace Infra.KP.Dziedzinowa
 {
 	[InitDb, InitUpr()]
-	public class KPPodatki
+	public partial class KPPodatki
 	{
 		private static DostepBd baza;
 		public static void SetBaza(DostepBd baza1)

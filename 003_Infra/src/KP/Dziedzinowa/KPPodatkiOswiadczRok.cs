@@ -67,6 +67,30 @@ namespace Infra.KP.Dziedzinowa
 
         public KPPodatkiOswiadczRok() { }
 
+        /// <summary>
+        /// Oświadczenie w postaci, w jakiej zakłada je kartoteka osobowa dla osoby przed 26. rokiem życia
+        /// (CtrlXKOPEWOS_PERSONAL): numer, rok, zwolnienie PIT-0 (czy, do dnia, od dnia), operator i czas. Pozostałe
+        /// dane wywołującego (wariant oświadczenia, kwoty i opisy z lat poprzednich) nie mają kolumn w tabeli.
+        /// </summary>
+        public KPPodatkiOswiadczRok(int nrEwid, int rok, char wariantOsw, bool zeskladaneOdNowa, bool zwrRodziceKorzystali, DateTime? dataZlozeniaOswiadczen,
+            decimal przychodPodatnika, decimal podatekNalezny, string zmiana, decimal sumaDochKwotaWolna, string korektaOswiadczenia,
+            decimal kwota12, string tekst13, int liczba14, string tekst15, string tekst16, string tekst17, string tekst18, string tekst19, string tekst20,
+            int liczba21, string tekst22, string tekst23, string tekst24, object wartosc25, string tekst26, bool znacznik27,
+            bool czyZwolnieniePIT0, DateTime zwolnieniePIT0DoDnia, DateTime zwolnieniePIT0OdDnia, bool pIT0Rodzina, bool znacznik32, DateTime? pIT0RodzinaOdDnia,
+            bool blokadaOdroczeniapodatku2022, object wartosc35, string oper, DateTime dataCzas)
+        {
+            this.nrEwid = nrEwid;
+            this.rok = rok;
+            this.czyZwolnieniePIT0 = czyZwolnieniePIT0;
+            this.zwolnieniePIT0OdDnia = zwolnieniePIT0OdDnia;
+            this.zwolnieniePIT0DoDnia = zwolnieniePIT0DoDnia;
+            this.pIT0Rodzina = pIT0Rodzina;
+            this.pIT0RodzinaOdDnia = pIT0RodzinaOdDnia;
+            this.blokadaOdroczeniapodatku2022 = blokadaOdroczeniapodatku2022;
+            this.oper = oper;
+            this.dataCzas = dataCzas;
+        }
+
         private static object[] P(object w, DbType t)
         {
             if (w is char) w = w.ToString();

@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Miesięczna podstawa zasiłku chorobowego (tabela KPPodstChorMc); klucz: NrEwid, KodZasilku, TypUmowy, PodstDodat, RokNal, McNal.</summary>
     [InitDb]
     [InitUpr]
-    public class KPPodstChorMc
+    public partial class KPPodstChorMc
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Miesięczna podstawa wynagrodzenia urlopowego (tabela KPPodstUrlop); klucz: NrEwid, KodUrlopu, PodstDodat, RokPodstawy, MiesPodstawy.</summary>
     [InitDb]
     [InitUpr]
-    public class KPPodstUrlop
+    public partial class KPPodstUrlop
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

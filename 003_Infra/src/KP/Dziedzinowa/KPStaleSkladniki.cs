@@ -13,7 +13,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Stały składnik płacy umowy (tabela KPStaleSkladniki); klucz: NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator.</summary>
     [InitDb]
     [InitUpr]
-    public class KPStaleSkladniki
+    public partial class KPStaleSkladniki
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -51,11 +51,11 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
         private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
 
-        /// <summary>Czy umowa ma już składnik o kodzie (poza pozycją o identyfikatorze pominIdentyfikator).</summary>
-        public static bool CzyIstniejeSkladnikDlaUmowy(UmowaIdentyfikator umowa, string kodSkladnika, int pominIdentyfikator)
+        /// <summary>Czy umowa ma składnik o kodzie na indeksie kosztów indeksK.</summary>
+        public static bool CzyIstniejeSkladnikDlaUmowy(UmowaIdentyfikator umowa, string kodSkladnika, int indeksK)
         {
-            return baza.PolDajInt("select count(*) from KPStaleSkladniki where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND KodSkladnika=@3 AND Identyfikator<>@4",
-                Razem(P(umowa.NrEwid, DbType.Int32), P(umowa.TypUmowyKod, DbType.AnsiStringFixedLength), P(umowa.NrUmowy, DbType.AnsiString), P(kodSkladnika, DbType.AnsiString), P(pominIdentyfikator, DbType.Int32))) > 0;
+            return baza.PolDajInt("select count(*) from KPStaleSkladniki where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND KodSkladnika=@3 AND coalesce(IndeksK, 0)=@4",
+                Razem(P(umowa.NrEwid, DbType.Int32), P(umowa.TypUmowyKod, DbType.AnsiStringFixedLength), P(umowa.NrUmowy, DbType.AnsiString), P(kodSkladnika, DbType.AnsiString), P(indeksK, DbType.Int32))) > 0;
         }
 
         /// <summary>Następny identyfikator składnika (największy + 1).</summary>

@@ -153,6 +153,61 @@ namespace Infra.KP.Dziedzinowa
             return true;
         }
 
+        /// <summary>Składniki rachunku o numerze nrRachunku umowy do tabeli KPUCRachSkl zbioru danych, w kolejności kodów.</summary>
+        public static DataSet DajWszystkoSkladnikiRachunku(DataSet ds, int? nrEwid, char? typUmowy, string nrUmowy, int? nrRachunku)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND NrRachunku=@3 order by KodSkladn", "KPUCRachSkl", ds,
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(nrRachunku, DbType.Int32)));
+            return ds;
+        }
+
+        /// <summary>Brutto rachunku: suma wartości jego składników wypłaty (typ składnika płacy W); brak takich - null.</summary>
+        public static decimal? DajSumeBruttoDlaRachunku(int? nrEwid, char? typUmowy, string nrUmowy, int? nrRachunku)
+        {
+            DataTable tab = baza.PolDajDT_DA("select sum(r.Wartosc) from KPUCRachSkl r join XSlSkPl s on s.KodSkl=r.KodSkladn where r.NrEwid=@0 AND r.TypUmowy=@1 AND r.NrUmowy=@2 AND r.NrRachunku=@3 AND s.TypSkPl='W'",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(nrRachunku, DbType.Int32)));
+            return tab.Rows.Count > 0 && !tab.Rows[0].IsNull(0) ? Convert.ToDecimal(tab.Rows[0][0]) : (decimal?)null;
+        }
+
+        /// <summary>
+        /// Składniki rachunku do wyliczeń obliczeniami listy płac (KPOblicz_Proc): wiersze w układzie składników listy
+        /// (rejestr 'C', rok i miesiąc obrachunku i numer listy podane, wartości listy, bilansowa i w walucie listy równe
+        /// wartości składnika, kolejności ze słownika składników, kolejne numery pozycji) wraz z kolumnami składnika rachunku.
+        /// </summary>
+        public static DataTable DajWszystkoSkladnikiRachunkuDoWyliczen(int? nrEwid, char? typUmowy, string nrUmowy, int nrRachunku, int nrListy, int rokObrach, int mcObrach)
+        {
+            DataTable dt = baza.PolDajDT_DA("select r.OkresO, 'C' as RejestrLP, @4 as RokObrach, @5 as McObrach, @6 as NrListy, 0 as IdPozycjiLP, r.NrEwid, r.NrUmowy as NrUmowyWyplaty,"
+                + " r.TypUmowy, r.NrUmowy, 'P' as PodstDodat, r.KodSkladn as KodSkPl, '' as OpisPzycji, coalesce(r.Wartosc, 0) as WartoscLP, null as NrAbsencji, null as NrZasilku,"
+                + " null as OkresAbsOd, null as OkresAbsDo, @4 as RokNalezny, @5 as McNalezny, 0 as KwartalNalezny, r.Waluta as SyWaluty, 1 as KursDoWalutyBilansowej,"
+                + " coalesce(r.Wartosc, 0) as WartoscBilansowa, 1 as KursDoWalutyLP, coalesce(r.Wartosc, 0) as WartoscWalutyLP, 'UCR' as SymbDokPlac, '' as NrDokumZrodlo,"
+                + " r.PochodzenieEtap, coalesce(k.KolejnoscOblicz, 0) as KolejnoscObliczania, coalesce(k.KolejnoscPotrac, 0) as KolejnoscPotracania, 0 as IloscDniPracy,"
+                + " 0 as DniRobAbsencji, 0 as GodzRobAbsencji, r.IndeksK, r.Oper, r.DataCzas, r.DataRachunku, r.NrRachunku, r.DataZmiany, r.KodSkladn, r.NrDokZlec, r.KodKlucza,"
+                + " r.KodSklPodstawy, r.KwotaBazowa, r.ProcPodstawy, r.Ilosc, r.Wartosc, r.NrTabeliProc, r.Metoda, r.KodSklProgIlosc, r.DataWazn, r.Kateg, r.Waluta"
+                + " from KPUCRachSkl r left join XSlSkPl k on k.KodSkl=r.KodSkladn where r.NrEwid=@0 AND r.TypUmowy=@1 AND r.NrUmowy=@2 AND r.NrRachunku=@3 order by KolejnoscObliczania, r.KodSkladn",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(nrRachunku, DbType.Int32),
+                    P(rokObrach, DbType.Int32), P(mcObrach, DbType.Int32), P(nrListy, DbType.Int32)));
+            DataTable wynik = dt.Clone();
+            wynik.Columns["IdPozycjiLP"].DataType = typeof(int);
+            foreach (string k in new[] { "WartoscLP", "WartoscBilansowa", "WartoscWalutyLP", "KursDoWalutyBilansowej", "KursDoWalutyLP", "DniRobAbsencji", "GodzRobAbsencji" })
+                wynik.Columns[k].DataType = typeof(decimal);
+            int id = 0;
+            foreach (DataRow r in dt.Rows)
+            {
+                DataRow w = wynik.Rows.Add(r.ItemArray);
+                w["IdPozycjiLP"] = ++id;
+            }
+            return wynik;
+        }
+
+        /// <summary>Zapisuje zmienione pola składnika rachunku (klucz: osoba, umowa, data i numer rachunku, kod składnika).</summary>
+        public bool Modyfikuj()
+        {
+            baza.PolBezW("update KPUCRachSkl set DataZmiany=@5, NrDokZlec=@7, KodKlucza=@8, KodSklPodstawy=@9, KwotaBazowa=@10, ProcPodstawy=@11, Ilosc=@12, Wartosc=@13, NrTabeliProc=@14,"
+                + " Metoda=@15, KodSklProgIlosc=@16, DataWazn=@17, Kateg=@18, Waluta=@19, PochodzenieEtap=@20, OkresO=@21, IndeksK=@22, Oper=@23, DataCzas=@24"
+                + " where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataRachunku=@3 AND NrRachunku=@4 AND KodSkladn=@6", Wartosci());
+            return true;
+        }
+
         public bool Usun()
         {
             baza.PolBezW("delete from KPUCRachSkl where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND DataRachunku=@3 AND NrRachunku=@4 AND KodSkladn=@6", Wartosci());

@@ -17,7 +17,7 @@ namespace Infra.KP.Dziedzinowa
     /// 'C' cywilnoprawne), RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy.
     /// </summary>
     [InitDb, InitUpr]
-    public class KPWyplatyOsoby : IKlasaDziedzinowa
+    public partial class KPWyplatyOsoby : IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza;
@@ -215,11 +215,12 @@ namespace Infra.KP.Dziedzinowa
                 Razem(Lista(okresO, rejestrLP, rokObrach, mcObrach, nrListy), Liczba(nrEwid), Tekst(nrUmowyWyplaty))));
         }
 
-        /// <summary>Pierwszy zapis osoby na liście płac (dowolna umowa); brak - null.</summary>
-        public static KPWyplatyOsoby DajObiektBezTypuUmowyiNrUmowyWyplaty(int? okresO, char? rejestrLP, int? rokObrach, int? mcObrach, int? nrListy, int? nrEwid)
+        /// <summary>Zapisy osoby na liście płac (wszystkie umowy, wg numeru umowy wypłaty); brak - null.</summary>
+        public static KPWyplatyOsoby[] DajObiektBezTypuUmowyiNrUmowyWyplaty(int? okresO, char? rejestrLP, int? rokObrach, int? mcObrach, int? nrListy, int? nrEwid)
         {
-            return Pierwszy(baza.PolDajDT_DA("select " + Kolumny + " from KPWyplatyOsoby where " + WarunekListy + " AND NrEwid=@5 order by NrUmowyWyplaty",
-                Razem(Lista(okresO, rejestrLP, rokObrach, mcObrach, nrListy), Liczba(nrEwid))));
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPWyplatyOsoby where " + WarunekListy + " AND NrEwid=@5 order by NrUmowyWyplaty",
+                Razem(Lista(okresO, rejestrLP, rokObrach, mcObrach, nrListy), Liczba(nrEwid)));
+            return dt.Rows.Count > 0 ? DataTable2KPWyplatyOsoby(dt) : null;
         }
 
         /// <summary>Osoby listy płac (wiersze tabeli KPWyplatyOsoby, wg numeru ewidencyjnego).</summary>

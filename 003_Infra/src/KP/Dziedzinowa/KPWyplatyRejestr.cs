@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Lista płac w rejestrze list płac okresu (rejestr, rok i miesiąc obrachunkowy, numer listy), z datami i operatorami etapów (tabela KPWyplatyRejestr); klucz: OkresO, RejestrLP, RokObrach, McObrach, NrListy.</summary>
     [InitDb]
     [InitUpr]
-    public class KPWyplatyRejestr
+    public partial class KPWyplatyRejestr
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

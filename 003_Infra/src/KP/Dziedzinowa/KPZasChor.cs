@@ -13,7 +13,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Zasiłek chorobowy (zasiłek z ubezpieczenia chorobowego) pracownika za okres absencji (tabela KPZasChor); klucz: TypUmowy, NrEwid, NrZasilku.</summary>
     [InitDb]
     [InitUpr]
-    public class KPZasChor
+    public partial class KPZasChor
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

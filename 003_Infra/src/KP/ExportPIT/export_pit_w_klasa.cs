@@ -57,7 +57,7 @@ namespace Infra.KP.ExportPIT {
                     // Takes the newest yearly limit in force by 1 January of the tax year. Any
                     // lookup failure leaves the 99999999 default, so the cap effectively does not
                     // apply.
-                    XKPSlowniki.KPLimityRok tabLimRok = XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(skl1.nrTablicyKP, new DateTime(rok, 1, 1));
+                    XInfra.XKPSlowniki.KPLimityRok tabLimRok = XInfra.XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(skl1.nrTablicyKP, new DateTime(rok, 1, 1));
                     limitKUPrzychodu = tabLimRok.maxRok;
 
 
@@ -71,7 +71,7 @@ namespace Infra.KP.ExportPIT {
                     // The percentage comes from the monthly table, using the oldest entry up to 1
                     // January. If the lookup fails, mprocKUP stays at 100 and the income cap
                     // equals the cost limit.
-                    XKPSlowniki.KPLimityMc tabLimMc = XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(skl.nrTablicyKP, new DateTime(rok, 1, 1));
+                    XInfra.XKPSlowniki.KPLimityMc tabLimMc = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(skl.nrTablicyKP, new DateTime(rok, 1, 1));
                     mprocKUP = tabLimMc.maxMc;
 
                 }catch {

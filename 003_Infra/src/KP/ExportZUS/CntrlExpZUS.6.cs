@@ -542,12 +542,12 @@ namespace Infra.KP.ExportZUS
                         // they stay 0. They are taken as of the last day of the start month.
                         if (frm.Wariant == '3' && frm.SklFP)
                         {
-                            XKPSlowniki.KPLimityMc mlim = XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(12, frm.DataOd.AddMonths(1).AddDays(-1));
+                            XInfra.XKPSlowniki.KPLimityMc mlim = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(12, frm.DataOd.AddMonths(1).AddDays(-1));
                             if (mlim != null) sumaOdUbMin = mlim.minMc;
                         }
                         if (frm.Wariant == '3' && frm.SklFGSP)
                         {
-                            XKPSlowniki.KPLimityMc mlim = XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(13, frm.DataOd.AddMonths(1).AddDays(-1));
+                            XInfra.XKPSlowniki.KPLimityMc mlim = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(13, frm.DataOd.AddMonths(1).AddDays(-1));
                             // sumaOdUbMax takes the minMc field of limit 13, the same field used
                             // for sumaOdUbMin.
                             if (mlim != null) sumaOdUbMax = mlim.minMc;

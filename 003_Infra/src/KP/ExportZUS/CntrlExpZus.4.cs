@@ -381,13 +381,13 @@ namespace Infra.KP.ExportZUS
                 , rwRobRCZA.OE_Podst, rwRobRCZA.OC_Podst > 0 ? rwRobRCZA.OC_Podst : rwRobRCZA.OW_Podst, rwRobRCZA.OZ_Podst
                 , rwRobRCZA.OE_Ub, rwRobRCZA.OR_Ub, rwRobRCZA.OC_Ub, rwRobRCZA.OZ_Ub, rwRobRCZA.OE_Pl, rwRobRCZA.OR_Pl, rwRobRCZA.OW_Pl,
                 0, rwRobRCZA.OE_Ub + rwRobRCZA.OR_Ub + rwRobRCZA.OC_Ub + rwRobRCZA.OZ_Ub + rwRobRCZA.OE_Pl + rwRobRCZA.OR_Pl + rwRobRCZA.OW_Pl,
-                0, 0, 0, 0));
+                0, 0, 0, 0) { nrEwid = nrEwid });
             else
               pozycjeRCA21.Add(new FormularzeZUS_2_1.ZUS_RCA_Item(xKOP.nazwisko.ToUpper(), xKOP.imie1.ToUpper(), "P", xKOP.pESEL, rwRobRCZA.KodUbZUS, oswZwalnZUbezp, nqpraEtatMcRca
                 , rwRobRCZA.OE_Podst, rwRobRCZA.OC_Podst > 0 ? rwRobRCZA.OC_Podst : rwRobRCZA.OW_Podst, rwRobRCZA.OZ_Podst
                 , rwRobRCZA.OE_Ub, rwRobRCZA.OR_Ub, rwRobRCZA.OC_Ub, rwRobRCZA.OZ_Ub + rwRobRCZA.OZ_Pl, rwRobRCZA.OE_Pl, rwRobRCZA.OR_Pl, rwRobRCZA.OW_Pl,
                 0, rwRobRCZA.OE_Ub + rwRobRCZA.OR_Ub + rwRobRCZA.OC_Ub + rwRobRCZA.OZ_Ub + rwRobRCZA.OZ_Pl + rwRobRCZA.OE_Pl + rwRobRCZA.OR_Pl + rwRobRCZA.OW_Pl,
-                0, 0, 0, 0));
+                0, 0, 0, 0) { nrEwid = nrEwid });
             break;
           case 4:
             // Version 2.2 puts all three SS_MK amounts into one field and adds them to the total.
@@ -399,7 +399,7 @@ namespace Infra.KP.ExportZUS
               rwRobRCZA.OE_Ub + rwRobRCZA.OR_Ub + rwRobRCZA.OC_Ub + rwRobRCZA.OW_Ub + rwRobRCZA.OC_Pl + rwRobRCZA.OE_Pl + rwRobRCZA.OR_Pl + rwRobRCZA.OW_Pl
               + rwRobRCZA.OE_Budzet + rwRobRCZA.OR_Budzet + rwRobRCZA.OC_Budzet + rwRobRCZA.OW_Budzet + rwRobRCZA.OE_Pfron + rwRobRCZA.OR_Pfron + rwRobRCZA.OC_Pfron + rwRobRCZA.OW_Pfron 
               + skladkiPreWyplPPEP + skladkiPreWyplPPKWyplPierw + skladkiPreWyplInne,
-              rwRobRCZA.OZ_Podst, rwRobRCZA.OZ_Pl, rwRobRCZA.OZ_Budzet, rwRobRCZA.OZ_Ub, 0, 0, 0, 0, 0));
+              rwRobRCZA.OZ_Podst, rwRobRCZA.OZ_Pl, rwRobRCZA.OZ_Budzet, rwRobRCZA.OZ_Ub, 0, 0, 0, 0, 0) { nrEwid = nrEwid });
             break;
           case 5:
             // Version 2.10 reports SPPEP separately from the two PPK amounts and leaves them out
@@ -411,7 +411,7 @@ namespace Infra.KP.ExportZUS
               0, 0, 0, 0, skladkiPreWyplPPEP, skladkiPreWyplPPKWyplPierw + skladkiPreWyplInne,
               rwRobRCZA.OE_Ub + rwRobRCZA.OR_Ub + rwRobRCZA.OC_Ub + rwRobRCZA.OW_Ub + rwRobRCZA.OC_Pl + rwRobRCZA.OE_Pl + rwRobRCZA.OR_Pl + rwRobRCZA.OW_Pl
               + rwRobRCZA.OE_Budzet + rwRobRCZA.OR_Budzet + rwRobRCZA.OC_Budzet + rwRobRCZA.OW_Budzet + rwRobRCZA.OE_Pfron + rwRobRCZA.OR_Pfron + rwRobRCZA.OC_Pfron + rwRobRCZA.OW_Pfron,
-              rwRobRCZA.OZ_Podst, rwRobRCZA.OZ_Pl, rwRobRCZA.OZ_Budzet, rwRobRCZA.OZ_Ub, 0, 0, 0, 0, 0));
+              rwRobRCZA.OZ_Podst, rwRobRCZA.OZ_Pl, rwRobRCZA.OZ_Budzet, rwRobRCZA.OZ_Ub, 0, 0, 0, 0, 0) { nrEwid = nrEwid });
             break;
         }
       }

@@ -357,31 +357,31 @@ namespace Infra.KP.ExportZUS
                             // setting must be handled inside UzupelnijRobRCZA.
                             UzupelnijRobRCZA(slOpodMaxOz, row,
                                             vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
                             UzupelnijRobRCZA(slOpodMaxOc, row,
                                             vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
                             UzupelnijRobRCZA(slOpodMaxOe, row,
                                             vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
                             UzupelnijRobRCZA(slOpodMaxOr, row,
                                             vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
                             UzupelnijRobRCZA(slOpodMaxOw, row,
                                             vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                            tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
                             UzupelnijRobRCZA(slOpodMaxO1, row,
                                              vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                             tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                             tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
                             UzupelnijRobRCZA(slOpodMaxO2, row,
                                              vNrEwid, tmpTypUmowy, tmpNrUmowy, tmpKodUBZUS,
-                                             tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, wariantUmow: 3);
+                                             tmpStatusUB, parOkresOd, type, false, true, false, false, false, false, parWersjaKedu: 3);
 
 
                             if (akcjaRCA_UZlec)

@@ -13,6 +13,8 @@ namespace Infra.KP.FormularzeZUS_2_1
         /// section B, position 1.
         /// </summary>
         internal string kodTytuluUb_B_P1;
+        /// <summary>Numer ewidencyjny osoby, po którym eksport szuka pozycji osoby (nie trafia do formularza).</summary>
+        internal int nrEwid;
         internal string kodPrzekroczenia_B_P2;
         internal string wymiarCzasuPracy_B_P3;
         internal decimal podstawaWymiaruSklUbER_B_P4;

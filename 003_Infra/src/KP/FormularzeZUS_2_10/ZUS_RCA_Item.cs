@@ -12,6 +12,8 @@ namespace Infra.KP.FormularzeZUS_2_10
         /// insurance title code into the form's layout, is left to the form builder.
         /// </summary>
         internal string kodTytuluUb_B_P1;
+        /// <summary>Numer ewidencyjny osoby, po którym eksport szuka pozycji osoby (nie trafia do formularza).</summary>
+        internal int nrEwid;
         internal string kodPrzekroczenia_B_P2;
         internal string wymiarCzasuPracy_B_P3;
         /// <summary>

@@ -232,6 +232,8 @@ namespace Infra.KP.FormularzeZUS_2_2
     public class ZUS_RCA_Item : FormularzZUS_Osoba
     {
         internal string kodTytuluUb_B_P1;
+        /// <summary>Numer ewidencyjny osoby, po którym eksport szuka pozycji osoby (nie trafia do formularza).</summary>
+        internal int nrEwid;
         internal string kodPrzekroczenia_B_P2;
         internal string wymiarCzasuPracy_B_P3;
         internal decimal podstawaWymiaruSklUbER_B_P4;

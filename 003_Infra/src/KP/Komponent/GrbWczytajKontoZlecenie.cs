@@ -355,34 +355,34 @@ namespace Infra.KP.Komponent
             switch (zes)
             {
                 case 0:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Bilans;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Zero;
                     break;
                 case 1:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Rzis;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Jeden;
                     break;
                 case 2:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Rozliczeniowy;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Dwa;
                     break;
                 case 3:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Pozabilansowy;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Trzy;
                     break;
                 case 4:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Rezerwy;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Cztery;
                     break;
                 case 5:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Podatkowy;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Piec;
                     break;
                 case 6:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Koszty;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Szesc;
                     break;
                 case 7:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Plan;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Siedem;
                     break;
                 case 8:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Koszt;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Osiem;
                     break;
                 case 9:
-                    v_zespolTPK = KontrolkaKonto.Zespol.Wynik;
+                    v_zespolTPK = KontrolkaKonto.Zespol.Dziewiec;
                     break;
                 default: v_zespolTPK = KontrolkaKonto.Zespol.Brak;
                     break;
@@ -593,7 +593,7 @@ namespace Infra.KP.Komponent
             if (zlec != null)
             {
                 Zlecenie = zlec.syZlec;
-                if (zlec.syZak != v_syZak)
+                if (zlec.ClientSymbol != v_syZak)
                 {
                     e.ErrorMessage = "Wybrane zlecenie odnosi się do innego zakładu";
                     e.CriticalError = true;

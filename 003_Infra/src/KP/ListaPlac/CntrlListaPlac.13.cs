@@ -127,7 +127,7 @@ namespace Infra.KP.ListaPlac
                             // above, and its result supplies the stored average rate and bank
                             // table.
                             XTabKursowWalut vKursWalutPracownika = vCtrlXTabKursWalut.SzukajKursSredni(walutaSkladnikaWF, dataKursow, oknoRodzica);
-                            vKursSkladnika.kursDoWalutyBilansowej = vKursWalutPracownika.kursSredni.Value;
+                            vKursSkladnika.kursDoWalutyBilansowej = vKursWalutPracownika.kursSredni;
                             vKursSkladnika.dataKursu = dataKursow;
                             vKursSkladnika.tKursowBank = vKursWalutPracownika.tKursuBank;
 
@@ -154,7 +154,7 @@ namespace Infra.KP.ListaPlac
                                 // This result is used without a null check, unlike the component
                                 // lookup.
                                 XTabKursowWalut vKursWalutyListy = vCtrlXTabKursWalut.SzukajKursSredni(inna, dataKursow, oknoRodzica);
-                                vKursListyWF.kursDoWalutyBilansowej = vKursWalutyListy.kursSredni.Value;
+                                vKursListyWF.kursDoWalutyBilansowej = vKursWalutyListy.kursSredni;
                                 vKursListyWF.dataKursu = dataKursow;
                                 vKursListyWF.tKursowBank = vKursWalutyListy.tKursuBank;
 

@@ -86,12 +86,12 @@ namespace Infra.KP.ListaPlac
                 if (danywslskwyp.nrTablicyKP > 0 && danywslskwyp.typSkPl == "O" && danywslskwyp.sySlowSkPl != 'U' && danywslskwyp.sySlowSkPl != 'A' && !KPSlRodzPrzy.CzyIstniejeKodSkladnika(danywslskwyp.kodSkl))
                 {
                     decimal kwotaSkladnikaWyplaty = 0;
-                    KPLimityNaglowki danyLimitnaglowek = XKPSlowniki.KPLimityNaglowki.DajObiekt(danywslskwyp.nrTablicyKP);
+                    KPLimityNaglowki danyLimitnaglowek = XInfra.XKPSlowniki.KPLimityNaglowki.DajObiekt(danywslskwyp.nrTablicyKP);
                     // For calendar limit tables the month of the payment date is used. Otherwise
                     // the last day of the settlement month is used, so both dates may differ when
                     // paying for an earlier month.
                     DateTime dataWyplaty = danyLimitnaglowek.kalendarzowo == true ? dataDo : new DateTime(pRok, pMiesiac, 1).AddMonths(1).AddDays(-1);
-                    KPLimityMc kPLimityMc = XKPSlowniki.KPLimityMc.DajObiekt(danywslskwyp.nrTablicyKP, dataWyplaty);
+                    KPLimityMc kPLimityMc = XInfra.XKPSlowniki.KPLimityMc.DajObiekt(danywslskwyp.nrTablicyKP, dataWyplaty);
                     KPKHP kpkhp = KPKHP.DajObiektOstatniPrzedData(pNrEwid, pTypUmowy, pNrUmowyWyplaty, dataWyplaty);
                     if (kPLimityMc != null)
                     {

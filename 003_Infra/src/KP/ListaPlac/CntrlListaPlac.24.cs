@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using System.Linq.CustomExtensions;
 using Infra.Formy;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;

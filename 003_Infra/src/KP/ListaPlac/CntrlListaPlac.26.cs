@@ -41,7 +41,7 @@ namespace Infra.KP.ListaPlac
                         string TytulListy = Rejestr.tytulListy.Left(30);
 
                         
-                        CntrlPrzelewy cPrzelew = new CntrlPrzelewy(upr);
+                        NFK.Przelewy.CntrlPrzelewy cPrzelew = new NFK.Przelewy.CntrlPrzelewy(upr);
                         int Wyslano = 0;
                         string sBank = "";
                         string NazwaNadawcy = "";

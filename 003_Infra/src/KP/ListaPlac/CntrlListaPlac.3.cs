@@ -33,7 +33,7 @@ namespace Infra.KP.ListaPlac
             }
             bool czyJest = KPWyplatyOsoby.CzyIstnieje(listaPlacOsoby.okresO, listaPlacOsoby.rejestrLP, listaPlacOsoby.rokObrach, listaPlacOsoby.mcObrach, nrListyDocelowej, listaPlacOsoby.nrEwid, listaPlacOsoby.nrUmowyWyplaty, listaPlacOsoby.typUmowy);
             KPWyplatyOsoby wyplatyOsoby = new KPWyplatyOsoby(listaPlacOsoby.okresO, listaPlacOsoby.rejestrLP, listaPlacOsoby.rokObrach, listaPlacOsoby.mcObrach, nrListyDocelowej, listaPlacOsoby.nrEwid, listaPlacOsoby.nrUmowyWyplaty, listaPlacOsoby.typUmowy, listaPlacOsoby.podsDodat, listaPlacOsoby.miejsceWypl
-                                                                               , listaPlacOsoby.zaklad, listaPlacOsoby.komorka, listaPlacOsoby.nrDefSO, listaPlacOsoby.lpPozSO, listaPlacOsoby.etap, listaPlacOsoby.nzMiejsceWypl, XKP.XKOP.DajStringNazwiskoImiona("XKP", listaPlacOsoby.nrEwid.Value), upr.Login, DateTime.Now);
+                                                                               , listaPlacOsoby.zaklad, listaPlacOsoby.komorka, listaPlacOsoby.nrDefSO, listaPlacOsoby.lpPozSO, listaPlacOsoby.etap, listaPlacOsoby.nzMiejsceWypl, XInfra.XKP.XKOP.DajStringNazwiskoImiona("XKP", listaPlacOsoby.nrEwid.Value), upr.Login, DateTime.Now);
             using (ITransakcjaBD trans = IoC.DajObiekt<ITransakcjaBD>()) {
                 // The target list gets a person row only if it has none yet; an existing row is
                 // reused unchanged.

@@ -136,7 +136,7 @@ namespace Infra.KP.ListaPlac
             FrmGenerowaniePrzelewow frm = new FrmGenerowaniePrzelewow(upr, this, syWaluty);
             // The dialog gets the title cut to 60 characters, but the uncut title stays in
             // tytulPrzelUlozony until the dialog returns OK.
-            frm.TytulPrzel = StringExtensions.Left(tytulPrzelUlozony, 60);
+            frm.TytulPrzel = RozszerzeniaTekstu.Left(tytulPrzelUlozony, 60);
             frm.XKontab = xKontaB;
 
             if (frm.ShowDialog(oknoRodzica) == DialogResult.OK)

@@ -11,7 +11,7 @@ using Infra.KP.PPK.PlikiWymiany.GrupaPPK_XML;
 namespace Infra.KP.PPK
 {
 	[InfraExecutable("Infra", "Eksport dokumentów PPK")]
-	public class CntrlExportImport
+	public partial class CntrlExportImport
 	{
 		Infra.Bezpieczenstwo.Uprawnienia upr = null;
 		public bool akceptacja = false;

@@ -100,6 +100,36 @@ namespace Infra.KP.Properties
             get { return Ikona("button_OK", "✓", Color.ForestGreen, 16); }
         }
 
+        internal static Bitmap Karta_podatkowa_48 { get { return Ikona("Karta_podatkowa_48", "KP", Color.SteelBlue, 48); } }
+        internal static Bitmap Stale_skladniki_plac_48 { get { return Ikona("Stale_skladniki_plac_48", "SS", Color.DarkOrange, 48); } }
+        internal static Bitmap Karta_zasilkowa_48 { get { return Ikona("Karta_zasilkowa_48", "KZ", Color.ForestGreen, 48); } }
+        internal static Bitmap Karta_zarobkowa_48 { get { return Ikona("Karta_zarobkowa_48", "KW", Color.MediumPurple, 48); } }
+        internal static Bitmap Limity_absencji_48 { get { return Ikona("Limity_absencji_48", "LA", Color.Teal, 48); } }
+        internal static Bitmap Kursy_BHP_48 { get { return Ikona("Kursy_BHP_48", "BHP", Color.OliveDrab, 48); } }
+        internal static Bitmap Badania_lekarskie_48 { get { return Ikona("Badania_lekarskie_48", "BL", Color.IndianRed, 48); } }
+        internal static Bitmap Nagrody_48 { get { return Ikona("Nagrody_48", "N", Color.Goldenrod, 48); } }
+        internal static Bitmap Kary_48 { get { return Ikona("Kary_48", "K", Color.Firebrick, 48); } }
+        internal static Bitmap Okresy_ubezpieczen_48 { get { return Ikona("Okresy_ubezpieczen_48", "OU", Color.SteelBlue, 48); } }
+        internal static Bitmap Staz_pracy_48 { get { return Ikona("Staz_pracy_48", "SP", Color.SlateGray, 48); } }
+
+        internal static Bitmap Nowa_osoba_48 { get { return Ikona("Nowa_osoba_48", "N+", Color.ForestGreen, 48); } }
+        internal static Bitmap Dane_personalne_48 { get { return Ikona("Dane_personalne_48", "DP", Color.SteelBlue, 48); } }
+        internal static Bitmap Konta_bankowe_48 { get { return Ikona("Konta_bankowe_48", "KB", Color.DarkGoldenrod, 48); } }
+        internal static Bitmap Kontakty_48 { get { return Ikona("Kontakty_48", "KT", Color.Teal, 48); } }
+        internal static Bitmap Jezyki_obce_48 { get { return Ikona("Jezyki_obce_48", "JO", Color.MediumPurple, 48); } }
+        internal static Bitmap Niepelnosprawnosc_48 { get { return Ikona("Niepelnosprawnosc_48", "NP", Color.IndianRed, 48); } }
+        internal static Bitmap Kursy_48 { get { return Ikona("Kursy_48", "KS", Color.DarkOrange, 48); } }
+        internal static Bitmap Uprawnienia_zawodowe_48 { get { return Ikona("Uprawnienia_zawodowe_48", "UZ", Color.OliveDrab, 48); } }
+        internal static Bitmap Wyksztalcenie_48 { get { return Ikona("Wyksztalcenie_48", "WY", Color.RoyalBlue, 48); } }
+        internal static Bitmap Sprawy_osobiste_48 { get { return Ikona("Sprawy_osobiste_48", "SO", Color.SlateGray, 48); } }
+        internal static Bitmap Rodzina_48 { get { return Ikona("Rodzina_48", "RO", Color.SeaGreen, 48); } }
+        internal static Bitmap Inni_pracodawcy_48 { get { return Ikona("Inni_pracodawcy_48", "IP", Color.Sienna, 48); } }
+
+        internal static Bitmap Osoby_16
+        {
+            get { return Ikona("Osoby_16", "O", Color.SteelBlue, 16); }
+        }
+
         internal static Bitmap do_archiwum16
         {
             get { return Ikona("do_archiwum16", "A", Color.SaddleBrown, 16); }

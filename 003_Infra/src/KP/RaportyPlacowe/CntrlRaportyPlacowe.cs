@@ -752,7 +752,7 @@ namespace Infra.KP.RaportyPlacowe
 
 
                         string poziomPracSkl = "IA";
-                        AktualizujLubDopiszWierszSumyWartosc(ds, wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, rokMiesiac.Rok, rokMiesiac.Miesiac, (short)kolNrLp, wyplataSkladnikRow.KodSkPl, 
+                        AktualizujLubDopiszWierszSumyWartosc(ds, wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, (short)rokMiesiac.Rok, (short)rokMiesiac.Miesiac, (short)kolNrLp, wyplataSkladnikRow.KodSkPl, 
                             poziomPracSkl, wartosc, "M", strNazwiskoImie, wartKryterijum.Opis);
 
 
@@ -783,8 +783,8 @@ namespace Infra.KP.RaportyPlacowe
 
                         foreach (DSRaportyPlacoweWydruk.KPRaportyKolumnyRow kol in lEtaty)
                         {
-                            this.AktualizujLubDopiszWierszSumyEtat(ds, wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, rokMiesiac.Rok, rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "IZ", etat.DecimalEtat, "M", strNazwiskoImie, wartKryterijum.Opis);
-                            this.AktualizujLubDopiszWierszSumyEtat(ds, wartKryterijum.Kod, 999999999, rokMiesiac.Rok, rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "ZZ", etat.DecimalEtat, "M", "ŻŻŻŻŻŻŻŻŻŻ", wartKryterijum.Opis);
+                            this.AktualizujLubDopiszWierszSumyEtat(ds, wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, (short)rokMiesiac.Rok, (short)rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "IZ", etat.DecimalEtat, "M", strNazwiskoImie, wartKryterijum.Opis);
+                            this.AktualizujLubDopiszWierszSumyEtat(ds, wartKryterijum.Kod, 999999999, (short)rokMiesiac.Rok, (short)rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "ZZ", etat.DecimalEtat, "M", "ŻŻŻŻŻŻŻŻŻŻ", wartKryterijum.Opis);
 
                             //suma całościowa dla EcxKol dla pracownika
                             decimal kolSum = 0;
@@ -795,7 +795,7 @@ namespace Infra.KP.RaportyPlacowe
 
                         foreach (DSRaportyPlacoweWydruk.KPRaportyKolumnyRow kol in lTeksty)
                         {
-                            ds.Dane.AddDaneRow( wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, rokMiesiac.Rok, rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "IZ", "M", strNazwiskoImie, 0, kol.OpisKolumny, "", 0, 1, wartKryterijum.Opis);
+                            ds.Dane.AddDaneRow( wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, (short)rokMiesiac.Rok, (short)rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "IZ", "M", strNazwiskoImie, 0, kol.OpisKolumny, "", 0, 1, wartKryterijum.Opis);
                         }
                     }
 
@@ -834,8 +834,8 @@ namespace Infra.KP.RaportyPlacowe
                                 }
                             }
 
-                            AktualizujLubDopiszWierszSumyWartosc(ds, wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, rokMiesiac.Rok, rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "IZ", opis, "M", strNazwiskoImie, wartKryterijum.Opis);
-                            AktualizujLubDopiszWierszSumyWartosc(ds, wartKryterijum.Kod, 999999999, rokMiesiac.Rok, rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "ZZ", opis, "M", "ŻŻŻŻŻŻŻŻŻŻ", wartKryterijum.Opis);
+                            AktualizujLubDopiszWierszSumyWartosc(ds, wartKryterijum.Kod, wyplataSkladnikRow.NrEwid, (short)rokMiesiac.Rok, (short)rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "IZ", opis, "M", strNazwiskoImie, wartKryterijum.Opis);
+                            AktualizujLubDopiszWierszSumyWartosc(ds, wartKryterijum.Kod, 999999999, (short)rokMiesiac.Rok, (short)rokMiesiac.Miesiac, kol.LpKolumny, "ZZZZZZZ", "ZZ", opis, "M", "ŻŻŻŻŻŻŻŻŻŻ", wartKryterijum.Opis);
                             // Formula values are written straight into the period rows as well.
                             // The period total of a formula column is therefore the sum of the
                             // monthly results, not the formula applied to period sums.

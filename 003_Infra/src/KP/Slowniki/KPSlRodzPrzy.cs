@@ -69,6 +69,12 @@ namespace Infra.KP.Slowniki
             return kodPrzych + " " + nazwa;
         }
 
+        /// <summary>Klucz rodzaju przychodu (kod przychodu).</summary>
+        public string I_DajKlucz()
+        {
+            return kodPrzych;
+        }
+
         #region Zapytania
 
         private static object[] Tekst(string s) { return new object[] { s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length) }; }

@@ -76,6 +76,15 @@ namespace Infra.KP.Slowniki
             return ds;
         }
 
+        /// <summary>Nazwy skrócone stanowisk pracy słownika (różne, wg nazwy), do podpowiedzi.</summary>
+        public static string[] DajNazwySkrStanowiskPracy()
+        {
+            DataTable dt = baza.PolDajDT_DA("select distinct NazwaSkr from KPSlStPr where NazwaSkr is not null AND NazwaSkr<>'' order by NazwaSkr");
+            List<string> w = new List<string>();
+            foreach (DataRow r in dt.Rows) w.Add(Convert.ToString(r[0]).Trim());
+            return w.ToArray();
+        }
+
         #endregion
 
         /// <summary>Zapisuje pola wiersza o kluczu obiektu.</summary>

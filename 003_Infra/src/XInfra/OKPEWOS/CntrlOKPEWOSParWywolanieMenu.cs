@@ -2,7 +2,6 @@ using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.KP.Kontekst;
 using Infra.Standardy;
-using Infra.Standardy.StosowanieSzablonowStandardow;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.XKOPEWOS;
 using System.Windows.Forms;

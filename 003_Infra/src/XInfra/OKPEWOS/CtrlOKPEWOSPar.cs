@@ -6,7 +6,6 @@ using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using System.Windows.Forms;
 using Infra.KP.Kontekst;
-using Infra.Standardy.StosowanieSzablonowStandardow;
 
 namespace Infra.XInfra.OKPEWOS
 {

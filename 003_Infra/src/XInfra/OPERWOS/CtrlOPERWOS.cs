@@ -3,21 +3,11 @@ using Infra.XInfra.XKP.XKOPEWOS;
 using Infra.XInfra.XKP;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
-using Infra.Menus;
 using Infra.Formy;
 using Infra.Standardy;
-using Infra.Wery.Cdn;
-using Infra.XInfra.Wydruki;
-using Infra.C1Grunt;
-using Infra.Exzeption;
 using Infra.XInfra.XKP.StrukturyDanychKP;
-using Infra.XInfra.XKP.StrukturyDanychKP.DaneKartoteki;
 using Infra.XInfra.OPERWOS;
-using DRUKIWYDROZDataSetTableAdapters;
 using Infra.KP.Kontekst;
-using Infra.Warianty.oDrukuj;
-using Infra.Cfg.Ewidencja;
-using Infra.KP.ZapisDanych;
 using Infra.Bazy;
 
 namespace Infra.XInfra.OPERWOS

@@ -4,7 +4,6 @@ using Infra.XInfra.XKP;
 using System.Windows.Forms;
 using System.Data;
 using Infra.KP.Kontekst;
-using Infra.XInfra.XKP.KontekstyPracyWOperacjami;
 
 namespace Infra.XInfra.OPERWOS
 {

@@ -19,6 +19,12 @@ namespace Infra.XInfra.XKP.WyborOsobXKOP
             return XKOPWybraneOsoby;
         }
 
+        public IXKOPWybraneOsobyDataTable WybraneOsoby(params int[] numeryEwid)
+        {
+            WyborOsobPomoc.WybraneOsoby(XKOP, numeryEwid, XKOPWybraneOsoby);
+            return XKOPWybraneOsoby;
+        }
+
         public partial class XKOPDataTable : IXKOPforWYBOROSOBDataTable
         {
             public DataRow FindByNREWID(int nrewid) { return WyborOsobPomoc.ZnajdzNrEwid(this, nrewid); }

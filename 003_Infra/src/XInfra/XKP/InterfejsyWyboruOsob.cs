@@ -68,6 +68,8 @@ namespace Infra.XInfra.XKP
     {
         string TableName { get; }
         int Count { get; }
+        DataRowCollection Rows { get; }
+        DataColumn SySlowColumn { get; }
         DataColumn NrEwidColumn { get; }
         DataColumn NazwiskoColumn { get; }
         DataColumn Imie1Column { get; }
@@ -86,6 +88,7 @@ namespace Infra.XInfra.XKP
         void CzyszczeniePrzedWczytaniemDanych();
         /// <summary>Przepisuje osoby zaznaczone w siatce (bez zaznaczenia - bieżącą) do tabeli osób wybranych.</summary>
         IXKOPWybraneOsobyDataTable WybraneOsoby(InfraFlexGrid grid);
+        IXKOPWybraneOsobyDataTable WybraneOsoby(params int[] numeryEwid);
     }
 
     /// <summary>Kontekst wyboru osób, wspólny dla okien jednego kontrolera.</summary>

@@ -38,7 +38,7 @@ namespace Infra.XInfra.XKP
         public string kodWykszt = "";
         public string tytulNauk = "";
         public char emRen = ' ';
-        public DateTime? dataEmRen = null;
+        public DateTime dataEmRen = new DateTime(1900, 1, 1);
         public DateTime? dataAtual = null;
         public string operAkual = "";
         public string operKadr = "";
@@ -134,5 +134,65 @@ namespace Infra.XInfra.XKP
                 Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(statusUm, DbType.AnsiStringFixedLength), P(imieOjca, DbType.AnsiString), P(imieMatki, DbType.AnsiString), P(nazRodMatki, DbType.AnsiString), P(nazRodowe, DbType.AnsiString), P(miejsceUrodz, DbType.AnsiString), P(plec, DbType.AnsiStringFixedLength), P(kodWykszt, DbType.AnsiString), P(tytulNauk, DbType.AnsiString), P(emRen, DbType.AnsiStringFixedLength), P(dataEmRen, DbType.DateTime), P(dataAtual, DbType.DateTime), P(operAkual, DbType.AnsiString), P(operKadr, DbType.AnsiString), P(operPlac, DbType.AnsiString), P(stanCyw, DbType.AnsiString), P(narodowosc, DbType.AnsiString), P(obywKraj, DbType.AnsiString), P(kodZawoduWyucz, DbType.AnsiString), P(kodZawoduWykon, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime)));
             return true;
         }
+
+        #region Kartoteka osobowa (XKOPEWOS) i przydział kartotek operatorom (OPERWOS)
+
+        /// <summary>Dopisuje do tabeli wiersz z danymi obiektu (kolumny KPKOP; brakujące są dodawane).</summary>
+        public static DataRow DoWiersza(KPKOP k, DataTable t)
+        {
+            string[] nazwy = Kolumny.Replace(" ", "").Split(',');
+            foreach (string n in nazwy)
+                if (!t.Columns.Contains(n)) t.Columns.Add(n, typeof(object));
+            object[] p = k.Wartosci();
+            DataRow r = t.NewRow();
+            for (int i = 0; i < nazwy.Length; i++) r[nazwy[i]] = p[3 * i] ?? DBNull.Value;
+            t.Rows.Add(r);
+            return r;
+        }
+
+        /// <summary>Wartości kolumn w kolejności Kolumny (trójki parametrów).</summary>
+        private object[] Wartosci()
+        {
+            return Razem(P(sySlow, DbType.AnsiString), P(nrEwid, DbType.Int32), P(statusUm, DbType.AnsiStringFixedLength), P(imieOjca, DbType.AnsiString), P(imieMatki, DbType.AnsiString), P(nazRodMatki, DbType.AnsiString), P(nazRodowe, DbType.AnsiString), P(miejsceUrodz, DbType.AnsiString), P(plec, DbType.AnsiStringFixedLength), P(kodWykszt, DbType.AnsiString), P(tytulNauk, DbType.AnsiString), P(emRen, DbType.AnsiStringFixedLength), P(dataEmRen, DbType.DateTime), P(dataAtual, DbType.DateTime), P(operAkual, DbType.AnsiString), P(operKadr, DbType.AnsiString), P(operPlac, DbType.AnsiString), P(stanCyw, DbType.AnsiString), P(narodowosc, DbType.AnsiString), P(obywKraj, DbType.AnsiString), P(kodZawoduWyucz, DbType.AnsiString), P(kodZawoduWykon, DbType.AnsiString), P(oper, DbType.AnsiString), P(dataCzas, DbType.DateTime));
+        }
+
+        /// <summary>Zapisuje zmiany wiersza o kluczu obiektu.</summary>
+        public bool Modyfikuj()
+        {
+            string[] nazwy = Kolumny.Replace(" ", "").Split(',');
+            List<string> przypisania = new List<string>();
+            for (int i = 2; i < nazwy.Length; i++) przypisania.Add(nazwy[i] + "=@" + i);
+            baza.PolBezW("update KPKOP set " + string.Join(", ", przypisania.ToArray()) + " where SySlow=@0 AND NrEwid=@1", Wartosci());
+            return true;
+        }
+
+        /// <summary>Dane kadrowe osób rejestru (z operatorami kadr i płac) do tabeli KPKOP zbioru.</summary>
+        public static DataSet DajObszarSySlow(DataSet ds, string sySlow)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPKOP where SySlow=@0", "KPKOP", ds, P(sySlow, DbType.AnsiString));
+            return ds;
+        }
+
+        /// <summary>Przydziela kartoteki osób (numery ewidencyjne) operatorowi kadr.</summary>
+        public static void PrzydzielOperatoraKadr(List<int> nrEwid, string login) { UstawOperatora("OperKadr", nrEwid, login); }
+
+        /// <summary>Odbiera operatorowi kadr kartoteki osób.</summary>
+        public static void OdbierzOperatoraKadr(List<int> nrEwid) { UstawOperatora("OperKadr", nrEwid, null); }
+
+        /// <summary>Przydziela kartoteki osób (numery ewidencyjne) referentowi płac.</summary>
+        public static void PrzydzielOperatoraPlac(List<int> nrEwid, string login) { UstawOperatora("OperPlac", nrEwid, login); }
+
+        /// <summary>Odbiera referentowi płac kartoteki osób.</summary>
+        public static void OdbierzOperatoraPlac(List<int> nrEwid) { UstawOperatora("OperPlac", nrEwid, null); }
+
+        /// <summary>Wpisuje login (null - pusty) w kolumnę operatora kartotek osób rejestru osób KP.</summary>
+        private static void UstawOperatora(string kolumna, List<int> nrEwid, string login)
+        {
+            foreach (int nr in nrEwid)
+                baza.PolBezW("update KPKOP set " + kolumna + "=@0 where SySlow=@1 AND NrEwid=@2",
+                    Razem(P(login ?? "", DbType.AnsiString), P(Infra.XInfra.XKP.XKPConst.SymbolXNagObEw, DbType.AnsiString), P(nr, DbType.Int32)));
+        }
+
+        #endregion
     }
 }

@@ -73,6 +73,22 @@ namespace Infra.XInfra.XKP
             wybrane.AcceptChanges();
             return wybrane;
         }
+
+        /// <summary>Wypełnia tabelę osób wybranych osobami tabeli osób o podanych numerach ewidencyjnych (w kolejności numerów).</summary>
+        public static DataTable WybraneOsoby(DataTable osoby, int[] numeryEwid, DataTable wybrane)
+        {
+            wybrane.Clear();
+            foreach (int nr in numeryEwid)
+            {
+                DataRow z = ZnajdzNrEwid(osoby, nr);
+                if (z == null) continue;
+                DataRow r = wybrane.NewRow();
+                Przepisz(z, r);
+                wybrane.Rows.Add(r);
+            }
+            wybrane.AcceptChanges();
+            return wybrane;
+        }
     }
 
     public partial class WYBOROSOBXKOPDataSet : IWYBOROSOBDataSet
@@ -91,6 +107,12 @@ namespace Infra.XInfra.XKP
         public IXKOPWybraneOsobyDataTable WybraneOsoby(InfraFlexGrid grid)
         {
             WyborOsobPomoc.WybraneOsoby(grid, XKOPWybraneOsoby);
+            return XKOPWybraneOsoby;
+        }
+
+        public IXKOPWybraneOsobyDataTable WybraneOsoby(params int[] numeryEwid)
+        {
+            WyborOsobPomoc.WybraneOsoby(XKOP, numeryEwid, XKOPWybraneOsoby);
             return XKOPWybraneOsoby;
         }
 

@@ -89,7 +89,7 @@ namespace Infra.XInfra.XKP
     /// <summary>
     /// Osoba kartoteki (tabela XKOP) z operacjami odczytu i zapisu.
     /// </summary>
-    public class XKOP : XKOPBase, IKlasaDziedzinowa, IDajWszystko
+    public partial class XKOP : XKOPBase, IKlasaDziedzinowa, IDajWszystko
     {
         /// <summary>Rejestr osób domyślny (kadry-płace).</summary>
         public static string DefaultSymbolXNagObEw { get { return XKPConst.SymbolXNagObEw; } }

@@ -15,6 +15,14 @@ namespace Infra.XInfra.XKP.Kalendarze
         static private DostepBd baza;
         static public void SetBaza(DostepBd baza1) { baza = baza1; }
 
+        /// <summary>Słownik kalendarzy, którego zbiór danych daje normy roku wzorca.</summary>
+        private readonly CtrlKPKalendarze refCtrl;
+
+        public KalendarzWzorcowy(CtrlKPKalendarze ctrl)
+        {
+            refCtrl = ctrl;
+        }
+
         public int Rok = 0;
         public KPSlKalen RefKPSlKalen = null;
         public KPKalenNorRok RefKPKalenNorRok = null;
@@ -28,7 +36,9 @@ namespace Infra.XInfra.XKP.Kalendarze
             RefKPSlKalen = KPSlKalen.DajObiektWzorcowy(rok);
             if (RefKPSlKalen == null)
                 return;
-            DataTable dt = baza.PolDajDT_DA("select SrNorDobPelnyWym, WolnyDT from KPKalenNorRok where NrKal=@0 and Rok=@1",
+            if (refCtrl != null && refCtrl.RefKPKALENDDataSet != null && refCtrl.RefKPKALENDDataSet.KPKalenNorRok.FindByNrKalRok((short)RefKPSlKalen.nrKal, rok) != null)
+                RefKPKalenNorRok = refCtrl.WyszukajNormyRok(rok, RefKPSlKalen.nrKal);
+            DataTable dt = RefKPKalenNorRok != null ? new DataTable() : baza.PolDajDT_DA("select SrNorDobPelnyWym, WolnyDT from KPKalenNorRok where NrKal=@0 and Rok=@1",
                 new object[] { RefKPSlKalen.nrKal, DbType.Int32, 4, (int)rok, DbType.Int32, 4 });
             if (dt.Rows.Count > 0)
             {

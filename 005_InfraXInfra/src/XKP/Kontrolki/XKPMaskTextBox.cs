@@ -68,9 +68,9 @@ namespace Infra.XInfra.XKP.Kontrolki
 			((System.ComponentModel.ISupportInitialize)(this.erpShowInfo)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
 			this.SuspendLayout();
-			this.erpShowRequired.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowRequired.Icon")));
-			this.erpShowError.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowError.Icon")));
-			this.erpShowInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowInfo.Icon")));
+			this.erpShowRequired.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowRequired.Icon"))) ?? this.erpShowRequired.Icon;
+			this.erpShowError.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowError.Icon"))) ?? this.erpShowError.Icon;
+			this.erpShowInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpShowInfo.Icon"))) ?? this.erpShowInfo.Icon;
 			this.ErrorInfo.ErrorMessage = "Wartość nie pasuje do maski";
 			this.ErrorInfo.ErrorMessageCaption = "Błąd maski";
 			this.ErrorInfo.ShowErrorMessage = false;

@@ -15,6 +15,11 @@ namespace Infra.XInfra.XKP.Pomocnicze
 		{
 			return new DateTime(rok, 1, 1);
 		}
+		/// <summary>1 stycznia roku daty.</summary>
+		public static DateTime PoczatekRoku(DateTime data)
+		{
+			return PoczatekRoku(data.Year);
+		}
 		/// <summary>31 grudnia roku.</summary>
 		public static DateTime KoniecRoku(int rok)
 		{

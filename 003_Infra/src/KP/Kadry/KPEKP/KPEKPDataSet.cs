@@ -1,5 +1,6 @@
 // Uzupełnienie typowanego zbioru KPEKPDataSet (KPEKPDataSet.xsd) o człony, których używa
-// KPAbsencInfraTable: wyszukanie absencji po kluczu, nowy wiersz absencji i wiersz jako DataRow.
+// KPAbsencInfraTable: wyszukanie absencji po kluczu, nowy wiersz absencji i wiersz jako DataRow; tabela umów
+// jako IKPKUPiCInfraTable (CtrlKPEKP.ABSENC podaje ją wyszukaniu umowy kontrolera zatrudnienia).
 using System.Data;
 
 namespace Infra.KP.Kadry.KPEKP
@@ -20,6 +21,8 @@ namespace Infra.KP.Kadry.KPEKP
                 return NewKPAbsencRow();
             }
         }
+
+        public partial class KPKUPiCDataTable : Infra.KP.Dziedzinowa.IKPKUPiCInfraTable { }
 
         public partial class KPAbsencRow
         {

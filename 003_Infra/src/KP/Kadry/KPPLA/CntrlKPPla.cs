@@ -1098,9 +1098,9 @@ namespace Infra.KP.Kadry.KPPLA
 					// the text has exactly 6 characters and a list is set.
 					if (r.RokMcLPZas.Length == 6 && r.NrListyZas > 0)
 					{
-						string rok = r.RokMcLPZas.Substring(0, 4);
+						string rokListy = r.RokMcLPZas.Substring(0, 4);
 						string mc = r.RokMcLPZas.Substring(4, 2);
-						nrListyZas = Environment.NewLine + string.Format("{0}/{1}/{2}", rok, mc, r.NrListyZas);
+						nrListyZas = Environment.NewLine + string.Format("{0}/{1}/{2}", rokListy, mc, r.NrListyZas);
 					}
 
 					r.CustNrListyZasDataWyplaty = dataWyplaty + nrListyZas;
@@ -1600,7 +1600,7 @@ namespace Infra.KP.Kadry.KPPLA
 			// Top-up rows are written with a valorisation factor of 1.
 			int waloryzacja = 1;
             DSZasilekMinimalny dsSKL = DajDSZasilekMinimalny_PAR("02");
-            MiesiacRok miesiacAbsencji = new MiesiacRok();
+            RokMiesiac miesiacAbsencji = new RokMiesiac();
             if (prok != null && pmc != null)
             {
                 miesiacAbsencji.Rok = (int)prok;

@@ -4,17 +4,9 @@ using Infra.KP.Wspolne.Model;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Kadry;
 using Infra.KP.Properties;
-using Infra.KP.Wspolne.Modelix;
 using Infra.KP.Wspolne.Widok;
 using Infra.Formy;
-using Infra.KP.Wspolne.Dziedzinowa;
-using Infra.KP.Kadry.KP1;
-using Infra.KP.Kadry.NZTOTYT;
-using Infra.KP.PROG;
 using Infra.KP.Kadry.KPEKP_ABSENC;
-using Infralib.Arkusze.Ex.Drukowanie;
-using Infra.KP.Kadry.KPEKP_KURS;
-using Infra.KP.Kadry.KPEKP_NKFRAK;
 using Infra.Standardy;
 
 namespace Infra.KP.Kadry.KPPLA

@@ -1,4 +1,4 @@
-namespace Infra.KP.Kadry.KPPLA {
+namespace Infra.KP.Kadry.KPPLA_PODATKI {
     partial class RptPodatkiPrac_Druk {
         /// <summary>
         /// Required designer variable.

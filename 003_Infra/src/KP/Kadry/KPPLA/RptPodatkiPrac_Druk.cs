@@ -1,13 +1,11 @@
 using System;
 using Wydruki.Prezentacja;
 using Infra.Bezpieczenstwo;
-using Infra.Dokumenty;
 using Infra.KP.Kadry.KPPLA;
 using Infra.KP.Dziedzinowa;
 using System.Linq;
-using Wydruki.Wydruk;
 
-namespace Infra.KP.Kadry.KPPLA
+namespace Infra.KP.Kadry.KPPLA_PODATKI
 {
     public partial class RptPodatkiPrac_Druk : System.Windows.Forms.Form
     {

@@ -9,11 +9,9 @@ using Infra.KP.Dziedzinowa;
 using Infra.XInfra;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Slowniki;
-using Infra.KP.Kadry.KPUrlopy;
 
 using C1.Win.C1TrueDBGrid;
 using Infra.XInfra.XKP;
-using Infra.KP.Kadry.KPPrzychod;
 using C1.Win.C1FlexGrid;
 using Infra.Formy;
 

@@ -5,12 +5,9 @@ using System.Data;
 using Infra.XInfra.XKP;
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Dziedzinowa.XNAG;
 using Infra.XInfra;
 using Infra.KP.Slowniki;
 using Infra.Bezpieczenstwo;
-using XNAG;
-using Infra.Dziedzinowa;
 
 namespace Infra.KP.Kadry.KPZATR
 {

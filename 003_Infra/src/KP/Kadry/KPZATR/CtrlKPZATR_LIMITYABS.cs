@@ -9,13 +9,13 @@ using Infra.Formy;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
 using static Infra.KP.Kadry.KPEKP.Model.DSAbsencje;
-using Infra.KP.Ogolne;
 using Infra.Standardy;
 using Infra.Testy;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Pomocnicze;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 using XKOP = Infra.XInfra.XKP.XKOP;
 
 #endregion

@@ -5,7 +5,6 @@ using Infra.KP.Dziedzinowa;
 
 using Infra.XInfra.XKP;
 
-using Infra.XOkresy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKPSlowniki;
 using Infra.Typy;

@@ -10,8 +10,8 @@ using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.KP.Dziedzinowa;
 using Infra.Typy;
 using Infra.KP.Kadry.KPEKP_ABSENC;
-using Infra.KP.Wydruk;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Kadry.KPEKP;
 using Infra.KP.Kadry.KPEKP.Model;
 

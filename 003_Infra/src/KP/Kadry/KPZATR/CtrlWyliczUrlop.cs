@@ -5,13 +5,11 @@ using Infra.Formy;
 using Infra.Standardy;
 using Infra.XInfra.XKP;
 using Infra.Bezpieczenstwo;
-using Infra.XInfra.XSlowniki;
 using Infra.XInfra.XKPSlowniki;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Kadry.KPEKP.Logika;
 using System.Data;
-using Infra.XDevApl;
 
 namespace Infra.KP.Kadry.KPZATR
 {

@@ -10,6 +10,7 @@ using Infra.KP.Slowniki.KPSlRozne.Logika;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Dziedzinowa;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Kadry.KPZATR
 {

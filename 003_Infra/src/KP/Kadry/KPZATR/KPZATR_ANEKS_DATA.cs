@@ -23,7 +23,6 @@ using Infra.KP.Exceptions;
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Komponent;
 using Infra.KP.Slowniki;
-using Infra.KP.Krok;
 
 namespace Infra.KP.Kadry.KPZATR
 {

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Infra.Standardy;
-using Infra.KP.Kadry.DataSety;
-using Infra.XInfra.XBazy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using C1.Win.C1FlexGrid;

@@ -10,8 +10,6 @@ using Infra.Formy;
 using Infra.Standardy;
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Kadry.KPKUPLACEInfra;
-using Infra.XInfra.XKP.XKPSlowniki;
 using C1.Win.C1Input;
 using C1.Win.C1Report;
 

@@ -12,7 +12,6 @@ using Infra.KP.Dziedzinowa;
 using Infra.KP.Komponent.KPZATR;
 using Infra.KP.Exceptions;
 using Infra.Standardy;
-using Infra.Data;
 using Infra.Formy;
 using Infra.Bezpieczenstwo;
 

@@ -12,9 +12,7 @@ using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Wydruki.Raporty;
 using Infra.KP.Kadry.KPDOKPRAC;
-using NFK;
 
 namespace Infra.KP.Kadry.KPZATR
 {

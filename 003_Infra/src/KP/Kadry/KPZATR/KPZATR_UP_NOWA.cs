@@ -12,9 +12,7 @@ using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
 using Infra.Standardy;
-using Infra.Standardy.OknaDialogowe;
 using Infra.Formy;
-using Infra.KP.KMZacLib;
 
 namespace Infra.KP.Kadry.KPZATR
 {

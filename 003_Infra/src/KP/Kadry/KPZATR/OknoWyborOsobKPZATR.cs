@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Infra.KP.Komponent;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
-using Infra.XInfra.Sterowniki;
 using Infra.Standardy;
 using Infra.Formy;
 using C1.Win.C1FlexGrid;

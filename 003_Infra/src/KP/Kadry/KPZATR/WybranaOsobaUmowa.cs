@@ -2,12 +2,10 @@ using System.Windows.Forms;
 
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.Dziedzinowa.KPEWID;
 
 using Infra.Narzedzia;
 
 using Infra.XInfra.XKP;
-using Infra.XInfra.XKP.BazyWyliczen;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Kadry.KPZATR

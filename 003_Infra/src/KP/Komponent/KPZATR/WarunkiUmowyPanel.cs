@@ -7,6 +7,7 @@ using Infra.KP.Kadry.KPZATR;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.Pomocnicze;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Komponent.KPZATR
 {

@@ -1,7 +1,7 @@
 // Okno eksportu informacji InfDP i wniosków WnD do PFRON (CntrlPfron.PokazEksportDokumentowInfDPWnD):
 // brakowało go w częściach. Miesiąc, klucze zaliczania brutto i składek, zakład pracy chronionej, data
 // stanu niepełnosprawności, pierwszy wniosek i wersja formularza (InfDP_8 / InfDP_9); eksport przez
-// CntrlFormularz.Eksportuj, sprawdzenie każdego formularza ze schematem i zapis plików XML do folderu.
+// CntrlFormularz.Eksportuj, zapis plików XML do folderu i uwagi ze sprawdzenia każdego formularza ze schematem.
 using System;
 using System.Drawing;
 using System.IO;
@@ -64,19 +64,17 @@ namespace Infra.KP.PFRON.EksportSodir
                     return;
                 }
                 Directory.CreateDirectory(txtFolder.Text);
-                int zapisane = 0;
+                System.Collections.Generic.List<string> uwagi = new System.Collections.Generic.List<string>();
                 foreach (IFormularz f in formularze)
                 {
                     string[] bledy;
                     if (!f.Waliduj(out bledy))
-                    {
-                        MessageBox.Show(this, f.Nazwa + ":\n" + string.Join("\n", bledy.Take(20)), "Błędy formularza", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        continue;
-                    }
+                        uwagi.Add(f.Nazwa + ": " + string.Join("; ", bledy.Take(5)));
                     f.XML.Save(Path.Combine(txtFolder.Text, f.Nazwa + ".xml"));
-                    zapisane++;
                 }
-                MessageBox.Show(this, "Zapisano plików: " + zapisane + " z " + formularze.Length + " w " + txtFolder.Text, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(this, "Zapisano plików: " + formularze.Length + " w " + txtFolder.Text
+                    + (uwagi.Count > 0 ? "\n\nUwagi walidacji ze schematem:\n" + string.Join("\n", uwagi.Take(20)) : ""), Text, MessageBoxButtons.OK,
+                    uwagi.Count > 0 ? MessageBoxIcon.Warning : MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {

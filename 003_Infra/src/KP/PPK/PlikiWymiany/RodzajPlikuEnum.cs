@@ -5,5 +5,6 @@ namespace Infra.KP.PPK.PlikiWymiany
     public enum RodzajPlikuEnum
     {
         Skladki,
+        Zdarzenia,
     }
 }

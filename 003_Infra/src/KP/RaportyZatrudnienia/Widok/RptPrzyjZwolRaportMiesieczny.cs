@@ -5,10 +5,8 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
-using Infra.dbo;
 using Infra.KP.RaportyZatrudnienia.Logika;
 using Infra.KP.RaportyZatrudnienia.Model;
-using Infra.KP.RaportyZatrudnienia.Properties;
 using Infra.XInfra.XKP;
 using Wydruki.Prezentacja;
 using PoziomSumEnum = Infra.XInfra.XKP.StrukturyDanychKP.PoziomSumEnum;
@@ -30,7 +28,7 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
 		/// </summary>
 		private string SymbolWydrukuWybrany = null;
 		private Uprawnienia upr;
-		private CntrlRaportyZatrudnieniaPrzyjZwol cntrl;
+		private CntrlRaportyZatrudnieniaZwolnienia cntrl;
 		private PrzyjZwolRaportMiesiecznyWarunki warunki = null;
 		private const string SymbolWydrukuPrzyjecia = "KP-ST-ZATRRP"; // Statystyki miesięczne dotyczące: przyjęć
 		private const string SymbolWydrukuZwolnienia = "KP-ST-ZATRRZ"; // Statystyki miesięczne dotyczące: zwolnień
@@ -51,7 +49,7 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
 
 		#region Metody
 
-		public RptPrzyjZwolRaportMiesieczny(Uprawnienia upr, CntrlRaportyZatrudnieniaPrzyjZwol cntrl)
+		public RptPrzyjZwolRaportMiesieczny(Uprawnienia upr, CntrlRaportyZatrudnieniaZwolnienia cntrl)
 		{
 			InitializeComponent();
 
@@ -417,7 +415,7 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
 			StatRuchZatrudnienia[] wynik = dane;
 
 			// Wycinek wybranego statusu.
-			if (warunki.StatusOsob != StatusOsobEnum.NieOkreslony)
+			if (warunki.StatusOsob != Infra.XInfra.XKP.StrukturyDanychKP.StatusUmowyEnum.Wszystkie)
 			{
 				string statusKod = RaportMiesiecznyWarunki.DajKod(warunki.StatusOsob);
 				wynik =
@@ -450,7 +448,7 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
 			RuchZatrudnienia[] wynik = dane;
 
 			// Wycinek wybranego statusu.
-			if (warunki.StatusOsob != StatusOsobEnum.NieOkreslony)
+			if (warunki.StatusOsob != Infra.XInfra.XKP.StrukturyDanychKP.StatusUmowyEnum.Wszystkie)
 			{
 				string statusKod = RaportMiesiecznyWarunki.DajKod(warunki.StatusOsob);
 				wynik =

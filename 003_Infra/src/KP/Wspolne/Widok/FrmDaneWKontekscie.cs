@@ -107,5 +107,29 @@ namespace Infra.KP.Wspolne.Widok
 
 		/// <summary>Odśwież paska: okno pochodne wczytuje dane na nowo.</summary>
 		protected virtual void infraWordExcelToolStrip_RefreshClick(EventArgs args, object sender) { }
+
+		private Label lblOperDataCzas;
+
+		/// <summary>Pokazuje operatora i czas ostatniej zmiany bieżących danych okna (pasek u dołu okna).</summary>
+		protected void PokazOperDataCzas(string oper, DateTime dataCzas)
+		{
+			DajLabelOperDataCzas().Text = "Zmienił: " + oper + "  " + dataCzas.ToString("yyyy-MM-dd HH:mm");
+		}
+
+		/// <summary>Czyści informację o operatorze i czasie zmiany (brak bieżących danych).</summary>
+		protected void PokazOperDataCzasBrak()
+		{
+			DajLabelOperDataCzas().Text = "";
+		}
+
+		private Label DajLabelOperDataCzas()
+		{
+			if (lblOperDataCzas == null)
+			{
+				lblOperDataCzas = new Label { Dock = DockStyle.Bottom, Height = 18, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+				toolStripContainer.ContentPanel.Controls.Add(lblOperDataCzas);
+			}
+			return lblOperDataCzas;
+		}
 	}
 }

@@ -19,6 +19,7 @@ namespace Infra.KP.Wspolne.Widok
 	{
 		protected Uprawnienia upr;
 		protected ToolStrip toolPasekNarzedzi;
+		protected MenuStrip mnuMenu;
 		protected InfraFlexGrid gridOknoWyboruKP;
 		protected TreeView trvStatus;
 		private readonly WYBOROSOBXKOPDataSet ds = new WYBOROSOBXKOPDataSet();
@@ -34,6 +35,9 @@ namespace Infra.KP.Wspolne.Widok
 			Controls.Add(gridOknoWyboruKP);
 			Controls.Add(trvStatus);
 			Controls.Add(toolPasekNarzedzi);
+			mnuMenu = new MenuStrip { Name = "mnuMenu" };
+			Controls.Add(mnuMenu);
+			MainMenuStrip = mnuMenu;
 			trvStatus.AfterSelect += delegate { bdsOsoby.Filter = trvStatus.SelectedNode == null || trvStatus.SelectedNode.Tag == null ? "" : "Status='" + ((string)trvStatus.SelectedNode.Tag).Replace("'", "''") + "'"; };
 		}
 
@@ -65,6 +69,12 @@ namespace Infra.KP.Wspolne.Widok
 			foreach (WYBOROSOBXKOPDataSet.XKOPWybraneOsobyRow r in ds.XKOPWybraneOsoby)
 				osoby.Add(r);
 			return new KontekstWybranychOsob(upr, osoby.ToArray(), null, this);
+		}
+
+		/// <summary>Osoby zaznaczone w siatce (bez zaznaczenia - osoba wiersza bieżącego).</summary>
+		protected IKluczXKOP[] DajWybraneOsoby()
+		{
+			return DajKontekst().ListaWybranychOsob;
 		}
 	}
 }

@@ -4,8 +4,6 @@ using Infra;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP.XKOPEWOS;
 using Infra.XInfra.XKP;
-using Infra.XInfra.XSlowniki;
-using Infra.XInfra.XOkresy;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra.DaneFirmy;
 

@@ -6,8 +6,6 @@ using Infra.Formy;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP.XKOPEWOS;
 using Infra.XInfra.XKP;
-using Infra.XInfra.XSlowniki;
-using Infra.XInfra.XOkresy;
 using Infra.Bezpieczenstwo;
 using Infra.XInfra.DaneFirmy;
 

@@ -6,31 +6,19 @@ using System.Windows.Forms;
 using Infra.Formy;
 using Infra.KP.Slowniki;
 
-using Infra.XInfra.KP.Colekcja;
-using Infra.XInfra.KP.DataSety;
-using Infra.XInfra.KP.DataSety.Rekordy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.Wspolne;
-using Infra.XSwiat.DataSety;
-using Infra.XSwiat.Logika;
-using Infra.XInfra.XKP.StrukturyDanychKP.IntefejsSzukaj;
 
 using Infra.Bezpieczenstwo;
-using Infra.Drukowanie;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
 using Infra.XInfra.DaneFirmy;
-using Infra.XInfra.Okresy;
-using Infra.XInfra.Okresy.Logika;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XOkresy;
 using Infra.Typy;
 using Infra.Testy;
 
 using System.Linq;
-using Infra.Wydruki;
-using Infra.XInfra.Firma;
 
 namespace Infra.XInfra.XKP.XKOPEWOS
 {

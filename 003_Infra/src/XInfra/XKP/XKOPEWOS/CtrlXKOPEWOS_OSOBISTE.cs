@@ -3,15 +3,9 @@ using System.Windows.Forms;
 using Infra.Formy;
 using Infra.KP.Slowniki;
 
-using Infra.XInfra.KP.Colekcja;
-using Infra.XInfra.KP.DataSety;
-using Infra.XInfra.KP.DataSety.Rekordy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.Wspolne;
-using Infra.XSwiat.DataSety;
-using Infra.XSwiat.Logika;
-using Infra.XInfra.XKP.StrukturyDanychKP.IntefejsSzukaj;
 
 using Infra.Bezpieczenstwo;
 

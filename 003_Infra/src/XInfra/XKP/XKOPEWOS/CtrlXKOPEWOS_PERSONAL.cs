@@ -70,7 +70,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             }
             // Rebuilding the selected-people collection is done only on the public entry path;
             // reopening from the collection passes false to keep its current state.
-            if (rekonstrukcjadanych) this.CtrlXKOPEWOS.WybranaOsoba.InicjowanieKolekcjiWybranychOsob(Infra.KP.Dziedzinowa.WyborOsobKontekst.WyborOsobDataSet.XKOPWybraneOsobyforWYBOROSOB);
+            if (rekonstrukcjadanych) this.CtrlXKOPEWOS.WybranaOsoba.InicjowanieKolekcjiWybranychOsob(WyborOsobKontekst.WyborOsobDataSet.XKOPWybraneOsobyforWYBOROSOB);
             // A window that is disposing or can no longer take focus is replaced, so a closed
             // window is never reused.
             if (oknoedycji == null || oknoedycji.Disposing || !oknoedycji.CanFocus)
@@ -85,7 +85,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         /// <param name="rekonstrukcjadanych">dane porobocze</param>
         public void WywolanieDoEdycjiKPEWOS_PERSONAL(Form oknowywolujace, bool rekonstrukcjadanych)
         {
-            if (rekonstrukcjadanych) this.CtrlXKOPEWOS.WybranaOsoba.InicjowanieKolekcjiWybranychOsob(Infra.KP.Dziedzinowa.WyborOsobKontekst.WyborOsobDataSet.XKOPWybraneOsobyforWYBOROSOB);
+            if (rekonstrukcjadanych) this.CtrlXKOPEWOS.WybranaOsoba.InicjowanieKolekcjiWybranychOsob(WyborOsobKontekst.WyborOsobDataSet.XKOPWybraneOsobyforWYBOROSOB);
             if (oknoedycji == null || oknoedycji.Disposing || !oknoedycji.CanFocus)
                 oknoedycji = new XKOPEWOS_PERSONAL(this);
             oknoedycji.OtworzOknoDoEdycji(oknowywolujace);

@@ -3,14 +3,9 @@ using System.Windows.Forms;
 using Infra.Formy;
 using Infra.KP.Slowniki;
 
-using Infra.XInfra.KP.Colekcja;
-using Infra.XInfra.KP.DataSety;
-using Infra.XInfra.KP.DataSety.Rekordy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.Wspolne;
-using Infra.XSwiat.DataSety;
-using Infra.XSwiat.Logika;
 using Infra.KP.Dziedzinowa;
 
 using Infra.Bezpieczenstwo;
@@ -80,6 +75,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         /// The position is shifted by one before the check. A caller passing p therefore checks the
         /// number p+1.
         /// </summary>
+        // Członkowie rodziny są czytani z bazy przy każdym odczycie dsRodz, więc nie ma czego wczytywać wcześniej.
+        public override bool WczytanieDanychWybranejOsobyDataSet() { return true; }
+
         internal bool CzyIstnieje(string sySlow, int nrEwid, int p)
         {
             return Infra.KP.Dziedzinowa.XKOPRodzina.CzyIstnieje(sySlow, nrEwid, (p + 1));

@@ -1,21 +1,17 @@
 using System;
 using C1.Win.C1FlexGrid;
 using System.Windows.Forms;
-using Narzedzia;
 using Infra.XInfra.XKP.XKOPEWOS;
 using C1.Win.C1Input;
 using C1.Win.C1List;
 using C1.Win.C1Report;
 using Wydruki;
 using Infra.XInfra.DaneFirmy;
-using Infra.BD;
 using Infra.XInfra;
 using Infra.Formy;
 using Infra.XInfra.XKP;
-using Infra.Slowniki;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
-using Infra.KP.KopEWOS.DataSetKPKOPEWOSTableAdapters;
 
 
 namespace Infra.XInfra.XKP.XKOPEWOS

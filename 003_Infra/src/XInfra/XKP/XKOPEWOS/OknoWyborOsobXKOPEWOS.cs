@@ -3,43 +3,17 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using KadryResources;
-using Wydruki.Xsd.Raporty;
 using Infra.Typy;
-using Infra.Forms;
 using Infra.Standardy;
 using Infra.Formy;
-using Infra.Drukowanie;
-using Infra.Resources;
 using Infra.KP.KomunikatyKP;
-using Infra.Import;
-using Infra.KP.Drukowanie.XUP;
-using Infra.KP.Drukowanie.XKPW;
-using Infra.KP.Drukowanie.KPPIT;
-using Infra.KP.Drukowanie.TCPDF;
-using Infra.Struktury;
-using Infra.Utils;
-using Infra.XmlToXsdMapper;
-using Infra.DocDataBinding;
-using Infra.FlexGridBinding;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.XKOPEWOS;
 using Infra.XInfra.XKP.Komponent;
-using Infra.KP.Kadry.XKOPEWOS;
-using Infra.KP.Struktury;
-using Infra.KP.URun;
-using Infra.KP.Drukowanie.TCPDF.Templates;
-using Infra.KP.Drukowanie.TCPDF.Templates.POT;
-using Infra.KP.Drukowanie.TCPDF.Templates.POT.POTZAW;
 using System.Collections.Generic;
-using Infra.KP.Drukowanie.TCPDF.Templates.XKOP;
 using Infra.KP.Kadry.KPEWOS;
 using CsvHelper;
 
-using Osoba = Infra.XInfra.XKP.XKOPEWOS.wyborosobDataSet.XKOPRow;
-using XInfra.Parametry;
-using XKP;
-using Wydruki.XKOP;
 
 namespace Infra.XInfra.XKP.XKOPEWOS
 {
@@ -503,7 +477,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                     Int32 nrEwid = (Int32)row[dt.NrEwidColumn];
                     String symbol = (String)row[dt.SySlowColumn];
 
-                    Boolean sukces = ctrlEwos.KPEWOS_DO_ARCHIWUM(symbol, nrEwid, false);
+                    ctrlEwos.KPEWOS_DO_ARCHIWUM(symbol, nrEwid, false);
                 }
                 
                 // One refresh after all moves, so the grid reloads once, not once per person.
@@ -531,7 +505,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                     Int32 nrEwid = (Int32)row[dt.NrEwidColumn];
                     String symbol = (String)row[dt.SySlowColumn];
 
-                    Boolean sukces = ctrlEwos.KPEWOS_Z_ARCHIWUM(symbol, nrEwid);
+                    ctrlEwos.KPEWOS_Z_ARCHIWUM(symbol, nrEwid);
                 }
 
                 OdswiezenieGrida();

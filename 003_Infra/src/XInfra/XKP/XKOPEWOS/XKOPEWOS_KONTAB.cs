@@ -4,17 +4,11 @@ using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Infra.Obsluga;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 using KP = Infra.KP;
-using Infra.Klawisze;
-using Infra.StrukturyDanych.KadryPlace;
-using Infra.StrukturyDanych.KadryPlace.KP_SPolki;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKP.XKOPEWOS;
-using Infra.XInfra.XKP.XKOPOkna;
-using Infra.XInfra.XKP.XKOPOkna.Inne;
 using C1.Win.C1FlexGrid;
 using Infra.Formy;
 #endregion

@@ -1,3 +1,4 @@
+using Infra.Formy;
 namespace Infra.XInfra.XKP.Kalendarze.KPSlKalendarze
 {
     partial class KPKalenDatyEdycja

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using Infra.Std;
 using Infra.Standardy;
 using Infra.XInfra;
 using Infra.Bezpieczenstwo;

@@ -1,20 +1,13 @@
 using System;
 
 using Infra.KP.Dziedzinowa;
-using Infra.XInfra.XKP.XKPSLOWSO;
 using Infra.KP.Slowniki;
 using Infra.XInfra.XKP;
-using Infra.KP.Ddd;
-using Infra.KP.Ddd.KPKUPiC;
-using Infra.Sluzby.Wyliczanie;
 using Infra.XInfra;
 using Infra.Standardy;
 using Infra.KP.Kadry.KPUC.Ddd;
-using Infra.XInfra.Dziedzinowa;
 using Infra.Bezpieczenstwo;
-using Infra.KP.XSlowSO;
 using Infra.Bazy;
-using Infra.XInfra.KP.Dziedzinowa;
 
 namespace Infra.KP.Kadry.KPUC.Logika
 {

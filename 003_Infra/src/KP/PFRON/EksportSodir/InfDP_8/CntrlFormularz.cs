@@ -20,6 +20,7 @@ using Infra.KP.Kadry.KPZATR.Logika;
 using Infra.KP.ListaPlac.Rejestr;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.KP.Kadry.KPEKP.Model;
+using Infra.KP.XSDSchematy.PFRON.Sodir;
 
 namespace Infra.KP.PFRON.EksportSodir.InfDP_8
 {
@@ -285,7 +286,7 @@ namespace Infra.KP.PFRON.EksportSodir.InfDP_8
 
         private void NaliczRobWyplaty(RokMiesiac rokMiesiac, string kluczBrutto, string kluczSkladki, DateTime data, KPKOPInwal[] kpkopInwal, DSRobWyplaty dsRob)
         {
-            char okresO = Infra.XInfra.CntrlXOkresy.okresFirmy.okresO;
+            int okresO = Infra.XInfra.CntrlXOkresy.okresFirmy.okresO;
             CntrlAbsencje cntrlAbsencje = new CntrlAbsencje(upr);
             DSKPLpRejestr dsRejWyp = new DSKPLpRejestr();
             KPWyplatyRejestr.DajWszystkoOkresRejestrRokMcMod(okresO, 'P', rokMiesiac, dsRejWyp);

@@ -1,4 +1,5 @@
 using System.Linq;
+using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.Wspolne;
 using Infra.XInfra.XKP.Dziedzinowa;

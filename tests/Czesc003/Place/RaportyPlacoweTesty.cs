@@ -1,0 +1,122 @@
+// Test zadania "Raporty płacowe" części 003 (Infra.KP.RaportyPlacowe.CntrlRaportyPlacowe.KPPLA_RAPORTY_R4): start
+// programu (MenuProgramu) otwiera okno wykazu raportów z definicją zapisaną w bazie. Oraz dane wydruku: raport z
+// kolumną składnika i kolumną wyrażenia K1*2 daje z listy płac marca (rok własnego okresu) wartość składnika osoby, podwojoną w
+// kolumnie wyrażenia, i sumy za okres (miesiąc 99). Wiersze własne: osoba 900983, składnik T9983, raporty testu.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.RaportyPlacowe;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class RaportyPlacoweTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly string tytul = "Raport testowy " + new Random().Next(100000, 999999);
+		// Rok własnego okresu firmy (statystyka miesięczna raportu wymaga okresu obrachunkowego miesiąca).
+		readonly int rok = 2300 + new Random().Next(200);
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from KPRaportyKolumny where SyRaportu='R4' AND NrRaportu in (select NrRaportu from KPRaportyTytuly where SyRaportu='R4' AND TytulRaportu=@0)", tytul, DbType.String, tytul.Length);
+			baza.PolBezW("delete from KPRaportyTytuly where SyRaportu='R4' AND TytulRaportu=@0", tytul, DbType.String, tytul.Length);
+			baza.PolBezW("delete from KPWyplatySkladniki where NrEwid=900983");
+			baza.PolBezW("delete from KPWyplatyOsoby where NrEwid=900983");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900983");
+			baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
+		}
+
+		Uprawnienia Prawa(string modul)
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add(modul, "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
+
+		class BezPostepu : Infra.Standardy.IRaportPostepu
+		{
+			public void RaportPoczatekPracy(int liczbaKrokow) { }
+			public void RaportPostep(int kroki) { }
+			public void RaportWiadomosc(string wiadomosc) { }
+			public void RaportKoniecPracy() { }
+			public bool CzyAnulowano() { return false; }
+			public bool AnulowaniePrzetworzone { get; set; }
+		}
+
+		int Definiuj(CntrlRaportyPlacowe cntrl)
+		{
+			var kolumny = new DSRaportyPlacoweDefinicja().KPRaportyKolumny;
+			kolumny.AddKPRaportyKolumnyRow(1, "S", "T9983", "Składnik");
+			kolumny.AddKPRaportyKolumnyRow(2, "O", "K1*2", "Podwójnie");
+			return cntrl.DopiszDefinicjeRaportu(tytul, false, kolumny).nrRaportu;
+		}
+
+		[Fact]
+		public void MenuOtwieraWykazRaportow()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("HR"), typeof(CntrlRaportyPlacowe).Assembly);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyPlacowe) && p.Metoda.Name == "KPPLA_RAPORTY_R4");
+			Assert.Equal("Raporty płacowe", pozycja.Opis);
+			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlRaportyPlacowe).Assembly).CzyDozwolona(pozycja));
+			menu.Inicjuj();
+			Definiuj(CntrlRaportyPlacowe.DajUchwyt(Prawa("HR")));
+
+			string[] tytuly = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmRaportyPlacoweWykaz okno = Application.OpenForms.OfType<FrmRaportyPlacoweWykaz>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				DataGridView raporty = (DataGridView)okno.Controls.Find("dgRaporty", true)[0];
+				tytuly = raporty.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["TytulRaportu"].Value)).ToArray();
+				okno.Close();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Stop();
+			Assert.Contains(tytul, tytuly);
+		}
+
+		[Fact]
+		public void RaportSumujeSkladnikIWyrazenie()
+		{
+			new MenuProgramu(baza, Prawa("HR"), typeof(CntrlRaportyPlacowe).Assembly).Inicjuj();
+			CntrlRaportyPlacowe cntrl = CntrlRaportyPlacowe.DajUchwyt(Prawa("HR"));
+			int nr = Definiuj(cntrl);
+			new Infra.XInfra.XOkresy(rok, new DateTime(rok, 1, 1), new DateTime(rok, 12, 31), "ROK TESTOWY", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dodaj();
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900983, 'Raportowa', 'Ewa')");
+			baza.PolBezW("insert into KPWyplatyOsoby (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy) values (@0, 'P', @1, 3, 1, 900983, 'R1', '1')",
+				rok, DbType.Int32, 4, rok, DbType.Int32, 4);
+			baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, KodSkPl, WartoscLP, WartoscBilansowa) values "
+				+ "(@0, 'P', @1, 3, 1, 998301, 900983, 'R1', '1', 'T9983', 100, 100), (@0, 'P', @1, 3, 1, 998302, 900983, 'R1', '1', 'T9983', 25.5, 25.5)",
+				rok, DbType.Int32, 4, rok, DbType.Int32, 4);
+
+			WarunkiWydruku warunki = new WarunkiWydruku
+			{
+				NrRaportu = nr, RejestrLp = 'P', OkresZestawieniaOd = new DateTime(rok, 3, 1), OkresZestawieniaDo = new DateTime(rok, 3, 31),
+				KryteriumUporzadkowaniaOsob = '4', PoziomSumowaniaOsoby = 'O', PoziomSumowaniaSkladniki = 'S', PoziomSumowaniaOkres = 'M', UkladWydruku = 'A',
+			};
+			DSRaportyPlacoweWydruk ds = new DSRaportyPlacoweWydruk();
+			cntrl.DajDaneDoWydruku(warunki, ds, new BezPostepu());
+
+			Func<short, short, string, decimal> wartosc = (lp, mc, poziom) => ds.Dane.Single(d => d.NrEwid == 900983 && d.LpKolumny == lp && d.Miesiac == mc && d.PoziomPracSkl == poziom
+				&& (poziom != "IA" || d.KodSkladnika == "T9983")).Wartosc;
+			Assert.Equal(125.5m, wartosc(1, 3, "IA"));
+			Assert.Equal(125.5m, wartosc(1, 99, "IZ"));
+			Assert.Equal(251m, wartosc(2, 3, "IZ"));
+			Assert.Equal(251m, wartosc(2, 99, "IZ"));
+			Assert.NotEmpty(cntrl.DajDaneDoWydrukuJakoWiersze(warunki, ds).Where(w => w.NrEwid == 900983));
+		}
+	}
+}

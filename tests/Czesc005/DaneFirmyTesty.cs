@@ -1,0 +1,151 @@
+// Test zadania "Dane firmy" (Infra.XInfra.DaneFirmy.CntrlDaneFirmy.PokazSlownik): start programu
+// (MenuProgramu) znajduje i uruchamia zadanie, okno FrmDaneFirmy pokazuje podmiot firmy okresu, a jego
+// zakładki idą za podmiotem: konta bankowe (CntrlXKontaBankowe), kontakty (CntrlXMedia) i adresy do
+// korespondencji; oraz reguła jednego aktywnego podmiotu (dopisanie aktywnego i usunięcie go). Test pracuje
+// we własnym okresie (losowy numer) z własnym bankiem i grupą mediów, usuwa je na końcu. Okno potrzebuje
+// ekranu (DISPLAY, Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Start;
+using Infra.XInfra;
+using Infra.XInfra.DaneFirmy;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Okna")]
+	public class DaneFirmyTesty : IDisposable
+	{
+		readonly DostepBd baza;
+		readonly Uprawnienia upr;
+		readonly XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+		readonly int okres;
+		readonly string nrBanku;
+		readonly string grMedia;
+		readonly MenuProgramu menu;
+
+		public DaneFirmyTesty()
+		{
+			baza = Baza.Dostep();
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlDaneFirmy).Assembly);
+			menu.Inicjuj();
+			Random los = new Random();
+			okres = 7000 + los.Next(2000);
+			nrBanku = los.Next(10000000, 99999999).ToString();
+			grMedia = "T" + los.Next(100000, 999999);
+			UstawOkres();
+			Usun();
+			new XSlBank(nrBanku, "PL", "Bank Testowy", "", "BANK TEST", "", "TESTPLPW", "00-001", 0, "Prosta", "1", "TESTER", DateTime.Now).Dopisz();
+			baza.PolBezW("insert into XMediaInstal (GrMedia, NaGrMedia, NaSkrMed, TypMedia) values (@0, @1, @1, 'T')",
+				grMedia, DbType.AnsiString, grMedia.Length, "Telefon", DbType.AnsiString, 7);
+		}
+
+		void UstawOkres()
+		{
+			XOkresy o = new XOkresy();
+			o.okresO = okres;
+			CntrlXOkresy.UstawOkresUzytkownika(o);
+		}
+
+		void Usun()
+		{
+			baza.PolBezW("delete from XFirmaCechy where OkresO=@0", okres, DbType.Int16, 2);
+			baza.PolBezW("delete from XFirmaCechyKoresp where OkresO=@0", okres, DbType.Int16, 2);
+			baza.PolBezW("delete from XKontaBankowe where NrBanku=@0", nrBanku, DbType.AnsiString, nrBanku.Length);
+			baza.PolBezW("delete from XSlBank where NrBanku=@0", nrBanku, DbType.AnsiString, nrBanku.Length);
+			baza.PolBezW("delete from XMedia where GrMedia=@0", grMedia, DbType.AnsiString, grMedia.Length);
+			baza.PolBezW("delete from XMediaInstal where GrMedia=@0", grMedia, DbType.AnsiString, grMedia.Length);
+		}
+
+		public void Dispose()
+		{
+			Usun();
+			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+		}
+
+		XFirmaCechy Firma(string syPodm, bool aktywny)
+		{
+			XFirmaCechy f = new XFirmaCechy();
+			f.okresO = okres; f.sySlow = "XFC"; f.syPodm = syPodm; f.naSkrFirmy = "Firma " + syPodm; f.aktywny = aktywny;
+			return f;
+		}
+
+		static List<string> Wiersze(Form okno, params string[] kolumny)
+		{
+			DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+			return siatka.Rows.Cast<DataGridViewRow>().Select(r => string.Join("/", kolumny.Select(k => Convert.ToString(r.Cells[k].Value)))).ToList();
+		}
+
+		[Fact]
+		public void ZadanieZMenuPokazujeFirmeZKontamiKontaktamiIAdresami()
+		{
+			CntrlDaneFirmy cntrl = new CntrlDaneFirmy(upr);
+			cntrl.DopiszInt(Firma("TF1", true));
+			new XKontaBankowe("XFC", "TF1", "PL", nrBanku, "11" + nrBanku + "0000000000000000", null, true, "PLN", true, null, true, null, "TF1", null, null, null, null).Dopisz();
+			XMedia m = new XMedia();
+			m.sySlow = "XFC"; m.syKlucz = "TF1"; m.idMedia = "1"; m.grMedia = grMedia; m.zawartosc = "123456789"; m.syPodm = "TF1";
+			m.Dopisz();
+			XFirmaCechyKoresp a = new XFirmaCechyKoresp();
+			a.okresO = okres; a.sySlow = "XFC"; a.syPodm = "TF1"; a.nazwa = "Adresat"; a.ulica = "Prosta";
+			cntrl.DopiszAdresInt(a);
+
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy");
+			List<string> firmy = null, konta = null, media = null, adresy = null;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				try
+				{
+					TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+					firmy = Wiersze((Form)zakladki.TabPages[0].Controls.OfType<FrmDaneFirmyCechyOgolne>().Single(), "SyPodm", "NaSkrFirmy");
+					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Konta bankowe");
+					konta = Wiersze(zakladki.SelectedTab.Controls.OfType<FrmXKontaBankowe>().Single(), "NrBanku", "KodSWIFT", "SyWaluty");
+					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Kontakty");
+					media = Wiersze(zakladki.SelectedTab.Controls.OfType<FrmXMedia>().Single(), "GrMedia", "Zawartosc");
+					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Adresy do korespondencji");
+					adresy = Wiersze(zakladki.SelectedTab.Controls.OfType<FrmDaneFirmyAdresyKoresp>().Single(), "NrKol", "Nazwa", "Ulica");
+				}
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+
+			Assert.Equal(new[] { "TF1/Firma TF1" }, firmy);
+			Assert.Equal(new[] { nrBanku + "/TESTPLPW/PLN" }, konta);
+			Assert.Equal(new[] { grMedia + "/123456789" }, media);
+			Assert.Equal(new[] { "1/Adresat/Prosta" }, adresy);
+		}
+
+		[Fact]
+		public void JedenAktywnyPodmiotPoDopisaniuIUsunieciu()
+		{
+			CntrlDaneFirmy cntrl = new CntrlDaneFirmy(upr);
+			XFirmaCechy pierwsza = Firma("TF1", true);
+			cntrl.DopiszInt(pierwsza);
+			XFirmaCechy druga = Firma("TF2", true);
+			cntrl.DopiszInt(druga);
+			Assert.False(XFirmaCechy.DajObiekt(okres, "XFC", "TF1").aktywny);
+			Assert.Equal("TF2", CntrlDaneFirmy.DajDomyslneXFirmaCechy().syPodm);
+
+			cntrl.Usun(druga, pierwsza);
+			Assert.Equal("TF1", CntrlDaneFirmy.DajDomyslneXFirmaCechy().syPodm);
+			Assert.Equal(1, cntrl.IlePodmiotow());
+		}
+	}
+}
