@@ -911,3 +911,21 @@ CREATE TABLE IF NOT EXISTS XInfoInstal (
     DataCzas datetime NULL,
     PRIMARY KEY (Tabela, SyInfo)
 );
+
+-- Nasze konta pocztowe (serwery SMTP/POP3, login, adres; jedno domyślne) (005 MailAccount w xinfra.cs;
+-- zadanie "Słownik naszych kont pocztowych", CntrlXNaszaPoczta). IdPoczty nadaje baza (@@IDENTITY).
+CREATE TABLE IF NOT EXISTS XNaszaPoczta (
+    IdPoczty int NOT NULL AUTO_INCREMENT,
+    ServerSMTP varchar(100) NULL,
+    PortSMTP int NULL,
+    ServerPOP3 varchar(100) NULL,
+    PortPOP3 int NULL,
+    UserLogin varchar(100) NULL,
+    UserPassword varchar(100) NULL,
+    AdresMail varchar(100) NULL,
+    PolaczenieSSL bit NULL,
+    Domyslny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdPoczty)
+);

@@ -666,3 +666,15 @@ BEGIN
     SELECT NrEwid, SySlow, Rachunek, Priorytet FROM XKOPBank WHERE SySlow = pSySlow AND NrEwid = pNrEwid ORDER BY Priorytet;
 END //
 DELIMITER ;
+
+-- Słownik miejsc pracy (003_Infra/src/KP/Slowniki/KPSlMPracy.cs, okno SlMPracy z aneksu umowy): miejsce pracy
+-- (IdRodzica = IdMPracy) i jego znaczniki (IdRodzica - miejsce pracy, IdMPracy - znacznik), domyślne do raportowania.
+CREATE TABLE IF NOT EXISTS KPSlMPracy (
+    IdRodzica smallint NOT NULL,
+    IdMPracy smallint NOT NULL,
+    Znacznik varchar(255) NULL,
+    Domyslny bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (IdRodzica, IdMPracy)
+);

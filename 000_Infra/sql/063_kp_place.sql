@@ -412,3 +412,25 @@ CREATE TABLE IF NOT EXISTS KPWyplatyKursyWalut (
     DataCzas datetime NULL,
     PRIMARY KEY (OkresO, RejestrLP, RokObrach, McObrach, NrListy, SyWaluty)
 );
+
+-- Staż pracy osoby dla umowy i rodzaju stażu (003 KP/Kadry/KPZATR/KPUPStaz.cs; wylicza CtrlKPZATR_STAZ): okres zaliczany,
+-- data ciągłości stażu, staż LL:MM:DD, dni zaliczone/odliczone/korekta, numer tablicy wymiarów stażu, data uprawnienia do wypłaty.
+CREATE TABLE IF NOT EXISTS KPUPStaz (
+    NrEwid int NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    NrUmowy varchar(60) NOT NULL,
+    RodzStazu smallint NOT NULL,
+    Zalicz char(1) NULL,
+    ZalOkrOd datetime NULL,
+    ZalOkrDo datetime NULL,
+    LLMMDD varchar(8) NULL,
+    DataCiagl datetime NULL,
+    OkresyZaliczDni int NULL,
+    OkresyOdliczDni int NULL,
+    KorektaDni int NULL,
+    NrTablicySt smallint NULL,
+    DataUprWyplaty datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, RodzStazu)
+);

@@ -844,6 +844,7 @@ CREATE TABLE IF NOT EXISTS XKOPDokId (
     DataCzas datetime NULL,
     PRIMARY KEY (SySlow, NrEwid, TypDokum, NrDokum)
 );
+ALTER TABLE XKOPDokId ADD COLUMN IF NOT EXISTS SyKraj varchar(10) NULL;
 
 -- Roczne normy czasu pracy kalendarza (005_InfraXInfra/src/XKPSlowniki/KPKalenNorRok.cs).
 CREATE TABLE IF NOT EXISTS KPKalenNorRok (

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 using Infra;
 using Infra.Bezpieczenstwo;
-using Infra.Instytucje;
 using Infra.Narzedzia;
-using Infra.Wyroznik; using InfraOkresy;
 
 
 namespace Infra.XInfra

@@ -60,6 +60,12 @@ namespace Infra.XInfra
             return nazwa;
         }
 
+        /// <summary>Adresy liści gałęzi modelu (lpPoz null - całego modelu) w okresie firmy.</summary>
+        public string[] DajAdresyLisciGaleziModelu(int nrDef, int? lpPoz)
+        {
+            return XSODef.DajAdresyLisciGaleziModelu(CntrlXOkresy.okresFirmy.okresO, nrDef, lpPoz);
+        }
+
         /// <summary>
         /// Węzeł modelu nrDef (okres firmy), którego pełny adres (adres nadrzędnego, symbol słownika i kod elementu
         /// dopełniony do 7 znaków) zawiera wszystkie podane wartości "SySlow+kod"; z kilku - najgłębszy; brak - null.

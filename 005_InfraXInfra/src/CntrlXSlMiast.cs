@@ -1,6 +1,6 @@
 // Kontroler słownika miejscowości (XSlMiast): automatyczne wyszukanie albo dopisanie miejscowości
-// podczas importu danych (GenerSQL ImportMagic.DajMiasto, ImportGrupowyTXT). Brakował w częściach;
-// członkowie z wywołań.
+// podczas importu danych (GenerSQL ImportMagic.DajMiasto, ImportGrupowyTXT) oraz dane i zapis okna zmiany
+// miejscowości (FrmXSlMiastDM). Brakował w częściach; członkowie z wywołań.
 using System;
 using Infra.Bezpieczenstwo;
 
@@ -45,6 +45,41 @@ namespace Infra.XInfra
             miasto.dataCzas = DateTime.Now;
             miasto.Dopisz();
             return miasto;
+        }
+
+        /// <summary>Listy okna zmiany miejscowości: państwa, województwa, powiaty, gminy i siatka gmin.</summary>
+        internal void GetDataModyfikacja(DSXSlMiastModyfikacja ds)
+        {
+            ds.GminyGrid.Clear();
+            ds.XSlGmin.Clear();
+            ds.XSlPow.Clear();
+            ds.XSlWoj.Clear();
+            ds.XPanstwa.Clear();
+            XPanstwa.DajWszystko(ds);
+            XSlWoj.DajWszystko(ds);
+            XSlPow.DajWszystko(ds);
+            XSlGmin.DajWszystkoZPowiatemIWojewodztwem(ds);
+        }
+
+        /// <summary>
+        /// Czy miejscowość można zmienić poza podziałem administracyjnym: nie odwołują się do niej adresy
+        /// kontrahentów, firmy, banków ani urzędów skarbowych.
+        /// </summary>
+        internal bool SprawdzMozliwoscModyfikacji(XSlMiast ent)
+        {
+            return XSlMiast.IleOdwolan(ent.nrMiasta) == 0;
+        }
+
+        /// <summary>Dopisuje miejscowość pod następnym numerem.</summary>
+        internal void IntDodaj(XSlMiast ent)
+        {
+            ent.nrMiasta = ent.DajNumerKolejny();
+            ent.Dopisz();
+        }
+
+        internal void IntModyfikuj(XSlMiast ent)
+        {
+            ent.Modyfikuj();
         }
     }
 }

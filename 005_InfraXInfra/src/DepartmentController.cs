@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using ObInfDOK;
-using XOkresy;
 namespace Infra.XInfra
 {
 	public class DepartmentController

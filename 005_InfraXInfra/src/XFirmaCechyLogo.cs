@@ -49,6 +49,18 @@ namespace Infra.XInfra
 				r.IsNull("Logo") ? null : (byte[])r["Logo"], Convert.ToString(r["Oper"]), r.IsNull("DataCzas") ? DateTime.MinValue : Convert.ToDateTime(r["DataCzas"]));
 		}
 
+		/// <summary>Loga podmiotów okresu okresO (tabela XFirmaCechyLogo w ds): kopiowane do nowego okresu.</summary>
+		public static DataSet DajWszystkoOkresO(int okresO, DataSet ds)
+		{
+			return baza.PolDajDS_DA("select OkresO, SySlow, SyPodm, Logo, Oper, DataCzas from XFirmaCechyLogo where OkresO=@0", "XFirmaCechyLogo", ds, okresO, DbType.Int16, 2);
+		}
+
+		public static XFirmaCechyLogo DataRow2XFirmaCechyLogo(DataRow r)
+		{
+			return new XFirmaCechyLogo(Convert.ToInt32(r["OkresO"]), Convert.ToString(r["SySlow"]), Convert.ToString(r["SyPodm"]),
+				r.IsNull("Logo") ? null : (byte[])r["Logo"], Convert.ToString(r["Oper"]), r.IsNull("DataCzas") ? DateTime.MinValue : Convert.ToDateTime(r["DataCzas"]));
+		}
+
 		private object Plik { get { return logo == null ? (object)DBNull.Value : logo; } }
 
 		public bool Dopisz()

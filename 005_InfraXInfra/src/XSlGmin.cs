@@ -416,6 +416,16 @@ namespace Infra.XInfra
                 public static XSlGmin DajObiekt(int lpGmina) { return GetByNo(lpGmina); }
                 public static XSlGmin DajObiekt(int lpPow, string nazwa) { return GetByCountyAndName(lpPow, nazwa); }
                 public static DataSet DajWszystko(DataSet ds) { return GetAll(ds); }
+
+                /// <summary>
+                /// Gminy z województwem ich powiatu do tabeli "XSlGmin" i z nazwami powiatu i województwa do tabeli
+                /// "GminyGrid" (okno zmiany miejscowości filtruje je wg województwa i powiatu).
+                /// </summary>
+                public static DataSet DajWszystkoZPowiatemIWojewodztwem(DataSet ds) {
+                        baza.PolDajDS_DA("select g.LpGmina, g.NGmina, g.LpPow, p.SyWoj from XSlGmin g left join XSlPow p on p.LpPow=g.LpPow order by g.NGmina", "XSlGmin", ds);
+                        baza.PolDajDS_DA("select g.LpGmina, g.NGmina, g.LpPow, p.NPowiat, p.SyWoj, w.NWojew from XSlGmin g left join XSlPow p on p.LpPow=g.LpPow left join XSlWoj w on w.SyWoj=p.SyWoj order by g.NGmina", "GminyGrid", ds);
+                        return ds;
+                }
                 public static bool ModyfikujGUSWoj(string staryGusFiltr, string nowyGusFiltr) { return UpdateGusCodeVoivodeship(staryGusFiltr, nowyGusFiltr); }
                 public bool Modyfikuj() { return Update(); }
                 #endregion

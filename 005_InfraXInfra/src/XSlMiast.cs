@@ -228,6 +228,19 @@ namespace Infra.XInfra
 		#endregion
 
 		/// <summary>Następny wolny numer miejscowości (największy + 1).</summary>
+		/// <summary>
+		/// Liczba odwołań do miejscowości w adresach słowników XInfra: kontrahentów i ich adresów do
+		/// korespondencji, firmy i jej adresów, banków i urzędów skarbowych.
+		/// </summary>
+		public static int IleOdwolan(int nrMiasta)
+		{
+			return baza.PolDajInt("select (select count(*) from XSlKth where IdMiejscowosc=@0 or IdPocztaMiejsc=@0)" +
+				" + (select count(*) from XSlKthKoresp where IdMiejscowosc=@0 or IdPocztaMiejsc=@0)" +
+				" + (select count(*) from XFirmaCechy where IdMiejscowosc=@0 or IdPocztaMiejsc=@0)" +
+				" + (select count(*) from XFirmaCechyKoresp where IdMiejscowosc=@0 or IdPocztaMiejsc=@0)" +
+				" + (select count(*) from XSlBank where NrMiasta=@0) + (select count(*) from XSlUS where NrMiasta=@0)",
+				nrMiasta, DbType.Int32, 4);
+		}
 		public int DajNumerKolejny()
 		{
 			return baza.PolDajInt("select coalesce(max(NrMiasta), 0) + 1 from XSlMiast");

@@ -16,7 +16,7 @@ namespace Infra.XInfra
     /// </summary>
     [InitDb]
     [InitUpr]
-    public class XSlSkPlPowiazania : IKlasaDziedzinowa
+    public partial class XSlSkPlPowiazania : IKlasaDziedzinowa
     {
         //*************
         //* Zmienne *

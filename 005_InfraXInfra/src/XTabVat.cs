@@ -82,6 +82,12 @@ namespace Infra.XInfra
             return baza.PolDajDS_DA("select " + KolumnyOkna + " from XTabVat where OkresO=@0 order by LpPrezentacji, PozVat", "XTabVat", ds, P(CntrlXOkresy.okresFirmy.okresO, DbType.Int32));
         }
 
+        /// <summary>Stawki VAT okresu okresO (tabela XTabVat w ds): kopiowane do nowego okresu.</summary>
+        public static DataSet DajWszystkoOkresO(int okresO, DataSet ds)
+        {
+            return baza.PolDajDS_DA("select " + KolumnyOkna + " from XTabVat where OkresO=@0", "XTabVat", ds, P(okresO, DbType.Int32));
+        }
+
         /// <summary>Pozycje VAT okresu o podanej aktywności w sprzedaży i blokadzie.</summary>
         public static DataSet DajWszystkoFrmXTabVatOkresOPozAktywnaSprzedazBlokada(DataSet ds, bool pozAktywnaSprzedaz, bool blokada)
         {

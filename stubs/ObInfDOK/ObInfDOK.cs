@@ -22,7 +22,7 @@ namespace ObInfDOK
         internal static string Folder(string k, string t)
         {
             string f = Environment.GetEnvironmentVariable("INFRA_DOKUMENTY");
-            if (string.IsNullOrEmpty(f)) f = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dokumenty");
+            if (string.IsNullOrEmpty(f)) f = Path.Combine(Start.Katalog ?? AppDomain.CurrentDomain.BaseDirectory, "dokumenty");
             return Path.Combine(Path.Combine(f, k ?? ""), t ?? "");
         }
 

@@ -1,7 +1,8 @@
 // Test zadania "Dane firmy" (Infra.XInfra.DaneFirmy.CntrlDaneFirmy.PokazSlownik): start programu
 // (MenuProgramu) znajduje i uruchamia zadanie, okno FrmDaneFirmy pokazuje podmiot firmy okresu, a jego
 // zakładki idą za podmiotem: konta bankowe (CntrlXKontaBankowe), kontakty (CntrlXMedia) i adresy do
-// korespondencji; oraz reguła jednego aktywnego podmiotu (dopisanie aktywnego i usunięcie go). Test pracuje
+// korespondencji; oraz reguły jednego aktywnego podmiotu (dopisanie aktywnego i usunięcie go) i konta
+// domyślnego firmy (data ważności, waluta, konto główne). Test pracuje
 // we własnym okresie (losowy numer) z własnym bankiem i grupą mediów, usuwa je na końcu. Okno potrzebuje
 // ekranu (DISPLAY, Xvfb).
 using System;
@@ -130,6 +131,21 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { nrBanku + "/TESTPLPW/PLN" }, konta);
 			Assert.Equal(new[] { grMedia + "/123456789" }, media);
 			Assert.Equal(new[] { "1/Adresat/Prosta" }, adresy);
+		}
+
+		[Fact]
+		public void KontoDomyslneFirmyWgDatyIWaluty()
+		{
+			// Konto główne ważne do 2020-01-31 nie obowiązuje w lutym: domyślne jest konto pomocnicze bez
+			// daty końca; w styczniu - główne; w walucie bez konta - brak (pusty obiekt).
+			string glowne = "11" + nrBanku + "0000000000000001", pomocnicze = "11" + nrBanku + "0000000000000002";
+			new XKontaBankowe("XFC", "TF1", "PL", nrBanku, glowne, null, true, "PLN", true, null, true, null, "TF1", new DateTime(2020, 1, 31), null, null, null).Dopisz();
+			new XKontaBankowe("XFC", "TF1", "PL", nrBanku, pomocnicze, null, true, "PLN", false, null, true, null, "TF1", null, null, null, null).Dopisz();
+			CntrlXKontaBankowe konta = new CntrlXKontaBankowe(CntrlXKontaBankowe.Slownik.XFirmaCechy, upr, "XFC", "TF1");
+
+			Assert.Equal(pomocnicze, konta.DajDomysleKonto("XFC", "TF1", new DateTime(2020, 2, 1), "PLN").nrKonta);
+			Assert.Equal(glowne, konta.DajDomysleKonto("XFC", "TF1", new DateTime(2020, 1, 15)).nrKonta);
+			Assert.Null(konta.DajDomysleKonto("XFC", "TF1", new DateTime(2020, 1, 15), "EUR").nrKonta);
 		}
 
 		[Fact]

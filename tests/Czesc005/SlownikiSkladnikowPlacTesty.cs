@@ -1,7 +1,8 @@
 // Zadania słowników składników płac ze startu programu (MenuProgramu): "Słownik składników wynagrodzeń
 // z pełną obsługą" (CtrlXSlSkPl, okno SlSkPl pokazuje tylko składniki swojego obszaru, S), "Słownik
 // typów składników płac z pełną obsługą" (CtrlKPSlTypSkPl, SlTypSkPl) i "Klucze zaliczenia"
-// (CtrlKPKlZal, SlKlZal). Test dopisuje własne wiersze (kody losowe) i usuwa je.
+// (CtrlKPKlZal, SlKlZal; Dopisz otwiera okno SlKlZalDopisz, które zapisuje nowy klucz). Test dopisuje
+// własne wiersze (kody losowe) i usuwa je.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -43,11 +44,11 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl=@0", kod, DbType.AnsiString, kod.Length);
-			baza.PolBezW("delete from KPSlKlZal where KodKlucza=@0", kod, DbType.AnsiString, kod.Length);
+			baza.PolBezW("delete from KPSlKlZal where KodKlucza in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "K", DbType.AnsiString, kod.Length + 1);
 		}
 
 		/// <summary>Uruchamia zadanie z menu i czyta kolumnę siatki jego okna T.</summary>
-		List<string> Siatka<T>(Type klasa, string opis, string kolumna) where T : Form
+		List<string> Siatka<T>(Type klasa, string opis, string kolumna, Action<T> wOknie = null) where T : Form
 		{
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlXSlSkPl).Assembly);
 			menu.Inicjuj();
@@ -60,6 +61,7 @@ namespace Infra.Testy.Jednostkowe
 				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
 				if (okno == null) return;
 				zegar.Stop();
+				if (wOknie != null) wOknie(okno);
 				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
 					wartosci.Add(Convert.ToString(r.Cells[kolumna].Value));
 				okno.Close();
@@ -85,9 +87,28 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void KluczeZaliczeniaPokazujaKlucze()
+		public void KluczeZaliczeniaDopisanieWOknie()
 		{
-			Assert.Contains(kod, Siatka<SlKlZal>(typeof(CtrlKPKlZal), "Klucze zaliczenia", "KodKlucza"));
+			// okno dopisania jest modalne: obsługuje je drugi zegar
+			Timer zegarDopisz = new Timer();
+			zegarDopisz.Interval = 200;
+			zegarDopisz.Tick += delegate
+			{
+				SlKlZalDopisz dopisz = Application.OpenForms.OfType<SlKlZalDopisz>().FirstOrDefault();
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("symbolTextBox", true).Single().Text = kod + "K";
+				dopisz.Controls.Find("nazwaTextBox", true).Single().Text = "KLUCZ NOWY";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarDopisz.Start();
+			List<string> klucze = Siatka<SlKlZal>(typeof(CtrlKPKlZal), "Klucze zaliczenia", "KodKlucza",
+				okno => ((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick());
+			zegarDopisz.Dispose();
+			Assert.Contains(kod, klucze);
+			Assert.Contains(kod + "K", klucze);
+			Assert.Equal("KLUCZ NOWY", baza.PolDajStr("select NazwaSkr from KPSlKlZal where KodKlucza=@0", kod + "K", DbType.AnsiString, kod.Length + 1));
 		}
 	}
 }

@@ -131,8 +131,37 @@ namespace Infra.Formy
 	/// Pole daty. Value jest datą: puste pole to 1753-01-01 (najmniejsza data bazy), a data nie
 	/// późniejsza niż 1753-01-01 czyści pole. ObcinajCzas: wartość bez godziny.
 	/// </summary>
-	public class InfraDateEdit : C1DateEdit, IKontrolkaDoWalidacji, ISupportInitialize
+	public class InfraDateEdit : C1DateEdit, IKontrolkaDoWalidacji, ISupportInitialize, ICustomTypeDescriptor
 	{
+		/// <summary>Dla wiązań Value jest typu object: pusta data z bazy (NULL) i null z BindingFormatting czyszczą pole, a nie
+		/// zatrzymują wiązania na konwersji do DateTime.</summary>
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties() { return ZWartosciaObiektem(TypeDescriptor.GetProperties(this, true)); }
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes) { return ZWartosciaObiektem(TypeDescriptor.GetProperties(this, attributes, true)); }
+
+		private static PropertyDescriptorCollection ZWartosciaObiektem(PropertyDescriptorCollection wlasciwosci)
+		{
+			PropertyDescriptor[] lista = new PropertyDescriptor[wlasciwosci.Count];
+			for (int i = 0; i < lista.Length; i++)
+				lista[i] = wlasciwosci[i].Name == "Value" && wlasciwosci[i].PropertyType == typeof(DateTime) ? new WartoscDaty(wlasciwosci[i]) : wlasciwosci[i];
+			return new PropertyDescriptorCollection(lista);
+		}
+
+		private sealed class WartoscDaty : PropertyDescriptor
+		{
+			private readonly PropertyDescriptor wlasciwosc;
+			public WartoscDaty(PropertyDescriptor wlasciwosc) : base(wlasciwosc) { this.wlasciwosc = wlasciwosc; }
+			public override Type ComponentType { get { return wlasciwosc.ComponentType; } }
+			public override bool IsReadOnly { get { return false; } }
+			public override Type PropertyType { get { return typeof(object); } }
+			public override bool CanResetValue(object component) { return false; }
+			public override void ResetValue(object component) { }
+			public override bool ShouldSerializeValue(object component) { return false; }
+			public override object GetValue(object component) { return wlasciwosc.GetValue(component); }
+			public override void SetValue(object component, object value)
+			{
+				wlasciwosc.SetValue(component, value == null || value == DBNull.Value ? DataPusta : Convert.ToDateTime(value));
+			}
+		}
 		/// <summary>Data pustego pola.</summary>
 		public static readonly DateTime DataPusta = new DateTime(1753, 1, 1);
 

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.Tabele;
 using Infra.XInfra.OkresyObrachunkowe.KlasyUlotne;
-using Infra.XOkresy;
-using Infra.XParametry;
 
 namespace Infra.XInfra.OkresyObrachunkowe
 {

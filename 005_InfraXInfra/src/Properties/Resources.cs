@@ -44,5 +44,10 @@ namespace Infra.XInfra.Properties
         internal static Bitmap button_Anuluj { get { return Ikona("button_Anuluj", "✗", Color.Firebrick); } }
         internal static Bitmap button_OK { get { return Ikona("button_OK", "✓", Color.ForestGreen); } }
         internal static Bitmap refresh { get { return Ikona("refresh", "R", Color.DarkCyan); } }
+        internal static Bitmap Progress { get { return Ikona("Progress", "…", Color.Gray); } }
+        internal static Bitmap gear_2 { get { return Ikona("gear_2", "*", Color.SteelBlue); } }
+        internal static Bitmap OK { get { return Ikona("OK", "✓", Color.ForestGreen); } }
+        internal static Bitmap Critical { get { return Ikona("Critical", "✗", Color.Firebrick); } }
+        internal static Bitmap Alert { get { return Ikona("Alert", "!", Color.DarkOrange); } }
     }
 }

@@ -3,6 +3,7 @@
 // rocznych. Brakowała w części; członkowie z wywołań (GenerSQL ImportMagic.GenSLTYABS).
 using System;
 using System.Data;
+using System.Linq;
 using Infra.Bazy;
 using Infra.Standardy;
 
@@ -81,6 +82,14 @@ namespace Infra.XInfra.XKPSlowniki
 			DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityRok where NrTablicyKP=@0 and DataZmiany<=@1 and Lp=@2 order by DataZmiany desc",
 				nrTablicyKP, DbType.Int32, 4, data, DbType.DateTime, 8, lp, DbType.Int32, 4);
 			return dt.Rows.Count > 0 ? DataRow2KPLimityRok(dt.Rows[0]) : null;
+		}
+
+		/// <summary>Limity roczne tablicy z daty zmiany (od Lp).</summary>
+		public static KPLimityRok[] DajObiektyDataZmiany(int nrTablicyKP, DateTime dataZmiany)
+		{
+			DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityRok where NrTablicyKP=@0 and DataZmiany=@1 order by Lp",
+				nrTablicyKP, DbType.Int32, 4, dataZmiany, DbType.DateTime, 8);
+			return dt.Rows.Cast<DataRow>().Select(DataRow2KPLimityRok).ToArray();
 		}
 
 		/// <summary>Wszystkie limity roczne (tabela KPLimityRok w ds).</summary>

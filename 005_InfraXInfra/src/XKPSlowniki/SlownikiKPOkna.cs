@@ -74,7 +74,23 @@ namespace Infra.XInfra.XKPSlowniki
     public class SlKlZal : SlownikSiatkaKP, IObslugaWywolaniaInfraMenu
     {
         private readonly CtrlKPKlZal ctrl;
-        private SlKlZal(CtrlKPKlZal ctrl) : base("Klucze zaliczenia") { this.ctrl = ctrl; }
+        private SlKlZal(CtrlKPKlZal ctrl) : base("Klucze zaliczenia")
+        {
+            this.ctrl = ctrl;
+            PrzyciskEdycji("Dopisz", 96, (s, e) => Edytuj(new KPSlKlZal(), XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Dopisz));
+            PrzyciskEdycji("Zmień", 184, (s, e) =>
+            {
+                DataRow r = Biezacy();
+                if (r != null) Edytuj(KPSlKlZal.DataRow2KPSlKlZal(r), XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Modyfikuj);
+            });
+        }
+
+        /// <summary>Okno dopisania / zmiany klucza (SlKlZalDopisz).</summary>
+        private void Edytuj(KPSlKlZal klucz, XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum tryb)
+        {
+            using (SlKlZalDopisz okno = new SlKlZalDopisz(this))
+                okno.OtworzDoEdycji(klucz, tryb, this);
+        }
         public static SlKlZal InitSlKlZal(CtrlKPKlZal ctrl) { return new SlKlZal(ctrl); }
         public CtrlKPKlZal RefCtrl { get { return ctrl; } }
 

@@ -1,7 +1,7 @@
 // Test zadania "Raporty płacowe" części 003 (Infra.KP.RaportyPlacowe.CntrlRaportyPlacowe.KPPLA_RAPORTY_R4): start
 // programu (MenuProgramu) otwiera okno wykazu raportów z definicją zapisaną w bazie. Oraz dane wydruku: raport z
 // kolumną składnika i kolumną wyrażenia K1*2 daje z listy płac marca (rok własnego okresu) wartość składnika osoby, podwojoną w
-// kolumnie wyrażenia, i sumy za okres (miesiąc 99). Wiersze własne: osoba 900983, składnik T9983, raporty testu.
+// kolumnie wyrażenia, i sumy za okres (miesiąc 99); wydruk pokazuje wiersze osoby (składnik, wyrażenie). Wiersze własne: osoba 900983, składnik T9983, raporty testu.
 using System;
 using System.Data;
 using System.Linq;
@@ -30,6 +30,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPWyplatyOsoby where NrEwid=900983");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900983");
 			baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
+			foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSOs" })
+				baza.PolBezW("delete from " + t + " where LpNaliczenia=@0", rok * 100 + 3, DbType.Int32, 4);
 		}
 
 		Uprawnienia Prawa(string modul)
@@ -116,7 +118,40 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(125.5m, wartosc(1, 99, "IZ"));
 			Assert.Equal(251m, wartosc(2, 3, "IZ"));
 			Assert.Equal(251m, wartosc(2, 99, "IZ"));
-			Assert.NotEmpty(cntrl.DajDaneDoWydrukuJakoWiersze(warunki, ds).Where(w => w.NrEwid == 900983));
+			WierszWydrukuDane[] wiersze = cntrl.DajDaneDoWydrukuJakoWiersze(warunki, ds);
+			Assert.Contains(wiersze, w => w.NrEwid == 900983);
+
+			string[] wydruk = null;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				Form parametry = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmWyborParametrowWydruku");
+				if (parametry != null)
+				{
+					parametry.DialogResult = DialogResult.OK;
+					return;
+				}
+				var podglad = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault();
+				if (podglad == null)
+				{
+					if (++tykniecia > 100) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				podglad.RaportGlowny.Render();
+				wydruk = podglad.RaportGlowny.Tekst.ToArray();
+				podglad.Close();
+			};
+			zegar.Start();
+			try
+			{
+				using (var rpt = new RptRaportyPlacoweWydruk(Prawa("HR")))
+					rpt.PokazWydruk(warunki, new BindingSource { DataSource = wiersze }, null, null, false);
+			}
+			finally { zegar.Dispose(); }
+			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && l.Contains("125.50"));
+			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Podwójnie") && l.Contains("251.00"));
 		}
 	}
 }

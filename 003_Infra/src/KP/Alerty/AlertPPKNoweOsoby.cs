@@ -3,7 +3,6 @@ using Infra.KP.Dziedzinowa;
 using Infra.Bazy;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.XInfra.XKP;
-using Infra.Parametryzacja;
 using Infra.KP.PPK;
 using Infra.Narzedzia;
 using System.Linq;

@@ -1,13 +1,11 @@
 using System;
 using Infra.Bazy;
-using Infra.Bazy.SqlBaza;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
 using Infra.Narzedzia;
 using Infra.Formy;
 using Infra.XInfra.XKP;
-using Infra.Parametryzacja;
 using System.Data;
 using Automaty = Infra.Automaty;
 

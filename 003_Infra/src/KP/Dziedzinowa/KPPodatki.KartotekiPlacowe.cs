@@ -1,5 +1,5 @@
-// Część klasy KPPodatki dla karty podatkowej i rozliczenia rocznego (CntrlKPPla): zapisy osoby w roku, sumy roku
-// i zapis rozliczenia rocznego. Brakowało w częściach; treść z wywołań (KPPLA_Podatek_RR, RozliczPodatek, DajDanePodatki).
+// Część klasy KPPodatki dla karty podatkowej i rozliczenia rocznego (CntrlKPPla) i korekt PIT-0 (KPPodatkiOblicz): zapisy
+// osoby w roku, zapisy typu podatku z okresu, sumy roku i zapis rozliczenia rocznego. Brakowało w częściach; treść z wywołań (KPPLA_Podatek_RR, RozliczPodatek, DajDanePodatki).
 using System;
 using System.Data;
 using Infra.KP.Kadry.KPPLA;
@@ -18,6 +18,13 @@ namespace Infra.KP.Dziedzinowa
 				+ "order by DataPrzychodu, LpZapisu", "KPPodatki", ds,
 				nrEwid, DbType.Int32, 4, new DateTime(rokPodatkowy, 1, 1), DbType.DateTime, 8, new DateTime(rokPodatkowy + 1, 1, 1), DbType.DateTime, 8,
 				zrodloPrzychodow ?? "", DbType.AnsiString, Math.Max(1, (zrodloPrzychodow ?? "").Length), typPodatku ?? "", DbType.AnsiString, Math.Max(1, (typPodatku ?? "").Length));
+		}
+
+		/// <summary>Zapisy podatkowe typu podatku z przychodów od-do (włącznie) do tabeli "KPPodatki" (wg osób i dat) - korekty PIT-0 (KPPodatkiOblicz).</summary>
+		public static DataSet DajWszystkoTypPodatkuOkresOdOkresDo(DataSet ds, char typPodatku, DateTime okresOd, DateTime okresDo)
+		{
+			return baza.PolDajDS_DA("select " + Kolumny + " from KPPodatki where TypPodatku=@0 AND DataPrzychodu>=@1 AND DataPrzychodu<=@2 order by NrEwid, DataPrzychodu, LpZapisu", "KPPodatki", ds,
+				typPodatku.ToString(), DbType.StringFixedLength, 1, okresOd.Date, DbType.DateTime, 8, okresDo.Date, DbType.DateTime, 8);
 		}
 
 		/// <summary>Sumy zapisów podatkowych osoby z przychodów roku, bez zapisu rozliczenia rocznego (kod "RR").</summary>

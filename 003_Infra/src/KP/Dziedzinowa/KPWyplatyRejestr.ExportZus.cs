@@ -8,7 +8,7 @@ namespace Infra.KP.Dziedzinowa
 {
     public partial class KPWyplatyRejestr
     {
-        private static void Dopisz(string warunek, DataTable dt, object[] parametry)
+        private static void DopiszListy(string warunek, DataTable dt, object[] parametry)
         {
             baza.PolDajDS_DA("select OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, DataWyplaty from KPWyplatyRejestr where NrListy<>0 AND "
                 + warunek + " order by RejestrLP, RokObrach, McObrach, NrListy", dt.TableName, dt.DataSet, parametry);
@@ -17,27 +17,27 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Raport RCA: listy rejestru z datą wypłaty w miesiącu, dopisane do tabeli.</summary>
         public static void DajListyPlacDlaRejestruMcaWyplatyBezListy0RCA(char rejestrLP, Infra.Typy.RokMiesiac rm, DSExportZus.KPWyplatyRejestrDataTable dt)
         {
-            Dopisz("RejestrLP=@0 AND " + WarunekMiesiecy("Year(DataWyplaty)", "Month(DataWyplaty)", 1, 2), dt,
+            DopiszListy("RejestrLP=@0 AND " + WarunekMiesiecy("Year(DataWyplaty)", "Month(DataWyplaty)", 1, 2), dt,
                 Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32)));
         }
 
         /// <summary>Raport RCA: listy rejestru z miesiąca obrachunku, dopisane do tabeli.</summary>
         public static void DajListyPlacDlaRejestruMcaWyplatyBezListy0RCA_McObrach(char rejestrLP, Infra.Typy.RokMiesiac rm, DSExportZus.KPWyplatyRejestrDataTable dt)
         {
-            Dopisz("RejestrLP=@0 AND " + WarunekMiesiecy("RokObrach", "McObrach", 1, 2), dt,
+            DopiszListy("RejestrLP=@0 AND " + WarunekMiesiecy("RokObrach", "McObrach", 1, 2), dt,
                 Razem(P(rejestrLP, DbType.AnsiStringFixedLength), P(Od(rm), DbType.Int32), P(Do(rm), DbType.Int32)));
         }
 
         /// <summary>Raport RSA: listy wszystkich rejestrów z datą wypłaty w miesiącu.</summary>
         public static void DajWyplatyZaRokMiesiac_ExportZusRaportRSA2(DSExportZus ds, int rok, int mc)
         {
-            Dopisz("Year(DataWyplaty)=@0 AND Month(DataWyplaty)=@1", ds.KPWyplatyRejestr, Razem(P(rok, DbType.Int32), P(mc, DbType.Int32)));
+            DopiszListy("Year(DataWyplaty)=@0 AND Month(DataWyplaty)=@1", ds.KPWyplatyRejestr, Razem(P(rok, DbType.Int32), P(mc, DbType.Int32)));
         }
 
         /// <summary>Zestawienie RSA: listy wszystkich rejestrów z datą wypłaty w okresie od-do.</summary>
         public static void DajWyplatyZaOkres_ExportZusDrukRSA3(DSExportZus ds, DateTime od, DateTime @do)
         {
-            Dopisz("DataWyplaty>=@0 AND DataWyplaty<@1", ds.KPWyplatyRejestr, Razem(P(od.Date, DbType.DateTime), P(@do.Date.AddDays(1), DbType.DateTime)));
+            DopiszListy("DataWyplaty>=@0 AND DataWyplaty<@1", ds.KPWyplatyRejestr, Razem(P(od.Date, DbType.DateTime), P(@do.Date.AddDays(1), DbType.DateTime)));
         }
     }
 }

@@ -52,11 +52,13 @@ namespace Infra.KP.Dziedzinowa
             + " join KPWyplatyOsoby o on o.OkresO=s.OkresO AND o.RejestrLP=s.RejestrLP AND o.RokObrach=s.RokObrach AND o.McObrach=s.McObrach AND o.NrListy=s.NrListy"
             + " AND o.NrEwid=s.NrEwid AND o.NrUmowyWyplaty=s.NrUmowyWyplaty AND o.TypUmowy=s.TypUmowy"
             + " left outer join KPKUPiC u on u.NrEwid=s.NrEwid AND u.TypUmowy=s.TypUmowy AND u.NrUmowy=s.NrUmowyWyplaty"
+            + " left outer join KPSlUmowy n on n.TypUmowy=s.TypUmowy AND n.Kod=u.KodUmowy"
             + " left outer join XKOP k on k.SySlow='XKP' AND k.NrEwid=s.NrEwid";
 
         /// <summary>
         /// Sumy składników (kody skladnikiDoRaportu) osób z list płac miesiąca spełniających warunki, po osobie, składniku
-        /// i walucie, wg osób, do tabeli tab (KPWyplatySkladniki zbioru DSRaportyPlacoweWydruk); etat - z ostatniej zmiany
+        /// i walucie, wg osób, do tabeli tab (KPWyplatySkladniki zbioru DSRaportyPlacoweWydruk); kod umowy z nazwą ze słownika
+        /// umów, etat - z ostatniej zmiany
         /// umowy do końca miesiąca.
         /// </summary>
         public static void DajDaneRaportyPlacowe(WarunkiWydruku warunki, RokMiesiac rokMiesiac, string[] skladnikiDoRaportu, DSRaportyPlacoweWydruk.KPWyplatySkladnikiDataTable tab)
@@ -64,7 +66,7 @@ namespace Infra.KP.Dziedzinowa
             List<object> p = new List<object>();
             string warunek = WarunekRaportuPlacowego(warunki, rokMiesiac, skladnikiDoRaportu, p);
             DataTable t = baza.PolDajDT_DA("select s.NrEwid, max(k.Nazwisko), max(k.Imie1), max(k.Imie2), s.KodSkPl, s.SyWaluty, sum(s.WartoscLP), sum(s.WartoscBilansowa),"
-                + " max(o.MiejsceWypl), max(o.NzMiejsceWypl), max(u.KodUmowy), max(s.TypUmowy), max(s.NrUmowyWyplaty)"
+                + " max(o.MiejsceWypl), max(o.NzMiejsceWypl), max(u.KodUmowy), max(s.TypUmowy), max(s.NrUmowyWyplaty), max(n.Nazwa)"
                 + ZrodloRaportuPlacowego + warunek + " group by s.NrEwid, s.KodSkPl, s.SyWaluty order by s.NrEwid, s.KodSkPl", p.ToArray());
             foreach (DataRow r in t.Rows)
             {
@@ -80,6 +82,7 @@ namespace Infra.KP.Dziedzinowa
                 if (!r.IsNull(8)) w.MiejsceWypl = Convert.ToString(r[8]);
                 if (!r.IsNull(9)) w.NazwaMiejscaWypl = Convert.ToString(r[9]);
                 if (!r.IsNull(10)) w.KodUmowy = Convert.ToString(r[10]);
+                if (!r.IsNull(13)) w.KodUmowyNazwa = Convert.ToString(r[13]);
                 if (!r.IsNull(11) && !r.IsNull(12))
                 {
                     KPKHP khp = KPKHP.DajObiektOstatniPrzedDataTylkoUA(w.NrEwid, Convert.ToString(r[11])[0], Convert.ToString(r[12]), rokMiesiac.KoniecMiesiaca);

@@ -527,7 +527,7 @@ namespace Infra.KP.ExportZUS
                         switch (frm.Wariant)
                         {
                             case '1':
-                                bs.Sort = "Zaklad,  Nazwisko, Imie1, KodUbZus";
+                                bs.Sort = "Zaklad,  Nazwisko, Imie1, KodUbZUS";
                                 break;
                             case '2':
                                 bs.Sort = "Zaklad, RejestrLP, RokObrach, McObrach, NrListy, Nazwisko, Imie1";

@@ -100,6 +100,10 @@ namespace Infra.KP.Properties
             get { return Ikona("button_OK", "✓", Color.ForestGreen, 16); }
         }
 
+        internal static Bitmap Absencje_48 { get { return Ikona("Absencje_48", "AB", Color.IndianRed, 48); } }
+        internal static Bitmap Harmonogramy_pracy_48 { get { return Ikona("Harmonogramy_pracy_48", "HP", Color.SteelBlue, 48); } }
+        internal static Bitmap Planowanie_urlopow_48 { get { return Ikona("Planowanie_urlopow_48", "PU", Color.SeaGreen, 48); } }
+        internal static Bitmap Ewidencja_czasu_pracy_48 { get { return Ikona("Ewidencja_czasu_pracy_48", "EC", Color.DarkOrange, 48); } }
         internal static Bitmap Karta_podatkowa_48 { get { return Ikona("Karta_podatkowa_48", "KP", Color.SteelBlue, 48); } }
         internal static Bitmap Stale_skladniki_plac_48 { get { return Ikona("Stale_skladniki_plac_48", "SS", Color.DarkOrange, 48); } }
         internal static Bitmap Karta_zasilkowa_48 { get { return Ikona("Karta_zasilkowa_48", "KZ", Color.ForestGreen, 48); } }

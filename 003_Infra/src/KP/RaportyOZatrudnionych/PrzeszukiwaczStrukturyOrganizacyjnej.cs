@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infra.Bezpieczenstwo;
-using Infra.Biblioteka;
 using Infra.KP.Wspolne.Model;
 using Infra.XInfra.XKP;
 using Infra.XInfra;

@@ -12,7 +12,7 @@ namespace Infra.KP.Slowniki
     /// <summary>Sposób zakończenia umowy wg stanu ustawy (typ umowy, kod, data zmiany ustawy) (tabela KPSlZUmowy); klucz: TypUmowy, Kod, DataZmUstawy.</summary>
     [InitDb]
     [InitUpr]
-    public class KPSlZUmowy
+    public partial class KPSlZUmowy
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

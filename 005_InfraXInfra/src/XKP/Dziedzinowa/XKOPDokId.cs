@@ -12,7 +12,7 @@ namespace Infra.XInfra.XKP.Dziedzinowa
     /// <summary>Dokument tożsamości osoby z kartoteki osobowej (tabela XKOPDokId); klucz: SySlow, NrEwid, TypDokum, NrDokum.</summary>
     [InitDb]
     [InitUpr]
-    public class XKOPDokId
+    public partial class XKOPDokId
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

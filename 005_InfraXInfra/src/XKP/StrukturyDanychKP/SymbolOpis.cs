@@ -16,5 +16,9 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		/// <summary>Symbol i opis rozdzielone spacją, np. "P Pracownik".</summary>
 		public string SymbolIOpis { get { return this.symbol + " " + this.opis; } }
 		public override string ToString() { return this.opis; }
+		/// <summary>Para symbol - opis jako kod i opis (listy wyboru, np. składniki wzorca listy płac).</summary>
+		public static explicit operator Infra.Typy.KodOpis(SymbolOpis s) {
+			return s == null ? null : new Infra.Typy.KodOpis(s.symbol, s.opis);
+		}
 	}
 }

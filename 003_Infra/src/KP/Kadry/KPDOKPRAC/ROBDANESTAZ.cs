@@ -3,14 +3,9 @@ using System.Data.SqlClient;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;
 using Infra.Typy;
-using Infra.XInfra.HB;
-using Infra.XInfra.InfraBase;
-using Infra.XInfra.System;
-using Infra.XInfra.XKadry;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.XInfra.XKPSlowniki;
-using Infra.XInfra.XSystem;
 
 
 

@@ -8,13 +8,10 @@ using Infra.XInfra.XKP;
 using Infra.Standardy;
 
 using Infra.Obliczenia;
-using Infra.Reklamacje;
 using Infra.XInfra;
-using Infra.XInfra.Slowniki;
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Kadry.KPEKP;
 using Infra.KP.Dziedzinowa;
-using Infra.Raporty;
 
 using Infra.KP.Kadry.KPEKP_ABSENC;
 
@@ -236,7 +233,7 @@ public class CtrlKPEKP_ABSENC : CtrlOknoWybranaOsobaXKOP
             }
         }
 
-        public void Wywolanie_Dopisz(Form oknowywolujace, int rok, string kodskladn, StrukturyDanychKP.KPLimitAbsStan2 limitabsstan, KPKUPiC kpkupic, bool ponadLimit = false)
+        public void Wywolanie_Dopisz(Form oknowywolujace, int rok, string kodskladn, XInfra.XKP.StrukturyDanychKP.KPLimitAbsStan2 limitabsstan, KPKUPiC kpkupic, bool ponadLimit = false)
         {
             if (okno_KPEKP_ABSENC_DopiszA == null)
                 okno_KPEKP_ABSENC_DopiszA = new KPEKP_ABSENC_DopiszA(this);
@@ -244,15 +241,15 @@ public class CtrlKPEKP_ABSENC : CtrlOknoWybranaOsobaXKOP
             KPAbsenc absenc = new KPAbsenc(kpkupic.typUmowy, WybranaOsoba.NrEwid, 0, kodskladn);
             absenc.nrUmowy = kpkupic.nrUmowy;
             absenc.podstDodat = kpkupic.podstDodat;
-            okno_KPEKP_ABSENC_DopiszA.OtworzDoEdycji(limitabsstan, rok, absenc, kpkupic, StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.dopisz, oknowywolujace, ponadLimit);
+            okno_KPEKP_ABSENC_DopiszA.OtworzDoEdycji(limitabsstan, rok, absenc, kpkupic, XInfra.XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.dopisz, oknowywolujace, ponadLimit);
         }
 
-        public void Wywolanie_Zmien(Form oknowywolujace, int rok, KPAbsenc kpabsenc, StrukturyDanychKP.KPLimitAbsStan2 limitabsstan, KPKUPiC kpkupic)
+        public void Wywolanie_Zmien(Form oknowywolujace, int rok, KPAbsenc kpabsenc, XInfra.XKP.StrukturyDanychKP.KPLimitAbsStan2 limitabsstan, KPKUPiC kpkupic)
         {
             if (okno_KPEKP_ABSENC_DopiszA == null)
                 okno_KPEKP_ABSENC_DopiszA = new KPEKP_ABSENC_DopiszA(this);
 
-            okno_KPEKP_ABSENC_DopiszA.OtworzDoEdycji(limitabsstan, rok, kpabsenc, kpkupic, StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.modyfikuj, oknowywolujace);
+            okno_KPEKP_ABSENC_DopiszA.OtworzDoEdycji(limitabsstan, rok, kpabsenc, kpkupic, XInfra.XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.modyfikuj, oknowywolujace);
         }
         
         public bool Wywolanie_Anuluj(Form oknowywolujace, KPAbsenc kpabsenc)
@@ -488,7 +485,7 @@ public class CtrlKPEKP_ABSENC : CtrlOknoWybranaOsobaXKOP
 
                 // Sickness-type components check only the contract start. The contract-end checks
                 // below are made only for other types.
-                if (xslskpl.typSkPl.StartsWith(StrukturyDanychKP.TypySkladnikowPlac.SlownikA.Chorobowe.MaskaTypu))
+                if (xslskpl.typSkPl.StartsWith(XInfra.XKP.StrukturyDanychKP.TypySkladnikowPlac.SlownikA.Chorobowe.MaskaTypu))
                 {
                     if (kpabsenc.dataOd < kpkupic.dataUmowyOd)
                     {
@@ -520,7 +517,7 @@ public class CtrlKPEKP_ABSENC : CtrlOknoWybranaOsobaXKOP
                     if (dsAbsencje.KPEKPAbsValid.Count == 1)
                     {
                         var row = dsAbsencje.KPEKPAbsValid[0];
-                        if (row.XSlSkPlTypSkPl != StrukturyDanychKP.TypySkladnikowPlac.SlownikA.Chorobowe.MaskaTypu)
+                        if (row.XSlSkPlTypSkPl != XInfra.XKP.StrukturyDanychKP.TypySkladnikowPlac.SlownikA.Chorobowe.MaskaTypu)
                         {
                             if (!(row.IsKPKUPICDataZakonczNull() && row.IsKPKUPICDataUmowyDoNull()))
                             {

@@ -10,7 +10,6 @@ using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
-using Infra.XInfra.XKP.Forms;
 using Infra.XInfra.XKP.Kontrolki;
 using Infra.XInfra.XKP.Pomocnicze;
 using Infra.XInfra.XKP.StrukturyDanychKP;
@@ -18,21 +17,11 @@ using Infra.Standardy;
 using Infra.Narzedzia;
 using Infra.Bezpieczenstwo;
 using Infra.Testy;
-using KomunikatyKP = Infra.KP.Wydruki.KomunikatyKP;
 using C1.Win.C1FlexGrid;
 using Infra.Formy;
-using Infra.RDR.Pomoc.Pomocnicze;
 using C1.Win.C1List;
-using Infra.Potoki.Pomocnicze;
-using Infra.Potoki;
 using Infra.Obliczenia;
-using Infra.Testy.Testy;
-using Infra.Importery;
-using Infra.Inicjacja;
-using Infra.KP.Bezpieczenstwo.Rekordy;
-using Infra.KP.Kadry.KPEkw;
 using C1.Win.C1TrueDBGrid;
-using Infra.XInfra.XKP.NarzedziaKP;
 
 namespace Infra.KP.Kadry.KPEKP
 {

@@ -11,7 +11,6 @@ using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Properties;
-using Infra.Rejestracja;
 using Infra.Standardy;
 using System.Data.SqlClient;
 using Infra.Typy;

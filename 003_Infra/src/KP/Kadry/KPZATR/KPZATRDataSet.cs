@@ -23,6 +23,18 @@ namespace Infra.KP.Kadry.KPZATR
         /// <summary>Relacja słownika umów z umowami (opis kodu umowy).</summary>
         public DataRelation RelationKPSlUmowy_KPKUPiC { get { return Relations["KPSlUmowy_KPKUPiC"]; } }
 
+        /// <summary>Nazwy sposobów zakończenia umów wg kodu (najnowsza zmiana ustawy) - mapa kolumny _OpisKodZakoncz w siatkach umów.</summary>
+        public System.Collections.IDictionary KPSlZUmowyDictionary
+        {
+            get
+            {
+                System.Collections.Specialized.ListDictionary nazwy = new System.Collections.Specialized.ListDictionary();
+                foreach (DataRow r in KPSlZUmowy.Select("", "DataZmUstawy ASC"))
+                    nazwy[Convert.ToString(r["Kod"])] = Convert.ToString(r["Nazwa"]);
+                return nazwy;
+            }
+        }
+
         /// <summary>Opis sposobu zakończenia umowy w kolumnie _OpisKodZakoncz: kod zakończenia (nazwa zależy od daty, bierze ją okno).</summary>
         public static class KPSlZUmowyIDictionary
         {

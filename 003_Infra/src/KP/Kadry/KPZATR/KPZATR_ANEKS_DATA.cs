@@ -22,6 +22,7 @@ using Infra.KP.Dziedzinowa;
 using Infra.KP.Exceptions;
 using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Komponent;
+using Infra.KP.Komponent.KPZATR;
 using Infra.KP.Slowniki;
 
 namespace Infra.KP.Kadry.KPZATR

@@ -21,7 +21,7 @@ namespace Infra.KP.Kadry.KPZATR
     {
         #region private fields
 
-        private KPLimitAbsStan LimitAbsStan;
+        private KPLimitAbsStan2 LimitAbsStan;
         private BindingSource bindingsourceTable1_Table2;
         private BindingSource bindingsourceXKOP_Table1;
         private System.Windows.Forms.ToolTip toolTip;

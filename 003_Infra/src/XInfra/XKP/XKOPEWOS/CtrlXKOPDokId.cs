@@ -38,7 +38,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             // EDYCJA grants every operation, so a user with only that right can still add.
             uprd = uprd || upr.CzyUprawniony("KP", "EWOSOB", "DOKID", "EDYCJA");
             if (!uprd)
-                throw new Bezpieczenstwo.BrakUprawnienException();
+                throw new Infra.Bezpieczenstwo.BrakUprawnienException();
 
             XKOPDokId xkopDok = null;
 
@@ -58,7 +58,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             var uprd = upr.CzyUprawniony("KP", "EWOSOB", "DOKID", "ZMIANA");
             uprd = uprd || upr.CzyUprawniony("KP", "EWOSOB", "DOKID", "EDYCJA");
             if (!uprd)
-                throw new Bezpieczenstwo.BrakUprawnienException();
+                throw new Infra.Bezpieczenstwo.BrakUprawnienException();
 
             XKOPDokId xkopDok = null;
             var frm = new FrmXKOPEWOS_DOKID_Dopisz(upr);
@@ -77,7 +77,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             var uprd = upr.CzyUprawniony("KP", "EWOSOB", "DOKID", "USUN");
             uprd = uprd || upr.CzyUprawniony("KP", "EWOSOB", "DOKID", "EDYCJA");
             if (!uprd)
-                throw new Bezpieczenstwo.BrakUprawnienException();
+                throw new Infra.Bezpieczenstwo.BrakUprawnienException();
 
             // The confirmation has no owner window, and only Yes deletes; any other answer returns
             // false.

@@ -205,4 +205,21 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 "imie1", "Imię", "imie2", "Drugie imię", "pesel", "PESEL", "dataUrodz", "Data urodzenia", "czyUbezpZUS", "Zgłoszony do ubezpieczenia");
         }
     }
+
+    public class FrmXKOPEWOS_DOKID_Dopisz : FrmXKOPEWOSEdycja
+    {
+        public Infra.XInfra.XKP.Dziedzinowa.XKOPDokId XKOPDokId;
+        public FrmXKOPEWOS_DOKID_Dopisz(Uprawnienia upr) : base(upr) { }
+        public DialogResult Dopisz(XKOP xkop, IWin32Window oknoRodzica)
+        {
+            return Modyfikuj(xkop, new Infra.XInfra.XKP.Dziedzinowa.XKOPDokId { sySlow = xkop.sySlow, nrEwid = xkop.nrEwid }, oknoRodzica);
+        }
+        public DialogResult Modyfikuj(XKOP xkop, Infra.XInfra.XKP.Dziedzinowa.XKOPDokId ent, IWin32Window oknoRodzica)
+        {
+            XKOPDokId = Kopia(ent);
+            XKOPDokId.oper = upr.Login; XKOPDokId.dataCzas = DateTime.Now;
+            return Edytuj(XKOPDokId, "Dokument tożsamości: " + xkop.DajNazweSkr(), oknoRodzica, "typDokum", "Typ dokumentu", "nrDokum", "Numer",
+                "dataWyd", "Data wydania", "organWyd", "Organ wydający", "miejsceWyd", "Miejsce wydania", "doUrzSkarbowego", "Dla urzędu skarbowego");
+        }
+    }
 }

@@ -71,7 +71,19 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             "plec", "Płeć", "dataUrodz", "Data urodzenia", "nrAkt", "Nr akt", "adStKod", "Kod pocztowy", "adStUlica", "Ulica", "adStNrDomu", "Nr domu", "adStNrMiesz", "Nr mieszkania" };
         private readonly ICtrlXKOPEWOS_PERSONAL ctrl;
 
-        public XKOPEWOS_PERSONAL(ICtrlXKOPEWOS_PERSONAL ctrl) : base((CtrlOknoWybranaOsobaXKOP)ctrl, "Kartoteka osobowa: DANE PERSONALNE") { this.ctrl = ctrl; }
+        private readonly Button btnDokument = new Button { Name = "btnDokument", Text = "Dopisz dokument tożsamości", Dock = DockStyle.Bottom };
+
+        public XKOPEWOS_PERSONAL(ICtrlXKOPEWOS_PERSONAL ctrl) : base((CtrlOknoWybranaOsobaXKOP)ctrl, "Kartoteka osobowa: DANE PERSONALNE")
+        {
+            this.ctrl = ctrl;
+            panelFormularz.Controls.Add(btnDokument);
+            btnDokument.Click += delegate
+            {
+                try { new CtrlXKOPDokId(ctrl.XKop, ctrl.CtrlXKOPEWOS.UprawnieniaOperatora).Dopisz(this); WczytanieDanychWybranejOsoby(); }
+                catch (BrakUprawnienException) { OknaDialogowe.BrakUprawnieniaDoFunkcji(); }
+                catch (Exception ex) { OknaDialogowe.ErrorSzablon(Text, "Dokument tożsamości", this, ex); }
+            };
+        }
 
         /// <summary>Okno bez zmiany danych.</summary>
         public void OtworzOknoDoPrzegladania(Form oknowywolujace)
@@ -80,7 +92,15 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             btnZmien.Enabled = false;
         }
 
-        protected override string OpisDanych() { return Opis(ctrl.XKop, Pola); }
+        /// <summary>Dane osoby i jej dokumenty tożsamości (typ, numer).</summary>
+        protected override string OpisDanych()
+        {
+            StringBuilder sb = new StringBuilder(Opis(ctrl.XKop, Pola));
+            if (ctrl is CtrlXKOPEWOS_PERSONAL)
+                foreach (System.Data.DataRow r in ((CtrlXKOPEWOS_PERSONAL)ctrl).dsDokId.XKOPDokId.Rows)
+                    sb.Append("Dokument: ").Append(r["TypDokum"]).Append(" ").Append(r["NrDokum"]).Append("\r\n");
+            return sb.ToString();
+        }
 
         protected override void Zmien()
         {

@@ -530,6 +530,13 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
                 Razem(Umowa(umowaId), Data(new DateTime(rok, 1, 1)), Data(new DateTime(rok, 12, 31))));
         }
 
+        /// <summary>Ewidencja czasu pracy umowy za miesiąc (okno karty czasu pracy FrmKPCzPEwid), wg dni i zapisów.</summary>
+        public void DajEwidencjeCzasuPracyWMiesiacu(DSHarmonogramy.KPCzPEwidDataTable dt, UmowaIdentyfikator umowaId, RokMiesiac rokMiesiac)
+        {
+            Wypelnij(dt, "select * from KPCzPEwid where " + WarunekUmowy + " AND DataDD>=@3 AND DataDD<=@4 order by DataDD, LpZapisu",
+                Razem(Umowa(umowaId), Data(rokMiesiac.PoczatekMiesiaca), Data(rokMiesiac.KoniecMiesiaca)));
+        }
+
         public void DajDaneCzPOdwolajWolne(DSHarmonogramy.KPCzPOdwolajWolneDataTable dt, UmowaIdentyfikator umowaId, int rok)
         {
             Wypelnij(dt, "select NrEwid, LpPoz, TypUmowy, NrUmowy, NrAbsencji, LpZapisu from KPCzPOdbiorWolnego where " + WarunekUmowy

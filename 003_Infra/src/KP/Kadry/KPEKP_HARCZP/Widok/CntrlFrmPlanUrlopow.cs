@@ -51,6 +51,15 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             get { return opismenuElementKolekcji; }
         }
 
+        /// <summary>
+        /// Po zmianie wybranej osoby okno wczytuje jej plany urlopów.
+        /// </summary>
+        public override bool WczytanieDanychWybranejOsobyDataSet()
+        {
+            if (widok != null) widok.WczytajPlany();
+            return true;
+        }
+
         public override void OtwarcieOknaDoEdycji(System.Windows.Forms.Form oknowywolania)
         {
             // A new form is built when none exists or the previous one is being disposed or cannot

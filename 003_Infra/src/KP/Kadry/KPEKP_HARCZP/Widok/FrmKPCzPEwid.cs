@@ -1,0 +1,136 @@
+// Okno karty (ewidencji) czasu pracy osoby za miesiąc (CntrlFrmKPCzPEwid; brakowało w częściach): okno wybranej osoby
+// z miesiącem, umową zaproponowaną przez kontroler, zapisami ewidencji umowy w miesiącu (DSHarmonogramy.KPCzPEwid)
+// i wskaźnikami; po wczytaniu danych zgłasza kontrolerowi OdswiezonoDane, po zmianie miesiąca - ZmianaRokMiesiac.
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPEKP.DostepDoDanych;
+using Infra.KP.Kadry.KPEKP.Model;
+using Infra.KP.Wspolne.Model;
+using Infra.Typy;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+
+namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
+{
+    public class FrmKPCzPEwid : OknoWybranaOsobaXKOP
+    {
+        private readonly CntrlFrmKPCzPEwid cntrl;
+        private readonly Uprawnienia upr;
+        private readonly DSHarmonogramy ds = new DSHarmonogramy();
+        private readonly BindingSource bds = new BindingSource();
+        private readonly DataGridView grid = new DataGridView { Name = "gridEwidencja", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
+        private readonly DateTimePicker dtpMiesiac = new DateTimePicker { Name = "dtpMiesiac", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM", Width = 90 };
+        private readonly Label lblUmowa = new Label { Name = "lblUmowa", AutoSize = true };
+        private readonly Label lblKomunikat = new Label { Name = "lblKomunikat", AutoSize = true, ForeColor = Color.Firebrick };
+        private readonly Label lblWskazniki = new Label { Name = "lblWskazniki", AutoSize = true };
+        private KrotkieDaneUmowy wybranaUmowa;
+        private bool autoodswiezanie = true;
+
+        public FrmKPCzPEwid(CntrlFrmKPCzPEwid cntrl, Uprawnienia upr) : base(cntrl)
+        {
+            this.cntrl = cntrl;
+            this.upr = upr;
+            Text = "Karta czasu pracy";
+            FlowLayoutPanel pasek = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30, WrapContents = false };
+            pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, lblUmowa, lblKomunikat });
+            panelFormularz.Controls.Add(grid);
+            panelFormularz.Controls.Add(pasek);
+            panelFormularz.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 24, Controls = { lblWskazniki } });
+            bds.DataSource = ds;
+            bds.DataMember = ds.KPCzPEwid.TableName;
+            grid.DataSource = bds;
+            dtpMiesiac.ValueChanged += delegate { if (autoodswiezanie) { cntrl.ZmianaRokMiesiac(); OdswiezDane(); } };
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace)
+        {
+            cntrl.InicjalizujWidok();
+            WczytanieDanychWybranejOsoby();
+            if (Visible) Activate();
+            else Show(oknowywolujace);
+        }
+
+        public override void WczytanieDanychWybranejOsoby()
+        {
+            base.WczytanieDanychWybranejOsoby();
+            cntrl.WczytanieDanychWybranejOsobyDataSet();
+            OdswiezDane();
+        }
+
+        public bool AutoodswiezanieDanych { get { return autoodswiezanie; } set { autoodswiezanie = value; } }
+
+        public RokMiesiac? WybranyRokMiesiac
+        {
+            get { return new RokMiesiac(dtpMiesiac.Value); }
+            set
+            {
+                if (!value.HasValue) return;
+                bool a = autoodswiezanie;
+                autoodswiezanie = false;
+                dtpMiesiac.Value = value.Value.PoczatekMiesiaca;
+                autoodswiezanie = a;
+            }
+        }
+
+        public PrzedzialCzasu OkresWyboruUmow { get; set; }
+        public TypUmowyOPraceEnum TypUmowyOPRaceWyboruUmow { get; set; }
+
+        public KrotkieDaneUmowy WybranaUmowa
+        {
+            get { return wybranaUmowa; }
+            set
+            {
+                wybranaUmowa = value;
+                lblUmowa.Text = value == null ? "" : "Umowa " + value.NrUmowy + " od " + value.DataUmowyOd.ToShortDateString();
+                lblKomunikat.Text = "";
+                if (autoodswiezanie) OdswiezDane();
+            }
+        }
+
+        public DSHarmonogramy.KPCzPEwidDataTable DataTable { get { return ds.KPCzPEwid; } }
+
+        public DSHarmonogramy.KPCzPEwidRow WybranyWierszEwidencji
+        {
+            get
+            {
+                DataRowView v = bds.Current as DataRowView;
+                return v == null ? null : (DSHarmonogramy.KPCzPEwidRow)v.Row;
+            }
+        }
+
+        /// <summary>Zapisy ewidencji wybranej umowy w wybranym miesiącu; potem kontroler liczy wskaźniki.</summary>
+        public void OdswiezDane()
+        {
+            ds.KPCzPEwid.Clear();
+            if (wybranaUmowa != null && WybranyRokMiesiac.HasValue)
+                new DaneHarmonogramy(upr.DajDostepBd()).DajEwidencjeCzasuPracyWMiesiacu(ds.KPCzPEwid, wybranaUmowa, WybranyRokMiesiac.Value);
+            cntrl.OdswiezonoDane();
+        }
+
+        public void WybierzWierszZDnia(DateTime dzien)
+        {
+            for (int i = 0; i < bds.Count; i++)
+            {
+                DSHarmonogramy.KPCzPEwidRow r = (DSHarmonogramy.KPCzPEwidRow)((DataRowView)bds[i]).Row;
+                if (!r.IsDataDDNull() && r.DataDD.Date == dzien.Date) { bds.Position = i; return; }
+            }
+        }
+
+        public void UstawOsobe()
+        {
+            WybranaUmowa = null;
+        }
+
+        public void UstawWskazniki(WskaznikiHarmonogramu wsk)
+        {
+            lblWskazniki.Text = wsk == null ? "" : string.Format("Dni robocze {0} (norma {1}), godziny {2:0.00} (norma {3:0.00}), absencje {4:0.00} h",
+                wsk.DniRobocze, wsk.DniRobNorma, wsk.GodzRobocze, wsk.GodzRobNorma, wsk.GodzAbsencji);
+        }
+
+        public void UstawKomunikatBrakUmowKryteria() { lblKomunikat.Text = "Osoba nie ma umowy spełniającej kryteria w wybranym miesiącu."; }
+        public void UstawKomunikatBrakUmow() { lblKomunikat.Text = "Osoba nie ma umowy."; }
+    }
+}

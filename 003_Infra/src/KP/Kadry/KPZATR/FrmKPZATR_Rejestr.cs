@@ -1,0 +1,53 @@
+// Okno zakładki rejestru zapisów osoby (kursy BHP, nagrody, kary) w oknie zatrudnienia: osoba z okna wyboru
+// i jej zapisy z kontrolera CtrlKPZATR_Rejestr. Brakowało w częściach; układ jak w oknach zakładek (OknoWybranaOsobaXKOP).
+using System.Windows.Forms;
+using Infra.Formy;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+
+namespace Infra.KP.Kadry.KPZATR
+{
+    public class FrmKPZATR_Rejestr : OknoWybranaOsobaXKOP
+    {
+        private readonly CtrlKPZATR_Rejestr referencjaCtrl;
+        private readonly InfraFlexGrid gridZapisy = new InfraFlexGrid();
+
+        public FrmKPZATR_Rejestr(CtrlKPZATR_Rejestr ctrl) : base(ctrl)
+        {
+            referencjaCtrl = ctrl;
+            Text = ctrl.OPISMENUElementKolekcji;
+            Name = "FrmKPZATR_" + ctrl.IDElementKolekcji;
+            gridZapisy.Name = "gridZapisy";
+            gridZapisy.Dock = DockStyle.Fill;
+            gridZapisy.AllowEditing = false;
+            gridZapisy.DataSource = ctrl.DaneOsoby;
+            panelFormularz.Controls.Add(gridZapisy);
+        }
+
+        public override void WczytanieDanychWybranejOsoby()
+        {
+            base.WczytanieDanychWybranejOsoby();
+            referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace)
+        {
+            OtworzOknoDoEdycji(oknowywolujace, false, false, false);
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace, bool showInTaskbar, bool dialog, bool ukryjMenu)
+        {
+            WczytanieDanychWybranejOsoby();
+            TrybPracyOkna = TrybPracyOknaEnum.Przegladanie;
+            if (Visible)
+            {
+                Activate();
+                return;
+            }
+            ShowInTaskbar = showInTaskbar;
+            menuStrip.Enabled = !ukryjMenu;
+            if (dialog) ShowDialog(oknowywolujace);
+            else Show(oknowywolujace);
+        }
+    }
+}

@@ -1,0 +1,94 @@
+// Okno zakładki stażu pracy osoby w oknie zatrudnienia (kontroler CtrlKPZATR_STAZ): staże zapisane dla umów osoby
+// (KPUPStaz: rodzaj stażu, data ciągłości, staż LL:MM:DD, tablica wymiarów) i ich ponowne wyliczenie dla wybranej umowy.
+// Brakowało w częściach; układ jak FrmKPZATR_Rejestr (OknoWybranaOsobaXKOP).
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Infra.Formy;
+using Infra.KP.Dziedzinowa;
+using Infra.Standardy;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+
+namespace Infra.KP.Kadry.KPZATR
+{
+    public class FrmKPZATR_STAZ : OknoWybranaOsobaXKOP
+    {
+        private readonly CtrlKPZATR_STAZ referencjaCtrl;
+        private readonly InfraFlexGrid gridStaze = new InfraFlexGrid();
+        private readonly BindingSource bindsourceStaze = new BindingSource();
+        private readonly DataSet dsStaze = new DataSet();
+        private readonly Label labelWyliczenie = new Label { Name = "labelWyliczenie", AutoSize = true };
+
+        public FrmKPZATR_STAZ(CtrlKPZATR_STAZ ctrl) : base(ctrl)
+        {
+            referencjaCtrl = ctrl;
+            Text = ctrl.OPISMENUElementKolekcji;
+            Name = "FrmKPZATR_STAZ";
+            gridStaze.Name = "gridStaze";
+            gridStaze.Dock = DockStyle.Fill;
+            gridStaze.AllowEditing = false;
+            gridStaze.DataSource = bindsourceStaze;
+            FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34 };
+            Button wylicz = new Button { Name = "buttonWylicz", Text = "Wylicz staże", Size = new Size(110, 26) };
+            wylicz.Click += (s, e) => Wylicz();
+            przyciski.Controls.Add(wylicz);
+            przyciski.Controls.Add(labelWyliczenie);
+            panelFormularz.Controls.Add(gridStaze);
+            panelFormularz.Controls.Add(przyciski);
+        }
+
+        /// <summary>Staże wszystkich umów wybranej osoby pobrane z bazy.</summary>
+        private void Odswiez()
+        {
+            if (dsStaze.Tables.Contains("KPUPStaz")) dsStaze.Tables["KPUPStaz"].Clear();
+            KPUPStaz.DajWszystko(dsStaze);
+            bindsourceStaze.DataSource = dsStaze.Tables["KPUPStaz"];
+            bindsourceStaze.Filter = "NrEwid=" + referencjaCtrl.WybranaOsoba.NrEwid;
+            bindsourceStaze.Sort = "NrUmowy, RodzStazu";
+        }
+
+        /// <summary>Wylicza staże (wszystkie rodzaje) umowy wybranej w oknie zatrudnienia i zapisuje je.</summary>
+        private void Wylicz()
+        {
+            KPKUPiC umowa = referencjaCtrl.CntrlKPZATR.WybranaUmowa;
+            if (umowa == null || umowa.nrEwid != referencjaCtrl.WybranaOsoba.NrEwid)
+            {
+                OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby.");
+                return;
+            }
+            DateTime dataNaDzien, dataBazowa;
+            referencjaCtrl.WyliczStaze(new DSFrmKPZATR_STAZ(), umowa.typUmowy, umowa.nrEwid, umowa.nrUmowy, out dataNaDzien, out dataBazowa);
+            labelWyliczenie.Text = "Umowa " + umowa.nrUmowy + ": staże na dzień " + dataNaDzien.ToShortDateString();
+            Odswiez();
+        }
+
+        public override void WczytanieDanychWybranejOsoby()
+        {
+            base.WczytanieDanychWybranejOsoby();
+            referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+            Odswiez();
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace)
+        {
+            OtworzOknoDoEdycji(oknowywolujace, false, false, false);
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace, bool showInTaskbar, bool dialog, bool ukryjMenu)
+        {
+            WczytanieDanychWybranejOsoby();
+            TrybPracyOkna = TrybPracyOknaEnum.Przegladanie;
+            if (Visible)
+            {
+                Activate();
+                return;
+            }
+            ShowInTaskbar = showInTaskbar;
+            menuStrip.Enabled = !ukryjMenu;
+            if (dialog) ShowDialog(oknowywolujace);
+            else Show(oknowywolujace);
+        }
+    }
+}

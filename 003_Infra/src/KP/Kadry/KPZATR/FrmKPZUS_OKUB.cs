@@ -1,0 +1,146 @@
+// Okno okresów ubezpieczeń (zakładka "Okresy ubezpieczenia" okna zatrudnienia, kontroler CtrlKPZUS_OKUB): okresy
+// ubezpieczeń ZUS umów wybranej osoby (tabela KPKUPiCUZUS zbioru KPZATRDataSet) z dopisaniem okresu podstawowego lub
+// dodatkowego, zmianą, podglądem, przerwą, usunięciem i wydrukiem przez metody kontrolera. Brakowało w częściach;
+// człony z wywołań kontrolera, układ jak w oknach zakładek (OknoWybranaOsobaXKOP).
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Infra.Formy;
+using Infra.KP.Dziedzinowa;
+using Infra.Standardy;
+using Infra.Typy;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+
+namespace Infra.KP.Kadry.KPZATR
+{
+    public class FrmKPZUS_OKUB : OknoWybranaOsobaXKOP
+    {
+        private readonly CtrlKPZUS_OKUB referencjaCtrl;
+        private readonly BindingSource bindingOkresy = new BindingSource();
+        private readonly InfraFlexGrid gridOkresy = new InfraFlexGrid();
+        private readonly CheckBox checkWybranaUmowa = new CheckBox { Name = "checkWybranaUmowa", Text = "Tylko wybrana umowa", AutoSize = true };
+
+        public FrmKPZUS_OKUB(CtrlKPZUS_OKUB ctrl) : base(ctrl)
+        {
+            referencjaCtrl = ctrl;
+            Text = CtrlKPZUS_OKUB.opismenuElementKolekcji;
+            Name = "FrmKPZUS_OKUB";
+            gridOkresy.Name = "gridOkresy";
+            gridOkresy.Dock = DockStyle.Fill;
+            gridOkresy.AllowEditing = false;
+            bindingOkresy.DataSource = ctrl.CntrlKPZATR.ZATRDataSet;
+            bindingOkresy.DataMember = ctrl.CntrlKPZATR.ZATRDataSet.KPKUPiCUZUS.TableName;
+            bindingOkresy.Sort = "NrUmowy, UbPodstDodat, OkresOd";
+            gridOkresy.DataSource = bindingOkresy;
+            FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            przyciski.Controls.Add(Przycisk("buttonDopiszP", "Dopisz podstawowy", (s, e) => Akcja(() => referencjaCtrl.KPZUS_OKUB_Dopisz('P', new RokMiesiac(), this))));
+            przyciski.Controls.Add(Przycisk("buttonDopiszD", "Dopisz dodatkowy", (s, e) => Akcja(() => referencjaCtrl.KPZUS_OKUB_Dopisz('D', new RokMiesiac(), this))));
+            przyciski.Controls.Add(Przycisk("buttonZmien", "Zmień", (s, e) => ZOkresem(o => Akcja(() => Zmien(o, false)))));
+            przyciski.Controls.Add(Przycisk("buttonPokaz", "Podgląd", (s, e) => ZOkresem(o => Akcja(() => Zmien(o, true)))));
+            przyciski.Controls.Add(Przycisk("buttonPrzerwa", "Przerwa", (s, e) => ZOkresem(o => Akcja(() => referencjaCtrl.KPZUS_Przerwa_Dopisz(o, this)))));
+            przyciski.Controls.Add(Przycisk("buttonUsun", "Usuń", (s, e) => ZOkresem(o =>
+            {
+                if (OknaDialogowe.QuestionSzablon("Usunąć okres ubezpieczenia od " + o.okresOd.Value.ToShortDateString() + "?", "Usuwanie") == DialogResult.Yes)
+                    Akcja(() => referencjaCtrl.UsunInt(o));
+            })));
+            przyciski.Controls.Add(Przycisk("buttonDrukuj", "Drukuj", (s, e) => Akcja(() => referencjaCtrl.Drukuj(gridOkresy, bindingOkresy, checkWybranaUmowa.Checked, this))));
+            przyciski.Controls.Add(checkWybranaUmowa);
+            checkWybranaUmowa.CheckedChanged += (s, e) => Filtruj();
+            panelFormularz.Controls.Add(gridOkresy);
+            panelFormularz.Controls.Add(przyciski);
+        }
+
+        private static Button Przycisk(string nazwa, string tekst, EventHandler klik)
+        {
+            Button b = new Button { Name = nazwa, Text = tekst, AutoSize = true };
+            b.Click += klik;
+            return b;
+        }
+
+        /// <summary>Okres ubezpieczenia bieżącego wiersza siatki; brak - null.</summary>
+        private KPKUPiCUZUS WybranyOkres
+        {
+            get
+            {
+                DataRowView w = bindingOkresy.Current as DataRowView;
+                return w == null ? null : KPKUPiCUZUS.DataRow2KPKUPiCUZUS(w.Row);
+            }
+        }
+
+        private void ZOkresem(Action<KPKUPiCUZUS> akcja)
+        {
+            KPKUPiCUZUS okres = WybranyOkres;
+            if (okres != null) akcja(okres);
+        }
+
+        /// <summary>Przerwa w ubezpieczeniu (UbezpieczPrzerwa '1') zmienia się oknem przerwy, inny okres - oknem okresu.</summary>
+        private void Zmien(KPKUPiCUZUS okres, bool tylkoPodglad)
+        {
+            if (okres.ubezpieczPrzerwa == '1') referencjaCtrl.KPZUS_Przerwa_Zmien(okres, tylkoPodglad, this);
+            else referencjaCtrl.KPZUS_OKUB_Zmien(okres, tylkoPodglad, this);
+        }
+
+        /// <summary>Wykonuje akcję kontrolera, pokazuje jej błąd i wczytuje okresy osoby na nowo.</summary>
+        private void Akcja(Action akcja)
+        {
+            try
+            {
+                akcja();
+            }
+            catch (Exception ex)
+            {
+                OknaDialogowe.ErrorSzablon(ex.Message, ex);
+            }
+            WczytanieDanychWybranejOsoby();
+        }
+
+        /// <summary>Okresy wybranej osoby (lub tylko jej wybranej umowy).</summary>
+        private void Filtruj()
+        {
+            int nrEwid = referencjaCtrl.WybranaOsoba == null ? 0 : referencjaCtrl.WybranaOsoba.NrEwid;
+            string f = "NrEwid=" + nrEwid;
+            KPKUPiC umowa = referencjaCtrl.CntrlKPZATR.WybranaUmowa;
+            if (checkWybranaUmowa.Checked && umowa != null && umowa.nrEwid == nrEwid)
+                f += " AND TypUmowy='" + umowa.typUmowy + "' AND NrUmowy='" + (umowa.nrUmowy ?? "").Replace("'", "''") + "'";
+            bindingOkresy.Filter = f;
+        }
+
+        public override void WczytanieDanychWybranejOsoby()
+        {
+            base.WczytanieDanychWybranejOsoby();
+            referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+            Filtruj();
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace)
+        {
+            OtworzOknoDoEdycji(oknowywolujace, false, false, false);
+        }
+
+        public override void OtworzOknoDoEdycji(Form oknowywolujace, bool showInTaskbar, bool dialog, bool ukryjMenu)
+        {
+            WczytanieDanychWybranejOsoby();
+            TrybPracyOkna = TrybPracyOknaEnum.EDYCJA;
+            if (Visible)
+            {
+                Activate();
+                return;
+            }
+            ShowInTaskbar = showInTaskbar;
+            menuStrip.Enabled = !ukryjMenu;
+            if (dialog) ShowDialog(oknowywolujace);
+            else Show(oknowywolujace);
+        }
+
+        /// <summary>Okno przygotowane do osadzenia w oknie wołającym (bez pokazywania): dane wybranej osoby w trybie pracy.</summary>
+        public FrmKPZUS_OKUB ZwrocOknoDoEdycji(Form oknowywolujace, TrybPracyOknaEnum tryb, bool showInTaskbar, bool dialog, bool ukryjMenu)
+        {
+            WczytanieDanychWybranejOsoby();
+            TrybPracyOkna = tryb == TrybPracyOknaEnum.wgInterfejs ? TrybPracyOknaEnum.EDYCJA : tryb;
+            ShowInTaskbar = showInTaskbar;
+            menuStrip.Enabled = !ukryjMenu;
+            return this;
+        }
+    }
+}
