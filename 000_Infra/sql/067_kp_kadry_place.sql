@@ -29,3 +29,21 @@ CREATE TABLE IF NOT EXISTS KPDokPrac (
     DataCzas datetime NULL,
     PRIMARY KEY (TypDok, SymbolDok, NazwaDok)
 );
+
+-- Okresy absencji odliczane od rodzajów stażu (KPAbsencStaz: wzorce dokumentów - znacznik KPSTOKRESY, wyliczanie stażu).
+CREATE TABLE IF NOT EXISTS KPAbsencStaz (
+    TypUmowy char(1) NOT NULL,
+    NrEwid int NOT NULL,
+    NrAbsencji int NOT NULL,
+    RodzStazu int NOT NULL,
+    NrUmowy varchar(20) NULL,
+    PodstDodat char(1) NULL,
+    KodAbsencji varchar(10) NULL,
+    Odlicz char(1) NULL,
+    OdlOkrOd datetime NULL,
+    OdlOkrDo datetime NULL,
+    LLMMDD varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (TypUmowy, NrEwid, NrAbsencji, RodzStazu)
+);

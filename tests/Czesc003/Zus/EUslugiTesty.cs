@@ -55,7 +55,7 @@ namespace Infra.Testy.Jednostkowe
 			if (Directory.Exists(katalog)) Directory.Delete(katalog, true);
 		}
 
-		/// <summary>Uruchamia pozycję menu; zegar zamyka okna poza oknem postępu, wcześniej podając je funkcji.</summary>
+		/// <summary>Uruchamia pozycję menu; zegar zamyka jej okna (akceptacja wniosków, komunikaty), wcześniej podając je funkcji.</summary>
 		void Uruchom(string opis, Action<Form> przyOknie)
 		{
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlMenu) && p.Opis == opis);
@@ -65,7 +65,7 @@ namespace Infra.Testy.Jednostkowe
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
 			{
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !zamkniete.Contains(f) && !widziane.Add(f) && !(f is RaportPostepuDialog)).ToArray())
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && (f is FrmAkceptacjaWnioskowUrlop || f.GetType().Name.Contains("MessageBox")) && !zamkniete.Contains(f) && !widziane.Add(f)).ToArray())
 				{
 					przyOknie(f);
 					zamkniete.Add(f);
@@ -74,8 +74,8 @@ namespace Infra.Testy.Jednostkowe
 				if (++tykniecia > 60) zegar.Stop();
 			};
 			zegar.Start();
-			menu.Wywolaj(pozycja, null);
-			zegar.Dispose();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
 		}
 
 		[Fact]

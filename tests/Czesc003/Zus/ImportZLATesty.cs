@@ -76,7 +76,7 @@ namespace Infra.Testy.Jednostkowe
 			return string.Join(",", p);
 		}
 
-		/// <summary>Uruchamia pozycję menu; zegar zamyka okna (komunikaty) i zbiera je przed zamknięciem.</summary>
+		/// <summary>Uruchamia pozycję menu; zegar zamyka jej okna (komunikaty) i zbiera je przed zamknięciem.</summary>
 		void Uruchom(string opis, Action<Form> przyOknie)
 		{
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlImportZUS) && p.Opis == opis);
@@ -86,7 +86,7 @@ namespace Infra.Testy.Jednostkowe
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
 			{
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !zamkniete.Contains(f) && !widziane.Add(f)).ToArray())
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && Wlasne(f) && !zamkniete.Contains(f) && !widziane.Add(f)).ToArray())
 				{
 					przyOknie(f);
 					zamkniete.Add(f);
@@ -95,8 +95,14 @@ namespace Infra.Testy.Jednostkowe
 				if (++tykniecia > 40) zegar.Stop();
 			};
 			zegar.Start();
-			menu.Wywolaj(pozycja, null);
-			zegar.Dispose();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+		}
+
+		/// <summary>Okna zadań e-ZLA i ich komunikaty (nie okna testów innych części).</summary>
+		static bool Wlasne(Form f)
+		{
+			return f is Infra.Formy.FrmFolder || f is FrmEZLA_Dysponowanie || f is FrmEZLA_Kwalifikowanie || f.GetType().Name.Contains("MessageBox");
 		}
 
 		[Fact]

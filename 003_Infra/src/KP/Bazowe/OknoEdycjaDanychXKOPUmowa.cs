@@ -15,7 +15,7 @@ using Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Bazowe
 {
-    public class OknoEdycjaDanychXKOPUmowa : Form
+    public partial class OknoEdycjaDanychXKOPUmowa : Form
     {
         protected GroupBox groupWybranaOsoba;
         protected GroupBox groupUmowa;

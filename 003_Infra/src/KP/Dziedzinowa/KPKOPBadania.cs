@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Badanie lekarskie pracownika (tabela KPKOPBadania); klucz: NrEwid, TypUmowy, NrUmowy, DataBadania, KodBadania.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPBadania
+    public partial class KPKOPBadania
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -29,7 +29,7 @@ namespace Infra.KP.Dziedzinowa
         public int nrEwid = 0;
         public char typUmowy = ' ';
         public string nrUmowy = "";
-        public DateTime dataBadania = new DateTime(1900, 1, 1);
+        public DateTime? dataBadania = new DateTime(1900, 1, 1);
         public string kodBadania = "";
         public string wynikBadania = "";
         public DateTime? dataNastBad = null;
@@ -41,7 +41,7 @@ namespace Infra.KP.Dziedzinowa
 
         public KPKOPBadania(int nrEwid, char typUmowy, string nrUmowy, DateTime? dataBadania, string kodBadania, string wynikBadania, DateTime? dataNastBad, string kodNastBad, string oper, DateTime dataCzas)
         {
-            this.nrEwid = nrEwid; this.typUmowy = typUmowy; this.nrUmowy = nrUmowy; this.dataBadania = dataBadania.Value; this.kodBadania = kodBadania;
+            this.nrEwid = nrEwid; this.typUmowy = typUmowy; this.nrUmowy = nrUmowy; this.dataBadania = dataBadania; this.kodBadania = kodBadania;
             this.wynikBadania = wynikBadania; this.dataNastBad = dataNastBad; this.kodNastBad = kodNastBad; this.oper = oper; this.dataCzas = dataCzas;
         }
 

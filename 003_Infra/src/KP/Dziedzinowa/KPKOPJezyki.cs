@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Język obcy pracownika (tabela KPKOPJezyki); klucz: NrEwid, SyJezyka.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPJezyki
+    public partial class KPKOPJezyki
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Kara porządkowa pracownika w kartotece osobowej (tabela KPKOPKary); klucz: NrEwid, TypUmowy, NrUmowy, DataKary.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPKary
+    public partial class KPKOPKary
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

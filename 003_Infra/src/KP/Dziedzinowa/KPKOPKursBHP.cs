@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Szkolenie BHP pracownika (tabela KPKOPKursBHP); klucz: NrEwid, TypUmowy, NrUmowy, DataKursu, KodKursu.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPKursBHP
+    public partial class KPKOPKursBHP
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

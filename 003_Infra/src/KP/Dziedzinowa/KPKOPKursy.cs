@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Kurs (szkolenie) pracownika (tabela KPKOPKursy); klucz: NrEwid, DataRozpoczecia, KodKursu.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPKursy
+    public partial class KPKOPKursy
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

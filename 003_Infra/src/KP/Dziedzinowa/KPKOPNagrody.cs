@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Nagroda pracownika w kartotece osobowej (tabela KPKOPNagrody); klucz: NrEwid, TypUmowy, NrUmowy, DataNagrody.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPNagrody
+    public partial class KPKOPNagrody
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Uprawnienie zawodowe pracownika (tabela KPKOPUprZawod); klucz: NrEwid, KodUprZawod, DataNabycia.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPUprZawod
+    public partial class KPKOPUprZawod
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

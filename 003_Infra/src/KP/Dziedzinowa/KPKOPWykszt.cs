@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Wykształcenie pracownika (szkoła główna G albo równoległa R) (tabela KPKOPWykszt); klucz: NrEwid, GlowneRownol, DataUkonczenia.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOPWykszt
+    public partial class KPKOPWykszt
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -37,7 +37,7 @@ namespace Infra.KP.Dziedzinowa
         public bool ukonczoneWTerminie = false;
         public char trybNauki = ' ';
         public string typSzkoly = "";
-        public int lataStazUrlop = 0;
+        public int? lataStazUrlop = 0;
         public string kodZawoduWyucz = "";
         public string kodSpecjalizacji = "";
         public bool czyZawodWykonywany = false;

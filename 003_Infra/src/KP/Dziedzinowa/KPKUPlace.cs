@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Składnik płacy umowy od daty zmiany (tabela KPKUPlace); klucz: NrEwid, TypUmowy, NrUmowy, DataZmiany, KodSkladn.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKUPlace
+    public partial class KPKUPlace
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

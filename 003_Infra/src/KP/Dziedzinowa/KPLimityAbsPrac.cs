@@ -18,7 +18,7 @@ namespace Infra.KP.Dziedzinowa
     /// PodstDodat, KodSkl, DataUprawn, LpZapisu. Akcja3 - symbol zmiany (TypZmianyLimityAbsencji).
     /// </summary>
     [InitDb, InitUpr]
-    public class KPLimityAbsPrac : IKlasaDziedzinowa
+    public partial class KPLimityAbsPrac : IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza;

@@ -12,7 +12,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Zatrudnienie pracownika u poprzednich pracodawców (tabela KPObcyPrac); klucz: NrEwid, LpZapisu.</summary>
     [InitDb]
     [InitUpr]
-    public class KPObcyPrac
+    public partial class KPObcyPrac
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

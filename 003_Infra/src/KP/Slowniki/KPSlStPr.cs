@@ -12,7 +12,7 @@ namespace Infra.KP.Slowniki
     /// <summary>Stanowisko pracy (obszar słownika SySlow, np. XSS, kod) (tabela KPSlStPr); klucz: SySlow, Kod.</summary>
     [InitDb]
     [InitUpr]
-    public class KPSlStPr : Infra.Standardy.IKlasaDziedzinowa
+    public partial class KPSlStPr : Infra.Standardy.IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

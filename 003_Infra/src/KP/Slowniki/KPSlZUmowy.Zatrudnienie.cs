@@ -52,8 +52,9 @@ namespace Infra.KP.Slowniki
             if (string.IsNullOrEmpty(klucz)) return null;
             string[] czlony = klucz.Split('\n');
             if (czlony.Length < 2 || czlony[0].Length == 0) return null;
-            DateTime data = DateTime.Today;
-            if (czlony.Length > 2) DateTime.TryParseExact(czlony[2], "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out data);
+            DateTime data;
+            if (czlony.Length < 3 || !DateTime.TryParseExact(czlony[2], "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out data))
+                data = DateTime.Today;
             return DajNajmlodszyObiektDoDaty(czlony[0][0], czlony[1], data);
         }
 

@@ -12,7 +12,7 @@ namespace Infra.XInfra.XKP
     /// <summary>Dane kadrowe osoby z kartoteki osobowej (tabela KPKOP); klucz: SySlow, NrEwid.</summary>
     [InitDb]
     [InitUpr]
-    public class KPKOP
+    public partial class KPKOP
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;

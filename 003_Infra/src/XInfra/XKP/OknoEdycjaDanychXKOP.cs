@@ -19,6 +19,8 @@ namespace Infra.XInfra.XKP
         protected Panel panelPrzyciski;
         protected TextBox nrewidText;
         protected C1TextBox imionanazwiskoText;
+        protected Label label1;
+        protected Label label2;
         protected Button buttonOK;
         protected Button buttonAnuluj;
         protected InfraFormExtender infraFormExtender;
@@ -28,8 +30,11 @@ namespace Infra.XInfra.XKP
         {
             SuspendLayout();
             groupWybranaOsoba = new GroupBox { Name = "groupWybranaOsoba", Text = "Osoba", Dock = DockStyle.Top, Height = 48 };
-            nrewidText = new TextBox { Name = "nrewidText", ReadOnly = true, Location = new Point(8, 18), Size = new Size(74, 20) };
-            imionanazwiskoText = new C1TextBox { Name = "imionanazwiskoText", ReadOnly = true, Location = new Point(90, 18), Size = new Size(320, 20) };
+            nrewidText = new TextBox { Name = "nrewidText", ReadOnly = true, Location = new Point(103, 19), Size = new Size(74, 20) };
+            imionanazwiskoText = new C1TextBox { Name = "imionanazwiskoText", ReadOnly = true, Location = new Point(286, 19), Size = new Size(320, 20) };
+            label1 = new Label { Name = "label1", Text = "Nr ewid.:", AutoSize = true, Location = new Point(16, 23) };
+            label2 = new Label { Name = "label2", Text = "Nazwisko i imiona:", AutoSize = true, Location = new Point(191, 23) };
+            groupWybranaOsoba.Controls.AddRange(new Control[] { label1, label2 });
             groupWybranaOsoba.Controls.Add(nrewidText);
             groupWybranaOsoba.Controls.Add(imionanazwiskoText);
             groupDaneDoEdycji = new GroupBox { Name = "groupDaneDoEdycji", Text = "Dane do edycji", Dock = DockStyle.Fill };

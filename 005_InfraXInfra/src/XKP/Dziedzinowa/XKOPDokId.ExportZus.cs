@@ -1,5 +1,5 @@
 // Członkowie XKOPDokId, których wołają eksport ZUS (CntrlExpZus.DajDokument) i eksport PIT (export_pit_w_klasa): wszystkie
-// dokumenty tożsamości osoby i odczyt wiersza; syKraj - kraj wydania dokumentu (kolumna SyKraj, gdy tabela ją ma).
+// dokumenty tożsamości osoby i odczyt wiersza; syKraj - kraj wydania dokumentu (kolumna SyKraj).
 using System;
 using System.Data;
 
@@ -13,13 +13,13 @@ namespace Infra.XInfra.XKP.Dziedzinowa
         /// <summary>Dokumenty tożsamości osoby (wszystkie kolumny tabeli).</summary>
         public static DataTable DajWszystkoNrEwid(int nrEwid, string sySlow)
         {
-            return baza.PolDajDT_DA("select * from XKOPDokId where NrEwid=@0 AND SySlow=@1",
+            return baza.PolDajDT_DA("select " + Kolumny + ", SyKraj from XKOPDokId where NrEwid=@0 AND SySlow=@1",
                 Razem(P(nrEwid, DbType.Int32), P(sySlow, DbType.AnsiString)));
         }
 
         public static XKOPDokId DataRow2XKOPDokId(DataRow r)
         {
-            Func<string, string> t = k => !r.Table.Columns.Contains(k) || r.IsNull(k) ? "" : Convert.ToString(r[k]).Trim();
+            Func<string, string> t = k => r.IsNull(k) ? "" : Convert.ToString(r[k]).Trim();
             return new XKOPDokId { sySlow = t("SySlow"), nrEwid = Convert.ToInt32(r["NrEwid"]), typDokum = t("TypDokum"), nrDokum = t("NrDokum"),
                 dataWyd = r.IsNull("DataWyd") ? (DateTime?)null : Convert.ToDateTime(r["DataWyd"]), organWyd = t("OrganWyd"), miejsceWyd = t("MiejsceWyd"),
                 doUrzSkarbowego = !r.IsNull("DoUrzSkarbowego") && Convert.ToBoolean(r["DoUrzSkarbowego"]), oper = t("Oper"),

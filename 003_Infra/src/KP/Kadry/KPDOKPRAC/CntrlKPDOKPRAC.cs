@@ -2156,7 +2156,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
                     }
                     foreach (KPObcyPracStaz stazObcy in arrStazeObcePrac)
                     {
-                        if (stazObcy.zalicz.GetValueOrDefault('N') == 'T')
+                        if (stazObcy.czyZalicz.GetValueOrDefault('N') == 'T')
                         {
                             KPObcyPrac opr = KPObcyPrac.DajObiekt(nrEwid, stazObcy.lpZapisu);
                             // lLMMDD is left-padded to 8 characters with zeros, so "10203" prints

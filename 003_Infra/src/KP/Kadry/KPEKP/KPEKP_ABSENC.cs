@@ -10,6 +10,7 @@ using Infra.KP.Kadry.KPZATR;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
+using XKPSlowniki = Infra.XInfra.XKPSlowniki;
 using Infra.XInfra.XKP.Kontrolki;
 using Infra.XInfra.XKP.Pomocnicze;
 using Infra.XInfra.XKP.StrukturyDanychKP;

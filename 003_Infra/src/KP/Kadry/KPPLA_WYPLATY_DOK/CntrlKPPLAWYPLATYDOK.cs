@@ -11,6 +11,7 @@ using Infra.KP.Kadry.KPDOKPRAC;
 
 namespace Infra.KP.Kadry.KPPLA_WYPLATY_DOK
 {
+    using Dokumenty = ObInfDOK.Dokumenty;
     [InfraExecutable("Infra", "Wzorce dokumentów")]
     public class CntrlKPPLAWYPLATYDOK
     {

@@ -20,6 +20,16 @@ namespace Infra.KP.Kadry.KPZATR
         private static DostepBd baza = null;
         public static void SetBaza(DostepBd baza1) { baza = baza1; }
 
+        /// <summary>Czyści dane osób (osoby, umowy, historię, okresy ubezpieczeń, badania) przed ponownym wczytaniem; słowniki umów zostają.</summary>
+        public void CzyszczeniePrzedWczytaniemDanych()
+        {
+            KPKHP.Clear();
+            KPKUPiCUZUS.Clear();
+            KPKOPBadania.Clear();
+            KPKUPiC.Clear();
+            XKOP.Clear();
+        }
+
         /// <summary>Relacja słownika umów z umowami (opis kodu umowy).</summary>
         public DataRelation RelationKPSlUmowy_KPKUPiC { get { return Relations["KPSlUmowy_KPKUPiC"]; } }
 

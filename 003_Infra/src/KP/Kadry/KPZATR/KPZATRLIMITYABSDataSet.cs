@@ -14,6 +14,13 @@ namespace Infra.KP.Kadry.KPZATR
         public DataRelation RelationXKOP_KPLimityAbsPrac { get { return Relations["XKOP_KPLimityAbsPrac"]; } }
         public DataRelation RelationKPKUPiC_KPLimityAbsPrac { get { return Relations["KPKUPiC_KPLimityAbsPrac"]; } }
 
+        /// <summary>Filtr limitów absencji: rok, kod składnika (pusty - wszystkie) i umowa podstawowa/dodatkowa.</summary>
+        public string GetFilter_Rok_KodSkl_PodstDodat(int rok, string kodSkl, Infra.XInfra.XKP.StrukturyDanychKP.TypUmowyOPrace podstDodat)
+        {
+            string filtr = "Rok=" + rok + " AND PodstDodat='" + podstDodat.Symbol + "'";
+            return string.IsNullOrEmpty(kodSkl) ? filtr : filtr + " AND KodSkl='" + kodSkl.Replace("'", "''") + "'";
+        }
+
         private static void UsunWiersze(DataTable t, string filtr)
         {
             foreach (DataRow r in t.Select(filtr)) t.Rows.Remove(r);

@@ -1,0 +1,16 @@
+// Część klasy KPKOPKursBHP: usunięcie wpisów umowy spoza jej okresu po zmianie dat umowy w oknie zatrudnienia (CtrlKPZATR_UP).
+using System;
+using System.Data;
+
+namespace Infra.KP.Dziedzinowa
+{
+    public partial class KPKOPKursBHP
+    {
+        /// <summary>Usuwa wpisy umowy spoza okresu od-do.</summary>
+        public static void UsunWpisyNieWOkresie(int nrEwid, char typUmowy, string nrUmowy, DateTime dataOd, DateTime dataDo)
+        {
+            baza.PolBezW("delete from KPKOPKursBHP where NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2 AND (DataKursu<@3 OR DataKursu>@4)",
+                Razem(P(nrEwid, DbType.Int32), P(typUmowy, DbType.AnsiStringFixedLength), P(nrUmowy, DbType.AnsiString), P(dataOd.Date, DbType.DateTime), P(dataDo.Date, DbType.DateTime)));
+        }
+    }
+}
