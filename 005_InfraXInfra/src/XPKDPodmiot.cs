@@ -7,6 +7,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -33,7 +34,6 @@ namespace Infra.XInfra
 		public DateTime dataCzas = DateTime.Now;
 
 		private static object[] T(string s) { return s == null ? new object[] { DBNull.Value, DbType.AnsiString, 1 } : new object[] { s, DbType.AnsiString, Math.Max(1, s.Length) }; }
-		private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
 		private static DataSet Wczytaj(DataSet ds, string warunek, object[] parametry)
 		{

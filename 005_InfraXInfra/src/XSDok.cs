@@ -7,6 +7,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -41,7 +42,6 @@ namespace Infra.XInfra
 		public XSDok() { }
 
 		private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w ?? DBNull.Value, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
-		private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
 		private const string ZOperacja = "select " + Kolumny + ", p.NaOperacji from XSDok d left join XParDok p on p.OkresO=d.OkresO and p.SyOperacji=d.SyOperacji";
 

@@ -8,6 +8,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -64,7 +65,6 @@ namespace Infra.XInfra
 			return new object[] { w ?? "", t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
 		}
 
-		private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
 		private object[] Wartosci()
 		{

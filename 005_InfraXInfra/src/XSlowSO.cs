@@ -7,6 +7,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -72,7 +73,6 @@ namespace Infra.XInfra
         public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { return DajObiekt(sySlow, CntrlXOkresy.okresFirmy.okresO, klucz); }
         public bool I_SprawdzPoprawnosc(string klucz) { return I_PobierzObiekt(klucz) != null; }
         public string I_PobierzOpis(string klucz) { XSlowSO o = I_PobierzObiekt(klucz) as XSlowSO; return o == null ? "" : o.nazwaSkr; }
-        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
         /// <summary>Czy istnieje wiersz o podanych wartościach klucza.</summary>
         public static bool CzyIstnieje(string sySlow, int? okresO, string kod)

@@ -9,6 +9,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -58,7 +59,6 @@ namespace Infra.XInfra
 
 		/// <summary>Trójka parametru (wartość, DbType, rozmiar); null - DBNull.</summary>
 		private static object[] P(object w, DbType t) { return new object[] { w ?? DBNull.Value, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
-		private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
 		#region Zapytania
 		/// <summary>Pozycja tablicy konwersji w okresie o symbolu obiektu; brak - null.</summary>

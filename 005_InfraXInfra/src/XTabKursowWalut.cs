@@ -8,6 +8,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -66,7 +67,6 @@ namespace Infra.XInfra
 			if (w is char) w = w.ToString();
 			return new object[] { w ?? DBNull.Value, t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
 		}
-		private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
 		private static XTabKursowWalut Pierwszy(string sql, params object[][] par)
 		{

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using Infra.Bazy;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
@@ -37,7 +38,6 @@ namespace Infra.XInfra
 		private static object[] T(string s) { return new object[] { s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length) }; }
 		private static object[] N(int n) { return new object[] { n, DbType.Int16, 2 }; }
 		private static object[] Nr(int n) { return n <= 0 ? new object[] { DBNull.Value, DbType.Int16, 1 } : N(n); }
-		private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
 		private static DataSet Klucz(DataSet ds)
 		{

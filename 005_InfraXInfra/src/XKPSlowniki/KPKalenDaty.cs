@@ -8,6 +8,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.XInfra.XKP.Pomocnicze;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra.XKPSlowniki
 {
@@ -49,7 +50,6 @@ namespace Infra.XInfra.XKPSlowniki
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
-        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
         /// <summary>Wiersz o kluczu; brak - null.</summary>
         public static KPKalenDaty DajObiekt(int nrKal, DateTime dataDD)

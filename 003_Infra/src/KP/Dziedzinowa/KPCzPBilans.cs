@@ -9,6 +9,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -97,12 +98,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Kwota(decimal d) { return P(d, DbType.Decimal, 9); }
         private static object[] Data(DateTime d) { return P(d, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static decimal KwotaZ(DataRow dr, string k) { return dr.IsNull(k) ? 0m : Convert.ToDecimal(dr[k]); }
 

@@ -8,6 +8,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -104,12 +105,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Znak(char c) { return P(c.ToString(), DbType.StringFixedLength, 1); }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Data(DateTime d) { return P(d, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static char? ZnakZ(DataRow dr, string k) { string s = dr.IsNull(k) ? "" : Convert.ToString(dr[k]); return s.Length == 0 ? (char?)null : s[0]; }
         private static int? LiczbaZ(DataRow dr, string k) { return dr.IsNull(k) ? (int?)null : Convert.ToInt32(dr[k]); }

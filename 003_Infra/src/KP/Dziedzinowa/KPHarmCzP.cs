@@ -8,6 +8,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -80,12 +81,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Kwota(decimal? d) { return P(Nul(d), DbType.Decimal, 9); }
         private static object[] Data(DateTime? d) { return P(Nul(d), DbType.DateTime, 8); }
         private static object[] Logiczna(bool? b) { return P(Nul(b), DbType.Boolean, 1); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static char? ZnakZ(DataRow dr, string k) { string s = dr.IsNull(k) ? "" : Convert.ToString(dr[k]); return s.Length == 0 ? (char?)null : s[0]; }
         private static int? LiczbaZ(DataRow dr, string k) { return dr.IsNull(k) ? (int?)null : Convert.ToInt32(dr[k]); }

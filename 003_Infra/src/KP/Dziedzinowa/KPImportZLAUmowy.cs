@@ -6,6 +6,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

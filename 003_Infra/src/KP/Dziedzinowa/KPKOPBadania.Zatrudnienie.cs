@@ -1,6 +1,7 @@
 // Część klasy KPKOPBadania: usunięcie wpisów umowy spoza jej okresu po zmianie dat umowy w oknie zatrudnienia (CtrlKPZATR_UP).
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

@@ -6,6 +6,7 @@ using Infra.Typy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using Infra.KP.Wspolne.Model;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

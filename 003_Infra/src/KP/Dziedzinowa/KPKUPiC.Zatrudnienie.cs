@@ -2,6 +2,7 @@
 // w okresie umowy, KPZATR_UP_NOWA - przesunięcie daty zawarcia umowy do przodu).
 using System;
 using Infra.XInfra.XKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

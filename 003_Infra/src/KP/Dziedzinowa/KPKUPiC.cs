@@ -13,6 +13,7 @@ using Infra.Standardy;
 using Infra.Typy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -276,12 +277,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Znak(char c) { return P(c, DbType.StringFixedLength, 1); }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Data(DateTime d) { return P(d, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static KPKUPiC Pierwszy(DataTable dt)
         {

@@ -9,6 +9,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.KP.Kadry.KPZATR_XSlowSO;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -66,12 +67,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Znak(char c) { return P(c.ToString(), DbType.StringFixedLength, 1); }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Data(DateTime d) { return P(d, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static string Napis(DataRow dr, string kolumna)
         {

@@ -4,6 +4,7 @@
 using System;
 using System.Data;
 using Infra.KP.Kadry.KPZATR_Stkosz;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

@@ -10,6 +10,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
 using Infra.XInfra.XKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -183,12 +184,6 @@ namespace Infra.KP.Dziedzinowa
 
         private static object[] P(params object[] p) { return p; }
         private static object[] Tekst(string s) { return P(s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length)); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static object[] Umowa(char? typUmowy, int? nrEwid, string nrUmowy)
         {

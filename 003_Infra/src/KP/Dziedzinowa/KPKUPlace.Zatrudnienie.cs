@@ -2,6 +2,7 @@
 // angażu; przesunięcie daty umowy w CtrlKPZATR_UP - przeniesienie wpisów z początku umowy, usunięcie spoza okresu).
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

@@ -10,6 +10,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -214,12 +215,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Znak(char? c) { return P(c == null ? DBNull.Value : (object)c.Value, DbType.StringFixedLength, 1); }
         private static object[] Tekst(string s) { return P(s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length)); }
         private static object[] Data(DateTime? d) { return P(d == null ? DBNull.Value : (object)d.Value, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Czy zapis o kluczu obiektu istnieje.</summary>
         public static bool CzyIstnieje(KPLimityAbsPrac limit)

@@ -7,6 +7,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -98,12 +99,6 @@ namespace Infra.KP.Dziedzinowa
             return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
         }
 
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private object[] Wartosci()
         {

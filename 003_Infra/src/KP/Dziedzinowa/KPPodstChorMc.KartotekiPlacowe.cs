@@ -2,6 +2,7 @@
 // zasiłku osoby w przedziale miesięcy naliczenia. Brakowało w częściach; treść z wywołania.
 using System.Data;
 using Infra.Typy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

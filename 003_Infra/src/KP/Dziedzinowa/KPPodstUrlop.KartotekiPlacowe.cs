@@ -2,6 +2,7 @@
 // podstawy miesiąca o kodzie urlopu i obiekt z wiersza. Brakowało w częściach; treść z wywołania.
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

@@ -8,6 +8,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -64,7 +65,6 @@ namespace Infra.KP.Dziedzinowa
             if (w is char) w = (char)w == '\0' ? "" : w.ToString();
             return new object[] { w ?? DBNull.Value, t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
         }
-        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
 
         private const string WarunekUmowy = "NrEwid=@0 AND TypUmowy=@1 AND NrUmowy=@2";
         private static object[] Umowa(int nrEwid, char typUmowy, string nrUmowy)

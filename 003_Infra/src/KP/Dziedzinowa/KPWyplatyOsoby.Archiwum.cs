@@ -1,6 +1,7 @@
 // Część klasy KPWyplatyOsoby dla przeniesienia osoby do archiwum (CtrlKPEWOS.KPEWOS_DO_ARCHIWUM): ostatnia wypłata
 // osoby. Brakowało w częściach; treść z wywołania.
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

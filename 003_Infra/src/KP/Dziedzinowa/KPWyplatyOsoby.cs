@@ -9,6 +9,7 @@ using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
 using Infra.Typy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -188,12 +189,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Liczba(int? i) { return P(i == null ? DBNull.Value : (object)i.Value, DbType.Int32, 4); }
         private static object[] Znak(char? c) { return P(c == null ? DBNull.Value : (object)c.Value, DbType.StringFixedLength, 1); }
         private static object[] Tekst(string s) { return P(s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length)); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Warunek i parametry @0-@4 listy płac: okres, rejestr, rok i miesiąc obrachunkowy, numer listy.</summary>
         private const string WarunekListy = "OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4";

@@ -8,6 +8,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Typy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -71,12 +72,6 @@ namespace Infra.KP.Dziedzinowa
             return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
         }
 
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private const string WarunekListy = "OkresO=@0 AND RejestrLP=@1 AND RokObrach=@2 AND McObrach=@3 AND NrListy=@4";
         private const string WarunekKlucza = WarunekListy + " AND NrEwid=@5 AND Rachunek=@6 AND NrUmowyWyplaty=@7";

@@ -1,6 +1,7 @@
 // Część klasy KPWyplatySkladniki: przepisanie znacznika umowy podstawowej/dodatkowej na składniki wypłat umowy,
 // gdy okno zatrudnienia (CtrlKPZATR_UP) zmienia ten znacznik umowy.
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

@@ -8,6 +8,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -40,12 +41,6 @@ namespace Infra.KP.Dziedzinowa
         private static object[] P(object w, DbType t, int r) { return new object[] { w ?? DBNull.Value, t, r }; }
         private static object[] Tekst(string s) { return P(s, DbType.AnsiString, Math.Max(1, (s ?? "").Length)); }
         private static object[] Znak(char? c) { return P(c.HasValue ? (object)c.Value.ToString() : null, DbType.AnsiStringFixedLength, 1); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
         private static char ZnakZ(DataRow dr, string k) { string s = dr.IsNull(k) ? "" : Convert.ToString(dr[k]); return s.Length == 0 ? '0' : s[0]; }
 
         /// <summary>Obiekt z wiersza tabeli KPWyplatyWzorce.</summary>

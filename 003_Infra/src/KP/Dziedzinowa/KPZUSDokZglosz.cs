@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using Infra.Bazy;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -50,7 +51,6 @@ namespace Infra.KP.Dziedzinowa
         }
 
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
-        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
         private static char Znak(object w, char brak) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : brak; }
         private static string Tekst(DataRow r, string k) { return r.IsNull(k) ? "" : Convert.ToString(r[k]).Trim(); }
 

@@ -2,6 +2,7 @@
 // (CtrlKPEKP_ABSENC, KPEKP_ABSENC, KPEKP_ABSENC_DopiszA) checks before an absence is changed.
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

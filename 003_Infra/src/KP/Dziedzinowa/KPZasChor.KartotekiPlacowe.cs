@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using Infra.Typy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

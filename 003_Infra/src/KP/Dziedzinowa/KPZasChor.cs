@@ -7,6 +7,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -64,7 +65,6 @@ namespace Infra.KP.Dziedzinowa
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
-        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
         private static char Znak(object w) { string s = Convert.ToString(w); return s.Length > 0 ? s[0] : ' '; }
 
         /// <summary>Wiersz o kluczu; brak - null.</summary>

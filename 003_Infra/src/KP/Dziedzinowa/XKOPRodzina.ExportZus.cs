@@ -3,6 +3,7 @@
 using System;
 using System.Data;
 using Infra.KP.ExportZUS;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

@@ -3,6 +3,7 @@
 // wywołań (CntrlZatrudnienie, CntrlAbsencje, CntrlKPAlgorytmy, CntrlRocznaKartaPracy).
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {

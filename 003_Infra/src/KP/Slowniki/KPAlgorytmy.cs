@@ -9,6 +9,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Slowniki
 {
@@ -207,12 +208,6 @@ namespace Infra.KP.Slowniki
         private static object[] P(params object[] p) { return p; }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Tekst(string s) { return P(s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length)); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static KPAlgorytmy Pierwszy(DataTable dt)
         {

@@ -11,6 +11,7 @@ using Infra.Formy;
 using Infra.Standardy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Slowniki
 {
@@ -69,12 +70,6 @@ namespace Infra.KP.Slowniki
         #region Zapytania
 
         private static object[] Tekst(string s) { return new object[] { s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length) }; }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Klucz tabeli KPSlKOrg (SySlow, Kod) w tabeli zbioru danych, żeby działało Rows.Find.</summary>
         private static DataSet UstawKlucz(DataSet ds)

@@ -10,6 +10,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.XInfra.XKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Slowniki
 {
@@ -79,12 +80,6 @@ namespace Infra.KP.Slowniki
 
         private static object[] Tekst(string s) { return new object[] { s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length) }; }
         private static object[] Znak(char? c) { return c.HasValue ? new object[] { c.Value.ToString(), DbType.AnsiString, 1 } : new object[] { DBNull.Value, DbType.AnsiString, 1 }; }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static DataSet UstawKlucz(DataSet ds)
         {

@@ -9,6 +9,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
 using Infra.Standardy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Slowniki
 {
@@ -49,12 +50,6 @@ namespace Infra.KP.Slowniki
         private static object[] Tekst(string s) { return new object[] { s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length) }; }
         private static object[] Znak(char c) { return new object[] { c.ToString(), DbType.AnsiStringFixedLength, 1 }; }
         private static object[] Liczba(int i) { return new object[] { i, DbType.Int32, 4 }; }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Klucz tabeli KPSlUmowy (TypUmowy, Kod) w tabeli zbioru danych, żeby działało Rows.Find.</summary>
         private static DataSet UstawKlucz(DataSet ds)

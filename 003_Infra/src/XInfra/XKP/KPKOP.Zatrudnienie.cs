@@ -1,5 +1,6 @@
 // Część klasy KPKOP: status umowy osoby ustawiany przez okno zatrudnienia (CtrlKPZATR_UP: nowa i zakończona umowa).
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra.XKP
 {

@@ -2,6 +2,7 @@
 // dokumenty tożsamości osoby i odczyt wiersza; syKraj - kraj wydania dokumentu (kolumna SyKraj).
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra.XKP.Dziedzinowa
 {

@@ -1,6 +1,7 @@
 // Zapytanie i zapis XKOPDokId dla danych personalnych kartoteki osobowej (CtrlXKOPEWOS_PERSONAL.dsDokId,
 // CtrlXKOPDokId): dokumenty tożsamości osoby do tabeli XKOPDokId zbioru DSDokId, zmiana i usunięcie dokumentu.
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra.XKP.Dziedzinowa
 {

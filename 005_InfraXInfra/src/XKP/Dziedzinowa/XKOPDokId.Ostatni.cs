@@ -2,6 +2,7 @@
 // InfDP_8|9 CntrlFormularz): the person's latest identity document of a type.
 using System;
 using System.Data;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra.XKP.Dziedzinowa
 {

@@ -6,6 +6,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
 {
@@ -67,7 +68,6 @@ namespace Infra.KP.Dziedzinowa
 
         /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst.</summary>
         private static object[] P(object w, DbType t) { if (w is char) w = w.ToString(); return new object[] { w, t, w is string ? Math.Max(1, ((string)w).Length) : 8 }; }
-        private static object[] Razem(params object[][] czesci) { List<object> w = new List<object>(); foreach (object[] c in czesci) w.AddRange(c); return w.ToArray(); }
         private static DateTime? Data(object w) { return w == null || w == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(w); }
         private static string Tekst(object w) { return w == null || w == DBNull.Value ? "" : Convert.ToString(w); }
 

@@ -9,6 +9,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Kadry.KPZDOKU
 {
@@ -51,12 +52,6 @@ namespace Infra.KP.Kadry.KPZDOKU
         }
 
         private static object[] Tekst(string s) { return new object[] { s ?? "", DbType.AnsiString, Math.Max(1, (s ?? "").Length) }; }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Wczytuje do tabeli "KPZDokU" dokumenty zestawu dla rodzaju umowy, systemu wynagradzania i typu umowy.</summary>
         public static DataSet DajWszystkoKodUmowySysWynagrTypUmowy(DataSet ds, string kodUmowy, string sysWynagr, string typUmowy)

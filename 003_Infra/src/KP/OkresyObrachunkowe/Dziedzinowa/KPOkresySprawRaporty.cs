@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using Infra.Bazy;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.OkresyObrachunkowe.Dziedzinowa
 {
@@ -64,12 +65,6 @@ namespace Infra.KP.OkresyObrachunkowe.Dziedzinowa
         private static object[] P(params object[] p) { return p; }
         private static object[] Tekst(string s) { return P(s == null ? (object)DBNull.Value : s, DbType.AnsiString, Math.Max(1, (s ?? "").Length)); }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Następny numer zapisu w etapie miesiąca (największy dotąd + 1).</summary>
         public static int DajNumerKolejnyLpZapisu(int okresO, int rok, int mies, string etap)

@@ -8,6 +8,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.OkresyObrachunkowe.Dziedzinowa
 {
@@ -80,12 +81,6 @@ namespace Infra.KP.OkresyObrachunkowe.Dziedzinowa
         private static object[] Liczba(int? i) { return P(i.HasValue ? (object)i.Value : DBNull.Value, DbType.Int32, 4); }
         private static object[] Bit(bool? b) { return P(b.HasValue ? (object)b.Value : DBNull.Value, DbType.Boolean, 1); }
         private static object[] Data(DateTime? d) { return P(d.HasValue ? (object)d.Value : DBNull.Value, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static string Napis(DataRow dr, string k) { return dr.IsNull(k) ? null : Convert.ToString(dr[k]).Trim(); }
         private static int? Int(DataRow dr, string k) { return dr.IsNull(k) ? (int?)null : Convert.ToInt32(dr[k]); }

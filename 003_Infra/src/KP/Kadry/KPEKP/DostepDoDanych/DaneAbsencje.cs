@@ -14,6 +14,7 @@ using Infra.Typy;
 using Infra.XInfra;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
 {
@@ -36,12 +37,6 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
         private static object[] Znak(char c) { return P(c.ToString(), DbType.StringFixedLength, 1); }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Data(DateTime d) { return P(d, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         private static char Kod(TypUmowyEnum typ) { return typ.DajKod()[0]; }
         private static char Kod(TypUmowyOPraceEnum grupa) { return grupa.DajKod()[0]; }

@@ -10,6 +10,7 @@ using Infra.KP.Wspolne.Model;
 using Infra.Typy;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Kadry.KPZATR.DostepDoDanych
 {
@@ -32,12 +33,6 @@ namespace Infra.KP.Kadry.KPZATR.DostepDoDanych
         private static object[] Znak(char c) { return P(c, DbType.StringFixedLength, 1); }
         private static object[] Liczba(int i) { return P(i, DbType.Int32, 4); }
         private static object[] Data(DateTime d) { return P(d, DbType.DateTime, 8); }
-        private static object[] Razem(params object[][] czesci)
-        {
-            List<object> w = new List<object>();
-            foreach (object[] c in czesci) w.AddRange(c);
-            return w.ToArray();
-        }
 
         /// <summary>Kod grupy umów ('P'/'D'); grupa pusta lub "wszystkie" - null (bez warunku).</summary>
         private static char? KodGrupy(TypUmowyOPraceEnum? grupa)
