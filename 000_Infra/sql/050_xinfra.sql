@@ -929,3 +929,11 @@ CREATE TABLE IF NOT EXISTS XNaszaPoczta (
     DataCzas datetime NULL,
     PRIMARY KEY (IdPoczty)
 );
+
+-- Połączenie z bazą dokumentów (parametr 10ConStr bieżącego okresu firmy), które czytają wzorce dokumentów i wydruk seryjny
+-- dokumentów; zastępca ObInfDOK bierze folder dokumentów z INFRA_DOKUMENTY, a tekst połączenia tylko zapamiętuje.
+INSERT INTO XParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, TekstParam, Oper)
+SELECT o.OkresO, '10ConStr', 'S', 'Połączenie z bazą dokumentów', '600IDK', 'dokumenty', 'INFRA'
+FROM XOkresy o
+WHERE o.DataOd <= CURDATE() AND o.DataDo >= CURDATE()
+  AND NOT EXISTS (SELECT 1 FROM XParGlob p WHERE p.OkresO = o.OkresO AND p.SyParam = '10ConStr');

@@ -165,3 +165,31 @@ CREATE TABLE IF NOT EXISTS XSlPrzedmUC (
     DataCzas datetime NULL,
     PRIMARY KEY (Opis)
 );
+
+-- Słownik rocznych oświadczeń osoby (KPSlOswiadczenia): rodzaj (Dotyczy), numer, opis, format informacji
+-- (L - logiczna, C - znak, N - liczba) i lista wartości podpowiadana w oknie oświadczeń (CtrlKPZUS_OKUB).
+CREATE TABLE IF NOT EXISTS KPSlOswiadczenia (
+    Dotyczy char(1) NOT NULL,
+    NrOswiadczenia smallint NOT NULL,
+    Opis varchar(200) NULL,
+    FormatInf char(1) NULL,
+    ListaWartosci varchar(200) NULL,
+    PRIMARY KEY (Dotyczy, NrOswiadczenia)
+);
+
+-- Roczne oświadczenia osoby (KPKOPOswiadczRok): wartość oświadczenia słownika w roku (tekst, liczba
+-- albo znacznik wg FormatInf); czytane też przez listę płac, eksport ZUS i okresy obrachunkowe.
+CREATE TABLE IF NOT EXISTS KPKOPOswiadczRok (
+    NrEwid int NOT NULL,
+    Dotyczy char(1) NOT NULL,
+    RokPodatkowy smallint NOT NULL,
+    NrOswiadczenia smallint NOT NULL,
+    DataOswiadczenia datetime NULL,
+    FormatInf char(1) NULL,
+    Tekst varchar(200) NULL,
+    WartLiczba decimal(10,3) NULL,
+    WartBit bit NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, Dotyczy, RokPodatkowy, NrOswiadczenia)
+);

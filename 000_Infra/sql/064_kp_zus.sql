@@ -297,3 +297,49 @@ BEGIN
     WHERE z.SySlow = 'XKP' AND z.LpNaliczenia = pLp;
 END //
 DELIMITER ;
+-- Dokumenty obce do dekretacji w FK (XIDokDoD; czyta je eksport listy płac do księgi CntrlSAP, pola Info
+-- czyta też ExternalAccount): pozycje dokumentu rodzaju/systemu o numerze w roku, z kontami Wn/Ma w Info5/Info6.
+CREATE TABLE IF NOT EXISTS XIDokDod (
+    Rok smallint NOT NULL,
+    RodzajDokumentow char(1) NOT NULL,
+    NrSystemu char(1) NOT NULL,
+    NrDokumentu varchar(20) NOT NULL,
+    Lp int NOT NULL,
+    KluczGlowny varchar(20) NOT NULL DEFAULT '',
+    Analityka varchar(20) NOT NULL DEFAULT '',
+    CzyZaksFK bit NOT NULL DEFAULT 0,
+    Tresc varchar(80) NOT NULL DEFAULT '',
+    KwotaBrutto decimal(15,2) NULL,
+    Info1 varchar(60) NOT NULL DEFAULT '',
+    Info2 varchar(60) NOT NULL DEFAULT '',
+    Info3 varchar(60) NOT NULL DEFAULT '',
+    Info4 varchar(60) NOT NULL DEFAULT '',
+    Info5 varchar(60) NOT NULL DEFAULT '',
+    Info6 varchar(60) NOT NULL DEFAULT '',
+    Oper varchar(20) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (Rok, RodzajDokumentow, NrSystemu, NrDokumentu, Lp)
+);
+-- Raport zarządzania kontami pracowników na serwerze e-usług (KPEUslugiRaport; CntrlKooperacja): komu
+-- założono konto (akcja 'U', z hasłem startowym i adresem strony) albo je skasowano ('K').
+CREATE TABLE IF NOT EXISTS KPEUslugiRaport (
+    NrRaportu int NOT NULL,
+    NrEwid int NOT NULL,
+    HasloStartowe varchar(40) NULL,
+    Akcja1 char(1) NOT NULL,
+    DataAkcji datetime NOT NULL,
+    Url varchar(255) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrRaportu)
+);
+-- Tłumaczenia treści pytań (warunków) raportów o zatrudnionych na języki wydruku (KPRaportyDefPytaniaJez;
+-- WarunkiWydruku.DajOpisWarunkow): pusta treść - zostaje polska nazwa pytania.
+CREATE TABLE IF NOT EXISTS KPRaportyDefPytaniaJez (
+    SyJezyka varchar(3) NOT NULL,
+    NrPytania int NOT NULL,
+    TrescPytania varchar(200) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyJezyka, NrPytania)
+);

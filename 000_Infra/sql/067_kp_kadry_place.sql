@@ -30,20 +30,20 @@ CREATE TABLE IF NOT EXISTS KPDokPrac (
     PRIMARY KEY (TypDok, SymbolDok, NazwaDok)
 );
 
--- Okresy absencji odliczane od rodzajów stażu (KPAbsencStaz: wzorce dokumentów - znacznik KPSTOKRESY, wyliczanie stażu).
+-- Okresy absencji odliczane od rodzajów stażu (KPAbsencStaz: wzorce dokumentów - znacznik KPSTOKRESY, wyliczanie stażu,
+-- przeliczenie po absencji w karcie pracy); klucz z KPAbsencStaz.DajObiekt.
 CREATE TABLE IF NOT EXISTS KPAbsencStaz (
-    TypUmowy char(1) NOT NULL,
-    NrEwid int NOT NULL,
-    NrAbsencji int NOT NULL,
     RodzStazu int NOT NULL,
-    NrUmowy varchar(20) NULL,
-    PodstDodat char(1) NULL,
-    KodAbsencji varchar(10) NULL,
-    Odlicz char(1) NULL,
-    OdlOkrOd datetime NULL,
+    NrEwid int NOT NULL,
+    PodstDodat char(1) NOT NULL,
+    KodAbsencji varchar(10) NOT NULL,
+    OdlOkrOd datetime NOT NULL,
     OdlOkrDo datetime NULL,
+    Odlicz char(1) NULL,
+    TypUmowy char(1) NULL,
+    NrUmowy varchar(20) NULL,
     LLMMDD varchar(10) NULL,
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
-    PRIMARY KEY (TypUmowy, NrEwid, NrAbsencji, RodzStazu)
+    PRIMARY KEY (RodzStazu, NrEwid, PodstDodat, KodAbsencji, OdlOkrOd)
 );

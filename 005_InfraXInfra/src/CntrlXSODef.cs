@@ -10,7 +10,7 @@ using Infra.XInfra.Refleksja;
 
 namespace Infra.XInfra
 {
-    public class CntrlXSODef
+    public partial class CntrlXSODef
     {
         private readonly Uprawnienia upr;
 

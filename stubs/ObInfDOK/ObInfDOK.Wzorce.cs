@@ -58,6 +58,10 @@ namespace ObInfDOK
         public static void SetKategoria(string k) { kategoria = k ?? ""; }
         public static void SetTyp(string t) { typ = t ?? ""; }
 
+        /// <summary>Category and type set by SetKategoria / SetTyp (read by the template picker WzorceCntrl).</summary>
+        internal static string Kategoria { get { return kategoria; } }
+        internal static string Typ { get { return typ; } }
+
         private static string Folder(string k, string t) { return Path.Combine(Dokumenty.Folder(k, t), "wzorce"); }
 
         /// <summary>Path of the template file.</summary>

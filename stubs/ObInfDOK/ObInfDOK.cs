@@ -2,7 +2,8 @@
 // printed and stored by category and type), which no registry serves and Word is not here. Templates and
 // stored documents are files in the folder named by the environment variable INFRA_DOKUMENTY ("dokumenty"
 // beside the program without it), one subfolder a category and type. Druk keeps the markers it is given and
-// writes the filled document as text, one "MARKER=value" line a marker; printing writes the same file.
+// writes the filled document as text, one "MARKER=value" line a marker (a marker given several times keeps
+// every value, one line each, in call order); printing writes the same file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,7 +78,6 @@ namespace ObInfDOK
 
         public void ZapamietajZnacznik(string znacznik, string wartosc)
         {
-            znaczniki.RemoveAll(z => z.Key == znacznik);
             znaczniki.Add(new KeyValuePair<string, string>(znacznik, wartosc ?? ""));
         }
 

@@ -12,7 +12,7 @@ namespace QualeMex
 	/// <summary>
 	/// Usługa strony klienta (zastępca odpowiadający z plików lokalnych).
 	/// </summary>
-	public class WebService
+	public partial class WebService
 	{
 		private const string Usluga = "QualeMex";
 

@@ -6,7 +6,7 @@ namespace Infra.XInfra.XKP {
 	/// <summary>
 	/// Zamiana kodów z bazy na wartości typów wyliczeniowych KP.
 	/// </summary>
-	public static class KPEnumParser {
+	public static partial class KPEnumParser {
 		/// <summary>Typ umowy z kodu '1'..'4'.</summary>
 		public static TypUmowyEnum DajTypUmowy(char kod) {
 			switch (kod) {

@@ -8,6 +8,7 @@ using Infra.Formy;
 using Infra.XInfra.XKP;
 using System.Data;
 using Automaty = Infra.Automaty;
+using StrukturyDanychKP = Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Alerty
 {

@@ -55,13 +55,13 @@ namespace Infra.KP.Bazowe
             buttonOK.Click += (s, e) => buttonOK_Click(s, e);
             buttonAnuluj.Click += (s, e) => buttonAnuluj_Click(s, e);
             panelPrzyciski = new Panel { Name = "panelPrzyciski", Dock = DockStyle.Bottom, Height = 38 };
-            panelPrzyciski.Controls.AddRange(new Control[] { buttonOK, buttonAnuluj });
+            // The extender sits among the buttons: the derived windows order it there (panelPrzyciski.SetChildIndex).
             infraFormExtender = new InfraFormExtender { Name = "infraFormExtender", Visible = false };
+            panelPrzyciski.Controls.AddRange(new Control[] { buttonOK, buttonAnuluj, infraFormExtender });
             Controls.Add(panelMid);
             Controls.Add(panelPrzyciski);
             Controls.Add(groupUmowa);
             Controls.Add(groupWybranaOsoba);
-            Controls.Add(infraFormExtender);
             StartPosition = FormStartPosition.CenterParent;
             ResumeLayout(false);
         }

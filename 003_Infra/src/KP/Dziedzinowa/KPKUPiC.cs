@@ -201,12 +201,13 @@ namespace Infra.KP.Dziedzinowa
         public string I_DajKlucz() { return ""; }
         #endregion
 
-        /// <summary>Nowa umowa o podanym kluczu (pozostałe pola puste).</summary>
+        /// <summary>Nowa umowa o podanym kluczu: wartości początkowe nowej umowy (status zatrudnienia - pracownik; pozostałe pola puste).</summary>
         public KPKUPiC(char typUmowy, int nrEwid, string nrUmowy)
         {
             this.typUmowy = typUmowy;
             this.nrEwid = nrEwid;
             this.nrUmowy = nrUmowy;
+            this.statusZatrudn = StatusZatrudnienia.StatusZatrudnieniaPracownik.Symbol;
         }
 
         /// <summary>Kopia umowy.</summary>

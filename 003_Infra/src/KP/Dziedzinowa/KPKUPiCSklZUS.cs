@@ -16,8 +16,8 @@ namespace Infra.KP.Dziedzinowa
 
         public static void SetBaza(DostepBd baza1) { baza = baza1; }
 
-        public int nrEwid = 0;
-        public char typUmowy = ' ';
+        public int? nrEwid = null;
+        public char? typUmowy = null;
         public string nrUmowy = "";
         public string kodUbZUS = "";
         public DateTime? okresOd;

@@ -36,7 +36,7 @@ namespace Infra.KP.Dziedzinowa
         internal const string Kolumny = "NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, Opis, LimitDni, LimitGodz, LimitNaZadanie, NormaDob, WymEtatu, WymNabytyStaz, WymNabytyStazEtat, WymPrzysPropDni, CzyProporcja, IlMcyZatrudn, ZapisOperatora, Oper, DataCzas";
 
         public int nrEwid;
-        public int? rok = null;
+        public int rok;
         public char? typUmowy = null;
         public char? podstDodat = null;
         public string kodSkl = null;
@@ -54,7 +54,7 @@ namespace Infra.KP.Dziedzinowa
         public decimal wymNabytyStazEtat;
         public decimal wymPrzysPropDni;
         public bool? czyProporcja = null;
-        public int? ilMcyZatrudn = null;
+        public int ilMcyZatrudn;
         public bool? zapisOperatora = null;
         public string oper = null;
         public DateTime? dataCzas = null;
@@ -64,7 +64,7 @@ namespace Infra.KP.Dziedzinowa
         public KPLimityAbsPrac(int nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime dataUprawn, int? lpZapisu, string nrUmowy, string akcja3, string opis, decimal limitDni, decimal limitGodz, decimal limitNaZadanie, decimal normaDob, string wymEtatu, decimal wymNabytyStaz, decimal wymNabytyStazEtat, decimal wymPrzysPropDni, bool? czyProporcja, int? ilMcyZatrudn, bool? zapisOperatora, string oper, DateTime? dataCzas)
         {
             this.nrEwid = nrEwid;
-            this.rok = rok;
+            this.rok = rok.GetValueOrDefault();
             this.typUmowy = typUmowy;
             this.podstDodat = podstDodat;
             this.kodSkl = kodSkl;
@@ -82,7 +82,7 @@ namespace Infra.KP.Dziedzinowa
             this.wymNabytyStazEtat = wymNabytyStazEtat;
             this.wymPrzysPropDni = wymPrzysPropDni;
             this.czyProporcja = czyProporcja;
-            this.ilMcyZatrudn = ilMcyZatrudn;
+            this.ilMcyZatrudn = ilMcyZatrudn.GetValueOrDefault();
             this.zapisOperatora = zapisOperatora;
             this.oper = oper;
             this.dataCzas = dataCzas;
@@ -113,14 +113,14 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Dopisuje wiersz do tabeli KPLimityAbsPrac; Oper - login operatora, DataCzas - czas serwera.</summary>
         public bool Dopisz()
         {
-            baza.PolBezW("insert into KPLimityAbsPrac(NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, Opis, LimitDni, LimitGodz, LimitNaZadanie, NormaDob, WymEtatu, WymNabytyStaz, WymNabytyStazEtat, WymPrzysPropDni, CzyProporcja, IlMcyZatrudn, ZapisOperatora, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, GetDate())", (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4, nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), (object)limitDni, DbType.Decimal, 17, (object)limitGodz, DbType.Decimal, 17, (object)limitNaZadanie, DbType.Decimal, 17, (object)normaDob, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), (object)wymNabytyStaz, DbType.Decimal, 17, (object)wymNabytyStazEtat, DbType.Decimal, 17, (object)wymPrzysPropDni, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, ilMcyZatrudn == null ? System.DBNull.Value : (object)ilMcyZatrudn.Value, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length));
+            baza.PolBezW("insert into KPLimityAbsPrac(NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, Opis, LimitDni, LimitGodz, LimitNaZadanie, NormaDob, WymEtatu, WymNabytyStaz, WymNabytyStazEtat, WymPrzysPropDni, CzyProporcja, IlMcyZatrudn, ZapisOperatora, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, GetDate())", (object)nrEwid, DbType.Int32, 4, (object)rok, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4, nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), (object)limitDni, DbType.Decimal, 17, (object)limitGodz, DbType.Decimal, 17, (object)limitNaZadanie, DbType.Decimal, 17, (object)normaDob, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), (object)wymNabytyStaz, DbType.Decimal, 17, (object)wymNabytyStazEtat, DbType.Decimal, 17, (object)wymPrzysPropDni, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, (object)ilMcyZatrudn, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length));
             return true;
         }
 
         /// <summary>Zapisuje zmiany wiersza o kluczu obiektu.</summary>
         public bool Modyfikuj()
         {
-            baza.PolBezW("update KPLimityAbsPrac set NrUmowy=@0, Akcja3=@1, Opis=@2, LimitDni=@3, LimitGodz=@4, LimitNaZadanie=@5, NormaDob=@6, WymEtatu=@7, WymNabytyStaz=@8, WymNabytyStazEtat=@9, WymPrzysPropDni=@10, CzyProporcja=@11, IlMcyZatrudn=@12, ZapisOperatora=@13, Oper=@14, DataCzas=GetDate() where NrEwid=@15 AND Rok=@16 AND TypUmowy=@17 AND PodstDodat=@18 AND KodSkl=@19 AND DataUprawn=@20 AND LpZapisu=@21", nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), (object)limitDni, DbType.Decimal, 17, (object)limitGodz, DbType.Decimal, 17, (object)limitNaZadanie, DbType.Decimal, 17, (object)normaDob, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), (object)wymNabytyStaz, DbType.Decimal, 17, (object)wymNabytyStazEtat, DbType.Decimal, 17, (object)wymPrzysPropDni, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, ilMcyZatrudn == null ? System.DBNull.Value : (object)ilMcyZatrudn.Value, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length), (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
+            baza.PolBezW("update KPLimityAbsPrac set NrUmowy=@0, Akcja3=@1, Opis=@2, LimitDni=@3, LimitGodz=@4, LimitNaZadanie=@5, NormaDob=@6, WymEtatu=@7, WymNabytyStaz=@8, WymNabytyStazEtat=@9, WymPrzysPropDni=@10, CzyProporcja=@11, IlMcyZatrudn=@12, ZapisOperatora=@13, Oper=@14, DataCzas=GetDate() where NrEwid=@15 AND Rok=@16 AND TypUmowy=@17 AND PodstDodat=@18 AND KodSkl=@19 AND DataUprawn=@20 AND LpZapisu=@21", nrUmowy == null ? System.DBNull.Value : (object)nrUmowy, DbType.AnsiString, nrUmowy == null ? 1 : Math.Max(1, nrUmowy.Length), akcja3 == null ? System.DBNull.Value : (object)akcja3, DbType.AnsiString, akcja3 == null ? 1 : Math.Max(1, akcja3.Length), opis == null ? System.DBNull.Value : (object)opis, DbType.AnsiString, opis == null ? 1 : Math.Max(1, opis.Length), (object)limitDni, DbType.Decimal, 17, (object)limitGodz, DbType.Decimal, 17, (object)limitNaZadanie, DbType.Decimal, 17, (object)normaDob, DbType.Decimal, 17, wymEtatu == null ? System.DBNull.Value : (object)wymEtatu, DbType.AnsiString, wymEtatu == null ? 1 : Math.Max(1, wymEtatu.Length), (object)wymNabytyStaz, DbType.Decimal, 17, (object)wymNabytyStazEtat, DbType.Decimal, 17, (object)wymPrzysPropDni, DbType.Decimal, 17, czyProporcja == null ? System.DBNull.Value : (object)czyProporcja.Value, DbType.Boolean, 1, (object)ilMcyZatrudn, DbType.Int32, 4, zapisOperatora == null ? System.DBNull.Value : (object)zapisOperatora.Value, DbType.Boolean, 1, upr == null ? " " : upr.Login, DbType.AnsiString, upr == null ? 1 : Math.Max(1, upr.Login.Length), (object)nrEwid, DbType.Int32, 4, (object)rok, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
             return true;
         }
 
@@ -132,7 +132,7 @@ namespace Infra.KP.Dziedzinowa
             try
             {
                 this.Modyfikuj();
-                baza.PolBezW("delete from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", (object)nrEwid, DbType.Int32, 4, rok == null ? System.DBNull.Value : (object)rok.Value, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
+                baza.PolBezW("delete from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND LpZapisu=@6", (object)nrEwid, DbType.Int32, 4, (object)rok, DbType.Int32, 4, typUmowy == null ? System.DBNull.Value : (object)typUmowy.Value, DbType.StringFixedLength, 1, podstDodat == null ? System.DBNull.Value : (object)podstDodat.Value, DbType.StringFixedLength, 1, kodSkl == null ? System.DBNull.Value : (object)kodSkl, DbType.AnsiString, kodSkl == null ? 1 : Math.Max(1, kodSkl.Length), (object)dataUprawn, DbType.DateTime, 8, lpZapisu == null ? System.DBNull.Value : (object)lpZapisu.Value, DbType.Int32, 4);
                 if (czyTransakcja)
                 {
                     baza.ZamknijTransakcje(true);
@@ -158,7 +158,7 @@ namespace Infra.KP.Dziedzinowa
             KPLimityAbsPrac x = new KPLimityAbsPrac();
             DataColumnCollection k = dr.Table.Columns;
             try { if (k.Contains("NrEwid") && !dr.IsNull("NrEwid")) x.nrEwid = Convert.ToInt32(dr["NrEwid"]); } catch { }
-            try { if (k.Contains("Rok") && !dr.IsNull("Rok")) x.rok = (int?)Convert.ToInt32(dr["Rok"]); } catch { }
+            try { if (k.Contains("Rok") && !dr.IsNull("Rok")) x.rok = Convert.ToInt32(dr["Rok"]); } catch { }
             try { if (k.Contains("TypUmowy") && !dr.IsNull("TypUmowy")) x.typUmowy = (char?)dr["TypUmowy"].ToString()[0]; } catch { }
             try { if (k.Contains("PodstDodat") && !dr.IsNull("PodstDodat")) x.podstDodat = (char?)dr["PodstDodat"].ToString()[0]; } catch { }
             try { if (k.Contains("KodSkl") && !dr.IsNull("KodSkl")) x.kodSkl = dr["KodSkl"].ToString(); } catch { }
@@ -176,7 +176,7 @@ namespace Infra.KP.Dziedzinowa
             try { if (k.Contains("WymNabytyStazEtat") && !dr.IsNull("WymNabytyStazEtat")) x.wymNabytyStazEtat = Convert.ToDecimal(dr["WymNabytyStazEtat"]); } catch { }
             try { if (k.Contains("WymPrzysPropDni") && !dr.IsNull("WymPrzysPropDni")) x.wymPrzysPropDni = Convert.ToDecimal(dr["WymPrzysPropDni"]); } catch { }
             try { if (k.Contains("CzyProporcja") && !dr.IsNull("CzyProporcja")) x.czyProporcja = (bool?)Convert.ToBoolean(dr["CzyProporcja"]); } catch { }
-            try { if (k.Contains("IlMcyZatrudn") && !dr.IsNull("IlMcyZatrudn")) x.ilMcyZatrudn = (int?)Convert.ToInt32(dr["IlMcyZatrudn"]); } catch { }
+            try { if (k.Contains("IlMcyZatrudn") && !dr.IsNull("IlMcyZatrudn")) x.ilMcyZatrudn = Convert.ToInt32(dr["IlMcyZatrudn"]); } catch { }
             try { if (k.Contains("ZapisOperatora") && !dr.IsNull("ZapisOperatora")) x.zapisOperatora = (bool?)Convert.ToBoolean(dr["ZapisOperatora"]); } catch { }
             try { if (k.Contains("Oper") && !dr.IsNull("Oper")) x.oper = dr["Oper"].ToString(); } catch { }
             try { if (k.Contains("DataCzas") && !dr.IsNull("DataCzas")) x.dataCzas = (DateTime?)Convert.ToDateTime(dr["DataCzas"]); } catch { }
@@ -202,7 +202,7 @@ namespace Infra.KP.Dziedzinowa
         public KPLimityAbsPrac(int nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime dataUprawn, int? lpZapisu)
         {
             this.nrEwid = nrEwid;
-            this.rok = rok;
+            this.rok = rok.GetValueOrDefault();
             this.typUmowy = typUmowy;
             this.podstDodat = podstDodat;
             this.kodSkl = kodSkl;
@@ -235,6 +235,13 @@ namespace Infra.KP.Dziedzinowa
             DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND Akcja3=@6 order by LpZapisu desc",
                 Razem(Liczba(nrEwid), Liczba(rok), Znak(typUmowy), Znak(podstDodat), Tekst(kodSkl), Data(dataUprawn), Tekst(akcja3)));
             return dt.Rows.Count > 0 ? DataRow2KPLimityAbsPrac(dt.Rows[0]) : null;
+        }
+
+        /// <summary>Czy jest zapis limitu o danym symbolu zmiany (akcji) z dniem uprawnienia.</summary>
+        public static bool CzyIstnieje(int? nrEwid, int? rok, char? typUmowy, char? podstDodat, string kodSkl, DateTime? dataUprawn, string akcja3)
+        {
+            return baza.PolDajInt("select count(*) from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5 AND Akcja3=@6",
+                Razem(Liczba(nrEwid), Liczba(rok), Znak(typUmowy), Znak(podstDodat), Tekst(kodSkl), Data(dataUprawn), Tekst(akcja3))) > 0;
         }
 
         /// <summary>Numer kolejnego zapisu limitu (największy dla klucza bez numeru zapisu + 1).</summary>

@@ -18,7 +18,7 @@ namespace Infra.KP.Dziedzinowa
             + " AND r.McObrach=o.McObrach AND r.NrListy=o.NrListy left join XKOP x on x.SySlow='XKP' AND x.NrEwid=o.NrEwid where ";
 
         private const string KolumnyPaska = "min(o.OkresO) as OkresO, min(o.RejestrLP) as RejestrLP, min(o.RokObrach) as RokObrach, min(o.McObrach) as McObrach,"
-            + " min(o.NrListy) as NrListy, o.NrEwid, o.TypUmowy, o.NrUmowyWyplaty, max(x.Nazwisko) as Nazwisko, max(x.Imie1) as Imie1, max(x.Imie2) as Imie2,"
+            + " min(o.NrListy) as NrListy, o.NrEwid, o.TypUmowy, o.NrUmowyWyplaty, max(x.Nazwisko) as Nazwisko, max(x.Imie1) as Imie1, coalesce(max(x.Imie2), '') as Imie2,"
             + " max(x.PESEL) as PESEL, max(x.NIP) as NIP, max(o.Komorka) as Komorka, max(o.MiejsceWypl) as MiejsceWypl, max(o.NzMiejsceWypl) as NazwaMiejscaWypl";
 
         /// <summary>Warunek list (bez warunków - listy rejestru) i jego parametry.</summary>

@@ -18,7 +18,7 @@ namespace Infra.KP.Dziedzinowa
 
         private static void SkladnikiPaska(Zakres z, bool walutaBilansowa, DataTable dt)
         {
-            string sql = "select s.NrEwid, s.TypUmowy, s.NrUmowyWyplaty, s.KodSkPl, max(k.NazwaDoPaska) as NazwaDoPaska, max(k.NazwaSkr) as XSlSkPlNazwaSkr, "
+            string sql = "select s.NrEwid, s.TypUmowy, s.NrUmowyWyplaty, s.KodSkPl, coalesce(max(k.NazwaDoPaska), '') as NazwaDoPaska, max(k.NazwaSkr) as XSlSkPlNazwaSkr, "
                 + SektorPaska + " as Sektor, max(coalesce(k.KolejnoscPotrac, 0)) as KolejnoscPotrac, max(k.RodzajMiaryEw) as RodzajMiaryEw, "
                 + "sum(coalesce(s." + (walutaBilansowa ? "WartoscBilansowa" : "WartoscWalutyLP") + ", 0)) as Wartosc, sum(coalesce(s.WartoscLP, 0)) as WartoscLP, "
                 + "sum(coalesce(s.WartoscWalutyLP, 0)) as WartoscWalutyLP, sum(coalesce(s.WartoscBilansowa, 0)) as WartoscBilansowa, max(s.SyWaluty) as SyWaluty "

@@ -262,10 +262,31 @@ namespace Infra.KP.Dziedzinowa
             Usun(WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy).Dodaj("s.NrEwid=", nrEwid, DbType.Int32).PodstDodat(podstDodat).Dodaj("s.PochodzenieEtap=", etap, DbType.AnsiString), "s.KodSkPl", kodySkladnikow));
         }
 
-        /// <summary>Składniki osoby z umowy wypłaty na liście (okno edycji osoby listy), wg kolejności obliczania.</summary>
+        /// <summary>Wartość składnika wg miary ewidencyjnej (W - w walucie: bilansowa 'B' albo listy) dla kwot okna edycji osoby.</summary>
+        private static string WartoscWgMiary(char walutaSumowania)
+        {
+            return "case when k.RodzajMiaryEw='W' then s." + (walutaSumowania == 'B' ? "WartoscBilansowa" : "WartoscWalutyLP") + " else s.WartoscLP end";
+        }
+
+        /// <summary>Wartość składnika, gdy należy on do klucza zaliczania (2 brutto, 3 potrącenia, 4 dodatki; null - do żadnego z nich: inne).</summary>
+        private static string WKluczu(string klucz, string wartosc)
+        {
+            string wKluczu = "exists (select 1 from KPOpisKlZal z where z.KodSkl=s.KodSkPl AND z.KodKlucza{0})";
+            return "case when " + (klucz == null ? "not " + string.Format(wKluczu, " in ('0000002', '0000003', '0000004')") : string.Format(wKluczu, "='" + klucz + "'")) + " then " + wartosc + " end";
+        }
+
+        /// <summary>Składniki osoby z umowy wypłaty na liście (okno edycji osoby listy), wg kolejności obliczania: ze słownikiem
+        /// składnika (SySlowSkPl, nazwa) i kwotami do sum okna (Sql*: w walucie sumowania, Sql*Wyplaty: w walucie listy).</summary>
         public static void DajSkladnikiDoWprowadzaniaDanychDoLP(int okresO, char rejestr, int nrEwid, RokMiesiac rm, int nrListy, string nrUmowyWyplaty, char typUmowy, char walutaSumowania, DataTable dt)
         {
-            Wypelnij(Umowa(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy).Dodaj("s.NrEwid=", nrEwid, DbType.Int32).Dodaj("s.TypUmowy=", typUmowy, DbType.AnsiStringFixedLength), nrUmowyWyplaty), "s.KolejnoscObliczania, s.IdPozycjiLP", dt);
+            Zakres z = Umowa(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy).Dodaj("s.NrEwid=", nrEwid, DbType.Int32).Dodaj("s.TypUmowy=", typUmowy, DbType.AnsiStringFixedLength), nrUmowyWyplaty);
+            string w = WartoscWgMiary(walutaSumowania), wl = WartoscWgMiary('W');
+            string sql = "select s." + KolumnySkladnika.Replace(", ", ", s.") + ", coalesce(k.SySlowSkPl, '') as SySlowSkPl, k.NazwaSkr as XSlSkPlNazwaSkr, "
+                + WKluczu("0000002", w) + " as SqlBrutto, " + WKluczu("0000003", w) + " as SqlPotracenia, " + WKluczu("0000004", w) + " as SqlDodatki, " + WKluczu(null, w) + " as SqlInne, "
+                + WKluczu("0000002", wl) + " as SqlBruttoWyplaty, " + WKluczu("0000003", wl) + " as SqlPotraceniaWyplaty, " + WKluczu("0000004", wl) + " as SqlDodatkiWyplaty"
+                + " from KPWyplatySkladniki s left join XSlSkPl k on k.KodSkl=s.KodSkPl where " + z.Sql + " order by s.KolejnoscObliczania, s.IdPozycjiLP";
+            if (dt.DataSet != null) baza.PolDajDS_DA(sql, dt.TableName, dt.DataSet, z.parametry.ToArray());
+            else dt.Merge(baza.PolDajDT_DA(sql, z.parametry.ToArray()));
         }
 
         private static Zakres Dokument(int okresO, char rejestr, RokMiesiac rm, int nrListy, string syDok, string nrDokZrodlo)

@@ -1242,7 +1242,9 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
         }
         else
         {
-          tn = tl.GetListName(null);
+          // Mono's BindingSource names the item type (DataRowView) here, not the list: its DataMember is the table.
+          var bs = grid.DataSource as BindingSource;
+          tn = bs != null && !string.IsNullOrEmpty(bs.DataMember) ? bs.DataMember : tl.GetListName(null);
         }
 
         if (tn == this.dsPPK.KPKOP_PPK_OSOBY.TableName)

@@ -63,6 +63,10 @@ namespace Infra.KP.RaportyPlacowe
             pnlWydruk.Controls.AddRange(new Control[] { new Label { Text = "Okres od", AutoSize = true }, dtpOd, new Label { Text = "do", AutoSize = true }, dtpDo,
                 new Label { Text = "Rejestr", AutoSize = true }, cbxRejestr });
             Przycisk(pnlWydruk, "btnDrukuj", "Drukuj", Drukuj);
+            Przycisk(pnlWydruk, "btnPobierz", "Pobierz", Pobierz);
+            btnDrukuj = pnlWydruk.Controls["btnDrukuj"];
+            btnPobierz = pnlWydruk.Controls["btnPobierz"];
+            PrzyciskPobierzWidoczny = false;
 
             Controls.Add(dgKolumny);
             Controls.Add(pnlDefinicja);
@@ -126,7 +130,33 @@ namespace Infra.KP.RaportyPlacowe
                 NrRaportu = WybranyNr.Value, Wariant = 1, RejestrLp = ((string)cbxRejestr.SelectedItem)[0],
                 OkresZestawieniaOd = new DateTime(dtpOd.Value.Year, dtpOd.Value.Month, 1), OkresZestawieniaDo = new RokMiesiac(dtpDo.Value).KoniecMiesiaca,
                 KryteriumUporzadkowaniaOsob = '4', PoziomSumowaniaOsoby = 'O', PoziomSumowaniaSkladniki = 'S', PoziomSumowaniaOkres = 'M', UkladWydruku = 'A',
+                NrEwid = Zaswiadczenie ? cntrl.NrEwid : (int?)null,
             };
+        }
+
+        /// <summary>Warunki wybrane przyciskiem Pobierz (okno wołane po dane zaświadczenia); brak - null.</summary>
+        public WarunkiWydruku WczytaneWarunki { get; private set; }
+
+        /// <summary>Okno wołane po dane zaświadczenia o wypłatach osoby (CntrlRaportyPlacowe.NrEwid): warunki tylko dla niej.</summary>
+        public bool Zaswiadczenie { get; set; }
+
+        private readonly Control btnDrukuj, btnPobierz;
+        private bool pobierzWidoczny, drukujWidoczny = true;
+
+        public bool PrzyciskPobierzWidoczny { get { return pobierzWidoczny; } set { btnPobierz.Visible = pobierzWidoczny = value; } }
+
+        public bool PrzyciskDrukujWidoczny { get { return drukujWidoczny; } set { btnDrukuj.Visible = drukujWidoczny = value; } }
+
+        /// <summary>Zamyka okno z warunkami wybranego raportu (WczytaneWarunki) zamiast drukować.</summary>
+        private void Pobierz()
+        {
+            if (WybranyNr == null)
+            {
+                OknaDialogowe.AsteriskSzablon("Nie wybrano raportu", Text);
+                return;
+            }
+            WczytaneWarunki = DajWarunki();
+            DialogResult = DialogResult.OK;
         }
 
         private void Drukuj()

@@ -76,6 +76,13 @@ namespace Infra.KP.Slowniki
             return ds;
         }
 
+        /// <summary>Wszystkie stanowiska słownika do tabeli "KPSlStPr" zbioru danych, wg obszaru i kodu.</summary>
+        public static DataSet DajWszystko(DataSet ds)
+        {
+            baza.PolDajDS_DA("select " + Kolumny + " from KPSlStPr order by SySlow, Kod", "KPSlStPr", ds);
+            return ds;
+        }
+
         /// <summary>Nazwy skrócone stanowisk pracy słownika (różne, wg nazwy), do podpowiedzi.</summary>
         public static string[] DajNazwySkrStanowiskPracy()
         {

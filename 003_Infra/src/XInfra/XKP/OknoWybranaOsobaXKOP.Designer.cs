@@ -622,7 +622,9 @@ namespace Infra.XInfra.XKP
 
         void OknoWybranaOsobaXKOP_FormClosing(object sender, FormClosingEventArgs e)
         {
-            ToolStripManager.RevertMerge(MainMenuStrip);
+            // Mono throws ArgumentNullException where no menu was merged in (.NET returns false).
+            try { ToolStripManager.RevertMerge(MainMenuStrip); }
+            catch (ArgumentNullException) { }
             bindingsourceWybraneOsoby.CurrentChanged -= new EventHandler(WybraneOsoby_CurrentChanged);
         }
         private void infraWordExcelToolStrip1_RefreshClick(EventArgs args, object sender)

@@ -5,7 +5,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 	/// <summary>
 	/// Kody zapisu w bazie i opisy wartości typów wyliczeniowych KP.
 	/// </summary>
-	public static class KPEnumRozszerzenia {
+	public static partial class KPEnumRozszerzenia {
 		/// <summary>Kod typu umowy: '1' o pracę, '2' zlecenie, '3' o dzieło, '4' inne cywilnoprawne.</summary>
 		public static string DajKod(this TypUmowyEnum typUmowy) {
 			if (typUmowy == TypUmowyEnum.Oba)
@@ -86,19 +86,14 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 				case TypZmianyHistoriaPracyEnum.zawieszenie: return TypZmianyHistoriaPracy.Zawieszona.Symbol;
 				case TypZmianyHistoriaPracyEnum.ZakonczenieUmowy: return TypZmianyHistoriaPracy.ZakonczenieUmowy.Symbol;
 				case TypZmianyHistoriaPracyEnum.Rachunek: return TypZmianyHistoriaPracy.Place.Symbol;
+				case TypZmianyHistoriaPracyEnum.Wydanie: return "W";
+				case TypZmianyHistoriaPracyEnum.Staz: return "S";
 				default: throw new ArgumentException("Typ zmiany " + typ + " nie ma kodu w historii pracy.", "typ");
 			}
 		}
-		/// <summary>
-		/// Kod typu dokumentu kategorii NKCDOK: dla zmian historii pracy jej kod, dla wydania i stażu
-		/// pierwsza litera nazwy ('W', 'S').
-		/// </summary>
+		/// <summary>Kod typu dokumentu kategorii NKCDOK: ten sam co w historii pracy (DajKod).</summary>
 		public static string DajKodNKCDOK(this TypZmianyHistoriaPracyEnum typ) {
-			switch (typ) {
-				case TypZmianyHistoriaPracyEnum.Wydanie: return "W";
-				case TypZmianyHistoriaPracyEnum.Staz: return "S";
-				default: return DajKod(typ);
-			}
+			return DajKod(typ);
 		}
 		/// <summary>
 		/// Kod trybu udzielenia absencji (KPAbsenc.TrybUdzielenia), z symboli TrybUdzielenia: ' ' bez trybu,

@@ -15,9 +15,9 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 		Wyniagniecie = ZakonczenieUmowy,
 		/// <summary>płace ('P')</summary>
 		Rachunek,
-		/// <summary>kalendarz ('K')</summary>
+		/// <summary>wydanie ('W')</summary>
 		Wydanie,
-		/// <summary>staż (dokument kategorii NKCDOK)</summary>
+		/// <summary>staż ('S')</summary>
 		Staz
 	}
 }

@@ -13,7 +13,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Dokument kadrowy pracownika (tabela KPDokPrac); klucz: TypDok, SymbolDok, NazwaDok.</summary>
     [InitDb]
     [InitUpr]
-    public class KPDokPrac
+    public partial class KPDokPrac
     {
         private static DostepBd baza = null;
         private static Uprawnienia upr = null;

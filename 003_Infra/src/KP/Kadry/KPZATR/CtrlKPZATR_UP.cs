@@ -170,7 +170,12 @@ namespace Infra.KP.Kadry.KPZATR
             if (rekonstrukcjadanych)
                 wybranaosobaXKOP.InicjowanieKolekcjiWybranychOsob(WyborOsobKontekst.WyborOsobDataSet.XKOPWybraneOsobyforWYBOROSOB);
             if (oknoedycji == null || oknoedycji.Disposing || !oknoedycji.CanFocus)
+            {
+                // Under Mono a BindingSource gives the relation list XKOP_KPKUPiC_FK (the window's contracts grid,
+                // sorted in its constructor) only when the person's row is already in the set.
+                WczytanieDanychWybranejOsobyDataSet();
                 oknoedycji = new KPZATR_UP(this);
+            }
             oknoedycji.OtworzOknoDoEdycji(oknowywolujace, showInTaskbar, dialog, ukryjMenu);
         }
 

@@ -67,7 +67,7 @@ namespace Infra.KP.Kadry.KPZATR
         {
             KPKOPBadania b = Biezace();
             if (b == null) return;
-            if (OknaDialogowe.TakNie("Usuwanie badania z dnia " + b.dataBadania.ToShortDateString()) == DialogResult.No) return;
+            if (OknaDialogowe.TakNie("Usuwanie badania z dnia " + b.dataBadania.GetValueOrDefault().ToShortDateString()) == DialogResult.No) return;
             referencjaCtrl.UsunInt(b);
             Odswiez();
         }
@@ -157,7 +157,7 @@ namespace Infra.KP.Kadry.KPZATR
 
         private DialogResult Pokaz(IWin32Window oknoRodzica)
         {
-            dataBadania.Value = KPKOPBadania.dataBadania;
+            dataBadania.Value = KPKOPBadania.dataBadania.GetValueOrDefault(DateTime.Now.Date);
             kodBadania.Text = KPKOPBadania.kodBadania;
             wynikBadania.Text = KPKOPBadania.wynikBadania;
             dataNastBad.Checked = KPKOPBadania.dataNastBad.HasValue;

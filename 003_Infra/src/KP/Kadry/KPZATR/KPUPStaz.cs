@@ -13,7 +13,7 @@ using Infra.XInfra.XKPSlowniki;
 namespace Infra.KP.Dziedzinowa
 {
     [InitDb]
-    public class KPUPStaz
+    public partial class KPUPStaz
     {
         private static DostepBd baza = null;
         public static void SetBaza(DostepBd baza1) { baza = baza1; }

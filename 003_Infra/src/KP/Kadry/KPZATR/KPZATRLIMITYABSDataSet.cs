@@ -54,7 +54,7 @@ namespace Infra.KP.Kadry.KPZATR
             /// <summary>Zapisuje w zbiorze limit (nowy wiersz albo zmiana istniejącego o tym kluczu).</summary>
             public void AktualizujRekord(LimitAbsencji limit)
             {
-                KPLimityAbsPracRow r = FindByNrEwidRokTypUmowyPodstDodatKodSklDataUprawnLpZapisu(limit.nrEwid, limit.rok ?? 0,
+                KPLimityAbsPracRow r = FindByNrEwidRokTypUmowyPodstDodatKodSklDataUprawnLpZapisu(limit.nrEwid, limit.rok,
                     limit.typUmowy.ToString(), limit.podstDodat.ToString(), limit.kodSkl, limit.dataUprawn, limit.lpZapisu ?? 0);
                 bool nowy = r == null;
                 if (nowy) r = NewKPLimityAbsPracRow();

@@ -485,6 +485,9 @@ namespace Infra.KP.Kadry.KPZATR
         /// </summary>
         public override void WczytanieDanychWybranejOsoby()
         {
+            // Under Mono, EndInit of the shared binding source in InitializeComponent already raises CurrentChanged,
+            // before the constructor has set the controller; OtworzOknoDoEdycji reads the person again.
+            if (referencjaCtrl == null) return;
             base.WczytanieDanychWybranejOsoby();
             referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
             // Find returns -1 when the selected person's NrEwid is not in the view.

@@ -7,13 +7,15 @@ namespace Infra.KP.ListaPlac.Wydruki
     {
         Pojedyncza,
         PojedynczaZbiorcza,
-        PojedynczaPaski,
         PojedynczaKasowa,
         PojedynczaPokwitowaniowa,
         SkumulowanaPaski,
         SkumulowanaKasowa,
         SkumulowanaPokwitowaniowa,
         ZbiorczoMiesiacPaski,
+        /// <summary>Paski jednej listy: ten sam rodzaj co Pojedyncza (pod tą nazwą ustawiają go warunki wydruku i pasek osoby,
+        /// pod nazwą Pojedyncza czytają go wydruki pasków i dane wydruku).</summary>
+        PojedynczaPaski = Pojedyncza,
     }
 
     /// <summary>Dodatkowy podział osób na wydruku.</summary>

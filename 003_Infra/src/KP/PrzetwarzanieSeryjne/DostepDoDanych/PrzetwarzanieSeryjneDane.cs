@@ -170,7 +170,7 @@ WHERE	KPKUPIC.TypUmowy = '1'
 
         public string DajParametrGlob(int okresO, string syParam)
         {
-            var par = XParGlob.DajObiekt(okresO, syParam);
+            var par = Infra.XInfra.XParGlob.DajObiekt(okresO, syParam);
             return par != null ? par.tekstParam : null;
         }
 

@@ -10,17 +10,12 @@ using Infra.KP.PrzetwarzanieSeryjne.Model;
 using Infra.Standardy;
 using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP.Dziedzinowa;
-using Infra.Narzedzia.SerializacjaXml;
 using System.Data.SqlClient;
 using Infra.KP.Slowniki;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 using System.Windows.Forms;
 using ObInfDOK;
 using Infra.Typy.Wyjatki;
-using Infra.KP.Raporty.KPIZ.Model;
-using Infra.KP.Raporty.Dniowki.Model;
-using Infra.Narzedzia.Pisarze;
-using Infra.KP.Nieobecnosci.Logika;
 using Infra.Bezpieczenstwo;
 using Infra.Typy;
 
@@ -540,7 +535,7 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Logika
         /// </summary>
         /// <param name="dokPrac">Dokument pracy</param>
         /// <param name="oknoRodzica">Okno rodzica</param>
-        public void PokazPogladDokumentu(Infra.KP.Kadry.KPDOKPRAC.KPDokPrac dokPrac, System.Windows.Forms.IWin32Window oknoRodzica)
+        public void PokazPogladDokumentu(Infra.KP.Dziedzinowa.KPDokPrac dokPrac, System.Windows.Forms.IWin32Window oknoRodzica)
         {
             cntrlKPDokPrac.Podglad(dokPrac, oknoRodzica);
         }

@@ -149,6 +149,14 @@ namespace Infra.KP.Dziedzinowa
             };
         }
 
+        /// <summary>Kolumna raportu o kluczu; brak - null.</summary>
+        public static KPRaportyKolumny DajObiekt(string syRaportu, int nrRaportu, short lpKolumny)
+        {
+            DataTable t = baza.PolDajDT_DA("select " + Kolumny + " from KPRaportyKolumny where SyRaportu=@0 AND NrRaportu=@1 AND LpKolumny=@2",
+                PolaRaportow.Razem(PolaRaportow.P(syRaportu, DbType.AnsiString), PolaRaportow.P(nrRaportu, DbType.Int32), PolaRaportow.P(lpKolumny, DbType.Int16)));
+            return t.Rows.Count == 0 ? null : DataRow2KPRaportyKolumny(t.Rows[0]);
+        }
+
         /// <summary>Kolumny raportu wg numerów kolumn do tabeli tab (kolumny tabeli o nazwach jak w KPRaportyKolumny).</summary>
         public static DataTable DajKolumnyDlaWydrukuPlacowego(string syRaportu, int nrRaportu, DataTable tab)
         {

@@ -58,7 +58,7 @@ namespace Infra.KP.Kooperacja.EInfra.Widok
 
             // Names for all listed employees are fetched in one call and then looked up per row.
             int[] nrEwidy = raportyDzialan.Select(r => r.nrEwid.Value).ToArray();
-            XInfra.XKP.Wspolne.Model.DSXKOPNazwiskoImiona nazwiskaPodrzacychInst =
+            XInfra.XKP.DSXKOPNazwiskoImiona nazwiskaPodrzacychInst =
                 ctrlKPWsp.DajNazwiskoImionaOsob(XInfra.XKP.XKPConst.SymbolXNagObEw, nrEwidy);
 
 
@@ -69,7 +69,7 @@ namespace Infra.KP.Kooperacja.EInfra.Widok
                 KPEUslugiRaport dzialanie = raportyDzialan[i];
                 // The lookup result is used without a null check, so every number must have a name
                 // row.
-                XInfra.XKP.Wspolne.Model.DSXKOPNazwiskoImiona.XKOPRow nazwiskoRow = nazwiskaPodrzacychInst.XKOP.FindBySySlowNrEwid(
+                XInfra.XKP.DSXKOPNazwiskoImiona.XKOPRow nazwiskoRow = nazwiskaPodrzacychInst.XKOP.FindBySySlowNrEwid(
                     XInfra.XKP.XKPConst.SymbolXNagObEw, dzialanie.nrEwid.Value);
 
                 // Imiona joins both first names and trims the result. For example, "Jan" with a

@@ -1,0 +1,198 @@
+// Testy zadań "Wydruk seryjny dokumentów ..." części 003 (CntrlPrzetwarzanieSeryjneUmowy, CntrlPrzetwarzanieSeryjneUmowyStaz),
+// z menu programu (prawo KP-DOK-WYD). Umowy o pracę (umowy cywilnoprawne idą tą samą drogą): okno wydruku dla okresu,
+// symbolu dziennika i wzorca nowej umowy (U) pokazuje w oknie wyboru zmianę historii pracy osoby testu bez dokumentu, a po
+// "Drukuj" tworzy dokument ze wzorca: plik wypełniony znacznikami osoby i wiersz KPDokPrac z numerem w dzienniku. Staż:
+// okno wyboru pokazuje progi stażu umowy, każdy w dniu data ciągłości + StazMin (lata.miesiące), tylko w okresie i nie
+// po końcu umowy. Wiersze i pliki własne testu (losowe numery, symbole), parametry dopisane tylko, gdy ich nie ma.
+// Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+using Infra.KP.PrzetwarzanieSeryjne.Logika;
+using Infra.KP.PrzetwarzanieSeryjne.Model;
+using Infra.KP.PrzetwarzanieSeryjne.Widok;
+using Infra.Start;
+using Infra.XInfra;
+using Infra.XInfra.XKP;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class WydrukSeryjnyTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly int nrEwid = 970000 + new Random().Next(20000);
+		readonly string nrUmowy = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		readonly string dziennik = "T9S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		readonly string wzorzec = "T9S" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".doc";
+		readonly DateTime dzien;
+		readonly short rodzStazu = (short)(9000 + new Random().Next(900));
+		bool dopisanoParametr, dopisanoDziennik, dopisanoFirme;
+		string plikWzorca;
+		string blad;
+
+		readonly MenuProgramu menu;
+
+		public WydrukSeryjnyTesty()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlPrzetwarzanieSeryjneUmowy).Assembly);
+			menu.Inicjuj();
+			dzien = CntrlXOkresy.okresFirmy.dataOd.Date;
+			short okresO = (short)CntrlXOkresy.okresFirmy.okresO;
+			if (XParGlob.DajObiekt(okresO, "10ConStr") == null)
+			{
+				baza.PolBezW("insert into XParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, TekstParam, Oper) values (@0, '10ConStr', 'S', 'Połączenie', '600IDK', 'dokumenty', 'T9S')", okresO, DbType.Int16, 2);
+				dopisanoParametr = true;
+			}
+			if (XFirmaCechy.DajObiektAktywny(okresO, "XFC") == null)
+			{
+				baza.PolBezW("insert into XFirmaCechy (OkresO, SySlow, SyPodm, NaSkrFirmy, Aktywny) values (@0, 'XFC', 'T9S', 'FIRMA TEST', 1)", okresO, DbType.Int16, 2);
+				dopisanoFirme = true;
+			}
+			dopisanoDziennik = baza.PolDajInt("select count(*) from KPParGlob where OkresO=@0 and SyParam=@1",
+				XKPConst.KPParGlobOkresO, DbType.Int16, 2, XKPConst.KPParGlobSyParamSymbolDziennika, DbType.AnsiString, 20) == 0;
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Imie2) values ('XKP', @0, 'Seryjna', 'Anna', 'Maria')", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, NrUmSwiadPr) values ('1', @0, @1, 'P', 'NO', @2, @1)",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien.AddYears(-10), DbType.DateTime, 8);
+			ObInfDOK.Start.UstawSrodowisko("", Application.StartupPath);
+		}
+
+		public void Dispose()
+		{
+			foreach (string p in baza.PolDajDT_DA("select TypDok, NazwaDok from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>()
+				.SelectMany(r => new[] { ObInfDOK.Dokumenty.DajDokument("NKPDOK", (string)r["TypDok"], (string)r["NazwaDok"]), Path.Combine(Path.GetTempPath(), r["NazwaDok"] + ".txt") })
+				.Concat(new[] { plikWzorca }))
+				if (p != null && File.Exists(p)) File.Delete(p);
+			foreach (string t in new[] { "KPDokPrac", "KPKHP", "KPUPStaz", "KPKUPiC" })
+				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPStazTWymiary where RodzStazu=@0", rodzStazu, DbType.Int16, 2);
+			baza.PolBezW("delete from KPStazNaglowki where RodzStazu=@0", rodzStazu, DbType.Int16, 2);
+			if (dopisanoDziennik)
+				baza.PolBezW("delete from KPParGlob where OkresO=@0 and SyParam=@1", XKPConst.KPParGlobOkresO, DbType.Int16, 2, XKPConst.KPParGlobSyParamSymbolDziennika, DbType.AnsiString, 20);
+			if (dopisanoFirme) baza.PolBezW("delete from XFirmaCechy where SySlow='XFC' and SyPodm='T9S'");
+			if (dopisanoParametr) baza.PolBezW("delete from XParGlob where OkresO=@0 and SyParam='10ConStr' and Oper='T9S'", CntrlXOkresy.okresFirmy.okresO, DbType.Int16, 2);
+		}
+
+		void Wzorzec(string typ)
+		{
+			plikWzorca = ObInfDOK.Wzorce.DajDokument("NKPDOK", typ, wzorzec);
+			Directory.CreateDirectory(Path.GetDirectoryName(plikWzorca));
+			File.WriteAllText(plikWzorca, "wzorzec testu");
+		}
+
+		/// <summary>Uruchamia zadanie z menu; ustaw wypełnia okno wydruku i drukuje, wybor obsługuje okno wyboru dokumentów.</summary>
+		void Uruchom(Type klasa, string metoda, Action<Form> ustaw, Action<Form, WyborDokumentuDruk[]> wybor)
+		{
+			var poz = menu.DajPozycje().Single(p => p.Klasa == klasa && p.Metoda.Name == metoda);
+			bool wydruk = false;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += (s, e) =>
+			{
+				Form komunikat = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+				if (komunikat != null) { blad = komunikat.Text + ": " + komunikat.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(komunikat); komunikat.Close(); return; }
+				FrmWyborDokumentowDrukUmowy w = Application.OpenForms.OfType<FrmWyborDokumentowDrukUmowy>().FirstOrDefault(f => f.Visible);
+				if (w != null) { wybor(w, (WyborDokumentuDruk[])((DataGridView)w.Controls.Find("siatka", true)[0]).DataSource); return; }
+				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType() == (klasa == typeof(CntrlPrzetwarzanieSeryjneUmowy) ? typeof(FrmPrzetwarzanieSeryjneUmowy) : typeof(FrmPrzetwarzanieSeryjneUmowyStaz)));
+				if (okno != null && !wydruk)
+				{
+					wydruk = true;
+					Kontrolka<DateTimePicker>(okno, "dtpOd").Value = dzien;
+					Kontrolka<DateTimePicker>(okno, "dtpDo").Value = dzien;
+					Kontrolka<TextBox>(okno, "txtSymbolDziennika").Text = dziennik;
+					ustaw(okno);
+					// klik poza obsługą zegara: pod Mono zegar nie tyka, dopóki trwa jego obsługa
+					okno.BeginInvoke((Action)(() => { Kontrolka<Button>(okno, "btnDrukuj").PerformClick(); okno.Close(); }));
+				}
+				if (okno == null && wydruk) zegar.Stop();
+				else if (++tykniecia > 150)
+				{
+					zegar.Stop();
+					blad = "zadanie nie skończyło się";
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is FrmWyborDokumentowDrukUmowy || f is RaportPostepuDialog || f == okno).Reverse().ToList()) f.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+		}
+
+		static T Kontrolka<T>(Form okno, string nazwa) where T : Control { return (T)okno.Controls.Find(nazwa, true).Single(); }
+
+		static void WybierzWzorzec(Form okno, string symbol)
+		{
+			ComboBox cmb = Kontrolka<ComboBox>(okno, "cmbWzorzec");
+			cmb.SelectedIndex = ((DataTable)cmb.DataSource).Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["symbol"] == symbol);
+		}
+
+		[Fact]
+		public void NoweUmowyTworzaDokumentZeWzorcaWDzienniku()
+		{
+			Wzorzec("U");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '1', @1, @2, 'U')",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
+			string nazwisko = null;
+			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowy), "PokazWydrukSeryjnyUmowyOPrace",
+				okno => WybierzWzorzec(okno, wzorzec),
+				(w, elementy) =>
+				{
+					// drukuje się tylko zmiana osoby testu
+					foreach (WyborDokumentuDruk el in elementy) el.Drukowac = el.NrEwid == nrEwid;
+					nazwisko = elementy.Where(el => el.NrEwid == nrEwid).Select(el => el.Nazwisko + " " + el.Imie + " " + el.Imie2).FirstOrDefault();
+					w.DialogResult = DialogResult.OK;
+				});
+
+			Assert.Null(blad);
+			Assert.Equal("Seryjna Anna Maria", nazwisko);
+			DataRow dok = baza.PolDajDT_DA("select TypDok, SymbolDok, NazwaDok, SymbolDziennika, LpDok, DataDokumentu from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Single();
+			Assert.Equal(new object[] { "U", wzorzec, dziennik + "_" + dzien.Year + "_0000000001", dziennik, 1, dzien },
+				new object[] { dok["TypDok"], dok["SymbolDok"], dok["NazwaDok"], dok["SymbolDziennika"], Convert.ToInt32(dok["LpDok"]), Convert.ToDateTime(dok["DataDokumentu"]) });
+			Assert.Contains("XOSOBNAZ=Seryjna", File.ReadAllLines(ObInfDOK.Dokumenty.DajDokument("NKPDOK", "U", (string)dok["NazwaDok"])));
+		}
+
+		[Fact]
+		public void ProgiStazuWOkresieINiePoKoncuUmowy()
+		{
+			Wzorzec("S");
+			// staż od 2 lat i 3 miesięcy przed dniem, umowa do dnia + 2 lata, okres 3 lata: próg 1.00 przed okresem,
+			// 2.06, 3.00, 4.00 w okresie, 5.00 (dzień + 2 lata 9 miesięcy) po końcu umowy
+			DateTime ciagl = dzien.AddYears(-2).AddMonths(-3);
+			baza.PolBezW("update KPKUPiC set DataUmowyDo=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, dzien.AddYears(2), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPStazNaglowki (RodzStazu, NazwaSkr) values (@0, 'staż testu')", rodzStazu, DbType.Int16, 2);
+			foreach (decimal prog in new[] { 1.00m, 2.06m, 3.00m, 4.00m, 5.00m })
+				baza.PolBezW("insert into KPStazTWymiary (RodzStazu, NrTablicySt, DataZmiany, StazMin, Wymiar) values (@0, 1, '2000-01-01', @1, @2)",
+					rodzStazu, DbType.Int16, 2, prog, DbType.Decimal, 8, prog * 10, DbType.Decimal, 8);
+			baza.PolBezW("insert into KPUPStaz (NrEwid, TypUmowy, NrUmowy, RodzStazu, DataCiagl, NrTablicySt) values (@0, '1', @1, @2, @3, 1)",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, rodzStazu, DbType.Int16, 2, ciagl, DbType.DateTime, 8);
+			string[] progi = null;
+			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowyStaz), "PokazWydrukSeryjnyStaz",
+				okno =>
+				{
+					Kontrolka<ComboBox>(okno, "cmbRodzajStazu").SelectedValue = (int)rodzStazu;
+					Kontrolka<DateTimePicker>(okno, "dtpDo").Value = dzien.AddYears(3);
+				},
+				(w, elementy) =>
+				{
+					progi = elementy.OfType<WyborDokumentuDrukStaz>().Where(el => el.NrEwid == nrEwid)
+						.Select(el => el.Staz.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "@" + el.DataZmiany.ToString("yyyy-MM-dd")).ToArray();
+					w.DialogResult = DialogResult.Cancel;
+				});
+
+			Assert.Null(blad);
+			Assert.Equal(new[] { "2.06@" + ciagl.AddYears(2).AddMonths(6).ToString("yyyy-MM-dd"), "3.00@" + ciagl.AddYears(3).ToString("yyyy-MM-dd"),
+				"4.00@" + ciagl.AddYears(4).ToString("yyyy-MM-dd") }, progi);
+		}
+	}
+}

@@ -1,0 +1,143 @@
+// Testy zadań okresów modułu NKP części 003 (Infra.KP.OkresyObrachunkowe.CntrlKPOkresyObrachunkowe) z menu
+// programu: "Okresy obrachunkowe - NKP" otwiera wskazany okres firmy (przycisk "Otwórz okres"): okres modułu NKP
+// o statusie O, miesiąc raportu błędów 0/0 i po jednym miesiącu sprawozdawczym na każdy miesiąc okresu; drugie
+// otwarcie jest odrzucane. "Okresy sprawozdawcze - NKP" pokazuje miesiące okresu firmy z opisem statusu.
+// Wiersze własne testu: okres firmy o losowym numerze z roku 17xx (bez poprzedniego okresu, więc bez kopiowania
+// tabel) oraz, gdy ich brak, okres NKP bieżącego okresu firmy z miesiącami 1999. Zasada miesiąca obrachunkowego
+// (wykaz składników stałych i listy płac): pierwszy otwarty miesiąc okresu firmy, w zamkniętym okresie - ostatni.
+// Okna potrzebują ekranu (Xvfb).
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.OkresyObrachunkowe;
+using Infra.KP.OkresyObrachunkowe.DataSety;
+using Infra.Start;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class OkresyObrachunkoweNKPTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly int okres = new Random().Next(20000, 29999);
+
+		public void Dispose()
+		{
+			foreach (string t in new[] { "KPOkresySprawRaporty", "KPOkresySprawozdawcze", "XOkresyModuly", "XOkresy" })
+				baza.PolBezW("delete from " + t + " where OkresO=@0", okres, DbType.Int32, 4);
+		}
+
+		Uprawnienia Prawa()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
+
+		/// <summary>Uruchamia zadanie z menu; przyOknie dostaje okno typu T (raz), drugi zegar zamyka komunikaty (MessageBox).</summary>
+		void Uruchom<T>(string metoda, Action<T> przyOknie) where T : Form
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlKPOkresyObrachunkowe).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPOkresyObrachunkowe) && p.Metoda.Name == metoda);
+			Timer zegar = new Timer { Interval = 300 }, komunikaty = new Timer { Interval = 200 };
+			int tykniecia = 0;
+			komunikaty.Tick += (s, e) => { foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) k.Close(); };
+			zegar.Tick += (s, e) =>
+			{
+				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (okno != null && okno.Visible) { zegar.Stop(); try { przyOknie(okno); } finally { okno.Close(); } }
+				else if (++tykniecia > 100) { zegar.Stop(); foreach (T o in Application.OpenForms.OfType<T>().ToArray()) o.Close(); }
+			};
+			zegar.Start();
+			komunikaty.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); komunikaty.Dispose(); }
+		}
+
+		[Fact]
+		public void OtwarcieOkresuTworzyMiesiaceSprawozdawcze()
+		{
+			int rok = 1700 + okres % 100;
+			baza.PolBezW("insert into XOkresy (OkresO, DataOd, DataDo, Opis) values (@0, @1, @2, 'ROK TESTOWY NKP')",
+				okres, DbType.Int32, 4, new DateTime(rok, 1, 1), DbType.DateTime, 8, new DateTime(rok, 12, 31), DbType.DateTime, 8);
+			Uruchom<FrmKPXOkresyModuly>("OkresyObrachunkoweNKP", okno =>
+			{
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				DataGridViewRow wiersz = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DSXOkresyModulyMod.XOkresyModulyRow)((DataRowView)r.DataBoundItem).Row).XOOkresO == okres);
+				siatka.CurrentCell = wiersz.Cells[0];
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Otwórz okres").PerformClick();
+			});
+			DataTable mod = baza.PolDajDT_DA("select Status, Rok, Mies from XOkresyModuly where SymbolModulu='NKP' AND OkresO=@0", okres, DbType.Int32, 4);
+			Assert.Equal(1, mod.Rows.Count);
+			Assert.Equal("O", mod.Rows[0][0]);
+			DataTable mies = baza.PolDajDT_DA("select Rok, Mies, Status from KPOkresySprawozdawcze where OkresO=@0 order by Rok, Mies", okres, DbType.Int32, 4);
+			Assert.Equal(13, mies.Rows.Count);
+			Assert.Equal(0, Convert.ToInt32(mies.Rows[0]["Mies"]));
+			Assert.Equal(Enumerable.Range(1, 12), mies.Rows.Cast<DataRow>().Skip(1).Select(r => Convert.ToInt32(r["Mies"])));
+			Assert.Throws<ArgumentException>(() => new CntrlKPOkresyObrachunkowe(Prawa()).OtworzOkresNKP(okres, null));
+		}
+
+		[Fact]
+		public void OkresySprawozdawczePokazujaMiesiaceOkresuFirmy()
+		{
+			new MenuProgramu(baza, Prawa(), typeof(CntrlKPOkresyObrachunkowe).Assembly).Inicjuj();
+			int okresFirmy = CntrlXOkresy.okresFirmy.okresO;
+			bool dopisano = baza.PolDajInt("select count(*) from KPOkresySprawozdawcze where OkresO=@0", okresFirmy, DbType.Int32, 4) == 0;
+			if (dopisano)
+				baza.PolBezW("insert into KPOkresySprawozdawcze (OkresO, Rok, Mies, SymbolModulu, Status, DataOtw) values (@0, 1999, 7, 'NKP', 'Z', '1999-07-01')", okresFirmy, DbType.Int32, 4);
+			try
+			{
+				string[] miesiace = null;
+				Uruchom<FrmKPOkresySprawozdawcze>("OkresySprawozdawczeNKP", okno =>
+				{
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					miesiace = siatka.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Rok"].Value + "/" + r.Cells["Mies"].Value + " " + r.Cells["StatusOpis"].Value).ToArray();
+				});
+				DataTable dt = baza.PolDajDT_DA("select Rok, Mies, Status from KPOkresySprawozdawcze where OkresO=@0", okresFirmy, DbType.Int32, 4);
+				Assert.Equal(dt.Rows.Count, miesiace.Length);
+				if (dopisano) Assert.Contains("1999/7 Miesiąc zamknięty", miesiace);
+			}
+			finally
+			{
+				if (dopisano) baza.PolBezW("delete from KPOkresySprawozdawcze where OkresO=@0 AND Rok=1999 AND Mies=7", okresFirmy, DbType.Int32, 4);
+			}
+		}
+			[Fact]
+		public void MiesiacObrachunkowyToPierwszyOtwartyAWZamknietymOkresieOstatni()
+		{
+			new MenuProgramu(baza, Prawa(), typeof(CntrlKPOkresyObrachunkowe).Assembly).Inicjuj();
+			int okresFirmy = CntrlXOkresy.okresFirmy.okresO;
+			bool dopisanoModul = baza.PolDajInt("select count(*) from XOkresyModuly where SymbolModulu='NKP' AND OkresO=@0", okresFirmy, DbType.Int32, 4) == 0;
+			bool tylkoWlasne = baza.PolDajInt("select count(*) from KPOkresySprawozdawcze where OkresO=@0", okresFirmy, DbType.Int32, 4) == 0;
+			if (dopisanoModul)
+				baza.PolBezW("insert into XOkresyModuly (SymbolModulu, OkresO, Rok, Mies, Status, DataOtw, Oper, DataCzas) values ('NKP', @0, 1999, 7, 'O', '1999-07-01', 'TESTER', '1999-07-01')", okresFirmy, DbType.Int32, 4);
+			baza.PolBezW("insert into KPOkresySprawozdawcze (OkresO, Rok, Mies, SymbolModulu, Status) values (@0, 1999, 7, 'NKP', 'Z'), (@0, 1999, 8, 'NKP', 'O'), (@0, 1999, 9, 'NKP', 'O')", okresFirmy, DbType.Int32, 4);
+			try
+			{
+				CntrlKPOkresyObrachunkowe cntrl = new CntrlKPOkresyObrachunkowe(Prawa());
+				var m = cntrl.DajMiesiacObrachunkowyKP();
+				Assert.Equal(new[] { 1999, 8 }, new[] { m.rok.Value, m.mies.Value });
+				if (dopisanoModul && tylkoWlasne)
+				{
+					baza.PolBezW("update XOkresyModuly set Status='Z' where SymbolModulu='NKP' AND OkresO=@0", okresFirmy, DbType.Int32, 4);
+					m = cntrl.DajMiesiacObrachunkowyKP();
+					Assert.Equal(new[] { 1999, 9 }, new[] { m.rok.Value, m.mies.Value });
+				}
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPOkresySprawozdawcze where OkresO=@0 AND Rok=1999 AND Mies in (7, 8, 9)", okresFirmy, DbType.Int32, 4);
+				if (dopisanoModul) baza.PolBezW("delete from XOkresyModuly where SymbolModulu='NKP' AND OkresO=@0", okresFirmy, DbType.Int32, 4);
+			}
+		}
+	}
+}

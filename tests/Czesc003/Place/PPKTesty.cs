@@ -1,0 +1,108 @@
+// Testy zadań PPK części 003 (Infra.KP.PPK.CntrlPPK) uruchamianych z menu programu: "PPK: Słownik instytucji PPK"
+// zapisuje instytucję wpisaną w siatce, "PPK: Uczestnicy PPK" pokazuje uczestnika instytucji z jego zdarzeniem;
+// oraz zasady PPK: status uczestnika wg zdarzenia i daty domyślne (pierwsza wpłata, wznowienie wpłat co 4 lata od 2019).
+// Wiersze własne testu: instytucja o losowym identyfikatorze T..., osoba 900741. Okna potrzebują ekranu (Xvfb).
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.PPK;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class PPKTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly string id = "T" + new Random().Next(100000, 999999);
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from KPKOP_PPK where IdPPK=@0", id, DbType.AnsiString, id.Length);
+			baza.PolBezW("delete from XFirmaCechyPPK where IdPPK=@0", id, DbType.AnsiString, id.Length);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900741");
+		}
+
+		Uprawnienia Prawa()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("PPK", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
+
+		/// <summary>Uruchamia zadanie CntrlPPK z menu; przyOknie dostaje okno typu T; komunikaty (MessageBox) zamyka.</summary>
+		void Uruchom<T>(string metoda, Action<T> przyOknie) where T : Form
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlPPK).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlPPK) && p.Metoda.Name == metoda);
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) k.Close();
+				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
+				if (okno != null && okno.Visible && ++tykniecia > 1) { zegar.Stop(); przyOknie(okno); okno.Close(); }
+				else if (++tykniecia > 100) { zegar.Stop(); foreach (T o in Application.OpenForms.OfType<T>().ToArray()) o.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+		}
+
+		[Fact]
+		public void SlownikZapisujeInstytucje()
+		{
+			Uruchom<FrmPPK>("PokazSlownik", okno =>
+			{
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				DSPPK ds = (DSPPK)siatka.DataSource;
+				ds.XFirmaCechyPPK.AddXFirmaCechyPPKRow(id, "Instytucja testowa", "U/1", "", new DateTime(2031, 1, 1), true, "", DateTime.Now);
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+			});
+			DataTable dt = baza.PolDajDT_DA("select NazwaPPK, NrUmowyPPK, Aktywny from XFirmaCechyPPK where IdPPK=@0", id, DbType.AnsiString, id.Length);
+			Assert.Equal(1, dt.Rows.Count);
+			Assert.Equal("Instytucja testowa", dt.Rows[0][0]);
+			Assert.Equal("U/1", dt.Rows[0][1]);
+		}
+
+		[Fact]
+		public void UczestnicyPokazujaUczestnikaInstytucji()
+		{
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900741, 'Oszczędna', 'Ewa')");
+			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
+				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 1)", id, DbType.AnsiString, id.Length);
+			DSPPK ds = null;
+			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+			{
+				okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
+				ds = (DSPPK)typeof(FrmUczestnicyPPK).GetField("dsPPK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(okno);
+			});
+			DSPPK.KPKOP_PPK_OSOBYRow osoba = ds.KPKOP_PPK_OSOBY.FindByNrEwidIdPPK(900741, id);
+			Assert.NotNull(osoba);
+			Assert.Equal("REJESTRACJA", osoba.Zdarzenie);
+			Assert.Equal(StatusPPKEnum.Aktywny, new CntrlPPK(Prawa()).DajStatusWgZdarzenia(osoba.Zdarzenie, osoba.Zgloszono));
+		}
+
+		[Fact]
+		public void ZasadyStatusuIDatDomyslnych()
+		{
+			CntrlPPK cntrl = new CntrlPPK(Prawa());
+			Assert.Equal(StatusPPKEnum.OczekujeNaRejestracje, cntrl.DajStatusWgZdarzenia("rejestracja", false));
+			Assert.Equal(StatusPPKEnum.Rezygnacja, cntrl.DajStatusWgZdarzenia("REZYGNACJA", true));
+			Assert.Equal(new DateTime(2031, 5, 16), cntrl.DajDomyslnaDate1Wplaty(new DateTime(2031, 5, 15), true));
+			Assert.Equal(new DateTime(2031, 6, 1), cntrl.DajDomyslnaDate1Wplaty(new DateTime(2031, 5, 15), false));
+			Assert.Equal(new DateTime(2023, 4, 1), cntrl.DajDomyslnaDateWznowienia(new DateTime(2022, 12, 31)));
+			Assert.Equal(new DateTime(2027, 4, 1), cntrl.DajDomyslnaDateWznowienia(new DateTime(2023, 1, 1)));
+		}
+	}
+}

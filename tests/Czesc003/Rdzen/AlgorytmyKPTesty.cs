@@ -1,0 +1,71 @@
+// Test zadania "Algorytmy KP - Drzewo obliczeń" (CntrlKPAlgorytmy.PokazSlownik): okno FrmKPAlgorytmy pokazuje składnik
+// z jego algorytmem z bazy. Wiersze własne testu: składnik 'T9ALG', algorytm 99901. Okna potrzebują ekranu (Xvfb).
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Slowniki;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class AlgorytmyKPTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly MenuProgramu menu;
+
+		void Usun()
+		{
+			baza.PolBezW("delete from KPAlgorytmy where IdAlgorytmu=99901");
+			baza.PolBezW("delete from XSlSkPl where KodSkl='T9ALG'");
+		}
+
+		public AlgorytmyKPTesty()
+		{
+			Usun();
+			baza.PolBezW("insert into XSlSkPl (KodSkl, NazwaSkr, KolejnoscOblicz) values ('T9ALG', 'Składnik testu', 0)");
+			baza.PolBezW("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn) values (99901, 1, 'T9', 'T9ALG')");
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlKPAlgorytmy).Assembly);
+			menu.Inicjuj();
+		}
+
+		public void Dispose() { Usun(); }
+
+		[Fact]
+		public void DrzewoObliczenPokazujeAlgorytmSkladnika()
+		{
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis.StartsWith("Algorytmy KP - Drzewo"));
+			string[] algorytmy = null;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form okno = Application.OpenForms.OfType<FrmKPAlgorytmy>().FirstOrDefault();
+				if (okno == null)
+				{
+					// Okno nie pojawiło się (np. komunikat błędu): zamknięcie wszystkiego zamiast zawieszenia testu.
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				TreeView tv = (TreeView)okno.Controls.Find("tvDrzewo", true)[0];
+				TreeNode n = tv.Nodes.Cast<TreeNode>().FirstOrDefault(w => (string)w.Tag == "T9ALG");
+				algorytmy = n == null ? new string[0] : n.Nodes.Cast<TreeNode>().Select(w => w.Tag.ToString()).ToArray();
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Equal(new[] { "99901" }, algorytmy);
+		}
+	}
+}

@@ -1,0 +1,55 @@
+// Reguła wyliczania stażu pracy w oknie zatrudnienia (CtrlKPZATR_STAZ.KPDodajUP): do stażu danego rodzaju liczą się dni
+// zakończonych umów, których staż tego rodzaju zaliczono (KPUPStaz, 'T'), bez okresów absencji odliczanych od stażu
+// (KPAbsencStaz, 'T'); umowa niezaliczona i absencja nieodliczana nie zmieniają wyniku. Wiersze własne testu: osoba 9402.
+using System;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPZATR;
+using Infra.Start;
+using Infra.Typy;
+using System.Data;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class StazPracyTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly Uprawnienia upr;
+
+		public StazPracyTesty()
+		{
+			Dispose();
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataUmowyDo, DataZakoncz) values"
+				+ " ('1', 9402, 'T9S/1', 'P', '', '2020-01-01', '2020-12-31', '2020-12-31'), ('1', 9402, 'T9S/2', 'P', '', '2021-01-01', '2021-06-30', '2021-06-30')");
+			baza.PolBezW("insert into KPUPStaz (NrEwid, TypUmowy, NrUmowy, RodzStazu, Zalicz) values (9402, '1', 'T9S/1', 1, 'T'), (9402, '1', 'T9S/2', 1, 'N')");
+			baza.PolBezW("insert into KPAbsencStaz (RodzStazu, NrEwid, PodstDodat, KodAbsencji, OdlOkrOd, OdlOkrDo, Odlicz, TypUmowy, NrUmowy) values"
+				+ " (1, 9402, 'P', 'T9A', '2020-03-01', '2020-03-10', 'T', '1', 'T9S/1'), (1, 9402, 'P', 'T9A', '2020-05-01', '2020-05-31', 'N', '1', 'T9S/1')");
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			upr = new Uprawnienia(t, "Kadrowa", "T9STAZ", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(CtrlKPZATR_STAZ).Assembly).Inicjuj();
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from KPAbsencStaz where NrEwid=9402");
+			baza.PolBezW("delete from KPUPStaz where NrEwid=9402");
+			baza.PolBezW("delete from KPKUPiC where NrEwid=9402");
+		}
+
+		[Fact]
+		public void StazUmowZaliczonychBezAbsencjiOdliczonych()
+		{
+			CtrlKPZATR_STAZ staz = new CtrlKPZATR_STAZ(CtrlKPZATR.DajUchwyt(upr));
+			PrzedzialCzasu[] przedzialy;
+			int dniZatrudnienia, dniPracy;
+			Assert.True(staz.KPDodajUP(9402, '1', 1, 'P', new DateTime(2022, 1, 1), out przedzialy, out dniZatrudnienia, out dniPracy));
+			Assert.Equal(366, dniZatrudnienia);
+			Assert.Equal(356, dniPracy);
+		}
+	}
+}

@@ -1,0 +1,317 @@
+// Testy zadań eksportu ZUS (CntrlExpZus) z menu programu, na osobie wpisanej do bazy (kartoteka, dokument tożsamości,
+// umowa, tytuł ubezpieczenia 0110 od 1 marca 2099 z obowiązkiem emerytalnym; losowy numer, dane usuwane na końcu):
+// zgłoszenie ZUA (okno wyboru, lista osób) zapisuje plik KEDU z jej danymi, zgłoszenie (KPZUSDokZglosz) i datę dokumentu
+// w tytule ubezpieczenia; ZSWA zapisuje jej okres pracy w szczególnych warunkach; raport RSA i zestawienie absencji do
+// DRA biorą jej absencję z kodem świadczenia 151; zestawienie składek do DRA (wariant osobami) pokazuje jej tytuł
+// ubezpieczenia. Pliki idą do katalogu z parametru DIR_PP (ustawianego i przywracanego).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
+using System.Xml;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.ExportZUS;
+using Infra.Start;
+using Infra.XInfra;
+using Wydruki.Prezentacja;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class EksportZusTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly MenuProgramu menu;
+		readonly int nrEwid = 900000 + new Random().Next(90000);
+		readonly string katalog = Path.Combine(Path.GetTempPath(), "zus_" + Guid.NewGuid().ToString("N"));
+		readonly string[] parametry = { "DIR_PP", "NaSkrZUSPP" };
+		readonly object[] bylo = new object[2];
+		readonly bool dopisanyPlatnik, dopisanyZaklad;
+		static readonly DateTime od = new DateTime(2099, 3, 1);
+		readonly string kodAbsencji = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+		public EksportZusTesty()
+		{
+			Directory.CreateDirectory(katalog);
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			foreach (string p in new[] { "ZUS/EKSPORT/ZGLOSZENIA", "ZUS/EKSPORT/DRA", "ZUS/WYDRUK/SKLADKI", "ZUS/WYDRUK/ABSENCJE" })
+				prawa.Rows.Add(p, "T");
+			Uprawnienia upr = new Uprawnienia(prawa, "Operator", "TEST", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlExpZus).Assembly);
+			menu.Inicjuj();
+			string[] wartosci = { katalog + Path.DirectorySeparatorChar, "FIRMA TEST" };
+			for (int i = 0; i < 2; i++)
+			{
+				DataTable dt = baza.PolDajDT_DA("select TekstParam from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
+				bylo[i] = dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
+				baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
+				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, @0, 'C', @1, 1)",
+					parametry[i], DbType.AnsiString, parametry[i].Length, wartosci[i], DbType.AnsiString, wartosci[i].Length);
+			}
+			int okres = CntrlXOkresy.okresFirmy.okresO;
+			if (XFirmaCechy.DajObiektAktywny(okres, "XFC") == null)
+			{
+				dopisanyPlatnik = true;
+				baza.PolBezW("insert into XFirmaCechy (OkresO, SySlow, SyPodm, NaSkrFirmy, NIP, Regon, SyFormyPraw, Aktywny) values (@0, 'XFC', 'T9ZUS', 'FIRMA TEST', '5250000000', '010000000', 'P', 1)",
+					okres, DbType.Int16, 2);
+			}
+			if (XZaklady.PierwszyZakladWOkresie(okres, "XSZ") == null)
+			{
+				dopisanyZaklad = true;
+				baza.PolBezW("insert into XZaklady (OkresO, SySlow, SyZak, NaZak) values (@0, 'XSZ', 'T9ZUS', 'ZAKLAD TEST')", okres, DbType.Int16, 2);
+			}
+			object[] n = { nrEwid, DbType.Int32, 4 };
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Imie2, PESEL, NIP, Plec, DataUrodz) values ('XKP', @0, 'ZUSTEST', 'JAN', '', '44051401359', '', 'M', '1944-05-14')", n);
+			baza.PolBezW("insert into KPKOP (SySlow, NrEwid, NazRodowe, ObywKraj) values ('XKP', @0, 'ZUSTEST', 'PL')", n);
+			baza.PolBezW("insert into XKOPDokId (SySlow, NrEwid, TypDokum, NrDokum, DataWyd) values ('XKP', @0, 'DO', 'ABC123456', '2090-01-01')", n);
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, DataUmowyOd) values ('1', @0, 'U1', '2099-03-01')", n);
+			baza.PolBezW("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, KodNFZ, UbPodstDodat) values ('1', @0, 'U1', '0110', '2099-03-01', '0', '07R', 'P')", n);
+			baza.PolBezW("insert into KPKUPiCSklZUS (NrEwid, TypUmowy, NrUmowy, KodUbZUS, OkresOd, TypSkladki, DataZmiany, ObowUbezp, ObowPlatnik) values (@0, '1', 'U1', '0110', '2099-03-01', 'OE', '2099-03-01', 'O', 'O')", n);
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from XSlSkPl where KodSkl=@0", kodAbsencji, DbType.AnsiString, kodAbsencji.Length);
+			foreach (string t in new[] { "XKOP", "KPKOP", "XKOPDokId" })
+				baza.PolBezW("delete from " + t + " where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+			foreach (string t in new[] { "KPKUPiC", "KPKUPiCUZUS", "KPKUPiCSklZUS", "KPZUSDokZglosz", "KPKOPWarunkiSzczegolne", "KPKHP", "KPAbsenc" })
+				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			for (int i = 0; i < 2; i++)
+			{
+				baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
+				if (bylo[i] != null)
+					baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, @0, 'C', @1, 1)",
+						parametry[i], DbType.AnsiString, parametry[i].Length, bylo[i].ToString(), DbType.AnsiString, Math.Max(1, bylo[i].ToString().Length));
+			}
+			if (dopisanyZaklad)
+				baza.PolBezW("delete from XZaklady where SySlow='XSZ' and SyZak='T9ZUS'");
+			if (dopisanyPlatnik)
+				baza.PolBezW("delete from XFirmaCechy where SySlow='XFC' and SyPodm='T9ZUS'");
+			Directory.Delete(katalog, true);
+		}
+
+		static string Teksty(Control c)
+		{
+			return string.Join(" ", c.Controls.Cast<Control>().Select(k => k.Text + " " + Teksty(k)));
+		}
+
+		/// <summary>Uruchamia zadanie z menu; zegar obsługuje okna zadania (obsluz), a komunikaty zapisuje i zamyka.</summary>
+		List<string> Uruchom(string metoda, Func<Form, bool> obsluz)
+		{
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlExpZus) && p.Metoda.Name == metoda);
+			List<string> komunikaty = new List<string>();
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
+					if (!obsluz(f) && f.GetType().Name.Contains("MessageBox"))
+					{
+						komunikaty.Add(f.Text + ": " + Teksty(f));
+						f.Close();
+					}
+				if (++tykniecia > 100) zegar.Stop();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+			return komunikaty;
+		}
+
+		[Fact]
+		public void ZSWAOsobyZapisujePlikKEDUZOkresemPracyWSzczegolnychWarunkach()
+		{
+			object[] n = { nrEwid, DbType.Int32, 4 };
+			baza.PolBezW("insert into KPKOPWarunkiSzczegolne (NrEwid, Rok, PodstDodat, OdDnia, NrUmowy, TypUmowy, DoDnia, KodWarunku, KodZUS, ZrodloDanych) values (@0, 2099, 'P', '2099-03-01', 'U1', '1', '2099-06-30', 'W1', '01', 'R')", n);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (@0, '1', 'U1', '2099-03-01', 'U', '1/1')", n);
+			CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+			int okna = 0;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Uruchom("KPEXPZUS_ZSWA_Wybor", f =>
+				{
+					FrmKPEXPZUS_ZSWA_Wybor w = f as FrmKPEXPZUS_ZSWA_Wybor;
+					if (w == null) return false;
+					if (++okna == 1)
+					{
+						w.NrEwid = nrEwid;
+						w.RokRaportu = 2099;
+						w.NrRaportu = "01";
+						w.DataDok = new DateTime(2099, 12, 30);
+						w.DialogResult = DialogResult.OK;
+					}
+					else
+						w.DialogResult = DialogResult.Cancel;
+					return true;
+				});
+			}
+			finally { Thread.CurrentThread.CurrentCulture = kultura; }
+			Assert.Equal(2, okna);
+			Assert.Equal(new[] { "Zakończono generowanie ZSWA" }, komunikaty.Select(k => k.Split(':')[0]));
+			XmlDocument d = new XmlDocument();
+			d.Load(Directory.GetFiles(katalog, "ZUS_ZSWA_2099_*").Single());
+			Assert.Contains("44051401359", d.OuterXml);
+			Assert.Contains("2099-06-30", d.OuterXml);
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPZUSDokZglosz where SyForm='ZSWA' and NrEwid=@0", n));
+		}
+
+		[Fact]
+		public void RaportRSAZAbsencjiOsobyZapisujePlikKEDUZOkresemPrzerwy()
+		{
+			DopiszAbsencje();
+			int okna = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_Raporty_Wybor", f =>
+			{
+				FrmKPEXPZUS_Raporty_Wybor w = f as FrmKPEXPZUS_Raporty_Wybor;
+				if (w == null) return f.GetType().Name == "RaportPostepuDialog";
+				if (++okna == 1)
+				{
+					w.KodFormularza = "RSA";
+					((DateTimePicker)typeof(FrmKPEXPZUS_Raporty_Wybor).GetField("dtpMiesiac", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w)).Value = od;
+					w.NrRaportu = "01";
+					w.DataDok = new DateTime(2099, 4, 10);
+					w.DialogResult = DialogResult.OK;
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
+				return true;
+			});
+			Assert.Equal(2, okna);
+			Assert.Equal(new[] { "Operacja przebiegła poprawnie" }, komunikaty.Select(k => k.Split(':')[0]));
+			XmlDocument d = new XmlDocument();
+			d.Load(Path.Combine(katalog, "ZUS_RSA_3_2099.XML"));
+			string tekst = d.OuterXml;
+			Assert.Contains("44051401359", tekst);
+			Assert.Contains("151", tekst);
+			Assert.Contains("2099-03-10", tekst);
+			Assert.Contains("2099-03-19", tekst);
+		}
+
+		void DopiszAbsencje()
+		{
+			baza.PolBezW("insert into XSlSkPl (KodSkl, NazwaSkr, KodZusP) values (@0, 'ZUS TEST', '151')", kodAbsencji, DbType.AnsiString, kodAbsencji.Length);
+			baza.PolBezW("insert into KPAbsenc (TypUmowy, NrEwid, NrAbsencji, NrUmowy, PodstDodat, KodAbsencji, DataOd, DataDo, DCiagAbsencji, Anulowanie) values ('1', @0, 1, 'U1', 'P', @1, '2099-03-10', '2099-03-19', '2099-03-10', 0)",
+				nrEwid, DbType.Int32, 4, kodAbsencji, DbType.AnsiString, kodAbsencji.Length);
+		}
+
+		/// <summary>Wydruk zadania z okna warunków (okres marzec 2099): wiersze danych wydruku osoby testu.</summary>
+		List<string> Wydruk(string metoda, out List<string> komunikaty)
+		{
+			int okna = 0;
+			List<string> wiersze = null;
+			komunikaty = Uruchom(metoda, f =>
+			{
+				FrmKPEXPZUS_DRUK_Warunki w = f as FrmKPEXPZUS_DRUK_Warunki;
+				FrmWydruk wydruk = f as FrmWydruk;
+				if (f is FrmWyborParametrowWydruku)
+				{
+					f.DialogResult = DialogResult.OK;
+					return true;
+				}
+				if (wydruk != null)
+				{
+					wiersze = wydruk.RaportGlowny.Tekst.ToList();
+					wydruk.Close();
+					return true;
+				}
+				if (w == null) return f.GetType().Name == "RaportPostepuDialog";
+				if (++okna == 1)
+				{
+					w.DataOd = od;
+					w.DataDo = od.AddMonths(1).AddDays(-1);
+					w.DialogResult = DialogResult.OK;
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
+				return true;
+			});
+			Assert.Equal(2, okna);
+			return wiersze;
+		}
+
+		[Fact]
+		public void ZestawienieAbsencjiDoDRAPokazujeAbsencjeOsobyZKodemZasilku()
+		{
+			DopiszAbsencje();
+			List<string> komunikaty;
+			List<string> wiersze = Wydruk("KPEXPZUS_DRUK_RSA_Warunki", out komunikaty);
+			Assert.Empty(komunikaty);
+			Assert.NotNull(wiersze);
+			Assert.Contains(wiersze, w => w.Contains("ZUSTEST") && w.Contains("151"));
+		}
+
+		[Fact]
+		public void ZestawienieSkladekDoDRAPokazujeOsobeZTytulemUbezpieczenia()
+		{
+			// Tytuł 0110 w statusie 0 podlega ubezpieczeniu emerytalnemu od 2099 (słownik składek ZUS).
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('0110', '0', 'OE', '2099-01-01', 'O', 'O')");
+			try
+			{
+				List<string> komunikaty;
+				List<string> wiersze = Wydruk("KPEXPZUS_DRUK_DRA_Warunki", out komunikaty);
+				Assert.Empty(komunikaty);
+				Assert.NotNull(wiersze);
+				Assert.Contains(wiersze, w => w.Contains("ZUSTEST") && w.Contains("0110"));
+			}
+			finally { baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and TypSkladki='OE' and DataZmiany='2099-01-01'"); }
+		}
+
+		[Fact]
+		public void ZgloszenieZUAOsobyZapisujePlikKEDUZJejDanymi()
+		{
+			DateTime dataDok = new DateTime(2099, 3, 5);
+			int wybor = 0, osoby = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_Zgloszenia_Wybor", f =>
+			{
+				FrmKPEXPZUS_Zgloszenia_Wybor w = f as FrmKPEXPZUS_Zgloszenia_Wybor;
+				FrmKPEXPZUS_Zgloszenia_Osoby o = f as FrmKPEXPZUS_Zgloszenia_Osoby;
+				if (w != null && ++wybor == 1)
+				{
+					w.KodFormularza = "ZUA";
+					w.CelZlozenia = "0";
+					w.TypUmowy = 'P';
+					w.DataUmOd = od;
+					w.DataUmDo = od.AddMonths(1).AddDays(-1);
+					w.DataDok = dataDok;
+					w.DialogResult = DialogResult.OK;
+				}
+				else if (w != null)
+					w.DialogResult = DialogResult.Cancel;
+				else if (o != null)
+				{
+					osoby++;
+					foreach (DSExportZus.RetListaOsobRow r in o.DsExportZUS.RetListaOsob)
+						r.Zaznaczenie = r.NrEwid == nrEwid;
+					o.DialogResult = DialogResult.OK;
+				}
+				return w != null || o != null;
+			});
+			Assert.Empty(komunikaty);
+			Assert.Equal(2, wybor);
+			Assert.Equal(1, osoby);
+
+			string plik = Directory.GetFiles(katalog, "ZUS_ZUA_*").Single();
+			XmlDocument d = new XmlDocument();
+			d.Load(plik);
+			string tekst = d.OuterXml;
+			Assert.Contains("44051401359", tekst);
+			Assert.Contains("ZUSTEST", tekst);
+			Assert.Contains("0110", tekst);
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPZUSDokZglosz where SyForm='ZUA' and NrEwid=@0 and Pesel='44051401359'", nrEwid, DbType.Int32, 4));
+			Assert.Equal(dataDok, baza.PolDajDateTime("select DataDokZglosz from KPKUPiCUZUS where NrEwid=@0", nrEwid, DbType.Int32, 4));
+		}
+	}
+}
