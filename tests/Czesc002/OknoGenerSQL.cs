@@ -50,7 +50,9 @@ namespace Infra.Testy.Jednostkowe
 		/// </summary>
 		public void Klik(string przycisk, Func<Form, bool> przyOknie = null)
 		{
-			HashSet<Form> obsluzone = new HashSet<Form>();
+			// Okna otwarte przed kliknięciem (np. innych testów) nie są oknami tego przycisku.
+			HashSet<Form> obsluzone = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+			HashSet<Form> przed = new HashSet<Form>(obsluzone);
 			Timer zegar = new Timer { Interval = 200 };
 			int tykniecia = 0;
 			Exception blad = null;
@@ -71,7 +73,7 @@ namespace Infra.Testy.Jednostkowe
 				if (++tykniecia > 150)
 				{
 					zegar.Stop();
-					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Okno).ToArray())
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Okno && !przed.Contains(f)).ToArray())
 						f.Close();
 				}
 			};

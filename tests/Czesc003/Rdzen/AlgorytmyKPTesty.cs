@@ -67,5 +67,30 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { "99901" }, algorytmy);
 		}
+		[Fact]
+		public void TestOknaDopisywaniaOtwieraOknoZTytulem()
+		{
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis == "Algorytmy KP - test okna dopisywania");
+			string tytul = null;
+			int sposoby = -1, tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form okno = Application.OpenForms.OfType<Infra.KP.Techniczne.FrmKPAlgorytmyDM>().FirstOrDefault();
+				if (okno == null || !okno.Visible)
+				{
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				tytul = okno.Text;
+				sposoby = ((ComboBox)okno.Controls.Find("cmbSposobSumowania", true)[0]).Items.Count;
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Equal("Definiowanie parametrów algorytmu dla składnika", tytul);
+			Assert.Equal(4, sposoby);
+		}
 	}
 }

@@ -1,0 +1,252 @@
+// Test zadania "Generowanie listy płac wg wzorca" części 003 (CntrlListaPlac.PokazGenerowanieLPWgWzorca) i obliczenia
+// listy: menu programu otwiera okno generowania listy P/2010/12/1; okno testu wybiera wzorzec i osobę testu i generuje
+// jej składniki (składnik stały z KPStaleSkladniki, godziny z ewidencji czasu pracy do obliczenia algorytmem), potem
+// obliczenie osoby przyciskiem Oblicz okna edycji osoby listy (FrmKPLpOsobaEdycja, jak z rejestru) liczy godziny algorytmem 1 słownika algorytmów KP z wagą z wyrażenia
+// (NCalc, symbol WE - wymiar etatu) i zapisuje netto (X1N), które okno pokazuje do wypłaty, a lista kasowa drukuje. Dane testu z losowymi kluczami, usuwane na końcu.
+// Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Dziedzinowa;
+using Infra.KP.ListaPlac;
+using Infra.Formy;
+using Infra.KP.ListaPlac.Rejestr;
+using Infra.KP.ListaPlac.Wydruki;
+using Infra.KP.Wspolne.Model;
+using Infra.XInfra.XKP;
+using Infra.Start;
+using Infra.Typy;
+using Infra.XInfra;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class ListaPlacObliczeniaTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		static readonly int los = new Random().Next(100, 999);
+		readonly int nrEwid = 970000 + los;
+		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, system = "TS" + los, tytulZus = "T" + los;
+		bool listaTestu, firmaTestu;
+
+		void Sql(string sql, params object[] p) { baza.PolBezW(sql, p); }
+		object[] P(params object[] w) { return w.SelectMany(x => x is int ? new object[] { x, DbType.Int32, 4 } : new object[] { x, DbType.AnsiString, Math.Max(1, x.ToString().Length) }).ToArray(); }
+
+		public ListaPlacObliczeniaTesty()
+		{
+			Usun();
+			// Waluta bilansowa firmy okresu (PLN): firma testu tylko wtedy, gdy okres nie ma aktywnej.
+			firmaTestu = baza.PolDajInt("select count(*) from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND Aktywny=1") == 0;
+			if (firmaTestu)
+				Sql("insert into XFirmaCechy (OkresO, SySlow, SyPodm, NaSkrFirmy, SyWaluty, Aktywny) values (1, 'XFC', @0, 'FIRMA TEST', 'PLN', 1)", P("T" + los));
+			listaTestu = baza.PolDajInt("select count(*) from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1") == 0;
+			if (listaTestu)
+				Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2010, 12, 1, 'Test', 0, '2010-12-28', @0, 'PLN')", P(wzorzec));
+			else
+				Sql("update KPWyplatyRejestr set Wzorzec=@0 where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1", P(wzorzec));
+			Sql("insert into KPWyplatyWzorce (WzorzecLP, Opis, RejestrLP, JakZSA, JakZSE, JakZSP, JakZSS_typS, JakZSS_typU, JakZSU, JakZSZ) values (@0, 'Wzorzec testu', 'P', '0', '1', '0', '1', '0', '0', '0')", P(wzorzec));
+			Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1), (@0, @2), (@0, @3)", P(wzorzec, skladnikStaly, skladnikGodzin, potracenie));
+			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac) values (@0, 'S', 'Płaca zasadnicza', 'K', 'W', 'PLN', 1, 0), (@1, 'E', 'Nadgodziny', 'K', 'W', 'PLN', 2, 0), (@2, 'S', 'Potrącenie', 'K', 'P', 'PLN', 3, 1)", P(skladnikStaly, skladnikGodzin, potracenie));
+			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000002', @0), ('0000002', @1), ('0000003', @2)", P(skladnikStaly, skladnikGodzin, potracenie));
+			Sql("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, KodSklPodstawy, KodSklIlosc, Aktywny, SklPodstawyJestMnoznikiem, KontrolujWynik, WagaWyrazenie, Wart_Par1)"
+				+ " values (@0, 1, @1, @2, '', '', 1, 1, 0, 'WE * 75', '')", P(nrEwid, system, skladnikGodzin));
+			Sql("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', @0, 'Testowa', 'Lista')", P(nrEwid));
+			Sql("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'U1', 'P', 'UP', '2010-01-01')", P(nrEwid));
+			Sql("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, SysWynagr, Kalendarz, Etat, MiejsceWypl, Komorka) values (@0, '1', 'U1', '2010-01-01', 'U', @1, 1, '001/001', 'K', 'K1')", P(nrEwid, system));
+			Sql("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli) values (@0, '1', 'U1', @1, 1, '2010-01-01', 5000, 'PLN', 0, '', 0), (@0, '1', 'U1', @2, 2, '2010-01-01', 200, 'PLN', 0, '', 0)", P(nrEwid, skladnikStaly, potracenie));
+			Sql("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, TypZapisu, DataDD, CzasPracy, KodSklGodzin) values (@0, '1', 'U1', 1, 'W', '2010-12-10', 6, @1), (@0, '1', 'U1', 2, 'W', '2010-12-11', 4, @1)", P(nrEwid, skladnikGodzin));
+			Sql("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, UbPodstDodat, UbezpieczPrzerwa) values ('1', @0, 'U1', @1, '2010-01-01', '0', 'P', '0')", P(nrEwid, tytulZus));
+		}
+
+		void Usun()
+		{
+			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS" })
+				Sql("delete from " + t + " where NrEwid=@0", P(nrEwid));
+			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
+			Sql("delete from KPAlgorytmy where IdAlgorytmu=@0", P(nrEwid));
+			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
+			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
+			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
+			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0", P(wzorzec));
+			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
+			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
+		}
+
+		public void Dispose() { Usun(); }
+
+		Uprawnienia Prawa()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			return u;
+		}
+
+		decimal Wartosc(string kod)
+		{
+			return KPWyplatySkladniki.DajObiektyDlaSkladnika(1, 'P', new RokMiesiac(2010, 12), 1, nrEwid, kod).Sum(s => s.wartoscLP ?? 0);
+		}
+
+
+		/// <summary>Wywołuje zadanie menu; zegar co 50 ms podaje obsłudze każde nowe okno typu T (do skutku lub 400 tyknięć).</summary>
+		void ZadanieZOknem<T>(string metoda, string opis, Func<T, bool> obsluga) where T : Form
+		{
+			Uprawnienia upr = Prawa();
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlListaPlac) && p.Metoda.Name == metoda);
+			Assert.Equal(opis, poz.Opis);
+			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.OfType<Form>());
+			Timer zegar = new Timer { Interval = 50 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				foreach (T okno in Application.OpenForms.OfType<T>().Where(o => !obce.Contains(o)).ToArray())
+					if (obsluga(okno) || tykniecia > 400) { obce.Add(okno); if (okno.Visible) okno.Close(); }
+				if (++tykniecia > 800) zegar.Stop();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+		}
+
+		static IEnumerable<DataRowView> Wiersze(Form okno)
+		{
+			DataGridView siatka = okno.Controls.OfType<DataGridView>().First();
+			return ((BindingSource)siatka.DataSource).List.Cast<DataRowView>();
+		}
+
+		[Fact]
+		public void WzorceZMenuPokazujaWzorzecTestu()
+		{
+			string opis = null;
+			ZadanieZOknem<FrmKPSlWzorce>("PokazWzorce", "Wzorce listy płac", okno =>
+			{
+				opis = Wiersze(okno).Where(r => (string)r["WzorzecLP"] == wzorzec).Select(r => (string)r["Opis"]).FirstOrDefault();
+				return opis != null;
+			});
+			Assert.Equal("Wzorzec testu", opis);
+		}
+
+		[Fact]
+		public void RejestrZMenuPokazujeListeMiesiaca()
+		{
+			string wzorzecListy = null;
+			bool zwarunkow = false;
+			ZadanieZOknem<Form>("PokazRejestrLPUmowyOPrace", "Rejestr list płac z umów o pracę", okno =>
+			{
+				if (okno is FrmWarunkiKPLpRejestr)
+				{
+					okno.Controls.OfType<DateTimePicker>().Single().Value = new DateTime(2010, 12, 1);
+					okno.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+					zwarunkow = true;
+					return false;
+				}
+				if (!(okno is FrmKPLpRejestr)) return false;
+				wzorzecListy = Wiersze(okno).Where(r => Convert.ToInt32(r["NrListy"]) == 1).Select(r => Convert.ToString(r["Wzorzec"])).FirstOrDefault();
+				return wzorzecListy != null;
+			});
+			Assert.True(zwarunkow);
+			Assert.Equal(wzorzec, wzorzecListy);
+		}
+
+
+		[Fact]
+		public void GenerowanieWgWzorcaIObliczenieAlgorytmem()
+		{
+			Uprawnienia upr = Prawa();
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlListaPlac) && p.Metoda.Name == "PokazGenerowanieLPWgWzorca");
+			Assert.Equal("Generowanie listy płac wg wzorca", poz.Opis);
+
+			bool wygenerowano = false;
+			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.OfType<FrmGenerowanieLP>());
+			Timer zegar = new Timer { Interval = 50 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowanieLP okno in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => !obce.Contains(o)).ToArray())
+				{
+					zegar.Stop();
+					ComboBox wzorce = okno.Controls.OfType<ComboBox>().Single();
+					wzorce.SelectedValue = wzorzec;
+					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
+					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
+					wygenerowano = osoby.CheckedItems.Count == 1 && (string)wzorce.SelectedValue == wzorzec;
+					if (wygenerowano) okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
+					if (okno.Visible) okno.Close();
+				}
+				if (++tykniecia > 400) { zegar.Stop(); foreach (Form f in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => !obce.Contains(o)).ToArray()) f.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.True(wygenerowano);
+
+			// Generowanie: składnik stały wg wzorca i godziny z ewidencji (do obliczenia algorytmem).
+			Assert.Equal(5000m, Wartosc(skladnikStaly));
+			Assert.Equal(10m, Wartosc(skladnikGodzin));
+			Assert.Equal(200m, Wartosc(potracenie));
+
+			// Obliczenie z okna edycji osoby listy (Oblicz - polecenie 0: oblicz wypłatę).
+			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
+			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
+			string doWyplaty = null;
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(upr, new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
+			{
+				okno.Show();
+				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
+				oblicz.ZawszeRozwijajMenu = false;
+				oblicz.AkcjaDomyslna = 0;
+				oblicz.PerformClick();
+				doWyplaty = okno.Controls.Find("txtDoWyplaty", true).Single().Text;
+				okno.Close();
+			}
+			Assert.Matches("^5 ?550[.,]00", doWyplaty);
+
+			// Algorytm 1: 10 godzin razy waga "WE * 75" (etat 1/1) = 750; netto = brutto (klucz 0000002) - potrącenia (0000003).
+			Assert.Equal(750m, Wartosc(skladnikGodzin));
+			Assert.Equal(5000m, Wartosc(skladnikStaly));
+			Assert.Equal(200m, Wartosc(potracenie));
+			Assert.Equal(5550m, Wartosc("X1N"));
+
+			// Dane pasków listy: osoba i jej składniki z sektorami paska wg kluczy (2 brutto, 3 potrącenia).
+			DSWydrukListyPlac paski = new DSWydrukListyPlac();
+			new CntrlListaPlac(upr).DajDaneWydrukListyPlac(new WydrukListyPlacWarunki { ListaPlac = KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1),
+				RodzajWydruku = RodzajWydrukuEnum.Pojedyncza, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum.Alfabetycznie }, paski);
+			Assert.Equal("Testowa", paski.OsobyDoPaska.Single(o => o.NrEwid == nrEwid).Nazwisko);
+			var sektory = paski.SkladnikiDoPaska.Where(k => k.NrEwid == nrEwid).ToDictionary(k => k.KodSkPl.Trim(), k => k.Sektor);
+			Assert.Equal(2, sektory[skladnikGodzin]);
+			Assert.Equal(3, sektory[potracenie]);
+
+			// Lista kasowa listy (RptKasowaPokwitowaniowa, jak z rejestru): wiersz osoby z kwotą do wypłaty.
+			string podglad = null;
+			Timer zegarWydruku = new Timer { Interval = 200 };
+			zegarWydruku.Tick += (s, e) =>
+			{
+				Form parametry = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmWyborParametrowWydruku");
+				if (parametry != null) { parametry.DialogResult = DialogResult.OK; return; }
+				foreach (Wydruki.Prezentacja.FrmWydruk f in Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().ToArray())
+				{
+					podglad = string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text));
+					f.Close();
+				}
+			};
+			zegarWydruku.Start();
+			try
+			{
+				new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(new WydrukListyPlacWarunki { ListaPlac = KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1),
+					RejestrLP = 'P', RodzajWydruku = RodzajWydrukuEnum.PojedynczaKasowa, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum._bez, WalutaWydrukuBilansowa = true }, null);
+			}
+			finally { zegarWydruku.Dispose(); }
+			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
+		}
+	}
+}
