@@ -15,9 +15,10 @@ testy() {
     fi
 }
 # Under Mono the test host now and then dies natively (X11 or libgdiplus: "Test host process crashed"
-# with no test failed); then the tests run once more. A failing test fails the run at once.
+# with no test failed); then the tests run again, three runs at most. A failing test fails the run at once.
 LOG=$(mktemp)
-if ! testy 2>&1 | tee "$LOG"; then
+for RUN in 1 2 3; do
+    if testy 2>&1 | tee "$LOG"; then exit 0; fi
     grep -q "Test host process crashed" "$LOG" && ! grep -qE "Failed: +[1-9]" "$LOG" || exit 1
-    testy
-fi
+done
+exit 1
