@@ -3,6 +3,7 @@
 # (ignored by git). Creates the database "infra" and its user (infra/infra), then loads the
 # stand-in's stored functions (stubs/SqlServer/*.sql) and the schema (000_Infra/sql/*.sql, in name
 # order). Safe to run again: a running server is reused and every script is written to be reloaded.
+# A second database, infra_obca (same user, the stand-in's functions only), stands for a foreign database of GenerSQL.
 #   baza.sh        start (or reuse) and load
 #   baza.sh stop   stop the server started here
 set -euo pipefail
@@ -52,11 +53,17 @@ CREATE USER IF NOT EXISTS 'infra'@'127.0.0.1' IDENTIFIED BY 'infra';
 CREATE USER IF NOT EXISTS 'infra'@'localhost' IDENTIFIED BY 'infra';
 GRANT ALL PRIVILEGES ON infra.* TO 'infra'@'127.0.0.1';
 GRANT ALL PRIVILEGES ON infra.* TO 'infra'@'localhost';
+CREATE DATABASE IF NOT EXISTS infra_obca CHARACTER SET utf8mb4 COLLATE utf8mb4_polish_ci;
+GRANT ALL PRIVILEGES ON infra_obca.* TO 'infra'@'127.0.0.1';
+GRANT ALL PRIVILEGES ON infra_obca.* TO 'infra'@'localhost';
 FLUSH PRIVILEGES;
 SQL
 
 for plik in "$REPO"/stubs/SqlServer/*.sql "$KATALOG"/sql/*.sql; do
 	[ -f "$plik" ] || continue
 	klient infra <"$plik" >/dev/null || { echo "baza: błąd w $plik" >&2; exit 1; }
+done
+for plik in "$REPO"/stubs/SqlServer/*.sql; do
+	klient infra_obca <"$plik" >/dev/null || { echo "baza: błąd w $plik (infra_obca)" >&2; exit 1; }
 done
 echo "baza: działa na 127.0.0.1:$PORT (baza infra, użytkownik infra)"

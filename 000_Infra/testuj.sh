@@ -20,5 +20,7 @@ LOG=$(mktemp)
 for RUN in 1 2 3; do
     if testy 2>&1 | tee "$LOG"; then exit 0; fi
     grep -q "Test host process crashed" "$LOG" && ! grep -qE "Failed: +[1-9]" "$LOG" || exit 1
+    # The host died only after every test had run and passed: nothing to run again.
+    grep -q "All tests finished running" "$LOG" && grep -qE "Passed!" "$LOG" && exit 0
 done
 exit 1

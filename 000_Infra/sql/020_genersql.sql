@@ -327,3 +327,135 @@ CREATE TABLE IF NOT EXISTS Wzorce (
     Dokument longblob NULL,
     PRIMARY KEY (Kategoria, Typ, Symbol)
 );
+
+-- Podział kosztów list płac (Infra.XInfra.XKPRozdKo, kolumny i typy z jej zapytań): GenerSQL zmienia w
+-- nim numery umów (NrUmowyKPKUPiC) i numery ewidencyjne pracowników (FrmPrzenumerujPracownikow).
+CREATE TABLE IF NOT EXISTS XKPRozdKo (
+    OkresO smallint NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    NrDokumentu varchar(20) NOT NULL,
+    RodzajKosztow varchar(10) NOT NULL,
+    Rok smallint NOT NULL,
+    Miesiac smallint NOT NULL,
+    ListaPlac smallint NOT NULL,
+    NrEwid int NOT NULL,
+    NrUmowy varchar(20) NOT NULL,
+    KontoKosztow varchar(30) NOT NULL,
+    GrupaZdarz varchar(10) NOT NULL,
+    SymbolZdarz varchar(20) NOT NULL,
+    RodzajDokumentow char(1) NULL,
+    NrSystemu char(1) NULL,
+    WartoscLPPodst decimal(16,2) NULL,
+    WartoscLPWylac decimal(16,2) NULL,
+    WartoscDoPodzialu decimal(16,2) NULL,
+    WspolczPodzialu decimal(15,10) NULL,
+    ProcentOdpisu decimal(13,3) NULL,
+    WartoscKosztu decimal(16,2) NULL,
+    KluczInfo varchar(100) NULL,
+    Info2 varchar(100) NULL,
+    Info3 varchar(100) NULL,
+    Info4 varchar(100) NULL,
+    Info5 varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, NrDokumentu, RodzajKosztow, Rok, Miesiac, ListaPlac, NrEwid, NrUmowy, KontoKosztow, GrupaZdarz, SymbolZdarz)
+);
+
+-- Plan urlopów i podstawy zasiłków kwartalne i roczne (Infra.KP.Dziedzinowa.KPPlanUrlopu,
+-- KPPodstChorKwart, KPPodstChorRok: kolumny i typy z ich zapytań, klucze z ich zbiorów danych).
+CREATE TABLE IF NOT EXISTS KPPlanUrlopu (
+    NrEwid int NOT NULL,
+    PodstDodat char(1) NOT NULL,
+    OkresOd datetime NOT NULL,
+    OkresDo datetime NULL,
+    KodAbsencji varchar(10) NULL,
+    TypUmowy char(1) NULL,
+    NrUmowy varchar(20) NULL,
+    NrAbsencji int NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, PodstDodat, OkresOd)
+);
+
+CREATE TABLE IF NOT EXISTS KPPodstChorKwart (
+    NrEwid int NOT NULL,
+    KodZasilku varchar(10) NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    PodstDodat char(1) NOT NULL,
+    RokNal smallint NOT NULL,
+    KwartNal smallint NOT NULL,
+    RokOLP smallint NOT NULL,
+    McOLP smallint NOT NULL,
+    PodstawaBrutto decimal(10,2) NULL,
+    SkladkiZUS decimal(15,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, KodZasilku, TypUmowy, PodstDodat, RokNal, KwartNal, RokOLP, McOLP)
+);
+
+CREATE TABLE IF NOT EXISTS KPPodstChorRok (
+    NrEwid int NOT NULL,
+    KodZasilku varchar(10) NOT NULL,
+    TypUmowy char(1) NOT NULL,
+    PodstDodat char(1) NOT NULL,
+    RokNal smallint NOT NULL,
+    RokOLP smallint NOT NULL,
+    McOLP smallint NOT NULL,
+    PodstawaBrutto decimal(10,2) NULL,
+    SkladkiZUS decimal(15,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (NrEwid, KodZasilku, TypUmowy, PodstDodat, RokNal, RokOLP, McOLP)
+);
+
+-- Tabele, które zmiana numeru ewidencyjnego pracownika w GenerSQL (FrmPrzenumerujPracownikow) przenosi
+-- na nowy numer i o których kod nie mówi nic więcej niż numer ewidencyjny.
+CREATE TABLE IF NOT EXISTS FKDokPismaWyk (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS FKRozrachunkiCechy (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS KPArkuszOcenyPracownik (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS KPDelegacje (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS KPNFZPrac (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS KPPodatkiOdliczRR (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS KPZUSRaportSkladek (NrEwid int NOT NULL);
+CREATE TABLE IF NOT EXISTS XSlOdsetek (NrEwid int NOT NULL);
+
+-- Słownik analityk kontrahentów przeniesiony z innego systemu: GenerSQL (przycisk "Kontrahenci:
+-- miejscowości z SlAnalSPO") uzupełnia z niego miejscowość i pocztę kontrahentów XSlKth ("K" + RdAnalityk,
+-- Anal); kolumny z jego odczytów wierszy.
+CREATE TABLE IF NOT EXISTS SlAnalSPO (
+    RdAnalityk varchar(1) NOT NULL,
+    Anal varchar(20) NOT NULL,
+    Miasto varchar(60) NULL,
+    Poczta varchar(60) NULL,
+    KodPocztowy varchar(10) NULL,
+    PRIMARY KEY (RdAnalityk, Anal)
+);
+
+-- Parametry fakturowania (FAParGlob: kolumny z zapytania Infra.SyriRix.CtrlKsiegowanie); GenerSQL czyta
+-- z niej EMATSQL - połączenie z bazą magazynową EMAT (FrmFaPozWZ).
+CREATE TABLE IF NOT EXISTS FAParGlob (
+    SyParam varchar(20) NOT NULL,
+    LpPrezentacji int NULL,
+    NaParam varchar(100) NULL,
+    WartoscParam varchar(500) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyParam)
+);
+
+-- Pozycje faktur: GenerSQL (FrmFaPozWZ) porównuje ilości pozycji cennika EMAT z dokumentami WZ bazy
+-- magazynowej; kolumny z jego zapytania.
+CREATE TABLE IF NOT EXISTS FAFaktPoz (
+    RejestrFaktur varchar(10) NOT NULL,
+    NrFaktury int NOT NULL,
+    KodCennika varchar(10) NOT NULL,
+    KodPozycjiCennikowej varchar(20) NOT NULL,
+    SyZak int NOT NULL,
+    SyMag int NOT NULL,
+    SyMat varchar(20) NOT NULL,
+    WyrCen int NOT NULL,
+    Ilosc decimal(15,3) NULL,
+    RokSprzedazy int NULL,
+    MiesiacSprzedazy int NULL,
+    PRIMARY KEY (RejestrFaktur, NrFaktury, KodPozycjiCennikowej, SyZak, SyMag, SyMat, WyrCen)
+);

@@ -343,3 +343,85 @@ CREATE TABLE IF NOT EXISTS KPRaportyDefPytaniaJez (
     DataCzas datetime NULL,
     PRIMARY KEY (SyJezyka, NrPytania)
 );
+
+-- Tłumaczenia tytułów raportów o zatrudnionych (R1, R2, R3 z KPRaportyTytuly) na języki wydruku
+-- (KPRaportyTytulyJez; RptRaportyWydruk, zakładka FrmTlumaczTytuly): pusty tytuł - zostaje polski.
+CREATE TABLE IF NOT EXISTS KPRaportyTytulyJez (
+    SyJezyka varchar(3) NOT NULL,
+    SyRaportu varchar(10) NOT NULL,
+    NrRaportu int NOT NULL,
+    TytulRaportu varchar(200) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyJezyka, SyRaportu, NrRaportu)
+);
+
+-- Tłumaczenia opisów (nagłówków) kolumn raportów o zatrudnionych (KPRaportyDefKolumnyJez; RptRaportyWydruk,
+-- zakładka FrmTlumaczKolumny): pusty opis - zostaje polski.
+CREATE TABLE IF NOT EXISTS KPRaportyDefKolumnyJez (
+    SyJezyka varchar(3) NOT NULL,
+    SyKolumny varchar(10) NOT NULL,
+    OpisKolumny varchar(100) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (SyJezyka, SyKolumny)
+);
+
+-- Pytania (warunki) raportów o zatrudnionych, które tłumaczy zakładka FrmTlumaczPytania: numer pytania
+-- (klucze R1_n, R2_n, R3_n odpowiedzi w WarunkiWydruku) i jego polska nazwa z opisu warunków wydruku.
+CREATE TABLE IF NOT EXISTS KPRaportyDefPytania (
+    NrPytania int NOT NULL,
+    SyRaportu varchar(10) NOT NULL,
+    TrescPytania varchar(200) NULL,
+    PRIMARY KEY (NrPytania)
+);
+INSERT INTO KPRaportyDefPytania (NrPytania, SyRaportu, TrescPytania)
+SELECT p.NrPytania, p.SyRaportu, p.TrescPytania FROM (
+    SELECT 1 AS NrPytania, 'R1' AS SyRaportu, 'Imię' AS TrescPytania
+    UNION ALL SELECT 2, 'R1', 'Płeć' UNION ALL SELECT 3, 'R1', 'Data urodzenia' UNION ALL SELECT 4, 'R1', 'Wiek'
+    UNION ALL SELECT 5, 'R1', 'Dokument tożsamości' UNION ALL SELECT 6, 'R1', 'Kod wykształcenia'
+    UNION ALL SELECT 7, 'R1', 'Ukończona szkoła' UNION ALL SELECT 8, 'R1', 'Zna język obcy'
+    UNION ALL SELECT 9, 'R1', 'Stopień znajomości języka' UNION ALL SELECT 10, 'R1', 'Zawód wykonywany'
+    UNION ALL SELECT 11, 'R1', 'Zawód wyuczony' UNION ALL SELECT 12, 'R1', 'Uprawnienia zawodowe'
+    UNION ALL SELECT 13, 'R1', 'Uprawnienia zaw. ważne' UNION ALL SELECT 14, 'R1', 'Kurs' UNION ALL SELECT 15, 'R1', 'Kurs ważny'
+    UNION ALL SELECT 16, 'R1', 'Stopień niepełnosprawności' UNION ALL SELECT 17, 'R1', 'Orzeczenie niep. ważne'
+    UNION ALL SELECT 18, 'R1', 'Status emeryty rencisty' UNION ALL SELECT 20, 'R1', 'Stopień pokrewieństwa członka rodziny'
+    UNION ALL SELECT 101, 'R2', 'Kody umów' UNION ALL SELECT 102, 'R2', 'Umowa ważna w dniu'
+    UNION ALL SELECT 103, 'R2', 'Umowy przeterminowane' UNION ALL SELECT 104, 'R2', 'Umowy zawieszone'
+    UNION ALL SELECT 105, 'R2', 'Badanie' UNION ALL SELECT 106, 'R2', 'Badanie ważne w dniu' UNION ALL SELECT 107, 'R2', 'Szkolenie BHP'
+    UNION ALL SELECT 108, 'R2', 'Szkolenie BHP przeterminowane w dniu' UNION ALL SELECT 109, 'R2', 'Pracuje wg. kalendarza'
+    UNION ALL SELECT 110, 'R2', 'Nagroda' UNION ALL SELECT 111, 'R2', 'Nagroda przyznana w okresie' UNION ALL SELECT 112, 'R2', 'Kara'
+    UNION ALL SELECT 113, 'R2', 'Kara udzielona w okresie' UNION ALL SELECT 114, 'R2', 'Kod NFZ'
+    UNION ALL SELECT 115, 'R2', 'Umowy zakończone' UNION ALL SELECT 116, 'R2', 'Umowy rozpoczęte'
+    UNION ALL SELECT 117, 'R2', 'Kod ubezpieczenia ZUS' UNION ALL SELECT 118, 'R2', 'Brak daty wyrejestrowania z ZUS'
+    UNION ALL SELECT 119, 'R2', 'Wybrane składniki płac' UNION ALL SELECT 120, 'R2', 'Data zmiany płac'
+    UNION ALL SELECT 123, 'R2', 'Kod warunków szczególnych' UNION ALL SELECT 124, 'R2', 'Okres pracy w warunkach szczególnych'
+    UNION ALL SELECT 201, 'R3', 'Rodzaj stażu pracy' UNION ALL SELECT 202, 'R3', 'Przedział lat pracy'
+    UNION ALL SELECT 203, 'R3', 'Przedział dat zmiany wymiaru' UNION ALL SELECT 204, 'R3', 'Przedział dat 1 zatr. u obecnego pracodawcy'
+) p WHERE NOT EXISTS (SELECT 1 FROM KPRaportyDefPytania d WHERE d.NrPytania = p.NrPytania);
+
+-- Schematy dekretacji list płac do FK (KPFK_Schematy): obiekty dekretacji okresu i rejestru list płac przepisane
+-- po każdej ich zmianie (CntrlKP_FK_Obiekty_Dekretacji.KPFK_Schematy_Dopisz): klucz zaliczania, konta Wn/Ma albo
+-- wzorzec konta rozdzielnika kosztów, rejestr FK.
+CREATE TABLE IF NOT EXISTS KPFK_Schematy (
+    OkresO smallint NOT NULL,
+    RejestrLP char(1) NOT NULL,
+    NrKolejny int NOT NULL,
+    KodKlucza varchar(10) NULL,
+    SumujSkladniki bit NULL,
+    SumujOsoby bit NULL,
+    KontoFKWn varchar(60) NULL,
+    KontoFKMa varchar(60) NULL,
+    RozdzielnikKosztow bit NULL,
+    KontoKosztowWNWzor varchar(60) NULL,
+    SyRejestru varchar(10) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, RejestrLP, NrKolejny)
+);
+
+-- Parametr modułu KP, który okno obiektu dekretacji czyta zawsze (FrmKP_FK_Obiekty_DekretacjiKPDM:
+-- KPParGlob.DajObiekt(0, "GFCzyFKSQL").tekstParam): wartość neutralna - bez FK na SQL (konta wpisywane tekstem).
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, Aktywna)
+SELECT 0, 'GFCzyFKSQL', 'S', 'Moduł FK na SQL (TAK - konta z planu kont FK)', 'FK', 'Księgowanie', 'NIE', 1
+WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'GFCzyFKSQL');

@@ -1078,3 +1078,7 @@ CREATE TABLE IF NOT EXISTS FKRDekretyRozliczenia (
     OstatnieKonto varchar(60) NULL,
     PRIMARY KEY (OkresO, Rok, Mies, DowodNr, NrPozycjiKs, NrDekretu, ZStrony, NrPozycjiRozr)
 );
+
+-- Notatka pracownika: zmiana numeru ewidencyjnego w GenerSQL (FrmPrzenumerujPracownikow) przenosi ją na
+-- nowy numer.
+ALTER TABLE XNotatnik ADD COLUMN IF NOT EXISTS NrEwid int NULL;

@@ -250,7 +250,7 @@ namespace Infra.GenerSQL
         SortedList polaTabel = new SortedList();
         StreamWriter plikTxt;
         for (int i = 0; i < tabeleCheck.Items.Count; i++)
-            wybraneTabele.Add(tabeleCheck.Items[i].ToString().Substring(5).Trim());
+            wybraneTabele.Add(tabeleCheck.Items[i].ToString().Substring(5).Replace(" - Log", "").Trim());
         for (int j = 0; j < tabeleTechniczne.Items.Count; j++)
             wybraneTabele.Add(tabeleTechniczne.Items[j].ToString().Substring(4, tabeleTechniczne.Items[j].ToString().Length - 4).Trim());
         if (openFileDialog.ShowDialog() == DialogResult.Abort)
@@ -331,7 +331,7 @@ namespace Infra.GenerSQL
             {
                 klucz = (string)item.Key;
                 plikTxt.WriteLine(tabela.PadRight(20, ' ') + (nazwa + ":").PadRight(20, ' ') + poleTabeli.typ.ToString().PadRight(10, ' ') + poleTabeli.rozmiar.ToString().PadLeft(5, ' ') + poleTabeli.precyzja.ToString().PadLeft(5, ' ') + "." + poleTabeli.skala.ToString());
-                plikTxt.WriteLine(klucz.Substring(0, klucz.Length - 50).PadRight(50, ' ') + (pole.nazwa + ":").PadRight(50, ' ') + pole.typ.ToString().PadRight(10, ' ') + pole.rozmiar.ToString().PadLeft(5, ' ') + pole.precyzja.ToString().PadLeft(5, ' ') + "." + pole.skala.ToString());
+                plikTxt.WriteLine(klucz.Substring(50, klucz.Length - 50).PadRight(50, ' ') + (pole.nazwa + ":").PadRight(50, ' ') + pole.typ.ToString().PadRight(10, ' ') + pole.rozmiar.ToString().PadLeft(5, ' ') + pole.precyzja.ToString().PadLeft(5, ' ') + "." + pole.skala.ToString());
                 plikTxt.WriteLine();
             }
         }
@@ -576,9 +576,9 @@ namespace Infra.GenerSQL
     // Zaznaczanie wszystkich pozycji, z pominięciem tych, które zaczynają się od "dt_"
     private void button5_Click(object sender, System.EventArgs e)
     {
-        // Substring(0, 3) needs every item to have at least 3 characters; a shorter item throws.
+        // Substring(5, 3) skips the item's number ("NNN. ") and needs a table name of at least 3 characters; a shorter one throws.
         for (int i = 0; i < tabeleCheck.Items.Count; i++)
-            if (tabeleCheck.Items[i].ToString().Substring(0, 3).ToLower() != "dt_")
+            if (tabeleCheck.Items[i].ToString().Substring(5, 3).ToLower() != "dt_")
                 tabeleCheck.SetItemChecked(i, true);
     }
     // Wypróbowanie funkcji

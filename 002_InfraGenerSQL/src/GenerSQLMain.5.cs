@@ -312,6 +312,7 @@ namespace Infra.GenerSQL
             XSlMiast.SetBaza(baza);
             KlasaDziedzinowa.SetBaza(baza);
             XInfra.XKP.KPKOP.SetBaza(baza);
+            XInfra.XKP.XKOP.SetBaza(baza);
             KP.Dziedzinowa.KPKUPiC.SetBaza(baza);
             KP.Dziedzinowa.KPKHP.SetBaza(baza);
             KP.Dziedzinowa.KPKUPiCUZUS.SetBaza(baza);

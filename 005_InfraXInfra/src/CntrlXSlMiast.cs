@@ -1,7 +1,9 @@
 // Kontroler słownika miejscowości (XSlMiast): automatyczne wyszukanie albo dopisanie miejscowości
 // podczas importu danych (GenerSQL ImportMagic.DajMiasto, ImportGrupowyTXT) oraz dane i zapis okna zmiany
-// miejscowości (FrmXSlMiastDM). Brakował w częściach; członkowie z wywołań.
+// miejscowości (FrmXSlMiastDM), okno słownika miejscowości (FrmXSlMiast) kontrolki wyboru miejscowości
+// (MiastaComboBox). Brakował w częściach; członkowie z wywołań.
 using System;
+using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 
 namespace Infra.XInfra
@@ -14,6 +16,36 @@ namespace Infra.XInfra
         public CntrlXSlMiast(Uprawnienia upr)
         {
             this.upr = upr;
+        }
+
+        /// <summary>Kontroler słownika miejscowości operatora.</summary>
+        public static CntrlXSlMiast DajUchwyt(Uprawnienia upr)
+        {
+            return new CntrlXSlMiast(upr);
+        }
+
+        /// <summary>Okno słownika miejscowości kraju syKraj (pusty - wszystkich): wybrana miejscowość albo null.</summary>
+        public XSlMiast Szukaj(string syKraj, IWin32Window oknoRodzica)
+        {
+            return Szukaj(syKraj, -1, "", oknoRodzica);
+        }
+
+        /// <summary>Okno słownika miejscowości ustawione na miejscowości nrMiasta.</summary>
+        public XSlMiast Szukaj(string syKraj, int nrMiasta, IWin32Window oknoRodzica)
+        {
+            return Szukaj(syKraj, nrMiasta, "", oknoRodzica);
+        }
+
+        /// <summary>Okno słownika miejscowości z nazwą do wyszukania (albo dopisania).</summary>
+        public XSlMiast Szukaj(string syKraj, string nazwa, IWin32Window oknoRodzica)
+        {
+            return Szukaj(syKraj, -1, nazwa, oknoRodzica);
+        }
+
+        private XSlMiast Szukaj(string syKraj, int nrMiasta, string nazwa, IWin32Window oknoRodzica)
+        {
+            using (FrmXSlMiast okno = new FrmXSlMiast(upr, this))
+                return okno.Szukaj(syKraj, nrMiasta, nazwa, oknoRodzica);
         }
 
         /// <summary>

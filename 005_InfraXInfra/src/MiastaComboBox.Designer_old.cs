@@ -62,12 +62,12 @@ namespace Infra.XInfra
             // erpBlad
             // 
             this.erpBlad.ContainerControl = this;
-            this.erpBlad.Icon = ((System.Drawing.Icon)(resources.GetObject("erpBlad.Icon")));
+            this.erpBlad.Icon = ((System.Drawing.Icon)(resources.GetObject("erpBlad.Icon"))) ?? this.erpBlad.Icon;
             // 
             // erpWymagane
             // 
             this.erpWymagane.ContainerControl = this;
-            this.erpWymagane.Icon = ((System.Drawing.Icon)(resources.GetObject("erpWymagane.Icon")));
+            this.erpWymagane.Icon = ((System.Drawing.Icon)(resources.GetObject("erpWymagane.Icon"))) ?? this.erpWymagane.Icon;
             // 
             // pnlPanel
             // 
@@ -173,7 +173,7 @@ namespace Infra.XInfra
             // erpInfo
             // 
             this.erpInfo.ContainerControl = this;
-            this.erpInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpInfo.Icon")));
+            this.erpInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpInfo.Icon"))) ?? this.erpInfo.Icon;
             // 
             // btnAdd
             // 
@@ -197,7 +197,6 @@ namespace Infra.XInfra
             // 
             this.bds.DataMember = "XSlMiast";
             this.bds.DataSource = this.ds;
-            this.bds.Sort = "NMiasta";
             // 
             // MiastaComboBox
             // 
@@ -216,6 +215,8 @@ namespace Infra.XInfra
             ((System.ComponentModel.ISupportInitialize)(this.erpInfo)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ds)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bds)).EndInit();
+            // Under Mono a BindingSource sorts only once its list is bound, after EndInit.
+            this.bds.Sort = "NMiasta";
             this.ResumeLayout(false);
 
         }

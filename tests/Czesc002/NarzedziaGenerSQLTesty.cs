@@ -6,7 +6,11 @@
 // tables (btnUsunTabele; only the test's own table is checked) and their export to Excel (btnDoXLS,
 // ExportDoXLS); and the text-file lists: checked tables (btnLista), column types of the database
 // (dajTypy), structure of checked views (tab "widoki", btnStrukturaWidokow), definitions of checked
-// procedures (tab "procedury", btnDefProc), tables holding the columns chosen in WczytajKolumny (button2).
+// procedures (tab "procedury", btnDefProc), tables holding the columns chosen in WczytajKolumny (button2),
+// columns of the database and columns of one name defined differently (dajPola, sprPola), columns of size 30
+// (button6, file in c:\temp); the browse of a checked view (button5); the ticks of the table lists
+// (btnUstaw, button1, ustawEI, wyczyscEI, zmienEI), the function test (button3) and the exit (btnExit);
+// contractors' towns taken from SlAnalSPO (button7, report in c:\temp).
 // The test's rows, tables, files and folder are removed at the end.
 using System;
 using System.Data;
@@ -361,6 +365,121 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(i > 0, string.Join(Environment.NewLine, wykaz));
 			Assert.StartsWith("     " + tabela.ToLower() + " ", wykaz[i + 1].ToLower());
 			Assert.Contains("varchar", wykaz[i + 1]);
+		}
+
+		[Fact]
+		public void PrzegladZaznaczonegoWidoku()
+		{
+			baza.PolBezW("create view " + tabela + "_V as (select 7 as Jeden, 'x' as Znak)");
+			string wiersze = null;
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				ZaznaczNaZakladce(gs, "widoki", tabela + "_V");
+				gs.Klik("button5", f =>
+				{
+					C1.Win.C1FlexGrid.C1FlexGrid siatka = (C1.Win.C1FlexGrid.C1FlexGrid)OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "grid");
+					wiersze = string.Join(" ", Enumerable.Range(siatka.Cols.Fixed, siatka.Cols.Count - siatka.Cols.Fixed).Select(c => Convert.ToString(siatka[siatka.Rows.Fixed, c])));
+					return false;
+				});
+			}
+			Assert.Equal("7 x", wiersze);
+		}
+
+		[Fact]
+		public void PolaBazyIRozneDefinicjeJednejKolumny()
+		{
+			string kolumna = "P002K" + los;
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key, " + kolumna + " varchar(12) null)");
+			baza.PolBezW("create table " + tabela + "_P (Id int not null primary key, " + kolumna + " int null)");
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+				{
+					Assert.Contains(Wykaz(gs, "dajPola"), w => w.Contains(".  " + kolumna + " "));
+					gs.Zaznacz(tabela);
+					gs.Klik("generuj");
+					string[] historia = Wykaz(gs, "sprPola");
+					int i = Array.FindIndex(historia, w => w.StartsWith(tabela + " ", StringComparison.OrdinalIgnoreCase) && w.Contains(kolumna + ":"));
+					Assert.True(i >= 0, string.Join(Environment.NewLine, historia));
+					Assert.StartsWith((tabela + "_P ").ToLower(), historia[i + 1].ToLower());
+				}
+			}
+			finally { baza.PolBezW("drop table if exists " + tabela + "_P"); }
+		}
+
+		[Fact]
+		public void KolumnyORozmiarze30DoPliku()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key, Konto30 varchar(30) null)");
+			// Folder c:\temp, który przycisk zakłada jako istniejący (pod Mono: c:/temp w katalogu bieżącym).
+			bool byl = Directory.Exists("c:");
+			Directory.CreateDirectory("c:/temp");
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+					gs.Klik("button6");
+				Assert.Contains(File.ReadAllLines("c:/temp/Pliki30Na50.txt"), w => w.Equals(tabela.PadRight(30) + " - Konto30", StringComparison.OrdinalIgnoreCase));
+			}
+			finally
+			{
+				if (!byl) Directory.Delete("c:", true);
+			}
+		}
+
+		[Fact]
+		public void ZaznaczeniaListTabelIKoniec()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key)");
+			baza.PolBezW("create table dt_" + tabela + " (Id int not null primary key)");
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+				{
+					CheckedListBox lista = gs.Pole<CheckedListBox>("tabeleCheck"), techniczne = gs.Pole<CheckedListBox>("tabeleTechniczne");
+					Func<string, bool> zazn = t => lista.GetItemChecked(gs.Lista("tabeleCheck").FindIndex(w => w.Substring(5).Equals(t, StringComparison.OrdinalIgnoreCase)));
+					gs.Klik("btnUstaw");
+					Assert.True(zazn(tabela) && !zazn("dt_" + tabela));
+					gs.Klik("button1");
+					Assert.True(!zazn(tabela) && zazn("dt_" + tabela));
+					gs.Klik("ustawEI");
+					Assert.Equal(lista.Items.Count + techniczne.Items.Count, lista.CheckedItems.Count + techniczne.CheckedItems.Count);
+					gs.Klik("wyczyscEI");
+					Assert.Equal(0, lista.CheckedItems.Count + techniczne.CheckedItems.Count);
+					gs.Klik("zmienEI");
+					Assert.Equal(lista.Items.Count + techniczne.Items.Count, lista.CheckedItems.Count + techniczne.CheckedItems.Count);
+					gs.Klik("button3");
+					gs.Klik("btnExit");
+					Assert.True(gs.Okno.IsDisposed || !gs.Okno.Visible);
+				}
+			}
+			finally { baza.PolBezW("drop table if exists dt_" + tabela); }
+		}
+
+		[Fact]
+		public void KontrahentDostajeMiejscowoscIPocztezSlAnalSPO()
+		{
+			string kth = "P" + los, miasto = "P002M" + los, poczta = "P002P" + los;
+			baza.PolBezW("insert into XSlKth (SySlow, SyKth) values ('KD', @0)", kth, DbType.AnsiString, kth.Length);
+			baza.PolBezW("insert into SlAnalSPO (RdAnalityk, Anal, Miasto, Poczta, KodPocztowy) values ('D', @0, @1, @2, '00-950')",
+				kth, DbType.AnsiString, kth.Length, miasto, DbType.AnsiString, miasto.Length, poczta, DbType.AnsiString, poczta.Length);
+			bool byl = Directory.Exists("c:");
+			Directory.CreateDirectory("c:/temp");
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+					gs.Klik("button7", f => OknoGenerSQL.Nacisnij(f, "OK"));
+				Assert.Equal(baza.PolDajInt("select NrMiasta from XSlMiast where NMiasta=@0", miasto, DbType.AnsiString, miasto.Length) + " " +
+					baza.PolDajInt("select NrMiasta from XSlMiast where NMiasta=@0", poczta, DbType.AnsiString, poczta.Length),
+					baza.PolDajStr("select concat(IdMiejscowosc, ' ', IdPocztaMiejsc) from XSlKth where SySlow='KD' and SyKth=@0", kth, DbType.AnsiString, kth.Length));
+				Assert.Contains(File.ReadAllLines("c:/temp/RaportSPO.txt"), w => w.StartsWith(" KD " + kth + "|") && w.Contains(miasto));
+			}
+			finally
+			{
+				if (!byl) Directory.Delete("c:", true);
+				baza.PolBezW("delete from SlAnalSPO where Anal=@0", kth, DbType.AnsiString, kth.Length);
+				baza.PolBezW("delete from XSlKth where SySlow='KD' and SyKth=@0", kth, DbType.AnsiString, kth.Length);
+				baza.PolBezW("delete from XSlMiast where NMiasta in (@0, @1)", miasto, DbType.AnsiString, miasto.Length, poczta, DbType.AnsiString, poczta.Length);
+			}
 		}
 	}
 }

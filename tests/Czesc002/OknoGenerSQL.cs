@@ -21,10 +21,11 @@ namespace Infra.Testy.Jednostkowe
 		public readonly string Katalog = Path.Combine(Path.GetTempPath(), "p010_" + Guid.NewGuid().ToString("N"));
 		public readonly GenerSQLMain Okno;
 
-		public OknoGenerSQL()
+		/// <param name="polaczenie">Połączenie pliku UDL (bez niego - baza testów).</param>
+		public OknoGenerSQL(string polaczenie = null)
 		{
 			Directory.CreateDirectory(Katalog);
-			File.WriteAllLines(Path.Combine(Katalog, Environment.GetCommandLineArgs()[1]), Udl);
+			File.WriteAllLines(Path.Combine(Katalog, Environment.GetCommandLineArgs()[1]), polaczenie == null ? Udl : new[] { Udl[0], Udl[1], polaczenie });
 			string byl = Environment.CurrentDirectory;
 			Environment.CurrentDirectory = Katalog;
 			try { Okno = new GenerSQLMain(); }

@@ -1,7 +1,9 @@
 // Zadania tablic limitów KP (CtrlKPLimity: "Tabele limitów i wskaźników", "Tabele limitów", "Tabele
 // progresywne") ze startu programu (MenuProgramu): okno SlLimity pokazuje nagłówki tablic z bazy -
 // wszystkie, tylko tablice limitów albo tylko progresywne - a Dopisz (okno SlLimityDopisz) dopisuje
-// tablicę pod nowym numerem. Test dopisuje własne tablice (numery losowe) i usuwa je na końcu.
+// tablicę pod nowym numerem; Miesięczne otwiera macierz progów tablicy (SlLimityWartosci z KPLimityView),
+// której Dopisz (okno KPLimityViewDopiszP) zapisuje nowy próg. Test dopisuje własne tablice (numery losowe)
+// i usuwa je na końcu.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,6 +12,7 @@ using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Start;
+using C1.Win.C1TrueDBGrid;
 using Infra.XInfra.XKPSlowniki;
 using Xunit;
 
@@ -41,6 +44,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
+			baza.PolBezW("delete from KPLimityMc where NrTablicyKP=@0", limity, DbType.Int16, 2);
 			baza.PolBezW("delete from KPLimityNaglowki where NrTablicyKP in (@0, @1) or NazwaSkr=@2", limity, DbType.Int16, 2, limity + 1, DbType.Int16, 2,
 				"NOWA TEST " + limity, DbType.AnsiString, 20);
 		}
@@ -104,6 +108,67 @@ namespace Infra.Testy.Jednostkowe
 			List<int> tylkoProgresywne = Tablice(menu, "Tabele progresywne");
 			Assert.Contains(progresja, tylkoProgresywne);
 			Assert.DoesNotContain(limity, tylkoProgresywne);
+		}
+
+		/// <summary>Klika przycisk o nazwie name w oknie okno.</summary>
+		static void Kliknij(Control okno, string name) { ((Button)okno.Controls.Find(name, true).Single()).PerformClick(); }
+
+		[Fact]
+		public void MacierzProgowPokazujeIZapisujeProgiMiesieczne()
+		{
+			DateTime data = new DateTime(2024, 1, 1);
+			baza.PolBezW("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinMc, MaxMc) values (@0, @1, 1, 1, '1', 10, 0, 1000)",
+				limity, DbType.Int16, 2, data, DbType.DateTime, 8);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPLimity).Assembly);
+			menu.Inicjuj();
+			List<string> progi = new List<string>();
+			Timer zegar = new Timer { Interval = 200 }, zegarMacierz = new Timer { Interval = 200 }, zegarProg = new Timer { Interval = 200 };
+			zegarProg.Tick += delegate
+			{
+				KPLimityViewDopiszP prog = Application.OpenForms.OfType<KPLimityViewDopiszP>().FirstOrDefault();
+				if (prog == null) return;
+				zegarProg.Stop();
+				((C1.Win.C1Input.C1NumericEdit)prog.Controls.Find("stopaNumeric", true).Single()).Value = 20m;
+				((C1.Win.C1Input.C1NumericEdit)prog.Controls.Find("minimumNumeric", true).Single()).Value = 1000.01m;
+				((C1.Win.C1Input.C1NumericEdit)prog.Controls.Find("maksimumNumeric", true).Single()).Value = 5000m;
+				Kliknij(prog, "buttonOK");
+				if (prog.Visible) prog.Close();
+			};
+			zegarMacierz.Tick += delegate
+			{
+				SlLimityWartosci macierz = Application.OpenForms.OfType<SlLimityWartosci>().FirstOrDefault();
+				if (macierz == null) return;
+				zegarMacierz.Stop();
+				zegarProg.Start();
+				Kliknij(macierz, "buttonDopisz");
+				C1TrueDBGrid siatka = (C1TrueDBGrid)macierz.Controls.Find("teTrueDBGridLewa", true).Single();
+				for (int i = 0; i < siatka.RowCount; i++)
+					progi.Add(siatka[i, "Lp"] + ":" + Convert.ToDecimal(siatka[i, "Stopa"]).ToString("0") + ":" + Convert.ToDecimal(siatka[i, "MaxMc"]).ToString("0")
+						+ ":" + siatka[i, "PozostaleLimity"].ToString().StartsWith("od " + data.ToShortDateString() + ": stopa"));
+				macierz.Close();
+			};
+			zegar.Tick += delegate
+			{
+				SlLimity okno = Application.OpenForms.OfType<SlLimity>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				DataGridView grid = (DataGridView)okno.Controls.Find("grid", true).Single();
+				grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToInt32(r.Cells["NrTablicyKP"].Value) == limity).Cells["NrTablicyKP"];
+				zegarMacierz.Start();
+				Kliknij(okno, "buttonMiesięczne");
+				okno.Close();
+			};
+			zegar.Start();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPLimity) && p.Opis == "Tabele limitów"), null);
+			foreach (Timer t in new[] { zegar, zegarMacierz, zegarProg }) t.Dispose();
+
+			// próg z bazy i próg dopisany w oknie progu (od dziś: okno proponuje dzisiejszą datę zmiany) ze zmianami
+			// względem progu z bazy, od razu w macierzy
+			Assert.Equal(new[] { "1:10:1000:False", "1:20:5000:True" }, progi.OrderBy(p => p).ToArray());
+			DataTable zapisane = baza.PolDajDT_DA("select Lp, Kateg, MinMc from KPLimityMc where NrTablicyKP=@0 and DataZmiany=@1", limity, DbType.Int16, 2, DateTime.Today, DbType.DateTime, 8);
+			Assert.Equal(1, zapisane.Rows.Count);
+			Assert.Equal("1", Convert.ToString(zapisane.Rows[0]["Kateg"]));
+			Assert.Equal(1000.01m, Convert.ToDecimal(zapisane.Rows[0]["MinMc"]));
 		}
 	}
 }

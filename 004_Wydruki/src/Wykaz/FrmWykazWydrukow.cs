@@ -505,7 +505,8 @@ namespace Wydruki.Wykaz
                     // wywolaj formę z HZ
                     try
                     {
-                        Assembly assembly = Assembly.LoadFile(AppDomain.CurrentDomain.BaseDirectory + "kpnet.dll");
+                        // The KP classes stand in this same assembly (one library, PLAN.md), not in kpnet.dll.
+                        Assembly assembly = typeof(FrmWykazWydrukow).Assembly;
                         Type type = assembly.GetType("Infra.KP.RaportyOZatrudnionych.CntrlRaportyOZatrudnionych");
 
                         MethodInfo method = type.GetMethod("DajUchwyt");

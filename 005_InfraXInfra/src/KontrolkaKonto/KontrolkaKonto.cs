@@ -84,9 +84,9 @@ namespace Infra.XInfra.KontrolkaKonto
             this.btnNazwa.UseVisualStyleBackColor = true;
             this.btnNazwa.Click += new System.EventHandler(this.btnNazwa_Click);
             this.erpError.ContainerControl = this;
-            this.erpError.Icon = ((System.Drawing.Icon)(resources.GetObject("erpError.Icon")));
+            this.erpError.Icon = ((System.Drawing.Icon)(resources.GetObject("erpError.Icon"))) ?? this.erpError.Icon;
             this.erpRequired.ContainerControl = this;
-            this.erpRequired.Icon = ((System.Drawing.Icon)(resources.GetObject("erpRequired.Icon")));
+            this.erpRequired.Icon = ((System.Drawing.Icon)(resources.GetObject("erpRequired.Icon"))) ?? this.erpRequired.Icon;
             this.txtKonto.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtKonto.Location = new System.Drawing.Point(0, 0);
             this.txtKonto.Margin = new System.Windows.Forms.Padding(0);
@@ -119,7 +119,7 @@ namespace Infra.XInfra.KontrolkaKonto
             this.tlpTab.Size = new System.Drawing.Size(200, 20);
             this.tlpTab.TabIndex = 5;
             this.erpInfo.ContainerControl = this;
-            this.erpInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpInfo.Icon")));
+            this.erpInfo.Icon = ((System.Drawing.Icon)(resources.GetObject("erpInfo.Icon"))) ?? this.erpInfo.Icon;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.tlpTab);

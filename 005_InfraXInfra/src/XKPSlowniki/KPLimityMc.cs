@@ -16,7 +16,7 @@ namespace Infra.XInfra.XKPSlowniki
 	/// danych tabelarycznych.
 	/// </summary>
 	[Formy.InitDb]
-	public class KPLimityMc : KPLimityBase, IKlasaDziedzinowa
+	public partial class KPLimityMc : KPLimityBase, IKlasaDziedzinowa
 	{
 		/// <summary>
 		/// Lower and upper monthly bound, sent to the database as decimal with precision 10 and

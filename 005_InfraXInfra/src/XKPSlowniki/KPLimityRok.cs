@@ -1,6 +1,6 @@
 // Klasa dziedzinowa tabeli KPLimityRok (roczne limity tablic limitów KP: tablica, data zmiany, Lp,
 // przedział, kategoria, stopa, dolna i górna granica roczna), odpowiednik KPLimityMc dla limitów
-// rocznych. Brakowała w części; członkowie z wywołań (GenerSQL ImportMagic.GenSLTYABS).
+// rocznych. Brakowała w części; członkowie z wywołań (GenerSQL ImportMagic.GenSLTYABS, macierz progów KPLimityView).
 using System;
 using System.Data;
 using System.Linq;
@@ -59,6 +59,54 @@ namespace Infra.XInfra.XKPSlowniki
 			return true;
 		}
 		private const string Kolumny = "NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinRok, MaxRok, Oper, DataCzas";
+
+		/// <summary>Dopisuje próg progresywny (jak KPLimityMc.DopiszProgres): Lp i kategoria to kolejny numer tablicy od daty zmiany.</summary>
+		public override bool DopiszProgres()
+		{
+			if (dataZmiany < XKP.XKPConst.DataMinimalna) dataZmiany = XKP.XKPConst.DataMinimalna;
+			lp = KolejnyLP();
+			kateg = lp.ToString();
+			return DopiszLimit();
+		}
+
+		/// <summary>Zapisuje próg pod jego kluczem (kategoria = Lp, jak KPLimityMc.Modyfikuj).</summary>
+		public override bool Modyfikuj()
+		{
+			kateg = lp.ToString();
+			baza.PolBezW("update KPLimityRok set CzyPrzedzial=@3, Kateg=@4, Stopa=@5, MinRok=@6, MaxRok=@7, Oper=@8, DataCzas=@9 "
+				+ "where NrTablicyKP=@0 and DataZmiany=@1 and Lp=@2",
+				nrTablicyKP, DbType.Int32, 4,
+				dataZmiany, DbType.DateTime, 8,
+				lp, DbType.Int32, 4,
+				czyPrzedzial, DbType.Boolean, 1,
+				kateg, DbType.AnsiString, Math.Max(1, kateg.Length),
+				stopa, DbType.Decimal, 17,
+				minRok, DbType.Decimal, 17,
+				maxRok, DbType.Decimal, 17,
+				oper ?? "", DbType.AnsiString, Math.Max(1, (oper ?? "").Length),
+				dataCzas, DbType.DateTime, 8);
+			return true;
+		}
+
+		/// <summary>Usuwa próg z bazy.</summary>
+		public override bool Usun()
+		{
+			baza.PolBezW("delete from KPLimityRok where NrTablicyKP=@0 and DataZmiany=@1 and Lp=@2",
+				nrTablicyKP, DbType.Int32, 4, dataZmiany, DbType.DateTime, 8, lp, DbType.Int32, 4);
+			return true;
+		}
+
+		/// <summary>Zmiany progu względem jego poprzedniej wersji (KPLimityRoznice), pokazywane w macierzy.</summary>
+		public string pozostaleLimity = "";
+
+		/// <summary>Próg z wiersza zbioru danych tablic limitów, ze zmianami względem poprzedniej wersji.</summary>
+		public KPLimityRok(KPSKLPLDataSet.KPLimityRokRow wiersz, KPLimityRoznice roznice)
+		{
+			KPLimityRok l = DataRow2KPLimityRok(wiersz);
+			nrTablicyKP = l.nrTablicyKP; dataZmiany = l.dataZmiany; lp = l.lp; czyPrzedzial = l.czyPrzedzial; kateg = l.kateg;
+			stopa = l.stopa; minRok = l.minRok; maxRok = l.maxRok; oper = l.oper; dataCzas = l.dataCzas;
+			pozostaleLimity = roznice.Opis(wiersz, "MinRok", "MaxRok");
+		}
 
 		/// <summary>Limity tablicy z ostatniej daty zmiany nie późniejszej niż dataMax (tabela KPLimityRok w ds), od najniższej
 		/// granicy dolnej - jak KPLimityMc.DajWszystkoDlaTabeliIDaty.</summary>

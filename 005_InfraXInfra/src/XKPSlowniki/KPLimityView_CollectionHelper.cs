@@ -58,7 +58,7 @@ namespace Infra.XInfra.XKPSlowniki
         kplimitymcCollection.Clear();
         for (j = 0; j < ileProgowMcLewa; j++)
         {
-          StrukturyDanychKP.KPLimityMc kplimitymc = refCtrl.KPSlLimityDataSet.KPLimityMc[j];
+          KPSKLPLDataSet.KPLimityMcRow kplimitymc = refCtrl.KPSlLimityDataSet.KPLimityMc[j];
           kplimitymcCollection.dodajElement(new KPLimityMc(kplimitymc, limityRoznice));
           // Highlight and selection flags on the source rows are reset on every rebuild.
           kplimitymc.czyPodswietlony = false;
@@ -84,7 +84,7 @@ namespace Infra.XInfra.XKPSlowniki
         kplimityrokCollection.Clear();
         for (j = 0; j < ileProgowMcPrawa; j++)
         {
-          StrukturyDanychKP.KPLimityRok kplimityrok = refCtrl.KPSlLimityDataSet.KPLimityRok[j];
+          KPSKLPLDataSet.KPLimityRokRow kplimityrok = refCtrl.KPSlLimityDataSet.KPLimityRok[j];
           kplimityrokCollection.dodajElement(new KPLimityRok(kplimityrok, limityRoznice));
           kplimityrok.czyPodswietlony = false;
           kplimityrok.czyZaznaczony = false;

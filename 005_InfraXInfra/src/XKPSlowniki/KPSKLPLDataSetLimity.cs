@@ -1,6 +1,6 @@
 // Część KPSKLPLDataSet (KPSKLPLDataSet.xsd) z metodami tablic limitów, które woła CtrlKPLimity i CtrlXSlSkPl:
 // zapamiętanie zapisanych lub usuniętych nagłówków i limitów, daty zmiany tablic (unikalne, z relacją do
-// limitów tej daty), wybór limitów tablicy od daty i usuwanie składnika z kluczy odliczeń stażu.
+// limitów tej daty), wybór limitów tablicy od daty, unikalność stopy progu i usuwanie składnika z kluczy odliczeń stażu.
 using System;
 using System.Data;
 using Infra.XInfra.XKPSlowniki;
@@ -61,6 +61,29 @@ namespace Infra.XInfra
             public void AktualizujRekord(global::Infra.XInfra.XKPSlowniki.KPLimityMc x) { WierszSlownika.AktualizujRekord(this, x); }
             public DataRow[] Select_NrTablicyKP_DataZmiany(int nrTablicyKP, DateTime dataZmiany) { return TablicaOdDaty(this, nrTablicyKP, dataZmiany); }
             public KPLimityMcRow PobierzRekord(int nrTablicyKP, DateTime dataZmiany, int lp) { return (KPLimityMcRow)Pobierz(this, nrTablicyKP, dataZmiany, lp); }
+            public bool UnikalnaStopa(int nrTablicyKP, DateTime dataZmiany, int lp, decimal stopa) { return StopaUnikalna(this, nrTablicyKP, dataZmiany, lp, stopa); }
+        }
+
+        /// <summary>Wiersz progu miesięcznego: podświetlenie i zaznaczenie w macierzy KPLimityView.</summary>
+        public partial class KPLimityMcRow
+        {
+            public bool czyPodswietlony;
+            public bool czyZaznaczony;
+        }
+
+        /// <summary>Wiersz progu rocznego: podświetlenie i zaznaczenie w macierzy KPLimityView.</summary>
+        public partial class KPLimityRokRow
+        {
+            public bool czyPodswietlony;
+            public bool czyZaznaczony;
+        }
+
+        /// <summary>Czy żaden inny próg (inne Lp) tablicy z tej daty zmiany nie ma tej stopy.</summary>
+        private static bool StopaUnikalna(DataTable t, int nrTablicyKP, DateTime dataZmiany, int lp, decimal stopa)
+        {
+            foreach (DataRow r in TablicaOdDaty(t, nrTablicyKP, dataZmiany))
+                if (Convert.ToInt32(r["Lp"]) != lp && !r.IsNull("Stopa") && Convert.ToDecimal(r["Stopa"]) == stopa) return false;
+            return true;
         }
 
         public partial class KPLimityRokDataTable
@@ -68,6 +91,7 @@ namespace Infra.XInfra
             public void AktualizujRekord(global::Infra.XInfra.XKPSlowniki.KPLimityRok x) { WierszSlownika.AktualizujRekord(this, x); }
             public DataRow[] Select_NrTablicyKP_DataZmiany(int nrTablicyKP, DateTime dataZmiany) { return TablicaOdDaty(this, nrTablicyKP, dataZmiany); }
             public KPLimityRokRow PobierzRekord(int nrTablicyKP, DateTime dataZmiany, int lp) { return (KPLimityRokRow)Pobierz(this, nrTablicyKP, dataZmiany, lp); }
+            public bool UnikalnaStopa(int nrTablicyKP, DateTime dataZmiany, int lp, decimal stopa) { return StopaUnikalna(this, nrTablicyKP, dataZmiany, lp, stopa); }
 
             /// <summary>Limit tablicy o najniższym Lp z ostatniej daty zmiany nie późniejszej niż data; brak - null.</summary>
             public DataRow Select_NrTablicyKP_MAXDataZmiany(int nrTablicyKP, DateTime data)

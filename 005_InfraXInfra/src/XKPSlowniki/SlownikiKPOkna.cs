@@ -1,6 +1,6 @@
 // Brakujące okna słowników KP wołane przez ich kontrolery (SlSkPl - składniki płac, CtrlXSlSkPl; SlTypSkPl -
 // typy składników, CtrlKPSlTypSkPl; SlKlZal - klucze zaliczenia, CtrlKPKlZal; SlLimity - tablice limitów
-// i wskaźników, CtrlKPLimity): siatka słownika ze zbioru danych KPSKLPLDataSet (SlownikSiatkaKP).
+// i wskaźników, CtrlKPLimity, z oknem progów SlLimityWartosci): siatka słownika ze zbioru danych KPSKLPLDataSet (SlownikSiatkaKP).
 using System.Data;
 using System.Windows.Forms;
 using Infra.Standardy;
@@ -124,6 +124,22 @@ namespace Infra.XInfra.XKPSlowniki
                 KPLimityNaglowki n = KPLimityNaglowki.DataRow2KPLimityNaglowki(r);
                 Edytuj(n, XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Modyfikuj, n.czyProgresja == true);
             });
+            PrzyciskEdycji("Miesięczne", 272, (s, e) => Wartosci(true));
+            PrzyciskEdycji("Roczne", 360, (s, e) => Wartosci(false));
+        }
+
+        /// <summary>Okno progów miesięcznych albo rocznych wskazanej tablicy (SlLimityWartosci z macierzą KPLimityView).</summary>
+        private void Wartosci(bool miesieczne)
+        {
+            DataRow r = Biezacy();
+            if (r == null) return;
+            KPLimityNaglowki n = KPLimityNaglowki.DataRow2KPLimityNaglowki(r);
+            if (!n.czyProgresja.HasValue) n.czyProgresja = false;
+            using (SlLimityWartosci okno = new SlLimityWartosci(ctrl))
+            {
+                if (miesieczne) okno.OtworzOknoLimityMC(this, n);
+                else okno.OtworzOknoLimityROK(this, n);
+            }
         }
 
         /// <summary>Okno dopisania / zmiany nagłówka tablicy (SlLimityDopisz), limitów albo progresywnej.</summary>

@@ -1508,9 +1508,25 @@ namespace C1.Win.C1FlexGrid
 			{
 				wPrzebudowie = false;
 			}
+			UstawKursor(staryWiersz, staraKolumna);
+			dgv.Invalidate();
+		}
+
+		/// <summary>Puts the cursor back on its row (model indexes) after the DataGridView's rows were made again.</summary>
+		internal void UstawKursor(int staryWiersz, int staraKolumna)
+		{
 			if (staryWiersz >= 0)
 			{
 				int dr = Math.Min(Math.Max(mapaWierszy.IndexOf(staryWiersz) < 0 ? Math.Min(staryWiersz, mapaWierszy.Count - 1) : mapaWierszy.IndexOf(staryWiersz), 0), mapaWierszy.Count - 1);
+				// The cursor rests on no fixed row (fixed rows after the first are DataGridView rows too): from one it
+				// goes to the data row of the bound list's position, else to the first data row.
+				if (dr >= 0 && mapaWierszy[dr] < rows.Fixed)
+				{
+					int poz = menedzer != null ? menedzer.Position : -1;
+					int d = mapaWierszy.FindIndex(w => w >= rows.Fixed && rows[w].IndeksDanych == poz);
+					if (d < 0) d = mapaWierszy.FindIndex(w => w >= rows.Fixed);
+					if (d >= 0) dr = d;
+				}
 				if (dr >= 0 && mapaKolumn.Count > 0)
 				{
 					int dc = Math.Max(mapaKolumn.IndexOf(staraKolumna), 0);
@@ -1523,7 +1539,6 @@ namespace C1.Win.C1FlexGrid
 					}
 				}
 			}
-			dgv.Invalidate();
 		}
 
 		void Dgv_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
@@ -1812,6 +1827,15 @@ namespace C1.Win.C1FlexGrid
 			readonly C1FlexGrid wlasciciel;
 
 			public SiatkaWewnetrzna(C1FlexGrid wlasciciel) { this.wlasciciel = wlasciciel; DoubleBuffered = true; }
+
+			/// <summary>Mono's DataGridView puts the cursor on its first row when its handle is made: it goes back to its row.</summary>
+			protected override void OnHandleCreated(EventArgs e)
+			{
+				int wiersz = wlasciciel.Row, kolumna = wlasciciel.Col;
+				base.OnHandleCreated(e);
+				if (wiersz < 0) { wiersz = wlasciciel.Row; kolumna = wlasciciel.Col; }
+				wlasciciel.UstawKursor(wiersz, kolumna);
+			}
 
 			protected override bool ProcessDialogKey(Keys keyData)
 			{

@@ -440,7 +440,12 @@ namespace C1.Win.C1Input
 				string wz = fi.WzorzecNet();
 				if (wz != null && DateTime.TryParseExact(tekst, wz, kultura, DateTimeStyles.AllowWhiteSpaces, out d)
 					|| DateTime.TryParse(tekst, kultura, DateTimeStyles.AllowWhiteSpaces, out d))
-				{ wynik = d; return true; }
+				{
+					// A time format shows no date: the text changes only the time of the current value.
+					bool bezDaty = wz != null && (wz == "T" || wz == "t" || wz.Length > 1 && wz.IndexOfAny(new[] { 'd', 'M', 'y' }) < 0);
+					if (bezDaty && value is DateTime) d = ((DateTime)value).Date + d.TimeOfDay;
+					wynik = d; return true;
+				}
 				return false;
 			}
 			if (t == typeof(TimeSpan))

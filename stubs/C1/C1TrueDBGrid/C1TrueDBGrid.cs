@@ -267,8 +267,9 @@ namespace C1.Win.C1TrueDBGrid
 		/// <summary>Binds again to the same data (holdFields keeps the columns).</summary>
 		public void Rebind(bool holdFields)
 		{
+			object zrodlo = dataSource;
 			SetDataBinding(null, dataMember, holdFields);
-			SetDataBinding(dataSource, dataMember, holdFields);
+			SetDataBinding(zrodlo, dataMember, holdFields);
 		}
 
 		public void BeginInit() { inicjalizacja++; }

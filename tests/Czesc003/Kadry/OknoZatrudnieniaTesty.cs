@@ -35,7 +35,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			foreach (string t in new[] { "KPKUPiC", "KPKHP" })
+				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 		}
 

@@ -2,7 +2,7 @@
 // listy: menu programu otwiera okno generowania listy P/2010/12/1; okno testu wybiera wzorzec i osobę testu i generuje
 // jej składniki (składnik stały z KPStaleSkladniki, godziny z ewidencji czasu pracy do obliczenia algorytmem), potem
 // obliczenie osoby przyciskiem Oblicz okna edycji osoby listy (FrmKPLpOsobaEdycja, jak z rejestru) liczy godziny algorytmem 1 słownika algorytmów KP z wagą z wyrażenia
-// (NCalc, symbol WE - wymiar etatu) i zapisuje netto (X1N), które okno pokazuje do wypłaty, a lista kasowa drukuje. Dane testu z losowymi kluczami, usuwane na końcu.
+// (NCalc, symbol WE - wymiar etatu) i zapisuje netto (X1N), które okno pokazuje do wypłaty, a pasek osoby (Drukuj), lista kasowa, paski listy i sumy wybranych składników (rejestr) drukują. Dane testu z losowymi kluczami, usuwane na końcu.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -51,7 +51,7 @@ namespace Infra.Testy.Jednostkowe
 				Sql("update KPWyplatyRejestr set Wzorzec=@0 where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1", P(wzorzec));
 			Sql("insert into KPWyplatyWzorce (WzorzecLP, Opis, RejestrLP, JakZSA, JakZSE, JakZSP, JakZSS_typS, JakZSS_typU, JakZSU, JakZSZ) values (@0, 'Wzorzec testu', 'P', '0', '1', '0', '1', '0', '0', '0')", P(wzorzec));
 			Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1), (@0, @2), (@0, @3)", P(wzorzec, skladnikStaly, skladnikGodzin, potracenie));
-			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac) values (@0, 'S', 'Płaca zasadnicza', 'K', 'W', 'PLN', 1, 0), (@1, 'E', 'Nadgodziny', 'K', 'W', 'PLN', 2, 0), (@2, 'S', 'Potrącenie', 'K', 'P', 'PLN', 3, 1)", P(skladnikStaly, skladnikGodzin, potracenie));
+			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac) values (@0, 'S', 'Płaca zasadnicza', 'Płaca zasadnicza', 'K', 'W', 'PLN', 1, 0), (@1, 'E', 'Nadgodziny', 'Nadgodziny', 'K', 'W', 'PLN', 2, 0), (@2, 'S', 'Potrącenie', 'Potrącenie', 'K', 'P', 'PLN', 3, 1)", P(skladnikStaly, skladnikGodzin, potracenie));
 			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000002', @0), ('0000002', @1), ('0000003', @2)", P(skladnikStaly, skladnikGodzin, potracenie));
 			Sql("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, KodSklPodstawy, KodSklIlosc, Aktywny, SklPodstawyJestMnoznikiem, KontrolujWynik, WagaWyrazenie, Wart_Par1)"
 				+ " values (@0, 1, @1, @2, '', '', 1, 1, 0, 'WE * 75', '')", P(nrEwid, system, skladnikGodzin));
@@ -198,7 +198,7 @@ namespace Infra.Testy.Jednostkowe
 			// Obliczenie z okna edycji osoby listy (Oblicz - polecenie 0: oblicz wypłatę).
 			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
 			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
-			string doWyplaty = null;
+			string doWyplaty = null, pasekOsoby = null;
 			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(upr, new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
 			{
 				okno.Show();
@@ -207,9 +207,23 @@ namespace Infra.Testy.Jednostkowe
 				oblicz.AkcjaDomyslna = 0;
 				oblicz.PerformClick();
 				doWyplaty = okno.Controls.Find("txtDoWyplaty", true).Single().Text;
+				// Pasek osoby przyciskiem Drukuj (RptPasekJednejOsoby w podglądzie wydruku).
+				Timer zegarPaska = new Timer { Interval = 100 };
+				zegarPaska.Tick += (s, e) =>
+				{
+					foreach (C1PrintPreviewForm p in Application.OpenForms.OfType<C1PrintPreviewForm>().Where(p => p.Visible).ToArray())
+					{
+						p.Raport.Render();
+						pasekOsoby = string.Join("\n", p.Raport.Tekst);
+						p.Close();
+					}
+				};
+				zegarPaska.Start();
+				try { ((Button)okno.Controls.Find("btnDrukuj", true).Single()).PerformClick(); } finally { zegarPaska.Dispose(); }
 				okno.Close();
 			}
 			Assert.Matches("^5 ?550[.,]00", doWyplaty);
+			Assert.Matches(@"Testowa Lista[\s\S]*Płaca zasadnicza\s+5[ ,.\u00a0]?000[.,]00[\s\S]*Gotówka PLN:\s+5[ ,.\u00a0]?550[.,]00", pasekOsoby);
 
 			// Algorytm 1: 10 godzin razy waga "WE * 75" (etat 1/1) = 750; netto = brutto (klucz 0000002) - potrącenia (0000003).
 			Assert.Equal(750m, Wartosc(skladnikGodzin));
@@ -226,27 +240,60 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(2, sektory[skladnikGodzin]);
 			Assert.Equal(3, sektory[potracenie]);
 
-			// Lista kasowa listy (RptKasowaPokwitowaniowa, jak z rejestru): wiersz osoby z kwotą do wypłaty.
+			// Lista kasowa i paski listy (RptKasowaPokwitowaniowa, RptPaski - jak z rejestru): wiersz osoby z kwotą do wypłaty;
+			// pasek osoby z nagłówkiem, składnikami w sektorach i wypłatą gotówką.
+			WydrukListyPlacWarunki Warunki(RodzajWydrukuEnum rodzaj) => new WydrukListyPlacWarunki { ListaPlac = KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1),
+				RejestrLP = 'P', RodzajWydruku = rodzaj, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum._bez, WalutaWydrukuBilansowa = true, WalutaWydrukuSymbol = "PLN" };
+			string podglad = Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaKasowa), null));
+			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
+			podglad = Podglad(() => new RptPaski(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaPaski), null));
+			string pasek = podglad.Substring(podglad.IndexOf(nrEwid.ToString()));
+			Assert.Matches(@"^\d+\s+Testowa Lista", pasek);
+			Assert.Matches(@"Nadgodziny\s+750[.,]00\s+Potrącenie\s+200[.,]00", pasek);
+			Assert.Matches(@"Płaca zasadnicza\s+5[ ,.\u00a0]?000[.,]00", pasek);
+			Assert.Matches(@"Brutto:\s+5[ ,.\u00a0]?750[.,]00\s+Potrącenia:\s+200[.,]00", pasek);
+			Assert.Matches(@"Gotówka PLN:\s+5[ ,.\u00a0]?550[.,]00", pasek);
+
+			// Wybrane składniki listy z okna rejestru (akcja "Wybrane składniki", okno wyboru składników, przycisk Sumy): sumy składników.
+			Timer zegarWyboru = new Timer { Interval = 100 };
+			zegarWyboru.Tick += (s, e) =>
+			{
+				Form wybor = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Wybrane składniki" && f.Visible);
+				if (wybor == null) return;
+				CheckedListBox lista = wybor.Controls.OfType<CheckedListBox>().Single();
+				for (int i = 0; i < lista.Items.Count; i++) lista.SetItemChecked(i, new[] { skladnikStaly, skladnikGodzin }.Contains(((KodOpis)lista.Items[i]).Kod));
+				wybor.Controls.OfType<Button>().Single(b => b.Text == "Sumy").PerformClick();
+			};
+			zegarWyboru.Start();
+			using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2010, 12), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1) })
+			{
+				rejestr.Show();
+				Button akcja = rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Wybrane składniki");
+				try { podglad = Podglad(() => akcja.PerformClick()); } finally { zegarWyboru.Dispose(); }
+			}
+			Assert.Matches(skladnikGodzin + @"\s+(Nadgodziny\s+)?750[.,]00", podglad);
+			Assert.Matches(skladnikStaly + @"\s+(Płaca zasadnicza\s+)?5[ ,.\u00a0]?000[.,]00", podglad);
+			Assert.Matches(@"Razem\D*5[ ,.\u00a0]?750[.,]00", podglad);
+		}
+
+		/// <summary>Tekst podglądu wydruku (FrmWydruk) pokazanego przez akcję; okno parametrów wydruku zatwierdza OK.</summary>
+		internal static string Podglad(Action wydruk)
+		{
 			string podglad = null;
-			Timer zegarWydruku = new Timer { Interval = 200 };
-			zegarWydruku.Tick += (s, e) =>
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += (s, e) =>
 			{
 				Form parametry = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmWyborParametrowWydruku");
 				if (parametry != null) { parametry.DialogResult = DialogResult.OK; return; }
-				foreach (Wydruki.Prezentacja.FrmWydruk f in Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().ToArray())
+				foreach (Wydruki.Prezentacja.FrmWydruk f in Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().Where(f => f.Visible).ToArray())
 				{
 					podglad = string.Join("|", f.Controls.Cast<Control>().Select(c => c.Text));
 					f.Close();
 				}
 			};
-			zegarWydruku.Start();
-			try
-			{
-				new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(new WydrukListyPlacWarunki { ListaPlac = KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1),
-					RejestrLP = 'P', RodzajWydruku = RodzajWydrukuEnum.PojedynczaKasowa, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum._bez, WalutaWydrukuBilansowa = true }, null);
-			}
-			finally { zegarWydruku.Dispose(); }
-			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
+			zegar.Start();
+			try { wydruk(); } finally { zegar.Dispose(); }
+			return podglad;
 		}
 	}
 }

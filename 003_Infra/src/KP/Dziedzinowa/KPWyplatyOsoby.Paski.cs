@@ -1,5 +1,5 @@
 // Część klasy dziedzinowej KPWyplatyOsoby: zapytania wydruków pasków listy płac, których brakowało w częściach
-// (wołają CntrlListaPlac.6): osoby pasków (dane osoby, miejsce wypłaty i komórka z listy) i daty wypłat list,
+// (wołają CntrlListaPlac.6): osoby pasków (dane osoby, miejsce wypłaty i komórka z listy z nazwą ze słownika komórek, nazwa rodzaju umowy) i daty wypłat list,
 // na które liczy się statystyki zatrudnienia do podziału wydruku. Wydruki zbiorcze i skumulowane dają jedną
 // pozycję na osobę i umowę (z pierwszej listy). Podziału wg segmentów modelu organizacyjnego zapytania nie
 // wypełniają (kolumny segmentu puste).
@@ -15,11 +15,12 @@ namespace Infra.KP.Dziedzinowa
     public partial class KPWyplatyOsoby
     {
         private const string ZListami = " from KPWyplatyOsoby o join KPWyplatyRejestr r on r.OkresO=o.OkresO AND r.RejestrLP=o.RejestrLP AND r.RokObrach=o.RokObrach"
-            + " AND r.McObrach=o.McObrach AND r.NrListy=o.NrListy left join XKOP x on x.SySlow='XKP' AND x.NrEwid=o.NrEwid where ";
+            + " AND r.McObrach=o.McObrach AND r.NrListy=o.NrListy left join XKOP x on x.SySlow='XKP' AND x.NrEwid=o.NrEwid left join KPSlKOrg g on g.Kod=o.Komorka where ";
 
         private const string KolumnyPaska = "min(o.OkresO) as OkresO, min(o.RejestrLP) as RejestrLP, min(o.RokObrach) as RokObrach, min(o.McObrach) as McObrach,"
             + " min(o.NrListy) as NrListy, o.NrEwid, o.TypUmowy, o.NrUmowyWyplaty, max(x.Nazwisko) as Nazwisko, max(x.Imie1) as Imie1, coalesce(max(x.Imie2), '') as Imie2,"
-            + " max(x.PESEL) as PESEL, max(x.NIP) as NIP, max(o.Komorka) as Komorka, max(o.MiejsceWypl) as MiejsceWypl, max(o.NzMiejsceWypl) as NazwaMiejscaWypl";
+            + " coalesce(max(x.PESEL), '') as PESEL, coalesce(max(x.NIP), '') as NIP, coalesce(max(o.Komorka), '') as Komorka, coalesce(max(g.Nazwa), '') as NazwaKomorki,"
+            + " coalesce((select max(u.Nazwa) from KPKUPiC k join KPSlUmowy u on u.TypUmowy=k.TypUmowy AND u.Kod=k.KodUmowy where k.TypUmowy=o.TypUmowy AND k.NrEwid=o.NrEwid AND k.NrUmowy=o.NrUmowyWyplaty), '') as NazwaUmowy, max(o.MiejsceWypl) as MiejsceWypl, max(o.NzMiejsceWypl) as NazwaMiejscaWypl";
 
         /// <summary>Warunek list (bez warunków - listy rejestru) i jego parametry.</summary>
         private static string Warunki(List<object> p, char rejestr, string dodatkowe, bool walutaBilansowa, string walutaSymbol, ListaPlacId[] wybrane, params object[] wartosci)

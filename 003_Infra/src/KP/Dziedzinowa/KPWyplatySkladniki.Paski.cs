@@ -1,7 +1,7 @@
 // Część klasy dziedzinowej KPWyplatySkladniki: zapytania wydruków pasków listy płac i wprowadzania danych
 // wg dokumentów, których brakowało w częściach (wołają CntrlListaPlac.5 i .6). Składniki paska są sumowane na
-// osobę, umowę i składnik; sektor paska to numer klucza zaliczania 0000001-0000005 składnika (0 - poza kluczami:
-// 2 brutto, 3 potrącenia, 4 dodatki), Wartosc - wartość w walucie wydruku (bilansowa albo w walucie listy).
+// osobę, umowę i składnik; sektor paska to numer klucza zaliczania 0000001-0000005 składnika (2 brutto, 3 potrącenia,
+// 4 dodatki); składniki poza tymi kluczami pasek pomija, poza gotówką X2G i przelewem X3P (sektor 0), Wartosc - wartość w walucie wydruku (bilansowa albo w walucie listy).
 using System;
 using System.Data;
 using System.Linq;
@@ -19,12 +19,12 @@ namespace Infra.KP.Dziedzinowa
         private static void SkladnikiPaska(Zakres z, bool walutaBilansowa, DataTable dt)
         {
             string sql = "select s.NrEwid, s.TypUmowy, s.NrUmowyWyplaty, s.KodSkPl, coalesce(max(k.NazwaDoPaska), '') as NazwaDoPaska, max(k.NazwaSkr) as XSlSkPlNazwaSkr, "
-                + SektorPaska + " as Sektor, max(coalesce(k.KolejnoscPotrac, 0)) as KolejnoscPotrac, max(k.RodzajMiaryEw) as RodzajMiaryEw, "
+                + SektorPaska + " as Sektor, max(coalesce(k.KolejnoscPotrac, 0)) as KolejnoscPotrac, coalesce(max(k.RodzajMiaryEw), ' ') as RodzajMiaryEw, "
                 + "sum(coalesce(s." + (walutaBilansowa ? "WartoscBilansowa" : "WartoscWalutyLP") + ", 0)) as Wartosc, sum(coalesce(s.WartoscLP, 0)) as WartoscLP, "
                 + "sum(coalesce(s.WartoscWalutyLP, 0)) as WartoscWalutyLP, sum(coalesce(s.WartoscBilansowa, 0)) as WartoscBilansowa, max(s.SyWaluty) as SyWaluty "
                 + "from KPWyplatySkladniki s join KPWyplatyRejestr r on r.OkresO=s.OkresO AND r.RejestrLP=s.RejestrLP AND r.RokObrach=s.RokObrach AND r.McObrach=s.McObrach AND r.NrListy=s.NrListy "
                 + "left join XSlSkPl k on k.KodSkl=s.KodSkPl where " + z.Sql
-                + " group by s.NrEwid, s.TypUmowy, s.NrUmowyWyplaty, s.KodSkPl order by s.NrEwid, s.NrUmowyWyplaty, Sektor, s.KodSkPl";
+                + " group by s.NrEwid, s.TypUmowy, s.NrUmowyWyplaty, s.KodSkPl having Sektor > 0 OR s.KodSkPl in ('X2G', 'X3P') order by s.NrEwid, s.NrUmowyWyplaty, Sektor, s.KodSkPl";
             if (dt.DataSet != null) baza.PolDajDS_DA(sql, dt.TableName, dt.DataSet, z.parametry.ToArray());
             else dt.Merge(baza.PolDajDT_DA(sql, z.parametry.ToArray()));
         }

@@ -5,7 +5,6 @@ using System.Data;
 
 using Infra.Bezpieczenstwo;
 using Wydruki.Podstawy;
-using Infra.Admin;
 using Infra.XInfra;
 using Infra.XInfra.Wspolne;
 using Infra.Formy;
@@ -16,7 +15,7 @@ namespace Infra.KP.RaportyOZatrudnionych
         private Uprawnienia upr = null;
         #region Uchwyty
 
-        private CntrlXWydrukiWykJez cntrlJezyki = null;
+        private PrintTranslationController cntrlJezyki = null;
 
         #endregion
 
@@ -103,11 +102,11 @@ namespace Infra.KP.RaportyOZatrudnionych
             else
             {
                 pnlWybierzSymbolWydruku.Visible = false;
-                cntrlJezyki = new CntrlXWydrukiWykJez(upr, "NKP", (string)cmbSymbolWydruku.SelectedItem);
+                cntrlJezyki = new PrintTranslationController(upr, "NKP", (string)cmbSymbolWydruku.SelectedItem);
                 UsunPanelTlumaczeniaTekstow();
 
                 // The new editor opens in the language currently selected here.
-                pnlTlumaczenieTekstow = cntrlJezyki.DajOkno(Jezyk);
+                pnlTlumaczenieTekstow = cntrlJezyki.GetWindow(Jezyk);
 
                 pnlTlumaczenieTekstow.TopLevel = false;
                 pnlTlumaczenieTekstow.FormBorderStyle = FormBorderStyle.None;
@@ -157,7 +156,7 @@ namespace Infra.KP.RaportyOZatrudnionych
 
         private void OdswiezSymboleWydrukow()
         {
-            string[] symbole = CntrlXWydrukiWykJez.DajSymboleWydrukowZMaski("NKP", "KP-RK-R%");
+            string[] symbole = PrintTranslationController.DajSymboleWydrukowZMaski("NKP", "KP-RK-R%");
             cmbSymbolWydruku.Items.Clear();
             cmbSymbolWydruku.Items.Add("(brak)");
             foreach (string item in symbole)
@@ -218,7 +217,7 @@ namespace Infra.KP.RaportyOZatrudnionych
             {
                 if (cntrlJezyki != null)
                 {
-                    cntrlJezyki.ZmienJezyk(cmbJezyki.Text);
+                    cntrlJezyki.ChangeLanguage(cmbJezyki.Text);
                 }
             }
             catch { }

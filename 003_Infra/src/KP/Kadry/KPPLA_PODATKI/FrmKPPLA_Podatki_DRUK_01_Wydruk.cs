@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using Wydruki.Prezentacja;
 using Infra.Bezpieczenstwo;
-using Infra.Dokumenty;
 using Infra.KP.Kadry.KPPLA_PODATKI;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Slowniki;

@@ -120,17 +120,7 @@ namespace Infra.KP.Kadry.KPZATR
 
         public override void OtworzOknoDoEdycji(Form oknowywolujace, bool showInTaskbar, bool dialog, bool ukryjMenu)
         {
-            WczytanieDanychWybranejOsoby();
-            TrybPracyOkna = TrybPracyOknaEnum.EDYCJA;
-            if (Visible)
-            {
-                Activate();
-                return;
-            }
-            ShowInTaskbar = showInTaskbar;
-            menuStrip.Enabled = !ukryjMenu;
-            if (dialog) ShowDialog(oknowywolujace);
-            else Show(oknowywolujace);
+            OtworzOknoWybranejOsoby(oknowywolujace, TrybPracyOknaEnum.EDYCJA, showInTaskbar, dialog, ukryjMenu);
         }
 
         /// <summary>Okno przygotowane do osadzenia w oknie wołającym (bez pokazywania): dane wybranej osoby w trybie pracy.</summary>

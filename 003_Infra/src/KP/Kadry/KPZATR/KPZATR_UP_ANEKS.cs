@@ -28,7 +28,9 @@ namespace Infra.KP.Kadry.KPZATR
             // The controller's data set replaces the designer instance. Both child sources hang
             // off bindsourceKPKUPiC through relation names, so they follow this swap.
             datasetKPZATRUPANEKS = refctrlKPZATRUPANEKS.ZATRANEKSDataSet;
-            bindsourceKPKUPiC.DataSource = datasetKPZATRUPANEKS;   
+            // Under Mono binding sources on the relations of a set without rows neither sort nor follow a set with rows
+            // put in place of it, so the window's bindings are made here, on the set that has been read.
+            InitDataBindings();
  
             // With holdFields true, the designer column layout is kept.
             gridWarZatrud.SetDataBinding(bindsourceWarZatrud, "", true);
@@ -133,9 +135,6 @@ namespace Infra.KP.Kadry.KPZATR
             // The handler reads refctrlKPZATRUPANEKS, which is assigned only in
             // OtworzOknoDoEdycji.
             bindsourceWarWynagr.CurrentChanged += new EventHandler(bindsourceWarWynagr_CurrentChanged);
-
-            //Inicjalizacja Bindings
-            InitDataBindings();
 
             tabWarunki.SelectedIndexChanged += new EventHandler(tabWarunki_SelectedIndexChanged);
 

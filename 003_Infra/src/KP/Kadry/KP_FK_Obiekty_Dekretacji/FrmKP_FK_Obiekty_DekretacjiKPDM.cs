@@ -6,9 +6,7 @@ using Infra.XInfra.KontrolkaKonto;
 using Infra.Standardy;
 using Infra.Formy;
 using Infra.Bezpieczenstwo;
-using Infra.Exceptions;
 using Infra.XInfra.XKPSlowniki;
-using Infra.CtrlDecal;
 using Infra.NFK;
 using Infra.NFK.Rejestry;
 

@@ -2,18 +2,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Text;
-using Infra.Cechy;
 using Infra.Bezpieczenstwo;
-using Infralib.Teksty;
-using Infralib.Okna.Komunikaty;
-using Infra.Akcje;
 using C1.Win.C1List;
-using Narzedzia;
-using Narzedzia.Konwersje;
-using Okresy;
-using Okresy.Okno;
-using Infra.Okna;
-using Infralib.Tablice;
 using Wydruki.Prezentacja;
 
 namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji

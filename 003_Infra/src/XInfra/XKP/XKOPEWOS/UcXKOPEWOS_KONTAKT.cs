@@ -130,6 +130,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             // bdsXKOP through the XKOP_XMedia relation, so the grid always shows the contacts of
             // the current XKOP row.
             this.bdsXKOP.DataSource = cntrlXKOPEWOS.EWOSDataSet;
+            // The designer names the relation before bdsXKOP has its table; Mono then drops the relation name
+            // (the contacts source would list the persons), so it is named again now that the table is there.
+            this.bdsKontakty.DataMember = "XKOP_XMedia";
 
             this.cntrlXMedia = new CntrlXMedia(CntrlXMedia.Slownik.XKOP, cntrlXKOPEWOS.UprawnieniaOperatora, this.bdsXKOP);
 

@@ -122,6 +122,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         
         public override void WczytanieDanychWybranejOsoby()
         {
+            // Mono's EndInit of the shared selected-persons binding source (InitializeComponent) raises
+            // CurrentChanged before the constructor has set the controller.
+            if (referencjaCtrl == null) return;
             base.WczytanieDanychWybranejOsoby();
             referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
             bindingsourceXKOP.Position = xkopewosDataSet.XKOP.DefaultView.Find(referencjaCtrl.WybranaOsoba.NrEwid);

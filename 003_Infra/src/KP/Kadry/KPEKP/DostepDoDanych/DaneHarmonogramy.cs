@@ -532,6 +532,20 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
                 Razem(Umowa(umowaId), Data(rokMiesiac.PoczatekMiesiaca), Data(rokMiesiac.KoniecMiesiaca)));
         }
 
+        /// <summary>Czy bilans czasu pracy umowy za miesiąc jest zamknięty (karta pracy miesiąca zamknięta).</summary>
+        public bool CzyZamknietyBilansEwidencjiWMiesiacu(UmowaIdentyfikator umowaId, RokMiesiac rokMiesiac)
+        {
+            return baza.PolDajInt("select count(*) from KPCzPBilans where " + WarunekUmowy + " AND Rok=@3 AND Miesiac=@4 AND Zamkniety=1",
+                Razem(Umowa(umowaId), Liczba(rokMiesiac.Rok), Liczba(rokMiesiac.Miesiac))) > 0;
+        }
+
+        /// <summary>Czy w okresie jest dzień harmonogramu umowy, który nie jest zamknięty.</summary>
+        public bool CzyHarmonogramOtwartyWOkresie(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo)
+        {
+            return baza.PolDajInt("select count(*) from KPHarmCzP where " + WarunekUmowy + " AND DataDD>=@3 AND DataDD<=@4 AND (Zamkniety is null OR Zamkniety=0)",
+                Razem(Umowa(umowaId), Data(dataOd.Date), Data(dataDo.Date))) > 0;
+        }
+
         public void DajDaneCzPOdwolajWolne(DSHarmonogramy.KPCzPOdwolajWolneDataTable dt, UmowaIdentyfikator umowaId, int rok)
         {
             Wypelnij(dt, "select NrEwid, LpPoz, TypUmowy, NrUmowy, NrAbsencji, LpZapisu from KPCzPOdbiorWolnego where " + WarunekUmowy

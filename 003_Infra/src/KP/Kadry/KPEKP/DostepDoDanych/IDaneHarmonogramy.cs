@@ -100,6 +100,9 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
         bool CzyDostepeOdwolanieWolnego(UmowaIdentyfikator umowaId, int rok);
         void DajDaneCzPEwidDoOdbioruWolnego(DSHarmonogramy.KPCzPEwidOdbiorWolnegoDataTable dt, UmowaIdentyfikator umowaId, int rok);
         void DajDaneCzPOdwolajWolne(DSHarmonogramy.KPCzPOdwolajWolneDataTable dt, UmowaIdentyfikator umowaId, int rok);
+        void DajEwidencjeCzasuPracyWMiesiacu(DSHarmonogramy.KPCzPEwidDataTable dt, UmowaIdentyfikator umowaId, RokMiesiac rokMiesiac);
+        bool CzyZamknietyBilansEwidencjiWMiesiacu(UmowaIdentyfikator umowaId, RokMiesiac rokMiesiac);
+        bool CzyHarmonogramOtwartyWOkresie(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo);
         #endregion
     }
 }

@@ -1,12 +1,12 @@
 // Okno karty (ewidencji) czasu pracy osoby za miesiąc (CntrlFrmKPCzPEwid; brakowało w częściach): okno wybranej osoby
-// z miesiącem, umową zaproponowaną przez kontroler, zapisami ewidencji umowy w miesiącu (DSHarmonogramy.KPCzPEwid)
-// i wskaźnikami; po wczytaniu danych zgłasza kontrolerowi OdswiezonoDane, po zmianie miesiąca - ZmianaRokMiesiac.
+// z miesiącem, umową zaproponowaną przez kontroler, widokiem ewidencji umowy w miesiącu (UCEwidencjaCzasuPracy: zapisy
+// DSHarmonogramy.KPCzPEwid z przyciskami otwarcia / zamknięcia miesiąca, dopisania, zmiany, usunięcia, odbioru wolnego
+// i wydruku) i wskaźnikami; po wczytaniu danych zgłasza kontrolerowi OdswiezonoDane, po zmianie miesiąca - ZmianaRokMiesiac.
 using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
-using Infra.KP.Kadry.KPEKP.DostepDoDanych;
 using Infra.KP.Kadry.KPEKP.Model;
 using Infra.KP.Wspolne.Model;
 using Infra.Typy;
@@ -19,9 +19,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
     {
         private readonly CntrlFrmKPCzPEwid cntrl;
         private readonly Uprawnienia upr;
-        private readonly DSHarmonogramy ds = new DSHarmonogramy();
-        private readonly BindingSource bds = new BindingSource();
-        private readonly DataGridView grid = new DataGridView { Name = "gridEwidencja", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
+        private readonly UCEwidencjaCzasuPracy ucEwidencja = new UCEwidencjaCzasuPracy { Name = "ucEwidencja", Dock = DockStyle.Fill, AutoodswiezanieDanych = false };
         private readonly DateTimePicker dtpMiesiac = new DateTimePicker { Name = "dtpMiesiac", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM", Width = 90 };
         private readonly Label lblUmowa = new Label { Name = "lblUmowa", AutoSize = true };
         private readonly Label lblKomunikat = new Label { Name = "lblKomunikat", AutoSize = true, ForeColor = Color.Firebrick };
@@ -36,12 +34,11 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             Text = "Karta czasu pracy";
             FlowLayoutPanel pasek = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30, WrapContents = false };
             pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, lblUmowa, lblKomunikat });
-            panelFormularz.Controls.Add(grid);
+            ucEwidencja.Uprawnienia = upr;
+            ucEwidencja.OdswiezonoDane += delegate { cntrl.OdswiezonoDane(); };
+            panelFormularz.Controls.Add(ucEwidencja);
             panelFormularz.Controls.Add(pasek);
             panelFormularz.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 24, Controls = { lblWskazniki } });
-            bds.DataSource = ds;
-            bds.DataMember = ds.KPCzPEwid.TableName;
-            grid.DataSource = bds;
             dtpMiesiac.ValueChanged += delegate { if (autoodswiezanie) { cntrl.ZmianaRokMiesiac(); OdswiezDane(); } };
         }
 
@@ -90,33 +87,21 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             }
         }
 
-        public DSHarmonogramy.KPCzPEwidDataTable DataTable { get { return ds.KPCzPEwid; } }
+        public DSHarmonogramy.KPCzPEwidDataTable DataTable { get { return ucEwidencja.DataTable; } }
 
-        public DSHarmonogramy.KPCzPEwidRow WybranyWierszEwidencji
-        {
-            get
-            {
-                DataRowView v = bds.Current as DataRowView;
-                return v == null ? null : (DSHarmonogramy.KPCzPEwidRow)v.Row;
-            }
-        }
+        public DSHarmonogramy.KPCzPEwidRow WybranyWierszEwidencji { get { return ucEwidencja.WybranyWiersz; } }
 
-        /// <summary>Zapisy ewidencji wybranej umowy w wybranym miesiącu; potem kontroler liczy wskaźniki.</summary>
+        /// <summary>Zapisy ewidencji wybranej umowy w wybranym miesiącu (widok ewidencji; po odświeżeniu kontroler liczy wskaźniki).</summary>
         public void OdswiezDane()
         {
-            ds.KPCzPEwid.Clear();
-            if (wybranaUmowa != null && WybranyRokMiesiac.HasValue)
-                new DaneHarmonogramy(upr.DajDostepBd()).DajEwidencjeCzasuPracyWMiesiacu(ds.KPCzPEwid, wybranaUmowa, WybranyRokMiesiac.Value);
-            cntrl.OdswiezonoDane();
+            ucEwidencja.Umowa = wybranaUmowa;
+            ucEwidencja.RokMiesiac = WybranyRokMiesiac.Value;
+            ucEwidencja.OdswiezDane();
         }
 
         public void WybierzWierszZDnia(DateTime dzien)
         {
-            for (int i = 0; i < bds.Count; i++)
-            {
-                DSHarmonogramy.KPCzPEwidRow r = (DSHarmonogramy.KPCzPEwidRow)((DataRowView)bds[i]).Row;
-                if (!r.IsDataDDNull() && r.DataDD.Date == dzien.Date) { bds.Position = i; return; }
-            }
+            ucEwidencja.WybierzWierszZDnia(dzien.Date);
         }
 
         public void UstawOsobe()

@@ -15,7 +15,6 @@ using Infra.XInfra.XKP.Kalendarze.KPSlKalendarze;
 using Infra.Formy;
 using Infra.Typy;
 using Infra.Testy;
-using Infra.XInfra.XBD.Formy;
 
 namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
 {

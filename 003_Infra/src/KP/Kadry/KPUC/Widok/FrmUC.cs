@@ -48,17 +48,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
 
         public override void OtworzOknoDoEdycji(Form oknowywolujace, bool showInTaskbar, bool dialog, bool ukryjMenu)
         {
-            WczytanieDanychWybranejOsoby();
-            TrybPracyOkna = TrybPracyOknaEnum.Przegladanie;
-            if (Visible)
-            {
-                Activate();
-                return;
-            }
-            ShowInTaskbar = showInTaskbar;
-            menuStrip.Enabled = !ukryjMenu;
-            if (dialog) ShowDialog(oknowywolujace);
-            else Show(oknowywolujace);
+            OtworzOknoWybranejOsoby(oknowywolujace, TrybPracyOknaEnum.Przegladanie, showInTaskbar, dialog, ukryjMenu);
         }
     }
 }

@@ -1,0 +1,144 @@
+// Test of GenerSQL's tab "Obca baza" (002): GenerSQL opened through its UDL file on a foreign database
+// (infra_obca, the second database of the stand-in's server, 000_Infra/baza.sh) creates the table INFRALog
+// there, puts triggers writing to it on every table of that database, removes them, and drops INFRALog.
+// The check of invoice positions against the warehouse documents (btnFAWZ, FrmFaPozWZ) reads the
+// warehouse database named by the parameter EMATSQL (FAParGlob), here the foreign database with its table
+// TRAN. The import of persons from DBF tables (btnDobroFiz) reads the tables PESEL and KOP of the database
+// whose name it makes of GenerSQL's own (infraSQL_Belrevel -> DBF_Belrevel_KPFiz); under another name, as
+// here, GenerSQL's own database. The test's tables and rows are removed at the end, the parameter put back.
+using System;
+using System.Data;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	public class ObcaBazaGenerSQLTesty : IDisposable
+	{
+		const string Obca = "Provider=SQLOLEDB.1;Data Source=127.0.0.1,3307;Initial Catalog=infra_obca;User ID=infra;Password=infra";
+		readonly DostepBd obca = FabrykaDostepu.DajDostepBd(Obca);
+		readonly string tabela = "P002_O" + new Random().Next(10000, 99999);
+
+		public ObcaBazaGenerSQLTesty()
+		{
+			obca.PolBezW("create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null)");
+		}
+
+		public void Dispose()
+		{
+			obca.PolBezW("drop table if exists " + tabela);
+			obca.PolBezW("drop table if exists INFRALog");
+		}
+
+		int Ile(string sql)
+		{
+			return obca.PolDajInt(sql, tabela, DbType.AnsiString, tabela.Length);
+		}
+
+		[Fact]
+		public void DziennikINFRALogIWyzwalaczeObcejBazy()
+		{
+			using (OknoGenerSQL gs = new OknoGenerSQL(Obca))
+			{
+				Assert.Contains(gs.Lista("tabeleCheck"), w => w.EndsWith(". " + tabela, StringComparison.OrdinalIgnoreCase));
+				gs.Klik("obcaBazaZalozPlikINFRA");
+				gs.Klik("obcaBazaGenerujTriggery");
+				obca.PolBezW("insert into " + tabela + " (Id, Nazwa) values (7, 'a')");
+				obca.PolBezW("update " + tabela + " set Nazwa='b' where Id=7");
+				Assert.Equal(2, Ile("select count(*) from INFRALog where Tabela=@0 and Klucze='7' and Akcja in ('INSERT', 'UPDATE')"));
+
+				gs.Klik("obcaBazaUsunTriggery");
+				Assert.Equal(0, Ile("select count(*) from information_schema.triggers where trigger_schema=database() and event_object_table=@0"));
+				gs.Klik("obcaBazaUsunPlikINFRA");
+				Assert.Equal(0, obca.PolDajInt("select count(*) from information_schema.tables where table_schema=database() and table_name='INFRALog'"));
+			}
+		}
+
+		[Fact]
+		public void PozycjeFakturZgodneZDokumentamiWZBazyMagazynowej()
+		{
+			DostepBd baza = Baza.Dostep();
+			int rok = 2200 + new Random().Next(700), nr = rok;
+			object byl = baza.PolDajDT_DA("select WartoscParam from FAParGlob where SyParam='EMATSQL'").Rows.Cast<DataRow>().Select(r => r[0]).FirstOrDefault();
+			baza.PolBezW("delete from FAParGlob where SyParam='EMATSQL'");
+			baza.PolBezW("insert into FAParGlob (SyParam, WartoscParam) values ('EMATSQL', @0)", Obca, DbType.AnsiString, Obca.Length);
+			obca.PolBezW("create table if not exists [tran] (SyZak int, SyMag int, SyDok varchar(3), NrDok bigint, SyMat varchar(20), WyrCen int, Mies int, Rok int, Ilo decimal(15,3))");
+			List<string> komunikaty = new List<string>();
+			try
+			{
+				foreach (object[] p in new[] { new object[] { "WZ 00012", "M1", 5m, 5m }, new object[] { "WZ 00013", "M2", 3m, 2m } })
+				{
+					baza.PolBezW("insert into FAFaktPoz (RejestrFaktur, NrFaktury, KodCennika, KodPozycjiCennikowej, SyZak, SyMag, SyMat, WyrCen, Ilosc, RokSprzedazy, MiesiacSprzedazy) values ('P002', @0, 'EMAT', @1, 1, 2, @2, 0, @3, @0, 5)",
+						nr, DbType.Int32, 4, p[0], DbType.AnsiString, 8, p[1], DbType.AnsiString, 2, p[2], DbType.Decimal, 5);
+					obca.PolBezW("insert into [tran] (SyZak, SyMag, SyDok, NrDok, SyMat, WyrCen, Mies, Rok, Ilo) values (1, 2, 'WZ', @0, @1, 0, 5, @2, @3)",
+						int.Parse(((string)p[0]).Substring(3)), DbType.Int64, 8, p[1], DbType.AnsiString, 2, rok, DbType.Int32, 4, p[3], DbType.Decimal, 5);
+				}
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+					gs.Klik("btnFAWZ", f =>
+					{
+						if (f.GetType().Name == "MessageBoxForm")
+						{
+							komunikaty.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+							return false;
+						}
+						OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "tbxMies").Text = "5";
+						OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "tbxRok").Text = rok.ToString();
+						OknoGenerSQL.Nacisnij(f, "Wykonaj sprawdzenie");
+						return false;
+					});
+			}
+			finally
+			{
+				baza.PolBezW("delete from FAFaktPoz where RejestrFaktur='P002' and NrFaktury=@0", nr, DbType.Int32, 4);
+				baza.PolBezW("delete from FAParGlob where SyParam='EMATSQL'");
+				if (byl != null)
+					baza.PolBezW("insert into FAParGlob (SyParam, WartoscParam) values ('EMATSQL', @0)", byl, DbType.AnsiString, byl.ToString().Length + 1);
+				obca.PolBezW("drop table if exists [tran]");
+			}
+			Assert.Equal(2, komunikaty.Count);
+			Assert.StartsWith("Błędna ilość dla Zak=1 Mag=2 Dok=WZ 13 SyMat=M2 0 ilość TRAN=2", komunikaty[0]);
+			Assert.Equal("Funkcja zakończona", komunikaty[1]);
+		}
+
+		[Fact]
+		public void PobranieZDBFOsobyIJejUmowy()
+		{
+			DostepBd baza = Baza.Dostep();
+			int los = new Random().Next(10000, 99999);
+			string pesel = "850101" + los, miejsce = "P002D" + los;
+			baza.PolBezW("create table PESEL (PESEL varchar(11), NAZWISKO varchar(40), IMIE1 varchar(20), IMIE2 varchar(20), DATAUR varchar(10), MAMA varchar(20), TATA varchar(20), MCEUR varchar(30), "
+				+ "WOJ varchar(30), POWIAT varchar(30), GMINA varchar(30), MIEJSCE varchar(30), POCZTA varchar(30), KOD varchar(6), ULICA varchar(30), NUMER varchar(10), MIESZ varchar(10), NIP varchar(13), NRURZAD varchar(10), NREW varchar(10))");
+			baza.PolBezW("create table KOP (PESEL varchar(11), DataZa datetime, DataZw datetime, Dzial varchar(20), Etat varchar(6), KODKCH varchar(3), KODUB varchar(6), ZASADNICZA varchar(12), FUNKCYJNY varchar(12), PREMIA varchar(12))");
+			List<string> komunikaty = new List<string>();
+			try
+			{
+				baza.PolBezW("insert into PESEL values (@0, 'TESTOWY', 'JAN', '', '1985-01-01', 'ANNA', 'PIOTR', 'OPOLE', 'OPOLE', 'opolski', 'opole', @1, @1, '45-001', 'DŁUGA', '1', '2', '', '', '7')",
+					pesel, DbType.AnsiString, 11, miejsce, DbType.AnsiString, miejsce.Length);
+				baza.PolBezW("insert into KOP values (@0, '2019-01-01', null, 'K1', '001001', '08', '011000', '4000', '', '')", pesel, DbType.AnsiString, 11);
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+					gs.Klik("btnDobroFiz", f =>
+					{
+						komunikaty.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+						return false;
+					});
+				int nrEwid = baza.PolDajDT_DA("select NrEwid from XKOP where SySlow='XKP' and PESEL=@0", pesel, DbType.AnsiString, 11).Rows.Cast<DataRow>().Select(r => (int)r[0]).FirstOrDefault();
+				Assert.True(nrEwid > 0, string.Join(Environment.NewLine, komunikaty));
+				Assert.Equal("0000000001 2019-01-01", baza.PolDajStr("select concat(NrUmowy, ' ', date(DataUmowyOd)) from KPKUPiC where NrEwid=@0 and TypUmowy='1'", nrEwid, DbType.Int32, 4));
+				Assert.Equal("Pobranie wykonane", komunikaty.Last());
+			}
+			finally
+			{
+				foreach (DataRow r in baza.PolDajDT_DA("select NrEwid from XKOP where SySlow='XKP' and PESEL=@0", pesel, DbType.AnsiString, 11).Rows)
+					foreach (string t in new[] { "XKOP", "KPKOP", "KPKUPiC", "KPKHP", "KPKUPiCUZUS", "KPKUPlace" })
+						baza.PolBezW("delete from " + t + " where NrEwid=@0", r[0], DbType.Int32, 4);
+				baza.PolBezW("delete from XSlMiast where NMiasta=@0 or NazwaKlucz like @1", miejsce, DbType.AnsiString, miejsce.Length, "%" + los + "%", DbType.AnsiString, 12);
+				baza.PolBezW("drop table if exists PESEL");
+				baza.PolBezW("drop table if exists KOP");
+			}
+		}
+	}
+}

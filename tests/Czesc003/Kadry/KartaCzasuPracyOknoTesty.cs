@@ -1,0 +1,92 @@
+// Test okna karty czasu pracy części 003 (przycisk "Ewidencja czasu pracy" okna wyboru osób karty pracy z menu programu,
+// CtrlKPEKP.WywolanieKPEKP_KPCZPEWID): okno FrmKPCzPEwid z widokiem ewidencji UCEwidencjaCzasuPracy pokazuje zapisy
+// ewidencji umowy osoby z miesiąca warunków, a zamknięcie miesiąca jest dostępne, dopóki bilans miesiąca nie jest
+// zamknięty. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jednym zapisem ewidencji w marcu 2024.
+// Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPEKP;
+using Infra.KP.Kadry.KPEKP.Model;
+using Infra.KP.Kadry.KPEKP_HARCZP.Widok;
+using Infra.Start;
+using Infra.Typy;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.StrukturyDanychKP;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class KartaCzasuPracyOknoTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly int nrEwid = new Random().Next(9500000, 9599999);
+
+		public KartaCzasuPracyOknoTesty()
+		{
+			Dispose();
+			XKOPBase.SetBaza(baza);
+			new XKOP(nrEwid, "XKP") { nazwisko = "Ewidencja" + nrEwid, imie1 = "Ewa", status = "P", oper = "TEST" }.Dopisz();
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, StatusZatrudn, Oper, DataCzas) values ('1', @0, 'T/1', 'P', 'UP', '2024-01-01', 'P', 'TEST', '2024-01-01')",
+				nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, RodzajGodzin, DataDD, CzasPracy, DataRozpPracy, GodzRozpPracy, DataZakPracy, GodzZakPracy, NrZmiany) "
+				+ "values (@0, '1', 'T/1', 1, '0', '2024-03-04', 8.00, '2024-03-04', 7.00, '2024-03-04', 15.00, '1')", nrEwid, DbType.Int32, 4);
+		}
+
+		public void Dispose()
+		{
+			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid" })
+				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+		}
+
+		[Fact]
+		public void KartaCzasuPracyPokazujeZapisyEwidencjiMiesiaca()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPEKP) && p.Metoda.Name == "OknoWyboruOsobKPEKP");
+
+			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+			DateTime[] dni = null;
+			bool zamknieciaMiesiaca = false;
+			Exception blad = null;
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobKPEKP okno = Application.OpenForms.OfType<OknoWyborOsobKPEKP>().FirstOrDefault(f => f.Visible && !obce.Contains(f));
+				if (okno == null) { if (++tykniecia > 60) zegar.Stop(); return; }
+				zegar.Stop();
+				try
+				{
+					okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+					okno.RefCtrlKontrolna.WywolanieKPEKP_KPCZPEWID(okno, new WarunkiAkcjiGrupowej { GrupaUmow = TypUmowyOPraceEnum.Podstawowa, RokMiesiac = new RokMiesiac(2024, 3) });
+					FrmKPCzPEwid karta = Application.OpenForms.OfType<FrmKPCzPEwid>().First(f => !obce.Contains(f));
+					UCEwidencjaCzasuPracy widok = karta.Controls.Find("ucEwidencja", true).OfType<UCEwidencjaCzasuPracy>().Single();
+					dni = widok.DataTable.Cast<DSHarmonogramy.KPCzPEwidRow>().Select(r => r.DataDD).ToArray();
+					zamknieciaMiesiaca = widok.Controls.Find("btnZamknijMc", true).Single().Enabled;
+					karta.Close();
+				}
+				catch (Exception ex) { blad = ex; }
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+
+			Assert.Null(blad);
+			Assert.Equal(new[] { new DateTime(2024, 3, 4) }, dni);
+			Assert.True(zamknieciaMiesiaca);
+		}
+	}
+}

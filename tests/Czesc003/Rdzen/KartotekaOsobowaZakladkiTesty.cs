@@ -1,0 +1,160 @@
+// Test okna kartoteki osobowej (CntrlOKPEWOSParWywolanieMenu.XSLKOP, rejestr XKP): z okna listy osobowej każdy przycisk
+// zakładki otwiera swoje okno na osobie testu; w zakładce kont bankowych konto dopisane w oknie edycji trafia do bazy
+// i do siatki, zakładka kontaktów pokazuje kontakt osoby z bazy i kontakt dopisany w oknie kontaktu. Wiersze własne testu: osoba o losowym numerze
+// w rejestrze XKP, grupa mediów 'T9M'. Okna potrzebują ekranu (Xvfb).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.Formy;
+using Infra.Start;
+using Infra.XInfra.OKPEWOS;
+using Infra.XInfra.XKP;
+using Infra.XInfra.XKP.Komponent;
+using Infra.XInfra.XKP.XKOPEWOS;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class KartotekaOsobowaZakladkiTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly MenuProgramu menu;
+		readonly int nr = new Random().Next(900000, 999000);
+
+		public KartotekaOsobowaZakladkiTesty()
+		{
+			XKOPBase.SetBaza(baza);
+			new XKOP(nr, "XKP") { nazwisko = "Zakladkowa", imie1 = "Ola", status = "P", oper = "TEST" }.Dopisz();
+			baza.PolBezW("insert into XMediaInstal (GrMedia, NaGrMedia, NaSkrMed, TypMedia) values ('T9M', 'Telefon testu', 'TT', 'T')");
+			baza.PolBezW("insert into XMedia (SySlow, SyKlucz, IdMedia, GrMedia, NaMedia, Zawartosc, NrEwid) values ('XKP', @0, '1', 'T9M', 'Telefon', '600100200', @1)",
+				nr.ToString(), DbType.AnsiString, 6, nr, DbType.Int32, 4);
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("XX", "T"); t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			menu = new MenuProgramu(baza, upr, typeof(CntrlOKPEWOSParWywolanieMenu).Assembly);
+			menu.Inicjuj();
+			new KPKOP("XKP", nr).Dopisz();
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from XMedia where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from XMediaInstal where GrMedia='T9M'");
+			baza.PolBezW("delete from XKOPBank where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKOP where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
+		}
+
+		static IEnumerable<Control> Wszystkie(Control c)
+		{
+			foreach (Control d in c.Controls) { yield return d; foreach (Control e in Wszystkie(d)) yield return e; }
+		}
+
+		static string[] Kolumna(InfraFlexGrid g, string nazwa)
+		{
+			return Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).Select(i => Convert.ToString(g[i, nazwa])).ToArray();
+		}
+
+		[Fact]
+		public void ZakladkiOtwierajaSieNaOsobieIZapisujaKontoIKontakt()
+		{
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlOKPEWOSParWywolanieMenu) && p.Opis == "Obsługa list osobowych");
+			List<string> okna = new List<string>(), bledy = new List<string>();
+			string[] rachunki = null, kontakty = null;
+			int tykniecia = 0, przycisk = -1;
+			bool kontoDopisane = false, kontaktDopisany = false;
+			Form[] przed = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				if (++tykniecia > 300) { zegar.Stop(); bledy.Add("czas"); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); return; }
+				Form mb = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+				if (mb != null) { bledy.Add(string.Join(" ", mb.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(mb)))); mb.Close(); return; }
+				Form wybor = Application.OpenForms.OfType<Infra.XInfra.FrmXNagObEwWyborSySlow>().FirstOrDefault();
+				if (wybor != null && wybor.Visible)
+				{
+					DataGridView g = wybor.Controls.OfType<DataGridView>().First();
+					DataGridViewRow w = g.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells["SySlow"].Value == "XKP");
+					if (w == null) return;
+					g.ClearSelection(); w.Selected = true;
+					wybor.AcceptButton.PerformClick();
+					return;
+				}
+				FrmXKOPEWOSEdycja edycja = Application.OpenForms.OfType<FrmXKOPEWOSEdycja>().FirstOrDefault(f => f.Visible);
+				if (edycja != null)
+				{
+					edycja.Controls.Find("rachunek", true)[0].Text = "PL61109010140000071219812874";
+					edycja.Controls.Find("nazwaRach", true)[0].Text = "Konto testu";
+					edycja.AcceptButton.PerformClick();
+					return;
+				}
+				Form medium = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "FrmXMediaDM");
+				if (medium != null)
+				{
+					Wszystkie(medium).OfType<ComboBox>().First().SelectedValue = "T9M";
+					TextBox[] pola = Wszystkie(medium).OfType<TextBox>().OrderBy(c => c.Top).ToArray();
+					pola[0].Text = "Komórka"; pola[1].Text = "600300400";
+					medium.AcceptButton.PerformClick();
+					return;
+				}
+				OknoWyborOsobOKPEWOSPar okno = Application.OpenForms.OfType<OknoWyborOsobOKPEWOSPar>().FirstOrDefault();
+				if (okno == null || !okno.Visible) return;
+				List<ToolStripItem> przyciski = Wszystkie(okno).OfType<ToolStrip>().SelectMany(ts => ts.Items.Cast<ToolStripItem>())
+					.Where(i => i is KartotekaOsobowaToolStripButton && !(i is NowaOsobaToolStripButton)).ToList();
+				if (przycisk < 0)
+				{
+					InfraFlexGrid grid = okno.GridOknoWyboruKP;
+					grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == nr);
+					przycisk = 0;
+					przed = Application.OpenForms.Cast<Form>().ToArray();
+					return;
+				}
+				Form nowe = Application.OpenForms.Cast<Form>().Except(przed).FirstOrDefault();
+				if (nowe != null)
+				{
+					XKOPEWOS_KONTAB konta = nowe as XKOPEWOS_KONTAB;
+					if (konta != null && !kontoDopisane)
+					{
+						// Dopisanie konta w oknie edycji (obsługiwanym wyżej), potem odczyt siatki w następnym tyknięciu.
+						kontoDopisane = true;
+						InfraForm4Buttons b = Wszystkie(konta).OfType<InfraForm4Buttons>().First();
+						konta.BeginInvoke(new Action(() => b.BtnDopisz.PerformClick()));
+						return;
+					}
+					if (nowe is FrmXKOPEWOS_KONTAKT && !kontaktDopisany)
+					{
+						// Dopisanie kontaktu w oknie FrmXMediaDM (obsługiwanym wyżej).
+						kontaktDopisany = true;
+						InfraForm4Buttons b = Wszystkie(nowe).OfType<InfraForm4Buttons>().First();
+						nowe.BeginInvoke(new Action(() => b.BtnDopisz.PerformClick()));
+						return;
+					}
+					if (konta != null) rachunki = Kolumna(Wszystkie(konta).OfType<InfraFlexGrid>().First(), "Rachunek");
+					if (nowe is FrmXKOPEWOS_KONTAKT) kontakty = Kolumna(Wszystkie(nowe).OfType<InfraFlexGrid>().First(), "Zawartosc");
+					okna.Add(nowe.GetType().Name);
+					nowe.Close();
+					return;
+				}
+				if (przycisk >= przyciski.Count) { zegar.Stop(); okno.Close(); return; }
+				ToolStripItem p = przyciski[przycisk++];
+				okno.BeginInvoke(new Action(() => p.PerformClick()));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Empty(bledy);
+			Assert.Equal(new[] { "XKOPEWOS_PERSONAL", "XKOPEWOS_KONTAB", "FrmXKOPEWOS_KONTAKT", "FrmXKOPEWOS_RODZINA", "FrmXKOPEWOS_JEZYKI", "FrmXKOPEWOS_INWAL",
+				"FrmXKOPEWOS_KURSY", "FrmXKOPEWOS_UPRZAWOD", "FrmXKOPEWOS_WYKSZT", "FrmXKOPEWOS_OSOBISTE", "FrmXKOPEWOS_OBCYPRAC" }, okna);
+			Assert.Equal(new[] { "PL61109010140000071219812874" }, rachunki);
+			Assert.Equal("Konto testu", baza.PolDajStr("select NazwaRach from XKOPBank where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4));
+			Assert.Equal(new[] { "600100200", "600300400" }, kontakty.OrderBy(k => k));
+			Assert.Equal("Komórka", baza.PolDajStr("select NaMedia from XMedia where SySlow='XKP' AND NrEwid=@0 AND Zawartosc='600300400'", nr, DbType.Int32, 4));
+		}
+	}
+}
