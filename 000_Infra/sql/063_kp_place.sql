@@ -372,8 +372,8 @@ CREATE TABLE IF NOT EXISTS KPUCRachSkl (
 -- Parametry modułu KP, które generowanie i obliczanie list płac oraz wydruk pasków czytają zawsze (CntrlListaPlac:
 -- KPParGlob.DajObiekt(0, ...).tekstParam): wartości neutralne - bez programu pożyczek (ProgPS), bez składnika
 -- ekwiwalentu urlopowego (GFSDNI_EKU), ulgi (GFSULGA) i składnika ZUS odliczanego (GFKZUSODPP), paski bez sum netto.
-INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, Aktywna)
-SELECT 0, p.SyParam, 'S', p.NaParam, 'LP', 'Listy płac', p.TekstParam, 1 FROM (
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
+SELECT 0, p.SyParam, 'S', p.NaParam, 'LP', 'Listy płac', p.TekstParam, '', '', '1', 1 FROM (
     SELECT 'ProgPS' AS SyParam, 'Program pożyczek socjalnych (T - potrącenia rat na listach)' AS NaParam, 'N' AS TekstParam
     UNION ALL SELECT 'GFSDNI_EKU', 'Składnik ekwiwalentu za urlop', ''
     UNION ALL SELECT 'GFSULGA', 'Składnik ulgi podatkowej', ''

@@ -422,6 +422,6 @@ CREATE TABLE IF NOT EXISTS KPFK_Schematy (
 
 -- Parametr modułu KP, który okno obiektu dekretacji czyta zawsze (FrmKP_FK_Obiekty_DekretacjiKPDM:
 -- KPParGlob.DajObiekt(0, "GFCzyFKSQL").tekstParam): wartość neutralna - bez FK na SQL (konta wpisywane tekstem).
-INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, Aktywna)
-SELECT 0, 'GFCzyFKSQL', 'S', 'Moduł FK na SQL (TAK - konta z planu kont FK)', 'FK', 'Księgowanie', 'NIE', 1
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
+SELECT 0, 'GFCzyFKSQL', 'S', 'Moduł FK na SQL (TAK - konta z planu kont FK)', 'FK', 'Księgowanie', 'NIE', '', '', '1', 1
 WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'GFCzyFKSQL');

@@ -325,7 +325,13 @@ namespace C1.Win.C1Input
 		public Type DataType
 		{
 			get { return dataType; }
-			set { dataType = value ?? typeof(string); }
+			set
+			{
+				dataType = value ?? typeof(string);
+				// The value held takes the new type (as the Value setter converts).
+				object k;
+				if (this.value != null && this.value != DBNull.Value && !dataType.IsInstanceOfType(this.value) && Konwertuj(this.value, out k)) this.value = k;
+			}
 		}
 
 		public FormatTypeEnum FormatType { get { return formatType; } set { formatType = value; Odswiez(); } }

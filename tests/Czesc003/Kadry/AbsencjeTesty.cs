@@ -27,7 +27,7 @@ namespace Infra.Testy.Jednostkowe
 		public AbsencjeTesty()
 		{
 			Usun();
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Kalendarz, Etat) values (900701, '1', 'T701', '2024-01-01', 9701, '001/002')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz, Etat) values (900701, '1', 'T701', '2024-01-01', 'U', 9701, '001/002')");
 			baza.PolBezW("insert into KPKalenDaty (NrKal, DataDD, RodzajDnia, GodzNom) values (9701, '2024-03-04', 'R', 8.00), (9701, '2024-03-05', 'R', 8.00), (9701, '2024-03-09', 'W', 0)");
 			baza.PolBezW("insert into KPHarmCzP (TypUmowy, NrEwid, NrUmowy, DataDD, GodzNomin) values ('1', 900701, 'T701', '2024-03-05', 6.30)");
 		}

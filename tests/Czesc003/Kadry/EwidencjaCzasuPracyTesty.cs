@@ -31,7 +31,7 @@ namespace Infra.Testy.Jednostkowe
 		public EwidencjaCzasuPracyTesty()
 		{
 			Usun();
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Kalendarz, Etat) values (900703, '1', 'T703', '2024-01-01', 9703, '001/002')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz, Etat) values (900703, '1', 'T703', '2024-01-01', 'U', 9703, '001/002')");
 			baza.PolBezW("insert into KPKalenDaty (NrKal, DataDD, RodzajDnia, GodzNom) values (9703, '2024-03-04', 'R', 8.00), (9703, '2024-03-05', 'R', 8.00), (9703, '2024-03-06', 'R', 8.00)");
 			baza.PolBezW("insert into KPKalenNorOkres (NrKal, Rok, OkresNormy, OkresNOd, OkresNDo, IlGodzPrzerw, GRoz1Zm, GrozNoc) values (9703, 2024, 1, '2024-01-01', '2024-12-31', 0, '1900-01-01 07:00', '1900-01-01 22:00')");
 			baza.PolBezW("insert into KPHarmCzP (TypUmowy, NrEwid, NrUmowy, DataDD, NrKal, GodzNomin, PlanRozpPracy, PlanNrZmiany, PlanGodzPrzerwy) values ('1', 900703, 'T703', '2024-03-05', 9703, 6.30, '2024-03-05 20:00', '2', 0)");

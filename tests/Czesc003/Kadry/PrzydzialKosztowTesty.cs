@@ -50,8 +50,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900611, 'T611', 'P', 'NO', '2020-01-01')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('2', 900612, 'T612', 'P', 'ZL', '2020-01-01')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataZakoncz) values ('1', 900613, 'T613', 'P', 'NO', '2020-01-01', '2021-06-30')");
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, StanowPr) values (900611, '1', 'T611', '2020-01-01', 'K1', 'S1')");
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, StanowPr) values (900611, '1', 'T611', '2023-01-01', 'K2', 'S2')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, StanowPr) values (900611, '1', 'T611', '2020-01-01', 'U', 'K1', 'S1')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, StanowPr) values (900611, '1', 'T611', '2023-01-01', 'A', 'K2', 'S2')");
 		}
 
 		public void Dispose() { Usun(); }

@@ -45,7 +45,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into XSlowSO (SySlow, OkresO, Kod, NazwaSkr) select 'T9SO', OkresO, 'A1', 'Dział A1' from XOkresy where DataOd<=CURDATE() AND DataDo>=CURDATE()");
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900621, 'Strukturalna', 'Ewa')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900621, 'T621', 'P', 'NO', '2020-01-01')");
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, StanowPr) values (900621, '1', 'T621', '2020-01-01', 'K621', 'S621')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, StanowPr) values (900621, '1', 'T621', '2020-01-01', 'U', 'K621', 'S621')");
 		}
 
 		public void Dispose() { Usun(); }

@@ -135,7 +135,7 @@ namespace Infra.Testy.Jednostkowe
 			Usun();
 			bool numer = string.IsNullOrWhiteSpace(Infra.XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc("SOD_NrPFRON"));
 			if (numer)
-				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, NaParam, TekstParam, Aktywna) values (0, 'SOD_NrPFRON', 'S', 'Numer PFRON', '99840000', 1)");
+				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, NaParam, TekstParam, Status, Aktywna) values (0, 'SOD_NrPFRON', 'S', 'Numer PFRON', '99840000', '1', 1)");
 			try
 			{
 				int okres = Infra.XInfra.CntrlXOkresy.okresFirmy.okresO;

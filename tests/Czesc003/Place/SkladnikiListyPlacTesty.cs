@@ -80,7 +80,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900971, 'Lipcowa', 'Ala'), ('XKP', 900972, 'Zlecona', 'Ola'), ('XKP', 900973, 'Dawna', 'Ela')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 900971, 'U1', 'P', '1990-01-01'), ('2', 900972, 'C1', 'P', '1990-07-10')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd, DataZakoncz) values ('1', 900973, 'U3', 'P', '1990-01-01', '1990-06-30')");
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, Etat) values (900971, '1', 'U1', '1990-01-01', 'K1', '001/001'), (900971, '1', 'U1', '1990-08-01', 'K2', '001/001')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900971, '1', 'U1', '1990-01-01', 'U', 'K1', '001/001'), (900971, '1', 'U1', '1990-08-01', 'A', 'K2', '001/001')");
 
 			Infra.KP.ListaPlac.Rejestr.DSKPLpWyborOsob ds = new Infra.KP.ListaPlac.Rejestr.DSKPLpWyborOsob();
 			KPWyplatyOsoby.DajOsobyDoWyboruDoListyPlacWgKupic('P', lipiec, null, null, null, null, null, 1, 1, ds.WyborOsob);

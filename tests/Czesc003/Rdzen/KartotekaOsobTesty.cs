@@ -61,7 +61,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			Osoba(9101, "Kowalska", "Anna", "P").Dopisz();
 			Osoba(9102, "Nowak", "Jan", "P").Dopisz();
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka) values (9101, '1', 'T9U', '2020-01-01', 'K01'), (9101, '1', 'T9U', '2022-01-01', 'K02')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka) values (9101, '1', 'T9U', '2020-01-01', 'U', 'K01'), (9101, '1', 'T9U', '2022-01-01', 'A', 'K02')");
 
 			WYBOROSOBXKOPDataSet ds = new WYBOROSOBXKOPDataSet();
 			XKOP.DajXKOPEWOSwgDS(ds, ds.XKOP.TableName, "T9O");

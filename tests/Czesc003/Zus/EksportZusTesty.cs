@@ -56,7 +56,7 @@ namespace Infra.Testy.Jednostkowe
 				DataTable dt = baza.PolDajDT_DA("select TekstParam from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
 				bylo[i] = dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
 				baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
-				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, @0, 'C', @1, 1)",
+				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, @0, 'C', @1, '1', 1)",
 					parametry[i], DbType.AnsiString, parametry[i].Length, wartosci[i], DbType.AnsiString, wartosci[i].Length);
 			}
 			int okres = CntrlXOkresy.okresFirmy.okresO;
@@ -91,7 +91,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
 				if (bylo[i] != null)
-					baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, @0, 'C', @1, 1)",
+					baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, @0, 'C', @1, '1', 1)",
 						parametry[i], DbType.AnsiString, parametry[i].Length, bylo[i].ToString(), DbType.AnsiString, Math.Max(1, bylo[i].ToString().Length));
 			}
 			if (dopisanyZaklad)

@@ -43,7 +43,7 @@ namespace Infra.Testy.Jednostkowe
 			DataTable dt = baza.PolDajDT_DA("select TekstParam from KPParGlob where OkresO=0 and SyParam='DIR_eZLA'");
 			bylo = dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
 			baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam='DIR_eZLA'");
-			baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, 'DIR_eZLA', 'C', @0, 1)", katalog, DbType.AnsiString, katalog.Length);
+			baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, 'DIR_eZLA', 'C', @0, '1', 1)", katalog, DbType.AnsiString, katalog.Length);
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, PESEL, DataUrodz) values ('XKP', @0, 'NOWAK', 'ANNA', @1, @2)",
 				NrEwid, DbType.Int32, 4, Pesel, DbType.AnsiString, 11, new DateTime(1981, 2, 3), DbType.DateTime, 8);
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd, Oper, DataCzas) values ('1', @0, '1', 'P', @1, 'TEST', @1)",
@@ -63,7 +63,7 @@ namespace Infra.Testy.Jednostkowe
 			Usun();
 			baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam='DIR_eZLA'");
 			if (bylo != null)
-				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Aktywna) values (0, 'DIR_eZLA', 'C', @0, 1)", bylo.ToString(), DbType.AnsiString, Math.Max(1, bylo.ToString().Length));
+				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, 'DIR_eZLA', 'C', @0, '1', 1)", bylo.ToString(), DbType.AnsiString, Math.Max(1, bylo.ToString().Length));
 			Directory.Delete(katalog, true);
 		}
 

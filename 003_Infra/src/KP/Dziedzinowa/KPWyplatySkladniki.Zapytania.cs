@@ -38,10 +38,15 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Wypełnia tabelę wierszami składników: tabelę zbioru danych (typowaną) przez PolDajDS_DA, inną - przez Merge.</summary>
         private static void Wypelnij(Zakres z, string porzadek, DataTable dt)
         {
+            Wypelnij(SelectWierszy(z, porzadek), z, dt);
+        }
+
+        private static void Wypelnij(string sql, Zakres z, DataTable dt)
+        {
             if (dt.DataSet != null)
-                baza.PolDajDS_DA(SelectWierszy(z, porzadek), dt.TableName, dt.DataSet, z.parametry.ToArray());
+                baza.PolDajDS_DA(sql, dt.TableName, dt.DataSet, z.parametry.ToArray());
             else
-                dt.Merge(Wiersze(z, porzadek));
+                dt.Merge(baza.PolDajDT_DA(sql, z.parametry.ToArray()));
         }
 
         private static bool Istnieje(Zakres z)
@@ -310,10 +315,13 @@ namespace Infra.KP.Dziedzinowa
             return w;
         }
 
-        /// <summary>Składniki listy o kodach z zestawu.</summary>
+        /// <summary>Składniki listy o kodach z zestawu, z nazwiskiem i imieniem osoby i nazwą skróconą składnika.</summary>
         public static void DajSkladnikiZZestawu(int okresO, char rejestr, RokMiesiac rm, int nrListy, string[] kodySkladnikow, DataTable dt)
         {
-            Wypelnij(WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy), "s.KodSkPl", kodySkladnikow ?? new string[0]), "s.NrEwid, s.IdPozycjiLP", dt);
+            Zakres z = WZbiorze(NaLiscie(okresO, rejestr, rm.Rok, rm.Miesiac, nrListy), "s.KodSkPl", kodySkladnikow ?? new string[0]);
+            Wypelnij(SelectWierszy(z, "s.NrEwid, s.IdPozycjiLP").Replace(" from KPWyplatySkladniki s where ",
+                ", coalesce(concat(x.Nazwisko, ' ', x.Imie1), '') as XKOPNazwiskoImie, coalesce(k.NazwaSkr, '') as XSlSkPlNazwaSkr"
+                + " from KPWyplatySkladniki s left join XKOP x on x.SySlow='XKP' AND x.NrEwid=s.NrEwid left join XSlSkPl k on k.KodSkl=s.KodSkPl where "), z, dt);
         }
 
         /// <summary>Pozycja listy płac o kluczu (okres, rejestr, rok i miesiąc, numer listy, identyfikator pozycji); null, gdy jej nie ma.</summary>
