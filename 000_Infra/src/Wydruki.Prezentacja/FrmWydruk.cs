@@ -46,6 +46,22 @@ namespace Wydruki.Prezentacja
         #region Konstruktory
 
         /// <summary>
+        /// Raport szczegółów: pole wyliczane na każdą kolumnę danych, obok siebie, o podanej szerokości (szczegóły
+        /// wydruków modułów bez własnego układu).
+        /// </summary>
+        public static C1Report RaportKolumn(string nazwaRaportu, DataTable dane, double szerokoscKolumny)
+        {
+            C1Report detale = new C1Report { ReportName = nazwaRaportu };
+            double lewy = 0;
+            foreach (DataColumn k in dane.Columns)
+            {
+                detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, szerokoscKolumny, 300).Calculated = true;
+                lewy += szerokoscKolumny;
+            }
+            return detale;
+        }
+
+        /// <summary>
         /// Tworzy wydruk i pokazuje wybór języka i opcji wydruku (<see cref="Anuluj"/> - rezygnacja).
         /// </summary>
         /// <param name="oknoRodzica">Okno, nad którym pokazywane są okna wydruku.</param>

@@ -43,14 +43,7 @@ namespace Infra.KP.ExportZUS
                 naglowek.Fields.Add("FP", "FP od sumy podstaw ponad " + sumaOdUbMin.ToString("0.00"), 0, 600, 8000, 300);
             if (sklFGSP)
                 naglowek.Fields.Add("FGSP", "FGŚP od sumy podstaw ponad " + sumaOdUbMax.ToString("0.00"), 0, 900, 8000, 300);
-            C1Report detale = new C1Report { ReportName = "DRA01Wariant" + wariant };
-            double lewy = 0;
-            foreach (DataColumn k in dane.Columns)
-            {
-                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1200, 300);
-                f.Calculated = true;
-                lewy += 1200;
-            }
+            C1Report detale = FrmWydruk.RaportKolumn("DRA01Wariant" + wariant, dane, 1200);
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA01", null, null, naglowek, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);

@@ -33,14 +33,7 @@ namespace Infra.KP.ExportZUS
             C1Report naglowek = new C1Report { ReportName = "DRA02Naglowek" };
             naglowek.Fields.Add("Zaklad", "Zestawienie absencji i zasiłków do DRA" + (string.IsNullOrEmpty(syZak) ? "" : " - zakład " + syZak), 0, 0, 8000, 300);
             naglowek.Fields.Add("Okres", zakres, 0, 300, 8000, 300);
-            C1Report detale = new C1Report { ReportName = "DRA02" };
-            double lewy = 0;
-            foreach (DataColumn k in dane.Columns)
-            {
-                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1200, 300);
-                f.Calculated = true;
-                lewy += 1200;
-            }
+            C1Report detale = FrmWydruk.RaportKolumn("DRA02", dane, 1200);
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA02", null, null, naglowek, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);

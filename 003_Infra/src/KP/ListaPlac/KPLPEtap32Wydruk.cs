@@ -33,14 +33,7 @@ namespace Infra.KP.ListaPlac
             }
             C1Report naglowek = new C1Report { ReportName = "PodstawyPPKNaglowek" };
             naglowek.Fields.Add("Opis", tekst, 0, 0, 8000, 300);
-            C1Report detale = new C1Report { ReportName = "PodstawyPPK" };
-            double lewy = 0;
-            foreach (DataColumn k in dane.Columns)
-            {
-                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1600, 300);
-                f.Calculated = true;
-                lewy += 1600;
-            }
+            C1Report detale = FrmWydruk.RaportKolumn("PodstawyPPK", dane, 1600);
             FrmWydruk fw = new FrmWydruk(null, null, "NKP", "KP-PPK-PODST", null, null, naglowek, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(null);

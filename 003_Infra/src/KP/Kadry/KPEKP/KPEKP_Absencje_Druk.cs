@@ -44,14 +44,7 @@ namespace Infra.KP.Kadry.KPEKP
             naglowek.Fields.Add("Tytul", "Absencje pracownika w roku " + rok, 0, 300, 8000, 300).Section = SectionTypeEnum.Header;
             naglowek.Fields.Add("Osoba", nrEwid + " " + nazwiskoImie, 0, 600, 8000, 300).Section = SectionTypeEnum.Header;
             naglowek.Fields.Add("Kod", string.IsNullOrEmpty(kodAbsencji) ? "Wszystkie absencje" : "Absencja: " + kodAbsencji, 0, 900, 8000, 300).Section = SectionTypeEnum.Header;
-            C1Report detale = new C1Report { ReportName = "KPEKPAbsencje" };
-            double lewy = 0;
-            foreach (DataColumn k in Pozycje.Columns)
-            {
-                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1100, 300);
-                f.Calculated = true;
-                lewy += 1100;
-            }
+            C1Report detale = FrmWydruk.RaportKolumn("KPEKPAbsencje", Pozycje, 1100);
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-EKP-ABS", naglowek, null, null, null, detale, null, Pozycje,
                 new Dictionary<string, string>());
             if (!fw.Anuluj)

@@ -40,14 +40,7 @@ namespace Infra.KP.PPK.Wydruki
             naglowek.Fields.Add("Tytul", tytul, 0, 0, 8000, 300);
             naglowek.Fields.Add("Opis", opis, 0, 300, 8000, 300);
             naglowek.Fields.Add("Data", dataWydruku.ToShortDateString(), 0, 600, 8000, 300);
-            C1Report detale = new C1Report { ReportName = "PPKWplaty" };
-            double lewy = 0;
-            foreach (DataColumn k in dane.Columns)
-            {
-                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1000, 300);
-                f.Calculated = true;
-                lewy += 1000;
-            }
+            C1Report detale = FrmWydruk.RaportKolumn("PPKWplaty", dane, 1000);
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "PPK-WPLATY", null, null, naglowek, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);

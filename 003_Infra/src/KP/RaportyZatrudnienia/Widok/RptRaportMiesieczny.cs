@@ -70,14 +70,7 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
                 naglowek.Fields.Add("Stan" + s.Key, "Stan na " + dzienStanu.ToShortDateString() + " (" + s.Key + "): " + s.Value, 0, gora, 8000, 300);
                 gora += 300;
             }
-            C1Report detale = new C1Report { ReportName = zbiorczy ? "RaportMiesiecznyZbiorczy" : "RaportMiesiecznySzczegolowy" };
-            double lewy = 0;
-            foreach (DataColumn k in dane.Columns)
-            {
-                Field f = detale.Fields.Add(k.ColumnName, k.ColumnName, lewy, 0, 1600, 300);
-                f.Calculated = true;
-                lewy += 1600;
-            }
+            C1Report detale = FrmWydruk.RaportKolumn(zbiorczy ? "RaportMiesiecznyZbiorczy" : "RaportMiesiecznySzczegolowy", dane, 1600);
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, SymbolWydruku, null, null, naglowek, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);
