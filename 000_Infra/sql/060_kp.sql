@@ -272,7 +272,7 @@ CREATE TABLE IF NOT EXISTS KPAlgorytmy (
 -- Zasady opłacania składek ZUS dla tytułu ubezpieczenia (KPSlSklZUS): TypSkladki np. 'OE' emerytalna,
 -- ObowPlatnik/ObowUbezp 'O' obowiązkowa, 'N' nie; obowiązują od DataZmiany.
 CREATE TABLE IF NOT EXISTS KPSlSklZUS (
-    KodUbZUS varchar(4) NOT NULL,
+    KodUbZUS varchar(10) NOT NULL,
     StatusUb char(1) NOT NULL,
     TypSkladki varchar(5) NOT NULL,
     DataZmiany datetime NOT NULL,
@@ -451,7 +451,7 @@ CREATE TABLE IF NOT EXISTS KPTPrzychPIT (
 -- Słownik tytułów ubezpieczenia ZUS (KPSlTytUZUS) i definicje składek tytułu (KPSlTytUZUSDef): składniki
 -- płac składki ubezpieczonego i płatnika (kwota, procent), dni ubezpieczenia, klucz podstawy; od OdDnia.
 CREATE TABLE IF NOT EXISTS KPSlTytUZUS (
-    KodUbZUS varchar(4) NOT NULL,
+    KodUbZUS varchar(10) NOT NULL,
     Nazwa varchar(200) NULL,
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
@@ -459,7 +459,7 @@ CREATE TABLE IF NOT EXISTS KPSlTytUZUS (
 );
 
 CREATE TABLE IF NOT EXISTS KPSlTytUZUSDef (
-    KodUbZUS varchar(4) NOT NULL,
+    KodUbZUS varchar(10) NOT NULL,
     TypSkladki varchar(5) NOT NULL,
     OdDnia datetime NOT NULL,
     KodDniUbezp varchar(10) NULL,
@@ -479,7 +479,7 @@ CREATE TABLE IF NOT EXISTS KPKUPiCSklZUS (
     NrEwid int NOT NULL,
     TypUmowy char(1) NOT NULL,
     NrUmowy varchar(20) NOT NULL,
-    KodUbZUS varchar(4) NOT NULL,
+    KodUbZUS varchar(10) NOT NULL,
     OkresOd datetime NOT NULL,
     TypSkladki varchar(5) NOT NULL,
     DataZmiany datetime NOT NULL,

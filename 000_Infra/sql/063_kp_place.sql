@@ -434,3 +434,53 @@ CREATE TABLE IF NOT EXISTS KPUPStaz (
     DataCzas datetime NULL,
     PRIMARY KEY (NrEwid, TypUmowy, NrUmowy, RodzStazu)
 );
+
+-- Dyspozycje przelewów home-bankingu (005 HBDyspozycjePrzelewu.cs; pisze je eksport przelewów listy płac
+-- CntrlListaPlac -> NFK.Przelewy.CntrlPrzelewy, system 'NKP'): numer przelewu i numer wysyłki kolejne w okresie,
+-- rachunek i nadawca płatnika, odbiorca (słownik, klucz, rachunek, bank), kwota, tytuł, termin, znaczniki wysyłki.
+CREATE TABLE IF NOT EXISTS HBDyspozycjePrzelewu (
+    OkresO smallint NOT NULL,
+    System varchar(10) NOT NULL,
+    KontoNasze varchar(60) NULL,
+    BankNasz varchar(100) NULL,
+    NrPrzelewu int NOT NULL,
+    DataWyst datetime NULL,
+    SySlow varchar(20) NULL,
+    SyKth varchar(20) NULL,
+    KontoKth varchar(60) NULL,
+    KthBank varchar(100) NULL,
+    Kwota decimal(16,2) NULL,
+    KwotaReal decimal(16,2) NULL,
+    Tytulem varchar(140) NULL,
+    TerminZaplaty datetime NULL,
+    Status bit NULL,
+    KodProgWys varchar(20) NULL,
+    NrWysylki int NULL,
+    WskFK bit NULL,
+    KontoBledne bit NULL,
+    Skopiowany bit NULL,
+    KlasyfikBudzet varchar(20) NULL,
+    WskSP bit NULL,
+    NrDokumentu varchar(60) NULL,
+    KwotaNetto decimal(12,2) NULL,
+    KwotaVAT decimal(12,2) NULL,
+    OperDysp varchar(30) NULL,
+    DataCzasDysp datetime NULL,
+    OperWysylki varchar(30) NULL,
+    DataCzasWysylki datetime NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, System, NrPrzelewu)
+);
+
+-- Parametry operatora modułu KP (KP/Dziedzinowa/KPParOper.cs): tekst parametru na okres, symbol i login
+-- operatora, np. folder eksportu PPK (KP_PPKEXPORT_FOLDER, okno FrmPPKExpImp) zapamiętany dla operatora.
+CREATE TABLE IF NOT EXISTS KPParOper (
+    OkresO smallint NOT NULL,
+    SyParam varchar(20) NOT NULL,
+    Operatr varchar(30) NOT NULL,
+    TekstParam varchar(500) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (OkresO, SyParam, Operatr)
+);

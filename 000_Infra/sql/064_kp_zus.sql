@@ -250,15 +250,17 @@ BEGIN
     DECLARE vDo datetime DEFAULT LAST_DAY(MAKEDATE(pRok, 1) + INTERVAL (pMiesiac - 1) MONTH);
     DELETE FROM KPStZatrS WHERE SySlow = 'XKP' AND LpNaliczenia = pLp;
     INSERT INTO KPStZatrS (SySlow, LpNaliczenia, NrEwid, TypUmowy, NrUmowy, DataZmiany, PodstDodat, StatusZatr, Plec, Wiek,
-        EmRen, KodUmowy, StatusUmowy, KodZwoln, KodZawiesz, KodWykszt, KodZawodu, Zaklad, Komorka, StanowPr, SysWynagr,
+        EmRen, KodUmowy, StatusUmowy, KodZwoln, KodZawiesz, KodInwal, KodWykszt, KodZawodu, Zaklad, Komorka, StanowPr, SysWynagr,
         MiejsceWyplaty, Etat, DniEtatoPrac)
     SELECT 'XKP', pLp, s.NrEwid, s.TypUmowy, s.NrUmowy, s.Od, s.PodstDodat, s.StatusZatr, s.Plec, TIMESTAMPDIFF(YEAR, s.DataUrodz, s.Od),
-        s.EmRen, s.KodUmowy, IF(s.KodZawiesz IS NULL, 'W', 'Z'), s.KodZwoln, s.KodZawiesz, s.KodWykszt, s.KodZawodu, s.Zaklad,
+        s.EmRen, s.KodUmowy, IF(s.KodZawiesz IS NULL, 'W', 'Z'), s.KodZwoln, s.KodZawiesz, s.KodInwal, s.KodWykszt, s.KodZawodu, s.Zaklad,
         s.Komorka, s.StanowPr, s.SysWynagr, s.MiejsceWypl, IFNULL(s.Etat, '000/001'), DATEDIFF(s.Do, s.Od) + 1
     FROM (
         SELECT u.NrEwid, u.TypUmowy, u.NrUmowy, u.PodstDodat, IFNULL(NULLIF(u.StatusZatrudn, ''), 'P') AS StatusZatr, o.Plec, o.DataUrodz,
             k.EmRen, k.KodWykszt, k.KodZawoduWykon AS KodZawodu, IFNULL(h.KodUmowy, u.KodUmowy) AS KodUmowy, h.KodZwoln, h.KodZawiesz,
             h.Zaklad, h.Komorka, h.StanowPr, h.SysWynagr, h.MiejsceWypl, h.Etat,
+            (SELECT i.StopNiepelnospr FROM KPKOPInwal i WHERE i.NrEwid = u.NrEwid AND i.DataPrzyznania <= vDo
+                AND (i.DataWaznosci IS NULL OR i.DataWaznosci >= vOd) ORDER BY i.DataPrzyznania DESC LIMIT 1) AS KodInwal,
             GREATEST(vOd, u.DataUmowyOd, IFNULL(h.DataZmiany, vOd)) AS Od,
             LEAST(vDo, IFNULL(u.DataZakoncz, vDo), IFNULL(u.DataUmowyDo, vDo),
                 IFNULL((SELECT MIN(h3.DataZmiany) FROM KPKHP h3 WHERE h3.NrEwid = u.NrEwid AND h3.TypUmowy = u.TypUmowy

@@ -11,8 +11,15 @@ namespace Infra.Start
     static class Program
     {
         [STAThread]
-        static void Main()
+        static void Main(string[] args)
         {
+            // "SerwerTds port": tylko stand-in obcego SQL Server (pobranie Dormenex GenerSQL, uruchom.sh GenerSQL)
+            // nad bazą z ustawienia SerwerTdsBaza, do zamknięcia procesu.
+            if (args.Length == 2 && args[0] == "SerwerTds")
+            {
+                new Stubs.SerwerTds.SerwerTds(ConfigurationManager.AppSettings["SerwerTdsBaza"], int.Parse(args[1]));
+                System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+            }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             try

@@ -3,6 +3,7 @@
 // Only forms that the project's SQL holds:
 //   SELECT [DISTINCT] TOP n / TOP (n) ...      -> SELECT ... LIMIT n (at the end of that query)
 //   ISNULL(a, b)                               -> IFNULL(a, b)
+//   = 'TRUE' / = 'FALSE' (a bit column)        -> = 1 / = 0
 //   CONVERT(typ, wyr[, styl])                  -> CAST(wyr AS typ)
 //   CAST(x AS BIT)                             -> CAST(x AS UNSIGNED)
 //   CAST(liczba AS DATETIME)                   -> the day `liczba` counted from 1900-01-01
@@ -17,6 +18,10 @@
 //   polecenie SELECT ... (no ';' between)      -> polecenie; SELECT ...
 //   UPDATE t SET ... FROM t JOIN ... WHERE ... -> UPDATE t JOIN ... SET ... WHERE ...
 //   x IN (SELECT TOP n ...)                    -> x IN (SELECT * FROM (SELECT ... LIMIT n) AS top_n)
+//   [EXEC] sp_configure 'opcja', n             -> CALL sp_configure('opcja', n);
+//   RECONFIGURE                                -> DO 0 (nothing to apply)
+//   sys.configurations                         -> configurations
+// sp_configure and the table configurations are in 020_konfiguracja.sql.
 // GETDATE(), LEN(), CHARINDEX(), STR() are stored functions (000_funkcje.sql); [nazwa] is read
 // by MariaDB itself in MSSQL mode.
 using System;
@@ -262,6 +267,7 @@ namespace Stubs.SqlServer
 			if (poziomPolecenia)
 			{
 				l = UpdateFrom(l);
+				l = Konfiguracja(l);
 				l = Execute(l);
 				l = IfExists(l);
 			}
@@ -275,6 +281,17 @@ namespace Stubs.SqlServer
 			for (int i = 0; i < l.Count; i++)
 			{
 				Wezel x = l[i];
+				// = 'TRUE' / = 'FALSE': SQL Server czyta tekst porównywany z kolumną bit jako 1/0, MariaDB - jako liczbę 0.
+				int r = Nastepny(l, i + 1);
+				if (x.JestZnak("=") && r < l.Count && l[r].Rodzaj == Rodzaj.Tekst
+					&& (string.Equals(l[r].Tekst, "'TRUE'", StringComparison.OrdinalIgnoreCase) || string.Equals(l[r].Tekst, "'FALSE'", StringComparison.OrdinalIgnoreCase)))
+				{
+					w.Add(x);
+					w.AddRange(l.GetRange(i + 1, r - i - 1));
+					w.Add(new Wezel(Rodzaj.Liczba, l[r].Tekst.Length == 6 ? "1" : "0"));
+					i = r;
+					continue;
+				}
 				// PRIMARY KEY CLUSTERED / NONCLUSTERED: rodzaju indeksu MariaDB nie zna.
 				if (x.Jest("CLUSTERED") || x.Jest("NONCLUSTERED"))
 					continue;
@@ -291,7 +308,7 @@ namespace Stubs.SqlServer
 					i = k - 1;
 					continue;
 				}
-				if (x.Jest("dbo") && i + 1 < l.Count && l[i + 1].JestZnak("."))
+				if ((x.Jest("dbo") || (x.Jest("sys") && i + 2 < l.Count && l[i + 2].Jest("configurations"))) && i + 1 < l.Count && l[i + 1].JestZnak("."))
 				{
 					i++;
 					continue;
@@ -652,6 +669,32 @@ namespace Stubs.SqlServer
 			w.Add(new Wezel(Rodzaj.Odstep, " "));
 			w.AddRange(l.GetRange(where, l.Count - where));
 			return w;
+		}
+
+		/// <summary>[EXEC] sp_configure 'opcja', n -> CALL sp_configure('opcja', n); RECONFIGURE -> DO 0.</summary>
+		private static List<Wezel> Konfiguracja(List<Wezel> l)
+		{
+			for (int i = 0; i < l.Count; i++)
+			{
+				if (l[i].Jest("RECONFIGURE"))
+					l[i] = new Wezel(Rodzaj.Nazwa, "DO 0");
+				if (!l[i].Jest("sp_configure"))
+					continue;
+				int p = i - 1;
+				while (p >= 0 && l[p].Rodzaj == Rodzaj.Odstep) p--;
+				if (p < 0 || !(l[p].Jest("EXEC") || l[p].Jest("EXECUTE")))
+					p = i;
+				// argumenty: do końca wiersza (albo do innego słowa)
+				int k = i + 1;
+				while (k < l.Count && (l[k].Rodzaj == Rodzaj.Tekst || l[k].Rodzaj == Rodzaj.Liczba || l[k].JestZnak(",")
+					|| (l[k].Rodzaj == Rodzaj.Odstep && l[k].Tekst.IndexOf('\n') < 0)))
+					k++;
+				string argumenty = Tekst(Przytnij(l.GetRange(i + 1, k - i - 1)));
+				l.RemoveRange(p, k - p);
+				l.Insert(p, new Wezel(Rodzaj.Nazwa, "CALL sp_configure(" + argumenty + ");"));
+				i = p;
+			}
+			return l;
 		}
 
 		/// <summary>... EXECUTE ('polecenie') -> ...; polecenie (przepisane).</summary>

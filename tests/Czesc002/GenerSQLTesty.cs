@@ -145,5 +145,31 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(tabela, kopia, StringComparison.OrdinalIgnoreCase);
 			Assert.Contains("'pierwszy'", kopia);
 		}
+
+		[Fact]
+		public void OpcjeSerweraWlaczaneIWylaczane()
+		{
+			string[] poWlaczeniu = null, poWylaczeniu = null;
+			Func<Form, string[]> opcje = f => ((DataTable)OknoGenerSQL.Wszystkie(f).OfType<DataGridView>().Single(g => g.Name == "grid").DataSource)
+				.Rows.Cast<DataRow>().Select(r => r["name"] + "=" + r["value"]).OrderBy(o => o).ToArray();
+			try
+			{
+				gs.Klik("wlaczNetwSQL");
+				Assert.Equal("1", baza.PolDajStr("select value from sys.configurations where name = 'clr enabled'"));
+				gs.Klik("btnBackup", f =>
+				{
+					if (f.Name != "FrmBackup")
+						return false;
+					OknoGenerSQL.Wszystkie(f).OfType<Button>().Single(b => b.Name == "btnWlaczOpcje").PerformClick();
+					poWlaczeniu = opcje(f);
+					OknoGenerSQL.Wszystkie(f).OfType<Button>().Single(b => b.Name == "btnWylaczOpcje").PerformClick();
+					poWylaczeniu = opcje(f);
+					return false;
+				});
+			}
+			finally { baza.PolBezW("update configurations set value = 0"); }
+			Assert.Equal(new[] { "show advanced options=1", "xp_cmdshell=1" }, poWlaczeniu);
+			Assert.Equal(new[] { "show advanced options=0", "xp_cmdshell=0" }, poWylaczeniu);
+		}
 	}
 }

@@ -25,7 +25,8 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
         }
 
         //Dormenex_NoweOs
-        const string connstrZrodlo = "Password=<password>;Persist Security Info=True;User ID=sa;Initial Catalog=Veritum_Dormenex_NoweOs;Data Source=sqlserver.example\\sqle2017";
+        // The source server is the setting INFRA_DORMENEX (environment: the Data Source, "host,port"), else the one given here.
+        static string connstrZrodlo { get { return "Password=<password>;Persist Security Info=True;User ID=sa;Initial Catalog=Veritum_Dormenex_NoweOs;Data Source=" + (Environment.GetEnvironmentVariable("INFRA_DORMENEX") ?? "sqlserver.example\\sqle2017"); } }
 
         /// <summary>
         /// Holds the source data between the load and the save.

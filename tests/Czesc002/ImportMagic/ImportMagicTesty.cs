@@ -4,7 +4,12 @@
 // 1). The test makes its own folder with REJESTR.txt (two registers with random symbols), the layout
 // file and a company period (number 700-799, dates in the 22nd century), and removes them at the end;
 // it gives the import operator in OperPobrania, picks the period in FrmXOkresy and answers Yes. The KP
-// save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl.
+// save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl. The VAT read (btnVAT) lists and
+// reads the folder at once; the absences check (btnAga) writes to BrakiZAS.XML the sickness absences of
+// ABSENCJE that have no absence or benefit row; the VAT save (btnVAT2) first builds the analytics
+// conversion from WYKANAL in the WykAnal window and keeps it as KONWRDANALSYSLOW.XML (it is enabled once a
+// DEKVAT file with rows has been read), then writes the purchase registers RVATTZ* with their headers as
+// accounting documents (FKDokNag, FKDokVat, FKDokPoz) in the chosen period.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,8 +28,8 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		readonly Random los = new Random();
-		readonly string rej1, rej2, kodSys, folder, struktura;
-		readonly int okresO;
+		readonly string rej1, rej2, kodSys, folder, struktura, anal;
+		readonly int okresO, nrEwid;
 		readonly DateTime start = DateTime.Now.AddSeconds(-1);
 		readonly bool bylaStruktura;
 
@@ -34,6 +39,8 @@ namespace Infra.Testy.Jednostkowe
 			rej2 = "W" + los.Next(100, 999);
 			kodSys = "Z" + los.Next(10, 99);
 			okresO = 700 + los.Next(100);
+			nrEwid = los.Next(800000, 899999);
+			anal = "Q" + los.Next(10, 99);
 			folder = Path.Combine(Path.GetTempPath(), "magic" + los.Next(1000000));
 			Directory.CreateDirectory(folder);
 			// Layout of REJESTR: field 1 symbol (5 characters), 2 name (20), 3 journal kind (1), 4 posting A
@@ -46,6 +53,17 @@ namespace Infra.Testy.Jednostkowe
 			// SLSYSTPL: 1 code (3), 2 name (35), 3 rules (7).
 			for (int i = 1; i <= 3; i++)
 				s.Rows.Add(52 + i, "SLSYSTPL", i, "POLE" + i, i == 1 ? 3 : i == 2 ? 35 : 7, "String");
+			// ABSENCJE: 1 person (6), 2 and 3 dates (10), 4 code (3), 13 contract (10), 14 Operator10 (1); WYKANAL:
+			// 1 symbol (3), 2 name (20), 4 kind (1).
+			for (int i = 1; i <= 14; i++)
+				s.Rows.Add(55 + i, "ABSENCJE", i, i == 14 ? "Operator10" : "POLE" + i, i == 1 ? 6 : i <= 3 ? 10 : i == 4 ? 3 : i == 13 ? 10 : 1, "String");
+			for (int i = 1; i <= 4; i++)
+				s.Rows.Add(69 + i, "WYKANAL", i, "POLE" + i, i == 1 ? 3 : i == 2 ? 20 : 1, "String");
+			// VAT files: every field 10 characters; the headers RVAT* (layout RVAT, 30 fields), items RVATT* (RTVAT, 10), DEKVAT (21).
+			int lp = 74;
+			foreach (KeyValuePair<string, int> v in new Dictionary<string, int> { { "RVAT", 30 }, { "RTVAT", 10 }, { "DEKVAT", 21 } })
+				for (int i = 1; i <= v.Value; i++)
+					s.Rows.Add(lp++, v.Key, i, "POLE" + i, 10, "String");
 			struktura = Path.Combine(Application.StartupPath, "EXStruktury.XML");
 			bylaStruktura = File.Exists(struktura);
 			if (bylaStruktura)
@@ -74,6 +92,11 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from FKZrodloDanych where Oper='TESTMAGIC'");
 			baza.PolBezW("delete from XSlowOperator where Operator='TESTMAGIC'");
 			baza.PolBezW("delete from XOkresy where OkresO=@0", okresO, DbType.Int32, 4);
+			foreach (string t in new[] { "FKDokPoz", "FKDokVat", "FKDokKontrahenci", "FKDokNag", "FKDokumenty" })
+				baza.PolBezW("delete from " + t + " where OkresO=@0", okresO, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from XNagObEw where SySlow=@0", "K" + anal, DbType.AnsiString, 4);
+			File.Delete("BrakiZAS.XML");
 			if (bylaStruktura)
 				File.Copy(struktura + ".kopia", struktura, true);
 			File.Delete(bylaStruktura ? struktura + ".kopia" : struktura);
@@ -84,14 +107,28 @@ namespace Infra.Testy.Jednostkowe
 
 		static Control K(Form f, string nazwa) { return f.Controls.Find(nazwa, true).Single(); }
 
+		// The VAT save opens its log in the program associated with .LOG before it hides its progress bar; with
+		// none here (Mono), the end of the save is told by its workers.
+		static bool Pracuje(Form f)
+		{
+			return f.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Select(p => p.GetValue(f)).OfType<System.ComponentModel.BackgroundWorker>().Any(w => w.IsBusy);
+		}
+
 		/// <summary>Otwiera import przyciskiem okna GenerSQL, wczytuje pliki folderu i zapisuje je przyciskiem zapisu.</summary>
-		void Importuj(string zapisz)
+		void Importuj(string zapisz) { Importuj("wykazPlikow", 1, zapisz); }
+
+		/// <summary>Otwiera import, pierwszym przyciskiem wykazuje (btnVAT także wczytuje) pliki folderu, czeka na
+		/// wczytanie podanej ich liczby i naciska kolejne przyciski.</summary>
+		void Importuj(string pierwszy, int pliki, params string[] przyciski)
 		{
 			int krok = 0;
+			Exception blad = null;
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 				gs.Klik("importMagic", f =>
 				{
 					if (f is OperPobrania) { K(f, "txtOperator").Text = "TESTMAGIC"; ((Button)K(f, "btnOK")).PerformClick(); return true; }
+					if (f is WykAnal) { ((Button)K(f, "buttonOK")).PerformClick(); return true; }
 					if (f is FrmXOkresy) { K(f, "txtOkres").Text = okresO.ToString(); ((Button)K(f, "btnOk")).PerformClick(); return true; }
 					if (!(f is ImportMagic)) return OknoGenerSQL.Nacisnij(f, "Yes", "OK");
 					// The import's steps wait for its lists and its background save, so they go by a timer.
@@ -102,15 +139,19 @@ namespace Infra.Testy.Jednostkowe
 						DataTable t = wykaz.DataSource as DataTable;
 						switch (krok)
 						{
-							case 0: K(f, "folderPlikow").Text = folder; ((Button)K(f, "wykazPlikow")).PerformClick(); krok = 1; break;
+							case 0: K(f, "folderPlikow").Text = folder; krok = pierwszy == "btnVAT" ? 3 : 1; ((Button)K(f, pierwszy)).PerformClick(); break;
 							case 1: if (t == null) return; krok = 2; ((Button)K(f, "wczytaj")).PerformClick(); krok = 3; break;
-							case 3: if (t.Select("Wczytana = true").Length == 0) return; krok = 4; ((Button)K(f, zapisz)).PerformClick(); krok = 5; break;
-							case 5: if (K(f, "progressBar").Visible) return; zegar.Stop(); zegar.Dispose(); krok = 6; f.Close(); break;
+							case 3: if (t == null || t.Select("Wczytana = true").Length < pliki || K(f, "progressBar").Visible) return; krok = 4;
+								try { foreach (string p in przyciski) ((Button)K(f, p)).PerformClick(); }
+								catch (Exception e) { blad = e; }
+								krok = 5; break;
+							case 5: if (K(f, "progressBar").Visible && Pracuje(f)) return; zegar.Stop(); zegar.Dispose(); krok = 6; f.Close(); break;
 						}
 					};
 					zegar.Start();
 					return true;
 				});
+			Assert.Null(blad);
 			Assert.Equal(6, krok);
 		}
 
@@ -142,6 +183,63 @@ namespace Infra.Testy.Jednostkowe
 
 			DataTable t = baza.PolDajDT_DA("select NazwaSkr, KodZasad, RodzajStawki from KPSlSysPl where SySlow='XSW' AND Kod=@0", kodSys, DbType.AnsiString, kodSys.Length);
 			Assert.Equal("System testowy|SABC|M", string.Join("|", t.Rows[0].ItemArray.Select(v => v.ToString().Trim())));
+		}
+
+		static string Absencja(int nr, string od, string kod, string umowa)
+		{
+			return string.Join(";", Enumerable.Range(1, 14).Select(i => i == 1 ? nr.ToString().PadRight(6) : i == 2 ? od : i == 3 ? od : i == 4 ? kod.PadRight(3)
+				: i == 8 ? "0" : i == 13 ? umowa.PadRight(10) : " "));
+		}
+
+		[Fact]
+		public void BrakiZasilkowZAbsencjiDoPliku()
+		{
+			baza.PolBezW("insert into KPKUPiC(TypUmowy, NrEwid, NrUmowy, PodstDodat) values ('1', @0, 'U1', 'D')", nrEwid, DbType.Int32, 4);
+			// A sickness absence of 2020 without its rows is missing; a leave and a sickness of 2016 are not looked at.
+			File.WriteAllLines(Path.Combine(folder, "ABSENCJE.txt"), new[] { Absencja(nrEwid, "03/02/2020", "C1", "U1"),
+				Absencja(nrEwid, "10/03/2020", "U", "U1"), Absencja(nrEwid, "04/05/2016", "C1", "U1") });
+			Importuj("wykazPlikow", 1, "btnAga");
+
+			DataSet braki = new DataSet();
+			braki.ReadXml("BrakiZAS.XML");
+			DataRow b = braki.Tables["BRAKI_SQL"].Rows.Cast<DataRow>().Single();
+			Assert.Equal(nrEwid + "|C1|D", b["POLE1"] + "|" + b["POLE4"] + "|" + b["PodstDodat"]);
+			Assert.Equal(new DateTime(2020, 2, 3), DateTime.Parse(b["POLE2"].ToString()));
+		}
+
+		static string Pola(int ile, Dictionary<int, string> pola)
+		{
+			return string.Join(";", Enumerable.Range(1, ile).Select(i => (pola.ContainsKey(i) ? pola[i] : "").PadRight(10)));
+		}
+
+		[Fact]
+		public void ZapisVATDopisujeDokumentZakupuPoKonwersjiAnalityk()
+		{
+			baza.PolBezW("insert into XNagObEw values (@0, 'A', 'A', 0, 'Analityka testowa', '', '', 'A', 3, 3, 0, '', '', '', 0, 0, '', 'NFK', 0, '', now(), '', 'TESTMAGIC', now(), 'A', 0)", "K" + anal, DbType.AnsiString, 4);
+			File.WriteAllLines(Path.Combine(folder, "WYKANAL.txt"), new[] { anal.PadRight(3) + ";" + "Analityka testowa".PadRight(20) + "; ;K" });
+			File.WriteAllLines(Path.Combine(folder, "REJESTR.txt"), new[] { Linia(rej1, "Zakup testowy", "Z") });
+			// One purchase invoice of register rej1 (March 2020) from the contractor 123 of the analytics, with one
+			// item 100 + 23 VAT wholly without deduction, and its VAT record.
+			File.WriteAllLines(Path.Combine(folder, "RVATZ01.txt"), new[] { Pola(30, new Dictionary<int, string> { { 1, rej1 }, { 3, "D1" }, { 4, "F1" },
+				{ 5, "2020" }, { 6, "3" }, { 7, "15/03/2020" }, { 8, "10/03/2020" }, { 10, "24/03/2020" }, { 13, anal }, { 14, "123" }, { 15, "Dostawca" },
+				{ 16, "PL" }, { 18, "FV/1/2020" }, { 26, "3" }, { 27, "2020" }, { 30, "Zakup testowy" } }) });
+			File.WriteAllLines(Path.Combine(folder, "RVATTZ01.txt"), new[] { Pola(10, new Dictionary<int, string> { { 1, rej1 }, { 2, "D1" }, { 3, "F1" },
+				{ 4, "2020" }, { 5, "3" }, { 6, "23" }, { 7, "100" }, { 8, "23" }, { 9, "0" } }) });
+			File.WriteAllLines(Path.Combine(folder, "DEKVAT.txt"), new[] { Pola(21, new Dictionary<int, string> { { 1, "D1" }, { 3, "10/03/2020" },
+				{ 4, "12/03/2020" }, { 5, "3" }, { 6, "2020" }, { 7, rej1 }, { 8, rej1 }, { 21, "P1" } }) });
+			Importuj("btnVAT", 5, "btnVAT2");
+
+			// The conversion: kind K is a contractor analytics (W) in the dictionary K plus the symbol.
+			DataSet knw = new DataSet();
+			knw.ReadXml(Path.Combine(folder, "KONWRDANALSYSLOW.XML"));
+			DataRow k = knw.Tables["KONWRDANALSYSLOW"].Rows.Cast<DataRow>().Single();
+			Assert.Equal(anal + "|Analityka testowa|W|K" + anal, k["Symbol"] + "|" + k["Nazwa"] + "|" + k["TypKth"] + "|" + k["SySlowObNag"]);
+			// The document: contractor in the converted dictionary, settled as a purchase (Z), 14 days to pay.
+			Func<string, string> wiersz = sql => string.Join("|", baza.PolDajDT_DA(sql + " where OkresO=@0 AND Rok=2020 AND Mies=3 AND DowodNr='D1' AND DokLp=1",
+				okresO, DbType.Int32, 4).Rows.Cast<DataRow>().Single().ItemArray.Select(v => v.ToString()));
+			Assert.Equal("POBR|FV/1/2020|K" + anal + "|0000123|Z|14|P1", wiersz("select SyDokumentu, DokNr, SySlow, Analityka, RozrachTran, DokIloscDniZapl, NrPary from FKDokNag"));
+			Assert.Equal("2020|3|" + rej1 + "|True", wiersz("select RokVatNaliczony, MiesiacVatNaliczony, SyRejestru, ObrotKrajowy from FKDokVat"));
+			Assert.Equal("123.00|10Z(P)|100|123.00", wiersz("select KwotaPozBrutto, PozEwVat, ProcentR, KwotaPozBruttoR from FKDokPoz"));
 		}
 	}
 }

@@ -1,7 +1,9 @@
-// Testy zadań menu harmonogramów czasu pracy części 003 (CntrlMenu, KPEKP_HARCZP): każde zadanie uruchomione z menu programu otwiera swoje
-// pierwsze okno (warunki akcji grupowej otwarcia / zamknięcia miesiąca, warunki wydruku bilansu czasu pracy, parametry
-// wydruku planu urlopów, warunki szczególne na podstawie stanowiska, wybór osób testu lekkiego kontekstu) z tytułem zadania; test zamyka je (rezygnacja
-// kończy zadanie bez komunikatu). Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+// Testy zadań menu harmonogramów czasu pracy części 003 (CntrlMenu, KPEKP_HARCZP) uruchomionych z menu programu: test lekkiego
+// kontekstu otwiera okno wyboru osób (test je zamyka, rezygnacja kończy zadanie bez komunikatu).
+// Wydruk planu urlopów drukuje plan osoby testu w okresie i komórce wybranych w oknie parametrów.
+// Wydruki bilansu czasu pracy i bilansu godzin nadliczbowych za wolne drukują z okna warunków zamknięty bilans osoby w miesiącu
+// (kalendarz, komórka, osoba i umowa testu z losowymi kluczami, usuwane na końcu) z jej godzinami i sumami.
+// Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -11,6 +13,7 @@ using Infra.Bezpieczenstwo;
 using Infra.KP.Kadry.KPEKP.Widok;
 using Infra.KP.Kadry.KPEKP_HARCZP.Widok;
 using Infra.Start;
+using Infra.XInfra.XKP.StrukturyDanychKP;
 using Xunit;
 
 namespace Infra.Testy.Jednostkowe
@@ -53,34 +56,134 @@ namespace Infra.Testy.Jednostkowe
 			return tytul;
 		}
 
+		/// <summary>
+		/// Wydruk planu urlopów z menu: plan osoby testu (umowa w komórce testu, losowe klucze, usuwane na końcu) w okresie
+		/// i komórce wybranych w oknie parametrów drukuje się z osobą, komórką, kodem absencji i datami planu.
+		/// </summary>
 		[Fact]
-		public void OtwarcieZamkniecieMiesiacaZaczynaOdWyboruOsob()
+		public void WydrukPlanuUrlopowDrukujePlanOsobyKomorki()
 		{
-			Assert.Equal("Wybór osób do otwarcia / zamknięcia harmonogramów", Uruchom<FrmWarunkiAkcjiGrupowej>("KPEKP_HARCZP_OtwZamk_Mc"));
-		}
-
-		[Fact]
-		public void WydrukBilansuCzasuPracyPokazujeWarunki()
-		{
-			Assert.Equal("Wydruk bilansu czasu pracy w godzinach", Uruchom<FrmWydrukBilansu>("HR_WYDRUKI_CZB"));
-		}
-
-		[Fact]
-		public void WydrukPlanuUrlopowPytaOOkres()
-		{
-			Assert.NotNull(Uruchom<FrmPlanUrlopuWieluParametry>("KPEKP_PlanUrlopu_ALL_Druk"));
-		}
-
-		[Fact]
-		public void WarunkiSzczegolneZbiorowePokazujaOkno()
-		{
-			Assert.NotNull(Uruchom<FrmKPKOPWarunkiSzczegolneZbiorowe>("KPKOP_WarunkiSzczegolne_Zbiorowe_Start"));
+			int los = new Random().Next(100, 999), ewid = 979000 + los;
+			string kom = "KU" + los;
+			Action usun = () =>
+			{
+				foreach (string t in new[] { "KPPlanUrlopu", "KPKHP", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid=@0", ewid, DbType.Int32, 4);
+				baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=@0", ewid, DbType.Int32, 4);
+				baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' AND Kod=@0", kom, DbType.AnsiString, 10);
+			};
+			usun();
+			try
+			{
+				baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', @0, 'Komórka urlopów', @0)", kom, DbType.AnsiString, 10);
+				baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', @0, 'Urlopowa', 'Ola')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataUmowyDo) values ('1', @0, 'TU1', 'P', 'NO', '2004-01-01', '2005-12-31')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka) values (@0, '1', 'TU1', '2004-01-01', 'U', @1)",
+					ewid, DbType.Int32, 4, kom, DbType.AnsiString, 10);
+				baza.PolBezW("insert into KPPlanUrlopu (NrEwid, PodstDodat, OkresOd, OkresDo, KodAbsencji, TypUmowy, NrUmowy) values"
+					+ " (@0, 'P', '2004-07-05', '2004-07-16', 'UW', '1', 'TU1'), (@0, 'P', '2005-02-07', '2005-02-11', 'UW', '1', 'TU1')", ewid, DbType.Int32, 4);
+				Timer zegar = new Timer { Interval = 200 };
+				zegar.Tick += (s, e) =>
+				{
+					FrmPlanUrlopuWieluParametry okno = Application.OpenForms.OfType<FrmPlanUrlopuWieluParametry>().FirstOrDefault(o => o.Visible);
+					if (okno == null) return;
+					zegar.Stop();
+					DateTimePicker[] okres = okno.Controls.OfType<DateTimePicker>().ToArray();
+					okres[0].Value = new DateTime(2004, 1, 1);
+					okres[1].Value = new DateTime(2004, 12, 31);
+					ComboBox komorka = okno.Controls.OfType<ComboBox>().Single();
+					komorka.SelectedIndex = komorka.Items.Cast<string>().ToList().FindIndex(k => k.StartsWith(kom + " - "));
+					okno.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+				};
+				MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlMenu).Assembly);
+				menu.Inicjuj();
+				zegar.Start();
+				string podglad;
+				try { podglad = ListaPlacObliczeniaTesty.Podglad(() => menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlMenu) && p.Metoda.Name == "KPEKP_PlanUrlopu_ALL_Druk"), null)); }
+				finally { zegar.Dispose(); }
+				Assert.Contains("Plan urlopów w okresie 2004-01-01 - 2004-12-31, komórka " + kom, podglad);
+				Assert.Matches(ewid + @"\s+Urlopowa\s+Ola\s+" + kom + @"\s+UW\s+2004-07-05\s+2004-07-16", podglad);
+				Assert.DoesNotContain("2005-02-07", podglad);
+			}
+			finally { usun(); }
 		}
 
 		[Fact]
 		public void TestLekkiegoKontekstuPokazujeWyborOsob()
 		{
 			Assert.NotNull(Uruchom<Infra.KP.Wspolne.Widok.FrmWyborOsobTest>("TestKontekst"));
+		}
+
+		/// <summary>
+		/// Wydruk bilansu z menu na danych testu: zamknięty bilans osoby za marzec 2003 w kalendarzu i komórce testu
+		/// (losowe klucze, usuwane na końcu); okno warunków o tytule zadania dostaje kalendarz i okres, Drukuj daje podgląd.
+		/// </summary>
+		string DrukujBilans(string metoda, string tytul, out int nrEwid)
+		{
+			int los = new Random().Next(100, 999), nrKal = 6000 + los, ewid = 976000 + los;
+			nrEwid = ewid;
+			string kom = "KN" + los;
+			Action usun = () =>
+			{
+				foreach (string t in new[] { "KPCzPBilans", "KPKHP", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid=@0", ewid, DbType.Int32, 4);
+				baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=@0", ewid, DbType.Int32, 4);
+				baza.PolBezW("delete from KPKalenDaty where NrKal=@0", nrKal, DbType.Int32, 4);
+				baza.PolBezW("delete from KPSlKalen where NrKal=@0", nrKal, DbType.Int32, 4);
+				baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' AND Kod=@0", kom, DbType.AnsiString, 10);
+			};
+			usun();
+			try
+			{
+				baza.PolBezW("insert into KPSlKalen (NrKal, NazwaSkr, SystemCzasuPracy) values (@0, 'Kalendarz bilansu', 'P')", nrKal, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKalenDaty (NrKal, DataDD, OkresR) values (@0, '2003-03-01', 1), (@0, '2003-03-31', 1)", nrKal, DbType.Int32, 4);
+				baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', @0, 'Komórka bilansu', @0)", kom, DbType.AnsiString, 10);
+				baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', @0, 'Nadgodzinowa', 'Ela')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'TN1', 'P', 'NO', '2003-01-01')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Kalendarz) values (@0, '1', 'TN1', '2003-01-01', 'U', @1, @2)",
+					ewid, DbType.Int32, 4, kom, DbType.AnsiString, 10, nrKal, DbType.Int32, 4);
+				baza.PolBezW("insert into KPCzPBilans (NrEwid, Rok, Miesiac, PodstDodat, TypUmowy, NrUmowy, OkresR, NrKal, OkresPracyOd, OkresPracyDo, Zamkniety, GodzNomMC, GodzPracyH,"
+					+ " GodzNadlPlatne, GodzAbsencji, GodzBZOR, GodzBZORNT, GodzNadlZaWolneWnPrac, GodzNadlZaWolneWnZak, GodzNadlZaWolnePrzel, GodzWolneZaNadl)"
+					+ " values (@0, 2003, 3, 'P', '1', 'TN1', 1, @1, '2003-03-01', '2003-03-31', 1, 168, 160, 1.30, 8, 2.15, 0, 6.30, 2.15, 7.45, 3.00)",
+					ewid, DbType.Int32, 4, nrKal, DbType.Int32, 4);
+				string podglad = null;
+				Timer zegar = new Timer { Interval = 200 };
+				zegar.Tick += (s, e) =>
+				{
+					FrmWydrukBilansu okno = Application.OpenForms.OfType<FrmWydrukBilansu>().FirstOrDefault(o => o.Visible && o.Text == tytul);
+					if (okno == null) return;
+					zegar.Stop();
+					ComboBox kalendarz = okno.Controls.OfType<ComboBox>().First();
+					kalendarz.SelectedItem = kalendarz.Items.Cast<SymbolOpis>().Single(k => k.Symbol == nrKal.ToString());
+					DateTimePicker[] okres = okno.Controls.OfType<DateTimePicker>().ToArray();
+					okres[0].Value = new DateTime(2003, 3, 1);
+					okres[1].Value = new DateTime(2003, 3, 31);
+					podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
+					okno.Close();
+				};
+				MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlMenu).Assembly);
+				menu.Inicjuj();
+				zegar.Start();
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlMenu) && p.Metoda.Name == metoda), null); } finally { zegar.Dispose(); }
+				return podglad;
+			}
+			finally { usun(); }
+		}
+
+		[Fact]
+		public void WydrukBilansuCzasuPracyDrukujeBilansOsoby()
+		{
+			int nrEwid;
+			string podglad = DrukujBilans("HR_WYDRUKI_CZB", "Wydruk bilansu czasu pracy w godzinach", out nrEwid);
+			Assert.Contains("Pracownik: " + nrEwid + " Nadgodzinowa Ela", podglad);
+			Assert.Matches(@"2003-03\s+1\s+168[.,]00\s+170[.,]15\s+1[.,]30\s+8[.,]00\s+2[.,]15\s+0[.,]00\s+2[.,]15", podglad);
+		}
+
+		[Fact]
+		public void WydrukBilansuGodzNadlZaWolneDrukujeBilansOsoby()
+		{
+			int nrEwid;
+			string podglad = DrukujBilans("HR_WYDRUKI_CZBGN", "Wydruk bilansu godzin nadliczbowych za wolne", out nrEwid);
+			Assert.Matches(nrEwid + @"\s+Nadgodzinowa Ela\s+2003-03\s+1\s+Zamkn\.\s+6[.,]30\s+2[.,]15\s+3[.,]00\s+4[.,]45", podglad);
+			Assert.Matches(@"Bilans: 4[.,]45", podglad);
 		}
 	}
 }

@@ -26,6 +26,7 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		readonly int nrEwid = new Random().Next(9500000, 9599999);
+		int NrKal { get { return 7000 + nrEwid % 1000; } }
 
 		public KartaCzasuPracyOknoTesty()
 		{
@@ -34,14 +35,22 @@ namespace Infra.Testy.Jednostkowe
 			new XKOP(nrEwid, "XKP") { nazwisko = "Ewidencja" + nrEwid, imie1 = "Ewa", status = "P", oper = "TEST" }.Dopisz();
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, StatusZatrudn, Oper, DataCzas) values ('1', @0, 'T/1', 'P', 'UP', '2024-01-01', 'P', 'TEST', '2024-01-01')",
 				nrEwid, DbType.Int32, 4);
-			baza.PolBezW("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, RodzajGodzin, DataDD, CzasPracy, DataRozpPracy, GodzRozpPracy, DataZakPracy, GodzZakPracy, NrZmiany) "
-				+ "values (@0, '1', 'T/1', 1, '0', '2024-03-04', 8.00, '2024-03-04', 7.00, '2024-03-04', 15.00, '1')", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, RodzajGodzin, DataDD, NrKal, RodzajDnia, CzasPracy, DataRozpPracy, GodzRozpPracy, DataZakPracy, GodzZakPracy, NrZmiany,"
+				+ " KodSklGodzin, LiczycDodZmianowy, GodzNocne, GodzSwiatNiedz) values (@0, '1', 'T/1', 1, '0', '2024-03-04', @1, 'R', 8.00, '2024-03-04', 7.00, '2024-03-04', 15.00, '1', 'T9G', 0, 0, 0)", nrEwid, DbType.Int32, 4, NrKal, DbType.Int32, 4);
+			baza.PolBezW("insert into KPSlKalen (NrKal, NazwaSkr, SystemCzasuPracy) values (@0, 'Kalendarz karty', 'P')", NrKal, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz, Etat, Komorka) values (@0, '1', 'T/1', '2024-01-01', 'U', @1, '001/001', 'KCP')", nrEwid, DbType.Int32, 4, NrKal, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKalenDaty (NrKal, DataDD, RodzajDnia, GodzNom) values " + string.Join(", ", Enumerable.Range(0, 33)
+				.Select(i => "(@0, '" + new DateTime(2024, 2, 29).AddDays(i).ToString("yyyy-MM-dd") + "', 'R', 8.00)")), NrKal, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKalenNorOkres (NrKal, Rok, OkresNormy, OkresNOd, OkresNDo, IlGodzPrzerw, GRoz1Zm, GrozNoc) values (@0, 2024, 1, '2024-01-01', '2024-12-31', 0, '1900-01-01 07:00', '1900-01-01 22:00')",
+				NrKal, DbType.Int32, 4);
 		}
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid" })
+			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			foreach (string t in new[] { "KPKalenDaty", "KPKalenNorOkres", "KPSlKalen" })
+				baza.PolBezW("delete from " + t + " where NrKal=@0", NrKal, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 		}
 
@@ -60,6 +69,7 @@ namespace Infra.Testy.Jednostkowe
 			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.Cast<Form>());
 			DateTime[] dni = null;
 			bool zamknieciaMiesiaca = false;
+			string podglad = null;
 			Exception blad = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
@@ -76,6 +86,7 @@ namespace Infra.Testy.Jednostkowe
 					UCEwidencjaCzasuPracy widok = karta.Controls.Find("ucEwidencja", true).OfType<UCEwidencjaCzasuPracy>().Single();
 					dni = widok.DataTable.Cast<DSHarmonogramy.KPCzPEwidRow>().Select(r => r.DataDD).ToArray();
 					zamknieciaMiesiaca = widok.Controls.Find("btnZamknijMc", true).Single().Enabled;
+					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)widok.Controls.Find("btnDrukuj", true).Single()).PerformClick());
 					karta.Close();
 				}
 				catch (Exception ex) { blad = ex; }
@@ -87,6 +98,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Null(blad);
 			Assert.Equal(new[] { new DateTime(2024, 3, 4) }, dni);
 			Assert.True(zamknieciaMiesiaca);
+			Assert.Contains("Pracownik: Ewa Ewidencja" + nrEwid + "    Miesiąc: 3/2024", podglad);
+			Assert.Matches(@"2024-03-04\s+R - T9G\s+8[.,]00\s+\S+ 07:00 - 15:00\s+8[.,]00", podglad);
+			Assert.Matches(@"Razem\s+248[.,]00\s+0[.,]00\s+8[.,]00", podglad);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Testy zadań kartotek płacowych części 003 (CntrlKPPla): "KPPLA - Kartoteki płacowe - okno wyboru" otwiera okno wyboru osób
-// z przyciskami kart i menu akcji zbiorowych; "Wyrównanie miesięcznego zasiłku macierzyńskiego - definicja" pokazuje
+// z przyciskami kart, a karta składników stałych otwarta z niego dla osoby wybranej w siatce pokazuje jej składnik stały; "Wyrównanie miesięcznego zasiłku macierzyńskiego - definicja" pokazuje
 // składniki słownika zasiłków i powiązania typu 02; "Wyrównanie miesięcznego zasiłku macierzyńskiego" dopisuje
 // zasiłek wyrównania do minimum (minimum 1000 za cały miesiąc, wypłacone 400 - wyrównanie 600).
 // Wiersze własne testu: osoba 900731, składniki T9Z (zasiłek) i T9R (wyrównanie). Okna potrzebują ekranu (Xvfb).
@@ -23,7 +23,7 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			baza.PolBezW("delete from KPZasChor where NrEwid=900731");
+			foreach (string t in new[] { "KPZasChor", "KPStaleSkladniki", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid=900731");
 			baza.PolBezW("delete from XSlSkPlPowiazania where KodSkladnika in ('T9Z', 'T9R')");
 			baza.PolBezW("delete from XSlSkPl where KodSkl in ('T9Z', 'T9R')");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900731");
@@ -73,17 +73,39 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void OknoWyboruMaPrzyciskiKartIAkcjeZbiorowe()
+		public void OknoWyboruPokazujeSkladnikiStaleWybranejOsoby()
 		{
-			string[] przyciski = null;
-			Uruchom<FrmWyborOsobKPPLA>("PokazPlacoweKartoteki", okno =>
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900731, 'T731', 'P', 'NO', '2030-01-01')");
+			baza.PolBezW("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli)"
+				+ " values (900731, '1', 'T731', 'T9S', 1, '2030-01-01', 4321.50, 'PLN', 0, '', 0)");
+			string[] przyciski = null, stale = null;
+			int krok = 0;
+			Uruchom<Form>("PokazPlacoweKartoteki", f =>
 			{
-				przyciski = okno.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Select(b => b.Text).ToArray();
-				okno.Close();
+				FrmWyborOsobKPPLA wybor = Application.OpenForms.OfType<FrmWyborOsobKPPLA>().FirstOrDefault();
+				Infra.KP.Kadry.KPPLA_STALE.FrmPlaStaleWarPocz warunki = Application.OpenForms.OfType<Infra.KP.Kadry.KPPLA_STALE.FrmPlaStaleWarPocz>().FirstOrDefault(o => o.Visible);
+				Infra.KP.Kadry.KPPLA_STALE.FrmPlaStale karta = Application.OpenForms.OfType<Infra.KP.Kadry.KPPLA_STALE.FrmPlaStale>().FirstOrDefault(o => o.Visible);
+				if (karta != null)
+				{
+					stale = karta.Dane.KPStaleSkladniki.Select(r => r.NrUmowy + " " + r.KodSkladnika + " " + r.Wartosc).ToArray();
+					karta.Close();
+					wybor.Close();
+					return true;
+				}
+				if (warunki != null) { warunki.WybranySkladnik = ""; warunki.DialogResult = DialogResult.OK; return true; }
+				if (wybor == null || !wybor.Visible || krok > 0) return false;
+				krok = 1;
+				ToolStripButton[] karty = wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().ToArray();
+				przyciski = karty.Select(b => b.Text).ToArray();
+				Infra.Formy.InfraFlexGrid osoby = wybor.Controls.Find("gridOknoWyboruKP", true).OfType<Infra.Formy.InfraFlexGrid>().Single();
+				osoby.Row = Enumerable.Range(osoby.Rows.Fixed, osoby.Rows.Count - osoby.Rows.Fixed)
+					.Single(i => Convert.ToInt32(((DataRowView)osoby.Rows[i].DataSource)["NrEwid"]) == 900731);
+				wybor.BeginInvoke((Action)(() => karty.Single(b => b.Text == "Stałe\nskładniki płac").PerformClick()));
 				return true;
 			});
 			Assert.Contains("Karta\npodatkowa", przyciski);
 			Assert.Contains("Karta\nzasiłkowa", przyciski);
+			Assert.Matches(@"^T731 T9S 4321[.,]50$", Assert.Single(stale));
 		}
 
 		[Fact]

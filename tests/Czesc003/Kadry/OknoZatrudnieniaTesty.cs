@@ -3,7 +3,9 @@
 // wczytuje jej umowy do zbioru okna (KPZATRDataSet.KPKUPiC). Wiersze własne testu: losowy numer ewidencyjny
 // w rejestrze XKP z jedną umową o pracę. Oraz przyciski okna dla wybranej osoby: każdy otwiera swoje okno (umowy o pracę,
 // umowy cywilnoprawne, limity absencji, kursy BHP, badania, nagrody, kary, okresy ubezpieczenia, staż pracy), a w oknie
-// umów o pracę aneks (Aneksy, Dopisz) i zakończenie umowy trafiają do bazy (KPKHP, KPKUPiC).
+// umów o pracę aneks (Aneksy, Dopisz) i zakończenie umowy trafiają do bazy (KPKHP, KPKUPiC). Okna dopisania wypełniane
+// jak przez użytkownika i czytane z bazy: nowa umowa (okno umów, Dopisz, potem warunki umowy; KPKUPiC, KPKHP), badanie
+// lekarskie (KPKOPBadania), okres ubezpieczenia i przerwa w nim (KPKUPiCUZUS), limit urlopu (okno limitów, KPLimityAbsPrac).
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -36,10 +38,11 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUPStaz", "KPLimityAbsPrac", "KPKOP" })
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlZUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
 		}
 
 		MenuProgramu Menu(out PozycjaMenu poz)
@@ -289,6 +292,230 @@ namespace Infra.Testy.Jednostkowe
 			DataTable h = baza.PolDajDT_DA("select DataZmiany, TypZmiany, Etat from KPKHP where NrEwid=@0 order by DataZmiany", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "2024-01-01 U 001/002", DateTime.Today.Year + "-01-02 A 003/004" },
 				h.Rows.Cast<DataRow>().Select(r => ((DateTime)r["DataZmiany"]).ToString("yyyy-MM-dd") + " " + r["TypZmiany"] + " " + r["Etat"]).ToArray());
+		}
+
+		/// <summary>
+		/// Otwiera okno zatrudnienia z menu, wybiera osobę testu i wywołuje <paramref name="start"/>; okna otwierane
+		/// po drodze wypełnia <paramref name="obsluz"/> (true: okno obsłużone). Zwraca komunikaty (MessageBox zamykany),
+		/// wyjątki i okna, które po obsłużeniu nie zamknęły się w 5 s (zamykane).
+		/// </summary>
+		List<string> Prowadz(Action<CtrlKPZATR, OknoWyborOsobKPZATR> start, Func<Form, bool> obsluz)
+		{
+			PozycjaMenu poz;
+			MenuProgramu menu = Menu(out poz);
+			Dictionary<Form, DateTime> obsluzone = new Dictionary<Form, DateTime>();
+			List<string> komunikaty = new List<string>();
+			Timer obsluga = new Timer { Interval = 200 };
+			obsluga.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+				{
+					if (f.GetType().Name == "MessageBoxForm")
+					{
+						komunikaty.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f));
+						f.Close();
+						continue;
+					}
+					DateTime kiedy;
+					if (obsluzone.TryGetValue(f, out kiedy))
+					{
+						if (DateTime.Now - kiedy > TimeSpan.FromSeconds(5)) { komunikaty.Add("otwarte: " + f.Text); f.Close(); }
+						continue;
+					}
+					if (obsluz(f)) obsluzone.Add(f, DateTime.Now);
+				}
+			};
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobKPZATR okno = Application.OpenForms.OfType<OknoWyborOsobKPZATR>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				CtrlKPZATR c = okno.RefCtrlKontekstowa;
+				try
+				{
+					c.WybierzOsoby(nrEwid);
+					start(c, okno);
+				}
+				finally { okno.Close(); }
+			};
+			System.Threading.ThreadExceptionEventHandler bledy = (s, e) => komunikaty.Add("wyjątek: " + e.Exception);
+			Application.ThreadException += bledy;
+			obsluga.Start();
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); obsluga.Dispose(); Application.ThreadException -= bledy; }
+			return komunikaty;
+		}
+
+		[Fact]
+		public void OknoUmowDopisujeNowaUmowe()
+		{
+			// Osoba bez umów; rodzaj umowy ze słownika (losowy kod).
+			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', @0, 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
+			// Dopisz w oknie umów: rodzaj, umowa podstawowa bez końca od 1.02 bieżącego roku (okres obrachunkowy), status;
+			// potem okno warunków umowy (etat 1/2, bez kalendarza).
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				try { Pole<Button>(umowy, "buttonDopisz").PerformClick(); }
+				finally { umowy.Close(); }
+			}, f =>
+			{
+				if (f is KPZATR_UP_NOWA)
+				{
+					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "rodzajumowyProstySlownik").Wartosc = Infra.KP.Slowniki.KPSlUmowy.DajObiekt('1', "Z" + nrEwid);
+					Pole<RadioButton>(f, "podstawowaRadioButton").Checked = true;
+					Pole<Infra.Formy.InfraDateEdit>(f, "dataodDateEdit").Value = new DateTime(DateTime.Today.Year, 2, 1);
+					Pole<Infra.Formy.InfraCombo>(f, "statusCombo").SelectedIndex = 1;
+					Kliknij(f, "buttonOK");
+				}
+				else if (f is KPZATR_ANEKS_DATA)
+				{
+					Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuLicznik").Value = (ushort)1;
+					Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuMianownik").Value = (ushort)2;
+					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "kalendarzProstySlownik").Text = "";
+					Kliknij(f, "buttonOK");
+				}
+				else return false;
+				return true;
+			});
+
+			string[] bledy = komunikaty.Where(k => !k.StartsWith("Uwaga: Historia zmian warunków umowy")).ToArray();
+			Assert.True(bledy.Length == 0, string.Join(" | ", bledy));
+			DataTable u = baza.PolDajDT_DA("select NrUmowy, PodstDodat, KodUmowy, DataUmowyOd from KPKUPiC where TypUmowy='1' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "1 P Z" + nrEwid + " " + DateTime.Today.Year + "-02-01" }, u.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["PodstDodat"] + " " + r["KodUmowy"] + " " + ((DateTime)r["DataUmowyOd"]).ToString("yyyy-MM-dd")).ToArray());
+			DataTable h = baza.PolDajDT_DA("select NrUmowy, TypZmiany, Etat from KPKHP where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "1 U 001/002" }, h.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["TypZmiany"] + " " + r["Etat"]).ToArray());
+		}
+
+		[Fact]
+		public void OknoBadanDopisujeBadanie()
+		{
+			// Badania umowy T/1 (wybranej w oknie zatrudnienia): Dopisz, w oknie badania data, kod, wynik i następne badanie, OK.
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+				c.WywolanieKPZATR_BADANIA(okno);
+				FrmKPZATR_BADANIA badania = Application.OpenForms.OfType<FrmKPZATR_BADANIA>().Single(f => f.Visible && f.Owner == okno);
+				try { Pole<Button>(badania, "buttonDopisz").PerformClick(); }
+				finally { badania.Close(); }
+			}, f =>
+			{
+				if (!(f is FrmKPZATR_BADANIA_Dopisz)) return false;
+				Pole<DateTimePicker>(f, "dataBadania").Value = new DateTime(2024, 3, 4);
+				Pole<TextBox>(f, "kodBadania").Text = "OKRES";
+				Pole<TextBox>(f, "wynikBadania").Text = "zdolna";
+				DateTimePicker nast = Pole<DateTimePicker>(f, "dataNastBad");
+				nast.Value = new DateTime(2026, 3, 4);
+				nast.Checked = true;
+				Kliknij(f, "buttonOK");
+				return true;
+			});
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			DataTable b = baza.PolDajDT_DA("select NrUmowy, DataBadania, KodBadania, WynikBadania, DataNastBad from KPKOPBadania where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "T/1 2024-03-04 OKRES zdolna 2026-03-04" }, b.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + ((DateTime)r["DataBadania"]).ToString("yyyy-MM-dd") + " "
+				+ r["KodBadania"] + " " + r["WynikBadania"] + " " + ((DateTime)r["DataNastBad"]).ToString("yyyy-MM-dd")).ToArray());
+		}
+
+		[Fact]
+		public void OknoOkresowUbezpieczeniaDopisujeOkres()
+		{
+			// Okresy ubezpieczenia umowy T/1: Dopisz podstawowy; okno okresu proponuje tytuł 011000 od początku umowy,
+			// test wpisuje koniec 30.06.2024 i kod NFZ (słownik 105, losowy kod), OK; potem Przerwa w tym okresie 1-10.03.2024
+			// (kod przerwy 350 proponowany). Tytuł 011000 w słowniku tytułów.
+			string nfz = "N" + nrEwid % 100000;
+			bool tytulTestu = baza.PolDajInt("select count(*) from KPSlTytUZUS where KodUbZUS='011000'") == 0;
+			if (tytulTestu) baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values ('011000', 'Pracownik')");
+			baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa) values ('105', @0, 'Test')", nfz, DbType.AnsiString, nfz.Length);
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+					c.WywolanieKPZUS_OKUB(okno);
+					FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+					try
+					{
+						Pole<Button>(okresy, "buttonDopiszP").PerformClick();
+						// Przerwa w dopisanym okresie (bieżący wiersz siatki okresów).
+						Pole<Button>(okresy, "buttonPrzerwa").PerformClick();
+					}
+					finally { okresy.Close(); }
+				}, f =>
+				{
+					if (f is FrmKPZUS_OKUB_Dopisz)
+					{
+						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataUbezpieczeniaDo").Value = new DateTime(2024, 6, 30);
+						Pole<Control>(f, "pskKodNFZ").Text = nfz;
+					}
+					else if (f is FrmKPZUS_Przerwa_Dopisz)
+					{
+						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataPrzerwyOd").Value = new DateTime(2024, 3, 1);
+						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataPrzerwyDo").Value = new DateTime(2024, 3, 10);
+					}
+					else return false;
+					Kliknij(f, "btnOk");
+					return true;
+				});
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlRozne where SymbSlow='105' and Kod=@0", nfz, DbType.AnsiString, nfz.Length);
+				if (tytulTestu) baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS='011000'");
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			DataTable o = baza.PolDajDT_DA("select NrUmowy, KodUbZUS, OkresOd, OkresDo, UbPodstDodat, UbezpieczPrzerwa, KodNFZ from KPKUPiCUZUS where NrEwid=@0 order by OkresOd", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "T/1 011000 2024-01-01 2024-06-30 P 0 " + nfz, "T/1 011000 2024-03-01 2024-03-10 D 1 " }, o.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
+				+ ((DateTime)r["OkresDo"]).ToString("yyyy-MM-dd") + " " + r["UbPodstDodat"] + " " + r["UbezpieczPrzerwa"] + " " + r["KodNFZ"]).ToArray());
+		}
+
+		[Fact]
+		public void OknoLimitowAbsencjiDopisujeLimit()
+		{
+			// Składnik urlopu wypoczynkowego (słownik A, typ W) o losowym kodzie; warunki okna limitów: ten składnik, rok 2024;
+			// Dopisz w oknie limitów: przyznanie 20 dni 1.01.2024, OK.
+			string kod = "U" + nrEwid % 100000;
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, TypSkPl, NazwaSkr) values (@0, 'A', 'W', 'Urlop testu')", kod, DbType.AnsiString, kod.Length);
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+					c.WywolanieKPZATR_LIMITYABS(okno);
+					KPZATR_LIMITYABS limity = Application.OpenForms.OfType<KPZATR_LIMITYABS>().Single(f => f.Visible);
+					try { Pole<Button>(limity, "buttonDopisz").PerformClick(); }
+					finally { limity.Close(); }
+				}, f =>
+				{
+					if (f is WARPOCZ_GRUMROKSLSKPL)
+					{
+						WARPOCZ_GRUMROKSLSKPL w = (WARPOCZ_GRUMROKSLSKPL)f;
+						w.SymbolAbsencji = kod;
+						w.Rok = 2024;
+					}
+					else if (f is KPZATR_LIMITYABS_Dopisz)
+					{
+						Pole<DateTimePicker>(f, "dataUprawnDate").Value = new DateTime(2024, 1, 1);
+						Pole<NumericUpDown>(f, "limitDniNumeric").Value = 20;
+						Pole<TextBox>(f, "opisText").Text = "przyznanie testu";
+					}
+					else return false;
+					Kliknij(f, "buttonOK");
+					return true;
+				});
+			}
+			finally { baza.PolBezW("delete from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length); }
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			DataTable l = baza.PolDajDT_DA("select Rok, PodstDodat, KodSkl, DataUprawn, LimitDni, Opis from KPLimityAbsPrac where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "2024 P " + kod + " 2024-01-01 20 przyznanie testu" }, l.Rows.Cast<DataRow>().Select(r => r["Rok"] + " " + r["PodstDodat"] + " " + r["KodSkl"] + " "
+				+ ((DateTime)r["DataUprawn"]).ToString("yyyy-MM-dd") + " " + Convert.ToDecimal(r["LimitDni"]).ToString("0.##") + " " + r["Opis"]).ToArray());
 		}
 	}
 }

@@ -2,7 +2,9 @@
 // programu otwiera okno "komu brak" (prawo KP-ZATR-KOSZTY) z umowami bez przydziału, przydział wpisany
 // w oknie zapisuje się do bazy od dnia z okna i umowa znika z listy; reguły danych okna
 // (KPKUPiCStKosz.DajUmowySTKosz): w dniu obowiązuje ostatni przydział umowy, bez "wszystkie" tylko umowy
-// trwające w dniu, z filtrem typu - tylko umowy o pracę; zmiana z tą samą datą zmiany nadpisuje przydział.
+// trwające w dniu, z filtrem typu - tylko umowy o pracę; zmiana z tą samą datą zmiany nadpisuje przydział. Wydruk z menu
+// drukuje (przycisk Drukuj okna w trybie WYDRUK) umowę z jej przydziałem. Okno "wszystkie" z menu pokazuje zapisany przydział
+// umowy, a zmiana wpisana w oknie zapisuje się od dnia z okna.
 // Wiersze własne testu: osoby 900611-900613. Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -136,6 +138,42 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("ST611", p.syStan);
 			Assert.Equal(DateTime.Today, p.dataZmiany);
 			Assert.Equal("PLACE", p.oper);
+		}
+
+		[Fact]
+		public void WszystkieZMenuPokazujaPrzydzialAZmianaWOknieZapisujeSie()
+		{
+			new KPKUPiCStKosz(900611, '1', "T611", 1, new DateTime(2024, 1, 1), "501-V611", "Z1", "ST611", null, "TEST", DateTime.Now).Dopisz();
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_StKosz).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_StKosz) && p.Metoda.Name == "PokazSlownikWszystkie");
+			string przed = null, po = null;
+			ZOknem(() => menu.Wywolaj(poz, null), okno =>
+			{
+				DSKPZATR_StKosz.KPKUPiCStKoszRow w = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611");
+				przed = w.KontoKosztow + " " + w.SyStan;
+				w.KontoKosztow = "502-V611";
+				Assert.True(okno.Zapisz());
+				po = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611").KontoKosztow;
+			});
+			Assert.Equal("501-V611 ST611", przed);
+			Assert.Equal("502-V611", po);
+			KPKUPiCStKosz.SetBaza(baza);
+			Assert.Equal("501-V611", KPKUPiCStKosz.DajObiektNajstarszyDoDaty(900611, '1', "T611", DateTime.Today.AddDays(-1)).kontoKosztow);
+			Assert.Equal("502-V611", KPKUPiCStKosz.DajObiektNajstarszyDoDaty(900611, '1', "T611", DateTime.Today).kontoKosztow);
+		}
+
+		[Fact]
+		public void WydrukZMenuDrukujePrzydzialUmowy()
+		{
+			new KPKUPiCStKosz(900611, '1', "T611", 1, new DateTime(2024, 1, 1), "501-W611", "Z1", "ST611", null, "TEST", DateTime.Now).Dopisz();
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_StKosz).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_StKosz) && p.Metoda.Name == "PokazSlownikWszystkiwWydruk");
+			string podglad = null;
+			ZOknem(() => menu.Wywolaj(poz, null), okno => podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick()));
+			Assert.Contains("Umowy: trwające w tym dniu", podglad);
+			Assert.Matches(@"900611\s+Kosztowska Anna\s+NO\s+K2\s+501-W611\s+Z1\s+ST611", podglad);
 		}
 	}
 }

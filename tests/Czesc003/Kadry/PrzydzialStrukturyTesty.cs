@@ -1,7 +1,8 @@
 // Test zadań "Przydział osób do segmentu struktury organizacyjnej" części 003 (CntrlKPZATR_XSlowSO):
 // menu programu otwiera okno "komu brak" (prawo KP-ZATR-SLOWSO) z umowami trwającymi w dniu bez
 // przydziału w słowniku wybranym w oknie, segment wpisany w oknie zapisuje się do bazy w bieżącym
-// okresie firmy i umowa znika z listy "komu brak". Wiersze własne testu: osoba 900621, słownik 'T9SO'.
+// okresie firmy i umowa znika z listy "komu brak"; wydruk z menu drukuje umowę z segmentem wybranego słownika; okno "wszystkie" z menu
+// pokazuje zapisany segment umowy, a zmiana wpisana w oknie zapisuje się od dnia z okna. Wiersze własne testu: osoba 900621, słownik 'T9SO'.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -93,6 +94,46 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Strukturalna Ewa K621 S621", osoba);
 			Assert.False(poZapisie);
 			Assert.Equal("A1", baza.PolDajStr("select KodSO from KPKUPiCSlowSO where NrEwid=900621 AND SySlow='T9SO' AND DataZmiany=CURDATE()"));
+		}
+
+		[Fact]
+		public void WszystkieZMenuPokazujaSegmentAZmianaWOknieZapisujeSie()
+		{
+			baza.PolBezW("insert into XSlowSO (SySlow, OkresO, Kod, NazwaSkr) select 'T9SO', OkresO, 'A2', 'Dział A2' from XOkresy where DataOd<=CURDATE() AND DataDo>=CURDATE()");
+			baza.PolBezW("insert into KPKUPiCSlowSO (NrEwid, TypUmowy, NrUmowy, OkresO, SySlow, DataZmiany, KodSO) select 900621, '1', 'T621', OkresO, 'T9SO', '2020-01-01', 'A1' from XOkresy where DataOd<=CURDATE() AND DataDo>=CURDATE()");
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_XSlowSO).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_XSlowSO) && p.Metoda.Name == "PokazSlownikWszystkie");
+			string przed = null, po = null;
+			ZOknem(() => menu.Wywolaj(poz, null), okno =>
+			{
+				okno.Controls.OfType<ComboBox>().Single().SelectedItem = "T9SO";
+				DSKPZATR_SlowSO.KPKUPiCSlowSORow w = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621");
+				przed = w.KodSO;
+				w.KodSO = "A2";
+				Assert.True(okno.Zapisz());
+				po = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621").KodSO;
+			});
+			Assert.Equal("A1", przed);
+			Assert.Equal("A2", po);
+			Assert.Equal("A2", baza.PolDajStr("select KodSO from KPKUPiCSlowSO where NrEwid=900621 AND SySlow='T9SO' AND DataZmiany=CURDATE()"));
+		}
+
+		[Fact]
+		public void WydrukZMenuDrukujeSegmentUmowy()
+		{
+			baza.PolBezW("insert into KPKUPiCSlowSO (NrEwid, TypUmowy, NrUmowy, OkresO, SySlow, DataZmiany, KodSO) select 900621, '1', 'T621', OkresO, 'T9SO', '2020-01-01', 'A1' from XOkresy where DataOd<=CURDATE() AND DataDo>=CURDATE()");
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZATR_XSlowSO).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_XSlowSO) && p.Metoda.Name == "PokazSlownikWszystkieWydruk");
+			string podglad = null;
+			ZOknem(() => menu.Wywolaj(poz, null), okno =>
+			{
+				okno.Controls.OfType<ComboBox>().Single().SelectedItem = "T9SO";
+				podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
+			});
+			Assert.Contains("Słownik: T9SO", podglad);
+			Assert.Matches(@"900621\s+NO\s+P\s+Strukturalna Ewa\s+A1\s+Dział A1\s+\S+\s+K621\s+S621", podglad);
 		}
 	}
 }

@@ -1,9 +1,10 @@
 // Testy zadań "Wydruk seryjny dokumentów ..." części 003 (CntrlPrzetwarzanieSeryjneUmowy, CntrlPrzetwarzanieSeryjneUmowyStaz),
-// z menu programu (prawo KP-DOK-WYD). Umowy o pracę (umowy cywilnoprawne idą tą samą drogą): okno wydruku dla okresu,
+// z menu programu (prawo KP-DOK-WYD). Umowy o pracę: okno wydruku dla okresu,
 // symbolu dziennika i wzorca nowej umowy (U) pokazuje w oknie wyboru zmianę historii pracy osoby testu bez dokumentu, a po
-// "Drukuj" tworzy dokument ze wzorca: plik wypełniony znacznikami osoby i wiersz KPDokPrac z numerem w dzienniku. Staż:
+// "Drukuj" tworzy dokument ze wzorca: plik wypełniony znacznikami osoby i wiersz KPDokPrac z numerem w dzienniku; umowy
+// cywilnoprawne tak samo dla umowy zlecenia (typ 2) ze wzorcem kategorii NKCDOK. Staż:
 // okno wyboru pokazuje progi stażu umowy, każdy w dniu data ciągłości + StazMin (lata.miesiące), tylko w okresie i nie
-// po końcu umowy. Wiersze i pliki własne testu (losowe numery, symbole), parametry dopisane tylko, gdy ich nie ma.
+// po końcu umowy; "Drukuj" wybranego progu tworzy jego dokument ze stażem i wymiarem z tablicy stażu. Wiersze i pliki własne testu (losowe numery, symbole), parametry dopisane tylko, gdy ich nie ma.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -72,7 +73,7 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose()
 		{
 			foreach (string p in baza.PolDajDT_DA("select TypDok, NazwaDok from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>()
-				.SelectMany(r => new[] { ObInfDOK.Dokumenty.DajDokument("NKPDOK", (string)r["TypDok"], (string)r["NazwaDok"]), Path.Combine(Path.GetTempPath(), r["NazwaDok"] + ".txt") })
+				.SelectMany(r => new[] { ObInfDOK.Dokumenty.DajDokument("NKPDOK", (string)r["TypDok"], (string)r["NazwaDok"]), ObInfDOK.Dokumenty.DajDokument("NKCDOK", (string)r["TypDok"], (string)r["NazwaDok"]), Path.Combine(Path.GetTempPath(), r["NazwaDok"] + ".txt") })
 				.Concat(new[] { plikWzorca }))
 				if (p != null && File.Exists(p)) File.Delete(p);
 			foreach (string t in new[] { "KPDokPrac", "KPKHP", "KPUPStaz", "KPKUPiC" })
@@ -86,9 +87,9 @@ namespace Infra.Testy.Jednostkowe
 			if (dopisanoParametr) baza.PolBezW("delete from XParGlob where OkresO=@0 and SyParam='10ConStr' and Oper='T9S'", CntrlXOkresy.okresFirmy.okresO, DbType.Int16, 2);
 		}
 
-		void Wzorzec(string typ)
+		void Wzorzec(string typ, string kategoria = "NKPDOK")
 		{
-			plikWzorca = ObInfDOK.Wzorce.DajDokument("NKPDOK", typ, wzorzec);
+			plikWzorca = ObInfDOK.Wzorce.DajDokument(kategoria, typ, wzorzec);
 			Directory.CreateDirectory(Path.GetDirectoryName(plikWzorca));
 			File.WriteAllText(plikWzorca, "wzorzec testu");
 		}
@@ -163,6 +164,31 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void NoweUmowyZleceniaTworzaDokumentZeWzorca()
+		{
+			Wzorzec("U", "NKCDOK");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, NrUmSwiadPr) values ('2', @0, @1, 'P', 'ZL', @2, @1)",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '2', @1, @2, 'U')",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
+			bool osoba = false;
+			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowy), "PokazWydrukSeryjnyCywilnoprawne",
+				okno => WybierzWzorzec(okno, wzorzec),
+				(w, elementy) =>
+				{
+					foreach (WyborDokumentuDruk el in elementy) el.Drukowac = el.NrEwid == nrEwid;
+					osoba = elementy.Any(el => el.NrEwid == nrEwid);
+					w.DialogResult = DialogResult.OK;
+				});
+
+			Assert.Null(blad);
+			Assert.True(osoba);
+			DataRow dok = baza.PolDajDT_DA("select TypDok, TypUmowy, SymbolDok, NazwaDok from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Single();
+			Assert.Equal(new object[] { "U", "2", wzorzec }, new object[] { dok["TypDok"], dok["TypUmowy"], dok["SymbolDok"] });
+			Assert.Contains("XOSOBNAZ=Seryjna", File.ReadAllLines(ObInfDOK.Dokumenty.DajDokument("NKCDOK", "U", (string)dok["NazwaDok"])));
+		}
+
+		[Fact]
 		public void ProgiStazuWOkresieINiePoKoncuUmowy()
 		{
 			Wzorzec("S");
@@ -170,10 +196,13 @@ namespace Infra.Testy.Jednostkowe
 			// 2.06, 3.00, 4.00 w okresie, 5.00 (dzień + 2 lata 9 miesięcy) po końcu umowy
 			DateTime ciagl = dzien.AddYears(-2).AddMonths(-3);
 			baza.PolBezW("update KPKUPiC set DataUmowyDo=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, dzien.AddYears(2), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '1', @1, @2, 'U')",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien.AddYears(-10), DbType.DateTime, 8);
 			baza.PolBezW("insert into KPStazNaglowki (RodzStazu, NazwaSkr) values (@0, 'staż testu')", rodzStazu, DbType.Int16, 2);
-			foreach (decimal prog in new[] { 1.00m, 2.06m, 3.00m, 4.00m, 5.00m })
-				baza.PolBezW("insert into KPStazTWymiary (RodzStazu, NrTablicySt, DataZmiany, StazMin, Wymiar) values (@0, 1, '2000-01-01', @1, @2)",
-					rodzStazu, DbType.Int16, 2, prog, DbType.Decimal, 8, prog * 10, DbType.Decimal, 8);
+			decimal[] progiTablicy = { 1.00m, 2.06m, 3.00m, 4.00m, 5.00m, 99m };
+			for (int i = 0; i < 5; i++)
+				baza.PolBezW("insert into KPStazTWymiary (RodzStazu, NrTablicySt, DataZmiany, StazMin, StazMax, Wymiar) values (@0, 1, '2000-01-01', @1, @2, @3)",
+					rodzStazu, DbType.Int16, 2, progiTablicy[i], DbType.Decimal, 8, progiTablicy[i + 1], DbType.Decimal, 8, progiTablicy[i] * 10, DbType.Decimal, 8);
 			baza.PolBezW("insert into KPUPStaz (NrEwid, TypUmowy, NrUmowy, RodzStazu, DataCiagl, NrTablicySt) values (@0, '1', @1, @2, @3, 1)",
 				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, rodzStazu, DbType.Int16, 2, ciagl, DbType.DateTime, 8);
 			string[] progi = null;
@@ -182,17 +211,28 @@ namespace Infra.Testy.Jednostkowe
 				{
 					Kontrolka<ComboBox>(okno, "cmbRodzajStazu").SelectedValue = (int)rodzStazu;
 					Kontrolka<DateTimePicker>(okno, "dtpDo").Value = dzien.AddYears(3);
+					WybierzWzorzec(okno, wzorzec);
 				},
 				(w, elementy) =>
 				{
-					progi = elementy.OfType<WyborDokumentuDrukStaz>().Where(el => el.NrEwid == nrEwid)
-						.Select(el => el.Staz.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "@" + el.DataZmiany.ToString("yyyy-MM-dd")).ToArray();
-					w.DialogResult = DialogResult.Cancel;
+					WyborDokumentuDrukStaz[] osoby = elementy.OfType<WyborDokumentuDrukStaz>().Where(el => el.NrEwid == nrEwid).ToArray();
+					progi = osoby.Select(el => el.Staz.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + "@" + el.DataZmiany.ToString("yyyy-MM-dd")).ToArray();
+					// drukuje się tylko próg 3 lat osoby testu
+					foreach (WyborDokumentuDruk el in elementy) el.Drukowac = el.NrEwid == nrEwid && ((WyborDokumentuDrukStaz)el).Staz == 3.00m;
+					w.DialogResult = DialogResult.OK;
 				});
 
 			Assert.Null(blad);
 			Assert.Equal(new[] { "2.06@" + ciagl.AddYears(2).AddMonths(6).ToString("yyyy-MM-dd"), "3.00@" + ciagl.AddYears(3).ToString("yyyy-MM-dd"),
 				"4.00@" + ciagl.AddYears(4).ToString("yyyy-MM-dd") }, progi);
+			DataRow dok = baza.PolDajDT_DA("select TypDok, SymbolDok, NazwaDok, DataDokumentu from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Single();
+			Assert.Equal(new object[] { "S", wzorzec, ciagl.AddYears(3) }, new object[] { dok["TypDok"], dok["SymbolDok"], Convert.ToDateTime(dok["DataDokumentu"]) });
+			string[] plik = File.ReadAllLines(ObInfDOK.Dokumenty.DajDokument("NKPDOK", "S", (string)dok["NazwaDok"]));
+			// dokument progu: osoba, staż 3 lata, wymiar nabyty 30 i następny 40 z tablicy stażu testu
+			Assert.Contains("XOSOBNAZ=Seryjna", plik);
+			Assert.Contains("KPSTLATA_" + rodzStazu + "=3", plik);
+			Assert.Contains("KPSNABYTYB_" + rodzStazu + "=30", plik);
+			Assert.Contains("KPSNABYTYN_" + rodzStazu + "=40", plik);
 		}
 	}
 }

@@ -1,7 +1,8 @@
 // Testy zadań absencji części 003 (CntrlMenu w KPEKP_ABSENC): "Eksport absencji do pliku" pyta o miesiąc i
 // folder, a plik abs_fepa_RRRR_MM.csv zawiera absencje osoby przecinające ten miesiąc; "Zestawienie absencji
-// za okres" otwiera okno, które czyta absencje okresu przez kontroler absencji z IoC startu; "Zestawienie
-// stanu absencji z limitem" wylicza limit osoby z jej limitów rocznych (numer osoby mieści się w short wiersza).
+// za okres" otwiera okno, które czyta absencje okresu przez kontroler absencji z IoC startu i drukuje je; "Zestawienie
+// stanu absencji z limitem" wylicza limit osoby z jej limitów rocznych (numer osoby mieści się w short wiersza) i drukuje
+// go w podglądzie wydruku (limit bieżący, na żądanie, wykorzystany i pozostały w dniach).
 // Wiersze własne testu: osoby 900702 i 32704, komórka K704, składnik T9W. Okna potrzebują ekranu (DISPLAY, Xvfb).
 // Baza: 000_Infra/baza.sh.
 using System;
@@ -109,6 +110,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Zestawienie absencji za okres", poz.Opis);
 
 			int[] absencje = null;
+			string podglad = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += (s, e) =>
@@ -123,11 +125,14 @@ namespace Infra.Testy.Jednostkowe
 				okno.Okres = new Infra.Typy.PrzedzialCzasu(new DateTime(2031, 6, 1), new DateTime(2031, 6, 30));
 				okno.Pokaz(false);
 				absencje = okno.Dane.ROBAbsencje.Where(r => r.NrEwid == 900702).Select(r => r.NrAbsencji).ToArray();
+				podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { 1 }, absencje);
+			Assert.Contains("Okres: 2031-06-01 - 2031-06-30, 1 - umowy o pracę", podglad);
+			Assert.Matches(@"900702\s+Urlopowa Anna\s+UW\s+2031-06-01\s+2031-06-03\s+3\s", podglad);
 		}
 			[Fact]
 		public void StanAbsencjiZLimitemPokazujeLimitOsoby()
@@ -137,6 +142,7 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(Infra.KP.Kadry.KPEKP_ABSENC.CntrlMenu) && p.Metoda.Name == "HR_WYDRUKI_ABSLIM");
 
 			decimal[] stan = null;
+			string podglad = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += (s, e) =>
@@ -150,7 +156,7 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				ComboBox absencje = okno.Controls.OfType<ComboBox>().Single(c => c.Items.OfType<string>().Any(i => i.StartsWith("T9W")));
 				absencje.SelectedItem = absencje.Items.OfType<string>().First(i => i.StartsWith("T9W"));
-				okno.Wylicz();
+				podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
 				var w = okno.Wiersze.OfType<DataRowView>().Select(r => (Infra.KP.Kadry.KPEKP_ABSENC.Model.DSRobAbsencje.ROBAbsencjeLimitRow)r.Row).Single(r => r.NrEwid == 32704);
 				stan = new[] { w.LimitBiezacyDni, w.LimitDniTel, w.LimitPozostDni };
 				okno.Close();
@@ -158,6 +164,8 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { 26m, 4m, 26m }, stan);
+			Assert.Contains("Absencja: T9W - Urlop testowy", podglad);
+			Assert.Matches(@"32704\s+Limitowa Ola\s+(\S+\s+)?0[.,]00\s+26[.,]00\s+4[.,]00\s+0[.,]00\s+26[.,]00\s+0[.,]00", podglad);
 		}
 	}
 }

@@ -1,9 +1,16 @@
-// Test zadań "Eksport dokumentów zgłoszeniowych PPK" i "Eksport składek do PPK" części 003
-// (Infra.KP.PPK.CntrlExportImport): menu programu zna obie pozycje, zgłoszenia wymagają prawa
-// ZUS-EKSPORT-ZGLOSZENIA, a wywołanie tworzy kontroler na okresie firmy dzisiejszej daty.
-// Baza: 000_Infra/baza.sh.
+// Testy zadań "Eksport dokumentów zgłoszeniowych PPK" i "Eksport składek do PPK" części 003
+// (Infra.KP.PPK.CntrlExportImport): pozycja menu otwiera okno eksportu PPK (FrmPPKExpImp); folder, rodzaj eksportu, OK,
+// akceptacja wykazu danych (FrmPPKExportWykazExportowanychDanych) i plik w folderze: zgłoszenia - XML deklaracji dla
+// niezgłoszonej rejestracji uczestnika z indywidualną wpłatą (zdarzenie staje się zgłoszone), składki - CSV wpłaty miesiąca.
+// Wiersze własne testu: instytucja aktywna 0T..., osoba o losowym numerze, folder tymczasowy; usuwane na końcu.
+// Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+using System;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.KP.PPK;
@@ -13,33 +20,115 @@ using Xunit;
 namespace Infra.Testy.Jednostkowe
 {
 	[Collection("Czesc003")]
-	public class EksportPPKTesty
+	public class EksportPPKTesty : IDisposable
 	{
 		readonly DostepBd baza = Baza.Dostep();
+		static readonly int los = new Random().Next(1000, 9999);
+		readonly int nrEwid = 970000 + los;
+		readonly string id = "0T" + los, firma = "TP" + los;
+		readonly string folder = Path.Combine(Path.GetTempPath(), "ppk" + Guid.NewGuid().ToString("N"));
 
-		Uprawnienia Prawa(params string[] moduly)
+		void Sql(string sql, params object[] p) { baza.PolBezW(sql, p); }
+		object[] P(params object[] w) { return w.SelectMany(x => x is int ? new object[] { x, DbType.Int32, 4 } : new object[] { x, DbType.AnsiString, Math.Max(1, x.ToString().Length) }).ToArray(); }
+
+		public EksportPPKTesty()
+		{
+			Usun();
+			Directory.CreateDirectory(folder);
+			if (baza.PolDajInt("select count(*) from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND Aktywny=1") == 0)
+				Sql("insert into XFirmaCechy (OkresO, SySlow, SyPodm, NaSkrFirmy, NIP, SyWaluty, Aktywny) values (1, 'XFC', @0, 'FIRMA TEST', '123-456-32-18', 'PLN', 1)", P(firma));
+			Sql("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, NrUmowyPPK, FirmaKontakt, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', 'U/1', 'kadry@firma.pl', '2031-01-01', 1)", P(id));
+			Sql("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, PESEL, Plec) values ('XKP', @0, 'Oszczędna', 'Ewa', '81010112345', 'K')", P(nrEwid));
+		}
+
+		void Usun()
+		{
+			foreach (string t in new[] { "KPKOP_PPK", "PPKSkladki", "XFirmaCechyPPK" })
+				Sql("delete from " + t + " where IdPPK=@0", P(id));
+			Sql("delete from KPKOP_PPKInfo where NrEwid=@0", P(nrEwid));
+			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
+			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P(firma));
+			Sql("delete from KPParOper where SyParam='KP_PPKEXPORT_FOLDER' AND Operatr='PLACE'");
+			if (Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+
+		public void Dispose() { Usun(); }
+
+		static T Pole<T>(Form okno, string nazwa) where T : Control { return okno.Controls.Find(nazwa, true).OfType<T>().Single(); }
+
+		/// <summary>Pozycja menu, w oknie eksportu folder testu i ustawienia (ustaw), OK, akceptacja wykazu; komunikat to błąd; okno pamięta folder operatora.</summary>
+		void Eksportuj(string metoda, Action<FrmPPKExpImp> ustaw)
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
 			t.Columns.Add("Given");
-			foreach (string m in moduly) t.Rows.Add(m, "T");
-			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			u.SetBaza(baza);
-			return u;
+			t.Rows.Add("ZUS", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlExportImport).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlExportImport) && p.Metoda.Name == metoda);
+			int tykniecia = 0, komunikaty = 0;
+			bool wyslano = false, zaakceptowano = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) { komunikaty++; k.Close(); }
+				var wykaz = Application.OpenForms.OfType<FrmPPKExportWykazExportowanychDanych>().FirstOrDefault(f => f.Visible);
+				var okno = Application.OpenForms.OfType<FrmPPKExpImp>().FirstOrDefault(f => f.Visible);
+				if (wykaz != null && !zaakceptowano) { zaakceptowano = true; wykaz.BeginInvoke((Action)Pole<Button>(wykaz, "btnOK").PerformClick); }
+				else if (okno != null && !wyslano)
+				{
+					wyslano = true;
+					Pole<TextBox>(okno, "tbxFolder").Text = folder;
+					ustaw(okno);
+					okno.BeginInvoke((Action)Pole<Button>(okno, "btnOK").PerformClick);
+				}
+				else if (++tykniecia > 150)
+				{
+					zegar.Stop();
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is FrmPPKExportWykazExportowanychDanych || f is FrmPPKExpImp).Reverse().ToArray()) f.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.True(zaakceptowano);
+			Assert.Equal(0, komunikaty);
+			Assert.Equal(folder, baza.PolDajStr("select TekstParam from KPParOper where OkresO=0 AND SyParam='KP_PPKEXPORT_FOLDER' AND Operatr='PLACE'"));
 		}
 
 		[Fact]
-		public void MenuWywolujeEksportyPPK()
+		public void ZgloszeniaZapisujaPlikDeklaracjiXML()
 		{
-			MenuProgramu menu = new MenuProgramu(baza, Prawa("ZUS"), typeof(CntrlExportImport).Assembly);
-			var pozycje = menu.DajPozycje().Where(p => p.Klasa == typeof(CntrlExportImport)).ToDictionary(p => p.Metoda.Name);
-			Assert.Equal("Eksport dokumentów zgłoszeniowych PPK", pozycje["PPK_Zgloszenie"].Opis);
-			Assert.Equal("Eksport składek do PPK", pozycje["PPK_Skladki"].Opis);
-			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlExportImport).Assembly).CzyDozwolona(pozycje["PPK_Zgloszenie"]));
+			Sql("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, IndywWplataDodatProcent, Aktywny, Zgloszono)"
+				+ " values (@0, @1, '2031-02-01', 'REJESTRACJA', '2031-02-02', 1, 1.5, 0, 1, 0)", P(nrEwid, id));
+			Eksportuj("PPK_Zgloszenie", okno => Pole<RadioButton>(okno, "rbnRejestracja").Checked = true);
 
-			menu.Inicjuj();
-			menu.Wywolaj(pozycje["PPK_Zgloszenie"], null);
-			menu.Wywolaj(pozycje["PPK_Skladki"], null);
+			XDocument plik = XDocument.Load(Directory.GetFiles(folder, "02-DaneDeklaracji-*.ppk").Single());
+			XElement uczestnik = plik.Descendants().Single(e => e.Name.LocalName == "DANE_UCZESTNIKA");
+			Assert.Equal(nrEwid.ToString(), uczestnik.Elements().Single(e => e.Name.LocalName == "ID_KADRY").Value);
+			XElement deklaracja = uczestnik.Descendants().Single(e => e.Name.LocalName == "DEKLARACJA");
+			Assert.Equal("UCZ_ZMIANA_SKŁADKI_POD", deklaracja.Elements().Single(e => e.Name.LocalName == "TYP_DEKLARACJI").Value);
+			Assert.Equal(1.5m, decimal.Parse(deklaracja.Elements().Single(e => e.Name.LocalName == "PROCENT_SKLADKI").Value, System.Globalization.CultureInfo.InvariantCulture));
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPKOP_PPK where IdPPK=@0 AND Zgloszono=1 AND NrEksportu=1", P(id)));
+		}
+
+		[Fact]
+		public void SkladkiZapisujaPlikCSVWplatMiesiaca()
+		{
+			Sql("insert into PPKSkladki (IdPPK, NrEwid, Rok, Mies, RejestrLP, SkladkaPodZak, SkladkaPodUcz, SkladkaDodZak, SkladkaDodUcz, PodstawaSkladek, PodstSkladkaObnizona)"
+				+ " values (@0, @1, 2031, 5, 'P', 30, 40, 0, 0, 2000, 'N')", P(id, nrEwid));
+			Eksportuj("PPK_Skladki", okno =>
+			{
+				Pole<RadioButton>(okno, "rbnSkladki").Checked = true;
+				Pole<Infra.Formy.InfraNumericEdit>(okno, "tbnMiesSkladki").Value = 5;
+				Pole<Infra.Formy.InfraNumericEdit>(okno, "tbnRokSkladki").Value = 2031;
+			});
+
+			string[] wiersz = File.ReadAllLines(Directory.GetFiles(folder, "SKLADKA_*.csv").Single(), Encoding.GetEncoding(1250))
+				.Select(l => l.Split(';')).Single(w => w[1] == "81010112345");
+			Assert.Equal(new[] { "Oszczędna", "Ewa" }, wiersz.Skip(5).Take(2));
+			Assert.Equal(new[] { 40m, 0m, 30m, 0m, 5m, 2031m }, new[] { 7, 8, 9, 10, 12, 13 }.Select(i => decimal.Parse(wiersz[i], System.Globalization.CultureInfo.GetCultureInfo("pl-PL"))));
 		}
 	}
 }

@@ -74,6 +74,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
+			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='C' AND RokObrach=2010 AND McObrach=12 AND NrListy=@0", P(900 + los));
 			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
 		}
 
@@ -155,6 +156,26 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.True(zwarunkow);
 			Assert.Equal(wzorzec, wzorzecListy);
+		}
+
+		[Fact]
+		public void RejestrCywilnoprawnychZMenuPokazujeListeMiesiaca()
+		{
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, SyWaluty) values (1, 'C', 2010, 12, @0, 'Umowy zlecenia testu', 0, '2010-12-28', 'PLN')", P(900 + los));
+			string tytul = null;
+			ZadanieZOknem<Form>("PokazRejestrLPUmowyCywilnoprawne", "Rejestr list płac z umów cywilnoprawnych", okno =>
+			{
+				if (okno is FrmWarunkiKPLpRejestr)
+				{
+					okno.Controls.OfType<DateTimePicker>().Single().Value = new DateTime(2010, 12, 1);
+					okno.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+					return false;
+				}
+				if (!(okno is FrmKPLpRejestr)) return false;
+				tytul = Wiersze(okno).Where(r => Convert.ToInt32(r["NrListy"]) == 900 + los).Select(r => Convert.ToString(r["TytulListy"])).FirstOrDefault();
+				return tytul != null;
+			});
+			Assert.Equal("Umowy zlecenia testu", tytul);
 		}
 
 

@@ -1,13 +1,14 @@
-// Test zadań PFRON części 003 (Infra.KP.PFRON.CntrlPfron): start programu (MenuProgramu) zna obie pozycje,
-// "PFRON Ekport dokumentów InfDP i WnD" otwiera okno eksportu, "Średni stan zatrudnienia osób niepełnosprawnych
-// w miesiącu" okno warunków wydruku, a wydruk średniego stanu za miesiąc wypełnia pola raportu (stan na miesiąc,
-// pięć wierszy wyliczeń PFRON). Oraz reguły eksportu (InfDP_9.CntrlFormularz.Eksportuj): bez kluczy brutto
-// i składek, albo bez numeru PFRON w parametrach modułu (SOD_NrPFRON), eksport nie rusza; osoba z umiarkowanym
-// stopniem niepełnosprawności, pełnym etatem i wypłatą z listy płac miesiąca dostaje formularz z kosztami płacy
-// (brutto + składki z kluczy) i dofinansowaniem 1200 zł, w wersji 9 i 8 formularza. Wiersze własne: osoba 900984, lista 9984, klucze T9984*.
-// Baza: 000_Infra/baza.sh.
+// Test zadań PFRON części 003 (Infra.KP.PFRON.CntrlPfron) ze startu programu (MenuProgramu): "Średni stan zatrudnienia
+// osób niepełnosprawnych w miesiącu" - okno warunków z wpisanym miesiącem, OK, podgląd wydruku z wierszem stopnia
+// niepełnosprawności wpisanej osoby (osoba 900985, stopień T9985) i wyliczeniami PFRON; "PFRON Ekport dokumentów InfDP
+// i WnD" - okno eksportu z wpisanymi kluczami, Eksportuj: osoba z umiarkowanym stopniem niepełnosprawności, pełnym etatem
+// i wypłatą z listy płac miesiąca dostaje plik XML z kosztami płacy (brutto + składki z kluczy) i dofinansowaniem 1200 zł,
+// w wersji 9 i 8 formularza. Oraz reguły eksportu (InfDP_9.CntrlFormularz.Eksportuj): bez kluczy brutto i składek, albo
+// bez numeru PFRON w parametrach modułu (SOD_NrPFRON), eksport nie rusza. Wiersze własne: osoby 900984-900985, lista 9984,
+// klucze T9984*. Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Infra.Bazy;
@@ -37,25 +38,6 @@ namespace Infra.Testy.Jednostkowe
 			return u;
 		}
 
-		/// <summary>Uruchamia pozycję menu i zamyka jej okno typu T, gdy się pokaże; zwraca, czy się pokazało.</summary>
-		static bool OtworzIZamknij<T>(MenuProgramu menu, PozycjaMenu pozycja) where T : Form
-		{
-			bool pokazane = false;
-			Timer zegar = new Timer { Interval = 200 };
-			zegar.Tick += delegate
-			{
-				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
-				if (okno == null) return;
-				zegar.Stop();
-				pokazane = true;
-				okno.Close();
-			};
-			zegar.Start();
-			menu.Wywolaj(pozycja, null);
-			zegar.Stop();
-			return pokazane;
-		}
-
 		[Fact]
 		public void MenuOtwieraOknaPfron()
 		{
@@ -63,59 +45,49 @@ namespace Infra.Testy.Jednostkowe
 			var pozycje = menu.DajPozycje().Where(p => p.Klasa == typeof(CntrlPfron)).ToDictionary(p => p.Metoda.Name);
 			Assert.Equal("PFRON Ekport dokumentów InfDP i WnD", pozycje["PokazEksportDokumentowInfDPWnD"].Opis);
 			menu.Inicjuj();
-			Assert.True(OtworzIZamknij<FrmInfDPiWND>(menu, pozycje["PokazEksportDokumentowInfDPWnD"]));
-			Assert.True(OtworzIZamknij<FrmSredniStanZatrOsNiepWarunki>(menu, pozycje["PokazWydrukSredniStanZatrudnieniaOsobNiep"]));
+			// Średni stan z menu: okno warunków (wpisany miesiąc, OK) -> wydruk; własny okres firmy w losowym roku
+			// (przeliczenie statystyki miesiąca go wymaga), osoba 900985 na pół etatu z własnym stopniem niepełnosprawności.
+			int rok = 2500 + new Random().Next(200);
+			RokMiesiac mc = new RokMiesiac(rok, 3);
+			object[] dni = { mc.PoczatekMiesiaca, DbType.DateTime, 8 };
+			new Infra.XInfra.XOkresy(rok, new DateTime(rok, 1, 1), new DateTime(rok, 12, 31), "ROK TESTOWY", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dodaj();
+			UsunStan(rok);
+			baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa, Domyslny) values ('210', 'T9985', 'Stopień testowy', 0)");
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec, DataUrodz) values ('XKP', 900985, 'Pfronowa', 'Ewa', 'K', '1970-01-01')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 900985, 'R1', 'P', @0)", dni);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (900985, '1', 'R1', @0, 'U', '001/002')", dni);
+			baza.PolBezW("insert into KPKOPInwal (NrEwid, DataPrzyznania, StopNiepelnospr, CzyPsychiczne) values (900985, @0, 'T9985', 0)", dni);
+			Timer warunki = new Timer { Interval = 200 };
+			warunki.Tick += delegate
+			{
+				FrmSredniStanZatrOsNiepWarunki okno = Application.OpenForms.OfType<FrmSredniStanZatrOsNiepWarunki>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				warunki.Stop();
+				okno.Controls.Find("ideRokMesiac", true).OfType<Infra.Formy.InfraDateEdit>().Single().Value = mc.PoczatekMiesiaca;
+				okno.Controls.Find("btnOK", true).OfType<Button>().Single().PerformClick();
+			};
+			string podglad;
+			warunki.Start();
+			try { podglad = ListaPlacObliczeniaTesty.Podglad(() => menu.Wywolaj(pozycje["PokazWydrukSredniStanZatrudnieniaOsobNiep"], null)); }
+			finally
+			{
+				warunki.Dispose();
+				UsunStan(rok);
+				baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
+			}
+			Assert.Contains(string.Format("Stan na miesiąc / rok: 03/{0:0000}", rok), podglad);
+			// Wiersz stopnia niepełnosprawności osoby (pół etatu, jedna osoba przez cały miesiąc) i rzeczywiste etaty PFRON.
+			Assert.Matches(@"Stopień testowy\s+0[.,]50*\s+1[.,]0", podglad);
+			Assert.Matches(@"Rzeczywista ilość etatów osób niepełnosprawnych\s+0[.,]5", podglad);
 		}
 
-		[Fact]
-		public void WydrukSredniegoStanuWypelniaPola()
+		void UsunStan(int rok)
 		{
-			new MenuProgramu(baza, Prawa(), typeof(CntrlPfron).Assembly).Inicjuj();
-			// Własny okres firmy (przeliczenie statystyki miesiąca go wymaga) w losowym roku; statystyka usuwana na końcu.
-			int rok = 2500 + new Random().Next(200);
-			RokMiesiac mc = new RokMiesiac(rok, 1);
-			new Infra.XInfra.XOkresy(rok, new DateTime(rok, 1, 1), new DateTime(rok, 12, 31), "ROK TESTOWY", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dodaj();
-			string stan = null;
-			int? wyliczenia = null;
-			int tykniecia = 0;
-			using (var rpt = new RptSredniStanZatrOsobNiep(Prawa()))
-			{
-				Timer zegar = new Timer { Interval = 300 };
-				zegar.Tick += delegate
-				{
-					Form parametry = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmWyborParametrowWydruku");
-					if (parametry != null)
-					{
-						parametry.DialogResult = DialogResult.OK;
-						return;
-					}
-					Form podglad = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault();
-					if (podglad == null)
-					{
-						if (++tykniecia > 100) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
-						return;
-					}
-					zegar.Stop();
-					stan = rpt.RptRaportWyboruPoleTxtStanNaMcRok.Text;
-					wyliczenia = ((BindingSource)rpt.RptDetalePolePodraportObliczeniaPfron.Subreport.DataSource.Recordset).Count;
-					podglad.Close();
-				};
-				zegar.Start();
-				try
-				{
-					Assert.True(rpt.PokazWyborParamtrow(null));
-					rpt.PokazRaport(mc, null);
-				}
-				finally
-				{
-					zegar.Dispose();
-					baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
-					foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSOs" })
-						baza.PolBezW("delete from " + t + " where LpNaliczenia=@0", rok * 100 + 1, DbType.Int32, 4);
-				}
-			}
-			Assert.Equal(string.Format("Stan na miesiąc / rok: {0:00}/{1:0000}", mc.Miesiac, mc.Rok), stan);
-			Assert.Equal(5, wyliczenia);
+			foreach (string t in new[] { "KPKOPInwal", "KPKHP", "KPKUPiC", "XKOP" })
+				baza.PolBezW("delete from " + t + " where NrEwid=900985");
+			baza.PolBezW("delete from KPSlRozne where SymbSlow='210' AND Kod='T9985'");
+			foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSOs" })
+				baza.PolBezW("delete from " + t + " where LpNaliczenia=@0", rok * 100 + 3, DbType.Int32, 4);
 		}
 
 		void Usun()
@@ -131,7 +103,9 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void EksportDajeFormularzOsobyNiepelnosprawnej()
 		{
-			new MenuProgramu(baza, Prawa(), typeof(CntrlPfron).Assembly).Inicjuj();
+			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlPfron).Assembly);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlPfron) && p.Metoda.Name == "PokazEksportDokumentowInfDPWnD");
+			menu.Inicjuj();
 			Usun();
 			bool numer = string.IsNullOrWhiteSpace(Infra.XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc("SOD_NrPFRON"));
 			if (numer)
@@ -152,18 +126,43 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, KodSkPl, WartoscLP, WartoscBilansowa) values "
 					+ "(@0, 'P', @1, @2, 9984, 998401, 900984, 'R1', '1', 'T9984', 3000, 3000), (@0, 'P', @1, @2, 9984, 998402, 900984, 'R1', '1', 'T9984Z', 500, 500)", om);
 
-				IFormularz f = new Infra.KP.PFRON.EksportSodir.InfDP_9.CntrlFormularz(Prawa())
-					.Eksportuj(mc, "T9984B", "T9984S", false, mc.KoniecMiesiaca, false).Single(x => x.Nazwa.EndsWith("_70010199847"));
-				string xml = f.XML.OuterXml;
+				// Z menu: okno eksportu z wpisanym miesiącem, kluczami, dniem stanu i folderem; Eksportuj w wersji 9, potem 8;
+				// komunikat o zapisie zamyka drugi zegar. Pliki XML czytane z folderów.
+				string folder = Path.Combine(Path.GetTempPath(), "pfron_" + Guid.NewGuid().ToString("N"));
+				Timer komunikaty = new Timer { Interval = 100 };
+				komunikaty.Tick += delegate { foreach (Form k in Application.OpenForms.Cast<Form>().Where(x => x.Visible && x.GetType().Name.Contains("MessageBox")).ToArray()) k.Close(); };
+				Timer zegar = new Timer { Interval = 200 };
+				zegar.Tick += delegate
+				{
+					FrmInfDPiWND okno = Application.OpenForms.OfType<FrmInfDPiWND>().FirstOrDefault(x => x.Visible);
+					if (okno == null) return;
+					zegar.Stop();
+					DateTimePicker[] daty = okno.Controls.OfType<DateTimePicker>().ToArray();
+					TextBox[] pola = okno.Controls.OfType<TextBox>().ToArray();
+					daty[0].Value = mc.PoczatekMiesiaca;
+					daty[1].Value = mc.KoniecMiesiaca;
+					pola[0].Text = "T9984B";
+					pola[1].Text = "T9984S";
+					foreach (string wersja in new[] { "9", "8" })
+					{
+						okno.Controls.OfType<RadioButton>().Single(r => r.Text.EndsWith(wersja)).Checked = true;
+						pola[2].Text = Path.Combine(folder, wersja);
+						okno.Controls.OfType<Button>().Single(x => x.Text == "Eksportuj").PerformClick();
+					}
+					okno.Close();
+				};
+				komunikaty.Start();
+				zegar.Start();
+				try { menu.Wywolaj(pozycja, null); } finally { zegar.Dispose(); komunikaty.Dispose(); }
+
+				string xml = File.ReadAllText(Directory.GetFiles(Path.Combine(folder, "9"), "*_70010199847.xml").Single());
 				Assert.Contains("<normUmiarkowany>1,000</normUmiarkowany>", xml);
 				Assert.Contains("<kosztyPlacy>3500,00</kosztyPlacy>", xml);
 				Assert.Contains("<kwDofWyplata>1200,00</kwDofWyplata>", xml);
-				Assert.Equal(1200m, f.DajWartosc(Infra.KP.PFRON.EksportSodir.InfDP_9.CntrlFormularz.KluczWartosciKWDOF));
-
-				string xml8 = new Infra.KP.PFRON.EksportSodir.InfDP_8.CntrlFormularz(Prawa())
-					.Eksportuj(mc, "T9984B", "T9984S", false, mc.KoniecMiesiaca, false).Single(x => x.Nazwa.EndsWith("_70010199847")).XML.OuterXml;
+				string xml8 = File.ReadAllText(Directory.GetFiles(Path.Combine(folder, "8"), "*_70010199847.xml").Single());
 				Assert.Contains("<wersjaTypu>8</wersjaTypu>", xml8);
 				Assert.Contains("<kosztyPlacy>3500,00</kosztyPlacy>", xml8);
+				Directory.Delete(folder, true);
 			}
 			finally
 			{

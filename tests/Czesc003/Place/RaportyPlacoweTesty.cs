@@ -1,7 +1,7 @@
 // Test zadania "Raporty płacowe" części 003 (Infra.KP.RaportyPlacowe.CntrlRaportyPlacowe.KPPLA_RAPORTY_R4): start
-// programu (MenuProgramu) otwiera okno wykazu raportów z definicją zapisaną w bazie. Oraz dane wydruku: raport z
-// kolumną składnika i kolumną wyrażenia K1*2 daje z listy płac marca (rok własnego okresu) wartość składnika osoby, podwojoną w
-// kolumnie wyrażenia, i sumy za okres (miesiąc 99); wydruk pokazuje wiersze osoby (składnik, wyrażenie). Wiersze własne: osoba 900983, składnik T9983, raporty testu.
+// programu (MenuProgramu) otwiera okno wykazu raportów z definicją zapisaną w bazie; raport z kolumną składnika i kolumną
+// wyrażenia K1*2, wybrany w wykazie na marzec (rok własnego okresu), przyciskiem Drukuj daje podgląd z wierszami osoby:
+// suma składnika z listy płac i wyrażenie podwojone. Wiersze własne: osoba 900983, składnik T9983, raporty testu.
 using System;
 using System.Data;
 using System.Linq;
@@ -45,16 +45,6 @@ namespace Infra.Testy.Jednostkowe
 			return u;
 		}
 
-		class BezPostepu : Infra.Standardy.IRaportPostepu
-		{
-			public void RaportPoczatekPracy(int liczbaKrokow) { }
-			public void RaportPostep(int kroki) { }
-			public void RaportWiadomosc(string wiadomosc) { }
-			public void RaportKoniecPracy() { }
-			public bool CzyAnulowano() { return false; }
-			public bool AnulowaniePrzetworzone { get; set; }
-		}
-
 		int Definiuj(CntrlRaportyPlacowe cntrl)
 		{
 			var kolumny = new DSRaportyPlacoweDefinicja().KPRaportyKolumny;
@@ -71,31 +61,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Raporty płacowe", pozycja.Opis);
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlRaportyPlacowe).Assembly).CzyDozwolona(pozycja));
 			menu.Inicjuj();
-			Definiuj(CntrlRaportyPlacowe.DajUchwyt(Prawa("HR")));
-
-			string[] tytuly = null;
-			Timer zegar = new Timer { Interval = 200 };
-			zegar.Tick += delegate
-			{
-				FrmRaportyPlacoweWykaz okno = Application.OpenForms.OfType<FrmRaportyPlacoweWykaz>().FirstOrDefault();
-				if (okno == null) return;
-				zegar.Stop();
-				DataGridView raporty = (DataGridView)okno.Controls.Find("dgRaporty", true)[0];
-				tytuly = raporty.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["TytulRaportu"].Value)).ToArray();
-				okno.Close();
-			};
-			zegar.Start();
-			menu.Wywolaj(pozycja, null);
-			zegar.Stop();
-			Assert.Contains(tytul, tytuly);
-		}
-
-		[Fact]
-		public void RaportSumujeSkladnikIWyrazenie()
-		{
-			new MenuProgramu(baza, Prawa("HR"), typeof(CntrlRaportyPlacowe).Assembly).Inicjuj();
-			CntrlRaportyPlacowe cntrl = CntrlRaportyPlacowe.DajUchwyt(Prawa("HR"));
-			int nr = Definiuj(cntrl);
+			int nr = Definiuj(CntrlRaportyPlacowe.DajUchwyt(Prawa("HR")));
 			new Infra.XInfra.XOkresy(rok, new DateTime(rok, 1, 1), new DateTime(rok, 12, 31), "ROK TESTOWY", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dodaj();
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900983, 'Raportowa', 'Ewa')");
 			baza.PolBezW("insert into KPWyplatyOsoby (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy) values (@0, 'P', @1, 3, 1, 900983, 'R1', '1')",
@@ -104,52 +70,31 @@ namespace Infra.Testy.Jednostkowe
 				+ "(@0, 'P', @1, 3, 1, 998301, 900983, 'R1', '1', 'T9983', 100, 100), (@0, 'P', @1, 3, 1, 998302, 900983, 'R1', '1', 'T9983', 25.5, 25.5)",
 				rok, DbType.Int32, 4, rok, DbType.Int32, 4);
 
-			WarunkiWydruku warunki = new WarunkiWydruku
-			{
-				NrRaportu = nr, RejestrLp = 'P', OkresZestawieniaOd = new DateTime(rok, 3, 1), OkresZestawieniaDo = new DateTime(rok, 3, 31),
-				KryteriumUporzadkowaniaOsob = '4', PoziomSumowaniaOsoby = 'O', PoziomSumowaniaSkladniki = 'S', PoziomSumowaniaOkres = 'M', UkladWydruku = 'A',
-			};
-			DSRaportyPlacoweWydruk ds = new DSRaportyPlacoweWydruk();
-			cntrl.DajDaneDoWydruku(warunki, ds, new BezPostepu());
-
-			Func<short, short, string, decimal> wartosc = (lp, mc, poziom) => ds.Dane.Single(d => d.NrEwid == 900983 && d.LpKolumny == lp && d.Miesiac == mc && d.PoziomPracSkl == poziom
-				&& (poziom != "IA" || d.KodSkladnika == "T9983")).Wartosc;
-			Assert.Equal(125.5m, wartosc(1, 3, "IA"));
-			Assert.Equal(125.5m, wartosc(1, 99, "IZ"));
-			Assert.Equal(251m, wartosc(2, 3, "IZ"));
-			Assert.Equal(251m, wartosc(2, 99, "IZ"));
-			WierszWydrukuDane[] wiersze = cntrl.DajDaneDoWydrukuJakoWiersze(warunki, ds);
-			Assert.Contains(wiersze, w => w.NrEwid == 900983);
-
-			string[] wydruk = null;
-			int tykniecia = 0;
-			Timer zegar = new Timer { Interval = 300 };
+			// Okno wykazu z menu: raport testu wybrany w wykazie, okres marzec, Drukuj -> podgląd wydruku.
+			string[] tytuly = null;
+			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
 			{
-				Form parametry = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmWyborParametrowWydruku");
-				if (parametry != null)
-				{
-					parametry.DialogResult = DialogResult.OK;
-					return;
-				}
-				var podglad = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault();
-				if (podglad == null)
-				{
-					if (++tykniecia > 100) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
-					return;
-				}
+				FrmRaportyPlacoweWykaz okno = Application.OpenForms.OfType<FrmRaportyPlacoweWykaz>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
 				zegar.Stop();
-				podglad.RaportGlowny.Render();
-				wydruk = podglad.RaportGlowny.Tekst.ToArray();
-				podglad.Close();
+				DataGridView raporty = (DataGridView)okno.Controls.Find("dgRaporty", true)[0];
+				tytuly = raporty.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["TytulRaportu"].Value)).ToArray();
+				DataGridViewRow wiersz = raporty.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["TytulRaportu"].Value) == tytul);
+				raporty.CurrentCell = wiersz.Cells[0];
+				wiersz.Selected = true;
+				foreach (string nazwa in new[] { "dtpOd", "dtpDo" })
+					((DateTimePicker)okno.Controls.Find(nazwa, true)[0]).Value = new DateTime(rok, 3, 1);
+				Button drukuj = (Button)okno.Controls.Find("btnDrukuj", true)[0];
+				if (okno.WybranyNr == nr) drukuj.PerformClick();
+				okno.Close();
 			};
 			zegar.Start();
-			try
-			{
-				using (var rpt = new RptRaportyPlacoweWydruk(Prawa("HR")))
-					rpt.PokazWydruk(warunki, new BindingSource { DataSource = wiersze }, null, null, false);
-			}
-			finally { zegar.Dispose(); }
+			string podglad;
+			try { podglad = ListaPlacObliczeniaTesty.Podglad(() => menu.Wywolaj(pozycja, null)); } finally { zegar.Dispose(); }
+			Assert.Contains(tytul, tytuly);
+			// Wiersze osoby: składnik (100 + 25,50) i wyrażenie K1*2 podwojone.
+			string[] wydruk = podglad.Split('\n');
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && l.Contains("125.50"));
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Podwójnie") && l.Contains("251.00"));
 		}

@@ -244,11 +244,15 @@ namespace Infra.KP.Dziedzinowa
                 Razem(Liczba(nrEwid), Liczba(rok), Znak(typUmowy), Znak(podstDodat), Tekst(kodSkl), Data(dataUprawn), Tekst(akcja3))) > 0;
         }
 
-        /// <summary>Numer kolejnego zapisu limitu (największy dla klucza bez numeru zapisu + 1).</summary>
+        /// <summary>Numer kolejnego zapisu limitu (największy dla klucza bez numeru zapisu + 1), zarezerwowany wierszem
+        /// z kluczem, umową i operatorem; pola zapisu wpisuje potem Modyfikuj (CtrlKPZATR_LIMITYABS.ZapisanieDanychDoBazy).</summary>
         public static int NowyLpZapisu(int? nrEwid, int? rok, char? typUmowy, char? podstDodat, string nrUmowy, string kodSkl, DateTime? dataUprawn, string oper)
         {
-            return baza.PolDajInt("select coalesce(max(LpZapisu), 0) + 1 from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5",
+            int lp = baza.PolDajInt("select coalesce(max(LpZapisu), 0) + 1 from KPLimityAbsPrac where NrEwid=@0 AND Rok=@1 AND TypUmowy=@2 AND PodstDodat=@3 AND KodSkl=@4 AND DataUprawn=@5",
                 Razem(Liczba(nrEwid), Liczba(rok), Znak(typUmowy), Znak(podstDodat), Tekst(kodSkl), Data(dataUprawn)));
+            baza.PolBezW("insert into KPLimityAbsPrac (NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, GetDate())",
+                Razem(Liczba(nrEwid), Liczba(rok), Znak(typUmowy), Znak(podstDodat), Tekst(kodSkl), Data(dataUprawn), Liczba(lp), nrUmowy == null ? P(DBNull.Value, DbType.AnsiString, 1) : Tekst(nrUmowy), Tekst(oper)));
+            return lp;
         }
 
         /// <summary>Numer kolejnego zapisu limitu umowy o pracę (podstawowej/dodatkowej) z dniem uprawnienia.</summary>

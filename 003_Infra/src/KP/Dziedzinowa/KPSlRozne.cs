@@ -6,6 +6,7 @@ using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
+using Infra.Standardy;
 using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.KP.Dziedzinowa
@@ -13,7 +14,7 @@ namespace Infra.KP.Dziedzinowa
     /// <summary>Pozycja słowników różnych kadr i płac (obszar SymbSlow, kod) (tabela KPSlRozne); klucz: SymbSlow, Kod.</summary>
     [InitDb]
     [InitUpr]
-    public class KPSlRozne
+    public class KPSlRozne : IKlasaDziedzinowa
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -149,6 +150,34 @@ namespace Infra.KP.Dziedzinowa
         public static void WyczyscDomyslnePozycje(string symbSlow)
         {
             baza.PolBezW("update KPSlRozne set Domyslny=@1 where SymbSlow=@0", Razem(P(symbSlow, DbType.AnsiString), P(false, DbType.Boolean)));
+        }
+
+        #endregion
+
+        #region IKlasaDziedzinowa
+        // Klucz pozycji w polu słownika (ProstySlownikKontrolka, CzlonPrzed = symbol słownika): symbol i kod razem.
+
+        /// <summary>Pozycja o kluczu symbol + kod; brak - null.</summary>
+        public IKlasaDziedzinowa I_PobierzObiekt(string klucz)
+        {
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPSlRozne where CONCAT(SymbSlow, Kod)=@0", P(klucz ?? "", DbType.AnsiString));
+            return dt.Rows.Count == 0 ? null : DataRow2KPSlRozne(dt.Rows[0]);
+        }
+
+        public bool I_SprawdzPoprawnosc(string klucz)
+        {
+            return I_PobierzObiekt(klucz) != null;
+        }
+
+        public string I_PobierzOpis(string klucz)
+        {
+            KPSlRozne o = (KPSlRozne)I_PobierzObiekt(klucz);
+            return o == null ? "" : o.nazwa;
+        }
+
+        public string I_DajKlucz()
+        {
+            return symbSlow + kod;
         }
 
         #endregion

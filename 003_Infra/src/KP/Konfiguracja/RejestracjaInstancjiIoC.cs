@@ -51,6 +51,7 @@ namespace Infra.KP.Konfiguracja {
             zrodlo.RejestrujTyp<ICntrlZatrudnienie>(() => new CntrlZatrudnienie(upr1));
             zrodlo.RejestrujTyp<ICntrlEInfra>(() => new CntrlEInfra(upr1));
             zrodlo.RejestrujTyp<ICntrlKPTPowEKPLp>(() => new CntrlKPTPowEKPLp(upr1));
+            zrodlo.RejestrujTyp<Infra.XInfra.ICntrlXSlowOperator>(() => new Infra.XInfra.CntrlXSlowOperator(upr1));
             #endregion
             // The source is registered under the "NKP" key, and services registered here are
             // resolved through that key.

@@ -47,15 +47,16 @@ namespace Infra.KP.PPK
 		[Infra.Formy.InfraPerm("ZUS", "EKSPORT", "ZGLOSZENIA")]
 		public void PPK_Zgloszenie()
 		{
-	
+			using (FrmPPKExpImp okno = new FrmPPKExpImp(upr, this))
+				okno.ShowDialog();
 		}
 
 
 		[InfraExecutable("NKP", "Eksport składek do PPK")]
 		public void PPK_Skladki()
 		{
-
-
+			using (FrmPPKExpImp okno = new FrmPPKExpImp(upr, this))
+				okno.ShowDialog();
 		}
 
 

@@ -23,7 +23,7 @@ namespace Infra.KP.Slowniki
             StartPosition = FormStartPosition.CenterParent;
             Controls.Add(new Label { Text = "Kod", Location = new Point(8, 11), AutoSize = true });
             Controls.Add(new Label { Text = "Nazwa", Location = new Point(8, 39), AutoSize = true });
-            textKod = new TextBox { Name = "textKod", Location = new Point(80, 8), Size = new Size(60, 20), MaxLength = 4, ReadOnly = !dopisz, Text = kPSlTytUZus.kodUbZUS ?? "" };
+            textKod = new TextBox { Name = "textKod", Location = new Point(80, 8), Size = new Size(60, 20), MaxLength = 6, ReadOnly = !dopisz, Text = kPSlTytUZus.kodUbZUS ?? "" };
             textNazwa = new TextBox { Name = "textNazwa", Location = new Point(80, 36), Size = new Size(370, 20), MaxLength = 200, Text = kPSlTytUZus.nazwa ?? "" };
             Controls.Add(textKod);
             Controls.Add(textNazwa);

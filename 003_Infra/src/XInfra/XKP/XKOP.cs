@@ -17,14 +17,10 @@ namespace Infra.XInfra.XKP
     /// </summary>
     [InitDb]
     [InitUpr]
-    public class XKOPBase
+    public class XKOPBase : KlasaDziedzinowa
     {
-        /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
-        protected static DostepBd baza = null;
         /// <summary>Uprawnienia operatora (ustawiane przez SetUprawnienia).</summary>
         protected static Uprawnienia upr = null;
-
-        public static void SetBaza(DostepBd baza1) { baza = baza1; }
 
         public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
 

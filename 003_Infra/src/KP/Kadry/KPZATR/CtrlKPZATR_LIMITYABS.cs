@@ -181,7 +181,9 @@ namespace Infra.KP.Kadry.KPZATR
             if (wartpoczOknaEdycjiLimitow == null || !wartpoczOknaEdycjiLimitow.ObiektPrawidlowoWypelniony) {
                 OknaDialogowe.AsteriskSzablon(KomunikatyXINFRA.XKP.XKP021("OKNO PREZENTACJI LIMITÓW ABSENCJI"));
             } else {
-                if (oknoedycji == null || oknoedycji.Disposing || !oknoedycji.CanFocus) oknoedycji = new KPZATR_LIMITYABS(this);
+                // The person's rows are loaded before a new window binds them: a binding source over
+                // a relation of an empty parent table cannot take the window's sort (Mono).
+                if (oknoedycji == null || oknoedycji.Disposing || !oknoedycji.CanFocus) { WczytanieDanychWybranejOsobyDataSet(); oknoedycji = new KPZATR_LIMITYABS(this); }
                 oknoedycji.OtworzOknoDoEdycji(oknowywolujace, showInTaskbar, dialog, ukryjMenu);
             }
         }

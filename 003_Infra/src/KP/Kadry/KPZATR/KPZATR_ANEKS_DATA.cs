@@ -254,7 +254,7 @@ namespace Infra.KP.Kadry.KPZATR
 
 			// etat is parsed by FromString00L00M. Its numerator and denominator are written only
 			// if untouched.
-			wymiarEtatu = new WymiarEtatu().FromString00L00M(daneKPKHP.etat);
+			wymiarEtatu = new WymiarEtatu().FromString00L00M(daneKPKHP.etat ?? "");
 
 			if (wartosciPoczatkowe[txtWymiarEtatuLicznik])
 				txtWymiarEtatuLicznik.Value = (ushort)wymiarEtatu.Licznik;

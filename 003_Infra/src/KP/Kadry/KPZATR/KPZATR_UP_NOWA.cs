@@ -237,9 +237,9 @@ namespace Infra.KP.Kadry.KPZATR
 
         void datadoDateEdit_CustomValidation(object sender, CustomValidationEventArgs e)
         {
-            // An empty end date (not above DataZerowa) is never compared. Otherwise it may not
+            // An empty end date (the date field gives DataMinimalna) is never compared. Otherwise it may not
             // precede the start date. SprawdzKontrolke applies the same rule.
-            if (datadoDateEdit.Value > XKPConst.DataZerowa && datadoDateEdit.Value < dataodDateEdit.Value)
+            if (datadoDateEdit.Value > XKPConst.DataMinimalna && datadoDateEdit.Value < dataodDateEdit.Value)
             {
                 e.ErrorMessage = "Nieprawidłowy okres umowy."; 
                 e.CriticalError = true;
@@ -261,7 +261,7 @@ namespace Infra.KP.Kadry.KPZATR
             switch (((Control)sender).Name)
             {
                 case "datadoDateEdit":
-                    if (datadoDateEdit.Value > XKPConst.DataZerowa
+                    if (datadoDateEdit.Value > XKPConst.DataMinimalna
                         && datadoDateEdit.Value < dataodDateEdit.Value)
                     {
                         OknaDialogowe.AsteriskSzablon(KomunikatyXINFRA.XKP.XKP007);

@@ -63,15 +63,23 @@ namespace Infra.KP.Kadry.KPZATR_Stkosz
             nazwyPol.Add("SYSTAN", "Stanowisko kosztów");
             nazwyPol.Add("SYZLEC", "Zlecenie");
             nazwyPol.Add("DATAZMIANY", "Data zmiany");
-            // Raporty wydruku: detale - po polu na kolumnę wykazu, raport wyboru - legenda warunków.
+            // Raporty wydruku: detale - po polu na kolumnę wykazu, nagłówki i numery kolumn nad nimi (na każdej stronie),
+            // raport wyboru - tytuł i legenda warunków (na pierwszej stronie).
             C1Report detale = new C1Report();
             detale.ReportName = "KPKUPiCStKosz Report";
             detale.DataSource.Recordset = bds;
+            C1Report naglowki = new C1Report();
+            C1Report numery = new C1Report();
             double lewo = 0;
+            int nr = 0;
             foreach (string kolumna in new[] { "NrEwid", "ImieNazwisko", "KodUmowy", "Komorka", "KontoKosztow", "SyZak", "SyStan", "SyZlec", "DataZmiany" })
             {
                 double szer = kolumna == "ImieNazwisko" ? 2600 : 1100;
-                detale.Fields.Add(kolumna, "[" + kolumna + "]", lewo, 0, szer, 255).Calculated = true;
+                Field pole = detale.Fields.Add(kolumna, "[" + kolumna + "]", lewo, 0, szer, 255);
+                pole.Calculated = true;
+                if (kolumna == "DataZmiany") pole.Format = "d";
+                naglowki.Fields.Add("N" + kolumna, nazwyPol[kolumna.ToUpperInvariant()], lewo, 0, szer, 255).Section = SectionTypeEnum.Header;
+                numery.Fields.Add("Nr" + (++nr), nr.ToString(), lewo, 0, szer, 255).Section = SectionTypeEnum.Header;
                 lewo += szer;
             }
             C1Report wybor = new C1Report();
@@ -79,8 +87,9 @@ namespace Infra.KP.Kadry.KPZATR_Stkosz
             string legenda = "";
             foreach (DSKPZATR_StKosz.LegendaRow lr in ds.Legenda.Rows)
                 legenda += lr.Opis + " " + lr.Tekst + "\n";
-            wybor.Fields.Add("txtRaportWyboru", legenda, 0, 0, 10000, 255);
-            FrmWydruk f = new FrmWydruk(this, upr, "NKP", "KP-RK-STKOSZ", wybor, null, null, null, detale, null, bds, nazwyPol,
+            wybor.Fields.Add("Tytul", "Przydział osób do kont i stanowisk kosztów", 0, 0, 10000, 255).Section = SectionTypeEnum.Header;
+            wybor.Fields.Add("txtRaportWyboru", legenda, 0, 260, 10000, 255).Section = SectionTypeEnum.Header;
+            FrmWydruk f = new FrmWydruk(this, upr, "NKP", "KP-RK-STKOSZ", wybor, null, naglowki, numery, detale, null, bds, nazwyPol,
                 new string[] { "NREWID", "IMIENAZWISKO", "KODUMOWY", "KOMORKA", "KONTOKOSZTOW", "SYZAK", "SYSTAN", "SYZLEC", "DATAZMIANY" });
             if (!f.Anuluj) f.PokazSlownik();
         }

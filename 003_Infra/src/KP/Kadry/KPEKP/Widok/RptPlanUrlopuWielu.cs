@@ -1,22 +1,30 @@
 // Wydruk planu urlopów wielu osób w okresie: brakował w częściach; wołany przez
 // KPEKP_HARCZP.Widok.CntrlMenu.KPEKP_PlanUrlopu_ALL_Druk. Plany urlopów z IDaneHarmonogramy
-// (DajPlanyUrlopowWOkresie), kolejność wybrana w oknie parametrów, wydruk siatki przez DrukowanieGrida.
+// (DajPlanyUrlopowWOkresie) przez okno wydruku FrmWydruk (KP-EKP-PLAN): najpierw wybór parametrów
+// i kolejności (wg nazwisk, komórek albo dat), potem podgląd z okresem i komórką w raporcie wyboru.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
+using C1.Win.C1Report;
 using Infra.Bezpieczenstwo;
-using Infra.Formy;
 using Infra.KP.Kadry.KPEKP.DostepDoDanych;
 using Infra.Testy;
+using Wydruki.Prezentacja;
 
 namespace Infra.KP.Kadry.KPEKP.Widok
 {
     public class RptPlanUrlopuWielu : Form
     {
+        private static readonly string[] Kolumny = { "NrEwid", "Nazwisko", "Imie1", "Komorka", "KodAbsencji", "OkresOd", "OkresDo" };
+        private static readonly string[] Naglowki = { "Nr ewid.", "Nazwisko", "Imię", "Komórka", "Absencja", "Od dnia", "Do dnia" };
+
         private readonly Uprawnienia upr;
-        private readonly InfraFlexGrid grid = new InfraFlexGrid { Dock = DockStyle.Fill };
         private readonly BindingSource bdsPlany = new BindingSource();
-        private string sortowanie = "Nazwisko, Imie1, OkresOd";
+        private readonly C1Report rptRaportWyboru = new C1Report { ReportName = "RptPlanUrlopuWyboru" };
+        private readonly C1Report rptTabelaNaglowkow = new C1Report { ReportName = "RptPlanUrlopuNaglowki" };
+        private readonly C1Report rptDetale = new C1Report { ReportName = "RptPlanUrlopuDetale" };
+        private FrmWydruk cWydruk;
 
         /// <summary>Plany urlopów po ostatnim wydruku.</summary>
         public DataTable Dane { get; private set; }
@@ -25,39 +33,40 @@ namespace Infra.KP.Kadry.KPEKP.Widok
         {
             this.upr = upr;
             Text = "Plan urlopów";
-            Controls.Add(grid);
-            grid.DataSource = bdsPlany;
+            double lewo = 0;
+            for (int i = 0; i < Kolumny.Length; i++)
+            {
+                double szer = Kolumny[i] == "Nazwisko" ? 2000 : 1300;
+                Field pole = rptDetale.Fields.Add(Kolumny[i], "[" + Kolumny[i] + "]", lewo, 0, szer, 255);
+                pole.Calculated = true;
+                if (Kolumny[i].StartsWith("Okres")) pole.Format = "yyyy-MM-dd";
+                rptTabelaNaglowkow.Fields.Add("N" + Kolumny[i], Naglowki[i], lewo, 0, szer, 255).Section = SectionTypeEnum.Header;
+                lewo += szer;
+            }
+            rptRaportWyboru.Fields.Add("txtRaportWyboru", "", 0, 0, 10000, 255).Section = SectionTypeEnum.Header;
         }
 
-        /// <summary>Wybór kolejności wydruku (wg nazwisk albo wg komórek); false po anulowaniu.</summary>
+        /// <summary>Okno wydruku z wyborem języka, kolejności i parametrów; false po anulowaniu.</summary>
         public bool PokazWyborParamtrow()
         {
-            using (Form f = new Form { Text = "Parametry wydruku planu urlopów", Width = 320, Height = 150, StartPosition = FormStartPosition.CenterScreen })
-            {
-                RadioButton rbNazwiska = new RadioButton { Text = "wg nazwisk", Left = 12, Top = 12, Width = 200, Checked = true };
-                RadioButton rbKomorki = new RadioButton { Text = "wg komórek organizacyjnych", Left = 12, Top = 36, Width = 250 };
-                Button btnOK = new Button { Text = "OK", Left = 120, Top = 70, Width = 80, DialogResult = DialogResult.OK };
-                Button btnAnuluj = new Button { Text = "Anuluj", Left = 210, Top = 70, Width = 80, DialogResult = DialogResult.Cancel };
-                f.Controls.AddRange(new Control[] { rbNazwiska, rbKomorki, btnOK, btnAnuluj });
-                f.AcceptButton = btnOK;
-                f.CancelButton = btnAnuluj;
-                if (f.ShowDialog() != DialogResult.OK)
-                    return false;
-                sortowanie = rbKomorki.Checked ? "Komorka, Nazwisko, Imie1, OkresOd" : "Nazwisko, Imie1, OkresOd";
-                return true;
-            }
+            Dictionary<string, string> nazwyPol = new Dictionary<string, string>();
+            for (int i = 0; i < Kolumny.Length; i++)
+                nazwyPol.Add(Kolumny[i], Naglowki[i]);
+            cWydruk = new FrmWydruk(null, upr, "NKP", "KP-EKP-PLAN", rptRaportWyboru, null, rptTabelaNaglowkow, null, rptDetale, null,
+                bdsPlany, nazwyPol, "Nazwisko", "Komorka", "OkresOd");
+            return !cWydruk.Anuluj;
         }
 
         /// <summary>Czyta plany urlopów okresu (komórka pusta - wszystkie) i pokazuje podgląd wydruku.</summary>
         public void PokazWydruk(DateTime okresOd, DateTime okresDo, string komorka)
         {
+            if (cWydruk == null)
+                throw new InvalidOperationException("Przed wydrukowaniem trzeba wywołać PokazWyborParametrow!");
             Dane = IoC.DajObiekt<IDaneHarmonogramy>().DajPlanyUrlopowWOkresie(okresOd, okresDo, komorka);
             bdsPlany.DataSource = Dane;
-            bdsPlany.Sort = sortowanie;
-            DrukowanieGrida druk = new DrukowanieGrida(grid, bdsPlany);
-            druk.Tytul = "Plan urlopów";
-            druk.Podtytul = "Okres: " + okresOd.ToShortDateString() + " - " + okresDo.ToShortDateString() + (string.IsNullOrEmpty(komorka) ? "" : ", komórka " + komorka);
-            druk.PokazPodgladWydruku(null);
+            rptRaportWyboru.Fields["txtRaportWyboru"].Text = "Plan urlopów w okresie " + okresOd.ToString("yyyy-MM-dd") + " - " + okresDo.ToString("yyyy-MM-dd")
+                + (string.IsNullOrEmpty(komorka) ? "" : ", komórka " + komorka);
+            cWydruk.PokazSlownik();
         }
     }
 }

@@ -1,0 +1,169 @@
+-- Tabele obcego systemu kadrowego, z których czyta pobranie Dormenex GenerSQL
+-- (002_InfraGenerSQL/src/Indywidualne_pobrania/FrmDormenexPobierz.cs, "select *" każdej tabeli; kolumny jak w
+-- DSVeritum.xsd), w drugiej bazie stand-inu, infra_obca; czyta je przez SqlClient serwer TDS stubs/SerwerTds.
+-- Teksty, które pobranie czyta bez sprawdzenia NULL, są NOT NULL DEFAULT ''.
+
+CREATE TABLE IF NOT EXISTS infra_obca.OSOBY (
+    OSOBA varchar(10) NOT NULL,
+    AKTAOSOBOWE varchar(20) NOT NULL DEFAULT '',
+    BADANIALEKNAST datetime NULL,
+    BADANIALEKOST datetime NULL,
+    BADANIAPSYCHNAS datetime NULL,
+    BADANIAPSYCHOST datetime NULL,
+    DATABADOKR datetime NULL,
+    DATABADWSTEP datetime NULL,
+    DATAOSTATZM datetime NULL,
+    DATASZKOLBHP datetime NULL,
+    DATAURODZ datetime NULL,
+    DATAWAZNRENTY datetime NULL,
+    DATAWPROW datetime NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    DATAWYDDOWODU datetime NULL,
+    DOWODOSOBISTY varchar(20) NOT NULL DEFAULT '',
+    IMIE1 varchar(30) NOT NULL DEFAULT '',
+    IMIE2 varchar(30) NOT NULL DEFAULT '',
+    IMIEMATKI varchar(30) NOT NULL DEFAULT '',
+    IMIEOJCA varchar(30) NOT NULL DEFAULT '',
+    MIEJSCEURODZ varchar(40) NOT NULL DEFAULT '',
+    NAZWISKO varchar(50) NOT NULL DEFAULT '',
+    NAZWISKOIMIONA varchar(80) NOT NULL DEFAULT '',
+    NAZWISKORODOWE varchar(50) NOT NULL DEFAULT '',
+    NAZWPANMATKI varchar(50) NOT NULL DEFAULT '',
+    NIP varchar(13) NOT NULL DEFAULT '',
+    OBYWATELSTWO varchar(30) NOT NULL DEFAULT '',
+    PESEL varchar(11) NOT NULL DEFAULT '',
+    PLEC varchar(1) NOT NULL DEFAULT '',
+    PRAWOJAZDYDW datetime NULL,
+    PRAWOJAZDYKAT varchar(20) NOT NULL DEFAULT '',
+    PRAWOJAZDYNR varchar(20) NOT NULL DEFAULT '',
+    PRAWOJAZDYPRZEZ varchar(60) NOT NULL DEFAULT '',
+    RODZAJSWIADZUS varchar(1) NOT NULL DEFAULT '',
+    STANCYWILNY varchar(1) NULL,
+    WPROWADZIL varchar(20) NOT NULL DEFAULT '',
+    WYDAWCADOWODU varchar(60) NOT NULL DEFAULT '',
+    WYKSZTALCENIE varchar(10) NULL,
+    ZAWODWYKONYWANY varchar(10) NULL,
+    ZMIENIL varchar(20) NULL,
+    PRIMARY KEY (OSOBA)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.OSOBYADRESY (
+    OSOBA varchar(10) NOT NULL,
+    RODZAJADRESU varchar(1) NOT NULL DEFAULT '0',
+    GMINA varchar(40) NOT NULL DEFAULT '',
+    MIEJSCOWOSC varchar(40) NOT NULL DEFAULT '',
+    POCZTA varchar(40) NOT NULL DEFAULT '',
+    KODPOCZTOWY varchar(6) NOT NULL DEFAULT '',
+    ULICA varchar(60) NOT NULL DEFAULT '',
+    NUMERDOMU varchar(10) NOT NULL DEFAULT '',
+    NUMERLOKALU varchar(10) NOT NULL DEFAULT '',
+    PRIMARY KEY (OSOBA, RODZAJADRESU)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.OSOBYKONTA (
+    OSOBA varchar(10) NOT NULL,
+    BANKKOD varchar(8) NOT NULL DEFAULT '',
+    KONTO varchar(40) NOT NULL,
+    CZYDOMYSLNE varchar(1) NOT NULL DEFAULT 'N',
+    DATAWPROW datetime NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    PRIMARY KEY (OSOBA, KONTO)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.RODZINA (
+    OSOBA varchar(10) NOT NULL,
+    NRKOL decimal(4,0) NOT NULL,
+    NAZWISKO varchar(50) NOT NULL DEFAULT '',
+    IMIE1 varchar(30) NOT NULL DEFAULT '',
+    STOPIENPOKREW varchar(2) NOT NULL DEFAULT '',
+    PESEL varchar(11) NOT NULL DEFAULT '',
+    NIP varchar(13) NOT NULL DEFAULT '',
+    DOWODOSOBISTY varchar(20) NOT NULL DEFAULT '',
+    DATAURODZ datetime NULL,
+    KODPOCZTOWY varchar(6) NOT NULL DEFAULT '',
+    GMINA varchar(40) NOT NULL DEFAULT '',
+    MIEJSCOWOSC varchar(40) NOT NULL DEFAULT '',
+    ULICA varchar(60) NOT NULL DEFAULT '',
+    NUMERDOMU varchar(10) NOT NULL DEFAULT '',
+    NUMERLOKALU varchar(10) NOT NULL DEFAULT '',
+    CZYINNYADRES varchar(1) NOT NULL DEFAULT 'N',
+    CZYUBEZPZDROW varchar(1) NOT NULL DEFAULT 'N',
+    CZYWSPGOSPDOM varchar(1) NOT NULL DEFAULT 'N',
+    TYTULUBEZPNIEP varchar(1) NULL,
+    WPROWADZIL varchar(20) NOT NULL DEFAULT '',
+    DATAWPROW datetime NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    ZMIENIL varchar(20) NULL,
+    DATAOSTATZM datetime NULL,
+    PRIMARY KEY (OSOBA, NRKOL)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.UMOWY (
+    OSOBA varchar(10) NOT NULL,
+    UMOWA varchar(10) NOT NULL,
+    RODZAJUMOWY varchar(3) NOT NULL DEFAULT '',
+    UMOWAPOCZ datetime NOT NULL,
+    UMOWAKON datetime NULL,
+    POCZPRACY time NULL,
+    FORMAZATRUDN varchar(2) NULL,
+    FORMAZWOLN varchar(4) NULL,
+    TYTULUBEZP varchar(4) NULL,
+    PRIMARY KEY (OSOBA, UMOWA)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.UMOWYZMIANY (
+    OSOBA varchar(10) NOT NULL,
+    UMOWA varchar(10) NOT NULL,
+    DATAZMIANY datetime NOT NULL,
+    DZIAL varchar(10) NULL,
+    STANOWISKO varchar(10) NULL,
+    SYSTEMWYN varchar(4) NULL,
+    WYMZATR decimal(5,4) NOT NULL DEFAULT 1,
+    LISTAPLAC varchar(10) NULL,
+    PRIMARY KEY (OSOBA, UMOWA, DATAZMIANY)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.UMOWYSTAWKI (
+    OSOBA varchar(10) NOT NULL,
+    UMOWA varchar(10) NOT NULL,
+    STAWKAPLAC varchar(4) NOT NULL,
+    DATAOD datetime NOT NULL,
+    DATADO datetime NULL,
+    WARTOSC decimal(15,2) NOT NULL DEFAULT 0,
+    PRIMARY KEY (OSOBA, UMOWA, STAWKAPLAC, DATAOD)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.NIEOBECNOSCI (
+    OSOBA varchar(10) NOT NULL,
+    UMOWA varchar(10) NOT NULL DEFAULT '',
+    KODNIEOBECN varchar(4) NOT NULL,
+    OKRESOD datetime NOT NULL,
+    OKRESDO datetime NOT NULL,
+    ILOSCDNI decimal(5,1) NOT NULL DEFAULT 0,
+    ILOSCGODZ decimal(7,2) NOT NULL DEFAULT 0,
+    KODSWADZUS varchar(4) NOT NULL DEFAULT '',
+    KODCHOROBYZUS varchar(4) NOT NULL DEFAULT '',
+    DATACIAGLOSCI datetime NULL,
+    CZYZWROT varchar(1) NOT NULL DEFAULT 'N',
+    PRIMARY KEY (OSOBA, UMOWA, KODNIEOBECN, OKRESOD, CZYZWROT)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.PODSTAWYCHMCAKT (
+    OSOBA varchar(10) NOT NULL,
+    UMOWA varchar(10) NOT NULL,
+    OKRESROK decimal(4,0) NOT NULL,
+    OKRESMC decimal(2,0) NOT NULL,
+    PODSTAWAMC decimal(15,2) NOT NULL DEFAULT 0,
+    PRIMARY KEY (OSOBA, UMOWA, OKRESROK, OKRESMC)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.PODSTAWYUWDNI (
+    OSOBA varchar(10) NOT NULL,
+    OKRESROKSKL decimal(4,0) NOT NULL,
+    OKRESMCSKL decimal(2,0) NOT NULL,
+    PRIMARY KEY (OSOBA, OKRESROKSKL, OKRESMCSKL)
+);
+
+CREATE TABLE IF NOT EXISTS infra_obca.PODSTAWYUWSKL (
+    OSOBA varchar(10) NOT NULL,
+    OKRESROKSKL decimal(4,0) NOT NULL,
+    OKRESMCSKL decimal(2,0) NOT NULL,
+    PRIMARY KEY (OSOBA, OKRESROKSKL, OKRESMCSKL)
+);
