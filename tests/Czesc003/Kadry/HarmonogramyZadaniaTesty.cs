@@ -1,9 +1,9 @@
 // Testy zadań menu harmonogramów części 003 (CntrlMenu, KPEKP_HARCZP) na danych wpisanych przez test: zamknięcie miesiąca
 // harmonogramu osoby (warunki akcji grupowej: miesiąc, kalendarz; okno osób: zaznaczenie osoby, Zamknij harmonogram, pytanie Tak)
-// zapisuje status zamknięty w dniach harmonogramu. Osoba, umowa, kalendarz, komórka, dni harmonogramu i miesiąc sprawozdawczy
-// z losowymi kluczami, usuwane na końcu. Ustalenie warunków szczególnych na podstawie stanowiska (rok, styczeń, klucz absencji
-// odliczanych, Wylicz) dopisuje osobie na stanowisku z warunkiem okres pracy w warunkach szczególnych za miesiąc (statystyka
-// miesiąca naliczona przez zadanie). Wszystkie dane z losowymi kluczami, usuwane na końcu. Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+// zapisuje status zamknięty w dniach harmonogramu; ustalenie warunków szczególnych na podstawie stanowiska (rok, styczeń, klucz
+// absencji odliczanych, Wylicz) dopisuje osobie na stanowisku z warunkiem okres pracy w warunkach szczególnych za miesiąc
+// (statystyka miesiąca naliczona przez zadanie, w roku testowym z własnym okresem obrachunkowym). Dane z losowymi kluczami,
+// usuwane na końcu. Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -137,9 +137,8 @@ namespace Infra.Testy.Jednostkowe
 		public void WarunkiSzczegolneZbioroweNaliczajaOkresOsobyWgStanowiska()
 		{
 			MenuProgramu menu = Menu();
-			int los = new Random().Next(100, 999), ewid = 978000 + los, rok = DateTime.Today.Year, lp = rok * 100 + 1;
+			int los = new Random().Next(100, 999), ewid = 978000 + los, rok = 2060 + los % 40, lp = rok * 100 + 1;
 			string stan = "SW" + los, kod = "WS" + los, klucz = "KW" + los;
-			bool byloNaliczenie = baza.PolDajInt("select count(*) from KPStArchS where SySlow='XKP' AND LpNaliczenia=@0", lp, DbType.Int32, 4) > 0;
 			Action usun = () =>
 			{
 				foreach (string t in new[] { "KPKOPWarunkiSzczegolne", "KPStZatrS", "KPKHP", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid=@0", ewid, DbType.Int32, 4);
@@ -147,12 +146,13 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from KPSlWarSzczeg_StanowSl where KodStPr=@0", stan, DbType.AnsiString, 60);
 				baza.PolBezW("delete from KPSlRozne where SymbSlow='T9WS' AND Kod=@0", kod, DbType.AnsiString, 60);
 				baza.PolBezW("delete from KPSlKlZal where KodKlucza=@0", klucz, DbType.AnsiString, 10);
-				if (!byloNaliczenie)
-					foreach (string t in new[] { "KPStZatrSoS", "KPStZatrS", "KPStArchS" }) baza.PolBezW("delete from " + t + " where SySlow='XKP' AND LpNaliczenia=@0", lp, DbType.Int32, 4);
+				foreach (string t in new[] { "KPStZatrSoS", "KPStZatrS", "KPStArchS" }) baza.PolBezW("delete from " + t + " where SySlow='XKP' AND LpNaliczenia=@0", lp, DbType.Int32, 4);
+				baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
 			};
 			usun();
 			try
 			{
+				new XOkresy(rok, new DateTime(rok, 1, 1), new DateTime(rok, 12, 31), "ROK TESTOWY", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dodaj();
 				baza.PolBezW("insert into KPSlKlZal (KodKlucza, NazwaSkr) values (@0, 'Klucz warunków')", klucz, DbType.AnsiString, 10);
 				baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa, KodZus, Opis) values ('T9WS', @0, 'Warunek', 'Z" + los + "', 'Praca w warunkach szczególnych testu')", kod, DbType.AnsiString, 60);
 				baza.PolBezW("insert into KPSlWarSzczeg_StanowSl (KodStPr, SymbSlow, Kod, OdDnia, MetodaObliczDni, ZrodloDanych) values (@0, 'T9WS', @1, '2000-01-01', 'K', 'S')",

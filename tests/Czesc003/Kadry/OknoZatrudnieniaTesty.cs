@@ -6,6 +6,9 @@
 // umów o pracę aneks (Aneksy, Dopisz) i zakończenie umowy trafiają do bazy (KPKHP, KPKUPiC). Okna dopisania wypełniane
 // jak przez użytkownika i czytane z bazy: nowa umowa (okno umów, Dopisz, potem warunki umowy; KPKUPiC, KPKHP), badanie
 // lekarskie (KPKOPBadania), okres ubezpieczenia i przerwa w nim (KPKUPiCUZUS), limit urlopu (okno limitów, KPLimityAbsPrac).
+// Staż pracy wyliczony z zatrudnienia u poprzedniego pracodawcy (KPObcyPrac, KPUPStaz); rata umowy cywilnoprawnej (KPUCRachunki).
+// Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
+// (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -38,8 +41,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania" })
-				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" })
+				baza.PolBezW("delete from " + t + " where NrEwid=@0 or NrEwid=@0 + 1", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlZUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
 			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
@@ -517,5 +520,160 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "2024 P " + kod + " 2024-01-01 20 przyznanie testu" }, l.Rows.Cast<DataRow>().Select(r => r["Rok"] + " " + r["PodstDodat"] + " " + r["KodSkl"] + " "
 				+ ((DateTime)r["DataUprawn"]).ToString("yyyy-MM-dd") + " " + Convert.ToDecimal(r["LimitDni"]).ToString("0.##") + " " + r["Opis"]).ToArray());
 		}
+
+		[Fact]
+		public void OknoStazuWyliczaStazZPoprzedniegoZatrudnienia()
+		{
+			// Rodzaj stażu o losowym numerze; zatrudnienie u poprzedniego pracodawcy w 2020 r. (366 dni) zaliczone do niego.
+			// W oknie stażu umowy T/1 (od 1.01.2024, otwarta) Wylicz staże: data ciągłości 366 dni przed początkiem umowy,
+			// wiersz stażu w siatce okna i w bazie (KPUPStaz).
+			short rodz = (short)(100 + nrEwid % 30000);
+			baza.PolBezW("insert into KPStazNaglowki (RodzStazu, NazwaSkr, DzienObliczWymiaruPlace, RodzStazPowiazany) values (@0, 'Staż testu', '1', 0)", rodz, DbType.Int16, 2);
+			baza.PolBezW("insert into KPObcyPrac (NrEwid, LpZapisu, DzZatrOd, DzZatrDo, NZaklad) values (@0, 1, '2020-01-01', '2020-12-31', 'Poprzedni')", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPObcyPracStaz (NrEwid, LpZapisu, RodzStazu, PodstDodat, ZaOkrOd, ZaOkrDo, CzyZalicz) values (@0, 1, @1, 'P', '2020-01-01', '2020-12-31', 'T')",
+				nrEwid, DbType.Int32, 4, (int)rodz, DbType.Int32, 4);
+			string[] siatka = null;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+					c.WywolanieKPZATR_STAZ(okno);
+					FrmKPZATR_STAZ staz = Application.OpenForms.OfType<FrmKPZATR_STAZ>().Single(f => f.Visible);
+					try
+					{
+						Pole<Button>(staz, "buttonWylicz").PerformClick();
+						siatka = ((BindingSource)Pole<Infra.Formy.InfraFlexGrid>(staz, "gridStaze").DataSource).Cast<DataRowView>()
+							.Where(v => Convert.ToInt32(v["RodzStazu"]) == rodz).Select(v => v["NrUmowy"] + " " + ((DateTime)v["DataCiagl"]).ToString("yyyy-MM-dd")).ToArray();
+					}
+					finally { staz.Close(); }
+				}, f => false);
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPObcyPracStaz where NrEwid=@0", nrEwid, DbType.Int32, 4);
+				baza.PolBezW("delete from KPObcyPrac where NrEwid=@0", nrEwid, DbType.Int32, 4);
+				baza.PolBezW("delete from KPStazNaglowki where RodzStazu=@0", rodz, DbType.Int16, 2);
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { "T/1 2022-12-31" }, siatka);
+			DataTable st = baza.PolDajDT_DA("select DataCiagl, OkresyZaliczDni, OkresyOdliczDni from KPUPStaz where NrEwid=@0 and RodzStazu=@1", nrEwid, DbType.Int32, 4, (int)rodz, DbType.Int32, 4);
+			Assert.Equal(new[] { "2022-12-31 366 0" }, st.Rows.Cast<DataRow>().Select(r => ((DateTime)r["DataCiagl"]).ToString("yyyy-MM-dd") + " " + r["OkresyZaliczDni"] + " " + r["OkresyOdliczDni"]).ToArray());
+		}
+
+		[Fact]
+		public void OknoUmowCywilnoprawnychDopisujeRateUmowy()
+		{
+			// Umowa cywilnoprawna osoby (typ 2) od 15.01.2024, wypłata 10. dnia co miesiąc. Okno umów cywilnoprawnych ją pokazuje;
+			// Wzór płac i rachunki, w nim Nowa rata: rachunek 10.02.2024 (sobota) cofnięty na piątek 9.02.2024, w siatce i w bazie.
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataUmowyDo, StatusZatrudn, DzienWypl, IloscRatUC, IlMcyPowt, Oper, DataCzas)"
+				+ " values ('2', @0, 'C/1', 'P', 'UZ', '2024-01-15', '2024-12-31', 'Z', 10, 11, 1, 'TEST', '2024-01-01')", nrEwid, DbType.Int32, 4);
+			string[] umowy = null, rachunki = null;
+			List<string> komunikaty;
+			Action<CtrlKPZATR, OknoWyborOsobKPZATR> start = (c, okno) =>
+			{
+				new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+				Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Single(f => f.Visible);
+				try
+				{
+					umowy = ((BindingSource)Pole<Infra.Formy.InfraFlexGrid>(uc, "gridUmowy").DataSource).Cast<DataRowView>().Select(v => v["TypUmowy"] + " " + v["NrUmowy"]).ToArray();
+					Pole<Button>(uc, "buttonWzor").PerformClick();
+				}
+				finally { uc.Close(); }
+			};
+			Func<Form, bool> obsluz = f =>
+			{
+				if (!(f is Infra.KP.Kadry.KPZATR_UC_UMOWA.FrmKPZATR_UC_UMOWA)) return false;
+				Button rata = Wszystkie(f).OfType<Button>().Single(b => b.Text == "Nowa rata");
+				rata.PerformClick();
+				rachunki = Pole<DataGridView>(f, "dgvRachunki").Rows.Cast<DataGridViewRow>().Where(w => w.DataBoundItem is DataRowView)
+					.Select(w => ((DateTime)((DataRowView)w.DataBoundItem)["DataRachunku"]).ToString("yyyy-MM-dd")).ToArray();
+				f.Close();
+				return true;
+			};
+			DataTable r;
+			try
+			{
+				komunikaty = Prowadz(start, obsluz);
+				r = baza.PolDajDT_DA("select NrUmowy, DataRachunku, NrRachunku from KPUCRachunki where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			}
+			finally { baza.PolBezW("delete from KPUCRachunki where NrEwid=@0", nrEwid, DbType.Int32, 4); }
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { "2 C/1" }, umowy);
+			Assert.Equal(new[] { "2024-02-09" }, rachunki);
+			Assert.Equal(new[] { "C/1 2024-02-09 0" }, r.Rows.Cast<DataRow>().Select(w => w["NrUmowy"] + " " + ((DateTime)w["DataRachunku"]).ToString("yyyy-MM-dd") + " " + w["NrRachunku"]).ToArray());
+		}
+
+		[Fact]
+		public void OknaRejestrowPokazujaZapisyOsoby()
+		{
+			// Kursy BHP, nagrody, kary: po dwa zapisy osoby testu (luty, maj 2024) i jeden innej osoby (nrEwid + 1).
+			var rejestry = new[] {
+				Tuple.Create("KPKOPKursBHP", "DataKursu", "KodKursu", (Action<CtrlKPZATR, OknoWyborOsobKPZATR>)((c, f) => c.WywolanieKPZATR_KURSYBHP(f))),
+				Tuple.Create("KPKOPNagrody", "DataNagrody", "KodNagrody", (Action<CtrlKPZATR, OknoWyborOsobKPZATR>)((c, f) => c.WywolanieKPZATR_NAGRODY(f))),
+				Tuple.Create("KPKOPKary", "DataKary", "KodKary", (Action<CtrlKPZATR, OknoWyborOsobKPZATR>)((c, f) => c.WywolanieKPZATR_KARY(f))) };
+			foreach (var r in rejestry)
+				foreach (Tuple<int, DateTime, string> z in new[] { Tuple.Create(nrEwid, new DateTime(2024, 2, 5), "STARY"),
+					Tuple.Create(nrEwid, new DateTime(2024, 5, 6), "NOWY"), Tuple.Create(nrEwid + 1, new DateTime(2024, 3, 7), "INNA") })
+					baza.PolBezW("insert into " + r.Item1 + " (NrEwid, TypUmowy, NrUmowy, " + r.Item2 + ", " + r.Item3 + ", Oper) values (@0, '1', 'T/1', @1, @2, 'TEST')",
+						z.Item1, DbType.Int32, 4, z.Item2, DbType.DateTime, 8, z.Item3, DbType.AnsiString, z.Item3.Length);
+			List<string> wynik = new List<string>();
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				foreach (var r in rejestry)
+				{
+					r.Item4(c, okno);
+					FrmKPZATR_Rejestr rejestr = Application.OpenForms.OfType<FrmKPZATR_Rejestr>().Single(f => f.Visible && f.Owner == okno);
+					try
+					{
+						wynik.Add(rejestr.Text);
+						DataTable d = (DataTable)Pole<Infra.Formy.InfraFlexGrid>(rejestr, "gridZapisy").DataSource;
+						wynik.AddRange(d.Rows.Cast<DataRow>().Select(w => w["NrEwid"] + " " + ((DateTime)w[r.Item2]).ToString("yyyy-MM-dd") + " " + w[r.Item3]));
+					}
+					finally { rejestr.Close(); }
+				}
+			}, f => false);
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { "Kursy BHP", "Nagrody", "Kary" }.SelectMany(t => new[] { t, nrEwid + " 2024-05-06 NOWY", nrEwid + " 2024-02-05 STARY" }), wynik);
+		}
+
+		[Fact]
+		public void ZmianaKoncaUmowyUsuwaZapisyRejestrowPoKoncu()
+		{
+			// Umowa T/1 (od 1.01.2024, bez końca) z kursem, nagrodą i karą w marcu i w sierpniu 2024; w oknie umów Zmień,
+			// koniec umowy 30.06.2024, OK: zapisy sierpniowe znikają ze wszystkich trzech rejestrów, marcowe zostają.
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', @0, 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Etat, Oper, DataCzas) values (@0, '1', 'T/1', '2024-01-01', 'U', 'UP', '2024-01-01', '001/002', 'TEST', '2024-01-01')",
+				nrEwid, DbType.Int32, 4);
+			baza.PolBezW("update KPKUPiC set KodUmowy=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, "Z" + nrEwid, DbType.AnsiString, 10);
+			foreach (DateTime d in new[] { new DateTime(2024, 3, 1), new DateTime(2024, 8, 1) })
+				foreach (string t in new[] { "KPKOPKursBHP (NrEwid, TypUmowy, NrUmowy, DataKursu", "KPKOPNagrody (NrEwid, TypUmowy, NrUmowy, DataNagrody", "KPKOPKary (NrEwid, TypUmowy, NrUmowy, DataKary" })
+					baza.PolBezW("insert into " + t + ") values (@0, '1', 'T/1', @1)", nrEwid, DbType.Int32, 4, d, DbType.DateTime, 8);
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				try { Pole<Button>(umowy, "buttonZmien").PerformClick(); }
+				finally { umowy.Close(); }
+			}, f =>
+			{
+				if (!(f is KPZATR_UP_NOWA)) return false;
+				Pole<Infra.Formy.InfraDateEdit>(f, "datadoDateEdit").Value = new DateTime(2024, 6, 30);
+				Kliknij(f, "buttonOK");
+				return true;
+			});
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new DateTime(2024, 6, 30), (DateTime)baza.PolDajDT_DA("select DataUmowyDo from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows[0][0]);
+			Assert.Equal(new[] { "2024-03-01", "2024-03-01", "2024-03-01" }, new[] { "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" }.Select(tab => string.Join(",",
+				baza.PolDajDT_DA("select * from " + tab + " where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Select(r => ((DateTime)r[3]).ToString("yyyy-MM-dd")))).ToArray());
+		}
+
+		static IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }
 	}
 }

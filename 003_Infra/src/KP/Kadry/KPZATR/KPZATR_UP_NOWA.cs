@@ -125,6 +125,8 @@ namespace Infra.KP.Kadry.KPZATR
             // start date is replaced with now.
             KPKUPiC umowa = new KPKUPiC(referencjaCtrl.typUmowy.Symbol, xkop.nrEwid, "0");
             umowa.dataUmowyOd = DateTime.Now;
+            // The contract-kind key is the contract type followed by the code; the field shows the code alone, as the edit path sets it.
+            rodzajumowyProstySlownik.CzlonPrzed = referencjaCtrl.typUmowy.Symbol.ToString();
 
             if (umowa.kodUmowy != null && KPSlUmowy.CzyIstnieje(referencjaCtrl.typUmowy.Symbol, umowa.kodUmowy))
                 rodzajumowyProstySlownik.Wartosc = (IKlasaDziedzinowa)KPSlUmowy.DajObiekt(referencjaCtrl.typUmowy.Symbol, umowa.kodUmowy);
