@@ -62,6 +62,27 @@ namespace Wydruki.Prezentacja
         }
 
         /// <summary>
+        /// Raport szczegółów z kolumn (nazwa pola danych, nagłówek) obok siebie, o szerokości wg nazwy, z datami
+        /// (<paramref name="czyData"/>) w formacie yyyy-MM-dd, i tabela ich nagłówków (każda strona).
+        /// </summary>
+        public static C1Report RaportKolumn(string nazwaRaportu, string[,] kolumny, Func<string, double> szerokosc, Func<string, bool> czyData, out C1Report naglowki)
+        {
+            C1Report detale = new C1Report { ReportName = nazwaRaportu };
+            naglowki = new C1Report { ReportName = nazwaRaportu + "Naglowki" };
+            double lewy = 0;
+            for (int i = 0; i < kolumny.GetLength(0); i++)
+            {
+                double szer = szerokosc(kolumny[i, 0]);
+                naglowki.Fields.Add("N" + kolumny[i, 0], kolumny[i, 1], lewy, 0, szer, 255).Section = SectionTypeEnum.Header;
+                Field pole = detale.Fields.Add(kolumny[i, 0], "[" + kolumny[i, 0] + "]", lewy, 0, szer, 255);
+                pole.Calculated = true;
+                if (czyData(kolumny[i, 0])) pole.Format = "yyyy-MM-dd";
+                lewy += szer;
+            }
+            return detale;
+        }
+
+        /// <summary>
         /// Tworzy wydruk i pokazuje wybór języka i opcji wydruku (<see cref="Anuluj"/> - rezygnacja).
         /// </summary>
         /// <param name="oknoRodzica">Okno, nad którym pokazywane są okna wydruku.</param>

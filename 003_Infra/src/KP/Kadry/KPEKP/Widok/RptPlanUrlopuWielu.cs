@@ -16,14 +16,14 @@ namespace Infra.KP.Kadry.KPEKP.Widok
 {
     public class RptPlanUrlopuWielu : Form
     {
-        private static readonly string[] Kolumny = { "NrEwid", "Nazwisko", "Imie1", "Komorka", "KodAbsencji", "OkresOd", "OkresDo" };
-        private static readonly string[] Naglowki = { "Nr ewid.", "Nazwisko", "Imię", "Komórka", "Absencja", "Od dnia", "Do dnia" };
+        private static readonly string[,] Kolumny = { { "NrEwid", "Nr ewid." }, { "Nazwisko", "Nazwisko" }, { "Imie1", "Imię" }, { "Komorka", "Komórka" },
+            { "KodAbsencji", "Absencja" }, { "OkresOd", "Od dnia" }, { "OkresDo", "Do dnia" } };
 
         private readonly Uprawnienia upr;
         private readonly BindingSource bdsPlany = new BindingSource();
         private readonly C1Report rptRaportWyboru = new C1Report { ReportName = "RptPlanUrlopuWyboru" };
-        private readonly C1Report rptTabelaNaglowkow = new C1Report { ReportName = "RptPlanUrlopuNaglowki" };
-        private readonly C1Report rptDetale = new C1Report { ReportName = "RptPlanUrlopuDetale" };
+        private readonly C1Report rptTabelaNaglowkow;
+        private readonly C1Report rptDetale;
         private FrmWydruk cWydruk;
 
         /// <summary>Plany urlopów po ostatnim wydruku.</summary>
@@ -33,16 +33,7 @@ namespace Infra.KP.Kadry.KPEKP.Widok
         {
             this.upr = upr;
             Text = "Plan urlopów";
-            double lewo = 0;
-            for (int i = 0; i < Kolumny.Length; i++)
-            {
-                double szer = Kolumny[i] == "Nazwisko" ? 2000 : 1300;
-                Field pole = rptDetale.Fields.Add(Kolumny[i], "[" + Kolumny[i] + "]", lewo, 0, szer, 255);
-                pole.Calculated = true;
-                if (Kolumny[i].StartsWith("Okres")) pole.Format = "yyyy-MM-dd";
-                rptTabelaNaglowkow.Fields.Add("N" + Kolumny[i], Naglowki[i], lewo, 0, szer, 255).Section = SectionTypeEnum.Header;
-                lewo += szer;
-            }
+            rptDetale = FrmWydruk.RaportKolumn("RptPlanUrlopuDetale", Kolumny, k => k == "Nazwisko" ? 2000 : 1300, k => k.StartsWith("Okres"), out rptTabelaNaglowkow);
             rptRaportWyboru.Fields.Add("txtRaportWyboru", "", 0, 0, 10000, 255).Section = SectionTypeEnum.Header;
         }
 
@@ -50,8 +41,8 @@ namespace Infra.KP.Kadry.KPEKP.Widok
         public bool PokazWyborParamtrow()
         {
             Dictionary<string, string> nazwyPol = new Dictionary<string, string>();
-            for (int i = 0; i < Kolumny.Length; i++)
-                nazwyPol.Add(Kolumny[i], Naglowki[i]);
+            for (int i = 0; i < Kolumny.GetLength(0); i++)
+                nazwyPol.Add(Kolumny[i, 0], Kolumny[i, 1]);
             cWydruk = new FrmWydruk(null, upr, "NKP", "KP-EKP-PLAN", rptRaportWyboru, null, rptTabelaNaglowkow, null, rptDetale, null,
                 bdsPlany, nazwyPol, "Nazwisko", "Komorka", "OkresOd");
             return !cWydruk.Anuluj;
