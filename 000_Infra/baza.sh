@@ -4,6 +4,9 @@
 # stand-in's stored functions (stubs/SqlServer/*.sql) and the schema (000_Infra/sql/*.sql, in name
 # order). Safe to run again: a running server is reused and every script is written to be reloaded.
 # A second database, infra_obca (same user, the stand-in's functions only), stands for a foreign database of GenerSQL.
+# Two more stand for the customer's databases of GenerSQL's DBF contract import (Infra: Pobierz z DBF - umowy
+# zlecenia): infraSQL_Belrevel (the program's database, the schema) and DBF_Belrevel_KPUmZl (the DBF tables
+# ZLECENIE and PESEL as that import reads them, empty).
 #   baza.sh        start (or reuse) and load
 #   baza.sh stop   stop the server started here
 set -euo pipefail
@@ -53,9 +56,18 @@ CREATE USER IF NOT EXISTS 'infra'@'127.0.0.1' IDENTIFIED BY 'infra';
 CREATE USER IF NOT EXISTS 'infra'@'localhost' IDENTIFIED BY 'infra';
 GRANT ALL PRIVILEGES ON infra.* TO 'infra'@'127.0.0.1';
 GRANT ALL PRIVILEGES ON infra.* TO 'infra'@'localhost';
+-- as the owner of the database on SQL Server, the login reads the text of every procedure (GenerSQL: Definicje procedur)
+GRANT SELECT ON mysql.proc TO 'infra'@'127.0.0.1';
+GRANT SELECT ON mysql.proc TO 'infra'@'localhost';
 CREATE DATABASE IF NOT EXISTS infra_obca CHARACTER SET utf8mb4 COLLATE utf8mb4_polish_ci;
 GRANT ALL PRIVILEGES ON infra_obca.* TO 'infra'@'127.0.0.1';
 GRANT ALL PRIVILEGES ON infra_obca.* TO 'infra'@'localhost';
+CREATE DATABASE IF NOT EXISTS infraSQL_Belrevel CHARACTER SET utf8mb4 COLLATE utf8mb4_polish_ci;
+GRANT ALL PRIVILEGES ON infraSQL_Belrevel.* TO 'infra'@'127.0.0.1';
+GRANT ALL PRIVILEGES ON infraSQL_Belrevel.* TO 'infra'@'localhost';
+CREATE DATABASE IF NOT EXISTS DBF_Belrevel_KPUmZl CHARACTER SET utf8mb4 COLLATE utf8mb4_polish_ci;
+GRANT ALL PRIVILEGES ON DBF_Belrevel_KPUmZl.* TO 'infra'@'127.0.0.1';
+GRANT ALL PRIVILEGES ON DBF_Belrevel_KPUmZl.* TO 'infra'@'localhost';
 FLUSH PRIVILEGES;
 SQL
 
@@ -66,4 +78,19 @@ done
 for plik in "$REPO"/stubs/SqlServer/*.sql; do
 	klient infra_obca <"$plik" >/dev/null || { echo "baza: błąd w $plik (infra_obca)" >&2; exit 1; }
 done
+for plik in "$REPO"/stubs/SqlServer/*.sql "$KATALOG"/sql/*.sql; do
+	[ -f "$plik" ] || continue
+	klient infraSQL_Belrevel <"$plik" >/dev/null || { echo "baza: błąd w $plik (infraSQL_Belrevel)" >&2; exit 1; }
+done
+# the columns that GenerSQLMain.4.cs (PobierzDBFUZlec) and GenerSQLMain.5.cs (DopiszZPesel) read
+klient DBF_Belrevel_KPUmZl <<'SQL'
+CREATE TABLE IF NOT EXISTS ZLECENIE (ROK int, PESEL varchar(11), RODZAJ char(1), TERWYKOD date, TERWYKDO date,
+	DATAZ date, TRESC varchar(60), TRESC2 varchar(60), TRESC3 varchar(60), KODUB varchar(6), PRZYCHOD decimal(12,2),
+	KOSZTY decimal(12,2), DOCHOD decimal(12,2), WPLPOD decimal(12,2), FEMER decimal(12,2), FRENT decimal(12,2),
+	FCHOR decimal(12,2), KASACH decimal(12,2), KASACHP decimal(12,2));
+CREATE TABLE IF NOT EXISTS PESEL (PESEL varchar(11), NAZWISKO varchar(40), IMIE1 varchar(20), IMIE2 varchar(20),
+	DATAUR date, WOJ varchar(30), POWIAT varchar(30), GMINA varchar(30), MIEJSCE varchar(30), POCZTA varchar(30),
+	KOD varchar(6), ULICA varchar(30), NUMER varchar(10), MIESZ varchar(10), NIP varchar(13), NRURZAD varchar(10),
+	NREW varchar(10));
+SQL
 echo "baza: działa na 127.0.0.1:$PORT (baza infra, użytkownik infra)"

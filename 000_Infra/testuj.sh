@@ -6,19 +6,29 @@ cd "$(dirname "$0")/.."
 bash 000_Infra/instaluj.sh
 bash 000_Infra/baza.sh
 export MONO_IOMAP=all
+# The tests run under the Polish culture of the program's users (Mono reads LANG); dotnet's own messages stay English.
+unset LC_ALL
+export LANG=pl_PL.UTF-8 DOTNET_CLI_UI_LANGUAGE=en
 dotnet build Infra.sln
 testy() {
     if [ -z "$DISPLAY" ]; then
-        xvfb-run -a dotnet test tests/Tests.csproj --no-build --blame-hang-timeout 5m
+        xvfb-run -a -s "-screen 0 1600x1000x24" dotnet test tests/Tests.csproj --no-build --blame-hang-timeout 5m
     else
         dotnet test tests/Tests.csproj --no-build --blame-hang-timeout 5m
     fi
 }
 # Under Mono the test host now and then dies natively (X11 or libgdiplus: "Test host process crashed"
-# with no test failed); then the tests run again, three runs at most. A failing test fails the run at once.
+# with no test failed); then the tests run again, three runs at most. A failing test fails the run at once,
+# and so does a test that hangs (the host killed after the inactivity time): the run names it.
 LOG=$(mktemp)
 for RUN in 1 2 3; do
     if testy 2>&1 | tee "$LOG"; then exit 0; fi
+    if grep -q "inactivity time" "$LOG"; then
+        echo "A test hung (killed after the inactivity time):" >&2
+        grep -hE -A1 "inactivity time|running when|did not complete" "$LOG" >&2 || true
+        grep -h 'Completed="False"' TestResults/*/Sequence*.xml tests/TestResults/*/Sequence*.xml 2>/dev/null >&2 || true
+        exit 1
+    fi
     grep -q "Test host process crashed" "$LOG" && ! grep -qE "Failed: +[1-9]" "$LOG" || exit 1
     # The host died only after every test had run and passed: nothing to run again.
     grep -q "All tests finished running" "$LOG" && grep -qE "Passed!" "$LOG" && exit 0

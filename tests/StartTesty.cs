@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.Formy;
@@ -72,6 +74,46 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Wykaz wydruków", wykaz.Opis);
 			Assert.True(menu.CzyDozwolona(wykaz));
 			Assert.Empty(menu.Bledy);
+		}
+
+		[Fact]
+		public void MenuOknaGlownegoMiesciSieNaEkranieZKazdaPozycja()
+		{
+			DostepBd baza = Baza.Dostep();
+			Uprawnienia upr = Uprawnienia.Wczytaj(baza, "INFRA", "INFRA");
+			MenuProgramu menu = new MenuProgramu(baza, upr);
+			List<string> pozycje = new List<string>();
+			using (OknoGlowne okno = new OknoGlowne(menu, upr))
+			{
+				void Przejdz(ToolStripItemCollection elementy)
+				{
+					foreach (ToolStripMenuItem m in elementy.OfType<ToolStripMenuItem>())
+					{
+						if (m.DropDownItems.Count == 0) { pozycje.Add(m.Text); continue; }
+						Assert.True(m.DropDown.PreferredSize.Height <= Screen.PrimaryScreen.WorkingArea.Height, m.Text);
+						Przejdz(m.DropDownItems);
+					}
+				}
+				Przejdz(okno.MainMenuStrip.Items);
+			}
+			Assert.Equal(menu.DajPozycje().Select(p => p.Opis).OrderBy(o => o), pozycje.OrderBy(o => o));
+		}
+
+		[Fact]
+		public void StartUruchamiaAlerty()
+		{
+			DostepBd baza = Baza.Dostep();
+			baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam='GFRKOblicz'");
+			Uprawnienia upr = Uprawnienia.Wczytaj(baza, "INFRA", "INFRA");
+			MenuProgramu menu = new MenuProgramu(baza, upr);
+			menu.Inicjuj();
+			// Komunikaty alertów (jednorazowe powiadomienia) zamyka zegar.
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); };
+			zegar.Start();
+			try { menu.UruchomAlerty(); } finally { zegar.Dispose(); }
+			Assert.Empty(menu.Bledy);
+			Assert.True(Infra.XInfra.XKP.Dziedzinowa.KPParGlob.CzyIstnieje(0, "GFRKOblicz"));
 		}
 	}
 }

@@ -167,7 +167,7 @@ CREATE TABLE IF NOT EXISTS XSlSkPl (
 CREATE TABLE IF NOT EXISTS XNagObEw (
     SySlow varchar(20) NOT NULL,
     Kategoria char(1) NULL,
-    CechaKat char(1) NULL,
+    CechaKat varchar(1) NULL,
     LpPrezentacji smallint NULL,
     NzSlow varchar(100) NULL,
     KlasaDanych varchar(100) NULL,
@@ -189,10 +189,13 @@ CREATE TABLE IF NOT EXISTS XNagObEw (
     Obraz varchar(100) NULL,
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
-    KonstrukcjaWykazu char(1) NULL,
+    KonstrukcjaWykazu varchar(1) NULL,
     UdostepnioneFK bit NULL,
     PRIMARY KEY (SySlow)
 );
+-- CechaKat and KonstrukcjaWykazu: the headers window stores ' ' when a header has none, and XNagObEw reads
+-- their first character back; SQL Server keeps the space in char(1), MariaDB's char drops it, varchar keeps it.
+ALTER TABLE XNagObEw MODIFY COLUMN CechaKat varchar(1) NULL, MODIFY COLUMN KonstrukcjaWykazu varchar(1) NULL;
 
 CREATE TABLE IF NOT EXISTS XSZlec (
     OkresO smallint NOT NULL,

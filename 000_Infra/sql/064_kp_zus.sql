@@ -427,3 +427,17 @@ CREATE TABLE IF NOT EXISTS KPFK_Schematy (
 INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
 SELECT 0, 'GFCzyFKSQL', 'S', 'Moduł FK na SQL (TAK - konta z planu kont FK)', 'FK', 'Księgowanie', 'NIE', '', '', '1', 1
 WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'GFCzyFKSQL');
+
+-- Limity zatrudnienia osób niepełnosprawnych miesiąca (klasa KPLimityZUSNiepelnosp): raport RCA od wersji KEDU 4
+-- czyta wiersz miesiąca (RokMiesiac = rok*100+miesiąc) przed ustaleniem zwolnienia z ubezpieczenia zdrowotnego.
+CREATE TABLE IF NOT EXISTS KPLimityZUSNiepelnosp (
+    RokMiesiac int NOT NULL,
+    StanZatrAllEtatyMcLimit decimal(10,3) NULL,
+    StanZatrAllEtatyMcReal decimal(10,3) NULL,
+    StanZatrInwalEtatyMcReal decimal(10,3) NULL,
+    WskZatrInwalMcLimit decimal(5,2) NULL,
+    WskZatrInwalMcReal decimal(5,2) NULL,
+    Oper varchar(30) NULL,
+    DataCzas datetime NULL,
+    PRIMARY KEY (RokMiesiac)
+);

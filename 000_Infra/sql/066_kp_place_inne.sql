@@ -44,3 +44,9 @@ SELECT 'R4', p.SyKolumny, p.OpisKolumny FROM (
     UNION ALL SELECT 'T', 'Tekst'
     UNION ALL SELECT 'O', 'Wyrażenie z kolumn (K1, K2, ...)'
 ) p WHERE NOT EXISTS (SELECT 1 FROM KPRaportyDefKolumny d WHERE d.SyRaportu = 'R4' AND d.SyKolumny = p.SyKolumny);
+
+-- Parametr modułu KP, który eksport PFRON InfDP/WnD czyta (CntrlFormularz: KPParGlob.DajWartosc("SOD_NrPFRON")):
+-- numer PFRON pracodawcy, pusty do wpisania w oknie "Parametry modułu INFRA KADRY-PŁACE".
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
+SELECT 0, 'SOD_NrPFRON', 'S', 'Numer PFRON pracodawcy', 'SOD', 'PFRON', '', '', '', '1', 1
+WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'SOD_NrPFRON');

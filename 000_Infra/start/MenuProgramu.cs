@@ -75,15 +75,25 @@ namespace Infra.Start
             }
         }
 
+        /// <summary>
+        /// Woła statyczne Alert() klas [InfraAlert] (po zalogowaniu, gdy klasy mają już bazę i uprawnienia).
+        /// </summary>
+        public void UruchomAlerty()
+        {
+            foreach (Type t in Typy().Where(t => t.IsDefined(typeof(InfraAlertAttribute), false)))
+                Ustaw(t, "Alert", null, null);
+        }
+
         private void Ustaw(Type t, string nazwa, Type typParametru, object wartosc)
         {
             MethodInfo m = t.GetMethods(Wszystkie | BindingFlags.FlattenHierarchy).FirstOrDefault(x => x.IsStatic && x.Name == nazwa
-                && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsAssignableFrom(typParametru));
+                && (typParametru == null ? x.GetParameters().Length == 0
+                    : x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsAssignableFrom(typParametru)));
             try
             {
                 if (m == null)
                     throw new MissingMethodException(t.FullName, nazwa);
-                m.Invoke(null, new[] { wartosc });
+                m.Invoke(null, typParametru == null ? new object[0] : new[] { wartosc });
             }
             catch (Exception e)
             {
@@ -139,6 +149,26 @@ namespace Infra.Start
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Uruchomienie po zalogowaniu (argumenty startu: opis pozycji menu i do trzech argumentów): argumenty trafiają
+        /// do CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1..3, pozycja jest wywołana; zwraca jej wynik
+        /// (poZalogowaniuStringResult albo poZalogowaniuBoolResult), null gdy nie dała żadnego.
+        /// </summary>
+        public string UruchomPoZalogowaniu(string[] args)
+        {
+            PozycjaMenu p = DajPozycje().FirstOrDefault(x => x.Opis == args[0]);
+            if (p == null)
+                throw new ArgumentException("Nie ma pozycji menu: " + args[0]);
+            Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1 = args.Length > 1 ? args[1] : null;
+            Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuUruchomArg2 = args.Length > 2 ? args[2] : null;
+            Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuUruchomArg3 = args.Length > 3 ? args[3] : null;
+            Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuStringResult = null;
+            Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuBoolResult = null;
+            Wywolaj(p, null);
+            bool? b = Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuBoolResult;
+            return Infra.XInfra.CntrlXOkresyRefleksja.poZalogowaniuStringResult ?? (b == null ? null : b.ToString());
         }
 
         private object Utworz(PozycjaMenu p)

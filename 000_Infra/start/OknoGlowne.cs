@@ -1,5 +1,6 @@
 // Okno główne startu: menu zadań [InfraExecutable] pogrupowanych w podmenu wg modułu.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
@@ -18,13 +19,27 @@ namespace Infra.Start
             Height = 600;
 
             MenuStrip pasek = new MenuStrip();
+            // Rozwinięte menu Mono nie przewija się: moduł z większą liczbą pozycji, niż zmieści ekran, dzieli się na
+            // podmenu po tyle pozycji, ile się mieści, opisane pierwszą i ostatnią pozycją.
+            int naEkran = Math.Max(5, (Screen.PrimaryScreen.WorkingArea.Height - 40) / 24);
             foreach (var modul in menu.DajPozycje().GroupBy(p => p.Modul))
             {
                 ToolStripMenuItem podmenu = new ToolStripMenuItem(modul.Key);
-                foreach (PozycjaMenu p in modul)
+                List<PozycjaMenu> pozycje = modul.ToList();
+                for (int i = 0; i < pozycje.Count; i += naEkran)
                 {
-                    PozycjaMenu pozycja = p;
-                    podmenu.DropDownItems.Add(new ToolStripMenuItem(p.Opis, null, (s, e) => Uruchom(pozycja)));
+                    ToolStripMenuItem czesc = podmenu;
+                    if (pozycje.Count > naEkran)
+                    {
+                        List<PozycjaMenu> zakres = pozycje.Skip(i).Take(naEkran).ToList();
+                        czesc = new ToolStripMenuItem(zakres[0].Opis + "  …  " + zakres[zakres.Count - 1].Opis);
+                        podmenu.DropDownItems.Add(czesc);
+                    }
+                    foreach (PozycjaMenu p in pozycje.Skip(i).Take(naEkran))
+                    {
+                        PozycjaMenu pozycja = p;
+                        czesc.DropDownItems.Add(new ToolStripMenuItem(p.Opis, null, (s, e) => Uruchom(pozycja)));
+                    }
                 }
                 pasek.Items.Add(podmenu);
             }

@@ -22,6 +22,9 @@ namespace Infra.Start
             }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Błąd, którego nie obsłużyła metoda zdarzenia, pokazuje okno błędu, a program działa dalej, jak w .NET Framework
+            // (w Mono bez tej obsługi kończy on Application.Run).
+            Application.ThreadException += (s, e) => { if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit(); };
             try
             {
                 string polaczenie = ConfigurationManager.AppSettings["Polaczenie"];
@@ -35,6 +38,15 @@ namespace Infra.Start
                 Uprawnienia upr = Uprawnienia.Wczytaj(baza, login, "InfraStart");
                 MenuProgramu menu = new MenuProgramu(baza, upr);
                 menu.Inicjuj();
+                if (args.Length > 0)
+                {
+                    // "opis pozycji" [arg1 [arg2 [arg3]]]: pozycja menu uruchomiona po zalogowaniu (interfejs zewnętrzny)
+                    string wynik = menu.UruchomPoZalogowaniu(args);
+                    if (wynik != null)
+                        Console.WriteLine(wynik);
+                    return;
+                }
+                menu.UruchomAlerty();
                 Application.Run(new OknoGlowne(menu, upr));
             }
             catch (Exception e)

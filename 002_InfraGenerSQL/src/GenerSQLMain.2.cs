@@ -19,6 +19,7 @@ namespace Infra.GenerSQL
 		static void Main()
 		{
 			Application.EnableVisualStyles();
+			Application.ThreadException += (s, e) => { if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit(); };
 			Form glowna = new GenerSQLMain();
 			if (uruchom)
 				Application.Run(glowna);

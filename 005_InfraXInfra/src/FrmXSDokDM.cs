@@ -102,6 +102,8 @@ namespace Infra.XInfra
 			cmbOperacja.SelectedValue = ent.syOperacji;
 			UstawDzialania();
 			try { cmbDzialanie.SelectedValue = cntrl.DajDzialanieOpis(ent); } catch (ArgumentException) { }
+			// Mono: showing the window fires the operation combo's SelectedIndexChanged, which refills the actions; pick it again.
+			Shown += delegate { try { cmbDzialanie.SelectedValue = cntrl.DajDzialanieOpis(ent); } catch (ArgumentException) { } };
 			txtSyGrNr.Text = ent.syGrNr;
 			chkAuto.Checked = chkAuto.Enabled && ent.auto != CntrlXSDok.AutoNieDotyczy;
 			chkZlecenia.Checked = chkZlecenia.Enabled && (ent.zlecenia ?? false);

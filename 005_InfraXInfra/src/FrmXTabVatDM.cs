@@ -93,7 +93,9 @@ namespace Infra.XInfra
 			}
 			XTabVat x = modyfikowana ?? new XTabVat { okresO = okresO, pozVat = poz, oper = upr.Login, dataCzas = DateTime.Now };
 			x.naPozVat = txtNaPozVat.Text.Trim();
-			x.procVat = (int)numProcVat.Value;
+			decimal stawka;
+			// Mono's NumericUpDown keeps its old Value when one character replaced the text: the typed text is read.
+			x.procVat = (int)(decimal.TryParse(numProcVat.Text, out stawka) ? Math.Min(numProcVat.Maximum, Math.Max(numProcVat.Minimum, stawka)) : numProcVat.Value);
 			x.pozAktywnaSprzedaz = chkSprzedaz.Checked;
 			x.pozAktywnaZakup = chkZakup.Checked;
 			x.blokada = chkBlokada.Checked;

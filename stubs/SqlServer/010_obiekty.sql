@@ -1,8 +1,10 @@
--- Stand-in for SQL Server (part of it): the catalog view sysobjects - the tables, views and
--- triggers of the current database, each with a number id - and the functions OBJECT_ID(name) and
--- OBJECTPROPERTY(id, 'IsUserTable') with which the project's SQL reads it (GenerSQL: the INFRALog
--- table and the triggers of a foreign database). An object's id is the CRC32 of its lower-case name
--- (names are unique among tables, views and triggers); xtype 'U' table, 'V' view, 'TR' trigger.
+-- Stand-in for SQL Server (part of it): the catalog view sysobjects - the tables, views,
+-- triggers, procedures and functions of the current database, each with a number id - and the
+-- functions OBJECT_ID(name) and OBJECTPROPERTY(id, 'IsUserTable') with which the project's SQL reads
+-- it (GenerSQL: the INFRALog table and the triggers of a foreign database, its Procedury tab). An object's id is the CRC32 of its lower-case name
+-- (names are unique among tables, views and triggers); xtype 'U' table, 'V' view, 'TR' trigger,
+-- 'P' procedure, 'FN' function. The stand-in's own routines (000_funkcje.sql, this file,
+-- 020_konfiguracja.sql) are built into SQL Server and listed in no database: not here either.
 -- A SQL Server trigger for several events stands here as one trigger an event, named with the
 -- suffix _I, _U or _D: sysobjects lists them once, under the name without the suffix.
 -- Loaded by 000_Infra/baza.sh, reloadable.
@@ -13,9 +15,13 @@ CREATE OR REPLACE VIEW sysobjects AS
 	UNION ALL
 	SELECT DISTINCT CRC32(LOWER(n)), n, 'TR' FROM (
 		SELECT IF(trigger_name REGEXP '_[IUD]$', LEFT(trigger_name, CHAR_LENGTH(trigger_name) - 2), trigger_name) AS n
-			FROM information_schema.triggers WHERE trigger_schema = DATABASE()) AS w;
+			FROM information_schema.triggers WHERE trigger_schema = DATABASE()) AS w
+	UNION ALL
+	SELECT CRC32(LOWER(routine_name)), routine_name, IF(routine_type = 'PROCEDURE', 'P', 'FN')
+		FROM information_schema.routines WHERE routine_schema = DATABASE()
+			AND routine_name NOT IN ('GetDate', 'Len', 'CharIndex', 'Str', 'object_id', 'OBJECTPROPERTY', 'sp_configure');
 
--- OBJECT_ID(nazwa): id of the table, view or trigger of that name; NULL when there is none.
+-- OBJECT_ID(nazwa): id of the table, view, trigger or routine of that name; NULL when there is none.
 CREATE OR REPLACE FUNCTION object_id(nazwa VARCHAR(256)) RETURNS BIGINT NOT DETERMINISTIC READS SQL DATA
 	RETURN (SELECT id FROM sysobjects WHERE name = nazwa LIMIT 1);
 

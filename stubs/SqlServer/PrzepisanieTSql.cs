@@ -619,7 +619,7 @@ namespace Stubs.SqlServer
 					continue;
 				int p = i - 1;
 				while (p >= 0 && l[p].Rodzaj == Rodzaj.Odstep) p--;
-				if (p < 0 || l[p].JestZnak(";") || l[p].Jest("UNION") || l[p].Jest("ALL") || l[p].Jest("INTO") || l[p].Jest("INSERT"))
+				if (p < 0 || l[p].JestZnak(";") || l[p].Jest("UNION") || l[p].Jest("ALL") || l[p].Jest("INTO") || l[p].Jest("INSERT") || l[p].Jest("AS"))
 					continue;
 				// INSERT [INTO] tabela [(kolumny)] SELECT
 				int q = p;

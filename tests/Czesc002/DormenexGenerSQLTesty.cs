@@ -29,11 +29,18 @@ namespace Infra.Testy.Jednostkowe
 		readonly int nr = 8600000 + new Random().Next(100000);
 		readonly string folder = Path.Combine(Directory.GetCurrentDirectory(), "e:", "danefirm", "dormenex");
 		readonly bool bylFolder;
+		// Okno importu Magic czyta EXStruktury.XML z folderu programu (tu: hosta testów): test daje mu plik dostarczany obok GenerSQL.exe.
+		readonly string struktura = Path.Combine(Application.StartupPath, "EXStruktury.XML");
+		readonly bool bylaStruktura;
 
 		public DormenexGenerSQLTesty()
 		{
 			Environment.SetEnvironmentVariable("INFRA_DORMENEX", "127.0.0.1," + serwer.Port);
 			bylFolder = Directory.Exists(folder);
+			bylaStruktura = File.Exists(struktura);
+			if (bylaStruktura)
+				File.Copy(struktura, struktura + ".dormenex", true);
+			File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(typeof(GenerSQLMain).Assembly.CodeBase).LocalPath), "EXStruktury.XML"), struktura, true);
 			Directory.CreateDirectory(folder);
 			File.WriteAllLines(Path.Combine(folder, "newnumeryosoby.txt"), new[] { nr.ToString() });
 			string os = nr.ToString();
@@ -53,6 +60,9 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nr, DbType.Int32, 4);
 			serwer.Dispose();
 			Environment.SetEnvironmentVariable("INFRA_DORMENEX", null);
+			File.Delete(struktura);
+			if (bylaStruktura)
+				File.Move(struktura + ".dormenex", struktura);
 			File.Delete(Path.Combine(folder, "newnumeryosoby.txt"));
 			if (!bylFolder)
 				Directory.Delete(Path.Combine(Directory.GetCurrentDirectory(), "e:"), true);

@@ -1,12 +1,16 @@
 // Tests of GenerSQL's tools (002), each through its button on the main window: the change of analytic
-// account numbers (btnFKUtilAnal, FrmFKUtilAnal); the restore of a backup file (btnRestore; the file holds
-// only the test's own table); the install data of the DaneInstalacyjne folder beside the program (dane,
-// wszyskieOkresy); the change-log printouts (drukujLog, drukujLogPracowniczy: LogRaport); the document
+// account numbers (btnFKUtilAnal, FrmFKUtilAnal); new fixed assets from an Excel workbook (btnNowaZExcela,
+// FrmAmorPobierzExcel: its description inside the window; twice, the second run skips them); the restore
+// of a backup file (btnRestore; the file holds only the test's own table and a view of it, as the backup
+// writes a view); the install data of the DaneInstalacyjne folder beside the program (dane, wszyskieOkresy:
+// the data shipped with it, and the test's own); the change-log printouts (drukujLog, drukujLogPracowniczy:
+// LogRaport); the document
 // templates saved to files and read back (btnZapiszBackup, btnWczytajBackup); the drop of the checked
 // tables (btnUsunTabele; only the test's own table is checked) and their export to Excel (btnDoXLS,
 // ExportDoXLS); and the text-file lists: checked tables (btnLista), column types of the database
 // (dajTypy), structure of checked views (tab "widoki", btnStrukturaWidokow), definitions of checked
-// procedures (tab "procedury", btnDefProc), tables holding the columns chosen in WczytajKolumny (button2),
+// procedures (tab "procedury": the list as SQL Server gives it, all ticked by btnUstaw, btnDefProc), tables
+// holding the columns chosen in WczytajKolumny (button2),
 // columns of the database and columns of one name defined differently (dajPola, sprPola), columns of size 30
 // (button6, file in c:\temp); the browse of a checked view (button5); the ticks of the table lists
 // (btnUstaw, button1, ustawEI, wyczyscEI, zmienEI), the function test (button3) and the exit (btnExit);
@@ -100,7 +104,8 @@ namespace Infra.Testy.Jednostkowe
 				"-- Kopia testowa",
 				"drop table if exists " + tabela + ";",
 				"create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null);",
-				"insert into " + tabela + " (Id, Nazwa) values (7, 'odtworzony');" });
+				"insert into " + tabela + " (Id, Nazwa) values (7, 'odtworzony');",
+				"CREATE VIEW \"" + tabela + "_V\" AS select \"Nazwa\" AS \"Nazwa\" from \"" + tabela + "\";" });
 
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 				gs.Klik("btnRestore", f =>
@@ -116,7 +121,7 @@ namespace Infra.Testy.Jednostkowe
 					return true;
 				});
 
-			Assert.Equal("odtworzony", baza.PolDajStr("select Nazwa from " + tabela + " where Id=7"));
+			Assert.Equal("odtworzony", baza.PolDajStr("select Nazwa from " + tabela + "_V"));
 		}
 
 		void PlikDanychInstalacyjnych(params object[][] wiersze)
@@ -158,6 +163,81 @@ namespace Infra.Testy.Jednostkowe
 			string wiersze = string.Join(";", baza.PolDajDT_DA("select OkresO from " + tabela + " where Kod='X' order by OkresO").Rows.Cast<DataRow>().Select(r => r[0]));
 			Assert.NotEqual("", okresy);
 			Assert.Equal(okresy, wiersze);
+		}
+
+		[Fact]
+		public void DaneInstalacyjneProgramuRazWKazdymOkresie()
+		{
+			// Dane dostarczane z programem (001_DaneInstallWS/DaneInstalacyjne, obok GenerSQL.exe); ponownie nic nie dopisują.
+			Func<string> parametr = () => string.Join(";", baza.PolDajDT_DA("select OkresO, TekstParam from KPParGlob where SyParam='GFNUMERUC' order by OkresO")
+				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
+			string okresy = string.Join("", baza.PolDajDT_DA("select OkresO from XOkresy where OkresO<>0 order by OkresO").Rows.Cast<DataRow>().Select(r => ";" + r[0] + " 0"));
+			baza.PolBezW("delete from KPParGlob where SyParam='GFNUMERUC'");
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+				{
+					gs.Klik("dane");
+					gs.Klik("dane");
+					Assert.Equal("0 0", parametr());
+					gs.Klik("wszyskieOkresy");
+					gs.Klik("wszyskieOkresy");
+					Assert.Equal("0 0" + okresy, parametr());
+				}
+			}
+			finally { baza.PolBezW("delete from KPParGlob where SyParam='GFNUMERUC'"); }
+		}
+
+		[Fact]
+		public void NoweSrodkiZArkuszaExcelRazWMiesiacu()
+		{
+			string plik = Path.Combine(katalog, "srodki.xlsx"), inw = "P002I" + los;
+			int rok = 2300 + los % 100;
+			string[] kolumny = { "KRST", "NrInw", "Nazwa", "NrFabr", "DzEkspl", "DzPrzych", "MetodaBil", "MetodaPod", "MiesProd", "RokProd", "OdpisBil", "OdpisPod", "StopaBil",
+				"StopaPod", "SyDost", "SyGoWy", "SyGrWNP", "SyRodzDz", "SyRoMaj", "SyStan", "SyZak", "AmBilBORR", "AmPodBORR", "UmBORR", "WPBORR", "WspSkupNskup", "Konto" };
+			object[][] srodki = {
+				new object[] { 491, inw + "A", "Komputer biurowy", "F-1", new DateTime(2026, 3, 1), new DateTime(2026, 2, 20), "L", "L", 1, 2026, 0, 0, 30, 30, 7, "G1", "", "R1", "M1", 1, 1, 150.5, 150.5, 0, 3000, 100, "501-01" },
+				new object[] { 0, inw + "B", "Program księgowy", "", new DateTime(2026, 4, 1), new DateTime(2026, 4, 1), "L", "L", 4, 2026, 0, 0, 50, 50, 7, "G2", "WNP1", "R2", "M2", 1, 1, 0, 0, 0, 1200, 100, "502-02" } };
+			using (ExcelPackage xls = new ExcelPackage(new FileInfo(plik)))
+			{
+				ExcelWorksheet arkusz = xls.Workbook.Worksheets.Add("AMNKaSTra");
+				for (int k = 0; k < kolumny.Length; k++)
+				{
+					arkusz.Cells[1, k + 1].Value = kolumny[k];
+					for (int w = 0; w < srodki.Length; w++)
+						arkusz.Cells[w + 2, k + 1].Value = srodki[w][k];
+				}
+				arkusz.Cells["E2:F3"].Style.Numberformat.Format = "yyyy-mm-dd";
+				xls.Save();
+			}
+			string wzor = inw + "%";
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL())
+					for (int i = 0; i < 2; i++)
+						gs.Klik("btnNowaZExcela", f =>
+						{
+							if (f.Name != "FrmAmorPobierzExcel")
+								return OknoGenerSQL.Nacisnij(f, "OK");
+							Assert.True(Ekran.WOknie(OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "label2")), "opis poza oknem");
+							Wpisz(f, "tbxPlikNazwa", plik);
+							Wpisz(f, "tbxMies", "12");
+							Wpisz(f, "tbxRok", rok.ToString());
+							OknoGenerSQL.Nacisnij(f, "Wykonaj");
+							return true;
+						});
+				Assert.Equal("0 " + inw + "B Program księgowy 20260401 WNP1 1200.00;491 " + inw + "A Komputer biurowy 20260301  3000.00",
+					string.Join(";", baza.PolDajDT_DA("select KRST, NrInw, Nazwa, DzEkspl, SyGrWNP, cast(WPBrutto as char) from AMNKaSTra where Rok=@0 and Miesiac=12 and NrInw like @1 order by NrInw desc",
+						rok, DbType.Int32, 4, wzor, DbType.AnsiString, wzor.Length).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray))));
+				Assert.Equal(string.Format("{0} 12 502-02;{1} 1 502-02;{0} 12 501-01;{1} 1 501-01", rok, rok + 1),
+					string.Join(";", baza.PolDajDT_DA("select Rok, Mies, MPKSKUP from AMDefKont where NrInw like @0 order by NrInw desc, Rok",
+						wzor, DbType.AnsiString, wzor.Length).Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray))));
+			}
+			finally
+			{
+				baza.PolBezW("delete from AMNKaSTra where NrInw like @0", wzor, DbType.AnsiString, wzor.Length);
+				baza.PolBezW("delete from AMDefKont where NrInw like @0", wzor, DbType.AnsiString, wzor.Length);
+			}
 		}
 
 		[Fact]
@@ -329,13 +409,19 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void DefinicjaZaznaczonejProcedury()
+		public void DefinicjeProcedurZaznaczonychBezDt()
 		{
+			// Lista jak na SQL Server: procedury bazy (także schematu programu), bez funkcji zastępujących wbudowane.
 			baza.PolBezW("create procedure " + tabela + "_P() (select 42 as Odpowiedz)");
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 			{
 				ZaznaczNaZakladce(gs, "procedury", tabela + "_P");
-				Assert.Contains(Wykaz(gs, "btnDefProc"), w => w.Contains("select 42 as Odpowiedz"));
+				Assert.DoesNotContain(gs.Lista("tabeleCheck"), w => w.Equals("GetDate", StringComparison.OrdinalIgnoreCase));
+				gs.Klik("btnUstaw");
+				Assert.Equal(gs.Lista("tabeleCheck").Count, gs.Pole<CheckedListBox>("tabeleCheck").CheckedItems.Count);
+				string[] wykaz = Wykaz(gs, "btnDefProc");
+				Assert.Contains(wykaz, w => w.Contains("select 42 as Odpowiedz"));
+				Assert.Contains(wykaz, w => w.Contains(" PROCEDURE ") && w.Contains("XKOPBankPriorytetNumer"));
 			}
 		}
 

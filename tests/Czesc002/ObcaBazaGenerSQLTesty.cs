@@ -5,7 +5,9 @@
 // warehouse database named by the parameter EMATSQL (FAParGlob), here the foreign database with its table
 // TRAN. The import of persons from DBF tables (btnDobroFiz) reads the tables PESEL and KOP of the database
 // whose name it makes of GenerSQL's own (infraSQL_Belrevel -> DBF_Belrevel_KPFiz); under another name, as
-// here, GenerSQL's own database. The test's tables and rows are removed at the end, the parameter put back.
+// here, GenerSQL's own database. The import of contracts of mandate (btnDobroUmys) runs with GenerSQL on
+// infraSQL_Belrevel and reads ZLECENIE and PESEL of DBF_Belrevel_KPUmZl (the databases of 000_Infra/baza.sh):
+// persons first, contracts when pressed again. The test's tables and rows are removed at the end, the parameter put back.
 using System;
 using System.Data;
 using System.Collections.Generic;
@@ -138,6 +140,44 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from XSlMiast where NMiasta=@0 or NazwaKlucz like @1", miejsce, DbType.AnsiString, miejsce.Length, "%" + los + "%", DbType.AnsiString, 12);
 				baza.PolBezW("drop table if exists PESEL");
 				baza.PolBezW("drop table if exists KOP");
+			}
+		}
+
+		[Fact]
+		public void PobranieZDBFUmowZlecenia()
+		{
+			// Bazy klienta, na których przycisk działa (000_Infra/baza.sh): GenerSQL na infraSQL_Belrevel, tabele DBF w DBF_Belrevel_KPUmZl.
+			const string Belrevel = "Provider=SQLOLEDB.1;Data Source=127.0.0.1,3307;Initial Catalog=infraSQL_Belrevel;User ID=infra;Password=infra";
+			DostepBd baza = FabrykaDostepu.DajDostepBd(Belrevel), dbf = FabrykaDostepu.DajDostepBd(Belrevel.Replace("infraSQL_Belrevel", "DBF_Belrevel_KPUmZl"));
+			int los = new Random().Next(10000, 99999);
+			string pesel = "860202" + los, miejsce = "P002U" + los;
+			List<string> komunikaty = new List<string>();
+			try
+			{
+				dbf.PolBezW("insert into PESEL values (@0, 'ZLECENIOBIORCA', 'EWA', '', '1986-02-02', 'OPOLE', 'opolski', 'opole', @1, @1, '45-002', 'KRÓTKA', '3', '', '', '', '')",
+					pesel, DbType.AnsiString, 11, miejsce, DbType.AnsiString, miejsce.Length);
+				dbf.PolBezW("insert into ZLECENIE values (2019, @0, 'Z', '2019-03-01', '2019-03-31', '2019-03-31', 'Sprzątanie', '', '', '041100', 1000, 200, 800, 144, 0, 0, 0, 0, 0)",
+					pesel, DbType.AnsiString, 11);
+				using (OknoGenerSQL gs = new OknoGenerSQL(Belrevel))
+					for (int i = 0; i < 2; i++)
+						gs.Klik("btnDobroUmys", f =>
+						{
+							komunikaty.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+							return false;
+						});
+				Assert.Contains("Uruchom jeszcze raz aż będzie ok", komunikaty);
+				Assert.Equal("Ogółem=1 w XKOP=1", komunikaty.Last());
+				Assert.Equal("2019Z00001 2 01 2019-03-01 1000.00", baza.PolDajStr("select concat(u.NrUmowy, ' ', u.TypUmowy, ' ', u.KodUmowy, ' ', date(u.DataUmowyOd), ' ', p.Przychod) "
+					+ "from XKOP o join KPKUPiC u on u.NrEwid=o.NrEwid join KPPodatki p on p.NrEwid=o.NrEwid where o.SySlow='XKP' and o.PESEL=@0", pesel, DbType.AnsiString, 11));
+			}
+			finally
+			{
+				foreach (DataRow r in baza.PolDajDT_DA("select NrEwid from XKOP where SySlow='XKP' and PESEL=@0", pesel, DbType.AnsiString, 11).Rows)
+					foreach (string t in new[] { "XKOP", "KPKOP", "KPKUPiC", "KPKUPiCDaneUmowy", "KPKHP", "KPKUPiCUZUS", "KPPodatki" })
+						baza.PolBezW("delete from " + t + " where NrEwid=@0", r[0], DbType.Int32, 4);
+				baza.PolBezW("delete from XSlMiast where NMiasta=@0 or NazwaKlucz like @1", miejsce, DbType.AnsiString, miejsce.Length, "%" + los + "%", DbType.AnsiString, 12);
+				dbf.PolBezW("delete from ZLECENIE where PESEL=@0", pesel, DbType.AnsiString, 11);
+				dbf.PolBezW("delete from PESEL where PESEL=@0", pesel, DbType.AnsiString, 11);
 			}
 		}
 	}

@@ -33,7 +33,15 @@ namespace Infra.Testy.Jednostkowe
 			return u;
 		}
 
-		void Usun() { baza.PolBezW("delete from KPTPowEKPLp where RodzajGodzin in ('T91', 'T92')"); }
+		void Usun() { baza.PolBezW("delete from KPTPowEKPLp where RodzajGodzin in ('T91', 'T92', 'T93')"); }
+
+		/// <summary>Pisze tekst w bieżącej komórce siatki, jak użytkownik, i naciska klawisz (Tab, Enter).</summary>
+		static void Wpisz(DataGridView dgv, string tekst, Keys klawisz)
+		{
+			dgv.BeginEdit(true);
+			dgv.EditingControl.Text = tekst;
+			typeof(DataGridView).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dgv, new object[] { klawisz });
+		}
 
 		public TablicaPowiazanEKPLpTesty()
 		{
@@ -79,6 +87,12 @@ namespace Infra.Testy.Jednostkowe
 				DataTable dt = (DataTable)okno.Controls.OfType<InfraFlexGrid>().Single().DataSource;
 				rodzaje = dt.Rows.Cast<DataRow>().Select(r => (string)r["RodzajGodzin"]).Where(r => r.StartsWith("T9")).ToArray();
 				dt.Rows.Find("T92")["KodGodzWolne"] = "DDX";
+				// Nowy wiersz wpisany w siatce: rodzaj godzin, Tab, kod godzin 2. zmiany.
+				DataGridView dgv = Ekran.Siatka(okno.Controls.OfType<InfraFlexGrid>().Single());
+				dgv.Focus();
+				dgv.CurrentCell = dgv.Rows[dgv.RowCount - 1].Cells[0];
+				Wpisz(dgv, "T93", Keys.Tab);
+				Wpisz(dgv, "D2N", Keys.Tab);
 				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
 			});
 			Assert.Equal(new[] { "T91", "T92" }, rodzaje);
@@ -87,7 +101,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("DDX", lp.KodGodzWolne);
 			Assert.Null(lp.KodGodz2ZM);
 			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPTPowEKPLp where RodzajGodzin='T92'"));
-			Assert.Null(new CntrlKPTPowEKPLp(Prawa("KP")).DajKPTPowEKPLp("T93"));
+			Assert.Equal("D2N", new CntrlKPTPowEKPLp(Prawa("KP")).DajKPTPowEKPLp("T93").KodGodz2ZM);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Test zadania "Dane firmy" (Infra.XInfra.DaneFirmy.CntrlDaneFirmy.PokazSlownik): start programu
-// (MenuProgramu) znajduje i uruchamia zadanie, okno FrmDaneFirmy pokazuje podmiot firmy okresu, a jego
+// (MenuProgramu) znajduje i uruchamia zadanie, okno FrmDaneFirmy pokazuje podmiot firmy okresu (do zmiany), a jego
 // zakładki idą za podmiotem: konta bankowe (CntrlXKontaBankowe), kontakty (CntrlXMedia) i adresy do
 // korespondencji; oraz reguły jednego aktywnego podmiotu (dopisanie aktywnego i usunięcie go) i konta
 // domyślnego firmy (data ważności, waluta, konto główne). Test pracuje
@@ -88,6 +88,11 @@ namespace Infra.Testy.Jednostkowe
 			return siatka.Rows.Cast<DataGridViewRow>().Select(r => string.Join("/", kolumny.Select(k => Convert.ToString(r.Cells[k].Value)))).ToList();
 		}
 
+		static IEnumerable<Button> Przyciski(Control c)
+		{
+			return c.Controls.OfType<Button>().Concat(c.Controls.Cast<Control>().SelectMany(Przyciski));
+		}
+
 		[Fact]
 		public void ZadanieZMenuPokazujeFirmeZKontamiKontaktamiIAdresami()
 		{
@@ -103,6 +108,7 @@ namespace Infra.Testy.Jednostkowe
 
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy");
 			List<string> firmy = null, konta = null, media = null, adresy = null;
+			bool zmienFirme = false;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -114,6 +120,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
 					firmy = Wiersze((Form)zakladki.TabPages[0].Controls.OfType<FrmDaneFirmyCechyOgolne>().Single(), "SyPodm", "NaSkrFirmy");
+					zmienFirme = Przyciski(zakladki.TabPages[0]).Single(b => b.Text == "&Zmień").Enabled;
 					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Konta bankowe");
 					konta = Wiersze(zakladki.SelectedTab.Controls.OfType<FrmXKontaBankowe>().Single(), "NrBanku", "KodSWIFT", "SyWaluty");
 					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Kontakty");
@@ -128,6 +135,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Dispose();
 
 			Assert.Equal(new[] { "TF1/Firma TF1" }, firmy);
+			Assert.True(zmienFirme);
 			Assert.Equal(new[] { nrBanku + "/TESTPLPW/PLN" }, konta);
 			Assert.Equal(new[] { grMedia + "/123456789" }, media);
 			Assert.Equal(new[] { "1/Adresat/Prosta" }, adresy);

@@ -1,6 +1,6 @@
 // Test zadania "Interfejs zewnętrzny - czy ostatnie konto" (Infra.XInfra.InterfejsyZewnetrzne.
-// CntrlInterfejsyZewnetrzne.CzyOstatnieKonto): start programu (MenuProgramu) uruchamia zadanie z kontem
-// w argumencie (CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1), a wynik mówi, czy konto planu kont
+// CntrlInterfejsyZewnetrzne.CzyOstatnieKonto): start programu uruchomiony z opisem zadania i kontem
+// (MenuProgramu.UruchomPoZalogowaniu, argument do CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1), a wynik mówi, czy konto planu kont
 // (XTPKOpis) bieżącego okresu nie ma kont podrzędnych. Test dopisuje własne konta w okresie spoza
 // zwykłych i usuwa je na końcu.
 using System;
@@ -50,9 +50,7 @@ namespace Infra.Testy.Jednostkowe
 			CntrlXOkresy.UstawOkresUzytkownika(okres);
 			try
 			{
-				CntrlXOkresyRefleksja.poZalogowaniuUruchomArg1 = konto;
-				menu.Wywolaj(pozycja, null);
-				return CntrlXOkresyRefleksja.poZalogowaniuBoolResult;
+				return bool.Parse(menu.UruchomPoZalogowaniu(new[] { pozycja.Opis, konto }));
 			}
 			finally { CntrlXOkresy.UstawOkresUzytkownika(poprzedni); }
 		}

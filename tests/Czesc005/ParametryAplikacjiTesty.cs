@@ -87,5 +87,34 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("500VAT/50Jak%Vat/C", parametry);
 			Assert.All(parametry, w => Assert.StartsWith("500VAT/", w));
 		}
+
+		[Fact]
+		public void ParametrBezStatusuIListyPokazanyIZapisanyOK()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXParGlob).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			// Jak wiersz 10ConStr z 000_Infra/sql/050_xinfra.sql: bez statusu i listy wartości.
+			new XParGlob(OkresTestu, "T1Str", 'S', "Słownik próbny", "500VAT", "VAT", "T1", "", "", true, "X", DateTime.Now).Dopisz();
+			baza.PolBezW("update XParGlob set Status=null, TabelaListaWartosci=null where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			List<string> ekran = new List<string>();
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				Control siatka = okno.Controls.Find("dgMain", true)[0];
+				ekran.Add(string.Join("|", Ekran.Naglowki(siatka)));
+				ekran.AddRange(Ekran.Wiersze(siatka).Where(w => w.Contains("|T1Str|")));
+				okno.BeginInvoke(new Action(((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick));
+				okno.BeginInvoke(new Action(okno.Close));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Parametry VAT"), null); }
+			finally { zegar.Dispose(); }
+			Assert.Equal(new[] { "Grupa|Parametr|Nazwa parametru|Wartość|Opis", "VAT|T1Str|Słownik próbny|T1|" }, ekran.ToArray());
+			Assert.Equal("TESTER", XParGlob.DajObiekt(OkresTestu, "T1Str").oper);
+		}
 	}
 }

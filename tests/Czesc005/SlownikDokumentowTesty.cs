@@ -1,7 +1,7 @@
 // Test zadania "Słownik dokumentów" (CntrlXSDok.PokazSlownik): start programu (MenuProgramu) uruchamia
 // zadanie, okno FrmXSDok pokazuje typy dokumentów okresu z nazwą operacji (XParDok) i opisem działania; oraz
 // reguły typu dokumentu: działanie zapisane jako funkcja przychodu / rozchodu / specjalna wraca tym samym
-// opisem, autogenerowanie tylko dla zwiększenia przy operacjach przesunięcia i zużycia. Test używa własnego
+// opisem (też w oknie zmiany), autogenerowanie tylko dla zwiększenia przy operacjach przesunięcia i zużycia. Test używa własnego
 // okresu i usuwa swoje wiersze na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
 using System;
 using System.Collections.Generic;
@@ -100,6 +100,37 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(cntrl.CzyMozliwaAutoGeneracja(CntrlXSDok.RozchZwiekszaRozchodyOpis, przesuniecie));
 			Assert.False(cntrl.CzyMozliwaAutoGeneracja(CntrlXSDok.RozchZmniejszaRozchodyOpis, przesuniecie));
 			Assert.Equal(CntrlXSDok.AutoMagazyny, cntrl.DajKodAutogenerowania("PRZMAG"));
+		}
+
+		[Fact]
+		public void ZmianaPokazujeZapisaneDzialanie()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSDok).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			string dzialanie = null;
+			Timer zegar = new Timer { Interval = 200 }, zegarDM = new Timer { Interval = 200 };
+			zegarDM.Tick += delegate
+			{
+				FrmXSDokDM dm = Application.OpenForms.OfType<FrmXSDokDM>().FirstOrDefault(f => f.Visible);
+				if (dm == null) return;
+				zegarDM.Stop();
+				dzialanie = ((ComboBox)typeof(FrmXSDokDM).GetField("cmbDzialanie", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm)).Text;
+				dm.Close();
+			};
+			zegar.Tick += delegate
+			{
+				FrmXSDok okno = Application.OpenForms.OfType<FrmXSDok>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				zegarDM.Start();
+				typeof(FrmXSlownikLista<XSDok>).GetMethod("Zmien", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(okno, null);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSDok)), null); }
+			finally { zegar.Dispose(); zegarDM.Dispose(); }
+			Assert.Equal(CntrlXSDok.RozchZwiekszaRozchodyOpis, dzialanie);
 		}
 	}
 }

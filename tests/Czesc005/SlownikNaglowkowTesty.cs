@@ -1,7 +1,8 @@
 // Testy zadań słownika nagłówków obiektów ewidencyjnych (Infra.XInfra.CntrlXNagObEw): start programu
 // (MenuProgramu) uruchamia "Pokaż słownik nagłówków obiektów ewidencyjnych" - okno FrmXNagObEw pokazuje
 // nagłówki z bazy (XNagObEw) i cechy wskazanego (XNagObEwDetails z CntrlXNagObEw.DajDane); kreator list
-// osobowych pokazuje tylko nagłówki kategorii O. Test dopisuje własne nagłówki i usuwa je na końcu.
+// osobowych pokazuje tylko nagłówki kategorii O; nagłówek dopisany w oknie (Dopisz) otwiera się do zmiany
+// (Zmień) ze swoją kategorią. Test dopisuje własne nagłówki i usuwa je na końcu.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb).
 using System;
 using System.Collections.Generic;
@@ -91,6 +92,56 @@ namespace Infra.Testy.Jednostkowe
 		public void KreatorListOsobowychPokazujeTylkoKategorieO()
 		{
 			Assert.Equal(new[] { "TNO1", "Zakres do=9999" }, Uruchom("Kreator list osobowych").OrderBy(s => s).ToArray());
+		}
+
+		static object Pole(object okno, string nazwa)
+		{
+			return okno.GetType().GetField(nazwa, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);
+		}
+
+		[Fact]
+		public void NaglowekDopisanyWOknieOtwieraSieDoZmiany()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXNagObEw).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXNagObEw) && p.Opis == "Pokaż słownik nagłówków obiektów ewidencyjnych");
+			List<string> wynik = new List<string>();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXNagObEw okno = Application.OpenForms.OfType<FrmXNagObEw>().FirstOrDefault();
+				FrmXNagObEwDM dm = Application.OpenForms.OfType<FrmXNagObEwDM>().FirstOrDefault(f => f.Visible);
+				if (okno == null || !okno.Visible) return;
+				if (krok == 0) { krok = 1; okno.BeginInvoke(new Action(((Button)Pole(okno, "btnDopisz")).PerformClick)); }
+				else if (krok == 1 && dm != null)
+				{
+					krok = 2;
+					((TextBox)Pole(dm, "txtSySlow")).Text = "TNK1";
+					((TextBox)Pole(dm, "txtKategoria")).Text = "K";
+					((TextBox)Pole(dm, "txtNzSlow")).Text = "Kontrahenci próbni";
+					((TextBox)Pole(dm, "txtDlSymb")).Text = "6";
+					dm.BeginInvoke(new Action(dm.AcceptButton.PerformClick));
+				}
+				else if (krok == 2 && dm == null)
+				{
+					krok = 3;
+					DataGridView siatka = (DataGridView)Pole(okno, "gridNaglowki");
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["SySlow"].Value) == "TNK1").Cells[0];
+					okno.BeginInvoke(new Action(((Button)Pole(okno, "btnZmien")).PerformClick));
+				}
+				else if (krok >= 3 && krok < 20 && dm == null) krok++; // okno zmiany się nie otworzyło: po 20 tyknięciach koniec
+				else if (krok >= 3 && krok <= 20)
+				{
+					krok = 21;
+					if (dm != null) { wynik.Add(dm.Text + ": " + ((TextBox)Pole(dm, "txtKategoria")).Text); dm.Close(); }
+					okno.BeginInvoke(new Action(okno.Close));
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+			Assert.Equal(new[] { "Nagłówek obiektu ewidencyjnego - modyfikacja: K" }, wynik.ToArray());
 		}
 	}
 }

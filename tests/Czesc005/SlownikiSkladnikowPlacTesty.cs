@@ -43,7 +43,7 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose()
 		{
 			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1);
-			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl=@0", kod, DbType.AnsiString, kod.Length);
+			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "N", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPSlKlZal where KodKlucza in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "K", DbType.AnsiString, kod.Length + 1);
 		}
 
@@ -81,9 +81,28 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void SlownikTypowSkladnikowPokazujeTypy()
+		public void SlownikTypowSkladnikowPokazujeIDopisujeTypy()
 		{
-			Assert.Contains(kod, Siatka<SlTypSkPl>(typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl"));
+			// okno dopisania jest modalne: obsługuje je drugi zegar
+			Timer zegarDopisz = new Timer { Interval = 200 };
+			zegarDopisz.Tick += delegate
+			{
+				Form dopisz = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Typ składnika płac");
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("txtSySlowSkPl", true).Single().Text = "S";
+				dopisz.Controls.Find("txtTypSkPl", true).Single().Text = kod + "N";
+				dopisz.Controls.Find("txtNazwaSkr", true).Single().Text = "TYP NOWY";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarDopisz.Start();
+			List<string> typy = Siatka<SlTypSkPl>(typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl",
+				okno => ((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick());
+			zegarDopisz.Dispose();
+			Assert.Contains(kod, typy);
+			Assert.Contains(kod + "N", typy);
+			Assert.Equal("TYP NOWY", baza.PolDajStr("select NazwaSkr from KPSlTypSkPl where SySlowSkPl='S' AND TypSkPl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
 		}
 
 		[Fact]

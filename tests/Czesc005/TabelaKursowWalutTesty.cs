@@ -109,6 +109,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values ('TQX', 'Waluta testowa', 1, @0)", true, DbType.Boolean, 1);
 			CntrlXTabKursowWalut cntrl = CntrlXTabKursowWalut.DajUchwyt(upr);
 			List<string> waluty = new List<string>();
+			string naglowki = null;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -117,6 +118,7 @@ namespace Infra.Testy.Jednostkowe
 				if (okno == null) return;
 				zegar.Stop();
 				BindingSource bds = (BindingSource)((C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dg", true)[0]).DataSource;
+				naglowki = string.Join("|", Ekran.Naglowki(okno.Controls.Find("dg", true)[0]));
 				foreach (DataRowView r in bds.List)
 				{
 					waluty.Add(Convert.ToString(r["SyWaluty"]));
@@ -129,6 +131,7 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegar.Dispose(); }
 
 			Assert.Contains("TQX", waluty);
+			Assert.Equal("Waluta|Nazwa waluty|Przelicznik|Kurs kupna|Kurs sprzedaży|Nr tabeli", naglowki);
 			XTabKursowWalut kurs = XTabKursowWalut.DajObiekt(OkresTestu, "TKW", "TQX", DateTime.Today);
 			Assert.Equal(4.5m, kurs.kursKupno);
 			Assert.Equal(4.6m, kurs.kursSprzedaz);

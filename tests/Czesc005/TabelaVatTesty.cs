@@ -104,5 +104,43 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, XTabVat.DajObiekt(OkresTestu, "23").lpPrezentacji);
 			Assert.Equal(2, XTabVat.DajObiekt(OkresTestu, "8").lpPrezentacji);
 		}
+
+		static IEnumerable<Control> Kontrolki(Control c)
+		{
+			return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Kontrolki(k)));
+		}
+
+		[Fact]
+		public void StawkaJednocyfrowaWpisanaWOknieZapisana()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXTabVat).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmXTabVatDM dm = Application.OpenForms.OfType<FrmXTabVatDM>().FirstOrDefault(f => f.Visible);
+				FrmXTabVat okno = Application.OpenForms.OfType<FrmXTabVat>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				if (krok == 0) { krok = 1; okno.BeginInvoke(new Action(Kontrolki(okno).OfType<Button>().First(b => b.Text == "&Dopisz").PerformClick)); }
+				else if (krok == 1 && dm != null)
+				{
+					krok = 2;
+					System.Reflection.BindingFlags prywatne = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+					((TextBox)typeof(FrmXTabVatDM).GetField("txtPozVat", prywatne).GetValue(dm)).Text = "5";
+					NumericUpDown stawka = (NumericUpDown)typeof(FrmXTabVatDM).GetField("numProcVat", prywatne).GetValue(dm);
+					stawka.Focus();
+					stawka.Select(0, stawka.Text.Length);
+					SendKeys.SendWait("5");
+				}
+				else if (krok == 2 && dm != null) { krok = 3; dm.BeginInvoke(new Action(dm.AcceptButton.PerformClick)); }
+				else if (krok == 3 && dm == null) { zegar.Stop(); okno.BeginInvoke(new Action(okno.Close)); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXTabVat)), null); }
+			finally { zegar.Dispose(); }
+			Assert.Equal("5", baza.PolDajStr("select ProcVat from XTabVat where OkresO=@0 and PozVat='5'", OkresTestu, DbType.Int32, 4));
+		}
 	}
 }

@@ -1,7 +1,8 @@
 // Test zadania "Tablica konwersji obiekty - konto" (CntrlTabKonwObKonto.PokazSlownik): start programu
 // (MenuProgramu) uruchamia zadanie, okno FrmTabKonwObKonto pokazuje tablice konwersji okresu z nazwą słownika
 // i rodzajem konwersji (XTabKonwWyk z XNagObEw), a pod nimi symbole wybranej tablicy z kontem
-// (XTabKonwSymbole). Test używa własnego okresu i usuwa swoje wiersze na końcu. Okno potrzebuje ekranu
+// (XTabKonwSymbole); "Aktualizacja" bierze symbole ze słownika (komórki KPSlKOrg) i usuwa te, których w nim nie
+// ma. Test używa własnego okresu i usuwa swoje wiersze na końcu. Okno potrzebuje ekranu
 // (DISPLAY, Xvfb).
 using System;
 using System.Collections.Generic;
@@ -58,6 +59,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='TKO9'");
 		}
 
 		public void Dispose()
@@ -95,6 +97,37 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "TKO1/" + baza.PolDajStr("select NzSlow from XNagObEw where SySlow='XSK'") + "/Słownik XSK - konta" }, tablice.ToArray());
 			Assert.Equal(new[] { "K1/402-01/Koszty działu" }, symbole.ToArray());
+		}
+
+		[Fact]
+		public void AktualizacjaZOknaBierzeSymboleZeSlownika()
+		{
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TKO9', 'Komórka próbna', 'Kom. próbna')");
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			List<string> symbole = new List<string>();
+			List<string> komunikaty = new List<string>();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) { komunikaty.Add(f.Text); f.Close(); }
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
+				if (okno == null || krok++ < 1) return;
+				if (krok == 2) { okno.BeginInvoke(new Action(okno.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == "&Aktualizacja").PerformClick)); return; }
+				zegar.Stop();
+				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single(s => s.Name == "dgSymbole").Rows)
+					symbole.Add(r.Cells["SymbolSySlow"].Value + "/" + r.Cells["NzSymbolSySlow"].Value);
+				okno.BeginInvoke(new Action(okno.Close));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Empty(komunikaty);
+			Assert.Contains("TKO9/Kom. próbna", symbole);
+			Assert.DoesNotContain("K1/Dział", symbole);
 		}
 	}
 }

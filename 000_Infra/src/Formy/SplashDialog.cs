@@ -92,6 +92,20 @@ namespace Infra.Formy
 		}
 
 		/// <summary>
+		/// Zamyka okno. Mono pomija zamknięcie okna niemodalnego, gdy aktywne jest okno modalne (okno oczekiwania
+		/// pokazane z okna dialogowego zostawałoby na ekranie); okno, które się nie zamknęło, jest zwalniane.
+		/// </summary>
+		public new void Close()
+		{
+			base.Close();
+			if (!IsDisposed)
+			{
+				otwarte.Remove(this);
+				Dispose();
+			}
+		}
+
+		/// <summary>
 		/// Ukrywa wszystkie otwarte okna oczekiwania (np. gdy nad nimi ma się pokazać inne okno).
 		/// </summary>
 		public static void UkryjWszystkie()

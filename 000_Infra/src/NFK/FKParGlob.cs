@@ -7,7 +7,7 @@ using System.Data;
 namespace Infra.NFK
 {
     /// <summary>Parametr globalny księgowości w okresie (tabela FKParGlob); klucz: okresO, syParam.</summary>
-    public class FKParGlob : FKTabela
+    public class FKParGlob : FKTabela, Infra.Standardy.IParametr
     {
         private static readonly string[] klucz = { "okresO", "syParam" };
         protected override string[] Klucz { get { return klucz; } }
@@ -28,6 +28,18 @@ namespace Infra.NFK
         public static FKParGlob DajObiekt(int? okresO, string syParam)
         {
             return DajJeden<FKParGlob>(klucz, okresO, syParam);
+        }
+
+        /// <summary>Parametr księgowości w okresie (szukany przez refleksję w NFK.dll); brak - null.</summary>
+        public Infra.Standardy.IParametr DajParametr(int okresO, string parametr)
+        {
+            return DajObiekt(okresO, parametr);
+        }
+
+        /// <summary>Wartość parametru (TekstParam).</summary>
+        public string DajWartosc()
+        {
+            return tekstParam;
         }
     }
 }

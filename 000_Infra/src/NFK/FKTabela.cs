@@ -9,12 +9,15 @@ using System.Linq;
 using System.Reflection;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.Formy;
 
 namespace Infra.NFK
 {
     /// <summary>
     /// Wiersz tabeli księgowej: pola publiczne klasy pochodnej są kolumnami tabeli o nazwie klasy.
     /// </summary>
+    [InitDb]
+    [InitUpr]
     public abstract class FKTabela
     {
         /// <summary>Baza danych klas księgowych (ustawiana przez SetBaza).</summary>

@@ -122,7 +122,7 @@ namespace Infra.Narzedzia
         /// <summary>Nazwy procedur składowanych, a przy <paramref name="zFunkcjami"/> także funkcji.</summary>
         public ArrayList DajNazwyProcedur(bool zFunkcjami)
         {
-            string sql = "select ROUTINE_NAME from information_schema.ROUTINES where ROUTINE_SCHEMA=DATABASE()"
+            string sql = "select ROUTINE_NAME from information_schema.ROUTINES where ROUTINE_SCHEMA=DATABASE() and ROUTINE_NAME in (select name from sysobjects)"
                 + (zFunkcjami ? "" : " and ROUTINE_TYPE='PROCEDURE'") + " order by ROUTINE_NAME";
             return Kolumna(Dt(sql), "ROUTINE_NAME");
         }
@@ -130,7 +130,7 @@ namespace Infra.Narzedzia
         /// <summary>Nazwy procedur i funkcji utworzonych lub zmienionych od podanej daty.</summary>
         public ArrayList DajNazwyProcedur(DateTime zmienioneOd)
         {
-            return Kolumna(Dt("select ROUTINE_NAME from information_schema.ROUTINES where ROUTINE_SCHEMA=DATABASE()"
+            return Kolumna(Dt("select ROUTINE_NAME from information_schema.ROUTINES where ROUTINE_SCHEMA=DATABASE() and ROUTINE_NAME in (select name from sysobjects)"
                 + " and (CREATED>=@0 or LAST_ALTERED>=@0) order by ROUTINE_NAME", zmienioneOd, DbType.DateTime, 8), "ROUTINE_NAME");
         }
 

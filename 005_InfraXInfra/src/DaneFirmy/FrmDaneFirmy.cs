@@ -44,6 +44,8 @@ public class FrmDaneFirmy: Form
 		f1.TopLevel = false; f1.FormBorderStyle = FormBorderStyle.None;
 		f1.Parent = tabPage1; f1.Dock = DockStyle.Fill;
 		f1.Show();
+		// Mono's ShowDialog disables every other open form, f1 too although it lies in this window's tab.
+		this.Shown += delegate { f1.Enabled = true; };
 
 		// In search mode only the general tab stays, and f1 shows its OK button so the user can
 		// pick a company.

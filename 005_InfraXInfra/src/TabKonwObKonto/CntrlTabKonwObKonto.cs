@@ -326,7 +326,7 @@ namespace Infra.XInfra.TabKonwObKonto
                     {
                         case 'K':
                             wal = walor.Rows.Find(new object[] { ent.sySlow, row["SymbolSySlow"].ToString() });
-                            na = wal["NaSkrKth"].ToString();
+                            na = wal?["NaSkrKth"].ToString();
                             break;
                         case 'I':
                             // The period is converted to short to match the type of the period key
@@ -334,20 +334,20 @@ namespace Infra.XInfra.TabKonwObKonto
                             wal = walor.Rows.Find(new object[] { 
                                 short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()),
                                 ent.sySlow, row["SymbolSySlow"].ToString() });
-                            na = wal["NazwaSkr"].ToString();
+                            na = wal?["NazwaSkr"].ToString();
                             break;
                         case 'R':
                             wal = walor.Rows.Find(new object[] { 
                                 short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()),
                                 ent.sySlow, row["SymbolSySlow"].ToString() });
-                            na = wal["NazwaSkr"].ToString();
+                            na = wal?["NazwaSkr"].ToString();
                             break;
                         case 'O':
                             // Here the symbol is parsed as int because the key column holds a
                             // number; a non-numeric stored symbol throws and rolls back the whole
                             // update.
                             wal = walor.Rows.Find(new object[] { int.Parse(row["SymbolSySlow"].ToString()), ent.sySlow });
-                            na = wal["NazwaSkr"].ToString();
+                            na = wal?["NazwaSkr"].ToString();
                             break;
                         case 'S':
                             break;
@@ -356,57 +356,57 @@ namespace Infra.XInfra.TabKonwObKonto
                             {
                                 case "XUS":
                                     wal = walor.Rows.Find(new object[] { row["SymbolSySlow"].ToString() });
-                                    na = wal["NazwaSkr"].ToString();
+                                    na = wal?["NazwaSkr"].ToString();
                                     break;
                                 case "XKP":
                                     wal = walor.Rows.Find(new object[] { int.Parse(row["SymbolSySlow"].ToString()), ent.sySlow });
-                                    na = wal["NazwaSkr"].ToString();
+                                    na = wal?["NazwaSkr"].ToString();
                                     break;
                                 case "XSK":
                                     wal = walor.Rows.Find(new object[] { ent.sySlow, row["SymbolSySlow"].ToString() });
-                                    na = wal["NazwaSkr"].ToString();
+                                    na = wal?["NazwaSkr"].ToString();
                                     break;
                                 case "XSS":
                                     wal = walor.Rows.Find(new object[] { ent.sySlow, row["SymbolSySlow"].ToString() });
-                                    na = wal["NazwaSkr"].ToString();
+                                    na = wal?["NazwaSkr"].ToString();
                                     break;
                                 case "XSW":
                                     wal = walor.Rows.Find(new object[] { ent.sySlow, row["SymbolSySlow"].ToString() });
-                                    na = wal["NazwaSkr"].ToString();
+                                    na = wal?["NazwaSkr"].ToString();
                                     break;
                                 case "XSZ":
                                     wal = walor.Rows.Find(new object[] { short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()), 
                                         row["SymbolSySlow"].ToString() });
-                                    na = wal["NaZak"].ToString();
+                                    na = wal?["NaZak"].ToString();
                                     break;
                                 case "XSM":
                                     wal = walor.Rows.Find(new object[] { short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()), 
                                         row["SymbolSySlow"].ToString() });
-                                    na = wal["NaMag"].ToString();
+                                    na = wal?["NaMag"].ToString();
                                     break;
                                 case "XGA":
                                     wal = walor.Rows.Find(new object[] { short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()), 
                                         row["SymbolSySlow"].ToString() });
-                                    na = wal["NaGrAsort"].ToString();
+                                    na = wal?["NaGrAsort"].ToString();
                                     break;
                                 case "XRA":
                                     wal = walor.Rows.Find(new object[] { short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()), 
                                         row["SymbolSySlow"].ToString() });
-                                    na = wal["NaRoAs"].ToString();
+                                    na = wal?["NaRoAs"].ToString();
                                     break;
                                 case "XTA":
                                     wal = walor.Rows.Find(new object[] { short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()), 
                                         row["SymbolSySlow"].ToString() });
-                                    na = wal["NaTypAs"].ToString();
+                                    na = wal?["NaTypAs"].ToString();
                                     break;
                                 case "XPA":
                                     wal = walor.Rows.Find(new object[] { short.Parse(CntrlXOkresy.okresFirmy.okresO.ToString()), 
                                         row["SymbolSySlow"].ToString() });
-                                    na = wal["NaParRoAs"].ToString();
+                                    na = wal?["NaParRoAs"].ToString();
                                     break;
                                 case "XFP":
                                     wal = walor.Rows.Find(new object[] { row["SymbolSySlow"].ToString() });
-                                    na = wal["Nazwa"].ToString();
+                                    na = wal?["Nazwa"].ToString();
                                     break;
                                 default:
                                     break;

@@ -45,7 +45,65 @@ namespace Infra.XInfra.XKPSlowniki
     public class SlTypSkPl : SlownikSiatkaKP, IObslugaWOkresieWywolaniaInfraMenu
     {
         private readonly CtrlKPSlTypSkPl ctrl;
-        private SlTypSkPl(CtrlKPSlTypSkPl ctrl) : base("Słownik typów składników płac") { this.ctrl = ctrl; }
+        private SlTypSkPl(CtrlKPSlTypSkPl ctrl) : base("Słownik typów składników płac")
+        {
+            this.ctrl = ctrl;
+            PrzyciskEdycji("Dopisz", 96, (s, e) => Edytuj(new KPSlTypSkPl { sySlowSkPl = string.IsNullOrEmpty(ctrl.SymbolSlSkPl) ? ' ' : ctrl.SymbolSlSkPl[0] }, true));
+            PrzyciskEdycji("Zmień", 184, (s, e) =>
+            {
+                DataRow r = Biezacy();
+                if (r != null) Edytuj(KPSlTypSkPl.DataRow2KPSlTypSkPl(r), false);
+            });
+        }
+
+        /// <summary>Okno dopisania / zmiany typu (symbol słownika, typ, nazwa); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
+        private void Edytuj(KPSlTypSkPl typ, bool nowy)
+        {
+            using (Form f = new Form { Text = "Typ składnika płac", ClientSize = new System.Drawing.Size(360, 124), FormBorderStyle = FormBorderStyle.FixedDialog,
+                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            {
+                TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, typ.sySlowSkPl.ToString().Trim(), 1, nowy);
+                TextBox typSk = Pole(f, "Typ", "txtTypSkPl", 34, typ.typSkPl, 10, nowy);
+                TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, typ.nazwaSkr, 60, true);
+                Button ok = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(176, 90), Size = new System.Drawing.Size(84, 26) };
+                Button anuluj = new Button { Text = "Anuluj", Location = new System.Drawing.Point(268, 90), Size = new System.Drawing.Size(84, 26), DialogResult = DialogResult.Cancel };
+                ok.Click += delegate
+                {
+                    if (sySlow.Text.Trim() == "" || typSk.Text.Trim() == "")
+                    {
+                        OknaDialogowe.AsteriskSzablon("Podaj symbol słownika i typ.", f.Text, f);
+                        return;
+                    }
+                    typ.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
+                    typ.typSkPl = typSk.Text.Trim();
+                    typ.nazwaSkr = nazwa.Text.Trim();
+                    if (nowy && KPSlTypSkPl.CzyIstnieje(typ.sySlowSkPl, typ.typSkPl))
+                    {
+                        OknaDialogowe.AsteriskSzablon("Typ występuje w słowniku.", f.Text, f);
+                        return;
+                    }
+                    if (!ctrl.ZapisanieDanychDoBazy(typ))
+                    {
+                        OknaDialogowe.AsteriskSzablon("Nie zapisano pozycji", f.Text, f);
+                        return;
+                    }
+                    ctrl.ZapamietanieDanychDataSet(typ);
+                    f.DialogResult = DialogResult.OK;
+                };
+                f.Controls.AddRange(new Control[] { ok, anuluj });
+                f.AcceptButton = ok;
+                f.CancelButton = anuluj;
+                f.ShowDialog(this);
+            }
+        }
+
+        private static TextBox Pole(Form f, string etykieta, string nazwa, int y, string tekst, int dlugosc, bool edycja)
+        {
+            f.Controls.Add(new Label { Text = etykieta, Location = new System.Drawing.Point(8, y + 3), AutoSize = true });
+            TextBox t = new TextBox { Name = nazwa, Location = new System.Drawing.Point(120, y), Size = new System.Drawing.Size(232, 22), Text = tekst ?? "", MaxLength = dlugosc, ReadOnly = !edycja };
+            f.Controls.Add(t);
+            return t;
+        }
         public static SlTypSkPl InitSlTypSkPl(CtrlKPSlTypSkPl ctrl) { return new SlTypSkPl(ctrl); }
 
         protected override DataTable Tabela { get { return ctrl.SKLPLDataSet.KPSlTypSkPl; } }

@@ -190,8 +190,16 @@ namespace C1.Win.C1FlexGrid
 			if (bl != null && bl.AllowNew)
 			{
 				if (listaZmian != null) listaZmian.ListChanged -= Lista_ListChanged;
-				try { r.Element = bl.AddNew(); r.IndeksDanych = bl.IndexOf(r.Element); }
-				finally { if (listaZmian != null) listaZmian.ListChanged += Lista_ListChanged; }
+				// Through the currency manager, when it has the list, as a bound grid adds: its position stays on the new
+				// item, so the cursor stays on the new row when the list is read again after the row is committed.
+				synchronizacja = true;
+				try
+				{
+					if (menedzer != null && ReferenceEquals(menedzer.List, bl)) { menedzer.AddNew(); r.Element = menedzer.Current; }
+					else r.Element = bl.AddNew();
+					r.IndeksDanych = bl.IndexOf(r.Element);
+				}
+				finally { synchronizacja = false; if (listaZmian != null) listaZmian.ListChanged += Lista_ListChanged; }
 			}
 			rows.Lista.Add(r);
 			mapaWierszy.Add(rows.Count - 1);
@@ -460,13 +468,16 @@ namespace C1.Win.C1FlexGrid
 			if (AutoGenerateColumns && !holdColumns)
 			{
 				List<Column> nowe = new List<Column>();
-				for (int i = 0; i < cols.Fixed && i < cols.Count; i++)
-					nowe.Add(cols[i]);
+				// Columns named after a field (ColumnInfo, the designer's) keep their order; fields without one follow.
+				for (int i = 0; i < cols.Count; i++)
+					if (i < cols.Fixed || (!string.IsNullOrEmpty(cols[i].Name) && pola.Find(cols[i].Name, true) != null))
+						nowe.Add(cols[i]);
 				foreach (PropertyDescriptor pd in pola)
 				{
 					if (typeof(IList).IsAssignableFrom(pd.PropertyType) && pd.PropertyType != typeof(byte[]))
 						continue;
 					int i = cols.IndexOf(pd.Name);
+					if (i >= cols.Fixed) continue;
 					Column c = i >= cols.Fixed ? cols[i] : new Column(this) { };
 					if (i < cols.Fixed)
 					{
@@ -1480,7 +1491,8 @@ namespace C1.Win.C1FlexGrid
 				if (cols.Fixed > 0 && cols[0].Width > 0) dgv.RowHeadersWidth = Math.Max(cols[0].Width, 4);
 				if (rows.Fixed > 0 && rows[0].Height > 0) dgv.ColumnHeadersHeight = Math.Max(rows[0].Height, 4);
 				else if (rows.Fixed > 0) dgv.ColumnHeadersHeight = Math.Max(rows.DefaultSize + 2, 4);
-				dgv.RowTemplate.Height = Math.Max(rows.DefaultSize, 2);
+				// Mono draws no text in a DataGridView row lower than the font's height + 5.
+				dgv.RowTemplate.Height = Math.Max(rows.DefaultSize, Font.Height + 5);
 				mapaWierszy.Clear();
 				bool ukryte = false;
 				int poziomZwiniecia = int.MaxValue;
@@ -1790,7 +1802,7 @@ namespace C1.Win.C1FlexGrid
 			switch (akcja)
 			{
 				case KeyActionEnum.None:
-					if (k == Keys.Tab) { Parent?.SelectNextControl(this, !wstecz, true, true, true); return true; }
+					if (k == Keys.Tab) { WyjdzZSiatki(wstecz); return true; }
 					Form forma = FindForm();
 					if (forma != null && forma.AcceptButton != null) forma.AcceptButton.PerformClick();
 					return true;
@@ -1811,7 +1823,7 @@ namespace C1.Win.C1FlexGrid
 					{
 						if (akcja == KeyActionEnum.MoveAcrossOut || akcja == KeyActionEnum.CycleOut)
 						{
-							Parent?.SelectNextControl(this, !wstecz, true, true, true);
+							WyjdzZSiatki(wstecz);
 							return true;
 						}
 						ndr = ndr < 0 ? dgv.RowCount - 1 : 0;
@@ -1819,6 +1831,16 @@ namespace C1.Win.C1FlexGrid
 					dgv.CurrentCell = dgv.Rows[ndr].Cells[ndc];
 					return true;
 			}
+		}
+
+		/// <summary>Moves the focus to the control after (or before) the grid in its window's tab order, past the grid's own parts.</summary>
+		void WyjdzZSiatki(bool wstecz)
+		{
+			Form f = FindForm();
+			if (f == null) return;
+			Control ostatni = this, c;
+			while (!wstecz && (c = f.GetNextControl(ostatni, true)) != null && Contains(c)) ostatni = c;
+			f.SelectNextControl(ostatni, !wstecz, true, true, true);
 		}
 
 		/// <summary>The DataGridView that shows the grid; it hands Enter and Tab to the grid's key actions.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for ComponentOne C1Preview's print preview dialog (not served by any registry): a form
-// with a PrintPreviewControl showing a PrintDocument (such as C1Report.Document), with buttons to
-// print, page and zoom.
+// with a PrintPreviewControl showing a PrintDocument, or the text of a report's document
+// (C1Report.Document), with buttons to print, page and zoom.
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -12,6 +12,8 @@ namespace C1.Win.C1Preview
 	public class C1PrintPreviewDialog : Form
 	{
 		readonly PrintPreviewControl podglad;
+		readonly TextBox tekst = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both,
+			WordWrap = false, BackColor = SystemColors.Window, Font = new Font(FontFamily.GenericMonospace, 9f), Visible = false };
 		object document;
 
 		public C1PrintPreviewDialog()
@@ -28,6 +30,7 @@ namespace C1.Win.C1Preview
 			pasek.Items.Add(new ToolStripButton("-", null, delegate { podglad.Zoom /= 1.25; }));
 			pasek.Items.Add(new ToolStripButton("Zamknij", null, delegate { Close(); }));
 			Controls.Add(podglad);
+			Controls.Add(tekst);
 			Controls.Add(pasek);
 		}
 
@@ -38,8 +41,18 @@ namespace C1.Win.C1Preview
 			set
 			{
 				document = value;
-				podglad.Document = value as PrintDocument;
+				// A report's document is shown as its text: a PrintPreviewControl needs an installed printer.
+				tekst.Visible = value is C1.Win.C1Report.DokumentRaportu;
+				podglad.Visible = !tekst.Visible;
+				podglad.Document = tekst.Visible ? null : value as PrintDocument;
 			}
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (document is C1.Win.C1Report.DokumentRaportu d)
+				tekst.Lines = d.Linie();
 		}
 
 		void Drukuj()

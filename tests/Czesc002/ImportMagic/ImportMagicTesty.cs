@@ -236,7 +236,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(anal + "|Analityka testowa|W|K" + anal, k["Symbol"] + "|" + k["Nazwa"] + "|" + k["TypKth"] + "|" + k["SySlowObNag"]);
 			// The document: contractor in the converted dictionary, settled as a purchase (Z), 14 days to pay.
 			Func<string, string> wiersz = sql => string.Join("|", baza.PolDajDT_DA(sql + " where OkresO=@0 AND Rok=2020 AND Mies=3 AND DowodNr='D1' AND DokLp=1",
-				okresO, DbType.Int32, 4).Rows.Cast<DataRow>().Single().ItemArray.Select(v => v.ToString()));
+				okresO, DbType.Int32, 4).Rows.Cast<DataRow>().Single().ItemArray.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)));
 			Assert.Equal("POBR|FV/1/2020|K" + anal + "|0000123|Z|14|P1", wiersz("select SyDokumentu, DokNr, SySlow, Analityka, RozrachTran, DokIloscDniZapl, NrPary from FKDokNag"));
 			Assert.Equal("2020|3|" + rej1 + "|True", wiersz("select RokVatNaliczony, MiesiacVatNaliczony, SyRejestru, ObrotKrajowy from FKDokVat"));
 			Assert.Equal("123.00|10Z(P)|100|123.00", wiersz("select KwotaPozBrutto, PozEwVat, ProcentR, KwotaPozBruttoR from FKDokPoz"));

@@ -41,7 +41,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" })
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0 or NrEwid=@0 + 1", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlZUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
@@ -157,6 +157,7 @@ namespace Infra.Testy.Jednostkowe
 			Dictionary<Form, DateTime> obsluzone = new Dictionary<Form, DateTime>();
 			List<string> komunikaty = new List<string>();
 			int wierszUmowy = -1;
+			string[] zasloniete = null;
 			// Okno otwierane przyciskiem Zakończ: zakończenie umowy z datą i sposobem rozwiązania;
 			// okno, które po kliknięciu nie zamyka się w 5 s, jest zamykane (test nie wisi, komunikaty mówią dlaczego).
 			Timer obsluga = new Timer { Interval = 200 };
@@ -178,6 +179,7 @@ namespace Infra.Testy.Jednostkowe
 					}
 					if (f is KPZATR_UP_ZWOLN)
 					{
+						zasloniete = new[] { "datarozwDateEdit", "sposobrozwiazProstySlownik" }.Where(n => !Widoczna(Pole<Control>(f, n))).ToArray();
 						Pole<Infra.Formy.InfraDateEdit>(f, "datarozwDateEdit").Value = new DateTime(2024, 6, 30);
 						Pole<Infra.Formy.ProstySlownikKontrolka>(f, "sposobrozwiazProstySlownik").Wartosc = Infra.KP.Slowniki.KPSlZUmowy.DajNajmlodszyObiektDoDaty('1', "Z" + nrEwid, new DateTime(2024, 6, 30));
 						Kliknij(f, "buttonOK");
@@ -216,6 +218,7 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); obsluga.Dispose(); Application.ThreadException -= bledy; }
 
 			Assert.Equal(0, wierszUmowy);
+			Assert.Equal(new string[0], zasloniete);
 			Assert.Equal(new string[0], komunikaty.ToArray());
 			DataTable h = baza.PolDajDT_DA("select DataZmiany, TypZmiany, Etat, KodZwoln from KPKHP where NrEwid=@0 order by DataZmiany", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "U 001/002", "Z  Z" + nrEwid }, h.Rows.Cast<DataRow>().Select(r => r["TypZmiany"] + " " + r["Etat"] + (r["KodZwoln"] == DBNull.Value ? "" : " " + r["KodZwoln"])).ToArray());
@@ -358,6 +361,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', @0, 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
 			// Dopisz w oknie umów: rodzaj, umowa podstawowa bez końca od 1.02 bieżącego roku (okres obrachunkowy), status;
 			// potem okno warunków umowy (etat 1/2, bez kalendarza).
+			string[] pola = { "rodzajumowyProstySlownik", "podstawowaRadioButton", "dodatkowaRadioButton", "dataodDateEdit", "datadoDateEdit", "statusCombo" };
+			string[] zasloniete = null;
 			List<string> komunikaty = Prowadz((c, okno) =>
 			{
 				c.WywolanieKPZATR_UP(okno);
@@ -368,7 +373,9 @@ namespace Infra.Testy.Jednostkowe
 			{
 				if (f is KPZATR_UP_NOWA)
 				{
-					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "rodzajumowyProstySlownik").Wartosc = Infra.KP.Slowniki.KPSlUmowy.DajObiekt('1', "Z" + nrEwid);
+					// Pola warunków umowy widoczne w oknie (niezasłonięte), rodzaj umowy wpisany kodem.
+					zasloniete = pola.Where(n => !Widoczna(Pole<Control>(f, n))).ToArray();
+					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "rodzajumowyProstySlownik").Text = "Z" + nrEwid;
 					Pole<RadioButton>(f, "podstawowaRadioButton").Checked = true;
 					Pole<Infra.Formy.InfraDateEdit>(f, "dataodDateEdit").Value = new DateTime(DateTime.Today.Year, 2, 1);
 					Pole<Infra.Formy.InfraCombo>(f, "statusCombo").SelectedIndex = 1;
@@ -385,6 +392,7 @@ namespace Infra.Testy.Jednostkowe
 				return true;
 			});
 
+			Assert.Equal(new string[0], zasloniete);
 			string[] bledy = komunikaty.Where(k => !k.StartsWith("Uwaga: Historia zmian warunków umowy")).ToArray();
 			Assert.True(bledy.Length == 0, string.Join(" | ", bledy));
 			DataTable u = baza.PolDajDT_DA("select NrUmowy, PodstDodat, KodUmowy, DataUmowyOd from KPKUPiC where TypUmowy='1' and NrEwid=@0", nrEwid, DbType.Int32, 4);
@@ -608,6 +616,70 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoUmowCywilnoprawnychZawieraZmieniaIKonczyUmowe()
+		{
+			// W oknie umów cywilnoprawnych: Nowa umowa (rodzaj zlecenia ze słownika, 1.03-31.05.2024, 3 raty 10. dnia, przedmiot;
+			// numer i status domyślne), Zmień (koniec 30.06.2024), Zakończ (30.04.2024). Zapis przez CntrlUC: umowa, historia, raty.
+			string kod = "Z" + nrEwid, przedmiot = "Przedmiot " + nrEwid;
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa, StatusZatrud) values ('2', @0, 'Zlecenie test', 'Z')", kod, DbType.AnsiString, 10);
+			string[] siatka = null;
+			List<string> komunikaty;
+			DataTable u, h, r;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
+					try
+					{
+						foreach (string przycisk in new[] { "buttonNowa", "buttonZmien", "buttonZakoncz" })
+							Pole<Button>(uc, przycisk).PerformClick();
+						siatka = Ekran.Wiersze(Pole<Infra.Formy.InfraFlexGrid>(uc, "gridUmowy"));
+					}
+					finally { uc.Close(); }
+				}, f =>
+				{
+					if (!(f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)) return false;
+					if (f.Text.StartsWith("Nowa"))
+					{
+						ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj");
+						rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains(kod));
+						Pole<DateTimePicker>(f, "dataOd").Value = new DateTime(2024, 3, 1);
+						DateTimePicker @do = Pole<DateTimePicker>(f, "dataDo");
+						@do.Checked = true; @do.Value = new DateTime(2024, 5, 31);
+						Pole<ComboBox>(f, "comboPrzedmiot").Text = przedmiot;
+						Pole<NumericUpDown>(f, "numIloscRat").Value = 3;
+					}
+					else if (f.Text.StartsWith("Zmiana"))
+						Pole<DateTimePicker>(f, "dataDo").Value = new DateTime(2024, 6, 30);
+					else
+						Pole<DateTimePicker>(f, "dataZakoncz").Value = new DateTime(2024, 4, 30);
+					Kliknij(f, "buttonOK");
+					return true;
+				});
+				u = baza.PolDajDT_DA("select NrUmowy, KodUmowy, DataUmowyOd, DataUmowyDo, DataZakoncz, PrzedmUC, StatusZatrudn, IloscRatUC from KPKUPiC where TypUmowy='2' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+				h = baza.PolDajDT_DA("select DataZmiany, TypZmiany from KPKHP where TypUmowy='2' and NrEwid=@0 order by DataZmiany", nrEwid, DbType.Int32, 4);
+				r = baza.PolDajDT_DA("select DataRachunku from KPUCRachunki where NrEwid=@0 order by DataRachunku", nrEwid, DbType.Int32, 4);
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlUmowy where TypUmowy='2' and Kod=@0", kod, DbType.AnsiString, 10);
+				baza.PolBezW("delete from XSlPrzedmUC where Opis=@0", przedmiot, DbType.AnsiString, przedmiot.Length);
+			}
+
+			Func<object, string> d = o => o == DBNull.Value ? "-" : ((DateTime)o).ToString("yyyy-MM-dd");
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(1, u.Rows.Count);
+			DataRow w = u.Rows[0];
+			Assert.StartsWith("2024", (string)w["NrUmowy"]);
+			Assert.Equal(kod + " 2024-03-01 2024-06-30 2024-04-30 " + przedmiot + " Z 3", w["KodUmowy"] + " " + d(w["DataUmowyOd"]) + " " + d(w["DataUmowyDo"]) + " " + d(w["DataZakoncz"]) + " " + w["PrzedmUC"] + " " + w["StatusZatrudn"] + " " + w["IloscRatUC"]);
+			Assert.Equal(new[] { "2024-03-01 U", "2024-04-30 Z" }, h.Rows.Cast<DataRow>().Select(x => d(x["DataZmiany"]) + " " + x["TypZmiany"]).ToArray());
+			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10" }, r.Rows.Cast<DataRow>().Select(x => d(x[0])).ToArray());
+			Assert.True(siatka.Any(t => t.StartsWith("2|" + nrEwid + "|" + w["NrUmowy"] + "|P|" + kod + "|01.03.2024|30.06.2024|30.04.2024|")), string.Join(" / ", siatka));
+		}
+
+		[Fact]
 		public void OknaRejestrowPokazujaZapisyOsoby()
 		{
 			// Kursy BHP, nagrody, kary: po dwa zapisy osoby testu (luty, maj 2024) i jeden innej osoby (nrEwid + 1).
@@ -672,6 +744,23 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new DateTime(2024, 6, 30), (DateTime)baza.PolDajDT_DA("select DataUmowyDo from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows[0][0]);
 			Assert.Equal(new[] { "2024-03-01", "2024-03-01", "2024-03-01" }, new[] { "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" }.Select(tab => string.Join(",",
 				baza.PolDajDT_DA("select * from " + tab + " where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Select(r => ((DateTime)r[3]).ToString("yyyy-MM-dd")))).ToArray());
+		}
+
+		/// <summary>Kontrolka widoczna w oknie i na każdym poziomie w obszarze rodzica, niezasłonięta przez kontrolkę leżącą przed nią.</summary>
+		static bool Widoczna(Control c)
+		{
+			if (!Ekran.WOknie(c)) return false;
+			for (Control k = c; k.Parent != null; k = k.Parent)
+			{
+				System.Drawing.Rectangle r = k.Parent.RectangleToClient(c.RectangleToScreen(c.ClientRectangle));
+				if (!k.Parent.ClientRectangle.Contains(r)) return false;
+				foreach (Control s in k.Parent.Controls)
+				{
+					if (s == k) break;
+					if (s.Visible && s.Bounds.IntersectsWith(r)) return false;
+				}
+			}
+			return true;
 		}
 
 		static IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }

@@ -33,12 +33,16 @@ namespace Infra.Testy.Jednostkowe
 		readonly int nrEwid = 970000 + los;
 		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, system = "TS" + los, tytulZus = "T" + los;
 		bool listaTestu, firmaTestu;
+		// Komunikat, którego test nie oczekuje (np. po Generuj albo Oblicz), zamyka strażnik, zamiast zawiesić przebieg testów.
+		readonly List<string> komunikaty = new List<string>();
+		readonly IDisposable straznik;
 
 		void Sql(string sql, params object[] p) { baza.PolBezW(sql, p); }
 		object[] P(params object[] w) { return w.SelectMany(x => x is int ? new object[] { x, DbType.Int32, 4 } : new object[] { x, DbType.AnsiString, Math.Max(1, x.ToString().Length) }).ToArray(); }
 
 		public ListaPlacObliczeniaTesty()
 		{
+			straznik = Ekran.ZamykajKomunikaty(komunikaty);
 			Usun();
 			// Waluta bilansowa firmy okresu (PLN): firma testu tylko wtedy, gdy okres nie ma aktywnej.
 			firmaTestu = baza.PolDajInt("select count(*) from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND Aktywny=1") == 0;
@@ -78,7 +82,7 @@ namespace Infra.Testy.Jednostkowe
 			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
 		}
 
-		public void Dispose() { Usun(); }
+		public void Dispose() { straznik.Dispose(); Usun(); }
 
 		Uprawnienia Prawa()
 		{
@@ -209,7 +213,7 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-			Assert.True(wygenerowano);
+			Assert.True(wygenerowano, string.Join("; ", komunikaty));
 
 			// Generowanie: składnik stały wg wzorca i godziny z ewidencji (do obliczenia algorytmem).
 			Assert.Equal(5000m, Wartosc(skladnikStaly));
@@ -234,8 +238,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					foreach (C1PrintPreviewForm p in Application.OpenForms.OfType<C1PrintPreviewForm>().Where(p => p.Visible).ToArray())
 					{
-						p.Raport.Render();
-						pasekOsoby = string.Join("\n", p.Raport.Tekst);
+						pasekOsoby = string.Join("\n", p.Controls.OfType<TextBox>().Where(t => t.Visible).Select(t => t.Text));
 						p.Close();
 					}
 				};

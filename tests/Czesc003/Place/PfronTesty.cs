@@ -108,8 +108,10 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			Usun();
 			bool numer = string.IsNullOrWhiteSpace(Infra.XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc("SOD_NrPFRON"));
+			bool wiersz = baza.PolDajInt("select count(*) from KPParGlob where OkresO=0 AND SyParam='SOD_NrPFRON'") > 0;
 			if (numer)
-				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, NaParam, TekstParam, Status, Aktywna) values (0, 'SOD_NrPFRON', 'S', 'Numer PFRON', '99840000', '1', 1)");
+				baza.PolBezW(wiersz ? "update KPParGlob set TekstParam='99840000' where OkresO=0 AND SyParam='SOD_NrPFRON'"
+					: "insert into KPParGlob (OkresO, SyParam, Typ, NaParam, TekstParam, Status, Aktywna) values (0, 'SOD_NrPFRON', 'S', 'Numer PFRON', '99840000', '1', 1)");
 			try
 			{
 				int okres = Infra.XInfra.CntrlXOkresy.okresFirmy.okresO;
@@ -168,7 +170,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				Usun();
 				if (numer)
-					baza.PolBezW("delete from KPParGlob where OkresO=0 AND SyParam='SOD_NrPFRON'");
+					baza.PolBezW(wiersz ? "update KPParGlob set TekstParam='' where OkresO=0 AND SyParam='SOD_NrPFRON'" : "delete from KPParGlob where OkresO=0 AND SyParam='SOD_NrPFRON'");
 			}
 		}
 

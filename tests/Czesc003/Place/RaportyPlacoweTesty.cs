@@ -95,8 +95,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(tytul, tytuly);
 			// Wiersze osoby: składnik (100 + 25,50) i wyrażenie K1*2 podwojone.
 			string[] wydruk = podglad.Split('\n');
-			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && l.Contains("125.50"));
-			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Podwójnie") && l.Contains("251.00"));
+			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && System.Text.RegularExpressions.Regex.IsMatch(l, @"125[.,]50"));
+			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Podwójnie") && System.Text.RegularExpressions.Regex.IsMatch(l, @"251[.,]00"));
 		}
 	}
 }

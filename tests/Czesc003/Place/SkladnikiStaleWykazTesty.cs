@@ -98,7 +98,7 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-			Assert.Contains(wydruk, l => l.Contains("Stała") && l.Contains("T9S") && l.Contains("Stały testowy") && l.Contains("2345.50"));
+			Assert.Contains(wydruk, l => l.Contains("Stała") && l.Contains("T9S") && l.Contains("Stały testowy") && System.Text.RegularExpressions.Regex.IsMatch(l, @"2345[.,]50"));
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace Infra.Testy.Jednostkowe
 		public void ListaOsobowaPokazujeOsobyWybranegoRejestru()
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlOKPEWOSParWywolanieMenu) && p.Opis == "Obsługa list osobowych");
-			string[] nazwiska = null;
+			string[] nazwiska = null, naglowki = null, przyciski = null;
 			int tykniecia = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
@@ -72,13 +72,18 @@ namespace Infra.Testy.Jednostkowe
 					return;
 				}
 				zegar.Stop();
-				nazwiska = okno.GridOknoWyboruKP.Rows.Cast<C1.Win.C1FlexGrid.Row>().Where(r => r.Index >= okno.GridOknoWyboruKP.Rows.Fixed)
-					.Select(r => Convert.ToString(okno.GridOknoWyboruKP[r.Index, "Nazwisko"])).OrderBy(n => n).ToArray();
+				naglowki = Ekran.Naglowki(okno.GridOknoWyboruKP);
+				przyciski = ((ToolStrip)okno.Controls.Find("toolOknoWyboruKP", true)[0]).Items.Cast<ToolStripItem>()
+					.Where(i => (i.DisplayStyle & ToolStripItemDisplayStyle.Text) != 0).Select(i => i.Text).ToArray();
+				int k = Array.IndexOf(naglowki, "Nazwisko");
+				nazwiska = Ekran.Wiersze(okno.GridOknoWyboruKP).Select(w => w.Split('|')[k]).Where(n => n != "").OrderBy(n => n).ToArray();
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { "Kos", "Lis" }, nazwiska);
+			Assert.Contains("OK", przyciski);
+			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imiona", "Nazwa skrócona", "Kod poczt.", "Miejscowość", "Ulica" }, naglowki);
 		}
 	}
 }

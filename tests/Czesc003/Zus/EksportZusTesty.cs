@@ -6,8 +6,6 @@
 // ubezpieczenia. Pliki idą do katalogu z parametru DIR_PP (ustawianego i przywracanego).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Threading;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -118,7 +116,7 @@ namespace Infra.Testy.Jednostkowe
 				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
 					if (!obsluz(f) && f.GetType().Name.Contains("MessageBox"))
 					{
-						komunikaty.Add(f.Text + ": " + Teksty(f));
+						komunikaty.Add(f.Text + ": " + Teksty(f) + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
 						f.Close();
 					}
 				if (++tykniecia > 100) zegar.Stop();
@@ -135,30 +133,24 @@ namespace Infra.Testy.Jednostkowe
 			object[] n = { nrEwid, DbType.Int32, 4 };
 			baza.PolBezW("insert into KPKOPWarunkiSzczegolne (NrEwid, Rok, PodstDodat, OdDnia, NrUmowy, TypUmowy, DoDnia, KodWarunku, KodZUS, ZrodloDanych) values (@0, 2099, 'P', '2099-03-01', 'U1', '1', '2099-06-30', 'W1', '01', 'R')", n);
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (@0, '1', 'U1', '2099-03-01', 'U', '1/1')", n);
-			CultureInfo kultura = Thread.CurrentThread.CurrentCulture;
-			Thread.CurrentThread.CurrentCulture = new CultureInfo("pl-PL");
+			// Nazwa pliku ZSWA ma datę w zapisie kultury programu (LANG=pl_PL.UTF-8 skryptów: "30.12.2099", bez ukośników).
 			int okna = 0;
-			List<string> komunikaty;
-			try
+			List<string> komunikaty = Uruchom("KPEXPZUS_ZSWA_Wybor", f =>
 			{
-				komunikaty = Uruchom("KPEXPZUS_ZSWA_Wybor", f =>
+				FrmKPEXPZUS_ZSWA_Wybor w = f as FrmKPEXPZUS_ZSWA_Wybor;
+				if (w == null) return false;
+				if (++okna == 1)
 				{
-					FrmKPEXPZUS_ZSWA_Wybor w = f as FrmKPEXPZUS_ZSWA_Wybor;
-					if (w == null) return false;
-					if (++okna == 1)
-					{
-						w.NrEwid = nrEwid;
-						w.RokRaportu = 2099;
-						w.NrRaportu = "01";
-						w.DataDok = new DateTime(2099, 12, 30);
-						w.DialogResult = DialogResult.OK;
-					}
-					else
-						w.DialogResult = DialogResult.Cancel;
-					return true;
-				});
-			}
-			finally { Thread.CurrentThread.CurrentCulture = kultura; }
+					w.NrEwid = nrEwid;
+					w.RokRaportu = 2099;
+					w.NrRaportu = "01";
+					w.DataDok = new DateTime(2099, 12, 30);
+					w.DialogResult = DialogResult.OK;
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
+				return true;
+			});
 			Assert.Equal(2, okna);
 			Assert.Equal(new[] { "Zakończono generowanie ZSWA" }, komunikaty.Select(k => k.Split(':')[0]));
 			XmlDocument d = new XmlDocument();
@@ -198,6 +190,30 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("151", tekst);
 			Assert.Contains("2099-03-10", tekst);
 			Assert.Contains("2099-03-19", tekst);
+		}
+
+		[Fact]
+		public void RaportRCABezListPlacKonczySieKomunikatemOBrakuList()
+		{
+			// RCA czyta limity zatrudnienia niepełnosprawnych miesiąca (KPLimityZUSNiepelnosp), potem listy płac (brak w 03.2099).
+			int okna = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_Raporty_Wybor", f =>
+			{
+				FrmKPEXPZUS_Raporty_Wybor w = f as FrmKPEXPZUS_Raporty_Wybor;
+				if (w == null) return f.GetType().Name == "RaportPostepuDialog";
+				if (++okna == 1)
+				{
+					w.KodFormularza = "RCA";
+					((DateTimePicker)typeof(FrmKPEXPZUS_Raporty_Wybor).GetField("dtpMiesiac", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w)).Value = od;
+					w.NrRaportu = "01";
+					w.DataDok = new DateTime(2099, 4, 10);
+					w.DialogResult = DialogResult.OK;
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
+				return true;
+			});
+			Assert.True(komunikaty.Count == 1 && komunikaty[0].Contains("Brak list płac w wybranym miesiącu"), string.Join(" | ", komunikaty));
 		}
 
 		void DopiszAbsencje()

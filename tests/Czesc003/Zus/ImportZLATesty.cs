@@ -132,16 +132,23 @@ namespace Infra.Testy.Jednostkowe
 			Assert.False(File.Exists(plik));
 
 			string wiersze = null;
+			string[] naglowki = null, siatka = null;
 			Uruchom("e-ZLA - Dysponowanie zwolnień lekarskich z ZUS", f =>
 			{
 				if (f is FrmEZLA_Dysponowanie)
 				{
+					// Co widać w górnej siatce: nagłówki nad swoimi wartościami.
+					Control dgMain = f.Controls.Find("dgMain", true).Single();
+					naglowki = Ekran.Naglowki(dgMain).Take(3).ToArray();
+					siatka = Ekran.Wiersze(dgMain);
 					DataSet ds = (DataSet)f.GetType().GetField("ds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
 					wiersze = string.Join(";", ds.Tables["KPImportZLA"].Rows.Cast<DataRow>().Where(r => ((string)r["Seria"]) == seria)
 						.Select(r => r["Numer"] + " " + r["CustNazwiskoImie"].ToString().Replace(Environment.NewLine, " ")));
 				}
 			});
 			Assert.Equal("0001 NOWAK ANNA;0002 NIEZNANY JAN", wiersze);
+			Assert.Equal(new[] { "Nazwisko\nImię", "PESEL\nWiek", "Okres zw. od\ndo" }, naglowki.Select(n => n.Replace("\r", "")));
+			Assert.Contains(siatka, w => w.StartsWith("NOWAK" + Environment.NewLine + "ANNA|" + Pesel + Environment.NewLine));
 		}
 	}
 }

@@ -41,7 +41,8 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu=@0", dzien, DbType.DateTime, 8);
+			baza.PolBezW("delete from KPStZatrD where DataStanu=@0", dzien.AddDays(1), DbType.DateTime, 8);
+			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
 		}
 
@@ -77,5 +78,44 @@ namespace Infra.Testy.Jednostkowe
 			Assert.NotNull(naliczenia);
 			Assert.Contains(kolumna == "DataStanu" ? (object)dzien : 999901, naliczenia);
 		}
+
+		[Fact]
+		public void NoweNaliczenieZapisujeStanIZamykaOknoOczekiwania()
+		{
+			// Stany dzienne: Nowe naliczenie na dzień po naliczeniu testu; po obliczeniu nowe naliczenie jest w siatce okna,
+			// a okno "Naliczanie statystyk" jest zamknięte.
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiDzienneXKP");
+			DateTime nowy = dzien.AddDays(1);
+			bool nowyWSiatce = false;
+			string[] oczekiwanie = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmStatystykiWybor okno = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
+				Infra.Formy.FrmWyborDaty data = Application.OpenForms.OfType<Infra.Formy.FrmWyborDaty>().FirstOrDefault(f => f.Visible);
+				if (data != null)
+				{
+					data.Controls.OfType<Infra.Formy.InfraDateEdit>().Single().Value = nowy;
+					data.Controls.OfType<Button>().Single(b => b.Text == "&OK").PerformClick();
+				}
+				else if (okno != null && krok++ == 0)
+					okno.BeginInvoke((Action)(() => Wszystkie(okno).OfType<Button>().Single(b => b.Text == "&Nowe naliczenie").PerformClick()));
+				else if (okno != null && krok > 3)
+				{
+					nowyWSiatce = okno.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Any(w => nowy.Equals(((DataRowView)w.DataBoundItem).Row["DataStanu"]));
+					oczekiwanie = Application.OpenForms.OfType<Infra.Formy.SplashDialog>().Where(f => f.Visible).Select(f => f.Text).ToArray();
+					okno.Close();
+				}
+				if (krok > 60) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			Assert.True(nowyWSiatce);
+			Assert.Equal(new string[0], oczekiwanie);
+		}
+
+		static System.Collections.Generic.IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }
 	}
 }

@@ -232,7 +232,9 @@ namespace Infra.KP.ListaPlac
                 StartPosition = FormStartPosition.CenterParent;
             }
 
-            public IEnumerable<string> WybraneSkladniki { get { return lstSkladniki.CheckedItems.Cast<KodOpis>().Select(k => k.Kod); } }
+            /// <summary>Składniki wskazane i wszystkie składniki zestawów o sposobie '1' (generowanie bierze stałe tylko wymienione we wzorcu).</summary>
+            public IEnumerable<string> WybraneSkladniki { get { return lstSkladniki.CheckedItems.Cast<KodOpis>().Select(k => k.Kod)
+                .Union(Zestawy.Where((z, i) => cmbSposob[i].SelectedIndex == 1).SelectMany(z => cntrl.DajDostepneSklanikiDlaZestawu(z[0], z[1])).Select(k => k.Kod)); } }
 
             private void Etykieta(string tekst, int y)
             {

@@ -20,7 +20,7 @@ namespace Infra.KP.Slowniki
     /// </summary>
     [InitDb]
     [InitUpr]
-    public class KPSlKOrg : IKlasaDziedzinowa
+    public class KPSlKOrg : IKlasaDziedzinowa, IDajWszystko
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -92,6 +92,12 @@ namespace Infra.KP.Slowniki
         {
             baza.PolDajDS_DA("select " + Kolumny + " from KPSlKOrg where SySlow=@0 order by Kod", "KPSlKOrg", ds, Tekst(sySlow));
             return UstawKlucz(ds);
+        }
+
+        /// <summary>Komórki obszaru słownika (IDajWszystko: tablica konwersji, CntrlRefleksja.DajWszystko("XSK")); klucz SySlow, Kod.</summary>
+        public DataSet DajWszystkoOkresO(DataSet ds, string sySlow)
+        {
+            return DajObszarSlownika(sySlow, ds);
         }
 
         /// <summary>Wczytuje kody i nazwy komórek obszaru słownika do tabeli "KPSlKOrg" zbioru danych (do opisów kodów).</summary>

@@ -89,6 +89,7 @@ namespace Infra.XInfra.OKPEWOS
 
             // Rebinding after the columns are added lets the grid match each column to a data
             // field by its Name, so each Name must equal a field name.
+            GridOknoWyboruKP.AutoGenerateColumns = false;
             GridOknoWyboruKP.SetDataBinding(dataSource, dataMember);
 
             // Taking the key from the typed column name keeps the sort by surname valid if the

@@ -41,6 +41,7 @@ namespace Infra.XInfra.OPERWOS
             Kolumna("Imie1", "Imię", typeof(string), false, 120);
             Kolumna("_Operator", "Operator", typeof(string), false, 100);
             GridOknoWyboruKP.AllowEditing = true;
+            GridOknoWyboruKP.AutoGenerateColumns = false;
             GridOknoWyboruKP.SetDataBinding(dataSource, dataMember);
         }
 

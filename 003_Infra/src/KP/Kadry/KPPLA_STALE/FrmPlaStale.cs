@@ -25,7 +25,55 @@ namespace Infra.KP.Kadry.KPPLA_STALE
             Text = "Kartoteka składników stałych";
             cntrl = new CntrlKPPla(kontekst.Uprawnienia);
             panelFormularz.Controls.Add(grid);
+            FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
+            Button btnDopisz = new Button { Name = "btnDopisz", Text = "Dopisz", AutoSize = true };
+            btnDopisz.Click += delegate { Dopisz(); };
+            przyciski.Controls.Add(btnDopisz);
+            panelFormularz.Controls.Add(przyciski);
             Load += delegate { Wczytaj(); };
+        }
+
+        /// <summary>Dopisanie składnika stałego wybranej umowy osoby (kod, data od, wartość; CntrlKPPla.DopiszKPStaleSkladniki).</summary>
+        private void Dopisz()
+        {
+            UmowaIdentyfikator umowa = zf.WybranaUmowaId;
+            if (umowa == null) return;
+            using (Form f = new Form { Text = "Składnik stały", ClientSize = new System.Drawing.Size(300, 120), FormBorderStyle = FormBorderStyle.FixedDialog,
+                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            {
+                TextBox txtSkladnik = new TextBox { Name = "txtSkladnik", Location = new System.Drawing.Point(100, 8), Width = 190 };
+                DateTimePicker dtpOdDnia = new DateTimePicker { Name = "dtpOdDnia", Location = new System.Drawing.Point(100, 34), Width = 190, Format = DateTimePickerFormat.Short };
+                TextBox txtWartosc = new TextBox { Name = "txtWartosc", Location = new System.Drawing.Point(100, 60), Width = 190 };
+                Button btnOK = new Button { Name = "btnOK", Text = "OK", Location = new System.Drawing.Point(116, 88), Size = new System.Drawing.Size(84, 26) };
+                Button btnAnuluj = new Button { Text = "Anuluj", Location = new System.Drawing.Point(206, 88), Size = new System.Drawing.Size(84, 26), DialogResult = DialogResult.Cancel };
+                f.Controls.AddRange(new Control[] { new Label { Text = "Składnik", Location = new System.Drawing.Point(8, 11), AutoSize = true }, txtSkladnik,
+                    new Label { Text = "Od dnia", Location = new System.Drawing.Point(8, 37), AutoSize = true }, dtpOdDnia,
+                    new Label { Text = "Wartość", Location = new System.Drawing.Point(8, 63), AutoSize = true }, txtWartosc, btnOK, btnAnuluj });
+                f.AcceptButton = btnOK;
+                f.CancelButton = btnAnuluj;
+                btnOK.Click += delegate
+                {
+                    decimal wartosc;
+                    Infra.XInfra.XSlSkPl skladnik = Infra.XInfra.XSlSkPl.DajObiekt(txtSkladnik.Text.Trim());
+                    if (skladnik == null || !decimal.TryParse(txtWartosc.Text, out wartosc))
+                    {
+                        MessageBox.Show(f, skladnik == null ? "Nie ma składnika " + txtSkladnik.Text.Trim() : "Podaj wartość.", f.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
+                    Infra.KP.Dziedzinowa.KPStaleSkladniki ent = new Infra.KP.Dziedzinowa.KPStaleSkladniki { typUmowy = umowa.TypUmowyKod, nrEwid = umowa.NrEwid, nrUmowy = umowa.NrUmowy,
+                        kodSkladnika = skladnik.kodSkl, odDnia = dtpOdDnia.Value.Date, wartosc = wartosc, syWaluty = "PLN", indeksK = 0, kategor = "", czyWartoscWgTabeli = false,
+                        oper = zf.Uprawnienia.Login, dataCzas = System.DateTime.Now };
+                    ent.identyfikator = ent.DajNumerKolejny();
+                    try { cntrl.DopiszKPStaleSkladniki(ent); }
+                    catch (System.InvalidOperationException ex)
+                    {
+                        MessageBox.Show(f, ex.Message, f.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
+                    f.DialogResult = DialogResult.OK;
+                };
+                if (f.ShowDialog(this) == DialogResult.OK) Wczytaj();
+            }
         }
 
         public override void ZmianaOsoby() { base.ZmianaOsoby(); Wczytaj(); }

@@ -691,6 +691,7 @@ namespace Infra.KP.Kadry.KPZATR
             groupDaneDoEdycji.Controls.Add(labelRodzajUmowy);
             groupDaneDoEdycji.Controls.Add(rodzajumowyProstySlownik);
             groupDaneDoEdycji.Controls.Add(labelStatus);
+            groupDaneDoEdycji.Dock = DockStyle.Top;
             groupDaneDoEdycji.Size = new Size(645, 208);
             groupDaneDoEdycji.Text = "Warunki nowej umowy";
             // 

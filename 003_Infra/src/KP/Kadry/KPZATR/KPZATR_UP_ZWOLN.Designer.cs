@@ -45,6 +45,7 @@ namespace Infra.KP.Kadry.KPZATR {
             this.groupDaneDoEdycji.Controls.Add(this.labelSposobRozwiaz);
             this.groupDaneDoEdycji.Controls.Add(this.labelDataRozwiaz);
             this.groupDaneDoEdycji.Controls.Add(this.datarozwDateEdit);
+            this.groupDaneDoEdycji.Dock = System.Windows.Forms.DockStyle.Top;
             this.groupDaneDoEdycji.Size = new System.Drawing.Size(645, 109);
             this.groupDaneDoEdycji.Text = "Warunki rozwiązania umowy";
             // 

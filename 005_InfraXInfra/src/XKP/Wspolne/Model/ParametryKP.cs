@@ -47,7 +47,9 @@ namespace Infra.XInfra.XKP.Wspolne.Model
             string kolor = KPParGlob.DajWartosc("KolorEWOS");
             kolorEWOS = string.IsNullOrEmpty(kolor) ? SystemColors.Control : ColorTranslator.FromHtml(kolor.Trim());
             ikonaSkaluj = TakNie(KPParGlob.DajWartosc("IkonaSkaluj"));
-            ikonaNapis = TakNie(KPParGlob.DajWartosc("IkonaNapis"));
+            // Bez parametru przyciski okna wyboru osób mają napisy (domyślny sposób okna: ikona i napis).
+            string napis = KPParGlob.DajWartosc("IkonaNapis");
+            ikonaNapis = napis == null || TakNie(napis);
             wczytane = true;
         }
 

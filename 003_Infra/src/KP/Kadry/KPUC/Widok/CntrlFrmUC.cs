@@ -30,6 +30,12 @@ namespace Infra.KP.Kadry.KPUC.Widok
         public override string IDElementKolekcji { get { return idElementKolekcji; } }
         public override string OPISMENUElementKolekcji { get { return opismenuElementKolekcji; } }
 
+        /// <summary>Kontroler umów cywilnoprawnych (zapis, zmiana i zakończenie umowy).</summary>
+        public CntrlUC UC { get { return cntrlUC; } }
+
+        /// <summary>Uprawnienia operatora okna zatrudnienia.</summary>
+        public Infra.Bezpieczenstwo.Uprawnienia UprawnieniaOperatora { get { return cntrlKPZATR.UprawnieniaOperatora; } }
+
         /// <summary>Umowy cywilnoprawne wybranej osoby (po WczytanieDanychWybranejOsobyDataSet).</summary>
         public DSFrmUC Dane { get { return dane; } }
 

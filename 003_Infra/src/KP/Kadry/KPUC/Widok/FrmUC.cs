@@ -1,8 +1,10 @@
 // Okno umów cywilnoprawnych wybranej osoby (kontroler CntrlFrmUC): lista umów (rodzaj, okres, zakończenie, przedmiot)
-// i przejście do wzoru płac i rachunków wybranej umowy. Brakowało w częściach; układ jak w oknach zakładek (OknoWybranaOsobaXKOP).
+// i przejście do wzoru płac i rachunków wybranej umowy; nowa umowa, zmiana i zakończenie umowy w oknie umowy (FrmUCUmowa).
+// Brakowało w częściach; układ jak w oknach zakładek (OknoWybranaOsobaXKOP).
 using System.Data;
 using System.Windows.Forms;
 using Infra.Formy;
+using Infra.KP.Dziedzinowa;
 using Infra.XInfra.XKP;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 
@@ -33,6 +35,25 @@ namespace Infra.KP.Kadry.KPUC.Widok
             };
             panelFormularz.Controls.Add(gridUmowy);
             panelFormularz.Controls.Add(buttonWzor);
+            // Nowa umowa, zmiana i zakończenie wybranej umowy w oknie umowy (FrmUCUmowa), zapis przez CntrlUC.
+            FlowLayoutPanel panelUmowa = new FlowLayoutPanel { Name = "panelUmowa", AutoSize = true, Dock = DockStyle.Bottom };
+            foreach (string[] p in new[] { new[] { "buttonNowa", "Nowa umowa" }, new[] { "buttonZmien", "Zmień" }, new[] { "buttonZakoncz", "Zakończ" } })
+            {
+                Button b = new Button { Name = p[0], Text = p[1], AutoSize = true };
+                b.Click += (s, e) => OknoUmowy(b.Name);
+                panelUmowa.Controls.Add(b);
+            }
+            panelFormularz.Controls.Add(panelUmowa);
+        }
+
+        private void OknoUmowy(string przycisk)
+        {
+            DataRowView w = bindingUmowy.Current as DataRowView;
+            KPKUPiC umowa = przycisk == "buttonNowa" || w == null ? null : KPKUPiC.DajObiekt(w["TypUmowy"].ToString()[0], (int)w["NrEwid"], w["NrUmowy"].ToString());
+            if (przycisk != "buttonNowa" && umowa == null) return;
+            using (FrmUCUmowa okno = new FrmUCUmowa(referencjaCtrl.UC, referencjaCtrl.UprawnieniaOperatora, referencjaCtrl.WybranaOsoba.ObiektXKOP, umowa, przycisk == "buttonZakoncz"))
+                if (okno.ShowDialog(this) == DialogResult.OK)
+                    referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
         }
 
         public override void WczytanieDanychWybranejOsoby()

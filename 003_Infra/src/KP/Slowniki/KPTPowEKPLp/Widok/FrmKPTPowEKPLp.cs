@@ -48,6 +48,7 @@ namespace Infra.KP.Slowniki.KPTPowEKPLp.Widok
             this.grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.grid.AllowEditing = true;
             this.grid.AllowAddNew = true;
+            this.grid.KeyActionTab = C1.Win.C1FlexGrid.KeyActionEnum.MoveAcrossOut;
             this.buttonUsun.Text = "Usuń wiersz";
             this.buttonUsun.Location = new Point(8, 316);
             this.buttonUsun.Size = new Size(100, 26);

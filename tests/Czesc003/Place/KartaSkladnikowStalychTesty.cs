@@ -1,0 +1,101 @@
+// Test karty składników stałych (KPPLA_STALE.FrmPlaStale) otwartej z zadania "KPPLA - Kartoteki płacowe - okno wyboru"
+// (CntrlKPPla.PokazPlacoweKartoteki) dla osoby wybranej w siatce: Dopisz, w oknie składnika kod, data od i wartość, OK -
+// składnik stały dopisany tylko dla wybranej umowy osoby (CntrlKPPla.DopiszKPStaleSkladniki) i pokazany w karcie.
+// Wiersze własne: osoba 900732 z umową T732, składnik T9K. Okna potrzebują ekranu (Xvfb).
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPPLA;
+using Infra.KP.Kadry.KPPLA_STALE;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class KartaSkladnikowStalychTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		public KartaSkladnikowStalychTesty()
+		{
+			Dispose();
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900732, 'Stała', 'Ewa')");
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('T9K', 'S', 'Stały karty', 'S')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900732, 'T732', 'P', 'NO', '2030-01-01')");
+		}
+
+		public void Dispose()
+		{
+			foreach (string t in new[] { "KPStaleSkladniki", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid=900732");
+			baza.PolBezW("delete from XSlSkPl where KodSkl='T9K'");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900732");
+		}
+
+		[Fact]
+		public void KartaDopisujeSkladnikStalyWybranejUmowy()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlKPPla).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPPla) && p.Metoda.Name == "PokazPlacoweKartoteki");
+			string[] stale = null;
+			int krok = 0, tykniecia = 0;
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += delegate
+			{
+				FrmWyborOsobKPPLA wybor = Application.OpenForms.OfType<FrmWyborOsobKPPLA>().FirstOrDefault(o => o.Visible);
+				FrmPlaStaleWarPocz warunki = Application.OpenForms.OfType<FrmPlaStaleWarPocz>().FirstOrDefault(o => o.Visible);
+				FrmPlaStale karta = Application.OpenForms.OfType<FrmPlaStale>().FirstOrDefault(o => o.Visible);
+				Form skladnik = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik stały");
+				if (++tykniecia > 150) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray()) f.Close(); }
+				else if (skladnik != null)
+				{
+					skladnik.Controls.Find("txtSkladnik", true).Single().Text = "T9K";
+					((DateTimePicker)skladnik.Controls.Find("dtpOdDnia", true).Single()).Value = new DateTime(2030, 2, 1);
+					skladnik.Controls.Find("txtWartosc", true).Single().Text = "1234,50";
+					((Button)skladnik.Controls.Find("btnOK", true).Single()).PerformClick();
+				}
+				else if (karta != null && krok == 1)
+				{
+					// Dopisz otwiera okno modalne: poza zdarzeniem zegara; krok 2 po zamknięciu tego okna.
+					krok = -1;
+					Button dopisz = karta.Controls.Find("btnDopisz", true).OfType<Button>().SingleOrDefault();
+					karta.BeginInvoke((Action)(() => { if (dopisz != null) dopisz.PerformClick(); krok = 2; }));
+				}
+				else if (karta != null && krok == 2)
+				{
+					krok = 3;
+					stale = karta.Dane.KPStaleSkladniki.Select(r => r.NrUmowy + " " + r.KodSkladnika + " " + r.Wartosc).ToArray();
+					karta.Close();
+					karta.Dispose();
+				}
+				else if (wybor != null && krok == 3) { zegar.Stop(); wybor.Close(); }
+				else if (warunki != null) { warunki.WybranySkladnik = ""; warunki.DialogResult = DialogResult.OK; }
+				else if (wybor != null && krok == 0)
+				{
+					krok = 1;
+					Infra.Formy.InfraFlexGrid osoby = wybor.Controls.Find("gridOknoWyboruKP", true).OfType<Infra.Formy.InfraFlexGrid>().Single();
+					osoby.Row = Enumerable.Range(osoby.Rows.Fixed, osoby.Rows.Count - osoby.Rows.Fixed)
+						.Single(i => Convert.ToInt32(((DataRowView)osoby.Rows[i].DataSource)["NrEwid"]) == 900732);
+					ToolStripButton przycisk = wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Single(b => b.Text == "Stałe\nskładniki płac");
+					wybor.BeginInvoke((Action)(() => przycisk.PerformClick()));
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Application.DoEvents();
+			Assert.Empty(Application.OpenForms.OfType<FrmPlaStale>());
+			Assert.Matches(@"^T732 T9K 1234[.,]50$", Assert.Single(stale));
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPStaleSkladniki where KodSkladnika='T9K'"));
+		}
+	}
+}

@@ -1,0 +1,90 @@
+// Test zadania "Wyrównanie miesięcznego zasiłku macierzyńskiego - definicja" części 003 (CntrlKPPla.KPPLA_ZASILKI_DefinicjaPowiazania):
+// start programu otwiera okno definicji; listy zasiłku i wyrównania pokazują kody składników słownika Z; Dopisz, zasiłek
+// (liczony algorytmem 8) i składnik wyrównania (typ WR), OK - powiązanie typu 02 zapisane. Wiersze własne: składniki T8Z, T8R.
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPPLA;
+using Infra.KP.Kadry.KPPLA_ZASILKI;
+using Infra.Start;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class ZasilekMinimalnyDefinicjaTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+
+		public ZasilekMinimalnyDefinicjaTesty()
+		{
+			Dispose();
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('T8Z', 'Z', 'Zasiłek definicji', 'ZM'), ('T8R', 'Z', 'Wyrównanie definicji', 'WR')");
+			baza.PolBezW("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, Aktywny) values (900808, 8, '', 'T8Z', 1)");
+		}
+
+		public void Dispose()
+		{
+			baza.PolBezW("delete from XSlSkPlPowiazania where KodSkladnika='T8Z'");
+			baza.PolBezW("delete from KPAlgorytmy where IdAlgorytmu=900808");
+			baza.PolBezW("delete from XSlSkPl where KodSkl in ('T8Z', 'T8R')");
+		}
+
+		[Fact]
+		public void DefinicjaDopisujePowiazanieZasilkuZWyrownaniem()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlKPPla).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPPla) && p.Metoda.Name == "KPPLA_ZASILKI_DefinicjaPowiazania" && p.Metoda.GetParameters().Length == 0);
+			string[] kody = null;
+			Exception blad = null;
+			bool zamkniete = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				// Odmowa OK pokazuje komunikat "Błędne dane": zamyka go zegar.
+				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Błędne dane").ToArray()) k.Close();
+				FrmPlaZasilkiMinimalnyDefinicja okno = Application.OpenForms.OfType<FrmPlaZasilkiMinimalnyDefinicja>().FirstOrDefault(o => o.Visible);
+				if (okno == null || kody != null) return;
+				ComboBox zasilek = (ComboBox)okno.Controls.Find("cmbKodZasilku", true).Single();
+				ComboBox wyrownanie = (ComboBox)okno.Controls.Find("cmbKodSkladnikaWyrownania", true).Single();
+				kody = Enumerable.Range(0, wyrownanie.Items.Count).Select(i => wyrownanie.GetItemText(wyrownanie.Items[i])).ToArray();
+				okno.BeginInvoke((Action)delegate
+				{
+					try
+					{
+						((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
+						zasilek.SelectedValue = "T8Z";
+						wyrownanie.SelectedValue = "T8R";
+						((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
+						// Dopisz i OK bez wyboru: odmowa, potem Zamknij zamyka okno.
+						((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
+						zasilek.SelectedIndex = wyrownanie.SelectedIndex = -1;
+						((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
+						((Button)okno.Controls.Find("btnZamknij", true).Single()).PerformClick();
+						zamkniete = !okno.Visible;
+					}
+					catch (Exception ex) { blad = ex; }
+					zegar.Stop();
+					okno.Close();
+				});
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Application.DoEvents();
+			Assert.Null(blad);
+			Assert.Contains("T8R", kody);
+			Assert.True(zamkniete);
+			Assert.Equal(1, baza.PolDajInt("select count(*) from XSlSkPlPowiazania where KodSkladnika='T8Z' AND TypPowiazania='02' AND KodSkladnikaPowiazanego='T8R'"));
+		}
+	}
+}
