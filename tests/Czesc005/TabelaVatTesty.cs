@@ -130,9 +130,8 @@ namespace Infra.Testy.Jednostkowe
 					System.Reflection.BindingFlags prywatne = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
 					((TextBox)typeof(FrmXTabVatDM).GetField("txtPozVat", prywatne).GetValue(dm)).Text = "5";
 					NumericUpDown stawka = (NumericUpDown)typeof(FrmXTabVatDM).GetField("numProcVat", prywatne).GetValue(dm);
-					stawka.Focus();
-					stawka.Select(0, stawka.Text.Length);
-					SendKeys.SendWait("5");
+					// Tekst wpisany w pole stawki (jak jeden znak z klawiatury: wartość pola zostaje jeszcze niezatwierdzona).
+					stawka.Text = "5";
 				}
 				else if (krok == 2 && dm != null) { krok = 3; dm.BeginInvoke(new Action(dm.AcceptButton.PerformClick)); }
 				else if (krok == 3 && dm == null) { zegar.Stop(); okno.BeginInvoke(new Action(okno.Close)); }

@@ -175,7 +175,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(wydruk, l => l.Contains("Amount") && l.Contains("Nazwisko"));
 			// Drugi składnik tej samej umowy: nazwisko i etat umowy się nie powtarzają.
 			Assert.Contains(wydruk, l => l.Trim() == "2\tPREM\t200");
-			Assert.Contains(wydruk, l => l.Contains("Osób: 2, Etatów: 1.5000") && l.Contains("4200"));
+			Assert.Contains(wydruk, l => System.Text.RegularExpressions.Regex.IsMatch(l, @"Osób: 2, Etatów: 1[.,]5000") && l.Contains("4200"));
 		}
 	}
 }
