@@ -1,5 +1,5 @@
-// Co widać na ekranie (zgłoszenie 19, punkt 5): okna, które czytają swoje zasoby (ComponentResourceManager
-// w InitializeComponent), mają je w budowie pod nazwą, o którą proszą.
+﻿// Co widać na ekranie (zgłoszenie 19, punkty 5 i 6): okna, które czytają swoje zasoby (ComponentResourceManager
+// w InitializeComponent), mają je w budowie pod nazwą, o którą proszą; przyciski okien pisanych tu leżą w oknie.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,7 +9,15 @@ using System.Resources;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.KP.Dziedzinowa;
+using Infra.KP.ExportZUS;
 using Infra.KP.Kadry.KPEKP;
+using Infra.KP.ListaPlac;
+using Infra.KP.OkresyObrachunkowe;
+using Infra.KP.PPK;
+using Infra.KP.Wspolne.Widok;
+using Infra.Start;
+using Infra.Typy;
 using Xunit;
 
 namespace Infra.Testy.Jednostkowe
@@ -46,6 +54,91 @@ namespace Infra.Testy.Jednostkowe
 						}
 					}
 			Assert.True(braki.Count == 0, string.Join("\n", braki.Distinct()));
+		}
+
+		/// <summary>
+		/// Okna pisane tu, utworzone tak jak tworzą je ich wywołania i pokazane: każdy widoczny przycisk i pole tekstowe
+		/// leży całe w oknie i w swoim rodzicu (np. pasek akcji rejestru list płac), podpis przycisku paska mieści się w nim.
+		/// </summary>
+		[Fact]
+		public void PrzyciskiOkienLezaWOknie()
+		{
+			Uprawnienia upr = Prawa();
+			CntrlListaPlac lp = new CntrlListaPlac(upr);
+			CntrlKPOkresyObrachunkowe okresy = new CntrlKPOkresyObrachunkowe(upr);
+			RokMiesiac rm = new RokMiesiac(2026, 1);
+			Func<Form>[] okna =
+			{
+				() => new FrmKPXOkresyModuly(upr, okresy),
+				() => new FrmKPOkresySprawozdawcze(upr, okresy, 1),
+				() => new FrmKPSlWzorce(upr, lp),
+				() => new FrmKPLpRejestr(upr, lp, 'P', rm, 1),
+				() => new FrmGenerowanieLP(upr, lp, 'P', 2026, 1, 1),
+				() => new Infra.KP.ListaPlac.Rejestr.FrmKPLpWyborOsob(upr, lp, new KPWyplatyRejestr { okresO = 1, rejestrLP = 'P', rokObrach = 2026, mcObrach = 1, nrListy = 1 }),
+				() => new FrmKPWyplatyRaport(upr, lp, 'P', rm, 1),
+				() => new Infra.KP.ListaPlac.Przelewy.FrmSumyPrzelewowView(new Infra.KP.ListaPlac.Przelewy.DSKPLpPrzelewy(), "", "", DateTime.Today, lp),
+				() => new FrmPPK(upr, new CntrlPPK(upr)),
+				() => new Infra.KP.PPK.ExportImport.FrmPPKExportSkladek(upr, new CntrlPPK(upr)),
+				() => new FrmKPEXPZUS_Zgloszenia_Osoby(upr),
+				() => new FrmDaneWKontekscie(),
+				() => new Infra.KP.Kadry.KPZATR.KPZATR_UP_NOWA(),
+				() => new Infra.KP.Kadry.KPZATR.OknoWyborOsobKPZATR(Infra.KP.Kadry.KPZATR.CtrlKPZATR.DajUchwyt(upr)),
+			};
+			List<string> poza = new List<string>();
+			foreach (Func<Form> nowe in okna)
+				using (Form okno = nowe())
+				{
+					okno.Show();
+					Application.DoEvents();
+					foreach (Control c in Kontrolki(okno).Where(c => (c is Button || c is TextBoxBase) && c.Visible && !(c.Parent is DataGridView)))
+						if (!Ekran.WOknie(c) || !c.Parent.ClientRectangle.Contains(c.Bounds))
+							poza.Add(okno.GetType().Name + ": " + c.Text + " " + c.Bounds);
+					// Podpis przycisku paska (np. dwuwierszowy pod ikoną) mieści się w przycisku.
+					foreach (ToolStripItem i in Kontrolki(okno).OfType<ToolStrip>().Where(p => p.Visible).SelectMany(p => p.Items.Cast<ToolStripItem>()).Where(i => i.Visible && i.DisplayStyle != ToolStripItemDisplayStyle.Image))
+						if (i.Bounds.Height < TextRenderer.MeasureText(i.Text, i.Font).Height)
+							poza.Add(okno.GetType().Name + ": " + i.Text + " " + i.Bounds);
+					okno.Close();
+				}
+			Assert.True(poza.Count == 0, string.Join("\n", poza));
+		}
+
+		/// <summary>Słownik miejsc pracy (wybór miejsca pracy w aneksie umowy) otwiera się z obrazkami drzewa z zasobów okna.</summary>
+		[Fact]
+		public void SlownikMiejscPracyOtwieraSieZObrazkamiDrzewa()
+		{
+			Infra.KP.Slowniki.CtrlKPSlMPracy ctrl = Infra.KP.Slowniki.CtrlKPSlMPracy.DajUchwyt(Prawa());
+			int obrazki = -1;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Infra.KP.Slowniki.SlMPracy && f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				obrazki = ((TreeView)okno.Controls.Find("miejscapracyTreeView", true)[0]).ImageList.Images.Count;
+				okno.Close();
+			};
+			zegar.Start();
+			try { ctrl.WywolanieSlMPracy(null); }
+			finally { zegar.Dispose(); }
+			Assert.Equal(2, obrazki);
+		}
+
+		static Uprawnienia Prawa()
+		{
+			DostepBd baza = Baza.Dostep();
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly).Inicjuj();
+			return upr;
+		}
+
+		static IEnumerable<Control> Kontrolki(Control c)
+		{
+			return c.Controls.Cast<Control>().SelectMany(d => new[] { d }.Concat(Kontrolki(d)));
 		}
 
 		static MethodBase Wywolanie(Type t, int znak)

@@ -334,6 +334,14 @@ ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS MaxPrzerwaDni int NULL;
 ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS StatusZatrud varchar(1) NULL;
 ALTER TABLE KPSlUmowy ADD COLUMN IF NOT EXISTS SposNumeracji char(1) NULL;
 
+-- Rodzaje umów potrzebne, żeby wpisać umowę w oknach (nowa umowa o pracę, umowy cywilnoprawne): po jednym na typ
+-- umowy (TypUmowy: 1 o pracę, 2 zlecenie, 3 o dzieło, 4 inne), status zatrudnienia jak w imporcie słownika (ImportMagic).
+INSERT IGNORE INTO KPSlUmowy (TypUmowy, Kod, Nazwa, LimitIlosc, MaxPrzerwaMce, MaxPrzerwaDni, StatusZatrud, SposNumeracji, Oper, DataCzas)
+VALUES ('1', 'UP', 'Umowa o pracę', 0, 0, 0, 'P', ' ', 'INFRA', '2000-01-01'),
+    ('2', 'UZ', 'Umowa zlecenie', 0, 0, 0, ' ', ' ', 'INFRA', '2000-01-01'),
+    ('3', 'UD', 'Umowa o dzieło', 0, 0, 0, ' ', ' ', 'INFRA', '2000-01-01'),
+    ('4', 'UC', 'Inna umowa cywilnoprawna', 0, 0, 0, ' ', ' ', 'INFRA', '2000-01-01');
+
 -- Słownik systemów wynagradzania (KPSlSysPl): obszar SySlow, kod, nazwa skrócona, rodzaj stawki,
 -- kod zasad, termin wypłaty, okres obowiązywania.
 CREATE TABLE IF NOT EXISTS KPSlSysPl (

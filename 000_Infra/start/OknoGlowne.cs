@@ -17,6 +17,7 @@ namespace Infra.Start
             Text = "INFRA - " + upr.DajOpisUzytkownika(upr.Login) + " (" + upr.Login + ")";
             Width = 900;
             Height = 600;
+            WindowState = FormWindowState.Maximized;
 
             MenuStrip pasek = new MenuStrip();
             // Rozwinięte menu Mono nie przewija się: moduł z większą liczbą pozycji, niż zmieści ekran, dzieli się na

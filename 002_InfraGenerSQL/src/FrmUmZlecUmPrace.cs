@@ -115,7 +115,7 @@ namespace Infra.GenerSQL
 			label1.Location = new Point(12, 9);
 			label1.Name = "label1";
 			label1.Size = new Size(560, 20);
-			label1.Text = "Umowy zlecenia (nr ewidencyjny, numer umowy, okres) - zaznacz umowy do zamiany na umowy o pracę:";
+			label1.Text = "Zaznacz umowy zlecenia (nr ewid., nr umowy, okres) do zamiany na umowy o pracę:";
 			lstUmowy.CheckOnClick = true;
 			lstUmowy.Font = new Font(FontFamily.GenericMonospace, 9F);
 			lstUmowy.Location = new Point(12, 32);

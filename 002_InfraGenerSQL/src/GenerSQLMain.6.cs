@@ -133,8 +133,8 @@ namespace Infra.GenerSQL
                         op = "DopiszKPKUPiC-KPKHPZak, NrEw=" + xKOP.nrEwid.ToString();
                         kPKHP = new KP.Dziedzinowa.KPKHP();
                         kPKHP.dataCzas = DateTime.Today;
-                        // The closing assignment entry is always written. For an open-ended
-                        // contract its change date is DataMinimalna, not a real end date.
+                        // The closing assignment entry is written for an ended contract only. For an open-ended
+                        // contract its change date is DataMinimalna, saved as NULL, which the key does not take.
                         kPKHP.dataZmiany = (DateTime)ohKUPiC.dataZakoncz;
                         kPKHP.etat = wirszKOP["Etat"].ToString().Left(3) + "/" + wirszKOP["Etat"].ToString().Right(3);
                         kPKHP.kalendarz = 1;
@@ -158,7 +158,7 @@ namespace Infra.GenerSQL
                         kPKHP.typUmowy = '1';
                         kPKHP.typZmiany = 'Z';
                         kPKHP.zaklad = "01";
-                        kPKHP.Dopisz();
+                        if (ohKUPiC.dataZakoncz != XKPConst.DataMinimalna) kPKHP.Dopisz();
 
                         op = "DopiszKPKUPiC-KPKUPiCUZUS, NrEw=" + xKOP.nrEwid.ToString();
                         // // tworzymy KPKUPiCUZUS

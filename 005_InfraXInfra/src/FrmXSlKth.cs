@@ -53,7 +53,7 @@ namespace Infra.XInfra
 			grid.CellDoubleClick += delegate(object s, DataGridViewCellEventArgs e) { if (e.RowIndex >= 0) { if (this.szukanie) Wybierz(); else Zmien(); } };
 			this.Controls.Add(grid);
 			int x = 8;
-			Przycisk("&Dopisz", ref x, delegate { Odswiez(cntrl.Dopisz(DajSySlows()[0], ds, this)); });
+			Przycisk("&Dopisz", ref x, delegate { if (DajSySlows()[0] == "") OknaDialogowe.AsteriskSzablon("Brak słownika kontrahentów (nagłówka obiektu ewidencyjnego kategorii K).", this.Text, this); else Odswiez(cntrl.Dopisz(DajSySlows()[0], ds, this)); });
 			Przycisk("&Zmień", ref x, delegate { Zmien(); });
 			Przycisk("&Usuń", ref x, delegate { Usun(); });
 			Przycisk("&Adresy", ref x, delegate { XSlKth k = Biezacy(); if (k != null) cntrl.GetFrmAdresy(k.syKth, k.sySlow, ds, this, bds).ShowDialog(this); });

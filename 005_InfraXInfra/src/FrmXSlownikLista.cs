@@ -129,6 +129,9 @@ namespace Infra.XInfra
 		/// <summary>Czy wpis może być wybrany (w trybie wyboru); odmowa zostawia okno otwarte.</summary>
 		protected virtual bool MoznaWybrac(T wpis) { return true; }
 
+		/// <summary>Czy okno pyta przed usunięciem (false, gdy pyta już kontroler).</summary>
+		protected virtual bool PytaniePrzedUsunieciem { get { return true; } }
+
 		/// <summary>Zamyka okno po wyborze wpisu (okno osadzone zamyka okno, w którym leży).</summary>
 		protected virtual void ZamknijPoWyborze() { this.Close(); }
 
@@ -182,7 +185,7 @@ namespace Infra.XInfra
 		{
 			T ent = Biezacy();
 			if (ent == null) return;
-			if (OknaDialogowe.Usunac(this) != DialogResult.Yes) return;
+			if (PytaniePrzedUsunieciem && OknaDialogowe.Usunac(this) != DialogResult.Yes) return;
 			try
 			{
 				UsunWpis(ent);

@@ -130,6 +130,8 @@ namespace Infra.Testy.Jednostkowe
 				int nrEwid = baza.PolDajDT_DA("select NrEwid from XKOP where SySlow='XKP' and PESEL=@0", pesel, DbType.AnsiString, 11).Rows.Cast<DataRow>().Select(r => (int)r[0]).FirstOrDefault();
 				Assert.True(nrEwid > 0, string.Join(Environment.NewLine, komunikaty));
 				Assert.Equal("0000000001 2019-01-01", baza.PolDajStr("select concat(NrUmowy, ' ', date(DataUmowyOd)) from KPKUPiC where NrEwid=@0 and TypUmowy='1'", nrEwid, DbType.Int32, 4));
+				// umowa bez daty zwolnienia: bez wpisu zakończenia, ale z ubezpieczeniem i składnikiem płacy
+				Assert.Equal("08 S110 4000.00", baza.PolDajStr("select concat(z.KodNFZ, ' ', p.KodSkladn, ' ', p.Wartosc) from KPKUPiCUZUS z join KPKUPlace p on p.NrEwid=z.NrEwid where z.NrEwid=@0", nrEwid, DbType.Int32, 4));
 				Assert.Equal("Pobranie wykonane", komunikaty.Last());
 			}
 			finally

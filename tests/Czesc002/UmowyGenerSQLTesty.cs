@@ -56,6 +56,8 @@ namespace Infra.Testy.Jednostkowe
 				{
 					if (f.Name != "FrmUmZlecUmPrace")
 						return OknoGenerSQL.Nacisnij(f, "Yes", "OK");
+					Label opis = (Label)OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "label1");
+					Assert.True(TextRenderer.MeasureText(opis.Text, opis.Font).Width <= opis.Width, opis.Text);
 					CheckedListBox umowy = OknoGenerSQL.Wszystkie(f).OfType<CheckedListBox>().Single();
 					umowy.SetItemChecked(umowy.Items.Cast<object>().ToList().FindIndex(u => u.ToString().Contains(nrEwid + "  Z1 ")), true);
 					ComboBox rodzaj = OknoGenerSQL.Wszystkie(f).OfType<ComboBox>().Single();

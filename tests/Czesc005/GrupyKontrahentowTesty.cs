@@ -86,6 +86,51 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void GrupaWpisanaWNowyWierszZostajeZapisana()
+		{
+			// Użytkownik wpisuje grupę w nowy wiersz siatki i przechodzi do następnego wiersza (zapis okna).
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow));
+			Exception blad = null;
+			string[] widoczne = null;
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
+				if (okno == null) return;
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().First();
+				if (siatka.Rows.Count < 2) return;
+				zegar.Stop();
+				try
+				{
+					siatka.CurrentCell = siatka.Rows[siatka.NewRowIndex].Cells["SyGrKth"];
+					siatka.BeginEdit(true);
+					siatka.EditingControl.Text = "TGK2";
+					siatka.NotifyCurrentCellDirty(true);
+					siatka.CurrentCell = siatka.Rows[0].Cells["SyGrKth"];
+					widoczne = Ekran.Wiersze(siatka);
+				}
+				catch (Exception ex) { blad = ex; }
+				okno.BeginInvoke(new Action(okno.Close));
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(pozycja, null); }
+				finally { zegar.Dispose(); }
+
+			Assert.Null(blad);
+			Assert.Empty(komunikaty);
+			Assert.True(XGrKthNag.CzyIstnieje("TGK2", "TGK2"));
+			Assert.Contains(widoczne, w => w.StartsWith("TGK2|TGK2|"));
+			// Grupa wpisana bez zaznaczenia "Dwa poziomy" daje się usunąć (Czy2PoziomyGr nie pusty).
+			CntrlGrupyKontrahentow.DajUchwyt(upr).UsunGrInt(XGrKthNag.DajObiekt("TGK2", "TGK2"));
+			Assert.False(XGrKthNag.CzyIstnieje("TGK2", "TGK2"));
+		}
+
+		[Fact]
 		public void UsunieciePodgrupyZostawiaGrupe()
 		{
 			CntrlGrupyKontrahentow cntrl = CntrlGrupyKontrahentow.DajUchwyt(upr);

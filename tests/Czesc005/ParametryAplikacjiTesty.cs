@@ -116,5 +116,35 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Grupa|Parametr|Nazwa parametru|Wartość|Opis", "VAT|T1Str|Słownik próbny|T1|" }, ekran.ToArray());
 			Assert.Equal("TESTER", XParGlob.DajObiekt(OkresTestu, "T1Str").oper);
 		}
+
+		[Fact]
+		public void ParametryInfraDokZPolaczeniemZeSchematuPrzyjmujaOK()
+		{
+			// Tekst połączenia z bazą dokumentów, jaki schemat (000_Infra/sql/050_xinfra.sql) daje okresowi firmy: OK w oknie
+			// "Parametry InfraDok" sprawdza go, otwierając połączenie, i zapisuje parametry.
+			string polaczenie = baza.PolDajStr("select TekstParam from XParGlob where SyParam='10ConStr' and OkresO<>@0 order by OkresO limit 1", OkresTestu, DbType.Int16, 2);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXParGlob).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			new XParGlob(OkresTestu, "10ConStr", 'S', "Połączenie z bazą dokumentów", "600IDK", "InfraDOK", polaczenie, "", "", true, "X", DateTime.Now).Dopisz();
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 200 };
+			bool kliknieto = false;
+			zegar.Tick += delegate
+			{
+				// OK raz; okno, które odmówiło zapisu (komunikat już zamknięty), zamyka test.
+				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault(f => f.Visible);
+				if (okno == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
+				if (kliknieto) { zegar.Stop(); okno.Close(); return; }
+				kliknieto = true;
+				okno.BeginInvoke(new Action(((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick));
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Parametry InfraDok"), null); }
+				finally { zegar.Dispose(); }
+			Assert.Empty(komunikaty);
+			Assert.Equal("TESTER", XParGlob.DajObiekt(OkresTestu, "10ConStr").oper);
+		}
 	}
 }

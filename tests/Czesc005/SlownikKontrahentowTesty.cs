@@ -75,6 +75,34 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void BezSlownikaKategoriiKDopiszMowiCoNieTak()
+		{
+			// Bez nagłówka kategorii K kontrahent zapisany do słownika '' nigdy by się nie pokazał.
+			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TKK", DbType.String, 3);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlKth) && p.Opis == "Słownik kontrahentów");
+			List<string> komunikaty = new List<string>();
+			bool dopisanie = false, klik = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlKthCechyOgolneDM dm = Application.OpenForms.OfType<FrmXSlKthCechyOgolneDM>().FirstOrDefault();
+				if (dm != null) { dopisanie = true; dm.Close(); return; }
+				FrmXSlKth okno = Application.OpenForms.OfType<FrmXSlKth>().FirstOrDefault();
+				if (okno == null || !okno.Visible || klik) return;
+				klik = true;
+				okno.BeginInvoke(new Action(() => { okno.Controls.OfType<Button>().Single(b => b.Text == "&Dopisz").PerformClick(); okno.Close(); }));
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(pozycja, null); }
+				finally { zegar.Dispose(); }
+
+			Assert.False(dopisanie);
+			Assert.Contains(komunikaty, k => k.Contains("kategorii K"));
+		}
+
+		[Fact]
 		public void KontrahentUzytyWZleceniuMaReferencje()
 		{
 			Assert.False(XSlKth.SprawdzReferencje("TKK", "K1"));

@@ -61,7 +61,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XTabKursowWalut where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from XTabKursowBanki where OkresO=@0", OkresTestu, DbType.Int16, 2);
-			baza.PolBezW("delete from XWykazWalut where SyWaluty='TQX'");
+			baza.PolBezW("delete from XWykazWalut where SyWaluty in ('TQX', 'TQY')");
 		}
 
 		public void Dispose()
@@ -106,10 +106,12 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void AktualizacjaZapisujeWpisaneKursyDnia()
 		{
-			baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values ('TQX', 'Waluta testowa', 1, @0)", true, DbType.Boolean, 1);
+			foreach (string w in new[] { "TQX", "TQY" })
+				baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values (@0, 'Waluta testowa', 1, @1)", w, DbType.AnsiString, 3, true, DbType.Boolean, 1);
 			CntrlXTabKursowWalut cntrl = CntrlXTabKursowWalut.DajUchwyt(upr);
 			List<string> waluty = new List<string>();
-			string naglowki = null;
+			string naglowki = null, poTab = null;
+			string[] widoczne = null;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -119,11 +121,19 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				BindingSource bds = (BindingSource)((C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dg", true)[0]).DataSource;
 				naglowki = string.Join("|", Ekran.Naglowki(okno.Controls.Find("dg", true)[0]));
-				foreach (DataRowView r in bds.List)
+				foreach (DataRowView r in bds.List) waluty.Add(Convert.ToString(r["SyWaluty"]));
+				// Kursy wpisane w siatce jak przez użytkownika: kupno, Tab, sprzedaż, Tab - kursor w kupnie następnej waluty.
+				DataGridView dgv = okno.Controls.Find("dg", true)[0].Controls.OfType<DataGridView>().First();
+				DataGridViewRow tqx = dgv.Rows.Cast<DataGridViewRow>().First(w => Convert.ToString(w.Cells["SyWaluty"].FormattedValue) == "TQX");
+				dgv.CurrentCell = tqx.Cells["KursKupno"];
+				foreach (string tekst in new[] { "4,5", "4,6" })
 				{
-					waluty.Add(Convert.ToString(r["SyWaluty"]));
-					if (Convert.ToString(r["SyWaluty"]) == "TQX") { r["KursKupno"] = 4.5m; r["KursSprzedaz"] = 4.6m; r.EndEdit(); }
+					dgv.BeginEdit(true);
+					dgv.EditingControl.Text = tekst;
+					typeof(DataGridView).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dgv, new object[] { Keys.Tab });
 				}
+				widoczne = Ekran.Wiersze(okno.Controls.Find("dg", true)[0]);
+				poTab = dgv.Rows[dgv.CurrentCell.RowIndex].Cells["SyWaluty"].FormattedValue + "/" + dgv.Columns[dgv.CurrentCell.ColumnIndex].Name;
 				((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick();
 			};
 			zegar.Start();
@@ -131,6 +141,8 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegar.Dispose(); }
 
 			Assert.Contains("TQX", waluty);
+			Assert.Equal("TQY/KursKupno", poTab);
+			Assert.Contains("TQX|Waluta testowa|1|4,5000|4,6000|", widoczne);
 			Assert.Equal("Waluta|Nazwa waluty|Przelicznik|Kurs kupna|Kurs sprzedaży|Nr tabeli", naglowki);
 			XTabKursowWalut kurs = XTabKursowWalut.DajObiekt(OkresTestu, "TKW", "TQX", DateTime.Today);
 			Assert.Equal(4.5m, kurs.kursKupno);

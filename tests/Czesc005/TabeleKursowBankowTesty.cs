@@ -95,6 +95,39 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void KodDostepuWpisanyWOknieTabelZapisany()
+		{
+			// Kod dostępu tabeli (bez niego "Pobierz kursy z serwera" jest wyłączone) wpisuje użytkownik w oknie z menu.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXTabKursowBanki).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXTabKursowBanki) && p.Opis == "Wykaz tabele kursów - banki");
+			XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+			CntrlXOkresy.UstawOkresUzytkownika(new XOkresy { okresO = OkresTestu });
+			bool klik = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXTabKursowBankiKodDostepu kod = Application.OpenForms.OfType<FrmXTabKursowBankiKodDostepu>().FirstOrDefault();
+				FrmXTabKursowBanki okno = Application.OpenForms.OfType<FrmXTabKursowBanki>().FirstOrDefault();
+				if (kod != null)
+				{
+					kod.Controls.OfType<TextBox>().Single().Text = "TKOD1";
+					kod.Controls.OfType<Button>().Single(b => b.Text == "&OK").PerformClick();
+				}
+				else if (okno != null && okno.Visible && !klik)
+				{
+					klik = true;
+					okno.Controls.OfType<DataGridView>().Single().CurrentCell = okno.Controls.OfType<DataGridView>().Single().Rows[0].Cells[0];
+					okno.BeginInvoke(new Action(() => { okno.Controls.OfType<Button>().SingleOrDefault(b => b.Text == "&Kod dostępu")?.PerformClick(); okno.Close(); }));
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); CntrlXOkresy.UstawOkresUzytkownika(poprzedni); }
+			Assert.Equal("TKOD1", XTabKursowBanki.DajObiekt(OkresTestu, "TKB1").kodDostepu);
+		}
+
+		[Fact]
 		public void SzukanieRodzajuPokazujeTylkoTenRodzajIZwracaWybrana()
 		{
 			XTabKursowBanki wybrana = null;

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.Formy;
 using Infra.GarmeTor;
 using Infra.Start;
 using Infra.XInfra;
@@ -97,6 +98,37 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "TKO1/" + baza.PolDajStr("select NzSlow from XNagObEw where SySlow='XSK'") + "/Słownik XSK - konta" }, tablice.ToArray());
 			Assert.Equal(new[] { "K1/402-01/Koszty działu" }, symbole.ToArray());
+		}
+
+		[Fact]
+		public void UsuniecieTablicyPytaJedenRaz()
+		{
+			// Usuń: pyta kontroler (z ostrzeżeniem o symbolach konwersji), okno nie pyta drugi raz.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			List<string> pytania = new List<string>();
+			bool klik = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
+				{
+					pytania.Add(f.Text);
+					f.DialogResult = DialogResult.Yes;
+				}
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
+				if (okno == null || klik) return;
+				klik = true;
+				Button usun = okno.Controls.OfType<InfraForm4Buttons>().Single().Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "&Usuń");
+				okno.BeginInvoke(new Action(() => { usun.PerformClick(); okno.Close(); }));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "Uwaga" }, pytania.ToArray());
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
 		}
 
 		[Fact]

@@ -43,9 +43,11 @@ namespace Infra.Formy
 			foreach (ToolStripItem e in elementy)
 			{
 				if (e is ToolStripSeparator) continue;
-				int preferowana = e.GetPreferredSize(Size.Empty).Width;
+				Size preferowana = e.GetPreferredSize(Size.Empty);
 				e.AutoSize = false;
-				e.Width = Math.Max(szerokosc, preferowana);
+				e.Size = new Size(Math.Max(szerokosc, preferowana.Width), preferowana.Height);
+				// Pasek tak wysoki jak jego przyciski (pasek Mono z AutoSize nie rośnie do ich wysokości, jak pasek .NET).
+				if (e.Owner != null && e.Owner.Height < e.Height + 3) { e.Owner.AutoSize = false; e.Owner.Height = e.Height + 3; }
 			}
 		}
 

@@ -462,10 +462,16 @@ namespace Infra.Formy
 			txtKod.Select(poczatek, dlugosc);
 		}
 
+		private bool wejscie;
+
 		protected override void OnEnter(EventArgs e)
 		{
 			base.OnEnter(e);
-			txtKod.Select();
+			// Mono wywołuje Enter ponownie z wnętrza txtKod.Select() (ActiveControl ustawiany po zdarzeniach): bez tej blokady rekurencja bez końca.
+			if (wejscie) return;
+			wejscie = true;
+			try { txtKod.Select(); }
+			finally { wejscie = false; }
 		}
 
 		protected override void OnSizeChanged(EventArgs e)

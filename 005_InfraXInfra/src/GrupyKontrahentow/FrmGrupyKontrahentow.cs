@@ -6,6 +6,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Infra.Formy;
 using Infra.Bezpieczenstwo;
 using Infra.Standardy;
 
@@ -19,7 +20,7 @@ namespace Infra.XInfra.GrupyKontrahentow
 		private readonly DSGrupyKontrahentow ds = new DSGrupyKontrahentow();
 		private readonly BindingSource bdsGrupy = new BindingSource();
 		private readonly DataView dvKth;
-		private readonly DataGridView gridGrupy = new DataGridView();
+		private readonly DataGridView gridGrupy = new SiatkaDanych();
 		private readonly DataGridView gridKth = new DataGridView();
 		private readonly Button btnWybierz = new Button();
 		private XGrKthNag wybrana = null;
@@ -49,8 +50,12 @@ namespace Infra.XInfra.GrupyKontrahentow
 			gridGrupy.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			gridGrupy.CellBeginEdit += gridGrupy_CellBeginEdit;
 			gridGrupy.RowValidated += delegate { Zapisz(); };
+			// Mono zatwierdza nowy wiersz w tabeli dopiero przy zmianie pozycji, po RowValidated.
+			bdsGrupy.PositionChanged += delegate { Zapisz(); };
 			gridGrupy.CellDoubleClick += delegate { if (btnWybierz.Visible) Wybierz(); };
 			bdsGrupy.CurrentChanged += delegate { Filtruj(); };
+			// Podgrupa niewpisana = grupa (wiersz nie może trafić do tabeli z pustym kluczem przed Zapisz).
+			ds.XGrKthNag.ColumnChanged += (s, e) => { if (e.Column.ColumnName == "SyGrKth" && e.Row.IsNull("SyGrKth2")) e.Row["SyGrKth2"] = e.ProposedValue; };
 
 			dvKth = new DataView(ds.XGrSyKth);
 			gridKth.AutoGenerateColumns = false;

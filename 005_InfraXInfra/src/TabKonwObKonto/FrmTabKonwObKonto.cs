@@ -87,5 +87,8 @@ namespace Infra.XInfra.TabKonwObKonto
 		protected override XTabKonwWyk ZmienWpis(XTabKonwWyk wpis) { return cntrl.ModyfikujWyk(wpis, this); }
 
 		protected override void UsunWpis(XTabKonwWyk wpis) { cntrl.UsunWyk(wpis); }
+
+		/// <summary>CntrlTabKonwObKonto.UsunWyk pyta sam (z ostrzeżeniem o definicji konwersji).</summary>
+		protected override bool PytaniePrzedUsunieciem { get { return false; } }
 	}
 }

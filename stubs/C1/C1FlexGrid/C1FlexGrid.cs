@@ -634,6 +634,8 @@ namespace C1.Win.C1FlexGrid
 		{
 			object v = GetData(row, col);
 			if (v == null || v == DBNull.Value) return "";
+			// A relation's child rows (a list) have no text: a data tree expands them.
+			if (v is System.Collections.IList && !(v is byte[])) return "";
 			if (row < rows.Fixed || col < 0 || col >= cols.Count) return v.ToString();
 			Column c = cols[col];
 			if (c.DataMap != null && !rows[row].IsNode)
@@ -1795,9 +1797,12 @@ namespace C1.Win.C1FlexGrid
 		{
 			Keys k = klawisz & Keys.KeyCode;
 			if (k != Keys.Enter && k != Keys.Tab || (klawisz & (Keys.Control | Keys.Alt)) != 0) return false;
-			KeyActionEnum akcja = k == Keys.Enter ? KeyActionEnter : KeyActionTab;
 			bool wstecz = (klawisz & Keys.Shift) != 0;
 			if (dgv.IsCurrentCellInEditMode && !dgv.EndEdit()) return true;
+			// The action as the window leaves it after the edit (AfterEdit may set it and the column, and start the next
+			// editor: one in which nothing was typed yet is left as the cursor moves on).
+			KeyActionEnum akcja = k == Keys.Enter ? KeyActionEnter : KeyActionTab;
+			if (dgv.IsCurrentCellInEditMode && !dgv.IsCurrentCellDirty) dgv.CancelEdit();
 			int dr = dgv.CurrentCell == null ? -1 : dgv.CurrentCell.RowIndex, dc = dgv.CurrentCell == null ? -1 : dgv.CurrentCell.ColumnIndex;
 			switch (akcja)
 			{

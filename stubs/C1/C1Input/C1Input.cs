@@ -55,7 +55,7 @@ namespace C1.Win.C1Input
 
 		public string CustomFormat
 		{
-			get { return (Inherit & FormatInfoInheritFlags.CustomFormat) != 0 && Wlasciciel != null ? Wlasciciel.CustomFormat : customFormat; }
+			get { return ((Inherit & FormatInfoInheritFlags.CustomFormat) != 0 || customFormat.Length == 0) && Wlasciciel != null ? Wlasciciel.CustomFormat : customFormat; }
 			set { customFormat = value ?? ""; Inherit &= ~FormatInfoInheritFlags.CustomFormat; Wlasciciel?.Odswiez(); }
 		}
 

@@ -112,6 +112,13 @@ namespace C1.Win.C1List
 			}
 		}
 
+		/// <summary>An emptied list leaves no text behind (as the native combo's reset does; Mono keeps the old text).</summary>
+		protected override void SetItemsCore(System.Collections.IList value)
+		{
+			base.SetItemsCore(value);
+			if (Items.Count == 0 && DropDownStyle != ComboBoxStyle.DropDownList) Text = "";
+		}
+
 		public ComboStyleEnum ComboStyle
 		{
 			get { return comboStyle; }

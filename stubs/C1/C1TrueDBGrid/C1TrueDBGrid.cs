@@ -366,7 +366,7 @@ namespace C1.Win.C1TrueDBGrid
 		public int RowHeight
 		{
 			get { return dgv.RowTemplate.Height; }
-			set { dgv.RowTemplate.Height = Math.Max(value, 2); foreach (DataGridViewRow r in dgv.Rows) r.Height = dgv.RowTemplate.Height; }
+			set { dgv.RowTemplate.Height = Math.Max(value, dgv.Font.Height + 5); foreach (DataGridViewRow r in dgv.Rows) r.Height = dgv.RowTemplate.Height; }
 		}
 
 		public BorderStyle BorderStyle { get { return dgv.BorderStyle; } set { dgv.BorderStyle = value; } }

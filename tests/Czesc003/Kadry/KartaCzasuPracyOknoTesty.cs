@@ -52,6 +52,7 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "KPKalenDaty", "KPKalenNorOkres", "KPSlKalen" })
 				baza.PolBezW("delete from " + t + " where NrKal=@0", NrKal, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='KCP'");
 		}
 
 		[Fact]
@@ -102,5 +103,63 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Matches(@"2024-03-04\s+R - T9G\s+8[.,]00\s+\S+ 07:00 - 15:00\s+8[.,]00", podglad);
 			Assert.Matches(@"Razem\s+248[.,]00\s+0[.,]00\s+8[.,]00", podglad);
 		}
+
+		[Fact]
+		public void HarmonogramyPracyPoWarunkachOtwierajaOknoHarmonogramu()
+		{
+			// Przycisk "Harmonogramy pracy" okna wyboru osób: okno warunków (marzec 2024, domyślna reszta), OK - okno harmonogramów osoby.
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPEKP) && p.Metoda.Name == "OknoWyboruOsobKPEKP");
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'KCP', 'Komórka karty', 'KCP')");
+			Form[] poczatkowe = Application.OpenForms.Cast<Form>().ToArray();
+			HashSet<Form> obce = new HashSet<Form>(poczatkowe);
+			List<string> widziane = new List<string>();
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			bool klikniete = false;
+			zegar.Tick += (s, e) =>
+			{
+				if (++tykniecia > 100) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !poczatkowe.Contains(f)).Reverse().ToArray()) f.Close(); return; }
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !obce.Contains(f)).ToArray())
+				{
+					if (f is OknoWyborOsobKPEKP okno)
+					{
+						if (klikniete || f.OwnedForms.Any(o => o.Visible)) continue;
+						klikniete = true;
+						okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+						ToolStripButton b = (ToolStripButton)typeof(OknoWyborOsobKPEKP).GetField("toolstripbuttonHarmonogramyPracy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);
+						BeginInvokeKlik(okno, b);
+						continue;
+					}
+					obce.Add(f);
+					widziane.Add(f.GetType().Name + ": " + f.Text + " " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+					if (f is FrmWarunkiWyboruPrezentacji)
+					{
+						foreach (NumericUpDown n in f.Controls.OfType<NumericUpDown>()) n.Value = n.Maximum == 12 ? 3 : 2024;
+						f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+					}
+					else f.Close();
+				}
+				if (klikniete && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && !(f is OknoWyborOsobKPEKP) && !obce.Contains(f)) && widziane.Count >= 2)
+				{
+					zegar.Stop();
+					foreach (Form f in Application.OpenForms.OfType<OknoWyborOsobKPEKP>().ToArray()) f.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+
+			Assert.Equal(2, widziane.Count);
+			Assert.StartsWith("FrmWarunkiWyboruPrezentacji", widziane[0]);
+			Assert.StartsWith("FrmHarCzP", widziane[1]);
+		}
+
+		static void BeginInvokeKlik(Form okno, ToolStripButton b) { okno.BeginInvoke((Action)(() => b.PerformClick())); }
 	}
 }

@@ -356,9 +356,8 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void OknoUmowDopisujeNowaUmowe()
 		{
-			// Osoba bez umów; rodzaj umowy ze słownika (losowy kod).
+			// Osoba bez umów; rodzaj umowy UP dostarczany ze schematem (na świeżej bazie słownik ma tylko go).
 			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
-			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', @0, 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
 			// Dopisz w oknie umów: rodzaj, umowa podstawowa bez końca od 1.02 bieżącego roku (okres obrachunkowy), status;
 			// potem okno warunków umowy (etat 1/2, bez kalendarza).
 			string[] pola = { "rodzajumowyProstySlownik", "podstawowaRadioButton", "dodatkowaRadioButton", "dataodDateEdit", "datadoDateEdit", "statusCombo" };
@@ -375,7 +374,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					// Pola warunków umowy widoczne w oknie (niezasłonięte), rodzaj umowy wpisany kodem.
 					zasloniete = pola.Where(n => !Widoczna(Pole<Control>(f, n))).ToArray();
-					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "rodzajumowyProstySlownik").Text = "Z" + nrEwid;
+					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "rodzajumowyProstySlownik").Text = "UP";
 					Pole<RadioButton>(f, "podstawowaRadioButton").Checked = true;
 					Pole<Infra.Formy.InfraDateEdit>(f, "dataodDateEdit").Value = new DateTime(DateTime.Today.Year, 2, 1);
 					Pole<Infra.Formy.InfraCombo>(f, "statusCombo").SelectedIndex = 1;
@@ -396,7 +395,7 @@ namespace Infra.Testy.Jednostkowe
 			string[] bledy = komunikaty.Where(k => !k.StartsWith("Uwaga: Historia zmian warunków umowy")).ToArray();
 			Assert.True(bledy.Length == 0, string.Join(" | ", bledy));
 			DataTable u = baza.PolDajDT_DA("select NrUmowy, PodstDodat, KodUmowy, DataUmowyOd from KPKUPiC where TypUmowy='1' and NrEwid=@0", nrEwid, DbType.Int32, 4);
-			Assert.Equal(new[] { "1 P Z" + nrEwid + " " + DateTime.Today.Year + "-02-01" }, u.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["PodstDodat"] + " " + r["KodUmowy"] + " " + ((DateTime)r["DataUmowyOd"]).ToString("yyyy-MM-dd")).ToArray());
+			Assert.Equal(new[] { "1 P UP " + DateTime.Today.Year + "-02-01" }, u.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["PodstDodat"] + " " + r["KodUmowy"] + " " + ((DateTime)r["DataUmowyOd"]).ToString("yyyy-MM-dd")).ToArray());
 			DataTable h = baza.PolDajDT_DA("select NrUmowy, TypZmiany, Etat from KPKHP where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "1 U 001/002" }, h.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["TypZmiany"] + " " + r["Etat"]).ToArray());
 		}
@@ -619,7 +618,8 @@ namespace Infra.Testy.Jednostkowe
 		public void OknoUmowCywilnoprawnychZawieraZmieniaIKonczyUmowe()
 		{
 			// W oknie umów cywilnoprawnych: Nowa umowa (rodzaj zlecenia ze słownika, 1.03-31.05.2024, 3 raty 10. dnia, przedmiot;
-			// numer i status domyślne), Zmień (koniec 30.06.2024), Zakończ (30.04.2024). Zapis przez CntrlUC: umowa, historia, raty.
+			// numer i status domyślne: status P z trwającej umowy o pracę T/1 rodzaju UP), Zmień (koniec 30.06.2024), Zakończ (30.04.2024).
+			// Zapis przez CntrlUC: umowa, historia, raty.
 			string kod = "Z" + nrEwid, przedmiot = "Przedmiot " + nrEwid;
 			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa, StatusZatrud) values ('2', @0, 'Zlecenie test', 'Z')", kod, DbType.AnsiString, 10);
 			string[] siatka = null;
@@ -673,7 +673,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, u.Rows.Count);
 			DataRow w = u.Rows[0];
 			Assert.StartsWith("2024", (string)w["NrUmowy"]);
-			Assert.Equal(kod + " 2024-03-01 2024-06-30 2024-04-30 " + przedmiot + " Z 3", w["KodUmowy"] + " " + d(w["DataUmowyOd"]) + " " + d(w["DataUmowyDo"]) + " " + d(w["DataZakoncz"]) + " " + w["PrzedmUC"] + " " + w["StatusZatrudn"] + " " + w["IloscRatUC"]);
+			Assert.Equal(kod + " 2024-03-01 2024-06-30 2024-04-30 " + przedmiot + " P 3", w["KodUmowy"] + " " + d(w["DataUmowyOd"]) + " " + d(w["DataUmowyDo"]) + " " + d(w["DataZakoncz"]) + " " + w["PrzedmUC"] + " " + w["StatusZatrudn"] + " " + w["IloscRatUC"]);
 			Assert.Equal(new[] { "2024-03-01 U", "2024-04-30 Z" }, h.Rows.Cast<DataRow>().Select(x => d(x["DataZmiany"]) + " " + x["TypZmiany"]).ToArray());
 			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10" }, r.Rows.Cast<DataRow>().Select(x => d(x[0])).ToArray());
 			Assert.True(siatka.Any(t => t.StartsWith("2|" + nrEwid + "|" + w["NrUmowy"] + "|P|" + kod + "|01.03.2024|30.06.2024|30.04.2024|")), string.Join(" / ", siatka));

@@ -118,10 +118,14 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Przydział osób do kont i stanowisk kosztów - komu brak", poz.Opis);
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPZATR_StKosz).Assembly).CzyDozwolona(poz));
 
-			string osoba = null;
+			// 900612: także umowa o pracę bez komórki w historii (okno nowej umowy nie wymaga komórki).
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900612, 'T612P', 'P', 'UP', '2024-01-01')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (900612, '1', 'T612P', '2024-01-01', 'U', '001/001')");
+			string osoba = null, bezKomorki = null;
 			bool poZapisie = true;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
+				bezKomorki = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900612, "1", "T612P").Komorka;
 				DSKPZATR_StKosz.KPKUPiCStKoszRow w = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611");
 				osoba = w.ImieNazwisko + " " + w.Komorka + " " + w.StanowPr;
 				w.KontoKosztow = "501-611";
@@ -130,6 +134,7 @@ namespace Infra.Testy.Jednostkowe
 				poZapisie = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611") != null;
 			});
 			Assert.Equal("Kosztowska Anna K2 S2", osoba);
+			Assert.Equal("", bezKomorki);
 			Assert.False(poZapisie);
 
 			KPKUPiCStKosz.SetBaza(baza);

@@ -80,11 +80,15 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Przydział osób do segmentu struktury organizacyjnej - komu brak", poz.Opis);
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPZATR_XSlowSO).Assembly).CzyDozwolona(poz));
 
-			string osoba = null;
+			// Druga umowa osoby bez komórki w historii (okno nowej umowy nie wymaga komórki).
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900621, 'T621B', 'D', 'UP', '2024-01-01')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (900621, '1', 'T621B', '2024-01-01', 'U', '001/002')");
+			string osoba = null, bezKomorki = null;
 			bool poZapisie = true;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
 				okno.Controls.OfType<ComboBox>().Single().SelectedItem = "T9SO";
+				bezKomorki = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621B").Komorka;
 				DSKPZATR_SlowSO.KPKUPiCSlowSORow w = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621");
 				osoba = w.ImieNazwisko + " " + w.Komorka + " " + w.StanowPr;
 				w.KodSO = "A1";
@@ -92,6 +96,7 @@ namespace Infra.Testy.Jednostkowe
 				poZapisie = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621") != null;
 			});
 			Assert.Equal("Strukturalna Ewa K621 S621", osoba);
+			Assert.Equal("", bezKomorki);
 			Assert.False(poZapisie);
 			Assert.Equal("A1", baza.PolDajStr("select KodSO from KPKUPiCSlowSO where NrEwid=900621 AND SySlow='T9SO' AND DataZmiany=CURDATE()"));
 		}

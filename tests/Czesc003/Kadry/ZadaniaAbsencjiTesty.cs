@@ -27,9 +27,9 @@ namespace Infra.Testy.Jednostkowe
 		void Usun()
 		{
 			baza.PolBezW("delete from KPAbsenc where NrEwid=900702");
-			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid in (900702, 32704)");
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid in (900702, 32704, 32705)");
 			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPLimityAbsPrac" })
-				baza.PolBezW("delete from " + t + " where NrEwid=32704");
+				baza.PolBezW("delete from " + t + " where NrEwid in (32704, 32705)");
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' AND Kod='K704'");
 			baza.PolBezW("delete from XSlSkPl where KodSkl='T9W'");
 		}
@@ -48,6 +48,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 32704, 'T704', 'P', 'NO', '" + rok + "-01-01')");
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (32704, '1', 'T704', '" + rok + "-01-01', 'U', 'K704', '001/001')");
 			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'K704', 'Komórka testowa', 'K704')");
+			// Osoba 32705 z umową bez komórki w historii (okno nowej umowy nie wymaga komórki): nie psuje zestawienia.
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 32705, 'T705', 'P', 'UP', '" + rok + "-01-01')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (32705, '1', 'T705', '" + rok + "-01-01', 'U', '001/001')");
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('T9W', 'A', 'Urlop testowy', 'W')");
 			baza.PolBezW("insert into KPLimityAbsPrac (NrEwid, Rok, TypUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, NrUmowy, Akcja3, LimitDni, LimitGodz, LimitNaZadanie, NormaDob)"
 				+ " values (32704, " + rok + ", '1', 'P', 'T9W', '" + rok + "-01-01', 1, 'T704', 'NA', 26, 208.00, 4, 8.00)");

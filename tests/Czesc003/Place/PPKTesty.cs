@@ -47,15 +47,31 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlPPK) && p.Metoda.Name == metoda);
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
+			Exception blad = null;
 			zegar.Tick += (s, e) =>
 			{
 				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) k.Close();
 				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
-				if (okno != null && okno.Visible && ++tykniecia > 1) { zegar.Stop(); przyOknie(okno); okno.Close(); }
+				if (okno != null && okno.Visible && ++tykniecia > 1)
+				{
+					zegar.Stop();
+					try { przyOknie(okno); } catch (Exception ex) { blad = ex; }
+					okno.Close();
+				}
 				else if (++tykniecia > 100) { zegar.Stop(); foreach (T o in Application.OpenForms.OfType<T>().ToArray()) o.Close(); }
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			if (blad != null) throw new Exception("Błąd w oknie", blad);
+		}
+
+		/// <summary>Wpisuje tekst w komórkę siatki jak użytkownik (edycja komórki; zatwierdza ją przejście do następnej).</summary>
+		static void Wpisz(DataGridView siatka, int wiersz, string kolumna, string tekst)
+		{
+			siatka.CurrentCell = siatka.Rows[wiersz].Cells[kolumna];
+			siatka.BeginEdit(true);
+			siatka.EditingControl.Text = tekst;
+			siatka.NotifyCurrentCellDirty(true);
 		}
 
 		[Fact]
@@ -64,8 +80,12 @@ namespace Infra.Testy.Jednostkowe
 			Uruchom<FrmPPK>("PokazSlownik", okno =>
 			{
 				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
-				DSPPK ds = (DSPPK)siatka.DataSource;
-				ds.XFirmaCechyPPK.AddXFirmaCechyPPKRow(id, "Instytucja testowa", "U/1", "", new DateTime(2031, 1, 1), true, "", DateTime.Now);
+				// Nowy wiersz siatki: identyfikator, nazwa, nr umowy, Enter (przejście do następnego wiersza).
+				int nowy = siatka.NewRowIndex;
+				Wpisz(siatka, nowy, "IdPPK", id);
+				Wpisz(siatka, nowy, "NazwaPPK", "Instytucja testowa");
+				Wpisz(siatka, nowy, "NrUmowyPPK", "U/1");
+				siatka.CurrentCell = siatka.Rows[nowy + 1].Cells["IdPPK"];
 				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
 			});
 			DataTable dt = baza.PolDajDT_DA("select NazwaPPK, NrUmowyPPK, Aktywny from XFirmaCechyPPK where IdPPK=@0", id, DbType.AnsiString, id.Length);
@@ -82,11 +102,15 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
 				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 1)", id, DbType.AnsiString, id.Length);
 			DSPPK ds = null;
+			string[] wiersze = null;
 			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
 			{
 				okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
 				ds = (DSPPK)typeof(FrmUczestnicyPPK).GetField("dsPPK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(okno);
+				wiersze = Ekran.Wiersze(okno.Controls.Find("dgTree", true).Single());
 			});
+			// Wiersz uczestnika w siatce: dane osoby, bez tekstu kolumn relacji (dane podrzędne się rozwija).
+			Assert.Contains(wiersze, w => w.Contains("Oszczędna") && w.Contains("REJESTRACJA") && !w.Contains("System.Data"));
 			DSPPK.KPKOP_PPK_OSOBYRow osoba = ds.KPKOP_PPK_OSOBY.FindByNrEwidIdPPK(900741, id);
 			Assert.NotNull(osoba);
 			Assert.Equal("REJESTRACJA", osoba.Zdarzenie);

@@ -58,12 +58,15 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (900985, '1', 'R1', @0, 'U', '001/002')", dni);
 			baza.PolBezW("insert into KPKOPInwal (NrEwid, DataPrzyznania, StopNiepelnospr, CzyPsychiczne) values (900985, @0, 'T9985', 0)", dni);
 			Timer warunki = new Timer { Interval = 200 };
+			string pole = null;
 			warunki.Tick += delegate
 			{
 				FrmSredniStanZatrOsNiepWarunki okno = Application.OpenForms.OfType<FrmSredniStanZatrOsNiepWarunki>().FirstOrDefault(f => f.Visible);
 				if (okno == null) return;
 				warunki.Stop();
-				okno.Controls.Find("ideRokMesiac", true).OfType<Infra.Formy.InfraDateEdit>().Single().Value = mc.PoczatekMiesiaca;
+				Infra.Formy.InfraDateEdit rokMc = okno.Controls.Find("ideRokMesiac", true).OfType<Infra.Formy.InfraDateEdit>().Single();
+				rokMc.Value = mc.PoczatekMiesiaca;
+				pole = rokMc.Text;
 				okno.Controls.Find("btnOK", true).OfType<Button>().Single().PerformClick();
 			};
 			string podglad;
@@ -75,6 +78,8 @@ namespace Infra.Testy.Jednostkowe
 				UsunStan(rok);
 				baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
 			}
+			// Pole "Rok / miesiąc" w formacie okna (MM-yyyy), nie data z godziną.
+			Assert.Equal(string.Format("03-{0:0000}", rok), pole);
 			Assert.Contains(string.Format("Stan na miesiąc / rok: 03/{0:0000}", rok), podglad);
 			// Wiersz stopnia niepełnosprawności osoby (pół etatu, jedna osoba przez cały miesiąc) i rzeczywiste etaty PFRON.
 			Assert.Matches(@"Stopień testowy\s+0[.,]50*\s+1[.,]0", podglad);

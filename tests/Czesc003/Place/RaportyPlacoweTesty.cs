@@ -98,5 +98,48 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && System.Text.RegularExpressions.Regex.IsMatch(l, @"125[.,]50"));
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Podwójnie") && System.Text.RegularExpressions.Regex.IsMatch(l, @"251[.,]00"));
 		}
+
+		[Fact]
+		public void OknoDopisujeRaportZKolumnaWpisanaWSiatce()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("HR"), typeof(CntrlRaportyPlacowe).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyPlacowe) && p.Metoda.Name == "KPPLA_RAPORTY_R4");
+			Exception blad = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmRaportyPlacoweWykaz okno = Application.OpenForms.OfType<FrmRaportyPlacoweWykaz>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				try
+				{
+					((Button)okno.Controls.Find("btnNowy", true)[0]).PerformClick();
+					okno.Controls.Find("tbxTytul", true)[0].Text = tytul;
+					// Nowy wiersz siatki kolumn: klik w "Rodzaj", wybór "Składnik płacowy", składnik, nagłówek, Enter.
+					DataGridView kolumny = (DataGridView)okno.Controls.Find("dgKolumny", true)[0];
+					int nowy = kolumny.NewRowIndex;
+					foreach (var k in new[] { new[] { "1", "S" }, new[] { "2", "T9983" }, new[] { "3", "Składnik" } })
+					{
+						kolumny.CurrentCell = kolumny.Rows[nowy].Cells[int.Parse(k[0])];
+						kolumny.BeginEdit(true);
+						if (kolumny.EditingControl is ComboBox) ((ComboBox)kolumny.EditingControl).SelectedValue = k[1];
+						else kolumny.EditingControl.Text = k[1];
+						kolumny.NotifyCurrentCellDirty(true);
+					}
+					kolumny.CurrentCell = kolumny.Rows[nowy + 1].Cells[1];
+					((Button)okno.Controls.Find("btnDopisz", true)[0]).PerformClick();
+				}
+				catch (Exception ex) { blad = ex; }
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); } finally { zegar.Dispose(); }
+			Assert.Null(blad);
+			DataTable dt = baza.PolDajDT_DA("select k.LpKolumny, k.SyKolumny, k.OpisKolumny, k.OpisNaglowek from KPRaportyKolumny k join KPRaportyTytuly t on t.SyRaportu=k.SyRaportu AND t.NrRaportu=k.NrRaportu"
+				+ " where t.SyRaportu='R4' AND t.TytulRaportu=@0", tytul, DbType.String, tytul.Length);
+			Assert.Equal(1, dt.Rows.Count);
+			Assert.Equal("1 S T9983 Składnik", string.Join(" ", dt.Rows[0].ItemArray.Select(o => Convert.ToString(o).Trim())));
+		}
 	}
 }

@@ -1,6 +1,7 @@
 // Test zadania "Wyrównanie miesięcznego zasiłku macierzyńskiego - definicja" części 003 (CntrlKPPla.KPPLA_ZASILKI_DefinicjaPowiazania):
 // start programu otwiera okno definicji; listy zasiłku i wyrównania pokazują kody składników słownika Z; Dopisz, zasiłek
-// (liczony algorytmem 8) i składnik wyrównania (typ WR), OK - powiązanie typu 02 zapisane. Wiersze własne: składniki T8Z, T8R.
+// (liczony algorytmem 8) i składnik wyrównania (typ WR), OK - powiązanie typu 02 zapisane (także gdy pole wyrównania opuszczono
+// przed polem zasiłku). Bez składników Z lista nie pokazuje obcego tekstu, a po odmowie OK okno się zamyka. Wiersze własne: T8Z, T8R.
 using System;
 using System.Data;
 using System.Linq;
@@ -33,8 +34,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XSlSkPl where KodSkl in ('T8Z', 'T8R')");
 		}
 
-		[Fact]
-		public void DefinicjaDopisujePowiazanieZasilkuZWyrownaniem()
+		/// <summary>Otwiera okno definicji z menu startu; przyOknie działa w oknie (po pokazaniu), potem okno jest zamykane.</summary>
+		void Otworz(Action<FrmPlaZasilkiMinimalnyDefinicja> przyOknie)
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
@@ -45,34 +46,19 @@ namespace Infra.Testy.Jednostkowe
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlKPPla).Assembly);
 			menu.Inicjuj();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPPla) && p.Metoda.Name == "KPPLA_ZASILKI_DefinicjaPowiazania" && p.Metoda.GetParameters().Length == 0);
-			string[] kody = null;
 			Exception blad = null;
-			bool zamkniete = false;
+			bool uruchomione = false;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
 			{
 				// Odmowa OK pokazuje komunikat "Błędne dane": zamyka go zegar.
 				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Błędne dane").ToArray()) k.Close();
 				FrmPlaZasilkiMinimalnyDefinicja okno = Application.OpenForms.OfType<FrmPlaZasilkiMinimalnyDefinicja>().FirstOrDefault(o => o.Visible);
-				if (okno == null || kody != null) return;
-				ComboBox zasilek = (ComboBox)okno.Controls.Find("cmbKodZasilku", true).Single();
-				ComboBox wyrownanie = (ComboBox)okno.Controls.Find("cmbKodSkladnikaWyrownania", true).Single();
-				kody = Enumerable.Range(0, wyrownanie.Items.Count).Select(i => wyrownanie.GetItemText(wyrownanie.Items[i])).ToArray();
+				if (okno == null || uruchomione) return;
+				uruchomione = true;
 				okno.BeginInvoke((Action)delegate
 				{
-					try
-					{
-						((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
-						zasilek.SelectedValue = "T8Z";
-						wyrownanie.SelectedValue = "T8R";
-						((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
-						// Dopisz i OK bez wyboru: odmowa, potem Zamknij zamyka okno.
-						((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
-						zasilek.SelectedIndex = wyrownanie.SelectedIndex = -1;
-						((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
-						((Button)okno.Controls.Find("btnZamknij", true).Single()).PerformClick();
-						zamkniete = !okno.Visible;
-					}
+					try { przyOknie(okno); }
 					catch (Exception ex) { blad = ex; }
 					zegar.Stop();
 					okno.Close();
@@ -82,9 +68,57 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Application.DoEvents();
 			Assert.Null(blad);
+		}
+
+		[Fact]
+		public void DefinicjaDopisujePowiazanieZasilkuZWyrownaniem()
+		{
+			string[] kody = null;
+			bool zamkniete = false;
+			Otworz(okno =>
+			{
+				ComboBox zasilek = (ComboBox)okno.Controls.Find("cmbKodZasilku", true).Single();
+				ComboBox wyrownanie = (ComboBox)okno.Controls.Find("cmbKodSkladnikaWyrownania", true).Single();
+				kody = Enumerable.Range(0, wyrownanie.Items.Count).Select(i => wyrownanie.GetItemText(wyrownanie.Items[i])).ToArray();
+				((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
+				// Najpierw wyrównanie (wyjście z pola sprawdza je, zanim sprawdzono pole zasiłku), potem zasiłek, OK.
+				wyrownanie.Focus();
+				wyrownanie.SelectedValue = "T8R";
+				zasilek.Focus();
+				zasilek.SelectedValue = "T8Z";
+				((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
+				// Dopisz i OK bez wyboru: odmowa, potem Zamknij zamyka okno.
+				((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
+				zasilek.SelectedIndex = wyrownanie.SelectedIndex = -1;
+				((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
+				((Button)okno.Controls.Find("btnZamknij", true).Single()).PerformClick();
+				zamkniete = !okno.Visible;
+			});
 			Assert.Contains("T8R", kody);
 			Assert.True(zamkniete);
 			Assert.Equal(1, baza.PolDajInt("select count(*) from XSlSkPlPowiazania where KodSkladnika='T8Z' AND TypPowiazania='02' AND KodSkladnikaPowiazanego='T8R'"));
+		}
+
+		[Fact]
+		public void BezZasilkowListaPustaAOknoDajeSieZamknacPoOdmowie()
+		{
+			// Bez składników Z (na czystej bazie): lista zasiłku nie pokazuje tekstu spoza listy, odmowa OK nie więzi okna.
+			Dispose();
+			string tekst = null;
+			bool zamkniete = false;
+			Otworz(okno =>
+			{
+				ComboBox zasilek = (ComboBox)okno.Controls.Find("cmbKodZasilku", true).Single();
+				tekst = zasilek.Text.Length == 0 || zasilek.FindStringExact(zasilek.Text) >= 0 ? "" : zasilek.Text;
+				((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
+				zasilek.Focus();
+				((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
+				((Button)okno.Controls.Find("btnZamknij", true).Single()).Focus();
+				((Button)okno.Controls.Find("btnZamknij", true).Single()).PerformClick();
+				zamkniete = !okno.Visible;
+			});
+			Assert.True(zamkniete);
+			Assert.Equal("", tekst);
 		}
 	}
 }

@@ -73,6 +73,7 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis == "Algorytmy KP - test okna dopisywania");
 			string tytul = null;
 			int sposoby = -1, tykniecia = 0;
+			bool wPolu = false;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -85,12 +86,18 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				tytul = okno.Text;
 				sposoby = ((ComboBox)okno.Controls.Find("cmbSposobSumowania", true)[0]).Items.Count;
+				// Klik w pole "Nr algorytmu", gdy kursor stoi na "Aktywny" (kończył program: nieskończone wejście w pole).
+				okno.Controls.Find("chkAktywny", true)[0].Select();
+				TextBox nr = okno.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First();
+				nr.Focus();
+				wPolu = nr.Focused;
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal("Definiowanie parametrów algorytmu dla składnika", tytul);
 			Assert.Equal(4, sposoby);
+			Assert.True(wPolu);
 		}
 	}
 }

@@ -46,6 +46,10 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPEUslugiWnioski where IdWniosku like 'T9W%'");
 			baza.PolBezW("delete from KPAbsenc where NrEwid=900902");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=900902");
+			foreach (string t in new[] { "KPAbsenc", "KPKUPiC", "KPKHP", "XKOP" })
+				baza.PolBezW("delete from " + t + " where NrEwid=900903");
+			baza.PolBezW("delete from XSlSkPl where KodSkl='T9UW'");
+			baza.PolBezW("delete from xslskplabs where KodSkl='T9UW'");
 		}
 
 		public void Dispose()
@@ -112,6 +116,42 @@ namespace Infra.Testy.Jednostkowe
 						.Select(r => r["IdWniosku"] + " " + r["Nazwisko"] + " " + r["KodAbsencji"]));
 			});
 			Assert.Equal("T9W3 WNIOSKOWA UW", wiersze);
+		}
+
+		[Fact]
+		public void WniosekPoprawnyPobranyIZaakceptowanyAlboOdrzucony()
+		{
+			// Osoba 900903 z umową o pracę od 1.01.2026 (jak ją zapisuje okno nowej umowy: historia U, etat, bez kalendarza),
+			// kod urlopu T9UW w słowniku absencji; dwa poprawne wnioski: pierwszy akceptowany, drugi odrzucony w oknie akceptacji.
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Status) values ('XKP', 900903, 'WNIOSKOWY', 'JAN', 'P')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, PierwszaPraca, StatusZatrudn, SkOkWyp, DzienWypl, IloscRatUC, IlMcyPowt, Oper, DataCzas) "
+				+ "values ('1', 900903, '1', 'P', 'UP', '2026-01-01', 0, 'P', 0, 0, 0, 0, 'TEST', '2026-01-01')");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Kalendarz, Etat, Oper, DataCzas) values (900903, '1', '1', '2026-01-01', 'U', 'UP', '2026-01-01', 0, '001/001', 'TEST', '2026-01-01')");
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('T9UW', 'A', 'Urlop testowy', 'W')");
+			baza.PolBezW("insert into xslskplabs (KodSkl) values ('T9UW')");
+			string serwer = Path.Combine(katalog, "EUslugi");
+			Directory.CreateDirectory(serwer);
+			File.WriteAllLines(Path.Combine(serwer, "Wnioski.txt"), new[] { "T9W4;900903;T9UW;2026-03-02;2026-03-06;2026-02-20", "T9W5;900903;T9UW;2026-04-07;2026-04-08;2026-02-20" });
+
+			Uruchom("Pobieranie wniosków urlopowych z serwera e-usługi", f => { });
+			Assert.False(File.Exists(Path.Combine(serwer, "Odpowiedzi.txt")), File.Exists(Path.Combine(serwer, "Odpowiedzi.txt")) ? File.ReadAllText(Path.Combine(serwer, "Odpowiedzi.txt")) : "");
+			Assert.Equal(2, baza.PolDajInt("select count(*) from KPEUslugiWnioski where IdWniosku in ('T9W4', 'T9W5') and Status='P'"));
+
+			string[] bledy = new string[0];
+			Uruchom("Akceptacja lub odrzucenie wniosków urlopowych pobranych z serwera e-usługi", f =>
+			{
+				if (!(f is FrmAkceptacjaWnioskowUrlop)) { bledy = bledy.Concat(new[] { f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)) }).ToArray(); return; }
+				DataGridView siatka = f.Controls.OfType<DataGridView>().Single();
+				foreach (string id in new[] { "T9W4", "T9W5" })
+				{
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["IdWniosku"].ToString() == id).Cells[0];
+					f.Controls.OfType<TextBox>().Single().Text = id == "T9W5" ? "Brak zastępstwa" : "";
+					f.Controls.OfType<Button>().Single(b => b.Text == (id == "T9W4" ? "&Akceptuj" : "&Odrzuć")).PerformClick();
+				}
+			});
+			Assert.Empty(bledy);
+			Assert.Equal(new[] { "T9W4;A;", "T9W5;O;Brak zastępstwa" }, File.ReadAllLines(Path.Combine(serwer, "Odpowiedzi.txt")));
+			Assert.Equal("A O", string.Join(" ", baza.PolDajDT_DA("select Status from KPEUslugiWnioski where IdWniosku in ('T9W4', 'T9W5') order by IdWniosku").Rows.Cast<DataRow>().Select(r => r[0])));
 		}
 	}
 }

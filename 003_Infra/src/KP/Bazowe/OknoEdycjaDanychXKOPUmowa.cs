@@ -50,8 +50,8 @@ namespace Infra.KP.Bazowe
             groupDaneDoEdycji = new GroupBox { Name = "groupDaneDoEdycji", Text = "Dane do edycji", Dock = DockStyle.Fill };
             panelMid = new Panel { Name = "panelMid", Dock = DockStyle.Fill };
             panelMid.Controls.Add(groupDaneDoEdycji);
-            buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new Point(8, 6), Size = new Size(84, 26) };
-            buttonAnuluj = new Button { Name = "buttonAnuluj", Text = "Anuluj", Location = new Point(100, 6), Size = new Size(84, 26) };
+            buttonOK = new Button { Name = "buttonOK", Text = "OK", Location = new Point(8, 6), Size = new Size(75, 26) };
+            buttonAnuluj = new Button { Name = "buttonAnuluj", Text = "Anuluj", Location = new Point(100, 6), Size = new Size(75, 26) };
             buttonOK.Click += (s, e) => buttonOK_Click(s, e);
             buttonAnuluj.Click += (s, e) => buttonAnuluj_Click(s, e);
             panelPrzyciski = new Panel { Name = "panelPrzyciski", Dock = DockStyle.Bottom, Height = 38 };

@@ -38,7 +38,8 @@ namespace Infra.KP.Dziedzinowa
                 w.KodUmowy = Napis(r, "KodUmowy");
                 w.PodstDodat = Napis(r, "PodstDodat");
                 w.ImieNazwisko = ((Napis(r, "Nazwisko") ?? "") + " " + (Napis(r, "Imie1") ?? "")).Trim();
-                w.Komorka = Napis(r, "Komorka");
+                // Umowa bez komórki w historii (komórka nie jest wymagana): pusta, bo kontroler sprawdza uprawnienie do komórki każdej umowy.
+                w.Komorka = Napis(r, "Komorka") ?? "";
                 w.StanowPr = Napis(r, "StanowPr");
                 if (!r.IsNull("DataZmiany")) w.DataZmiany = Convert.ToDateTime(r["DataZmiany"]);
                 w.KontoKosztow = Napis(r, "KontoKosztow");

@@ -34,6 +34,7 @@ namespace Infra.KP.ListaPlac
             AktywnaZakladka = TypUmowyEnum.umowaOPrace;
             PrzyciskiPozostaleWidoczne = true;
 
+            ClientSize = new Size(656, 404);
             zakladki = new TabControl { Location = new Point(8, 8), Size = new Size(640, 24), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
             tabUmowyOPrace = new TabPage("Umowy o pracę") { Tag = 'P' };
             tabCywilne = new TabPage("Umowy cywilnoprawne") { Tag = 'C' };
@@ -61,7 +62,6 @@ namespace Infra.KP.ListaPlac
             btnOK = Przycisk("OK", 424, btnOK_Click, AnchorStyles.Right);
             btnZamknij = Przycisk("Zamknij", 540, (s, e) => Close(), AnchorStyles.Right);
             btnZamknij.DialogResult = DialogResult.Cancel;
-            ClientSize = new Size(656, 404);
             Controls.Add(zakladki);
             CancelButton = btnZamknij;
             StartPosition = FormStartPosition.CenterParent;

@@ -5,6 +5,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Infra.Formy;
 using Infra.Bezpieczenstwo;
 using Infra.KP.RaportyOZatrudnionych;
 using Infra.Standardy;
@@ -19,7 +20,7 @@ namespace Infra.KP.RaportyPlacowe
         private readonly DSRaportyWykaz dsWykaz = new DSRaportyWykaz();
         private readonly DSRaportyPlacoweDefinicja dsDefinicja = new DSRaportyPlacoweDefinicja();
         private readonly DataGridView dgRaporty = new DataGridView { Name = "dgRaporty", Dock = DockStyle.Top, Height = 150, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
-        private readonly DataGridView dgKolumny = new DataGridView { Name = "dgKolumny", Dock = DockStyle.Fill, AutoGenerateColumns = false };
+        private readonly DataGridView dgKolumny = new SiatkaDanych { Name = "dgKolumny", Dock = DockStyle.Fill, AutoGenerateColumns = false };
         private readonly TextBox tbxTytul = new TextBox { Name = "tbxTytul", Width = 300 };
         private readonly CheckBox chkPrywatny = new CheckBox { Name = "chkPrywatny", Text = "Prywatny", AutoSize = true };
         private readonly DateTimePicker dtpOd = new DateTimePicker { Name = "dtpOd", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM", Width = 80 };

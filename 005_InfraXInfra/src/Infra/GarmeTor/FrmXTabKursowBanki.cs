@@ -1,6 +1,7 @@
 // FrmXTabKursowBanki: the window of the banks' rate tables of the company period, opened by
 // CntrlXTabKursowBanki.PokazSlownik; adds, changes and deletes tables through the controller, and in
-// search mode (CntrlXTabKursowBanki.Szukaj) returns the chosen table.
+// search mode (CntrlXTabKursowBanki.Szukaj) returns the chosen table; "Kod dostępu" sets a table's access code
+// (CntrlXTabKursowBanki.ModyfikujKod), which the rate update's "Pobierz kursy z serwera" needs.
 using System.Data;
 using System.Drawing;
 using Infra.Bezpieczenstwo;
@@ -23,6 +24,9 @@ namespace Infra.GarmeTor
 			DodajKolumne("RodzTab", "Rodzaj tabeli", 220);
 			DodajKolumne("Http", "Adres", 140);
 			Wiaz(ds, ds.XTabKursowBanki.TableName);
+			System.Windows.Forms.Button btnKod = new System.Windows.Forms.Button { Text = "&Kod dostępu", Dock = System.Windows.Forms.DockStyle.Top };
+			btnKod.Click += delegate { XTabKursowBanki t = Biezacy(); if (t != null && cntrl.ModyfikujKod(t, this) != null) Odswiez(t.tKursuBank); };
+			this.Controls.Add(btnKod);
 		}
 
 		protected override void Wczytaj() { cntrl.GetData(ds); }

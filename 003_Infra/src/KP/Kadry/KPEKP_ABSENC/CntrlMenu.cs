@@ -218,8 +218,8 @@ namespace Infra.KP.Kadry.KPEKP_ABSENC
                 komorka = KHP.komorka;
                 nzKomorka = KHP.nzKomorka;
                 // Departments the operator lacks "Wybor" rights for were removed above, so their
-                // employees are skipped here.
-                if (!komorkiOrgan.ContainsKey(komorka)) continue;
+                // employees are skipped here, as are those with no cell in their history.
+                if (komorka == null || !komorkiOrgan.ContainsKey(komorka)) continue;
                 // Without a recorded working-time fraction the fraction stays 0.
                 etat = 0;
                 if (!string.IsNullOrEmpty(KHP.etat))

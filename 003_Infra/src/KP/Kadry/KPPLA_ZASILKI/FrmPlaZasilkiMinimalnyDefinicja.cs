@@ -265,7 +265,7 @@ namespace Infra.KP.Kadry.KPPLA_ZASILKI
                     // The top-up must be a Z component of type WR, and it must differ from the
                     // paid benefit.
                     if (Char.ToUpper(ptk.sySlowSkPl) != 'Z' || ptk.typSkPl != "WR") { e.CriticalError = true; e.ErrorMessage = "Dopuszczalne są tylko składniki Z z typem WR"; }
-                    else if (ptk.kodSkl == zasilek.kodSkl) { e.CriticalError = true; e.ErrorMessage = "Składnik wyrównania musi być różny od wypłaconego"; }
+                    else if (zasilek != null && ptk.kodSkl == zasilek.kodSkl) { e.CriticalError = true; e.ErrorMessage = "Składnik wyrównania musi być różny od wypłaconego"; }
                     else wyrownanie = ptk;
                 }
                 else return;

@@ -27,7 +27,7 @@ namespace Infra.KP.PPK.ExportImport
             this.upr = upr;
             this.cntrl = cntrl;
             Text = tytul;
-            Width = 800;
+            Width = 880;
             Height = 500;
             StartPosition = FormStartPosition.CenterParent;
             Controls.Add(dgDane);

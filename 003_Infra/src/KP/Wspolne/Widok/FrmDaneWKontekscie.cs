@@ -53,6 +53,7 @@ namespace Infra.KP.Wspolne.Widok
 			panelNazwiskoImiona.Controls.Add(groupNazwiskoImiona);
 			toolStripContainer.ContentPanel.Controls.Add(panelFormularz);
 			toolStripContainer.ContentPanel.Controls.Add(panelNazwiskoImiona);
+			ClientSize = new System.Drawing.Size(680, 460);
 			Controls.Add(toolStripContainer);
 			bdsWybraneOsoby.CurrentChanged += delegate
 			{

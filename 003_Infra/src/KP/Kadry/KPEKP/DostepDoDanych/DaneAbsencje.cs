@@ -222,7 +222,8 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
 
         public KPSlTypSkPl DajTypSkladnikaWiersz(TypSkladnikaPlacy typSkladnika)
         {
-            return KPSlTypSkPl.DajObiekt(Pierwszy(typSkladnika.SymbolSlSkPl), typSkladnika.MaskaTypu);
+            // Typ bez wiersza w słowniku typów nie ma tablicy limitów rocznych (nrTablicyKP 0).
+            return KPSlTypSkPl.DajObiekt(Pierwszy(typSkladnika.SymbolSlSkPl), typSkladnika.MaskaTypu) ?? new KPSlTypSkPl();
         }
 
         public string[] DajSkladnikiODanymTypie(TypSkladnikaPlacy typSkladnika)
