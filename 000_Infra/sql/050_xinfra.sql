@@ -159,6 +159,10 @@ CREATE TABLE IF NOT EXISTS XSlSkPl (
     DataCzas datetime NULL,
     PRIMARY KEY (KodSkl)
 );
+-- Składniki wypłaty, które obliczenie listy zapisuje (netto X1N, gotówka X2G, przelew X3P): sumy pasków (RptPaski)
+-- liczą tylko składniki z rodzajem miary ewidencji innym niż procent (W - wartość).
+INSERT IGNORE INTO XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw) VALUES
+    ('X1N', 'S', 'Do wypłaty', 'Do wypłaty', 'W'), ('X2G', 'S', 'Gotówka', 'Gotówka', 'W'), ('X3P', 'S', 'Przelew', 'Przelew', 'W');
 
 -- XPanstwa: created in 020_genersql.sql.
 
@@ -365,6 +369,11 @@ CREATE TABLE IF NOT EXISTS KPSlTypSkPl (
     PRIMARY KEY (SySlowSkPl, TypSkPl)
 );
 ALTER TABLE KPSlTypSkPl ADD COLUMN IF NOT EXISTS ZaliczacSwieta bit NULL;
+-- Typy składek ZUS (obszar U), dla których słownik tytułów ubezpieczenia generuje zasady (CntrlKPSlSklZUS.KPSLSKLZUS_Gen)
+-- i których nazwy czytają okresy ubezpieczeń (KPSlSklZUS.DajTabele); pola raportu RCA wg typu (CntrlExpZUS.6.cs).
+INSERT IGNORE INTO KPSlTypSkPl (SySlowSkPl, TypSkPl, NazwaSkr) VALUES ('U', 'OE', 'Składka emerytalna'), ('U', 'OR', 'Składka rentowa'),
+    ('U', 'OC', 'Składka chorobowa'), ('U', 'OW', 'Składka wypadkowa'), ('U', 'OZ', 'Składka zdrowotna'), ('U', 'O1', 'Fundusz Pracy'),
+    ('U', 'O2', 'Fundusz Gwarantowanych Świadczeń Pracowniczych');
 
 -- Składniki absencji i opisy typów powiązań składników płac (005 XSlSkPlAbs.cs; XSlSkPlPowiazania.cs czyta Opis).
 CREATE TABLE IF NOT EXISTS XSlSkPlAbs (

@@ -802,6 +802,11 @@ CREATE TABLE IF NOT EXISTS KPSlStPr (
 -- Tabela z 060_kp.sql: kolumny, których tam brak.
 ALTER TABLE KPSlZUmowy ADD COLUMN IF NOT EXISTS PodstPrawna varchar(60) NULL;
 ALTER TABLE KPSlZUmowy ADD COLUMN IF NOT EXISTS TrybZakoncz char(1) NULL;
+-- Sposoby zakończenia umowy o pracę potrzebne, żeby rozwiązać umowę w oknie (KPZATR_UP_ZWOLN); dalsze tylko z importu
+-- słownika (ImportMagic: data ustawy 1974-06-26, tryb 'R').
+INSERT IGNORE INTO KPSlZUmowy (TypUmowy, Kod, DataZmUstawy, Nazwa, PodstPrawna, TrybZakoncz, Oper, DataCzas)
+VALUES ('1', '01', '1974-06-26', 'Rozwiązanie umowy za porozumieniem stron', 'art. 30 § 1 pkt 1 KP', 'R', 'INFRA', '2000-01-01'),
+    ('1', '04', '1974-06-26', 'Upływ czasu, na który umowa była zawarta', 'art. 30 § 1 pkt 4 KP', 'R', 'INFRA', '2000-01-01');
 
 -- Pozycja słownika struktury organizacyjnej w okresie (SySlow, np. SPI, kod) (005_InfraXInfra/src/XSlowSO.cs).
 CREATE TABLE IF NOT EXISTS XSlowSO (

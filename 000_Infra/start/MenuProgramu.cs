@@ -62,10 +62,12 @@ namespace Infra.Start
         }
 
         /// <summary>
-        /// Woła statyczne SetBaza(DostepBd) w klasach [InitDb] i SetUprawnienia(Uprawnienia) w klasach [InitUpr].
+        /// Woła statyczne SetBaza(DostepBd) w klasach [InitDb] i SetUprawnienia(Uprawnienia) w klasach [InitUpr]
+        /// i włącza przywracanie okien modalnych pod Mono (OknaModalne), zanim zadania otworzą okna.
         /// </summary>
         public void Inicjuj()
         {
+            OknaModalne.Wlacz();
             foreach (Type t in Typy().Where(t => !t.ContainsGenericParameters))
             {
                 if (t.IsDefined(typeof(InitDbAttribute), false))

@@ -46,7 +46,7 @@ namespace Infra.XInfra
 			g.MultiSelect = false;
 			for (int i = 0; i + 1 < kolumny.Length; i += 2)
 			{
-				DataGridViewTextBoxColumn k = new DataGridViewTextBoxColumn();
+				DataGridViewColumn k = ListBindingHelper.GetListItemProperties(zrodlo).Find(kolumny[i], true)?.PropertyType == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
 				k.Name = k.DataPropertyName = kolumny[i];
 				k.HeaderText = kolumny[i + 1];
 				g.Columns.Add(k);

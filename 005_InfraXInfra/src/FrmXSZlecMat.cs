@@ -67,7 +67,7 @@ namespace Infra.XInfra
 
 		private void DodajKolumne(string kolumna, string naglowek, int szerokosc)
 		{
-			DataGridViewTextBoxColumn k = new DataGridViewTextBoxColumn();
+			DataGridViewColumn k = kolumna == "Aktywny" ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
 			k.DataPropertyName = kolumna;
 			k.Name = kolumna;
 			k.HeaderText = naglowek;

@@ -75,6 +75,7 @@ namespace Infra.XInfra
             grid.DataSource = bs;
             foreach (DataGridViewColumn c in grid.Columns)
                 c.Visible = c.Name == "DataDD" || c.Name == "NazwaSwieta" || c.Name == "RodzajSwieta" || c.Name == "ObnizaWymCZP";
+            foreach (string[] n in new[] { new[] { "DataDD", "Data" }, new[] { "NazwaSwieta", "Nazwa święta" }, new[] { "RodzajSwieta", "Rodzaj święta" }, new[] { "ObnizaWymCZP", "Obniża wymiar" } }) grid.Columns[n[0]].HeaderText = n[1];
             numRok.Value = Math.Max(numRok.Minimum, Math.Min(numRok.Maximum, rok));
             numRok.Enabled = !blokowanieZmianyRoku;
             Filtruj();

@@ -1,6 +1,7 @@
 // Zadanie "Słownik kalendarzy płac z pełną obsługą" (CtrlKPKalendarze) ze startu programu (MenuProgramu): w oknie
 // KPSlKalendarze na rok 2041 Dopisz, nazwa i OK zapisują kalendarz z normami roku (sobota wolna, 8 godzin) i okresem
-// normy na cały rok, który pokazuje zakładka norm dobowych. Dalej reguły, na których stoją zadania czasu pracy:
+// normy na cały rok, który pokazuje zakładka norm dobowych; na zakładce rozkładu Generuj (widoczny w oknie) tworzy dni
+// roku. Dalej reguły, na których stoją zadania czasu pracy:
 // generowanie rozkładu dni wg norm okresu, dnia wolnego i świąt, generowanie cykli, dopasowanie okresów norm.
 // Kalendarze testu mają własne numery i nazwy; rok 2041 i jego święto testu są usuwane na końcu.
 using System;
@@ -60,6 +61,8 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPKalendarze) && p.Opis == "Słownik kalendarzy płac z pełną obsługą");
 
 			string okresy = null;
+			bool wOknie = false;
+			int dni = 0;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -77,6 +80,17 @@ namespace Infra.Testy.Jednostkowe
 					zakladki.SelectedIndex = 1;
 					DataGridView siatka = (DataGridView)okno.Controls.Find("gridOkresy", true).Single();
 					okresy = string.Join(";", siatka.Rows.Cast<DataGridViewRow>().Select(r => ((DateTime)r.Cells["OkresNOd"].Value).ToString("MM-dd") + "/" + ((DateTime)r.Cells["OkresNDo"].Value).ToString("MM-dd")));
+					// zakładka rozkładu: przycisk Generuj widoczny w oknie, generuje dni roku (pytanie o ponowienie: Tak)
+					zakladki.SelectedIndex = 2;
+					Button generuj = (Button)okno.Controls.Find("buttonGeneruj", true).Single();
+					wOknie = Ekran.WOknie(generuj);
+					using (Timer tak = new Timer { Interval = 200 })
+					{
+						tak.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToArray()) f.DialogResult = DialogResult.Yes; };
+						tak.Start();
+						generuj.PerformClick();
+					}
+					dni = Ekran.Wiersze(okno.Controls.Find("gridRozklad", true).Single()).Length;
 				}
 				finally { okno.Close(); }
 			};
@@ -90,6 +104,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(8m, Convert.ToDecimal(kal.Rows[0]["SrNorDobPelnyWym"]));
 			Assert.Equal("01-01/12-31", okresy);
 			Assert.Equal(1, baza.PolDajInt("select count(*) from KPKalenNorOkres where NrKal=@0 and Rok=2041", Convert.ToInt32(kal.Rows[0]["NrKal"]), DbType.Int16, 2));
+			Assert.True(wOknie);
+			Assert.Equal(365, baza.PolDajInt("select count(*) from KPKalenDaty where NrKal=@0", Convert.ToInt32(kal.Rows[0]["NrKal"]), DbType.Int16, 2));
+			Assert.True(dni >= 365, dni.ToString());
 		}
 
 		DataRow Dzien(DataTable dni, int miesiac, int dzien)

@@ -76,16 +76,30 @@ namespace Infra.Testy.Jednostkowe
 			{
 				FrmXSlowOperatorWyborOperatora okno = Application.OpenForms.OfType<FrmXSlowOperatorWyborOperatora>().FirstOrDefault();
 				if (okno == null) return;
-				zegar.Stop();
-				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single().Rows)
-					wiersze.Add(r.Cells["Operator"].Value + "/" + r.Cells["Wybor"].Value + "/" + r.Cells["Dopisz"].Value);
-				okno.Close();
+				FrmXSlowOperator reguly = Application.OpenForms.OfType<FrmXSlowOperator>().FirstOrDefault();
+				if (reguly != null)
+				{
+					// Okno ograniczeń operatora (przycisk Ograniczenia): reguła "dozwolone" też polem wyboru.
+					zegar.Stop();
+					DataGridViewRow w = reguly.Controls.OfType<DataGridView>().Single().Rows[0];
+					wiersze.Add(w.Cells["Kod32"].Value + "/" + (w.Cells["Dozwolone"] is DataGridViewCheckBoxCell));
+					reguly.Close();
+					okno.BeginInvoke(new Action(okno.Close));
+					return;
+				}
+				if (wiersze.Count > 0) return;
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				foreach (DataGridViewRow r in siatka.Rows)
+					wiersze.Add(r.Cells["Operator"].Value + "/" + r.Cells["Wybor"].Value + "/" + r.Cells["Dopisz"].Value + "/" + (r.Cells["Dopisz"] is DataGridViewCheckBoxCell));
+				siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Operator"].Value) == "TOPER1").Cells["Operator"];
+				okno.BeginInvoke(new Action(okno.Controls.OfType<Button>().Single(b => b.Text == "&Ograniczenia").PerformClick));
 			};
 			zegar.Start();
 			try { menu.Wywolaj(pozycja, null); }
 			finally { zegar.Dispose(); }
 
-			Assert.Equal(new[] { "TESTER/False/False", "TOPER1/True/False" }, wiersze.OrderBy(w => w).ToArray());
+			// Uprawnienia pokazane polami wyboru, nie tekstem "True"/"False".
+			Assert.Equal(new[] { "TESTER/False/False/True", "TOPER1/True/False/True", "Z1/True" }, wiersze.OrderBy(w => w).ToArray());
 		}
 
 		[Fact]

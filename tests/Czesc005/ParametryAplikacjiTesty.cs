@@ -118,6 +118,41 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void WartoscParametruTekstowegoWpisanaWSiatceZapisanaOK()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXParGlob).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			new XParGlob(OkresTestu, "T2Chr", 'C', "Tekst próbny", "500VAT", "VAT", "C", "", "", true, "X", DateTime.Now).Dopisz();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				Infra.Formy.InfraFlexGrid siatka = (Infra.Formy.InfraFlexGrid)okno.Controls.Find("dgMain", true)[0];
+				if (krok++ == 0)
+				{
+					int w = Enumerable.Range(siatka.Rows.Fixed, siatka.Rows.Count - siatka.Rows.Fixed).First(r => Convert.ToString(siatka[r, siatka.Cols["SyParam"].Index]) == "T2Chr");
+					siatka.StartEditing(w, siatka.Cols["TekstParam"].Index);
+					return;
+				}
+				// Jak pisanie użytkownika: tekst pola edycji zmienia się bez przypisania Text z kodu.
+				TextBox pole = (TextBox)siatka.Editor;
+				if (!pole.Visible) return;
+				zegar.Stop();
+				pole.SelectAll();
+				pole.SelectedText = "D";
+				((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick();
+				if (okno.Visible) okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Parametry VAT"), null); }
+			finally { zegar.Dispose(); }
+			Assert.Equal("D", XParGlob.DajObiekt(OkresTestu, "T2Chr").tekstParam);
+		}
+
+		[Fact]
 		public void ParametryInfraDokZPolaczeniemZeSchematuPrzyjmujaOK()
 		{
 			// Tekst połączenia z bazą dokumentów, jaki schemat (000_Infra/sql/050_xinfra.sql) daje okresowi firmy: OK w oknie

@@ -48,6 +48,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSwieta) && p.Opis == "Słownik świąt z pełną obsługą");
 
 			Dictionary<DateTime, string> swieta = new Dictionary<DateTime, string>();
+			string[] naglowki = null;
 			int krok = 0;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
@@ -67,6 +68,7 @@ namespace Infra.Testy.Jednostkowe
 				((Button)okno.Controls.Find("buttonGeneruj", true).Single()).PerformClick();
 				krok = 2;
 				zegar.Stop();
+				naglowki = Ekran.Naglowki(okno.Controls.Find("grid", true).Single());
 				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
 					swieta[(DateTime)r.Cells["DataDD"].Value] = r.Cells["NazwaSwieta"].Value + "/" + r.Cells["ObnizaWymCZP"].Value;
 				okno.Close();
@@ -75,6 +77,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
 
+			Assert.Equal(new[] { "Data", "Nazwa święta", "Rodzaj święta", "Obniża wymiar" }, naglowki);
 			Assert.Equal("Wielkanoc - niedziela/False", swieta[new DateTime(2038, 4, 25)]);
 			Assert.Equal("Wielkanoc - poniedziałek/True", swieta[new DateTime(2038, 4, 26)]);
 			Assert.Equal("Zielone Świątki/False", swieta[new DateTime(2038, 6, 13)]);

@@ -60,6 +60,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from XOkresy where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='TKO9'");
 		}
 
@@ -135,11 +136,14 @@ namespace Infra.Testy.Jednostkowe
 		public void AktualizacjaZOknaBierzeSymboleZeSlownika()
 		{
 			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TKO9', 'Komórka próbna', 'Kom. próbna')");
+			baza.PolBezW("insert into XOkresy (OkresO, DataOd, DataDo, Opis) values (@0, @1, @2, 'ROK TESTOWY')",
+				OkresTestu, DbType.Int32, 4, new DateTime(1735, 1, 1), DbType.DateTime, 8, new DateTime(1735, 12, 31), DbType.DateTime, 8);
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
 			menu.Inicjuj();
 			UstawOkres();
 			List<string> symbole = new List<string>();
 			List<string> komunikaty = new List<string>();
+			string[] przyciski = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
@@ -148,9 +152,20 @@ namespace Infra.Testy.Jednostkowe
 				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
 				if (okno == null || krok++ < 1) return;
 				if (krok == 2) { okno.BeginInvoke(new Action(okno.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == "&Aktualizacja").PerformClick)); return; }
+				if (krok == 3)
+				{
+					foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single(s => s.Name == "dgSymbole").Rows)
+						symbole.Add(r.Cells["SymbolSySlow"].Value + "/" + r.Cells["NzSymbolSySlow"].Value);
+					okno.BeginInvoke(new Action(okno.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == "Ustal &powiązanie").PerformClick));
+					return;
+				}
+				// Okno "Ustalenie konwersji" symbolu: OK i Anuluj leżą w oknie.
+				Form powiazanie = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Name == "FrmTabKonwObKontoUstalPowiazanie");
+				if (powiazanie == null) return;
 				zegar.Stop();
-				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single(s => s.Name == "dgSymbole").Rows)
-					symbole.Add(r.Cells["SymbolSySlow"].Value + "/" + r.Cells["NzSymbolSySlow"].Value);
+				przyciski = new[] { "btnOK", "btnAnuluj" }.Select(n => n + ":" + Ekran.WOknie(powiazanie.Controls.Find(n, true)[0])).ToArray()
+					.Concat(new[] { "okres:" + powiazanie.Controls.Find("cmbOkres", true)[0].Text }).ToArray();
+				powiazanie.Close();
 				okno.BeginInvoke(new Action(okno.Close));
 			};
 			zegar.Start();
@@ -160,6 +175,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(komunikaty);
 			Assert.Contains("TKO9/Kom. próbna", symbole);
 			Assert.DoesNotContain("K1/Dział", symbole);
+			// Okres docelowy tablicy (int) wybrany na liście okresów (OkresO short).
+			Assert.Equal(new[] { "btnOK:True", "btnAnuluj:True", "okres:" + OkresTestu }, przyciski);
 		}
 	}
 }

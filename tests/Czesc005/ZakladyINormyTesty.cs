@@ -146,8 +146,12 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void NormyMaterialowePokazujaNormyOkresuZNazwami()
 		{
+			string aktywna = null;
 			Assert.Equal(new[] { "TZL1/Zlecenie 1/TM1/Materiał 1" },
-				Uruchom<FrmXSZlecMat>(typeof(CntrlXSZlecMat), "Normy materiałowe zleceń produkcyjnych", "SyZlec", "NaZlec", "SyMat", "NaMat").ToArray());
+				Uruchom<FrmXSZlecMat>(typeof(CntrlXSZlecMat), "Normy materiałowe zleceń produkcyjnych",
+					o => aktywna = o.Controls.OfType<DataGridView>().First().Rows[0].Cells["Aktywny"].GetType().Name, "SyZlec", "NaZlec", "SyMat", "NaMat").ToArray());
+			// Aktywność normy pole wyboru, nie tekst "True".
+			Assert.Equal("DataGridViewCheckBoxCell", aktywna);
 		}
 	}
 }

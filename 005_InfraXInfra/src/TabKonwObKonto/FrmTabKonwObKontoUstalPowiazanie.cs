@@ -338,6 +338,8 @@ namespace Infra.XInfra.TabKonwObKonto
 
         private void FrmTabKonwObKontoUstalPowiazanie_Load(object sender, EventArgs e)
         {
+            // Pod Mono okno bez ControlBox bywa niższe niż przyciski OK i Anuluj.
+            ClientSize = new System.Drawing.Size(ClientSize.Width, Math.Max(ClientSize.Height, btnAnuluj.Bottom + 6));
         }
 
         private void FrmTabKonwObKontoUstalPowiazanie_Shown(object sender, EventArgs e)

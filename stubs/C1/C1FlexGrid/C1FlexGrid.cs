@@ -1008,6 +1008,8 @@ namespace C1.Win.C1FlexGrid
 				object v;
 				PropertyDescriptor wartosc = TypeDescriptor.GetProperties(ed)["Value"];
 				ComboBox cb = ed as ComboBox;
+				C1.Win.C1Input.C1TextBox tb = ed as C1.Win.C1Input.C1TextBox;
+				if (tb != null) tb.UpdateValueWithCurrentText();
 				if (wartosc != null) v = wartosc.GetValue(ed);
 				else if (cb != null && cb.DataSource != null && !string.IsNullOrEmpty(cb.ValueMember)) v = cb.SelectedValue;
 				else v = ed.Text;
@@ -1238,6 +1240,10 @@ namespace C1.Win.C1FlexGrid
 		public void AutoSizeRows()
 		{
 			dgv.AutoResizeRows(DataGridViewAutoSizeRowsMode.AllCells);
+			// Mono measures one line: a row with text of several lines gets the height of all its lines.
+			foreach (DataGridViewRow w in dgv.Rows)
+				foreach (DataGridViewCell c in w.Cells)
+					w.Height = Math.Max(w.Height, Convert.ToString(c.FormattedValue).Split('\n').Length * Font.Height + 5);
 		}
 
 		#endregion
@@ -1512,7 +1518,7 @@ namespace C1.Win.C1FlexGrid
 				for (int i = 0; i < wierszy; i++)
 				{
 					Row r = rows[mapaWierszy[i]];
-					if (r.Height >= 0) dgv.Rows[i].Height = Math.Max(r.Height, 2);
+					dgv.Rows[i].Height = r.Height >= 0 ? Math.Max(r.Height, 2) : dgv.RowTemplate.Height;
 					if (!r.AllowEditing || mapaWierszy[i] < rows.Fixed) dgv.Rows[i].ReadOnly = true;
 					if (mapaWierszy[i] < rows.Fixed || mapaWierszy[i] - rows.Fixed < rows.Frozen) dgv.Rows[i].Frozen = true;
 				}
@@ -1549,6 +1555,7 @@ namespace C1.Win.C1FlexGrid
 						synchronizacja = true;
 						try { dgv.CurrentCell = dgv.Rows[dr].Cells[dc]; }
 						catch (InvalidOperationException) { }
+						catch (ArgumentOutOfRangeException) { }
 						finally { synchronizacja = false; }
 					}
 				}

@@ -70,6 +70,21 @@ namespace C1.Win.C1List
 		readonly C1DataColumnCollection columns = new C1DataColumnCollection();
 		bool zmianaWielkosci;
 
+		/// <summary>The chosen item's value; a value given is first changed to the type of the list's value column, as the list's search does.</summary>
+		public new object SelectedValue
+		{
+			get { return base.SelectedValue; }
+			set
+			{
+				object v = value;
+				PropertyDescriptor p = v is IConvertible && DataManager != null && !string.IsNullOrEmpty(ValueMember) ? DataManager.GetItemProperties().Find(ValueMember, true) : null;
+				if (p != null && !p.PropertyType.IsInstanceOfType(v))
+					try { v = Convert.ChangeType(v, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType); }
+					catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException) { }
+				base.SelectedValue = v;
+			}
+		}
+
 		public C1Combo()
 		{
 			ExtendRightColumn = true;

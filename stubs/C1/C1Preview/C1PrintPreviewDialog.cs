@@ -42,9 +42,10 @@ namespace C1.Win.C1Preview
 			{
 				document = value;
 				// A report's document is shown as its text: a PrintPreviewControl needs an installed printer.
-				tekst.Visible = value is C1.Win.C1Report.DokumentRaportu;
-				podglad.Visible = !tekst.Visible;
-				podglad.Document = tekst.Visible ? null : value as PrintDocument;
+				bool raport = value is C1.Win.C1Report.DokumentRaportu;
+				tekst.Visible = raport;
+				podglad.Visible = !raport;
+				podglad.Document = raport ? null : value as PrintDocument;
 			}
 		}
 

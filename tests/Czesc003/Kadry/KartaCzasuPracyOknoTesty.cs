@@ -108,6 +108,32 @@ namespace Infra.Testy.Jednostkowe
 		public void HarmonogramyPracyPoWarunkachOtwierajaOknoHarmonogramu()
 		{
 			// Przycisk "Harmonogramy pracy" okna wyboru osób: okno warunków (marzec 2024, domyślna reszta), OK - okno harmonogramów osoby.
+			List<string> widziane = Przycisk("toolstripbuttonHarmonogramyPracy", 2, f =>
+			{
+				if (!(f is FrmWarunkiWyboruPrezentacji)) return false;
+				foreach (NumericUpDown n in f.Controls.OfType<NumericUpDown>()) n.Value = n.Maximum == 12 ? 3 : 2024;
+				f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+				return true;
+			});
+
+			Assert.Equal(2, widziane.Count);
+			Assert.StartsWith("FrmWarunkiWyboruPrezentacji", widziane[0]);
+			Assert.StartsWith("FrmHarCzP", widziane[1]);
+		}
+
+		[Fact]
+		public void AbsencjeOtwierajaOknoAbsencjiOsoby()
+		{
+			// Przycisk "Absencje" okna wyboru osób: okno absencji wybranej osoby, bez komunikatu błędu przed nim.
+			List<string> widziane = Przycisk("toolstripbuttonAbsencje", 1, f => false);
+
+			Assert.StartsWith("KPEKP_ABSENC", Assert.Single(widziane));
+		}
+
+		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik przycisku; okna otwarte po nim (typ, tytuł,
+		/// teksty kontrolek), każde zamykane, chyba że obsluz je obsłużyło; koniec po ile oknach.</summary>
+		List<string> Przycisk(string przycisk, int ile, Func<Form, bool> obsluz)
+		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission"); t.Columns.Add("Given");
 			t.Rows.Add("KP", "T");
@@ -133,20 +159,15 @@ namespace Infra.Testy.Jednostkowe
 						if (klikniete || f.OwnedForms.Any(o => o.Visible)) continue;
 						klikniete = true;
 						okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
-						ToolStripButton b = (ToolStripButton)typeof(OknoWyborOsobKPEKP).GetField("toolstripbuttonHarmonogramyPracy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);
+						ToolStripButton b = (ToolStripButton)typeof(OknoWyborOsobKPEKP).GetField(przycisk, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);
 						BeginInvokeKlik(okno, b);
 						continue;
 					}
 					obce.Add(f);
 					widziane.Add(f.GetType().Name + ": " + f.Text + " " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-					if (f is FrmWarunkiWyboruPrezentacji)
-					{
-						foreach (NumericUpDown n in f.Controls.OfType<NumericUpDown>()) n.Value = n.Maximum == 12 ? 3 : 2024;
-						f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-					}
-					else f.Close();
+					if (!obsluz(f)) f.Close();
 				}
-				if (klikniete && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && !(f is OknoWyborOsobKPEKP) && !obce.Contains(f)) && widziane.Count >= 2)
+				if (klikniete && !Application.OpenForms.Cast<Form>().Any(f => f.Visible && !(f is OknoWyborOsobKPEKP) && !obce.Contains(f)) && widziane.Count >= ile)
 				{
 					zegar.Stop();
 					foreach (Form f in Application.OpenForms.OfType<OknoWyborOsobKPEKP>().ToArray()) f.Close();
@@ -154,10 +175,7 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-
-			Assert.Equal(2, widziane.Count);
-			Assert.StartsWith("FrmWarunkiWyboruPrezentacji", widziane[0]);
-			Assert.StartsWith("FrmHarCzP", widziane[1]);
+			return widziane;
 		}
 
 		static void BeginInvokeKlik(Form okno, ToolStripButton b) { okno.BeginInvoke((Action)(() => b.PerformClick())); }

@@ -79,6 +79,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli)"
 				+ " values (900731, '1', 'T731', 'T9S', 1, '2030-01-01', 4321.50, 'PLN', 0, '', 0)");
 			string[] przyciski = null, stale = null;
+			bool kartaNadOknemWyboru = false;
 			int krok = 0;
 			Uruchom<Form>("PokazPlacoweKartoteki", f =>
 			{
@@ -88,6 +89,9 @@ namespace Infra.Testy.Jednostkowe
 				if (karta != null)
 				{
 					stale = karta.Dane.KPStaleSkladniki.Select(r => r.NrUmowy + " " + r.KodSkladnika + " " + r.Wartosc).ToArray();
+					// Mono aktywuje z powrotem okno modalne, gdy aktywowane okno ma ten sam kontekst pętli co ono.
+					var kontekst = typeof(Form).GetField("context", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+					kartaNadOknemWyboru = kontekst.GetValue(karta) != kontekst.GetValue(wybor);
 					karta.Close();
 					wybor.Close();
 					return true;
@@ -106,6 +110,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("Karta\npodatkowa", przyciski);
 			Assert.Contains("Karta\nzasiłkowa", przyciski);
 			Assert.Matches(@"^T731 T9S 4321[.,]50$", Assert.Single(stale));
+			Assert.True(kartaNadOknemWyboru, "karta pokazana po oknie warunków nie daje się aktywować nad oknem wyboru");
 		}
 
 		[Fact]

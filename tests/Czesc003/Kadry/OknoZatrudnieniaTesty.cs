@@ -6,7 +6,8 @@
 // umów o pracę aneks (Aneksy, Dopisz) i zakończenie umowy trafiają do bazy (KPKHP, KPKUPiC). Okna dopisania wypełniane
 // jak przez użytkownika i czytane z bazy: nowa umowa (okno umów, Dopisz, potem warunki umowy; KPKUPiC, KPKHP), badanie
 // lekarskie (KPKOPBadania), okres ubezpieczenia i przerwa w nim (KPKUPiCUZUS), limit urlopu (okno limitów, KPLimityAbsPrac).
-// Staż pracy wyliczony z zatrudnienia u poprzedniego pracodawcy (KPObcyPrac, KPUPStaz); rata umowy cywilnoprawnej (KPUCRachunki).
+// Staż pracy wyliczony z zatrudnienia u poprzedniego pracodawcy (KPObcyPrac, KPUPStaz); rata umowy cywilnoprawnej (KPUCRachunki);
+// rodzaj przychodu nowej umowy cywilnoprawnej tworzy jej wzór płac, a kwota wpisana w siatce wzoru trafia do bazy (KPUCPlaceWzor).
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
 // (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
@@ -41,11 +42,13 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" })
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary", "KPUCPlaceWzor" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0 or NrEwid=@0 + 1", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlZUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
 			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
 		}
 
 		MenuProgramu Menu(out PozycjaMenu poz)
@@ -358,10 +361,13 @@ namespace Infra.Testy.Jednostkowe
 		{
 			// Osoba bez umów; rodzaj umowy UP dostarczany ze schematem (na świeżej bazie słownik ma tylko go).
 			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', @0, 'Test', 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("insert into KPSlStPr (SySlow, Kod, Nazwa, NazwaSkr) values ('XSS', @0, 'Test', 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
 			// Dopisz w oknie umów: rodzaj, umowa podstawowa bez końca od 1.02 bieżącego roku (okres obrachunkowy), status;
 			// potem okno warunków umowy (etat 1/2, bez kalendarza).
 			string[] pola = { "rodzajumowyProstySlownik", "podstawowaRadioButton", "dodatkowaRadioButton", "dataodDateEdit", "datadoDateEdit", "statusCombo" };
 			string[] zasloniete = null;
+			string pokazane = null;
 			List<string> komunikaty = Prowadz((c, okno) =>
 			{
 				c.WywolanieKPZATR_UP(okno);
@@ -384,7 +390,9 @@ namespace Infra.Testy.Jednostkowe
 				{
 					Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuLicznik").Value = (ushort)1;
 					Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuMianownik").Value = (ushort)2;
-					Pole<Infra.Formy.ProstySlownikKontrolka>(f, "kalendarzProstySlownik").Text = "";
+					// Proponowane: bez kalendarza (puste, nie "00", którego słownik nie zna) i umowa bez końca (pusty koniec, nie 01.01.1753).
+					pokazane = Pole<Control>(f, "kalendarzProstySlownik").Text + "|" + Pole<Control>(f, "okreswaznoscidoDate").Text;
+					Pole<Control>(f, "komorkaProstySlStrukt").Text = Pole<Control>(f, "stanowiskoProstySlStrukt").Text = "Z" + nrEwid;
 					Kliknij(f, "buttonOK");
 				}
 				else return false;
@@ -392,12 +400,13 @@ namespace Infra.Testy.Jednostkowe
 			});
 
 			Assert.Equal(new string[0], zasloniete);
+			Assert.Equal("|", pokazane);
 			string[] bledy = komunikaty.Where(k => !k.StartsWith("Uwaga: Historia zmian warunków umowy")).ToArray();
 			Assert.True(bledy.Length == 0, string.Join(" | ", bledy));
 			DataTable u = baza.PolDajDT_DA("select NrUmowy, PodstDodat, KodUmowy, DataUmowyOd from KPKUPiC where TypUmowy='1' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "1 P UP " + DateTime.Today.Year + "-02-01" }, u.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["PodstDodat"] + " " + r["KodUmowy"] + " " + ((DateTime)r["DataUmowyOd"]).ToString("yyyy-MM-dd")).ToArray());
-			DataTable h = baza.PolDajDT_DA("select NrUmowy, TypZmiany, Etat from KPKHP where NrEwid=@0", nrEwid, DbType.Int32, 4);
-			Assert.Equal(new[] { "1 U 001/002" }, h.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["TypZmiany"] + " " + r["Etat"]).ToArray());
+			DataTable h = baza.PolDajDT_DA("select NrUmowy, TypZmiany, Etat, Komorka, StanowPr from KPKHP where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "1 U 001/002 Z" + nrEwid + " Z" + nrEwid }, h.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["TypZmiany"] + " " + r["Etat"] + " " + r["Komorka"] + " " + r["StanowPr"]).ToArray());
 		}
 
 		[Fact]
@@ -677,6 +686,67 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "2024-03-01 U", "2024-04-30 Z" }, h.Rows.Cast<DataRow>().Select(x => d(x["DataZmiany"]) + " " + x["TypZmiany"]).ToArray());
 			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10" }, r.Rows.Cast<DataRow>().Select(x => d(x[0])).ToArray());
 			Assert.True(siatka.Any(t => t.StartsWith("2|" + nrEwid + "|" + w["NrUmowy"] + "|P|" + kod + "|01.03.2024|30.06.2024|30.04.2024|")), string.Join(" / ", siatka));
+		}
+
+		[Fact]
+		public void UmowaCywilnoprawnaRodzajPrzychoduTworzyWzorPlac()
+		{
+			// Nowa umowa z rodzajem przychodu ze słownika: wzór płac umowy dostaje pakiet składników tego przychodu
+			// (KPUCGenerujSkladnikiRodzPrzy), a kwota składnika wpisana w siatce wzoru trafia do bazy (KPUCPlaceWzor).
+			string kod = "Z" + nrEwid, przychod = "Y" + nrEwid, skladnik = "Y" + nrEwid;
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa, StatusZatrud) values ('2', @0, 'Zlecenie test', 'Z')", kod, DbType.AnsiString, 10);
+			baza.PolBezW("insert into KPSlRodzPrzy (KodPrzych, Nazwa, RejestrLP) values (@0, 'Przychód test', 'C')", przychod, DbType.AnsiString, 10);
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, RodzajMiaryEw, TypSkPl, KodPrzych) values (@0, 'S', 'Wynagrodzenie test', 'W', 'W', @1)",
+				skladnik, DbType.AnsiString, 10, przychod, DbType.AnsiString, 10);
+			string[] wzor = null;
+			List<string> komunikaty;
+			DataTable u, w;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
+					try
+					{
+						Pole<Button>(uc, "buttonNowa").PerformClick();
+						Pole<Button>(uc, "buttonWzor").PerformClick();
+					}
+					finally { uc.Close(); }
+				}, f =>
+				{
+					if (f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)
+					{
+						ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj"), rodzajPrzychodu = Pole<ComboBox>(f, "comboPrzychod");
+						rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains(kod));
+						rodzajPrzychodu.SelectedIndex = rodzajPrzychodu.Items.Cast<object>().ToList().FindIndex(t => t.ToString().StartsWith(przychod));
+						Kliknij(f, "buttonOK");
+						return true;
+					}
+					if (!(f is Infra.KP.Kadry.KPZATR_UC_UMOWA.FrmKPZATR_UC_UMOWA)) return false;
+					DataGridView g = Pole<DataGridView>(f, "dgvWzor");
+					g.CurrentCell = g.Rows[0].Cells["Wartosc"];
+					g.BeginEdit(true);
+					g.EditingControl.Text = "1500";
+					g.EndEdit();
+					wzor = Ekran.Wiersze(g);
+					f.Close();
+					return true;
+				});
+				u = baza.PolDajDT_DA("select KodPrzych from KPKUPiC where TypUmowy='2' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+				w = baza.PolDajDT_DA("select KodSkladn, Wartosc from KPUCPlaceWzor where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlUmowy where TypUmowy='2' and Kod=@0", kod, DbType.AnsiString, 10);
+				baza.PolBezW("delete from KPSlRodzPrzy where KodPrzych=@0", przychod, DbType.AnsiString, 10);
+				baza.PolBezW("delete from XSlSkPl where KodSkl=@0", skladnik, DbType.AnsiString, 10);
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { przychod }, u.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+			Assert.Equal(new[] { skladnik + " 1500" }, w.Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToDecimal(r[1]).ToString("0.##")).ToArray());
+			Assert.Contains(wzor, t => t.Contains(skladnik) && t.Contains("1500"));
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@
 // Wiersze własne testu: instytucja aktywna 0T..., osoba o losowym numerze, folder tymczasowy; usuwane na końcu.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -57,7 +58,7 @@ namespace Infra.Testy.Jednostkowe
 		static T Pole<T>(Form okno, string nazwa) where T : Control { return okno.Controls.Find(nazwa, true).OfType<T>().Single(); }
 
 		/// <summary>Pozycja menu, w oknie eksportu folder testu i ustawienia (ustaw), OK, akceptacja wykazu; komunikat to błąd; okno pamięta folder operatora.</summary>
-		void Eksportuj(string metoda, Action<FrmPPKExpImp> ustaw)
+		void Eksportuj(string metoda, Action<FrmPPKExpImp> ustaw, string komunikat = null)
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
@@ -68,12 +69,13 @@ namespace Infra.Testy.Jednostkowe
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlExportImport).Assembly);
 			menu.Inicjuj();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlExportImport) && p.Metoda.Name == metoda);
-			int tykniecia = 0, komunikaty = 0;
+			int tykniecia = 0;
+			List<string> komunikaty = new List<string>();
+			IDisposable straznik = Ekran.ZamykajKomunikaty(komunikaty);
 			bool wyslano = false, zaakceptowano = false;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += (s, e) =>
 			{
-				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) { komunikaty++; k.Close(); }
 				var wykaz = Application.OpenForms.OfType<FrmPPKExportWykazExportowanychDanych>().FirstOrDefault(f => f.Visible);
 				var okno = Application.OpenForms.OfType<FrmPPKExpImp>().FirstOrDefault(f => f.Visible);
 				if (wykaz != null && !zaakceptowano) { zaakceptowano = true; wykaz.BeginInvoke((Action)Pole<Button>(wykaz, "btnOK").PerformClick); }
@@ -91,9 +93,10 @@ namespace Infra.Testy.Jednostkowe
 				}
 			};
 			zegar.Start();
-			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); straznik.Dispose(); }
 			Assert.True(zaakceptowano);
-			Assert.Equal(0, komunikaty);
+			if (komunikat == null) Assert.Empty(komunikaty);
+			else Assert.Contains(komunikaty, k => k.Contains(komunikat));
 			Assert.Equal(folder, baza.PolDajStr("select TekstParam from KPParOper where OkresO=0 AND SyParam='KP_PPKEXPORT_FOLDER' AND Operatr='PLACE'"));
 		}
 
@@ -111,6 +114,16 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("UCZ_ZMIANA_SKŁADKI_POD", deklaracja.Elements().Single(e => e.Name.LocalName == "TYP_DEKLARACJI").Value);
 			Assert.Equal(1.5m, decimal.Parse(deklaracja.Elements().Single(e => e.Name.LocalName == "PROCENT_SKLADKI").Value, System.Globalization.CultureInfo.InvariantCulture));
 			Assert.Equal(1, baza.PolDajInt("select count(*) from KPKOP_PPK where IdPPK=@0 AND Zgloszono=1 AND NrEksportu=1", P(id)));
+		}
+
+		[Fact]
+		public void ZgloszeniaBezDanychDoPlikuPokazujaKomunikat()
+		{
+			// Rejestracja bez wpłaty indywidualnej i bez kontaktu: ani deklaracji, ani kontaktu do pliku.
+			Sql("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, IndywWplataDodatProcent, Aktywny, Zgloszono)"
+				+ " values (@0, @1, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 2, 0, 1, 0)", P(nrEwid, id));
+			Eksportuj("PPK_Zgloszenie", okno => Pole<RadioButton>(okno, "rbnRejestracja").Checked = true, "Brak danych do eksportu.");
+			Assert.Empty(Directory.GetFiles(folder));
 		}
 
 		[Fact]

@@ -277,6 +277,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Matches(@"Płaca zasadnicza\s+5[ ,.\u00a0]?000[.,]00", pasek);
 			Assert.Matches(@"Brutto:\s+5[ ,.\u00a0]?750[.,]00\s+Potrącenia:\s+200[.,]00", pasek);
 			Assert.Matches(@"Gotówka PLN:\s+5[ ,.\u00a0]?550[.,]00", pasek);
+			// Sumy grupy i listy liczą gotówkę (X2G) osoby.
+			Assert.Matches(@"Ogółem[\s\S]*Gotówka\D*5[ ,.\u00a0]?550[.,]00", pasek);
 
 			// Wybrane składniki listy z okna rejestru (akcja "Wybrane składniki", okno wyboru składników, przycisk Sumy): sumy składników.
 			Timer zegarWyboru = new Timer { Interval = 100 };

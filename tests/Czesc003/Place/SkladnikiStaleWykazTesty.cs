@@ -83,6 +83,7 @@ namespace Infra.Testy.Jednostkowe
 				if (warunki != null && warunki.Visible && warunki.DialogResult == DialogResult.None)
 				{
 					warunki.DataWartosci = new DateTime(2031, 6, 1);
+					warunki.Zaklad = null; // osoba testu bez zakładu; zakład domyślny z bazy zawęziłby wykaz
 					warunki.DialogResult = DialogResult.OK;
 					return;
 				}

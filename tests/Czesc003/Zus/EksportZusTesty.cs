@@ -81,6 +81,8 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose()
 		{
 			baza.PolBezW("delete from XSlSkPl where KodSkl=@0", kodAbsencji, DbType.AnsiString, kodAbsencji.Length);
+			baza.PolBezW("delete from KPWyplatyRejestr where RokObrach=2099 and NrListy=99 and TytulListy='ZUS TEST'");
+			baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and DataZmiany='2099-01-01'");
 			foreach (string t in new[] { "XKOP", "KPKOP", "XKOPDokId" })
 				baza.PolBezW("delete from " + t + " where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			foreach (string t in new[] { "KPKUPiC", "KPKUPiCUZUS", "KPKUPiCSklZUS", "KPZUSDokZglosz", "KPKOPWarunkiSzczegolne", "KPKHP", "KPAbsenc" })
@@ -161,6 +163,25 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ZSWABezOkresowWarunkowSzczegolnychPokazujeBrakDanych()
+		{
+			// Osoba testu bez okresów pracy w warunkach szczególnych w roku: komunikat wywołującego, bez pliku.
+			int okna = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_ZSWA_Wybor", f =>
+			{
+				FrmKPEXPZUS_ZSWA_Wybor w = f as FrmKPEXPZUS_ZSWA_Wybor;
+				if (w == null) return false;
+				w.NrEwid = nrEwid;
+				w.RokRaportu = 2099;
+				w.DialogResult = ++okna == 1 ? DialogResult.OK : DialogResult.Cancel;
+				return true;
+			});
+			Assert.Equal(2, okna);
+			Assert.Equal(new[] { "Brak danych dla pracownika" }, komunikaty.Select(k => k.Split(':')[0]));
+			Assert.Empty(Directory.GetFiles(katalog));
+		}
+
+		[Fact]
 		public void RaportRSAZAbsencjiOsobyZapisujePlikKEDUZOkresemPrzerwy()
 		{
 			DopiszAbsencje();
@@ -192,10 +213,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("2099-03-19", tekst);
 		}
 
-		[Fact]
-		public void RaportRCABezListPlacKonczySieKomunikatemOBrakuList()
+		/// <summary>Eksport raportu RCA za marzec 2099 z okna wyboru raportów; zwraca komunikaty.</summary>
+		List<string> RaportRCA()
 		{
-			// RCA czyta limity zatrudnienia niepełnosprawnych miesiąca (KPLimityZUSNiepelnosp), potem listy płac (brak w 03.2099).
 			int okna = 0;
 			List<string> komunikaty = Uruchom("KPEXPZUS_Raporty_Wybor", f =>
 			{
@@ -213,7 +233,29 @@ namespace Infra.Testy.Jednostkowe
 					w.DialogResult = DialogResult.Cancel;
 				return true;
 			});
+			Assert.Equal(2, okna);
+			return komunikaty;
+		}
+
+		[Fact]
+		public void RaportRCABezListPlacKonczySieKomunikatemOBrakuList()
+		{
+			// RCA czyta limity zatrudnienia niepełnosprawnych miesiąca (KPLimityZUSNiepelnosp), potem listy płac (brak w 03.2099).
+			List<string> komunikaty = RaportRCA();
 			Assert.True(komunikaty.Count == 1 && komunikaty[0].Contains("Brak list płac w wybranym miesiącu"), string.Join(" | ", komunikaty));
+		}
+
+		[Fact]
+		public void RaportRCAZListaPlacMiesiacaZapisujePlikKEDU()
+		{
+			// Lista płac wypłacona w 03.2099 i zasada składki emerytalnej tytułu osoby: otwarty okres ubezpieczenia wchodzi
+			// do RCA jako wiersz bez listy (pusty rejestr, zerowy okres obrachunkowy).
+			baza.PolBezW("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, DataWyplaty) values (@0, 'P', 2099, 3, 99, 'ZUS TEST', '2099-03-28')",
+				CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('0110', '0', 'OE', '2099-01-01', 'O', 'O')");
+			List<string> komunikaty = RaportRCA();
+			Assert.Equal(new[] { "Operacja przebiegła poprawnie" }, komunikaty.Select(k => k.Split(':')[0]));
+			Assert.Contains("44051401359", File.ReadAllText(Directory.GetFiles(katalog, "ZUS_RCA*").Single()));
 		}
 
 		void DopiszAbsencje()

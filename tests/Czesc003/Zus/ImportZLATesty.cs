@@ -133,6 +133,7 @@ namespace Infra.Testy.Jednostkowe
 
 			string wiersze = null;
 			string[] naglowki = null, siatka = null;
+			bool dwieLinie = false;
 			Uruchom("e-ZLA - Dysponowanie zwolnień lekarskich z ZUS", f =>
 			{
 				if (f is FrmEZLA_Dysponowanie)
@@ -141,6 +142,9 @@ namespace Infra.Testy.Jednostkowe
 					Control dgMain = f.Controls.Find("dgMain", true).Single();
 					naglowki = Ekran.Naglowki(dgMain).Take(3).ToArray();
 					siatka = Ekran.Wiersze(dgMain);
+					// Komórki "nazwisko / imię" itd. mają dwie linie: siatka je zawija, a wiersz (z wysokością wg treści) mieści obie.
+					C1.Win.C1FlexGrid.C1FlexGrid c1 = (C1.Win.C1FlexGrid.C1FlexGrid)dgMain;
+					dwieLinie = c1.Styles.Normal.WordWrap && Ekran.Siatka(dgMain).Rows.Cast<DataGridViewRow>().Where(w => !w.Frozen).All(w => w.Height >= 2 * dgMain.Font.Height + 4);
 					DataSet ds = (DataSet)f.GetType().GetField("ds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
 					wiersze = string.Join(";", ds.Tables["KPImportZLA"].Rows.Cast<DataRow>().Where(r => ((string)r["Seria"]) == seria)
 						.Select(r => r["Numer"] + " " + r["CustNazwiskoImie"].ToString().Replace(Environment.NewLine, " ")));
@@ -149,6 +153,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("0001 NOWAK ANNA;0002 NIEZNANY JAN", wiersze);
 			Assert.Equal(new[] { "Nazwisko\nImię", "PESEL\nWiek", "Okres zw. od\ndo" }, naglowki.Select(n => n.Replace("\r", "")));
 			Assert.Contains(siatka, w => w.StartsWith("NOWAK" + Environment.NewLine + "ANNA|" + Pesel + Environment.NewLine));
+			Assert.True(dwieLinie);
 		}
 	}
 }

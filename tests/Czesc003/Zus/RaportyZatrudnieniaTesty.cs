@@ -64,8 +64,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', 'T962', 'na okres próbny')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900962, '1', 'P', 'T962', @0)",
 				miesiac.AddDays(9), DbType.DateTime, 8);
-			// Bez komórki organizacyjnej (okno nowej umowy zapisuje ją tylko wybraną).
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (900962, '1', '1', @0, 'U', '001/001')",
+			// Bez komórki organizacyjnej i wymiaru etatu (okno umowy zapisuje je tylko wpisane, po ostrzeżeniu o brakach).
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (900962, '1', '1', @0, 'U')",
 				miesiac.AddDays(9), DbType.DateTime, 8);
 
 			bool okno = false;

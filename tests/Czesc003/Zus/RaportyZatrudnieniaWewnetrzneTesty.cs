@@ -61,7 +61,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900971, '1', '1', @0, 'U', 'K1', '001/001'),"
 				+ " (900971, '1', '1', @1, 'A', 'K2', '001/001')", miesiac.AddYears(-1), DbType.DateTime, 8, miesiac.AddDays(9), DbType.DateTime, 8);
 
-			bool okno = false;
+			string[] grupy = null;
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyZatrudnieniaWewnetrzne));
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
@@ -69,7 +69,8 @@ namespace Infra.Testy.Jednostkowe
 			{
 				foreach (Form f in Application.OpenForms.OfType<Infra.KP.RaportyZatrudnienia.Widok.FrmKPWewRaportMiesiecznyWarunki>().Where(f => f.Visible).ToArray())
 				{
-					okno = true;
+					// Lista "Grupa umów" (pierwsza w oknie) pokazuje nazwy grup, które okno dopuszcza.
+					grupy = f.Controls.OfType<ComboBox>().First().Items.Cast<object>().Select(o => o.ToString()).ToArray();
 					f.Close();
 				}
 				if (++tykniecia > 60) zegar.Stop();
@@ -77,7 +78,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
-			Assert.True(okno);
+			Assert.Equal(new[] { "Wszystkie", "Z_rejestru_RUO" }, grupy);
 
 			// Wydruk okna liczy ruchy tak jak kontroler dla warunków miesiąca (wszystkie grupy umów).
 			var warunki = new WewRaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, GrupaUmow = Infra.XInfra.XKP.StrukturyDanychKP.TypUmowyOPraceEnum.Wszystkie };

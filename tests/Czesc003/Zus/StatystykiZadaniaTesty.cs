@@ -116,6 +116,104 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new string[0], oczekiwanie);
 		}
 
+		[Theory]
+		[InlineData("StatystykiSredniomiesieczneXKP", "LpNaliczenia")]
+		[InlineData("StatystykiSredniomiesieczneImienneXKP", "LpNaliczenia")]
+		[InlineData("StatystykiPunktoweXKP", "DataStanu")]
+		public void PokazOtwieraOknoWarunkowPrezentacji(string metoda, string kolumna)
+		{
+			// Pokaż na naliczeniu testu (punktowe: na dwóch dniach) otwiera okno warunków prezentacji.
+			baza.PolBezW("insert into KPStArchD (SySlow, DataStanu, OkresO) values ('XKP', @0, @1)", dzien.AddDays(1), DbType.DateTime, 8, CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == metoda);
+			string warunki = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.StartsWith("FrmWarunkiPrezentacji"));
+				FrmStatystykiWybor wybor = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
+				if (okno != null)
+				{
+					warunki = okno.Text;
+					okno.Close();
+				}
+				else if (wybor != null && krok++ == 0)
+				{
+					DataGridView siatka = wybor.Controls.OfType<DataGridView>().Single();
+					siatka.ClearSelection();
+					foreach (DataGridViewRow w in siatka.Rows)
+						w.Selected = new object[] { dzien, dzien.AddDays(1), 999901 }.Contains(((DataRowView)w.DataBoundItem).Row[kolumna]);
+					wybor.BeginInvoke((Action)(() => Wszystkie(wybor).OfType<Button>().Single(b => b.Text == "P&okaż").PerformClick()));
+				}
+				else if (wybor != null && (warunki != null || krok > 20))
+					wybor.Close();
+				if (krok > 60) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			Assert.NotNull(warunki);
+		}
+
+		[Fact]
+		public void PokazOtwieraWarunkiPrezentacjiZOpisamiKryteriow()
+		{
+			// Stany dzienne → Pokaż na naliczeniu testu: okno warunków prezentacji pokazuje w listach opisy
+			// (status "Pracownik", jednostka "Osoby"), a kody zostają wartościami list; Wydruk wg typu umowy
+			// pokazuje w podglądzie tekst raportu ze stanem na dzień, a Wykres - okno wykresu.
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiDzienneXKP");
+			string[] listy = null;
+			string podglad = null, wykres = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmWarunkiPrezentacji warunki = Application.OpenForms.OfType<FrmWarunkiPrezentacji>().FirstOrDefault(f => f.Visible);
+				FrmStatystykiWybor okno = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
+				C1.Win.C1Preview.C1PrintPreviewDialog wydruk = Application.OpenForms.OfType<C1.Win.C1Preview.C1PrintPreviewDialog>().FirstOrDefault(f => f.Visible);
+				if (wydruk != null)
+				{
+					// Tekst raportu, a nie podgląd drukarki (tu nie ma drukarek).
+					podglad = Wszystkie(wydruk).OfType<PrintPreviewControl>().Any(p => p.Visible) ? ""
+						: string.Join(" ", Wszystkie(wydruk).OfType<TextBox>().Where(t => t.Visible).Select(t => t.Text));
+					wydruk.Close();
+				}
+				else if (warunki != null && listy == null)
+				{
+					listy = new[] { "cmdStatusZatrudnionych", "cmbJednostkaSumowania" }.Select(n => (ComboBox)warunki.Controls.Find(n, true).Single())
+						.Select(c => c.Text + "=" + c.SelectedValue).ToArray();
+					((ComboBox)warunki.Controls.Find("cmbKryteriaPodstawowe", true).Single()).SelectedValue = CntrlKPStatystyki.Kryterium2Kod;
+					warunki.BeginInvoke((Action)(() => ((Button)warunki.Controls.Find("btnWydruk", true).Single()).PerformClick()));
+				}
+				else if (Application.OpenForms.Cast<Form>().Any(f => f.Visible && Wszystkie(f).OfType<Infra.KP.Statystyki.Prezentacja.UCStatystykiWykres>().Any()))
+				{
+					Form ow = Application.OpenForms.Cast<Form>().First(f => f.Visible && Wszystkie(f).OfType<Infra.KP.Statystyki.Prezentacja.UCStatystykiWykres>().Any());
+					wykres = ow.Text;
+					ow.Close();
+				}
+				else if (warunki != null && podglad != null && wykres == null && krok++ == 1)
+					warunki.BeginInvoke((Action)(() => ((Button)warunki.Controls.Find("btnWykres", true).Single()).PerformClick()));
+				else if (warunki != null && podglad != null && (wykres != null || krok > 20))
+					warunki.Close();
+				else if (okno != null && krok++ == 0)
+				{
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					siatka.ClearSelection();
+					siatka.Rows.Cast<DataGridViewRow>().Single(w => dzien.Equals(((DataRowView)w.DataBoundItem).Row["DataStanu"])).Selected = true;
+					okno.BeginInvoke((Action)(() => Wszystkie(okno).OfType<Button>().Single(b => b.Text == "P&okaż").PerformClick()));
+				}
+				else if (okno != null && listy != null)
+					okno.Close();
+				if (krok > 60) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			Assert.Equal(new[] { "Pracownik=P", "Osoby=O" }, listy);
+			Assert.Contains(dzien.ToShortDateString(), podglad);
+			Assert.NotNull(wykres);
+		}
+
 		static System.Collections.Generic.IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }
 	}
 }

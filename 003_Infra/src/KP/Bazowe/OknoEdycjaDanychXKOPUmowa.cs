@@ -121,10 +121,10 @@ namespace Infra.KP.Bazowe
             sposobzakonczText.Value = umowa.kodZakoncz ?? "";
         }
 
-        /// <summary>Data do pola; data zerowa (brak daty) - puste pole.</summary>
+        /// <summary>Data do pola; data minimalna i wcześniejsze (brak daty) - puste pole.</summary>
         private static object Data(DateTime d)
         {
-            return d <= XKPConst.DataZerowa ? (object)DBNull.Value : d;
+            return d <= XKPConst.DataMinimalna ? (object)DBNull.Value : d;
         }
 
         /// <summary>Sprawdzenie kontrolki przed zapisem (okna pochodne).</summary>

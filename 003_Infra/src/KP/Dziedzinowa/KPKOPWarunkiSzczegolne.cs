@@ -88,9 +88,10 @@ namespace Infra.KP.Dziedzinowa
         public static List<KPKOPWarunkiSzczegolne> DajObiektyWRoku(int? nrEwid, int rok)
         {
             DateTime od = new DateTime(rok, 1, 1);
-            return baza.PolDajDT_DA("select " + Kolumny + " from KPKOPWarunkiSzczegolne where (NrEwid=@0 OR @0=0) AND OdDnia<=@2 AND DoDnia>=@1 order by NrEwid, OdDnia",
-                Razem(P(nrEwid ?? 0, DbType.Int32), P(od, DbType.DateTime), P(od.AddYears(1).AddDays(-1), DbType.DateTime)))
-                .Rows.Cast<DataRow>().Select(DataRow2KPKOPWarunkiSzczegolne).ToList();
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPKOPWarunkiSzczegolne where (NrEwid=@0 OR @0=0) AND OdDnia<=@2 AND DoDnia>=@1 order by NrEwid, OdDnia",
+                Razem(P(nrEwid ?? 0, DbType.Int32), P(od, DbType.DateTime), P(od.AddYears(1).AddDays(-1), DbType.DateTime)));
+            // Brak okresów w roku: null, jak sprawdza wywołujący (eksport ZSWA pokazuje wtedy "Brak danych dla pracownika").
+            return dt.Rows.Count == 0 ? null : dt.Rows.Cast<DataRow>().Select(DataRow2KPKOPWarunkiSzczegolne).ToList();
         }
 
         /// <summary>

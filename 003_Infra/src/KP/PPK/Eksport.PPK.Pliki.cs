@@ -1,7 +1,7 @@
 // Eksport plików PPK z okna FrmPPKExpImp (brakował w części): zgłoszenia - niezgłoszone zdarzenia
 // instytucji aktywnej do plików XML GRUPA_PPK, składki - wpłaty i korekty miesiąca obu rejestrów do
 // plików CSV. Przed zapisem dane pokazuje FrmPPKExportWykazExportowanychDanych; zapis tylko po
-// akceptacji (pole akceptacja). Wynik (pliki, uwagi) trafia do etykiety okna.
+// akceptacji (pole akceptacja). Wynik (pliki, uwagi) trafia do etykiety okna, brak pliku - też do komunikatu.
 using System;
 using System.Data;
 using System.Linq;
@@ -68,6 +68,9 @@ namespace Infra.KP.PPK
 			lblInfo.Text = (w.CzyUtworzono ? "Utworzono: " + string.Join(", ", w.NazwaPlikow.Select(System.IO.Path.GetFileName)) : "Brak danych do eksportu.")
 				+ (w.BledyIUwagiKonstrukcji.Length > 0 ? " Uwagi: " + string.Join("; ", w.BledyIUwagiKonstrukcji) : "");
 			lblInfo.Refresh();
+			// Okno eksportu zamyka się po eksporcie: brak pliku (i jego uwagi) pokazuje komunikat.
+			if (!w.CzyUtworzono)
+				MessageBox.Show(lblInfo.Text, "PPK", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 	}
 }

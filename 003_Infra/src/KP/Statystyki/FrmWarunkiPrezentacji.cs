@@ -678,7 +678,7 @@ namespace Infra.KP.Statystyki
             cntrl.DajKryteriaDodatkoweMiesieczne(dsKluczWartoscKryteriumDodatkowe);
             cmdKryteriumDodatkowe.SelectedValue = "";
             // Monthly statistics allow only the first summing unit, so the combo is locked to it.
-            cmbJednostkaSumowania.SelectedIndex = 0;
+            bdsJednostkaSumowania.Position = 0;
             cmbJednostkaSumowania.ReadOnly = true;
             lblStanNaDzienMiesiac.Text = EtykietaStanNaMiesiacOpis;
 
@@ -715,7 +715,7 @@ namespace Infra.KP.Statystyki
             cntrl.DajKryteriaDodatkowePunktowe(dsKluczWartoscKryteriumDodatkowe);
             // In this mode the additional criterion is fixed to the first entry and made
             // read-only. infraCombo_ReadOnlyChanged then takes it out of the tab order.
-            cmdKryteriumDodatkowe.SelectedIndex = 0;
+            bdsKryteriumDodatkowe.Position = 0;
             cmdKryteriumDodatkowe.ReadOnly = true;
             lblStanNaDzienMiesiac.Text = EtykietaStanNaPunktyOpis;
 

@@ -367,7 +367,6 @@ namespace Infra.KP.Statystyki {
             // 
             this.bdsROBOsoby.DataMember = "ROBOsoby";
             this.bdsROBOsoby.DataSource = this.dsROBOsoby;
-            this.bdsROBOsoby.Sort = "Kod,AdresPoprzednika,Nazwisko,NrEwid";
             // 
             // rptNaglowek
             // 
@@ -427,6 +426,8 @@ namespace Infra.KP.Statystyki {
             ((System.ComponentModel.ISupportInitialize)(this.dSKluczWartoscStatusZatrudn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dsROBOsoby)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bdsROBOsoby)).EndInit();
+            // Po EndInit: w trakcie inicjowania BindingSource pod Mono nie ma jeszcze listy do sortowania.
+            this.bdsROBOsoby.Sort = "Kod,AdresPoprzednika,Nazwisko,NrEwid";
             ((System.ComponentModel.ISupportInitialize)(this.rptNaglowek)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.rptDetale)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.rptTabelaNazwy)).EndInit();

@@ -99,7 +99,7 @@ namespace Infra.KP.Statystyki {
             cntrl.DajJednostkiSumowaniaMiesieczne(dsKluczWartoscJednostkaSumowania);
             cntrl.DajStatusOsobMiesieczne(dSKluczWartoscStatusZatrudn);
             // The monthly summation unit is fixed to the first entry and cannot be changed.
-            cmbJednostkaSumowania.SelectedIndex = 0;
+            bdsJednostkaSumowania.Position = 0;
             cmbJednostkaSumowania.ReadOnly = true;
             lblStanNaDzienMiesiac.Text = EtykietaStanNaMiesiacOpis;
             System.Globalization.DateTimeFormatInfo formatNazwyMiesiaca = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;

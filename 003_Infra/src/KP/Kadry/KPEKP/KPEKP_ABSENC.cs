@@ -172,6 +172,8 @@ namespace Infra.KP.Kadry.KPEKP
             // Inicjalizacja komponentów
             InitControls();
 
+            // Under Mono a binding source on a relation sorts only with a parent row: the person is read first.
+            referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
             // Ustawienie połączeń danych, komponentów
             InitDataBindings();
 
@@ -772,6 +774,9 @@ namespace Infra.KP.Kadry.KPEKP
 
         public override void WczytanieDanychWybranejOsoby()
         {
+            // Under Mono, EndInit of the shared binding source in InitializeComponent already raises CurrentChanged,
+            // before the constructor has set the controller; OtworzOknoDoEdycji reads the person again.
+            if (referencjaCtrl == null) return;
             SuspendLayout();
 
             base.WczytanieDanychWybranejOsoby();

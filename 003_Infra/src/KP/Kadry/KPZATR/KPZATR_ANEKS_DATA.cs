@@ -250,7 +250,7 @@ namespace Infra.KP.Kadry.KPZATR
             }
             // The calendar is always refilled, with no untouched check; for example, 5 becomes
             // "05".
-            kalendarzProstySlownik.Text = daneKPKHP.kalendarz.ToString("00");
+            kalendarzProstySlownik.Text = daneKPKHP.kalendarz == 0 ? "" : daneKPKHP.kalendarz.ToString("00");
 
 			// etat is parsed by FromString00L00M. Its numerator and denominator are written only
 			// if untouched.

@@ -1,7 +1,7 @@
 // Okno umowy cywilnoprawnej (brakowało w częściach; napisane z wywołania CntrlKPZATR_UC_UMOWA.PokazSlownik i
 // wewnętrznych metod kontrolera, które obsługuje): wzór płac umowy na dzień zmiany, jej rachunki i składniki
 // wybranego rachunku; przyciski generują składki ZUS do wzoru, nową ratę, numer rachunku, składniki rachunku,
-// wyliczenie listą płac i wycofanie rachunku.
+// wyliczenie listą płac i wycofanie rachunku. Wartość składnika wzoru wpisywana w siatce wzoru.
 using System;
 using System.Data;
 using System.Windows.Forms;
@@ -32,6 +32,10 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
             dgvRachunki.DataSource = ds.Rachunki;
             dgvSkladniki.DataSource = dsSkladniki.KPUCRachSkl;
             dgvRachunki.SelectionChanged += (s, e) => WczytajSkladniki();
+            // Wartość składnika wzoru wpisywana w siatce wzoru (inne kolumny tylko do odczytu), zapis przez KPUCPlaceWzor.Modyfikuj.
+            dgvWzor.ReadOnly = false;
+            dgvWzor.CellBeginEdit += (s, e) => e.Cancel = dgvWzor.Columns[e.ColumnIndex].DataPropertyName != "Wartosc";
+            dgvWzor.CellEndEdit += (s, e) => ZapiszWartoscWzoru(dgvWzor.Rows[e.RowIndex].DataBoundItem as DataRowView);
             dtpDataZmiany.ValueChanged += (s, e) => WczytajWzor();
             WczytajWzor();
             WczytajRachunki();
@@ -51,6 +55,20 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
         private void WczytajWzor()
         {
             cntrl.GetDataWzor(ds, umowa.nrEwid, umowa.typUmowy, umowa.nrUmowy, dtpDataZmiany.Value.Date);
+        }
+
+        private void ZapiszWartoscWzoru(DataRowView w)
+        {
+            if (w == null) return;
+            w.EndEdit();
+            try
+            {
+                KPUCPlaceWzor.DataRow2KPUCPlaceWzor(w.Row).Modyfikuj();
+            }
+            catch (Exception ex)
+            {
+                OknaDialogowe.ErrorSzablon(ex.Message, ex);
+            }
         }
 
         private void WczytajRachunki()

@@ -106,7 +106,7 @@ namespace Infra.KP.RaportyZatrudnienia.DostepDoDanych
         private DSRuchZatrMiesKomorkaEtat KomorkaEtat(string typUmowy, int nrEwid, string nrUmowy, DateTime dataZmiany, string porownanie)
         {
             DSRuchZatrMiesKomorkaEtat ds = new DSRuchZatrMiesKomorkaEtat();
-            baza.PolDajDS_DA("select coalesce(h.Komorka, '') KPKHPKomorka, h.Etat KPKHPEtat from KPKHP h where h.TypUmowy=@0 AND h.NrEwid=@1 AND h.NrUmowy=@2"
+            baza.PolDajDS_DA("select coalesce(h.Komorka, '') KPKHPKomorka, coalesce(h.Etat, '') KPKHPEtat from KPKHP h where h.TypUmowy=@0 AND h.NrEwid=@1 AND h.NrUmowy=@2"
                 + " AND h.DataZmiany" + porownanie + "@3 order by h.DataZmiany desc limit 1", "KomorkaEtat", ds,
                 Razem(Umowa(typUmowy, nrEwid, nrUmowy), dataZmiany, DbType.DateTime, 8));
             return ds;

@@ -124,7 +124,6 @@ namespace Infra.KP.Statystyki.Prezentacja {
             // 
             this.bdsOgolem.DataMember = "StatystykiSuma";
             this.bdsOgolem.DataSource = this.dsOgolem;
-            this.bdsOgolem.Sort = "[WartoscSort] desc";
             // 
             // dsOgolem
             // 
@@ -228,7 +227,6 @@ namespace Infra.KP.Statystyki.Prezentacja {
             // 
             this.bdsPodst.DataMember = "StatystykiSuma";
             this.bdsPodst.DataSource = this.dsPodst;
-            this.bdsPodst.Sort = "[WartoscSort] desc";
             // 
             // dsPodst
             // 
@@ -325,6 +323,8 @@ namespace Infra.KP.Statystyki.Prezentacja {
             ((System.ComponentModel.ISupportInitialize)(this.chrWykresOgolem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bdsOgolem)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dsOgolem)).EndInit();
+            // Po EndInit zbioru i źródła, bez nawiasów: BindingSource pod Mono nie sortuje w trakcie inicjowania ani nie czyta "[kolumna]".
+            this.bdsOgolem.Sort = "WartoscSort desc";
             this.tsOgolem.ResumeLayout(false);
             this.tsOgolem.PerformLayout();
             this.tscPodst.ContentPanel.ResumeLayout(false);
@@ -335,6 +335,8 @@ namespace Infra.KP.Statystyki.Prezentacja {
             ((System.ComponentModel.ISupportInitialize)(this.chrWykresPodst)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bdsPodst)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dsPodst)).EndInit();
+            // Po EndInit zbioru i źródła, bez nawiasów: BindingSource pod Mono nie sortuje w trakcie inicjowania ani nie czyta "[kolumna]".
+            this.bdsPodst.Sort = "WartoscSort desc";
             this.tsPodst.ResumeLayout(false);
             this.tsPodst.PerformLayout();
             this.ResumeLayout(false);

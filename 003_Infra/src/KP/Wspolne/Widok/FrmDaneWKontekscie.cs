@@ -55,6 +55,8 @@ namespace Infra.KP.Wspolne.Widok
 			toolStripContainer.ContentPanel.Controls.Add(panelNazwiskoImiona);
 			ClientSize = new System.Drawing.Size(680, 460);
 			Controls.Add(toolStripContainer);
+			// Karta pokazana z okna wyboru zaraz po oknie warunków początkowych daje się aktywować nad nim (Mono).
+			Load += delegate { OknaModalne.Przywroc(); };
 			bdsWybraneOsoby.CurrentChanged += delegate
 			{
 				if (zf != null && bdsWybraneOsoby.Position >= 0) zf.WybranaOsobaIndex = bdsWybraneOsoby.Position;

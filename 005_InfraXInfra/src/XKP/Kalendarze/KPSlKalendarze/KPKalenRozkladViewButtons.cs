@@ -20,6 +20,9 @@ namespace Infra.XInfra.XKP.Kalendarze.KPSlKalendarze
             buttonSwieta = Przycisk("buttonSwieta", "Ś&więta", 3);
             this.Name = "KPKalenRozkladViewButtons";
             this.Size = new Size(4 * 81 + 3, 29);
+            // Docked to fill the window's still hidden, narrow panel, the control keeps the width of its four buttons:
+            // the window sizes that panel from it when the schedule tab is chosen.
+            this.MinimumSize = this.Size;
         }
 
         private Button Przycisk(string nazwa, string tekst, int nr)

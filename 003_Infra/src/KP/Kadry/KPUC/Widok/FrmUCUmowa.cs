@@ -2,7 +2,8 @@
 // słownika KPSlUmowy spoza umów o pracę, numer, okres, przedmiot ze słownika przedmiotów, wypłata w ratach, status) albo
 // zakończenie umowy (data i kod sposobu zakończenia ze słownika KPSlZUmowy). Brakowało w częściach; pola wzięte z tego,
 // czego potrzebuje kontroler CntrlUC (Zapisz, Modyfikuj, ZakonczUmowe, Dopisz_przedm_um) i z jego wartości domyślnych
-// (daj_data_roz, Daj_Kol_NrUm, daj_status).
+// (daj_data_roz, Daj_Kol_NrUm, daj_status). Rodzaj przychodu umowy ze słownika KPSlRodzPrzy; jego wybór lub zmiana
+// tworzy składniki wzoru płac umowy (CntrlKPZATR_UC_UMOWA.KPUCGenerujSkladnikiRodzPrzy / KPUCUsunSkladnikiRodzPrzy).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -11,6 +12,7 @@ using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPUC.Logika;
+using Infra.KP.Kadry.KPZATR_UC_UMOWA;
 using Infra.KP.Slowniki;
 using Infra.Standardy;
 using Infra.XInfra.XKP;
@@ -25,6 +27,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
         private readonly KPKUPiC umowa;
         private readonly bool zakonczenie;
         private readonly List<KPSlUmowy> rodzaje = new List<KPSlUmowy>();
+        private readonly List<KPSlRodzPrzy> przychody = new List<KPSlRodzPrzy>();
 
         private readonly ComboBox comboRodzaj = new ComboBox { Name = "comboRodzaj", DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
         private readonly TextBox textNrUmowy = new TextBox { Name = "textNrUmowy", Width = 120 };
@@ -35,6 +38,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
         private readonly NumericUpDown numIloscRat = new NumericUpDown { Name = "numIloscRat", Minimum = 0, Maximum = 999, Value = 1, Width = 60 };
         private readonly NumericUpDown numIlMcyPowt = new NumericUpDown { Name = "numIlMcyPowt", Minimum = 1, Maximum = 12, Value = 1, Width = 60 };
         private readonly TextBox textStatus = new TextBox { Name = "textStatus", Width = 60 };
+        private readonly ComboBox comboPrzychod = new ComboBox { Name = "comboPrzychod", DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
         private readonly DateTimePicker dataZakoncz = new DateTimePicker { Name = "dataZakoncz", Format = DateTimePickerFormat.Short, Width = 120 };
         private readonly TextBox textKodZakoncz = new TextBox { Name = "textKodZakoncz", Width = 120 };
         private readonly Label labelNazwaZakoncz = new Label { Name = "labelNazwaZakoncz", AutoSize = true };
@@ -84,6 +88,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
                 wiersz("Ilość rat", numIloscRat);
                 wiersz("Co ile miesięcy", numIlMcyPowt);
                 wiersz("Status zatrudnionego", textStatus);
+                wiersz("Rodzaj przychodu", comboPrzychod);
                 WypelnijSlowniki();
                 if (umowa == null)
                 {
@@ -121,6 +126,14 @@ namespace Infra.KP.Kadry.KPUC.Widok
             }
             foreach (DataRow r in upr.DajDostepBd().PolDajDT_DA("select Opis from XSlPrzedmUC order by Opis").Rows)
                 comboPrzedmiot.Items.Add(r["Opis"].ToString());
+            // Rodzaj przychodu umowy (KPKUPiC.KodPrzych) ze słownika rodzajów przychodów; pierwsza pozycja - brak.
+            comboPrzychod.Items.Add("");
+            foreach (DataRow r in KPSlRodzPrzy.DajWszystko(new DataSet()).Tables["KPSlRodzPrzy"].Rows)
+            {
+                przychody.Add(KPSlRodzPrzy.DataRow2KPSlRodzPrzy(r));
+                comboPrzychod.Items.Add(przychody[przychody.Count - 1].kodPrzych + " - " + przychody[przychody.Count - 1].nazwa);
+            }
+            comboPrzychod.SelectedIndex = 0;
         }
 
         /// <summary>Wartości domyślne nowej umowy: początek po ostatniej umowie tego rodzaju (przy zmianie rodzaju), numer kolejny i status.</summary>
@@ -145,6 +158,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
             numIloscRat.Value = Math.Min(numIloscRat.Maximum, umowa.iloscRatUC);
             numIlMcyPowt.Value = Math.Max(numIlMcyPowt.Minimum, Math.Min(numIlMcyPowt.Maximum, umowa.ilMcyPowt));
             textStatus.Text = umowa.statusZatrudn;
+            comboPrzychod.SelectedIndex = przychody.FindIndex(p => p.kodPrzych == (umowa.kodPrzych ?? "").Trim()) + 1;
         }
 
         private KPSlZUmowy SposobZakonczenia()
@@ -197,6 +211,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
             ent.iloscRatUC = (int)numIloscRat.Value;
             ent.ilMcyPowt = (int)numIlMcyPowt.Value;
             ent.statusZatrudn = textStatus.Text.Trim();
+            ent.kodPrzych = comboPrzychod.SelectedIndex > 0 ? przychody[comboPrzychod.SelectedIndex - 1].kodPrzych : null;
             ent.oper = upr.Login;
             ent.dataCzas = DateTime.Now;
             KPKUPiCDaneUmowy dane = (umowa == null ? null : KPKUPiCDaneUmowy.DajObiekt(umowa.typUmowy, umowa.nrEwid, umowa.nrUmowy))
@@ -208,6 +223,14 @@ namespace Infra.KP.Kadry.KPUC.Widok
                 if (umowa == null) cntrlUC.Zapisz(ent, dane);
                 else cntrlUC.Modyfikuj(ent, umowa, dane);
                 cntrlUC.Dopisz_przedm_um(ent.przedmUC);
+                // Zmiana rodzaju przychodu: składniki dawnego rodzaju usunięte ze wzoru płac umowy, nowego dopisane od początku umowy.
+                string dawnyPrzychod = umowa == null ? "" : (umowa.kodPrzych ?? "").Trim();
+                if (dawnyPrzychod != (ent.kodPrzych ?? ""))
+                {
+                    CntrlKPZATR_UC_UMOWA wzor = new CntrlKPZATR_UC_UMOWA(upr);
+                    if (dawnyPrzychod.Length > 0) wzor.KPUCUsunSkladnikiRodzPrzy(ent.nrEwid, ent.typUmowy, ent.nrUmowy, dawnyPrzychod);
+                    if (ent.kodPrzych != null) wzor.KPUCGenerujSkladnikiRodzPrzy(ent.nrEwid, ent.typUmowy, ent.nrUmowy, ent.kodPrzych, ent.dataUmowyOd);
+                }
             }
             catch (Exception e)
             {
