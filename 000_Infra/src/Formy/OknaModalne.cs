@@ -12,7 +12,8 @@ namespace Infra.Formy
 	/// <summary>Przywraca pod Mono kontekst okien modalnych po zamknięciu dialogów otwartych z nich.</summary>
 	public static class OknaModalne
 	{
-		static readonly FieldInfo kontekst = typeof(Form).GetField("context", BindingFlags.NonPublic | BindingFlags.Instance);
+		static readonly FieldInfo kontekst = typeof(Form).GetField("context", BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo f
+			&& f.FieldType == typeof(ApplicationContext) ? f : null;
 		static bool wlaczone;
 
 		/// <summary>Włącza przywracanie (raz na proces).</summary>
@@ -28,7 +29,7 @@ namespace Infra.Formy
 		/// pokazaniem na ekranie, gdy pętla nie była jeszcze bezczynna).</summary>
 		public static void Przywroc()
 		{
-			if (kontekst == null || kontekst.FieldType != typeof(ApplicationContext))
+			if (kontekst == null)
 				return;
 			foreach (Form f in Application.OpenForms)
 				if (f.Modal && kontekst.GetValue(f) == null)
