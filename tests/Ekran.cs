@@ -26,7 +26,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				dgv.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
 				// A C1 grid's fixed rows below its header stand first among the DataGridView's rows: not data.
-				int stale = grid is C1.Win.C1FlexGrid.C1FlexGrid g ? Math.Max(g.Rows.Fixed - 1, 0) : 0;
+				int stale = grid is C1.Win.C1FlexGrid.C1FlexGrid g ? Enumerable.Range(1, Math.Max(g.Rows.Fixed - 1, 0)).Count(i => g.Rows[i].Visible) : 0;
 				return dgv.Rows.Cast<DataGridViewRow>().Where(w => !w.IsNewRow && w.Index >= stale)
 					.Select(w => string.Join("|", w.Cells.Cast<DataGridViewCell>().Where(k => k.Visible)
 						.Select(k => Narysowana(b, dgv.GetCellDisplayRectangle(k.ColumnIndex, k.RowIndex, true)) ? Convert.ToString(k.FormattedValue) : "")))

@@ -95,7 +95,7 @@ namespace Infra.Testy.Jednostkowe
 							poza.Add(okno.GetType().Name + ": " + c.Text + " " + c.Bounds);
 					// Podpis przycisku paska (np. dwuwierszowy pod ikoną) mieści się w przycisku.
 					foreach (ToolStripItem i in Kontrolki(okno).OfType<ToolStrip>().Where(p => p.Visible).SelectMany(p => p.Items.Cast<ToolStripItem>()).Where(i => i.Visible && i.DisplayStyle != ToolStripItemDisplayStyle.Image))
-						if (i.Bounds.Height < TextRenderer.MeasureText(i.Text, i.Font).Height)
+						if (i.Bounds.Height < TextRenderer.MeasureText(i.Text, i.Font).Height || i.Bounds.Width < TextRenderer.MeasureText((i.Text ?? "").Replace("&", ""), i.Font).Width)
 							poza.Add(okno.GetType().Name + ": " + i.Text + " " + i.Bounds);
 					okno.Close();
 				}

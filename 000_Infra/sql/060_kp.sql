@@ -186,6 +186,22 @@ CREATE TABLE IF NOT EXISTS KPSlAlgorytm (
     PRIMARY KEY (NrAlgorytmu)
 );
 
+-- Słownik algorytmów KP: algorytm 8 (podstawa zasiłku wg ustawy o świadczeniach z tytułu choroby i macierzyństwa,
+-- CntrlKPAlgorytmy.KPAlgorytm8_ObliczPodstawy); bez niego okno algorytmu nie przyjmie numeru 8, a definicja wyrównania
+-- zasiłku macierzyńskiego (FrmPlaZasilkiMinimalnyDefinicja) żadnego zasiłku.
+INSERT IGNORE INTO KPSlAlgorytm (NrAlgorytmu, Opis, Par1_typ, Par1_Format, Par1_Opis, Par2_Typ, Par2_Format, Par2_Opis,
+    Par3_Typ, Par3_Format, Par3_Opis, Par4_Typ, Par4_Format, Par4_Opis, Par5_Typ, Par5_Format, Par5_Opis,
+    Par6_Typ, Par6_Format, Par6_Opis, Par8_Typ, Par8_Format, Par8_Opis, Oper, DataCzas)
+VALUES (8, 'Podstawa zasiłku wg ustawy o świadczeniach z tytułu choroby i macierzyństwa',
+    'K', 'XXXXXXX', 'Klucz podstawy brutto miesiąca',
+    'K', 'XXXXXXX', 'Klucz podstawy do uzupełnienia za czas absencji',
+    'K', 'XXXXXXX', 'Klucz absencji',
+    'K', 'XXXXXXX', 'Klucz składników kwartalnych',
+    'K', 'XXXXXXX', 'Klucz składników rocznych',
+    'N', '999', 'Procent zasiłku',
+    'K', 'XXXXXXX', 'Klucz innych wypłat w miesiącu (brutto)',
+    'INSTALACJA', NULL);
+
 -- Osoby na listach płac (KPWyplatyOsoby): RejestrLP 'P' umowy o pracę, 'C' cywilnoprawne.
 CREATE TABLE IF NOT EXISTS KPWyplatyOsoby (
     OkresO int NOT NULL,

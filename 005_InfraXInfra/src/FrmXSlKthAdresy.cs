@@ -36,7 +36,7 @@ namespace Infra.XInfra
 			grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			foreach (string[] k in new[] { new[] { "NrKol", "Nr" }, new[] { "Nazwa", "Adresat" }, new[] { "KodPoczt", "Kod" }, new[] { "Ulica", "Ulica" }, new[] { "NrDomu", "Nr domu" }, new[] { "Domyslny", "Domyślny" } })
 			{
-				DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+				DataGridViewColumn c = k[0] == "Domyslny" ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
 				c.Name = c.DataPropertyName = k[0];
 				c.HeaderText = k[1];
 				grid.Columns.Add(c);

@@ -45,6 +45,7 @@ namespace Infra.Testy.Jednostkowe
 		void Usun()
 		{
 			baza.PolBezW("delete from XSlKth where SySlow=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XSlKthKoresp where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSZlec where SySlowKth=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TKK", DbType.String, 3);
 		}
@@ -72,6 +73,35 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegar.Dispose(); }
 
 			Assert.Equal(new[] { "K1/Pierwszy", "K2/Drugi" }, wiersze.OrderBy(w => w).ToArray());
+		}
+
+		[Fact]
+		public void AdresyPokazujaAdresDomyslnyPolemWyboru()
+		{
+			baza.PolBezW("insert into XSlKthKoresp (SySlow, SyKth, NrKol, Domyslny) values (@0, @1, 1, @2)", "TKK", DbType.AnsiString, 3, "K1", DbType.AnsiString, 2, true, DbType.Boolean, 1);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlKth) && p.Opis == "Słownik kontrahentów");
+			DataGridViewCell komorka = null;
+			bool klik = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlKthAdresy adresy = Application.OpenForms.OfType<FrmXSlKthAdresy>().FirstOrDefault();
+				FrmXSlKth okno = Application.OpenForms.OfType<FrmXSlKth>().FirstOrDefault();
+				if (adresy != null) { zegar.Stop(); komorka = adresy.Controls.OfType<DataGridView>().Single().Rows[0].Cells["Domyslny"]; adresy.Close(); okno.Close(); return; }
+				if (okno == null || !okno.Visible || klik) return;
+				klik = true;
+				DataGridView grid = okno.Controls.OfType<DataGridView>().Single();
+				grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["SyKth"].Value) == "K1").Cells["SyKth"];
+				okno.BeginInvoke(new Action(() => okno.Controls.OfType<Button>().Single(b => b.Text == "&Adresy").PerformClick()));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			// adres domyślny: zaznaczone pole wyboru, nie tekst "True"
+			Assert.IsType<DataGridViewCheckBoxCell>(komorka);
+			Assert.Equal(true, komorka.Value);
 		}
 
 		[Fact]

@@ -42,7 +42,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1);
+			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1, @2)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1, kod + "N", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "N", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPSlKlZal where KodKlucza in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "K", DbType.AnsiString, kod.Length + 1);
 		}
@@ -78,6 +78,34 @@ namespace Infra.Testy.Jednostkowe
 			List<string> kody = Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl");
 			Assert.Contains(kod, kody);
 			Assert.DoesNotContain(kod + "A", kody);
+		}
+
+		[Fact]
+		public void SlownikAbsencjiDopisujeAbsencje()
+		{
+			// okno dopisania jest modalne: obsługuje je drugi zegar; symbol słownika (A) proponuje okno
+			Timer zegarDopisz = new Timer { Interval = 200 };
+			zegarDopisz.Tick += delegate
+			{
+				Form dopisz = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik płac");
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("txtKodSkl", true).Single().Text = kod + "N";
+				dopisz.Controls.Find("txtNazwaSkr", true).Single().Text = "ABSENCJA NOWA";
+				dopisz.Controls.Find("txtTypSkPl", true).Single().Text = "W";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarDopisz.Start();
+			string[] wiersze = null;
+			Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik absencji z pełną obsługą", "KodSkl", okno =>
+			{
+				((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				wiersze = Ekran.Wiersze(okno.Controls.Find("grid", true).Single());
+			});
+			zegarDopisz.Dispose();
+			Assert.Contains(kod + "N|A|ABSENCJA NOWA|W", wiersze);
+			Assert.Equal("ABSENCJA NOWA", baza.PolDajStr("select NazwaSkr from XSlSkPl where SySlowSkPl='A' AND TypSkPl='W' AND KodSkl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
 		}
 
 		[Fact]

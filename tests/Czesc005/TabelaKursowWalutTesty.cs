@@ -112,6 +112,7 @@ namespace Infra.Testy.Jednostkowe
 			List<string> waluty = new List<string>();
 			string naglowki = null, poTab = null;
 			string[] widoczne = null;
+			bool pasek = true;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -121,6 +122,7 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				BindingSource bds = (BindingSource)((C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dg", true)[0]).DataSource;
 				naglowki = string.Join("|", Ekran.Naglowki(okno.Controls.Find("dg", true)[0]));
+				pasek = okno.Controls.Find("infraFormExtender1", true)[0].Visible;
 				foreach (DataRowView r in bds.List) waluty.Add(Convert.ToString(r["SyWaluty"]));
 				// Kursy wpisane w siatce jak przez użytkownika: kupno, Tab, sprzedaż, Tab - kursor w kupnie następnej waluty.
 				DataGridView dgv = okno.Controls.Find("dg", true)[0].Controls.OfType<DataGridView>().First();
@@ -142,6 +144,8 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Contains("TQX", waluty);
 			Assert.Equal("TQY/KursKupno", poTab);
+			// pole komunikatu walidacji bez komunikatu nie leży pustym paskiem na siatce
+			Assert.False(pasek);
 			Assert.Contains("TQX|Waluta testowa|1|4,5000|4,6000|", widoczne);
 			Assert.Equal("Waluta|Nazwa waluty|Przelicznik|Kurs kupna|Kurs sprzedaży|Nr tabeli", naglowki);
 			XTabKursowWalut kurs = XTabKursowWalut.DajObiekt(OkresTestu, "TKW", "TQX", DateTime.Today);

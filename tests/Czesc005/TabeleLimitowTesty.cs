@@ -24,6 +24,7 @@ namespace Infra.Testy.Jednostkowe
 		readonly DostepBd baza;
 		readonly Uprawnienia upr;
 		readonly int limity, progresja;
+		string[] kolumny;
 
 		public TabeleLimitowTesty()
 		{
@@ -76,8 +77,10 @@ namespace Infra.Testy.Jednostkowe
 					zegarDopisz.Start();
 					((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
 				}
-				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
+				DataGridView grid = (DataGridView)okno.Controls.Find("grid", true).Single();
+				foreach (DataGridViewRow r in grid.Rows)
 					numery.Add(Convert.ToInt32(r.Cells["NrTablicyKP"].Value));
+				kolumny = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToArray();
 				okno.Close();
 			};
 			zegar.Start();
@@ -106,6 +109,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(Convert.ToInt32(nowa.Rows[0]["NrTablicyKP"]), tylkoLimity);
 
 			List<int> tylkoProgresywne = Tablice(menu, "Tabele progresywne");
+			// siatka pokazuje kolumny, które okno wybiera (SlLimity.Kolumny)
+			Assert.Equal(new[] { "NrTablicyKP", "NazwaSkr", "CzyProgresja", "Opis255" }, kolumny);
 			Assert.Contains(progresja, tylkoProgresywne);
 			Assert.DoesNotContain(limity, tylkoProgresywne);
 		}
@@ -122,12 +127,14 @@ namespace Infra.Testy.Jednostkowe
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPLimity).Assembly);
 			menu.Inicjuj();
 			List<string> progi = new List<string>();
+			string dataPola = null;
 			Timer zegar = new Timer { Interval = 200 }, zegarMacierz = new Timer { Interval = 200 }, zegarProg = new Timer { Interval = 200 };
 			zegarProg.Tick += delegate
 			{
 				KPLimityViewDopiszP prog = Application.OpenForms.OfType<KPLimityViewDopiszP>().FirstOrDefault();
 				if (prog == null) return;
 				zegarProg.Stop();
+				dataPola = prog.Controls.Find("datazmianyDateEdit", true).Single().Text;
 				((C1.Win.C1Input.C1NumericEdit)prog.Controls.Find("stopaNumeric", true).Single()).Value = 20m;
 				((C1.Win.C1Input.C1NumericEdit)prog.Controls.Find("minimumNumeric", true).Single()).Value = 1000.01m;
 				((C1.Win.C1Input.C1NumericEdit)prog.Controls.Find("maksimumNumeric", true).Single()).Value = 5000m;
@@ -165,6 +172,7 @@ namespace Infra.Testy.Jednostkowe
 			// próg z bazy i próg dopisany w oknie progu (od dziś: okno proponuje dzisiejszą datę zmiany) ze zmianami
 			// względem progu z bazy, od razu w macierzy
 			Assert.Equal(new[] { "1:10:1000:False", "1:20:5000:True" }, progi.OrderBy(p => p).ToArray());
+			Assert.Equal(DateTime.Today.ToShortDateString(), dataPola);
 			DataTable zapisane = baza.PolDajDT_DA("select Lp, Kateg, MinMc from KPLimityMc where NrTablicyKP=@0 and DataZmiany=@1", limity, DbType.Int16, 2, DateTime.Today, DbType.DateTime, 8);
 			Assert.Equal(1, zapisane.Rows.Count);
 			Assert.Equal("1", Convert.ToString(zapisane.Rows[0]["Kateg"]));

@@ -516,6 +516,8 @@ namespace Infra.Formy
 
 		protected override void OnAfterDataRefresh(ListChangedEventArgs e)
 		{
+			// Wiersz filtra (ostatni stały) to pola panelu nad siatką, nie wiersz siatki.
+			if (Rows.Fixed > 1 && Rows[wierszFiltra.RowNumber].Visible) Rows[wierszFiltra.RowNumber].Visible = false;
 			base.OnAfterDataRefresh(e);
 			UstawFormatyZer();
 			if (zmieniajWysokosc && Rows.Count > Rows.Fixed) AutoSizeRows();

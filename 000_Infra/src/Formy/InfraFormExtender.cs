@@ -29,6 +29,14 @@ namespace Infra.Formy
 			this.TabStop = false;
 			this.ForeColor = Color.Red;
 			this.AutoEllipsis = true;
+			this.Visible = false;
+		}
+
+		/// <summary>Pole widać tylko z komunikatem: puste nie zasłania kontrolek, na których leży.</summary>
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			Visible = Text.Length > 0;
 		}
 
 		public InfraFormExtender(IContainer container) : this()

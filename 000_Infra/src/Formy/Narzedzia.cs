@@ -43,12 +43,20 @@ namespace Infra.Formy
 			foreach (ToolStripItem e in elementy)
 			{
 				if (e is ToolStripSeparator) continue;
-				Size preferowana = e.GetPreferredSize(Size.Empty);
-				e.AutoSize = false;
-				e.Size = new Size(Math.Max(szerokosc, preferowana.Width), preferowana.Height);
-				// Pasek tak wysoki jak jego przyciski (pasek Mono z AutoSize nie rośnie do ich wysokości, jak pasek .NET).
-				if (e.Owner != null && e.Owner.Height < e.Height + 3) { e.Owner.AutoSize = false; e.Owner.Height = e.Height + 3; }
+				UstawSzerokosc(e, szerokosc);
+				// Podpis nadany później (przyciski dzielone okien wyboru osób biorą tekst domyślnej pozycji po tym wywołaniu) poszerza przycisk.
+				e.TextChanged += (s, a) => UstawSzerokosc((ToolStripItem)s, szerokosc);
 			}
+		}
+
+		private static void UstawSzerokosc(ToolStripItem e, int szerokosc)
+		{
+			e.AutoSize = true;
+			Size preferowana = e.GetPreferredSize(Size.Empty);
+			e.AutoSize = false;
+			e.Size = new Size(Math.Max(szerokosc, preferowana.Width), preferowana.Height);
+			// Pasek tak wysoki jak jego przyciski (pasek Mono z AutoSize nie rośnie do ich wysokości, jak pasek .NET).
+			if (e.Owner != null && e.Owner.Height < e.Height + 3) { e.Owner.AutoSize = false; e.Owner.Height = e.Height + 3; }
 		}
 
 		/// <summary>

@@ -3,7 +3,11 @@
 // menedżer okien aktywuje okno o tym samym (pustym) kontekście, Mono aktywuje z powrotem okno modalne: okno pokazane
 // po takim dialogu (np. karta z okna "Płacowe kartoteki" po oknie warunków początkowych) leży pod oknem modalnym i nie
 // daje się kliknąć. Tu, gdy pętla komunikatów jest bezczynna, okno modalne bez kontekstu dostaje własny. Pole jest
-// czytane przez refleksję; gdzie go nie ma (.NET Framework), nic się nie zmienia.
+// czytane przez refleksję; gdzie go nie ma (.NET Framework), nic się nie zmienia. Tak samo okno pokazane poza ekranem
+// (dialog wyśrodkowany nad mniejszym oknem rodzica) jest raz przesuwane na ekran, jak robi to .NET (CenterToParent).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -15,6 +19,7 @@ namespace Infra.Formy
 		static readonly FieldInfo kontekst = typeof(Form).GetField("context", BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo f
 			&& f.FieldType == typeof(ApplicationContext) ? f : null;
 		static bool wlaczone;
+		static readonly HashSet<Form> naEkranie = new HashSet<Form>();
 
 		/// <summary>Włącza przywracanie (raz na proces).</summary>
 		public static void Wlacz()
@@ -22,18 +27,31 @@ namespace Infra.Formy
 			if (kontekst == null || wlaczone)
 				return;
 			wlaczone = true;
-			Application.Idle += delegate { Przywroc(); };
+			Application.Idle += delegate { Przywroc(); NaEkran(); };
 		}
 
 		/// <summary>Okna modalne bez kontekstu dostają własny (okno pokazywane po dialogu woła to przy wczytaniu, przed
-		/// pokazaniem na ekranie, gdy pętla nie była jeszcze bezczynna).</summary>
+		/// pokazaniem na ekranie, gdy pętla nie była jeszcze bezczynna). Tylko włączone: okno wyłączone przez następny
+		/// dialog dostaje kontekst po nim, bo Mono włącza z powrotem natywnie tylko okno bez kontekstu.</summary>
 		public static void Przywroc()
 		{
 			if (kontekst == null)
 				return;
 			foreach (Form f in Application.OpenForms)
-				if (f.Modal && kontekst.GetValue(f) == null)
+				if (f.Modal && f.Enabled && kontekst.GetValue(f) == null)
 					kontekst.SetValue(f, new ApplicationContext());
+		}
+
+		/// <summary>Okno pokazane poza ekranem przesuwa raz na ekran (przy pierwszej bezczynności po pokazaniu).</summary>
+		static void NaEkran()
+		{
+			foreach (Form f in Application.OpenForms)
+				if (f.Visible && f.TopLevel && f.WindowState == FormWindowState.Normal && naEkranie.Add(f))
+				{
+					f.FormClosed += (s, e) => naEkranie.Remove((Form)s);
+					Rectangle ekran = Screen.FromControl(f).WorkingArea;
+					f.Location = new Point(Math.Max(ekran.X, Math.Min(f.Left, ekran.Right - f.Width)), Math.Max(ekran.Y, Math.Min(f.Top, ekran.Bottom - f.Height)));
+				}
 		}
 	}
 }

@@ -10,8 +10,9 @@ using Infra.Standardy;
 namespace Infra.Formy
 {
 	/// <summary>
-	/// Pole kodu pozycji słownika z opisem obok. Klucz pozycji to CzlonPrzed + tekst pola +
-	/// CzlonPo; pozycję i opis daje klasa dziedzinowa KlasaDziedzinowa (nazwa typu).
+	/// Pole kodu pozycji słownika z opisem obok. Klucz pozycji to CzlonPrzed, tekst pola i
+	/// CzlonPo rozdzielone znakiem członów klucza ("\n", XKPConst.ZnakiCzlonyKluczaPSK); pozycję
+	/// i opis daje klasa dziedzinowa KlasaDziedzinowa (nazwa typu).
 	/// </summary>
 	[DefaultEvent("OnSzukajClick")]
 	public class ProstySlownikKontrolka : UserControl, IKontrolkaDoWalidacji
@@ -156,8 +157,8 @@ namespace Infra.Formy
 					return;
 				}
 				string klucz = value.I_DajKlucz() ?? "";
-				if (czlonPrzed.Length > 0 && klucz.StartsWith(czlonPrzed)) klucz = klucz.Substring(czlonPrzed.Length);
-				if (czlonPo.Length > 0 && klucz.EndsWith(czlonPo)) klucz = klucz.Substring(0, klucz.Length - czlonPo.Length);
+				if (czlonPrzed.Length > 0 && klucz.StartsWith(czlonPrzed)) klucz = klucz.Substring(czlonPrzed.Length).TrimStart('\n');
+				if (czlonPo.Length > 0 && klucz.EndsWith(czlonPo)) klucz = klucz.Substring(0, klucz.Length - czlonPo.Length).TrimEnd('\n');
 				Text = klucz;
 				wartosc = value;
 				wartoscAktualna = true;
@@ -306,10 +307,15 @@ namespace Infra.Formy
 			Odswiez();
 		}
 
-		/// <summary>Klucz pozycji: CzlonPrzed + kod + CzlonPo.</summary>
+		/// <summary>Klucz pozycji: CzlonPrzed, kod i CzlonPo rozdzielone "\n" (człon, który go już ma, dostaje go raz).</summary>
 		public string Klucz
 		{
-			get { return czlonPrzed + Text + czlonPo; }
+			get { return Polacz(Polacz(czlonPrzed, Text), czlonPo); }
+		}
+
+		private static string Polacz(string a, string b)
+		{
+			return a.Length == 0 || b.Length == 0 || a.EndsWith("\n") || b.StartsWith("\n") ? a + b : a + "\n" + b;
 		}
 
 		private IKlasaDziedzinowa DajObiektKlasy()

@@ -529,7 +529,7 @@ namespace Infra.XInfra.XKPSlowniki
         "&Clear:&Wyczyść",
         "&Today:&Dziś"};
       this.datazmianyDateEdit.EmptyAsNull = true;
-      this.datazmianyDateEdit.FormatType = C1.Win.C1Input.FormatTypeEnum.LongTime;
+      this.datazmianyDateEdit.FormatType = C1.Win.C1Input.FormatTypeEnum.ShortDate;
       this.datazmianyDateEdit.Location = new System.Drawing.Point(95, 17);
       this.datazmianyDateEdit.Name = "datazmianyDateEdit";
       this.datazmianyDateEdit.Size = new System.Drawing.Size(110, 20);

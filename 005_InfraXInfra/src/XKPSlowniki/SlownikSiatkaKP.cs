@@ -27,6 +27,8 @@ namespace Infra.XInfra.XKPSlowniki
             grid = new DataGridView { Name = "grid", Location = new Point(8, 8), Size = new Size(624, 366), ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
+            // kolumny siatka tworzy przy wiązaniu (także ponownym, gdy okno się tworzy): wybór kolumn po każdym
+            grid.DataBindingComplete += (s, e) => { foreach (DataGridViewColumn c in grid.Columns) c.Visible = Array.IndexOf(Kolumny, c.Name) >= 0; };
             Controls.Add(grid);
             buttonUsun = Przycisk("Usuń", 8, (s, e) => Usun());
             buttonOK = Przycisk("OK", 460, (s, e) => Wybierz());
@@ -66,8 +68,6 @@ namespace Infra.XInfra.XKPSlowniki
             bs.DataMember = Tabela.TableName;
             bs.Filter = filtr;
             grid.DataSource = bs;
-            foreach (DataGridViewColumn c in grid.Columns)
-                c.Visible = Array.IndexOf(Kolumny, c.Name) >= 0;
             if (!string.IsNullOrEmpty(pozycja))
             {
                 DataRow[] r = Tabela.Select(pozycja);

@@ -12,7 +12,66 @@ namespace Infra.XInfra
     public class SlSkPl : XKPSlowniki.SlownikSiatkaKP, IObslugaWOkresieWywolaniaInfraMenu
     {
         private readonly CtrlXSlSkPl ctrl;
-        private SlSkPl(CtrlXSlSkPl ctrl) : base("Słownik składników płac") { this.ctrl = ctrl; }
+        private SlSkPl(CtrlXSlSkPl ctrl) : base("Słownik składników płac")
+        {
+            this.ctrl = ctrl;
+            PrzyciskEdycji("Dopisz", 96, (s, e) => Edytuj(new XSlSkPl { sySlowSkPl = string.IsNullOrEmpty(ctrl.SymbolSlSkPl) ? ' ' : ctrl.SymbolSlSkPl[0],
+                typSkPl = (ctrl.MaskaTypSkPl ?? "").IndexOfAny(new[] { '*', '%' }) < 0 ? ctrl.MaskaTypSkPl ?? "" : "" }, true));
+            PrzyciskEdycji("Zmień", 184, (s, e) =>
+            {
+                DataRow r = Biezacy();
+                if (r != null) Edytuj(XSlSkPl.DataRow2XSlSkPl(r), false);
+            });
+        }
+
+        /// <summary>Okno dopisania / zmiany składnika (symbol słownika i kod tylko przy dopisaniu); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
+        private void Edytuj(XSlSkPl skl, bool nowy)
+        {
+            using (Form f = new Form { Text = "Składnik płac", ClientSize = new System.Drawing.Size(360, 228), FormBorderStyle = FormBorderStyle.FixedDialog,
+                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            {
+                TextBox sySlow = XKPSlowniki.SlTypSkPl.Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
+                TextBox kod = XKPSlowniki.SlTypSkPl.Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
+                TextBox nazwa = XKPSlowniki.SlTypSkPl.Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
+                TextBox typ = XKPSlowniki.SlTypSkPl.Pole(f, "Typ", "txtTypSkPl", 86, skl.typSkPl, 60, true);
+                TextBox miara = XKPSlowniki.SlTypSkPl.Pole(f, "Rodzaj miary ew.", "txtRodzajMiaryEw", 112, skl.rodzajMiaryEw.ToString().Trim(), 1, true);
+                TextBox przych = XKPSlowniki.SlTypSkPl.Pole(f, "Kod przychodu", "txtKodPrzych", 138, skl.kodPrzych, 60, true);
+                TextBox naPasek = XKPSlowniki.SlTypSkPl.Pole(f, "Nazwa do paska", "txtNazwaDoPaska", 164, skl.nazwaDoPaska, 60, true);
+                Button ok = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(176, 194), Size = new System.Drawing.Size(84, 26) };
+                Button anuluj = new Button { Text = "Anuluj", Location = new System.Drawing.Point(268, 194), Size = new System.Drawing.Size(84, 26), DialogResult = DialogResult.Cancel };
+                ok.Click += delegate
+                {
+                    if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
+                    {
+                        OknaDialogowe.AsteriskSzablon("Podaj symbol słownika i kod.", f.Text, f);
+                        return;
+                    }
+                    skl.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
+                    skl.kodSkl = kod.Text.Trim();
+                    skl.nazwaSkr = nazwa.Text.Trim();
+                    skl.typSkPl = typ.Text.Trim();
+                    skl.rodzajMiaryEw = miara.Text.Trim() == "" ? ' ' : char.ToUpper(miara.Text.Trim()[0]);
+                    skl.kodPrzych = przych.Text.Trim();
+                    skl.nazwaDoPaska = naPasek.Text.Trim();
+                    if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
+                    {
+                        OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);
+                        return;
+                    }
+                    if (!ctrl.ZapisanieDanychDoBazy(skl))
+                    {
+                        OknaDialogowe.AsteriskSzablon("Nie zapisano pozycji", f.Text, f);
+                        return;
+                    }
+                    ctrl.ZapamietanieDanychDataSet(skl);
+                    f.DialogResult = DialogResult.OK;
+                };
+                f.Controls.AddRange(new Control[] { ok, anuluj });
+                f.AcceptButton = ok;
+                f.CancelButton = anuluj;
+                f.ShowDialog(this);
+            }
+        }
         public static SlSkPl InitSlSkPl(CtrlXSlSkPl ctrl) { return new SlSkPl(ctrl); }
 
         protected override DataTable Tabela { get { return ctrl.SKLPLDataSet.XSlSkPl; } }
@@ -97,7 +156,7 @@ namespace Infra.XInfra.XKPSlowniki
             }
         }
 
-        private static TextBox Pole(Form f, string etykieta, string nazwa, int y, string tekst, int dlugosc, bool edycja)
+        internal static TextBox Pole(Form f, string etykieta, string nazwa, int y, string tekst, int dlugosc, bool edycja)
         {
             f.Controls.Add(new Label { Text = etykieta, Location = new System.Drawing.Point(8, y + 3), AutoSize = true });
             TextBox t = new TextBox { Name = nazwa, Location = new System.Drawing.Point(120, y), Size = new System.Drawing.Size(232, 22), Text = tekst ?? "", MaxLength = dlugosc, ReadOnly = !edycja };

@@ -10,6 +10,7 @@
 // rodzaj przychodu nowej umowy cywilnoprawnej tworzy jej wzór płac, a kwota wpisana w siatce wzoru trafia do bazy (KPUCPlaceWzor).
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
 // (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
+// Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -303,6 +304,31 @@ namespace Infra.Testy.Jednostkowe
 				h.Rows.Cast<DataRow>().Select(r => ((DateTime)r["DataZmiany"]).ToString("yyyy-MM-dd") + " " + r["TypZmiany"] + " " + r["Etat"]).ToArray());
 		}
 
+		[Fact]
+		public void OknoAneksowPokazujeHistorieOdNajmlodszejZmiany()
+		{
+			// Historia umowy T/1 (umowa i dwa aneksy) w siatce okna aneksów: najmłodsza zmiana pierwsza.
+			foreach (string d in new[] { "2024-01-01', 'U", "2024-03-01', 'A", "2024-06-01', 'A" })
+				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Etat, Oper, DataCzas) values (@0, '1', 'T/1', '" + d + "', 'UP', '2024-01-01', '001/002', 'TEST', '2024-01-01')", nrEwid, DbType.Int32, 4);
+			string[] w = null;
+			List<string> k = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				try { Pole<Button>(umowy, "buttonAneksy").PerformClick(); } finally { umowy.Close(); }
+			}, f =>
+			{
+				if (!(f is KPZATR_UP_ANEKS)) return false;
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				w = Ekran.Wiersze(Pole<Control>(f, "gridWarZatrud"));
+				f.Close();
+				return true;
+			});
+			Assert.True(k.Count == 0, string.Join(" | ", k));
+			Assert.Equal(new[] { "01.06.2024|A", "01.03.2024|A", "01.01.2024|U" }, w.Select(x => string.Join("|", x.Split('|').Skip(3).Take(2))).ToArray());
+		}
+
 		/// <summary>
 		/// Otwiera okno zatrudnienia z menu, wybiera osobę testu i wywołuje <paramref name="start"/>; okna otwierane
 		/// po drodze wypełnia <paramref name="obsluz"/> (true: okno obsłużone). Zwraca komunikaty (MessageBox zamykany),
@@ -494,6 +520,74 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoOkresowUbezpieczeniaDopisujeOkresUmowyCywilnoprawnejWybranejWOknie()
+		{
+			// Osoba tylko z umową zlecenia wpisaną w oknie umów cywilnoprawnych (rodzaj UZ, status ze słownika); okno okresów
+			// bez wybranej umowy (jak z przycisku okna wyboru), w nim umowa wybrana przyciskiem "..." panelu umowy, Dopisz
+			// podstawowy, w oknie okresu kod NFZ, OK.
+			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			string nfz = "N" + nrEwid % 100000;
+			bool tytulTestu = baza.PolDajInt("select count(*) from KPSlTytUZUS where KodUbZUS='011000'") == 0;
+			if (tytulTestu) baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values ('011000', 'Pracownik')");
+			baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa) values ('105', @0, 'Test')", nfz, DbType.AnsiString, nfz.Length);
+			string umowa = null;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
+					try { Pole<Button>(uc, "buttonNowa").PerformClick(); }
+					finally { uc.Close(); }
+					// Jak przycisk okna wyboru: bez wybranej umowy.
+					c.WybranaUmowa = null;
+					c.WywolanieKPZUS_OKUB(okno);
+					FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+					try
+					{
+						for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+						Pole<Button>(okresy, "helpButton").PerformClick();
+						umowa = Pole<Control>(okresy, "panelUmowa").Controls.Find("labelKodNazwa", true).Single().Text;
+						Pole<Button>(okresy, "buttonDopiszP").PerformClick();
+					}
+					finally { okresy.Close(); }
+				}, f =>
+				{
+					if (f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)
+					{
+						ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj");
+						rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains("UZ"));
+						Pole<DateTimePicker>(f, "dataOd").Value = new DateTime(2024, 3, 1);
+						DateTimePicker @do = Pole<DateTimePicker>(f, "dataDo");
+						@do.Checked = true; @do.Value = new DateTime(2024, 5, 31);
+						Kliknij(f, "buttonOK");
+					}
+					else if (f is Infra.KP.Komponent.KPZATR.WykazUmowForm)
+						f.BeginInvoke((Action)(() => Wszystkie(f).OfType<Button>().Single(b => b.Text == "OK").PerformClick()));
+					else if (f is FrmKPZUS_OKUB_Dopisz)
+					{
+						Pole<Control>(f, "pskKodNFZ").Text = nfz;
+						Kliknij(f, "btnOk");
+					}
+					else return false;
+					return true;
+				});
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlRozne where SymbSlow='105' and Kod=@0", nfz, DbType.AnsiString, nfz.Length);
+				if (tytulTestu) baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS='011000'");
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.StartsWith("UZ ", umowa);
+			DataTable o = baza.PolDajDT_DA("select TypUmowy, KodUbZUS, OkresOd, OkresDo, UbPodstDodat, KodNFZ from KPKUPiCUZUS where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			Assert.Equal(new[] { "2 011000 2024-03-01 2024-05-31 P " + nfz }, o.Rows.Cast<DataRow>().Select(r => r["TypUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
+				+ ((DateTime)r["OkresDo"]).ToString("yyyy-MM-dd") + " " + r["UbPodstDodat"] + " " + r["KodNFZ"]).ToArray());
+		}
+
+		[Fact]
 		public void OknoLimitowAbsencjiDopisujeLimit()
 		{
 			// Składnik urlopu wypoczynkowego (słownik A, typ W) o losowym kodzie; warunki okna limitów: ten składnik, rok 2024;
@@ -501,6 +595,7 @@ namespace Infra.Testy.Jednostkowe
 			string kod = "U" + nrEwid % 100000;
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, TypSkPl, NazwaSkr) values (@0, 'A', 'W', 'Urlop testu')", kod, DbType.AnsiString, kod.Length);
 			List<string> komunikaty;
+			string grupa = null;
 			try
 			{
 				komunikaty = Prowadz((c, okno) =>
@@ -515,6 +610,7 @@ namespace Infra.Testy.Jednostkowe
 					if (f is WARPOCZ_GRUMROKSLSKPL)
 					{
 						WARPOCZ_GRUMROKSLSKPL w = (WARPOCZ_GRUMROKSLSKPL)f;
+						grupa = Pole<ComboBox>(f, "comboGrupaUmow").Text;
 						w.SymbolAbsencji = kod;
 						w.Rok = 2024;
 					}
@@ -532,6 +628,7 @@ namespace Infra.Testy.Jednostkowe
 			finally { baza.PolBezW("delete from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length); }
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal("podstawowa", grupa);
 			DataTable l = baza.PolDajDT_DA("select Rok, PodstDodat, KodSkl, DataUprawn, LimitDni, Opis from KPLimityAbsPrac where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "2024 P " + kod + " 2024-01-01 20 przyznanie testu" }, l.Rows.Cast<DataRow>().Select(r => r["Rok"] + " " + r["PodstDodat"] + " " + r["KodSkl"] + " "
 				+ ((DateTime)r["DataUprawn"]).ToString("yyyy-MM-dd") + " " + Convert.ToDecimal(r["LimitDni"]).ToString("0.##") + " " + r["Opis"]).ToArray());
@@ -698,7 +795,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPSlRodzPrzy (KodPrzych, Nazwa, RejestrLP) values (@0, 'Przychód test', 'C')", przychod, DbType.AnsiString, 10);
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, RodzajMiaryEw, TypSkPl, KodPrzych) values (@0, 'S', 'Wynagrodzenie test', 'W', 'W', @1)",
 				skladnik, DbType.AnsiString, 10, przychod, DbType.AnsiString, 10);
-			string[] wzor = null;
+			string[] wzor = null, rachunek = null;
 			List<string> komunikaty;
 			DataTable u, w;
 			try
@@ -720,6 +817,8 @@ namespace Infra.Testy.Jednostkowe
 						ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj"), rodzajPrzychodu = Pole<ComboBox>(f, "comboPrzychod");
 						rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains(kod));
 						rodzajPrzychodu.SelectedIndex = rodzajPrzychodu.Items.Cast<object>().ToList().FindIndex(t => t.ToString().StartsWith(przychod));
+						// Od początku roku: rata w okresie obrachunkowym bieżącego roku.
+						Pole<DateTimePicker>(f, "dataOd").Value = new DateTime(DateTime.Today.Year, 1, 1);
 						Kliknij(f, "buttonOK");
 						return true;
 					}
@@ -730,7 +829,15 @@ namespace Infra.Testy.Jednostkowe
 					g.EditingControl.Text = "1500";
 					g.EndEdit();
 					wzor = Ekran.Wiersze(g);
-					f.Close();
+					// Nowa rata, potem Składniki rachunku: składnik wzoru na rachunku (KPUCRachSkl) w siatce składników
+					// (po powrocie z obsługi, by komunikat błędu zamknęła obsługa).
+					f.BeginInvoke((Action)(() =>
+					{
+						Wszystkie(f).OfType<Button>().Single(b => b.Text == "Nowa rata").PerformClick();
+						Wszystkie(f).OfType<Button>().Single(b => b.Text == "Składniki rachunku").PerformClick();
+						rachunek = Ekran.Wiersze(Pole<DataGridView>(f, "dgvSkladniki"));
+						f.Close();
+					}));
 					return true;
 				});
 				u = baza.PolDajDT_DA("select KodPrzych from KPKUPiC where TypUmowy='2' and NrEwid=@0", nrEwid, DbType.Int32, 4);
@@ -741,12 +848,14 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from KPSlUmowy where TypUmowy='2' and Kod=@0", kod, DbType.AnsiString, 10);
 				baza.PolBezW("delete from KPSlRodzPrzy where KodPrzych=@0", przychod, DbType.AnsiString, 10);
 				baza.PolBezW("delete from XSlSkPl where KodSkl=@0", skladnik, DbType.AnsiString, 10);
+				baza.PolBezW("delete from KPUCRachSkl where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			}
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			Assert.Equal(new[] { przychod }, u.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
 			Assert.Equal(new[] { skladnik + " 1500" }, w.Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToDecimal(r[1]).ToString("0.##")).ToArray());
 			Assert.Contains(wzor, t => t.Contains(skladnik) && t.Contains("1500"));
+			Assert.Contains(rachunek, t => t.Contains(skladnik));
 		}
 
 		[Fact]

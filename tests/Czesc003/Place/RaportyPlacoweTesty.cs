@@ -93,6 +93,9 @@ namespace Infra.Testy.Jednostkowe
 			string podglad;
 			try { podglad = ListaPlacObliczeniaTesty.Podglad(() => menu.Wywolaj(pozycja, null)); } finally { zegar.Dispose(); }
 			Assert.Contains(tytul, tytuly);
+			// Nagłówek wydruku: tytuł raportu i nagłówki kolumn.
+			Assert.Contains(tytul, podglad);
+			Assert.Contains("Opis składników", podglad);
 			// Wiersze osoby: składnik (100 + 25,50) i wyrażenie K1*2 podwojone.
 			string[] wydruk = podglad.Split('\n');
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && System.Text.RegularExpressions.Regex.IsMatch(l, @"125[.,]50"));

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.Formy;
 using Infra.KP.Slowniki;
 using Infra.Start;
 using Xunit;
@@ -22,6 +23,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from KPAlgorytmy where IdAlgorytmu=99901");
 			baza.PolBezW("delete from XSlSkPl where KodSkl='T9ALG'");
+			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' and Kod='T9S'");
 		}
 
 		public AlgorytmyKPTesty()
@@ -29,6 +31,7 @@ namespace Infra.Testy.Jednostkowe
 			Usun();
 			baza.PolBezW("insert into XSlSkPl (KodSkl, NazwaSkr, KolejnoscOblicz) values ('T9ALG', 'Składnik testu', 0)");
 			baza.PolBezW("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn) values (99901, 1, 'T9', 'T9ALG')");
+			baza.PolBezW("insert into KPSlSysPl (SySlow, Kod, NazwaSkr) values ('XSW', 'T9S', 'System testu')");
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
 			t.Columns.Add("Given");
@@ -66,6 +69,52 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { "99901" }, algorytmy);
+		}
+		[Fact]
+		public void DopisanieAlgorytmuPrzyjmujeNumerZeSlownika()
+		{
+			// Drzewo obliczeń → składnik → Dopisz → "Nr algorytmu" 8 (wiersz KPSlAlgorytm z 060_kp.sql) i "System płacy"
+			// (klucz: symbol słownika XSW i kod rozdzielone "\n"), wyjście z pól.
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis.StartsWith("Algorytmy KP - Drzewo"));
+			string opis = null, blad = null, system = null;
+			bool naEkranie = false;
+			int tykniecia = 0;
+			bool klik = false;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form dm = Application.OpenForms.OfType<Infra.KP.Techniczne.FrmKPAlgorytmyDM>().FirstOrDefault(), drzewo = Application.OpenForms.OfType<FrmKPAlgorytmy>().FirstOrDefault();
+				if (++tykniecia > 40) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); return; }
+				if (dm != null && dm.Visible)
+				{
+					zegar.Stop();
+					naEkranie = Screen.FromControl(dm).WorkingArea.Contains(dm.Bounds);
+					var psk = (ProstySlownikKontrolka)dm.Controls.Find("pskNrAlgorytmu", true)[0];
+					TextBox nr = psk.Controls.OfType<TextBox>().First();
+					nr.Focus(); nr.Text = "8";
+					var sys = (ProstySlownikKontrolka)dm.Controls.Find("pskSysPl", true)[0];
+					TextBox sp = sys.Controls.OfType<TextBox>().First();
+					sp.Focus(); sp.Text = "T9S";
+					nr.Focus();
+					system = sys.Controls.OfType<Label>().First().Text;
+					opis = psk.Controls.OfType<Label>().First().Text;
+					blad = psk._GetDialogBoxErrorMessage();
+					dm.Close(); drzewo.Close();
+				}
+				else if (!klik && drzewo != null && drzewo.Visible)
+				{
+					klik = true;
+					TreeView tv = (TreeView)drzewo.Controls.Find("tvDrzewo", true)[0];
+					tv.SelectedNode = tv.Nodes.Cast<TreeNode>().First(w => (string)w.Tag == "T9ALG");
+					drzewo.BeginInvoke((Action)(() => ((Button)drzewo.Controls.Find("btnDopisz", true)[0]).PerformClick()));
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Equal("Podstawa zasiłku wg ustawy o świadczeniach z tytułu choroby i macierzyństwa", opis);
+			Assert.Equal("Nr algorytmu: ", blad);
+			Assert.Equal("System testu", system);
+			Assert.True(naEkranie, "okno dopisywania wyśrodkowane nad mniejszym drzewem leży poza ekranem");
 		}
 		[Fact]
 		public void TestOknaDopisywaniaOtwieraOknoZTytulem()

@@ -50,7 +50,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlOKPEWOSParWywolanieMenu) && p.Opis == "Obsługa list osobowych");
 			string[] nazwiska = null, naglowki = null, przyciski = null;
-			int tykniecia = 0;
+			int tykniecia = 0, wierszy = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -76,12 +76,14 @@ namespace Infra.Testy.Jednostkowe
 				przyciski = ((ToolStrip)okno.Controls.Find("toolOknoWyboruKP", true)[0]).Items.Cast<ToolStripItem>()
 					.Where(i => (i.DisplayStyle & ToolStripItemDisplayStyle.Text) != 0).Select(i => i.Text).ToArray();
 				int k = Array.IndexOf(naglowki, "Nazwisko");
-				nazwiska = Ekran.Wiersze(okno.GridOknoWyboruKP).Select(w => w.Split('|')[k]).Where(n => n != "").OrderBy(n => n).ToArray();
+				nazwiska = Ekran.Wiersze(okno.GridOknoWyboruKP).Select(w => w.Split('|')[k]).OrderBy(n => n).ToArray();
+				wierszy = Ekran.Siatka(okno.GridOknoWyboruKP).Rows.Count;
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { "Kos", "Lis" }, nazwiska);
+			Assert.Equal(2, wierszy); // bez pustego wiersza nad osobami (wiersz filtra siatki)
 			Assert.Contains("OK", przyciski);
 			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imiona", "Nazwa skrócona", "Kod poczt.", "Miejscowość", "Ulica" }, naglowki);
 		}

@@ -132,7 +132,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.False(File.Exists(plik));
 
 			string wiersze = null;
-			string[] naglowki = null, siatka = null;
+			string[] naglowki = null, siatka = null, umowy = null;
 			bool dwieLinie = false;
 			Uruchom("e-ZLA - Dysponowanie zwolnień lekarskich z ZUS", f =>
 			{
@@ -142,6 +142,8 @@ namespace Infra.Testy.Jednostkowe
 					Control dgMain = f.Controls.Find("dgMain", true).Single();
 					naglowki = Ekran.Naglowki(dgMain).Take(3).ToArray();
 					siatka = Ekran.Wiersze(dgMain);
+					// Dolna siatka: umowy wskazanego zwolnienia (relacja), nie same zwolnienia.
+					umowy = Ekran.Naglowki(f.Controls.Find("dgUmowy", true).Single()).Take(2).ToArray();
 					// Komórki "nazwisko / imię" itd. mają dwie linie: siatka je zawija, a wiersz (z wysokością wg treści) mieści obie.
 					C1.Win.C1FlexGrid.C1FlexGrid c1 = (C1.Win.C1FlexGrid.C1FlexGrid)dgMain;
 					dwieLinie = c1.Styles.Normal.WordWrap && Ekran.Siatka(dgMain).Rows.Cast<DataGridViewRow>().Where(w => !w.Frozen).All(w => w.Height >= 2 * dgMain.Font.Height + 4);
@@ -154,6 +156,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Nazwisko\nImię", "PESEL\nWiek", "Okres zw. od\ndo" }, naglowki.Select(n => n.Replace("\r", "")));
 			Assert.Contains(siatka, w => w.StartsWith("NOWAK" + Environment.NewLine + "ANNA|" + Pesel + Environment.NewLine));
 			Assert.True(dwieLinie);
+			Assert.Equal(new[] { "Umowa", "Typ" }, umowy);
 		}
 	}
 }

@@ -1,7 +1,8 @@
 // Test zadania "Raporty zatrudnienia w miesiącu - NKP" (CntrlRaportyZatrudnienia): okno warunków
 // otwiera się z menu programu; ruch miesiąca (który liczy Wydruk okna) to m.in. przyjęcie (A): umowa
 // o pracę zaczęta w miesiącu z warunkami (KPKHP 'U') z tego dnia, bez wcześniejszej zakończonej. Osoba 900962 (XKOP, KPKUPiC, KPKHP; rodzaj umowy T962
-// w KPSlUmowy) przyjęta 10. dnia miesiąca, który okno proponuje; wiersze usuwane na końcu.
+// w KPSlUmowy) przyjęta 10. dnia miesiąca, który okno proponuje (po pierwszym miesiącu okresu firmy); Wydruk pokazuje
+// ją w podglądzie, a po podglądzie okno warunków przyjmuje kliknięcia (Zamknij); wiersze usuwane na końcu.
 // Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -15,6 +16,7 @@ using Infra.KP.RaportyZatrudnienia.Widok;
 using Infra.Start;
 using Infra.XInfra;
 using Infra.XInfra.XKP.StrukturyDanychKP;
+using Wydruki.Prezentacja;
 using Xunit;
 
 namespace Infra.Testy.Jednostkowe
@@ -42,6 +44,9 @@ namespace Infra.Testy.Jednostkowe
 			miesiac = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
 			if (miesiac < okres.dataOd || miesiac > okres.dataDo)
 				miesiac = new DateTime(okres.dataOd.Year, okres.dataOd.Month, 1);
+			// Stan zatrudnienia raportu jest z dnia przed miesiącem: w pierwszym miesiącu okresu firmy brak okresu tego dnia.
+			if (miesiac.Year == okres.dataOd.Year && miesiac.Month == okres.dataOd.Month)
+				miesiac = miesiac.AddMonths(1);
 			Usun();
 		}
 
@@ -68,23 +73,44 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (900962, '1', '1', @0, 'U')",
 				miesiac.AddDays(9), DbType.DateTime, 8);
 
+			// Wydruk (język: OK), podgląd zamknięty, potem okno warunków: czy przyjmuje kliknięcia (Zamknij).
 			bool okno = false;
+			bool? klikalne = null;
+			string[] podglad = null;
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyZatrudnienia));
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += delegate
 			{
-				foreach (FrmKPRaportMiesiecznyWarunki f in Application.OpenForms.OfType<FrmKPRaportMiesiecznyWarunki>().Where(f => f.Visible).ToArray())
-				{
-					okno = true;
-					f.Close();
-				}
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
+					if (f is FrmWyborParametrowWydruku)
+						f.DialogResult = DialogResult.OK;
+					else if (f is FrmWydruk w)
+					{
+						podglad = w.RaportGlowny.Tekst.ToArray();
+						w.Close();
+					}
+					else if (f is FrmKPRaportMiesiecznyWarunki && !okno)
+					{
+						okno = true;
+						f.Controls.OfType<DateTimePicker>().Single().Value = miesiac;
+						f.BeginInvoke(new Action(((Button)f.AcceptButton).PerformClick));
+					}
+					else if (f is FrmKPRaportMiesiecznyWarunki && podglad != null && f.Enabled)
+					{
+						// Mono nie przekazuje kliknięć myszy oknu wyłączonemu w swoim Hwnd.
+						Type hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+						object h = hwnd.GetMethod("ObjectFromHandle").Invoke(null, new object[] { f.Handle });
+						klikalne = (bool)hwnd.GetProperty("Enabled").GetValue(h);
+						f.Close();
+					}
 				if (++tykniecia > 60) zegar.Stop();
 			};
 			zegar.Start();
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
-			Assert.True(okno);
+			Assert.Contains(podglad, l => l.Contains("MIESIECZNY JAN"));
+			Assert.True(klikalne, "okno warunków po podglądzie wydruku nie przyjmuje kliknięć (Zamknij)");
 
 			var warunki = new RaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, RodzajZatrudnienia = TypUmowyEnum.UmowaOPrace, StatusOsob = StatusUmowyEnum.Aktywna };
 			var ruch = new CntrlRaportyZatrudnienia(upr).GenerujDaneWydruku(warunki).Where(r => r.NrEwid == 900962).ToList();

@@ -160,7 +160,7 @@ namespace Infra.KP.Dziedzinowa
         /// <summary>Pozycja o kluczu symbol + kod; brak - null.</summary>
         public IKlasaDziedzinowa I_PobierzObiekt(string klucz)
         {
-            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPSlRozne where CONCAT(SymbSlow, Kod)=@0", P(klucz ?? "", DbType.AnsiString));
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from KPSlRozne where CONCAT(SymbSlow, Kod)=@0", P((klucz ?? "").Replace("\n", ""), DbType.AnsiString));
             return dt.Rows.Count == 0 ? null : DataRow2KPSlRozne(dt.Rows[0]);
         }
 

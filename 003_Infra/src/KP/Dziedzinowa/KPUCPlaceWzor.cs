@@ -59,10 +59,10 @@ namespace Infra.KP.Dziedzinowa
             this.dataWazn = dataWazn; this.kateg = kateg; this.waluta = waluta; this.jMiary = jMiary; this.oper = oper; this.dataCzas = dataCzas;
         }
 
-        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst ('\0' - pusty), brak wartości jako DBNull.</summary>
+        /// <summary>Trójka parametru (wartość, DbType, rozmiar); znak jako tekst, brak wartości jako DBNull.</summary>
         private static object[] P(object w, DbType t)
         {
-            if (w is char) w = (char)w == '\0' ? "" : w.ToString();
+            if (w is char) w = w.ToString();
             return new object[] { w ?? DBNull.Value, t, w is string ? Math.Max(1, ((string)w).Length) : 8 };
         }
 

@@ -125,8 +125,8 @@ namespace Infra.KP.ImportZUS
             // 
             // bdsUmowy
             // 
-            this.bdsUmowy.DataMember = "KPImportZLA_KPImportZLAUmowy";
             this.bdsUmowy.DataSource = this.bds;
+            this.bdsUmowy.DataMember = "KPImportZLA_KPImportZLAUmowy";
             // 
             // panel1
             // 

@@ -123,7 +123,8 @@ namespace Infra.KP.RaportyPlacowe
             Infra.KP.Dziedzinowa.KPRaportyKolumny.DajKolumnyDlaWydrukuPlacowego(CntrlRaportyPlacowe.SyRaportu, nr.Value, dsDefinicja.KPRaportyKolumny);
         }
 
-        /// <summary>Warunki wydruku wybranego raportu: okres, rejestr, układ A (miesiące w kolumnach), bez kryterium osób.</summary>
+        /// <summary>Warunki wydruku wybranego raportu: okres, rejestr, układ A (miesiące w kolumnach), bez kryterium osób;
+        /// wszystkie grupy umów, sumowanie obrachunkowo (jak zapytanie danych, KPWyplatySkladniki.WarunekRaportuPlacowego).</summary>
         public WarunkiWydruku DajWarunki()
         {
             return new WarunkiWydruku
@@ -131,6 +132,7 @@ namespace Infra.KP.RaportyPlacowe
                 NrRaportu = WybranyNr.Value, Wariant = 1, RejestrLp = ((string)cbxRejestr.SelectedItem)[0],
                 OkresZestawieniaOd = new DateTime(dtpOd.Value.Year, dtpOd.Value.Month, 1), OkresZestawieniaDo = new RokMiesiac(dtpDo.Value).KoniecMiesiaca,
                 KryteriumUporzadkowaniaOsob = '4', PoziomSumowaniaOsoby = 'O', PoziomSumowaniaSkladniki = 'S', PoziomSumowaniaOkres = 'M', UkladWydruku = 'A',
+                GrupaUmow = 'W', SumowanieWg = 'O',
                 NrEwid = Zaswiadczenie ? cntrl.NrEwid : (int?)null,
             };
         }

@@ -202,10 +202,10 @@ namespace Infra.KP.Slowniki
         }
 
         #region IKlasaDziedzinowa
-        public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { return null; }
-        public bool I_SprawdzPoprawnosc(string klucz) { return false; }
-        public string I_PobierzOpis(string klucz) { return ""; }
-        public string I_DajKlucz() { return ""; }
+        public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { int nr; return int.TryParse(klucz, out nr) ? DajObiekt(nr) : null; }
+        public bool I_SprawdzPoprawnosc(string klucz) { int nr; return int.TryParse(klucz, out nr) && CzyIstnieje(nr); }
+        public string I_PobierzOpis(string klucz) { KPSlAlgorytm a = I_PobierzObiekt(klucz) as KPSlAlgorytm; return a == null ? "" : a.opis; }
+        public string I_DajKlucz() { return nrAlgorytmu.ToString(); }
         #endregion
 
         /// <summary>Numer i opis algorytmu.</summary>

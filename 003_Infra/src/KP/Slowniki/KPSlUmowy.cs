@@ -105,7 +105,7 @@ namespace Infra.KP.Slowniki
             if (c.Contains("LimitIlosc") && !dr.IsNull("LimitIlosc")) k.limitIlosc = Convert.ToInt32(dr["LimitIlosc"]);
             if (c.Contains("MaxPrzerwaMce") && !dr.IsNull("MaxPrzerwaMce")) k.maxPrzerwaMce = Convert.ToInt32(dr["MaxPrzerwaMce"]);
             if (c.Contains("MaxPrzerwaDni") && !dr.IsNull("MaxPrzerwaDni")) k.maxPrzerwaDni = Convert.ToInt32(dr["MaxPrzerwaDni"]);
-            if (c.Contains("StatusZatrud") && !dr.IsNull("StatusZatrud")) k.statusZatrud = Convert.ToString(dr["StatusZatrud"]).Trim();
+            if (c.Contains("StatusZatrud") && !dr.IsNull("StatusZatrud")) k.statusZatrud = Convert.ToString(dr["StatusZatrud"]);
             if (c.Contains("SposNumeracji") && !dr.IsNull("SposNumeracji")) k.sposNumeracji = (Convert.ToString(dr["SposNumeracji"]) + " ")[0];
             if (c.Contains("Oper") && !dr.IsNull("Oper")) k.oper = Convert.ToString(dr["Oper"]).Trim();
             if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) k.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
@@ -136,12 +136,12 @@ namespace Infra.KP.Slowniki
 
         public IKlasaDziedzinowa I_PobierzObiekt(string klucz)
         {
-            return string.IsNullOrEmpty(klucz) ? null : DajObiekt(klucz[0], klucz.Substring(1));
+            return string.IsNullOrEmpty(klucz) ? null : DajObiekt(klucz[0], klucz.Substring(1).TrimStart('\n'));
         }
 
         public bool I_SprawdzPoprawnosc(string klucz)
         {
-            return !string.IsNullOrEmpty(klucz) && CzyIstnieje(klucz[0], klucz.Substring(1));
+            return !string.IsNullOrEmpty(klucz) && CzyIstnieje(klucz[0], klucz.Substring(1).TrimStart('\n'));
         }
 
         public string I_PobierzOpis(string klucz)

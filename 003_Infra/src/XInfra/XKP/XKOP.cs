@@ -123,7 +123,7 @@ namespace Infra.XInfra.XKP
         public DataSet DajWszystkoOkresO(DataSet ds, string sySlow) { return DajWszystko(ds, sySlow); }
 
         public string I_DajKlucz() { return nrEwid.ToString(); }
-        public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { int n; return int.TryParse(klucz, out n) ? DajObiekt(sySlow, n) : null; }
+        public IKlasaDziedzinowa I_PobierzObiekt(string klucz) { string[] c = (klucz ?? "").Split('\n'); int n; return int.TryParse(c[0], out n) ? DajObiekt(c.Length > 1 ? c[1] : sySlow, n) : null; }
         public bool I_SprawdzPoprawnosc(string klucz) { return I_PobierzObiekt(klucz) != null; }
         public string I_PobierzOpis(string klucz) { XKOP o = I_PobierzObiekt(klucz) as XKOP; return o == null ? "" : (o.nazwisko + " " + o.imie1).Trim(); }
 

@@ -20,6 +20,8 @@ namespace Infra.KP.Kadry.KPZATR
         private readonly BindingSource bindingOkresy = new BindingSource();
         private readonly InfraFlexGrid gridOkresy = new InfraFlexGrid();
         private readonly CheckBox checkWybranaUmowa = new CheckBox { Name = "checkWybranaUmowa", Text = "Tylko wybrana umowa", AutoSize = true };
+        // Umowa, której okresy się dopisuje (także cywilnoprawna), wybierana jak w oknie limitów: przycisk "..." panelu warunków umowy.
+        private readonly Infra.KP.Komponent.KPZATR.WarunkiUmowyPanel panelUmowa = new Infra.KP.Komponent.KPZATR.WarunkiUmowyPanel { Name = "panelUmowa", Dock = DockStyle.Top };
 
         public FrmKPZUS_OKUB(CtrlKPZUS_OKUB ctrl) : base(ctrl)
         {
@@ -49,6 +51,15 @@ namespace Infra.KP.Kadry.KPZATR
             checkWybranaUmowa.CheckedChanged += (s, e) => Filtruj();
             panelFormularz.Controls.Add(gridOkresy);
             panelFormularz.Controls.Add(przyciski);
+            panelUmowa.InicjowanieKomponentu(ctrl.CntrlKPZATR.ZATRDataSet);
+            panelUmowa.TrybWyborUmowy = true;
+            panelUmowa.OsobaUmowa_Changed += (s, e) =>
+            {
+                if (panelUmowa.RefWybranaOsobaUmowa != null && panelUmowa.RefWybranaOsobaUmowa.RefKPKUPiC != null)
+                    referencjaCtrl.CntrlKPZATR.WybranaUmowa = panelUmowa.RefWybranaOsobaUmowa.RefKPKUPiC;
+                Filtruj();
+            };
+            panelFormularz.Controls.Add(panelUmowa);
         }
 
         private static Button Przycisk(string nazwa, string tekst, EventHandler klik)
@@ -110,6 +121,8 @@ namespace Infra.KP.Kadry.KPZATR
         {
             base.WczytanieDanychWybranejOsoby();
             referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+            panelUmowa.RefXKOP = referencjaCtrl.WybranyXKOP;
+            panelUmowa.SetOsobaUmowa(referencjaCtrl.WybranyXKOP, referencjaCtrl.CntrlKPZATR.WybranaUmowa);
             Filtruj();
         }
 

@@ -34,8 +34,6 @@ namespace Infra.KP.Kadry.KPZATR
  
             // With holdFields true, the designer column layout is kept.
             gridWarZatrud.SetDataBinding(bindsourceWarZatrud, "", true);
-            // The newest change is listed first.
-            bindsourceWarZatrud.Sort = datasetKPZATRUPANEKS.KPKHP.DataZmianyColumn.ColumnName + " DESC";
 
             gridWarWynagr.SetDataBinding(bindsourceWarWynagr, "", true);            
             GrupowanieWarWynagr();
@@ -47,6 +45,8 @@ namespace Infra.KP.Kadry.KPZATR
             // sort, so the index found is also the binding-source position.
             datasetKPZATRUPANEKS.KPKUPiC.DefaultView.Sort = bindsourceKPKUPiC.Sort = datasetKPZATRUPANEKS.KPKUPiC.NrEwidColumn.ColumnName + "," + datasetKPZATRUPANEKS.KPKUPiC.NrUmowyColumn.ColumnName;
             bindsourceKPKUPiC.Position = datasetKPZATRUPANEKS.KPKUPiC.DefaultView.Find(new object[]{ReferencjaCtrl.ReferencjaKPKUPiC.nrEwid ,ReferencjaCtrl.ReferencjaKPKUPiC.nrUmowy});
+            // The newest change is listed first (set after the contract is positioned: under Mono a relation list made anew drops its sort).
+            bindsourceWarZatrud.Sort = datasetKPZATRUPANEKS.KPKHP.DataZmianyColumn.ColumnName + " DESC";
         
         }
 

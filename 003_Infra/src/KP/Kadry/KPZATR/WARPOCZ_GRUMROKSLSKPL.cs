@@ -24,6 +24,7 @@ namespace Infra.KP.Kadry.KPZATR
             StartPosition = FormStartPosition.CenterParent;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             AutoSize = true;
+            comboGrupaUmow.DisplayMember = "Opis";
             comboGrupaUmow.Items.AddRange(new object[] { TypUmowyOPrace.Podstawowa, TypUmowyOPrace.Dodatkowa });
             comboGrupaUmow.SelectedIndex = 0;
             numericRok.Value = DateTime.Today.Year;

@@ -210,7 +210,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
             ent.dzienWypl = (int)numDzienWypl.Value;
             ent.iloscRatUC = (int)numIloscRat.Value;
             ent.ilMcyPowt = (int)numIlMcyPowt.Value;
-            ent.statusZatrudn = textStatus.Text.Trim();
+            ent.statusZatrudn = textStatus.Text;
             ent.kodPrzych = comboPrzychod.SelectedIndex > 0 ? przychody[comboPrzychod.SelectedIndex - 1].kodPrzych : null;
             ent.oper = upr.Login;
             ent.dataCzas = DateTime.Now;
