@@ -44,6 +44,38 @@ namespace Infra.XInfra.XKPSlowniki
             return b;
         }
 
+        /// <summary>Okno dopisania / zmiany pozycji (pola kładzie Pole); pokazuje je PokazEdycje.</summary>
+        protected static Form OknoEdycji(string tytul, int wysokosc)
+        {
+            return new Form { Text = tytul, ClientSize = new Size(360, wysokosc), FormBorderStyle = FormBorderStyle.FixedDialog,
+                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false };
+        }
+
+        /// <summary>Pole tekstowe okna edycji z etykietą, w wierszu y.</summary>
+        protected static TextBox Pole(Form f, string etykieta, string nazwa, int y, string tekst, int dlugosc, bool edycja)
+        {
+            f.Controls.Add(new Label { Text = etykieta, Location = new Point(8, y + 3), AutoSize = true });
+            TextBox t = new TextBox { Name = nazwa, Location = new Point(120, y), Size = new Size(232, 22), Text = tekst ?? "", MaxLength = dlugosc, ReadOnly = !edycja };
+            f.Controls.Add(t);
+            return t;
+        }
+
+        /// <summary>Pokazuje okno edycji z OK i Anuluj; OK zamyka okno, gdy zapisz da true.</summary>
+        protected void PokazEdycje(Form f, Func<bool> zapisz)
+        {
+            using (f)
+            {
+                int y = f.ClientSize.Height - 34;
+                Button ok = new Button { Name = "buttonOK", Text = "OK", Location = new Point(176, y), Size = new Size(84, 26) };
+                Button anuluj = new Button { Text = "Anuluj", Location = new Point(268, y), Size = new Size(84, 26), DialogResult = DialogResult.Cancel };
+                ok.Click += delegate { if (zapisz()) f.DialogResult = DialogResult.OK; };
+                f.Controls.AddRange(new Control[] { ok, anuluj });
+                f.AcceptButton = ok;
+                f.CancelButton = anuluj;
+                f.ShowDialog(this);
+            }
+        }
+
         private Button Przycisk(string tekst, int x, EventHandler klik)
         {
             Button b = new Button { Name = "button" + tekst, Text = tekst, Location = new Point(x, 386), Size = new Size(84, 26), Anchor = AnchorStyles.Bottom | AnchorStyles.Left };

@@ -27,50 +27,41 @@ namespace Infra.XInfra
         /// <summary>Okno dopisania / zmiany składnika (symbol słownika i kod tylko przy dopisaniu); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(XSlSkPl skl, bool nowy)
         {
-            using (Form f = new Form { Text = "Składnik płac", ClientSize = new System.Drawing.Size(360, 228), FormBorderStyle = FormBorderStyle.FixedDialog,
-                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            Form f = OknoEdycji("Składnik płac", 228);
+            TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
+            TextBox kod = Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
+            TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
+            TextBox typ = Pole(f, "Typ", "txtTypSkPl", 86, skl.typSkPl, 60, true);
+            TextBox miara = Pole(f, "Rodzaj miary ew.", "txtRodzajMiaryEw", 112, skl.rodzajMiaryEw.ToString().Trim(), 1, true);
+            TextBox przych = Pole(f, "Kod przychodu", "txtKodPrzych", 138, skl.kodPrzych, 60, true);
+            TextBox naPasek = Pole(f, "Nazwa do paska", "txtNazwaDoPaska", 164, skl.nazwaDoPaska, 60, true);
+            PokazEdycje(f, () =>
             {
-                TextBox sySlow = XKPSlowniki.SlTypSkPl.Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
-                TextBox kod = XKPSlowniki.SlTypSkPl.Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
-                TextBox nazwa = XKPSlowniki.SlTypSkPl.Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
-                TextBox typ = XKPSlowniki.SlTypSkPl.Pole(f, "Typ", "txtTypSkPl", 86, skl.typSkPl, 60, true);
-                TextBox miara = XKPSlowniki.SlTypSkPl.Pole(f, "Rodzaj miary ew.", "txtRodzajMiaryEw", 112, skl.rodzajMiaryEw.ToString().Trim(), 1, true);
-                TextBox przych = XKPSlowniki.SlTypSkPl.Pole(f, "Kod przychodu", "txtKodPrzych", 138, skl.kodPrzych, 60, true);
-                TextBox naPasek = XKPSlowniki.SlTypSkPl.Pole(f, "Nazwa do paska", "txtNazwaDoPaska", 164, skl.nazwaDoPaska, 60, true);
-                Button ok = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(176, 194), Size = new System.Drawing.Size(84, 26) };
-                Button anuluj = new Button { Text = "Anuluj", Location = new System.Drawing.Point(268, 194), Size = new System.Drawing.Size(84, 26), DialogResult = DialogResult.Cancel };
-                ok.Click += delegate
+                if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
                 {
-                    if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
-                    {
-                        OknaDialogowe.AsteriskSzablon("Podaj symbol słownika i kod.", f.Text, f);
-                        return;
-                    }
-                    skl.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
-                    skl.kodSkl = kod.Text.Trim();
-                    skl.nazwaSkr = nazwa.Text.Trim();
-                    skl.typSkPl = typ.Text.Trim();
-                    skl.rodzajMiaryEw = miara.Text.Trim() == "" ? ' ' : char.ToUpper(miara.Text.Trim()[0]);
-                    skl.kodPrzych = przych.Text.Trim();
-                    skl.nazwaDoPaska = naPasek.Text.Trim();
-                    if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
-                    {
-                        OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);
-                        return;
-                    }
-                    if (!ctrl.ZapisanieDanychDoBazy(skl))
-                    {
-                        OknaDialogowe.AsteriskSzablon("Nie zapisano pozycji", f.Text, f);
-                        return;
-                    }
-                    ctrl.ZapamietanieDanychDataSet(skl);
-                    f.DialogResult = DialogResult.OK;
-                };
-                f.Controls.AddRange(new Control[] { ok, anuluj });
-                f.AcceptButton = ok;
-                f.CancelButton = anuluj;
-                f.ShowDialog(this);
-            }
+                    OknaDialogowe.AsteriskSzablon("Podaj symbol słownika i kod.", f.Text, f);
+                    return false;
+                }
+                skl.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
+                skl.kodSkl = kod.Text.Trim();
+                skl.nazwaSkr = nazwa.Text.Trim();
+                skl.typSkPl = typ.Text.Trim();
+                skl.rodzajMiaryEw = miara.Text.Trim() == "" ? ' ' : char.ToUpper(miara.Text.Trim()[0]);
+                skl.kodPrzych = przych.Text.Trim();
+                skl.nazwaDoPaska = naPasek.Text.Trim();
+                if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
+                {
+                    OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);
+                    return false;
+                }
+                if (!ctrl.ZapisanieDanychDoBazy(skl))
+                {
+                    OknaDialogowe.AsteriskSzablon("Nie zapisano pozycji", f.Text, f);
+                    return false;
+                }
+                ctrl.ZapamietanieDanychDataSet(skl);
+                return true;
+            });
         }
         public static SlSkPl InitSlSkPl(CtrlXSlSkPl ctrl) { return new SlSkPl(ctrl); }
 
@@ -118,50 +109,33 @@ namespace Infra.XInfra.XKPSlowniki
         /// <summary>Okno dopisania / zmiany typu (symbol słownika, typ, nazwa); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(KPSlTypSkPl typ, bool nowy)
         {
-            using (Form f = new Form { Text = "Typ składnika płac", ClientSize = new System.Drawing.Size(360, 124), FormBorderStyle = FormBorderStyle.FixedDialog,
-                StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
+            Form f = OknoEdycji("Typ składnika płac", 124);
+            TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, typ.sySlowSkPl.ToString().Trim(), 1, nowy);
+            TextBox typSk = Pole(f, "Typ", "txtTypSkPl", 34, typ.typSkPl, 10, nowy);
+            TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, typ.nazwaSkr, 60, true);
+            PokazEdycje(f, () =>
             {
-                TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, typ.sySlowSkPl.ToString().Trim(), 1, nowy);
-                TextBox typSk = Pole(f, "Typ", "txtTypSkPl", 34, typ.typSkPl, 10, nowy);
-                TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, typ.nazwaSkr, 60, true);
-                Button ok = new Button { Name = "buttonOK", Text = "OK", Location = new System.Drawing.Point(176, 90), Size = new System.Drawing.Size(84, 26) };
-                Button anuluj = new Button { Text = "Anuluj", Location = new System.Drawing.Point(268, 90), Size = new System.Drawing.Size(84, 26), DialogResult = DialogResult.Cancel };
-                ok.Click += delegate
+                if (sySlow.Text.Trim() == "" || typSk.Text.Trim() == "")
                 {
-                    if (sySlow.Text.Trim() == "" || typSk.Text.Trim() == "")
-                    {
-                        OknaDialogowe.AsteriskSzablon("Podaj symbol słownika i typ.", f.Text, f);
-                        return;
-                    }
-                    typ.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
-                    typ.typSkPl = typSk.Text.Trim();
-                    typ.nazwaSkr = nazwa.Text.Trim();
-                    if (nowy && KPSlTypSkPl.CzyIstnieje(typ.sySlowSkPl, typ.typSkPl))
-                    {
-                        OknaDialogowe.AsteriskSzablon("Typ występuje w słowniku.", f.Text, f);
-                        return;
-                    }
-                    if (!ctrl.ZapisanieDanychDoBazy(typ))
-                    {
-                        OknaDialogowe.AsteriskSzablon("Nie zapisano pozycji", f.Text, f);
-                        return;
-                    }
-                    ctrl.ZapamietanieDanychDataSet(typ);
-                    f.DialogResult = DialogResult.OK;
-                };
-                f.Controls.AddRange(new Control[] { ok, anuluj });
-                f.AcceptButton = ok;
-                f.CancelButton = anuluj;
-                f.ShowDialog(this);
-            }
-        }
-
-        internal static TextBox Pole(Form f, string etykieta, string nazwa, int y, string tekst, int dlugosc, bool edycja)
-        {
-            f.Controls.Add(new Label { Text = etykieta, Location = new System.Drawing.Point(8, y + 3), AutoSize = true });
-            TextBox t = new TextBox { Name = nazwa, Location = new System.Drawing.Point(120, y), Size = new System.Drawing.Size(232, 22), Text = tekst ?? "", MaxLength = dlugosc, ReadOnly = !edycja };
-            f.Controls.Add(t);
-            return t;
+                    OknaDialogowe.AsteriskSzablon("Podaj symbol słownika i typ.", f.Text, f);
+                    return false;
+                }
+                typ.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
+                typ.typSkPl = typSk.Text.Trim();
+                typ.nazwaSkr = nazwa.Text.Trim();
+                if (nowy && KPSlTypSkPl.CzyIstnieje(typ.sySlowSkPl, typ.typSkPl))
+                {
+                    OknaDialogowe.AsteriskSzablon("Typ występuje w słowniku.", f.Text, f);
+                    return false;
+                }
+                if (!ctrl.ZapisanieDanychDoBazy(typ))
+                {
+                    OknaDialogowe.AsteriskSzablon("Nie zapisano pozycji", f.Text, f);
+                    return false;
+                }
+                ctrl.ZapamietanieDanychDataSet(typ);
+                return true;
+            });
         }
         public static SlTypSkPl InitSlTypSkPl(CtrlKPSlTypSkPl ctrl) { return new SlTypSkPl(ctrl); }
 

@@ -183,8 +183,6 @@ namespace Infra.KP.Slowniki
 
         private static string[] Czlony(string klucz)
         {
-            // The conditions dialog (KPZATR_ANEKS_DATA) puts the area before the code with no separator.
-            if (klucz != null && !klucz.Contains(XKPConst.ZnakiCzlonyKluczaPSK[0]) && klucz.StartsWith(XKPConst.SymbolSlKOrg)) klucz = klucz.Insert(XKPConst.SymbolSlKOrg.Length, XKPConst.ZnakiCzlonyKluczaPSK[0]);
             return (klucz ?? "").Split(XKPConst.ZnakiCzlonyKluczaPSK, 2, StringSplitOptions.None);
         }
 

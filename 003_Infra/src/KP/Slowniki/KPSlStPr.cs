@@ -113,8 +113,6 @@ namespace Infra.KP.Slowniki
 
         private static string[] Czlony(string klucz)
         {
-            // The conditions dialog (KPZATR_ANEKS_DATA) puts the area before the code with no separator.
-            if (klucz != null && !klucz.Contains(Infra.XInfra.XKP.XKPConst.ZnakiCzlonyKluczaPSK[0]) && klucz.StartsWith(Infra.XInfra.XKP.XKPConst.SymbolSlStPr)) klucz = klucz.Insert(Infra.XInfra.XKP.XKPConst.SymbolSlStPr.Length, Infra.XInfra.XKP.XKPConst.ZnakiCzlonyKluczaPSK[0]);
             return (klucz ?? "").Split(Infra.XInfra.XKP.XKPConst.ZnakiCzlonyKluczaPSK, 2, StringSplitOptions.None);
         }
 
