@@ -44,6 +44,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1, @2)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1, kod + "N", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "N", DbType.AnsiString, kod.Length + 1);
+			baza.PolBezW("delete from KPOpisKlZal where KodSkl=@0", kod, DbType.AnsiString, kod.Length);
 			baza.PolBezW("delete from KPSlKlZal where KodKlucza in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "K", DbType.AnsiString, kod.Length + 1);
 		}
 
@@ -93,6 +94,7 @@ namespace Infra.Testy.Jednostkowe
 				dopisz.Controls.Find("txtKodSkl", true).Single().Text = kod + "N";
 				dopisz.Controls.Find("txtNazwaSkr", true).Single().Text = "ABSENCJA NOWA";
 				dopisz.Controls.Find("txtTypSkPl", true).Single().Text = "W";
+				dopisz.Controls.Find("txtSyWaluty", true).Single().Text = "pln";
 				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
 				if (dopisz.Visible) dopisz.Close();
 			};
@@ -105,7 +107,7 @@ namespace Infra.Testy.Jednostkowe
 			});
 			zegarDopisz.Dispose();
 			Assert.Contains(kod + "N|A|ABSENCJA NOWA|W", wiersze);
-			Assert.Equal("ABSENCJA NOWA", baza.PolDajStr("select NazwaSkr from XSlSkPl where SySlowSkPl='A' AND TypSkPl='W' AND KodSkl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
+			Assert.Equal("ABSENCJA NOWA|PLN", baza.PolDajStr("select concat(NazwaSkr, '|', SyWaluty) from XSlSkPl where SySlowSkPl='A' AND TypSkPl='W' AND KodSkl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
 		}
 
 		[Fact]
@@ -156,6 +158,50 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(kod, klucze);
 			Assert.Contains(kod + "K", klucze);
 			Assert.Equal("KLUCZ NOWY", baza.PolDajStr("select NazwaSkr from KPSlKlZal where KodKlucza=@0", kod + "K", DbType.AnsiString, kod.Length + 1));
+		}
+
+		[Fact]
+		public void SkladnikDostajeKluczZaliczeniaWybranyWOknieKluczy()
+		{
+			// okno kluczy jest modalne: drugi zegar za pierwszym razem dodaje klucz testowy i daje OK, za drugim czyta wybrane
+			List<string[]> wybrane = new List<string[]>();
+			List<string> komunikaty = new List<string>();
+			Form poprzednie = null;
+			Timer zegarKlucze = new Timer { Interval = 200 };
+			zegarKlucze.Tick += delegate
+			{
+				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Klucze zaliczenia opisane wybranym symbolem składnika płac");
+				if (okno == null || okno == poprzednie) return;
+				poprzednie = okno;
+				wybrane.Add(Ekran.Wiersze(okno.Controls.Find("gridTarget", true).Single()));
+				if (wybrane.Count == 1)
+				{
+					Wskaz(okno.Controls.Find("gridSource", true).Single(), "KodKlucza", kod);
+					((Button)okno.Controls.Find("buttonDodaj", true).Single()).PerformClick();
+					((Button)okno.Controls.Find("buttonOK", true).Single()).PerformClick();
+				}
+				if (okno.Visible) okno.Close();
+			};
+			zegarKlucze.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl", okno =>
+				{
+					Wskaz(okno.Controls.Find("grid", true).Single(), "KodSkl", kod);
+					((Button)okno.Controls.Find("buttonKlucze", true).Single()).PerformClick();
+					((Button)okno.Controls.Find("buttonKlucze", true).Single()).PerformClick();
+				});
+			zegarKlucze.Dispose();
+			Assert.Empty(komunikaty);
+			Assert.Equal(kod, baza.PolDajStr("select KodKlucza from KPOpisKlZal where KodSkl=@0", kod, DbType.AnsiString, kod.Length));
+			Assert.Equal(2, wybrane.Count);
+			Assert.Empty(wybrane[0]);
+			Assert.Contains(kod + "|KLUCZ TEST", wybrane[1]);
+		}
+
+		static void Wskaz(Control siatka, string kolumna, string wartosc)
+		{
+			DataGridView g = Ekran.Siatka(siatka);
+			g.CurrentCell = g.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[kolumna].Value) == wartosc).Cells[kolumna];
 		}
 	}
 }

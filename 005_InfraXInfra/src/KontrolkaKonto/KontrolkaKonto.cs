@@ -705,9 +705,13 @@ namespace Infra.XInfra.KontrolkaKonto
             _ClearErrors();
         }
 
+        private bool wEnter = false;
         private void KontrolkaKonto_Enter(object sender, EventArgs e)
         {
-            GetFocus();
+            // Mono raises Enter again when the handler selects the child (.NET once): without the guard, without end.
+            if (wEnter) return;
+            wEnter = true;
+            try { GetFocus(); } finally { wEnter = false; }
             if (txtKonto.Text == "")
             {
                 try
@@ -1351,7 +1355,9 @@ namespace Infra.XInfra.KontrolkaKonto
 
             // Setting Mask reformats the text, so text and caret are saved first and the text is
             // restored only up to the caret. Anything after the caret is dropped.
-            this.txtKonto.Mask = PrzygotujMaske();
+            // Mono rebuilds the text (TextChanged, a new deferred reload, without end) also for the same Mask; .NET does nothing.
+            string maskaNowa = PrzygotujMaske();
+            if (this.txtKonto.Mask != maskaNowa) this.txtKonto.Mask = maskaNowa;
 
             this.txtKonto.Text = koncowka.Substring(0, pozycja);
             this.txtKonto.SelectionStart = pozycja;

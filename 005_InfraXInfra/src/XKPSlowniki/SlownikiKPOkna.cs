@@ -22,12 +22,20 @@ namespace Infra.XInfra
                 DataRow r = Biezacy();
                 if (r != null) Edytuj(XSlSkPl.DataRow2XSlSkPl(r), false);
             });
+            PrzyciskEdycji("Klucze", 272, (s, e) =>
+            {
+                DataRow r = Biezacy();
+                if (r == null) return;
+                SlSkPlListDataProvider dane = new SlSkPlListDataProvider();
+                dane.ReloadData(ctrl, XSlSkPl.DataRow2XSlSkPl(r));
+                using (XKP.Ogolne.FrmManageListCont okno = new XKP.Ogolne.FrmManageListCont(dane)) okno.ShowDialog(this);
+            });
         }
 
         /// <summary>Okno dopisania / zmiany składnika (symbol słownika i kod tylko przy dopisaniu); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(XSlSkPl skl, bool nowy)
         {
-            Form f = OknoEdycji("Składnik płac", 228);
+            Form f = OknoEdycji("Składnik płac", 254);
             TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
             TextBox kod = Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
             TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
@@ -35,6 +43,7 @@ namespace Infra.XInfra
             TextBox miara = Pole(f, "Rodzaj miary ew.", "txtRodzajMiaryEw", 112, skl.rodzajMiaryEw.ToString().Trim(), 1, true);
             TextBox przych = Pole(f, "Kod przychodu", "txtKodPrzych", 138, skl.kodPrzych, 60, true);
             TextBox naPasek = Pole(f, "Nazwa do paska", "txtNazwaDoPaska", 164, skl.nazwaDoPaska, 60, true);
+            TextBox waluta = Pole(f, "Waluta", "txtSyWaluty", 190, skl.syWaluty, 3, true);
             PokazEdycje(f, () =>
             {
                 if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
@@ -49,6 +58,7 @@ namespace Infra.XInfra
                 skl.rodzajMiaryEw = miara.Text.Trim() == "" ? ' ' : char.ToUpper(miara.Text.Trim()[0]);
                 skl.kodPrzych = przych.Text.Trim();
                 skl.nazwaDoPaska = naPasek.Text.Trim();
+                skl.syWaluty = waluta.Text.Trim().ToUpper();
                 if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
                 {
                     OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);

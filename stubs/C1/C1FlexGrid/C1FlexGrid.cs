@@ -1240,10 +1240,10 @@ namespace C1.Win.C1FlexGrid
 		public void AutoSizeRows()
 		{
 			dgv.AutoResizeRows(DataGridViewAutoSizeRowsMode.AllCells);
-			// Mono measures one line: a row with text of several lines gets the height of all its lines.
+			// Mono measures one line: a row with text of several lines gets the height of all its lines, as Mono draws them.
 			foreach (DataGridViewRow w in dgv.Rows)
 				foreach (DataGridViewCell c in w.Cells)
-					w.Height = Math.Max(w.Height, Convert.ToString(c.FormattedValue).Split('\n').Length * Font.Height + 5);
+					w.Height = Math.Max(w.Height, TextRenderer.MeasureText(Convert.ToString(c.FormattedValue), Font).Height + 5);
 		}
 
 		#endregion

@@ -187,6 +187,7 @@ namespace C1.Win.C1Input
 		string customFormat = "", nullText = "";
 		bool ustawianieTekstu;
 		bool tekstZmieniony;
+		bool bladPokazany; // the invalid text's message was shown during this leaving of the field
 		readonly FormatInfo displayFormat, editFormat;
 		readonly ErrorInfo errorInfo = new ErrorInfo();
 		readonly MaskInfo maskInfo = new MaskInfo();
@@ -502,7 +503,7 @@ namespace C1.Win.C1Input
 			string komunikat = string.IsNullOrEmpty(errorInfo.ErrorMessage) ? "Niepoprawna wartość: " + base.Text : errorInfo.ErrorMessage;
 			if (errorInfo.BeepOnError) System.Media.SystemSounds.Beep.Play();
 			if (errorInfo.ErrorProvider != null) errorInfo.ErrorProvider.SetError(this, komunikat);
-			else if (errorInfo.ShowErrorMessage) MessageBox.Show(this, komunikat, errorInfo.ErrorMessageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			else if (errorInfo.ShowErrorMessage && !bladPokazany) { bladPokazany = true; MessageBox.Show(this, komunikat, errorInfo.ErrorMessageCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning); }
 		}
 
 		protected override void OnTextChanged(EventArgs e)
@@ -539,6 +540,7 @@ namespace C1.Win.C1Input
 
 		protected override void OnLeave(EventArgs e)
 		{
+			bladPokazany = false;
 			base.OnLeave(e);
 			if (!TextDetached && !tekstZmieniony) PokazWartosc();
 		}

@@ -140,6 +140,9 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'TN1', 'P', 'NO', '2003-01-01')", ewid, DbType.Int32, 4);
 				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Kalendarz) values (@0, '1', 'TN1', '2003-01-01', 'U', @1, @2)",
 					ewid, DbType.Int32, 4, kom, DbType.AnsiString, 10, nrKal, DbType.Int32, 4);
+				// druga umowa bez kalendarza i bez otwartej karty pracy (jak wpisana w oknie umów): nie wchodzi do bilansu
+				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'TN2', 'P', 'NO', '2003-02-01')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz) values (@0, '1', 'TN2', '2003-02-01', 'U', 0)", ewid, DbType.Int32, 4);
 				baza.PolBezW("insert into KPCzPBilans (NrEwid, Rok, Miesiac, PodstDodat, TypUmowy, NrUmowy, OkresR, NrKal, OkresPracyOd, OkresPracyDo, Zamkniety, GodzNomMC, GodzPracyH,"
 					+ " GodzNadlPlatne, GodzAbsencji, GodzBZOR, GodzBZORNT, GodzNadlZaWolneWnPrac, GodzNadlZaWolneWnZak, GodzNadlZaWolnePrzel, GodzWolneZaNadl)"
 					+ " values (@0, 2003, 3, 'P', '1', 'TN1', 1, @1, '2003-03-01', '2003-03-31', 1, 168, 160, 1.30, 8, 2.15, 0, 6.30, 2.15, 7.45, 3.00)",

@@ -64,8 +64,10 @@ namespace Infra.Testy.Jednostkowe
 			}
 			dopisanoDziennik = baza.PolDajInt("select count(*) from KPParGlob where OkresO=@0 and SyParam=@1",
 				XKPConst.KPParGlobOkresO, DbType.Int16, 2, XKPConst.KPParGlobSyParamSymbolDziennika, DbType.AnsiString, 20) == 0;
+			// symbol dziennika zapisany pusty (jak po wydruku z pustym polem symbolu): wydruk zapisuje symbol z okna
+			if (dopisanoDziennik) baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam) values (@0, @1, 'C', '')", XKPConst.KPParGlobOkresO, DbType.Int16, 2, XKPConst.KPParGlobSyParamSymbolDziennika, DbType.AnsiString, 20);
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Imie2) values ('XKP', @0, 'Seryjna', 'Anna', 'Maria')", nrEwid, DbType.Int32, 4);
-			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, NrUmSwiadPr) values ('1', @0, @1, 'P', 'NO', @2, @1)",
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, @1, 'P', 'NO', @2)",
 				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien.AddYears(-10), DbType.DateTime, 8);
 			ObInfDOK.Start.UstawSrodowisko("", Application.StartupPath);
 		}

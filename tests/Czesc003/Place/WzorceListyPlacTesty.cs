@@ -1,7 +1,7 @@
 // Test zadania "Wzorce listy płac" części 003 (CntrlListaPlac.PokazWzorce): start programu otwiera okno wzorców; Dopisz,
 // w oknie nowego wzorca symbol i "Stałe: 1 - wszystkie" bez wskazania składników, OK: wzorzec wymienia składniki stałe
 // (generowanie listy, KPLPEtap10_Stale, bierze składnik stały osoby tylko wymieniony we wzorcu), siatka składników wzorca
-// je pokazuje. Wiersze własne: wzorzec i składnik stały (słownik S, typ S) o losowych kodach. Okno potrzebuje ekranu (Xvfb).
+// je pokazuje, a siatka wzorców - nowy wzorzec. Wiersze własne: wzorzec i składnik stały (słownik S, typ S) o losowych kodach. Okno potrzebuje ekranu (Xvfb).
 using System;
 using System.Data;
 using System.Linq;
@@ -46,7 +46,7 @@ namespace Infra.Testy.Jednostkowe
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly);
 			menu.Inicjuj();
 			PozycjaMenu poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlListaPlac) && p.Metoda.Name == "PokazWzorce");
-			string[] skladnikiWzorca = null;
+			string[] skladnikiWzorca = null, wzorce = null;
 			bool dopisano = false;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
@@ -67,6 +67,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					okno.Controls.OfType<Button>().Single(b => b.Text == "Dopisz").PerformClick();
 					skladnikiWzorca = Ekran.Wiersze(okno.Controls.OfType<DataGridView>().Last());
+					wzorce = Ekran.Wiersze(okno.Controls.OfType<DataGridView>().First());
 					zegar.Stop();
 					okno.Close();
 				});
@@ -75,6 +76,7 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Application.DoEvents();
 			Assert.Contains(skladnikiWzorca, w => w.StartsWith(skladnik + "|Stały wzorca|Stałe"));
+			Assert.Contains(wzorce, w => w.StartsWith(wzorzec + "|"));
 		}
 	}
 }

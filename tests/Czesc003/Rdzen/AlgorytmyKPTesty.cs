@@ -21,7 +21,7 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			baza.PolBezW("delete from KPAlgorytmy where IdAlgorytmu=99901");
+			baza.PolBezW("delete from KPAlgorytmy where KodSkladn='T9ALG'");
 			baza.PolBezW("delete from XSlSkPl where KodSkl='T9ALG'");
 			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' and Kod='T9S'");
 		}
@@ -121,7 +121,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis == "Algorytmy KP - test okna dopisywania");
 			string tytul = null;
-			int sposoby = -1, tykniecia = 0;
+			int sposoby = -1, okresy = -1, tykniecia = 0;
 			bool wPolu = false;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
@@ -135,6 +135,7 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				tytul = okno.Text;
 				sposoby = ((ComboBox)okno.Controls.Find("cmbSposobSumowania", true)[0]).Items.Count;
+				okresy = ((ComboBox)okno.Controls.Find("cmbOkresKontrolny", true)[0]).Items.Count;
 				// Klik w pole "Nr algorytmu", gdy kursor stoi na "Aktywny" (kończył program: nieskończone wejście w pole).
 				okno.Controls.Find("chkAktywny", true)[0].Select();
 				TextBox nr = okno.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First();
@@ -146,7 +147,60 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal("Definiowanie parametrów algorytmu dla składnika", tytul);
 			Assert.Equal(4, sposoby);
+			Assert.Equal(3, okresy);
 			Assert.True(wPolu);
+		}
+		[Fact]
+		public void ParametrWpisanyWSiatceZapisanyIPokazanyPoOtwarciuAlgorytmu()
+		{
+			// Drzewo → T9ALG → Dopisz → Nr 8, system T9S, w siatce parametrów "Procent zasiłku" (Lp 6) 80, OK; potem Zmień.
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis.StartsWith("Algorytmy KP - Drzewo"));
+			string pokazane = null, skladnik = null;
+			int etap = 0, tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form dm = Application.OpenForms.OfType<Infra.KP.Techniczne.FrmKPAlgorytmyDM>().FirstOrDefault(f => f.Visible), drzewo = Application.OpenForms.OfType<FrmKPAlgorytmy>().FirstOrDefault();
+				if (++tykniecia > 60) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); return; }
+				if (drzewo == null || !drzewo.Visible) return;
+				TreeView tv = (TreeView)drzewo.Controls.Find("tvDrzewo", true)[0];
+				TreeNode skl = tv.Nodes.Cast<TreeNode>().First(w => (string)w.Tag == "T9ALG");
+				var siatka = dm == null ? null : (C1.Win.C1FlexGrid.C1FlexGrid)dm.Controls.Find("dgParametry", true)[0];
+				int wiersz = siatka == null ? -1 : Enumerable.Range(siatka.Rows.Fixed, siatka.Rows.Count - siatka.Rows.Fixed).FirstOrDefault(r => Equals(siatka.GetData(r, "Lp"), 6)), kol = siatka == null ? -1 : siatka.Cols.IndexOf("Wartosc");
+				if (etap == 0 && dm == null) { etap = 1; tv.SelectedNode = skl; drzewo.BeginInvoke((Action)(() => ((Button)drzewo.Controls.Find("btnDopisz", true)[0]).PerformClick())); }
+				else if (etap == 1 && dm != null)
+				{
+					etap = 2;
+					TextBox nr = dm.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First(), sp = dm.Controls.Find("pskSysPl", true)[0].Controls.OfType<TextBox>().First();
+					nr.Focus(); nr.Text = "8"; sp.Focus(); sp.Text = "T9S"; siatka.Focus();
+					siatka.StartEditing(Enumerable.Range(siatka.Rows.Fixed, siatka.Rows.Count - siatka.Rows.Fixed).First(r => Equals(siatka.GetData(r, "Lp"), 6)), kol);
+				}
+				else if (etap == 2 && dm != null && siatka.Editor != null && siatka.Editor.Visible)
+				{
+					etap = 3;
+					siatka.Editor.Text = "80";
+					siatka.FinishEditing();
+					((Button)dm.Controls.Find("btnOK", true)[0]).PerformClick();
+				}
+				else if (etap == 3 && skl.Nodes.Cast<TreeNode>().Any(w => w.Text.StartsWith("Algorytm 8")))
+				{
+					etap = 4;
+					tv.SelectedNode = skl.Nodes.Cast<TreeNode>().First(w => w.Text.StartsWith("Algorytm 8"));
+					drzewo.BeginInvoke((Action)(() => ((Button)drzewo.Controls.Find("btnZmien", true)[0]).PerformClick()));
+				}
+				else if (etap == 4 && dm != null)
+				{
+					zegar.Stop();
+					pokazane = siatka.GetDataDisplay(wiersz, kol);
+					skladnik = dm.Controls.Find("txtSkladnikObliczany", true)[0].Text;
+					dm.Close(); drzewo.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Equal("80", baza.PolDajStr("select Wart_Par6 from KPAlgorytmy where KodSkladn='T9ALG' and NrAlgorytmu=8"));
+			Assert.Equal("80", pokazane);
+			Assert.Equal("T9ALG", skladnik);
 		}
 	}
 }

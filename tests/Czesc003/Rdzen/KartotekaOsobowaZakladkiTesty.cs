@@ -1,6 +1,7 @@
 // Test okna kartoteki osobowej (CntrlOKPEWOSParWywolanieMenu.XSLKOP, rejestr XKP): z okna listy osobowej każdy przycisk
 // zakładki otwiera swoje okno na osobie testu; w zakładce kont bankowych konto dopisane w oknie edycji trafia do bazy
-// i do siatki, zakładka kontaktów pokazuje kontakt osoby z bazy i kontakt dopisany w oknie kontaktu. Wiersze własne testu: osoba o losowym numerze
+// i do siatki, zakładka kontaktów pokazuje kontakt osoby z bazy i kontakt dopisany w oknie kontaktu; z okna "KPEWOS
+// Ewidencja osobowa - okno wyboru" zakładka kont bankowych pokazuje konta osoby wg priorytetu. Wiersze własne testu: osoba o losowym numerze
 // w rejestrze XKP, grupa mediów 'T9M'. Okna potrzebują ekranu (Xvfb).
 using System;
 using System.Collections.Generic;
@@ -155,6 +156,39 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Konto testu", baza.PolDajStr("select NazwaRach from XKOPBank where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4));
 			Assert.Equal(new[] { "600100200", "600300400" }, kontakty.OrderBy(k => k));
 			Assert.Equal("Komórka", baza.PolDajStr("select NaMedia from XMedia where SySlow='XKP' AND NrEwid=@0 AND Zawartosc='600300400'", nr, DbType.Int32, 4));
+		}
+
+		[Fact]
+		public void KontaBankoweZOknaEwidencjiOsobowejPokazujaKontaOsobyWgPriorytetu()
+		{
+			XKOPBank.SetBaza(baza);
+			foreach (var k in new[] { Tuple.Create("PL-T9-DRUGIE", 1), Tuple.Create("PL-T9-PIERWSZE", 0) })
+				new XKOPBank(nr, "XKP", k.Item1) { nrBanku = "", syWaluty = "PLN", syKraj = "PL", priorytet = k.Item2, kodSklad = "", nazwaRach = "",
+					oper = "TEST", odDnia = new DateTime(2026, 1, 1), dataCzas = DateTime.Now }.Dopisz();
+			var poz = menu.DajPozycje().Single(p => p.Opis == "KPEWOS Ewidencja osobowa - okno wyboru");
+			List<string> bledy = new List<string>();
+			string[] wiersze = null;
+			bool klik = false;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobXKOPEWOS okno = Application.OpenForms.OfType<OknoWyborOsobXKOPEWOS>().FirstOrDefault(f => f.Visible);
+				XKOPEWOS_KONTAB konta = Application.OpenForms.OfType<XKOPEWOS_KONTAB>().FirstOrDefault(f => f.Visible);
+				if (konta != null) wiersze = Ekran.Wiersze(Wszystkie(konta).OfType<InfraFlexGrid>().First());
+				if (okno == null || (klik && konta == null && bledy.Count == 0 && ++tykniecia < 100)) return;
+				if (klik) { zegar.Stop(); konta?.Close(); okno.Close(); return; }
+				InfraFlexGrid grid = okno.GridOknoWyboruKP;
+				grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == nr);
+				klik = true;
+				ToolStripItem b = Wszystkie(okno).OfType<ToolStrip>().SelectMany(ts => ts.Items.Cast<ToolStripItem>()).OfType<KontaBToolStripButton>().First();
+				okno.BeginInvoke(new Action(() => b.PerformClick()));
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(bledy))
+				try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Empty(bledy);
+			Assert.Equal(new[] { "PL-T9-PIERWSZE", "PL-T9-DRUGIE" }, wiersze.Select(w => w.Split('|').First(c => c.StartsWith("PL-"))));
 		}
 	}
 }

@@ -23,6 +23,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS like 'T90%'");
 			baza.PolBezW("delete from KPSlSklZUS where KodUbZUS like 'T90%'");
+			baza.PolBezW("delete from KPSlTytUZUSDef where KodUbZUS like 'T90%'");
 			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl='T9E'");
 		}
 
@@ -87,6 +88,59 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("T901", ((KPSLTYTUZUSDataSet.KPSlTytUZUSRow)wynik).KodUbZUS);
 			Assert.Equal("Tytuł zmieniony", KPSlTytUZUS.DajObiekt("T901").nazwa);
 			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPSlTytUZUS where KodUbZUS='T901'"));
+		}
+
+		[Fact]
+		public void DopiszDefinicjeZapisujeDefinicjeTytuluIPokazujeJaWOknie()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, u, typeof(CntrlKPSLTytUZUS).Assembly);
+			menu.Inicjuj();
+			int krok = 0;
+			string widac = null;
+			bool wOknie = false;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				SLTytUzus okno = Application.OpenForms.OfType<SLTytUzus>().FirstOrDefault();
+				SLTytUZUSDefDopisz def = Application.OpenForms.OfType<SLTytUZUSDefDopisz>().FirstOrDefault();
+				if (krok == 0 && okno != null)
+				{
+					krok = 1;
+					DataGridView grid = (DataGridView)okno.Controls.Find("gridTytuly", false)[0];
+					grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901").Cells["KodUbZUS"];
+					Button b = okno.Controls.OfType<Button>().FirstOrDefault(x => x.Text == "Dopisz definicję");
+					wOknie = okno.Controls.Cast<Control>().All(c => okno.ClientRectangle.Contains(c.Bounds) && okno.Controls.Cast<Control>().All(d => d == c || !d.Bounds.IntersectsWith(c.Bounds)));
+					if (b == null) { zegar.Stop(); okno.Close(); }
+					else okno.BeginInvoke((Action)(() => b.PerformClick()));
+				}
+				else if (krok == 1 && def != null)
+				{
+					krok = 2;
+					def.Controls.Find("txt0", false)[0].Text = "T9D";
+					def.Controls.Find("txt2", false)[0].Text = "T9S";
+					def.Controls.Find("txt5", false)[0].Text = "T9P";
+					def.BeginInvoke((Action)(() => ((Button)def.Controls.Find("btnOK", false)[0]).PerformClick()));
+				}
+				else if (krok == 2 && def == null && okno != null)
+				{
+					zegar.Stop();
+					DataGridView g = (DataGridView)okno.Controls.Find("gridDefinicje", false)[0];
+					widac = string.Join(";", g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["TypSkladki"].FormattedValue + " " + r.Cells["KodSklUbezp"].FormattedValue));
+					okno.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
+
+			Assert.Equal("T9S T9P", baza.PolDajStr("select concat(KodSklUbezp, ' ', KodProcSklPlatnik) from KPSlTytUZUSDef where KodUbZUS='T901' and TypSkladki='T9D'"));
+			Assert.Equal("T9D T9S", widac);
+			Assert.True(wOknie);
 		}
 	}
 }

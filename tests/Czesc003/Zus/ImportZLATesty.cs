@@ -6,6 +6,7 @@
 // Baza: 000_Infra/baza.sh; okna potrzebują ekranu (Xvfb).
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -133,7 +134,7 @@ namespace Infra.Testy.Jednostkowe
 
 			string wiersze = null;
 			string[] naglowki = null, siatka = null, umowy = null;
-			bool dwieLinie = false;
+			bool dwieLinie = false, drugaLinia = false;
 			Uruchom("e-ZLA - Dysponowanie zwolnień lekarskich z ZUS", f =>
 			{
 				if (f is FrmEZLA_Dysponowanie)
@@ -147,6 +148,17 @@ namespace Infra.Testy.Jednostkowe
 					// Komórki "nazwisko / imię" itd. mają dwie linie: siatka je zawija, a wiersz (z wysokością wg treści) mieści obie.
 					C1.Win.C1FlexGrid.C1FlexGrid c1 = (C1.Win.C1FlexGrid.C1FlexGrid)dgMain;
 					dwieLinie = c1.Styles.Normal.WordWrap && Ekran.Siatka(dgMain).Rows.Cast<DataGridViewRow>().Where(w => !w.Frozen).All(w => w.Height >= 2 * dgMain.Font.Height + 4);
+					// Druga linia (imię) narysowana: dół komórki "Nazwisko / Imię" zwolnienia 0001 nie jest samym tłem.
+					DataGridView dgv = Ekran.Siatka(dgMain);
+					using (Bitmap b = new Bitmap(dgv.Width, dgv.Height))
+					{
+						dgv.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+						int kol = dgv.Columns.Cast<DataGridViewColumn>().First(k => k.Visible).Index;
+						DataGridViewRow nowak = dgv.Rows.Cast<DataGridViewRow>().First(w => Convert.ToString(w.Cells[kol].FormattedValue).StartsWith("NOWAK"));
+						Rectangle r = dgv.GetCellDisplayRectangle(kol, nowak.Index, true);
+						Color tlo = b.GetPixel(r.Left + 2, r.Top + 2);
+						drugaLinia = Enumerable.Range(r.Left + 2, r.Width - 4).Any(x => Enumerable.Range(r.Bottom - 8, 5).Any(y => b.GetPixel(x, y) != tlo));
+					}
 					DataSet ds = (DataSet)f.GetType().GetField("ds", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
 					wiersze = string.Join(";", ds.Tables["KPImportZLA"].Rows.Cast<DataRow>().Where(r => ((string)r["Seria"]) == seria)
 						.Select(r => r["Numer"] + " " + r["CustNazwiskoImie"].ToString().Replace(Environment.NewLine, " ")));
@@ -156,6 +168,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Nazwisko\nImię", "PESEL\nWiek", "Okres zw. od\ndo" }, naglowki.Select(n => n.Replace("\r", "")));
 			Assert.Contains(siatka, w => w.StartsWith("NOWAK" + Environment.NewLine + "ANNA|" + Pesel + Environment.NewLine));
 			Assert.True(dwieLinie);
+			Assert.True(drugaLinia);
 			Assert.Equal(new[] { "Umowa", "Typ" }, umowy);
 		}
 	}

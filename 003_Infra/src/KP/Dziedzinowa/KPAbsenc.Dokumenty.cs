@@ -11,9 +11,10 @@ namespace Infra.KP.Dziedzinowa
         private static object[] Trojki(params object[] pary) { object[] w = new object[pary.Length / 2 * 3]; for (int i = 0; i < pary.Length / 2; i++) Array.Copy(Trojka(pary[2 * i], (DbType)pary[2 * i + 1]), 0, w, 3 * i, 3); return w; }
 
         /// <summary>Absencje wykorzystane w okresie wg kodu (znaczniki KPUDAWRZ, KPUGAWRZ): dni i godziny robocze absencji rodzaju umowy,
-        /// dni i godziny ekwiwalentu (limity z akcją WE) i bilansu otwarcia (akcja BO) z dniem uprawnienia w okresie.</summary>
+        /// dni i godziny ekwiwalentu (limity z akcją WE) i bilansu otwarcia (akcja BO) z dniem uprawnienia w okresie; bez umowy - null.</summary>
         public static DataTable Daj_KPU_AWRZ(KPKUPiC umowa, DateTime dataOd, DateTime dataDo)
         {
+            if (umowa == null) return null;
             return baza.PolDajDT_DA("select k.KodAbsencji, sum(k.DniRobocze) as DniRobocze, sum(k.GodzRobocze) as GodzRobocze, sum(k.DniEkw) as DniEkw, sum(k.GodzEkw) as GodzEkw, sum(k.DniBO) as DniBO, sum(k.GodzBO) as GodzBO from ("
                 + " select KodAbsencji, DniRobocze, GodzRobocze, 0 as DniEkw, 0 as GodzEkw, 0 as DniBO, 0 as GodzBO from KPAbsenc where NrEwid=@0 AND PodstDodat=@1 AND DataOd>=@2 AND DataOd<=@3"
                 + " union all select KodSkl, 0, 0, case when Akcja3='WE' then LimitDni else 0 end, case when Akcja3='WE' then LimitGodz else 0 end, case when Akcja3='BO' then LimitDni else 0 end, case when Akcja3='BO' then LimitGodz else 0 end"

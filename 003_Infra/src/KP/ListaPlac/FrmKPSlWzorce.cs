@@ -122,6 +122,8 @@ namespace Infra.KP.ListaPlac
         private void Odswiez(string wzorzecDoZaznaczenia)
         {
             cntrl.PobierzDaneWzorce(ds);
+            // Ten sam filtr nie odświeża widoku: wzorce wczytane na nowo pokazuje dopiero ResetBindings.
+            bds.ResetBindings(false);
             Filtruj();
             if (wzorzecDoZaznaczenia != null)
             {

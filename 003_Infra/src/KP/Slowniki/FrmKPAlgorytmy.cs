@@ -9,7 +9,7 @@ namespace Infra.KP.Slowniki
 {
     /// <summary>
     /// Okno "Algorytmy KP - Drzewo obliczeń" (CntrlKPAlgorytmy.PokazSlownik): składniki płacowe w kolejności obliczenia
-    /// z ich algorytmami (DSKPAlgorytmy), dopisanie algorytmu składnika (okno FrmKPAlgorytmyDM) i usunięcie algorytmu.
+    /// z ich algorytmami (DSKPAlgorytmy), dopisanie algorytmu składnika (okno FrmKPAlgorytmyDM), jego zmiana i usunięcie algorytmu.
     /// Brakowało go w częściach; napisane z wywołań kontrolera.
     /// </summary>
     public class FrmKPAlgorytmy : Form
@@ -20,6 +20,7 @@ namespace Infra.KP.Slowniki
         private readonly TreeView tvDrzewo = new TreeView();
         private readonly Button btnDopisz = new Button();
         private readonly Button btnUsun = new Button();
+        private readonly Button btnZmien = new Button();
         private readonly Button btnZamknij = new Button();
 
         public FrmKPAlgorytmy(Uprawnienia upr, CntrlKPAlgorytmy cntrl)
@@ -32,8 +33,9 @@ namespace Infra.KP.Slowniki
             FlowLayoutPanel pnl = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
             btnZamknij.Name = "btnZamknij"; btnZamknij.Text = "Zamknij"; btnZamknij.DialogResult = DialogResult.Cancel;
             btnUsun.Name = "btnUsun"; btnUsun.Text = "Usuń"; btnUsun.Click += btnUsun_Click;
+            btnZmien.Name = "btnZmien"; btnZmien.Text = "Zmień"; btnZmien.Click += btnZmien_Click;
             btnDopisz.Name = "btnDopisz"; btnDopisz.Text = "Dopisz"; btnDopisz.Click += btnDopisz_Click;
-            pnl.Controls.AddRange(new Control[] { btnZamknij, btnUsun, btnDopisz });
+            pnl.Controls.AddRange(new Control[] { btnZamknij, btnUsun, btnZmien, btnDopisz });
             Controls.Add(tvDrzewo);
             Controls.Add(pnl);
             CancelButton = btnZamknij;
@@ -70,6 +72,20 @@ namespace Infra.KP.Slowniki
             {
                 if (f.ShowDialog(this) != DialogResult.OK || f.DaneWprowadzone == null) return;
                 try { cntrl.DopiszAlgorytm(f.DaneWprowadzone); }
+                catch (ArgumentException ex) { MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning); }
+            }
+            Odswiez();
+        }
+
+        /// <summary>Otwiera wybrany algorytm w oknie FrmKPAlgorytmyDM i zapisuje zmiany (CntrlKPAlgorytmy.ZmienAlgorytm).</summary>
+        private void btnZmien_Click(object sender, EventArgs e)
+        {
+            TreeNode n = tvDrzewo.SelectedNode;
+            if (n == null || n.Parent == null) return;
+            using (Infra.KP.Techniczne.FrmKPAlgorytmyDM f = new Infra.KP.Techniczne.FrmKPAlgorytmyDM(upr, cntrl, (string)n.Parent.Tag) { DaneWprowadzone = KPAlgorytmy.DajObiekt((int)n.Tag) })
+            {
+                if (f.ShowDialog(this) != DialogResult.OK) return;
+                try { cntrl.ZmienAlgorytm(f.DaneWprowadzone); }
                 catch (ArgumentException ex) { MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning); }
             }
             Odswiez();

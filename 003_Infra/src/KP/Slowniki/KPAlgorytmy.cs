@@ -170,8 +170,8 @@ namespace Infra.KP.Slowniki
             try { if (k.Contains("Aktywny") && !dr.IsNull("Aktywny")) x.aktywny = (bool?)Convert.ToBoolean(dr["Aktywny"]); } catch { }
             try { if (k.Contains("IloscMcyWstecz") && !dr.IsNull("IloscMcyWstecz")) x.iloscMcyWstecz = (int?)Convert.ToInt32(dr["IloscMcyWstecz"]); } catch { }
             try { if (k.Contains("McStartowyPrzesun") && !dr.IsNull("McStartowyPrzesun")) x.mcStartowyPrzesun = (int?)Convert.ToInt32(dr["McStartowyPrzesun"]); } catch { }
-            try { if (k.Contains("OkresKontrolny") && !dr.IsNull("OkresKontrolny")) x.okresKontrolny = (char?)dr["OkresKontrolny"].ToString()[0]; } catch { }
-            try { if (k.Contains("SposobSumowania") && !dr.IsNull("SposobSumowania")) x.sposobSumowania = (char?)dr["SposobSumowania"].ToString()[0]; } catch { }
+            try { if (k.Contains("OkresKontrolny") && !dr.IsNull("OkresKontrolny")) x.okresKontrolny = (char?)dr["OkresKontrolny"].ToString().PadRight(1)[0]; } catch { }
+            try { if (k.Contains("SposobSumowania") && !dr.IsNull("SposobSumowania")) x.sposobSumowania = (char?)dr["SposobSumowania"].ToString().PadRight(1)[0]; } catch { }
             try { if (k.Contains("KontrolujWynik") && !dr.IsNull("KontrolujWynik")) x.kontrolujWynik = (bool?)Convert.ToBoolean(dr["KontrolujWynik"]); } catch { }
             try { if (k.Contains("SklPodstawyJestMnoznikiem") && !dr.IsNull("SklPodstawyJestMnoznikiem")) x.sklPodstawyJestMnoznikiem = (bool?)Convert.ToBoolean(dr["SklPodstawyJestMnoznikiem"]); } catch { }
             try { if (k.Contains("SklZakresuWyniku") && !dr.IsNull("SklZakresuWyniku")) x.sklZakresuWyniku = dr["SklZakresuWyniku"].ToString(); } catch { }

@@ -1,5 +1,6 @@
 // Okno słownika tytułów ubezpieczenia ZUS (CntrlKPSLTytUZUS.KPSLTYTUZUSView): brakowało go w częściach.
 // Siatka tytułów i pod nią zasady opłacania składek wskazanego tytułu (KPSLTYTUZUSDataSet kontrolera);
+// Pod zasadami definicje tytułu (KPSlTytUZUSDef) i przycisk Dopisz definicję (CntrlKPSlTytUZUSDef).
 // Dopisz / Zmień / Usuń tytuł i Dopisz zasadę przez kontrolery; OK zwraca wskazany tytuł (row).
 using System;
 using System.Data;
@@ -14,8 +15,8 @@ namespace Infra.KP.Slowniki
         private readonly CntrlKPSLTytUZUS cntrl;
         private readonly Uprawnienia upr;
         private readonly BindingSource bsTytuly = new BindingSource();
-        private readonly BindingSource bsSkladki = new BindingSource();
-        private DataGridView gridTytuly, gridSkladki;
+        private readonly BindingSource bsSkladki = new BindingSource(), bsDefinicje = new BindingSource();
+        private DataGridView gridTytuly, gridSkladki, gridDefinicje;
 
         /// <summary>Tytuł wybrany przyciskiem OK.</summary>
         public KPSLTYTUZUSDataSet.KPSlTytUZUSRow row;
@@ -25,22 +26,24 @@ namespace Infra.KP.Slowniki
             this.cntrl = cntrl;
             this.upr = upr;
             Text = "Słownik tytułów ubezpieczenia ZUS";
-            ClientSize = new Size(660, 500);
+            ClientSize = new Size(772, 620);
             StartPosition = FormStartPosition.CenterParent;
             gridTytuly = Siatka("gridTytuly", 8, 250);
             gridSkladki = Siatka("gridSkladki", 266, 190);
+            gridDefinicje = Siatka("gridDefinicje", 464, 110);
             gridTytuly.DoubleClick += (s, e) => Wybierz();
-            string[] przyciski = { "Dopisz", "Zmień", "Usuń", "Dopisz zasadę", "OK", "Zamknij" };
+            string[] przyciski = { "Dopisz", "Zmień", "Usuń", "Dopisz zasadę", "Dopisz definicję", "OK", "Zamknij" };
             EventHandler[] akcje = {
                 (s, e) => { cntrl.CntrlDopisz(this); Pokaz(); },
                 (s, e) => { string k = Kod(); if (k != null) { cntrl.CntrlZmien(k, this); Pokaz(k); } },
                 (s, e) => { string k = Kod(); if (k != null) { cntrl.CntrlUsun(k); Pokaz(); } },
                 (s, e) => DopiszZasade(),
+                (s, e) => DopiszDefinicje(),
                 (s, e) => Wybierz(),
                 (s, e) => Close() };
             for (int i = 0; i < przyciski.Length; i++)
             {
-                Button b = new Button { Text = przyciski[i], Location = new Point(8 + i * 108, 464), Size = new Size(100, 26) };
+                Button b = new Button { Text = przyciski[i], Location = new Point(8 + i * 108, 584), Size = new Size(100, 26) };
                 b.Click += akcje[i];
                 Controls.Add(b);
                 if (przyciski[i] == "Zamknij") CancelButton = b;
@@ -56,12 +59,15 @@ namespace Infra.KP.Slowniki
             bsSkladki.Sort = "StatusUb, TypSkladki, DataZmiany";
             gridTytuly.DataSource = bsTytuly;
             gridSkladki.DataSource = bsSkladki;
+            bsDefinicje.DataSource = cntrl.dsKPSLTYTUZUS;
+            bsDefinicje.DataMember = cntrl.dsKPSLTYTUZUS.KPSlTytUZUSDef.TableName;
+            gridDefinicje.DataSource = bsDefinicje;
             Filtruj();
         }
 
         private DataGridView Siatka(string nazwa, int y, int wysokosc)
         {
-            DataGridView g = new DataGridView { Name = nazwa, Location = new Point(8, y), Size = new Size(644, wysokosc), ReadOnly = true,
+            DataGridView g = new DataGridView { Name = nazwa, Location = new Point(8, y), Size = new Size(756, wysokosc), ReadOnly = true,
                 AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
             Controls.Add(g);
             return g;
@@ -76,7 +82,7 @@ namespace Infra.KP.Slowniki
         private void Filtruj()
         {
             string k = Kod();
-            bsSkladki.Filter = "KodUbZUS = '" + (k ?? "").Replace("'", "''") + "'";
+            bsSkladki.Filter = bsDefinicje.Filter = "KodUbZUS = '" + (k ?? "").Replace("'", "''") + "'";
         }
 
         private void Pokaz(string kod = null)
@@ -92,6 +98,16 @@ namespace Infra.KP.Slowniki
             CntrlKPSlSklZUS skladki = CntrlKPSlSklZUS.DajUchwyt(upr);
             skladki.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
             skladki.CntrlDopisz(k, this);
+            Pokaz(k);
+        }
+
+        private void DopiszDefinicje()
+        {
+            string k = Kod();
+            if (k == null) return;
+            CntrlKPSlTytUZUSDef definicje = CntrlKPSlTytUZUSDef.DajUchwyt(upr);
+            definicje.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
+            definicje.CntrlDopisz(k, null, this);
             Pokaz(k);
         }
 

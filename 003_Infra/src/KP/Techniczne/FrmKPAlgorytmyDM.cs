@@ -68,6 +68,9 @@ namespace Infra.KP.Techniczne
         private Label label13;
         private LinkLabel lnkWagaPomoc;
         private LinkLabel lnkWagaWstawMnemonik;
+        private C1FlexGrid dgParametry;
+        private KomponentDoWalidacji walParametry;
+        private WalidacjaFormy walForma;
         private readonly KodOpis SposobSumowaniaBiezacaLista = new KodOpis("B", "Bieżąca lista płac");
         private readonly KodOpis SposobSumowaniaObrachunkowyMc = new KodOpis("O", "Obrachunkowy mc");
         private readonly KodOpis SposobSumowaniaWypłatyMc = new KodOpis("W", "Wypłaty mc");
@@ -444,6 +447,10 @@ namespace Infra.KP.Techniczne
         #region Eventy formy
         private void FrmKPAlgorytmyDM_Load(object sender, EventArgs e)
         {
+            txtSkladnikObliczany.Text = kodSkladnikaAlgorytmu;
+            bdsOkresKontrolny.DataSource = new BindingList<KodOpis>(new KodOpis[] { OkresKontrolnyDomyslne, OkresKontrolnyRok, OkresKontrolnyMiesiac });
+            if (DaneWprowadzone != null)
+                PrzepiszDaneDoKontrolek();
         }
 
         private void FrmKPAlgorytmyDM_Shown(object sender, EventArgs e)
@@ -545,12 +552,22 @@ namespace Infra.KP.Techniczne
             }
         }
 
+        private DSKPAlgorytmy.WartosciParametrowRow DajWierszParametru(int wiersz)
+        {
+            return (DSKPAlgorytmy.WartosciParametrowRow)((System.Data.DataRowView)dgParametry.Rows[wiersz].DataSource).Row;
+        }
+
         private void dgParametry_StartEdit(object sender, RowColEventArgs e)
         {
+            DSKPAlgorytmy.WartosciParametrowRow row = DajWierszParametru(e.Row);
+            dgParametry.Editor = row.Typ == "N" ? (Control)txtEdytorGrida : row.Typ == "L" || row.Typ == "O" ? (Control)cmbEdytorGrida : pskEdytorGrida;
+            PrzygotujEdytorSiatkiDlaParametru(row);
         }
 
         private void dgParametry_SetupEditor(object sender, RowColEventArgs e)
         {
+            if (dgParametry.Editor == txtEdytorGrida)
+                txtEdytorGrida.CustomFormat = DajFormatDlaParametruTypuN(DajWierszParametru(e.Row).Format);
         }
 
         private void dgParametry_AfterEdit(object sender, RowColEventArgs e)
@@ -559,10 +576,17 @@ namespace Infra.KP.Techniczne
 
         private void dgParametry_OwnerDrawCell(object sender, OwnerDrawCellEventArgs e)
         {
+            if (e.Row < dgParametry.Rows.Fixed || dgParametry.Cols[e.Col].Name != "Wartosc")
+                return;
+            string typ = DajWierszParametru(e.Row).Typ;
+            KodOpis wartosc = (typ == "L" ? WartosciDlaTypL : typ == "O" ? WartosciDlaTypO : new KodOpis[0]).FirstOrDefault(w => w.Kod == e.Text);
+            if (wartosc != null)
+                e.Text = wartosc.Opis;
         }
 
         private void pskEdytorGrida_OnSzukajClick(object sender, EventArgs args)
         {
+            OtworzOknoSzukaniaDlaEdytoraSiatki(DajWierszParametru(dgParametry.Row));
         }
         #endregion Eventy formy
 
@@ -911,6 +935,10 @@ W wyrażeniu wagi dopuszczalne jest używanie następujących znakow i mnemonik�
             this.panel2 = new System.Windows.Forms.Panel();
             this.btnAnuluj = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
+            this.dgParametry = new C1.Win.C1FlexGrid.C1FlexGrid();
+            this.walParametry = new Infra.Formy.KomponentDoWalidacji(this.components);
+            this.walForma = new Infra.Formy.WalidacjaFormy(this.components);
+            ((System.ComponentModel.ISupportInitialize)(this.dgParametry)).BeginInit();
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtEdytorGrida)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bdsEdytorGrida)).BeginInit();
@@ -1008,6 +1036,7 @@ W wyrażeniu wagi dopuszczalne jest używanie następujących znakow i mnemonik�
             // 
             // cmbEdytorGrida
             // 
+            this.cmbEdytorGrida.DataSource = this.bdsEdytorGrida;
             this.cmbEdytorGrida.DisplayMember = "Kod";
             this.cmbEdytorGrida.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbEdytorGrida.FormattingEnabled = true;
@@ -1183,6 +1212,7 @@ W wyrażeniu wagi dopuszczalne jest używanie następujących znakow i mnemonik�
             // cmbOkresKontrolny
             // 
             this.cmbOkresKontrolny.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.cmbOkresKontrolny.DataSource = this.bdsOkresKontrolny;
             this.cmbOkresKontrolny.DisplayMember = "Kod";
             this.cmbOkresKontrolny.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbOkresKontrolny.FormattingEnabled = true;
@@ -1383,6 +1413,7 @@ W wyrażeniu wagi dopuszczalne jest używanie następujących znakow i mnemonik�
             // 
             // tableLayoutPanel1
             // 
+            this.tableLayoutPanel1.Controls.Add(this.dgParametry, 0, 0);
             this.tableLayoutPanel1.ColumnCount = 1;
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -1394,6 +1425,32 @@ W wyrażeniu wagi dopuszczalne jest używanie następujących znakow i mnemonik�
             this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 50F));
             this.tableLayoutPanel1.Size = new System.Drawing.Size(850, 158);
             this.tableLayoutPanel1.TabIndex = 0;
+            // 
+            // dgParametry
+            // 
+            this.dgParametry.AutoGenerateColumns = false;
+            this.dgParametry.ColumnInfo = "4,1,0,0,0,85,Columns:0{Width:20;}\t1{Name:\"Lp\";Caption:\"Lp\";AllowEditing:False;Width:30;}\t2{Name:\"Opis\";Caption:\"Opis parametru\";AllowEditing:False;Width:450;}\t3{Name:\"Wartosc\";Caption:\"Wartość\";Width:300;}\t";
+            this.dgParametry.DataSource = this.bdsWartosciParametrow;
+            this.dgParametry.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dgParametry.DrawMode = C1.Win.C1FlexGrid.DrawModeEnum.OwnerDraw;
+            this.dgParametry.Name = "dgParametry";
+            this.dgParametry.TabIndex = 0;
+            this.dgParametry.StartEdit += new C1.Win.C1FlexGrid.RowColEventHandler(this.dgParametry_StartEdit);
+            this.dgParametry.SetupEditor += new C1.Win.C1FlexGrid.RowColEventHandler(this.dgParametry_SetupEditor);
+            this.dgParametry.AfterEdit += new C1.Win.C1FlexGrid.RowColEventHandler(this.dgParametry_AfterEdit);
+            this.dgParametry.OwnerDrawCell += new C1.Win.C1FlexGrid.OwnerDrawCellEventHandler(this.dgParametry_OwnerDrawCell);
+            // 
+            // walParametry
+            // 
+            this.walParametry._Kontrolka = this.dgParametry;
+            this.walParametry._NazwaKontrolki = "Parametry obliczania";
+            this.walParametry._WymaganeValidation += new Infra.Formy.ValidateControl(this.walParametry__WymaganeValidation);
+            this.walParametry._CustomValidation += new Infra.Formy.ValidateControl(this.walParametry__CustomValidation);
+            // 
+            // walForma
+            // 
+            this.walForma.Forma = this;
+            this.walForma._CustomValidation += new Infra.Formy.ValidateControl(this.walForma__CustomValidation);
             // 
             // panel3
             // 
@@ -1586,6 +1643,7 @@ W wyrażeniu wagi dopuszczalne jest używanie następujących znakow i mnemonik�
             ((System.ComponentModel.ISupportInitialize)(this.txtWagaAlgorytmu)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bdsWartosciParametrow)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ds)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgParametry)).EndInit();
             this.panel1.ResumeLayout(false);
             this.panel2.ResumeLayout(false);
             this.ResumeLayout(false);

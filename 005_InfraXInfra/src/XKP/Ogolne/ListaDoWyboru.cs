@@ -1,7 +1,7 @@
 // Missing from the part: the contract of the two-list choice of dictionary symbols (symbols
 // available - symbols chosen), as the data providers of the salary components dictionaries
 // (SlSkPlListDataProvider, SlKPStazListDataProvider) implement it and CtrlKPKlZal / CtrlKPSlStaz
-// read the chosen list from it; only the members that the callers use.
+// read the chosen list from it; only the members that the callers and the window FrmManageListCont use.
 using System;
 using System.Data;
 
@@ -21,10 +21,18 @@ namespace Infra.XInfra.XKP.Ogolne
     /// <summary>Zapis listy wybranych symboli; false i komunikat - zapis się nie udał.</summary>
     public delegate bool ZapisListContentTableHandler(IListContentDataSet dataset, ref string komunikat);
 
-    /// <summary>Dostawca danych okna wyboru: tabela symboli wybranych i nazwa jej kolumny symbolu.</summary>
+    /// <summary>Dostawca danych okna wyboru (FrmManageListCont): nagłówki, tabele symboli dostępnych i wybranych z nazwami ich kolumn, zapis wybranych.</summary>
     public interface IManageListDataProvider
     {
+        string NaglowekOkna { get; }
+        string OpisGroupBoxSource { get; }
+        string OpisGroupBoxTarget { get; }
+        DataTable ListContentSourceTable { get; }
+        string SourceTableSymbolColumnName { get; }
+        string SourceTableOpisColumnName { get; }
         DataTable ListContentTargetTable { get; }
         string TargetTableSymbolColumnName { get; }
+        string TargetTableOpisColumnName { get; }
+        ZapisListContentTableHandler ZapisListContentTargetTable { get; }
     }
 }

@@ -165,7 +165,9 @@ WHERE	KPKUPIC.TypUmowy = '1'
 
         public void ZapiszParametrKP(KPParGlob parametr)
         {
-            parametr.Dopisz();
+            // A parameter stored empty (a print with an empty journal symbol) is changed, not added again.
+            if (KPParGlob.CzyIstnieje(parametr.okresO, parametr.syParam)) parametr.Modyfikuj();
+            else parametr.Dopisz();
         }
 
         public string DajParametrGlob(int okresO, string syParam)

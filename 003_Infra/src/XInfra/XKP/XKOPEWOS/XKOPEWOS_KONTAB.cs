@@ -60,6 +60,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             xkopewosDataSet = referencjaCtrl.CtrlXKOPEWOS.EWOSDataSet;
             uprawnienia = referencjaCtrl.CtrlXKOPEWOS.UprawnieniaOperatora;
             InitControls();
+            // Under Mono the chained sources bind to the relations only while XKOP has a current row: the person's row is read first.
+            referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
             InitDataBindings();
             // Next/previous navigation is offered only when more than one person is selected.
             AktywnaObslugaNastPoprz = (WybranaOsoba.LiczbaWybranychOsob > 1);
@@ -103,7 +105,6 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             // The bank name follows the current account.
             bindingsourceXKOPBank.DataSource = bindingsourceXKOP;
             bindingsourceXKOPBank.DataMember = "FK_XKOP_XKOPBank";
-            bindingsourceXKOPBank.Sort = xkopewosDataSet.XKOPBank.PriorytetColumn.ColumnName;
             bindingsourceXSlBank.DataSource = bindingsourceXKOPBank;
             bindingsourceXSlBank.DataMember = "XKOPBank_XSlBank"; 
             
@@ -128,6 +129,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             base.WczytanieDanychWybranejOsoby();
             referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
             bindingsourceXKOP.Position = xkopewosDataSet.XKOP.DefaultView.Find(referencjaCtrl.WybranaOsoba.NrEwid);
+            // Set once the person is positioned: under Mono the relation list of a source without a current row cannot sort.
+            bindingsourceXKOPBank.Sort = xkopewosDataSet.XKOPBank.PriorytetColumn.ColumnName;
             XKOP xkopBuf = referencjaCtrl.XKop;
         }
 

@@ -425,12 +425,12 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
                 + " where u.NrEwid=@0 AND u.TypUmowy=@1 AND u.NrUmowy=@2", Razem(Umowa(umowaId), Data(rokMiesiac.KoniecMiesiaca)));
         }
 
-        /// <summary>Umowy o pracę grupy trwające w miesiącu, bez zamkniętego bilansu miesiąca.</summary>
+        /// <summary>Umowy o pracę grupy trwające w miesiącu z otwartą kartą pracy (bilans miesiąca otwarty, niezamknięty).</summary>
         public UmowaIdentyfikator[] DajUmowyZOtwartaKartaPracy(RokMiesiac rokMiesiac, TypUmowyOPraceEnum grupaUmow)
         {
             return Wiersze("select u.NrEwid, u.TypUmowy, u.NrUmowy from KPKUPiC u where u.TypUmowy='1' AND u.PodstDodat=@0 AND u.DataUmowyOd<=@2"
-                + " AND coalesce(u.DataZakoncz, u.DataUmowyDo, '9999-12-31')>=@1 AND not exists (select 1 from KPCzPBilans b where b.NrEwid=u.NrEwid AND b.TypUmowy=u.TypUmowy"
-                + " AND b.NrUmowy=u.NrUmowy AND b.Rok=@3 AND b.Miesiac=@4 AND b.Zamkniety=1) order by u.NrEwid",
+                + " AND coalesce(u.DataZakoncz, u.DataUmowyDo, '9999-12-31')>=@1 AND exists (select 1 from KPCzPBilans b where b.NrEwid=u.NrEwid AND b.TypUmowy=u.TypUmowy"
+                + " AND b.NrUmowy=u.NrUmowy AND b.Rok=@3 AND b.Miesiac=@4 AND (b.Zamkniety is null OR b.Zamkniety=0)) order by u.NrEwid",
                 Razem(Znak(Kod(grupaUmow)), Data(rokMiesiac.PoczatekMiesiaca), Data(rokMiesiac.KoniecMiesiaca), Liczba(rokMiesiac.Rok), Liczba(rokMiesiac.Miesiac)),
                 r => new UmowaIdentyfikator(Convert.ToInt32(r[0]), Convert.ToString(r[1]), Convert.ToString(r[2]).Trim()));
         }
