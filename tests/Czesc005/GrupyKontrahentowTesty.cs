@@ -131,6 +131,46 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void WierszBezGrupyPokazujeBladAOknoZostaje()
+		{
+			// Nazwa wpisana w nowy wiersz bez grupy: przejście do innego wiersza pokazuje błąd, wiersz znika, okno działa dalej.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow));
+			Exception blad = null;
+			string[] widoczne = null;
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
+				if (okno == null) return;
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().First();
+				if (siatka.Rows.Count < 2) return;
+				zegar.Stop();
+				try
+				{
+					siatka.CurrentCell = siatka.Rows[siatka.NewRowIndex].Cells["NzGrKth"];
+					siatka.BeginEdit(true);
+					siatka.EditingControl.Text = "TGK BEZ GRUPY";
+					siatka.NotifyCurrentCellDirty(true);
+					siatka.CurrentCell = siatka.Rows[0].Cells["NzGrKth"];
+					widoczne = Ekran.Wiersze(siatka);
+				}
+				catch (Exception ex) { blad = ex; }
+				okno.BeginInvoke(new Action(okno.Close));
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(pozycja, null); }
+				finally { zegar.Dispose(); }
+
+			Assert.Null(blad);
+			Assert.True(komunikaty.Any(k => k.Contains("SyGrKth")), string.Join(" | ", komunikaty));
+			Assert.DoesNotContain(widoczne, w => w.Contains("TGK BEZ GRUPY"));
+		}
+
+		[Fact]
 		public void UsunieciePodgrupyZostawiaGrupe()
 		{
 			CntrlGrupyKontrahentow cntrl = CntrlGrupyKontrahentow.DajUchwyt(upr);

@@ -122,7 +122,15 @@ namespace Infra.Formy
 				finally { dodawanie = false; }
 				if (rowIndex > NewRowIndex) rowIndex = NewRowIndex;
 			}
-			return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+			try { return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick); }
+			catch (Exception ex) when (Obejscie && dodawany != null && dodawany.RowState == DataRowState.Detached && !(ex is TargetInvocationException))
+			{
+				// Element, którego lista nie przyjmuje (np. pusty klucz), nie kończy programu: komunikat błędu, element odrzucony.
+				nowyWiersz.SetValue(this, false);
+				menedzer.CancelCurrentEdit();
+				Infra.Standardy.OknaDialogowe.ErrorSzablon(FindForm(), ex);
+				return false;
+			}
 		}
 
 		/// <summary>Element wiersza nowego ma tylko wartości, z którymi powstał.</summary>
