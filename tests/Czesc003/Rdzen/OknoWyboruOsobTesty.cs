@@ -63,7 +63,7 @@ namespace Infra.Testy.Jednostkowe
 			upr.SetBaza(baza);
 			new MenuProgramu(baza, upr, typeof(XKOP).Assembly).Inicjuj();
 			Kontekst ctx = new Kontekst { UprawnieniaOperatora = upr };
-			string[] naPoczatku = null, bezPracownikow = null;
+			string[] naPoczatku = null, bezPracownikow = null, naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -72,6 +72,7 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				Func<string[]> nazwiska = () => ((BindingSource)okno.GridOknoWyboruKP.DataSource).Cast<DataRowView>().Select(v => (string)v["Nazwisko"]).OrderBy(n => n).ToArray();
 				naPoczatku = nazwiska();
+				naglowki = Ekran.Naglowki(okno.GridOknoWyboruKP);
 				TreeView statusy = (TreeView)okno.Controls.Find("treeStatus", true)[0];
 				statusy.Nodes[0].Nodes["PracownikNode"].Checked = false;
 				bezPracownikow = nazwiska();
@@ -82,6 +83,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "Adamska", "Bednarz" }, naPoczatku);
 			Assert.Equal(new[] { "Bednarz" }, bezPracownikow);
+			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imię", "Drugie imię", "PESEL", "Status", "Komórka" }, naglowki);
 		}
 	}
 }
