@@ -85,18 +85,15 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "TGKS/TGKK1" }, kth.ToArray());
 		}
 
-		[Fact]
-		public void GrupaWpisanaWNowyWierszZostajeZapisana()
+		/// <summary>Okno z menu: tekst wpisany w kolumnę nowego wiersza siatki grup, przejście do pierwszego wiersza; zwraca widoczne wiersze.</summary>
+		private string[] WpiszWNowyWiersz(string kolumna, string tekst, out Exception blad, List<string> komunikaty)
 		{
-			// Użytkownik wpisuje grupę w nowy wiersz siatki i przechodzi do następnego wiersza (zapis okna).
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
 			menu.Inicjuj();
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow));
-			Exception blad = null;
+			Exception wyjatek = null;
 			string[] widoczne = null;
-			List<string> komunikaty = new List<string>();
-			Timer zegar = new Timer();
-			zegar.Interval = 200;
+			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
 			{
 				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
@@ -106,20 +103,31 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				try
 				{
-					siatka.CurrentCell = siatka.Rows[siatka.NewRowIndex].Cells["SyGrKth"];
+					siatka.CurrentCell = siatka.Rows[siatka.NewRowIndex].Cells[kolumna];
 					siatka.BeginEdit(true);
-					siatka.EditingControl.Text = "TGK2";
+					siatka.EditingControl.Text = tekst;
 					siatka.NotifyCurrentCellDirty(true);
-					siatka.CurrentCell = siatka.Rows[0].Cells["SyGrKth"];
+					siatka.CurrentCell = siatka.Rows[0].Cells[kolumna];
 					widoczne = Ekran.Wiersze(siatka);
 				}
-				catch (Exception ex) { blad = ex; }
+				catch (Exception ex) { wyjatek = ex; }
 				okno.BeginInvoke(new Action(okno.Close));
 			};
 			zegar.Start();
 			using (Ekran.ZamykajKomunikaty(komunikaty))
 				try { menu.Wywolaj(pozycja, null); }
 				finally { zegar.Dispose(); }
+			blad = wyjatek;
+			return widoczne;
+		}
+
+		[Fact]
+		public void GrupaWpisanaWNowyWierszZostajeZapisana()
+		{
+			// Użytkownik wpisuje grupę w nowy wiersz siatki i przechodzi do następnego wiersza (zapis okna).
+			List<string> komunikaty = new List<string>();
+			Exception blad;
+			string[] widoczne = WpiszWNowyWiersz("SyGrKth", "TGK2", out blad, komunikaty);
 
 			Assert.Null(blad);
 			Assert.Empty(komunikaty);
@@ -134,36 +142,9 @@ namespace Infra.Testy.Jednostkowe
 		public void WierszBezGrupyPokazujeBladAOknoZostaje()
 		{
 			// Nazwa wpisana w nowy wiersz bez grupy: przejście do innego wiersza pokazuje błąd, wiersz znika, okno działa dalej.
-			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
-			menu.Inicjuj();
-			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow));
-			Exception blad = null;
-			string[] widoczne = null;
 			List<string> komunikaty = new List<string>();
-			Timer zegar = new Timer { Interval = 200 };
-			zegar.Tick += delegate
-			{
-				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
-				if (okno == null) return;
-				DataGridView siatka = okno.Controls.OfType<DataGridView>().First();
-				if (siatka.Rows.Count < 2) return;
-				zegar.Stop();
-				try
-				{
-					siatka.CurrentCell = siatka.Rows[siatka.NewRowIndex].Cells["NzGrKth"];
-					siatka.BeginEdit(true);
-					siatka.EditingControl.Text = "TGK BEZ GRUPY";
-					siatka.NotifyCurrentCellDirty(true);
-					siatka.CurrentCell = siatka.Rows[0].Cells["NzGrKth"];
-					widoczne = Ekran.Wiersze(siatka);
-				}
-				catch (Exception ex) { blad = ex; }
-				okno.BeginInvoke(new Action(okno.Close));
-			};
-			zegar.Start();
-			using (Ekran.ZamykajKomunikaty(komunikaty))
-				try { menu.Wywolaj(pozycja, null); }
-				finally { zegar.Dispose(); }
+			Exception blad;
+			string[] widoczne = WpiszWNowyWiersz("NzGrKth", "TGK BEZ GRUPY", out blad, komunikaty);
 
 			Assert.Null(blad);
 			Assert.True(komunikaty.Any(k => k.Contains("SyGrKth")), string.Join(" | ", komunikaty));

@@ -37,8 +37,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose() { Usun(); }
 
-		[Fact]
-		public void OknoPokazujeTytulyZeSkladkamiZmianaZapisujeSieAOkZwracaTytul()
+		/// <summary>Menu programu operatora PLACE z prawem do całego KP.</summary>
+		private MenuProgramu Menu()
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
@@ -48,6 +48,13 @@ namespace Infra.Testy.Jednostkowe
 			u.SetBaza(baza);
 			MenuProgramu menu = new MenuProgramu(baza, u, typeof(CntrlKPSLTytUZUS).Assembly);
 			menu.Inicjuj();
+			return menu;
+		}
+
+		[Fact]
+		public void OknoPokazujeTytulyZeSkladkamiZmianaZapisujeSieAOkZwracaTytul()
+		{
+			MenuProgramu menu = Menu();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS));
 			Assert.Equal("Słownik tytułów ubezpieczenia ZUS", poz.Opis);
 
@@ -93,14 +100,7 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void DopiszDefinicjeZapisujeDefinicjeTytuluIPokazujeJaWOknie()
 		{
-			DataTable t = new DataTable();
-			t.Columns.Add("Permission");
-			t.Columns.Add("Given");
-			t.Rows.Add("KP", "T");
-			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			u.SetBaza(baza);
-			MenuProgramu menu = new MenuProgramu(baza, u, typeof(CntrlKPSLTytUZUS).Assembly);
-			menu.Inicjuj();
+			MenuProgramu menu = Menu();
 			int krok = 0;
 			string widac = null;
 			bool wOknie = false;
