@@ -333,7 +333,26 @@ namespace C1.Win.C1FlexGrid
 				redraw = value;
 				if (value && przebudowa) Przebuduj();
 				else if (value) dgv.Invalidate();
+				if (value) OdswiezPoZawieszeniu();
 			}
+		}
+
+		/// <summary>
+		/// Mono's BindingSource tells nothing when its suspended binding is resumed, so a list reordered
+		/// meanwhile leaves the rows and the bound controls behind: they are read anew, the cursor staying on its item.
+		/// </summary>
+		void OdswiezPoZawieszeniu()
+		{
+			BindingSource bs = dataSource as BindingSource;
+			if (bs == null || lista == null) return;
+			bool zgodne = true;
+			for (int i = rows.Fixed; i < rows.Count && zgodne; i++)
+				if (!rows[i].IsNode) zgodne = rows[i].IndeksDanych >= 0 && rows[i].IndeksDanych < lista.Count && Equals(lista[rows[i].IndeksDanych], rows[i].Element);
+			if (zgodne) return;
+			object biezacy = Row >= rows.Fixed && Row < rows.Count ? rows[Row].Element : null;
+			bs.ResetBindings(false);
+			for (int i = rows.Fixed; i < rows.Count && biezacy != null; i++)
+				if (Equals(rows[i].Element, biezacy)) { Row = i; break; }
 		}
 
 		/// <summary>Layout of the columns: count, fixed count and each column's settings.</summary>
@@ -599,7 +618,7 @@ namespace C1.Win.C1FlexGrid
 				if (w == null && c.Wlasciwosc.ComponentType == typeof(DataRowView)) w = DBNull.Value;
 				c.Wlasciwosc.SetValue(r.Element, w);
 				IEditableObject edytowany = r.Element as IEditableObject;
-				if (edytowany != null) edytowany.EndEdit();
+				if (edytowany != null && edytorPokazany == null) edytowany.EndEdit();
 			}
 			else
 			{
@@ -976,7 +995,7 @@ namespace C1.Win.C1FlexGrid
 			object v = GetData(r, c);
 			if (wartosc != null && !wartosc.IsReadOnly)
 			{
-				try { wartosc.SetValue(ed, v ?? DBNull.Value); }
+				try { wartosc.SetValue(ed, v is IConvertible && wartosc.PropertyType == typeof(decimal) ? Convert.ToDecimal(v) : v ?? DBNull.Value); }
 				catch (Exception ex) when (ex is ArgumentException || ex is InvalidCastException || ex is FormatException) { }
 			}
 			else if (!(ed is ComboBox) || ((ComboBox)ed).DataSource == null)
@@ -1003,6 +1022,7 @@ namespace C1.Win.C1FlexGrid
 			Control ed = edytorPokazany;
 			if (ed == null) return true;
 			int r = wierszEdycji, c = kolumnaEdycji;
+			IEditableObject element = null;
 			if (zapisz)
 			{
 				object v;
@@ -1016,6 +1036,7 @@ namespace C1.Win.C1FlexGrid
 				ValidateEditEventArgs a = new ValidateEditEventArgs(r, c, ed.Text);
 				OnValidateEdit(a);
 				if (a.Cancel) return false;
+				element = rows[r].Element as IEditableObject;
 				SetData(r, c, v);
 			}
 			edytorPokazany = null;
@@ -1029,6 +1050,8 @@ namespace C1.Win.C1FlexGrid
 			}
 			ed.Bounds = granicaEdytora;
 			if (ContainsFocus || ed.ContainsFocus) dgv.Focus();
+			// The row is committed after the editor's own Leave handlers ran: a sorted list may move it.
+			if (element != null) element.EndEdit();
 			OnLeaveEdit(new RowColEventArgs(r, c));
 			if (zapisz) OnAfterEdit(new RowColEventArgs(r, c));
 			return true;

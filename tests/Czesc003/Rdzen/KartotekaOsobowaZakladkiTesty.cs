@@ -161,13 +161,41 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void KontaBankoweZOknaEwidencjiOsobowejPokazujaKontaOsobyWgPriorytetu()
 		{
+			string[] wiersze = null;
+			Assert.Empty(ZKontamiOsoby(k => { wiersze = Ekran.Wiersze(Wszystkie(k).OfType<InfraFlexGrid>().First()); return true; }));
+			Assert.Equal(new[] { "PL-T9-PIERWSZE", "PL-T9-DRUGIE" }, wiersze.Select(w => w.Split('|').First(c => c.StartsWith("PL-"))));
+		}
+
+		[Fact]
+		public void PriorytetWpisanyWSiatceKontZapisanyWBazie()
+		{
+			int etap = 0;
+			string[] wiersze = null;
+			Assert.Empty(ZKontamiOsoby(k =>
+			{
+				InfraFlexGrid g = Wszystkie(k).OfType<InfraFlexGrid>().First();
+				if (etap == 0) { etap = 1; g.Focus(); g.Row = g.Rows.Fixed + 1; return false; }
+				if (etap == 1) { etap = 2; g.StartEditing(g.Row, g.Cols["Priorytet"].Index); return false; }
+				if (etap == 2 && g.Editor is NumericUpDown ed && ed.Visible) { etap = 3; ed.Value = 0; g.FinishEditing(); return false; }
+				if (etap != 3 || g.Editor.Visible) return false;
+				wiersze = Ekran.Wiersze(g);
+				return true;
+			}));
+			// The renumbered list is shown in its new order (the binding was suspended while renumbering).
+			Assert.Equal(new[] { "PL-T9-DRUGIE", "PL-T9-PIERWSZE" }, wiersze.Select(w => w.Split('|').First(c => c.StartsWith("PL-"))));
+			Assert.Equal(0, baza.PolDajInt("select Priorytet from XKOPBank where SySlow='XKP' AND NrEwid=@0 AND Rachunek='PL-T9-DRUGIE'", nr, DbType.Int32, 4));
+		}
+
+		// Otwiera konta bankowe osoby testu (konta PL-T9-PIERWSZE i PL-T9-DRUGIE) z okna wyboru; krok działa w oknie kont,
+		// póki nie zwróci true, potem okna się zamykają. Zwraca komunikaty pokazane po drodze.
+		List<string> ZKontamiOsoby(Func<XKOPEWOS_KONTAB, bool> krok)
+		{
 			XKOPBank.SetBaza(baza);
 			foreach (var k in new[] { Tuple.Create("PL-T9-DRUGIE", 1), Tuple.Create("PL-T9-PIERWSZE", 0) })
 				new XKOPBank(nr, "XKP", k.Item1) { nrBanku = "", syWaluty = "PLN", syKraj = "PL", priorytet = k.Item2, kodSklad = "", nazwaRach = "",
 					oper = "TEST", odDnia = new DateTime(2026, 1, 1), dataCzas = DateTime.Now }.Dopisz();
 			var poz = menu.DajPozycje().Single(p => p.Opis == "KPEWOS Ewidencja osobowa - okno wyboru");
 			List<string> bledy = new List<string>();
-			string[] wiersze = null;
 			bool klik = false;
 			int tykniecia = 0;
 			Timer zegar = new Timer { Interval = 300 };
@@ -175,8 +203,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				OknoWyborOsobXKOPEWOS okno = Application.OpenForms.OfType<OknoWyborOsobXKOPEWOS>().FirstOrDefault(f => f.Visible);
 				XKOPEWOS_KONTAB konta = Application.OpenForms.OfType<XKOPEWOS_KONTAB>().FirstOrDefault(f => f.Visible);
-				if (konta != null) wiersze = Ekran.Wiersze(Wszystkie(konta).OfType<InfraFlexGrid>().First());
-				if (okno == null || (klik && konta == null && bledy.Count == 0 && ++tykniecia < 100)) return;
+				if (okno == null || (klik && (konta == null || !krok(konta)) && bledy.Count == 0 && ++tykniecia < 100)) return;
 				if (klik) { zegar.Stop(); konta?.Close(); okno.Close(); return; }
 				InfraFlexGrid grid = okno.GridOknoWyboruKP;
 				grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == nr);
@@ -187,8 +214,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			using (Ekran.ZamykajKomunikaty(bledy))
 				try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-			Assert.Empty(bledy);
-			Assert.Equal(new[] { "PL-T9-PIERWSZE", "PL-T9-DRUGIE" }, wiersze.Select(w => w.Split('|').First(c => c.StartsWith("PL-"))));
+			return bledy;
 		}
 	}
 }
