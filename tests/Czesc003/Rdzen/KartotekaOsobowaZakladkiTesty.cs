@@ -154,6 +154,8 @@ namespace Infra.Testy.Jednostkowe
 				"FrmXKOPEWOS_KURSY", "FrmXKOPEWOS_UPRZAWOD", "FrmXKOPEWOS_WYKSZT", "FrmXKOPEWOS_OSOBISTE", "FrmXKOPEWOS_OBCYPRAC" }, okna);
 			Assert.Equal(new[] { "PL61109010140000071219812874" }, rachunki);
 			Assert.Equal("Konto testu", baza.PolDajStr("select NazwaRach from XKOPBank where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4));
+			// Without an end date and a pay component, as the transfer of pay takes an account.
+			Assert.Equal(1, baza.PolDajInt("select count(*) from XKOPBank where SySlow='XKP' AND NrEwid=@0 AND DoDnia IS NULL AND KodSklad IS NULL", nr, DbType.Int32, 4));
 			Assert.Equal(new[] { "600100200", "600300400" }, kontakty.OrderBy(k => k));
 			Assert.Equal("Komórka", baza.PolDajStr("select NaMedia from XMedia where SySlow='XKP' AND NrEwid=@0 AND Zawartosc='600300400'", nr, DbType.Int32, 4));
 		}

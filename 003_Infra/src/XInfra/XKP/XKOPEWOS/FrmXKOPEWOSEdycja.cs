@@ -58,9 +58,11 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             Type b = Nullable.GetUnderlyingType(t) ?? t;
             if (b == typeof(DateTime))
             {
-                DateTimePicker d = new DateTimePicker { Format = DateTimePickerFormat.Short, ShowCheckBox = t != b, Width = 120 };
+                // A field without a date holds the "none" value (1753-01-01): its box is shown unchecked.
+                bool brak = w != null && (DateTime)w <= new DateTime(1900, 1, 1);
+                DateTimePicker d = new DateTimePicker { Format = DateTimePickerFormat.Short, ShowCheckBox = t != b || brak, Width = 120 };
                 if (w != null && (DateTime)w > new DateTime(1900, 1, 1)) d.Value = (DateTime)w;
-                d.Checked = w != null;
+                d.Checked = w != null && !brak;
                 return d;
             }
             if (b == typeof(bool)) return new CheckBox { Checked = w != null && (bool)w };
@@ -93,7 +95,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 DateTimePicker d = p.Value as DateTimePicker;
                 CheckBox c = p.Value as CheckBox;
                 string s = p.Value.Text.Trim();
-                if (d != null) w = d.ShowCheckBox && !d.Checked ? null : (object)d.Value.Date;
+                if (d != null) w = d.ShowCheckBox && !d.Checked ? (t != b ? null : p.Key.GetValue(encja)) : (object)d.Value.Date;
                 else if (c != null) w = c.Checked;
                 else if (b == typeof(char)) w = s.Length > 0 ? s[0] : ' ';
                 else if (b == typeof(int)) w = s.Length > 0 ? (object)int.Parse(s) : (t != b ? null : (object)0);

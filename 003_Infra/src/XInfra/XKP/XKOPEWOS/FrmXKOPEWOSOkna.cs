@@ -173,6 +173,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             if (konto.syWaluty == null) konto.syWaluty = "PLN";
             if (konto.syKraj == null) konto.syKraj = "PL";
             if (FrmXKOPEWOSEdycja.EdytujObiekt(ctrl.CtrlXKOPEWOS.UprawnieniaOperatora, konto, "Konto bankowe", oknowywolujace, Pola) != DialogResult.OK) return;
+            // No pay component typed: the account takes the cash payment (the transfer reads KodSklad NULL so).
+            if (konto.kodSklad != null && konto.kodSklad.Trim().Length == 0) konto.kodSklad = null;
             ctrl.XKopBank = konto;
             if (!ctrl.ZapisanieDanychDoBazy(rachunekPocz ?? konto.rachunek)) { OknaDialogowe.WarningSzablon("Nie zapisano konta bankowego."); return; }
             ctrl.ZapamietanieDanychDataSet(rachunekPocz ?? konto.rachunek);
