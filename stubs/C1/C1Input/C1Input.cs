@@ -187,7 +187,7 @@ namespace C1.Win.C1Input
 		string customFormat = "", nullText = "";
 		bool ustawianieTekstu;
 		bool tekstZmieniony;
-		bool bladPokazany; // the invalid text's message was shown during this leaving of the field
+		bool bladPokazany; // the invalid text's message was shown (once for each text the user types)
 		readonly FormatInfo displayFormat, editFormat;
 		readonly ErrorInfo errorInfo = new ErrorInfo();
 		readonly MaskInfo maskInfo = new MaskInfo();
@@ -511,6 +511,7 @@ namespace C1.Win.C1Input
 			if (!ustawianieTekstu)
 			{
 				tekstZmieniony = true;
+				bladPokazany = false;
 				if (ValueChangedBehavior == ValueChangedBehaviorEnum.FireOnAnyChange && !TextDetached)
 				{
 					object v;
@@ -540,7 +541,6 @@ namespace C1.Win.C1Input
 
 		protected override void OnLeave(EventArgs e)
 		{
-			bladPokazany = false;
 			base.OnLeave(e);
 			if (!TextDetached && !tekstZmieniony) PokazWartosc();
 		}

@@ -329,7 +329,23 @@ namespace C1.Win.C1TrueDBGrid
 		public IList<Image> Images { get { return images; } }
 		public PreviewInfo PreviewInfo { get { return previewInfo; } }
 		public PrintInfo PrintInfo { get { return printInfo; } }
-		public string PropBag { get; set; }
+		string propBag;
+		/// <summary>The designer's layout: its data columns (DataCols: field, caption, number format) become the grid's columns,
+		/// which a binding with holdFields keeps.</summary>
+		public string PropBag
+		{
+			get { return propBag; }
+			set
+			{
+				propBag = value;
+				if (string.IsNullOrEmpty(value) || value.IndexOf("<DataCols>", StringComparison.Ordinal) < 0) return;
+				System.Xml.XmlDocument x = new System.Xml.XmlDocument();
+				x.LoadXml(value);
+				dgv.Columns.Clear();
+				foreach (System.Xml.XmlElement k in x.GetElementsByTagName("C1DataColumn"))
+					dgv.Columns.Add(new DataGridViewTextBoxColumn { Name = k.GetAttribute("DataField"), DataPropertyName = k.GetAttribute("DataField"), HeaderText = k.GetAttribute("Caption"), DefaultCellStyle = { Format = k.GetAttribute("NumberFormat") } });
+			}
+		}
 		public DataViewEnum DataView { get; set; }
 		public MarqueeEnum MarqueeStyle { get; set; }
 		public C1TrueDBGrid ChildGrid { get; set; }
