@@ -86,7 +86,7 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		/// <summary>Okno z menu: tekst wpisany w kolumnę nowego wiersza siatki grup, przejście do pierwszego wiersza; zwraca widoczne wiersze.</summary>
-		private string[] WpiszWNowyWiersz(string kolumna, string tekst, out Exception blad, List<string> komunikaty)
+		private string[] WpiszWNowyWiersz(string kolumna, string tekst, out Exception blad, List<string> komunikaty, bool wyjscieZSiatki = false)
 		{
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
 			menu.Inicjuj();
@@ -107,7 +107,7 @@ namespace Infra.Testy.Jednostkowe
 					siatka.BeginEdit(true);
 					siatka.EditingControl.Text = tekst;
 					siatka.NotifyCurrentCellDirty(true);
-					siatka.CurrentCell = siatka.Rows[0].Cells[kolumna];
+					if (wyjscieZSiatki) okno.Controls.OfType<DataGridView>().Last().Select(); else siatka.CurrentCell = siatka.Rows[0].Cells[kolumna];
 					widoczne = Ekran.Wiersze(siatka);
 				}
 				catch (Exception ex) { wyjatek = ex; }
@@ -149,6 +149,18 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Null(blad);
 			Assert.True(komunikaty.Any(k => k.Contains("SyGrKth")), string.Join(" | ", komunikaty));
 			Assert.DoesNotContain(widoczne, w => w.Contains("TGK BEZ GRUPY"));
+		}
+
+		[Fact]
+		public void WyjscieZSiatkiZWierszemBezGrupyPokazujeBlad()
+		{
+			// Nazwa bez grupy, potem wyjście z siatki do siatki kontrahentów: komunikat podaje błąd (pod Mono był sam typ argumentów).
+			List<string> komunikaty = new List<string>();
+			Exception blad;
+			WpiszWNowyWiersz("NzGrKth", "TGK BEZ GRUPY", out blad, komunikaty, true);
+
+			Assert.Null(blad);
+			Assert.True(komunikaty.Any(k => k.Contains("SyGrKth")), string.Join(" | ", komunikaty));
 		}
 
 		[Fact]

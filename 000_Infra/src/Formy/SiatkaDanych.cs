@@ -160,7 +160,8 @@ namespace Infra.Formy
 				try { menedzer.EndCurrentEdit(); }
 				catch (Exception ex)
 				{
-					OnDataError(true, new DataGridViewDataErrorEventArgs(ex, CurrentCellAddress.X, CurrentCellAddress.Y, DataGridViewDataErrorContexts.Commit));
+					menedzer.CancelCurrentEdit();
+					Infra.Standardy.OknaDialogowe.ErrorSzablon(FindForm(), ex);
 				}
 			}
 			base.OnLeave(e);
