@@ -497,7 +497,7 @@ namespace C1.Win.C1FlexGrid
 						continue;
 					int i = cols.IndexOf(pd.Name);
 					if (i >= cols.Fixed) continue;
-					Column c = i >= cols.Fixed ? cols[i] : new Column(this) { };
+					Column c = i >= cols.Fixed ? cols[i] : new Column(this) { ZDanych = true };
 					if (i < cols.Fixed)
 					{
 						c.Name = pd.Name;
@@ -508,9 +508,9 @@ namespace C1.Win.C1FlexGrid
 					}
 					nowe.Add(c);
 				}
-				// Columns that no field matches keep their place after the bound ones.
+				// Columns that no field matches keep their place after the bound ones (those made for a field no longer there go).
 				for (int i = cols.Fixed; i < cols.Count; i++)
-					if (!nowe.Contains(cols[i]) && !string.IsNullOrEmpty(cols[i].Name) && pola.Find(cols[i].Name, true) == null)
+					if (!nowe.Contains(cols[i]) && !cols[i].ZDanych && !string.IsNullOrEmpty(cols[i].Name) && pola.Find(cols[i].Name, true) == null)
 						nowe.Add(cols[i]);
 				cols.Lista.Clear();
 				cols.Lista.AddRange(nowe);

@@ -144,6 +144,7 @@ namespace C1.Win.C1FlexGrid
 		IDictionary dataMap;
 		string comboList = "";
 		internal PropertyDescriptor Wlasciwosc;
+		internal bool ZDanych; // made for a field of the data (not by ColumnInfo or the window's code)
 
 		internal Column(C1FlexGrid siatka) : base(siatka) { }
 

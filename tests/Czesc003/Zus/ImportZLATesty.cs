@@ -144,7 +144,7 @@ namespace Infra.Testy.Jednostkowe
 					naglowki = Ekran.Naglowki(dgMain).Take(3).ToArray();
 					siatka = Ekran.Wiersze(dgMain);
 					// Dolna siatka: umowy wskazanego zwolnienia (relacja), nie same zwolnienia.
-					umowy = Ekran.Naglowki(f.Controls.Find("dgUmowy", true).Single()).Take(2).ToArray();
+					umowy = Ekran.Naglowki(f.Controls.Find("dgUmowy", true).Single()).ToArray();
 					// Komórki "nazwisko / imię" itd. mają dwie linie: siatka je zawija, a wiersz (z wysokością wg treści) mieści obie.
 					C1.Win.C1FlexGrid.C1FlexGrid c1 = (C1.Win.C1FlexGrid.C1FlexGrid)dgMain;
 					dwieLinie = c1.Styles.Normal.WordWrap && Ekran.Siatka(dgMain).Rows.Cast<DataGridViewRow>().Where(w => !w.Frozen).All(w => w.Height >= 2 * dgMain.Font.Height + 4);
@@ -169,7 +169,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(siatka, w => w.StartsWith("NOWAK" + Environment.NewLine + "ANNA|" + Pesel + Environment.NewLine));
 			Assert.True(dwieLinie);
 			Assert.True(drugaLinia);
-			Assert.Equal(new[] { "Umowa", "Typ" }, umowy);
+			Assert.Equal(new[] { "Umowa", "Typ" }, umowy.Take(2));
+			Assert.DoesNotContain("AllowNew", umowy);
 		}
 	}
 }
