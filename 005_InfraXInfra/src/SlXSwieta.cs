@@ -46,6 +46,13 @@ namespace Infra.XInfra
             grid = new DataGridView { Name = "grid", Location = new Point(8, 36), Size = new Size(544, 316), ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); else Edytuj(TrybPracyDopiszModyfikujEnum.Modyfikuj); };
+            // Mono tworzy kolumny na nowo, gdy okno się pokazuje: nagłówki i widoczność po każdym związaniu.
+            grid.DataBindingComplete += delegate
+            {
+                foreach (DataGridViewColumn c in grid.Columns)
+                    c.Visible = c.Name == "DataDD" || c.Name == "NazwaSwieta" || c.Name == "RodzajSwieta" || c.Name == "ObnizaWymCZP";
+                foreach (string[] n in new[] { new[] { "DataDD", "Data" }, new[] { "NazwaSwieta", "Nazwa święta" }, new[] { "RodzajSwieta", "Rodzaj święta" }, new[] { "ObnizaWymCZP", "Obniża wymiar" } }) grid.Columns[n[0]].HeaderText = n[1];
+            };
             Controls.Add(grid);
             buttonDopisz = Przycisk("Dopisz", 8, (s, e) => Edytuj(TrybPracyDopiszModyfikujEnum.Dopisz));
             buttonZmien = Przycisk("Zmień", 96, (s, e) => Edytuj(TrybPracyDopiszModyfikujEnum.Modyfikuj));
@@ -73,9 +80,6 @@ namespace Infra.XInfra
             bs.DataMember = ctrl.RefKPKALENDDataSet.XSwieta.TableName;
             bs.Sort = "DataDD";
             grid.DataSource = bs;
-            foreach (DataGridViewColumn c in grid.Columns)
-                c.Visible = c.Name == "DataDD" || c.Name == "NazwaSwieta" || c.Name == "RodzajSwieta" || c.Name == "ObnizaWymCZP";
-            foreach (string[] n in new[] { new[] { "DataDD", "Data" }, new[] { "NazwaSwieta", "Nazwa święta" }, new[] { "RodzajSwieta", "Rodzaj święta" }, new[] { "ObnizaWymCZP", "Obniża wymiar" } }) grid.Columns[n[0]].HeaderText = n[1];
             numRok.Value = Math.Max(numRok.Minimum, Math.Min(numRok.Maximum, rok));
             numRok.Enabled = !blokowanieZmianyRoku;
             Filtruj();

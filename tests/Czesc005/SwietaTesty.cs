@@ -48,7 +48,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSwieta) && p.Opis == "Słownik świąt z pełną obsługą");
 
 			Dictionary<DateTime, string> swieta = new Dictionary<DateTime, string>();
-			string[] naglowki = null;
+			string[] naglowki = null, naglowkiPrzed = null;
 			int krok = 0;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
@@ -64,6 +64,7 @@ namespace Infra.Testy.Jednostkowe
 				}
 				if (krok != 0) return;
 				krok = 1;
+				naglowkiPrzed = Ekran.Naglowki(okno.Controls.Find("grid", true).Single());
 				((NumericUpDown)okno.Controls.Find("numRok", true).Single()).Value = 2038;
 				((Button)okno.Controls.Find("buttonGeneruj", true).Single()).PerformClick();
 				krok = 2;
@@ -77,6 +78,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
 
+			Assert.Equal(new[] { "Data", "Nazwa święta", "Rodzaj święta", "Obniża wymiar" }, naglowkiPrzed);
 			Assert.Equal(new[] { "Data", "Nazwa święta", "Rodzaj święta", "Obniża wymiar" }, naglowki);
 			Assert.Equal("Wielkanoc - niedziela/False", swieta[new DateTime(2038, 4, 25)]);
 			Assert.Equal("Wielkanoc - poniedziałek/True", swieta[new DateTime(2038, 4, 26)]);

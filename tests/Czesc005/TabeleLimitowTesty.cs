@@ -109,8 +109,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(Convert.ToInt32(nowa.Rows[0]["NrTablicyKP"]), tylkoLimity);
 
 			List<int> tylkoProgresywne = Tablice(menu, "Tabele progresywne");
-			// siatka pokazuje kolumny, które okno wybiera (SlLimity.Kolumny)
-			Assert.Equal(new[] { "NrTablicyKP", "NazwaSkr", "CzyProgresja", "Opis255" }, kolumny);
+			// siatka pokazuje kolumny, które okno wybiera (SlLimity.Kolumny), z nagłówkami
+			Assert.Equal(new[] { "Nr tablicy", "Nazwa skrócona", "Progresja", "Opis" }, kolumny);
 			Assert.Contains(progresja, tylkoProgresywne);
 			Assert.DoesNotContain(limity, tylkoProgresywne);
 		}

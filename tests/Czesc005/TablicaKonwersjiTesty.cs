@@ -62,6 +62,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from XOkresy where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='TKO9'");
+			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' and Kod='TKO8'");
 		}
 
 		public void Dispose()
@@ -177,6 +178,104 @@ namespace Infra.Testy.Jednostkowe
 			Assert.DoesNotContain("K1/Dział", symbole);
 			// Okres docelowy tablicy (int) wybrany na liście okresów (OkresO short).
 			Assert.Equal(new[] { "btnOK:True", "btnAnuluj:True", "okres:" + OkresTestu }, przyciski);
+		}
+
+		[Fact]
+		public void DopisanieRodzajuABezSlownikaAnalitykiOdmowione()
+		{
+			// Rodzaj A (analityka słownika SySlowAnal) bez słownika analityki: "Aktualizacja" kończyła się wtedy
+			// "Object reference not set"; okno dopisania odmawia takiej tablicy.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			List<string> komunikaty = new List<string>();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
+				FrmTabKonwObKontoDM dm = Application.OpenForms.OfType<FrmTabKonwObKontoDM>().FirstOrDefault(f => f.Visible);
+				if (okno == null || Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox))) return;
+				if (krok == 0 && dm == null) { krok = 1; okno.BeginInvoke(new Action(okno.Controls.OfType<InfraForm4Buttons>().Single().Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "&Dopisz").PerformClick)); }
+				else if (krok == 1 && dm != null)
+				{
+					krok = 2;
+					TextBox[] pola = dm.Controls.OfType<TextBox>().ToArray();
+					pola[0].Text = "TKO2"; pola[2].Text = "XSK";
+					dm.BeginInvoke(new Action(dm.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick));
+				}
+				else if (krok == 2) { zegar.Stop(); if (dm != null) dm.Close(); okno.BeginInvoke(new Action(okno.Close)); }
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
+				finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "Błąd: Podaj symbol tablicy i słownik obiektów (dla A, B także słownik analityki)." }, komunikaty.ToArray());
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0 and SyTabKonw='TKO2'", OkresTestu, DbType.Int16, 2));
+		}
+
+		[Fact]
+		public void AnalitykaWybranaZeSlownikaSystemowPlacyZostajePoAktualizacji()
+		{
+			// Rodzaj A ze słownikiem analityki XSW: "..." w "Ustalenie konwersji" otwiera słownik systemów płacy, wybrany
+			// system staje w polu Analityka, OK zapisuje go przy symbolu, a "Aktualizacja" zostawia nazwę analityki.
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TKO9', 'Komórka próbna', 'Kom. próbna')");
+			baza.PolBezW("insert into KPSlSysPl (SySlow, Kod, NazwaSkr) values ('XSW', 'TKO8', 'System próbny')");
+			baza.PolBezW("insert into XOkresy (OkresO, DataOd, DataDo, Opis) values (@0, @1, @2, 'ROK TESTOWY')",
+				OkresTestu, DbType.Int32, 4, new DateTime(1735, 1, 1), DbType.DateTime, 8, new DateTime(1735, 12, 31), DbType.DateTime, 8);
+			new XTabKonwWyk(OkresTestu, "TKO3", "XSK", "Analityka", 'A', OkresTestu, "XSW", "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			new XTabKonwSymbole(OkresTestu, "TKO3", "TKO9", "Kom. próbna", OkresTestu, null, "", "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			List<string> komunikaty = new List<string>(), symbole = new List<string>();
+			Form powiazanie = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
+				Form slownik = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "SlSysPl");
+				Func<string, Action> przycisk = t => okno.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == t).PerformClick;
+				if (slownik != null)
+				{
+					DataGridView siatka = slownik.Controls.OfType<DataGridView>().Single();
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["Kod"].ToString() == "TKO8").Cells[0];
+					slownik.BeginInvoke(new Action(slownik.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick));
+				}
+				else if (okno == null) return;
+				else if (krok == 0)
+				{
+					krok = 1;
+					DataGridView tablice = okno.Controls.OfType<DataGridView>().Single(g => g.Name != "dgSymbole");
+					tablice.CurrentCell = tablice.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["SyTabKonw"].Value.ToString() == "TKO3").Cells["SyTabKonw"];
+					okno.BeginInvoke(przycisk("Ustal &powiązanie"));
+				}
+				else if (powiazanie == null && (powiazanie = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Name == "FrmTabKonwObKontoUstalPowiazanie")) != null)
+					powiazanie.BeginInvoke(new Action(powiazanie.Controls.Find("pskAnalityka", true)[0].Controls.OfType<Button>().Single().PerformClick));
+				else if (krok == 1 && powiazanie != null && powiazanie.Controls.Find("pskAnalityka", true)[0].Text != "")
+				{
+					krok = 2;
+					powiazanie.BeginInvoke(new Action(((Button)powiazanie.Controls.Find("btnOK", true)[0]).PerformClick));
+				}
+				else if (krok == 2 && powiazanie.Visible) { komunikaty.Add("OK odmówione"); powiazanie.DialogResult = DialogResult.Cancel; }
+				else if (krok == 2) { krok = 3; okno.BeginInvoke(przycisk("&Aktualizacja")); }
+				else if (krok == 3)
+				{
+					zegar.Stop();
+					foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single(s => s.Name == "dgSymbole").Rows)
+						symbole.Add(r.Cells["SymbolSySlow"].Value + "/" + r.Cells["Analityka"].Value + "/" + r.Cells["NzAnalitykiKonta"].Value);
+					okno.BeginInvoke(new Action(okno.Close));
+				}
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
+				finally { zegar.Dispose(); }
+
+			Assert.Empty(komunikaty);
+			Assert.Contains("TKO9/TKO8/System próbny", symbole);
 		}
 	}
 }

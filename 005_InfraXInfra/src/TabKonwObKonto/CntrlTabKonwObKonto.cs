@@ -445,6 +445,7 @@ namespace Infra.XInfra.TabKonwObKonto
                                 }
                                 else
                                 {
+                                    na = (obj as INazwaSkr).DajNazweSkr();
                                     if (ts.nzAnalitykiKonta != na)
                                     {
                                         ts.nzAnalitykiKonta = na;

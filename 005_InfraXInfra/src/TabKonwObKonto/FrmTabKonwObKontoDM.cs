@@ -1,6 +1,6 @@
 // FrmTabKonwObKontoDM: adds or changes a conversion table objects - account (CntrlTabKonwObKonto.DopiszWyk,
 // ModyfikujWyk): its symbol (key, fixed when changed), name, dictionary of objects, kind of conversion
-// (A, B - analytic of the dictionary SySlowAnal; K, L - account), target period and description.
+// (A, B - analytic of the dictionary SySlowAnal, which they need; K, L - account), target period and description.
 using System;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
@@ -72,9 +72,9 @@ namespace Infra.XInfra.TabKonwObKonto
 
 		private void Zapisz()
 		{
-			if (txtSyTabKonw.Text.Trim() == "" || txtSySlow.Text.Trim() == "")
+			if (txtSyTabKonw.Text.Trim() == "" || txtSySlow.Text.Trim() == "" || (cmbAlgKonw.SelectedIndex < 2 && txtSySlowAnal.Text.Trim() == ""))
 			{
-				OknaDialogowe.ErrorSzablon("Podaj symbol tablicy i słownik obiektów.");
+				OknaDialogowe.ErrorSzablon("Podaj symbol tablicy i słownik obiektów (dla A, B także słownik analityki).");
 				return;
 			}
 			XTabKonwWyk ent = new XTabKonwWyk(CntrlXOkresy.okresFirmy.okresO, txtSyTabKonw.Text.Trim(), txtSySlow.Text.Trim(), txtNzTabKonw.Text.Trim(),

@@ -97,7 +97,7 @@ namespace Infra.XInfra.TabKonwObKonto
                             break;
                         case "XSW":
                             pskAnalityka.PlikDLL = "kpnet.dll";
-                            pskAnalityka.KlasaDziedzinowa = "Infra.KP.Slowniki.KPSlSyPl";
+                            pskAnalityka.KlasaDziedzinowa = "Infra.KP.Slowniki.KPSlSysPl";
                             pskAnalityka.CzlonPrzed = sySlow;
                             break;
                         case "XSZ":

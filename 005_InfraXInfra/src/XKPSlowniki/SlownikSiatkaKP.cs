@@ -28,7 +28,7 @@ namespace Infra.XInfra.XKPSlowniki
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
             // kolumny siatka tworzy przy wiązaniu (także ponownym, gdy okno się tworzy): wybór kolumn po każdym
-            grid.DataBindingComplete += (s, e) => { foreach (DataGridViewColumn c in grid.Columns) c.Visible = Array.IndexOf(Kolumny, c.Name) >= 0; };
+            grid.DataBindingComplete += (s, e) => { foreach (DataGridViewColumn c in grid.Columns) { c.Visible = Array.IndexOf(Kolumny, c.Name) >= 0; string n; if (Naglowki.TryGetValue(c.Name, out n)) c.HeaderText = n; } };
             Controls.Add(grid);
             buttonUsun = Przycisk("Usuń", 8, (s, e) => Usun());
             buttonOK = Przycisk("OK", 460, (s, e) => Wybierz());
@@ -86,6 +86,10 @@ namespace Infra.XInfra.XKPSlowniki
 
         /// <summary>Tabela słownika w zbiorze danych kontrolera.</summary>
         protected abstract DataTable Tabela { get; }
+        /// <summary>Nagłówki kolumn siatki (bez nich siatka pokazuje nazwy pól).</summary>
+        private static readonly System.Collections.Generic.Dictionary<string, string> Naglowki = new System.Collections.Generic.Dictionary<string, string> {
+            { "KodSkl", "Kod składnika" }, { "SySlowSkPl", "Obszar" }, { "NazwaSkr", "Nazwa skrócona" }, { "TypSkPl", "Typ" }, { "KodKlucza", "Kod klucza" },
+            { "NrTablicyKP", "Nr tablicy" }, { "CzyProgresja", "Progresja" }, { "Opis255", "Opis" } };
         /// <summary>Kolumny pokazywane w siatce.</summary>
         protected abstract string[] Kolumny { get; }
         /// <summary>Tryb pracy słownika ustawiony przez kontroler.</summary>
