@@ -514,6 +514,17 @@ namespace Infra.Formy
 			}
 		}
 
+		private bool wysokoscOczekuje;
+
+		/// <summary>Element listy zmieniony w źródle (np. pole wyliczane po wczytaniu): wysokość wierszy raz wg nowej treści.</summary>
+		protected override void OnGridChanged(GridChangedEventArgs e)
+		{
+			base.OnGridChanged(e);
+			if (!zmieniajWysokosc || e.GridChangedType != GridChangedTypeEnum.CellChanged || wysokoscOczekuje || !IsHandleCreated) return;
+			wysokoscOczekuje = true;
+			BeginInvoke((MethodInvoker)delegate { wysokoscOczekuje = false; if (Rows.Count > Rows.Fixed) AutoSizeRows(); });
+		}
+
 		protected override void OnAfterDataRefresh(ListChangedEventArgs e)
 		{
 			// Wiersz filtra (ostatni stały) to pola panelu nad siatką, nie wiersz siatki.

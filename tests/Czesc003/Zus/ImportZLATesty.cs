@@ -147,6 +147,9 @@ namespace Infra.Testy.Jednostkowe
 					umowy = Ekran.Naglowki(f.Controls.Find("dgUmowy", true).Single()).ToArray();
 					// Komórki "nazwisko / imię" itd. mają dwie linie: siatka je zawija, a wiersz (z wysokością wg treści) mieści obie.
 					C1.Win.C1FlexGrid.C1FlexGrid c1 = (C1.Win.C1FlexGrid.C1FlexGrid)dgMain;
+					// Także po ponownym wczytaniu okna (jak po kwalifikacji czy rejestracji nieobecności).
+					f.GetType().GetMethod("UstawDane", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, null);
+					Application.DoEvents();
 					dwieLinie = c1.Styles.Normal.WordWrap && Ekran.Siatka(dgMain).Rows.Cast<DataGridViewRow>().Where(w => !w.Frozen).All(w => w.Height >= 2 * dgMain.Font.Height + 4);
 					// Druga linia (imię) narysowana: dół komórki "Nazwisko / Imię" zwolnienia 0001 nie jest samym tłem.
 					DataGridView dgv = Ekran.Siatka(dgMain);
