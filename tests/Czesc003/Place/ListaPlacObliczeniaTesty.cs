@@ -271,6 +271,8 @@ namespace Infra.Testy.Jednostkowe
 			string podglad = Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaKasowa), null));
 			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
 			podglad = Podglad(() => new RptPaski(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaPaski), null));
+			// Komórka osoby z warunków umowy (osoba dopisana do listy w oknie generowania).
+			Assert.Contains("Komórka: K1", podglad);
 			string pasek = podglad.Substring(podglad.IndexOf(nrEwid.ToString()));
 			Assert.Matches(@"^\d+\s+Testowa Lista", pasek);
 			Assert.Matches(@"Nadgodziny\s+750[.,]00\s+Potrącenie\s+200[.,]00", pasek);

@@ -14,8 +14,11 @@ namespace Infra.KP.ListaPlac
             if (KPWyplatyOsoby.CzyIstnieje(okresO, rejestrLP, rokObrach, mcObrach, nrListy, nrEwid, nrUmowy, typUmowy))
                 return;
             XInfra.XKP.XKOP osoba = XInfra.XKP.XKOP.DajObiekt("XKP", nrEwid);
+            // Miejsce wypłaty, zakład i komórka z warunków umowy na koniec miesiąca listy, jak przy dopisaniu osoby w CntrlListaPlac.6.
+            KPKHP w = KPKHP.DajObiektOstatniPrzedDataTylkoUA(nrEwid, typUmowy, nrUmowy, new Infra.Typy.RokMiesiac(rokObrach, mcObrach).KoniecMiesiaca);
             new KPWyplatyOsoby(okresO, rejestrLP, rokObrach, mcObrach, nrListy, nrEwid, nrUmowy, typUmowy, podstDodat,
-                null, null, null, null, null, etap, null, osoba == null ? null : osoba.nazwaSkr, upr.Login, DateTime.Now).Dopisz();
+                w == null ? null : w.miejsceWypl, w == null ? null : w.zaklad, w == null ? null : w.komorka, null, null, etap, w == null ? null : w.nzMiejsceWypl,
+                osoba == null ? null : osoba.nazwaSkr, upr.Login, DateTime.Now).Dopisz();
         }
     }
 }
