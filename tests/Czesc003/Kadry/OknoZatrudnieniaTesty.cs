@@ -326,7 +326,7 @@ namespace Infra.Testy.Jednostkowe
 				return true;
 			});
 			Assert.True(k.Count == 0, string.Join(" | ", k));
-			Assert.Equal(new[] { "01.06.2024|A", "01.03.2024|A", "01.01.2024|U" }, w.Select(x => string.Join("|", x.Split('|').Skip(3).Take(2))).ToArray());
+			Assert.Equal(new[] { "01.06.2024|A", "01.03.2024|A", "01.01.2024|U" }, w.Select(x => string.Join("|", x.Split('|').Take(2))).ToArray());
 		}
 
 		/// <summary>
@@ -439,12 +439,13 @@ namespace Infra.Testy.Jednostkowe
 		public void OknoBadanDopisujeBadanie()
 		{
 			// Badania umowy T/1 (wybranej w oknie zatrudnienia): Dopisz, w oknie badania data, kod, wynik i następne badanie, OK.
+			string[] siatka = null;
 			List<string> komunikaty = Prowadz((c, okno) =>
 			{
 				c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
 				c.WywolanieKPZATR_BADANIA(okno);
 				FrmKPZATR_BADANIA badania = Application.OpenForms.OfType<FrmKPZATR_BADANIA>().Single(f => f.Visible && f.Owner == okno);
-				try { Pole<Button>(badania, "buttonDopisz").PerformClick(); }
+				try { Pole<Button>(badania, "buttonDopisz").PerformClick(); siatka = Ekran.Wiersze(Pole<Infra.Formy.InfraFlexGrid>(badania, "gridBadania")); }
 				finally { badania.Close(); }
 			}, f =>
 			{
@@ -463,6 +464,7 @@ namespace Infra.Testy.Jednostkowe
 			DataTable b = baza.PolDajDT_DA("select NrUmowy, DataBadania, KodBadania, WynikBadania, DataNastBad from KPKOPBadania where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "T/1 2024-03-04 OKRES zdolna 2026-03-04" }, b.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + ((DateTime)r["DataBadania"]).ToString("yyyy-MM-dd") + " "
 				+ r["KodBadania"] + " " + r["WynikBadania"] + " " + ((DateTime)r["DataNastBad"]).ToString("yyyy-MM-dd")).ToArray());
+			Assert.Equal(new[] { "T/1|04.03.2024|OKRES|zdolna|04.03.2026|" }, siatka);
 		}
 
 		[Fact]
@@ -476,6 +478,7 @@ namespace Infra.Testy.Jednostkowe
 			if (tytulTestu) baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values ('011000', 'Pracownik')");
 			baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa) values ('105', @0, 'Test')", nfz, DbType.AnsiString, nfz.Length);
 			List<string> komunikaty;
+			string[] naglowki = null, skladki = null;
 			try
 			{
 				komunikaty = Prowadz((c, okno) =>
@@ -488,12 +491,14 @@ namespace Infra.Testy.Jednostkowe
 						Pole<Button>(okresy, "buttonDopiszP").PerformClick();
 						// Przerwa w dopisanym okresie (bieżący wiersz siatki okresów).
 						Pole<Button>(okresy, "buttonPrzerwa").PerformClick();
+						naglowki = Ekran.Naglowki(Pole<Control>(okresy, "gridOkresy"));
 					}
 					finally { okresy.Close(); }
 				}, f =>
 				{
 					if (f is FrmKPZUS_OKUB_Dopisz)
 					{
+						skladki = skladki ?? Ekran.Naglowki(Pole<Control>(f, "infraFlexGridRob"));
 						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataUbezpieczeniaDo").Value = new DateTime(2024, 6, 30);
 						Pole<Control>(f, "pskKodNFZ").Text = nfz;
 					}
@@ -517,6 +522,8 @@ namespace Infra.Testy.Jednostkowe
 			DataTable o = baza.PolDajDT_DA("select NrUmowy, KodUbZUS, OkresOd, OkresDo, UbPodstDodat, UbezpieczPrzerwa, KodNFZ from KPKUPiCUZUS where NrEwid=@0 order by OkresOd", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "T/1 011000 2024-01-01 2024-06-30 P 0 " + nfz, "T/1 011000 2024-03-01 2024-03-10 D 1 " }, o.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
 				+ ((DateTime)r["OkresDo"]).ToString("yyyy-MM-dd") + " " + r["UbPodstDodat"] + " " + r["UbezpieczPrzerwa"] + " " + r["KodNFZ"]).ToArray());
+			Assert.Equal(new[] { "Nr umowy", "Podst./dod.", "Tytuł ubezpieczenia", "Okres od", "Okres do" }, naglowki.Take(5));
+			Assert.Equal(new[] { "Składka", "Nazwa składki", "Płatnik", "Obowiązek płatnika", "Ubezpieczony", "Obowiązek ubezpieczonego", "Data zmiany" }, skladki);
 		}
 
 		[Fact]
@@ -596,6 +603,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, TypSkPl, NazwaSkr) values (@0, 'A', 'W', 'Urlop testu')", kod, DbType.AnsiString, kod.Length);
 			List<string> komunikaty;
 			string grupa = null;
+			string[] naglowki = null;
 			try
 			{
 				komunikaty = Prowadz((c, okno) =>
@@ -603,7 +611,7 @@ namespace Infra.Testy.Jednostkowe
 					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
 					c.WywolanieKPZATR_LIMITYABS(okno);
 					KPZATR_LIMITYABS limity = Application.OpenForms.OfType<KPZATR_LIMITYABS>().Single(f => f.Visible);
-					try { Pole<Button>(limity, "buttonDopisz").PerformClick(); }
+					try { Pole<Button>(limity, "buttonDopisz").PerformClick(); naglowki = Ekran.Naglowki(Pole<Control>(limity, "grid")); }
 					finally { limity.Close(); }
 				}, f =>
 				{
@@ -629,6 +637,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			Assert.Equal("podstawowa", grupa);
+			Assert.Equal(new[] { "Data uprawnienia", "Akcja", "Limit dni", "Norma dobowa", "Wymiar etatu", "Na żądanie", "Limit godzin" }, naglowki.Take(7));
 			DataTable l = baza.PolDajDT_DA("select Rok, PodstDodat, KodSkl, DataUprawn, LimitDni, Opis from KPLimityAbsPrac where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "2024 P " + kod + " 2024-01-01 20 przyznanie testu" }, l.Rows.Cast<DataRow>().Select(r => r["Rok"] + " " + r["PodstDodat"] + " " + r["KodSkl"] + " "
 				+ ((DateTime)r["DataUprawn"]).ToString("yyyy-MM-dd") + " " + Convert.ToDecimal(r["LimitDni"]).ToString("0.##") + " " + r["Opis"]).ToArray());
@@ -782,7 +791,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(kod + " 2024-03-01 2024-06-30 2024-04-30 " + przedmiot + " P 3", w["KodUmowy"] + " " + d(w["DataUmowyOd"]) + " " + d(w["DataUmowyDo"]) + " " + d(w["DataZakoncz"]) + " " + w["PrzedmUC"] + " " + w["StatusZatrudn"] + " " + w["IloscRatUC"]);
 			Assert.Equal(new[] { "2024-03-01 U", "2024-04-30 Z" }, h.Rows.Cast<DataRow>().Select(x => d(x["DataZmiany"]) + " " + x["TypZmiany"]).ToArray());
 			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10" }, r.Rows.Cast<DataRow>().Select(x => d(x[0])).ToArray());
-			Assert.True(siatka.Any(t => t.StartsWith("2|" + nrEwid + "|" + w["NrUmowy"] + "|P|" + kod + "|01.03.2024|30.06.2024|30.04.2024|")), string.Join(" / ", siatka));
+			Assert.Contains(w["NrUmowy"] + "|Zlecenie test|01.03.2024|30.06.2024|30.04.2024||", siatka);
 		}
 
 		[Fact]

@@ -153,14 +153,18 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_StKosz) && p.Metoda.Name == "PokazSlownikWszystkie");
 			string przed = null, po = null;
+			string[] naglowki = null;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
+				naglowki = Ekran.Naglowki(okno.Controls.OfType<Infra.Formy.InfraFlexGrid>().Single());
 				DSKPZATR_StKosz.KPKUPiCStKoszRow w = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611");
 				przed = w.KontoKosztow + " " + w.SyStan;
 				w.KontoKosztow = "502-V611";
 				Assert.True(okno.Zapisz());
 				po = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611").KontoKosztow;
 			});
+			Assert.Equal(new[] { "Nr ewid.", "Typ umowy", "Nr umowy", "Kod umowy", "Podst./dod.", "Nazwisko i imię", "Komórka", "Stanowisko pracy", "Data zmiany",
+				"Konto kosztów", "Zakład", "Stanowisko kosztów", "Zlecenie" }, naglowki);
 			Assert.Equal("501-V611 ST611", przed);
 			Assert.Equal("502-V611", po);
 			KPKUPiCStKosz.SetBaza(baza);

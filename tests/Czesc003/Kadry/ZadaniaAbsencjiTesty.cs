@@ -114,6 +114,7 @@ namespace Infra.Testy.Jednostkowe
 
 			int[] absencje = null;
 			string podglad = null;
+			string[] naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += (s, e) =>
@@ -128,12 +129,14 @@ namespace Infra.Testy.Jednostkowe
 				okno.Okres = new Infra.Typy.PrzedzialCzasu(new DateTime(2031, 6, 1), new DateTime(2031, 6, 30));
 				okno.Pokaz(false);
 				absencje = okno.Dane.ROBAbsencje.Where(r => r.NrEwid == 900702).Select(r => r.NrAbsencji).ToArray();
+				naglowki = Ekran.Naglowki(okno.Controls.OfType<Infra.Formy.InfraFlexGrid>().Single());
 				podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { 1 }, absencje);
+			Assert.Equal(new[] { "Nr ewid.", "Nazwisko i imiona", "Komórka", "Absencja", "Od dnia", "Do dnia", "Dni kalend.", "Dni robocze", "Godziny rob.", "Tryb" }, naglowki);
 			Assert.Contains("Okres: 2031-06-01 - 2031-06-30, 1 - umowy o pracę", podglad);
 			Assert.Matches(@"900702\s+Urlopowa Anna\s+UW\s+2031-06-01\s+2031-06-03\s+3\s", podglad);
 		}

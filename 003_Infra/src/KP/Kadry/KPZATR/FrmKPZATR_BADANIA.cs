@@ -31,6 +31,9 @@ namespace Infra.KP.Kadry.KPZATR
             gridBadania.Name = "gridBadania";
             gridBadania.Dock = DockStyle.Fill;
             gridBadania.AllowEditing = false;
+            gridBadania.AutoGenerateColumns = false;
+            gridBadania.ColumnInfo = "7,1,0,0,0,85,Columns:0{Width:15;}\t1{Name:\"NrUmowy\";Caption:\"Nr umowy\";}\t2{Name:\"DataBadania\";Caption:\"Data badania\";}\t3{Name:\"KodBadania\";Caption:\"Kod badania\";}\t"
+                + "4{Name:\"WynikBadania\";Caption:\"Wynik\";Width:150;}\t5{Name:\"DataNastBad\";Caption:\"Następne badanie\";Width:110;}\t6{Name:\"KodNastBad\";Caption:\"Kod następnego\";Width:100;}\t";
             gridBadania.DataSource = bindsourceBadania;
             FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34 };
             checkWybranaUmowa.Text = "Tylko wybrana umowa";

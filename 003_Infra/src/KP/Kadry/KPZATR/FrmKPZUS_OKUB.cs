@@ -31,6 +31,11 @@ namespace Infra.KP.Kadry.KPZATR
             gridOkresy.Name = "gridOkresy";
             gridOkresy.Dock = DockStyle.Fill;
             gridOkresy.AllowEditing = false;
+            gridOkresy.AutoGenerateColumns = false;
+            gridOkresy.ColumnInfo = "10,1,0,0,0,85,Columns:0{Width:15;}\t1{Name:\"NrUmowy\";Caption:\"Nr umowy\";}\t2{Name:\"UbPodstDodat\";Caption:\"Podst./dod.\";}\t"
+                + "3{Name:\"KodUbZUS\";Caption:\"Tytuł ubezpieczenia\";Width:110;}\t4{Name:\"OkresOd\";Caption:\"Okres od\";}\t5{Name:\"OkresDo\";Caption:\"Okres do\";}\t"
+                + "6{Name:\"StatusUb\";Caption:\"Status ubezpieczonego\";Width:130;}\t7{Name:\"KodNFZ\";Caption:\"Kod NFZ\";}\t8{Name:\"DataDokZglosz\";Caption:\"Data dok. zgłoszenia\";Width:120;}\t"
+                + "9{Name:\"DataDokWyrej\";Caption:\"Data dok. wyrejestrowania\";Width:140;}\t";
             bindingOkresy.DataSource = ctrl.CntrlKPZATR.ZATRDataSet;
             bindingOkresy.DataMember = ctrl.CntrlKPZATR.ZATRDataSet.KPKUPiCUZUS.TableName;
             bindingOkresy.Sort = "NrUmowy, UbPodstDodat, OkresOd";

@@ -25,6 +25,10 @@ namespace Infra.KP.Kadry.KPZATR_Stkosz
             : base(upr, tryb, "Przydział osób do kont i stanowisk kosztów", new[] { "KontoKosztow", "SyZak", "SyStan", "SyZlec" }, "przydziałów umów")
         {
             this.cntrl = cntrl;
+            foreach (string[] k in new[] { new[] { "NrEwid", "Nr ewid." }, new[] { "TypUmowy", "Typ umowy" }, new[] { "NrUmowy", "Nr umowy" }, new[] { "KodUmowy", "Kod umowy" },
+                new[] { "PodstDodat", "Podst./dod." }, new[] { "ImieNazwisko", "Nazwisko i imię" }, new[] { "Komorka", "Komórka" }, new[] { "StanowPr", "Stanowisko pracy" },
+                new[] { "DataZmiany", "Data zmiany" }, new[] { "KontoKosztow", "Konto kosztów" }, new[] { "SyZak", "Zakład" }, new[] { "SyStan", "Stanowisko kosztów" }, new[] { "SyZlec", "Zlecenie" } })
+                ds.KPKUPiCStKosz.Columns[k[0]].Caption = k[1];
         }
 
         /// <summary>Dane okna (umowy z przydziałami).</summary>

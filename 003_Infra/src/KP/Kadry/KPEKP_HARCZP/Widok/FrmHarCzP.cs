@@ -50,6 +50,11 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             panelFormularz.Controls.Add(dol);
             bds.DataSource = ds;
             bds.DataMember = ds.KPHarmCzP.TableName;
+            grid.AutoGenerateColumns = false;
+            string[,] kolumny = { { "DataDD", "Dzień", "dd.MM.yyyy ddd" }, { "RodzajDnia", "Rodzaj dnia", "" }, { "GodzNomin", "Godziny", "" }, { "PlanNrZmiany", "Zmiana", "" },
+                { "PlanRozpPracy", "Rozpoczęcie", "HH:mm" }, { "CustGodzZakoncz", "Zakończenie", "HH:mm" }, { "PlanGodzPrzerwy", "Przerwa", "" }, { "GodzAbs", "Godziny absencji", "" } };
+            for (int i = 0; i < kolumny.GetLength(0); i++)
+                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = kolumny[i, 0], DataPropertyName = kolumny[i, 0], HeaderText = kolumny[i, 1], DefaultCellStyle = { Format = kolumny[i, 2] } });
             grid.DataSource = bds;
 
             dtpMiesiac.ValueChanged += delegate { if (!ustawianie) cntrl.ZmianaRokMiesiac(); };

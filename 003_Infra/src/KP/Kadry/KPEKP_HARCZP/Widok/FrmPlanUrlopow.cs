@@ -22,6 +22,11 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         {
             this.upr = upr;
             Text = "Planowanie urlopów";
+            grid.AutoGenerateColumns = false;
+            string[,] kolumny = { { "okresOd", "Od dnia", "d" }, { "okresDo", "Do dnia", "d" }, { "kodAbsencji", "Kod absencji", "" }, { "podstDodat", "Umowa podst./dod.", "" },
+                { "nrUmowy", "Nr umowy", "" }, { "nrAbsencji", "Nr absencji", "" } };
+            for (int i = 0; i < kolumny.GetLength(0); i++)
+                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = kolumny[i, 0], DataPropertyName = kolumny[i, 0], HeaderText = kolumny[i, 1], DefaultCellStyle = { Format = kolumny[i, 2] } });
             panelFormularz.Controls.Add(grid);
             panelFormularz.Controls.Add(btnRealizuj);
             btnRealizuj.Click += delegate

@@ -26,6 +26,10 @@ namespace Infra.KP.Kadry.KPUC.Widok
             gridUmowy.Name = "gridUmowy";
             gridUmowy.Dock = DockStyle.Fill;
             gridUmowy.AllowEditing = false;
+            gridUmowy.AutoGenerateColumns = false;
+            gridUmowy.ColumnInfo = "8,1,0,0,0,85,Columns:0{Width:15;}\t1{Name:\"NrUmowy\";Caption:\"Nr umowy\";Width:90;}\t2{Name:\"NzUm\";Caption:\"Rodzaj umowy\";Width:150;}\t"
+                + "3{Name:\"DataUmowyOd\";Caption:\"Data od\";}\t4{Name:\"DataUmowyDo\";Caption:\"Data do\";}\t5{Name:\"DataZakoncz\";Caption:\"Data zakończenia\";Width:100;}\t"
+                + "6{Name:\"SpZak\";Caption:\"Sposób zakończenia\";Width:150;}\t7{Name:\"PrzedmUC\";Caption:\"Przedmiot umowy\";Width:200;}\t";
             gridUmowy.DataSource = bindingUmowy;
             Button buttonWzor = new Button { Name = "buttonWzor", Text = "Wzór płac i rachunki", AutoSize = true, Dock = DockStyle.Bottom };
             buttonWzor.Click += (s, e) =>
@@ -54,6 +58,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
             using (FrmUCUmowa okno = new FrmUCUmowa(referencjaCtrl.UC, referencjaCtrl.UprawnieniaOperatora, referencjaCtrl.WybranaOsoba.ObiektXKOP, umowa, przycisk == "buttonZakoncz"))
                 if (okno.ShowDialog(this) == DialogResult.OK)
                     referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+            OknaModalne.Przywroc(); // okno umów (nie okno wyboru pod nim) aktywne po dialogu pod Mono
         }
 
         public override void WczytanieDanychWybranejOsoby()
