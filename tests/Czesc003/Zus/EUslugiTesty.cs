@@ -108,14 +108,20 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPEUslugiWnioski (IdWniosku, TypUmowy, NrEwid, NrAbsencji, Status) values ('T9W3', '1', 900902, 1, 'P')");
 
 			string wiersze = null;
+			string[] naglowki = null;
 			Uruchom("Akceptacja lub odrzucenie wniosków urlopowych pobranych z serwera e-usługi", f =>
 			{
 				DataGridView siatka = f.Controls.OfType<DataGridView>().FirstOrDefault();
 				if (siatka != null)
+				{
 					wiersze = string.Join(";", ((DataTable)siatka.DataSource).Rows.Cast<DataRow>().Where(r => r["IdWniosku"].ToString().StartsWith("T9W"))
 						.Select(r => r["IdWniosku"] + " " + r["Nazwisko"] + " " + r["KodAbsencji"]));
+					naglowki = siatka.Columns.Cast<DataGridViewColumn>().Take(3).Select(c => c.HeaderText).ToArray();
+				}
 			});
 			Assert.Equal("T9W3 WNIOSKOWA UW", wiersze);
+			// Nagłówki siatki to opisy, a nie nazwy pól.
+			Assert.Equal(new[] { "Nr wniosku", "Typ umowy", "Nr ewid." }, naglowki);
 		}
 
 		[Fact]

@@ -332,6 +332,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			DateTime dataDok = new DateTime(2099, 3, 5);
 			int wybor = 0, osoby = 0;
+			string[] naglowki = null;
 			List<string> komunikaty = Uruchom("KPEXPZUS_Zgloszenia_Wybor", f =>
 			{
 				FrmKPEXPZUS_Zgloszenia_Wybor w = f as FrmKPEXPZUS_Zgloszenia_Wybor;
@@ -351,6 +352,7 @@ namespace Infra.Testy.Jednostkowe
 				else if (o != null)
 				{
 					osoby++;
+					naglowki = o.Controls.OfType<DataGridView>().Single().Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
 					foreach (DSExportZus.RetListaOsobRow r in o.DsExportZUS.RetListaOsob)
 						r.Zaznaczenie = r.NrEwid == nrEwid;
 					o.DialogResult = DialogResult.OK;
@@ -360,6 +362,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(komunikaty);
 			Assert.Equal(2, wybor);
 			Assert.Equal(1, osoby);
+			// Siatka osób pokazuje opisy kolumn, a nie nazwy pól.
+			Assert.Contains("Nr ewid.", naglowki);
+			Assert.DoesNotContain("KodUbZUS", naglowki);
 
 			string plik = Directory.GetFiles(katalog, "ZUS_ZUA_*").Single();
 			XmlDocument d = new XmlDocument();

@@ -60,6 +60,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == metoda);
 			object[] naliczenia = null;
+			string[] naglowki = null, uciete = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += delegate
@@ -68,6 +69,10 @@ namespace Infra.Testy.Jednostkowe
 				{
 					DataGridView siatka = f.Controls.OfType<DataGridView>().Single();
 					naliczenia = siatka.Rows.Cast<DataGridViewRow>().Select(w => ((DataRowView)w.DataBoundItem).Row[kolumna]).ToArray();
+					// Nagłówki kolumn to opisy, a nie nazwy pól; wartości mieszczą się w kolumnach.
+					naglowki = siatka.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
+					uciete = siatka.Rows.Cast<DataGridViewRow>().SelectMany(w => w.Cells.Cast<DataGridViewCell>())
+						.Where(c => c.PreferredSize.Width > c.OwningColumn.Width).Select(c => c.OwningColumn.HeaderText).Distinct().ToArray();
 					f.Close();
 				}
 				if (++tykniecia > 60) zegar.Stop();
@@ -77,6 +82,8 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Dispose();
 			Assert.NotNull(naliczenia);
 			Assert.Contains(kolumna == "DataStanu" ? (object)dzien : 999901, naliczenia);
+			Assert.DoesNotContain(kolumna, naglowki);
+			Assert.Equal(new string[0], uciete);
 		}
 
 		[Fact]
@@ -126,6 +133,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPStArchD (SySlow, DataStanu, OkresO) values ('XKP', @0, @1)", dzien.AddDays(1), DbType.DateTime, 8, CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == metoda);
 			string warunki = null;
+			string[] nakladki = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
@@ -135,6 +143,9 @@ namespace Infra.Testy.Jednostkowe
 				if (okno != null)
 				{
 					warunki = okno.Text;
+					// Widoczne kontrolki jednego pojemnika nie zachodzą na siebie.
+					nakladki = Wszystkie(okno).Where(a => a.Visible && a.Name != "").SelectMany(a => a.Parent.Controls.Cast<Control>()
+						.Where(b => b != a && b.Visible && b.Name != "" && a.Bounds.IntersectsWith(b.Bounds)).Select(b => a.Name + "/" + b.Name)).ToArray();
 					okno.Close();
 				}
 				else if (wybor != null && krok++ == 0)
@@ -153,6 +164,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
 			Assert.NotNull(warunki);
+			Assert.Equal(new string[0], nakladki);
 		}
 
 		[Fact]
@@ -211,6 +223,8 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Dispose();
 			Assert.Equal(new[] { "Pracownik=P", "Osoby=O" }, listy);
 			Assert.Contains(dzien.ToShortDateString(), podglad);
+			// Wydruk ma kolumny pełno- i niepełnozatrudnionych (jak arkusz Excela), nie tylko młodocianych i emerytów.
+			Assert.Contains("Osoby pełne K", podglad);
 			Assert.NotNull(wykres);
 		}
 

@@ -30,16 +30,21 @@ namespace Infra.KP.Statystyki
             dgNaliczenia.AllowUserToAddRows = false;
             dgNaliczenia.AllowUserToDeleteRows = false;
             dgNaliczenia.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            dgNaliczenia.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            dgNaliczenia.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             przyciski.Dock = DockStyle.Right;
             przyciski.FlowDirection = FlowDirection.TopDown;
             przyciski.Width = 120;
             Controls.Add(dgNaliczenia);
             Controls.Add(przyciski);
-            ClientSize = new Size(480, 320);
+            ClientSize = new Size(900, 320);
             StartPosition = FormStartPosition.CenterParent;
             Load += delegate { Odswiez(); };
+            Shown += delegate { UstawKolumny(); };
         }
+
+        private static readonly Dictionary<string, string> Naglowki = new Dictionary<string, string> {
+            { "SySlow", "Słownik" }, { "DataStanu", "Stan na dzień" }, { "LpNaliczenia", "Nr naliczenia" }, { "Miesiac", "Miesiąc" },
+            { "OkresO", "Okres" }, { "Oper", "Operator" }, { "DataCzas", "Data naliczenia" } };
 
         protected void Przycisk(string tekst, Action akcja)
         {
@@ -47,8 +52,18 @@ namespace Infra.KP.Statystyki
             b.Click += delegate {
                 akcja();
                 Odswiez();
+                UstawKolumny();
             };
             przyciski.Controls.Add(b);
+        }
+
+        private void UstawKolumny()
+        {
+            foreach (DataGridViewColumn k in dgNaliczenia.Columns) {
+                k.HeaderText = Naglowki.ContainsKey(k.DataPropertyName) ? Naglowki[k.DataPropertyName] : k.HeaderText;
+                foreach (DataGridViewRow w in dgNaliczenia.Rows)
+                    k.Width = Math.Max(k.Width, w.Cells[k.Index].PreferredSize.Width);
+            }
         }
 
         protected abstract void Odswiez();

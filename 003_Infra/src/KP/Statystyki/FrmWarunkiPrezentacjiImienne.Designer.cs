@@ -93,7 +93,7 @@ namespace Infra.KP.Statystyki {
             // 
             // label1
             // 
-            this.label1.Anchor = System.Windows.Forms.AnchorStyles.Left;
+            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)));
             this.label1.AutoSize = true;
             this.label1.Location = new System.Drawing.Point(6, 159);
             this.label1.Name = "label1";
@@ -103,7 +103,7 @@ namespace Infra.KP.Statystyki {
             // 
             // cmbNumerSegmentu
             // 
-            this.cmbNumerSegmentu.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.cmbNumerSegmentu.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.cmbNumerSegmentu.DataSource = this.bdsSegmenty;
             this.cmbNumerSegmentu.DisplayMember = "ExprOpisSegmentu";
             this.cmbNumerSegmentu.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;

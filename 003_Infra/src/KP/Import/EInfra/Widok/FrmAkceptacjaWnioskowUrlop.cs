@@ -29,6 +29,11 @@ namespace Infra.KP.Import.EInfra.Widok
             siatka.AllowUserToAddRows = false;
             siatka.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             siatka.MultiSelect = false;
+            string[] naglowki = { "Nr wniosku", "Typ umowy", "Nr ewid.", "Nr absencji", "Nazwisko", "Imię", "Kod absencji", "Od dnia", "Do dnia", "Dni robocze", "Data wniosku" };
+            siatka.DataBindingComplete += delegate {
+                for (int i = 0; i < siatka.Columns.Count && i < naglowki.Length; i++)
+                    siatka.Columns[i].HeaderText = naglowki[i];
+            };
             Label lbl = new Label { Text = "Uzasadnienie odrzucenia:", Location = new Point(8, 350), Size = new Size(150, 20), Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
             txtUzasadnienie.Location = new Point(160, 348);
             txtUzasadnienie.Size = new Size(592, 20);
