@@ -47,14 +47,14 @@ namespace Infra.XInfra
             return UcXSOTree.DajOpisWezla(new WezelModelu { Kod = (kod ?? "").Trim(), Nazwa = DajNazweElementu(sySlow, kod, okresO) });
         }
 
-        /// <summary>Opis elementu kod słownika sySlow w okresie (brak elementu - sam kod).</summary>
+        /// <summary>Opis elementu kod słownika sySlow w okresie (wg klucza elementu; brak elementu - sam kod).</summary>
         internal string DajNazweElementu(string sySlow, string kod, int okresO)
         {
             string nazwa = (kod ?? "").Trim();
             if (!string.IsNullOrEmpty(sySlow) && nazwa != "")
             {
                 IKlasaDziedzinowa element = new CntrlRefleksja(upr).DajObiekt(sySlow.Trim(), nazwa, okresO);
-                string opis = element == null ? null : element.I_PobierzOpis(nazwa);
+                string opis = element == null ? null : element.I_PobierzOpis(element.I_DajKlucz());
                 if (!string.IsNullOrEmpty(opis)) nazwa = opis.Trim();
             }
             return nazwa;

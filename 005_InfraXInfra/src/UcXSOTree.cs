@@ -37,30 +37,42 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Wczytuje węzły definicji modelu w okresie: węzeł pozycji LpPoz pod węzłem pozycji NrSegmPop (bez niej - pod korzeniem),
-        /// w kolejności prezentacji.
+        /// Wczytuje węzły definicji modelu w okresie: węzeł pod węzłem, którego adres (AdresPop, SySlowSegm i KodElem dopełniony
+        /// do 7 znaków) jest jego AdresPop (bez niego - pod korzeniem), w kolejności prezentacji.
         /// </summary>
         public void WczytajDrzewo(int nrDef, int okresO, CntrlXSODef ctrlxsodef)
         {
             korzen.Nodes.Clear();
             DataSet ds = XSODef.DajWszystkoDlaModeluPoNrSegmPopLpPrez(okresO, nrDef, new DataSet());
-            Dictionary<int, TreeNode> wezly = new Dictionary<int, TreeNode>();
-            List<KeyValuePair<int?, TreeNode>> rodzice = new List<KeyValuePair<int?, TreeNode>>();
+            Dictionary<string, TreeNode> wezly = new Dictionary<string, TreeNode>();
+            List<KeyValuePair<string, TreeNode>> rodzice = new List<KeyValuePair<string, TreeNode>>();
             foreach (DataRow r in ds.Tables["XSODef"].Rows)
             {
                 XSODef d = XSODef.DataRow2XSODef(r);
                 WezelModelu w = new WezelModelu { LpPoz = (short?)d.lpPoz, Kod = (d.kodElem ?? "").Trim(), Nazwa = ctrlxsodef != null ? ctrlxsodef.DajNazweElementu(d.sySlowSegm, d.kodElem, okresO) : (d.kodElem ?? "").Trim() };
                 TreeNode n = new TreeNode(DajOpisWezla(w)) { Tag = w };
-                if (d.lpPoz.HasValue) wezly[d.lpPoz.Value] = n;
-                rodzice.Add(new KeyValuePair<int?, TreeNode>(d.nrSegmPop, n));
+                wezly[(d.adresPop ?? "") + (d.sySlowSegm ?? "") + (d.kodElem ?? "").PadRight(XSODef.DlugoscKod)] = n;
+                rodzice.Add(new KeyValuePair<string, TreeNode>(d.adresPop ?? "", n));
             }
-            foreach (KeyValuePair<int?, TreeNode> p in rodzice)
+            foreach (KeyValuePair<string, TreeNode> p in rodzice)
             {
                 TreeNode rodzic;
-                if (!p.Key.HasValue || !wezly.TryGetValue(p.Key.Value, out rodzic) || rodzic == p.Value) rodzic = korzen;
+                if (!wezly.TryGetValue(p.Key, out rodzic) || rodzic == p.Value) rodzic = korzen;
                 rodzic.Nodes.Add(p.Value);
             }
             korzen.Expand();
+        }
+
+        /// <summary>Przed usunięciem węzła z drzewa; obsługa może go zostawić (CancelEvent).</summary>
+        public event Action<object, XSOTreeUsuwanieElementuEventArgs> UsuwanieElementu;
+
+        /// <summary>Usuwa z drzewa zaznaczony węzeł (bez korzenia), jeśli obsługa UsuwanieElementu tego nie odwoła.</summary>
+        public void UsunWybranyElement()
+        {
+            if (WybranyElement == null) return;
+            XSOTreeUsuwanieElementuEventArgs e = new XSOTreeUsuwanieElementuEventArgs(tree.SelectedNode);
+            if (UsuwanieElementu != null) UsuwanieElementu(this, e);
+            if (!e.CancelEvent) e.UsunietyWezel.Remove();
         }
 
         /// <summary>Węzeł zaznaczony w drzewie (korzeń i brak zaznaczenia - null).</summary>

@@ -35,7 +35,7 @@ namespace Infra.Testy.Jednostkowe
 			prawa.Rows.Add("HR", "T");
 			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
 			upr.SetBaza(baza);
-			foreach (Type t in new[] { typeof(XSOWykaz), typeof(XSOUser), typeof(XSOModel), typeof(XSlowSO), typeof(XFirmaCechy) })
+			foreach (Type t in new[] { typeof(XSOWykaz), typeof(XSOUser), typeof(XSOModel), typeof(XSlowSO), typeof(XFirmaCechy), typeof(Infra.KP.Slowniki.KPSlKOrg) })
 			{
 				t.GetMethod("SetBaza").Invoke(null, new object[] { baza });
 				t.GetMethod("SetUprawnienia").Invoke(null, new object[] { upr });
@@ -50,6 +50,7 @@ namespace Infra.Testy.Jednostkowe
 			new XSOModel(902, OkresTestu, 1, 'X', "SPI", 0, 0, 0, "TESTER", DateTime.Now).Dopisz();
 			new XSOModel(902, OkresTestu, 2, 'X', "ZZZ", 0, 0, 0, "TESTER", DateTime.Now).Dopisz();
 			new XSlowSO { sySlow = "SPI", okresO = OkresTestu, kod = "K1", nazwaSkr = "Dział testowy", opis = "", wirtualny = false, oper = "TESTER", dataCzas = DateTime.Now }.Dopisz();
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TSO9733', 'Komórka testowa', 'Kom test')");
 		}
 
 		static void UstawOkres()
@@ -63,6 +64,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			foreach (string tabela in new[] { "XSOWykaz", "XSOUser", "XSOModel", "XSODef", "XSlowSO" })
 				baza.PolBezW("delete from " + tabela + " where OkresO=@0", OkresTestu, DbType.Int32, 4);
+			baza.PolBezW("delete from KPSlKOrg where Kod='TSO9733'");
 		}
 
 		public void Dispose()
@@ -71,7 +73,7 @@ namespace Infra.Testy.Jednostkowe
 			CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
 		}
 
-		List<string> Uruchom<T>(Type klasa, string opis, params string[] kolumny) where T : Form
+		List<string> Uruchom<T>(Type klasa, string opis, Action<T> akcja, params string[] kolumny) where T : Form
 		{
 			MenuProgramu menu = new MenuProgramu(baza, upr, klasa.Assembly);
 			menu.Inicjuj();
@@ -85,6 +87,7 @@ namespace Infra.Testy.Jednostkowe
 				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
 				if (okno == null) return;
 				zegar.Stop();
+				if (akcja != null) akcja(okno);
 				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single().Rows)
 					wiersze.Add(string.Join("/", kolumny.Select(k => Convert.ToString(r.Cells[k].Value))));
 				okno.Close();
@@ -98,15 +101,49 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void ZadanieZMenuPokazujeModeleKadr()
 		{
-			List<string> wiersze = Uruchom<FrmXSOUserWykaz>(typeof(CntrlXSOUser), "List struktur organizacyjnych - kadry", "NrDef", "NzDefSO", "TypSlownie", "StatusSlownie");
+			List<string> wiersze = Uruchom<FrmXSOUserWykaz>(typeof(CntrlXSOUser), "List struktur organizacyjnych - kadry", null, "NrDef", "NzDefSO", "TypSlownie", "StatusSlownie");
 			Assert.Equal(new[] { "901/Model testowy/Podstawowy/Skończony", "902/Model roboczy/Alternatywny/Roboczy" }, wiersze.OrderBy(w => w).ToArray());
 		}
 
 		[Fact]
 		public void ZadanieZMenuPokazujeWykazWszystkichModeli()
 		{
-			List<string> wiersze = Uruchom<FrmXSOWykaz>(typeof(CntrlXSOWykaz), "Wykaz wszystkich struktur organizacyjnych", "NrDef", "NzDefSO", "StatusSlownie");
+			List<string> wiersze = Uruchom<FrmXSOWykaz>(typeof(CntrlXSOWykaz), "Wykaz wszystkich struktur organizacyjnych", null, "NrDef", "NzDefSO", "StatusSlownie");
 			Assert.Equal(new[] { "901/Model testowy/Skończony", "902/Model roboczy/Roboczy" }, wiersze.ToArray());
+		}
+
+		static Button Przycisk(Control c, string tekst)
+		{
+			return c.Controls.OfType<Button>().FirstOrDefault(b => b.Text == tekst) ?? c.Controls.Cast<Control>().Select(d => Przycisk(d, tekst)).FirstOrDefault(b => b != null);
+		}
+
+		[Fact]
+		public void WezelDopisanyWOknieDefinicjiModeluJestWDrzewieIWDefinicji()
+		{
+			// Zmień w oknie modeli kadr otwiera definicję modelu; Dopisz węzeł pod korzeniem: element słownika segmentu 1 (SPI).
+			// Węzeł C leży pod B, którego adres (AdresPop + SySlowSegm + KodElem do 7 znaków) jest jego AdresPop.
+			foreach (int nr in new[] { 901, 902 })
+				baza.PolBezW("insert into XSODef (OkresO, NrDef, LpPoz, NrSegmPop, SySlowSegm, KodElem, AdresPop, LpPrez) values "
+					+ "(@0, @1, 1, 0, 'SPI', 'A', '', 1), (@0, @1, 2, 0, 'SPI', 'B', '', 2), (@0, @1, 3, 1, 'ZZZ', 'C', 'SPIB      ', 3)", OkresTestu, DbType.Int32, 4, nr, DbType.Int32, 4);
+			string[] wezly = null;
+			Timer zegarDef = new Timer { Interval = 200 };
+			zegarDef.Tick += delegate
+			{
+				Form szukaj = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.StartsWith("Segmenty struktury organizacyjnej"));
+				if (szukaj != null) { szukaj.AcceptButton.PerformClick(); return; }
+				FrmXSODef def = Application.OpenForms.OfType<FrmXSODef>().FirstOrDefault();
+				if (def == null || !def.Visible) return;
+				TreeNode korzen = def.Controls.OfType<UcXSOTree>().Single().TreeView.Nodes[0];
+				Button dopisz = Przycisk(def, "Dopisz węzeł");
+				if (def.Tag == null && dopisz != null) { def.Tag = "Dopisz"; def.BeginInvoke(new Action(dopisz.PerformClick)); return; }
+				wezly = korzen.Nodes.Cast<TreeNode>().Select(n => n.Text + string.Concat(n.Nodes.Cast<TreeNode>().Select(d => "/" + d.Text))).ToArray();
+				def.Close();
+			};
+			zegarDef.Start();
+			try { Uruchom<FrmXSOUserWykaz>(typeof(CntrlXSOUser), "List struktur organizacyjnych - kadry", okno => Przycisk(okno, "&Zmień").PerformClick(), "NrDef"); }
+			finally { zegarDef.Dispose(); }
+			Assert.Equal(new[] { "A", "B/C", "K1 Dział testowy" }, wezly);
+			Assert.Equal("K1", baza.PolDajStr("select KodElem from XSODef where LpPoz=4 and OkresO=" + OkresTestu));
 		}
 
 		[Fact]
@@ -116,6 +153,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { 901, 902 }, CntrlXSOWykaz.DajUchwyt(upr).DajNumeryDefinicjiDlaModeliZSegmentami("NKP", OkresTestu, "SPI", "ZZZ"));
 			Assert.Equal("K1 Dział testowy", CntrlXSODef.DajUchwyt(upr).DajOpisWezla("SPI", "K1", OkresTestu));
 			Assert.Equal("K9", CntrlXSODef.DajUchwyt(upr).DajOpisWezla("SPI", "K9", OkresTestu));
+			// Słownik o kluczu z dwóch członów (symbol i kod): opis wg klucza elementu.
+			Assert.Equal("TSO9733 Kom test", CntrlXSODef.DajUchwyt(upr).DajOpisWezla("XSK", "TSO9733", OkresTestu));
 		}
 	}
 }
