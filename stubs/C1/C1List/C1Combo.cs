@@ -265,8 +265,18 @@ namespace C1.Win.C1List
 			base.OnDropDown(e);
 		}
 
+		string tekstWyboru;
+
+		/// <summary>A new row is new text: C1 raises TextChanged (Mono's DropDownList combo does not).</summary>
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			if (DropDownStyle == ComboBoxStyle.DropDownList && Text != tekstWyboru) OnTextChanged(EventArgs.Empty);
+		}
+
 		protected override void OnTextChanged(EventArgs e)
 		{
+			tekstWyboru = Text;
 			if (!zmianaWielkosci && characterCasing != CharacterCasing.Normal && DropDownStyle != ComboBoxStyle.DropDownList)
 			{
 				string t = characterCasing == CharacterCasing.Upper ? Text.ToUpper() : Text.ToLower();

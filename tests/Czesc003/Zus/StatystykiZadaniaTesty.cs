@@ -37,6 +37,10 @@ namespace Infra.Testy.Jednostkowe
 			int okresO = CntrlXOkresy.okresFirmy.okresO;
 			baza.PolBezW("insert into KPStArchD (SySlow, DataStanu, OkresO) values ('XKP', @0, @1)", dzien, DbType.DateTime, 8, okresO, DbType.Int32, 4);
 			baza.PolBezW("insert into KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO) values ('XKP', 999901, 9999, 1, @0)", okresO, DbType.Int32, 4);
+			// Model struktury testu (nr 9901) z segmentem komórek, do wyboru w oknie warunków imiennych.
+			baza.PolBezW("insert into XSOWykaz (NrDef, OkresO, SymbolModZal, NzDefSO, Status) values (9901, @0, 'NKP', 'Model testu', 'R')", okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into XSOUser (OkresO, NrDef, TypModulUser, SymbolModulu) values (@0, 9901, '1', 'NKP')", okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into XSOModel (NrDef, OkresO, NrSegm, Kategoria, SySlowSegm, Czerwony, Niebieski, Zielony) values (9901, @0, 1, 'S', 'XSK', 0, 0, 0)", okresO, DbType.Int32, 4);
 		}
 
 		void Usun()
@@ -44,6 +48,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPStZatrD where DataStanu=@0", dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
+			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
 		}
 
 		public void Dispose()
@@ -134,6 +139,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == metoda);
 			string warunki = null;
 			string[] nakladki = null;
+			int segmenty = -1;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
@@ -143,6 +149,13 @@ namespace Infra.Testy.Jednostkowe
 				if (okno != null)
 				{
 					warunki = okno.Text;
+					// Wybór modelu w oknie imiennym pokazuje jego segmenty.
+					if (okno is FrmWarunkiPrezentacjiImienne)
+					{
+						ComboBox model = Wszystkie(okno).OfType<ComboBox>().Single(c => c.Name == "cmbModelStrukturyOrg");
+						model.SelectedIndex = model.Items.Cast<DataRowView>().ToList().FindIndex(r => Convert.ToInt32(r["NrDef"]) == 9901);
+						segmenty = Wszystkie(okno).OfType<ComboBox>().Single(c => c.Name == "cmbNumerSegmentu").Items.Count;
+					}
 					// Widoczne kontrolki jednego pojemnika nie zachodzą na siebie.
 					nakladki = Wszystkie(okno).Where(a => a.Visible && a.Name != "").SelectMany(a => a.Parent.Controls.Cast<Control>()
 						.Where(b => b != a && b.Visible && b.Name != "" && a.Bounds.IntersectsWith(b.Bounds)).Select(b => a.Name + "/" + b.Name)).ToArray();
@@ -165,6 +178,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Dispose();
 			Assert.NotNull(warunki);
 			Assert.Equal(new string[0], nakladki);
+			Assert.Equal(metoda.Contains("Imienne") ? 1 : -1, segmenty);
 		}
 
 		[Fact]
