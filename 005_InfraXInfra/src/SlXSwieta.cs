@@ -53,6 +53,8 @@ namespace Infra.XInfra
                     c.Visible = c.Name == "DataDD" || c.Name == "NazwaSwieta" || c.Name == "RodzajSwieta" || c.Name == "ObnizaWymCZP";
                 foreach (string[] n in new[] { new[] { "DataDD", "Data" }, new[] { "NazwaSwieta", "Nazwa święta" }, new[] { "RodzajSwieta", "Rodzaj święta" }, new[] { "ObnizaWymCZP", "Obniża wymiar" } }) grid.Columns[n[0]].HeaderText = n[1];
             };
+            // Rodzaj święta opisem z listy rodzajów (RodzajSwietaList), jak w oknie dopisania, nie symbolem.
+            grid.CellFormatting += (s, e) => { if (grid.Columns[e.ColumnIndex].Name == "RodzajSwieta") foreach (RodzajSwieta r in new RodzajSwietaList()) if (r.Symbol.ToString() == Convert.ToString(e.Value)) e.Value = r.Opis; };
             Controls.Add(grid);
             buttonDopisz = Przycisk("Dopisz", 8, (s, e) => Edytuj(TrybPracyDopiszModyfikujEnum.Dopisz));
             buttonZmien = Przycisk("Zmień", 96, (s, e) => Edytuj(TrybPracyDopiszModyfikujEnum.Modyfikuj));

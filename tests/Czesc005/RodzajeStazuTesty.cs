@@ -48,6 +48,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPSlStaz) && p.Opis == "Słownik rodzajów stażu z pełną obsługą");
 
 			List<string> przed = new List<string>(), po = new List<string>();
+			string[] naglowki = null;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -56,6 +57,7 @@ namespace Infra.Testy.Jednostkowe
 				if (okno == null) return;
 				zegar.Stop();
 				DataGridView siatka = (DataGridView)okno.Controls.Find("grid", true).Single();
+				naglowki = Ekran.Naglowki(siatka);
 				foreach (DataGridViewRow r in siatka.Rows)
 					przed.Add(r.Cells["NazwaSkr"].Value + "/" + r.Cells["_WymiarOpis"].Value);
 				((Button)okno.Controls.Find("buttonNowy", true).Single()).PerformClick();
@@ -70,6 +72,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
 
+			Assert.Equal(new[] { "Rodzaj stażu", "Nazwa", "Liczony kalendarzowo", "Jednostka wymiaru" }, naglowki);
 			Assert.Contains(nazwa + " A/lata", przed);
 			Assert.DoesNotContain(nazwa + " B/dni", przed);
 			Assert.Contains(nazwa + " B/dni", po);

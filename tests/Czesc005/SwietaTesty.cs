@@ -49,6 +49,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Dictionary<DateTime, string> swieta = new Dictionary<DateTime, string>();
 			string[] naglowki = null, naglowkiPrzed = null;
+			HashSet<object> rodzaje = new HashSet<object>();
 			int krok = 0;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
@@ -71,7 +72,10 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				naglowki = Ekran.Naglowki(okno.Controls.Find("grid", true).Single());
 				foreach (DataGridViewRow r in ((DataGridView)okno.Controls.Find("grid", true).Single()).Rows)
+				{
 					swieta[(DateTime)r.Cells["DataDD"].Value] = r.Cells["NazwaSwieta"].Value + "/" + r.Cells["ObnizaWymCZP"].Value;
+					rodzaje.Add(r.Cells["RodzajSwieta"].FormattedValue);
+				}
 				okno.Close();
 			};
 			zegar.Start();
@@ -87,6 +91,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Święto Konstytucji/True", swieta[new DateTime(2038, 5, 3)]);
 			Assert.Equal("Wniebowzięcie/False", swieta[new DateTime(2038, 8, 15)]);
 			Assert.Equal(6, swieta.Count);
+			Assert.Contains("ruchome", rodzaje);
+			Assert.DoesNotContain("SR", rodzaje);
 			Assert.Equal(6, baza.PolDajInt("select count(*) from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2038, 1, 1), DbType.DateTime, 8, new DateTime(2039, 1, 1), DbType.DateTime, 8));
 		}
 	}

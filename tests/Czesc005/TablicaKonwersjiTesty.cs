@@ -63,6 +63,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XOkresy where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='TKO9'");
 			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' and Kod='TKO8'");
+			baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod='TKO7'");
 		}
 
 		public void Dispose()
@@ -215,33 +216,40 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0 and SyTabKonw='TKO2'", OkresTestu, DbType.Int16, 2));
 		}
 
-		[Fact]
-		public void AnalitykaWybranaZeSlownikaSystemowPlacyZostajePoAktualizacji()
+		[Theory]
+		[InlineData("XSW", "SlSysPl", "TKO8", "System próbny", "Kod|Nazwa skrócona|Kod zasad|Termin wypłaty|Rodzaj")]
+		[InlineData("XSS", "SlStPr", "TKO7", "Stan. próbne", "Kod|Nazwa|Nazwa skrócona|Waga|Rodzaj")]
+		[InlineData("XSK", "SlKOrg", "TKO9", "Kom. próbna", null)]
+		public void AnalitykaWybranaZeSlownikaZostajePoAktualizacji(string sySlowAnal, string nazwaSlownika, string kod, string nazwa, string naglowki)
 		{
-			// Rodzaj A ze słownikiem analityki XSW: "..." w "Ustalenie konwersji" otwiera słownik systemów płacy, wybrany
-			// system staje w polu Analityka, OK zapisuje go przy symbolu, a "Aktualizacja" zostawia nazwę analityki.
+			// Rodzaj A ze słownikiem analityki (systemy płacy, stanowiska, komórki): "..." w "Ustalenie konwersji" otwiera
+			// słownik z nagłówkami kolumn, wybrana pozycja staje w polu Analityka, OK zapisuje ją przy symbolu, a
+			// "Aktualizacja" zostawia nazwę analityki.
 			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TKO9', 'Komórka próbna', 'Kom. próbna')");
 			baza.PolBezW("insert into KPSlSysPl (SySlow, Kod, NazwaSkr) values ('XSW', 'TKO8', 'System próbny')");
+			baza.PolBezW("insert into KPSlStPr (SySlow, Kod, Nazwa, NazwaSkr) values ('XSS', 'TKO7', 'Stanowisko próbne', 'Stan. próbne')");
 			baza.PolBezW("insert into XOkresy (OkresO, DataOd, DataDo, Opis) values (@0, @1, @2, 'ROK TESTOWY')",
 				OkresTestu, DbType.Int32, 4, new DateTime(1735, 1, 1), DbType.DateTime, 8, new DateTime(1735, 12, 31), DbType.DateTime, 8);
-			new XTabKonwWyk(OkresTestu, "TKO3", "XSK", "Analityka", 'A', OkresTestu, "XSW", "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			new XTabKonwWyk(OkresTestu, "TKO3", "XSK", "Analityka", 'A', OkresTestu, sySlowAnal, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
 			new XTabKonwSymbole(OkresTestu, "TKO3", "TKO9", "Kom. próbna", OkresTestu, null, "", "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
 			menu.Inicjuj();
 			UstawOkres();
 			List<string> komunikaty = new List<string>(), symbole = new List<string>();
+			string[] widziane = null;
 			Form powiazanie = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
 			{
 				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
-				Form slownik = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "SlSysPl");
+				Form slownik = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == nazwaSlownika);
 				Func<string, Action> przycisk = t => okno.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == t).PerformClick;
 				if (slownik != null)
 				{
 					DataGridView siatka = slownik.Controls.OfType<DataGridView>().Single();
-					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["Kod"].ToString() == "TKO8").Cells[0];
+					widziane = Ekran.Naglowki(siatka);
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["Kod"].ToString() == kod).Cells.Cast<DataGridViewCell>().First(c => c.Visible);
 					slownik.BeginInvoke(new Action(slownik.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick));
 				}
 				else if (okno == null) return;
@@ -275,7 +283,8 @@ namespace Infra.Testy.Jednostkowe
 				finally { zegar.Dispose(); }
 
 			Assert.Empty(komunikaty);
-			Assert.Contains("TKO9/TKO8/System próbny", symbole);
+			Assert.Contains("TKO9/" + kod + "/" + nazwa, symbole);
+			if (naglowki != null) Assert.Equal(naglowki.Split('|'), widziane);
 		}
 	}
 }

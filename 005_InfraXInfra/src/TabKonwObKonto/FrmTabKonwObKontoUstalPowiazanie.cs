@@ -87,7 +87,7 @@ namespace Infra.XInfra.TabKonwObKonto
                             break;
                         case "XSK":
                             pskAnalityka.PlikDLL = "kpnet.dll";
-                            pskAnalityka.KlasaDziedzinowa = "Infra.KP.Slowniki.KPSlKorg";
+                            pskAnalityka.KlasaDziedzinowa = "Infra.KP.Slowniki.KPSlKOrg";
                             pskAnalityka.CzlonPrzed = sySlow;
                             break;
                         case "XSS":
@@ -277,7 +277,9 @@ namespace Infra.XInfra.TabKonwObKonto
             Refleksja.CntrlRefleksja cntrl = new Refleksja.CntrlRefleksja(upr);
             try
             {
-                pskAnalityka.Text = cntrl.DajObiektSzukanie(xTabWyk.sySlowAnal, this).I_DajKlucz();
+                // Klucz komórki / stanowiska ma przed kodem obszar słownika (CzlonPrzed): Wartosc wpisuje sam kod.
+                IKlasaDziedzinowa wybrany = cntrl.DajObiektSzukanie(xTabWyk.sySlowAnal, this);
+                if (wybrany != null) pskAnalityka.Wartosc = wybrany;
             }
             catch
             {

@@ -44,6 +44,13 @@ namespace Infra.XInfra.XKPSlowniki
             grid = new DataGridView { Name = "grid", Location = new Point(8, 8), Size = new Size(584, 260), ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
+            // Mono tworzy kolumny na nowo, gdy okno się pokazuje: widoczność i nagłówki (etykiety pól) po każdym związaniu.
+            grid.DataBindingComplete += delegate
+            {
+                foreach (DataGridViewColumn c in grid.Columns)
+                    c.Visible = c.Name == "RodzStazu" || c.Name == "NazwaSkr" || c.Name == "_WymiarOpis" || c.Name == "Kalendarzowo";
+                foreach (string[] n in new[] { new[] { "RodzStazu", "Rodzaj stażu" }, new[] { "NazwaSkr", "Nazwa" }, new[] { "_WymiarOpis", "Jednostka wymiaru" }, new[] { "Kalendarzowo", "Liczony kalendarzowo" } }) grid.Columns[n[0]].HeaderText = n[1];
+            };
             Controls.Add(grid);
             Controls.Add(new Label { Text = "Nazwa", Location = new Point(8, 282), AutoSize = true, Anchor = AnchorStyles.Bottom | AnchorStyles.Left });
             textNazwaSkr = new TextBox { Name = "textNazwaSkr", Location = new Point(130, 279), Size = new Size(300, 20), MaxLength = 50, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
@@ -80,8 +87,6 @@ namespace Infra.XInfra.XKPSlowniki
             bs.DataMember = ctrl.RefKPSLSTAZDataSet.KPStazNaglowki.TableName;
             bs.Sort = "RodzStazu";
             grid.DataSource = bs;
-            foreach (DataGridViewColumn c in grid.Columns)
-                c.Visible = c.Name == "RodzStazu" || c.Name == "NazwaSkr" || c.Name == "_WymiarOpis" || c.Name == "Kalendarzowo";
             if (rodzStazu.HasValue)
                 bs.Position = Math.Max(0, bs.Find("RodzStazu", rodzStazu.Value));
             bool edycja = ctrl.TrybPracySlownika != TrybPracySlownikaEnum.Pomoc;

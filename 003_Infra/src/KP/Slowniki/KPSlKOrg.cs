@@ -20,7 +20,7 @@ namespace Infra.KP.Slowniki
     /// </summary>
     [InitDb]
     [InitUpr]
-    public class KPSlKOrg : IKlasaDziedzinowa, IDajWszystko
+    public class KPSlKOrg : IKlasaDziedzinowa, IDajWszystko, INazwaSkr
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -203,6 +203,9 @@ namespace Infra.KP.Slowniki
             KPSlKOrg k = I_PobierzObiekt(klucz) as KPSlKOrg;
             return k == null ? "" : k.nazwaSkr;
         }
+
+        /// <summary>Nazwa skrócona (analityka w tablicy konwersji obiekty - konto).</summary>
+        public string DajNazweSkr() { return nazwaSkr.Trim(); }
 
         #endregion
     }

@@ -13,7 +13,7 @@ namespace Infra.KP.Slowniki
     /// <summary>Stanowisko pracy (obszar słownika SySlow, np. XSS, kod) (tabela KPSlStPr); klucz: SySlow, Kod.</summary>
     [InitDb]
     [InitUpr]
-    public partial class KPSlStPr : Infra.Standardy.IKlasaDziedzinowa
+    public partial class KPSlStPr : Infra.Standardy.IKlasaDziedzinowa, Infra.Standardy.INazwaSkr
     {
         /// <summary>Baza danych klasy (ustawiana przez SetBaza).</summary>
         private static DostepBd baza = null;
@@ -133,6 +133,9 @@ namespace Infra.KP.Slowniki
             KPSlStPr k = I_PobierzObiekt(klucz) as KPSlStPr;
             return k == null ? "" : k.nazwaSkr;
         }
+
+        /// <summary>Nazwa skrócona (analityka w tablicy konwersji obiekty - konto).</summary>
+        public string DajNazweSkr() { return nazwaSkr.Trim(); }
 
         public string I_DajKlucz()
         {
