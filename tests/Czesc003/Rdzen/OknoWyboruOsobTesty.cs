@@ -1,7 +1,7 @@
 // Test okna wyboru osób KP (Infra.XInfra.XKP.OknoWyborOsobXKOP na OknoWyboruKP), podstawy okien wyboru
 // zatrudnienia, ewidencji czasu pracy i kartotek osobowych: okno pokazuje osoby rejestru kontekstu bez
 // archiwalnych, a odznaczenie statusu w drzewie statusów zawęża siatkę. Kontekst testu: WyborOsobAKontekst
-// z osobami wczytanymi przez XKOP.DajXKOPEWOSwgDS. Wiersze własne testu: rejestr 'T9W'. Okno potrzebuje
+// z osobami wczytanymi przez XKOP.DajXKOPEWOSwgDS. Okno wyboru kartotek płacowych (KPPLA) pokazuje te same kolumny. Wiersze własne testu: rejestr 'T9W'. Okno potrzebuje
 // ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -83,6 +83,33 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "Adamska", "Bednarz" }, naPoczatku);
 			Assert.Equal(new[] { "Bednarz" }, bezPracownikow);
+			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imię", "Drugie imię", "PESEL", "Status", "Komórka" }, naglowki);
+		}
+
+		[Fact]
+		public void OknoKartotekPlacowychPokazujePodpisyKolumn()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(XKOP).Assembly);
+			menu.Inicjuj();
+			string[] naglowki = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form okno = Application.OpenForms.OfType<Infra.KP.Kadry.KPPLA.FrmWyborOsobKPPLA>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				naglowki = Ekran.Naglowki(okno.Controls.Find("gridOknoWyboruKP", true)[0]);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Metoda.Name == "PokazPlacoweKartoteki"), null); } finally { zegar.Dispose(); }
+
 			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imię", "Drugie imię", "PESEL", "Status", "Komórka" }, naglowki);
 		}
 	}

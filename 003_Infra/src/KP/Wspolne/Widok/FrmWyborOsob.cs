@@ -31,7 +31,10 @@ namespace Infra.KP.Wspolne.Widok
 			Width = 900; Height = 560;
 			toolPasekNarzedzi = new ToolStrip { Name = "toolPasekNarzedzi" };
 			trvStatus = new TreeView { Name = "trvStatus", Dock = DockStyle.Left, Width = 160, HideSelection = false };
-			gridOknoWyboruKP = new InfraFlexGrid { Name = "gridOknoWyboruKP", Dock = DockStyle.Fill };
+			gridOknoWyboruKP = new InfraFlexGrid { Name = "gridOknoWyboruKP", Dock = DockStyle.Fill, AutoGenerateColumns = false };
+			// Kolumny osób z podpisami, jak w oknie wyboru osób XKOP (OknoWyborOsobXKOP).
+			gridOknoWyboruKP.ColumnInfo = "8,1,0,0,0,85,Columns:0{Width:15;}\t1{Name:\"NrEwid\";Caption:\"Nr ewidencyjny\";Width:90;TextAlign:RightCenter;}\t2{Name:\"Nazwisko\";Caption:\"Nazwisko\";Width:140;}\t"
+				+ "3{Name:\"Imie1\";Caption:\"Imię\";Width:100;}\t4{Name:\"Imie2\";Caption:\"Drugie imię\";Width:100;}\t5{Name:\"PESEL\";Caption:\"PESEL\";Width:85;}\t6{Name:\"Status\";Caption:\"Status\";Width:45;}\t7{Name:\"_KomorkaOpis\";Caption:\"Komórka\";Width:135;}\t";
 			Controls.Add(gridOknoWyboruKP);
 			Controls.Add(trvStatus);
 			Controls.Add(toolPasekNarzedzi);

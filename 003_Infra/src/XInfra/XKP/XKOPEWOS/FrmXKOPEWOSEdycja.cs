@@ -50,7 +50,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 pnlPola.Controls.Add(new Label { Text = polaIEtykiety[i + 1], AutoSize = true });
                 pnlPola.Controls.Add(k);
             }
-            return ShowDialog(oknoRodzica);
+            DialogResult wynik = ShowDialog(oknoRodzica);
+            Infra.Formy.OknaModalne.Przywroc(); // okno rodzica (nie okno modalne pod nim) aktywne po dialogu pod Mono
+            return wynik;
         }
 
         private static Control Kontrolka(Type t, object w)

@@ -70,7 +70,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             WczytanieDanychWybranejOsoby();
             if (Visible) Activate();
-            else Show(oknowywolujace);
+            else { Show(oknowywolujace); Activate(); } // aktywne nad oknem wyboru, jak Show na .NET (Mono pod menedżerem okien zostawia aktywne okno wyboru)
         }
 
         protected abstract void Dopisz();

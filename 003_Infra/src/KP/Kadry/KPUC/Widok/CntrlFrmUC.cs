@@ -50,6 +50,7 @@ namespace Infra.KP.Kadry.KPUC.Widok
             // Okno zamknięte (nie da się go aktywować) jest tworzone na nowo, jak w zakładkach zatrudnienia.
             if (oknoEdycji == null || oknoEdycji.Disposing || !oknoEdycji.CanFocus) oknoEdycji = new FrmUC(this);
             oknoEdycji.OtworzOknoDoEdycji(oknowywolania);
+            oknoEdycji.Activate(); // aktywne nad oknem wyboru, jak Show na .NET (Mono pod menedżerem okien zostawia aktywne okno wyboru)
         }
 
         /// <summary>Okno wzoru płac i rachunków umowy (typ, numer) wybranej osoby.</summary>
