@@ -219,7 +219,7 @@ namespace Infra.Testy.Jednostkowe
 		[Theory]
 		[InlineData("XSW", "SlSysPl", "TKO8", "System próbny", "Kod|Nazwa skrócona|Kod zasad|Termin wypłaty|Rodzaj")]
 		[InlineData("XSS", "SlStPr", "TKO7", "Stan. próbne", "Kod|Nazwa|Nazwa skrócona|Waga|Rodzaj")]
-		[InlineData("XSK", "SlKOrg", "TKO9", "Kom. próbna", null)]
+		[InlineData("XSK", "SlKOrg", "TKO9", "Kom. próbna", "Kod|Nazwa|Nazwa skrócona|Lokalizacja")]
 		public void AnalitykaWybranaZeSlownikaZostajePoAktualizacji(string sySlowAnal, string nazwaSlownika, string kod, string nazwa, string naglowki)
 		{
 			// Rodzaj A ze słownikiem analityki (systemy płacy, stanowiska, komórki): "..." w "Ustalenie konwersji" otwiera

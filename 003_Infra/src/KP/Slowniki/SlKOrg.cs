@@ -43,7 +43,9 @@ namespace Infra.KP.Slowniki
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
             Controls.Add(grid);
-            string[] etykiety = { "Kod", "Nazwa", "Nazwa skrócona", "Lokalizacja" };
+            string[] etykiety = { "Kod", "Nazwa", "Nazwa skrócona", "Lokalizacja" }, kolumny = { "Kod", "Nazwa", "NazwaSkr", "Lokalizacja" };
+            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: widoczność i nagłówki (etykiety pól) po każdym związaniu.
+            grid.DataBindingComplete += delegate { foreach (DataGridViewColumn c in grid.Columns) { int k = Array.IndexOf(kolumny, c.Name); c.Visible = k >= 0; if (k >= 0) c.HeaderText = etykiety[k]; } };
             TextBox[] pola = { textKod = new TextBox(), textNazwa = new TextBox(), textNazwaSkr = new TextBox(), textLokalizacja = new TextBox() };
             int[] dlugosci = { 7, 100, 35, 100 };
             for (int i = 0; i < pola.Length; i++)
@@ -81,8 +83,6 @@ namespace Infra.KP.Slowniki
             bs.DataMember = ctrl.KPSTORGDataSet.KPSlKOrg.TableName;
             bs.Sort = "Kod";
             grid.DataSource = bs;
-            foreach (DataGridViewColumn c in grid.Columns)
-                c.Visible = c.Name == "Kod" || c.Name == "Nazwa" || c.Name == "NazwaSkr" || c.Name == "Lokalizacja";
             TextBox[] pola = { textKod, textNazwa, textNazwaSkr, textLokalizacja };
             string[] kolumny = { "Kod", "Nazwa", "NazwaSkr", "Lokalizacja" };
             for (int i = 0; i < pola.Length; i++)
