@@ -104,7 +104,7 @@ namespace Infra.XInfra
 			try
 			{
 				new XSODef(model.okresO, model.nrDef, lpPoz, rodzic.Level, pop == null ? "" : pop.sySlowSegm, pop == null ? "" : pop.kodElem, segment.sySlowSegm,
-					klucz[klucz.Length - 1], pop == null ? "" : pop.adresPop + pop.sySlowSegm + pop.kodElem.PadRight(XSODef.DlugoscKod), null, null, lpPoz, 0, cntrl.UprawnieniaOperatora.Login, System.DateTime.Now).Dopisz();
+					klucz[klucz.Length - 1], pop == null ? "" : UcXSOTree.AdresWezla(pop), null, null, lpPoz, 0, cntrl.UprawnieniaOperatora.Login, System.DateTime.Now).Dopisz();
 			}
 			catch (System.Exception ex)
 			{

@@ -51,7 +51,7 @@ namespace Infra.XInfra
                 XSODef d = XSODef.DataRow2XSODef(r);
                 WezelModelu w = new WezelModelu { LpPoz = (short?)d.lpPoz, Kod = (d.kodElem ?? "").Trim(), Nazwa = ctrlxsodef != null ? ctrlxsodef.DajNazweElementu(d.sySlowSegm, d.kodElem, okresO) : (d.kodElem ?? "").Trim() };
                 TreeNode n = new TreeNode(DajOpisWezla(w)) { Tag = w };
-                wezly[(d.adresPop ?? "") + (d.sySlowSegm ?? "") + (d.kodElem ?? "").PadRight(XSODef.DlugoscKod)] = n;
+                wezly[AdresWezla(d)] = n;
                 rodzice.Add(new KeyValuePair<string, TreeNode>(d.adresPop ?? "", n));
             }
             foreach (KeyValuePair<string, TreeNode> p in rodzice)
@@ -61,6 +61,12 @@ namespace Infra.XInfra
                 rodzic.Nodes.Add(p.Value);
             }
             korzen.Expand();
+        }
+
+        /// <summary>Adres węzła (AdresPop węzłów pod nim): jego AdresPop, SySlowSegm i KodElem dopełniony do 7 znaków.</summary>
+        public static string AdresWezla(XSODef d)
+        {
+            return (d.adresPop ?? "") + (d.sySlowSegm ?? "") + (d.kodElem ?? "").PadRight(XSODef.DlugoscKod);
         }
 
         /// <summary>Przed usunięciem węzła z drzewa; obsługa może go zostawić (CancelEvent).</summary>

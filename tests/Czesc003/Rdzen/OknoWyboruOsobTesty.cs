@@ -53,15 +53,25 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose() { baza.PolBezW("delete from XKOP where SySlow='T9W'"); }
 
-		[Fact]
-		public void OknoPokazujeOsobyBezArchiwalnychAStatusZawezaSiatke()
+		/// <summary>Uprawnienia operatora (z prawem albo bez, gdy prawo null) i menu programu ustawione dla nich.</summary>
+		Uprawnienia Prawa(string prawo, string nazwa, string login, out MenuProgramu menu)
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
 			t.Columns.Add("Given");
-			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			if (prawo != null) t.Rows.Add(prawo, "T");
+			Uprawnienia upr = new Uprawnienia(t, nazwa, login, "INFRA", null);
 			upr.SetBaza(baza);
-			new MenuProgramu(baza, upr, typeof(XKOP).Assembly).Inicjuj();
+			menu = new MenuProgramu(baza, upr, typeof(XKOP).Assembly);
+			menu.Inicjuj();
+			return upr;
+		}
+
+		[Fact]
+		public void OknoPokazujeOsobyBezArchiwalnychAStatusZawezaSiatke()
+		{
+			MenuProgramu menu;
+			Uprawnienia upr = Prawa(null, "Kadrowa", "KADRY", out menu);
 			Kontekst ctx = new Kontekst { UprawnieniaOperatora = upr };
 			string[] naPoczatku = null, bezPracownikow = null, naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
@@ -89,14 +99,8 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void OknoKartotekPlacowychPokazujePodpisyKolumn()
 		{
-			DataTable t = new DataTable();
-			t.Columns.Add("Permission");
-			t.Columns.Add("Given");
-			t.Rows.Add("KP", "T");
-			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			upr.SetBaza(baza);
-			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(XKOP).Assembly);
-			menu.Inicjuj();
+			MenuProgramu menu;
+			Prawa("KP", "Płacowa", "PLACE", out menu);
 			string[] naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>

@@ -40,6 +40,13 @@ namespace Infra.KP.Slowniki
             grid = new DataGridView { Location = new Point(8, 8), Size = new Size(624, 260), ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
+            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: nagłówki (etykiety pól, kolumna rodzaju - "Rodzaj") po każdym związaniu.
+            grid.DataBindingComplete += delegate
+            {
+                foreach (DataGridViewColumn c in grid.Columns)
+                    if (Array.IndexOf(kolumny, c.Name) >= 0) c.HeaderText = etykiety[Array.IndexOf(kolumny, c.Name)];
+                    else if (Array.IndexOf(kolumnySiatki, c.Name) >= 0) c.HeaderText = "Rodzaj";
+            };
             Controls.Add(grid);
             pola = new TextBox[etykiety.Length];
             for (int i = 0; i < pola.Length; i++)

@@ -4,7 +4,6 @@
 // z zapisem do bazy), w trybie pomocy OK (albo dwuklik) zwraca wskazane stanowisko. Wspólna część: OknoSlownikaKP.
 using System;
 using System.Data;
-using System.Linq;
 using System.Windows.Forms;
 using Infra.Standardy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
@@ -24,10 +23,6 @@ namespace Infra.KP.Slowniki
                 "Nowe", "stanowisko służbowe (kod i nazwa)")
         {
             this.ctrl = ctrl;
-            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: nagłówki (etykiety pól) po każdym związaniu.
-            DataGridView siatka = Controls.OfType<DataGridView>().Single();
-            string[] kolumny = { "Kod", "Nazwa", "NazwaSkr", "_RodzajStPrOpis", "Waga" }, naglowki = { "Kod", "Nazwa", "Nazwa skrócona", "Rodzaj", "Waga" };
-            siatka.DataBindingComplete += delegate { foreach (DataGridViewColumn c in siatka.Columns) if (Array.IndexOf(kolumny, c.Name) >= 0) c.HeaderText = naglowki[Array.IndexOf(kolumny, c.Name)]; };
         }
 
         /// <summary>Okno kontrolera: siatka związana z tabelą stanowisk jego zbioru danych.</summary>

@@ -4,7 +4,6 @@
 // pomocy OK (albo dwuklik) zwraca wskazany system. Wspólna część: OknoSlownikaKP.
 using System;
 using System.Data;
-using System.Linq;
 using System.Windows.Forms;
 using Infra.Standardy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
@@ -24,10 +23,6 @@ namespace Infra.KP.Slowniki
                 "Nowy", "system płacy (kod i nazwa skrócona)")
         {
             this.ctrl = ctrl;
-            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: nagłówki (etykiety pól) po każdym związaniu.
-            DataGridView siatka = Controls.OfType<DataGridView>().Single();
-            string[] kolumny = { "Kod", "NazwaSkr", "KodZasad", "TerminWyp", "_RodzajStawkiOpis" }, naglowki = { "Kod", "Nazwa skrócona", "Kod zasad", "Termin wypłaty", "Rodzaj" };
-            siatka.DataBindingComplete += delegate { foreach (DataGridViewColumn c in siatka.Columns) if (Array.IndexOf(kolumny, c.Name) >= 0) c.HeaderText = naglowki[Array.IndexOf(kolumny, c.Name)]; };
         }
 
         /// <summary>Okno kontrolera: siatka związana z tabelą systemów płacy jego zbioru danych.</summary>
