@@ -58,3 +58,7 @@ SELECT (SELECT COALESCE(MAX(OkresO), 0) + 1 FROM XOkresy),
        'INFRA', NOW(), 'INFRA', NOW()
 FROM DUAL
 WHERE NOT EXISTS (SELECT 1 FROM XOkresy WHERE DataOd <= CURDATE() AND DataDo >= CURDATE());
+-- Moduły, których modele struktur organizacyjnych pokazuje start (CntrlXSOUser.PokazModulyUzytkujace czyta ich
+-- nazwy z XModuly); dane instalacji, których żadne okno nie pisze (okno okresów dopisuje tylko HB, WB, BLKB, PPK).
+INSERT IGNORE INTO XModuly (SymbolModulu, Nazwa) VALUES
+    ('NKP', 'INFRA - KADRY-PŁACE'), ('NEM', 'INFRA - emat'), ('NFK', 'INFRA - finansówka');

@@ -883,6 +883,12 @@ CREATE TABLE IF NOT EXISTS XMediaInstal (
     DataCzas datetime NULL,
     PRIMARY KEY (GrMedia)
 );
+-- Grupy mediów zainstalowane (CntrlXMediaInstal, Wspolne/Stale.cs; typy T/K/S telefony, F faks); żadne okno ich nie pisze.
+INSERT IGNORE INTO XMediaInstal (GrMedia, NaGrMedia, NaSkrMed, TypMedia, Oper, DataCzas) VALUES
+    ('10TelStacj', 'Telefon stacjonarny', 'Tel.', 'T', 'Instalacja', GetDate()),
+    ('20Fax', 'Faks', 'Fax', 'F', 'Instalacja', GetDate()),
+    ('30TelKom', 'Telefon komórkowy', 'Kom.', 'K', 'Instalacja', GetDate()),
+    ('40EMAIL', 'Poczta elektroniczna', 'E-mail', 'E', 'Instalacja', GetDate());
 
 -- Media (kontakty) obiektów słowników: firmy, kontrahenta, osoby, banku, urzędu skarbowego (005 XMedia.cs;
 -- zakładka okna danych firmy, okna kontrahentów i kartoteki osobowej).

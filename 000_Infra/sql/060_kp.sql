@@ -581,6 +581,17 @@ CREATE TABLE IF NOT EXISTS KPSlowniki (
     DataCzas datetime NULL,
     PRIMARY KEY (SymbSlow)
 );
+-- Nagłówki słowników wbudowanych (symbole z XKPConstans.KPSlRozneSymbSlow...); bez nagłówka Dopisz/Zmień w słowniku
+-- odpowiada "Nieznany słownik". Kod GUS wczytuje się dla zawodów (eksport ZUS czyta kodGUS).
+INSERT INTO KPSlowniki (SymbSlow, Nazwa, KlasyfGus, KlasyfZus, TypKoduDostepu)
+SELECT s.SymbSlow, s.Nazwa, s.SymbSlow = '103', 0, 'K' FROM (
+    SELECT '101' AS SymbSlow, 'Stan cywilny' AS Nazwa UNION ALL SELECT '102', 'Narodowość' UNION ALL SELECT '103', 'Kody zawodów'
+    UNION ALL SELECT '104', 'Kody wykształcenia' UNION ALL SELECT '105', 'Kody NFZ' UNION ALL SELECT '106', 'Języki'
+    UNION ALL SELECT '112', 'Dokumenty tożsamości' UNION ALL SELECT '10A', 'Kody nagród' UNION ALL SELECT '10G', 'Kody kar'
+    UNION ALL SELECT '20C', 'Kody badań' UNION ALL SELECT '20D', 'Kody schorzeń' UNION ALL SELECT '20E', 'Kody kursów BHP'
+    UNION ALL SELECT '210', 'Stopnie niepełnosprawności' UNION ALL SELECT '211', 'Warunki szczególne pracy'
+    UNION ALL SELECT '307', 'Kody uprawnień zawodowych' UNION ALL SELECT '308', 'Kody kursów' UNION ALL SELECT '309', 'Kody specjalizacji'
+) s WHERE NOT EXISTS (SELECT 1 FROM KPSlowniki k WHERE k.SymbSlow = s.SymbSlow);
 
 -- Niepełnosprawność pracownika (003_Infra/src/KP/Dziedzinowa/KPKOPInwal.cs); kody ze słowników KPSlRozne
 -- (stopień niepełnosprawności, kod schorzenia).

@@ -276,27 +276,54 @@ BEGIN
     INSERT INTO KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO, Oper, DataCzas)
     SELECT 'XKP', pLp, pRok, pMiesiac, (SELECT MIN(OkresO) FROM XOkresy WHERE DataOd <= vDo AND DataDo >= vDo), pOper, NOW(3);
 END //
--- Przypisania umów stanu do słowników struktury (ostatnia zmiana KPKUPiCSlowSO okresu do daty) dla modelu NrDef.
+-- Przypisania umów stanu do węzłów modelu struktury NrDef (XSODef, korzeń z pustym AdresPop, dziecko pod pasującym
+-- rodzicem): zakład, komórka, stanowisko i system płacy ze stanu, inne słowniki z ostatniej zmiany KPKUPiCSlowSO do daty.
 CREATE OR REPLACE PROCEDURE KPGenStanSOData(pData datetime, pNrDef int, pOkresO int)
 BEGIN
     DELETE FROM KPStZatrSoD WHERE SySlow = 'XKP' AND DataStanu = pData AND NrDef = pNrDef;
     INSERT INTO KPStZatrSoD (SySlow, DataStanu, NrDef, NrEwid, TypUmowy, NrUmowy, SySlowElem, KodElem, LpPrez, AdresPop)
-    SELECT 'XKP', pData, pNrDef, z.NrEwid, z.TypUmowy, z.NrUmowy, s.SySlow, s.KodSO, 0, ''
-    FROM KPStZatrD z JOIN KPKUPiCSlowSO s ON s.NrEwid = z.NrEwid AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy
-        AND s.OkresO = pOkresO AND s.DataZmiany = (SELECT MAX(s2.DataZmiany) FROM KPKUPiCSlowSO s2 WHERE s2.NrEwid = s.NrEwid
-            AND s2.TypUmowy = s.TypUmowy AND s2.NrUmowy = s.NrUmowy AND s2.OkresO = s.OkresO AND s2.SySlow = s.SySlow AND s2.DataZmiany <= pData)
-    WHERE z.SySlow = 'XKP' AND z.DataStanu = pData;
+    WITH RECURSIVE w AS (
+        SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, d.SySlowSegm, d.KodElem, d.LpPrez, CAST('' AS CHAR(200)) AS AdresPop
+        FROM KPStZatrD z JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND IFNULL(d.AdresPop, '') = ''
+        WHERE z.SySlow = 'XKP' AND z.DataStanu = pData AND d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
+            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
+            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= pData
+            ORDER BY s.DataZmiany DESC LIMIT 1) END
+        UNION ALL
+        SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, d.SySlowSegm, d.KodElem, d.LpPrez, d.AdresPop
+        FROM w JOIN KPStZatrD z ON z.SySlow = 'XKP' AND z.DataStanu = pData AND z.NrEwid = w.NrEwid AND z.TypUmowy = w.TypUmowy
+            AND z.NrUmowy = w.NrUmowy
+        JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND d.AdresPop = CONCAT(w.AdresPop, w.SySlowSegm, RPAD(w.KodElem, 7, ' '))
+        WHERE d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
+            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
+            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= pData
+            ORDER BY s.DataZmiany DESC LIMIT 1) END
+    )
+    SELECT 'XKP', pData, pNrDef, NrEwid, TypUmowy, NrUmowy, SySlowSegm, KodElem, LpPrez, AdresPop FROM w;
 END //
 CREATE OR REPLACE PROCEDURE KPGenStanSOMc(pLp int, pRok int, pMiesiac int, pNrDef int, pOkresO int)
 BEGIN
     DECLARE vDo datetime DEFAULT LAST_DAY(MAKEDATE(pRok, 1) + INTERVAL (pMiesiac - 1) MONTH);
     DELETE FROM KPStZatrSoS WHERE SySlow = 'XKP' AND LpNaliczenia = pLp AND NrDef = pNrDef;
     INSERT INTO KPStZatrSoS (SySlow, LpNaliczenia, NrDef, NrEwid, TypUmowy, NrUmowy, DataZmiany, SySlowElem, KodElem, LpPrez, AdresPop)
-    SELECT 'XKP', pLp, pNrDef, z.NrEwid, z.TypUmowy, z.NrUmowy, z.DataZmiany, s.SySlow, s.KodSO, 0, ''
-    FROM KPStZatrS z JOIN KPKUPiCSlowSO s ON s.NrEwid = z.NrEwid AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy
-        AND s.OkresO = pOkresO AND s.DataZmiany = (SELECT MAX(s2.DataZmiany) FROM KPKUPiCSlowSO s2 WHERE s2.NrEwid = s.NrEwid
-            AND s2.TypUmowy = s.TypUmowy AND s2.NrUmowy = s.NrUmowy AND s2.OkresO = s.OkresO AND s2.SySlow = s.SySlow AND s2.DataZmiany <= vDo)
-    WHERE z.SySlow = 'XKP' AND z.LpNaliczenia = pLp;
+    WITH RECURSIVE w AS (
+        SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, z.DataZmiany, d.SySlowSegm, d.KodElem, d.LpPrez, CAST('' AS CHAR(200)) AS AdresPop
+        FROM KPStZatrS z JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND IFNULL(d.AdresPop, '') = ''
+        WHERE z.SySlow = 'XKP' AND z.LpNaliczenia = pLp AND d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
+            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
+            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= vDo
+            ORDER BY s.DataZmiany DESC LIMIT 1) END
+        UNION ALL
+        SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, z.DataZmiany, d.SySlowSegm, d.KodElem, d.LpPrez, d.AdresPop
+        FROM w JOIN KPStZatrS z ON z.SySlow = 'XKP' AND z.LpNaliczenia = pLp AND z.NrEwid = w.NrEwid AND z.TypUmowy = w.TypUmowy
+            AND z.NrUmowy = w.NrUmowy AND z.DataZmiany = w.DataZmiany
+        JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND d.AdresPop = CONCAT(w.AdresPop, w.SySlowSegm, RPAD(w.KodElem, 7, ' '))
+        WHERE d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
+            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
+            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= vDo
+            ORDER BY s.DataZmiany DESC LIMIT 1) END
+    )
+    SELECT 'XKP', pLp, pNrDef, NrEwid, TypUmowy, NrUmowy, DataZmiany, SySlowSegm, KodElem, LpPrez, AdresPop FROM w;
 END //
 DELIMITER ;
 -- Dokumenty obce do dekretacji w FK (XIDokDoD; czyta je eksport listy płac do księgi CntrlSAP, pola Info
@@ -427,6 +454,13 @@ CREATE TABLE IF NOT EXISTS KPFK_Schematy (
 INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
 SELECT 0, 'GFCzyFKSQL', 'S', 'Moduł FK na SQL (TAK - konta z planu kont FK)', 'FK', 'Księgowanie', 'NIE', '', '', '1', 1
 WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'GFCzyFKSQL');
+-- Folder zapisu formularzy KEDU i nazwa skrócona płatnika (bazy formularzy ZUS czytają DIR_PP i NaSkrZUSPP; okno
+-- parametrów tylko zmienia istniejące wiersze).
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
+SELECT 0, p.SyParam, 'C', p.NaParam, 'CF2ZUS', 'Połączenie z programem ZUS', '', '', '', '1', 1 FROM (
+    SELECT 'DIR_PP' AS SyParam, 'Folder zapisu formularzy ZUS (KEDU)' AS NaParam
+    UNION ALL SELECT 'NaSkrZUSPP', 'Nazwa skrócona płatnika składek ZUS'
+) p WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = p.SyParam);
 
 -- Limity zatrudnienia osób niepełnosprawnych miesiąca (klasa KPLimityZUSNiepelnosp): raport RCA od wersji KEDU 4
 -- czyta wiersz miesiąca (RokMiesiac = rok*100+miesiąc) przed ustaleniem zwolnienia z ubezpieczenia zdrowotnego.

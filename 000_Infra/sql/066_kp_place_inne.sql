@@ -50,3 +50,8 @@ SELECT 'R4', p.SyKolumny, p.OpisKolumny FROM (
 INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
 SELECT 0, 'SOD_NrPFRON', 'S', 'Numer PFRON pracodawcy', 'SOD', 'PFRON', '', '', '', '1', 1
 WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'SOD_NrPFRON');
+-- Parametr modułu KP, który eksport przelewów listy płac do pliku home bankingu czyta (CntrlListaPlac.KPLP_Przelew_EksportHB
+-- i programy VIDEOTEL/PLI/BZWBK: KPParGlob.DajObiekt(0, "Dir_HB_TXT").tekstParam): folder plików, pusty do wpisania w oknie parametrów.
+INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
+SELECT 0, 'Dir_HB_TXT', 'C', 'Folder plików przelewów home bankingu', 'HB', 'Home banking', '', '', '', '1', 1
+WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = 'Dir_HB_TXT');

@@ -24,9 +24,11 @@ namespace Infra.XInfra
                 drzewo.NazwaFirmy = DajNazweFirmy();
                 drzewo.WczytajDrzewo(model.nrDef.Value, model.okresO.Value, this);
                 drzewo.TreeView.DoubleClick += delegate { if (drzewo.WybranyElement != null) f.DialogResult = DialogResult.OK; };
-                if (f.ShowDialog(oknoRodzica) != DialogResult.OK || drzewo.WybranyElement == null || !drzewo.WybranyElement.LpPoz.HasValue)
+                WezelModelu wybrany = null;
+                f.FormClosing += delegate { wybrany = drzewo.WybranyElement; }; // zaznaczenie czytane przed ukryciem okna (Mono je wtedy gubi)
+                if (f.ShowDialog(oknoRodzica) != DialogResult.OK || wybrany == null || !wybrany.LpPoz.HasValue)
                     return null;
-                return XSODef.DajObiekt(model.okresO, model.nrDef, drzewo.WybranyElement.LpPoz.Value);
+                return XSODef.DajObiekt(model.okresO, model.nrDef, wybrany.LpPoz.Value);
             }
         }
     }
