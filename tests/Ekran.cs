@@ -17,6 +17,15 @@ namespace Infra.Testy.Jednostkowe
 			return grid as DataGridView ?? grid.Controls.OfType<DataGridView>().First();
 		}
 
+		/// <summary>A left click on a row's header, through the grid's own mouse handling (as the user's mouse).</summary>
+		public static void KliknijNaglowekWiersza(DataGridView siatka, int wiersz)
+		{
+			Rectangle r = siatka.GetCellDisplayRectangle(-1, wiersz, false);
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + r.Height / 2, 0);
+			foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+				typeof(Control).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(siatka, new object[] { e });
+		}
+
 		/// <summary>The shown text of every data row, cells joined by '|': a cell's formatted value where the grid, drawn,
 		/// has anything but its background inside the cell (a text that is not drawn is not shown).</summary>
 		public static string[] Wiersze(Control grid)

@@ -330,9 +330,19 @@ namespace Infra.XInfra
                     return;
                 }
                 bgw.ReportProgress(3);
+                // The service serves the average rates (table kind '2') alone.
+                if (ent.rodzTab != '2')
+                {
+                    bgw.ReportProgress(4);
+                    wait = false;
+                    return;
+                }
                 foreach (DSXTabKursowWalutDM.XTabKursowWalutRow row in ds.XTabKursowWalut.Rows)
                 {
                     bgw.ReportProgress(5, row.SyWaluty);
+                    // The day's average rate goes into the row on the window's thread; OK saves it as a typed one.
+                    Infra.Internet.SredniKursWaluty kurs = Infra.Internet.SrednieKursyWalut.DajKursWaluty(row.DataObOd, row.SyWaluty);
+                    if (kurs != null) Invoke(new Action(() => row.KursSredni = kurs.Kurs));
                 }
                 bgw.ReportProgress(6);
             }

@@ -4,12 +4,21 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace C1.Pomocnicze
 {
 	internal static class Listy
 	{
+		/// <summary>A click on a row's header makes that row current, as C1's grids do (Mono's DataGridView only selects it).</summary>
+		internal static void WierszNaglowka(DataGridView g, MouseEventArgs e)
+		{
+			DataGridView.HitTestInfo h = g.HitTest(e.X, e.Y);
+			if (e.Button == MouseButtons.Left && Control.ModifierKeys == Keys.None && h.Type == DataGridViewHitTestType.RowHeader && h.RowIndex >= 0 && (g.CurrentCell == null || g.CurrentCell.RowIndex != h.RowIndex))
+				g.CurrentCell = g.Rows[h.RowIndex].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
+		}
+
 		/// <summary>The list a data source and member stand for (a DataView for a table), or null.</summary>
 		internal static IList DajListe(object zrodlo, string czlonek)
 		{

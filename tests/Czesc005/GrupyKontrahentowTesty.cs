@@ -54,7 +54,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow));
 			List<string> grupy = new List<string>();
-			List<string> kth = new List<string>();
+			List<string> kth = new List<string>(), biezace = new List<string>();
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
 			zegar.Tick += delegate
@@ -64,13 +64,15 @@ namespace Infra.Testy.Jednostkowe
 				DataGridView[] siatki = okno.Controls.OfType<DataGridView>().ToArray();
 				if (siatki[0].Rows.Count < 2) return;
 				zegar.Stop();
-				foreach (DataGridViewRow r in siatki[0].Rows)
+				// grupy od ostatniej: klik w nagłówek wiersza czyni go bieżącym (kontrahenci bieżącej grupy)
+				foreach (DataGridViewRow r in siatki[0].Rows.Cast<DataGridViewRow>().Reverse())
 				{
 					if (r.IsNewRow || !Convert.ToString(r.Cells["SyGrKth"].Value).StartsWith("TGK")) continue;
 					grupy.Add(r.Cells["SyGrKth2"].Value + "/" + r.Cells["NzGrKth"].Value);
+					Ekran.KliknijNaglowekWiersza(siatki[0], r.Index);
+					biezace.Add(Convert.ToString(siatki[0].CurrentRow.Cells["SyGrKth2"].Value));
 					if (Convert.ToString(r.Cells["SyGrKth2"].Value) == "TGK1")
 					{
-						siatki[0].CurrentCell = r.Cells["SyGrKth"];
 						foreach (DataGridViewRow k in siatki[1].Rows) kth.Add(k.Cells["SySlow"].Value + "/" + k.Cells["SyKth"].Value);
 					}
 				}
@@ -83,6 +85,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "TGK1/Grupa pierwsza", "TGK1A/Podgrupa" }, grupy.OrderBy(g => g).ToArray());
 			Assert.Equal(new[] { "TGKS/TGKK1" }, kth.ToArray());
+			Assert.Equal(new[] { "TGK1A", "TGK1" }, biezace.ToArray());
 		}
 
 		/// <summary>Okno z menu: tekst wpisany w kolumnę nowego wiersza siatki grup, przejście do pierwszego wiersza; zwraca widoczne wiersze.</summary>

@@ -147,6 +147,26 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ModulyUzywajaceModeluPokazujaNazweModulu()
+		{
+			// "Moduły używające modelu" pokazuje moduły modelu pod nazwą z XModuly (wiersze modułów ze schematu)
+			string[] moduly = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmUzytkujaceModuly okno = Application.OpenForms.OfType<FrmUzytkujaceModuly>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				moduly = okno.Controls.OfType<ListBox>().Single().Items.Cast<string>().ToArray();
+				okno.Close();
+			};
+			zegar.Start();
+			try { Uruchom<FrmXSOUserWykaz>(typeof(CntrlXSOUser), "List struktur organizacyjnych - kadry", okno => Przycisk(okno, "&Moduły używające modelu").PerformClick(), "NrDef"); }
+			finally { zegar.Dispose(); }
+			Assert.Equal(new[] { "NKP - INFRA - KADRY-PŁACE" }, moduly);
+		}
+
+		[Fact]
 		public void ModeleZSegmentamiZListyIOpisWezla()
 		{
 			Assert.Equal(new[] { 901 }, CntrlXSOWykaz.DajUchwyt(upr).DajNumeryDefinicjiDlaModeliZSegmentami("NKP", OkresTestu, "SPI", "XZA"));

@@ -154,6 +154,53 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void PobierzKursyZSerweraWpisujeKursySrednieDnia()
+		{
+			baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values ('TQX', 'Waluta testowa', 1, @0)", true, DbType.Boolean, 1);
+			new XTabKursowBanki(OkresTestu, "TKS", '2', "KOD", "Kursy średnie", null, "", null, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			File.WriteAllLines(Path.Combine(UslugaLokalna.Katalog("KursyWalut"), "KursySrednie.txt"), new[] { DateTime.Today.ToString("yyyy-MM-dd") + ";TQX;4.3100" });
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXTabKursowWalut).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			string[] wiersze = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXTabKursowWalut okno = Application.OpenForms.OfType<FrmXTabKursowWalut>().FirstOrDefault(f => f.Visible);
+				FrmXTabKursowWalutDM dm = Application.OpenForms.OfType<FrmXTabKursowWalutDM>().FirstOrDefault(f => f.Visible);
+				if (krok == 0 && okno != null)
+				{
+					krok = 1;
+					DataGridView banki = (DataGridView)okno.Controls.Find("dgBanki", true)[0];
+					banki.CurrentCell = banki.Rows.Cast<DataGridViewRow>().Single(w => Convert.ToString(w.Cells[0].FormattedValue) == "TKS").Cells[0];
+					okno.BeginInvoke(new Action(() => Przycisk(okno, "&Aktualizacja kursów").PerformClick()));
+				}
+				else if (krok == 1 && dm != null)
+				{
+					krok = 2;
+					((Button)dm.Controls.Find("btnInternet", true)[0]).PerformClick();
+				}
+				else if (krok == 2 && ((StatusStrip)dm.Controls.Find("statusStrip1", true)[0]).Items["lblInternet"].Text.StartsWith("Bezczynny - "))
+				{
+					krok = 3;
+					wiersze = Ekran.Wiersze(dm.Controls.Find("dg", true)[0]);
+					dm.Close();
+					okno.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXTabKursowWalut)), null); }
+			finally { zegar.Dispose(); }
+			Assert.Contains("TQX|Waluta testowa|1|4,3100|", wiersze);
+		}
+
+		static Button Przycisk(Control c, string tekst)
+		{
+			return c.Controls.OfType<Button>().FirstOrDefault(b => b.Text == tekst) ?? c.Controls.Cast<Control>().Select(d => Przycisk(d, tekst)).FirstOrDefault(b => b != null);
+		}
+
+		[Fact]
 		public void KursSredniBrakujacyWBazieBranyZOstatniejTabeliZrodla()
 		{
 			new XTabKursowBanki(OkresTestu, "TKS", '2', "", "Kursy średnie", null, "", null, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();

@@ -128,6 +128,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			List<string> progi = new List<string>();
 			string dataPola = null;
+			string[] naglowki = null;
 			Timer zegar = new Timer { Interval = 200 }, zegarMacierz = new Timer { Interval = 200 }, zegarProg = new Timer { Interval = 200 };
 			zegarProg.Tick += delegate
 			{
@@ -149,6 +150,7 @@ namespace Infra.Testy.Jednostkowe
 				zegarProg.Start();
 				Kliknij(macierz, "buttonDopisz");
 				C1TrueDBGrid siatka = (C1TrueDBGrid)macierz.Controls.Find("teTrueDBGridLewa", true).Single();
+				naglowki = siatka.Columns.Select(c => c.Caption).ToArray();
 				for (int i = 0; i < siatka.RowCount; i++)
 					progi.Add(siatka[i, "Lp"] + ":" + Convert.ToDecimal(siatka[i, "Stopa"]).ToString("0") + ":" + Convert.ToDecimal(siatka[i, "MaxMc"]).ToString("0")
 						+ ":" + siatka[i, "PozostaleLimity"].ToString().StartsWith("od " + data.ToShortDateString() + ": stopa"));
@@ -173,6 +175,8 @@ namespace Infra.Testy.Jednostkowe
 			// względem progu z bazy, od razu w macierzy
 			Assert.Equal(new[] { "1:10:1000:False", "1:20:5000:True" }, progi.OrderBy(p => p).ToArray());
 			Assert.Equal(DateTime.Today.ToShortDateString(), dataPola);
+			// siatka progów pokazuje progi pod nagłówkami (nie nazwy pól listy)
+			Assert.Equal(new[] { "Data zmiany", "Lp", "Stopa", "Minimum", "Maksimum", "Pozostałe limity" }, naglowki);
 			DataTable zapisane = baza.PolDajDT_DA("select Lp, Kateg, MinMc from KPLimityMc where NrTablicyKP=@0 and DataZmiany=@1", limity, DbType.Int16, 2, DateTime.Today, DbType.DateTime, 8);
 			Assert.Equal(1, zapisane.Rows.Count);
 			Assert.Equal("1", Convert.ToString(zapisane.Rows[0]["Kateg"]));

@@ -140,6 +140,15 @@ namespace Infra.Formy
 			return element != null && element.IsNew && wartosciPoczatkowe != null && element.Row.ItemArray.SequenceEqual(wartosciPoczatkowe);
 		}
 
+		/// <summary>Klik w nagłówek wiersza przenosi na ten wiersz bieżącą komórkę, jak na .NET Framework (Mono tylko go zaznacza).</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			HitTestInfo h = HitTest(e.X, e.Y);
+			if (e.Button == MouseButtons.Left && ModifierKeys == Keys.None && h.Type == DataGridViewHitTestType.RowHeader && h.RowIndex >= 0 && (CurrentCell == null || CurrentCell.RowIndex != h.RowIndex))
+				CurrentCell = Rows[h.RowIndex].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
+		}
+
 		/// <summary>Przejście do innego wiersza zatwierdza dopisywany element listy.</summary>
 		protected override void OnRowEnter(DataGridViewCellEventArgs e)
 		{

@@ -49,8 +49,11 @@ namespace Infra.XInfra.XKPSlowniki
             groupboxTablicaLimitow.Controls.Add(nrtablicyProstySlownik);
             teTrueDBGridLewa = new C1TrueDBGrid { Name = "teTrueDBGridLewa", Dock = DockStyle.Fill, MultiSelect = MultiSelectEnum.Extended };
             teTrueDBGridPrawa = new C1TrueDBGrid { Name = "teTrueDBGridPrawa", Dock = DockStyle.Fill, MultiSelect = MultiSelectEnum.Extended, Visible = false };
-            teTrueDBGridLewa.DataSource = kplimitymcCollectionBindingSource;
-            teTrueDBGridPrawa.DataSource = kplimityrokCollectionBindingSource;
+            // kolumny siatek z nagłówkami (bez pól "indeks" i "NrTablicyKP" listy progów), zachowane przy powiązaniu
+            teTrueDBGridLewa.PropBag = Kolumny("MinMc", "MaxMc");
+            teTrueDBGridPrawa.PropBag = Kolumny("MinRok", "MaxRok");
+            teTrueDBGridLewa.SetDataBinding(kplimitymcCollectionBindingSource, "", true);
+            teTrueDBGridPrawa.SetDataBinding(kplimityrokCollectionBindingSource, "", true);
             panelPrzyciski = new Panel { Name = "panelPrzyciski", Dock = DockStyle.Bottom, Height = 34 };
             buttonDopisz = Przycisk("Dopisz", 96, (s, e) => Dopisz());
             buttonZmien = Przycisk("Zmień", 184, (s, e) => Zmien());
@@ -71,6 +74,13 @@ namespace Infra.XInfra.XKPSlowniki
             base.OnParentChanged(e);
             Form okno = Parent as Form ?? (Parent == null ? null : Parent.FindForm());
             if (okno != null) okno.Shown += (s, a) => Show();
+        }
+
+        private static string Kolumny(string min, string max)
+        {
+            return "<Blob><DataCols><C1DataColumn DataField=\"DataZmiany\" Caption=\"Data zmiany\" /><C1DataColumn DataField=\"Lp\" Caption=\"Lp\" />"
+                + "<C1DataColumn DataField=\"Stopa\" Caption=\"Stopa\" /><C1DataColumn DataField=\"" + min + "\" Caption=\"Minimum\" />"
+                + "<C1DataColumn DataField=\"" + max + "\" Caption=\"Maksimum\" /><C1DataColumn DataField=\"PozostaleLimity\" Caption=\"Pozostałe limity\" /></DataCols></Blob>";
         }
 
         private Button Przycisk(string tekst, int x, EventHandler klik)

@@ -1907,6 +1907,12 @@ namespace C1.Win.C1FlexGrid
 				wlasciciel.UstawKursor(wiersz, kolumna);
 			}
 
+			protected override void OnMouseDown(MouseEventArgs e)
+			{
+				base.OnMouseDown(e);
+				C1.Pomocnicze.Listy.WierszNaglowka(this, e);
+			}
+
 			protected override bool ProcessDialogKey(Keys keyData)
 			{
 				if (wlasciciel.KlawiszAkcji(keyData)) return true;

@@ -214,6 +214,7 @@ namespace C1.Win.C1TrueDBGrid
 			dgv.Click += delegate { OnClick(EventArgs.Empty); };
 			dgv.DoubleClick += delegate { OnDoubleClick(EventArgs.Empty); };
 			dgv.MouseClick += delegate (object s, MouseEventArgs e) { OnMouseClick(e); };
+			dgv.MouseDown += delegate (object s, MouseEventArgs e) { C1.Pomocnicze.Listy.WierszNaglowka(dgv, e); };
 			dgv.KeyDown += delegate (object s, KeyEventArgs e) { OnKeyDown(e); };
 			dgv.KeyPress += delegate (object s, KeyPressEventArgs e) { OnKeyPress(e); };
 			Controls.Add(dgv);
