@@ -1,6 +1,7 @@
 // Stand-in for the online currency-rate sources (outside servers): the central bank's table of average
-// rates that CntrlXTabKursowWalut.DajKursZBazyLubInternetu reads (Infra.Internet.SrednieKursyWalut), and the
-// rates web service whose availability FrmXTabKursowWalutDM checks (WalutownikWS.WalutownikWSClient.Test).
+// rates that CntrlXTabKursowWalut.DajKursZBazyLubInternetu and FrmXTabKursowWalutDM ("Pobierz kursy z serwera")
+// read (Infra.Internet.SrednieKursyWalut), and the rates web service whose availability FrmXTabKursowWalutDM checks
+// (WalutownikWS.WalutownikWSClient.Test).
 // They answer from a local file: <INFRA_USLUGI>/KursyWalut/KursySrednie.txt, one rate a line
 // "yyyy-MM-dd;SYMBOL;kurs" (kurs with a dot); no data is shipped. Called members only.
 using System;

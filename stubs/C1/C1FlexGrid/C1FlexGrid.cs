@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
@@ -88,7 +87,7 @@ namespace C1.Win.C1FlexGrid
 			dgv.MouseMove += delegate (object s, MouseEventArgs e) { OnMouseMove(e); };
 			dgv.KeyDown += delegate (object s, KeyEventArgs e) { OnKeyDown(e); };
 			dgv.KeyUp += delegate (object s, KeyEventArgs e) { OnKeyUp(e); };
-			dgv.KeyPress += delegate (object s, KeyPressEventArgs e) { if (edytorOczekuje && !char.IsControl(e.KeyChar)) znakStartuEdycji = e.KeyChar; OnKeyPress(e); };
+			dgv.KeyPress += delegate (object s, KeyPressEventArgs e) { OnKeyPress(e); };
 			dgv.EditingControlShowing += Dgv_EditingControlShowing;
 			dgv.UserAddedRow += Dgv_UserAddedRow;
 			dgv.UserDeletingRow += Dgv_UserDeletingRow;
@@ -977,9 +976,6 @@ namespace C1.Win.C1FlexGrid
 			set { edytorZewnetrzny = value; }
 		}
 		Control edytorZewnetrzny;
-		// Mono gives the key that starts an outside editor to the inner grid before the editor shows; C1 hands it to the editor.
-		char? znakStartuEdycji;
-		bool edytorOczekuje;
 		Control edytorPokazany;
 		Control rodzicEdytora;
 		Rectangle granicaEdytora;
@@ -1010,14 +1006,6 @@ namespace C1.Win.C1FlexGrid
 			ed.KeyDown += Edytor_KlawiszZewnetrzny;
 			ed.Leave += Edytor_OpuszczonyZewnetrzny;
 			ed.Focus();
-			edytorOczekuje = false;
-			if (znakStartuEdycji != null)
-			{
-				ed.Text = znakStartuEdycji.ToString();
-				TextBoxBase tb = ed as TextBoxBase ?? ed.Controls.OfType<TextBoxBase>().FirstOrDefault();
-				if (tb != null) tb.SelectionStart = tb.TextLength;
-				znakStartuEdycji = null;
-			}
 		}
 
 		void Edytor_KlawiszZewnetrzny(object sender, KeyEventArgs e)
@@ -1746,7 +1734,6 @@ namespace C1.Win.C1FlexGrid
 			{
 				e.Cancel = true;
 				Control ed = edytorZewnetrzny;
-				edytorOczekuje = true; znakStartuEdycji = null;
 				BeginInvoke((MethodInvoker)delegate { PokazEdytor(ed, r, c); });
 				return;
 			}

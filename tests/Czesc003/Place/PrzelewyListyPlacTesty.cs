@@ -74,6 +74,8 @@ namespace Infra.Testy.Jednostkowe
 			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
 
 			string rachunekOkna = null, sumy = null;
+			DataGridViewColumn wHB = null;
+			string[] uciete = null;
 			System.Collections.Generic.List<string> komunikaty = new System.Collections.Generic.List<string>();
 			Timer zegar = new Timer { Interval = 100 };
 			zegar.Tick += (s, e) =>
@@ -92,6 +94,8 @@ namespace Infra.Testy.Jednostkowe
 				foreach (FrmSumyPrzelewowView okno in Application.OpenForms.OfType<FrmSumyPrzelewowView>().Where(f => f.Visible).ToArray())
 				{
 					sumy = string.Join("|", okno.Controls.Cast<Control>().Select(c => c.Text));
+					wHB = okno.Controls.OfType<DataGridView>().Single().Columns["PrzekazanyDoHB"];
+					uciete = okno.Controls.OfType<Button>().Where(b => TextRenderer.MeasureText(b.Text, b.Font).Width > b.ClientSize.Width - 4).Select(b => b.Text).ToArray();
 					foreach (DataRowView r in (BindingSource)okno.Controls.OfType<DataGridView>().Single().DataSource) r["Wybor"] = true;
 					okno.Controls.OfType<Button>().Single(b => b.Text == "Wyślij do HB").PerformClick();
 				}
@@ -114,6 +118,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.All(przelewy.AsEnumerable(), r => Assert.Equal(rachunekPlatnika, r["RachunekPlatnika"]));
 			Assert.StartsWith("Lista płac nr P/2011/11/" + nrListy, Convert.ToString(przelewy.Rows[0]["TytulPrzelewu"]));
 			Assert.Contains("Z rachunku: " + rachunekPlatnika, sumy);
+			// Kolumna "W HB" pokazuje znacznik (pole przekazania do HB), nie tekst True/False.
+			Assert.IsType<DataGridViewCheckBoxColumn>(wHB);
+			Assert.Empty(uciete);
 			// Suma przelewów osoby jako składnik X3P etapu 40; osoba listy przechodzi do etapu 40 (przelewy).
 			Assert.Equal(5550m, Convert.ToDecimal(baza.PolDajDT_DA("select WartoscWalutyLP from KPWyplatySkladniki where OkresO=1 AND RejestrLP='P' AND RokObrach=2011 AND McObrach=11 AND NrListy=@0 AND NrEwid=@1 AND KodSkPl='X3P' AND PochodzenieEtap='40'", P(nrListy, nrEwid)).Rows[0][0]));
 			Assert.Equal("40", Convert.ToString(baza.PolDajDT_DA("select Etap from KPWyplatyOsoby where OkresO=1 AND RejestrLP='P' AND RokObrach=2011 AND McObrach=11 AND NrListy=@0 AND NrEwid=@1", P(nrListy, nrEwid)).Rows[0][0]).Trim());

@@ -72,6 +72,7 @@ namespace Infra.Testy.Jednostkowe
 
 			// Okno wykazu z menu: raport testu wybrany w wykazie, okres marzec, Drukuj -> podgląd wydruku.
 			string[] tytuly = null;
+			string naglowki = null;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
 			{
@@ -80,6 +81,7 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				DataGridView raporty = (DataGridView)okno.Controls.Find("dgRaporty", true)[0];
 				tytuly = raporty.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["TytulRaportu"].Value)).ToArray();
+				naglowki = string.Join("|", raporty.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
 				DataGridViewRow wiersz = raporty.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["TytulRaportu"].Value) == tytul);
 				raporty.CurrentCell = wiersz.Cells[0];
 				wiersz.Selected = true;
@@ -93,6 +95,7 @@ namespace Infra.Testy.Jednostkowe
 			string podglad;
 			try { podglad = ListaPlacObliczeniaTesty.Podglad(() => menu.Wywolaj(pozycja, null)); } finally { zegar.Dispose(); }
 			Assert.Contains(tytul, tytuly);
+			Assert.Equal("Numer raportu|Tytuł|Prywatny", naglowki);
 			// Nagłówek wydruku: tytuł raportu i nagłówki kolumn.
 			Assert.Contains(tytul, podglad);
 			Assert.Contains("Opis składników", podglad);

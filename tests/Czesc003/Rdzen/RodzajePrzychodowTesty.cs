@@ -49,6 +49,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Słownik rodzajów przychodów", poz.Opis);
 
 			string[] kody = null;
+			string naglowki = null, rejestr = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -57,6 +58,9 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				DataGridView grid = okno.Controls.OfType<DataGridView>().Single();
 				kody = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["KodPrzych"].Value).Where(k => k.StartsWith("T9P")).ToArray();
+				naglowki = string.Join("|", grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText));
+				grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["KodPrzych"].Value == "T9P01").Cells["KodPrzych"];
+				rejestr = okno.Controls.Find("comboRejestrwypłat", false)[0].Text;
 				Button przycisk(string tekst) => okno.Controls.OfType<Button>().Single(b => b.Text == tekst);
 				przycisk("Nowy").PerformClick();
 				okno.Controls.Find("textKodprzychodu", false)[0].Text = "T9P02";
@@ -69,6 +73,9 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 
 			Assert.Equal(new[] { "T9P01" }, kody);
+			// Nagłówki siatki z etykiet pól okna; rejestr wypłat raz z kodem.
+			Assert.Equal("Kod przychodu|Nazwa|Rejestr wypłat|Koszty uzyskania|Podatek", naglowki);
+			Assert.Equal("P - umowy o pracę", rejestr);
 			CntrlKPSlRodzPrzy cntrl = new CntrlKPSlRodzPrzy(u);
 			Assert.False(cntrl.CheckDelete(KPSlRodzPrzy.DajObiekt("T9P01")));
 			KPSlRodzPrzy nowy = KPSlRodzPrzy.DajObiekt("T9P02");

@@ -37,16 +37,17 @@ namespace Infra.KP.Slowniki
             bs.DataMember = ds.KPSlRodzPrzy.TableName;
             bs.Sort = "KodPrzych";
             bs.CurrentChanged += (s, e) => Pokaz();
+            string[] kolumny = { "KodPrzych", "Nazwa", "RejestrLP", "TypKUP", "TypPodatku" }, etykiety = { "Kod przychodu", "Nazwa", "Rejestr wypłat", "Koszty uzyskania", "Podatek" };
+            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: widoczność i nagłówki (etykiety pól) po każdym związaniu.
+            grid.DataBindingComplete += delegate { foreach (DataGridViewColumn c in grid.Columns) { int k = Array.IndexOf(kolumny, c.Name); c.Visible = k >= 0; if (k >= 0) c.HeaderText = etykiety[k]; } };
             grid.DataSource = bs;
-            foreach (DataGridViewColumn c in grid.Columns)
-                c.Visible = c.Name == "KodPrzych" || c.Name == "Nazwa" || c.Name == "RejestrLP" || c.Name == "TypKUP" || c.Name == "TypPodatku";
             Pokaz();
         }
 
-        /// <summary>Pozycje listy: "id - opis" z tabeli podręcznej.</summary>
+        /// <summary>Pozycje listy: "id - opis" z tabeli podręcznej (opis zaczynający się od "id - " bez powtórzenia).</summary>
         private static void Wypelnij(ComboBox c, DataTable t, string opis)
         {
-            foreach (DataRow r in t.Rows) c.Items.Add(r["id"] + " - " + r[opis]);
+            foreach (DataRow r in t.Rows) c.Items.Add(Convert.ToString(r[opis]).StartsWith(r["id"] + " - ") ? r[opis] : r["id"] + " - " + r[opis]);
         }
 
         private static void Ustaw(ComboBox c, string id)
