@@ -52,6 +52,7 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPKUPICKontrola) && p.Metoda.Name == "KPKUPIC_Kontrola_View");
 			Assert.Equal("Raport błędów", poz.Opis);
 			int[] procedury = null;
+			string[] naglowki = null;
 			int tykniecia = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
@@ -72,6 +73,7 @@ namespace Infra.Testy.Jednostkowe
 				}
 				zegar.Stop();
 				procedury = okno.Dane.KPKUPiCKontrolaView.Where(r => r.NrEwid == nr).Select(r => r.NrProcedury).OrderBy(n => n).ToArray();
+				naglowki = Ekran.Naglowki(okno.Controls.OfType<Infra.Formy.InfraFlexGrid>().Single());
 				okno.Close();
 			};
 			zegar.Start();
@@ -79,6 +81,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.NotNull(procedury);
 			Assert.Contains(1, procedury);
 			Assert.Contains(2, procedury);
+			// Siatka ma podpisy kolumn, nie nazwy pól.
+			Assert.Equal(new[] { "Data zapisu", "Nr ewid.", "Nazwisko", "Imię" }, naglowki.Take(4));
+			Assert.Contains("Opis błędu", naglowki);
 		}
 	}
 }

@@ -68,6 +68,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Słowniki powiązane z osobą", poz.Opis);
 
 			bool slownikNaLiscie = false;
+			string nfz = null;
 			string[] przed = null, po = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
@@ -101,6 +102,9 @@ namespace Infra.Testy.Jednostkowe
 					DataGridView g = (DataGridView)wybor.Controls.Find("siatka", true)[0];
 					DataGridViewRow w = g.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(((DataRowView)r.DataBoundItem)["SymbSlow"]) == "T9A");
 					slownikNaLiscie = w != null;
+					// Słownik wbudowany kodów NFZ (105, XKPConst) jest na liście z nazwą (nagłówek słownika w KPSlowniki).
+					nfz = g.Rows.Cast<DataGridViewRow>().Where(r => Convert.ToString(((DataRowView)r.DataBoundItem)["SymbSlow"]) == XKPConst.KPSlRozneSymbSlowKodNFZ)
+						.Select(r => Convert.ToString(((DataRowView)r.DataBoundItem)["Nazwa"])).FirstOrDefault();
 					if (w == null) { wybor.Close(); return; }
 					g.CurrentCell = w.Cells[0];
 					Kliknij(wybor, "&Edytuj");
@@ -115,6 +119,7 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 
 			Assert.True(slownikNaLiscie);
+			Assert.Equal("Kody NFZ", nfz);
 			Assert.Equal(new[] { "K1" }, przed);
 			Assert.Equal(new[] { "K1", "K2" }, po);
 			Assert.Equal("KADRY", baza.PolDajStr("select Oper from KPSlRozne where SymbSlow='T9A' and Kod='K2'"));

@@ -59,6 +59,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Słownik tytułów ubezpieczenia ZUS", poz.Opis);
 
 			int krok = 0, skladki = -1;
+			string[] naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -72,6 +73,7 @@ namespace Infra.Testy.Jednostkowe
 					DataGridViewRow w = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901");
 					grid.CurrentCell = w.Cells["KodUbZUS"];
 					skladki = ((BindingSource)((DataGridView)okno.Controls.Find("gridSkladki", false)[0]).DataSource).Count;
+					naglowki = Ekran.Naglowki((DataGridView)okno.Controls.Find("gridSkladki", false)[0]);
 					okno.BeginInvoke((Action)(() => przycisk(okno, "Zmień").PerformClick()));
 				}
 				else if (krok == 1 && zmiana != null)
@@ -92,6 +94,7 @@ namespace Infra.Testy.Jednostkowe
 			try { wynik = menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 
 			Assert.Equal(1, skladki);
+			Assert.Equal(new[] { "Kod", "Status ubezpieczonego", "Typ składki", "Data zmiany", "Obowiązek płatnika" }, naglowki.Take(5));
 			Assert.Equal("T901", ((KPSLTYTUZUSDataSet.KPSlTytUZUSRow)wynik).KodUbZUS);
 			Assert.Equal("Tytuł zmieniony", KPSlTytUZUS.DajObiekt("T901").nazwa);
 			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPSlTytUZUS where KodUbZUS='T901'"));

@@ -53,8 +53,8 @@ namespace Infra.Testy.Jednostkowe
 			{
 				DataTable dt = baza.PolDajDT_DA("select TekstParam from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
 				bylo[i] = dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
-				baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
-				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, @0, 'C', @1, '1', 1)",
+				// Tylko wartość: wiersz parametru (nazwa, grupa okna parametrów) zostaje.
+				baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, @0, 'C', @1, '1', 1) on duplicate key update TekstParam=@1",
 					parametry[i], DbType.AnsiString, parametry[i].Length, wartosci[i], DbType.AnsiString, wartosci[i].Length);
 			}
 			int okres = CntrlXOkresy.okresFirmy.okresO;
@@ -89,9 +89,10 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			for (int i = 0; i < 2; i++)
 			{
-				baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
-				if (bylo[i] != null)
-					baza.PolBezW("insert into KPParGlob (OkresO, SyParam, Typ, TekstParam, Status, Aktywna) values (0, @0, 'C', @1, '1', 1)",
+				if (bylo[i] == null)
+					baza.PolBezW("delete from KPParGlob where OkresO=0 and SyParam=@0", parametry[i], DbType.AnsiString, parametry[i].Length);
+				else
+					baza.PolBezW("update KPParGlob set TekstParam=@1 where OkresO=0 and SyParam=@0",
 						parametry[i], DbType.AnsiString, parametry[i].Length, bylo[i].ToString(), DbType.AnsiString, Math.Max(1, bylo[i].ToString().Length));
 			}
 			if (dopisanyZaklad)

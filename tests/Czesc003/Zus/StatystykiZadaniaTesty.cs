@@ -39,7 +39,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO) values ('XKP', 999901, 9999, 1, @0)", okresO, DbType.Int32, 4);
 			// Model struktury testu (nr 9901) z segmentem komórek, do wyboru w oknie warunków imiennych.
 			baza.PolBezW("insert into XSOWykaz (NrDef, OkresO, SymbolModZal, NzDefSO, Status) values (9901, @0, 'NKP', 'Model testu', 'R')", okresO, DbType.Int32, 4);
-			baza.PolBezW("insert into XSOUser (OkresO, NrDef, TypModulUser, SymbolModulu) values (@0, 9901, '1', 'NKP')", okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into XSOUser (OkresO, NrDef, TypModulUser, SymbolModulu, Oper, DataCzas) values (@0, 9901, '1', 'NKP', 'TEST', GetDate())", okresO, DbType.Int32, 4);
 			baza.PolBezW("insert into XSOModel (NrDef, OkresO, NrSegm, Kategoria, SySlowSegm, Czerwony, Niebieski, Zielony) values (9901, @0, 1, 'S', 'XSK', 0, 0, 0)", okresO, DbType.Int32, 4);
 		}
 
@@ -48,7 +48,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPStZatrD where DataStanu=@0", dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
-			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
+			foreach (string t in new[] { "KPStZatrS", "KPStZatrSoS" }) baza.PolBezW("delete from " + t + " where NrEwid=990199");
+			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz", "XSODef" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
+			foreach (string t in new[] { "XKOP", "KPKUPiC", "KPKHP" }) baza.PolBezW("delete from " + t + " where NrEwid=990199");
 		}
 
 		public void Dispose()
@@ -182,13 +184,73 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void WydrukImiennyPokazujeOsobeKomorkiModelu()
+		{
+			// Stany średnie imienne, pierwszy miesiąc okresu firmy: Przelicz, Pokaż, model testu (węzeł komórki T9901), Wydruk:
+			// osoba z umową w tej komórce (KPKHP) jest na wydruku (procedura KPGenStanSOMc przypisuje umowę do węzła modelu).
+			DateTime od = CntrlXOkresy.okresFirmy.dataOd;
+			int lp = od.Year * 100 + od.Month, okresO = CntrlXOkresy.okresFirmy.okresO;
+			bool bylo = baza.PolDajInt("select count(*) from KPStArchS where SySlow='XKP' and LpNaliczenia=@0", lp, DbType.Int32, 4) > 0;
+			if (!bylo) baza.PolBezW("insert into KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO) values ('XKP', @0, @1, @2, @3)",
+				lp, DbType.Int32, 4, od.Year, DbType.Int32, 4, od.Month, DbType.Int32, 4, okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 990199, 'STATZUSIMIENNA', 'ANNA')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 990199, '1', 'P', @0)", od, DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, Etat) values (990199, '1', '1', @0, 'T9901', '001/001')", od, DbType.DateTime, 8);
+			baza.PolBezW("insert into XSODef (OkresO, NrDef, LpPoz, NrSegmPop, SySlowSegm, KodElem, AdresPop, LpPrez) values (@0, 9901, 1, 0, 'XSK', 'T9901', '', 1)", okresO, DbType.Int32, 4);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiSredniomiesieczneImienneXKP");
+			string[] wiersze = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmWarunkiPrezentacjiImienne warunki = Application.OpenForms.OfType<FrmWarunkiPrezentacjiImienne>().FirstOrDefault(f => f.Visible);
+				FrmStatystykiWybor wybor = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
+				Form jezyk = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWyborParametrowWydruku>().FirstOrDefault(f => f.Visible);
+				Wydruki.Prezentacja.FrmWydruk wydruk = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault(f => f.Visible);
+				if (jezyk != null) jezyk.DialogResult = DialogResult.OK;
+				else if (wydruk != null)
+				{
+					wiersze = wydruk.RaportGlowny.Tekst.ToArray();
+					wydruk.Close();
+				}
+				else if (warunki != null && krok == 2)
+				{
+					ComboBox model = Wszystkie(warunki).OfType<ComboBox>().Single(c => c.Name == "cmbModelStrukturyOrg");
+					model.SelectedIndex = model.Items.Cast<DataRowView>().ToList().FindIndex(r => Convert.ToInt32(r["NrDef"]) == 9901);
+					krok = 3;
+					warunki.BeginInvoke((Action)(() => Wszystkie(warunki).OfType<Button>().Single(b => b.Name == "btnWydruk").PerformClick()));
+				}
+				else if (warunki != null && (wiersze != null || krok++ > 100)) warunki.Close();
+				else if (wybor != null && krok < 2)
+				{
+					DataGridView siatka = wybor.Controls.OfType<DataGridView>().Single();
+					siatka.ClearSelection();
+					siatka.Rows.Cast<DataGridViewRow>().Single(w => lp.Equals(((DataRowView)w.DataBoundItem).Row["LpNaliczenia"])).Selected = true;
+					string przycisk = krok++ == 0 ? "&Przelicz" : "P&okaż";
+					wybor.BeginInvoke((Action)(() => Wszystkie(wybor).OfType<Button>().Single(b => b.Text == przycisk).PerformClick()));
+				}
+				else if (wybor != null && warunki == null && (wiersze != null || krok++ > 100)) wybor.Close();
+				if (krok > 200) zegar.Stop();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally
+			{
+				zegar.Dispose();
+				if (!bylo) foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSoS" }) baza.PolBezW("delete from " + t + " where LpNaliczenia=@0", lp, DbType.Int32, 4);
+			}
+			Assert.NotNull(wiersze);
+			Assert.Contains(wiersze, w => w.Contains("STATZUSIMIENNA ANNA"));
+		}
+
+		[Fact]
 		public void PokazOtwieraWarunkiPrezentacjiZOpisamiKryteriow()
 		{
 			// Stany dzienne → Pokaż na naliczeniu testu: okno warunków prezentacji pokazuje w listach opisy
 			// (status "Pracownik", jednostka "Osoby"), a kody zostają wartościami list; Wydruk wg typu umowy
 			// pokazuje w podglądzie tekst raportu ze stanem na dzień, a Wykres - okno wykresu.
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiDzienneXKP");
-			string[] listy = null;
+			string[] listy = null, modele = null;
 			string podglad = null, wykres = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
@@ -206,6 +268,8 @@ namespace Infra.Testy.Jednostkowe
 				}
 				else if (warunki != null && listy == null)
 				{
+					ComboBox model = (ComboBox)warunki.Controls.Find("cmbModelStrukturyOrg", true).Single();
+					modele = model.Items.Cast<object>().Select(model.GetItemText).ToArray();
 					listy = new[] { "cmdStatusZatrudnionych", "cmbJednostkaSumowania" }.Select(n => (ComboBox)warunki.Controls.Find(n, true).Single())
 						.Select(c => c.Text + "=" + c.SelectedValue).ToArray();
 					((ComboBox)warunki.Controls.Find("cmbKryteriaPodstawowe", true).Single()).SelectedValue = CntrlKPStatystyki.Kryterium2Kod;
@@ -236,6 +300,8 @@ namespace Infra.Testy.Jednostkowe
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
 			Assert.Equal(new[] { "Pracownik=P", "Osoby=O" }, listy);
+			// Kryterium podstawowe "Model struktury organizacyjnej" (pierwsze) od otwarcia okna podaje modele modułu do wyboru.
+			Assert.Contains("Model testu", modele);
 			Assert.Contains(dzien.ToShortDateString(), podglad);
 			// Wydruk ma kolumny pełno- i niepełnozatrudnionych (jak arkusz Excela), nie tylko młodocianych i emerytów.
 			Assert.Contains("Osoby pełne K", podglad);

@@ -69,9 +69,21 @@ namespace Infra.KP.Slowniki
         {
             DataGridView g = new DataGridView { Name = nazwa, Location = new Point(8, y), Size = new Size(756, wysokosc), ReadOnly = true,
                 AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
+            // Podpisy kolumn jak etykiety okien dopisywania tytułu i definicji (pola bez podpisu - nazwa pola).
+            g.DataBindingComplete += (s, e) =>
+            {
+                foreach (DataGridViewColumn k in g.Columns)
+                    if (Podpisy.ContainsKey(k.DataPropertyName)) k.HeaderText = Podpisy[k.DataPropertyName];
+            };
             Controls.Add(g);
             return g;
         }
+
+        private static readonly System.Collections.Generic.Dictionary<string, string> Podpisy = new System.Collections.Generic.Dictionary<string, string> {
+            { "KodUbZUS", "Kod" }, { "Nazwa", "Nazwa" }, { "Oper", "Operator" }, { "DataCzas", "Data zapisu" }, { "StatusUb", "Status ubezpieczonego" },
+            { "TypSkladki", "Typ składki" }, { "DataZmiany", "Data zmiany" }, { "ObowPlatnik", "Obowiązek płatnika" }, { "ObowUbezp", "Obowiązek ubezpieczonego" },
+            { "OdDnia", "Od dnia" }, { "KodDniUbezp", "Kod dni ubezpieczenia" }, { "KodSklUbezp", "Składnik ubezpieczonego" }, { "KodProcSklUbezp", "Stopa ubezpieczonego" },
+            { "KodSklPlatnik", "Składnik płatnika" }, { "KodProcSklPlatnik", "Stopa płatnika" }, { "KluczPodstawy", "Klucz podstawy" } };
 
         private string Kod()
         {

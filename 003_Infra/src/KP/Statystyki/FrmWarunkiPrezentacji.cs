@@ -635,6 +635,7 @@ namespace Infra.KP.Statystyki
             cntrl.DajJednostkiSumowaniaDzienne(dsKluczWartoscJednostkaSumowania);
             cntrl.DajStatusOsobDzienne(dSKluczWartoscStatusZatrudn);
             cntrl.DajKryteriaPodstawoweDzienne(dsKluczWartoscKryteriumPodstawowe);
+            bdsKryteriumPodstawowe_CurrentChanged(this, EventArgs.Empty); // jak CurrentChanged na .NET przy pierwszym wierszu (BindingSource Mono go nie zgłasza)
             cntrl.DajKryteriaDodatkoweDzienne(dsKluczWartoscKryteriumDodatkowe);
             // Selects the entry with an empty value, so no additional criterion is chosen at the
             // start.
@@ -675,6 +676,7 @@ namespace Infra.KP.Statystyki
             cntrl.DajJednostkiSumowaniaMiesieczne(dsKluczWartoscJednostkaSumowania);
             cntrl.DajStatusOsobMiesieczne(dSKluczWartoscStatusZatrudn);
             cntrl.DajKryteriaPodstawoweMiesieczne(dsKluczWartoscKryteriumPodstawowe);
+            bdsKryteriumPodstawowe_CurrentChanged(this, EventArgs.Empty); // jak CurrentChanged na .NET przy pierwszym wierszu (BindingSource Mono go nie zgłasza)
             cntrl.DajKryteriaDodatkoweMiesieczne(dsKluczWartoscKryteriumDodatkowe);
             cmdKryteriumDodatkowe.SelectedValue = "";
             // Monthly statistics allow only the first summing unit, so the combo is locked to it.
@@ -712,6 +714,7 @@ namespace Infra.KP.Statystyki
             cntrl.DajJednostkiSumowaniaPunktowe(dsKluczWartoscJednostkaSumowania);
             cntrl.DajStatusOsobPunktowe(dSKluczWartoscStatusZatrudn);
             cntrl.DajKryteriaPodstawowePunktowe(dsKluczWartoscKryteriumPodstawowe);
+            bdsKryteriumPodstawowe_CurrentChanged(this, EventArgs.Empty); // jak CurrentChanged na .NET przy pierwszym wierszu (BindingSource Mono go nie zgłasza)
             cntrl.DajKryteriaDodatkowePunktowe(dsKluczWartoscKryteriumDodatkowe);
             // In this mode the additional criterion is fixed to the first entry and made
             // read-only. infraCombo_ReadOnlyChanged then takes it out of the tab order.

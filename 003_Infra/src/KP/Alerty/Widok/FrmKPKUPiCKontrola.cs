@@ -45,6 +45,11 @@ namespace Infra.KP.Alerty.Widok
             grid.Size = new Size(760, 380);
             grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             grid.AllowEditing = false;
+            grid.AutoGenerateColumns = false;
+            grid.ColumnInfo = "13,1,0,0,0,85,Columns:0{Width:15;}\t1{Name:\"DataZapisu\";Caption:\"Data zapisu\";}\t2{Name:\"NrEwid\";Caption:\"Nr ewid.\";}\t"
+                + "3{Name:\"Nazwisko\";Caption:\"Nazwisko\";}\t4{Name:\"Imie1\";Caption:\"Imię\";}\t5{Name:\"TypUmowy\";Caption:\"Typ umowy\";}\t6{Name:\"NrUmowy\";Caption:\"Nr umowy\";}\t"
+                + "7{Name:\"PodstDodat\";Caption:\"Podst./dod.\";}\t8{Name:\"NrProcedury\";Caption:\"Nr procedury\";}\t9{Name:\"Komentarz256\";Caption:\"Opis błędu\";}\t"
+                + "10{Name:\"IleDni\";Caption:\"Ile dni\";}\t11{Name:\"OperKadr\";Caption:\"Operator kadr\";}\t12{Name:\"OperPlac\";Caption:\"Operator płac\";}\t";
             Button[] przyciski = { buttonPopraw, buttonEmail, buttonDrukuj, buttonZamknij };
             string[] opisy = { "Popraw dane", "Wyślij e-mail", "Drukuj", "Zamknij" };
             for (int i = 0; i < przyciski.Length; i++)

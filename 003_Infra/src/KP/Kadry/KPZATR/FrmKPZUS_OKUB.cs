@@ -108,6 +108,7 @@ namespace Infra.KP.Kadry.KPZATR
             {
                 OknaDialogowe.ErrorSzablon(ex.Message, ex);
             }
+            OknaModalne.Przywroc(); // okno okresów (nie okno wyboru pod nim) aktywne po dialogu pod Mono
             WczytanieDanychWybranejOsoby();
         }
 
