@@ -67,8 +67,9 @@ namespace Infra.Automaty
             {
                 zegar.Stop();
                 zegar.Dispose();
+                // Dispose, not Close: under a window manager Mono ignores Close while a modal window runs.
                 if (!okno.IsDisposed)
-                    okno.Close();
+                    okno.Dispose();
             };
             zegar.Start();
         }

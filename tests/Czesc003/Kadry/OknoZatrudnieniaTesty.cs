@@ -50,6 +50,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPSlUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
 			baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
+			foreach (string t in new[] { "XSOUser", "XSOWykaz", "XSODef" }) baza.PolBezW("delete from " + t + " where NrDef=32001");
 		}
 
 		MenuProgramu Menu(out PozycjaMenu poz)
@@ -321,6 +322,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				if (!(f is KPZATR_UP_ANEKS)) return false;
 				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				f.ValidateChildren(); // jak po kliknięciu przycisku okna: przyciski nie zmieniają typu zmiany
 				w = Ekran.Wiersze(Pole<Control>(f, "gridWarZatrud"));
 				f.Close();
 				return true;
@@ -393,7 +395,12 @@ namespace Infra.Testy.Jednostkowe
 			// potem okno warunków umowy (etat 1/2, bez kalendarza).
 			string[] pola = { "rodzajumowyProstySlownik", "podstawowaRadioButton", "dodatkowaRadioButton", "dataodDateEdit", "datadoDateEdit", "statusCombo" };
 			string[] zasloniete = null;
-			string pokazane = null;
+			string pokazane = null, wybor = null;
+			// Model podstawowy struktury kadr (gdy go brak): przycisk S komórki otwiera wybór elementu modelu.
+			int okres = baza.PolDajInt("select max(OkresO) from XOkresy where DataOd<=@0 and DataDo>=@0", new DateTime(DateTime.Today.Year, 2, 1), DbType.DateTime, 8);
+			baza.PolBezW("insert into XSOWykaz (NrDef, OkresO, SymbolModZal, NzDefSO, Status, Oper, DataCzas) values (32001, @0, 'NKP', 'Test', 'R', 'TEST', GetDate())", okres, DbType.Int16, 2);
+			baza.PolBezW("insert into XSODef (OkresO, NrDef, LpPoz, NrSegmPop, SySlowPop, KodPop, SySlowSegm, KodElem, AdresPop, LpPrez, IloscEtatow, Oper, DataCzas) values (@0, 32001, 1, 0, '', '', 'XSK', @1, '', 1, 0, 'TEST', GetDate())", okres, DbType.Int16, 2, "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("insert into XSOUser (OkresO, NrDef, TypModulUser, SymbolModulu, Oper, DataCzas) select @0, 32001, '0', 'NKP', 'TEST', GetDate() from dual where not exists (select 1 from XSOUser where OkresO=@0 and SymbolModulu='NKP' and TypModulUser='0')", okres, DbType.Int16, 2);
 			List<string> komunikaty = Prowadz((c, okno) =>
 			{
 				c.WywolanieKPZATR_UP(okno);
@@ -412,12 +419,29 @@ namespace Infra.Testy.Jednostkowe
 					Pole<Infra.Formy.InfraCombo>(f, "statusCombo").SelectedIndex = 1;
 					Kliknij(f, "buttonOK");
 				}
-				else if (f is KPZATR_ANEKS_DATA)
+				else if (f.Text.StartsWith("Wybór elementu modelu"))
+				{
+					// Pierwsza komórka modelu wybrana w drzewie i Wybierz: jej kod w polu komórki.
+					TreeView t = f.Controls.OfType<Infra.XInfra.UcXSOTree>().Single().TreeView;
+					t.SelectedNode = t.Nodes[0].Nodes[0];
+					wybor = ((Infra.XInfra.WezelModelu)t.SelectedNode.Tag).Kod;
+					f.AcceptButton.PerformClick();
+					return false;
+				}
+				else if (f is KPZATR_ANEKS_DATA && pokazane == null)
+				{
+					Button s = Pole<Control>(f, "komorkaProstySlStrukt").Controls.OfType<Button>().Single(b => b.Text == "S");
+					f.BeginInvoke((Action)(() => s.PerformClick()));
+					pokazane = "S";
+					return false;
+				}
+				else if (f is KPZATR_ANEKS_DATA && !Application.OpenForms.Cast<Form>().Any(o => o.Visible && o.Text.StartsWith("Wybór elementu modelu")))
 				{
 					Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuLicznik").Value = (ushort)1;
 					Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuMianownik").Value = (ushort)2;
 					// Proponowane: bez kalendarza (puste, nie "00", którego słownik nie zna) i umowa bez końca (pusty koniec, nie 01.01.1753).
 					pokazane = Pole<Control>(f, "kalendarzProstySlownik").Text + "|" + Pole<Control>(f, "okreswaznoscidoDate").Text;
+					wybor += "=" + Pole<Control>(f, "komorkaProstySlStrukt").Text;
 					Pole<Control>(f, "komorkaProstySlStrukt").Text = Pole<Control>(f, "stanowiskoProstySlStrukt").Text = "Z" + nrEwid;
 					Kliknij(f, "buttonOK");
 				}
@@ -427,6 +451,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new string[0], zasloniete);
 			Assert.Equal("|", pokazane);
+			Assert.Matches("^(.+)=\\1$", wybor ?? ""); // kod komórki wybranej w drzewie jest w polu komórki
 			string[] bledy = komunikaty.Where(k => !k.StartsWith("Uwaga: Historia zmian warunków umowy")).ToArray();
 			Assert.True(bledy.Length == 0, string.Join(" | ", bledy));
 			DataTable u = baza.PolDajDT_DA("select NrUmowy, PodstDodat, KodUmowy, DataUmowyOd from KPKUPiC where TypUmowy='1' and NrEwid=@0", nrEwid, DbType.Int32, 4);

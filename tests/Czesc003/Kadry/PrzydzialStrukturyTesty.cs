@@ -110,15 +110,19 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_XSlowSO) && p.Metoda.Name == "PokazSlownikWszystkie");
 			string przed = null, po = null;
+			string[] naglowki = null;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
 				okno.Controls.OfType<ComboBox>().Single().SelectedItem = "T9SO";
+				naglowki = Ekran.Naglowki(okno.Controls.OfType<Infra.Formy.InfraFlexGrid>().Single());
 				DSKPZATR_SlowSO.KPKUPiCSlowSORow w = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621");
 				przed = w.KodSO;
 				w.KodSO = "A2";
 				Assert.True(okno.Zapisz());
 				po = okno.Dane.KPKUPiCSlowSO.FindByNrEwidTypUmowyNrUmowy(900621, "1", "T621").KodSO;
 			});
+			Assert.Equal(new[] { "Nr ewid.", "Typ umowy", "Nr umowy", "Kod umowy", "Grupa umów", "Nazwisko i imię", "Kod", "Nazwa segmentu", "Data zmiany",
+				"Komórka", "Stanowisko służbowe" }, naglowki);
 			Assert.Equal("A1", przed);
 			Assert.Equal("A2", po);
 			Assert.Equal("A2", baza.PolDajStr("select KodSO from KPKUPiCSlowSO where NrEwid=900621 AND SySlow='T9SO' AND DataZmiany=CURDATE()"));

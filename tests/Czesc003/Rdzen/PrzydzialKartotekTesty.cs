@@ -63,7 +63,16 @@ namespace Infra.Testy.Jednostkowe
 					krok = 2;
 					var g = okno.GridOknoWyboruKP;
 					for (int i = g.Rows.Fixed; i < g.Rows.Count; i++)
-						if (Convert.ToInt32(g[i, "NrEwid"]) == 9403) { osobaWOknie = true; g[i, "_Przydziel"] = true; }
+						if (Convert.ToInt32(g[i, "NrEwid"]) == 9403)
+						{
+							// Pole "Przydziel" zaznaczone kliknięciem (w edycji komórki), bez wyjścia z komórki przed "Zapisz przydział".
+							osobaWOknie = true;
+							DataGridView d = g.Controls.OfType<DataGridView>().Single();
+							d.CurrentCell = d.Rows[i - g.Rows.Fixed].Cells[g.Cols["_Przydziel"].Index - g.Cols.Fixed];
+							d.BeginEdit(true);
+							((IDataGridViewEditingCell)d.CurrentCell).EditingCellFormattedValue = true;
+							d.NotifyCurrentCellDirty(true);
+						}
 					okno.Controls.Find("toolOknoWyboruKP", true).OfType<ToolStrip>().Single().Items["toolstripbuttonZapisz"].PerformClick();
 					okno.Close();
 				}

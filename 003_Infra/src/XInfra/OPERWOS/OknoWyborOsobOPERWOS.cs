@@ -59,6 +59,7 @@ namespace Infra.XInfra.OPERWOS
                 try
                 {
                     Validate();
+                    GridOknoWyboruKP.FinishEditing(); // zaznaczenie w edytowanej komórce (Mono nie kończy edycji siatki przy Validate)
                     ctrl.ZapiszZmiany(LoginOperatora, RodzajOperatora);
                     OdswiezOkno();
                 }

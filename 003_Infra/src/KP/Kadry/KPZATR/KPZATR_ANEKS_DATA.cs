@@ -456,6 +456,7 @@ namespace Infra.KP.Kadry.KPZATR
             // Both fields must be set before the base call, because ReferencjaCtrl and
             // UprawnieniaOperatora read them.
             referencjaCtrl = refctrlKPZATRUPANEKS = referencjaCtrl_par;
+            uprawnienia = UprawnieniaOperatora;
             // The remembered set lives in CtrlKPZATR, outside this window, so a set saved in one
             // dialog can be reapplied in a later one.
             buttonPowtorzZestaw.Enabled = CtrlKPZATR.WarZatrud_KPZATRANEKS.DaneReady;

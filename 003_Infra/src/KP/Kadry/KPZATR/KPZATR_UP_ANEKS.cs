@@ -251,6 +251,8 @@ namespace Infra.KP.Kadry.KPZATR
             bindingZmien = new Binding("Enabled", bindsourceWarZatrud, "TypZmiany");
             bindingZmien.Format += new ConvertEventHandler(ButtonZmienEnableDisable);
             bindingZmien.Parse += new ConvertEventHandler(ButtonZmienEnableDisable);
+            // Mono oddaje Enabled przycisku do źródła przy każdej walidacji (wpisywał True/False w typ zmiany).
+            bindingUsun.DataSourceUpdateMode = bindingPodglad.DataSourceUpdateMode = bindingZmien.DataSourceUpdateMode = DataSourceUpdateMode.Never;
 
 
             WarZatrudBindingsONOFF(StanWarZatrudBindings.ON);

@@ -29,6 +29,11 @@ namespace Infra.KP.Kadry.KPZATR_XSlowSO
             : base(upr, tryb, "Przydział osób do segmentu struktury organizacyjnej", new[] { "KodSO" }, "przydziałów umów do segmentów")
         {
             this.cntrl = cntrl;
+            // podpisy kolumn jak na wydruku okna (FrmKPZATR_XSlowSO_Wydruk)
+            foreach (string[] k in new[] { new[] { "NrEwid", "Nr ewid." }, new[] { "TypUmowy", "Typ umowy" }, new[] { "NrUmowy", "Nr umowy" }, new[] { "KodUmowy", "Kod umowy" },
+                new[] { "PodstDodat", "Grupa umów" }, new[] { "ImieNazwisko", "Nazwisko i imię" }, new[] { "KodSO", "Kod" }, new[] { "NazwaSkrSO", "Nazwa segmentu" },
+                new[] { "DataZmianySO", "Data zmiany" }, new[] { "Komorka", "Komórka" }, new[] { "StanowPr", "Stanowisko służbowe" } })
+                ds.KPKUPiCSlowSO.Columns[k[0]].Caption = k[1];
             Label lblSlownik = new Label();
             this.cmbSlownik = new ComboBox();
             lblSlownik.Text = "Słownik:";
