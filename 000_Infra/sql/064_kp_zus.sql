@@ -276,6 +276,15 @@ BEGIN
     INSERT INTO KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO, Oper, DataCzas)
     SELECT 'XKP', pLp, pRok, pMiesiac, (SELECT MIN(OkresO) FROM XOkresy WHERE DataOd <= vDo AND DataDo >= vDo), pOper, NOW(3);
 END //
+-- Kod elementu słownika segmentu, do którego należy umowa stanu: zakład, komórka, stanowisko i system płacy ze stanu,
+-- inne słowniki z ostatniej zmiany KPKUPiCSlowSO okresu do daty.
+CREATE OR REPLACE FUNCTION KPKodSOStanu(pSegm varchar(60), pZaklad varchar(10), pKomorka varchar(20), pStanow varchar(20), pSysW varchar(10),
+    pNrEwid int, pTypUmowy char(1), pNrUmowy varchar(20), pOkresO int, pData datetime) RETURNS varchar(60) READS SQL DATA
+BEGIN
+    RETURN CASE pSegm WHEN 'XSZ' THEN pZaklad WHEN 'XSK' THEN pKomorka WHEN 'XSS' THEN pStanow WHEN 'XSW' THEN pSysW
+        ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = pNrEwid AND s.TypUmowy = pTypUmowy AND s.NrUmowy = pNrUmowy
+            AND s.OkresO = pOkresO AND s.SySlow = pSegm AND s.DataZmiany <= pData ORDER BY s.DataZmiany DESC LIMIT 1) END;
+END //
 -- Przypisania umów stanu do węzłów modelu struktury NrDef (XSODef, korzeń z pustym AdresPop, dziecko pod pasującym
 -- rodzicem): zakład, komórka, stanowisko i system płacy ze stanu, inne słowniki z ostatniej zmiany KPKUPiCSlowSO do daty.
 CREATE OR REPLACE PROCEDURE KPGenStanSOData(pData datetime, pNrDef int, pOkresO int)
@@ -285,19 +294,13 @@ BEGIN
     WITH RECURSIVE w AS (
         SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, d.SySlowSegm, d.KodElem, d.LpPrez, CAST('' AS CHAR(200)) AS AdresPop
         FROM KPStZatrD z JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND IFNULL(d.AdresPop, '') = ''
-        WHERE z.SySlow = 'XKP' AND z.DataStanu = pData AND d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
-            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
-            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= pData
-            ORDER BY s.DataZmiany DESC LIMIT 1) END
+        WHERE z.SySlow = 'XKP' AND z.DataStanu = pData AND d.KodElem = KPKodSOStanu(d.SySlowSegm, z.Zaklad, z.Komorka, z.StanowPr, z.SysWynagr, z.NrEwid, z.TypUmowy, z.NrUmowy, pOkresO, pData)
         UNION ALL
         SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, d.SySlowSegm, d.KodElem, d.LpPrez, d.AdresPop
         FROM w JOIN KPStZatrD z ON z.SySlow = 'XKP' AND z.DataStanu = pData AND z.NrEwid = w.NrEwid AND z.TypUmowy = w.TypUmowy
             AND z.NrUmowy = w.NrUmowy
         JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND d.AdresPop = CONCAT(w.AdresPop, w.SySlowSegm, RPAD(w.KodElem, 7, ' '))
-        WHERE d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
-            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
-            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= pData
-            ORDER BY s.DataZmiany DESC LIMIT 1) END
+        WHERE d.KodElem = KPKodSOStanu(d.SySlowSegm, z.Zaklad, z.Komorka, z.StanowPr, z.SysWynagr, z.NrEwid, z.TypUmowy, z.NrUmowy, pOkresO, pData)
     )
     SELECT 'XKP', pData, pNrDef, NrEwid, TypUmowy, NrUmowy, SySlowSegm, KodElem, LpPrez, AdresPop FROM w;
 END //
@@ -309,19 +312,13 @@ BEGIN
     WITH RECURSIVE w AS (
         SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, z.DataZmiany, d.SySlowSegm, d.KodElem, d.LpPrez, CAST('' AS CHAR(200)) AS AdresPop
         FROM KPStZatrS z JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND IFNULL(d.AdresPop, '') = ''
-        WHERE z.SySlow = 'XKP' AND z.LpNaliczenia = pLp AND d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
-            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
-            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= vDo
-            ORDER BY s.DataZmiany DESC LIMIT 1) END
+        WHERE z.SySlow = 'XKP' AND z.LpNaliczenia = pLp AND d.KodElem = KPKodSOStanu(d.SySlowSegm, z.Zaklad, z.Komorka, z.StanowPr, z.SysWynagr, z.NrEwid, z.TypUmowy, z.NrUmowy, pOkresO, vDo)
         UNION ALL
         SELECT z.NrEwid, z.TypUmowy, z.NrUmowy, z.DataZmiany, d.SySlowSegm, d.KodElem, d.LpPrez, d.AdresPop
         FROM w JOIN KPStZatrS z ON z.SySlow = 'XKP' AND z.LpNaliczenia = pLp AND z.NrEwid = w.NrEwid AND z.TypUmowy = w.TypUmowy
             AND z.NrUmowy = w.NrUmowy AND z.DataZmiany = w.DataZmiany
         JOIN XSODef d ON d.OkresO = pOkresO AND d.NrDef = pNrDef AND d.AdresPop = CONCAT(w.AdresPop, w.SySlowSegm, RPAD(w.KodElem, 7, ' '))
-        WHERE d.KodElem = CASE d.SySlowSegm WHEN 'XSZ' THEN z.Zaklad WHEN 'XSK' THEN z.Komorka
-            WHEN 'XSS' THEN z.StanowPr WHEN 'XSW' THEN z.SysWynagr ELSE (SELECT s.KodSO FROM KPKUPiCSlowSO s WHERE s.NrEwid = z.NrEwid
-            AND s.TypUmowy = z.TypUmowy AND s.NrUmowy = z.NrUmowy AND s.OkresO = pOkresO AND s.SySlow = d.SySlowSegm AND s.DataZmiany <= vDo
-            ORDER BY s.DataZmiany DESC LIMIT 1) END
+        WHERE d.KodElem = KPKodSOStanu(d.SySlowSegm, z.Zaklad, z.Komorka, z.StanowPr, z.SysWynagr, z.NrEwid, z.TypUmowy, z.NrUmowy, pOkresO, vDo)
     )
     SELECT 'XKP', pLp, pNrDef, NrEwid, TypUmowy, NrUmowy, DataZmiany, SySlowSegm, KodElem, LpPrez, AdresPop FROM w;
 END //
