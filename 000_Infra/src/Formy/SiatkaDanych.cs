@@ -140,6 +140,16 @@ namespace Infra.Formy
 			return element != null && element.IsNew && wartosciPoczatkowe != null && element.Row.ItemArray.SequenceEqual(wartosciPoczatkowe);
 		}
 
+		/// <summary>Siatka pokazuje tylko podane pola, pod podanymi nagłówkami. Ustawiane po każdym związaniu, bo Mono tworzy
+		/// kolumny związanej siatki na nowo, gdy okno się pokazuje.</summary>
+		public static void PokazujKolumny(DataGridView siatka, string[] pola, string[] naglowki)
+		{
+			siatka.DataBindingComplete += delegate
+			{
+				foreach (DataGridViewColumn c in siatka.Columns) { int k = Array.IndexOf(pola, c.Name); c.Visible = k >= 0; if (k >= 0) c.HeaderText = naglowki[k]; }
+			};
+		}
+
 		/// <summary>Klik w nagłówek wiersza przenosi na ten wiersz bieżącą komórkę, jak na .NET Framework (Mono tylko go zaznacza).</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{

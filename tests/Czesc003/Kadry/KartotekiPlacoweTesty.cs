@@ -4,6 +4,7 @@
 // zasiłek wyrównania do minimum (minimum 1000 za cały miesiąc, wypłacone 400 - wyrównanie 600).
 // Wiersze własne testu: osoba 900731, składniki T9Z (zasiłek) i T9R (wyrównanie). Okna potrzebują ekranu (Xvfb).
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -72,6 +73,10 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 		}
 
+		static ToolStripButton[] Karty(Form wybor) { return wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().ToArray(); }
+
+		static void Klik(Form wybor, string karta) { wybor.BeginInvoke((Action)(() => Karty(wybor).Single(b => b.Text == karta).PerformClick())); }
+
 		[Fact]
 		public void OknoWyboruPokazujeSkladnikiStaleWybranejOsoby()
 		{
@@ -79,34 +84,45 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli)"
 				+ " values (900731, '1', 'T731', 'T9S', 1, '2030-01-01', 4321.50, 'PLN', 0, '', 0)");
 			string[] przyciski = null, stale = null;
+			List<string> naglowki = new List<string>();
 			bool kartaNadOknemWyboru = false;
 			int krok = 0;
+			// Karty otwierane kolejno z okna wyboru (po swoich oknach warunków): składniki stałe, podatkowa, zasiłkowa, zarobkowa.
+			string[] kolejne = { "Stałe\nskładniki płac", "Karta\npodatkowa", "Karta\nzasiłkowa", "Karta\nzarobkowa" };
 			Uruchom<Form>("PokazPlacoweKartoteki", f =>
 			{
 				FrmWyborOsobKPPLA wybor = Application.OpenForms.OfType<FrmWyborOsobKPPLA>().FirstOrDefault();
-				Infra.KP.Kadry.KPPLA_STALE.FrmPlaStaleWarPocz warunki = Application.OpenForms.OfType<Infra.KP.Kadry.KPPLA_STALE.FrmPlaStaleWarPocz>().FirstOrDefault(o => o.Visible);
-				Infra.KP.Kadry.KPPLA_STALE.FrmPlaStale karta = Application.OpenForms.OfType<Infra.KP.Kadry.KPPLA_STALE.FrmPlaStale>().FirstOrDefault(o => o.Visible);
+				Form warunki = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && o.GetType().Name.EndsWith("WarPocz"));
+				Infra.KP.Wspolne.Widok.FrmDaneWKontekscie karta = Application.OpenForms.OfType<Infra.KP.Wspolne.Widok.FrmDaneWKontekscie>().FirstOrDefault(o => o.Visible);
 				if (karta != null)
 				{
-					stale = karta.Dane.KPStaleSkladniki.Select(r => r.NrUmowy + " " + r.KodSkladnika + " " + r.Wartosc).ToArray();
-					// Mono aktywuje z powrotem okno modalne, gdy aktywowane okno ma ten sam kontekst pętli co ono.
-					var kontekst = typeof(Form).GetField("context", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-					kartaNadOknemWyboru = kontekst.GetValue(karta) != kontekst.GetValue(wybor);
+					naglowki.Add(string.Join("|", Ekran.Naglowki(new[] { "gridStale", "gridPodatki", "gridZasilki", "gridZarobki" }.SelectMany(n => karta.Controls.Find(n, true)).Single())));
+					if (karta is Infra.KP.Kadry.KPPLA_STALE.FrmPlaStale st)
+					{
+						stale = st.Dane.KPStaleSkladniki.Select(r => r.NrUmowy + " " + r.KodSkladnika + " " + r.Wartosc).ToArray();
+						// Mono aktywuje z powrotem okno modalne, gdy aktywowane okno ma ten sam kontekst pętli co ono.
+						var kontekst = typeof(Form).GetField("context", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+						kartaNadOknemWyboru = kontekst.GetValue(karta) != kontekst.GetValue(wybor);
+					}
 					karta.Close();
-					wybor.Close();
+					if (krok == kolejne.Length) { wybor.Close(); return true; }
+					Klik(wybor, kolejne[krok++]);
 					return true;
 				}
-				if (warunki != null) { warunki.WybranySkladnik = ""; warunki.DialogResult = DialogResult.OK; return true; }
+				if (warunki != null) { if (warunki is Infra.KP.Kadry.KPPLA_STALE.FrmPlaStaleWarPocz w) w.WybranySkladnik = ""; warunki.DialogResult = DialogResult.OK; return true; }
 				if (wybor == null || !wybor.Visible || krok > 0) return false;
 				krok = 1;
-				ToolStripButton[] karty = wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().ToArray();
-				przyciski = karty.Select(b => b.Text).ToArray();
+				przyciski = Karty(wybor).Select(b => b.Text).ToArray();
 				Infra.Formy.InfraFlexGrid osoby = wybor.Controls.Find("gridOknoWyboruKP", true).OfType<Infra.Formy.InfraFlexGrid>().Single();
 				osoby.Row = Enumerable.Range(osoby.Rows.Fixed, osoby.Rows.Count - osoby.Rows.Fixed)
 					.Single(i => Convert.ToInt32(((DataRowView)osoby.Rows[i].DataSource)["NrEwid"]) == 900731);
-				wybor.BeginInvoke((Action)(() => karty.Single(b => b.Text == "Stałe\nskładniki płac").PerformClick()));
+				Klik(wybor, kolejne[0]);
 				return true;
 			});
+			// Siatki kart: nagłówki z etykiet okien i wydruków kart, bez pól pomocniczych.
+			Assert.Equal(new[] { "Składnik|Od dnia|Data do|Wartość|Waluta|Kategoria",
+				"Data przychodu|Kod przychodu|Typ podatku|Kwota przychodu|Koszty uzyskania|Ulga - kwota|Składki ZUS|Odliczenie NFZ|Stopa podatku|Podatek pobrany|Podatek zaniechany",
+				"Okres|do|Zasiłek|Dni|Stawka|Kwota", "Rejestr|Rok|Miesiąc|Nr|Komórka|Etap" }, naglowki);
 			Assert.Contains("Karta\npodatkowa", przyciski);
 			Assert.Contains("Karta\nzasiłkowa", przyciski);
 			Assert.Matches(@"^T731 T9S 4321[.,]50$", Assert.Single(stale));

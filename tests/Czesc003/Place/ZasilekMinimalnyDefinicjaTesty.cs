@@ -73,7 +73,7 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void DefinicjaDopisujePowiazanieZasilkuZWyrownaniem()
 		{
-			string[] kody = null;
+			string[] kody = null, naglowki = null;
 			bool zamkniete = false;
 			Otworz(okno =>
 			{
@@ -87,6 +87,7 @@ namespace Infra.Testy.Jednostkowe
 				zasilek.Focus();
 				zasilek.SelectedValue = "T8Z";
 				((Button)okno.Controls.Find("btnOK", true).Single()).PerformClick();
+				naglowki = Ekran.Naglowki(okno.Controls.Find("flexG", true).Single());
 				// Dopisz i OK bez wyboru: odmowa, potem Zamknij zamyka okno.
 				((Button)okno.Controls.Find("btnDopisz", true).Single()).PerformClick();
 				zasilek.SelectedIndex = wyrownanie.SelectedIndex = -1;
@@ -95,6 +96,8 @@ namespace Infra.Testy.Jednostkowe
 				zamkniete = !okno.Visible;
 			});
 			Assert.Contains("T8R", kody);
+			// Siatka powiązań: nagłówki z etykiet pól okna, nie nazwy pól danych.
+			Assert.Equal(new[] { "Kod zasiłku wypłaconego do wyrównania", "Nazwa składnika", "Kod składnika wyrównania do wyliczenia", "Nazwa składnika" }, naglowki);
 			Assert.True(zamkniete);
 			Assert.Equal(1, baza.PolDajInt("select count(*) from XSlSkPlPowiazania where KodSkladnika='T8Z' AND TypPowiazania='02' AND KodSkladnikaPowiazanego='T8R'"));
 		}

@@ -46,8 +46,8 @@ namespace Infra.KP.RaportyPlacowe
             dgKolumny.DataSource = dsDefinicja.KPRaportyKolumny;
             dgKolumny.DefaultValuesNeeded += (s, e) => e.Row.Cells[0].Value = (short)(dsDefinicja.KPRaportyKolumny.Count + 1);
             string[] kolumny = { "NrRaportu", "TytulRaportu", "Prywatny" }, naglowki = { "Numer raportu", "Tytuł", "Prywatny" };
-            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: widoczność i nagłówki (etykiety okna i warunków wydruku) po każdym związaniu.
-            dgRaporty.DataBindingComplete += delegate { foreach (DataGridViewColumn c in dgRaporty.Columns) { int k = Array.IndexOf(kolumny, c.Name); c.Visible = k >= 0; if (k >= 0) c.HeaderText = naglowki[k]; } };
+            // widoczne pola i nagłówki (etykiety okna i warunków wydruku)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(dgRaporty, kolumny, naglowki);
             dgRaporty.DataSource = dsWykaz.KPRaportyTytuly;
             dgRaporty.SelectionChanged += (s, e) => WczytajWybrany();
 

@@ -44,8 +44,8 @@ namespace Infra.KP.Slowniki
             grid.DoubleClick += (s, e) => { if (buttonOK.Visible) Wybierz(); };
             Controls.Add(grid);
             string[] etykiety = { "Kod", "Nazwa", "Nazwa skrócona", "Lokalizacja" }, kolumny = { "Kod", "Nazwa", "NazwaSkr", "Lokalizacja" };
-            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: widoczność i nagłówki (etykiety pól) po każdym związaniu.
-            grid.DataBindingComplete += delegate { foreach (DataGridViewColumn c in grid.Columns) { int k = Array.IndexOf(kolumny, c.Name); c.Visible = k >= 0; if (k >= 0) c.HeaderText = etykiety[k]; } };
+            // widoczne pola i nagłówki (etykiety pól)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, etykiety);
             TextBox[] pola = { textKod = new TextBox(), textNazwa = new TextBox(), textNazwaSkr = new TextBox(), textLokalizacja = new TextBox() };
             int[] dlugosci = { 7, 100, 35, 100 };
             for (int i = 0; i < pola.Length; i++)

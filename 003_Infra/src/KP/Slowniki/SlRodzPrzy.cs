@@ -38,8 +38,8 @@ namespace Infra.KP.Slowniki
             bs.Sort = "KodPrzych";
             bs.CurrentChanged += (s, e) => Pokaz();
             string[] kolumny = { "KodPrzych", "Nazwa", "RejestrLP", "TypKUP", "TypPodatku" }, etykiety = { "Kod przychodu", "Nazwa", "Rejestr wypłat", "Koszty uzyskania", "Podatek" };
-            // Mono tworzy kolumny siatki na nowo, gdy okno się pokazuje: widoczność i nagłówki (etykiety pól) po każdym związaniu.
-            grid.DataBindingComplete += delegate { foreach (DataGridViewColumn c in grid.Columns) { int k = Array.IndexOf(kolumny, c.Name); c.Visible = k >= 0; if (k >= 0) c.HeaderText = etykiety[k]; } };
+            // widoczne pola i nagłówki (etykiety pól)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, etykiety);
             grid.DataSource = bs;
             Pokaz();
         }

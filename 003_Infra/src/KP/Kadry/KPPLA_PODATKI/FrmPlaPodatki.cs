@@ -23,6 +23,9 @@ namespace Infra.KP.Kadry.KPPLA_PODATKI
         {
             Text = "Karta podatkowa";
             cntrl = new CntrlKPPla(kontekst.Uprawnienia);
+            string[] kolumny = { "DataPrzychodu", "KodPrzych", "TypPodatku", "Przychod", "KosztyUzyskania", "Ulga", "SkladkiZUS", "SkladkiUZOdlicz", "StopaPodatku", "PodatekPobrany", "PodatekZaniechany" }, etykiety = { "Data przychodu", "Kod przychodu", "Typ podatku", "Kwota przychodu", "Koszty uzyskania", "Ulga - kwota", "Składki ZUS", "Odliczenie NFZ", "Stopa podatku", "Podatek pobrany", "Podatek zaniechany" };
+            // widoczne pola i nagłówki (etykiety okna edycji zapisu podatkowego)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, etykiety);
             panelFormularz.Controls.Add(grid);
             Load += delegate { Wczytaj(); };
         }

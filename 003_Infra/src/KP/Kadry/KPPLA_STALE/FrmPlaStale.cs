@@ -24,6 +24,9 @@ namespace Infra.KP.Kadry.KPPLA_STALE
         {
             Text = "Kartoteka składników stałych";
             cntrl = new CntrlKPPla(kontekst.Uprawnienia);
+            string[] kolumny = { "KodSkladnika", "OdDnia", "DoDnia", "Wartosc", "SyWaluty", "Kategor" }, etykiety = { "Składnik", "Od dnia", "Data do", "Wartość", "Waluta", "Kategoria" };
+            // widoczne pola i nagłówki (etykiety okna dopisania i wydruku składników stałych)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, etykiety);
             panelFormularz.Controls.Add(grid);
             FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
             Button btnDopisz = new Button { Name = "btnDopisz", Text = "Dopisz", AutoSize = true };

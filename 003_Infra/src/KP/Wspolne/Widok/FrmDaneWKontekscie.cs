@@ -41,13 +41,14 @@ namespace Infra.KP.Wspolne.Widok
 			panelFormularz = new Panel { Dock = DockStyle.Fill };
 			panelNazwiskoImiona = new Panel { Dock = DockStyle.Top, Height = 100 };
 			groupNazwiskoImiona = new GroupBox { Dock = DockStyle.Fill, Text = "Osoba" };
-			labelNrEwid = new Label { Text = "Nr ewid.", Left = 8, Top = 20, AutoSize = true };
-			txtNrEwid = new TextBox { Left = 70, Top = 17, Width = 70, ReadOnly = true };
-			labelNazwisko = new Label { Text = "Nazwisko", Left = 150, Top = 20, AutoSize = true };
-			txtNazwisko = new TextBox { Left = 215, Top = 17, Width = 160, ReadOnly = true };
-			labelImiona = new Label { Text = "Imiona", Left = 385, Top = 20, AutoSize = true };
-			txtImie1 = new TextBox { Left = 435, Top = 17, Width = 110, ReadOnly = true };
-			txtImie2 = new TextBox { Left = 550, Top = 17, Width = 110, ReadOnly = true };
+			// trzy wiersze jak nagłówek osoby okna wybranej osoby (OknoWybranaOsobaXKOP); karty stawiają swoje pola od x=542
+			labelNrEwid = new Label { Text = "Nr ewid.", Left = 13, Top = 24, AutoSize = true };
+			txtNrEwid = new TextBox { Left = 105, Top = 21, Width = 100, ReadOnly = true };
+			labelNazwisko = new Label { Text = "Nazwisko", Left = 13, Top = 49, AutoSize = true };
+			txtNazwisko = new TextBox { Left = 105, Top = 45, Width = 396, ReadOnly = true };
+			labelImiona = new Label { Text = "Imiona", Left = 13, Top = 74, AutoSize = true };
+			txtImie1 = new TextBox { Left = 105, Top = 71, Width = 195, ReadOnly = true };
+			txtImie2 = new TextBox { Left = 306, Top = 71, Width = 195, ReadOnly = true };
 			infraFormExtender = new InfraFormExtender { Visible = false };
 			groupNazwiskoImiona.Controls.AddRange(new Control[] { labelNrEwid, txtNrEwid, labelNazwisko, txtNazwisko, labelImiona, txtImie1, txtImie2, infraFormExtender });
 			panelNazwiskoImiona.Controls.Add(groupNazwiskoImiona);
