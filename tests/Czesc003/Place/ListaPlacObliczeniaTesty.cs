@@ -224,7 +224,7 @@ namespace Infra.Testy.Jednostkowe
 			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
 			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
 			string doWyplaty = null, pasekOsoby = null;
-			string[] naglowki = null, przykryte = null;
+			string[] naglowki = null, przykryte = null, skladniki = null;
 			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(upr, new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
 			{
 				okno.Show();
@@ -234,6 +234,7 @@ namespace Infra.Testy.Jednostkowe
 				oblicz.PerformClick();
 				doWyplaty = okno.Controls.Find("txtDoWyplaty", true).Single().Text;
 				naglowki = Ekran.Naglowki(okno.Controls.Find("dg", true).Single()).Concat(Ekran.Naglowki(okno.Controls.Find("dgPrzelewy", true).Single())).ToArray();
+				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
 				Control komorka = okno.Controls.Find("label1", true).Single();
 				przykryte = komorka.Parent.Controls.Cast<Control>().Where(c => c != komorka && c.Visible && c.Bounds.IntersectsWith(komorka.Bounds)).Select(c => c.Name).ToArray();
 				// Pasek osoby przyciskiem Drukuj (RptPasekJednejOsoby w podglądzie wydruku).
@@ -255,6 +256,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Kod składnika", "Nazwa składnika", "Opis", "Brutto", "Potrącenia", "Dodatki", "Inne",
 				"Odbiorca", "Rachunek", "Przelew", "Gotówka", "Tytuł przelewu", "Data przelewu" }, naglowki);
 			Assert.Empty(przykryte);
+			// Kwoty składników jak sumy okna ("0.00").
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikStaly + @"\|.*\|5000[.,]00\|"));
 			Assert.Matches(@"Testowa Lista[\s\S]*Płaca zasadnicza\s+5[ ,.\u00a0]?000[.,]00[\s\S]*Gotówka PLN:\s+5[ ,.\u00a0]?550[.,]00", pasekOsoby);
 
 			// Algorytm 1: 10 godzin razy waga "WE * 75" (etat 1/1) = 750; netto = brutto (klucz 0000002) - potrącenia (0000003).
