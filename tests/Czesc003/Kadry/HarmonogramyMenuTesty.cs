@@ -124,8 +124,8 @@ namespace Infra.Testy.Jednostkowe
 			string kom = "KN" + los;
 			Action usun = () =>
 			{
-				foreach (string t in new[] { "KPCzPBilans", "KPKHP", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid=@0", ewid, DbType.Int32, 4);
-				baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=@0", ewid, DbType.Int32, 4);
+				foreach (string t in new[] { "KPCzPBilans", "KPHarmCzP", "KPCzPEwid", "KPKHP", "KPKUPiC" }) baza.PolBezW("delete from " + t + " where NrEwid IN (@0, @0 + 1)", ewid, DbType.Int32, 4);
+				baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid IN (@0, @0 + 1)", ewid, DbType.Int32, 4);
 				baza.PolBezW("delete from KPKalenDaty where NrKal=@0", nrKal, DbType.Int32, 4);
 				baza.PolBezW("delete from KPSlKalen where NrKal=@0", nrKal, DbType.Int32, 4);
 				baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' AND Kod=@0", kom, DbType.AnsiString, 10);
@@ -140,6 +140,13 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'TN1', 'P', 'NO', '2003-01-01')", ewid, DbType.Int32, 4);
 				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Kalendarz) values (@0, '1', 'TN1', '2003-01-01', 'U', @1, @2)",
 					ewid, DbType.Int32, 4, kom, DbType.AnsiString, 10, nrKal, DbType.Int32, 4);
+				// osoba z umową w kalendarzu i otwartym harmonogramem, bez bilansu miesiąca: bilans liczony przy wydruku
+				baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', @0 + 1, 'Kartowa', 'Iga')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0 + 1, 'TN3', 'P', 'NO', '2003-01-01')", ewid, DbType.Int32, 4);
+				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Kalendarz) values (@0 + 1, '1', 'TN3', '2003-01-01', 'U', @1, @2)",
+					ewid, DbType.Int32, 4, kom, DbType.AnsiString, 10, nrKal, DbType.Int32, 4);
+				baza.PolBezW("insert into KPHarmCzP (TypUmowy, NrEwid, NrUmowy, DataDD, OkresR, NrKal, GodzNomin, RodzajDnia, Zamkniety) values ('1', @0 + 1, 'TN3', '2003-03-03', 1, @1, 8, 'R', 0)",
+					ewid, DbType.Int32, 4, nrKal, DbType.Int32, 4);
 				// druga umowa bez kalendarza i bez otwartej karty pracy (jak wpisana w oknie umów): nie wchodzi do bilansu
 				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'TN2', 'P', 'NO', '2003-02-01')", ewid, DbType.Int32, 4);
 				baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz) values (@0, '1', 'TN2', '2003-02-01', 'U', 0)", ewid, DbType.Int32, 4);
@@ -177,6 +184,7 @@ namespace Infra.Testy.Jednostkowe
 			int nrEwid;
 			string podglad = DrukujBilans("HR_WYDRUKI_CZB", "Wydruk bilansu czasu pracy w godzinach", out nrEwid);
 			Assert.Contains("Pracownik: " + nrEwid + " Nadgodzinowa Ela", podglad);
+			Assert.Contains("Pracownik: " + (nrEwid + 1) + " Kartowa Iga", podglad);
 			Assert.Matches(@"2003-03\s+1\s+168[.,]00\s+170[.,]15\s+1[.,]30\s+8[.,]00\s+2[.,]15\s+0[.,]00\s+2[.,]15", podglad);
 		}
 

@@ -239,6 +239,7 @@ namespace Infra.Testy.Jednostkowe
 			MenuProgramu menu = Menu(out poz);
 			Dictionary<Form, DateTime> obsluzone = new Dictionary<Form, DateTime>();
 			List<string> komunikaty = new List<string>();
+			string[] wiersze = null;
 			// Okno aneksów (przycisk Aneksy): Dopisz otwiera okno aneksu, w nim data w okresie obrachunkowym bieżącego roku
 			// i nowy etat, OK; okno, które po kliknięciu nie zamyka się w 5 s, jest zamykane (komunikaty mówią dlaczego).
 			Timer obsluga = new Timer { Interval = 200 };
@@ -272,7 +273,7 @@ namespace Infra.Testy.Jednostkowe
 					obsluzone.Add(f, DateTime.Now);
 				}
 				Form aneksy = Application.OpenForms.OfType<KPZATR_UP_ANEKS>().FirstOrDefault(f => f.Visible);
-				if (aneksy != null && obsluzone.Keys.Any(f => f is KPZATR_ANEKS_DATA && !f.Visible)) aneksy.Close();
+				if (aneksy != null && obsluzone.Keys.Any(f => f is KPZATR_ANEKS_DATA && !f.Visible)) { wiersze = Ekran.Wiersze(Pole<Control>(aneksy, "gridWarZatrud")); aneksy.Close(); }
 			};
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
@@ -303,6 +304,8 @@ namespace Infra.Testy.Jednostkowe
 			DataTable h = baza.PolDajDT_DA("select DataZmiany, TypZmiany, Etat from KPKHP where NrEwid=@0 order by DataZmiany", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "2024-01-01 U 001/002", DateTime.Today.Year + "-01-02 A 003/004" },
 				h.Rows.Cast<DataRow>().Select(r => ((DateTime)r["DataZmiany"]).ToString("yyyy-MM-dd") + " " + r["TypZmiany"] + " " + r["Etat"]).ToArray());
+			// Siatka okna po zapisie aneksu: bez daty ważności (Ważna do) pusto, jak w bazie.
+			Assert.Equal(new[] { "02.01." + DateTime.Today.Year + "|A|", "01.01.2024|U|" }, wiersze.Select(x => string.Join("|", x.Split('|').Take(3))).ToArray());
 		}
 
 		[Fact]

@@ -154,9 +154,17 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZATR_StKosz) && p.Metoda.Name == "PokazSlownikWszystkie");
 			string przed = null, po = null;
 			string[] naglowki = null;
+			DialogResult poDwukliku = DialogResult.Abort;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
-				naglowki = Ekran.Naglowki(okno.Controls.OfType<Infra.Formy.InfraFlexGrid>().Single());
+				Infra.Formy.InfraFlexGrid g = okno.Controls.OfType<Infra.Formy.InfraFlexGrid>().Single();
+				naglowki = Ekran.Naglowki(g);
+				// Dwuklik w komórkę konta (kursor nad nią) zaczyna edycję, nie zamyka okna.
+				g.Row = g.Rows.Fixed;
+				System.Drawing.Rectangle k = g.GetCellRect(g.Row, g.Cols["KontoKosztow"].Index, true);
+				Cursor.Position = g.PointToScreen(new System.Drawing.Point(k.X + 5, k.Y + 5));
+				typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(g, new object[] { EventArgs.Empty });
+				poDwukliku = okno.DialogResult;
 				DSKPZATR_StKosz.KPKUPiCStKoszRow w = okno.Dane.KPKUPiCStKosz.FindByNrEwidTypUmowyNrUmowy(900611, "1", "T611");
 				przed = w.KontoKosztow + " " + w.SyStan;
 				w.KontoKosztow = "502-V611";
@@ -165,6 +173,7 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.Equal(new[] { "Nr ewid.", "Typ umowy", "Nr umowy", "Kod umowy", "Podst./dod.", "Nazwisko i imię", "Komórka", "Stanowisko pracy", "Data zmiany",
 				"Konto kosztów", "Zakład", "Stanowisko kosztów", "Zlecenie" }, naglowki);
+			Assert.Equal(DialogResult.None, poDwukliku);
 			Assert.Equal("501-V611 ST611", przed);
 			Assert.Equal("502-V611", po);
 			KPKUPiCStKosz.SetBaza(baza);

@@ -42,15 +42,17 @@ namespace Infra.Testy.Jednostkowe
 			menu = new MenuProgramu(baza, upr, typeof(CntrlOKPEWOSParWywolanieMenu).Assembly);
 			menu.Inicjuj();
 			new KPKOP("XKP", nr).Dopisz();
+			new XKOP(nr + 1, "XKP") { nazwisko = "Zakladkowa", imie1 = "Bez konta", status = "P", oper = "TEST" }.Dopisz();
+			new KPKOP("XKP", nr + 1).Dopisz();
 		}
 
 		public void Dispose()
 		{
 			baza.PolBezW("delete from XMedia where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
 			baza.PolBezW("delete from XMediaInstal where GrMedia='T9M'");
-			baza.PolBezW("delete from XKOPBank where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
-			baza.PolBezW("delete from KPKOP where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
-			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=@0", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOPBank where SySlow='XKP' AND NrEwid IN (@0, @0 + 1)", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKOP where SySlow='XKP' AND NrEwid IN (@0, @0 + 1)", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid IN (@0, @0 + 1)", nr, DbType.Int32, 4);
 		}
 
 		static IEnumerable<Control> Wszystkie(Control c)
@@ -188,13 +190,24 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(0, baza.PolDajInt("select Priorytet from XKOPBank where SySlow='XKP' AND NrEwid=@0 AND Rachunek='PL-T9-DRUGIE'", nr, DbType.Int32, 4));
 		}
 
-		// Otwiera konta bankowe osoby testu (konta PL-T9-PIERWSZE i PL-T9-DRUGIE) z okna wyboru; krok działa w oknie kont,
-		// póki nie zwróci true, potem okna się zamykają. Zwraca komunikaty pokazane po drodze.
-		List<string> ZKontamiOsoby(Func<XKOPEWOS_KONTAB, bool> krok)
+		[Fact]
+		public void NazwaRachunkuOsobyBezKontNiePozostajePoPoprzedniejOsobie()
 		{
+			string nazwa = null;
+			Assert.Empty(ZKontamiOsoby(k => (nazwa = k.Controls.Find("nazwarachText", true)[0].Text) != null, nr, nr + 1));
+			Assert.Equal("", nazwa);
+		}
+
+		// Otwiera konta bankowe osoby testu (konta PL-T9-PIERWSZE i PL-T9-DRUGIE) z okna wyboru; krok działa w oknie kont,
+		// póki nie zwróci true, potem okno kont się zamyka i otwiera dla kolejnej osoby z osoby (domyślnie tylko osoba testu).
+		// Zwraca komunikaty pokazane po drodze.
+		List<string> ZKontamiOsoby(Func<XKOPEWOS_KONTAB, bool> krok, params int[] osoby)
+		{
+			if (osoby.Length == 0) osoby = new[] { nr };
+			int ktora = 0;
 			XKOPBank.SetBaza(baza);
 			foreach (var k in new[] { Tuple.Create("PL-T9-DRUGIE", 1), Tuple.Create("PL-T9-PIERWSZE", 0) })
-				new XKOPBank(nr, "XKP", k.Item1) { nrBanku = "", syWaluty = "PLN", syKraj = "PL", priorytet = k.Item2, kodSklad = "", nazwaRach = "",
+				new XKOPBank(nr, "XKP", k.Item1) { nrBanku = "", syWaluty = "PLN", syKraj = "PL", priorytet = k.Item2, kodSklad = "", nazwaRach = k.Item1,
 					oper = "TEST", odDnia = new DateTime(2026, 1, 1), dataCzas = DateTime.Now }.Dopisz();
 			var poz = menu.DajPozycje().Single(p => p.Opis == "KPEWOS Ewidencja osobowa - okno wyboru");
 			List<string> bledy = new List<string>();
@@ -206,9 +219,9 @@ namespace Infra.Testy.Jednostkowe
 				OknoWyborOsobXKOPEWOS okno = Application.OpenForms.OfType<OknoWyborOsobXKOPEWOS>().FirstOrDefault(f => f.Visible);
 				XKOPEWOS_KONTAB konta = Application.OpenForms.OfType<XKOPEWOS_KONTAB>().FirstOrDefault(f => f.Visible);
 				if (okno == null || (klik && (konta == null || !krok(konta)) && bledy.Count == 0 && ++tykniecia < 100)) return;
-				if (klik) { zegar.Stop(); konta?.Close(); okno.Close(); return; }
+				if (klik) { konta?.Close(); klik = false; if (++ktora < osoby.Length && bledy.Count == 0) return; zegar.Stop(); okno.Close(); return; }
 				InfraFlexGrid grid = okno.GridOknoWyboruKP;
-				grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == nr);
+				grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == osoby[ktora]);
 				klik = true;
 				ToolStripItem b = Wszystkie(okno).OfType<ToolStrip>().SelectMany(ts => ts.Items.Cast<ToolStripItem>()).OfType<KontaBToolStripButton>().First();
 				okno.BeginInvoke(new Action(() => b.PerformClick()));

@@ -95,6 +95,7 @@ namespace Infra.KP.Kadry
             this.grid.Size = new Size(860, 380);
             this.grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.grid.AllowEditing = tryb != Tryb.WYDRUK;
+            this.grid.DoubleClickAkceptujeOkno = false; // a double click edits the cell; the window is left by Zamknij
             this.btnZapisz.Text = tryb == Tryb.WYDRUK ? "Drukuj" : "Zapisz";
             this.btnZapisz.Location = new Point(692, 428);
             this.btnZapisz.Size = new Size(85, 26);

@@ -283,6 +283,7 @@ namespace Infra.KP.Kadry.KPZATR
                 if (!zatraneksDataSet.KPKHP.Columns.Contains(kolumna)) continue;
                 object w = p.GetValue(kpkhp);
                 if (w is char) w = w.ToString();
+                if (w is DateTime && (DateTime)w <= XKPConst.DataMinimalna) w = null; // as KPKHP.Dopisz writes it: no date
                 r[kolumna] = w ?? DBNull.Value;
             }
             if (nowy) zatraneksDataSet.KPKHP.AddKPKHPRow(r);

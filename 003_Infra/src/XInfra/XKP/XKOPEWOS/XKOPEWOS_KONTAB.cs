@@ -131,6 +131,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             bindingsourceXKOP.Position = xkopewosDataSet.XKOP.DefaultView.Find(referencjaCtrl.WybranaOsoba.NrEwid);
             // Set once the person is positioned: under Mono the relation list of a source without a current row cannot sort.
             bindingsourceXKOPBank.Sort = xkopewosDataSet.XKOPBank.PriorytetColumn.ColumnName;
+            // Under Mono an emptied list leaves the bound boxes with the previous person's account.
+            if (bindingsourceXKOPBank.Count == 0) nazwarachText.Text = nazwabankuText.Text = "";
             XKOP xkopBuf = referencjaCtrl.XKop;
         }
 

@@ -425,12 +425,14 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
                 + " where u.NrEwid=@0 AND u.TypUmowy=@1 AND u.NrUmowy=@2", Razem(Umowa(umowaId), Data(rokMiesiac.KoniecMiesiaca)));
         }
 
-        /// <summary>Umowy o pracę grupy trwające w miesiącu z otwartą kartą pracy (bilans miesiąca otwarty, niezamknięty).</summary>
+        /// <summary>Umowy o pracę grupy trwające w miesiącu z otwartą kartą pracy (otwarty harmonogram miesiąca, bilans miesiąca niezamknięty).</summary>
         public UmowaIdentyfikator[] DajUmowyZOtwartaKartaPracy(RokMiesiac rokMiesiac, TypUmowyOPraceEnum grupaUmow)
         {
             return Wiersze("select u.NrEwid, u.TypUmowy, u.NrUmowy from KPKUPiC u where u.TypUmowy='1' AND u.PodstDodat=@0 AND u.DataUmowyOd<=@2"
-                + " AND coalesce(u.DataZakoncz, u.DataUmowyDo, '9999-12-31')>=@1 AND exists (select 1 from KPCzPBilans b where b.NrEwid=u.NrEwid AND b.TypUmowy=u.TypUmowy"
-                + " AND b.NrUmowy=u.NrUmowy AND b.Rok=@3 AND b.Miesiac=@4 AND (b.Zamkniety is null OR b.Zamkniety=0)) order by u.NrEwid",
+                + " AND coalesce(u.DataZakoncz, u.DataUmowyDo, '9999-12-31')>=@1 AND exists (select 1 from KPHarmCzP k where k.NrEwid=u.NrEwid AND k.TypUmowy=u.TypUmowy"
+                + " AND k.NrUmowy=u.NrUmowy AND k.DataDD>=@1 AND k.DataDD<=@2 AND (k.Zamkniety is null OR k.Zamkniety=0))"
+                + " AND not exists (select 1 from KPCzPBilans b where b.NrEwid=u.NrEwid AND b.TypUmowy=u.TypUmowy"
+                + " AND b.NrUmowy=u.NrUmowy AND b.Rok=@3 AND b.Miesiac=@4 AND b.Zamkniety=1) order by u.NrEwid",
                 Razem(Znak(Kod(grupaUmow)), Data(rokMiesiac.PoczatekMiesiaca), Data(rokMiesiac.KoniecMiesiaca), Liczba(rokMiesiac.Rok), Liczba(rokMiesiac.Miesiac)),
                 r => new UmowaIdentyfikator(Convert.ToInt32(r[0]), Convert.ToString(r[1]), Convert.ToString(r[2]).Trim()));
         }
