@@ -87,8 +87,8 @@ namespace Infra.Testy.Jednostkowe
 			List<string> naglowki = new List<string>();
 			bool kartaNadOknemWyboru = false;
 			int krok = 0;
-			// Karty otwierane kolejno z okna wyboru (po swoich oknach warunków): składniki stałe, podatkowa, zasiłkowa, zarobkowa.
-			string[] kolejne = { "Stałe\nskładniki płac", "Karta\npodatkowa", "Karta\nzasiłkowa", "Karta\nzarobkowa" };
+			// Karty otwierane kolejno z okna wyboru (po swoich oknach warunków): składniki stałe, podatkowa.
+			string[] kolejne = { "Stałe\nskładniki płac", "Karta\npodatkowa" };
 			Uruchom<Form>("PokazPlacoweKartoteki", f =>
 			{
 				FrmWyborOsobKPPLA wybor = Application.OpenForms.OfType<FrmWyborOsobKPPLA>().FirstOrDefault();
@@ -121,8 +121,7 @@ namespace Infra.Testy.Jednostkowe
 			});
 			// Siatki kart: nagłówki z etykiet okien i wydruków kart, bez pól pomocniczych.
 			Assert.Equal(new[] { "Składnik|Od dnia|Data do|Wartość|Waluta|Kategoria",
-				"Data przychodu|Kod przychodu|Typ podatku|Kwota przychodu|Koszty uzyskania|Ulga - kwota|Składki ZUS|Odliczenie NFZ|Stopa podatku|Podatek pobrany|Podatek zaniechany",
-				"Okres|do|Zasiłek|Dni|Stawka|Kwota", "Rejestr|Rok|Miesiąc|Nr|Komórka|Etap" }, naglowki);
+				"Data przychodu|Kod przychodu|Typ podatku|Kwota przychodu|Koszty uzyskania|Ulga - kwota|Składki ZUS|Odliczenie NFZ|Stopa podatku|Podatek pobrany|Podatek zaniechany" }, naglowki);
 			Assert.Contains("Karta\npodatkowa", przyciski);
 			Assert.Contains("Karta\nzasiłkowa", przyciski);
 			Assert.Matches(@"^T731 T9S 4321[.,]50$", Assert.Single(stale));

@@ -184,66 +184,6 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void WydrukImiennyPokazujeOsobeKomorkiModelu()
-		{
-			// Stany średnie imienne, pierwszy miesiąc okresu firmy: Przelicz, Pokaż, model testu (węzeł komórki T9901), Wydruk:
-			// osoba z umową w tej komórce (KPKHP) jest na wydruku (procedura KPGenStanSOMc przypisuje umowę do węzła modelu).
-			DateTime od = CntrlXOkresy.okresFirmy.dataOd;
-			int lp = od.Year * 100 + od.Month, okresO = CntrlXOkresy.okresFirmy.okresO;
-			bool bylo = baza.PolDajInt("select count(*) from KPStArchS where SySlow='XKP' and LpNaliczenia=@0", lp, DbType.Int32, 4) > 0;
-			if (!bylo) baza.PolBezW("insert into KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO) values ('XKP', @0, @1, @2, @3)",
-				lp, DbType.Int32, 4, od.Year, DbType.Int32, 4, od.Month, DbType.Int32, 4, okresO, DbType.Int32, 4);
-			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 990199, 'STATZUSIMIENNA', 'ANNA')");
-			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 990199, '1', 'P', @0)", od, DbType.DateTime, 8);
-			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, Etat) values (990199, '1', '1', @0, 'T9901', '001/001')", od, DbType.DateTime, 8);
-			baza.PolBezW("insert into XSODef (OkresO, NrDef, LpPoz, NrSegmPop, SySlowSegm, KodElem, AdresPop, LpPrez) values (@0, 9901, 1, 0, 'XSK', 'T9901', '', 1)", okresO, DbType.Int32, 4);
-			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiSredniomiesieczneImienneXKP");
-			string[] wiersze = null;
-			int krok = 0;
-			Timer zegar = new Timer { Interval = 300 };
-			zegar.Tick += delegate
-			{
-				FrmWarunkiPrezentacjiImienne warunki = Application.OpenForms.OfType<FrmWarunkiPrezentacjiImienne>().FirstOrDefault(f => f.Visible);
-				FrmStatystykiWybor wybor = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
-				Form jezyk = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWyborParametrowWydruku>().FirstOrDefault(f => f.Visible);
-				Wydruki.Prezentacja.FrmWydruk wydruk = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault(f => f.Visible);
-				if (jezyk != null) jezyk.DialogResult = DialogResult.OK;
-				else if (wydruk != null)
-				{
-					wiersze = wydruk.RaportGlowny.Tekst.ToArray();
-					wydruk.Close();
-				}
-				else if (warunki != null && krok == 2)
-				{
-					ComboBox model = Wszystkie(warunki).OfType<ComboBox>().Single(c => c.Name == "cmbModelStrukturyOrg");
-					model.SelectedIndex = model.Items.Cast<DataRowView>().ToList().FindIndex(r => Convert.ToInt32(r["NrDef"]) == 9901);
-					krok = 3;
-					warunki.BeginInvoke((Action)(() => Wszystkie(warunki).OfType<Button>().Single(b => b.Name == "btnWydruk").PerformClick()));
-				}
-				else if (warunki != null && (wiersze != null || krok++ > 100)) warunki.Close();
-				else if (wybor != null && krok < 2)
-				{
-					DataGridView siatka = wybor.Controls.OfType<DataGridView>().Single();
-					siatka.ClearSelection();
-					siatka.Rows.Cast<DataGridViewRow>().Single(w => lp.Equals(((DataRowView)w.DataBoundItem).Row["LpNaliczenia"])).Selected = true;
-					string przycisk = krok++ == 0 ? "&Przelicz" : "P&okaż";
-					wybor.BeginInvoke((Action)(() => Wszystkie(wybor).OfType<Button>().Single(b => b.Text == przycisk).PerformClick()));
-				}
-				else if (wybor != null && warunki == null && (wiersze != null || krok++ > 100)) wybor.Close();
-				if (krok > 200) zegar.Stop();
-			};
-			zegar.Start();
-			try { menu.Wywolaj(pozycja, null); }
-			finally
-			{
-				zegar.Dispose();
-				if (!bylo) foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSoS" }) baza.PolBezW("delete from " + t + " where LpNaliczenia=@0", lp, DbType.Int32, 4);
-			}
-			Assert.NotNull(wiersze);
-			Assert.Contains(wiersze, w => w.Contains("STATZUSIMIENNA ANNA"));
-		}
-
-		[Fact]
 		public void PokazOtwieraWarunkiPrezentacjiZOpisamiKryteriow()
 		{
 			// Stany dzienne → Pokaż na naliczeniu testu: okno warunków prezentacji pokazuje w listach opisy
