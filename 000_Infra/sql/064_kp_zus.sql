@@ -286,7 +286,7 @@ BEGIN
             AND s.OkresO = pOkresO AND s.SySlow = pSegm AND s.DataZmiany <= pData ORDER BY s.DataZmiany DESC LIMIT 1) END;
 END //
 -- Przypisania umów stanu do węzłów modelu struktury NrDef (XSODef, korzeń z pustym AdresPop, dziecko pod pasującym
--- rodzicem): zakład, komórka, stanowisko i system płacy ze stanu, inne słowniki z ostatniej zmiany KPKUPiCSlowSO do daty.
+-- rodzicem; kod umowy w słowniku węzła z KPKodSOStanu).
 CREATE OR REPLACE PROCEDURE KPGenStanSOData(pData datetime, pNrDef int, pOkresO int)
 BEGIN
     DELETE FROM KPStZatrSoD WHERE SySlow = 'XKP' AND DataStanu = pData AND NrDef = pNrDef;

@@ -48,9 +48,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPStZatrD where DataStanu=@0", dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
-			foreach (string t in new[] { "KPStZatrS", "KPStZatrSoS" }) baza.PolBezW("delete from " + t + " where NrEwid=990199");
-			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz", "XSODef" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
-			foreach (string t in new[] { "XKOP", "KPKUPiC", "KPKHP" }) baza.PolBezW("delete from " + t + " where NrEwid=990199");
+			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
 		}
 
 		public void Dispose()
