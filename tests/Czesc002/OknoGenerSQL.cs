@@ -17,6 +17,14 @@ namespace Infra.Testy.Jednostkowe
 {
 	sealed class OknoGenerSQL : IDisposable
 	{
+		/// <summary>The open windows; a splash on its own thread may change the list while it is read, then it is read again.</summary>
+		static Form[] Otwarte()
+		{
+			while (true)
+				try { return Application.OpenForms.Cast<Form>().ToArray(); }
+				catch (InvalidOperationException) { }
+		}
+
 		public static readonly string[] Udl = { "[oledb]", "; Everything after this line is an OLE DB initstring", Baza.Polaczenie };
 		public readonly string Katalog = Path.Combine(Path.GetTempPath(), "p010_" + Guid.NewGuid().ToString("N"));
 		public readonly GenerSQLMain Okno;
@@ -52,14 +60,14 @@ namespace Infra.Testy.Jednostkowe
 		public void Klik(string przycisk, Func<Form, bool> przyOknie = null)
 		{
 			// Okna otwarte przed kliknięciem (np. innych testów) nie są oknami tego przycisku.
-			HashSet<Form> obsluzone = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+			HashSet<Form> obsluzone = new HashSet<Form>(Otwarte());
 			HashSet<Form> przed = new HashSet<Form>(obsluzone);
 			Timer zegar = new Timer { Interval = 200 };
 			int tykniecia = 0;
 			Exception blad = null;
 			zegar.Tick += delegate
 			{
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Okno && f.Visible && !obsluzone.Contains(f) && !(f is RaportPostepuDialog) && !(f is SplashDialog)).ToArray())
+				foreach (Form f in Otwarte().Where(f => f != Okno && f.Visible && !obsluzone.Contains(f) && !(f is RaportPostepuDialog) && !(f is SplashDialog)).ToArray())
 				{
 					obsluzone.Add(f);
 					// Poza obsługą zegara: okno może otworzyć następne okno modalne.
@@ -74,7 +82,7 @@ namespace Infra.Testy.Jednostkowe
 				if (++tykniecia > 150)
 				{
 					zegar.Stop();
-					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Okno && !przed.Contains(f)).ToArray())
+					foreach (Form f in Otwarte().Where(f => f != Okno && !przed.Contains(f)).ToArray())
 						f.Close();
 				}
 			};
