@@ -309,6 +309,23 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoUmowZamykaSie()
+		{
+			// Okno umów o pracę osoby z umową zamyka się (przyciski Zmień/Zakończ nie blokują zamknięcia).
+			bool widoczne = true;
+			List<string> k = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				umowy.Close();
+				widoczne = umowy.Visible;
+			}, f => false);
+			Assert.True(k.Count == 0, string.Join(" | ", k));
+			Assert.False(widoczne);
+		}
+
+		[Fact]
 		public void OknoAneksowPokazujeHistorieOdNajmlodszejZmiany()
 		{
 			// Historia umowy T/1 (umowa i dwa aneksy) w siatce okna aneksów: najmłodsza zmiana pierwsza.

@@ -48,7 +48,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPStZatrD where DataStanu=@0", dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
-			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
+			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz", "XSODef" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
+			foreach (string t in new[] { "KPStZatrS", "KPStZatrSoS" }) baza.PolBezW("delete from " + t + " where NrEwid=990199");
+			foreach (string t in new[] { "XKOP", "KPKUPiC", "KPKHP" }) baza.PolBezW("delete from " + t + " where NrEwid=990199");
 		}
 
 		public void Dispose()
@@ -179,6 +181,66 @@ namespace Infra.Testy.Jednostkowe
 			Assert.NotNull(warunki);
 			Assert.Equal(new string[0], nakladki);
 			Assert.Equal(metoda.Contains("Imienne") ? 1 : -1, segmenty);
+		}
+
+		[Fact]
+		public void WydrukImiennyNumerujeOsobyIZaokraglaEtaty()
+		{
+			// Stany średnie imienne, pierwszy miesiąc okresu firmy: Przelicz, Pokaż, model testu (węzeł komórki T9901), Wydruk: osoba z umową
+			// w tej komórce ma Lp 1 i etat z dwoma miejscami po przecinku (jak kolumna Etat eksportu do Excela).
+			DateTime od = CntrlXOkresy.okresFirmy.dataOd;
+			int lp = od.Year * 100 + od.Month;
+			bool bylo = baza.PolDajInt("select count(*) from KPStArchS where SySlow='XKP' and LpNaliczenia=@0", lp, DbType.Int32, 4) > 0;
+			if (!bylo) baza.PolBezW("insert into KPStArchS (SySlow, LpNaliczenia, Rok, Miesiac, OkresO) values ('XKP', @0, @1, @2, @3)",
+				lp, DbType.Int32, 4, od.Year, DbType.Int32, 4, od.Month, DbType.Int32, 4, CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
+			// Wydruk liczy dni nominalne z kalendarza wzorcowego roku; świeża baza go nie ma.
+			bool wzorzec = Infra.XInfra.XKPSlowniki.KPSlKalen.DajObiektWzorcowy(od.Year) == null;
+			if (wzorzec) baza.PolBezW("insert into KPSlKalen (NrKal, Wzor, NazwaSkr, SystemCzasuPracy) values (9901, 1, 'Wzorzec statystyk', 'P')");
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 990199, 'STATZUSIMIENNA', 'ANNA')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 990199, '1', 'P', @0)", od, DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Komorka, Etat) values (990199, '1', '1', @0, 'T9901', '001/001')", od, DbType.DateTime, 8);
+			baza.PolBezW("insert into XSODef (OkresO, NrDef, LpPoz, NrSegmPop, SySlowSegm, KodElem, AdresPop, LpPrez) values (@0, 9901, 1, 0, 'XSK', 'T9901', '', 1)", CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiSredniomiesieczneImienneXKP");
+			string[] wiersze = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmWarunkiPrezentacjiImienne warunki = Application.OpenForms.OfType<FrmWarunkiPrezentacjiImienne>().FirstOrDefault(f => f.Visible);
+				FrmStatystykiWybor wybor = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
+				Form jezyk = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWyborParametrowWydruku>().FirstOrDefault(f => f.Visible);
+				Wydruki.Prezentacja.FrmWydruk wydruk = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault(f => f.Visible);
+				if (jezyk != null) jezyk.DialogResult = DialogResult.OK;
+				else if (wydruk != null) { wiersze = wydruk.RaportGlowny.Tekst.ToArray(); wydruk.Close(); }
+				else if (warunki != null && krok == 2)
+				{
+					ComboBox model = Wszystkie(warunki).OfType<ComboBox>().Single(c => c.Name == "cmbModelStrukturyOrg");
+					model.SelectedIndex = model.Items.Cast<DataRowView>().ToList().FindIndex(r => Convert.ToInt32(r["NrDef"]) == 9901);
+					krok = 3;
+					warunki.BeginInvoke((Action)(() => Wszystkie(warunki).OfType<Button>().Single(b => b.Name == "btnWydruk").PerformClick()));
+				}
+				else if (warunki != null && (wiersze != null || krok++ > 100)) warunki.Close();
+				else if (wybor != null && krok < 2)
+				{
+					DataGridView siatka = wybor.Controls.OfType<DataGridView>().Single();
+					siatka.ClearSelection();
+					siatka.Rows.Cast<DataGridViewRow>().Single(w => lp.Equals(((DataRowView)w.DataBoundItem).Row["LpNaliczenia"])).Selected = true;
+					string przycisk = krok++ == 0 ? "&Przelicz" : "P&okaż";
+					wybor.BeginInvoke((Action)(() => Wszystkie(wybor).OfType<Button>().Single(b => b.Text == przycisk).PerformClick()));
+				}
+				else if (wybor != null && warunki == null && (wiersze != null || krok++ > 100)) wybor.Close();
+				if (krok > 200) zegar.Stop();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally
+			{
+				zegar.Dispose();
+				if (wzorzec) baza.PolBezW("delete from KPSlKalen where NrKal=9901");
+				if (!bylo) foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSoS" }) baza.PolBezW("delete from " + t + " where LpNaliczenia=@0", lp, DbType.Int32, 4);
+			}
+			Assert.NotNull(wiersze);
+			Assert.Contains(wiersze, w => w.Trim().StartsWith("1\tSTATZUSIMIENNA ANNA") && w.Contains("\t1,00\t"));
 		}
 
 		[Fact]

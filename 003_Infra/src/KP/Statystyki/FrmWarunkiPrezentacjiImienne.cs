@@ -49,6 +49,8 @@ namespace Infra.KP.Statystyki {
             this.upr = upr;
             this.cntrl = cntrl;
             this.sySlow = sySlow;
+            // Lp wiersza osoby na wydruku: jej pozycja w źródle wierszy wydruku.
+            rptDetale.StartSection += (s, e) => { if (e.Section == C1.Win.C1Report.SectionTypeEnum.Detail) rptDetale.Fields["Lp"].Value = bdsROBOsoby.Position + 1; };
         }
 
         #endregion

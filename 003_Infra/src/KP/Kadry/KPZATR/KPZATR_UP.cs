@@ -160,6 +160,8 @@ namespace Infra.KP.Kadry.KPZATR
             Binding c = new Binding("Enabled", bindingsourceXKOP_Table1, "DataZakoncz");
             c.Format += new ConvertEventHandler(DataZakonczEnableDisable);
             c.Parse += new ConvertEventHandler(DataZakonczEnableDisable);
+            // The buttons only show the contract's state: Mono wrote their Enabled back into DataZakoncz and the window did not close.
+            b.DataSourceUpdateMode = c.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             buttonZmien.DataBindings.Clear();
             buttonZmien.DataBindings.Add(c);
         }
