@@ -667,6 +667,14 @@ INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow,
 VALUES ('XSW', 'S', 'S', 4, 'Systemy płacy', 'KPSlSysPl', 'Systemy płacy', 'T', 10, 10, 0, 'Słownik systemów płacy', '', '', 0, 0,
     'KPSlSysPl', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
 
+-- Nagłówek słownika zakładów XSZ (XKPConst.SymbolXZaklad; tabela XZaklady): bez niego obszary uprawnień do zakładów
+-- odmawiają każdemu (CntrlXSlowOperator.CzyUprawniony), np. wydruk kartoteki zarobkowej pomija każdą osobę.
+INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow, KlasaDanych, NzKlasyDanych, TypSymb, DlSymbInst,
+    DlSymbUzyt, CzySymbWgStrukt, Opis, ZakresOd, ZakresDo, NrAuto, PodzOkresy, Tabela, SymbolModulu, Akceptacja, OperA, DataCzasA,
+    Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
+VALUES ('XSZ', 'S', 'S', 5, 'Zakłady', 'XZaklady', 'Zakłady', 'T', 10, 10, 0, 'Słownik zakładów', '', '', 0, 0,
+    'XZaklady', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
+
 -- Rachunki bankowe osób (klasa Infra.XInfra.XKP.XKOPBank; zakładka kont kartoteki osobowej, przelewy listy płac):
 -- priorytet (0 - pierwszy), stałe zlecenie kwotowe lub procentowe, składnik płacowy przelewu (KodSklad, puste - wypłata).
 CREATE TABLE IF NOT EXISTS XKOPBank (

@@ -1,6 +1,7 @@
 // Test zadania "Słownik algorytmów" części 003 (Infra.KP.Slowniki.CntrlKPSlAlgorytm): menu programu
 // otwiera okno słownika z algorytmami z bazy (prawo KP-SLOWNIKI-ALGORYTMY), a wybór w oknie daje
-// algorytm z jego parametrami. Wiersze własne testu: algorytmy 900301-900302, usuwane na końcu.
+// algorytm z jego parametrami; w oknie "Algorytmy KP - test okna dopisywania" pierwszy znak wpisany w komórkę siatki
+// parametrów trafia do edytora parametru. Wiersze własne testu: algorytmy 900301-900302, usuwane na końcu.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -99,6 +100,61 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Procent", wynik.par1_Opis);
 			Assert.Equal('S', wynik.par2_Typ);
 			Assert.Equal("Składnik podstawy", wynik.par2_Opis);
+		}
+
+		/// <summary>Klawisz znaku wysłany do okna kontrolki jak z klawiatury (WM_KEYDOWN, WM_CHAR w kolejce komunikatów).</summary>
+		static void Klawisz(Control c, char znak, bool wcisniecie = true)
+		{
+			var post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+				.First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4);
+			Type msg = post.GetParameters()[1].ParameterType;
+			if (wcisniecie) post.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x100), (IntPtr)(int)char.ToUpper(znak), IntPtr.Zero });
+			post.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x102), (IntPtr)(int)znak, IntPtr.Zero });
+		}
+
+		[Fact]
+		public void PierwszyZnakWpisanyWSiatceParametrowTrafiaDoEdytora()
+		{
+			// "Algorytmy KP - test okna dopisywania": Nr algorytmu 900302, w siatce parametrów komórka "Wartość" parametru 1, klawisze 7 i 5.
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPSlAlgorytm).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Opis == "Algorytmy KP - test okna dopisywania");
+			string wpisane = null;
+			int etap = 0, tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form okno = Application.OpenForms.OfType<Infra.KP.Techniczne.FrmKPAlgorytmyDM>().FirstOrDefault(f => f.Visible);
+				if (++tykniecia > 40) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); return; }
+				if (okno == null) return;
+				var siatka = (C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dgParametry", true)[0];
+				if (etap == 0)
+				{
+					etap = 1;
+					TextBox nr = okno.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First();
+					nr.Focus(); nr.Text = "900302"; siatka.Focus();
+				}
+				else if (etap == 1 && siatka.Rows.Count > siatka.Rows.Fixed)
+				{
+					etap = 2;
+					siatka.Select(siatka.Rows.Fixed, siatka.Cols.IndexOf("Wartosc"));
+					Klawisz(siatka.Controls.OfType<DataGridView>().Single(), '7');
+				}
+				else if (etap == 2 && siatka.Editor != null && siatka.Editor.Visible && siatka.Editor.Focused)
+				{
+					etap = 3;
+					Klawisz(siatka.Editor, '5', false);
+				}
+				else if (etap == 3)
+				{
+					zegar.Stop();
+					wpisane = siatka.Editor.Text;
+					okno.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Equal("75", wpisane);
 		}
 	}
 }

@@ -87,7 +87,12 @@ namespace C1.Win.C1FlexGrid
 			dgv.MouseMove += delegate (object s, MouseEventArgs e) { OnMouseMove(e); };
 			dgv.KeyDown += delegate (object s, KeyEventArgs e) { OnKeyDown(e); };
 			dgv.KeyUp += delegate (object s, KeyEventArgs e) { OnKeyUp(e); };
-			dgv.KeyPress += delegate (object s, KeyPressEventArgs e) { OnKeyPress(e); };
+			dgv.KeyPress += delegate (object s, KeyPressEventArgs e)
+			{
+				OnKeyPress(e);
+				// The key that started the edit waits for the outside editor (shown later, see Dgv_CellBeginEdit).
+				if (edytorCzeka && !e.Handled && !char.IsControl(e.KeyChar)) { znakEdytora = e.KeyChar; e.Handled = true; }
+			};
 			dgv.EditingControlShowing += Dgv_EditingControlShowing;
 			dgv.UserAddedRow += Dgv_UserAddedRow;
 			dgv.UserDeletingRow += Dgv_UserDeletingRow;
@@ -976,6 +981,8 @@ namespace C1.Win.C1FlexGrid
 			set { edytorZewnetrzny = value; }
 		}
 		Control edytorZewnetrzny;
+		bool edytorCzeka;
+		char? znakEdytora;
 		Control edytorPokazany;
 		Control rodzicEdytora;
 		Rectangle granicaEdytora;
@@ -983,6 +990,7 @@ namespace C1.Win.C1FlexGrid
 
 		void PokazEdytor(Control ed, int r, int c)
 		{
+			edytorCzeka = false;
 			edytorPokazany = ed;
 			wierszEdycji = r;
 			kolumnaEdycji = c;
@@ -1006,6 +1014,11 @@ namespace C1.Win.C1FlexGrid
 			ed.KeyDown += Edytor_KlawiszZewnetrzny;
 			ed.Leave += Edytor_OpuszczonyZewnetrzny;
 			ed.Focus();
+			// The key typed to start the edit goes into the outside editor's text box.
+			TextBoxBase t = ed as TextBoxBase;
+			foreach (Control w in ed.Controls) if (t == null) t = w as TextBoxBase;
+			if (znakEdytora != null && t != null) { t.Text = znakEdytora.ToString(); t.SelectionStart = t.TextLength; }
+			znakEdytora = null;
 		}
 
 		void Edytor_KlawiszZewnetrzny(object sender, KeyEventArgs e)
@@ -1721,7 +1734,8 @@ namespace C1.Win.C1FlexGrid
 		{
 			if (e.RowIndex >= mapaWierszy.Count || e.ColumnIndex >= mapaKolumn.Count) return;
 			int r = mapaWierszy[e.RowIndex], c = mapaKolumn[e.ColumnIndex];
-			if (rows[r].IsNode && rows[r].Element == null) { e.Cancel = true; return; }
+			// Mono begins the edit again on the same key while the outside editor is pending.
+			if (rows[r].IsNode && rows[r].Element == null || edytorCzeka) { e.Cancel = true; return; }
 			if (edytorPokazany != null && !ZakonczEdytor(true)) { e.Cancel = true; return; }
 			edytorZewnetrzny = cols[c].Editor;
 			RowColEventArgs a = new RowColEventArgs(r, c);
@@ -1734,6 +1748,8 @@ namespace C1.Win.C1FlexGrid
 			{
 				e.Cancel = true;
 				Control ed = edytorZewnetrzny;
+				edytorCzeka = true;
+				znakEdytora = null;
 				BeginInvoke((MethodInvoker)delegate { PokazEdytor(ed, r, c); });
 				return;
 			}

@@ -63,8 +63,9 @@ namespace Infra.Testy.Jednostkowe
 			int tykniecia = 0;
 			zegar.Tick += (s, e) =>
 			{
-				// Komunikat końca akcji zbiorowej zamyka się sam (okno o tytule "Zakończono działanie funkcji").
-				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Zakończono działanie funkcji").ToArray()) k.Close();
+				// Komunikat końca akcji zbiorowej zamyka się sam (okno o tytule "Zakończono działanie funkcji"), także komunikat
+				// karty zasiłkowej w bazie bez okresu NKP ("Nie można wyznaczyć okresu sprawozdawczego"; karta otwiera się po nim).
+				foreach (Form k in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Zakończono działanie funkcji" || f.GetType().Name == "MessageBoxForm" && f.Text == "Błąd").ToArray()) k.Close();
 				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
 				if (okno != null && przyOknie(okno)) return;
 				if (++tykniecia > 100) { zegar.Stop(); foreach (T o in Application.OpenForms.OfType<T>().ToArray()) o.Close(); }
@@ -87,8 +88,8 @@ namespace Infra.Testy.Jednostkowe
 			List<string> naglowki = new List<string>();
 			bool kartaNadOknemWyboru = false;
 			int krok = 0;
-			// Karty otwierane kolejno z okna wyboru (po swoich oknach warunków): składniki stałe, podatkowa.
-			string[] kolejne = { "Stałe\nskładniki płac", "Karta\npodatkowa" };
+			// Karty otwierane kolejno z okna wyboru (po swoich oknach warunków): składniki stałe, podatkowa, zasiłkowa, zarobkowa.
+			string[] kolejne = { "Stałe\nskładniki płac", "Karta\npodatkowa", "Karta\nzasiłkowa", "Karta\nzarobkowa" };
 			Uruchom<Form>("PokazPlacoweKartoteki", f =>
 			{
 				FrmWyborOsobKPPLA wybor = Application.OpenForms.OfType<FrmWyborOsobKPPLA>().FirstOrDefault();
@@ -121,7 +122,8 @@ namespace Infra.Testy.Jednostkowe
 			});
 			// Siatki kart: nagłówki z etykiet okien i wydruków kart, bez pól pomocniczych.
 			Assert.Equal(new[] { "Składnik|Od dnia|Data do|Wartość|Waluta|Kategoria",
-				"Data przychodu|Kod przychodu|Typ podatku|Kwota przychodu|Koszty uzyskania|Ulga - kwota|Składki ZUS|Odliczenie NFZ|Stopa podatku|Podatek pobrany|Podatek zaniechany" }, naglowki);
+				"Data przychodu|Kod przychodu|Typ podatku|Kwota przychodu|Koszty uzyskania|Ulga - kwota|Składki ZUS|Odliczenie NFZ|Stopa podatku|Podatek pobrany|Podatek zaniechany",
+				"Okres|do|Zasiłek|Dni|Stawka|Kwota", "Rejestr|Rok|Miesiąc|Nr|Komórka|Etap" }, naglowki);
 			Assert.Contains("Karta\npodatkowa", przyciski);
 			Assert.Contains("Karta\nzasiłkowa", przyciski);
 			Assert.Matches(@"^T731 T9S 4321[.,]50$", Assert.Single(stale));

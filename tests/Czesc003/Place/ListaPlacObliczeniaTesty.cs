@@ -78,7 +78,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
-			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='C' AND RokObrach=2010 AND McObrach=12 AND NrListy=@0", P(900 + los));
+			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='C' AND RokObrach=2010 AND McObrach=12 AND (NrListy=@0 OR TytulListy=@1)", P(900 + los, "Nowa lista testu " + los));
 			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
 		}
 
@@ -166,7 +166,7 @@ namespace Infra.Testy.Jednostkowe
 		public void RejestrCywilnoprawnychZMenuPokazujeListeMiesiaca()
 		{
 			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, SyWaluty) values (1, 'C', 2010, 12, @0, 'Umowy zlecenia testu', 0, '2010-12-28', 'PLN')", P(900 + los));
-			string tytul = null;
+			string tytul = null, biezaca = null;
 			ZadanieZOknem<Form>("PokazRejestrLPUmowyCywilnoprawne", "Rejestr list płac z umów cywilnoprawnych", okno =>
 			{
 				if (okno is FrmWarunkiKPLpRejestr)
@@ -175,11 +175,26 @@ namespace Infra.Testy.Jednostkowe
 					okno.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
 					return false;
 				}
+				// "Nowa lista" z tytułem testu: po OK rejestr stoi na dopisanej liście (na niej działają Generuj, Paski...).
+				if (okno.Text == "Nowa lista płac")
+				{
+					okno.Controls.OfType<TextBox>().Single().Text = "Nowa lista testu " + los;
+					okno.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+					return true;
+				}
 				if (!(okno is FrmKPLpRejestr)) return false;
-				tytul = Wiersze(okno).Where(r => Convert.ToInt32(r["NrListy"]) == 900 + los).Select(r => Convert.ToString(r["TytulListy"])).FirstOrDefault();
-				return tytul != null;
+				if (tytul == null)
+				{
+					tytul = Wiersze(okno).Where(r => Convert.ToInt32(r["NrListy"]) == 900 + los).Select(r => Convert.ToString(r["TytulListy"])).FirstOrDefault();
+					if (tytul != null) okno.BeginInvoke((Action)(() => okno.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "Nowa lista").PerformClick()));
+					return false;
+				}
+				BindingSource bds = (BindingSource)okno.Controls.OfType<DataGridView>().First().DataSource;
+				biezaca = bds.Current == null ? null : Convert.ToString(((DataRowView)bds.Current)["TytulListy"]);
+				return biezaca == "Nowa lista testu " + los;
 			});
 			Assert.Equal("Umowy zlecenia testu", tytul);
+			Assert.Equal("Nowa lista testu " + los, biezaca);
 		}
 
 
@@ -281,6 +296,10 @@ namespace Infra.Testy.Jednostkowe
 				RejestrLP = 'P', RodzajWydruku = rodzaj, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum._bez, WalutaWydrukuBilansowa = true, WalutaWydrukuSymbol = "PLN" };
 			string podglad = Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaKasowa), null));
 			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
+			// Kryterium dodatkowe "Alfabetycznie" (domyślne okna warunków): grupa osoby bez opisu klucza.
+			WydrukListyPlacWarunki alfabetycznie = Warunki(RodzajWydrukuEnum.PojedynczaKasowa);
+			alfabetycznie.KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum.Alfabetycznie;
+			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(alfabetycznie, null)));
 			podglad = Podglad(() => new RptPaski(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaPaski), null));
 			// Komórka osoby z warunków umowy (osoba dopisana do listy w oknie generowania).
 			Assert.Contains("Komórka: K1", podglad);

@@ -28,6 +28,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPRaportyTytuly where SyRaportu='R4' AND TytulRaportu=@0", tytul, DbType.String, tytul.Length);
 			baza.PolBezW("delete from KPWyplatySkladniki where NrEwid=900983");
 			baza.PolBezW("delete from KPWyplatyOsoby where NrEwid=900983");
+			baza.PolBezW("delete from KPKHP where NrEwid=900983");
+			baza.PolBezW("delete from KPKUPiC where NrEwid=900983");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900983");
 			baza.PolBezW("delete from XOkresy where OkresO=@0", rok, DbType.Int32, 4);
 			foreach (string t in new[] { "KPStArchS", "KPStZatrS", "KPStZatrSOs" })
@@ -53,14 +55,9 @@ namespace Infra.Testy.Jednostkowe
 			return cntrl.DopiszDefinicjeRaportu(tytul, false, kolumny).nrRaportu;
 		}
 
-		[Fact]
-		public void MenuOtwieraWykazRaportow()
+		/// <summary>Raport testu (kolumna składnika i wyrażenie K1*2), własny okres firmy i wypłata osoby 900983 z marca.</summary>
+		int Dane()
 		{
-			MenuProgramu menu = new MenuProgramu(baza, Prawa("HR"), typeof(CntrlRaportyPlacowe).Assembly);
-			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyPlacowe) && p.Metoda.Name == "KPPLA_RAPORTY_R4");
-			Assert.Equal("Raporty płacowe", pozycja.Opis);
-			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlRaportyPlacowe).Assembly).CzyDozwolona(pozycja));
-			menu.Inicjuj();
 			int nr = Definiuj(CntrlRaportyPlacowe.DajUchwyt(Prawa("HR")));
 			new Infra.XInfra.XOkresy(rok, new DateTime(rok, 1, 1), new DateTime(rok, 12, 31), "ROK TESTOWY", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dodaj();
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900983, 'Raportowa', 'Ewa')");
@@ -69,6 +66,18 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, KodSkPl, WartoscLP, WartoscBilansowa) values "
 				+ "(@0, 'P', @1, 3, 1, 998301, 900983, 'R1', '1', 'T9983', 100, 100), (@0, 'P', @1, 3, 1, 998302, 900983, 'R1', '1', 'T9983', 25.5, 25.5)",
 				rok, DbType.Int32, 4, rok, DbType.Int32, 4);
+			return nr;
+		}
+
+		[Fact]
+		public void MenuOtwieraWykazRaportow()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("HR"), typeof(CntrlRaportyPlacowe).Assembly);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyPlacowe) && p.Metoda.Name == "KPPLA_RAPORTY_R4");
+			Assert.Equal("Raporty płacowe", pozycja.Opis);
+			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlRaportyPlacowe).Assembly).CzyDozwolona(pozycja));
+			menu.Inicjuj();
+			int nr = Dane();
 
 			// Okno wykazu z menu: raport testu wybrany w wykazie, okres marzec, Drukuj -> podgląd wydruku.
 			string[] tytuly = null;
@@ -146,6 +155,36 @@ namespace Infra.Testy.Jednostkowe
 				+ " where t.SyRaportu='R4' AND t.TytulRaportu=@0", tytul, DbType.String, tytul.Length);
 			Assert.Equal(1, dt.Rows.Count);
 			Assert.Equal("1 S T9983 Składnik", string.Join(" ", dt.Rows[0].ItemArray.Select(o => Convert.ToString(o).Trim())));
+		}
+
+		[Fact]
+		public void KartotekaZarobkowaDrukujeWierszeWybranegoRaportu()
+		{
+			new MenuProgramu(baza, Prawa("KP"), typeof(CntrlRaportyPlacowe).Assembly).Inicjuj();
+			int nr = Dane();
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900983, 'R1', 'P', 'UP', @0)", new DateTime(rok, 1, 1), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (900983, '1', 'R1', @0, 'U')", new DateTime(rok, 1, 1), DbType.DateTime, 8);
+			// Warunki wydruku (raport testu, marzec), osoby do wydruku (OK), podgląd wydruku.
+			string osoby = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.StartsWith("FrmPlaZarobkiDruk"));
+				if (okno is Infra.KP.Kadry.KPPLA_ZAROBKI.FrmPlaZarobkiDruk_WyborOsob) { osoby = string.Join("|", Ekran.Naglowki(okno.Controls.Find("gridOsoby", true)[0])); okno.DialogResult = DialogResult.OK; return; }
+				if (okno == null || okno.Tag != null) return;
+				okno.Tag = true;
+				foreach (ComboBox c in okno.Controls.OfType<ComboBox>()) foreach (object o in c.Items) if (o.ToString() == nr + " " + tytul) c.SelectedItem = o;
+				((DateTimePicker)okno.Controls.Find("dtpOd", true)[0]).Value = new DateTime(rok, 3, 1);
+				((DateTimePicker)okno.Controls.Find("dtpDo", true)[0]).Value = new DateTime(rok, 3, 31);
+				okno.BeginInvoke((Action)(() => ((Button)okno.AcceptButton).PerformClick()));
+			};
+			zegar.Start();
+			string podglad;
+			try { podglad = ListaPlacObliczeniaTesty.Podglad(() => new Infra.KP.Kadry.KPPLA.CntrlKPPla(Prawa("KP")).KPPLA_WYPLATY_AkcjeZbiorowe_DRUK(null)); } finally { zegar.Dispose(); }
+			Assert.Equal("Nr ewidencyjny|Nazwisko|Imię|Wybór", osoby);
+			// Nagłówek osoby i wiersz kolumny składnika raportu.
+			Assert.Contains("900983  Raportowa Ewa", podglad);
+			Assert.Contains(podglad.Split('\n'), l => l.Contains("T9983") && System.Text.RegularExpressions.Regex.IsMatch(l, @"125[.,]50"));
 		}
 	}
 }

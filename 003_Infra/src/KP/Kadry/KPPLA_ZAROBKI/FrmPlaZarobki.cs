@@ -19,6 +19,9 @@ namespace Infra.KP.Kadry.KPPLA_ZAROBKI
         private FrmPlaZarobki(KontekstWybranychOsob kontekst) : base(kontekst)
         {
             Text = "Kartoteka zarobkowa";
+            string[] kolumny = { "RejestrLP", "RokObrach", "McObrach", "NrListy", "Komorka", "Etap" }, etykiety = { "Rejestr", "Rok", "Miesiąc", "Nr", "Komórka", "Etap" };
+            // widoczne pola i nagłówki (etykiety wydruku kartoteki zarobkowej i rejestru list)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, etykiety);
             panelFormularz.Controls.Add(grid);
             panelFormularz.Controls.Add(nudRok);
             nudRok.ValueChanged += delegate { Wczytaj(); };

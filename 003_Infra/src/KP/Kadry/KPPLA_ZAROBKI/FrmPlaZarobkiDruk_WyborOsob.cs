@@ -20,6 +20,9 @@ namespace Infra.KP.Kadry.KPPLA_ZAROBKI
             Button btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK };
             przyciski.Controls.Add(btnAnuluj);
             przyciski.Controls.Add(btnOK);
+            string[] kolumny = { "NrEwid", "Nazwisko", "Imie1", "Zaznaczony" }, naglowki = { "Nr ewidencyjny", "Nazwisko", "Imię", "Wybór" };
+            // widoczne pola i nagłówki (jak w oknie wyboru osób kartotek płacowych)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, naglowki);
             Controls.Add(grid);
             Controls.Add(przyciski);
             AcceptButton = btnOK;

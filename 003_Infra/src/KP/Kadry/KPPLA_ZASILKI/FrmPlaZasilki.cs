@@ -24,6 +24,9 @@ namespace Infra.KP.Kadry.KPPLA_ZASILKI
         {
             Text = "Kartoteka zasiłkowa";
             cntrl = new CntrlKPPla(kontekst.Uprawnienia);
+            string[] kolumny = { "OkrZasOd", "OkrZasDo", "KodZasilku", "DniKalend", "StawkaDzZwalor", "KwotaZasilku" }, etykiety = { "Okres", "do", "Zasiłek", "Dni", "Stawka", "Kwota" };
+            // widoczne pola i nagłówki (teksty wydruku kartoteki zasiłkowej)
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, kolumny, etykiety);
             panelFormularz.Controls.Add(grid);
             Load += delegate { Wczytaj(); };
         }
