@@ -815,6 +815,16 @@ CREATE TABLE IF NOT EXISTS XParDok (
     PRIMARY KEY (OkresO, SyOperacji)
 );
 
+-- Operacje dokumentów, które zna kod (CntrlXSDok: autogenerowanie, zlecenia); żadne okno ich nie pisze, a bez nich
+-- "Słownik dokumentów" nie przyjmie typu dokumentu. W okresie obejmującym dzisiejszą datę (030_okresy.sql);
+-- kolejne okresy dostają je przy otwarciu okresu (kopia XParDok).
+INSERT IGNORE INTO XParDok (OkresO, SyOperacji, LpPrezentacji, NaOperacji, Przych, Rozch, Specj, EM, Aktywny, Oper, DataCzas)
+SELECT o.OkresO, p.SyOperacji, p.Lp, p.SyOperacji, 1, 1, 0, 1, 1, 'INFRA', NOW()
+FROM XOkresy o
+JOIN (SELECT 'PRZMAG' AS SyOperacji, 1 AS Lp UNION ALL SELECT 'PRZFIL', 2 UNION ALL SELECT 'PRZSTO', 3
+      UNION ALL SELECT 'ZUZWYP', 4 UNION ALL SELECT 'ZUZBHP', 5 UNION ALL SELECT 'ZUZWEW', 6 UNION ALL SELECT 'PRODUK', 7) p
+WHERE o.DataOd <= CURDATE() AND o.DataDo >= CURDATE();
+
 -- Typy dokumentów w okresie (005 XSDok.cs): operacja (XParDok), działanie ('+'/'-' przychodu lub rozchodu,
 -- specjalne), autogenerowanie (CntrlXSDok.Auto*), obsługa zleceń.
 CREATE TABLE IF NOT EXISTS XSDok (

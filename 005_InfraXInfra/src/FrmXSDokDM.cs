@@ -102,8 +102,15 @@ namespace Infra.XInfra
 			cmbOperacja.SelectedValue = ent.syOperacji;
 			UstawDzialania();
 			try { cmbDzialanie.SelectedValue = cntrl.DajDzialanieOpis(ent); } catch (ArgumentException) { }
-			// Mono: showing the window fires the operation combo's SelectedIndexChanged, which refills the actions; pick it again.
-			Shown += delegate { try { cmbDzialanie.SelectedValue = cntrl.DajDzialanieOpis(ent); } catch (ArgumentException) { } };
+			// Mono: the operation combo fills its list only when the window is shown (taking the first operation, which refills
+			// the actions and ticks); pick the saved operation, action and ticks again.
+			Shown += delegate
+			{
+				cmbOperacja.SelectedValue = ent.syOperacji;
+				try { cmbDzialanie.SelectedValue = cntrl.DajDzialanieOpis(ent); } catch (ArgumentException) { }
+				chkAuto.Checked = chkAuto.Enabled && ent.auto != CntrlXSDok.AutoNieDotyczy;
+				chkZlecenia.Checked = chkZlecenia.Enabled && (ent.zlecenia ?? false);
+			};
 			txtSyGrNr.Text = ent.syGrNr;
 			chkAuto.Checked = chkAuto.Enabled && ent.auto != CntrlXSDok.AutoNieDotyczy;
 			chkZlecenia.Checked = chkZlecenia.Enabled && (ent.zlecenia ?? false);

@@ -2,7 +2,8 @@
 // zadanie, okno FrmXSDok pokazuje typy dokumentów okresu z nazwą operacji (XParDok) i opisem działania; oraz
 // reguły typu dokumentu: działanie zapisane jako funkcja przychodu / rozchodu / specjalna wraca tym samym
 // opisem (też w oknie zmiany), autogenerowanie tylko dla zwiększenia przy operacjach przesunięcia i zużycia. Test używa własnego
-// okresu i usuwa swoje wiersze na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
+// okresu i usuwa swoje wiersze na końcu;
+// dopisanie w bieżącym okresie firmy podaje operacje, które zna kod (wiersze XParDok schematu). Okno potrzebuje ekranu (DISPLAY, Xvfb).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -37,8 +38,8 @@ namespace Infra.Testy.Jednostkowe
 			XSDok.SetUprawnienia(upr);
 			UstawOkres();
 			Usun();
-			baza.PolBezW("insert into XParDok (OkresO, SyOperacji, NaOperacji, Przych, Rozch, Specj, Aktywny) values (@0, 'PRZMAG', 'Przesunięcie między magazynami', 1, 1, 0, 1)", OkresTestu, DbType.Int16, 2);
-			new XSDok { okresO = OkresTestu, syDok = "MM", naDok = "Przesunięcie", symbolModulu = "NEM", syOperacji = "PRZMAG", przychFun = ' ', rozchFun = '+', specj = false, aktywny = true }.Dopisz();
+			baza.PolBezW("insert into XParDok (OkresO, SyOperacji, NaOperacji, Przych, Rozch, Specj, Aktywny) values (@0, 'PRZMAG', 'Przesunięcie między magazynami', 1, 1, 0, 1), (@0, 'PRODUK', 'Produkcja', 1, 0, 0, 1)", OkresTestu, DbType.Int16, 2);
+			new XSDok { okresO = OkresTestu, syDok = "MM", naDok = "Przesunięcie", symbolModulu = "NEM", syOperacji = "PRZMAG", przychFun = ' ', rozchFun = '+', specj = false, auto = CntrlXSDok.AutoMagazyny, aktywny = true }.Dopisz();
 		}
 
 		static void UstawOkres()
@@ -115,7 +116,8 @@ namespace Infra.Testy.Jednostkowe
 				FrmXSDokDM dm = Application.OpenForms.OfType<FrmXSDokDM>().FirstOrDefault(f => f.Visible);
 				if (dm == null) return;
 				zegarDM.Stop();
-				dzialanie = ((ComboBox)typeof(FrmXSDokDM).GetField("cmbDzialanie", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm)).Text;
+				Func<string, Control> pole = n => (Control)typeof(FrmXSDokDM).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm);
+				dzialanie = pole("cmbOperacja").Text + "/" + pole("cmbDzialanie").Text + "/" + ((CheckBox)pole("chkAuto")).Checked;
 				dm.Close();
 			};
 			zegar.Tick += delegate
@@ -130,7 +132,41 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSDok)), null); }
 			finally { zegar.Dispose(); zegarDM.Dispose(); }
-			Assert.Equal(CntrlXSDok.RozchZwiekszaRozchodyOpis, dzialanie);
+			Assert.Equal("Przesunięcie między magazynami/" + CntrlXSDok.RozchZwiekszaRozchodyOpis + "/True", dzialanie);
+		}
+
+		[Fact]
+		public void DopisanieWOkresieFirmyPodajeOperacjeKodu()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSDok).Assembly);
+			menu.Inicjuj();
+			XOkresy biezacy = new XOkresy();
+			biezacy.okresO = baza.PolDajInt("select OkresO from XOkresy where DataOd<=CURDATE() and DataDo>=CURDATE()");
+			CntrlXOkresy.UstawOkresUzytkownika(biezacy);
+			List<string> operacje = new List<string>();
+			Timer zegar = new Timer { Interval = 200 }, zegarDM = new Timer { Interval = 200 };
+			zegarDM.Tick += delegate
+			{
+				FrmXSDokDM dm = Application.OpenForms.OfType<FrmXSDokDM>().FirstOrDefault(f => f.Visible);
+				if (dm == null) return;
+				zegarDM.Stop();
+				ComboBox cmb = (ComboBox)typeof(FrmXSDokDM).GetField("cmbOperacja", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm);
+				foreach (object o in cmb.Items) operacje.Add(cmb.GetItemText(o));
+				dm.Close();
+			};
+			zegar.Tick += delegate
+			{
+				FrmXSDok okno = Application.OpenForms.OfType<FrmXSDok>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				zegarDM.Start();
+				typeof(FrmXSlownikLista<XSDok>).GetMethod("Dopisz", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(okno, null);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSDok)), null); }
+			finally { zegar.Dispose(); zegarDM.Dispose(); }
+			Assert.Superset(new HashSet<string> { "PRZMAG", "PRZFIL", "PRZSTO", "ZUZWYP", "ZUZBHP", "ZUZWEW", "PRODUK" }, new HashSet<string>(operacje));
 		}
 	}
 }
