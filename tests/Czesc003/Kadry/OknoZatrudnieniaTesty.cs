@@ -481,6 +481,20 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoBadanBezUmowyProsiOWyborUmowy()
+		{
+			// Osoba bez wybranej umowy: Dopisz w oknie badań prosi o wybór umowy (badanie należy do umowy).
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_BADANIA(okno);
+				FrmKPZATR_BADANIA badania = Application.OpenForms.OfType<FrmKPZATR_BADANIA>().Single(f => f.Visible && f.Owner == okno);
+				c.WybranaUmowa = null;
+				try { Pole<Button>(badania, "buttonDopisz").PerformClick(); } finally { badania.Close(); }
+			}, f => false);
+			Assert.Contains(komunikaty, k => k.EndsWith("Wybierz umowę osoby."));
+		}
+
+		[Fact]
 		public void OknoBadanDopisujeBadanie()
 		{
 			// Badania umowy T/1 (wybranej w oknie zatrudnienia): Dopisz, w oknie badania data, kod, wynik i następne badanie, OK.

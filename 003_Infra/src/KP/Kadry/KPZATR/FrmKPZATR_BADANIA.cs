@@ -40,7 +40,12 @@ namespace Infra.KP.Kadry.KPZATR
             checkWybranaUmowa.AutoSize = true;
             checkWybranaUmowa.CheckedChanged += (s, e) => Odswiez();
             przyciski.Controls.Add(checkWybranaUmowa);
-            Dodaj(przyciski, "buttonDopisz", "Dopisz", (s, e) => { if (referencjaCtrl.Dopisz(this) != null) Odswiez(); });
+            // Badanie dopisuje się do wybranej umowy (jak staż pracy: bez umowy prośba o jej wybór).
+            Dodaj(przyciski, "buttonDopisz", "Dopisz", (s, e) =>
+            {
+                if (referencjaCtrl.CntrlKPZATR.WybranaUmowa == null) { OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby."); return; }
+                if (referencjaCtrl.Dopisz(this) != null) Odswiez();
+            });
             Dodaj(przyciski, "buttonZmien", "Zmień", (s, e) => { KPKOPBadania b = Biezace(); if (b != null && referencjaCtrl.Modyfikuj(b, this) != null) Odswiez(); });
             Dodaj(przyciski, "buttonUsun", "Usuń", (s, e) => Usun());
             Dodaj(przyciski, "buttonDrukuj", "Drukuj", (s, e) => referencjaCtrl.Drukuj(gridBadania, bindsourceBadania, checkWybranaUmowa.Checked, this));
