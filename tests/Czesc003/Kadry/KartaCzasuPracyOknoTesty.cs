@@ -47,12 +47,13 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP" })
+			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP", "KPAbsenc", "KPZasChor" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			foreach (string t in new[] { "KPKalenDaty", "KPKalenNorOkres", "KPSlKalen" })
 				baza.PolBezW("delete from " + t + " where NrKal=@0", NrKal, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='KCP'");
+			baza.PolBezW("delete from XSlSkPl where KodSkl='KCPA'");
 		}
 
 		[Fact]
@@ -130,6 +131,36 @@ namespace Infra.Testy.Jednostkowe
 			Assert.StartsWith("KPEKP_ABSENC", Assert.Single(widziane));
 		}
 
+		[Fact]
+		public void AbsencjaRozliczonaDajeSieAnulowacPoWyborzeSymbolu()
+		{
+			// Absencja rozliczona zasiłkiem (KPZasChor), jej symbol wpisany: "Anuluj absencję" dostępne; okno zamyka się, absencja nieanulowana.
+			string rok = DateTime.Today.Year.ToString();
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('KCPA', 'A', 'Absencja karty', 'C')");
+			baza.PolBezW("insert into KPAbsenc select '1', @0, 1, 'T/1', 'P', 'KCPA', '" + rok + "-01-05', '" + rok + "-01-06', 0, '" + rok + "-01-05', '" + rok + "-01-06', 2, 0, 0, '', 'F', '" + rok
+				+ "-01-05', '" + rok + "-01-05', '" + rok + "-01-05', null, null, 0, null, 0, '', '', '', '', '', null, '', null, 0, null, 0, null, '', 'TEST', now()", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPZasChor (TypUmowy, NrEwid, NrZasilku, NrUmowy, NrAbsencji, OkrZasOd, OkrZasDo) values ('1', @0, 1, 'T/1', 1, '" + rok + "-01-05', '" + rok + "-01-06')", nrEwid, DbType.Int32, 4);
+			bool? anuluj = null, otwarte = null;
+			Przycisk("toolstripbuttonAbsencje", 1, f =>
+			{
+				if (!(f is KPEKP_ABSENC)) return false;
+				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
+				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
+				czekaj();
+				((Control)pole("absencjaProstySlownik")).Text = "KCPA";
+				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+				czekaj();
+				anuluj = ((Button)pole("buttonAnuluj")).Enabled;
+				f.Close();
+				otwarte = f.Visible;
+				return true;
+			});
+
+			Assert.True(anuluj);
+			Assert.False(otwarte);
+			Assert.Equal(0, Convert.ToInt32(baza.PolDajDT_DA("select count(*) from KPAbsenc where NrEwid=@0 and Anulowanie=1", nrEwid, DbType.Int32, 4).Rows[0][0]));
+		}
+
 		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik przycisku; okna otwarte po nim (typ, tytuł,
 		/// teksty kontrolek), każde zamykane, chyba że obsluz je obsłużyło; koniec po ile oknach.</summary>
 		List<string> Przycisk(string przycisk, int ile, Func<Form, bool> obsluz)
@@ -159,6 +190,9 @@ namespace Infra.Testy.Jednostkowe
 						if (klikniete || f.OwnedForms.Any(o => o.Visible)) continue;
 						klikniete = true;
 						okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+						// Okno absencji bierze osobę z bieżącego wiersza siatki (jak klik użytkownika w wiersz osoby).
+						for (int i = okno.GridOknoWyboruKP.Rows.Fixed; i < okno.GridOknoWyboruKP.Rows.Count; i++)
+							if ((okno.GridOknoWyboruKP.Rows[i].DataSource as DataRowView)?.Row["NrEwid"].Equals(nrEwid) == true) okno.GridOknoWyboruKP.Row = i;
 						ToolStripButton b = (ToolStripButton)typeof(OknoWyborOsobKPEKP).GetField(przycisk, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);
 						BeginInvokeKlik(okno, b);
 						continue;

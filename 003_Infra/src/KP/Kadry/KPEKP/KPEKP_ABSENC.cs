@@ -668,14 +668,15 @@ namespace Infra.KP.Kadry.KPEKP
 
             // Cancel is offered only for a settled, not yet cancelled absence. Delete is offered
             // only when nothing is settled. Change needs only "not cancelled".
-            buttonAnuluj.Enabled = (mozliwoscEdycji || mozliwoscZmiany) && !anulowana && czyRozliczonaWszystkim;
+            bool anulowanieMozliwe = (mozliwoscEdycji || mozliwoscZmiany) && !anulowana && czyRozliczonaWszystkim;
+            buttonAnuluj.Enabled = anulowanieMozliwe;
 
             buttonUsun.Enabled = (mozliwoscEdycji || mozliwoscUsuwania) && !anulowana && !czyRozliczonaWszystkim;
             buttonZmien.Enabled = (mozliwoscEdycji || mozliwoscZmiany) && !anulowana;
 
-            // This must equal buttonAnuluj.Enabled, otherwise the binding would overwrite the
-            // value assigned above.
-            cevent.Value = buttonAnuluj.Enabled;
+            // This must equal the value assigned above, otherwise the binding would overwrite it (the button's
+            // Enabled reads false while its panel is disabled: no symbol chosen yet, or a dialog open).
+            cevent.Value = anulowanieMozliwe;
         }
 
         /// <summary>
