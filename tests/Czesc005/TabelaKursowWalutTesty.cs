@@ -154,6 +154,38 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void KlikniecieInnejKomorkiZostawiaKursPoprzedniej()
+		{
+			foreach (string w in new[] { "TQX", "TQY" })
+				baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values (@0, 'Waluta testowa', 1, @1)", w, DbType.AnsiString, 3, true, DbType.Boolean, 1);
+			string[] widoczne = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXTabKursowWalutDM okno = Application.OpenForms.OfType<FrmXTabKursowWalutDM>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				Control dg = okno.Controls.Find("dg", true)[0];
+				DataGridView dgv = Ekran.Siatka(dg);
+				// kursor w kupnie TQX, fokus w numerze tabeli; użytkownik klika sprzedaż TQY: siatka dostaje fokus, potem klik
+				Func<string, DataGridViewRow> wiersz = w => dgv.Rows.Cast<DataGridViewRow>().First(k => Convert.ToString(k.Cells["SyWaluty"].FormattedValue) == w);
+				dgv.CurrentCell = wiersz("TQX").Cells["KursKupno"];
+				dg.Focus();
+				System.Drawing.Rectangle r = dgv.GetCellDisplayRectangle(dgv.Columns["KursSprzedaz"].Index, wiersz("TQY").Index, false);
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + 5, r.Y + r.Height / 2, 0);
+				foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+					typeof(Control).GetMethod(m, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dgv, new object[] { e });
+				widoczne = Ekran.Wiersze(dg);
+				okno.Close();
+			};
+			zegar.Start();
+			try { CntrlXTabKursowWalut.DajUchwyt(upr).Aktualizacja(XTabKursowBanki.DajObiekt(OkresTestu, "TKW"), null); }
+			finally { zegar.Dispose(); }
+			// kurs kupna TQX, z którego kursor zszedł, jest nadal pokazany
+			Assert.Contains("TQX|Waluta testowa|1|0,0000|0,0000|", widoczne);
+		}
+
+		[Fact]
 		public void PobierzKursyZSerweraWpisujeKursySrednieDnia()
 		{
 			baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values ('TQX', 'Waluta testowa', 1, @0)", true, DbType.Boolean, 1);

@@ -1941,6 +1941,11 @@ namespace C1.Win.C1FlexGrid
 			base.Dispose(disposing);
 		}
 
+		/// <summary>Mono raises Enter again when the focus moves between the grid and its cell editor: Enter comes once, till Leave.</summary>
+		bool wejscie;
+		protected override void OnEnter(EventArgs e) { if (wejscie) return; wejscie = true; base.OnEnter(e); }
+		protected override void OnLeave(EventArgs e) { wejscie = false; base.OnLeave(e); }
+
 		protected override void OnGotFocus(EventArgs e)
 		{
 			base.OnGotFocus(e);
