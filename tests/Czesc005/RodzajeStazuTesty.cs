@@ -30,6 +30,7 @@ namespace Infra.Testy.Jednostkowe
 			prawa.Columns.Add("Given");
 			prawa.Rows.Add("KP", "T");
 			upr = new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null);
+			upr.SetBaza(baza);
 			KPStazNaglowki.SetBaza(baza);
 			nazwa = "STAŻ T" + new Random().Next(100000, 999999);
 			new KPStazNaglowki(0, nazwa + " A", false, false, false, "L", 'K', 0, null, "TESTER", DateTime.Now).Dopisz();
@@ -37,6 +38,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
+			baza.PolBezW("delete from KPStazTWymiary where RodzStazu in (select RodzStazu from KPStazNaglowki where NazwaSkr like @0)", nazwa + "%", DbType.AnsiString, nazwa.Length + 1);
 			baza.PolBezW("delete from KPStazNaglowki where NazwaSkr like @0", nazwa + "%", DbType.AnsiString, nazwa.Length + 1);
 		}
 
@@ -80,6 +82,59 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(2, dt.Rows.Count);
 			Assert.Equal("D", dt.Rows[1]["SyJeWymiaru"]);
 			Assert.True(Convert.ToInt32(dt.Rows[1]["RodzStazu"]) > Convert.ToInt32(dt.Rows[0]["RodzStazu"]));
+		}
+
+		[Fact]
+		public void TabelaWymiarowWpisanaWOknieZapisujeSieIPokazuje()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPSlStaz).Assembly);
+			menu.Inicjuj();
+			string[] naglowki = null, wiersze = null;
+			object tabela = null;
+			Timer zegar = new Timer { Interval = 200 }, zegar2 = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				SlKPStazNaglowki okno = Application.OpenForms.OfType<SlKPStazNaglowki>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				zegar2.Start();
+				DataGridView siatka = (DataGridView)okno.Controls.Find("grid", true).Single();
+				siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["NazwaSkr"].Value == nazwa + " A").Cells["NazwaSkr"];
+				((Button)okno.Controls.Find("buttonTabele", true).Single()).PerformClick();
+				okno.Close();
+			};
+			zegar2.Tick += delegate
+			{
+				SlKPStazWymiary tabele = Application.OpenForms.OfType<SlKPStazWymiary>().FirstOrDefault();
+				if (tabele == null) return;
+				zegar2.Stop();
+				DataGridView siatka = (DataGridView)tabele.Controls.Find("gridWymiary", true).Single();
+				tabele.Controls.Find("textNazwa", true).Single().Text = nazwa + " T";
+				siatka.Rows.Add(5m, 10m, 26m);
+				((Button)tabele.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				Application.DoEvents();
+				naglowki = Ekran.Naglowki(siatka);
+				wiersze = Ekran.Wiersze(siatka);
+				tabela = ((ListBox)tabele.Controls.Find("listTabele", true).Single()).SelectedItem;
+				tabele.Close();
+			};
+			List<string> komunikaty = new List<string>();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+			{
+			zegar.Start();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPSlStaz) && p.Opis == "Słownik rodzajów stażu z pełną obsługą"), null);
+			}
+			zegar.Dispose();
+			zegar2.Dispose();
+
+			Assert.Empty(komunikaty);
+			Assert.Equal(new[] { "Staż od", "Staż do", "Wymiar" }, naglowki);
+			Assert.Equal(new[] { "5,00|10,00|26,00" }, wiersze);
+			Assert.EndsWith(nazwa + " T", Convert.ToString(tabela));
+			DataTable zapis = baza.PolDajDT_DA("select w.StazMin, w.Wymiar, w.NazwaTablicySt from KPStazTWymiary w join KPStazNaglowki n on n.RodzStazu = w.RodzStazu where n.NazwaSkr = @0", nazwa + " A", DbType.AnsiString, nazwa.Length + 2);
+			Assert.Equal(1, zapis.Rows.Count);
+			Assert.Equal(26m, Convert.ToDecimal(zapis.Rows[0]["Wymiar"]));
+			Assert.Equal(nazwa + " T", zapis.Rows[0]["NazwaTablicySt"]);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Okno słownika rodzajów stażu (CtrlKPSlStaz.WywolanieSlownikPelnaObsluga i WywolanieSlownikPomoc*):
 // brakowało go w części. Siatka rodzajów stażu z KPSLSTAZDataSet kontrolera i pola edycji wskazanego
 // rodzaju (nazwa, jednostka wymiaru, liczenie kalendarzowe); w pełnej obsłudze Nowy / Zapisz / Usuń
-// (przez kontroler, z zapisem do bazy), w trybie pomocy OK (albo dwuklik) zwraca wskazany rodzaj.
+// (przez kontroler, z zapisem do bazy) i Tabele wymiarów (okno SlKPStazWymiary), w trybie pomocy OK (albo dwuklik) zwraca wskazany rodzaj.
 using System;
 using System.Data;
 using System.Drawing;
@@ -19,7 +19,7 @@ namespace Infra.XInfra.XKPSlowniki
         private TextBox textNazwaSkr;
         private ComboBox comboJednostka;
         private CheckBox checkKalendarzowo;
-        private Button buttonNowy, buttonZapisz, buttonUsun, buttonOK, buttonZamknij;
+        private Button buttonNowy, buttonZapisz, buttonUsun, buttonTabele, buttonOK, buttonZamknij;
         private KPStazNaglowki wybrany;
         private bool nowy;
 
@@ -64,6 +64,9 @@ namespace Infra.XInfra.XKPSlowniki
             buttonNowy = Przycisk("Nowy", 8, (s, e) => Nowy());
             buttonZapisz = Przycisk("Zapisz", 96, (s, e) => Zapisz());
             buttonUsun = Przycisk("Usuń", 184, (s, e) => Usun());
+            buttonTabele = Przycisk("Tabele", 272, (s, e) => Tabele());
+            buttonTabele.Text = "Tabele wymiarów";
+            buttonTabele.Width = 140;
             buttonOK = Przycisk("OK", 420, (s, e) => Wybierz());
             buttonZamknij = Przycisk("Zamknij", 508, (s, e) => Close());
             CancelButton = buttonZamknij;
@@ -90,7 +93,7 @@ namespace Infra.XInfra.XKPSlowniki
             if (rodzStazu.HasValue)
                 bs.Position = Math.Max(0, bs.Find("RodzStazu", rodzStazu.Value));
             bool edycja = ctrl.TrybPracySlownika != TrybPracySlownikaEnum.Pomoc;
-            buttonNowy.Visible = buttonZapisz.Visible = buttonUsun.Visible = edycja;
+            buttonNowy.Visible = buttonZapisz.Visible = buttonUsun.Visible = buttonTabele.Visible = edycja;
             buttonOK.Visible = !edycja || ctrl.TrybPracySlownika == TrybPracySlownikaEnum.PelnaObslugaBezWyboru;
             wybrany = null;
             nowy = false;
@@ -159,6 +162,19 @@ namespace Infra.XInfra.XKPSlowniki
             KPStazNaglowki k = Biezacy();
             if (k == null || OknaDialogowe.Usunac(this) != DialogResult.Yes) return;
             ctrl.UsuniecieZapisu(k, this);
+        }
+
+        /// <summary>Tabele wymiarów stażu wskazanego (zapisanego) rodzaju.</summary>
+        private void Tabele()
+        {
+            KPStazNaglowki k = Biezacy();
+            if (k == null || nowy)
+            {
+                OknaDialogowe.AsteriskSzablon(XKP.KomunikatyXINFRA.XKP.XKP008("RODZAJ STAŻU"), Text, this);
+                return;
+            }
+            using (SlKPStazWymiary okno = new SlKPStazWymiary(ctrl, k.rodzStazu, k.nazwaSkr))
+                okno.ShowDialog(this);
         }
 
         private void Wybierz()
