@@ -103,21 +103,20 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(CntrlXSDok.AutoMagazyny, cntrl.DajKodAutogenerowania("PRZMAG"));
 		}
 
-		[Fact]
-		public void ZmianaPokazujeZapisaneDzialanie()
+		/// <summary>"Słownik dokumentów" z menu (okres ustawiony po starcie menu), w nim Dopisz albo Zmień; czytaj odczytuje pola
+		/// otwartego okna typu dokumentu.</summary>
+		void OknoTypuDokumentu(string akcja, Action okres, Action<Func<string, Control>> czytaj)
 		{
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSDok).Assembly);
 			menu.Inicjuj();
-			UstawOkres();
-			string dzialanie = null;
+			okres();
 			Timer zegar = new Timer { Interval = 200 }, zegarDM = new Timer { Interval = 200 };
 			zegarDM.Tick += delegate
 			{
 				FrmXSDokDM dm = Application.OpenForms.OfType<FrmXSDokDM>().FirstOrDefault(f => f.Visible);
 				if (dm == null) return;
 				zegarDM.Stop();
-				Func<string, Control> pole = n => (Control)typeof(FrmXSDokDM).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm);
-				dzialanie = pole("cmbOperacja").Text + "/" + pole("cmbDzialanie").Text + "/" + ((CheckBox)pole("chkAuto")).Checked;
+				czytaj(n => (Control)typeof(FrmXSDokDM).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm));
 				dm.Close();
 			};
 			zegar.Tick += delegate
@@ -126,46 +125,29 @@ namespace Infra.Testy.Jednostkowe
 				if (okno == null) return;
 				zegar.Stop();
 				zegarDM.Start();
-				typeof(FrmXSlownikLista<XSDok>).GetMethod("Zmien", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(okno, null);
+				typeof(FrmXSlownikLista<XSDok>).GetMethod(akcja, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(okno, null);
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSDok)), null); }
 			finally { zegar.Dispose(); zegarDM.Dispose(); }
+		}
+
+		[Fact]
+		public void ZmianaPokazujeZapisaneDzialanie()
+		{
+			string dzialanie = null;
+			OknoTypuDokumentu("Zmien", UstawOkres, pole => dzialanie = pole("cmbOperacja").Text + "/" + pole("cmbDzialanie").Text + "/" + ((CheckBox)pole("chkAuto")).Checked);
 			Assert.Equal("Przesunięcie między magazynami/" + CntrlXSDok.RozchZwiekszaRozchodyOpis + "/True", dzialanie);
 		}
 
 		[Fact]
 		public void DopisanieWOkresieFirmyPodajeOperacjeKodu()
 		{
-			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSDok).Assembly);
-			menu.Inicjuj();
 			XOkresy biezacy = new XOkresy();
 			biezacy.okresO = baza.PolDajInt("select OkresO from XOkresy where DataOd<=CURDATE() and DataDo>=CURDATE()");
-			CntrlXOkresy.UstawOkresUzytkownika(biezacy);
 			List<string> operacje = new List<string>();
-			Timer zegar = new Timer { Interval = 200 }, zegarDM = new Timer { Interval = 200 };
-			zegarDM.Tick += delegate
-			{
-				FrmXSDokDM dm = Application.OpenForms.OfType<FrmXSDokDM>().FirstOrDefault(f => f.Visible);
-				if (dm == null) return;
-				zegarDM.Stop();
-				ComboBox cmb = (ComboBox)typeof(FrmXSDokDM).GetField("cmbOperacja", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm);
-				foreach (object o in cmb.Items) operacje.Add(cmb.GetItemText(o));
-				dm.Close();
-			};
-			zegar.Tick += delegate
-			{
-				FrmXSDok okno = Application.OpenForms.OfType<FrmXSDok>().FirstOrDefault(f => f.Visible);
-				if (okno == null) return;
-				zegar.Stop();
-				zegarDM.Start();
-				typeof(FrmXSlownikLista<XSDok>).GetMethod("Dopisz", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(okno, null);
-				okno.Close();
-			};
-			zegar.Start();
-			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSDok)), null); }
-			finally { zegar.Dispose(); zegarDM.Dispose(); }
+			OknoTypuDokumentu("Dopisz", () => CntrlXOkresy.UstawOkresUzytkownika(biezacy), pole => { ComboBox cmb = (ComboBox)pole("cmbOperacja"); foreach (object o in cmb.Items) operacje.Add(cmb.GetItemText(o)); });
 			Assert.Superset(new HashSet<string> { "PRZMAG", "PRZFIL", "PRZSTO", "ZUZWYP", "ZUZBHP", "ZUZWEW", "PRODUK" }, new HashSet<string>(operacje));
 		}
 	}
