@@ -95,7 +95,7 @@ namespace Infra.XInfra.XKPSlowniki
                 gridWymiary.Rows.Add(w.StazMin, w["StazMax"], w["Wymiar"]);
         }
 
-        private bool Nazwa(int? nrTabeli)
+        private void PrzepiszProgi()
         {
             gridWymiary.EndEdit();
             // Progi z siatki (wiersze z wpisanym stażem od); kolumny klucza dostaje od kontrolera przy zapisie.
@@ -113,6 +113,10 @@ namespace Infra.XInfra.XKPSlowniki
                 ds.KPStazTWymiary.AddKPStazTWymiaryRow(w);
             }
             ds.KPStazTWymiary.AcceptChanges();
+        }
+
+        private bool Nazwa(int? nrTabeli)
+        {
             if (textNazwa.Text.Trim().Length == 0)
                 OknaDialogowe.AsteriskSzablon(XKP.KomunikatyXINFRA.XKP.XKP018("Nazwa tabeli"), Text, this);
             else if (ctrl.CzyIstniejeNazwaTabeli(rodzStazu, textNazwa.Text.Trim(), nrTabeli))
@@ -123,6 +127,7 @@ namespace Infra.XInfra.XKPSlowniki
 
         private void Dopisz()
         {
+            PrzepiszProgi();
             if (!Nazwa(null)) return;
             string nr = ctrl.DajNastepnyNumerTabeli(rodzStazu).ToString();
             ctrl.DopiszTabeleWymiarowStazu(rodzStazu, new KodOpis(nr, textNazwa.Text.Trim()), dateZmiany.Value.Date, ds);
@@ -133,6 +138,7 @@ namespace Infra.XInfra.XKPSlowniki
         {
             KodOpis t = Tabela;
             if (t == null) { OknaDialogowe.AsteriskSzablon(XKP.KomunikatyXINFRA.XKP.XKP008("TABELA WYMIARÓW"), Text, this); return; }
+            PrzepiszProgi();
             if (!Nazwa(int.Parse(t.Kod))) return;
             if (textNazwa.Text.Trim() != t.Opis) ctrl.ZmienNazweTablicyWymiaruStazu(rodzStazu, int.Parse(t.Kod), textNazwa.Text.Trim());
             ctrl.ZmienTabeleWymiarowStazu(rodzStazu, new KodOpis(t.Kod, textNazwa.Text.Trim()), dateZmiany.Value.Date, ds);

@@ -130,13 +130,23 @@ namespace Infra.KP.RaportyPlacowe
         /// wszystkie grupy umów, sumowanie obrachunkowo (jak zapytanie danych, KPWyplatySkladniki.WarunekRaportuPlacowego).</summary>
         public WarunkiWydruku DajWarunki()
         {
+            WarunkiWydruku w = Uklad(WybranyNr.Value);
+            w.RejestrLp = ((string)cbxRejestr.SelectedItem)[0];
+            w.OkresZestawieniaOd = new DateTime(dtpOd.Value.Year, dtpOd.Value.Month, 1);
+            w.OkresZestawieniaDo = new RokMiesiac(dtpDo.Value).KoniecMiesiaca;
+            w.SumowanieWg = 'O';
+            w.NrEwid = Zaswiadczenie ? cntrl.NrEwid : (int?)null;
+            return w;
+        }
+
+        /// <summary>Układ wydruku raportu: miesiące w kolumnach (A), bez kryterium osób, wszystkie grupy umów (też wydruk
+        /// kartotek zarobkowych).</summary>
+        public static WarunkiWydruku Uklad(int nrRaportu)
+        {
             return new WarunkiWydruku
             {
-                NrRaportu = WybranyNr.Value, Wariant = 1, RejestrLp = ((string)cbxRejestr.SelectedItem)[0],
-                OkresZestawieniaOd = new DateTime(dtpOd.Value.Year, dtpOd.Value.Month, 1), OkresZestawieniaDo = new RokMiesiac(dtpDo.Value).KoniecMiesiaca,
+                NrRaportu = nrRaportu, Wariant = 1, GrupaUmow = 'W',
                 KryteriumUporzadkowaniaOsob = '4', PoziomSumowaniaOsoby = 'O', PoziomSumowaniaSkladniki = 'S', PoziomSumowaniaOkres = 'M', UkladWydruku = 'A',
-                GrupaUmow = 'W', SumowanieWg = 'O',
-                NrEwid = Zaswiadczenie ? cntrl.NrEwid : (int?)null,
             };
         }
 

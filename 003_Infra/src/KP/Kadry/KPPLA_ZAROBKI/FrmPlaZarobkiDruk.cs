@@ -32,8 +32,7 @@ namespace Infra.KP.Kadry.KPPLA_ZAROBKI
             Dodaj("Sumowanie", cmbSumowanie);
             btnOK.Click += delegate
             {
-                WarunkiWydruku w = new WarunkiWydruku { NrRaportu = (int?)Wartosc(cmbRaport) ?? 0, Wariant = 1, GrupaUmow = 'W', KryteriumUporzadkowaniaOsob = '4',
-                    PoziomSumowaniaOsoby = 'O', PoziomSumowaniaSkladniki = 'S', PoziomSumowaniaOkres = 'M', UkladWydruku = 'A' };
+                WarunkiWydruku w = FrmRaportyPlacoweWykaz.Uklad((int?)Wartosc(cmbRaport) ?? 0);
                 w.RejestrLp = (char)Wartosc(cmbRejestr);
                 w.OkresZestawieniaOd = dtpOd.Value.Date;
                 w.OkresZestawieniaDo = dtpDo.Value.Date;
