@@ -675,6 +675,14 @@ INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow,
 VALUES ('XSZ', 'S', 'S', 5, 'Zakłady', 'XZaklady', 'Zakłady', 'T', 10, 10, 0, 'Słownik zakładów', '', '', 0, 0,
     'XZaklady', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
 
+-- Nagłówek słownika stanowisk kosztów XST (CntrlXSlowOperator.DefiniowanieOgraniczenStanowiskaKosztow; tabela XStanKosz):
+-- bez niego "Obszary uprawnień dla stanowisk kosztów" odpowiada "Brak definicji nagłówka obiektu ewidencyjnego".
+INSERT IGNORE INTO XNagObEw (SySlow, Kategoria, CechaKat, LpPrezentacji, NzSlow, KlasaDanych, NzKlasyDanych, TypSymb, DlSymbInst,
+    DlSymbUzyt, CzySymbWgStrukt, Opis, ZakresOd, ZakresDo, NrAuto, PodzOkresy, Tabela, SymbolModulu, Akceptacja, OperA, DataCzasA,
+    Obraz, Oper, DataCzas, KonstrukcjaWykazu, UdostepnioneFK)
+VALUES ('XST', 'S', 'S', 6, 'Stanowiska kosztów', 'XStanKosz', 'Stanowiska kosztów', 'T', 20, 20, 0, 'Słownik stanowisk kosztów', '', '', 0, 0,
+    'XStanKosz', 'NKP', 1, 'INFRA', '2000-01-01', '', 'INFRA', '2000-01-01', 'L', 0);
+
 -- Rachunki bankowe osób (klasa Infra.XInfra.XKP.XKOPBank; zakładka kont kartoteki osobowej, przelewy listy płac):
 -- priorytet (0 - pierwszy), stałe zlecenie kwotowe lub procentowe, składnik płacowy przelewu (KodSklad, puste - wypłata).
 CREATE TABLE IF NOT EXISTS XKOPBank (

@@ -103,6 +103,33 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ZadanieDlaStanowiskKosztowOtwieraOknoOperatorow()
+		{
+			// Nagłówek XST ze skryptu bazy: bez niego zadanie kończyło się komunikatem o braku definicji nagłówka.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSlowOperator).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlowOperator) && p.Opis == "Obszary uprawnień dla stanowisk kosztów");
+			List<string> komunikaty = new List<string>();
+			string tytul = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXSlowOperatorWyborOperatora okno = Application.OpenForms.OfType<FrmXSlowOperatorWyborOperatora>().FirstOrDefault();
+				if (okno == null || !okno.Visible) return;
+				zegar.Stop();
+				tytul = okno.Text;
+				okno.BeginInvoke(new Action(okno.Close));
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(pozycja, null); }
+				finally { zegar.Dispose(); }
+
+			Assert.Empty(komunikaty);
+			Assert.Equal("Obszary uprawnień - Stanowiska kosztów", tytul);
+		}
+
+		[Fact]
 		public void PierwszaPasujacaRegulaDecydujeASymbolSpozaRegulJestZabroniony()
 		{
 			CntrlXSlowOperator cntrl = new CntrlXSlowOperator(upr);
