@@ -55,6 +55,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose() { Usun(); }
 
+		string naglowki;
+
 		static T Pole<T>(Form okno, string nazwa) where T : Control { return okno.Controls.Find(nazwa, true).OfType<T>().Single(); }
 
 		/// <summary>Pozycja menu, w oknie eksportu folder testu i ustawienia (ustaw), OK, akceptacja wykazu; komunikat to błąd; okno pamięta folder operatora.</summary>
@@ -78,7 +80,13 @@ namespace Infra.Testy.Jednostkowe
 			{
 				var wykaz = Application.OpenForms.OfType<FrmPPKExportWykazExportowanychDanych>().FirstOrDefault(f => f.Visible);
 				var okno = Application.OpenForms.OfType<FrmPPKExpImp>().FirstOrDefault(f => f.Visible);
-				if (wykaz != null && !zaakceptowano) { zaakceptowano = true; wykaz.BeginInvoke((Action)Pole<Button>(wykaz, "btnOK").PerformClick); }
+				if (wykaz != null && !zaakceptowano)
+				{
+					zaakceptowano = true;
+					var siatka = Pole<Infra.Formy.InfraFlexGrid>(wykaz, "dgMain");
+					naglowki = string.Join("|", Enumerable.Range(1, siatka.Cols.Count - 1).Select(i => siatka.Cols[i].Caption));
+					wykaz.BeginInvoke((Action)Pole<Button>(wykaz, "btnOK").PerformClick);
+				}
 				else if (okno != null && !wyslano)
 				{
 					wyslano = true;
@@ -106,6 +114,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, IndywWplataDodatProcent, Aktywny, Zgloszono)"
 				+ " values (@0, @1, '2031-02-01', 'REJESTRACJA', '2031-02-02', 1, 1.5, 0, 1, 0)", P(nrEwid, id));
 			Eksportuj("PPK_Zgloszenie", okno => Pole<RadioButton>(okno, "rbnRejestracja").Checked = true);
+			Assert.Equal("Nr ewid.|Data|Nazwisko i imię|Zdarzenie", naglowki);
 
 			XDocument plik = XDocument.Load(Directory.GetFiles(folder, "02-DaneDeklaracji-*.ppk").Single());
 			XElement uczestnik = plik.Descendants().Single(e => e.Name.LocalName == "DANE_UCZESTNIKA");

@@ -78,7 +78,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
-			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='C' AND RokObrach=2010 AND McObrach=12 AND (NrListy=@0 OR TytulListy=@1)", P(900 + los, "Nowa lista testu " + los));
+			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP in ('C', 'P') AND RokObrach=2010 AND McObrach=12 AND (NrListy=@0 OR TytulListy=@1)", P(900 + los, "Nowa lista testu " + los));
 			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
 		}
 
@@ -144,7 +144,7 @@ namespace Infra.Testy.Jednostkowe
 		public void RejestrZMenuPokazujeListeMiesiaca()
 		{
 			string wzorzecListy = null;
-			bool zwarunkow = false;
+			bool zwarunkow = false, nowa = false;
 			ZadanieZOknem<Form>("PokazRejestrLPUmowyOPrace", "Rejestr list płac z umów o pracę", okno =>
 			{
 				if (okno is FrmWarunkiKPLpRejestr)
@@ -154,8 +154,23 @@ namespace Infra.Testy.Jednostkowe
 					zwarunkow = true;
 					return false;
 				}
+				// "Nowa lista" z wzorcem testu: siatka rejestru pokazuje wzorzec dopisanej listy.
+				if (okno.Text == "Nowa lista płac")
+				{
+					okno.Controls.OfType<TextBox>().Single().Text = "Nowa lista testu " + los;
+					ComboBox wzorce = okno.Controls.OfType<ComboBox>().FirstOrDefault(c => c.ValueMember == "Kod");
+					if (wzorce != null) wzorce.SelectedValue = wzorzec;
+					okno.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+					return true;
+				}
 				if (!(okno is FrmKPLpRejestr)) return false;
-				wzorzecListy = Wiersze(okno).Where(r => Convert.ToInt32(r["NrListy"]) == 1).Select(r => Convert.ToString(r["Wzorzec"])).FirstOrDefault();
+				if (!nowa)
+				{
+					nowa = true;
+					okno.BeginInvoke((Action)(() => okno.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "Nowa lista").PerformClick()));
+					return false;
+				}
+				wzorzecListy = Wiersze(okno).Where(r => Convert.ToString(r["TytulListy"]) == "Nowa lista testu " + los).Select(r => Convert.ToString(r["Wzorzec"])).FirstOrDefault();
 				return wzorzecListy != null;
 			});
 			Assert.True(zwarunkow);
@@ -216,8 +231,8 @@ namespace Infra.Testy.Jednostkowe
 				foreach (FrmGenerowanieLP okno in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => !obce.Contains(o)).ToArray())
 				{
 					zegar.Stop();
+					// okno staje na wzorcu listy
 					ComboBox wzorce = okno.Controls.OfType<ComboBox>().Single();
-					wzorce.SelectedValue = wzorzec;
 					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
 					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
 					wygenerowano = osoby.CheckedItems.Count == 1 && (string)wzorce.SelectedValue == wzorzec;
@@ -296,9 +311,10 @@ namespace Infra.Testy.Jednostkowe
 				RejestrLP = 'P', RodzajWydruku = rodzaj, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum._bez, WalutaWydrukuBilansowa = true, WalutaWydrukuSymbol = "PLN" };
 			string podglad = Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaKasowa), null));
 			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
-			// Kryterium dodatkowe "Alfabetycznie" (domyślne okna warunków): grupa osoby bez opisu klucza.
+			// Domyślne okna warunków: podział wg miejsc wypłaty i "Alfabetycznie" (grupy osoby bez nazwy miejsca i opisu klucza).
 			WydrukListyPlacWarunki alfabetycznie = Warunki(RodzajWydrukuEnum.PojedynczaKasowa);
 			alfabetycznie.KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum.Alfabetycznie;
+			alfabetycznie.PodzialWgMiejscaWyplaty = true;
 			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(alfabetycznie, null)));
 			podglad = Podglad(() => new RptPaski(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaPaski), null));
 			// Komórka osoby z warunków umowy (osoba dopisana do listy w oknie generowania).

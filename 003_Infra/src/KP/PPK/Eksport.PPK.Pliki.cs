@@ -20,10 +20,11 @@ namespace Infra.KP.PPK
 			CntrlPPK cntrlPPK = new CntrlPPK(upr);
 			var wymiana = new PlikiWymiany.GrupaPPK_XML.PlikWymiany(upr, cntrlPPK);
 			DataTable dt = new DataTable("Zdarzenia");
-			foreach (string k in new[] { "NrEwid", "Data", "Zdarzenie", "NazwiskoImie" })
+			// nagłówki wykazu; nazwisko w trzeciej, szerokiej kolumnie okna wykazu
+			foreach (string k in new[] { "Nr ewid.", "Data", "Nazwisko i imię", "Zdarzenie" })
 				dt.Columns.Add(k);
 			foreach (var w in wymiana.DajZdarzeniaNiezgloszone(idPPK, new DSPPK()).KPKOP_PPK)
-				dt.Rows.Add(w.NrEwid, w.DataPrzystapieniaZmiany.ToShortDateString(), w.Zdarzenie, w.IsNazwiskoImieNull() ? "" : w.NazwiskoImie);
+				dt.Rows.Add(w.NrEwid, w.DataPrzystapieniaZmiany.ToShortDateString(), w.IsNazwiskoImieNull() ? "" : w.NazwiskoImie, w.Zdarzenie);
 			if (Akceptuj(dt, "Zdarzenia PPK do zgłoszenia", oknoRodzica))
 				PokazWynik(lblInfo, wymiana.UtworzPlikiZdarzen(folder, idPPK));
 		}
@@ -37,7 +38,7 @@ namespace Infra.KP.PPK
 			DSPPK ds = new DSPPK();
 			cntrlPPK.DajSkladkiIKorektyDoEksportuDoPlikuScaloneDlaW(idPPK, rm, 'W', ds);
 			DataTable dt = new DataTable("Wplaty");
-			foreach (string k in new[] { "NrEwid", "Rodzaj", "SkladkaPodZak", "SkladkaPodUcz", "SkladkaDodZak", "SkladkaDodUcz" })
+			foreach (string k in new[] { "Nr ewid.", "Rodzaj", "Podstawowa pracodawcy", "Podstawowa uczestnika", "Dodatkowa pracodawcy", "Dodatkowa uczestnika" })
 				dt.Columns.Add(k);
 			foreach (var s in ds.PPKSkladki)
 				dt.Rows.Add(s.NrEwid, "Składka", s.SkladkaPodZak, s.SkladkaPodUcz, s.SkladkaDodZak, s.SkladkaDodUcz);
