@@ -310,6 +310,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(komunikaty);
 			Assert.NotNull(wiersze);
 			Assert.Contains(wiersze, w => w.Contains("ZUSTEST") && w.Contains("151"));
+			Assert.Contains(wiersze, w => w.Contains("Zestawienie absencji i zasiłków do DRA"));
+			Assert.Contains(wiersze, w => w.Contains("Tytuł ubezp.\tKod ZUS\tOd dnia"));
 		}
 
 		[Fact]
@@ -324,6 +326,8 @@ namespace Infra.Testy.Jednostkowe
 				Assert.Empty(komunikaty);
 				Assert.NotNull(wiersze);
 				Assert.Contains(wiersze, w => w.Contains("ZUSTEST") && w.Contains("0110"));
+				Assert.Contains(wiersze, w => w.Contains("Zestawienie składek do DRA"));
+				Assert.Contains(wiersze, w => w.Contains("Tytuł ubezp.\tPodstawa E/R\tEmer. ubezp."));
 			}
 			finally { baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and TypSkladki='OE' and DataZmiany='2099-01-01'"); }
 		}

@@ -109,7 +109,10 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
-			Assert.Contains(podglad, l => l.Contains("MIESIECZNY JAN"));
+			// Nagłówek z miesiącem i nagłówki kolumn nad wierszami; data zmiany bez godziny.
+			Assert.Contains(podglad, l => l.Contains("Raport zatrudnienia za miesiąc " + miesiac.ToString("MM.yyyy")));
+			Assert.Contains(podglad, l => l.Contains("Data zmiany\tNr ewid.\tNazwisko i imiona"));
+			Assert.Contains(podglad, l => l.Contains("MIESIECZNY JAN") && l.Contains(miesiac.AddDays(9).ToShortDateString() + "\t"));
 			Assert.True(klikalne, "okno warunków po podglądzie wydruku nie przyjmuje kliknięć (Zamknij)");
 
 			var warunki = new RaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, RodzajZatrudnienia = TypUmowyEnum.UmowaOPrace, StatusOsob = StatusUmowyEnum.Aktywna };

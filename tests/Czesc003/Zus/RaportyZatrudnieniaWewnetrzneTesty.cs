@@ -1,7 +1,8 @@
 // Test zadania "Raporty zatrudnienia wewnętrzne w miesiącu - NKP" (CntrlRaportyZatrudnieniaWewnetrzne):
 // okno warunków otwiera się z menu programu; ruchy do wydruku to przejścia osoby między komórkami w
 // miesiącu: para G i H z kodami komórek (G z komórką źródłową, H z docelową) o liczniku łącznie zero. Osoba 900971 (XKOP, KPKUPiC, KPKHP) przechodzi
-// z K1 do K2 10. dnia bieżącego miesiąca okresu firmy; wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
+// z K1 do K2 10. dnia bieżącego miesiąca okresu firmy; Wydruk okna pokazuje to przejście pod nagłówkiem i kolumnami;
+// wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -61,24 +62,40 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900971, '1', '1', @0, 'U', 'K1', '001/001'),"
 				+ " (900971, '1', '1', @1, 'A', 'K2', '001/001')", miesiac.AddYears(-1), DbType.DateTime, 8, miesiac.AddDays(9), DbType.DateTime, 8);
 
-			string[] grupy = null;
+			string[] grupy = null, podglad = null;
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyZatrudnieniaWewnetrzne));
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += delegate
 			{
-				foreach (Form f in Application.OpenForms.OfType<Infra.KP.RaportyZatrudnienia.Widok.FrmKPWewRaportMiesiecznyWarunki>().Where(f => f.Visible).ToArray())
-				{
-					// Lista "Grupa umów" (pierwsza w oknie) pokazuje nazwy grup, które okno dopuszcza.
-					grupy = f.Controls.OfType<ComboBox>().First().Items.Cast<object>().Select(o => o.ToString()).ToArray();
-					f.Close();
-				}
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
+					if (f is Wydruki.Prezentacja.FrmWyborParametrowWydruku)
+						f.DialogResult = DialogResult.OK;
+					else if (f is Wydruki.Prezentacja.FrmWydruk w)
+					{
+						podglad = w.RaportGlowny.Tekst.ToArray();
+						w.Close();
+					}
+					else if (f is Infra.KP.RaportyZatrudnienia.Widok.FrmKPWewRaportMiesiecznyWarunki && grupy == null)
+					{
+						// Lista "Grupa umów" (pierwsza w oknie) pokazuje nazwy grup, które okno dopuszcza; potem Wydruk miesiąca.
+						grupy = f.Controls.OfType<ComboBox>().First().Items.Cast<object>().Select(o => o.ToString()).ToArray();
+						f.Controls.OfType<DateTimePicker>().Single().Value = miesiac;
+						f.BeginInvoke(new Action(((Button)f.AcceptButton).PerformClick));
+					}
+					else if (f is Infra.KP.RaportyZatrudnienia.Widok.FrmKPWewRaportMiesiecznyWarunki && (podglad != null || tykniecia > 30))
+						f.Close();
 				if (++tykniecia > 60) zegar.Stop();
 			};
 			zegar.Start();
 			menu.Wywolaj(pozycja, null);
 			zegar.Dispose();
 			Assert.Equal(new[] { "Wszystkie", "Z_rejestru_RUO" }, grupy);
+			// Podgląd: nagłówek z miesiącem i nagłówki kolumn nad wierszami ruchu.
+			Assert.Contains(podglad, l => l.Contains("za miesiąc " + miesiac.ToString("MM.yyyy")));
+			Assert.Contains(podglad, l => l.Contains("Kod zmiany") && l.Contains("Licznik"));
+			// Przejście osoby raz, z datą bez godziny.
+			Assert.Single(podglad, l => l.Contains("GK1\tWEWNETRZNY JAN\t") && !l.Contains("00:00"));
 
 			// Wydruk okna liczy ruchy tak jak kontroler dla warunków miesiąca (wszystkie grupy umów).
 			var warunki = new WewRaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, GrupaUmow = Infra.XInfra.XKP.StrukturyDanychKP.TypUmowyOPraceEnum.Wszystkie };

@@ -45,7 +45,7 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			baza.PolBezW("delete from KPStZatrD where DataStanu=@0", dzien.AddDays(1), DbType.DateTime, 8);
+			baza.PolBezW("delete from KPStZatrD where DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchD where SySlow='XKP' AND DataStanu in (@0, @1)", dzien, DbType.DateTime, 8, dzien.AddDays(1), DbType.DateTime, 8);
 			baza.PolBezW("delete from KPStArchS where SySlow='XKP' AND LpNaliczenia=999901");
 			foreach (string t in new[] { "XSOModel", "XSOUser", "XSOWykaz", "XSODef" }) baza.PolBezW("delete from " + t + " where NrDef=9901");
@@ -249,6 +249,10 @@ namespace Infra.Testy.Jednostkowe
 			// Stany dzienne → Pokaż na naliczeniu testu: okno warunków prezentacji pokazuje w listach opisy
 			// (status "Pracownik", jednostka "Osoby"), a kody zostają wartościami list; Wydruk wg typu umowy
 			// pokazuje w podglądzie tekst raportu ze stanem na dzień, a Wykres - okno wykresu.
+			// Osoba z umową na pół etatu od dnia naliczenia testu (Pokaż nalicza dzień od nowa z umów).
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 990199, 'STATZUSDZIENNA', 'ANNA', 'K')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 990199, '1', 'P', @0)", dzien, DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, Etat) values (990199, '1', '1', @0, '001/002')", dzien, DbType.DateTime, 8);
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiDzienneXKP");
 			string[] listy = null, modele = null;
 			string podglad = null, wykres = null;
@@ -273,6 +277,7 @@ namespace Infra.Testy.Jednostkowe
 					listy = new[] { "cmdStatusZatrudnionych", "cmbJednostkaSumowania" }.Select(n => (ComboBox)warunki.Controls.Find(n, true).Single())
 						.Select(c => c.Text + "=" + c.SelectedValue).ToArray();
 					((ComboBox)warunki.Controls.Find("cmbKryteriaPodstawowe", true).Single()).SelectedValue = CntrlKPStatystyki.Kryterium2Kod;
+					((ComboBox)warunki.Controls.Find("cmdKryteriumDodatkowe", true).Single()).SelectedValue = CntrlKPStatystyki.Kryterium9Kod;
 					warunki.BeginInvoke((Action)(() => ((Button)warunki.Controls.Find("btnWydruk", true).Single()).PerformClick()));
 				}
 				else if (Application.OpenForms.Cast<Form>().Any(f => f.Visible && Wszystkie(f).OfType<Infra.KP.Statystyki.Prezentacja.UCStatystykiWykres>().Any()))
@@ -305,6 +310,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(dzien.ToShortDateString(), podglad);
 			// Wydruk ma kolumny pełno- i niepełnozatrudnionych (jak arkusz Excela), nie tylko młodocianych i emerytów.
 			Assert.Contains("Osoby pełne K", podglad);
+			// Wiersz pokazuje kryterium dodatkowe obok podstawowego, a etaty i osoby z dwoma miejscami po przecinku.
+			Assert.Matches(@"Umowa o pracę\s+Nierobotnicze\s+\d", podglad);
+			Assert.DoesNotMatch(@"\d,\d{6}", podglad);
 			Assert.NotNull(wykres);
 		}
 

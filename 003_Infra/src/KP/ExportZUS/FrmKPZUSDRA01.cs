@@ -43,10 +43,25 @@ namespace Infra.KP.ExportZUS
                 naglowek.Fields.Add("FP", "FP od sumy podstaw ponad " + sumaOdUbMin.ToString("0.00"), 0, 600, 8000, 300);
             if (sklFGSP)
                 naglowek.Fields.Add("FGSP", "FGŚP od sumy podstaw ponad " + sumaOdUbMax.ToString("0.00"), 0, 900, 8000, 300);
-            C1Report detale = FrmWydruk.RaportKolumn("DRA01Wariant" + wariant, dane, 1200);
-            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA01", null, null, naglowek, null, detale, null, dane,
+            foreach (Field f in naglowek.Fields) f.Section = SectionTypeEnum.Header;
+            C1Report naglowki;
+            C1Report detale = FrmWydruk.RaportKolumn("DRA01Wariant" + wariant, Kolumny(kolumny), k => 1200, k => false, out naglowki);
+            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA01", naglowek, null, naglowki, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);
+        }
+
+        /// <summary>Kolumny wydruku (pole RobRCZA, nagłówek) w kolejności wariantu.</summary>
+        private static string[,] Kolumny(List<string> pola)
+        {
+            Dictionary<string, string> opisy = new Dictionary<string, string> { { "Zaklad", "Zakład" }, { "RejestrLP", "Rejestr" }, { "RokObrach", "Rok" },
+                { "McObrach", "Miesiąc" }, { "NrListy", "Lista" }, { "NrEwid", "Nr ewid." }, { "Nazwisko", "Nazwisko" }, { "Imie1", "Imię" },
+                { "KodUbZUS", "Tytuł ubezp." }, { "OE_Podst", "Podstawa E/R" }, { "OE_Ub", "Emer. ubezp." }, { "OE_Pl", "Emer. płatnik" },
+                { "OR_Ub", "Rent. ubezp." }, { "OR_Pl", "Rent. płatnik" }, { "OC_Ub", "Chor. ubezp." }, { "OW_Pl", "Wypadk. płatnik" },
+                { "OZ_Podst", "Podstawa zdrow." }, { "OZ_Pl", "Zdrowotne" }, { "WyplatyZUS", "Wypłaty ZUS" }, { "FEP", "FEP" } };
+            string[,] k = new string[pola.Count, 2];
+            for (int i = 0; i < pola.Count; i++) { k[i, 0] = pola[i]; k[i, 1] = opisy[pola[i]]; }
+            return k;
         }
     }
 }

@@ -33,8 +33,11 @@ namespace Infra.KP.ExportZUS
             C1Report naglowek = new C1Report { ReportName = "DRA02Naglowek" };
             naglowek.Fields.Add("Zaklad", "Zestawienie absencji i zasiłków do DRA" + (string.IsNullOrEmpty(syZak) ? "" : " - zakład " + syZak), 0, 0, 8000, 300);
             naglowek.Fields.Add("Okres", zakres, 0, 300, 8000, 300);
-            C1Report detale = FrmWydruk.RaportKolumn("DRA02", dane, 1200);
-            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA02", null, null, naglowek, null, detale, null, dane,
+            foreach (Field f in naglowek.Fields) f.Section = SectionTypeEnum.Header;
+            C1Report naglowki;
+            C1Report detale = FrmWydruk.RaportKolumn("DRA02", new[,] { { "Nazwisko", "Nazwisko i imię" }, { "KodUbZUS", "Tytuł ubezp." }, { "KodZusP", "Kod ZUS" },
+                { "OdDnia", "Od dnia" }, { "DoDnia", "Do dnia" }, { "IleDni", "Dni" }, { "KodZasilku", "Zasiłek" }, { "Kwota", "Kwota" } }, k => 1200, k => false, out naglowki);
+            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA02", naglowek, null, naglowki, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);
         }

@@ -70,8 +70,16 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
                 naglowek.Fields.Add("Stan" + s.Key, "Stan na " + dzienStanu.ToShortDateString() + " (" + s.Key + "): " + s.Value, 0, gora, 8000, 300);
                 gora += 300;
             }
-            C1Report detale = FrmWydruk.RaportKolumn(zbiorczy ? "RaportMiesiecznyZbiorczy" : "RaportMiesiecznySzczegolowy", dane, 1600);
-            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, SymbolWydruku, null, null, naglowek, null, detale, null, dane,
+            foreach (Field f in naglowek.Fields) f.Section = SectionTypeEnum.Header;
+            Dictionary<string, string> opisy = new Dictionary<string, string> { { "RodzajZmiany", "Rodzaj zmiany" }, { "OpisZmiany", "Opis zmiany" },
+                { "Licznik", "Liczba osób" }, { "DataZmiany", "Data zmiany" }, { "NrEwid", "Nr ewid." }, { "NazwiskoImiona", "Nazwisko i imiona" },
+                { "Komorka", "Komórka" }, { "Etat", "Etat" } };
+            string[,] kolumny = new string[dane.Columns.Count, 2];
+            for (int i = 0; i < dane.Columns.Count; i++) { kolumny[i, 0] = dane.Columns[i].ColumnName; kolumny[i, 1] = opisy[dane.Columns[i].ColumnName]; }
+            C1Report naglowki;
+            C1Report detale = FrmWydruk.RaportKolumn(zbiorczy ? "RaportMiesiecznyZbiorczy" : "RaportMiesiecznySzczegolowy", kolumny, k => 1600, k => false, out naglowki);
+            if (!zbiorczy) detale.Fields["DataZmiany"].Format = "d";
+            FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, SymbolWydruku, naglowek, null, naglowki, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);
         }

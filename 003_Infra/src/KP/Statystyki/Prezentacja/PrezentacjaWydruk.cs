@@ -37,6 +37,9 @@ namespace Infra.KP.Statystyki.Prezentacja
             Pole("KryteriumPodstawowe", dane.KryteriumPodstawoweNazwa);
             Pole("KryteriumDodatkowe", dane.KryteriumDodatkoweNazwa);
             Pole("StatusZatrudnionych", dane.StatusZatrudnionych);
+            // Kolumna kryterium dodatkowego (jak w arkuszu Excela) tylko przy wybranym kryterium.
+            Pole("tKluczDod", dane.KryteriumDodatkoweNazwa);
+            rptWydruk.Fields["fKluczDod"].Visible = !string.IsNullOrEmpty(dane.KryteriumDodatkoweNazwa);
             C1.Win.C1Preview.C1PrintPreviewDialog podglad = new C1.Win.C1Preview.C1PrintPreviewDialog();
             podglad.Document = rptWydruk.Document;
             podglad.ShowDialog(oknoRodzica);
