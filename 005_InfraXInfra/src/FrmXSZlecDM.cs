@@ -83,6 +83,14 @@ namespace Infra.XInfra
 
 		private static string Pusty(string s) { s = s.Trim(); return s == "" ? null : s; }
 
+		/// <summary>Słownik kontrahentów (kategorii K), w którym jest kontrahent o symbolu; brak - null.</summary>
+		private static string SlownikKontrahenta(string syKth)
+		{
+			foreach (System.Data.DataRow r in XNagObEw.DajWszystkoSingleTableKategoria(new System.Data.DataSet(), CntrlXSZlec.KategoriaKontrahentow).Tables["XNagObEw"].Rows)
+				if (XSlKth.CzyIstnieje(r["SySlow"].ToString().Trim(), syKth)) return r["SySlow"].ToString().Trim();
+			return null;
+		}
+
 		private void Zapisz()
 		{
 			if (txtSyZlec.Text.Trim() == "")
@@ -95,7 +103,7 @@ namespace Infra.XInfra
 			ent.syGrZlec = Pusty(txtSyGrZlec.Text);
 			ent.syStan = Pusty(txtSyStan.Text);
 			ent.CounterpartySymbol = Pusty(txtSyKth.Text);
-			ent.sySlowKth = ent.CounterpartySymbol == null ? null : "KTH";
+			ent.sySlowKth = ent.CounterpartySymbol == null ? null : SlownikKontrahenta(ent.CounterpartySymbol);
 			ent.IsDonor = ent.CounterpartySymbol != null;
 			ent.dzTerminWyk = dtpTermin.Checked ? dtpTermin.Value.Date : (DateTime?)null;
 			ent.ClosedDay = dtpZamkniecie.Enabled && dtpZamkniecie.Checked ? dtpZamkniecie.Value.Date : (DateTime?)null;

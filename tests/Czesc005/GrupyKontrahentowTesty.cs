@@ -43,6 +43,8 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XGrSyKth where SyGrKth like @0", "TGK%", DbType.AnsiString, 4);
 			baza.PolBezW("delete from XGrKthNag where SyGrKth like @0", "TGK%", DbType.AnsiString, 4);
+			baza.PolBezW("delete from XSlKth where SySlow=@0", "TGS", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TGS", DbType.String, 3);
 		}
 
 		public void Dispose() { Usun(); }
@@ -164,6 +166,54 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Null(blad);
 			Assert.True(komunikaty.Any(k => k.Contains("SyGrKth")), string.Join(" | ", komunikaty));
+		}
+
+		[Fact]
+		public void DopisanieKontrahentaZostawiaBiezacaGrupe()
+		{
+			// Kontrahent dopisany do drugiej grupy: po odświeżeniu bieżąca zostaje ta grupa (była pierwsza z listy).
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
+			menu.Inicjuj();
+			new XNagObEw("TGS", 'K', 'N', 99, "Kontrahenci grup", "", "", 'A', 20, 20, false, "", "", "", false, false, "XSlKth", "", false, "TESTER", DateTime.Now, "", "TESTER", DateTime.Now, 'D', false).Dodaj();
+			XSlKth x = new XSlKth { sySlow = "TGS", syKth = "TGKK3", naSkrKth = "Trzeci", syKraj = "PL", oper = "TESTER" };
+			x.Dopisz();
+			string biezaca = null;
+			string[] kth = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
+				Form dopisanie = Application.OpenForms.OfType<FrmGrupyKontrahentowDopisanieKontrahenta>().FirstOrDefault();
+				if (okno == null || okno.Controls.OfType<DataGridView>().First().Rows.Count < 2) return;
+				DataGridView[] siatki = okno.Controls.OfType<DataGridView>().ToArray();
+				if (krok == 0)
+				{
+					krok = 1;
+					Ekran.KliknijNaglowekWiersza(siatki[0], siatki[0].Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["SyGrKth2"].Value) == "TGK1A").Index);
+					Button b = okno.Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<Button>().First(c => c.Text == "&Dopisz kontrahenta");
+					okno.BeginInvoke(new Action(b.PerformClick));
+				}
+				else if (krok == 1 && dopisanie != null && dopisanie.Visible)
+				{
+					krok = 2;
+					dopisanie.Controls.OfType<ComboBox>().First().SelectedValue = "TGS";
+					dopisanie.Controls.OfType<Button>().First(c => c.Text == "&OK").PerformClick();
+				}
+				else if (krok == 2 && dopisanie == null)
+				{
+					zegar.Stop();
+					biezaca = Convert.ToString(siatki[0].CurrentRow.Cells["SyGrKth2"].Value);
+					kth = Ekran.Wiersze(siatki[1]);
+					okno.BeginInvoke(new Action(okno.Close));
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow)), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal("TGK1A", biezaca);
+			Assert.Contains(kth, w => w.StartsWith("TGS|TGKK3|Trzeci"));
 		}
 
 		[Fact]

@@ -64,6 +64,8 @@ namespace Infra.Testy.Jednostkowe
 		void Usun()
 		{
 			foreach (string t in Tabele) Sql("delete from " + t + " where OkresO=@0");
+			baza.PolBezW("delete from XSlKth where SySlow=@0", "TZK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TZK", DbType.String, 3);
 		}
 
 		public void Dispose()
@@ -73,6 +75,12 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		List<string> Uruchom<T>(Type klasa, string nazwaSiatki, params string[] kolumny) where T : Form
+		{
+			return Uruchom<T>(klasa, nazwaSiatki, null, kolumny);
+		}
+
+		/// <summary>Jak wyżej; akcja (np. kliknięcie przycisku) działa w oknie przed odczytem siatki.</summary>
+		List<string> Uruchom<T>(Type klasa, string nazwaSiatki, Action<T> akcja, params string[] kolumny) where T : Form
 		{
 			MenuProgramu menu = new MenuProgramu(baza, upr, klasa.Assembly);
 			menu.Inicjuj();
@@ -86,6 +94,7 @@ namespace Infra.Testy.Jednostkowe
 				T okno = Application.OpenForms.OfType<T>().FirstOrDefault();
 				if (okno == null) return;
 				zegar.Stop();
+				if (akcja != null) akcja(okno);
 				DataGridView siatka = okno.Controls.OfType<DataGridView>().First(s => nazwaSiatki == null ? s.Name != "dgCzlony" : s.Name == nazwaSiatki);
 				foreach (DataGridViewRow r in siatka.Rows)
 					wiersze.Add(string.Join("/", kolumny.Select(k => Convert.ToString(r.Cells[k].Value))));
@@ -102,6 +111,42 @@ namespace Infra.Testy.Jednostkowe
 		{
 			Assert.Equal(new[] { "TZ1/Zlecenie testowe/Stanowisko testowe", "TZ2/Bez wykonawców/" },
 				Uruchom<FrmXSZlec>(typeof(CntrlXSZlec), null, "SyZlec", "NaZlec", "NazwaZleceniodawcy").OrderBy(w => w).ToArray());
+		}
+
+		[Fact]
+		public void KontrahentWpisanyWZmianieZleceniaJestZleceniodawca()
+		{
+			// Zmień zlecenie TZ2, w oknie wpisany symbol kontrahenta: lista pokazuje nazwę kontrahenta z jego słownika (kategorii K).
+			// Zmiana zlecenia czyta NFK.dll pod BaseDirectory; domena testów pod Mono ma bazę bez końcowego '/'.
+			AppDomainSetup folder = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+			if (!folder.ApplicationBase.EndsWith("/")) folder.ApplicationBase += "/";
+			new MenuProgramu(baza, upr, typeof(CntrlXSZlec).Assembly).Inicjuj();
+			new XNagObEw("TZK", 'K', 'N', 99, "Kontrahenci zleceń", "", "", 'A', 20, 20, false, "", "", "", false, false, "XSlKth", "", false, "TESTER", DateTime.Now, "", "TESTER", DateTime.Now, 'D', false).Dodaj();
+			new XSlKth { sySlow = "TZK", syKth = "TZK1", naSkrKth = "Kontrahent zlecenia", syKraj = "PL", oper = "TESTER" }.Dopisz();
+			Timer zegarDM = new Timer { Interval = 200 };
+			zegarDM.Tick += delegate
+			{
+				FrmXSZlecDM dm = Application.OpenForms.OfType<FrmXSZlecDM>().FirstOrDefault();
+				if (dm == null || !dm.Visible || dm.Tag != null) return;
+				dm.Tag = "OK";
+				((TextBox)typeof(FrmXSZlecDM).GetField("txtSyKth", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm)).Text = "TZK1";
+				dm.BeginInvoke(new Action(dm.AcceptButton.PerformClick));
+			};
+			zegarDM.Start();
+			Func<Control, IEnumerable<Control>> w = null;
+			w = c => c.Controls.Cast<Control>().SelectMany(d => new[] { d }.Concat(w(d)));
+			List<string> wiersze;
+			try
+			{
+				wiersze = Uruchom<FrmXSZlec>(typeof(CntrlXSZlec), null, okno =>
+				{
+					DataGridView s = okno.Controls.OfType<DataGridView>().First();
+					s.CurrentCell = s.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["SyZlec"].Value) == "TZ2").Cells["SyZlec"];
+					w(okno).OfType<Button>().First(b => b.Text == "&Zmień").PerformClick();
+				}, "SyZlec", "NazwaZleceniodawcy");
+			}
+			finally { zegarDM.Dispose(); }
+			Assert.Contains("TZ2/Kontrahent zlecenia", wiersze);
 		}
 
 		[Fact]

@@ -120,11 +120,15 @@ namespace Infra.XInfra.GrupyKontrahentow
 		{
 			// Wiersze wczytywane z bazy nie są zapisywane (Zapisz po opuszczeniu wiersza).
 			wczytywanie = true;
+			XGrKthNag biezaca = Biezaca();
 			gridGrupy.DataSource = null;
 			try { cntrl.GetData(ds); }
 			catch (Exception ex) { OknaDialogowe.ErrorSzablon(this, ex); }
 			finally { wczytywanie = false; }
 			gridGrupy.DataSource = bdsGrupy;
+			// Bieżąca zostaje grupa sprzed odświeżenia (po dopisaniu kontrahenta nie pierwsza z listy).
+			for (int i = 0; biezaca != null && i < bdsGrupy.Count; i++)
+				if (((DataRowView)bdsGrupy[i])["SyGrKth"].ToString() == biezaca.GroupCode && ((DataRowView)bdsGrupy[i])["SyGrKth2"].ToString() == biezaca.ContractorCode) bdsGrupy.Position = i;
 			Filtruj();
 		}
 
