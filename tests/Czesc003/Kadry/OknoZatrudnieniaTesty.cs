@@ -745,6 +745,36 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoStazuZPrzyciskuZapisujeTabliceWymiarowIWylicza()
+		{
+			// Okno stażu otwarte jak przyciskiem "Staż pracy" (bez wybranej umowy), z wierszem stażu umowy T/1: numer tablicy
+			// wymiarów wpisany w siatce trafia do bazy, a "Wylicz staże" liczy staże umowy tego wiersza.
+			baza.PolBezW("insert into KPUPStaz (NrEwid, TypUmowy, NrUmowy, RodzStazu, Zalicz, DataCiagl, NrTablicySt) values (@0, '1', 'T/1', 6, 'F', '2024-01-01', 0)", nrEwid, DbType.Int32, 4);
+			string wyliczenie = null;
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WybranaUmowa = null;
+				c.WywolanieKPZATR_STAZ(okno);
+				FrmKPZATR_STAZ staz = Application.OpenForms.OfType<FrmKPZATR_STAZ>().Single(f => f.Visible);
+				try
+				{
+					DataGridView g = Ekran.Siatka(Pole<Infra.Formy.InfraFlexGrid>(staz, "gridStaze"));
+					g.CurrentCell = g.Rows[0].Cells["NrTablicySt"];
+					g.BeginEdit(true);
+					g.EditingControl.Text = "1";
+					g.EndEdit();
+					Pole<Button>(staz, "buttonWylicz").PerformClick();
+					wyliczenie = Pole<Label>(staz, "labelWyliczenie").Text;
+				}
+				finally { staz.Close(); }
+			}, f => false);
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.StartsWith("Umowa T/1:", wyliczenie);
+			Assert.Equal(1, Convert.ToInt32(baza.PolDajDT_DA("select NrTablicySt from KPUPStaz where NrEwid=@0 and RodzStazu=6", nrEwid, DbType.Int32, 4).Rows[0][0]));
+		}
+
+		[Fact]
 		public void OknoUmowCywilnoprawnychDopisujeRateUmowy()
 		{
 			// Umowa cywilnoprawna osoby (typ 2) od 15.01.2024, wypłata 10. dnia co miesiąc. Okno umów cywilnoprawnych ją pokazuje;

@@ -95,6 +95,8 @@ namespace Infra.Testy.Jednostkowe
 			// Wiersz osoby na każdy miesiąc roku; w marcu czas pracy i przepracowane godziny ewidencji dwóch dni (8 + 6).
 			Assert.Equal(12, System.Text.RegularExpressions.Regex.Matches(podglad, @"900981\s+1990\s+\d+\s").Count);
 			Assert.Matches(@"900981\s+1990\s+3\s+14\s+14\s", podglad);
+			// Nad wierszami nagłówki kolumn.
+			Assert.Matches(@"Nr ewid\.\s+Rok\s+Miesiąc\s+Czas pracy\s+Przepracowane\s+Nocne\s+Nadliczbowe\s+Dyżury\s+Absencje", podglad);
 		}
 	}
 }

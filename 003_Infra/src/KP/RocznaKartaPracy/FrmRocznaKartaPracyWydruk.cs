@@ -94,24 +94,27 @@ namespace Infra.KP.RocznaKartaPracy
 
             BindingSource dane = new BindingSource(cntrl.robKOP, cntrl.robKOP.CzPracy.TableName);
             dane.Sort = "NrEwid, NrUmowy, Mies";
-            FrmWydruk fw = new FrmWydruk(this, cntrl.upr, "NKP", "KP-RK-RABS", null, null, null, null, Detale(), null, dane,
+            C1Report naglowki = new C1Report();
+            C1Report detale = Detale(naglowki);
+            FrmWydruk fw = new FrmWydruk(this, cntrl.upr, "NKP", "KP-RK-RABS", null, null, naglowki, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(this);
         }
 
-        /// <summary>Wiersz wydruku: osoba i miesiąc - czas pracy, godziny nocne, nadliczbowe, dyżury i absencje.</summary>
-        private C1Report Detale()
+        /// <summary>Wiersz wydruku: osoba i miesiąc - czas pracy, godziny nocne, nadliczbowe, dyżury i absencje; nad nimi nagłówki kolumn.</summary>
+        private C1Report Detale(C1Report naglowki)
         {
             C1Report r = new C1Report { ReportName = "RocznaKartaPracy" };
             string[][] pola = {
-                new[] { "NrEwid", "NrEwid" }, new[] { "Rok", "Rok" }, new[] { "Mies", "Mies" }, new[] { "CzasPracy", "CzasPracyMies" },
-                new[] { "Przepracowane", "T1Dz32" }, new[] { "Nocne", "T1Dz35" }, new[] { "Nadliczbowe", "T2Dz32" }, new[] { "Dyzury", "T3Dz32" },
-                new[] { "Absencje", "T4Dz32" } };
+                new[] { "NrEwid", "NrEwid", "Nr ewid." }, new[] { "Rok", "Rok", "Rok" }, new[] { "Mies", "Mies", "Miesiąc" }, new[] { "CzasPracy", "CzasPracyMies", "Czas pracy" },
+                new[] { "Przepracowane", "T1Dz32", "Przepracowane" }, new[] { "Nocne", "T1Dz35", "Nocne" }, new[] { "Nadliczbowe", "T2Dz32", "Nadliczbowe" }, new[] { "Dyzury", "T3Dz32", "Dyżury" },
+                new[] { "Absencje", "T4Dz32", "Absencje" } };
             double lewy = 0;
             foreach (string[] p in pola)
             {
                 Field f = r.Fields.Add(p[0], p[1], lewy, 0, 1000, 300);
                 f.Calculated = true;
+                naglowki.Fields.Add("N" + p[0], p[2], lewy, 0, 1000, 300).Section = SectionTypeEnum.Header;
                 lewy += 1000;
             }
             return r;

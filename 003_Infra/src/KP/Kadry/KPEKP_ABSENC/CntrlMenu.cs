@@ -280,8 +280,7 @@ namespace Infra.KP.Kadry.KPEKP_ABSENC
                     }
                 }
 
-                // NrEwid is stored as short, so employee numbers above 32767 would not fit.
-                rAbs.NrEwid = (short)nrEwid;
+                rAbs.NrEwid = nrEwid;
                 rAbs.PodstDodat = pPodstDodat;
                 rAbs.KodAbsencji = pKodAbs;
                 rAbs.WymiarNabyty = wymAbs;

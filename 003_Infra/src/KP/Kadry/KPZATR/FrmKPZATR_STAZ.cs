@@ -1,5 +1,6 @@
 // Okno zakładki stażu pracy osoby w oknie zatrudnienia (kontroler CtrlKPZATR_STAZ): staże zapisane dla umów osoby
-// (KPUPStaz: rodzaj stażu, data ciągłości, staż LL:MM:DD, tablica wymiarów) i ich ponowne wyliczenie dla wybranej umowy.
+// (KPUPStaz: rodzaj stażu, data ciągłości, staż LL:MM:DD, tablica wymiarów - wpisywana w siatce) i ich ponowne wyliczenie
+// dla wybranej umowy (bez niej: umowy bieżącego wiersza).
 // Brakowało w częściach; układ jak FrmKPZATR_Rejestr (OknoWybranaOsobaXKOP).
 using System;
 using System.Data;
@@ -28,8 +29,11 @@ namespace Infra.KP.Kadry.KPZATR
             Name = "FrmKPZATR_STAZ";
             gridStaze.Name = "gridStaze";
             gridStaze.Dock = DockStyle.Fill;
-            gridStaze.AllowEditing = false;
+            gridStaze.AllowEditing = true;
             gridStaze.DataSource = bindsourceStaze;
+            // W siatce wpisuje się tylko numer tablicy wymiarów stażu (NrTablicySt); zapis od razu.
+            gridStaze.BeforeEdit += (s, e) => e.Cancel = gridStaze.Cols[e.Col].Name != "NrTablicySt";
+            gridStaze.AfterEdit += (s, e) => ZapiszTablice();
             FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34 };
             Button wylicz = new Button { Name = "buttonWylicz", Text = "Wylicz staże", Size = new Size(110, 26) };
             wylicz.Click += (s, e) => Wylicz();
@@ -49,10 +53,24 @@ namespace Infra.KP.Kadry.KPZATR
             bindsourceStaze.Sort = "NrUmowy, RodzStazu";
         }
 
-        /// <summary>Wylicza staże (wszystkie rodzaje) umowy wybranej w oknie zatrudnienia i zapisuje je.</summary>
+        /// <summary>Zapisuje numer tablicy wymiarów stażu wpisany w bieżącym wierszu.</summary>
+        private void ZapiszTablice()
+        {
+            DataRowView v = bindsourceStaze.Current as DataRowView;
+            if (v == null) return;
+            KPUPStaz staz = KPUPStaz.DataRow2KPUPStaz(v.Row);
+            staz.oper = referencjaCtrl.CntrlKPZATR.UprawnieniaOperatora.Login;
+            staz.dataCzas = DateTime.Now;
+            staz.Modyfikuj();
+        }
+
+        /// <summary>Wylicza staże (wszystkie rodzaje) umowy wybranej w oknie zatrudnienia (bez niej: umowy bieżącego wiersza) i zapisuje je.</summary>
         private void Wylicz()
         {
             KPKUPiC umowa = referencjaCtrl.CntrlKPZATR.WybranaUmowa;
+            DataRowView biezacy = bindsourceStaze.Current as DataRowView;
+            if ((umowa == null || umowa.nrEwid != referencjaCtrl.WybranaOsoba.NrEwid) && biezacy != null)
+                umowa = KPKUPiC.DajObiekt((Convert.ToString(biezacy["TypUmowy"]) + " ")[0], Convert.ToInt32(biezacy["NrEwid"]), Convert.ToString(biezacy["NrUmowy"]));
             if (umowa == null || umowa.nrEwid != referencjaCtrl.WybranaOsoba.NrEwid)
             {
                 OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby.");
