@@ -2,6 +2,7 @@
 // otwiera okno (prawo KP-DOK-DEF), które czyta rodzaje umów typu z bazy. Wiersze własne testu: rodzaj umowy
 // 'T9Z9'. Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -18,12 +19,18 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 
-		void Usun() { baza.PolBezW("delete from KPSlUmowy where Kod='T9Z9'"); }
+		void Usun()
+		{
+			baza.PolBezW("delete from KPSlUmowy where Kod='T9Z9'");
+			baza.PolBezW("delete from KPSlSysPl where Kod='T9S9'");
+			baza.PolBezW("delete from KPZDokU where KodUmowy='T9Z9'");
+		}
 
 		public ZestawyDokumentowOknoTesty()
 		{
 			Usun();
 			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', 'T9Z9', 'Umowa testowa')");
+			baza.PolBezW("insert into KPSlSysPl (SySlow, Kod, NazwaSkr) values ('XSW', 'T9S9', 'System testowy')");
 		}
 
 		public void Dispose() { Usun(); }
@@ -69,6 +76,42 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Contains("T9Z9", rodzaje);
+		}
+
+		[Fact]
+		public void DokumentWpisanyWWierszuNowymZapisujeSieRaz()
+		{
+			// Wiersz nowy siatki: typ dokumentu U z domyślnych, wpisany symbol wzorca, przejście niżej i Zapisz.
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
+			menu.Inicjuj();
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
+				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
+				zegar.Stop();
+				listy[1].SelectedValue = "T9Z9";
+				listy[2].SelectedValue = "T9S9";
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				int nowy = siatka.NewRowIndex;
+				siatka.CurrentCell = siatka.Rows[nowy].Cells[1];
+				siatka.BeginEdit(true);
+				siatka.EditingControl.Text = "TW1";
+				siatka.NotifyCurrentCellDirty(true);
+				siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+				okno.Close();
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
+				finally { zegar.Dispose(); }
+			Assert.Empty(komunikaty);
+			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok from KPZDokU where KodUmowy='T9Z9'");
+			Assert.Equal(new[] { "U/TW1" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1]).ToArray());
 		}
 	}
 }

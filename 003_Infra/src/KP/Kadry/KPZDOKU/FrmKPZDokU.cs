@@ -28,7 +28,7 @@ namespace Infra.KP.Kadry.KPZDOKU
         private ComboBox comboTypUmowy;
         private ComboBox comboRodzajUmowy;
         private ComboBox comboSysWynagr;
-        private DataGridView grid;
+        private Infra.Formy.SiatkaDanych grid;
         private Button buttonZapisz;
         private Button buttonOK;
         private Button buttonAnuluj;
@@ -65,7 +65,7 @@ namespace Infra.KP.Kadry.KPZDOKU
             this.comboTypUmowy = new ComboBox();
             this.comboRodzajUmowy = new ComboBox();
             this.comboSysWynagr = new ComboBox();
-            this.grid = new DataGridView();
+            this.grid = new Infra.Formy.SiatkaDanych();
             this.buttonZapisz = new Button();
             this.buttonOK = new Button();
             this.buttonAnuluj = new Button();
