@@ -606,7 +606,7 @@ namespace Infra.GenerSQL
 							}
 							else
 							{
-								linia = nazwyp + wartosci + ")";
+								linia = (updateOld ? pierwsza_komenda_pomocnicza + "insert into [" + tabela + "] (" + nazwyp + ") values (" : nazwyp) + wartosci + ")";
 							}
 							try
 							{

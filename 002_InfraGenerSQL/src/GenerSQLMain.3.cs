@@ -742,6 +742,9 @@ namespace Infra.GenerSQL
         plikTxt.WriteLine("----------------------------------------------------------------------------");
         plikTxt.WriteLine("|   Lp   |  Nazwa typu                                                     |");
         plikTxt.WriteLine("----------------------------------------------------------------------------");
+        wiatrak.Minimum = 0;
+        wiatrak.Maximum = typyPol.Count;
+        wiatrak.Value = 0;
         i = 0;
         foreach (string typ in typyPol)
         {

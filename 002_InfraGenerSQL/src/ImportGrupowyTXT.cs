@@ -42,7 +42,7 @@ namespace Infra.GenerSQL
 			plikLOG += "IMPORT.LOG";
 			
 			DirectoryInfo sciezka = new DirectoryInfo(folderPlikow.Text);
-			FileInfo[] listaPlikow = sciezka.GetFiles("*.txt");
+			FileInfo[] listaPlikow = sciezka.GetFiles();
 			
 			plikLog = new StreamWriter(plikLOG, false, Encoding.Default);
 			

@@ -94,6 +94,15 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("1 zmieniony;2 drugi", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa from " + tabela + " order by Id")
 				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1])));
 			Assert.True(File.Exists(plik + ".wczytano"));
+
+			// Z wymianą wartości: wiersz o istniejącym kluczu bierze wartości z pliku, brakujący wraca.
+			File.Move(plik + ".wczytano", plik);
+			baza.PolBezW("delete from " + tabela + " where Id=2");
+			gs.Zaznacz(tabela);
+			int okno = 0;
+			gs.Klik("import", f => OknoGenerSQL.Nacisnij(f, ++okno == 2 ? "Yes" : "No", "OK"));
+			Assert.Equal("1 pierwszy;2 drugi", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa from " + tabela + " order by Id")
+				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1])));
 		}
 
 		[Fact]

@@ -1,5 +1,5 @@
 // Test of GenerSQL's group import from text files (button "importGrupowy", ImportGrupowyTXT): a file
-// named after one of its tables (here XWykazWalut.txt: the column list, then SQL value lists) is
+// named after one of its tables (here XWYKAZWALUT.TXT, as its window names it: the column list, then SQL value lists) is
 // inserted row by row; a row whose key is already there is rejected without a line in IMPORT.LOG,
 // other errors are written there. At the end the program opens IMPORT.LOG with its associated
 // program, which Mono cannot do (Win32Exception): the import is done before. The test's currency
@@ -29,7 +29,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 			{
-				File.WriteAllLines(Path.Combine(gs.Katalog, "XWykazWalut.txt"), new[] {
+				File.WriteAllLines(Path.Combine(gs.Katalog, "XWYKAZWALUT.TXT"), new[] {
 					"SyWaluty,NaWaluty,JePrzelicz,ISO,Aktywny,Status",
 					"'" + waluta + "','Waluta testowa',1,999,1,''",
 					"'" + waluta + "','Powtórzona',1,999,1,''",

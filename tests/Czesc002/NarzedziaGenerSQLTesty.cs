@@ -373,10 +373,13 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void ListaTypowKolumnCalejBazy()
+		public void ListaTypowKolumnCalejBazyPoLiscieTabel()
 		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key)");
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 			{
+				gs.Zaznacz(tabela);
+				Wykaz(gs, "btnLista");
 				string[] wykaz = Wykaz(gs, "dajTypy");
 				Assert.StartsWith("Lista typów używanych w całej bazie", wykaz[0]);
 				Assert.Contains(wykaz, w => w.StartsWith("        1    "));
