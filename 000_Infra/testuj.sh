@@ -23,6 +23,8 @@ testy() {
 LOG=$(mktemp)
 for RUN in 1 2 3; do
     if testy 2>&1 | tee "$LOG"; then exit 0; fi
+    # The host died (or hung while dying) only after every test had run and passed: nothing to run again.
+    grep -q "All tests finished running" "$LOG" && grep -qE "Passed!.*Failed: +0," "$LOG" && exit 0
     if grep -q "inactivity time" "$LOG"; then
         echo "A test hung (killed after the inactivity time):" >&2
         grep -hE -A1 "inactivity time|running when|did not complete" "$LOG" >&2 || true
@@ -30,7 +32,5 @@ for RUN in 1 2 3; do
         exit 1
     fi
     grep -q "Test host process crashed" "$LOG" && ! grep -qE "Failed: +[1-9]" "$LOG" || exit 1
-    # The host died only after every test had run and passed: nothing to run again.
-    grep -q "All tests finished running" "$LOG" && grep -qE "Passed!" "$LOG" && exit 0
 done
 exit 1
