@@ -47,6 +47,10 @@ namespace Infra.Formy
 				// Podpis nadany później (przyciski dzielone okien wyboru osób biorą tekst domyślnej pozycji po tym wywołaniu) poszerza przycisk.
 				e.TextChanged += (s, a) => UstawSzerokosc((ToolStripItem)s, szerokosc);
 			}
+			// Przyciski równej wysokości: niższy (np. dzielony bez obrazka) Mono rysuje z podpisem w środku paska, a klika
+			// się tylko jego obszar u góry.
+			foreach (ToolStripItem e in elementy)
+				if (!(e is ToolStripSeparator)) UstawSzerokosc(e, szerokosc);
 		}
 
 		private static void UstawSzerokosc(ToolStripItem e, int szerokosc)
@@ -54,7 +58,11 @@ namespace Infra.Formy
 			e.AutoSize = true;
 			Size preferowana = e.GetPreferredSize(Size.Empty);
 			e.AutoSize = false;
-			e.Size = new Size(Math.Max(szerokosc, preferowana.Width), preferowana.Height);
+			int wysokosc = preferowana.Height;
+			if (e.Owner != null)
+				foreach (ToolStripItem i in e.Owner.Items)
+					if (i != e && !i.AutoSize && !(i is ToolStripSeparator)) wysokosc = Math.Max(wysokosc, i.Height);
+			e.Size = new Size(Math.Max(szerokosc, preferowana.Width), wysokosc);
 			// Pasek tak wysoki jak jego przyciski (pasek Mono z AutoSize nie rośnie do ich wysokości, jak pasek .NET).
 			if (e.Owner != null && e.Owner.Height < e.Height + 3) { e.Owner.AutoSize = false; e.Owner.Height = e.Height + 3; }
 		}

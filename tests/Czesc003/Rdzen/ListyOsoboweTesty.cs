@@ -19,6 +19,7 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		readonly MenuProgramu menu;
+		readonly Uprawnienia upr;
 
 		public ListyOsoboweTesty()
 		{
@@ -33,7 +34,7 @@ namespace Infra.Testy.Jednostkowe
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission"); t.Columns.Add("Given");
 			t.Rows.Add("XX", "T"); t.Rows.Add("KP", "T");
-			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
 			upr.SetBaza(baza);
 			menu = new MenuProgramu(baza, upr, typeof(CntrlOKPEWOSParWywolanieMenu).Assembly);
 			menu.Inicjuj();
@@ -50,7 +51,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlOKPEWOSParWywolanieMenu) && p.Opis == "Obsługa list osobowych");
 			string[] nazwiska = null, naglowki = null, przyciski = null;
-			int tykniecia = 0, wierszy = 0;
+			int tykniecia = 0, wierszy = 0, wysokosci = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -75,6 +76,8 @@ namespace Infra.Testy.Jednostkowe
 				naglowki = Ekran.Naglowki(okno.GridOknoWyboruKP);
 				przyciski = ((ToolStrip)okno.Controls.Find("toolOknoWyboruKP", true)[0]).Items.Cast<ToolStripItem>()
 					.Where(i => (i.DisplayStyle & ToolStripItemDisplayStyle.Text) != 0).Select(i => i.Text).ToArray();
+				// Przyciski dzielone (OK) tak wysokie jak pozostałe: Mono rysuje ich podpis w środku paska, klika się tylko ich obszar.
+				wysokosci = ((ToolStrip)okno.Controls.Find("toolOknoWyboruKP", true)[0]).Items.Cast<ToolStripItem>().Where(i => i.Visible).Select(i => i.Height).Distinct().Count();
 				int k = Array.IndexOf(naglowki, "Nazwisko");
 				nazwiska = Ekran.Wiersze(okno.GridOknoWyboruKP).Select(w => w.Split('|')[k]).OrderBy(n => n).ToArray();
 				wierszy = Ekran.Siatka(okno.GridOknoWyboruKP).Rows.Count;
@@ -85,7 +88,37 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Kos", "Lis" }, nazwiska);
 			Assert.Equal(2, wierszy); // bez pustego wiersza nad osobami (wiersz filtra siatki)
 			Assert.Contains("OK", przyciski);
+			Assert.Equal(1, wysokosci);
 			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imiona", "Nazwa skrócona", "Kod poczt.", "Miejscowość", "Ulica" }, naglowki);
+		}
+
+		[Fact]
+		public void WyborOsobyPrzyciskiemOKZostawiaOknoWolajaceDostepne()
+		{
+			// Wybór osoby z okna (jak F2 w regule obszaru uprawnień): przycisk OK paska zwraca osobę, a okno wołające
+			// przyjmuje dalej kliknięcia (ukryte okno wyboru zostawiało je pod Mono zablokowane).
+			Form wolajace = new Form { Text = "Wołające", ShowInTaskbar = false };
+			XKOP wybrana = null;
+			bool dostepne = false;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobOKPEWOSPar okno = Application.OpenForms.OfType<OknoWyborOsobOKPEWOSPar>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				okno.GridOknoWyboruKP.Row = okno.GridOknoWyboruKP.Rows.Fixed;
+				((ToolStrip)okno.Controls.Find("toolOknoWyboruKP", true)[0]).Items.OfType<ToolStripSplitButton>().ElementAt(1).PerformButtonClick();
+			};
+			zegar.Start();
+			wolajace.Show();
+			try
+			{
+				wybrana = CntrlOKPEWOSParWywolanieMenu.DajUchwyt(upr).XSLKOPSzukanie("T9L", wolajace);
+				dostepne = wolajace.Enabled;
+			}
+			finally { zegar.Dispose(); wolajace.Dispose(); }
+			Assert.NotNull(wybrana);
+			Assert.True(dostepne);
 		}
 	}
 }

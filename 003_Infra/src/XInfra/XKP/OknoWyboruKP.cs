@@ -39,8 +39,9 @@ namespace Infra.XInfra.XKP
             menuOknoWyboruKP = new MenuStrip { Name = "menuOknoWyboruKP" };
             splitbutton1OknoWyboruKP = new ToolStripSplitButton { Name = "splitbutton1OknoWyboruKP" };
             splitbutton2OknoWyboruKP = new ToolStripSplitButton { Name = "splitbutton2OknoWyboruKP" };
-            splitbutton1OknoWyboruKP.ButtonClick += (s, e) => { if (splitbutton1OknoWyboruKP.DefaultItem != null) splitbutton1OknoWyboruKP.DefaultItem.PerformClick(); };
-            splitbutton2OknoWyboruKP.ButtonClick += (s, e) => { if (splitbutton2OknoWyboruKP.DefaultItem != null) splitbutton2OknoWyboruKP.DefaultItem.PerformClick(); };
+            // Domyślna pozycja po zakończeniu kliknięcia paska (ukrycie okna w jego trakcie zostawia pod Mono otwartą listę przycisku).
+            splitbutton1OknoWyboruKP.ButtonClick += (s, e) => { if (splitbutton1OknoWyboruKP.DefaultItem != null) BeginInvoke((Action)splitbutton1OknoWyboruKP.DefaultItem.PerformClick); };
+            splitbutton2OknoWyboruKP.ButtonClick += (s, e) => { if (splitbutton2OknoWyboruKP.DefaultItem != null) BeginInvoke((Action)splitbutton2OknoWyboruKP.DefaultItem.PerformClick); };
             toolOknoWyboruKP = new ToolStrip { Name = "toolOknoWyboruKP" };
             toolOknoWyboruKP.Items.AddRange(new ToolStripItem[] { splitbutton1OknoWyboruKP, splitbutton2OknoWyboruKP });
 
@@ -94,6 +95,16 @@ namespace Infra.XInfra.XKP
             Shown += (s, e) => ZmianaWarunkowFiltrowaniaStatus();
             ResumeLayout(false);
             PerformLayout();
+        }
+
+        /// <summary>
+        /// Okno pokazane modalnie i ukryte (OK okna pochodnego: Hide) kończy okno dialogowe jak zamknięcie: Mono kończy
+        /// ShowDialog przy ukryciu, ale zostawia okno wołające zablokowane.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (!value && Modal && DialogResult == DialogResult.None) { DialogResult = DialogResult.OK; return; }
+            base.SetVisibleCore(value);
         }
 
         /// <summary>Zaznaczenie węzła statusów przenosi się na jego podwęzły; każda zmiana przebudowuje filtr statusu.</summary>
