@@ -25,12 +25,14 @@ for RUN in 1 2 3; do
     if testy 2>&1 | tee "$LOG"; then exit 0; fi
     # The host died (or hung while dying) only after every test had run and passed: nothing to run again.
     grep -q "All tests finished running" "$LOG" && grep -qE "Passed!.*Failed: +0," "$LOG" && exit 0
+    # A host that crashed natively (and then hung) with no test failed: the tests run again.
+    if grep -q "Test host process crashed" "$LOG"; then grep -qE "Failed: +[1-9]" "$LOG" && exit 1; continue; fi
     if grep -q "inactivity time" "$LOG"; then
         echo "A test hung (killed after the inactivity time):" >&2
         grep -hE -A1 "inactivity time|running when|did not complete" "$LOG" >&2 || true
         grep -h 'Completed="False"' TestResults/*/Sequence*.xml tests/TestResults/*/Sequence*.xml 2>/dev/null >&2 || true
         exit 1
     fi
-    grep -q "Test host process crashed" "$LOG" && ! grep -qE "Failed: +[1-9]" "$LOG" || exit 1
+    exit 1
 done
 exit 1
