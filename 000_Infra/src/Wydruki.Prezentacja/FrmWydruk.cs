@@ -549,7 +549,7 @@ namespace Wydruki.Prezentacja
         {
             RaportGlowny.Render();
             string kreska = new string('-', 80);
-            podglad.Lines = RaportGlowny.Tekst.Select(l => l == "\f" ? kreska : l.Replace("\t", "    ")).ToArray();
+            podglad.Lines = RaportGlowny.TekstUlozony.Select(l => l == "\f" ? kreska : l).ToArray();
             podglad.SelectionStart = 0;
             podglad.SelectionLength = 0;
         }

@@ -100,9 +100,12 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Null(blad);
 			Assert.Equal(new[] { new DateTime(2024, 3, 4) }, dni);
 			Assert.True(zamknieciaMiesiaca);
-			Assert.Contains("Pracownik: Ewa Ewidencja" + nrEwid + "    Miesiąc: 3/2024", podglad);
+			Assert.Matches("Pracownik: Ewa Ewidencja" + nrEwid + @"\s+Miesiąc: 3/2024", podglad);
 			Assert.Matches(@"2024-03-04\s+R - T9G\s+8[.,]00\s+\S+ 07:00 - 15:00\s+8[.,]00", podglad);
 			Assert.Matches(@"Razem\s+248[.,]00\s+0[.,]00\s+8[.,]00", podglad);
+			// The preview keeps an empty field's room: the total stands under its column's number.
+			string[] linie = podglad.Split('\n');
+			Assert.Equal(linie.First(l => l.TrimStart().StartsWith("1 ")).IndexOf(" 3 ") + 1, linie.First(l => l.TrimStart().StartsWith("Razem ")).IndexOf("248"));
 		}
 
 		[Fact]

@@ -288,7 +288,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(przykryte);
 			// Kwoty składników jak sumy okna ("0.00").
 			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikStaly + @"\|.*\|5000[.,]00\|"));
-			Assert.Matches(@"Testowa Lista[\s\S]*Płaca zasadnicza\s+5[ ,.\u00a0]?000[.,]00[\s\S]*Gotówka PLN:\s+5[ ,.\u00a0]?550[.,]00", pasekOsoby);
+			Assert.Matches(@"Testowa Lista[\s\S]*Płaca\s+(zasadnicza\s+)?5[ ,.\u00a0]?000[.,]00[\s\S]*Gotówka( PLN:)?\s+5[ ,.\u00a0]?550[.,]00", pasekOsoby);
 
 			// Algorytm 1: 10 godzin razy waga "WE * 75" (etat 1/1) = 750; netto = brutto (klucz 0000002) - potrącenia (0000003).
 			Assert.Equal(750m, Wartosc(skladnikGodzin));
@@ -322,9 +322,9 @@ namespace Infra.Testy.Jednostkowe
 			string pasek = podglad.Substring(podglad.IndexOf(nrEwid.ToString()));
 			Assert.Matches(@"^\d+\s+Testowa Lista", pasek);
 			Assert.Matches(@"Nadgodziny\s+750[.,]00\s+Potrącenie\s+200[.,]00", pasek);
-			Assert.Matches(@"Płaca zasadnicza\s+5[ ,.\u00a0]?000[.,]00", pasek);
+			Assert.Matches(@"Płaca\s+(zasadnicza\s+)?5[ ,.\u00a0]?000[.,]00", pasek);
 			Assert.Matches(@"Brutto:\s+5[ ,.\u00a0]?750[.,]00\s+Potrącenia:\s+200[.,]00", pasek);
-			Assert.Matches(@"Gotówka PLN:\s+5[ ,.\u00a0]?550[.,]00", pasek);
+			Assert.Matches(@"Gotówka( PLN:)?\s+5[ ,.\u00a0]?550[.,]00", pasek);
 			// Sumy grupy i listy liczą gotówkę (X2G) osoby.
 			Assert.Matches(@"Ogółem[\s\S]*Gotówka\D*5[ ,.\u00a0]?550[.,]00", pasek);
 
