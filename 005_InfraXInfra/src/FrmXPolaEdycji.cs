@@ -37,9 +37,9 @@ namespace Infra.XInfra
 		{
 			Label l = new Label();
 			l.Text = etykieta;
-			l.SetBounds(10, top + 3, 130, 20);
+			l.SetBounds(10, top + 3, 190, 20);
 			TextBox t = new TextBox();
-			t.SetBounds(145, top, 285, 20);
+			t.SetBounds(205, top, 285, 20);
 			t.MaxLength = dlugosc;
 			this.Controls.Add(l);
 			this.Controls.Add(t);
@@ -53,7 +53,7 @@ namespace Infra.XInfra
 		{
 			CheckBox c = new CheckBox();
 			c.Text = etykieta;
-			c.SetBounds(145, top, 285, 20);
+			c.SetBounds(205, top, 285, 20);
 			this.Controls.Add(c);
 			top += 27;
 			Rozmiesc();
@@ -65,10 +65,10 @@ namespace Infra.XInfra
 		{
 			Label l = new Label();
 			l.Text = etykieta;
-			l.SetBounds(10, top + 3, 130, 20);
+			l.SetBounds(10, top + 3, 190, 20);
 			ComboBox c = new ComboBox();
 			c.DropDownStyle = ComboBoxStyle.DropDownList;
-			c.SetBounds(145, top, 285, 20);
+			c.SetBounds(205, top, 285, 20);
 			c.DataSource = tabela;
 			c.ValueMember = kolumnaWartosci;
 			c.DisplayMember = kolumnaOpisu;
@@ -81,9 +81,9 @@ namespace Infra.XInfra
 
 		private void Rozmiesc()
 		{
-			btnOk.SetBounds(270, top + 5, 75, 23);
-			btnAnuluj.SetBounds(355, top + 5, 75, 23);
-			this.ClientSize = new Size(440, top + 38);
+			btnOk.SetBounds(330, top + 5, 75, 23);
+			btnAnuluj.SetBounds(415, top + 5, 75, 23);
+			this.ClientSize = new Size(500, top + 38);
 		}
 
 		/// <summary>Sprawdza i zapisuje pola; true - okno się zamyka.</summary>

@@ -1,7 +1,8 @@
 // FrmXSlowOperatorDM: the window that adds a data-area rule of an operator or changes one (action, a
 // symbol or a range of symbols or a mask, allowed or not, validity dates), opened by
 // CntrlXSlowOperator.Dodaj / Modyfikuj; a new rule gets the next Lp and the lowest priority of its
-// action; the symbol can be chosen from the dictionary (CntrlXSlowOperator.SzukajSymbolu).
+// action; the symbol can be chosen from the dictionary (CntrlXSlowOperator.SzukajSymbolu): the rule takes the
+// code after the key's last separator (keys such as "XSS\ncode" of positions and cells carry the dictionary first).
 using System;
 using System.Data;
 using System.Drawing;
@@ -42,7 +43,7 @@ namespace Infra.XInfra
 			cmbDzialanie.ValueMember = "Wartosc";
 			cmbDzialanie.DataSource = dzialania;
 			kod32 = Pole("Symbol / maska (F2 - słownik)", 32);
-			kod32.KeyDown += delegate(object s, KeyEventArgs e) { if (e.KeyCode == Keys.F2) { string k = cntrl.SzukajSymbolu(sySlow, this); if (k != null) kod32.Text = k; } };
+			kod32.KeyDown += delegate(object s, KeyEventArgs e) { if (e.KeyCode == Keys.F2) { string k = cntrl.SzukajSymbolu(sySlow, this); if (k != null) kod32.Text = k.Substring(k.LastIndexOf(XKP.XKPConst.ZnakiCzlonyKluczaPSK[0]) + 1); } };
 			zakresOd = Pole("Zakres od", 32);
 			zakresDo = Pole("Zakres do", 32);
 			dataOd = Pole("Ważne od (rrrr-mm-dd)", 10);

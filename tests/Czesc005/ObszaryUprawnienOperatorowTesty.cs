@@ -130,6 +130,67 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void StanowiskoWybraneF2WRegulieZapisujeSieKodem()
+		{
+			// F2 w polu symbolu reguły otwiera słownik stanowisk; wybrane stanowisko staje w regule samym kodem
+			// (klucz stanowiska ma przed kodem obszar "XSS", siatka reguł pokazywała tylko "XSS").
+			baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod='TUP9'");
+			baza.PolBezW("insert into KPSlStPr (SySlow, Kod, Nazwa, NazwaSkr, RodzajStPr, Waga) values ('XSS', 'TUP9', 'Stanowisko reguły', 'St. reg.', 'N', 1)");
+			new XSlowOperator("TOPER1", "XSS", "KPSlStPr", "TUP0", 1, 1, "", "", false, true, null, null, CntrlXSlowOperator.DzialanieWybor, 1, "TESTER", DateTime.Now).Dopisz();
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSlowOperator).Assembly);
+			menu.Inicjuj();
+			List<string> komunikaty = new List<string>(), kody = new List<string>(), obciete = new List<string>();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				Form okno = Application.OpenForms.OfType<FrmXSlowOperatorWyborOperatora>().FirstOrDefault(f => f.Visible);
+				Form reguly = Application.OpenForms.OfType<FrmXSlowOperator>().FirstOrDefault(f => f.Visible);
+				Form dm = Application.OpenForms.OfType<FrmXSlowOperatorDM>().FirstOrDefault(f => f.Visible);
+				Form slownik = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "SlStPr");
+				Func<Form, string, Action> przycisk = (f, t) => f.Controls.OfType<Button>().Single(b => b.Text == t).PerformClick;
+				if (slownik != null)
+				{
+					DataGridView s = slownik.Controls.OfType<DataGridView>().Single();
+					s.CurrentCell = s.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["Kod"].ToString() == "TUP9").Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+					slownik.BeginInvoke(przycisk(slownik, "OK"));
+				}
+				else if (dm != null && krok == 2)
+				{
+					krok = 3;
+					obciete.AddRange(dm.Controls.OfType<Label>().Where(l => l.PreferredWidth > l.Width).Select(l => l.Text));
+					TextBox kod = dm.Controls.OfType<TextBox>().First(t => t.MaxLength == 32);
+					dm.BeginInvoke(new Action(() => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(kod, new object[] { new KeyEventArgs(Keys.F2) })));
+				}
+				else if (dm != null && krok == 3 && dm.Controls.OfType<TextBox>().First(t => t.MaxLength == 32).Text != "") { krok = 4; dm.BeginInvoke(przycisk(dm, "&OK")); }
+				else if (dm == null && reguly != null && krok == 1) { krok = 2; reguly.BeginInvoke(przycisk(reguly, "&Dopisz")); }
+				else if (dm == null && reguly != null && krok == 4)
+				{
+					zegar.Stop();
+					foreach (DataGridViewRow r in reguly.Controls.OfType<DataGridView>().Single().Rows) kody.Add(Convert.ToString(r.Cells["Kod32"].Value));
+					reguly.Close();
+					okno.BeginInvoke(new Action(okno.Close));
+				}
+				else if (okno != null && reguly == null && krok == 0)
+				{
+					krok = 1;
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Operator"].Value) == "TOPER1").Cells["Operator"];
+					okno.BeginInvoke(przycisk(okno, "&Ograniczenia"));
+				}
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlowOperator) && p.Opis == "Obszary uprawnień dla stanowisk pracy"), null); }
+				finally { zegar.Dispose(); baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod='TUP9'"); }
+
+			Assert.Empty(komunikaty);
+			Assert.Empty(obciete);
+			Assert.Equal(new[] { "TUP0", "TUP9" }, kody.OrderBy(k => k).ToArray());
+			Assert.True(new CntrlXSlowOperator(upr).CzyUprawniony("KPSlStPr", "XSS", "TOPER1", CntrlXSlowOperator.DzialanieDopisz, "TUP9"));
+		}
+
+		[Fact]
 		public void PierwszaPasujacaRegulaDecydujeASymbolSpozaRegulJestZabroniony()
 		{
 			CntrlXSlowOperator cntrl = new CntrlXSlowOperator(upr);
