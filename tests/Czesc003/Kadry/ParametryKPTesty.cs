@@ -64,7 +64,7 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPParGlob) && p.Metoda.Name == "PokazSlownik");
 			Assert.Equal("Parametry modułu INFRA KADRY-PŁACE", poz.Opis);
 
-			string przeczytana = null, folderZUS = null;
+			string przeczytana = null, folderZUS = null, kluczCW = null;
 			bool zapisano = false;
 			List<Exception> bledy = new List<Exception>();
 			ThreadExceptionEventHandler zbieraj = (s, e) => bledy.Add(e.Exception);
@@ -89,6 +89,7 @@ namespace Infra.Testy.Jednostkowe
 						przeczytana = Convert.ToString(wiersz["TekstParam"]);
 						// Folder plików ZUS (DIR_PP, czytany przez formularze KEDU) jest w oknie w grupie połączenia z programem ZUS.
 						folderZUS = wiersz.Table.Rows.Cast<DataRow>().Where(r => Convert.ToString(r["SyParam"]).Trim() == "DIR_PP").Select(r => Convert.ToString(r["NaGrupy"])).FirstOrDefault();
+						kluczCW = wiersz.Table.Rows.Cast<DataRow>().Where(r => Convert.ToString(r["SyParam"]).Trim() == "GFKZUSCW").Select(r => Convert.ToString(r["NaParam"])).FirstOrDefault();
 						okno.Controls.Find("dgMain", true).OfType<InfraFlexGrid>().Single().FinishEditing(true);
 						foreach (DataRow r in wiersz.Table.Rows.Cast<DataRow>().Where(r => r != wiersz).ToArray())
 							wiersz.Table.Rows.Remove(r);
@@ -106,6 +107,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(bledy);
 			Assert.Equal("wartość", przeczytana);
 			Assert.Equal("Połączenie z programem ZUS", folderZUS);
+			Assert.Equal("Klucz podstawy składki chorobowej i wypadkowej", kluczCW);
 			Assert.Equal("zmienione", baza.PolDajStr("select TekstParam from KPParGlob where OkresO=0 and SyParam=@0", symbol, DbType.AnsiString, symbol.Length));
 		}
 	}
