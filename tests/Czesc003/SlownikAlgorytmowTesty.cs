@@ -76,13 +76,16 @@ namespace Infra.Testy.Jednostkowe
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlKPSlAlgorytm).Assembly).CzyDozwolona(poz));
 
 			string[] opisy = null;
+			object naglowek = null;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
+				naglowek = okno.Controls.OfType<InfraFlexGrid>().Single().GetData(0, "NrAlgorytmu");
 				DataTable dt = (DataTable)okno.Controls.OfType<InfraFlexGrid>().Single().DataSource;
 				opisy = dt.Rows.Cast<DataRow>().Where(r => (int)r["NrAlgorytmu"] >= 900301).OrderBy(r => (int)r["NrAlgorytmu"])
 					.Select(r => (string)r["Opis"]).ToArray();
 			});
 			Assert.Equal(new[] { "Składka ZUS z kontrolą podstawy", "Dodatek stażowy" }, opisy);
+			Assert.Equal("Nr algorytmu", naglowek);
 		}
 
 		[Fact]

@@ -76,7 +76,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
 			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
-			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0", P(wzorzec));
+			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0 OR WzorzecLP=@1", P(wzorzec, "TA" + los));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
 			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP in ('C', 'P') AND RokObrach=2010 AND McObrach=12 AND (NrListy=@0 OR TytulListy=@1)", P(900 + los, "Nowa lista testu " + los));
 			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
@@ -253,7 +253,7 @@ namespace Infra.Testy.Jednostkowe
 			// Obliczenie z okna edycji osoby listy (Oblicz - polecenie 0: oblicz wypłatę).
 			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
 			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
-			string doWyplaty = null, pasekOsoby = null;
+			string doWyplaty = null, pasekOsoby = null, wzorzecGenerowania = null;
 			string[] naglowki = null, przykryte = null, skladniki = null;
 			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(upr, new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
 			{
@@ -279,9 +279,24 @@ namespace Infra.Testy.Jednostkowe
 				};
 				zegarPaska.Start();
 				try { ((Button)okno.Controls.Find("btnDrukuj", true).Single()).PerformClick(); } finally { zegarPaska.Dispose(); }
+				// Generuj okna osoby: okno wyboru wzorca staje na wzorcu listy, nie na pierwszym (zamknięte bez wyboru).
+				Sql("insert into KPWyplatyWzorce (WzorzecLP, Opis, RejestrLP) values (@0, 'Wzorzec wcześniejszy', 'P')", P("TA" + los));
+				Timer zegarWzorca = new Timer { Interval = 100 };
+				zegarWzorca.Tick += (s, e) =>
+				{
+					foreach (FrmPodajWzorzecLP p in Application.OpenForms.OfType<FrmPodajWzorzecLP>().Where(p => p.Visible).ToArray())
+					{
+						zegarWzorca.Stop();
+						wzorzecGenerowania = p.Controls.OfType<ComboBox>().Single().Text;
+						p.Close();
+					}
+				};
+				zegarWzorca.Start();
+				try { ((Button)okno.Controls.Find("btnGeneruj", true).Single()).PerformClick(); } finally { zegarWzorca.Dispose(); }
 				okno.Close();
 			}
 			Assert.Matches("^5 ?550[.,]00", doWyplaty);
+			Assert.Equal(wzorzec + " - Wzorzec testu", wzorzecGenerowania);
 			// Siatki składników i przelewów osoby: nagłówki zamiast nazw pól; "Komórka:" niczym nieprzykryta.
 			Assert.Equal(new[] { "Kod składnika", "Nazwa składnika", "Opis", "Brutto", "Potrącenia", "Dodatki", "Inne",
 				"Odbiorca", "Rachunek", "Przelew", "Gotówka", "Tytuł przelewu", "Data przelewu" }, naglowki);

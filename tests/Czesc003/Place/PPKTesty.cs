@@ -118,6 +118,37 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void EksportZdarzenPokazujeNaglowkiKolumn()
+		{
+			// Uczestnicy PPK → Import / Eksport → Eksport zdarzeń do pliku…: niezgłoszona rejestracja z podpisanymi kolumnami.
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900741, 'Oszczędna', 'Ewa')");
+			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
+				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 0)", id, DbType.AnsiString, id.Length);
+			string[] naglowki = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				var eksport = Application.OpenForms.OfType<Infra.KP.PPK.ExportImport.FrmPPKExportZdarzen>().FirstOrDefault(f => f.Visible);
+				if (eksport == null) return;
+				zegar.Stop();
+				naglowki = eksport.Controls.OfType<DataGridView>().Single().Columns.Cast<DataGridViewColumn>().Select(k => k.HeaderText).ToArray();
+				eksport.Close();
+			};
+			zegar.Start();
+			try
+			{
+				Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+				{
+					okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
+					((ToolStripMenuItem)typeof(FrmUczestnicyPPK).GetField("eksportZdarzeńDoPlikuToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(okno)).PerformClick();
+				});
+			}
+			finally { zegar.Dispose(); }
+			Assert.Equal(new[] { "Nr ewid.", "Data zmiany", "Zdarzenie", "Nazwisko i imiona" }, naglowki.Where(n => n == "Nr ewid." || n == "Data zmiany" || n == "Zdarzenie" || n == "Nazwisko i imiona"));
+		}
+
+		[Fact]
 		public void ZasadyStatusuIDatDomyslnych()
 		{
 			CntrlPPK cntrl = new CntrlPPK(Prawa());

@@ -83,6 +83,7 @@ namespace Infra.KP.Slowniki
                 OknaDialogowe.ErrorSzablon("Nie udało się odczytać słownika algorytmów.", ex);
             }
             grid.DataSource = ds.KPSlAlgorytm;
+            grid.Cols["NrAlgorytmu"].Caption = "Nr algorytmu";
             grid.AutoSizeCols();
             if (WybranyObiekt != null && WybranyObiekt.nrAlgorytmu.HasValue)
                 grid._UstawNaWierszu("NrAlgorytmu", WybranyObiekt.nrAlgorytmu.Value.ToString());

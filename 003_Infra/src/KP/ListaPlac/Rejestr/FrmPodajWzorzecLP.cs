@@ -24,7 +24,8 @@ namespace Infra.KP.ListaPlac.Rejestr
             cmbWzorzec = new ComboBox { Location = new Point(120, 8), Size = new Size(260, 22), DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Opis", ValueMember = "Kod" };
             cmbWzorzec.DataSource = ds.KPWyplatyWzorce.Where(w => !w.IsRejestrLPNull() && w.RejestrLP == rejestrLP.ToString())
                 .Select(w => new Infra.Typy.KodOpis(w.WzorzecLP, w.WzorzecLP + (w.IsOpisNull() ? "" : " - " + w.Opis))).ToList();
-            if (!string.IsNullOrEmpty(wzorzecListy)) cmbWzorzec.SelectedValue = wzorzecListy;
+            // wzorzec listy wybierany po związaniu listy z oknem (przed nim wybór przepada)
+            Load += (s, e) => { if (!string.IsNullOrEmpty(wzorzecListy)) cmbWzorzec.SelectedValue = wzorzecListy; };
             Button btnOK = new Button { Text = "OK", Location = new Point(204, 40), Size = new Size(85, 26), DialogResult = DialogResult.OK };
             Button btnAnuluj = new Button { Text = "Anuluj", Location = new Point(295, 40), Size = new Size(85, 26), DialogResult = DialogResult.Cancel };
             btnOK.Click += (s, e) => wybranyWzorzec = cmbWzorzec.SelectedValue as string ?? "";

@@ -32,7 +32,26 @@ namespace Infra.KP.PPK.ExportImport
             StartPosition = FormStartPosition.CenterParent;
             Controls.Add(dgDane);
             Controls.Add(pnlPrzyciski);
+            // nagłówki kolumn z podpisów okna uczestników PPK (FrmUczestnicyPPK)
+            dgDane.DataBindingComplete += (s, e) =>
+            {
+                foreach (DataGridViewColumn k in dgDane.Columns)
+                    if (Naglowki.ContainsKey(k.DataPropertyName)) k.HeaderText = Naglowki[k.DataPropertyName];
+            };
         }
+
+        static readonly System.Collections.Generic.Dictionary<string, string> Naglowki = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { "NrEwid", "Nr ewid." }, { "NazwiskoImie", "Nazwisko i imiona" }, { "DataPrzystapieniaZmiany", "Data zmiany" },
+            { "Zdarzenie", "Zdarzenie" }, { "Wiek", "Wiek" }, { "Zgloszono", "Zgłoszono" }, { "DataWystapienia", "Data wystąpienia" },
+            { "DataAutoWznowienia", "Data autowznowienia" }, { "PrzyczynaWystapienia", "Przyczyna wystąpienia" },
+            { "KontaktTelefon", "Telefon" }, { "KontaktEMail", "E-Mail" }, { "Data1Naliczenia", "Data 1-go naliczenia" },
+            { "CzyIndywWplata", "Indyw. wpłata" }, { "IndywWplataProcent", "% indyw. wpł. podst" }, { "IndywWplataDodatProcent", "% wpł. dodat." },
+            { "FirmaDodProcent", "% wpł. dodat. firmy" }, { "FirmaDodProcOpis", "Opis wpłaty dodatkowej firmy" },
+            { "Rok", "Rok" }, { "mies", "Miesiąc" }, { "RejestrLP", "Rejestr" }, { "DataPrzekazaniaPliku", "Data przekazania" },
+            { "SkladkaPodZak", "Podstawowa zakład" }, { "SkladkaDodZak", "Dodatkowa zakład" }, { "SkladkaPodUcz", "Podstawowa uczestnik" },
+            { "SkladkaDodUcz", "Dodatkowa uczestnik" },
+        };
 
         protected Button Przycisk(string nazwa, string tekst, EventHandler akcja)
         {
