@@ -81,9 +81,10 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Obsługa tablicy domyślnych powiązań karty pracy z listą płac", poz.Opis);
 			Assert.False(new MenuProgramu(baza, Prawa("XX"), typeof(CntrlMenu).Assembly).CzyDozwolona(poz));
 
-			string[] rodzaje = null;
+			string[] rodzaje = null, naglowki = null;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
+				naglowki = Ekran.Naglowki(okno.Controls.OfType<InfraFlexGrid>().Single());
 				DataTable dt = (DataTable)okno.Controls.OfType<InfraFlexGrid>().Single().DataSource;
 				rodzaje = dt.Rows.Cast<DataRow>().Select(r => (string)r["RodzajGodzin"]).Where(r => r.StartsWith("T9")).ToArray();
 				dt.Rows.Find("T92")["KodGodzWolne"] = "DDX";
@@ -96,6 +97,7 @@ namespace Infra.Testy.Jednostkowe
 				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
 			});
 			Assert.Equal(new[] { "T91", "T92" }, rodzaje);
+			Assert.Equal(new[] { "Rodzaj godzin", "Składnik 2. zmiany", "Składnik 3. zmiany", "Składnik święta", "Składnik za wolne", "Operator", "Data zmiany" }, naglowki);
 
 			var lp = new CntrlKPTPowEKPLp(Prawa("KP")).DajKPTPowEKPLp("T92");
 			Assert.Equal("DDX", lp.KodGodzWolne);

@@ -166,6 +166,7 @@ namespace Infra.Testy.Jednostkowe
 					DateTimePicker[] okres = okno.Controls.OfType<DateTimePicker>().ToArray();
 					okres[0].Value = new DateTime(2003, 3, 1);
 					okres[1].Value = new DateTime(2003, 3, 31);
+					wybory = okno.Controls.OfType<ComboBox>().Skip(2).SelectMany(c => c.Items.Cast<object>().Select(c.GetItemText)).ToArray();
 					podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
 					okno.Close();
 				};
@@ -178,6 +179,8 @@ namespace Infra.Testy.Jednostkowe
 			finally { usun(); }
 		}
 
+		string[] wybory;
+
 		[Fact]
 		public void WydrukBilansuCzasuPracyDrukujeBilansOsoby()
 		{
@@ -186,6 +189,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("Pracownik: " + nrEwid + " Nadgodzinowa Ela", podglad);
 			Assert.Contains("Pracownik: " + (nrEwid + 1) + " Kartowa Iga", podglad);
 			Assert.Matches(@"2003-03\s+1\s+168[.,]00\s+170[.,]15\s+1[.,]30\s+8[.,]00\s+2[.,]15\s+0[.,]00\s+2[.,]15", podglad);
+			Assert.Equal(new[] { "wszyscy", "w realizacji", "zakończone", "Imienny", "Statystyka", "Ogółem", "Wg komórek organizacyjnych" }, wybory);
 		}
 
 		[Fact]

@@ -93,6 +93,7 @@ namespace Infra.Testy.Jednostkowe
 
 				int krok = 0;
 				bool? przed = null;
+				string[] naglowki = null;
 				List<string> komunikaty = Uruchom(menu, "KPEKP_HARCZP_OtwZamk_Mc", f =>
 				{
 					FrmWarunkiAkcjiGrupowej warunki = f as FrmWarunkiAkcjiGrupowej;
@@ -116,6 +117,7 @@ namespace Infra.Testy.Jednostkowe
 					if (krok == 1)
 					{
 						krok = 2;
+						naglowki = Ekran.Naglowki(siatka);
 						przed = zamkniety;
 						wiersz["Wybor"] = true;
 						Button zamknij = (Button)okno.Controls.Find("btnZamknijHarmonogram", true).Single();
@@ -127,6 +129,7 @@ namespace Infra.Testy.Jednostkowe
 					return true;
 				});
 				Assert.Equal(false, przed);
+				Assert.Equal(new[] { "Nr ewid.", "Typ umowy", "Nr umowy", "Nazwisko", "Imię", "Komórka", "Zamknięty", "Wybór" }, naglowki);
 				Assert.Equal(new[] { "Zamykanie harmonogramu" }, komunikaty.ToArray());
 				Assert.Equal(2, baza.PolDajInt("select count(*) from KPHarmCzP where NrEwid=@0 AND Zamkniety=1", ewid, DbType.Int32, 4));
 			}

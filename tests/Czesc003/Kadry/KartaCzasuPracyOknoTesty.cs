@@ -72,6 +72,7 @@ namespace Infra.Testy.Jednostkowe
 			DateTime[] dni = null;
 			bool zamknieciaMiesiaca = false;
 			string podglad = null;
+			string[] naglowki = null;
 			Exception blad = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
@@ -87,6 +88,7 @@ namespace Infra.Testy.Jednostkowe
 					FrmKPCzPEwid karta = Application.OpenForms.OfType<FrmKPCzPEwid>().First(f => !obce.Contains(f));
 					UCEwidencjaCzasuPracy widok = karta.Controls.Find("ucEwidencja", true).OfType<UCEwidencjaCzasuPracy>().Single();
 					dni = widok.DataTable.Cast<DSHarmonogramy.KPCzPEwidRow>().Select(r => r.DataDD).ToArray();
+					naglowki = Ekran.Naglowki(widok.Controls.Find("dgKartaCzasuPracy", true).Single());
 					zamknieciaMiesiaca = widok.Controls.Find("btnZamknijMc", true).Single().Enabled;
 					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)widok.Controls.Find("btnDrukuj", true).Single()).PerformClick());
 					karta.Close();
@@ -99,6 +101,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Null(blad);
 			Assert.Equal(new[] { new DateTime(2024, 3, 4) }, dni);
+			Assert.Equal(new[] { "Data", "Rodzaj godzin", "Czas pracy" }, new[] { naglowki[3], naglowki[5], naglowki[13] });
 			Assert.True(zamknieciaMiesiaca);
 			Assert.Matches("Pracownik: Ewa Ewidencja" + nrEwid + @"\s+Miesiąc: 3/2024", podglad);
 			Assert.Matches(@"2024-03-04\s+R - T9G\s+8[.,]00\s+\S+ 07:00 - 15:00\s+8[.,]00", podglad);

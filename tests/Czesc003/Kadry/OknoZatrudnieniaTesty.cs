@@ -751,6 +751,7 @@ namespace Infra.Testy.Jednostkowe
 			// wymiarów wpisany w siatce trafia do bazy, a "Wylicz staże" liczy staże umowy tego wiersza.
 			baza.PolBezW("insert into KPUPStaz (NrEwid, TypUmowy, NrUmowy, RodzStazu, Zalicz, DataCiagl, NrTablicySt) values (@0, '1', 'T/1', 6, 'F', '2024-01-01', 0)", nrEwid, DbType.Int32, 4);
 			string wyliczenie = null;
+			string[] naglowki = null;
 			List<string> komunikaty = Prowadz((c, okno) =>
 			{
 				c.WybranaUmowa = null;
@@ -759,6 +760,7 @@ namespace Infra.Testy.Jednostkowe
 				try
 				{
 					DataGridView g = Ekran.Siatka(Pole<Infra.Formy.InfraFlexGrid>(staz, "gridStaze"));
+					naglowki = Ekran.Naglowki(g);
 					g.CurrentCell = g.Rows[0].Cells["NrTablicySt"];
 					g.BeginEdit(true);
 					g.EditingControl.Text = "1";
@@ -771,6 +773,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			Assert.StartsWith("Umowa T/1:", wyliczenie);
+			Assert.Equal(new[] { "Rodzaj stażu", "Data ciągłości", "Tablica wymiarów" }, new[] { naglowki[3], naglowki[8], naglowki[12] });
 			Assert.Equal(1, Convert.ToInt32(baza.PolDajDT_DA("select NrTablicySt from KPUPStaz where NrEwid=@0 and RodzStazu=6", nrEwid, DbType.Int32, 4).Rows[0][0]));
 		}
 

@@ -33,12 +33,14 @@ namespace Infra.Testy.Jednostkowe
 			t.Columns.Add("Permission");
 			t.Columns.Add("Given");
 			Uprawnienia u = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			string[] naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
 				SlMWyp okno = Application.OpenForms.OfType<SlMWyp>().FirstOrDefault(f => f.Visible);
 				if (okno == null) return;
 				zegar.Stop();
+				naglowki = Ekran.Naglowki(okno.Controls.Find("grid", false)[0]);
 				Button przycisk(string tekst) => okno.Controls.OfType<Button>().Single(b => b.Text == tekst);
 				przycisk("Nowe").PerformClick();
 				okno.Controls.Find("textNazwa", false)[0].Text = "Kasa oddziału";
@@ -50,6 +52,7 @@ namespace Infra.Testy.Jednostkowe
 			try { wybrane = CtrlKPSlMWyp.DajUchwyt(u).WywolanieSlMWypPomocZPelnaObsluga(0, null); } finally { zegar.Dispose(); }
 
 			Assert.Equal("9902", wybrane.nrMWyp);
+			Assert.Equal(new[] { "Numer", "Nazwa", "Lokalizacja", "Od dnia", "Do dnia", "Operator", "Data zmiany" }, naglowki);
 			Assert.Equal("Kasa oddziału", KPSlMWyp.DajObiekt("9902").nazwaSkr);
 			Assert.Equal("KADRY", baza.PolDajStr("select Oper from KPSlMWyp where NrMWyp='9902'"));
 		}

@@ -57,7 +57,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Planowanie zatrudnienia - NKP", poz.Opis);
 
 			bool modelNaLiscie = false;
-			string[] wezly = null;
+			string[] wezly = null, naglowki = null;
 			decimal[] planPrzed = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
@@ -83,6 +83,7 @@ namespace Infra.Testy.Jednostkowe
 					DataGridView g = (DataGridView)wybor.Controls.Find("siatka", true)[0];
 					DataGridViewRow w = g.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToInt32(((DataRowView)r.DataBoundItem)["NrDef"]) == 9191);
 					modelNaLiscie = w != null;
+					naglowki = Ekran.Naglowki(g);
 					if (w == null) { zegar.Stop(); wybor.Close(); return; }
 					g.CurrentCell = g.Rows[w.Index].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
 					Button b = przycisk(wybor, "Planowanie");
@@ -98,6 +99,7 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 
 			Assert.True(modelNaLiscie);
+			Assert.Equal(new[] { "Nr", "Nazwa modelu", "Typ", "Status" }, naglowki);
 			Assert.Equal(3, wezly.Length);
 			Assert.Equal("Razem", wezly[0]);
 			Assert.StartsWith("T9K", wezly[1]);

@@ -69,7 +69,7 @@ namespace Infra.Testy.Jednostkowe
 
 			bool slownikNaLiscie = false;
 			string nfz = null;
-			string[] przed = null, po = null;
+			string[] przed = null, po = null, naglowki = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
@@ -100,6 +100,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					krok = 1;
 					DataGridView g = (DataGridView)wybor.Controls.Find("siatka", true)[0];
+					naglowki = Ekran.Naglowki(g);
 					DataGridViewRow w = g.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(((DataRowView)r.DataBoundItem)["SymbSlow"]) == "T9A");
 					slownikNaLiscie = w != null;
 					// Słownik wbudowany kodów NFZ (105, XKPConst) jest na liście z nazwą (nagłówek słownika w KPSlowniki).
@@ -119,6 +120,7 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 
 			Assert.True(slownikNaLiscie);
+			Assert.Equal(new[] { "Symbol", "Nazwa", "Klasyfikacja GUS", "Klasyfikacja ZUS", "Typ kodu" }, naglowki.Take(5));
 			Assert.Equal("Kody NFZ", nfz);
 			Assert.Equal(new[] { "K1" }, przed);
 			Assert.Equal(new[] { "K1", "K2" }, po);

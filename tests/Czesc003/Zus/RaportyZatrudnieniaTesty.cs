@@ -112,6 +112,8 @@ namespace Infra.Testy.Jednostkowe
 			// Nagłówek z miesiącem i nagłówki kolumn nad wierszami; data zmiany bez godziny.
 			Assert.Contains(podglad, l => l.Contains("Raport zatrudnienia za miesiąc " + miesiac.ToString("MM.yyyy")));
 			Assert.Contains(podglad, l => l.Contains("Data zmiany\tNr ewid.\tNazwisko i imiona"));
+			Assert.Contains(podglad, l => l.Contains(" (zakończone): "));
+			Assert.Contains(podglad, l => l.Contains("status osób: aktywne"));
 			Assert.Contains(podglad, l => l.Contains("MIESIECZNY JAN") && l.Contains(miesiac.AddDays(9).ToShortDateString() + "\t"));
 			Assert.True(klikalne, "okno warunków po podglądzie wydruku nie przyjmuje kliknięć (Zamknij)");
 

@@ -75,6 +75,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 				case StatusUmowyEnum.Stazyci: return "stażyści";
 				case StatusUmowyEnum.Tymczasowi: return "pracownicy tymczasowi";
 				case StatusUmowyEnum.Zleceniobiorcy: return "zleceniobiorcy";
+				case StatusUmowyEnum.Aktywna: return "aktywne";
 				default: return "osoby obce";
 			}
 		}

@@ -48,6 +48,11 @@ namespace Infra.KP.Kadry.KPZATR
         {
             if (dsStaze.Tables.Contains("KPUPStaz")) dsStaze.Tables["KPUPStaz"].Clear();
             KPUPStaz.DajWszystko(dsStaze);
+            string[] podpisy = { "NrEwid", "Nr ewid.", "TypUmowy", "Typ umowy", "NrUmowy", "Nr umowy", "RodzStazu", "Rodzaj stażu", "Zalicz", "Zaliczać",
+                "ZalOkrOd", "Zaliczany od", "ZalOkrDo", "Zaliczany do", "LLMMDD", "Staż LL:MM:DD", "DataCiagl", "Data ciągłości", "OkresyZaliczDni", "Dni zaliczone",
+                "OkresyOdliczDni", "Dni odliczone", "KorektaDni", "Korekta dni", "NrTablicySt", "Tablica wymiarów", "DataUprWyplaty", "Data uprawnienia", "Oper", "Operator", "DataCzas", "Data zmiany" };
+            for (int i = 0; i < podpisy.Length; i += 2)
+                dsStaze.Tables["KPUPStaz"].Columns[podpisy[i]].Caption = podpisy[i + 1];
             bindsourceStaze.DataSource = dsStaze.Tables["KPUPStaz"];
             bindsourceStaze.Filter = "NrEwid=" + referencjaCtrl.WybranaOsoba.NrEwid;
             bindsourceStaze.Sort = "NrUmowy, RodzStazu";

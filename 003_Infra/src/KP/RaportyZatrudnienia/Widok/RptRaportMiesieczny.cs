@@ -62,12 +62,12 @@ namespace Infra.KP.RaportyZatrudnienia.Widok
             C1Report naglowek = new C1Report { ReportName = "RaportMiesiecznyNaglowek" };
             naglowek.Fields.Add("Miesiac", "Raport zatrudnienia za miesiąc " + warunki.Miesiac.ToString("00") + "." + warunki.Rok, 0, 0, 8000, 300);
             naglowek.Fields.Add("Warunki", (warunki.RodzajZatrudnienia == TypUmowyEnum.UmowaOPrace ? "Umowy o pracę" : "Umowy cywilnoprawne")
-                + ", status osób: " + warunki.StatusOsob, 0, 300, 8000, 300);
+                + ", status osób: " + warunki.StatusOsob.DajOpis(), 0, 300, 8000, 300);
             DateTime dzienStanu = cntrl.DajDateNaliczeniaStanuZatrudnienia(warunki);
             double gora = 600;
             foreach (KeyValuePair<StatusUmowyEnum, int> s in stanZatrudnienia)
             {
-                naglowek.Fields.Add("Stan" + s.Key, "Stan na " + dzienStanu.ToShortDateString() + " (" + s.Key + "): " + s.Value, 0, gora, 8000, 300);
+                naglowek.Fields.Add("Stan" + s.Key, "Stan na " + dzienStanu.ToShortDateString() + " (" + s.Key.DajOpis() + "): " + s.Value, 0, gora, 8000, 300);
                 gora += 300;
             }
             foreach (Field f in naglowek.Fields) f.Section = SectionTypeEnum.Header;

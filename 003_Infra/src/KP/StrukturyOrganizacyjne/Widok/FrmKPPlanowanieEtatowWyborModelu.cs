@@ -34,7 +34,10 @@ namespace Infra.KP.StrukturyOrganizacyjne
 				cntrl.DajModeleNKPzXSS(CntrlXOkresy.okresFirmy.okresO, ds);
 				siatka.DataSource = new BindingSource(ds, ds.XSOUser.TableName);
 				foreach (DataGridViewColumn c in siatka.Columns)
+				{
 					c.Visible = c.Name == "NrDef" || c.Name == "NzDefSO" || c.Name == "TypSlownie" || c.Name == "StatusSlownie";
+					c.HeaderText = c.Name == "NrDef" ? "Nr" : c.Name == "NzDefSO" ? "Nazwa modelu" : c.Name == "TypSlownie" ? "Typ" : c.Name == "StatusSlownie" ? "Status" : c.HeaderText; // jak w liście modeli (FrmXSOUserWykaz)
+				}
 			};
 		}
 

@@ -44,6 +44,11 @@ namespace Infra.KP.Kadry.KPEKP.Widok
             cmbWariant.Items.AddRange(new object[] { WariantRaportuEnum.Imienny, WariantRaportuEnum.Statystyczny });
             cmbPoziom.Items.AddRange(new object[] { PoziomSumEnum.Ogolem, PoziomSumEnum.WgKomorek });
             cmbGrupa.SelectedIndex = cmbStatus.SelectedIndex = cmbWariant.SelectedIndex = cmbPoziom.SelectedIndex = 0;
+            // Opisy wartości jak na wydruku bilansu i w raportach zatrudnienia (ToString daje nazwy zastępcze tej samej wartości: "Passive", "TylkoSumyCalosciowe").
+            cmbStatus.FormattingEnabled = cmbWariant.FormattingEnabled = cmbPoziom.FormattingEnabled = true;
+            cmbStatus.Format += (s, e) => e.Value = ((StatusUmowyEnum)e.ListItem).DajOpis();
+            cmbWariant.Format += (s, e) => e.Value = Infra.KP.RaportyZatrudnienia.Model.PrzyjZwolRaportMiesiecznyWarunki.DajOpisSlowny((WariantRaportuEnum)e.ListItem);
+            cmbPoziom.Format += (s, e) => e.Value = Infra.KP.RaportyZatrudnienia.Model.PrzyjZwolRaportMiesiecznyWarunki.DajOpisSlowny((PoziomSumEnum)e.ListItem);
             Button btnDrukuj = new Button { Text = "Drukuj", Left = 210, Top = 182, Width = 80 };
             Button btnZamknij = new Button { Text = "Zamknij", Left = 300, Top = 182, Width = 80, DialogResult = DialogResult.Cancel };
             btnDrukuj.Click += (s, e) => Drukuj();

@@ -10,10 +10,16 @@ namespace Infra.KP.Slowniki.KPSlRozne.Widok
 {
 	internal static class OknoSlownikow
 	{
+		/// <summary>Nagłówki kolumn słowników (KPSlowniki) i ich pozycji (KPSlRozne), jak etykiety okna pozycji.</summary>
+		static readonly System.Collections.Generic.Dictionary<string, string> Podpisy = new System.Collections.Generic.Dictionary<string, string> {
+			{ "SymbSlow", "Symbol" }, { "KlasyfGus", "Klasyfikacja GUS" }, { "KlasyfZus", "Klasyfikacja ZUS" }, { "TypKoduDostepu", "Typ kodu" },
+			{ "KodGUS", "Kod GUS" }, { "KodZus", "Kod ZUS" }, { "Domyslny", "Domyślny" }, { "Oper", "Operator" }, { "DataCzas", "Data zmiany" } };
+
 		/// <summary>Siatka wierszy tabeli (wybór całego wiersza, bez edycji).</summary>
 		public static DataGridView Siatka(Control rodzic, object zrodlo, string tabela)
 		{
 			DataGridView g = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, Name = "siatka" };
+			g.ColumnAdded += (s, e) => { string t; if (Podpisy.TryGetValue(e.Column.DataPropertyName ?? "", out t)) e.Column.HeaderText = t; };
 			g.DataSource = new BindingSource(zrodlo, tabela);
 			rodzic.Controls.Add(g);
 			return g;

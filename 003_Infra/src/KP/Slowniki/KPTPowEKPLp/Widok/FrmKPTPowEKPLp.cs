@@ -91,6 +91,10 @@ namespace Infra.KP.Slowniki.KPTPowEKPLp.Widok
                 OknaDialogowe.ErrorSzablon("Nie udało się odczytać tablicy powiązań.", ex);
                 return;
             }
+            string[] podpisy = { "RodzajGodzin", "Rodzaj godzin", "KodGodz2ZM", "Składnik 2. zmiany", "KodGodz3Zm", "Składnik 3. zmiany", "KodGodzSIN", "Składnik święta",
+                "KodGodzWolne", "Składnik za wolne", "Oper", "Operator", "DataCzas", "Data zmiany" };
+            for (int i = 0; i < podpisy.Length; i += 2)
+                if (tablica.Columns.Contains(podpisy[i])) tablica.Columns[podpisy[i]].Caption = podpisy[i + 1];
             grid.DataSource = tablica;
             grid.AutoSizeCols();
         }
