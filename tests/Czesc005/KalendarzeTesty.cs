@@ -61,6 +61,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPKalendarze) && p.Opis == "Słownik kalendarzy płac z pełną obsługą");
 
 			string okresy = null;
+			string[] naglowki = null;
 			bool wOknie = false;
 			int dni = 0;
 			Timer zegar = new Timer();
@@ -72,6 +73,7 @@ namespace Infra.Testy.Jednostkowe
 				zegar.Stop();
 				try
 				{
+					naglowki = Ekran.Naglowki(okno.Controls.Find("grid", true).Single());
 					((NumericUpDown)okno.Controls.Find("rokNumeric", true).Single()).Value = 2041;
 					((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
 					okno.Controls.Find("nazwaText", true).Single().Text = nazwa;
@@ -99,6 +101,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Dispose();
 
 			DataTable kal = baza.PolDajDT_DA("select k.NrKal, r.WolnyDT, r.SrNorDobPelnyWym from KPSlKalen k join KPKalenNorRok r on r.NrKal=k.NrKal and r.Rok=2041 where k.NazwaSkr=@0", nazwa, DbType.AnsiString, 20);
+			Assert.Equal(new[] { "Nr", "Wzorcowy", "Nazwa kalendarza" }, naglowki.Take(3));
 			Assert.Equal(1, kal.Rows.Count);
 			Assert.Equal(6, Convert.ToInt32(kal.Rows[0]["WolnyDT"]));
 			Assert.Equal(8m, Convert.ToDecimal(kal.Rows[0]["SrNorDobPelnyWym"]));

@@ -331,7 +331,7 @@ namespace C1.Win.C1TrueDBGrid
 		public PreviewInfo PreviewInfo { get { return previewInfo; } }
 		public PrintInfo PrintInfo { get { return printInfo; } }
 		string propBag;
-		/// <summary>The designer's layout: its data columns (DataCols: field, caption, number format) become the grid's columns,
+		/// <summary>The designer's layout: its data columns (DataCols: field, caption, number format, check box) become the grid's columns,
 		/// which a binding with holdFields keeps.</summary>
 		public string PropBag
 		{
@@ -344,7 +344,14 @@ namespace C1.Win.C1TrueDBGrid
 				x.LoadXml(value);
 				dgv.Columns.Clear();
 				foreach (System.Xml.XmlElement k in x.GetElementsByTagName("C1DataColumn"))
-					dgv.Columns.Add(new DataGridViewTextBoxColumn { Name = k.GetAttribute("DataField"), DataPropertyName = k.GetAttribute("DataField"), HeaderText = k.GetAttribute("Caption"), DefaultCellStyle = { Format = k.GetAttribute("NumberFormat") } });
+				{
+					// A column whose value items are presented as a check box shows one.
+					DataGridViewColumn kolumna = k["ValueItems"] != null && k["ValueItems"].GetAttribute("Presentation") == "CheckBox" ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+					kolumna.Name = kolumna.DataPropertyName = k.GetAttribute("DataField");
+					kolumna.HeaderText = k.GetAttribute("Caption");
+					kolumna.DefaultCellStyle.Format = k.GetAttribute("NumberFormat");
+					dgv.Columns.Add(kolumna);
+				}
 			}
 		}
 		public DataViewEnum DataView { get; set; }
