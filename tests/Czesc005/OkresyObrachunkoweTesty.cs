@@ -63,7 +63,7 @@ namespace Infra.Testy.Jednostkowe
 		public void OknoOkresowBezLicencjiNieProponujeModulowIZwracaWybranyOkres()
 		{
 			Assert.Empty(CntrlXOkresy.licencje);
-			string[] otworz = null;
+			string[] otworz = null, naglowki = null;
 			bool zamknij = true;
 			Timer zegar = new Timer();
 			zegar.Interval = 200;
@@ -77,6 +77,7 @@ namespace Infra.Testy.Jednostkowe
 				for (int i = 0; i < lista.Count; i++)
 					if (Convert.ToInt32(((DataRowView)((CurrencyManager)lista).List[i])["OkresO"]) == okres)
 						lista.Position = i;
+				naglowki = Ekran.Naglowki(Kontrolka<Control>(okno, "dgMain"));
 				otworz = Kontrolka<DropDownButton>(okno, "btnOtworz").Commands;
 				zamknij = Kontrolka<DropDownButton>(okno, "btnZamknij").Enabled;
 				Kontrolka<Button>(okno, "btnOk").PerformClick();
@@ -89,6 +90,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(okres, wybrany.okresO);
 			Assert.Equal("ROK TESTOWY", wybrany.opis);
 			Assert.Equal(new[] { "NFK" }, otworz);
+			Assert.Equal(new[] { "Okres", "Od dnia", "Do dnia", "Opis" }, naglowki.Take(4));
 			Assert.False(zamknij);
 		}
 	}
