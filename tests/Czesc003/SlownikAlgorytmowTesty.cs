@@ -79,13 +79,13 @@ namespace Infra.Testy.Jednostkowe
 			object naglowek = null;
 			ZOknem(() => menu.Wywolaj(poz, null), okno =>
 			{
-				naglowek = okno.Controls.OfType<InfraFlexGrid>().Single().GetData(0, "NrAlgorytmu");
+				naglowek = okno.Controls.OfType<InfraFlexGrid>().Single().GetData(0, "NrAlgorytmu") + "|" + okno.Controls.OfType<InfraFlexGrid>().Single().GetData(0, "Par2_Typ");
 				DataTable dt = (DataTable)okno.Controls.OfType<InfraFlexGrid>().Single().DataSource;
 				opisy = dt.Rows.Cast<DataRow>().Where(r => (int)r["NrAlgorytmu"] >= 900301).OrderBy(r => (int)r["NrAlgorytmu"])
 					.Select(r => (string)r["Opis"]).ToArray();
 			});
 			Assert.Equal(new[] { "Składka ZUS z kontrolą podstawy", "Dodatek stażowy" }, opisy);
-			Assert.Equal("Nr algorytmu", naglowek);
+			Assert.Equal("Nr algorytmu|Parametr 2 - typ", naglowek);
 		}
 
 		[Fact]

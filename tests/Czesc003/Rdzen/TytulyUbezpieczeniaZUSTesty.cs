@@ -95,6 +95,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(1, skladki);
 			Assert.Equal(new[] { "Kod", "Status ubezpieczonego", "Typ składki", "Data zmiany", "Obowiązek płatnika" }, naglowki.Take(5));
+			Assert.Contains("Typ i nazwa składki", naglowki);
 			Assert.Equal("T901", ((KPSLTYTUZUSDataSet.KPSlTytUZUSRow)wynik).KodUbZUS);
 			Assert.Equal("Tytuł zmieniony", KPSlTytUZUS.DajObiekt("T901").nazwa);
 			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPSlTytUZUS where KodUbZUS='T901'"));

@@ -84,6 +84,11 @@ namespace Infra.KP.Slowniki
             }
             grid.DataSource = ds.KPSlAlgorytm;
             grid.Cols["NrAlgorytmu"].Caption = "Nr algorytmu";
+            foreach (C1.Win.C1FlexGrid.Column k in grid.Cols)
+                if (k.Name != null && k.Name.StartsWith("Par") && k.Name.Length > 5)
+                    k.Caption = "Parametr " + k.Name[3] + " - " + k.Name.Substring(5).ToLower();
+            grid.Cols["Oper"].Caption = "Operator";
+            grid.Cols["DataCzas"].Caption = "Data zapisu";
             grid.AutoSizeCols();
             if (WybranyObiekt != null && WybranyObiekt.nrAlgorytmu.HasValue)
                 grid._UstawNaWierszu("NrAlgorytmu", WybranyObiekt.nrAlgorytmu.Value.ToString());

@@ -83,7 +83,7 @@ namespace Infra.KP.Slowniki
             { "KodUbZUS", "Kod" }, { "Nazwa", "Nazwa" }, { "Oper", "Operator" }, { "DataCzas", "Data zapisu" }, { "StatusUb", "Status ubezpieczonego" },
             { "TypSkladki", "Typ składki" }, { "DataZmiany", "Data zmiany" }, { "ObowPlatnik", "Obowiązek płatnika" }, { "ObowUbezp", "Obowiązek ubezpieczonego" },
             { "OdDnia", "Od dnia" }, { "KodDniUbezp", "Kod dni ubezpieczenia" }, { "KodSklUbezp", "Składnik ubezpieczonego" }, { "KodProcSklUbezp", "Stopa ubezpieczonego" },
-            { "KodSklPlatnik", "Składnik płatnika" }, { "KodProcSklPlatnik", "Stopa płatnika" }, { "KluczPodstawy", "Klucz podstawy" } };
+            { "KodSklPlatnik", "Składnik płatnika" }, { "KodProcSklPlatnik", "Stopa płatnika" }, { "KluczPodstawy", "Klucz podstawy" }, { "Typ_NazwaSkr", "Typ i nazwa składki" } };
 
         private string Kod()
         {
