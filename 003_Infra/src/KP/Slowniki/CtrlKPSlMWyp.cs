@@ -51,8 +51,9 @@ namespace Infra.KP.Slowniki
             grid = new DataGridView { Name = "grid", Location = new Point(8, 8), Size = new Size(544, 240), ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
             grid.DoubleClick += (s, e) => Wybierz();
-            string[] naglowki = { "nrMWyp", "Numer", "nazwaSkr", "Nazwa", "lokalizacja", "Lokalizacja", "odDnia", "Od dnia", "doDnia", "Do dnia", "oper", "Operator", "dataCzas", "Data zmiany" };
-            grid.ColumnAdded += (s, e) => { int i = Array.IndexOf(naglowki, e.Column.DataPropertyName); if (i >= 0 && i % 2 == 0) e.Column.HeaderText = naglowki[i + 1]; };
+            var naglowki = new System.Collections.Generic.Dictionary<string, string> { { "nrMWyp", "Numer" }, { "nazwaSkr", "Nazwa" }, { "lokalizacja", "Lokalizacja" },
+                { "odDnia", "Od dnia" }, { "doDnia", "Do dnia" }, { "oper", "Operator" }, { "dataCzas", "Data zmiany" } };
+            grid.ColumnAdded += (s, e) => { string t; if (naglowki.TryGetValue(e.Column.DataPropertyName ?? "", out t)) e.Column.HeaderText = t; };
             Controls.Add(grid);
             string[] etykiety = { "Numer", "Nazwa", "Lokalizacja" };
             TextBox[] pola = { textNr = new TextBox(), textNazwa = new TextBox(), textLokalizacja = new TextBox() };

@@ -32,12 +32,9 @@ namespace Infra.KP.StrukturyOrganizacyjne
 			Load += delegate
 			{
 				cntrl.DajModeleNKPzXSS(CntrlXOkresy.okresFirmy.okresO, ds);
+				// nagłówki jak w liście modeli (FrmXSOUserWykaz)
+				Infra.Formy.SiatkaDanych.PokazujKolumny(siatka, new[] { "NrDef", "NzDefSO", "TypSlownie", "StatusSlownie" }, new[] { "Nr", "Nazwa modelu", "Typ", "Status" });
 				siatka.DataSource = new BindingSource(ds, ds.XSOUser.TableName);
-				foreach (DataGridViewColumn c in siatka.Columns)
-				{
-					c.Visible = c.Name == "NrDef" || c.Name == "NzDefSO" || c.Name == "TypSlownie" || c.Name == "StatusSlownie";
-					c.HeaderText = c.Name == "NrDef" ? "Nr" : c.Name == "NzDefSO" ? "Nazwa modelu" : c.Name == "TypSlownie" ? "Typ" : c.Name == "StatusSlownie" ? "Status" : c.HeaderText; // jak w liście modeli (FrmXSOUserWykaz)
-				}
 			};
 		}
 
