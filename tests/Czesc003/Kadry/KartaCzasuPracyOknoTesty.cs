@@ -70,7 +70,7 @@ namespace Infra.Testy.Jednostkowe
 
 			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.Cast<Form>());
 			DateTime[] dni = null;
-			bool zamknieciaMiesiaca = false;
+			bool zamknieciaMiesiaca = false, otwarcieWOknie = false;
 			string podglad = null;
 			string[] naglowki = null;
 			Exception blad = null;
@@ -90,6 +90,8 @@ namespace Infra.Testy.Jednostkowe
 					dni = widok.DataTable.Cast<DSHarmonogramy.KPCzPEwidRow>().Select(r => r.DataDD).ToArray();
 					naglowki = Ekran.Naglowki(widok.Controls.Find("dgKartaCzasuPracy", true).Single());
 					zamknieciaMiesiaca = widok.Controls.Find("btnZamknijMc", true).Single().Enabled;
+					Control otworz = widok.Controls.Find("btnOtworzMc", true).Single();
+					otwarcieWOknie = karta.ClientRectangle.Contains(karta.RectangleToClient(otworz.RectangleToScreen(otworz.ClientRectangle)));
 					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)widok.Controls.Find("btnDrukuj", true).Single()).PerformClick());
 					karta.Close();
 				}
@@ -103,6 +105,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { new DateTime(2024, 3, 4) }, dni);
 			Assert.Equal(new[] { "Data", "Rodzaj godzin", "Czas pracy" }, new[] { naglowki[3], naglowki[5], naglowki[13] });
 			Assert.True(zamknieciaMiesiaca);
+			Assert.True(otwarcieWOknie, "przycisk Otwórz m-c poza oknem");
 			Assert.Matches("Pracownik: Ewa Ewidencja" + nrEwid + @"\s+Miesiąc: 3/2024", podglad);
 			Assert.Matches(@"2024-03-04\s+R - T9G\s+8[.,]00\s+\S+ 07:00 - 15:00\s+8[.,]00", podglad);
 			Assert.Matches(@"Razem\s+248[.,]00\s+0[.,]00\s+8[.,]00", podglad);
@@ -131,10 +134,21 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void AbsencjeOtwierajaOknoAbsencjiOsoby()
 		{
-			// Przycisk "Absencje" okna wyboru osób: okno absencji wybranej osoby, bez komunikatu błędu przed nim.
-			List<string> widziane = Przycisk("toolstripbuttonAbsencje", 1, f => false);
+			// Przycisk "Absencje" okna wyboru osób: okno absencji wybranej osoby, bez komunikatu błędu przed nim; siatki absencji
+			// i wniosków pokazują tylko kolumny z podpisami.
+			string[] wnioski = null, absencje = null;
+			List<string> widziane = Przycisk("toolstripbuttonAbsencje", 1, f =>
+			{
+				if (!(f is KPEKP_ABSENC)) return false;
+				wnioski = Ekran.Naglowki(f.Controls.Find("gridWnioski", true).Single());
+				absencje = Ekran.Naglowki(f.Controls.Find("gridAbsencje", true).Single());
+				f.Close();
+				return true;
+			});
 
 			Assert.StartsWith("KPEKP_ABSENC", Assert.Single(widziane));
+			Assert.Equal(new[] { "Kod absencji", "Data wniosku", "Umowa", "Okres nieobecności", "Okres nieobecności", "Akceptacja", "Data akceptacji", "Akceptujący" }, wnioski);
+			Assert.Equal(new[] { "Kod absencji", "Data od", "Data do", "Dni kalend.", "Dni robocze", "Godz. robocze", "Umowa", "Tryb", "Godzinowa", "Anulowana", "Opis" }, absencje);
 		}
 
 		[Fact]

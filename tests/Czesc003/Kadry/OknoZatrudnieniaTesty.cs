@@ -43,7 +43,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary", "KPUCPlaceWzor" })
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary", "KPUCPlaceWzor", "KPDokPrac" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0 or NrEwid=@0 + 1", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlZUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
@@ -326,6 +326,31 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoDokumentowUmowyPokazujePodpisyKolumn()
+		{
+			// Dokument umowy T/1 w oknie z przycisku Dokumenty okna umów: siatka pod podpisami, bez pól klucza osoby i umowy.
+			baza.PolBezW("insert into KPDokPrac (TypDok, SymbolDok, NazwaDok, TypUmowy, NrEwid, NrUmowy, Rok, SymbolDziennika, LpDok, DataDokumentu, OpisDok) values ('U', 'WZ', @1, '1', @0, 'T/1', 2024, 'DZ', 1, '2024-01-01', 'umowa')",
+				nrEwid, DbType.Int32, 4, "Dok" + nrEwid, DbType.AnsiString, 20);
+			string[] n = null, w = null;
+			List<string> k = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				try { Pole<Button>(umowy, "btnDokumenty").PerformClick(); } finally { umowy.Close(); }
+			}, f =>
+			{
+				if (!(f is Infra.KP.Kadry.KPDOKPRAC.FrmKPDOKPRAC)) return false;
+				n = Ekran.Naglowki(Pole<Control>(f, "grid"));
+				w = Ekran.Wiersze(Pole<Control>(f, "grid"));
+				f.Close();
+				return true;
+			});
+			Assert.True(k.Count == 0, string.Join(" | ", k));
+			Assert.Equal(new[] { "Typ dokumentu", "Wzorzec", "Dokument", "Dziennik", "Data dokumentu", "Data akceptacji", "Opis" }, n);
+			Assert.Equal("U|WZ|Dok" + nrEwid, string.Join("|", w.Single().Split('|').Take(3)));
+		}
+
+		[Fact]
 		public void OknoAneksowPokazujeHistorieOdNajmlodszejZmiany()
 		{
 			// Historia umowy T/1 (umowa i dwa aneksy) w siatce okna aneksów: najmłodsza zmiana pierwsza.
@@ -530,7 +555,7 @@ namespace Infra.Testy.Jednostkowe
 		public void OknoOkresowUbezpieczeniaDopisujeOkres()
 		{
 			// Okresy ubezpieczenia umowy T/1: Dopisz podstawowy; okno okresu proponuje tytuł 011000 od początku umowy,
-			// test wpisuje koniec 30.06.2024 i kod NFZ (słownik 105, losowy kod), OK; potem Przerwa w tym okresie 1-10.03.2024
+			// test wpisuje kod NFZ (słownik 105, losowy kod), okres bez końca, OK; potem Przerwa w tym okresie 1-10.03.2024
 			// (kod przerwy 350 proponowany). Tytuł 011000 w słowniku tytułów.
 			string nfz = "N" + nrEwid % 100000;
 			bool tytulTestu = baza.PolDajInt("select count(*) from KPSlTytUZUS where KodUbZUS='011000'") == 0;
@@ -558,7 +583,6 @@ namespace Infra.Testy.Jednostkowe
 					if (f is FrmKPZUS_OKUB_Dopisz)
 					{
 						skladki = skladki ?? Ekran.Naglowki(Pole<Control>(f, "infraFlexGridRob"));
-						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataUbezpieczeniaDo").Value = new DateTime(2024, 6, 30);
 						Pole<Control>(f, "pskKodNFZ").Text = nfz;
 					}
 					else if (f is FrmKPZUS_Przerwa_Dopisz)
@@ -579,8 +603,8 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			DataTable o = baza.PolDajDT_DA("select NrUmowy, KodUbZUS, OkresOd, OkresDo, UbPodstDodat, UbezpieczPrzerwa, KodNFZ from KPKUPiCUZUS where NrEwid=@0 order by OkresOd", nrEwid, DbType.Int32, 4);
-			Assert.Equal(new[] { "T/1 011000 2024-01-01 2024-06-30 P 0 " + nfz, "T/1 011000 2024-03-01 2024-03-10 D 1 " }, o.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
-				+ ((DateTime)r["OkresDo"]).ToString("yyyy-MM-dd") + " " + r["UbPodstDodat"] + " " + r["UbezpieczPrzerwa"] + " " + r["KodNFZ"]).ToArray());
+			Assert.Equal(new[] { "T/1 011000 2024-01-01  P 0 " + nfz, "T/1 011000 2024-03-01 2024-03-10 D 1 " }, o.Rows.Cast<DataRow>().Select(r => r["NrUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
+				+ string.Format("{0:yyyy-MM-dd}", r["OkresDo"]) + " " + r["UbPodstDodat"] + " " + r["UbezpieczPrzerwa"] + " " + r["KodNFZ"]).ToArray());
 			Assert.Equal(new[] { "Nr umowy", "Podst./dod.", "Tytuł ubezpieczenia", "Okres od", "Okres do" }, naglowki.Take(5));
 			Assert.Equal(new[] { "Składka", "Nazwa składki", "Płatnik", "Obowiązek płatnika", "Ubezpieczony", "Obowiązek ubezpieczonego", "Data zmiany" }, skladki);
 		}
@@ -896,7 +920,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPSlRodzPrzy (KodPrzych, Nazwa, RejestrLP) values (@0, 'Przychód test', 'C')", przychod, DbType.AnsiString, 10);
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, RodzajMiaryEw, TypSkPl, KodPrzych) values (@0, 'S', 'Wynagrodzenie test', 'W', 'W', @1)",
 				skladnik, DbType.AnsiString, 10, przychod, DbType.AnsiString, 10);
-			string[] wzor = null, rachunek = null;
+			string[] wzor = null, rachunek = null, naglowki = null;
 			List<string> komunikaty;
 			DataTable u, w;
 			try
@@ -930,6 +954,7 @@ namespace Infra.Testy.Jednostkowe
 					g.EditingControl.Text = "1500";
 					g.EndEdit();
 					wzor = Ekran.Wiersze(g);
+					naglowki = Ekran.Naglowki(g).Take(2).Concat(Ekran.Naglowki(Pole<DataGridView>(f, "dgvRachunki")).Take(2)).ToArray();
 					// Nowa rata, potem Składniki rachunku: składnik wzoru na rachunku (KPUCRachSkl) w siatce składników
 					// (po powrocie z obsługi, by komunikat błędu zamknęła obsługa).
 					f.BeginInvoke((Action)(() =>
@@ -957,12 +982,13 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { skladnik + " 1500" }, w.Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToDecimal(r[1]).ToString("0.##")).ToArray());
 			Assert.Contains(wzor, t => t.Contains(skladnik) && t.Contains("1500"));
 			Assert.Contains(rachunek, t => t.Contains(skladnik));
+			Assert.Equal(new[] { "Data zmiany", "Składnik", "Data rachunku", "Nr rachunku" }, naglowki);
 		}
 
 		[Fact]
 		public void OknaRejestrowPokazujaZapisyOsoby()
 		{
-			// Kursy BHP, nagrody, kary: po dwa zapisy osoby testu (luty, maj 2024) i jeden innej osoby (nrEwid + 1).
+			// Kursy BHP, nagrody, kary: po dwa zapisy osoby testu (luty, maj 2024) i jeden innej osoby (nrEwid + 1); siatka pod podpisami.
 			var rejestry = new[] {
 				Tuple.Create("KPKOPKursBHP", "DataKursu", "KodKursu", (Action<CtrlKPZATR, OknoWyborOsobKPZATR>)((c, f) => c.WywolanieKPZATR_KURSYBHP(f))),
 				Tuple.Create("KPKOPNagrody", "DataNagrody", "KodNagrody", (Action<CtrlKPZATR, OknoWyborOsobKPZATR>)((c, f) => c.WywolanieKPZATR_NAGRODY(f))),
@@ -972,7 +998,7 @@ namespace Infra.Testy.Jednostkowe
 					Tuple.Create(nrEwid, new DateTime(2024, 5, 6), "NOWY"), Tuple.Create(nrEwid + 1, new DateTime(2024, 3, 7), "INNA") })
 					baza.PolBezW("insert into " + r.Item1 + " (NrEwid, TypUmowy, NrUmowy, " + r.Item2 + ", " + r.Item3 + ", Oper) values (@0, '1', 'T/1', @1, @2, 'TEST')",
 						z.Item1, DbType.Int32, 4, z.Item2, DbType.DateTime, 8, z.Item3, DbType.AnsiString, z.Item3.Length);
-			List<string> wynik = new List<string>();
+			List<string> wynik = new List<string>(), naglowki = new List<string>();
 			List<string> komunikaty = Prowadz((c, okno) =>
 			{
 				foreach (var r in rejestry)
@@ -982,6 +1008,7 @@ namespace Infra.Testy.Jednostkowe
 					try
 					{
 						wynik.Add(rejestr.Text);
+						naglowki.Add(string.Join("|", Ekran.Naglowki(Pole<Control>(rejestr, "gridZapisy")).Skip(2).Take(3)));
 						DataTable d = (DataTable)Pole<Infra.Formy.InfraFlexGrid>(rejestr, "gridZapisy").DataSource;
 						wynik.AddRange(d.Rows.Cast<DataRow>().Select(w => w["NrEwid"] + " " + ((DateTime)w[r.Item2]).ToString("yyyy-MM-dd") + " " + w[r.Item3]));
 					}
@@ -991,6 +1018,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			Assert.Equal(new[] { "Kursy BHP", "Nagrody", "Kary" }.SelectMany(t => new[] { t, nrEwid + " 2024-05-06 NOWY", nrEwid + " 2024-02-05 STARY" }), wynik);
+			Assert.Equal(new[] { "Nr umowy|Data kursu|Kod kursu", "Nr umowy|Data nagrody|Rodzaj nagrody", "Nr umowy|Data kary|Rodzaj kary" }, naglowki);
 		}
 
 		[Fact]

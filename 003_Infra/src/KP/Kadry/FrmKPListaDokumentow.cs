@@ -22,6 +22,9 @@ namespace Infra.KP.Kadry
             Text = tytul;
             ClientSize = new System.Drawing.Size(760, 400);
             ds.Tables.Add("KPDokPrac");
+            // widoczne pola dokumentu pod etykietami okien nowego dokumentu i szczegółów dokumentu
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, new[] { "TypDok", "SymbolDok", "NazwaDok", "SymbolDziennika", "DataDokumentu", "DataAkcept", "OpisDok" },
+                new[] { "Typ dokumentu", "Wzorzec", "Dokument", "Dziennik", "Data dokumentu", "Data akceptacji", "Opis" });
             Controls.Add(grid);
             Controls.Add(przyciski);
             Load += (s, e) => Odswiez();

@@ -437,7 +437,7 @@ namespace Infra.KP.Kadry.KPZATR
             //normalne dopisanie okresu CSioR
             KPKUPiCUZUS newUbezp = new KPKUPiCUZUS(umowa.typUmowy, umowa.nrEwid
                                         , umowa.nrUmowy, wybranyOkres.kodUbZUS
-                                        , wybranyOkres.okresOd.Value, wybranyOkres.okresDo.Value
+                                        , wybranyOkres.okresOd.Value, wybranyOkres.okresDo
                                         , wybranyOkres.statusUb, "", wybranyOkres.ubPodstDodat
                                         , '1', null, null, "350", "", "", uprawnienia.Login, DateTime.Now
                                         );

@@ -28,7 +28,15 @@ namespace Infra.KP.Kadry.KPZATR
         {
             base.WczytanieDanychWybranejOsoby();
             referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+            // podpisy kolumn rejestru (kolumny powstają z pól wczytanych zapisów)
+            foreach (C1.Win.C1FlexGrid.Column k in gridZapisy.Cols) { string t; if (k.Name != null && Podpisy.TryGetValue(k.Name, out t)) k.Caption = t; }
         }
+
+        private static readonly System.Collections.Generic.Dictionary<string, string> Podpisy = new System.Collections.Generic.Dictionary<string, string> {
+            { "NrEwid", "Nr ewidencyjny" }, { "TypUmowy", "Typ umowy" }, { "NrUmowy", "Nr umowy" }, { "Kwota", "Kwota" }, { "Uzasadnienie", "Uzasadnienie" },
+            { "DataKursu", "Data kursu" }, { "KodKursu", "Kod kursu" }, { "DataNastKursu", "Data następnego kursu" }, { "KodNastKursu", "Kod następnego kursu" },
+            { "NrSwiadectwa", "Nr świadectwa" }, { "NazwaPodmiotu", "Nazwa podmiotu" }, { "DataNagrody", "Data nagrody" }, { "RodzajNagrody", "Rodzaj nagrody" },
+            { "KodNagrody", "Kod nagrody" }, { "DataKary", "Data kary" }, { "RodzajKary", "Rodzaj kary" }, { "KodKary", "Kod kary" }, { "DataPrzedawnienia", "Data przedawnienia" } };
 
         public override void OtworzOknoDoEdycji(Form oknowywolujace)
         {

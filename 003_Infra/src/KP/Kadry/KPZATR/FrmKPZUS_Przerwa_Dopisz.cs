@@ -59,14 +59,14 @@ namespace Infra.KP.Kadry.KPZATR
       nrEwid = wybranyOkres.nrEwid.Value;
       typUmowy = wybranyOkres.typUmowy.Value;
       nrUmowy = wybranyOkres.nrUmowy;
-      // Both validators use these parent period bounds; nrEwid, typUmowy, okresOd and okresDo must
-      // have values.
+      // Both validators use these parent period bounds; nrEwid, typUmowy and okresOd must have
+      // values (a period without an end bounds the break only from below).
       this.validDataOd = wybranyOkres.okresOd.Value;
-      this.validDataDo = wybranyOkres.okresDo.Value;
+      this.validDataDo = wybranyOkres.okresDo ?? DateTime.MaxValue;
       this.pskTytulUbezpieczenia.Text = wybranyOkres.kodUbZUS;
       // A new break starts out covering the whole parent period.
       ideDataPrzerwyOd.Value = wybranyOkres.okresOd.Value;
-      ideDataPrzerwyDo.Value = wybranyOkres.okresDo.Value;
+      ideDataPrzerwyDo.Value = wybranyOkres.okresDo ?? DateTime.MinValue;
       txtBoxKodZusPrzerwy.Text = wybranyOkres.kodZUSPrzerwy;
       txtBoxOpisPrzyczyny.Text = "Inne świadczenia i przerwy";
       // Cleared only after the bounds and both dates are set; from here on the validators run

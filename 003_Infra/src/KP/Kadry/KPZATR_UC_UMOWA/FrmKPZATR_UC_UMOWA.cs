@@ -28,6 +28,13 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
             lblUmowa.Text = string.Format("{0} {1} - umowa {2} od {3:d}{4}", osoba != null ? osoba.Nazwisko : "", osoba != null ? osoba.Imie1 : "", umowa.nrUmowy,
                 umowa.dataUmowyOd, umowa.dataUmowyDo.Year > 1900 ? " do " + umowa.dataUmowyDo.ToShortDateString() : "");
             dtpDataZmiany.Value = dataZmiany ?? (umowa.dataUmowyOd.Year > 1900 ? umowa.dataUmowyOd : DateTime.Today);
+            // widoczne pola pod podpisami (składniki jak w historii umowy o pracę)
+            string[] pola = { "DataZmiany", "KodSkladn", "KodSklPodstawy", "KwotaBazowa", "ProcPodstawy", "Ilosc", "Wartosc", "DataWazn", "Kateg", "Waluta" },
+                podpisy = { "Data zmiany", "Składnik", "Składnik podstawy", "Kwota bazowa", "% podstawy", "Ilość", "Wartość", "Ważna do", "Kategoria", "Waluta" };
+            Infra.Formy.SiatkaDanych.PokazujKolumny(dgvWzor, pola, podpisy);
+            Infra.Formy.SiatkaDanych.PokazujKolumny(dgvSkladniki, pola, podpisy);
+            Infra.Formy.SiatkaDanych.PokazujKolumny(dgvRachunki, new[] { "DataRachunku", "NrRachunku", "NrDokumZrodlo", "SposobWyplaty", "KontoBank" },
+                new[] { "Data rachunku", "Nr rachunku", "Dokument źródłowy", "Sposób wypłaty", "Konto bankowe" });
             dgvWzor.DataSource = ds.KPUCPlaceWzor;
             dgvRachunki.DataSource = ds.Rachunki;
             dgvSkladniki.DataSource = dsSkladniki.KPUCRachSkl;

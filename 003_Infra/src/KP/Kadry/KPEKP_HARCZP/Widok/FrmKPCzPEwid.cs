@@ -34,6 +34,8 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             Text = "Karta czasu pracy";
             FlowLayoutPanel pasek = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30, WrapContents = false };
             pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, lblUmowa, lblKomunikat });
+            // okno na szerokość widoku ewidencji: jego przyciski, zakotwiczone z prawej, nie wychodzą za lewą krawędź
+            ClientSize = new Size(Math.Max(ClientSize.Width, ucEwidencja.Width + 16), ClientSize.Height);
             ucEwidencja.Uprawnienia = upr;
             ucEwidencja.OdswiezonoDane += delegate { cntrl.OdswiezonoDane(); };
             panelFormularz.Controls.Add(ucEwidencja);
