@@ -150,6 +150,37 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void PrzyciskSymboluWDopisaniuZleceniaOtwieraBudoweSymbolu()
+		{
+			// "..." przy symbolu czyta rok struktury z parametrów modułu NEM przez Emat.dll pod BaseDirectory (baza bez '/' pod Mono).
+			AppDomainSetup folder = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+			if (!folder.ApplicationBase.EndsWith("/")) folder.ApplicationBase += "/";
+			List<string> widziane = new List<string>(), komunikaty = new List<string>();
+			Timer zegarDM = new Timer { Interval = 200 };
+			zegarDM.Tick += delegate
+			{
+				FrmXProcSymb budowa = Application.OpenForms.OfType<FrmXProcSymb>().FirstOrDefault(f => f.Visible);
+				if (budowa != null) { widziane.Add(budowa.Text); budowa.Close(); return; }
+				FrmXSZlecDM dm = Application.OpenForms.OfType<FrmXSZlecDM>().FirstOrDefault();
+				if (dm == null || !dm.Visible || dm.Tag != null) return;
+				dm.Tag = "...";
+				dm.BeginInvoke(new Action(() =>
+				{
+					try { dm.Controls.OfType<Button>().First(b => b.Text == "...").PerformClick(); }
+					catch (Exception e) { widziane.Add(e.Message); }
+					dm.Close();
+				}));
+			};
+			zegarDM.Start();
+			Func<Control, IEnumerable<Control>> w = null;
+			w = c => c.Controls.Cast<Control>().SelectMany(d => new[] { d }.Concat(w(d)));
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+			try { Uruchom<FrmXSZlec>(typeof(CntrlXSZlec), null, okno => w(okno).OfType<Button>().First(b => b.Text == "&Dopisz").PerformClick(), "SyZlec"); }
+			finally { zegarDM.Dispose(); }
+			Assert.Equal(new[] { "Symbol wg struktury XSZlec.SyZlec" }, widziane);
+		}
+
+		[Fact]
 		public void ZadanieZMenuPokazujeWykonawcowZlecen()
 		{
 			Assert.Equal(new[] { "TZ1/Zlecenie testowe/TS1/Stanowisko testowe" },
