@@ -202,6 +202,10 @@ namespace Infra.Formy
 		protected override void OnAfterDataRefresh(ListChangedEventArgs e)
 		{
 			base.OnAfterDataRefresh(e);
+			// kolumny relacji (typu IBindingList) niosą wiersze podrzędne: siatka ich nie pokazuje, lecz je rozwija
+			if (e.ListChangedType == ListChangedType.Reset)
+				for (int i = Cols.Fixed; i < Cols.Count; i++)
+					if (Cols[i].DataType == typeof(IBindingList)) Cols[i].Visible = false;
 			// siatka podrzędna przekazuje zgłoszenie do nadrzędnej (jej SetupColumns obsługuje okno)
 			if (e.ListChangedType == ListChangedType.Reset) OnSetupColumns(this, EventArgs.Empty);
 			if (rozwiniety) PokazPodrzedne();

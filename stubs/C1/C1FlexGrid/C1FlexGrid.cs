@@ -1523,7 +1523,7 @@ namespace C1.Win.C1FlexGrid
 					}
 					dc.Name = string.IsNullOrEmpty(c.Name) ? "c" + mapaKolumn[i] : c.Name;
 					dc.HeaderText = rows.Fixed > 0 ? Convert.ToString(GetData(0, mapaKolumn[i])) : "";
-					dc.Width = Math.Max(c.WidthDisplay, 2);
+					dc.Width = Math.Max(c.WidthDisplay, dc.MinimumWidth);
 					dc.Visible = c.Visible;
 					dc.ReadOnly = !allowEditing || !c.AllowEditing || c.Wlasciwosc != null && c.Wlasciwosc.IsReadOnly;
 					dc.Frozen = mapaKolumn[i] < cols.Fixed || mapaKolumn[i] - cols.Fixed < cols.Frozen;
@@ -1565,6 +1565,8 @@ namespace C1.Win.C1FlexGrid
 				wPrzebudowie = false;
 			}
 			UstawKursor(staryWiersz, staraKolumna);
+			// A cursor the rebuild put on a cell (the first binding puts it on the first row) has moved as well.
+			if (dgv.CurrentCell != null) Dgv_CurrentCellChanged(dgv, EventArgs.Empty);
 			dgv.Invalidate();
 		}
 

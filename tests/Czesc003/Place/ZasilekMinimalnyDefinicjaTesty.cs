@@ -103,6 +103,23 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void PoOtwarciuPolaNazwPokazujaBiezacePowiazanie()
+		{
+			// Zapisane powiązanie: po otwarciu okna pola nazw pokazują nazwę zasiłku i wyrównania wiersza, na którym stoi siatka.
+			baza.PolBezW("insert into XSlSkPlPowiazania (KodSkladnika, TypPowiazania, KodSkladnikaPowiazanego, Aktywne) values ('T8Z', '02', 'T8R', 1)");
+			string[] wiersz = null;
+			string zasilek = null, wyrownanie = null;
+			Otworz(okno =>
+			{
+				wiersz = Ekran.Wiersze(okno.Controls.Find("flexG", true).Single())[0].Split('|');
+				zasilek = okno.Controls.Find("txtKodZasilku", true).Single().Text;
+				wyrownanie = okno.Controls.Find("txtSkladnikWyrownania", true).Single().Text;
+			});
+			Assert.NotEqual("", wiersz[1]);
+			Assert.Equal(new[] { wiersz[1], wiersz[3] }, new[] { zasilek, wyrownanie });
+		}
+
+		[Fact]
 		public void BezZasilkowListaPustaAOknoDajeSieZamknacPoOdmowie()
 		{
 			// Bez składników Z (na czystej bazie): lista zasiłku nie pokazuje tekstu spoza listy, odmowa OK nie więzi okna.

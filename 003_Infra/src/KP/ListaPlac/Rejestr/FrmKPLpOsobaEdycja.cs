@@ -591,7 +591,7 @@ namespace Infra.KP.ListaPlac.Rejestr
                 KPKUPiCStKosz nk = KPKUPiCStKosz.DajObiektNajstarszyDoDaty(rowOsoba.NrEwid, rowOsoba.TypUmowy[0], rowOsoba.NrUmowy, rok_mc.KoniecMiesiaca);
 
                 FrmKPLpOsobaEdycjaDM frmEdycji = new FrmKPLpOsobaEdycjaDM(this.upr, this.cntrl, this.listaPlac, (DSKPLpWyborOsob.WyborOsobRow)zf.WybranaOsoba);
-                frmEdycji.WprowadzonaKomorka = rowOsoba.Komorka;
+                frmEdycji.WprowadzonaKomorka = rowOsoba.IsKomorkaNull() ? string.Empty : rowOsoba.Komorka;
 
                 if (nk != null)
                 {
@@ -645,7 +645,7 @@ namespace Infra.KP.ListaPlac.Rejestr
                     frmEdycji.WprowadzonyZaklad = ik.syZak;
                 }
 
-                frmEdycji.WprowadzonaKomorka = rowOsoba.Komorka;
+                frmEdycji.WprowadzonaKomorka = rowOsoba.IsKomorkaNull() ? string.Empty : rowOsoba.Komorka;
 
                 frmEdycji.WprowadzonySkladnikListyPlac = skladnik;
 

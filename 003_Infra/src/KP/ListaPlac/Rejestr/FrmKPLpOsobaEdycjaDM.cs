@@ -89,9 +89,10 @@ namespace Infra.KP.ListaPlac.Rejestr
                 int id = KPWyplatySkladniki.DajMaxIdPozycjiLP(listaPlac.okresO.Value, listaPlac.rejestrLP.Value, listaPlac.rokObrach.Value, listaPlac.mcObrach.Value, listaPlac.nrListy.Value) + 1;
                 skladnik = new KPWyplatySkladniki(listaPlac.okresO, listaPlac.rejestrLP, listaPlac.rokObrach, listaPlac.mcObrach, listaPlac.nrListy, id,
                     osoba.NrEwid, osoba.NrUmowy, osoba.TypUmowy[0], osoba.NrUmowy, osoba.IsPodstDodatNull() || osoba.PodstDodat.Length == 0 ? 'P' : osoba.PodstDodat[0],
-                    kod.Kod, null, null, null, null, null, null, null, null, null, listaPlac.syWaluty, null, null, null, null, null, null, "2", null, null, null, null, null, null, upr.Login, DateTime.Now);
+                    kod.Kod, null, null, null, null, null, null, null, null, null, listaPlac.syWaluty, null, null, null, null, null, null, "0", null, null, null, null, null, null, upr.Login, DateTime.Now);
             }
             skladnik.wartoscLP = nudWartosc.Value;
+            new CntrlListaPlac(upr).KPLPOblicz_WyplatyWaluty(skladnik.syWaluty, skladnik, listaPlac);
             skladnik.opisPzycji = txtOpis.Text;
             skladnik.rokNalezny = (int)nudRokNal.Value;
             skladnik.mcNalezny = (int)nudMcNal.Value;
