@@ -469,7 +469,7 @@ namespace Infra.Formy
 
 		/// <summary>
 		/// Rozmieszcza pola kolumn w polu-tabeli według ich stylów (Absolute: twipy, Percent:
-		/// procent szerokości tabeli, AutoSize: równy podział tego, co zostało). Pole-tabela
+		/// procent szerokości tabeli, AutoSize: podział tego, co zostało, wg podanych szerokości lub po równo). Pole-tabela
 		/// przestaje być drukowane, gdy ma kolumny.
 		/// </summary>
 		public void PrzygotujKolumny()
@@ -479,6 +479,9 @@ namespace Infra.Formy
 			double stale = kolumny.Where(k => k.StylKolumny.SizeType == SizeType.Absolute).Sum(k => (double)k.StylKolumny.Width);
 			double procenty = kolumny.Where(k => k.StylKolumny.SizeType == SizeType.Percent).Sum(k => (double)k.StylKolumny.Width);
 			int auto = kolumny.Count(k => k.StylKolumny.SizeType == SizeType.AutoSize);
+			// szerokości podane kolumnom AutoSize (wszystkim) dzielą resztę jak wagi
+			List<KolumnaRaportu> autoKolumny = kolumny.Where(k => k.StylKolumny.SizeType == SizeType.AutoSize).ToList();
+			double wagi = autoKolumny.All(k => k.StylKolumny.Width > 0) ? autoKolumny.Sum(k => (double)k.StylKolumny.Width) : 0;
 			double doProcentow = Math.Max(0, szerokosc - stale);
 			double naProcenty = Math.Min(doProcentow, doProcentow * procenty / 100.0);
 			double naAuto = auto > 0 ? Math.Max(0, doProcentow - naProcenty) / auto : 0;
@@ -495,7 +498,7 @@ namespace Infra.Formy
 						w = doProcentow * k.StylKolumny.Width / 100.0;
 						break;
 					default:
-						w = naAuto;
+						w = wagi > 0 ? naAuto * auto * k.StylKolumny.Width / wagi : naAuto;
 						break;
 				}
 				Field p = k.PoleWartosci;

@@ -206,7 +206,7 @@ namespace Infra.Typy
         public override string ToString()
         {
             CultureInfo pl = CultureInfo.GetCultureInfo("pl-PL");
-            return (DataOd.HasValue ? DataOd.Value.ToString(pl) : "...") + " - " + (DataDo.HasValue ? DataDo.Value.ToString(pl) : "...");
+            return (DataOd.HasValue ? DataOd.Value.ToString("d", pl) : "...") + " - " + (DataDo.HasValue ? DataDo.Value.ToString("d", pl) : "...");
         }
     }
 }

@@ -189,6 +189,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("Pracownik: " + nrEwid + " Nadgodzinowa Ela", podglad);
 			Assert.Contains("Pracownik: " + (nrEwid + 1) + " Kartowa Iga", podglad);
 			Assert.Matches(@"2003-03\s+1\s+168[.,]00\s+170[.,]15\s+1[.,]30\s+8[.,]00\s+2[.,]15\s+0[.,]00\s+2[.,]15", podglad);
+			Assert.Contains("01.03.2003 - 31.03.2003, wymiar", podglad); // okres rozliczeniowy bez godzin
 			Assert.Equal(new[] { "wszyscy", "w realizacji", "zakończone", "Imienny", "Statystyka", "Ogółem", "Wg komórek organizacyjnych" }, wybory);
 		}
 

@@ -164,7 +164,7 @@ namespace Infra.Testy.Jednostkowe
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(Infra.KP.Kadry.KPEKP_ABSENC.CntrlMenu) && p.Metoda.Name == "HR_WYDRUKI_ABSLIM");
 
 			decimal[] stan = null;
-			string podglad = null;
+			string podglad = null, godziny = null;
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
 			zegar.Tick += (s, e) =>
@@ -179,6 +179,9 @@ namespace Infra.Testy.Jednostkowe
 				ComboBox absencje = okno.Controls.OfType<ComboBox>().Single(c => c.Items.OfType<string>().Any(i => i.StartsWith("T9W")));
 				absencje.SelectedItem = absencje.Items.OfType<string>().First(i => i.StartsWith("T9W"));
 				podglad = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
+				// W godzinach: wyrażenia kodu wydruku (godziny i minuty) wyliczone, nie wypisane jako tekst.
+				okno.Controls.OfType<CheckBox>().Single(c => c.Text == "Rozliczenie w dniach").Checked = false;
+				godziny = ListaPlacObliczeniaTesty.Podglad(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Drukuj").PerformClick());
 				var w = okno.Wiersze.OfType<DataRowView>().Select(r => (Infra.KP.Kadry.KPEKP_ABSENC.Model.DSRobAbsencje.ROBAbsencjeLimitRow)r.Row).Single(r => r.NrEwid == 932704);
 				stan = new[] { w.LimitBiezacyDni, w.LimitDniTel, w.LimitPozostDni };
 				okno.Close();
@@ -186,8 +189,9 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Equal(new[] { 26m, 4m, 26m }, stan);
-			Assert.Contains("Absencja: T9W - Urlop testowy", podglad);
+			Assert.Contains(podglad.Split('\n'), l => l.Trim() == "Absencja: T9W - Urlop testowy"); // każdy warunek w swoim wierszu
 			Assert.Matches(@"932704\s+Limitowa Ola\s+(\S+\s+)?0[.,]00\s+26[.,]00\s+4[.,]00\s+0[.,]00\s+26[.,]00\s+0[.,]00", podglad);
+			Assert.Matches(@"932704\s+Limitowa Ola\s+(\S+\s+)?0[.,]00\s+26[.,]00\s+4[.,]00\s+0[.,]00\s+208[.,]00\s+0[.,]00", godziny);
 		}
 	}
 }

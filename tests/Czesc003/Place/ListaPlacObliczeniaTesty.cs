@@ -326,6 +326,9 @@ namespace Infra.Testy.Jednostkowe
 				RejestrLP = 'P', RodzajWydruku = rodzaj, KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum._bez, WalutaWydrukuBilansowa = true, WalutaWydrukuSymbol = "PLN" };
 			string podglad = Podglad(() => new RptKasowaPokwitowaniowa(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaKasowa), null));
 			Assert.Matches(@"\d+\s+Testowa Lista\s+5550[.,]00", podglad);
+			// Suma listy w kolumnie kwoty wiersza osoby (szerokości kolumn z kodu wydruku: 8/47/15/30, suma 55/15/30).
+			string[] linie = podglad.Split('\n');
+			Assert.Equal(linie.First(l => l.Contains("Testowa Lista")).IndexOf("5550"), linie.First(l => l.Contains("RAZEM LISTA")).IndexOf("5550"));
 			// Domyślne okna warunków: podział wg miejsc wypłaty i "Alfabetycznie" (grupy osoby bez nazwy miejsca i opisu klucza).
 			WydrukListyPlacWarunki alfabetycznie = Warunki(RodzajWydrukuEnum.PojedynczaKasowa);
 			alfabetycznie.KryteriumDodatkowe = DodatkoweKryteriumPodzialuEnum.Alfabetycznie;
@@ -383,6 +386,42 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { wydruk(); } finally { zegar.Dispose(); }
 			return podglad;
+		}
+
+		[Fact]
+		public void NowySkladnikOsobyBezKomorkiZostajePoObliczeniu()
+		{
+			// Osoba listy bez komórki (umowa bez komórki): Nowy w oknie edycji osoby listy otwiera okno składnika (bez błędu),
+			// składnik wpisany w nim (potrącenie 123) zostaje na liście po obliczeniu osoby (Oblicz).
+			new MenuProgramu(baza, Prawa(), typeof(CntrlListaPlac).Assembly).Inicjuj();
+			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
+			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", null, "", "", "001/001", true);
+			string[] skladniki = null;
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmKPLpOsobaEdycjaDM f in Application.OpenForms.OfType<FrmKPLpOsobaEdycjaDM>().Where(f => f.Visible).ToArray())
+				{
+					ComboBox skladnik = f.Controls.OfType<ComboBox>().First();
+					skladnik.SelectedItem = skladnik.Items.Cast<KodOpis>().First(k => k.Kod == potracenie);
+					f.Controls.OfType<NumericUpDown>().First().Value = 123;
+					f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+				}
+			};
+			zegar.Start();
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
+			{
+				okno.Show();
+				try { ((Button)okno.Controls.Find("btnNowy", true).Single()).PerformClick(); } finally { zegar.Dispose(); }
+				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
+				oblicz.ZawszeRozwijajMenu = false;
+				oblicz.AkcjaDomyslna = 0;
+				oblicz.PerformClick();
+				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
+				okno.Close();
+			}
+			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
+			Assert.Contains(skladniki, w => w.StartsWith(potracenie + "|") && w.Contains("123"));
 		}
 	}
 }

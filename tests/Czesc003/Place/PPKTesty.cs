@@ -102,15 +102,23 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
 				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 1)", id, DbType.AnsiString, id.Length);
 			DSPPK ds = null;
-			string[] wiersze = null;
+			string[] wiersze = null, naglowki = null, zdarzenia = null;
 			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
 			{
 				okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
 				ds = (DSPPK)typeof(FrmUczestnicyPPK).GetField("dsPPK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(okno);
 				wiersze = Ekran.Wiersze(okno.Controls.Find("dgTree", true).Single());
+				naglowki = Ekran.Naglowki(okno.Controls.Find("dgTree", true).Single());
+				// Rozwinięcie wiersza uczestnika (klawisz +): pod siatką jego zdarzenia.
+				var drzewo = (Infra.Formy.C1FlexDataTree)okno.Controls.Find("dgTree", true).Single();
+				drzewo.Row = drzewo.Rows.Fixed;
+				drzewo.Expand();
+				zdarzenia = Ekran.Wiersze(drzewo.SiatkaPodrzedna);
 			});
-			// Wiersz uczestnika w siatce: dane osoby, bez tekstu kolumn relacji (dane podrzędne się rozwija).
+			// Wiersz uczestnika w siatce: dane osoby, bez tekstu kolumn relacji (dane podrzędne się rozwija), bez kolumn relacji.
 			Assert.Contains(wiersze, w => w.Contains("Oszczędna") && w.Contains("REJESTRACJA") && !w.Contains("System.Data"));
+			Assert.DoesNotContain(naglowki, n => n.StartsWith("KPKOP_PPK_OSOBY_"));
+			Assert.Contains(zdarzenia, w => w.Contains("REJESTRACJA"));
 			DSPPK.KPKOP_PPK_OSOBYRow osoba = ds.KPKOP_PPK_OSOBY.FindByNrEwidIdPPK(900741, id);
 			Assert.NotNull(osoba);
 			Assert.Equal("REJESTRACJA", osoba.Zdarzenie);
@@ -146,6 +154,28 @@ namespace Infra.Testy.Jednostkowe
 			}
 			finally { zegar.Dispose(); }
 			Assert.Equal(new[] { "Nr ewid.", "Data zmiany", "Zdarzenie", "Nazwisko i imiona" }, naglowki.Where(n => n == "Nr ewid." || n == "Data zmiany" || n == "Zdarzenie" || n == "Nazwisko i imiona"));
+		}
+
+		[Fact]
+		public void WydrukWplatMaTytulIPodpisyKolumn()
+		{
+			// Uczestnicy PPK → Wydruki → Wydruk wpłat za miesiąc…: OK w warunkach; podgląd z tytułem, opisem i podpisami kolumn.
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
+			string podglad = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += (s, e) => { foreach (FrmWydrukWplatWarunki w in Application.OpenForms.OfType<FrmWydrukWplatWarunki>().Where(f => f.Visible).ToArray()) w.DialogResult = DialogResult.OK; };
+			zegar.Start();
+			try
+			{
+				Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+				{
+					okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
+					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((ToolStripMenuItem)typeof(FrmUczestnicyPPK).GetField("mnuWydrukWplat", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(okno)).PerformClick());
+				});
+			}
+			finally { zegar.Dispose(); }
+			Assert.Contains("Lista wpłat przekazanych do PPK", podglad);
+			Assert.Matches(@"Nr ewid\.\s+Rok\s+Miesiąc\s+Rejestr\s+Rodzaj", podglad);
 		}
 
 		[Fact]

@@ -84,6 +84,10 @@ namespace Infra.Testy.Jednostkowe
 			// Wiersz stopnia niepełnosprawności osoby (pół etatu, jedna osoba przez cały miesiąc) i rzeczywiste etaty PFRON.
 			Assert.Matches(@"Stopień testowy\s+0[.,]50*\s+1[.,]0", podglad);
 			Assert.Matches(@"Rzeczywista ilość etatów osób niepełnosprawnych\s+0[.,]5", podglad);
+			// Etaty pod swoim nagłówkiem, z czterema miejscami po przecinku (jak wiersz świadczeń w kodzie raportu).
+			string[] linie = podglad.Split('\n');
+			string naglowek = linie.First(l => l.Contains("Stopień niepełnosprawności")), wiersz = linie.First(l => l.Contains("Stopień testowy"));
+			Assert.Equal(naglowek.IndexOf("Etaty"), wiersz.IndexOf("0,5000 "));
 		}
 
 		void UsunStan(int rok)

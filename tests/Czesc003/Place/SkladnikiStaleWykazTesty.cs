@@ -38,8 +38,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr) values ('T9S', 'S', 'Stały testowy')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900751, 'S751', 'P', 'NO', '2031-01-01')");
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Etat) values (900751, '1', 'S751', '2031-01-01', 'U', '001/001')");
-			baza.PolBezW("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli)"
-				+ " values (900751, '1', 'S751', 'T9S', 1, '2031-01-01', 2345.5, 'PLN', 0, '1', 0)");
+			baza.PolBezW("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, DoDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli)"
+				+ " values (900751, '1', 'S751', 'T9S', 1, '2031-01-01', '2031-12-31', 2345.5, 'PLN', 0, '1', 0)");
 		}
 
 		public void Dispose()
@@ -99,7 +99,8 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-			Assert.Contains(wydruk, l => l.Contains("Stała") && l.Contains("T9S") && l.Contains("Stały testowy") && System.Text.RegularExpressions.Regex.IsMatch(l, @"2345[.,]50"));
+			Assert.Contains(wydruk, l => l.Contains("Stała") && l.Contains("T9S") && l.Contains("Stały testowy") && System.Text.RegularExpressions.Regex.IsMatch(l, @"2345[.,]50")
+				&& l.Contains("31.12.2031") && !l.Contains("00:00")); // data do bez godziny
 		}
 	}
 }

@@ -30,6 +30,7 @@ namespace Infra.KP.Kadry.KPPLA
                 naglowki.Fields.Add("Nagl" + kolumny[i, 0], kolumny[i, 1], i * Szer, 0, Szer, Wys).Section = SectionTypeEnum.Header;
                 Field f = detale.Fields.Add(kolumny[i, 0], kolumny[i, 0], i * Szer, 0, Szer, Wys);
                 f.Calculated = true;
+                if (kolumny[i, 0].StartsWith("Data")) f.Format = "d";
             }
             detale.DataSource.Recordset = zrodlo;
             return new FrmWydruk(oknoRodzica, upr, "KP", symbolWydruku, wybor, null, naglowki, null, detale, null, null, true, null, zrodlo, null, null);

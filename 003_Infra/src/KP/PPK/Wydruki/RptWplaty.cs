@@ -32,14 +32,18 @@ namespace Infra.KP.PPK.Wydruki
 
         /// <summary>Kolumny wydruku z tabeli PPKWplaty zbioru ds.</summary>
         public static readonly string[] Kolumny = { "NrEwid", "Rok", "mies", "RejestrLP", "RodzajWplaty", "SkladkaPodZak", "SkladkaPodUcz", "SkladkaDodZak", "SkladkaDodUcz", "PodstawaSkladek" };
+        /// <summary>Podpisy kolumn (jak na zakładce Wpłaty okna uczestników).</summary>
+        private static readonly string[] Podpisy = { "Nr ewid.", "Rok", "Miesiąc", "Rejestr", "Rodzaj wpłaty", "Podstawowa zakład", "Podstawowa uczestnik", "Dodatkowa zakład", "Dodatkowa uczestnik", "Podstawa składek" };
 
         public void PokazWydruk(DSPPK ds, string tytul, string opis, DateTime dataWydruku, IWin32Window oknoRodzica)
         {
             DataTable dane = ds.PPKWplaty.DefaultView.ToTable("PPKWplaty", false, Kolumny);
             C1Report naglowek = new C1Report { ReportName = "PPKWplatyNaglowek" };
-            naglowek.Fields.Add("Tytul", tytul, 0, 0, 8000, 300);
-            naglowek.Fields.Add("Opis", opis, 0, 300, 8000, 300);
-            naglowek.Fields.Add("Data", dataWydruku.ToShortDateString(), 0, 600, 8000, 300);
+            naglowek.Fields.Add("Tytul", tytul, 0, 0, 8000, 300).Section = SectionTypeEnum.Header;
+            naglowek.Fields.Add("Opis", opis, 0, 300, 8000, 300).Section = SectionTypeEnum.Header;
+            naglowek.Fields.Add("Data", dataWydruku.ToShortDateString(), 0, 600, 8000, 300).Section = SectionTypeEnum.Header;
+            for (int i = 0; i < Kolumny.Length; i++)
+                naglowek.Fields.Add("N" + Kolumny[i], Podpisy[i], i * 1000, 900, 1000, 600).Section = SectionTypeEnum.Header;
             C1Report detale = FrmWydruk.RaportKolumn("PPKWplaty", dane, 1000);
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "PPK-WPLATY", null, null, naglowek, null, detale, null, dane,
                 new Dictionary<string, string>());
