@@ -39,7 +39,7 @@ fi
 
 if ! dziala; then
 	mariadbd --no-defaults --user=root --datadir="$DANE/data" --bind-address=127.0.0.1 --port=$PORT \
-		--socket="$GNIAZDO" --pid-file="$PID" --lower-case-table-names=1 --sql-mode=MSSQL \
+		--socket="$GNIAZDO" --pid-file="$PID" --lower-case-table-names=1 --sql-mode=MSSQL,PAD_CHAR_TO_FULL_LENGTH \
 		--character-set-server=utf8mb4 --collation-server=utf8mb4_polish_ci \
 		--log-error="$DANE/mariadb.err" >/dev/null 2>&1 &
 	for _ in $(seq 1 60); do

@@ -55,7 +55,8 @@ namespace Infra.Testy.Jednostkowe
 				Sql("update KPWyplatyRejestr set Wzorzec=@0 where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1", P(wzorzec));
 			Sql("insert into KPWyplatyWzorce (WzorzecLP, Opis, RejestrLP, JakZSA, JakZSE, JakZSP, JakZSS_typS, JakZSS_typU, JakZSU, JakZSZ) values (@0, 'Wzorzec testu', 'P', '0', '1', '0', '1', '0', '0', '0')", P(wzorzec));
 			Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1), (@0, @2), (@0, @3)", P(wzorzec, skladnikStaly, skladnikGodzin, potracenie));
-			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac) values (@0, 'S', 'Płaca zasadnicza', 'Płaca zasadnicza', 'K', 'W', 'PLN', 1, 0), (@1, 'E', 'Nadgodziny', 'Nadgodziny', 'K', 'W', 'PLN', 2, 0), (@2, 'S', 'Potrącenie', 'Potrącenie', 'K', 'P', 'PLN', 3, 1)", P(skladnikStaly, skladnikGodzin, potracenie));
+			// Nadgodziny bez rodzaju miary (spacja, jak słownik zapisuje puste pole): paski drukują je jak w bazie SQL Server.
+			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac) values (@0, 'S', 'Płaca zasadnicza', 'Płaca zasadnicza', 'K', 'W', 'PLN', 1, 0), (@1, 'E', 'Nadgodziny', 'Nadgodziny', ' ', 'W', 'PLN', 2, 0), (@2, 'S', 'Potrącenie', 'Potrącenie', 'K', 'P', 'PLN', 3, 1)", P(skladnikStaly, skladnikGodzin, potracenie));
 			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000002', @0), ('0000002', @1), ('0000003', @2)", P(skladnikStaly, skladnikGodzin, potracenie));
 			Sql("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, KodSklPodstawy, KodSklIlosc, Aktywny, SklPodstawyJestMnoznikiem, KontrolujWynik, WagaWyrazenie, Wart_Par1)"
 				+ " values (@0, 1, @1, @2, '', '', 1, 1, 0, 'WE * 75', '')", P(nrEwid, system, skladnikGodzin));
