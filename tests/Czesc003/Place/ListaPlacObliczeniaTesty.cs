@@ -65,7 +65,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, SysWynagr, Kalendarz, Etat, MiejsceWypl, Komorka) values (@0, '1', 'U1', '2010-01-01', 'U', @1, 1, '001/001', 'K', 'K1')", P(nrEwid, system));
 			Sql("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli) values (@0, '1', 'U1', @1, 1, '2010-01-01', 5000, 'PLN', 0, '', 0), (@0, '1', 'U1', @2, 2, '2010-01-01', 200, 'PLN', 0, '', 0)", P(nrEwid, skladnikStaly, potracenie));
 			Sql("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, TypZapisu, DataDD, CzasPracy, KodSklGodzin) values (@0, '1', 'U1', 1, 'W', '2010-12-10', 6, @1), (@0, '1', 'U1', 2, 'W', '2010-12-11', 4, @1)", P(nrEwid, skladnikGodzin));
-			Sql("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, UbPodstDodat, UbezpieczPrzerwa) values ('1', @0, 'U1', @1, '2010-01-01', '0', 'P', '0')", P(nrEwid, tytulZus));
+			Sql("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, UbPodstDodat, UbezpieczPrzerwa, KodNFZ) values ('1', @0, 'U1', @1, '2010-01-01', '0', 'P', '0', '07R')", P(nrEwid, tytulZus));
 		}
 
 		void Usun()
@@ -338,6 +338,7 @@ namespace Infra.Testy.Jednostkowe
 			podglad = Podglad(() => new RptPaski(upr, new CntrlListaPlac(upr)).PokazRaport(Warunki(RodzajWydrukuEnum.PojedynczaPaski), null));
 			// Komórka osoby z warunków umowy (osoba dopisana do listy w oknie generowania).
 			Assert.Contains("Komórka: K1", podglad);
+			Assert.Contains("NFZ: 07R", podglad); // kod NFZ z okresu ubezpieczenia umowy
 			string pasek = podglad.Substring(podglad.IndexOf(nrEwid.ToString()));
 			Assert.Matches(@"^\d+\s+Testowa Lista", pasek);
 			Assert.Matches(@"Nadgodziny\s+750[.,]00\s+Potrącenie\s+200[.,]00", pasek);

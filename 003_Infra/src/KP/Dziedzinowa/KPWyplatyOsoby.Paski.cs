@@ -1,5 +1,6 @@
 // Część klasy dziedzinowej KPWyplatyOsoby: zapytania wydruków pasków listy płac, których brakowało w częściach
-// (wołają CntrlListaPlac.6): osoby pasków (dane osoby, miejsce wypłaty i komórka z listy z nazwą ze słownika komórek, nazwa rodzaju umowy) i daty wypłat list,
+// (wołają CntrlListaPlac.6): osoby pasków (dane osoby, miejsce wypłaty i komórka z listy z nazwą ze słownika komórek, nazwa rodzaju umowy,
+// kod NFZ z okresów ubezpieczenia umowy) i daty wypłat list,
 // na które liczy się statystyki zatrudnienia do podziału wydruku. Wydruki zbiorcze i skumulowane dają jedną
 // pozycję na osobę i umowę (z pierwszej listy). Podziału wg segmentów modelu organizacyjnego zapytania nie
 // wypełniają (kolumny segmentu puste).
@@ -20,7 +21,8 @@ namespace Infra.KP.Dziedzinowa
         private const string KolumnyPaska = "min(o.OkresO) as OkresO, min(o.RejestrLP) as RejestrLP, min(o.RokObrach) as RokObrach, min(o.McObrach) as McObrach,"
             + " min(o.NrListy) as NrListy, o.NrEwid, o.TypUmowy, o.NrUmowyWyplaty, max(x.Nazwisko) as Nazwisko, max(x.Imie1) as Imie1, coalesce(max(x.Imie2), '') as Imie2,"
             + " coalesce(max(x.PESEL), '') as PESEL, coalesce(max(x.NIP), '') as NIP, coalesce(max(o.Komorka), '') as Komorka, coalesce(max(g.Nazwa), '') as NazwaKomorki,"
-            + " coalesce((select max(u.Nazwa) from KPKUPiC k join KPSlUmowy u on u.TypUmowy=k.TypUmowy AND u.Kod=k.KodUmowy where k.TypUmowy=o.TypUmowy AND k.NrEwid=o.NrEwid AND k.NrUmowy=o.NrUmowyWyplaty), '') as NazwaUmowy, max(o.MiejsceWypl) as MiejsceWypl, max(o.NzMiejsceWypl) as NazwaMiejscaWypl";
+            + " coalesce((select max(u.Nazwa) from KPKUPiC k join KPSlUmowy u on u.TypUmowy=k.TypUmowy AND u.Kod=k.KodUmowy where k.TypUmowy=o.TypUmowy AND k.NrEwid=o.NrEwid AND k.NrUmowy=o.NrUmowyWyplaty), '') as NazwaUmowy, max(o.MiejsceWypl) as MiejsceWypl, max(o.NzMiejsceWypl) as NazwaMiejscaWypl,"
+            + " (select max(z.KodNFZ) from KPKUPiCUZUS z where z.TypUmowy=o.TypUmowy AND z.NrEwid=o.NrEwid AND z.NrUmowy=o.NrUmowyWyplaty AND z.KodNFZ<>'') as KodNFZ";
 
         /// <summary>Warunek list (bez warunków - listy rejestru) i jego parametry.</summary>
         private static string Warunki(List<object> p, char rejestr, string dodatkowe, bool walutaBilansowa, string walutaSymbol, ListaPlacId[] wybrane, params object[] wartosci)
