@@ -478,9 +478,9 @@ namespace Infra.Formy
 			double szerokosc = poleTabeli.Width;
 			double stale = kolumny.Where(k => k.StylKolumny.SizeType == SizeType.Absolute).Sum(k => (double)k.StylKolumny.Width);
 			double procenty = kolumny.Where(k => k.StylKolumny.SizeType == SizeType.Percent).Sum(k => (double)k.StylKolumny.Width);
-			int auto = kolumny.Count(k => k.StylKolumny.SizeType == SizeType.AutoSize);
-			// szerokości podane kolumnom AutoSize (wszystkim) dzielą resztę jak wagi
 			List<KolumnaRaportu> autoKolumny = kolumny.Where(k => k.StylKolumny.SizeType == SizeType.AutoSize).ToList();
+			int auto = autoKolumny.Count;
+			// szerokości podane kolumnom AutoSize (wszystkim) dzielą resztę jak wagi
 			double wagi = autoKolumny.All(k => k.StylKolumny.Width > 0) ? autoKolumny.Sum(k => (double)k.StylKolumny.Width) : 0;
 			double doProcentow = Math.Max(0, szerokosc - stale);
 			double naProcenty = Math.Min(doProcentow, doProcentow * procenty / 100.0);

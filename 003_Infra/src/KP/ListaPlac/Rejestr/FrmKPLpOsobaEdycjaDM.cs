@@ -15,6 +15,7 @@ namespace Infra.KP.ListaPlac.Rejestr
     public class FrmKPLpOsobaEdycjaDM : Form
     {
         private readonly Uprawnienia upr;
+        private readonly CntrlListaPlac cntrl;
         private readonly KPWyplatyRejestr listaPlac;
         private readonly DSKPLpWyborOsob.WyborOsobRow osoba;
         private readonly ComboBox cmbSkladnik;
@@ -26,6 +27,7 @@ namespace Infra.KP.ListaPlac.Rejestr
         public FrmKPLpOsobaEdycjaDM(Uprawnienia upr, CntrlListaPlac cntrl, KPWyplatyRejestr listaPlac, DSKPLpWyborOsob.WyborOsobRow osoba)
         {
             this.upr = upr;
+            this.cntrl = cntrl;
             this.listaPlac = listaPlac;
             this.osoba = osoba;
             string[] etykiety = { "Składnik", "Wartość", "Opis", "Okres należny", "Zakład", "Stanowisko kosztów", "Konto", "Zlecenie", "Komórka" };
@@ -92,7 +94,7 @@ namespace Infra.KP.ListaPlac.Rejestr
                     kod.Kod, null, null, null, null, null, null, null, null, null, listaPlac.syWaluty, null, null, null, null, null, null, "0", null, null, null, null, null, null, upr.Login, DateTime.Now);
             }
             skladnik.wartoscLP = nudWartosc.Value;
-            new CntrlListaPlac(upr).KPLPOblicz_WyplatyWaluty(skladnik.syWaluty, skladnik, listaPlac);
+            cntrl.KPLPOblicz_WyplatyWaluty(skladnik.syWaluty, skladnik, listaPlac);
             skladnik.opisPzycji = txtOpis.Text;
             skladnik.rokNalezny = (int)nudRokNal.Value;
             skladnik.mcNalezny = (int)nudMcNal.Value;
