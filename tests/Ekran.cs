@@ -43,6 +43,16 @@ namespace Infra.Testy.Jednostkowe
 			}
 		}
 
+		/// <summary>Whether the control, drawn, has anything but its background inside its border (e.g. a button's caption).</summary>
+		public static bool Narysowany(Control c)
+		{
+			using (Bitmap b = new Bitmap(c.Width, c.Height))
+			{
+				c.DrawToBitmap(b, new Rectangle(0, 0, c.Width, c.Height));
+				return Narysowana(b, Rectangle.Inflate(new Rectangle(0, 0, c.Width, c.Height), -2, -2));
+			}
+		}
+
 		static bool Narysowana(Bitmap b, Rectangle r)
 		{
 			r.Intersect(new Rectangle(0, 0, b.Width, b.Height));

@@ -58,7 +58,8 @@ namespace Infra.Testy.Jednostkowe
 
 		/// <summary>
 		/// Okna pisane tu, utworzone tak jak tworzą je ich wywołania i pokazane: każdy widoczny przycisk i pole tekstowe
-		/// leży całe w oknie i w swoim rodzicu (np. pasek akcji rejestru list płac), podpis przycisku paska mieści się w nim.
+		/// leży całe w oknie i w swoim rodzicu (np. pasek akcji rejestru list płac), podpis przycisku paska mieści się w nim;
+		/// tak samo przycisk szukania listy z ramy (warunki statystyk imiennych); każdy przycisk ma narysowany podpis albo obrazek.
 		/// </summary>
 		[Fact]
 		public void PrzyciskiOkienLezaWOknie()
@@ -83,6 +84,7 @@ namespace Infra.Testy.Jednostkowe
 				() => new FrmDaneWKontekscie(),
 				() => new Infra.KP.Kadry.KPZATR.KPZATR_UP_NOWA(),
 				() => new Infra.KP.Kadry.KPZATR.OknoWyborOsobKPZATR(Infra.KP.Kadry.KPZATR.CtrlKPZATR.DajUchwyt(upr)),
+				() => new Infra.KP.Statystyki.FrmWarunkiPrezentacjiImienne(upr, new Infra.KP.Statystyki.CntrlKPStatystyki(upr), "XKP"),
 			};
 			List<string> poza = new List<string>();
 			foreach (Func<Form> nowe in okna)
@@ -91,7 +93,7 @@ namespace Infra.Testy.Jednostkowe
 					okno.Show();
 					Application.DoEvents();
 					foreach (Control c in Kontrolki(okno).Where(c => (c is Button || c is TextBoxBase) && c.Visible && !(c.Parent is DataGridView)))
-						if (!Ekran.WOknie(c) || !c.Parent.ClientRectangle.Contains(c.Bounds))
+						if (!Ekran.WOknie(c) || !c.Parent.ClientRectangle.Contains(c.Bounds) || c is Button && !Ekran.Narysowany(c))
 							poza.Add(okno.GetType().Name + ": " + c.Text + " " + c.Bounds);
 					// Podpis przycisku paska (np. dwuwierszowy pod ikoną) mieści się w przycisku.
 					foreach (ToolStripItem i in Kontrolki(okno).OfType<ToolStrip>().Where(p => p.Visible).SelectMany(p => p.Items.Cast<ToolStripItem>()).Where(i => i.Visible && i.DisplayStyle != ToolStripItemDisplayStyle.Image))
@@ -102,25 +104,37 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(poza.Count == 0, string.Join("\n", poza));
 		}
 
-		/// <summary>Słownik miejsc pracy (wybór miejsca pracy w aneksie umowy) otwiera się z obrazkami drzewa z zasobów okna.</summary>
+		/// <summary>Słownik miejsc pracy (wybór miejsca pracy w aneksie umowy) otwiera się z obrazkami drzewa z zasobów okna;
+		/// miejsce pracy wpisane po Dopisz i OK staje w drzewie.</summary>
 		[Fact]
-		public void SlownikMiejscPracyOtwieraSieZObrazkamiDrzewa()
+		public void SlownikMiejscPracyOtwieraSieZObrazkamiDrzewaIDopisujeMiejsce()
 		{
 			Infra.KP.Slowniki.CtrlKPSlMPracy ctrl = Infra.KP.Slowniki.CtrlKPSlMPracy.DajUchwyt(Prawa());
 			int obrazki = -1;
+			string[] wezly = null;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
 			{
 				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is Infra.KP.Slowniki.SlMPracy && f.Visible);
 				if (okno == null) return;
 				zegar.Stop();
-				obrazki = ((TreeView)okno.Controls.Find("miejscapracyTreeView", true)[0]).ImageList.Images.Count;
+				TreeView drzewo = (TreeView)okno.Controls.Find("miejscapracyTreeView", true)[0];
+				obrazki = drzewo.ImageList.Images.Count;
+				((Button)okno.Controls.Find("buttonDopisz", true)[0]).PerformClick();
+				okno.Controls.Find("miejscepracyTextBox", true)[0].Text = "Hala testu";
+				((Button)okno.Controls.Find("buttonOK", true)[0]).PerformClick();
+				wezly = drzewo.Nodes.Cast<TreeNode>().Select(w => w.Text).ToArray();
 				okno.Close();
 			};
 			zegar.Start();
 			try { ctrl.WywolanieSlMPracy(null); }
-			finally { zegar.Dispose(); }
+			finally
+			{
+				zegar.Dispose();
+				Baza.Dostep().PolBezW("delete from KPSlMPracy where Znacznik='\"Hala testu\"'");
+			}
 			Assert.Equal(2, obrazki);
+			Assert.Contains("\"Hala testu\"", wezly);
 		}
 
 		static Uprawnienia Prawa()

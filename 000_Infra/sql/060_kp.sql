@@ -729,3 +729,7 @@ CREATE TABLE IF NOT EXISTS KPSlMPracy (
     DataCzas datetime NULL,
     PRIMARY KEY (IdRodzica, IdMPracy)
 );
+-- Miejsce pracy 50, od którego liczą się miejsca pracy dopisywane w oknie: KPSlMPracy.NowyOpisMiejscaPracy daje nowemu
+-- numer o jeden większy od ostatniego miejsca pracy (na pustej tabeli nie dopisuje nic), a okno SlMPracy ma numery
+-- poniżej 50 za znaczniki-funkcje, od 50 za opisy wpisane (w cudzysłowie), usuwalne powyżej 50.
+INSERT IGNORE INTO KPSlMPracy (IdRodzica, IdMPracy, Znacznik, Domyslny) VALUES (50, 50, '"Miejsca pracy"', 0);

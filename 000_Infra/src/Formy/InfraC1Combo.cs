@@ -27,6 +27,7 @@ namespace Infra.Formy
 		private Color? foreColorEdycji;
 		private Button btnSzukaj;
 		private bool btnSzukajVisible = false;
+		private float skala = 0;
 
 		/// <summary>Walidacja własna pola.</summary>
 		public event ValidateControl _CustomValidation;
@@ -180,9 +181,32 @@ namespace Infra.Formy
 			get { return btnSzukajVisible; }
 			set
 			{
+				int szerokosc = Width + SzerokoscPrzycisku;
 				btnSzukajVisible = value;
+				Width = szerokosc;
 				UlozPrzycisk();
 			}
+		}
+
+		/// <summary>Miejsce przycisku szukania: szerokość z projektanta obejmuje listę i przycisk.</summary>
+		private int SzerokoscPrzycisku
+		{
+			get { return btnSzukajVisible ? Height + 2 : 0; }
+		}
+
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			// Skalowana jest lista z przyciskiem: przycisk zostaje przy swojej szerokości, lista bierze resztę.
+			if ((specified & BoundsSpecified.Width) != 0)
+				width += skala > 0 ? (int)Math.Round(SzerokoscPrzycisku * skala) - SzerokoscPrzycisku : -SzerokoscPrzycisku;
+			base.SetBoundsCore(x, y, width, height, specified);
+		}
+
+		protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+		{
+			skala = factor.Width;
+			try { base.ScaleControl(factor, specified); }
+			finally { skala = 0; }
 		}
 
 		#endregion
@@ -246,6 +270,8 @@ namespace Infra.Formy
 			{
 				btnSzukaj = new Button();
 				btnSzukaj.Text = "...";
+				// Przycisk jest tak wysoki jak lista: podpis mniejszym pismem, by zmieścił się w nim i był narysowany.
+				btnSzukaj.Font = new Font(btnSzukaj.Font.FontFamily, 7F);
 				btnSzukaj.TabStop = false;
 				btnSzukaj.Click += delegate
 				{

@@ -586,8 +586,14 @@ namespace C1.Win.C1Input
 
 		Button UtworzPrzycisk(string tekst, EventHandler klik)
 		{
-			Button b = new Button { Text = tekst, Width = 16, Dock = DockStyle.Right, FlatStyle = FlatStyle.Flat, TabStop = false, Cursor = Cursors.Default };
+			Button b = new Button { Width = 16, Dock = DockStyle.Right, FlatStyle = FlatStyle.Flat, TabStop = false, Cursor = Cursors.Default };
 			b.FlatAppearance.BorderSize = 0;
+			// The sign is drawn here: Mono draws no caption on a button lower than its font with margins (the field's height).
+			b.Paint += delegate(object s, PaintEventArgs e)
+			{
+				if (b.Image == null)
+					TextRenderer.DrawText(e.Graphics, tekst, b.Font, b.ClientRectangle, b.Enabled ? b.ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+			};
 			b.Click += klik;
 			Controls.Add(b);
 			return b;
@@ -599,8 +605,8 @@ namespace C1.Win.C1Input
 			przyciskRozwin.Visible = (visibleButtons & DropDownControlButtonFlags.DropDown) != 0;
 			przyciskModalny.Visible = (visibleButtons & DropDownControlButtonFlags.Modal) != 0;
 			przyciskGora.Visible = przyciskDol.Visible = (visibleButtons & DropDownControlButtonFlags.UpDown) != 0;
-			przyciskRozwin.Image = buttonImages.DropImage; if (buttonImages.DropImage != null) przyciskRozwin.Text = "";
-			przyciskModalny.Image = buttonImages.ModalImage; if (buttonImages.ModalImage != null) przyciskModalny.Text = "";
+			przyciskRozwin.Image = buttonImages.DropImage;
+			przyciskModalny.Image = buttonImages.ModalImage;
 		}
 
 		public DropDownControlButtonFlags VisibleButtons
