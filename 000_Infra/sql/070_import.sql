@@ -1039,11 +1039,11 @@ CREATE TABLE IF NOT EXISTS XSlowOperator (
     Dozwolone bit NULL,
     DataWaznosciOd datetime NULL,
     DataWaznosciDo datetime NULL,
-    Dzialanie varchar(10) NULL,
+    Dzialanie varchar(10) NOT NULL,
     Priorytet int NULL,
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
-    PRIMARY KEY (Operator, SySlow, Tabela, Kod32, Okres, Lp)
+    PRIMARY KEY (Operator, SySlow, Tabela, Okres, Dzialanie, Lp)
 );
 
 -- Członek rodziny: nr miasta i poczty adresu, daty niepełnosprawności, ubezpieczenia ZUS i dokumentów

@@ -879,7 +879,8 @@ namespace Infra.GenerSQL
 			//
 			// GenerSQLMain
 			//
-			this.ClientSize = new System.Drawing.Size(904, 572);
+			// Wide enough for all tabs in one row: Mono leaves the first tab that overflows a row in that row, cut at the edge.
+			this.ClientSize = new System.Drawing.Size(1424, 572);
 			this.Controls.Add(this.tabControl);
 			this.Controls.Add(this.panel2);
 			this.Controls.Add(this.panel1);

@@ -58,6 +58,22 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void PodpisyZakladekMieszczaSieWOknie()
+		{
+			TabControl zakladki = gs.Pole<TabControl>("tabControl");
+			Assert.All(Enumerable.Range(0, zakladki.TabCount), i => Assert.True(zakladki.GetTabRect(i).Right <= zakladki.Width, zakladki.TabPages[i].Text));
+		}
+
+		[Fact]
+		public void ListyNiePokazujaObiektowZastepcySerwera()
+		{
+			Assert.DoesNotContain(gs.Lista("tabeleCheck"), w => w.EndsWith(". configurations", StringComparison.OrdinalIgnoreCase));
+			TabControl zakladki = gs.Pole<TabControl>("tabControl");
+			zakladki.SelectedTab = zakladki.TabPages["widoki"];
+			Assert.DoesNotContain(gs.Lista("tabeleCheck"), w => w.Trim().Equals("sysobjects", StringComparison.OrdinalIgnoreCase));
+		}
+
+		[Fact]
 		public void GenerowanieIUsuniecieDziennikaZmianTabeli()
 		{
 			gs.Zaznacz(tabela);

@@ -61,6 +61,17 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void UsuniecieTriggerowWPelnejBazieKonczySieWMinute()
+		{
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				DateTime start = DateTime.Now;
+				gs.Klik("obcaBazaUsunTriggery");
+				Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(60), (DateTime.Now - start).ToString());
+			}
+		}
+
+		[Fact]
 		public void PozycjeFakturZgodneZDokumentamiWZBazyMagazynowej()
 		{
 			DostepBd baza = Baza.Dostep();

@@ -82,6 +82,38 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void RaportOperacjiZMenuPokazujePodpisyKolumn()
+		{
+			Umowa(900302, "8", "EWA", DateTime.Now);
+			Uprawnienia prawa = Prawa("HR");
+			prawa.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, prawa, typeof(CntrlTechniczne).Assembly);
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTechniczne) && p.Metoda.Name == "KPRaportOperacjiWykonanychDlaOsob");
+			string[] podpisy = null;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form okno = Application.OpenForms.OfType<FrmRaportOperacjiDlaOsob>().FirstOrDefault();
+				if (okno == null)
+				{
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				okno.Controls.OfType<TextBox>().Single().Text = "900302";
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Pokaż").PerformClick();
+				InfraFlexGrid grid = okno.Controls.OfType<InfraFlexGrid>().Single();
+				podpisy = Enumerable.Range(grid.Cols.Fixed, grid.Cols.Count - grid.Cols.Fixed).Select(c => grid.Cols[c].Caption).ToArray();
+				okno.Close();
+			};
+			zegar.Start();
+			menu.Wywolaj(poz, null);
+			zegar.Dispose();
+			Assert.Equal(new[] { "Tabela", "Nr ewid.", "Operator", "Data operacji" }, podpisy);
+		}
+
+		[Fact]
 		public void NumeryOsobZTekstu()
 		{
 			int[] n;

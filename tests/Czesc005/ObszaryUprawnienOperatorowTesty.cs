@@ -133,10 +133,11 @@ namespace Infra.Testy.Jednostkowe
 		public void StanowiskoWybraneF2WRegulieZapisujeSieKodem()
 		{
 			// F2 w polu symbolu reguły otwiera słownik stanowisk; wybrane stanowisko staje w regule samym kodem
-			// (klucz stanowiska ma przed kodem obszar "XSS", siatka reguł pokazywała tylko "XSS").
+			// (klucz stanowiska ma przed kodem obszar "XSS", siatka reguł pokazywała tylko "XSS"). Reguła działania
+			// "Dopisz" staje obok reguły "Wybór" tego stanowiska o tym samym Lp (klucz wiersza zawiera działanie).
 			baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod='TUP9'");
 			baza.PolBezW("insert into KPSlStPr (SySlow, Kod, Nazwa, NazwaSkr, RodzajStPr, Waga) values ('XSS', 'TUP9', 'Stanowisko reguły', 'St. reg.', 'N', 1)");
-			new XSlowOperator("TOPER1", "XSS", "KPSlStPr", "TUP0", 1, 1, "", "", false, true, null, null, CntrlXSlowOperator.DzialanieWybor, 1, "TESTER", DateTime.Now).Dopisz();
+			new XSlowOperator("TOPER1", "XSS", "KPSlStPr", "TUP9", 1, 1, "", "", false, true, null, null, CntrlXSlowOperator.DzialanieWybor, 1, "TESTER", DateTime.Now).Dopisz();
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSlowOperator).Assembly);
 			menu.Inicjuj();
 			List<string> komunikaty = new List<string>(), kody = new List<string>(), obciete = new List<string>();
@@ -186,7 +187,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Empty(komunikaty);
 			Assert.Empty(obciete);
-			Assert.Equal(new[] { "TUP0", "TUP9" }, kody.OrderBy(k => k).ToArray());
+			Assert.Equal(new[] { "TUP9", "TUP9" }, kody.ToArray());
 			Assert.True(new CntrlXSlowOperator(upr).CzyUprawniony("KPSlStPr", "XSS", "TOPER1", CntrlXSlowOperator.DzialanieDopisz, "TUP9"));
 		}
 

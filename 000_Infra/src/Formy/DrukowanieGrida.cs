@@ -55,6 +55,11 @@ namespace Infra.Formy
 		/// </summary>
 		public void PokazPodgladWydruku(IWin32Window oknoRodzica)
 		{
+			if (PrinterSettings.InstalledPrinters.Count == 0)
+			{
+				PokazStrony(oknoRodzica);
+				return;
+			}
 			using (PrintDocument dokument = UtworzDokument())
 			using (PrintPreviewDialog podglad = new PrintPreviewDialog())
 			{
@@ -72,20 +77,53 @@ namespace Infra.Formy
 		{
 			PrintDocument dokument = new PrintDocument();
 			dokument.DocumentName = string.IsNullOrEmpty(Tytul) ? "Wydruk" : Tytul;
-			dokument.BeginPrint += delegate
-			{
-				kolumny = new List<int>();
-				for (int c = grid.Cols.Fixed; c < grid.Cols.Count; c++)
-					if (grid.Cols[c].Visible && !string.IsNullOrEmpty(grid.Cols[c].Name)) kolumny.Add(c);
-				nastepnyWiersz = 0;
-				strona = 0;
-				legendaWydrukowana = false;
-				dokument.DefaultPageSettings.Landscape = orientacja == C1.Win.C1Report.OrientationEnum.Auto
-					? SzerokoscTabeli() > 700
-					: orientacja == C1.Win.C1Report.OrientationEnum.Landscape;
-			};
+			dokument.BeginPrint += delegate { dokument.DefaultPageSettings.Landscape = Przygotuj(); };
 			dokument.PrintPage += Dokument_PrintPage;
 			return dokument;
+		}
+
+		/// <summary>Kolumny i pierwsza strona wydruku; zwraca, czy strona leży poziomo.</summary>
+		private bool Przygotuj()
+		{
+			kolumny = new List<int>();
+			for (int c = grid.Cols.Fixed; c < grid.Cols.Count; c++)
+				if (grid.Cols[c].Visible && !string.IsNullOrEmpty(grid.Cols[c].Name)) kolumny.Add(c);
+			nastepnyWiersz = 0;
+			strona = 0;
+			legendaWydrukowana = false;
+			return orientacja == C1.Win.C1Report.OrientationEnum.Auto
+				? SzerokoscTabeli() > 700
+				: orientacja == C1.Win.C1Report.OrientationEnum.Landscape;
+		}
+
+		/// <summary>
+		/// Podgląd bez drukarki (podgląd wydruku Mono jej wymaga): strony A4 (setne części cala, marginesy 1 cal)
+		/// rysowane tak jak do druku, pokazane jedna pod drugą w oknie podglądu.
+		/// </summary>
+		private void PokazStrony(IWin32Window oknoRodzica)
+		{
+			Size a4 = Przygotuj() ? new Size(1169, 827) : new Size(827, 1169);
+			using (Form podglad = new Form { Text = string.IsNullOrEmpty(Tytul) ? "Podgląd wydruku" : Tytul, WindowState = FormWindowState.Maximized })
+			{
+				FlowLayoutPanel strony = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false, BackColor = SystemColors.AppWorkspace };
+				podglad.Controls.Add(strony);
+				PrintPageEventArgs e;
+				do
+				{
+					Bitmap b = new Bitmap(a4.Width, a4.Height);
+					b.SetResolution(100, 100);
+					using (Graphics g = Graphics.FromImage(b))
+					{
+						g.Clear(Color.White);
+						e = new PrintPageEventArgs(g, new Rectangle(100, 100, a4.Width - 200, a4.Height - 200), new Rectangle(Point.Empty, a4), null);
+						Dokument_PrintPage(this, e);
+					}
+					strony.Controls.Add(new PictureBox { Image = b, Size = a4, Margin = new Padding(10) });
+				}
+				while (e.HasMorePages);
+				podglad.ShowDialog(oknoRodzica);
+				foreach (PictureBox p in strony.Controls) p.Image.Dispose();
+			}
 		}
 
 		private int SzerokoscTabeli()

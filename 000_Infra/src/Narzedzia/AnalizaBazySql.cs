@@ -110,13 +110,13 @@ namespace Infra.Narzedzia
         /// <summary>Nazwy tabel użytkownika (bez widoków), alfabetycznie.</summary>
         public ArrayList DajNazwyTabel()
         {
-            return Kolumna(Dt("select TABLE_NAME from information_schema.TABLES where TABLE_SCHEMA=DATABASE() and TABLE_TYPE='BASE TABLE' order by TABLE_NAME"), "TABLE_NAME");
+            return Kolumna(Dt("select TABLE_NAME from information_schema.TABLES where TABLE_SCHEMA=DATABASE() and TABLE_TYPE='BASE TABLE' and TABLE_NAME in (select name from sysobjects) order by TABLE_NAME"), "TABLE_NAME");
         }
 
         /// <summary>Nazwy widoków, alfabetycznie.</summary>
         public ArrayList DajNazwyWidokow()
         {
-            return Kolumna(Dt("select TABLE_NAME from information_schema.VIEWS where TABLE_SCHEMA=DATABASE() order by TABLE_NAME"), "TABLE_NAME");
+            return Kolumna(Dt("select TABLE_NAME from information_schema.VIEWS where TABLE_SCHEMA=DATABASE() and TABLE_NAME in (select name from sysobjects) order by TABLE_NAME"), "TABLE_NAME");
         }
 
         /// <summary>Nazwy procedur składowanych, a przy <paramref name="zFunkcjami"/> także funkcji.</summary>

@@ -556,13 +556,14 @@ namespace Infra.Testy.Jednostkowe
 		{
 			// Okresy ubezpieczenia umowy T/1: Dopisz podstawowy; okno okresu proponuje tytuł 011000 od początku umowy,
 			// test wpisuje kod NFZ (słownik 105, losowy kod), okres bez końca, OK; potem Przerwa w tym okresie 1-10.03.2024
-			// (kod przerwy 350 proponowany). Tytuł 011000 w słowniku tytułów.
+			// (kod przerwy 350 proponowany); Drukuj pokazuje stronę wydruku. Tytuł 011000 w słowniku tytułów.
 			string nfz = "N" + nrEwid % 100000;
 			bool tytulTestu = baza.PolDajInt("select count(*) from KPSlTytUZUS where KodUbZUS='011000'") == 0;
 			if (tytulTestu) baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values ('011000', 'Pracownik')");
 			baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa) values ('105', @0, 'Test')", nfz, DbType.AnsiString, nfz.Length);
 			List<string> komunikaty;
 			string[] naglowki = null, skladki = null;
+			int strony = -1;
 			try
 			{
 				komunikaty = Prowadz((c, okno) =>
@@ -576,6 +577,8 @@ namespace Infra.Testy.Jednostkowe
 						// Przerwa w dopisanym okresie (bieżący wiersz siatki okresów).
 						Pole<Button>(okresy, "buttonPrzerwa").PerformClick();
 						naglowki = Ekran.Naglowki(Pole<Control>(okresy, "gridOkresy"));
+						// Drukuj: podgląd wydruku okresów (bez drukarki: strony narysowane w oknie podglądu).
+						Pole<Button>(okresy, "buttonDrukuj").PerformClick();
 					}
 					finally { okresy.Close(); }
 				}, f =>
@@ -589,6 +592,12 @@ namespace Infra.Testy.Jednostkowe
 					{
 						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataPrzerwyOd").Value = new DateTime(2024, 3, 1);
 						Pole<Infra.Formy.InfraDateEdit>(f, "ideDataPrzerwyDo").Value = new DateTime(2024, 3, 10);
+					}
+					else if (f.Text.StartsWith("Zatrudnienie. Okresy ubezpieczeń"))
+					{
+						strony = Wszystkie(f).OfType<PictureBox>().Count(p => Ekran.Narysowany(p));
+						f.Close();
+						return true;
 					}
 					else return false;
 					Kliknij(f, "btnOk");
@@ -607,6 +616,7 @@ namespace Infra.Testy.Jednostkowe
 				+ string.Format("{0:yyyy-MM-dd}", r["OkresDo"]) + " " + r["UbPodstDodat"] + " " + r["UbezpieczPrzerwa"] + " " + r["KodNFZ"]).ToArray());
 			Assert.Equal(new[] { "Nr umowy", "Podst./dod.", "Tytuł ubezpieczenia", "Okres od", "Okres do" }, naglowki.Take(5));
 			Assert.Equal(new[] { "Składka", "Nazwa składki", "Płatnik", "Obowiązek płatnika", "Ubezpieczony", "Obowiązek ubezpieczonego", "Data zmiany" }, skladki);
+			Assert.Equal(1, strony);
 		}
 
 		[Fact]
@@ -620,7 +630,7 @@ namespace Infra.Testy.Jednostkowe
 			bool tytulTestu = baza.PolDajInt("select count(*) from KPSlTytUZUS where KodUbZUS='011000'") == 0;
 			if (tytulTestu) baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values ('011000', 'Pracownik')");
 			baza.PolBezW("insert into KPSlRozne (SymbSlow, Kod, Nazwa) values ('105', @0, 'Test')", nfz, DbType.AnsiString, nfz.Length);
-			string umowa = null;
+			string umowa = null; string[] naglowkiUmow = null;
 			List<string> komunikaty;
 			try
 			{
@@ -654,7 +664,10 @@ namespace Infra.Testy.Jednostkowe
 						Kliknij(f, "buttonOK");
 					}
 					else if (f is Infra.KP.Komponent.KPZATR.WykazUmowForm)
+					{
+						naglowkiUmow = Ekran.Naglowki(Wszystkie(f).OfType<DataGridView>().Single());
 						f.BeginInvoke((Action)(() => Wszystkie(f).OfType<Button>().Single(b => b.Text == "OK").PerformClick()));
+					}
 					else if (f is FrmKPZUS_OKUB_Dopisz)
 					{
 						Pole<Control>(f, "pskKodNFZ").Text = nfz;
@@ -672,6 +685,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			Assert.StartsWith("UZ ", umowa);
+			Assert.Equal(new[] { "Typ umowy", "Nr umowy", "Podst./dod.", "Rodzaj umowy", "Od dnia", "Do dnia" }, naglowkiUmow);
 			DataTable o = baza.PolDajDT_DA("select TypUmowy, KodUbZUS, OkresOd, OkresDo, UbPodstDodat, KodNFZ from KPKUPiCUZUS where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "2 011000 2024-03-01 2024-05-31 P " + nfz }, o.Rows.Cast<DataRow>().Select(r => r["TypUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
 				+ ((DateTime)r["OkresDo"]).ToString("yyyy-MM-dd") + " " + r["UbPodstDodat"] + " " + r["KodNFZ"]).ToArray());

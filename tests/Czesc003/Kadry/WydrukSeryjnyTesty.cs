@@ -146,9 +146,9 @@ namespace Infra.Testy.Jednostkowe
 			Wzorzec("U");
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '1', @1, @2, 'U')",
 				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
-			string nazwisko = null;
+			string nazwisko = null, opcja = null;
 			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowy), "PokazWydrukSeryjnyUmowyOPrace",
-				okno => WybierzWzorzec(okno, wzorzec),
+				okno => { opcja = Kontrolka<ComboBox>(okno, "cmbOpcja").Text; WybierzWzorzec(okno, wzorzec); },
 				(w, elementy) =>
 				{
 					// drukuje się tylko zmiana osoby testu
@@ -158,6 +158,7 @@ namespace Infra.Testy.Jednostkowe
 				});
 
 			Assert.Null(blad);
+			Assert.Equal("nowe dokumenty", opcja);
 			Assert.Equal("Seryjna Anna Maria", nazwisko);
 			DataRow dok = baza.PolDajDT_DA("select TypDok, SymbolDok, NazwaDok, SymbolDziennika, LpDok, DataDokumentu from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Single();
 			Assert.Equal(new object[] { "U", wzorzec, dziennik + "_" + dzien.Year + "_0000000001", dziennik, 1, dzien },

@@ -224,6 +224,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Generowanie listy płac wg wzorca", poz.Opis);
 
 			bool wygenerowano = false;
+			string pozycjaOsoby = null;
 			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.OfType<FrmGenerowanieLP>());
 			Timer zegar = new Timer { Interval = 50 };
 			int tykniecia = 0;
@@ -237,6 +238,7 @@ namespace Infra.Testy.Jednostkowe
 					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
 					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
 					wygenerowano = osoby.CheckedItems.Count == 1 && (string)wzorce.SelectedValue == wzorzec;
+					pozycjaOsoby = osoby.CheckedItems.Count == 1 ? osoby.GetItemText(osoby.CheckedItems[0]) : null;
 					if (wygenerowano) okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
 					if (okno.Visible) okno.Close();
 				}
@@ -245,6 +247,8 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.True(wygenerowano, string.Join("; ", komunikaty));
+			// Osoba na liście wyboru: numer, nazwisko i imię, umowa (numer raz).
+			Assert.Equal(nrEwid + " Testowa Lista (1/U1)", pozycjaOsoby);
 
 			// Generowanie: składnik stały wg wzorca i godziny z ewidencji (do obliczenia algorytmem).
 			Assert.Equal(5000m, Wartosc(skladnikStaly));
@@ -254,7 +258,7 @@ namespace Infra.Testy.Jednostkowe
 			// Obliczenie z okna edycji osoby listy (Oblicz - polecenie 0: oblicz wypłatę).
 			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
 			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
-			string doWyplaty = null, pasekOsoby = null, wzorzecGenerowania = null;
+			string doWyplaty = null, pasekOsoby = null, wzorzecGenerowania = null, pozycjaWyboru = null;
 			string[] naglowki = null, przykryte = null, skladniki = null;
 			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(upr, new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
 			{
@@ -294,10 +298,25 @@ namespace Infra.Testy.Jednostkowe
 				};
 				zegarWzorca.Start();
 				try { ((Button)okno.Controls.Find("btnGeneruj", true).Single()).PerformClick(); } finally { zegarWzorca.Dispose(); }
+				// Wybór osób okna osoby: osoba listy wyboru z numerem raz (okno zamknięte bez wyboru).
+				Timer zegarOsobListy = new Timer { Interval = 100 };
+				zegarOsobListy.Tick += (s, e) =>
+				{
+					foreach (FrmKPLpWyborOsob p in Application.OpenForms.OfType<FrmKPLpWyborOsob>().Where(p => p.Visible).ToArray())
+					{
+						zegarOsobListy.Stop();
+						CheckedListBox l = p.Controls.OfType<CheckedListBox>().Single();
+						pozycjaWyboru = l.Items.Cast<KodOpis>().Where(k => k.Kod == nrEwid.ToString()).Select(l.GetItemText).FirstOrDefault();
+						p.Close();
+					}
+				};
+				zegarOsobListy.Start();
+				try { okno.Controls.OfType<ToolStripContainer>().Single().TopToolStripPanel.Controls.OfType<BindingNavigator>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "Wybór osób").PerformClick(); } finally { zegarOsobListy.Dispose(); }
 				okno.Close();
 			}
 			Assert.Matches("^5 ?550[.,]00", doWyplaty);
 			Assert.Equal(wzorzec + " - Wzorzec testu", wzorzecGenerowania);
+			Assert.Equal(nrEwid + " Testowa Lista (1/U1)", pozycjaWyboru);
 			// Siatki składników i przelewów osoby: nagłówki zamiast nazw pól; "Komórka:" niczym nieprzykryta.
 			Assert.Equal(new[] { "Kod składnika", "Nazwa składnika", "Opis", "Brutto", "Potrącenia", "Dodatki", "Inne",
 				"Odbiorca", "Rachunek", "Przelew", "Gotówka", "Tytuł przelewu", "Data przelewu" }, naglowki);

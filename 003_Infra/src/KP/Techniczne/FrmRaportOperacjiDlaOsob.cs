@@ -143,9 +143,9 @@ namespace Infra.KP.Techniczne
         {
             DataTable wynik = new DataTable("Operacje");
             wynik.Columns.Add("Tabela", typeof(string));
-            wynik.Columns.Add("NrEwid", typeof(int));
-            wynik.Columns.Add("Oper", typeof(string));
-            wynik.Columns.Add("DataCzas", typeof(DateTime));
+            wynik.Columns.Add("NrEwid", typeof(int)).Caption = "Nr ewid.";
+            wynik.Columns.Add("Oper", typeof(string)).Caption = "Operator";
+            wynik.Columns.Add("DataCzas", typeof(DateTime)).Caption = "Data operacji";
             if (nrEwid == null || nrEwid.Length == 0) return wynik;
             List<object> parametry = new List<object>();
             parametry.AddRange(new object[] { dataOd.Date, DbType.DateTime, 8, dataDo.Date.AddDays(1), DbType.DateTime, 8 });

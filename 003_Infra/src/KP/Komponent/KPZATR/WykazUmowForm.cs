@@ -32,6 +32,8 @@ namespace Infra.KP.Komponent.KPZATR
             gridUmowy.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             gridUmowy.MultiSelect = false;
             gridUmowy.DataSource = bindingUmowy;
+            Infra.Formy.SiatkaDanych.PokazujKolumny(gridUmowy, new[] { "TypUmowy", "NrUmowy", "PodstDodat", "KodUmowy", "DataUmowyOd", "DataUmowyDo" },
+                new[] { "Typ umowy", "Nr umowy", "Podst./dod.", "Rodzaj umowy", "Od dnia", "Do dnia" });
             gridUmowy.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) { DialogResult = DialogResult.OK; Close(); } };
             buttonOK.Text = "OK";
             buttonOK.DialogResult = DialogResult.OK;

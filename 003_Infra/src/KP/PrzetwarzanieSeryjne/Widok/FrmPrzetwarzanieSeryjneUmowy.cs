@@ -73,6 +73,13 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Widok
             }
         }
 
+        /// <summary>Opcja wydruku (nowe dokumenty albo istniejące) na liście okna.</summary>
+        internal static string Opis(OpcjaDrukuUmowyEnum opcja)
+        {
+            return opcja == OpcjaDrukuUmowyEnum.TylkoNowe ? "nowe dokumenty"
+                : opcja == OpcjaDrukuUmowyEnum.Niezaakceptowane ? "istniejące niezaakceptowane" : "istniejące zaakceptowane";
+        }
+
         internal static Label Etykieta(string tekst, int top)
         {
             return new Label { Text = tekst, Left = 12, Top = top, Width = 135 };
@@ -90,10 +97,12 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Widok
                 cmbTypUmowy.ValueMember = cmbTypDokumentu.ValueMember = "Key";
                 cmbTypUmowy.DataSource = typyUmowy.Distinct().Select(t => new { Key = t, Value = t.DajOpis() }).ToList();
                 cmbTypDokumentu.DataSource = typyDokumentu.Distinct().Select(t => new { Key = t, Value = Opis(t) }).ToList();
-                cmbOpcja.DataSource = Enum.GetValues(typeof(OpcjaDrukuUmowyEnum));
+                cmbOpcja.DisplayMember = "Value";
+                cmbOpcja.ValueMember = "Key";
+                cmbOpcja.DataSource = Enum.GetValues(typeof(OpcjaDrukuUmowyEnum)).Cast<OpcjaDrukuUmowyEnum>().Select(o => new { Key = o, Value = Opis(o) }).ToList();
                 cmbTypUmowy.SelectedValue = parametry.TypUmowy;
                 cmbTypDokumentu.SelectedValue = parametry.TypDokumentu;
-                cmbOpcja.SelectedItem = parametry.OpcjaDruku;
+                cmbOpcja.SelectedValue = parametry.OpcjaDruku;
                 dtpOd.Value = parametry.OkresOd;
                 dtpDo.Value = parametry.OkresDo;
                 txtSymbolDziennika.Text = parametry.SymbolDziennika;
@@ -124,7 +133,7 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Widok
         {
             parametry.TypUmowy = (TypUmowyEnum)cmbTypUmowy.SelectedValue;
             parametry.TypDokumentu = (TypZmianyHistoriaPracyEnum)cmbTypDokumentu.SelectedValue;
-            parametry.OpcjaDruku = (OpcjaDrukuUmowyEnum)cmbOpcja.SelectedItem;
+            parametry.OpcjaDruku = (OpcjaDrukuUmowyEnum)cmbOpcja.SelectedValue;
             parametry.OkresOd = dtpOd.Value.Date;
             parametry.OkresDo = dtpDo.Value.Date;
             parametry.SymbolDziennika = txtSymbolDziennika.Text.Trim();

@@ -76,11 +76,13 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Widok
                 cmbRodzajStazu.DisplayMember = "NazwaSkr";
                 cmbRodzajStazu.ValueMember = "RodzStazu";
                 cmbRodzajStazu.DataSource = dsStaz.KPStazNaglowki;
-                cmbOpcja.DataSource = Enum.GetValues(typeof(OpcjaDrukuUmowyEnum));
+                cmbOpcja.DisplayMember = "Value";
+                cmbOpcja.ValueMember = "Key";
+                cmbOpcja.DataSource = Enum.GetValues(typeof(OpcjaDrukuUmowyEnum)).Cast<OpcjaDrukuUmowyEnum>().Select(o => new { Key = o, Value = FrmPrzetwarzanieSeryjneUmowy.Opis(o) }).ToList();
                 cmbPodstDodat.SelectedValue = parametry.PodstDodat;
                 cmbTypDokumentu.SelectedValue = parametry.TypDokumentu;
                 if (parametry.RodzajStazu.HasValue) cmbRodzajStazu.SelectedValue = parametry.RodzajStazu.Value;
-                cmbOpcja.SelectedItem = parametry.OpcjaDruku;
+                cmbOpcja.SelectedValue = parametry.OpcjaDruku;
                 dtpOd.Value = parametry.OkresOd;
                 dtpDo.Value = parametry.OkresDo;
                 txtSymbolDziennika.Text = parametry.SymbolDziennika;
@@ -111,7 +113,7 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Widok
             parametry.PodstDodat = (TypUmowyOPraceEnum)cmbPodstDodat.SelectedValue;
             parametry.TypDokumentu = (TypZmianyHistoriaPracyEnum)cmbTypDokumentu.SelectedValue;
             parametry.RodzajStazu = cmbRodzajStazu.SelectedValue as int?;
-            parametry.OpcjaDruku = (OpcjaDrukuUmowyEnum)cmbOpcja.SelectedItem;
+            parametry.OpcjaDruku = (OpcjaDrukuUmowyEnum)cmbOpcja.SelectedValue;
             parametry.OkresOd = dtpOd.Value.Date;
             parametry.OkresDo = dtpDo.Value.Date;
             parametry.SymbolDziennika = txtSymbolDziennika.Text.Trim();
