@@ -181,6 +181,37 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(0, Convert.ToInt32(baza.PolDajDT_DA("select count(*) from KPAbsenc where NrEwid=@0 and Anulowanie=1", nrEwid, DbType.Int32, 4).Rows[0][0]));
 		}
 
+		[Fact]
+		public void DopisanieAbsencjiPonownieMaTeSamaWysokosc()
+		{
+			// Symbol wpisany, "Dopisz" dwa razy: okno dopisania (to samo, użyte znów) nie jest za drugim razem niższe, grupa "Opieka" nie ucięta bardziej.
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('KCPA', 'A', 'Absencja karty', 'W')");
+			List<int> wysokosci = new List<int>();
+			Przycisk("toolstripbuttonAbsencje", 1, f =>
+			{
+				if (!(f is KPEKP_ABSENC)) return false;
+				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
+				((Control)pole("absencjaProstySlownik")).Text = "KCPA";
+				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
+				Timer z = new Timer { Interval = 300 };
+				z.Tick += (s, e) =>
+				{
+					Form d = Application.OpenForms.OfType<KPEKP_ABSENC_DopiszA>().FirstOrDefault(o => o.Visible);
+					if (d == null) return;
+					wysokosci.Add(d.ClientSize.Height);
+					d.Close();
+				};
+				z.Start();
+				for (int i = 0; i < 2; i++) ((Button)pole("buttonDopisz")).PerformClick();
+				z.Dispose();
+				f.Close();
+				return true;
+			});
+			Assert.Equal(2, wysokosci.Count);
+			Assert.Equal(wysokosci[0], wysokosci[1]);
+		}
+
 		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik przycisku; okna otwarte po nim (typ, tytuł,
 		/// teksty kontrolek), każde zamykane, chyba że obsluz je obsłużyło; koniec po ile oknach.</summary>
 		List<string> Przycisk(string przycisk, int ile, Func<Form, bool> obsluz)

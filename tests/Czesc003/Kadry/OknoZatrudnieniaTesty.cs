@@ -1085,6 +1085,45 @@ namespace Infra.Testy.Jednostkowe
 			return true;
 		}
 
+		[Fact]
+		public void KontaktyZOknaEwidencjiOsobowejPokazujaKontaktOsoby()
+		{
+			// "KPEWOS Ewidencja osobowa - okno wyboru" → osoba → Kontakty: siatka pokazuje kontakt osoby, nie właściwości pustej listy.
+			PozycjaMenu poz;
+			MenuProgramu menu = Menu(out poz);
+			new KPKOP("XKP", nrEwid).Dopisz();
+			baza.PolBezW("insert into XMedia (SySlow, SyKlucz, IdMedia, GrMedia, NaMedia, Zawartosc, NrEwid) values ('XKP', @0, '1', '30TelKom', 'Telefon', '600700800', @1)",
+				nrEwid.ToString(), DbType.AnsiString, 7, nrEwid, DbType.Int32, 4);
+			poz = menu.DajPozycje().Single(p => p.Opis == "KPEWOS Ewidencja osobowa - okno wyboru");
+			string[] wiersze = null, naglowki = null;
+			bool klik = false;
+			int tyk = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				var okno = Application.OpenForms.OfType<Infra.XInfra.XKP.XKOPEWOS.OknoWyborOsobXKOPEWOS>().FirstOrDefault(f => f.Visible);
+				Form k = Application.OpenForms.OfType<Infra.XInfra.XKP.XKOPEWOS.FrmXKOPEWOS_KONTAKT>().FirstOrDefault(f => f.Visible);
+				if (++tyk > 60) { zegar.Stop(); k?.Close(); okno?.Close(); return; }
+				if (okno == null) return;
+				if (k != null)
+				{
+					var g = Wszystkie(k).OfType<Infra.Formy.InfraFlexGrid>().First();
+					wiersze = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).Select(i => Convert.ToString(g[i, "Zawartosc"])).ToArray(); naglowki = Ekran.Naglowki(g);
+					k.Close(); zegar.Stop(); okno.Close(); return;
+				}
+				if (klik) return;
+				var grid = okno.GridOknoWyboruKP;
+				grid.Row = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == nrEwid);
+				klik = true;
+				ToolStripItem b = Wszystkie(okno).OfType<ToolStrip>().SelectMany(ts => ts.Items.Cast<ToolStripItem>()).OfType<Infra.XInfra.XKP.Komponent.KontaktyToolStripButton>().First();
+				okno.BeginInvoke(new Action(() => b.PerformClick()));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); baza.PolBezW("delete from XMedia where SySlow='XKP' AND NrEwid=@0", nrEwid, DbType.Int32, 4); }
+			Assert.DoesNotContain("AllowNew", naglowki);
+			Assert.Equal(new[] { "600700800" }, wiersze);
+		}
+
 		static IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }
 	}
 }

@@ -70,7 +70,8 @@ namespace Infra.Testy.Jednostkowe
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlOKPEWOSParWywolanieMenu) && p.Opis == "Obsługa list osobowych");
 			List<string> okna = new List<string>(), bledy = new List<string>();
-			string[] rachunki = null, kontakty = null;
+			string[] rachunki = null, kontakty = null, niepelnosprawnosc = null;
+			List<string> polaWNaglowkach = new List<string>();
 			int tykniecia = 0, przycisk = -1;
 			bool kontoDopisane = false, kontaktDopisany = false;
 			Form[] przed = null;
@@ -141,6 +142,13 @@ namespace Infra.Testy.Jednostkowe
 					}
 					if (konta != null) rachunki = Kolumna(Wszystkie(konta).OfType<InfraFlexGrid>().First(), "Rachunek");
 					if (nowe is FrmXKOPEWOS_KONTAKT) kontakty = Kolumna(Wszystkie(nowe).OfType<InfraFlexGrid>().First(), "Zawartosc");
+					// Okna zakładek: kolumny pod etykietami pól okna edycji, nie pod nazwami pól (np. NrEwid).
+					if (nowe is FrmXKOPEWOSZakladka && !(nowe is FrmXKOPEWOS_RODZINA))
+					{
+						InfraFlexGrid g = Wszystkie(nowe).OfType<InfraFlexGrid>().First();
+						polaWNaglowkach.AddRange(Enumerable.Range(g.Cols.Fixed, g.Cols.Count - g.Cols.Fixed).Where(c => g.Cols[c].Visible && g.Cols[c].Caption == g.Cols[c].Name && g.Cols[c].Name.Skip(1).Any(char.IsUpper)).Select(c => nowe.GetType().Name + "." + g.Cols[c].Name));
+						if (nowe is FrmXKOPEWOS_INWAL) niepelnosprawnosc = Ekran.Naglowki(g);
+					}
 					okna.Add(nowe.GetType().Name);
 					nowe.Close();
 					return;
@@ -152,6 +160,8 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Empty(bledy);
+			Assert.Empty(polaWNaglowkach);
+			Assert.Equal(new[] { "Data przyznania", "Stopień niepełnosprawności", "Data ważności", "Nr orzeczenia", "Kod schorzenia", "Schorzenie psychiczne" }, niepelnosprawnosc);
 			Assert.Equal(new[] { "XKOPEWOS_PERSONAL", "XKOPEWOS_KONTAB", "FrmXKOPEWOS_KONTAKT", "FrmXKOPEWOS_RODZINA", "FrmXKOPEWOS_JEZYKI", "FrmXKOPEWOS_INWAL",
 				"FrmXKOPEWOS_KURSY", "FrmXKOPEWOS_UPRZAWOD", "FrmXKOPEWOS_WYKSZT", "FrmXKOPEWOS_OSOBISTE", "FrmXKOPEWOS_OBCYPRAC" }, okna);
 			Assert.Equal(new[] { "PL61109010140000071219812874" }, rachunki);

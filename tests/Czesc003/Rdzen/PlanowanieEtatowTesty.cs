@@ -57,7 +57,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Planowanie zatrudnienia - NKP", poz.Opis);
 
 			bool modelNaLiscie = false;
-			string[] wezly = null, naglowki = null;
+			string[] wezly = null, naglowki = null, naglowkiPlanu = null;
+			bool wezlyCale = false;
 			decimal[] planPrzed = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
@@ -72,6 +73,8 @@ namespace Infra.Testy.Jednostkowe
 					DataGridView g = (DataGridView)plan.Controls.Find("siatka", true)[0];
 					DataTable t = (DataTable)g.DataSource;
 					wezly = t.Rows.Cast<DataRow>().Select(r => ((string)r["Wezel"]).Trim()).ToArray();
+					naglowkiPlanu = Ekran.Naglowki(g);
+					wezlyCale = g.Rows.Cast<DataGridViewRow>().All(w => TextRenderer.MeasureText((string)w.Cells[0].Value, g.Font).Width <= g.Columns[0].Width);
 					planPrzed = t.Rows.Cast<DataRow>().Select(r => (decimal)r["Plan"]).ToArray();
 					t.Rows[2]["Plan"] = 5m;
 					przycisk(plan, "Zapisz").PerformClick();
@@ -101,6 +104,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(modelNaLiscie);
 			Assert.Equal(new[] { "Nr", "Nazwa modelu", "Typ", "Status" }, naglowki);
 			Assert.Equal(3, wezly.Length);
+			Assert.Equal(new[] { "Węzeł", "Plan", "Rzeczywista" }, naglowkiPlanu);
+			Assert.True(wezlyCale);
 			Assert.Equal("Razem", wezly[0]);
 			Assert.StartsWith("T9K", wezly[1]);
 			Assert.StartsWith("T9S", wezly[2]);

@@ -139,7 +139,9 @@ namespace Infra.Testy.Jednostkowe
 			Directory.CreateDirectory(serwer);
 			File.WriteAllLines(Path.Combine(serwer, "Wnioski.txt"), new[] { "T9W4;900903;T9UW;2026-03-02;2026-03-06;2026-02-20", "T9W5;900903;T9UW;2026-04-07;2026-04-08;2026-02-20" });
 
-			Uruchom("Pobieranie wniosków urlopowych z serwera e-usługi", f => { });
+			string tytul = null;
+			Uruchom("Pobieranie wniosków urlopowych z serwera e-usługi", f => tytul = f.Text);
+			Assert.Equal("Import wniosków o urlop", tytul);
 			Assert.False(File.Exists(Path.Combine(serwer, "Odpowiedzi.txt")), File.Exists(Path.Combine(serwer, "Odpowiedzi.txt")) ? File.ReadAllText(Path.Combine(serwer, "Odpowiedzi.txt")) : "");
 			Assert.Equal(2, baza.PolDajInt("select count(*) from KPEUslugiWnioski where IdWniosku in ('T9W4', 'T9W5') and Status='P'"));
 

@@ -85,7 +85,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and DataZmiany='2099-01-01'");
 			foreach (string t in new[] { "XKOP", "KPKOP", "XKOPDokId" })
 				baza.PolBezW("delete from " + t + " where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
-			foreach (string t in new[] { "KPKUPiC", "KPKUPiCUZUS", "KPKUPiCSklZUS", "KPZUSDokZglosz", "KPKOPWarunkiSzczegolne", "KPKHP", "KPAbsenc" })
+			foreach (string t in new[] { "KPKUPiC", "KPKUPiCUZUS", "KPKUPiCSklZUS", "KPZUSDokZglosz", "KPKOPWarunkiSzczegolne", "KPKHP", "KPAbsenc", "KPWyplatySkladniki" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			for (int i = 0; i < 2; i++)
 			{
@@ -254,6 +254,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, DataWyplaty) values (@0, 'P', 2099, 3, 99, 'ZUS TEST', '2099-03-28')",
 				CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
 			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('0110', '0', 'OE', '2099-01-01', 'O', 'O')");
+			// Składnik osoby na liście: RPA dzieli go wg umowy wiersza RCA.
+			baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, NrUmowy, PodstDodat, KodSkPl, WartoscLP, RokNalezny, McNalezny) values (@0, 'P', 2099, 3, 99, 1, @1, 'U1', '1', 'U1', 'P', 'ZT', 0, 2099, 3)",
+				CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4, nrEwid, DbType.Int32, 4);
 			List<string> komunikaty = RaportRCA();
 			Assert.Equal(new[] { "Operacja przebiegła poprawnie" }, komunikaty.Select(k => k.Split(':')[0]));
 			Assert.Contains("44051401359", File.ReadAllText(Directory.GetFiles(katalog, "ZUS_RCA*").Single()));

@@ -280,6 +280,7 @@ namespace Infra.KP.ExportZUS
         DSExportZus.RobRCZARow rwRobRCZA = ds.RobRCZA.NewRobRCZARow();
 
         rwRobRCZA.NrEwid = nrEwid;
+        rwRobRCZA.NrUM = nrUmowy;
         String kodPomoc = rowKPKupicUZus.KodUbZUS;
         if(kupLPOK)
         {

@@ -439,6 +439,8 @@ namespace Infra.KP.Kadry.KPEKP
         
 
 
+        private bool innaUmowaUkryta;
+
         private void InitKontrolek(KPAbsenc kpabsenc)
         {
             errorprovider.Clear();
@@ -667,6 +669,8 @@ namespace Infra.KP.Kadry.KPEKP
             if ((refKPKUPiC.nrUmowy != refKPKUPiCWybrana.nrUmowy || refKPKUPiC.typUmowy != refKPKUPiCWybrana.typUmowy) 
                 || refKPKUPiC.nrEwid != refKPKUPiCWybrana.nrEwid)
             {
+                if (innaUmowaUkryta) this.Height += pnlInnaUmowa.Height;
+                innaUmowaUkryta = false;
                 pnlInnaUmowa.Visible = true;
 
                 // Pobranie umowy oraz wyświetlenie informacji
@@ -685,8 +689,10 @@ namespace Infra.KP.Kadry.KPEKP
             }
             else
             {
-                // Otherwise the panel is hidden and the form shrinks by its height.
-                this.Height -= pnlInnaUmowa.Height;
+                // Otherwise the panel is hidden and the form shrinks by its height (once: the window is opened again).
+                if (!innaUmowaUkryta)
+                    this.Height -= pnlInnaUmowa.Height;
+                innaUmowaUkryta = true;
                 pnlInnaUmowa.Visible = false;
             }
 

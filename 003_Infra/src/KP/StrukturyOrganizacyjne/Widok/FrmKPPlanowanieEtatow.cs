@@ -43,6 +43,8 @@ namespace Infra.KP.StrukturyOrganizacyjne
 			siatka.DataBindingComplete += delegate
 			{
 				siatka.Columns["Wezel"].ReadOnly = siatka.Columns["Rzeczywista"].ReadOnly = true;
+				siatka.Columns["Wezel"].HeaderText = "Węzeł";
+				siatka.Columns["Wezel"].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 				for (int i = 0; i < plan.Count && i < siatka.Rows.Count; i++)
 					siatka.Rows[i].Cells["Plan"].ReadOnly = !plan[i].CzyJestLisciem;
 			};

@@ -110,6 +110,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
 
     public class FrmXKOPEWOS_JEZYKI_Dopisz : FrmXKOPEWOSEdycja
     {
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "syJezyka", "Język", "stopZnajom", "Stopień znajomości" };
         public KPKOPJezyki KPKOPJezyki;
         public FrmXKOPEWOS_JEZYKI_Dopisz(Uprawnienia upr) : base(upr) { }
         public DialogResult Dopisz(int nrEwid, IWin32Window oknoRodzica) { return Modyfikuj(new KPKOPJezyki { nrEwid = nrEwid }, oknoRodzica); }
@@ -117,25 +119,31 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             KPKOPJezyki = Kopia(ent);
             KPKOPJezyki.oper = upr.Login; KPKOPJezyki.dataCzas = DateTime.Now;
-            return Edytuj(KPKOPJezyki, "Język obcy", oknoRodzica, "syJezyka", "Język", "stopZnajom", "Stopień znajomości");
+            return Edytuj(KPKOPJezyki, "Język obcy", oknoRodzica, Pola);
         }
     }
 
     public class FrmXKOPEWOS_INWAL_Dopisz : FrmXKOPEWOSEdycja
     {
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "dataPrzyznania", "Data przyznania", "stopNiepelnospr", "Stopień niepełnosprawności",
+                "dataWaznosci", "Data ważności", "nrOrzeczenia", "Nr orzeczenia", "kodSchorzenia", "Kod schorzenia", "czyPsychiczne", "Schorzenie psychiczne" };
         public KPKOPInwal KPKOPInwal;
         public FrmXKOPEWOS_INWAL_Dopisz(CtrlXKOPEWOS_INWAL ctrl) : base(ctrl.CntrlXKOPEWOS.UprawnieniaOperatora) { }
         public DialogResult Dopisz(int nrEwid, IWin32Window oknoRodzica) { return Modyfikuj(new KPKOPInwal { nrEwid = nrEwid, dataPrzyznania = DateTime.Today }, oknoRodzica); }
         public DialogResult Modyfikuj(KPKOPInwal ent, IWin32Window oknoRodzica)
         {
             KPKOPInwal = new KPKOPInwal(ent.nrEwid, ent.dataPrzyznania, ent.stopNiepelnospr, ent.dataWaznosci, ent.nrOrzeczenia, ent.kodSchorzenia, ent.czyPsychiczne, upr.Login, DateTime.Now);
-            return Edytuj(KPKOPInwal, "Okres niepełnosprawności", oknoRodzica, "dataPrzyznania", "Data przyznania", "stopNiepelnospr", "Stopień niepełnosprawności",
-                "dataWaznosci", "Data ważności", "nrOrzeczenia", "Nr orzeczenia", "kodSchorzenia", "Kod schorzenia", "czyPsychiczne", "Schorzenie psychiczne");
+            return Edytuj(KPKOPInwal, "Okres niepełnosprawności", oknoRodzica, Pola);
         }
     }
 
     public class FrmXKOPEWOS_KURSY_Dopisz : FrmXKOPEWOSEdycja
     {
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "dataRozpoczecia", "Data rozpoczęcia", "kodKursu", "Kurs", "dataUkonczenia", "Data ukończenia",
+                "nrDokumentu", "Nr dokumentu", "kodSpecjalizacji", "Specjalizacja", "dataWaznosci", "Data ważności", "kodNastKursu", "Następny kurs",
+                "nazwaPodmiotu", "Podmiot prowadzący", "komentarz", "Komentarz" };
         public KPKOPKursy KPKOPKursy;
         public FrmXKOPEWOS_KURSY_Dopisz(Uprawnienia upr) : base(upr) { }
         public DialogResult Dopisz(int nrEwid, IWin32Window oknoRodzica) { return Modyfikuj(new KPKOPKursy { nrEwid = nrEwid, dataRozpoczecia = DateTime.Today }, oknoRodzica); }
@@ -143,27 +151,32 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             KPKOPKursy = Kopia(ent);
             KPKOPKursy.oper = upr.Login; KPKOPKursy.dataCzas = DateTime.Now;
-            return Edytuj(KPKOPKursy, "Kurs, szkolenie", oknoRodzica, "dataRozpoczecia", "Data rozpoczęcia", "kodKursu", "Kurs", "dataUkonczenia", "Data ukończenia",
-                "nrDokumentu", "Nr dokumentu", "kodSpecjalizacji", "Specjalizacja", "dataWaznosci", "Data ważności", "kodNastKursu", "Następny kurs",
-                "nazwaPodmiotu", "Podmiot prowadzący", "komentarz", "Komentarz");
+            return Edytuj(KPKOPKursy, "Kurs, szkolenie", oknoRodzica, Pola);
         }
     }
 
     public class FrmXKOPEWOS_UPRZAWOD_Dopisz : FrmXKOPEWOSEdycja
     {
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "kodUprZawod", "Uprawnienie", "dataNabycia", "Data nabycia", "dataDokum", "Data dokumentu",
+                "nrDokumentu", "Nr dokumentu", "nazwaPodmiotu", "Podmiot wydający", "komentarz", "Komentarz" };
         public KPKOPUprZawod KPKOPUprZawod;
         public FrmXKOPEWOS_UPRZAWOD_Dopisz(Uprawnienia upr) : base(upr) { }
         public DialogResult Dopisz(int nrEwid, IWin32Window oknoRodzica) { return Modyfikuj(new KPKOPUprZawod { nrEwid = nrEwid, dataNabycia = DateTime.Today }, oknoRodzica); }
         public DialogResult Modyfikuj(KPKOPUprZawod ent, IWin32Window oknoRodzica)
         {
             KPKOPUprZawod = Kopia(ent);
-            return Edytuj(KPKOPUprZawod, "Uprawnienie zawodowe", oknoRodzica, "kodUprZawod", "Uprawnienie", "dataNabycia", "Data nabycia", "dataDokum", "Data dokumentu",
-                "nrDokumentu", "Nr dokumentu", "nazwaPodmiotu", "Podmiot wydający", "komentarz", "Komentarz");
+            return Edytuj(KPKOPUprZawod, "Uprawnienie zawodowe", oknoRodzica, Pola);
         }
     }
 
     public class FrmXKOPEWOS_WYKSZT_Dopisz : FrmXKOPEWOSEdycja
     {
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "glowneRownol", "Główne (G) / równoległe (R)", "dataRozpoczecia", "Data rozpoczęcia",
+                "dataUkonczenia", "Data ukończenia", "nazwaSzkoly", "Szkoła", "kodWykszt", "Wykształcenie", "tytulNaukowy", "Tytuł naukowy",
+                "ntSwiadectwa", "Nr świadectwa", "kodZawoduWyucz", "Zawód wyuczony", "kodSpecjalizacji", "Specjalizacja",
+                "ukonczoneWTerminie", "Ukończone w terminie", "czyZawodWykonywany", "Zawód wykonywany" };
         public KPKOPWykszt KPKOPWykszt;
         public FrmXKOPEWOS_WYKSZT_Dopisz(Uprawnienia upr) : base(upr) { }
         public DialogResult Dopisz(int nrEwid, IWin32Window oknoRodzica) { return Modyfikuj(new KPKOPWykszt { nrEwid = nrEwid, glowneRownol = 'G', dataUkonczenia = DateTime.Today }, oknoRodzica); }
@@ -171,15 +184,15 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             KPKOPWykszt = Kopia(ent);
             KPKOPWykszt.oper = upr.Login; KPKOPWykszt.dataCzas = DateTime.Now;
-            return Edytuj(KPKOPWykszt, "Wykształcenie", oknoRodzica, "glowneRownol", "Główne (G) / równoległe (R)", "dataRozpoczecia", "Data rozpoczęcia",
-                "dataUkonczenia", "Data ukończenia", "nazwaSzkoly", "Szkoła", "kodWykszt", "Wykształcenie", "tytulNaukowy", "Tytuł naukowy",
-                "ntSwiadectwa", "Nr świadectwa", "kodZawoduWyucz", "Zawód wyuczony", "kodSpecjalizacji", "Specjalizacja",
-                "ukonczoneWTerminie", "Ukończone w terminie", "czyZawodWykonywany", "Zawód wykonywany");
+            return Edytuj(KPKOPWykszt, "Wykształcenie", oknoRodzica, Pola);
         }
     }
 
     public class FrmXKOPEWOS_OBCYPRAC_Dopisz : FrmXKOPEWOSEdycja
     {
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "dzZatrOd", "Zatrudniony od", "dzZatrDo", "Zatrudniony do",
+                "nZaklad", "Pracodawca", "stPracy", "Stanowisko", "etat", "Etat", "kodZwoln", "Tryb zwolnienia", "kodZawodu", "Zawód", "syKraj", "Kraj" };
         public KPObcyPrac KPObcyPrac;
         private readonly CtrlXKOPEWOS_OBCYPRAC ctrl;
         public FrmXKOPEWOS_OBCYPRAC_Dopisz(CtrlXKOPEWOS_OBCYPRAC ctrl) : base(ctrl.CntrlXKOPEWOS.UprawnieniaOperatora) { this.ctrl = ctrl; }
@@ -188,8 +201,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             KPObcyPrac = Kopia(ent);
             KPObcyPrac.oper = upr.Login; KPObcyPrac.dataCzas = DateTime.Now;
-            return Edytuj(KPObcyPrac, "Zatrudnienie u innego pracodawcy", oknoRodzica, "dzZatrOd", "Zatrudniony od", "dzZatrDo", "Zatrudniony do",
-                "nZaklad", "Pracodawca", "stPracy", "Stanowisko", "etat", "Etat", "kodZwoln", "Tryb zwolnienia", "kodZawodu", "Zawód", "syKraj", "Kraj");
+            return Edytuj(KPObcyPrac, "Zatrudnienie u innego pracodawcy", oknoRodzica, Pola);
         }
     }
 

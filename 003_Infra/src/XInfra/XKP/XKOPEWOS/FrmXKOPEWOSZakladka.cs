@@ -49,6 +49,19 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             toolZakladka.Items.Add(b);
         }
 
+        /// <summary>Siatka pokazuje pola okna edycji wiersza pod ich etykietami (pary pole, etykieta), inne kolumny ukryte.</summary>
+        protected void Kolumny(string[] polaIEtykiety)
+        {
+            for (int c = gridZakladka.Cols.Fixed; c < gridZakladka.Cols.Count; c++) gridZakladka.Cols[c].Visible = false;
+            for (int i = 0; i + 1 < polaIEtykiety.Length; i += 2)
+                for (int c = gridZakladka.Cols.Fixed; c < gridZakladka.Cols.Count; c++)
+                    if (string.Equals(gridZakladka.Cols[c].Name, polaIEtykiety[i], StringComparison.OrdinalIgnoreCase))
+                    {
+                        gridZakladka.Cols[c].Caption = polaIEtykiety[i + 1];
+                        gridZakladka.Cols[c].Visible = true;
+                    }
+        }
+
         /// <summary>Wiersz bieżący siatki; brak - null.</summary>
         protected DataRow BiezacyWiersz
         {
@@ -83,7 +96,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_JEZYKI : FrmXKOPEWOSZakladka
     {
         private readonly CtrlXKOPEWOS_JEZYKI ctrl;
-        public FrmXKOPEWOS_JEZYKI(CtrlXKOPEWOS_JEZYKI ctrl) : base(ctrl, "Kartoteka osobowa: JĘZYKI OBCE", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPJezyki) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_JEZYKI(CtrlXKOPEWOS_JEZYKI ctrl) : base(ctrl, "Kartoteka osobowa: JĘZYKI OBCE", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPJezyki) { this.ctrl = ctrl; Kolumny(FrmXKOPEWOS_JEZYKI_Dopisz.Pola); }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.KPKOPJezyki.DataRow2KPKOPJezyki(w), this); }
         protected override void Usun(DataRow w) { ctrl.UsunInt(KP.Dziedzinowa.KPKOPJezyki.DataRow2KPKOPJezyki(w)); }
@@ -94,7 +107,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_INWAL : FrmXKOPEWOSZakladka
     {
         private readonly CtrlXKOPEWOS_INWAL ctrl;
-        public FrmXKOPEWOS_INWAL(CtrlXKOPEWOS_INWAL ctrl) : base(ctrl, "Kartoteka osobowa: NIEPEŁNOSPRAWNOŚĆ", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPInwal) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_INWAL(CtrlXKOPEWOS_INWAL ctrl) : base(ctrl, "Kartoteka osobowa: NIEPEŁNOSPRAWNOŚĆ", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPInwal) { this.ctrl = ctrl; Kolumny(FrmXKOPEWOS_INWAL_Dopisz.Pola); }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.KPKOPInwal.DataRow2KPKOPInwal(w), this); }
         protected override void Usun(DataRow w) { ctrl.UsunInt(KP.Dziedzinowa.KPKOPInwal.DataRow2KPKOPInwal(w)); }
@@ -105,7 +118,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_KURSY : FrmXKOPEWOSZakladka
     {
         private readonly CtrlXKOPEWOS_KURSY ctrl;
-        public FrmXKOPEWOS_KURSY(CtrlXKOPEWOS_KURSY ctrl) : base(ctrl, "Kartoteka osobowa: KURSY, SZKOLENIA", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPKursy) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_KURSY(CtrlXKOPEWOS_KURSY ctrl) : base(ctrl, "Kartoteka osobowa: KURSY, SZKOLENIA", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPKursy) { this.ctrl = ctrl; Kolumny(FrmXKOPEWOS_KURSY_Dopisz.Pola); }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.KPKOPKursy.DataRow2KPKOPKursy(w), this); }
         protected override void Usun(DataRow w) { ctrl.UsunInt(KP.Dziedzinowa.KPKOPKursy.DataRow2KPKOPKursy(w)); }
@@ -116,7 +129,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_UPRZAWOD : FrmXKOPEWOSZakladka
     {
         private readonly CtrlXKOPEWOS_UPRZAWOD ctrl;
-        public FrmXKOPEWOS_UPRZAWOD(CtrlXKOPEWOS_UPRZAWOD ctrl) : base(ctrl, "Kartoteka osobowa: UPRAWNIENIA ZAWODOWE", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPUprZawod) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_UPRZAWOD(CtrlXKOPEWOS_UPRZAWOD ctrl) : base(ctrl, "Kartoteka osobowa: UPRAWNIENIA ZAWODOWE", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPUprZawod) { this.ctrl = ctrl; Kolumny(FrmXKOPEWOS_UPRZAWOD_Dopisz.Pola); }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.KPKOPUprZawod.DataRow2KPKOPUprZawod(w), this); }
         protected override void Usun(DataRow w) { ctrl.UsunInt(KP.Dziedzinowa.KPKOPUprZawod.DataRow2KPKOPUprZawod(w)); }
@@ -127,7 +140,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_WYKSZT : FrmXKOPEWOSZakladka
     {
         private readonly CtrlXKOPEWOS_WYKSZT ctrl;
-        public FrmXKOPEWOS_WYKSZT(CtrlXKOPEWOS_WYKSZT ctrl) : base(ctrl, "Kartoteka osobowa: WYKSZTAŁCENIE", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPWykszt) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_WYKSZT(CtrlXKOPEWOS_WYKSZT ctrl) : base(ctrl, "Kartoteka osobowa: WYKSZTAŁCENIE", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPKOPWykszt) { this.ctrl = ctrl; Kolumny(FrmXKOPEWOS_WYKSZT_Dopisz.Pola); }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.KPKOPWykszt.DataRow2KPKOPWykszt(w), this); }
         protected override void Usun(DataRow w) { ctrl.UsunInt(KP.Dziedzinowa.KPKOPWykszt.DataRow2KPKOPWykszt(w)); }
@@ -138,7 +151,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_OBCYPRAC : FrmXKOPEWOSZakladka
     {
         private readonly CtrlXKOPEWOS_OBCYPRAC ctrl;
-        public FrmXKOPEWOS_OBCYPRAC(CtrlXKOPEWOS_OBCYPRAC ctrl) : base(ctrl, "Kartoteka osobowa: INNI PRACODAWCY", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPObcyPrac) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_OBCYPRAC(CtrlXKOPEWOS_OBCYPRAC ctrl) : base(ctrl, "Kartoteka osobowa: INNI PRACODAWCY", ctrl.CntrlXKOPEWOS.EWOSDataSet.KPObcyPrac) { this.ctrl = ctrl; Kolumny(FrmXKOPEWOS_OBCYPRAC_Dopisz.Pola); }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.KPObcyPrac.DataRow2KPObcyPrac(w), this); }
         protected override void Usun(DataRow w) { ctrl.UsunInt(KP.Dziedzinowa.KPObcyPrac.DataRow2KPObcyPrac(w)); }

@@ -120,6 +120,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                     break;
                 }
             }
+            // Named before the person's row was read, the relation gave Mono an empty list of no contacts; named again.
+            if (!(this.bdsKontakty.List is DataView)) { this.bdsKontakty.DataMember = ""; this.bdsKontakty.DataMember = "XKOP_XMedia"; }
         }
 
         public void InicjalizujKontrolke(ICtrlXKOPEWOS cntrlXKOPEWOS, ICtrlOknoWybranaOsobaXKOP cntrlWybranaOsoba)

@@ -80,7 +80,7 @@ namespace Infra.KP.Import.EInfra.Widok
                         OknaDialogowe.ErrorSzablon("Wystąpił błąd podczas importu wniosków o urlop", "Błąd", frm.Blad);
                     }
                     else
-                        MessageBox.Show("Import wniosków o urlop zakończył się powodzeniem.", "Imoprt wniosków o urlop", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show("Import wniosków o urlop zakończył się powodzeniem.", "Import wniosków o urlop", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             else
