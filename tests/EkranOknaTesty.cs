@@ -9,6 +9,7 @@ using System.Resources;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.Formy;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.ExportZUS;
 using Infra.KP.Kadry.KPEKP;
@@ -95,6 +96,16 @@ namespace Infra.Testy.Jednostkowe
 					foreach (Control c in Kontrolki(okno).Where(c => (c is Button || c is TextBoxBase) && c.Visible && !(c.Parent is DataGridView)))
 						if (!Ekran.WOknie(c) || !c.Parent.ClientRectangle.Contains(c.Bounds) || c is Button && !Ekran.Narysowany(c))
 							poza.Add(okno.GetType().Name + ": " + c.Text + " " + c.Bounds);
+					// Ikona błędu pustej wymaganej listy z przyciskiem szukania (model struktury w statystykach imiennych) stoi za przyciskiem, w ramie.
+					foreach (InfraC1Combo lista in Kontrolki(okno).OfType<InfraC1Combo>().Where(l => l.Visible && l.BtnSzukajVisible))
+					{
+						lista._Wymagane = true;
+						lista._IsOk();
+						Application.DoEvents();
+						Control przycisk = lista.Parent.Controls.OfType<Button>().Single(b => b.Text == "..." && b.Top == lista.Top);
+						foreach (Control c in lista.Parent.Controls.Cast<Control>().Where(c => c.Visible && c != przycisk && (c.Bounds.IntersectsWith(przycisk.Bounds) || !lista.Parent.ClientRectangle.Contains(c.Bounds))))
+							poza.Add(okno.GetType().Name + ": " + c.GetType().Name + " " + c.Bounds + " pod " + przycisk.Bounds);
+					}
 					// Podpis przycisku paska (np. dwuwierszowy pod ikoną) mieści się w przycisku.
 					foreach (ToolStripItem i in Kontrolki(okno).OfType<ToolStrip>().Where(p => p.Visible).SelectMany(p => p.Items.Cast<ToolStripItem>()).Where(i => i.Visible && i.DisplayStyle != ToolStripItemDisplayStyle.Image))
 						if (i.Bounds.Height < TextRenderer.MeasureText(i.Text, i.Font).Height || i.Bounds.Width < TextRenderer.MeasureText((i.Text ?? "").Replace("&", ""), i.Font).Width)

@@ -4,6 +4,7 @@
 // (OknoWykazuPokazujeDozwoloneWydruki) potrzebuje ekranu (DISPLAY, Xvfb).
 using System;
 using System.Data;
+using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -142,6 +143,22 @@ public class WykazWydrukowTest : IDisposable
 			Assert.DoesNotContain(modA + "/A-3", wiersze);
 			Assert.DoesNotContain(modA + "/A-4", wiersze);
 			Assert.Equal("Wykaz wydruków systemu INFRA NET", f.Text);
+			// The window draws every cell itself (A-2, not printable from the list, in the "Frozen" style): "Do tłumaczenia"
+			// shows a check box (a square mark), not the text "True".
+			DataGridView dgv = Infra.Testy.Jednostkowe.Ekran.Siatka(siatka);
+			int k = dgv.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Do tłumaczenia").Index;
+			int w = dgv.Rows.Cast<DataGridViewRow>().First(r => modA.Equals(r.Cells["SymbolModulu"].Value) && "A-2".Equals(r.Cells["SymbolWydruku"].Value)).Index;
+			dgv.FirstDisplayedScrollingRowIndex = w;
+			Rectangle kom = dgv.GetCellDisplayRectangle(k, w, false);
+			using (Bitmap b = new Bitmap(dgv.Width, dgv.Height))
+			{
+				dgv.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+				Color tlo = b.GetPixel(kom.Left + 2, kom.Top + 2);
+				var znak = (from x in Enumerable.Range(kom.Left + 1, kom.Width - 3) from y in Enumerable.Range(kom.Top + 1, kom.Height - 3)
+					where b.GetPixel(x, y) != tlo select new { x, y }).ToList();
+				Assert.NotEmpty(znak);
+				Assert.InRange((znak.Max(p => p.x) - znak.Min(p => p.x)) - (znak.Max(p => p.y) - znak.Min(p => p.y)), -3, 3);
+			}
 			f.Close();
 		}
 	}

@@ -264,6 +264,7 @@ namespace Infra.Formy
 			if (!btnSzukajVisible || Parent == null)
 			{
 				if (btnSzukaj != null) btnSzukaj.Visible = false;
+				walidacja.OdstepIkony = 0;
 				return;
 			}
 			if (btnSzukaj == null)
@@ -284,6 +285,8 @@ namespace Infra.Formy
 				Parent.Controls.Add(btnSzukaj);
 			}
 			btnSzukaj.Bounds = new Rectangle(Right + 2, Top, Height, Height);
+			// Ikona błędu staje za przyciskiem, nie pod nim.
+			walidacja.OdstepIkony = Height + 2;
 			btnSzukaj.Visible = Visible;
 			btnSzukaj.Enabled = Enabled && !base.ReadOnly;
 			btnSzukaj.BringToFront();

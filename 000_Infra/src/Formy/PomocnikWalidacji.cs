@@ -27,6 +27,8 @@ namespace Infra.Formy
 		public string NazwaPola = "";
 		public bool WyswietlajBledy = true;
 		public bool WyrozniajKolorem = false;
+		/// <summary>Odstęp ikony błędu od prawej krawędzi kontrolki (np. za przyciskiem stojącym obok niej).</summary>
+		public int OdstepIkony = 0;
 
 		public PomocnikWalidacji(Control kontrolka)
 		{
@@ -113,6 +115,7 @@ namespace Infra.Formy
 		{
 			Blad = tekst;
 			Ikona = erp.Icon;
+			if (OdstepIkony > 0) erp.SetIconPadding(kontrolka, OdstepIkony);
 			if (WyswietlajBledy) erp.SetError(kontrolka, tekst);
 			if (WyrozniajKolorem && erp != erpInfo)
 			{

@@ -1721,6 +1721,14 @@ namespace C1.Win.C1FlexGrid
 				g.DrawImage(image, wnetrze.Left, wnetrze.Top + (wnetrze.Height - image.Height) / 2, image.Width, image.Height);
 				if (style.Display != DisplayEnum.Overlay) { wnetrze.X += image.Width + 2; wnetrze.Width = Math.Max(wnetrze.Width - image.Width - 2, 0); }
 			}
+			object v = row >= rows.Fixed ? GetData(row, col) : null;
+			if (v is bool && image == null && col < cols.Count && cols[col].DataType == typeof(bool) && cols[col].DataMap == null && string.IsNullOrEmpty(cols[col].ComboList) && text == GetDataDisplay(row, col))
+			{
+				// A boolean cell shows its check box, as in the grid's own drawing.
+				ControlPaint.DrawCheckBox(g, new Rectangle(wnetrze.Left + (wnetrze.Width - 13) / 2, wnetrze.Top + (wnetrze.Height - 13) / 2, 13, 13),
+					(bool)v ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
+				return;
+			}
 			if (!string.IsNullOrEmpty(text) && style.Display != DisplayEnum.ImageOnly)
 			{
 				TextFormatFlags tf = TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | (style.WordWrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine);
