@@ -148,6 +148,30 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("\"Hala testu\"", wezly);
 		}
 
+		/// <summary>Okno okresów: siatka okresów modułów (siatka podrzędna okresów) nie zakrywa okresów; klik w nagłówek wiersza
+		/// okresu rozwija pod nim okresy modułów tego okresu (bieżący okres ma otwarty XAD).</summary>
+		[Fact]
+		public void OknoOkresowRozwijaOkresyModulowPodWierszemOkresu()
+		{
+			Uprawnienia upr = Prawa();
+			using (Infra.XInfra.FrmXOkresy okno = new Infra.XInfra.FrmXOkresy(upr, new Infra.XInfra.CntrlXOkresy(upr)))
+			{
+				okno.Show();
+				Application.DoEvents();
+				C1.Win.C1TrueDBGrid.C1TrueDBGrid[] siatki = Kontrolki(okno).OfType<C1.Win.C1TrueDBGrid.C1TrueDBGrid>().ToArray();
+				C1.Win.C1TrueDBGrid.C1TrueDBGrid okresy = siatki.Single(g => g.ChildGrid != null), moduly = okresy.ChildGrid;
+				Assert.False(moduly.Visible);
+				DataGridView dgv = Ekran.Siatka(okresy);
+				int wiersz = dgv.Rows.Cast<DataGridViewRow>().First(w => Ekran.Wiersze(okresy)[w.Index].StartsWith(Infra.XInfra.CntrlXOkresy.okresFirmy.okresO + "|")).Index;
+				Ekran.KliknijNaglowekWiersza(dgv, wiersz);
+				Application.DoEvents();
+				Assert.True(moduly.Visible);
+				Assert.Contains(Ekran.Wiersze(moduly), w => w.StartsWith("XAD|" + Infra.XInfra.CntrlXOkresy.okresFirmy.dataOd.Year + "|"));
+				Assert.Equal(new[] { "Moduł", "Rok", "Miesiąc" }, Ekran.Naglowki(moduly).Take(3));
+				okno.Close();
+			}
+		}
+
 		static Uprawnienia Prawa()
 		{
 			DostepBd baza = Baza.Dostep();

@@ -58,6 +58,13 @@ SELECT (SELECT COALESCE(MAX(OkresO), 0) + 1 FROM XOkresy),
        'INFRA', NOW(), 'INFRA', NOW()
 FROM DUAL
 WHERE NOT EXISTS (SELECT 1 FROM XOkresy WHERE DataOd <= CURDATE() AND DataDo >= CURDATE());
+-- Okres modułu XAD (dane firmy: działalności PKD czytają kody roku okresu modułu) w okresie bieżącym, jak go otwiera
+-- okno okresów przy dopisaniu okresu ("Okresy obrachunkowe" → Dopisz, CntrlOkresyObrachunkowe.OtworzOkres).
+INSERT INTO XOkresyModuly (SymbolModulu, OkresO, Rok, Mies, Status, OperOtw, DataOtw, Oper, DataCzas)
+SELECT 'XAD', o.OkresO, YEAR(o.DataOd), MONTH(o.DataOd), 'O', 'INFRA', NOW(), 'INFRA', NOW()
+FROM XOkresy o
+WHERE o.DataOd <= CURDATE() AND o.DataDo >= CURDATE()
+  AND NOT EXISTS (SELECT 1 FROM XOkresyModuly m WHERE m.SymbolModulu = 'XAD' AND m.OkresO = o.OkresO);
 -- Moduły, których modele struktur organizacyjnych pokazuje start (CntrlXSOUser.PokazModulyUzytkujace czyta ich
 -- nazwy z XModuly); dane instalacji, których żadne okno nie pisze (okno okresów dopisuje tylko HB, WB, BLKB, PPK).
 INSERT IGNORE INTO XModuly (SymbolModulu, Nazwa) VALUES

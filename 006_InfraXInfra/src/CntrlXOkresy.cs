@@ -177,6 +177,17 @@ namespace Infra.XInfra
         }
 
         /// <summary>
+        /// Pokazuje okno okresów do obsługi: dopisanie okresu (otwiera w nim moduł XAD), zmiana, usunięcie,
+        /// otwarcie i zamknięcie okresów modułów z licencją.
+        /// </summary>
+        [InfraExecutable("Infra", "Okresy obrachunkowe")]
+        public void PokazSlownik()
+        {
+            using (FrmXOkresy f = new FrmXOkresy(upr, this))
+                f.ShowDialog();
+        }
+
+        /// <summary>
         /// Pokazuje okno okresów do wyboru; tytul dopisuje się do tytułu okna. Zwraca wybrany okres
         /// albo null.
         /// </summary>

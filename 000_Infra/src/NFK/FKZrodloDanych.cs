@@ -43,6 +43,21 @@ namespace Infra.NFK
             return Istnieje("FKZrodloDanych", klucz, okresO, syDanych);
         }
 
+        /// <summary>Otwarcie okresu (XInfraOkresyModulyKopiowanieTabel, przez NFK.dll): źródła danych okresu poprzOkr
+        /// dopisane w okresie okres; zwraca liczbę dopisanych.</summary>
+        public static int KopiujDoNowegoOkresu(DataSet ds, int poprzOkr, int okres)
+        {
+            int ile = 0;
+            foreach (FKZrodloDanych z in DajListe<FKZrodloDanych>(new[] { "okresO" }, poprzOkr))
+            {
+                z.okresO = okres;
+                if (upr != null) z.oper = upr.Login;
+                z.dataCzas = DateTime.Now;
+                if (z.Dopisz()) ile++;
+            }
+            return ile;
+        }
+
         /// <summary>Wiersz o kluczu; brak - null.</summary>
         public static FKZrodloDanych DajObiekt(int? okresO, string syDanych)
         {

@@ -200,6 +200,8 @@ namespace C1.Win.C1TrueDBGrid
 		readonly Panel panelFiltra;
 		readonly Dictionary<DataGridViewColumn, TextBox> polaFiltra = new Dictionary<DataGridViewColumn, TextBox>();
 		bool filterBar;
+		C1TrueDBGrid childGrid;
+		string relacjaDziecka;
 
 		public C1TrueDBGrid()
 		{
@@ -274,7 +276,8 @@ namespace C1.Win.C1TrueDBGrid
 		}
 
 		public void BeginInit() { inicjalizacja++; }
-		public void EndInit() { if (inicjalizacja > 0 && --inicjalizacja == 0) SetDataBinding(dataSource, dataMember, false); }
+		// The columns of the designer's layout (PropBag) are the grid's columns: no others are generated.
+		public void EndInit() { if (inicjalizacja > 0 && --inicjalizacja == 0) SetDataBinding(dataSource, dataMember, dgv.Columns.Count > 0); }
 
 		/// <summary>In GroupBy view, sorts the rows on the grouped columns (the first one first).</summary>
 		internal void Grupuj()
@@ -356,7 +359,41 @@ namespace C1.Win.C1TrueDBGrid
 		}
 		public DataViewEnum DataView { get; set; }
 		public MarqueeEnum MarqueeStyle { get; set; }
-		public C1TrueDBGrid ChildGrid { get; set; }
+
+		/// <summary>The grid of a row's related rows: hidden, dropped down under a row by a click on the row's header
+		/// (again: closed), closed when the current row changes.</summary>
+		public C1TrueDBGrid ChildGrid
+		{
+			get { return childGrid; }
+			set
+			{
+				childGrid = value;
+				if (value == null) return;
+				value.Visible = false;
+				BindingSource bs = value.DataSource as BindingSource;
+				relacjaDziecka = bs != null ? bs.DataMember : null;
+				dgv.CurrentCellChanged += delegate { if (childGrid != null) childGrid.Visible = false; };
+				dgv.MouseClick += delegate (object s, MouseEventArgs e)
+				{
+					DataGridView.HitTestInfo h = dgv.HitTest(e.X, e.Y);
+					if (childGrid == null || childGrid.Parent == null || h.Type != DataGridViewHitTestType.RowHeader) return;
+					if (childGrid.Visible) { childGrid.Visible = false; return; }
+					// The related rows of the clicked row: through the relation that the child's BindingSource names, or the
+					// row's table's only child relation (Mono drops a relation named before the BindingSource's source is
+					// bound, and the BindingSource then lists the parent's rows).
+					System.Data.DataRowView w = dgv.Rows[h.RowIndex].DataBoundItem as System.Data.DataRowView;
+					if (w == null) return;
+					string relacja = !string.IsNullOrEmpty(relacjaDziecka) ? relacjaDziecka : w.Row.Table.ChildRelations.Count == 1 ? w.Row.Table.ChildRelations[0].RelationName : null;
+					if (relacja == null) return;
+					childGrid.SetDataBinding(w.CreateChildView(relacja), "", true);
+					Rectangle r = dgv.GetRowDisplayRectangle(h.RowIndex, true);
+					Point p = childGrid.Parent.PointToClient(dgv.PointToScreen(new Point(r.Left + dgv.RowHeadersWidth, r.Bottom)));
+					childGrid.Location = new Point(Math.Max(0, Math.Min(p.X, childGrid.Parent.ClientSize.Width - childGrid.Width)), p.Y);
+					childGrid.Visible = true;
+					childGrid.BringToFront();
+				};
+			}
+		}
 		public bool GroupByAreaVisible { get; set; }
 		public string GroupByCaption { get; set; }
 		public bool MaintainRowCurrency { get; set; }

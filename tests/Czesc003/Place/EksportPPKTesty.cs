@@ -1,7 +1,8 @@
 // Testy zadań "Eksport dokumentów zgłoszeniowych PPK" i "Eksport składek do PPK" części 003
 // (Infra.KP.PPK.CntrlExportImport): pozycja menu otwiera okno eksportu PPK (FrmPPKExpImp); folder, rodzaj eksportu, OK,
 // akceptacja wykazu danych (FrmPPKExportWykazExportowanychDanych) i plik w folderze: zgłoszenia - XML deklaracji dla
-// niezgłoszonej rejestracji uczestnika z indywidualną wpłatą (zdarzenie staje się zgłoszone), składki - CSV wpłaty miesiąca.
+// niezgłoszonej rejestracji uczestnika z indywidualną wpłatą (zdarzenie staje się zgłoszone), składki - CSV wpłaty miesiąca;
+// okno "Eksport składek do pliku…" z okna uczestników: ponowne "Nalicz" miesiąca zastępuje naliczone wpłaty.
 // Wiersze własne testu: instytucja aktywna 0T..., osoba o losowym numerze, folder tymczasowy; usuwane na końcu.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
@@ -47,6 +48,11 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "KPKOP_PPK", "PPKSkladki", "XFirmaCechyPPK" })
 				Sql("delete from " + t + " where IdPPK=@0", P(id));
 			Sql("delete from KPKOP_PPKInfo where NrEwid=@0", P(nrEwid));
+			foreach (string t in new[] { "PPKKorekty", "KPWyplatySkladniki" })
+				Sql("delete from " + t + " where NrEwid=@0", P(nrEwid));
+			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2031 AND McObrach=7 AND NrListy=@0", P(los));
+			if (kluczCW != null) Sql("update KPParGlob set TekstParam=@0 where OkresO=0 AND SyParam='GFKZUSCW'", P(kluczCW));
+			Sql("delete from KPSlKlZal where KodKlucza=@0", P(firma));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P(firma));
 			Sql("delete from KPParOper where SyParam='KP_PPKEXPORT_FOLDER' AND Operatr='PLACE'");
@@ -54,6 +60,8 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		public void Dispose() { Usun(); }
+
+		string kluczCW;
 
 		string naglowki;
 
@@ -151,6 +159,62 @@ namespace Infra.Testy.Jednostkowe
 				.Select(l => l.Split(';')).Single(w => w[1] == "81010112345");
 			Assert.Equal(new[] { "Oszczędna", "Ewa" }, wiersz.Skip(5).Take(2));
 			Assert.Equal(new[] { 40m, 0m, 30m, 0m, 5m, 2031m }, new[] { 7, 8, 9, 10, 12, 13 }.Select(i => decimal.Parse(wiersz[i], System.Globalization.CultureInfo.GetCultureInfo("pl-PL"))));
+		}
+
+		[Fact]
+		public void PonowneNaliczenieSkladekZastepujeWplatyMiesiaca()
+		{
+			// Lista płac P 2031/07 ze składnikiem S3PPK1 uczestnika ze zgłoszoną rejestracją; klucz podstawy w parametrach.
+			kluczCW = baza.PolDajStr("select TekstParam from KPParGlob where OkresO=0 AND SyParam='GFKZUSCW'") ?? "";
+			Sql("insert into KPSlKlZal (KodKlucza) values (@0)", P(firma));
+			Sql("update KPParGlob set TekstParam=@0 where OkresO=0 AND SyParam='GFKZUSCW'", P(firma));
+			Sql("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, IndywWplataDodatProcent, Aktywny, Zgloszono)"
+				+ " values (@0, @1, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 2, 0, 1, 1)", P(nrEwid, id));
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, DataWyplaty) values (1, 'P', 2031, 7, @0, '2031-07-10')", P(los));
+			Sql("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, KodSkPl, WartoscBilansowa, SyWaluty) values (1, 'P', 2031, 7, @0, 1, @1, 'S3PPK1', 30, 'PLN')", P(los, nrEwid));
+			List<string> komunikaty = new List<string>();
+			int wiersze = -1;
+			bool otwarto = false;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				var skladki = Application.OpenForms.OfType<Infra.KP.PPK.ExportImport.FrmPPKExportSkladek>().FirstOrDefault(f => f.Visible);
+				var uczestnicy = Application.OpenForms.OfType<FrmUczestnicyPPK>().FirstOrDefault(f => f.Visible);
+				if (skladki != null)
+				{
+					// Nalicz dwa razy dla miesiąca i rejestru P.
+					zegar.Stop();
+					Pole<NumericUpDown>(skladki, "nudRok").Value = 2031;
+					Pole<NumericUpDown>(skladki, "nudMiesiac").Value = 7;
+					Pole<ComboBox>(skladki, "cbxRejestr").SelectedItem = "P";
+					Pole<Button>(skladki, "btnNalicz").PerformClick();
+					Pole<Button>(skladki, "btnNalicz").PerformClick();
+					wiersze = baza.PolDajInt("select count(*) from PPKSkladki where IdPPK=@0 AND NrEwid=@1 AND SkladkaPodZak=30", P(id, nrEwid));
+					skladki.Close();
+					uczestnicy.Close();
+				}
+				else if (uczestnicy != null && !otwarto)
+				{
+					otwarto = true;
+					Pole<ComboBox>(uczestnicy, "cbxXFirmaCechyPPK").SelectedValue = id;
+					uczestnicy.BeginInvoke((Action)((ToolStripMenuItem)typeof(FrmUczestnicyPPK).GetField("eksportSkładekDoPlikuToolStripMenuItem",
+						System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(uczestnicy)).PerformClick);
+				}
+			};
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("PPK", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlPPK).Assembly);
+			menu.Inicjuj();
+			IDisposable straznik = Ekran.ZamykajKomunikaty(komunikaty);
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlPPK) && p.Metoda.Name == "PokazUczestnicyPPK"), null); }
+			finally { zegar.Dispose(); straznik.Dispose(); }
+			Assert.Empty(komunikaty);
+			Assert.Equal(1, wiersze);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Testy zadań PPK części 003 (Infra.KP.PPK.CntrlPPK) uruchamianych z menu programu: "PPK: Słownik instytucji PPK"
-// zapisuje instytucję wpisaną w siatce, "PPK: Uczestnicy PPK" pokazuje uczestnika instytucji z jego zdarzeniem;
+// zapisuje instytucję wpisaną w siatce, "PPK: Uczestnicy PPK" pokazuje uczestnika instytucji z jego zdarzeniem
+// i cały tekst przycisku "Odmowa przystąpienia" obok jego obrazka;
 // oraz zasady PPK: status uczestnika wg zdarzenia i daty domyślne (pierwsza wpłata, wznowienie wpłat co 4 lata od 2019).
 // Wiersze własne testu: instytucja o losowym identyfikatorze T..., osoba 900741. Okna potrzebują ekranu (Xvfb).
 using System;
@@ -123,6 +124,30 @@ namespace Infra.Testy.Jednostkowe
 			Assert.NotNull(osoba);
 			Assert.Equal("REJESTRACJA", osoba.Zdarzenie);
 			Assert.Equal(StatusPPKEnum.Aktywny, new CntrlPPK(Prawa()).DajStatusWgZdarzenia(osoba.Zdarzenie, osoba.Zgloszono));
+		}
+
+		[Fact]
+		public void PrzyciskOdmowyMiesciTekstObokObrazka()
+		{
+			// Niezgłoszona rejestracja: przycisk "Odmowa przystąpienia" - tekst nie wchodzi pod obrazek i przycisk nie zachodzi na sąsiednie.
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900741, 'Oszczędna', 'Ewa')");
+			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
+				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 0)", id, DbType.AnsiString, id.Length);
+			Button odmowa = null;
+			System.Drawing.Rectangle[] inne = null;
+			int tekst = 0;
+			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+			{
+				okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
+				odmowa = okno.Controls.Find("btnRezygnacjaOdmowa", true).OfType<Button>().Single();
+				inne = odmowa.Parent.Controls.OfType<Button>().Where(b => b != odmowa && b.Visible).Select(b => b.Bounds).ToArray();
+				tekst = TextRenderer.MeasureText(odmowa.Text, odmowa.Font).Width;
+			});
+			Assert.Equal("Odmowa przystąpienia", odmowa.Text);
+			// Tekst wyśrodkowany w przycisku, obrazek przy prawej krawędzi.
+			Assert.True((odmowa.Width + tekst) / 2 <= odmowa.Width - odmowa.Image.Width - 4, odmowa.Width + " / " + tekst);
+			Assert.DoesNotContain(inne, r => r.IntersectsWith(odmowa.Bounds));
 		}
 
 		[Fact]

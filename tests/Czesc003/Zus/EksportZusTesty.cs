@@ -167,14 +167,26 @@ namespace Infra.Testy.Jednostkowe
 		public void ZSWABezOkresowWarunkowSzczegolnychPokazujeBrakDanych()
 		{
 			// Osoba testu bez okresów pracy w warunkach szczególnych w roku: komunikat wywołującego, bez pliku.
+			// Numer osoby i rok wpisane w pola okna (jak klawiaturą) i Eksport.
 			int okna = 0;
 			List<string> komunikaty = Uruchom("KPEXPZUS_ZSWA_Wybor", f =>
 			{
 				FrmKPEXPZUS_ZSWA_Wybor w = f as FrmKPEXPZUS_ZSWA_Wybor;
 				if (w == null) return false;
-				w.NrEwid = nrEwid;
-				w.RokRaportu = 2099;
-				w.DialogResult = ++okna == 1 ? DialogResult.OK : DialogResult.Cancel;
+				if (++okna == 1)
+				{
+					string[] wpisy = { nrEwid.ToString(), "2099" };
+					NumericUpDown[] pola = w.Controls.OfType<NumericUpDown>().ToArray();
+					for (int i = 0; i < 2; i++)
+					{
+						TextBox t = pola[i].Controls.OfType<TextBox>().Single();
+						t.Focus();
+						t.Text = wpisy[i];
+					}
+					w.Controls.OfType<Button>().Single(b => b.Text == "&Eksport").PerformClick();
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
 				return true;
 			});
 			Assert.Equal(2, okna);

@@ -248,7 +248,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			// Stany dzienne → Pokaż na naliczeniu testu: okno warunków prezentacji pokazuje w listach opisy
 			// (status "Pracownik", jednostka "Osoby"), a kody zostają wartościami list; Wydruk wg typu umowy
-			// pokazuje w podglądzie tekst raportu ze stanem na dzień, a Wykres - okno wykresu.
+			// pokazuje w podglądzie tekst raportu ze stanem na dzień, a Wykres - okno wykresu ze słupkami danych.
 			// Osoba z umową na pół etatu od dnia naliczenia testu (Pokaż nalicza dzień od nowa z umów).
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 990199, 'STATZUSDZIENNA', 'ANNA', 'K')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 990199, '1', 'P', @0)", dzien, DbType.DateTime, 8);
@@ -256,6 +256,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiDzienneXKP");
 			string[] listy = null, modele = null;
 			string podglad = null, wykres = null;
+			string[] slupki = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
@@ -284,6 +285,10 @@ namespace Infra.Testy.Jednostkowe
 				{
 					Form ow = Application.OpenForms.Cast<Form>().First(f => f.Visible && Wszystkie(f).OfType<Infra.KP.Statystyki.Prezentacja.UCStatystykiWykres>().Any());
 					wykres = ow.Text;
+					// Słupki wykresów: serie pokazane z wartościami.
+					slupki = Wszystkie(ow).OfType<C1.Win.C1Chart.C1Chart>().SelectMany(c => c.ChartGroups.Group0.ChartData.SeriesList)
+						.Where(s => s.Display == C1.Win.C1Chart.SeriesDisplayEnum.Show && s.Y.Length > 0)
+						.Select(s => s.Label + "=" + string.Join(";", s.Y.Cast<object>().Select(v => Convert.ToDecimal(v).ToString("0.##")))).ToArray();
 					ow.Close();
 				}
 				else if (warunki != null && podglad != null && wykres == null && krok++ == 1)
@@ -314,6 +319,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Matches(@"Umowa o pracę\s+Nierobotnicze\s+\d", podglad);
 			Assert.DoesNotMatch(@"\d,\d{6}", podglad);
 			Assert.NotNull(wykres);
+			// Wykres (etat i płeć) pokazuje osobę na pół etatu w słupku niepełnozatrudnionych kobiet.
+			Assert.Contains("Niepełnozatrudnieni - kobiety=1", slupki);
 		}
 
 		static System.Collections.Generic.IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }

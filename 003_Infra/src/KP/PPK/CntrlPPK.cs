@@ -149,6 +149,9 @@ namespace Infra.KP.PPK
             // employee rolls back all of them.
             using (ITransakcjaBD tbd = Testy.IoC.DajObiekt<ITransakcjaBD>())
             {
+                // Ponowne naliczenie miesiąca zastępuje wcześniejsze wiersze (jak zmiana wpisu PPK: usunięcie i dopisanie).
+                PPKSkladki.UsunDlaIdPPKRokMiesiacRejestrLp(idPPK, rokMiesiac.Rok, rokMiesiac.Miesiac, rejestrLP);
+                PPKKorekty.UsunDlaIdPPKRokMiesiacRejestrLp(idPPK, rokMiesiac.Rok, rokMiesiac.Miesiac, rejestrLP);
                 // Dla każdej osoby: z umową w miesiącu powstawania wpisu - policz podstawę z ostatniej płacy
                 foreach (var nrEwid in nrPrac)
                 {

@@ -2592,7 +2592,7 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
       this.btnDopisz.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
       this.btnDopisz.Image = global::Infra.KP.Properties.Resources.Dopisywanie;
       this.btnDopisz.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
-      this.btnDopisz.Location = new System.Drawing.Point(549, 25);
+      this.btnDopisz.Location = new System.Drawing.Point(524, 25);
       this.btnDopisz.Name = "btnDopisz";
       this.btnDopisz.Size = new System.Drawing.Size(134, 23);
       this.btnDopisz.TabIndex = 3;
@@ -2605,9 +2605,9 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
       this.btnRezygnacjaOdmowa.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
       this.btnRezygnacjaOdmowa.Image = global::Infra.KP.Properties.Resources.do_archiwum16;
       this.btnRezygnacjaOdmowa.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
-      this.btnRezygnacjaOdmowa.Location = new System.Drawing.Point(830, 25);
+      this.btnRezygnacjaOdmowa.Location = new System.Drawing.Point(805, 25);
       this.btnRezygnacjaOdmowa.Name = "btnRezygnacjaOdmowa";
-      this.btnRezygnacjaOdmowa.Size = new System.Drawing.Size(135, 23);
+      this.btnRezygnacjaOdmowa.Size = new System.Drawing.Size(160, 23);
       this.btnRezygnacjaOdmowa.TabIndex = 19;
       this.btnRezygnacjaOdmowa.Text = "Odmowa / Rezygnacja";
       this.btnRezygnacjaOdmowa.UseVisualStyleBackColor = true;
@@ -2618,7 +2618,7 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
       this.btnEdycjaDanych.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
       this.btnEdycjaDanych.Image = global::Infra.KP.Properties.Resources.Modyfikacja;
       this.btnEdycjaDanych.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
-      this.btnEdycjaDanych.Location = new System.Drawing.Point(690, 25);
+      this.btnEdycjaDanych.Location = new System.Drawing.Point(665, 25);
       this.btnEdycjaDanych.Name = "btnEdycjaDanych";
       this.btnEdycjaDanych.Size = new System.Drawing.Size(135, 23);
       this.btnEdycjaDanych.TabIndex = 8;
@@ -2636,7 +2636,7 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
       this.dbtnNowaZmiana.ContextMenuStrip = this.cmnuNowaZmiana;
       this.dbtnNowaZmiana.Image = global::Infra.KP.Properties.Resources.Add;
       this.dbtnNowaZmiana.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
-      this.dbtnNowaZmiana.Location = new System.Drawing.Point(690, 25);
+      this.dbtnNowaZmiana.Location = new System.Drawing.Point(665, 25);
       this.dbtnNowaZmiana.Name = "dbtnNowaZmiana";
       this.dbtnNowaZmiana.Size = new System.Drawing.Size(135, 23);
       this.dbtnNowaZmiana.SplitMenuStrip = this.cmnuNowaZmiana;

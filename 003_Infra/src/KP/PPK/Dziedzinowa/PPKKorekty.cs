@@ -66,6 +66,13 @@ namespace Infra.KP.PPK
                 Razem(Tekst(idPPK), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
         }
 
+        /// <summary>Usuwa wiersze instytucji za miesiąc z rejestru list płac (ponowne naliczenie miesiąca).</summary>
+        public static void UsunDlaIdPPKRokMiesiacRejestrLp(string idPPK, int rok, int mies, char rejestrLP)
+        {
+            baza.PolBezW("delete from PPKKorekty where IdPPK=@0 AND Rok=@1 AND mies=@2 AND RejestrLP=@3",
+                Razem(Tekst(idPPK), Liczba(rok), Liczba(mies), Znak(rejestrLP)));
+        }
+
         /// <summary>
         /// Przekazane instytucji, a jeszcze nieopodatkowane wiersze osoby do miesiąca włącznie.
         /// </summary>

@@ -22,6 +22,10 @@ namespace Infra.KP.Statystyki.Prezentacja
                 wykres.NazwaKrytPodst = dane.KryteriumPodstawoweNazwa;
                 wykres.NazwaKrytDod = dane.KryteriumDodatkoweNazwa;
                 wykres.Statystyki = statystyki;
+                // Zastępca wykresu nie czyta układu z projektanta (PropBag): serie domyślnego zestawu (etat i płeć)
+                // wiąże z danymi kontrolka przy zmianie zestawu.
+                wykres.SeriaDanych = SeriaDanych.Plec;
+                wykres.SeriaDanych = SeriaDanych.EtatIPlec;
                 okno.Controls.Add(wykres);
                 okno.ShowDialog(oknoRodzica);
             }
