@@ -184,9 +184,11 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void DopisanieAbsencjiPonownieMaTeSamaWysokosc()
 		{
-			// Symbol wpisany, "Dopisz" dwa razy: okno dopisania (to samo, użyte znów) nie jest za drugim razem niższe, grupa "Opieka" nie ucięta bardziej.
+			// Symbol wpisany, "Dopisz" dwa razy: okno dopisania (to samo, użyte znów) nie jest za drugim razem niższe, grupa "Opieka" cała w oknie
+			// (przy pierwszym otwarciu była ucięta o wysokość paska tytułu).
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('KCPA', 'A', 'Absencja karty', 'W')");
 			List<int> wysokosci = new List<int>();
+			int ucieta = 0;
 			Przycisk("toolstripbuttonAbsencje", 1, f =>
 			{
 				if (!(f is KPEKP_ABSENC)) return false;
@@ -200,6 +202,8 @@ namespace Infra.Testy.Jednostkowe
 					Form d = Application.OpenForms.OfType<KPEKP_ABSENC_DopiszA>().FirstOrDefault(o => o.Visible);
 					if (d == null) return;
 					wysokosci.Add(d.ClientSize.Height);
+					Control opieka = d.Controls.Find("grbOpieka", true)[0];
+					if (opieka.Bottom > opieka.Parent.ClientSize.Height) ucieta++;
 					d.Close();
 				};
 				z.Start();
@@ -210,6 +214,7 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.Equal(2, wysokosci.Count);
 			Assert.Equal(wysokosci[0], wysokosci[1]);
+			Assert.Equal(0, ucieta);
 		}
 
 		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik przycisku; okna otwarte po nim (typ, tytuł,

@@ -155,14 +155,15 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Etat, Oper, DataCzas) values (@0, '1', 'T/1', '2024-01-01', 'U', 'UP', '2024-01-01', '001/002', 'TEST', '2024-01-01')",
 				nrEwid, DbType.Int32, 4);
-			// Sposób rozwiązania umowy wybierany w oknie zakończenia.
+			// Sposób rozwiązania umowy wybierany w oknie zakończenia; jego "..." pokazuje sposoby pod nagłówkami (nie nazwami pól).
 			baza.PolBezW("insert into KPSlZUmowy (TypUmowy, Kod, DataZmUstawy, Nazwa) values ('1', @0, '2000-01-01', 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
 			PozycjaMenu poz;
 			MenuProgramu menu = Menu(out poz);
 			Dictionary<Form, DateTime> obsluzone = new Dictionary<Form, DateTime>();
 			List<string> komunikaty = new List<string>();
 			int wierszUmowy = -1;
-			string[] zasloniete = null;
+			string[] zasloniete = null, sposoby = null;
+			bool szukajKlik = false;
 			// Okno otwierane przyciskiem Zakończ: zakończenie umowy z datą i sposobem rozwiązania;
 			// okno, które po kliknięciu nie zamyka się w 5 s, jest zamykane (test nie wisi, komunikaty mówią dlaczego).
 			Timer obsluga = new Timer { Interval = 200 };
@@ -180,6 +181,15 @@ namespace Infra.Testy.Jednostkowe
 					if (obsluzone.TryGetValue(f, out kiedy))
 					{
 						if (DateTime.Now - kiedy > TimeSpan.FromSeconds(5)) { komunikaty.Add("otwarte: " + f.Text); f.Close(); }
+						continue;
+					}
+					if (f is OknoWyboruZSlownikaKP) { sposoby = Ekran.Naglowki(Pole<DataGridView>(f, "grid")); f.Close(); continue; }
+					if (f is KPZATR_UP_ZWOLN && sposoby == null)
+					{
+						// "..." przy sposobie rozwiązania: okno wyboru sposobów (nagłówki jego kolumn).
+						Button szukaj = Pole<Control>(f, "sposobrozwiazProstySlownik").Controls.OfType<Button>().First();
+						if (!szukajKlik) f.BeginInvoke(new Action(() => szukaj.PerformClick()));
+						szukajKlik = true;
 						continue;
 					}
 					if (f is KPZATR_UP_ZWOLN)
@@ -223,6 +233,7 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); obsluga.Dispose(); Application.ThreadException -= bledy; }
 
 			Assert.Equal(0, wierszUmowy);
+			Assert.Equal(new[] { "Kod", "Nazwa", "Podstawa prawna" }, sposoby);
 			Assert.Equal(new string[0], zasloniete);
 			Assert.Equal(new string[0], komunikaty.ToArray());
 			DataTable h = baza.PolDajDT_DA("select DataZmiany, TypZmiany, Etat, KodZwoln from KPKHP where NrEwid=@0 order by DataZmiany", nrEwid, DbType.Int32, 4);
@@ -1088,7 +1099,8 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void KontaktyZOknaEwidencjiOsobowejPokazujaKontaktOsoby()
 		{
-			// "KPEWOS Ewidencja osobowa - okno wyboru" → osoba → Kontakty: siatka pokazuje kontakt osoby, nie właściwości pustej listy.
+			// "KPEWOS Ewidencja osobowa - okno wyboru" → osoba → Kontakty: siatka pokazuje kontakt osoby, nie właściwości pustej listy,
+			// pod nagłówkami kolumn okna (nie nazwami pól XMedia); "Dopisz" przy pierwszym otwarciu okna otwiera dopisanie kontaktu.
 			PozycjaMenu poz;
 			MenuProgramu menu = Menu(out poz);
 			new KPKOP("XKP", nrEwid).Dopisz();
@@ -1096,6 +1108,7 @@ namespace Infra.Testy.Jednostkowe
 				nrEwid.ToString(), DbType.AnsiString, 7, nrEwid, DbType.Int32, 4);
 			poz = menu.DajPozycje().Single(p => p.Opis == "KPEWOS Ewidencja osobowa - okno wyboru");
 			string[] wiersze = null, naglowki = null;
+			string dopisanie = null;
 			bool klik = false;
 			int tyk = 0;
 			Timer zegar = new Timer { Interval = 300 };
@@ -1105,11 +1118,19 @@ namespace Infra.Testy.Jednostkowe
 				Form k = Application.OpenForms.OfType<Infra.XInfra.XKP.XKOPEWOS.FrmXKOPEWOS_KONTAKT>().FirstOrDefault(f => f.Visible);
 				if (++tyk > 60) { zegar.Stop(); k?.Close(); okno?.Close(); return; }
 				if (okno == null) return;
-				if (k != null)
+				Form dm = Application.OpenForms.OfType<Infra.XInfra.FrmXMediaDM>().FirstOrDefault(f => f.Visible);
+				if (dm != null) { dopisanie = dm.Text; dm.Close(); return; }
+				if (k != null && (dopisanie != null || naglowki != null && tyk > 20))
+				{
+					k.Close(); zegar.Stop(); okno.Close(); return;
+				}
+				if (k != null && naglowki == null)
 				{
 					var g = Wszystkie(k).OfType<Infra.Formy.InfraFlexGrid>().First();
 					wiersze = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).Select(i => Convert.ToString(g[i, "Zawartosc"])).ToArray(); naglowki = Ekran.Naglowki(g);
-					k.Close(); zegar.Stop(); okno.Close(); return;
+					Button dopisz = Wszystkie(k).OfType<Infra.Formy.InfraForm5Buttons>().First().BtnDopisz;
+					k.BeginInvoke(new Action(() => dopisz.PerformClick()));
+					return;
 				}
 				if (klik) return;
 				var grid = okno.GridOknoWyboruKP;
@@ -1120,8 +1141,9 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); baza.PolBezW("delete from XMedia where SySlow='XKP' AND NrEwid=@0", nrEwid, DbType.Int32, 4); }
-			Assert.DoesNotContain("AllowNew", naglowki);
+			Assert.Equal(new[] { "Grupa", "Nazwa", "Zawartość", "Nazwisko", "Imię", "Stanowisko", "Poufny" }, naglowki.Where(n => n.Length > 0));
 			Assert.Equal(new[] { "600700800" }, wiersze);
+			Assert.Equal("Kontakt - dopisanie", dopisanie);
 		}
 
 		static IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }

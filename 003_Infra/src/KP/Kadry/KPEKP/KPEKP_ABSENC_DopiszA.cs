@@ -1589,7 +1589,6 @@ namespace Infra.KP.Kadry.KPEKP
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonAnuluj;
             this.ClientSize = new System.Drawing.Size(437, 575);
-            this.ControlBox = false;
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.infraFormExtender);
             this.Controls.Add(this.panel3);
@@ -1597,6 +1596,9 @@ namespace Infra.KP.Kadry.KPEKP
             this.Name = "KPEKP_ABSENC_DopiszA";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "KPEKP_ABSENC_DopiszA";
+            // After Text: set on a form with no text yet, it took the caption away, and Mono, keeping the window's size when
+            // the text brought the caption back, took the caption's height from the client (the group "Opieka" was cut).
+            this.ControlBox = false;
             this.Shown += new System.EventHandler(this.KPEKP_ABSENC_DopiszA_Shown);
             this.groupboxNaglowek.ResumeLayout(false);
             this.groupboxNaglowek.PerformLayout();

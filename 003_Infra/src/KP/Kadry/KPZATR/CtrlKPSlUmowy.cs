@@ -47,7 +47,7 @@ namespace Infra.KP.Kadry.KPZATR
             grid = new DataGridView { Name = "grid", Location = new Point(8, 8), Size = new Size(504, 306), ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, AutoGenerateColumns = false };
             foreach (string k in kolumny)
-                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = k, HeaderText = k, DataPropertyName = k, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = k, HeaderText = tabela.Columns.Contains(k) ? tabela.Columns[k].Caption : k, DataPropertyName = k, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
             grid.DataSource = tabela;
             grid.DoubleClick += (s, e) => Wybierz();
             Controls.Add(grid);

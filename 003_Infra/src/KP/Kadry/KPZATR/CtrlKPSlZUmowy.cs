@@ -45,6 +45,7 @@ namespace Infra.KP.Kadry.KPZATR
                 + " where z.TypUmowy=@0 AND z.DataZmUstawy=(select max(m.DataZmUstawy) from KPSlZUmowy m where m.TypUmowy=z.TypUmowy AND m.Kod=z.Kod AND m.DataZmUstawy<=@1)"
                 + " order by z.Kod", "KPSlZUmowy", kpslzumowyDataSet,
                 TypUmowy.Symbol.ToString(), DbType.StringFixedLength, 1, dataBazowa, DbType.DateTime, 8);
+            KPSlZUmowy.Columns["PodstPrawna"].Caption = "Podstawa prawna";
         }
 
         /// <summary>Okno wyboru sposobu zakończenia umowy obowiązującego w dniu data; zwraca wybrany albo null.</summary>

@@ -116,12 +116,16 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 XKOPEWOSDataSet.XKOPRow wiersz = tabXKOP[i];
                 if (wiersz.SySlow == klucz.SySlow && wiersz.NrEwid == klucz.NrEwid)
                 {
+                    // The contacts controller keys on CurrentChanged, which Mono does not raise for the first row of an empty table.
+                    if (this.bdsXKOP.Position == i) this.bdsXKOP.ResetBindings(false);
                     this.bdsXKOP.Position = i;
                     break;
                 }
             }
             // Named before the person's row was read, the relation gave Mono an empty list of no contacts; named again.
             if (!(this.bdsKontakty.List is DataView)) { this.bdsKontakty.DataMember = ""; this.bdsKontakty.DataMember = "XKOP_XMedia"; }
+            // Bound meanwhile to the persons' list, the grid put the designer's columns out of order; they are set again.
+            this.gridKontakty.ColumnInfo = new ComponentResourceManager(typeof(UcXKOPEWOS_KONTAKT)).GetString("gridKontakty.ColumnInfo");
         }
 
         public void InicjalizujKontrolke(ICtrlXKOPEWOS cntrlXKOPEWOS, ICtrlOknoWybranaOsobaXKOP cntrlWybranaOsoba)
