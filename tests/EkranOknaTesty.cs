@@ -60,7 +60,8 @@ namespace Infra.Testy.Jednostkowe
 		/// <summary>
 		/// Okna pisane tu, utworzone tak jak tworzą je ich wywołania i pokazane: każdy widoczny przycisk i pole tekstowe
 		/// leży całe w oknie i w swoim rodzicu (np. pasek akcji rejestru list płac), podpis przycisku paska mieści się w nim;
-		/// tak samo przycisk szukania listy z ramy (warunki statystyk imiennych); każdy przycisk ma narysowany podpis albo obrazek.
+		/// tak samo przycisk szukania listy z ramy (warunki statystyk imiennych); każdy przycisk ma narysowany podpis albo obrazek;
+		/// okno bez przycisków paska tytułu (składnik umowy) ma całą wysokość obszaru roboczego.
 		/// </summary>
 		[Fact]
 		public void PrzyciskiOkienLezaWOknie()
@@ -86,6 +87,8 @@ namespace Infra.Testy.Jednostkowe
 				() => new Infra.KP.Kadry.KPZATR.KPZATR_UP_NOWA(),
 				() => new Infra.KP.Kadry.KPZATR.OknoWyborOsobKPZATR(Infra.KP.Kadry.KPZATR.CtrlKPZATR.DajUchwyt(upr)),
 				() => new Infra.KP.Statystyki.FrmWarunkiPrezentacjiImienne(upr, new Infra.KP.Statystyki.CntrlKPStatystyki(upr), "XKP"),
+				() => new Infra.KP.Kadry.KPZATR.KPZATR_ANGAZ_SKLADNIK(),
+				() => new Infra.XInfra.FrmXFormyPrawneDM(upr, new Infra.XInfra.CntrlXFormyPrawne(upr)),
 			};
 			List<string> poza = new List<string>();
 			foreach (Func<Form> nowe in okna)

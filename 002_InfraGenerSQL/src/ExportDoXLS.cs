@@ -740,7 +740,6 @@ namespace Infra.GenerSQL
             this.AcceptButton = this.btnWykonaj;
             this.AutoScaleMode = AutoScaleMode.None;
             this.ClientSize = new Size(810, 370);
-            this.ControlBox = false;
             this.Controls.Add(this.pnlGlownyPanel);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.statusStrip);
@@ -750,6 +749,8 @@ namespace Infra.GenerSQL
             this.Name = "ExportDoXLS";
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Export wybranych tabel do  skoroszytów Excel";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Shown += new EventHandler(this.ExportDoXLS_Shown);
             this.statusStrip.ResumeLayout(false);
             this.statusStrip.PerformLayout();

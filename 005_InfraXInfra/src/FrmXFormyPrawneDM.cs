@@ -218,7 +218,6 @@ namespace Infra.XInfra
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.btnAnuluj;
 			this.ClientSize = new System.Drawing.Size(388, 172);
-			this.ControlBox = false;
 			this.Controls.Add(this.groupBox1);
 			this.Controls.Add(this.panel1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -226,6 +225,8 @@ namespace Infra.XInfra
 			this.Name = "FrmXFormyPrawneDM";
 			this.ShowInTaskbar = false;
 			this.Text = "Formy prawne ";
+			// After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+			this.ControlBox = false;
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox1.PerformLayout();
 			this.panel1.ResumeLayout(false);

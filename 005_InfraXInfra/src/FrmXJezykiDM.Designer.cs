@@ -153,7 +153,6 @@ namespace Infra.XInfra
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(497, 108);
-            this.ControlBox = false;
             this.Controls.Add(this.btnAnuluj);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.ifeExtender);
@@ -162,6 +161,8 @@ namespace Infra.XInfra
             this.Name = "FrmXJezykiDM";
             this.ShowInTaskbar = false;
             this.Text = "Słownik języków - ";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             ((System.ComponentModel.ISupportInitialize)(this.txtNazwa)).EndInit();
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();

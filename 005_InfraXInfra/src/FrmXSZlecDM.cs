@@ -21,8 +21,8 @@ namespace Infra.XInfra
 		private readonly TextBox txtSyGrZlec = Pole(2, 20);
 		private readonly TextBox txtSyStan = Pole(3, 20);
 		private readonly TextBox txtSyKth = Pole(4, 20);
-		private readonly DateTimePicker dtpTermin = new DateTimePicker { Left = 150, Top = 12 + 5 * 28, Width = 140, ShowCheckBox = true, Checked = false };
-		private readonly DateTimePicker dtpZamkniecie = new DateTimePicker { Left = 150, Top = 12 + 6 * 28, Width = 140, ShowCheckBox = true, Checked = false };
+		private readonly DateTimePicker dtpTermin = new DateTimePicker { Left = 150, Top = 12 + 5 * 28, Width = 140, Format = DateTimePickerFormat.Short, ShowCheckBox = true, Checked = false };
+		private readonly DateTimePicker dtpZamkniecie = new DateTimePicker { Left = 150, Top = 12 + 6 * 28, Width = 140, Format = DateTimePickerFormat.Short, ShowCheckBox = true, Checked = false };
 		private readonly TextBox txtOpis = Pole(7, 500);
 		private XSZlec modyfikowany = null;
 		private XSZlec wynik = null;

@@ -482,7 +482,6 @@ namespace Infra.XInfra {
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(727, 416);
-            this.ControlBox = false;
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.dgMain);
             this.Controls.Add(this.groupBox1);
@@ -491,6 +490,8 @@ namespace Infra.XInfra {
             this.Name = "FrmXSlMiastDM";
             this.ShowInTaskbar = false;
             this.Text = "Słownik miejscowości - ";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Shown += new System.EventHandler(this.FrmXSlMiastDM_Shown);
             this.VisibleChanged += new System.EventHandler(this.FrmXSlMiastDM_VisibleChanged);
             ((System.ComponentModel.ISupportInitialize)(this.bdsPow)).EndInit();

@@ -283,7 +283,6 @@ namespace Infra.XInfra
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(734, 349);
-            this.ControlBox = false;
             this.Controls.Add(this.toolStripContainer1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
             this.MaximizeBox = false;
@@ -292,6 +291,8 @@ namespace Infra.XInfra
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "Tabela kursów walut - aktualizacja";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Load += new System.EventHandler(this.FrmXTabKursowWalutDM_Load);
             this.Shown += new System.EventHandler(this.FrmXTabKursowWalutDM_Shown);
             this.toolStripContainer1.BottomToolStripPanel.ResumeLayout(false);

@@ -45,7 +45,7 @@ namespace Infra.Testy.Jednostkowe
 			Usun();
 			Sql("insert into XStanKosz (OkresO, SySlow, SyStan, NaStan, Aktywna) values (@0, 'XST', 'TS1', 'Stanowisko testowe', 1)");
 			new XSZlec { okresO = OkresTestu, syZlec = "TZ1", sySlow = "XZL", naZlec = "Zlecenie testowe", syStan = "TS1", IsDonor = false, OpenedDay = new DateTime(2026, 2, 1) }.Dopisz();
-			new XSZlec { okresO = OkresTestu, syZlec = "TZ2", sySlow = "XZL", naZlec = "Bez wykonawców", IsDonor = false, OpenedDay = new DateTime(2026, 2, 1) }.Dopisz();
+			new XSZlec { okresO = OkresTestu, syZlec = "TZ2", sySlow = "XZL", naZlec = "Bez wykonawców", IsDonor = false, OpenedDay = new DateTime(2026, 2, 1), dzTerminWyk = new DateTime(2026, 2, 20) }.Dopisz();
 			new XSZlecWyk { okresO = OkresTestu, syStan = "TS1", syZlec = "TZ1", OpenedDay = new DateTime(2026, 2, 2) }.Dopisz();
 			new XStruSymb(OkresTestu, CntrlXStruSymb.TablicaXSZlec, "SyZlec", "Symbol zlecenia", 9, 2, "rok i numer", "TESTER", DateTime.Now).Dopisz();
 			new XStruSymbCzl { okresO = OkresTestu, tablica = "XSZlec", kolumna = "SyZlec", nrCzl = 1, dlCzl = 4, funkcja = "ROK", znakRozdz = '/', obrazCzl = 'N', defKontr = false }.Dopisz();
@@ -114,21 +114,24 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void KontrahentWpisanyWZmianieZleceniaJestZleceniodawca()
+		public void ZmianaZleceniaPokazujeTerminAKontrahentWpisanyJestZleceniodawca()
 		{
 			// Zmień zlecenie TZ2, w oknie wpisany symbol kontrahenta: lista pokazuje nazwę kontrahenta z jego słownika (kategorii K).
+			// Okno zmiany pokazuje termin wykonania jako datę (długa data w wąskim polu była ucięta do "piątek , 20").
 			// Zmiana zlecenia czyta NFK.dll pod BaseDirectory; domena testów pod Mono ma bazę bez końcowego '/'.
 			AppDomainSetup folder = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
 			if (!folder.ApplicationBase.EndsWith("/")) folder.ApplicationBase += "/";
 			new MenuProgramu(baza, upr, typeof(CntrlXSZlec).Assembly).Inicjuj();
 			new XNagObEw("TZK", 'K', 'N', 99, "Kontrahenci zleceń", "", "", 'A', 20, 20, false, "", "", "", false, false, "XSlKth", "", false, "TESTER", DateTime.Now, "", "TESTER", DateTime.Now, 'D', false).Dodaj();
 			new XSlKth { sySlow = "TZK", syKth = "TZK1", naSkrKth = "Kontrahent zlecenia", syKraj = "PL", oper = "TESTER" }.Dopisz();
+			string termin = null;
 			Timer zegarDM = new Timer { Interval = 200 };
 			zegarDM.Tick += delegate
 			{
 				FrmXSZlecDM dm = Application.OpenForms.OfType<FrmXSZlecDM>().FirstOrDefault();
 				if (dm == null || !dm.Visible || dm.Tag != null) return;
 				dm.Tag = "OK";
+				termin = dm.Controls.OfType<DateTimePicker>().First().Text;
 				((TextBox)typeof(FrmXSZlecDM).GetField("txtSyKth", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dm)).Text = "TZK1";
 				dm.BeginInvoke(new Action(dm.AcceptButton.PerformClick));
 			};
@@ -147,6 +150,7 @@ namespace Infra.Testy.Jednostkowe
 			}
 			finally { zegarDM.Dispose(); }
 			Assert.Contains("TZ2/Kontrahent zlecenia", wiersze);
+			Assert.Equal("20.02.2026", termin);
 		}
 
 		[Fact]

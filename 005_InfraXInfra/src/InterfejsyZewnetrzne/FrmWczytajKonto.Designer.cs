@@ -102,12 +102,13 @@ namespace Infra.XInfra.InterfejsyZewnetrzne
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(617, 73);
-            this.ControlBox = false;
             this.Controls.Add(this.kntKonto);
             this.Controls.Add(this.panel1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "FrmWczytajKonto";
             this.Text = "FrmWczytajKonto";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Load += new System.EventHandler(this.FrmWczytajKonto_Load);
             this.Shown += new System.EventHandler(this.FrmWczytajKonto_Shown);
             this.panel1.ResumeLayout(false);

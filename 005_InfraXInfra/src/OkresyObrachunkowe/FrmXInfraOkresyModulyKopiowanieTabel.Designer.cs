@@ -161,10 +161,11 @@ namespace Infra.XInfra.OkresyObrachunkowe
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(568, 314);
-            this.ControlBox = false;
             this.Controls.Add(this.panel1);
             this.Name = "FrmXInfraOkresyModulyKopiowanieTabel";
             this.Text = "Otwarcie okresu obrachunkowego - kopiowanie tabel";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Load += new System.EventHandler(this.FrmKPXOkresyModulyKopiowanieTabel_Load);
             ((System.ComponentModel.ISupportInitialize)(this.flexGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.bds)).EndInit();

@@ -298,7 +298,6 @@ namespace Infra.XInfra.TabKonwObKonto
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(704, 184);
-            this.ControlBox = false;
             this.Controls.Add(this.infraFormExtender1);
             this.Controls.Add(this.btnAnuluj);
             this.Controls.Add(this.btnOK);
@@ -311,6 +310,8 @@ namespace Infra.XInfra.TabKonwObKonto
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "Ustalenie konwersji";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Load += new System.EventHandler(this.FrmTabKonwObKontoUstalPowiazanie_Load);
             this.Shown += new System.EventHandler(this.FrmTabKonwObKontoUstalPowiazanie_Shown);
             this.groupBox1.ResumeLayout(false);

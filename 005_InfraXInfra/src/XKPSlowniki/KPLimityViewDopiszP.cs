@@ -694,7 +694,6 @@ namespace Infra.XInfra.XKPSlowniki
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       this.CancelButton = this.buttonAnuluj;
       this.ClientSize = new System.Drawing.Size(268, 224);
-      this.ControlBox = false;
       this.Controls.Add(this.groupOpis);
       this.Controls.Add(this.panelButtons);
       this.Controls.Add(this.groupDataZmiany);
@@ -704,6 +703,8 @@ namespace Infra.XInfra.XKPSlowniki
       this.Name = "KPLimityViewDopiszP";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
       this.Text = "KPLimityViewDopiszP";
+      // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+      this.ControlBox = false;
       ((System.ComponentModel.ISupportInitialize)(this.bindingSource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.datazmianyDateEdit)).EndInit();
       this.panelButtons.ResumeLayout(false);

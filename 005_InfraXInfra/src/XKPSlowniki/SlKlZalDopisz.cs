@@ -367,7 +367,6 @@ namespace Infra.XInfra.XKPSlowniki {
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       this.CancelButton = this.buttonAnuluj;
       this.ClientSize = new System.Drawing.Size(576, 198);
-      this.ControlBox = false;
       this.Controls.Add(this.groupOpis);
       this.Controls.Add(this.panelButtons);
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -376,6 +375,8 @@ namespace Infra.XInfra.XKPSlowniki {
       this.Name = "SlKlZalDopisz";
       this.Padding = new System.Windows.Forms.Padding(0, 5, 0, 0);
       this.Text = "SlKlZalDopisz";
+      // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+      this.ControlBox = false;
       ((System.ComponentModel.ISupportInitialize)(this.bindingSource)).EndInit();
       this.panelButtons.ResumeLayout(false);
       this.groupOpis.ResumeLayout(false);

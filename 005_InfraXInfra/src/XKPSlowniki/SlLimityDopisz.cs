@@ -284,7 +284,6 @@ namespace Infra.XInfra.XKPSlowniki
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonAnuluj;
             this.ClientSize = new System.Drawing.Size(617, 205);
-            this.ControlBox = false;
             this.Controls.Add(this.infraFormExtender);
             this.Controls.Add(this.buttonAnuluj);
             this.Controls.Add(this.buttonOK);
@@ -296,6 +295,8 @@ namespace Infra.XInfra.XKPSlowniki
             this.Padding = new System.Windows.Forms.Padding(0, 8, 0, 0);
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "SlLimityDopisz";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.groupOpis.ResumeLayout(false);
             this.groupOpis.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.nazwaTextBox)).EndInit();

@@ -255,7 +255,6 @@ namespace Infra.KP.Slowniki
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonAnuluj;
             this.ClientSize = new System.Drawing.Size(350, 129);
-            this.ControlBox = false;
             this.Controls.Add(this.buttonAnuluj);
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.groupOpis);
@@ -265,6 +264,8 @@ namespace Infra.KP.Slowniki
             this.MinimizeBox = false;
             this.Name = "SlTerminyDopisz";
             this.Text = "Terminy - Dopisz";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.groupOpis.ResumeLayout(false);
             this.groupOpis.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.koddzienNumeric)).EndInit();

@@ -886,7 +886,6 @@ namespace Infra.KP.Kadry.KPPLA
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
             this.ClientSize = new System.Drawing.Size(560, 577);
-            this.ControlBox = false;
             this.Controls.Add(this.btnAnuluj);
             this.Controls.Add(this.groupBox3);
             this.Controls.Add(this.groupBox2);
@@ -900,6 +899,8 @@ namespace Infra.KP.Kadry.KPPLA
             this.Name = "FrmPlaPodatkiEdycja";
             this.ShowInTaskbar = false;
             this.Text = "Kartoteka podatkowa - ";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Load += new System.EventHandler(this.FrmPlaPodatkiEdycja_Load);
             this.Shown += new System.EventHandler(this.FrmPlaPodatkiEdycja_Shown);
             this.panel1.ResumeLayout(false);

@@ -385,10 +385,11 @@ namespace Infra.KP.Kadry.KPZATR
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(772, 514);
-            this.ControlBox = false;
             this.Name = "KPZATR_ANGAZ_DATA";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Angaż: warunki wynagrodzenia na dzień";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.groupDaneDoEdycji.ResumeLayout(false);
             this.groupDaneDoEdycji.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.imionanazwiskoText)).EndInit();

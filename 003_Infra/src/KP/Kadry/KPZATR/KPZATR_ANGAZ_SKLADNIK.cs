@@ -1354,7 +1354,6 @@ namespace Infra.KP.Kadry.KPZATR
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonAnuluj;
             this.ClientSize = new System.Drawing.Size(578, 357);
-            this.ControlBox = false;
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.panel2);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -1362,6 +1361,8 @@ namespace Infra.KP.Kadry.KPZATR
             this.Name = "KPZATR_ANGAZ_SKLADNIK";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Dopisywanie / zmiana składnika umowy";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.groupSkladnikWynagr.ResumeLayout(false);
             this.groupSkladnikWynagr.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.kategoriaText)).EndInit();

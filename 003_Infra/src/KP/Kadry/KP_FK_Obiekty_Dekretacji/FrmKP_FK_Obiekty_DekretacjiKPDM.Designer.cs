@@ -407,7 +407,6 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(694, 359);
-            this.ControlBox = false;
             this.Controls.Add(this.grbKonta);
             this.Controls.Add(this.panel3);
             this.Controls.Add(this.panel2);
@@ -417,6 +416,8 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "Obiekty dekretacji z list płac - ";
+            // After Text: Mono, keeping the window's size when Text brings the caption back, takes its height from the client.
+            this.ControlBox = false;
             this.Load += new System.EventHandler(this.FrmKP_FK_Obiekty_DekretacjiDM_Load);
             this.panel1.ResumeLayout(false);
             this.grbKonta.ResumeLayout(false);
