@@ -1,5 +1,5 @@
 // Testy zadań PPK części 003 (Infra.KP.PPK.CntrlPPK) uruchamianych z menu programu: "PPK: Słownik instytucji PPK"
-// zapisuje instytucję wpisaną w siatce, "PPK: Uczestnicy PPK" pokazuje uczestnika instytucji z jego zdarzeniem
+// zapisuje instytucję wpisaną w siatce (i jej zaznaczenie "Aktywna" przy Zapisz bez wyjścia z wiersza), "PPK: Uczestnicy PPK" pokazuje uczestnika instytucji z jego zdarzeniem
 // i cały tekst przycisku "Odmowa przystąpienia" obok jego obrazka;
 // oraz zasady PPK: status uczestnika wg zdarzenia i daty domyślne (pierwsza wpłata, wznowienie wpłat co 4 lata od 2019).
 // Wiersze własne testu: instytucja o losowym identyfikatorze T..., osoba 900741. Okna potrzebują ekranu (Xvfb).
@@ -93,6 +93,18 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, dt.Rows.Count);
 			Assert.Equal("Instytucja testowa", dt.Rows[0][0]);
 			Assert.Equal("U/1", dt.Rows[0][1]);
+			// Zapisana instytucja: zaznaczenie "Aktywna" i Zapisz bez wyjścia z wiersza.
+			Uruchom<FrmPPK>("PokazSlownik", okno =>
+			{
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				DataGridViewRow w = siatka.Rows.Cast<DataGridViewRow>().Single(r => id.Equals(r.Cells["IdPPK"].Value));
+				siatka.CurrentCell = w.Cells["Aktywny"];
+				siatka.BeginEdit(true);
+				((IDataGridViewEditingCell)siatka.CurrentCell).EditingCellFormattedValue = true;
+				siatka.NotifyCurrentCellDirty(true);
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+			});
+			Assert.Equal(1, baza.PolDajInt("select count(*) from XFirmaCechyPPK where IdPPK=@0 and Aktywny=1", id, DbType.AnsiString, id.Length));
 		}
 
 		[Fact]

@@ -1,7 +1,7 @@
 // Test zadania "Raporty płacowe" części 003 (Infra.KP.RaportyPlacowe.CntrlRaportyPlacowe.KPPLA_RAPORTY_R4): start
 // programu (MenuProgramu) otwiera okno wykazu raportów z definicją zapisaną w bazie; raport z kolumną składnika i kolumną
-// wyrażenia K1*2, wybrany w wykazie na marzec (rok własnego okresu), przyciskiem Drukuj daje podgląd z wierszami osoby:
-// suma składnika z listy płac i wyrażenie podwojone. Wiersze własne: osoba 900983, składnik T9983, raporty testu.
+// wyrażenia K1*2 i kolumną tekstu, wybrany w wykazie na marzec (rok własnego okresu), przyciskiem Drukuj daje podgląd z wierszami osoby:
+// suma składnika z listy płac, wyrażenie podwojone i tekst kolumny. Wiersze własne: osoba 900983, składnik T9983, raporty testu.
 using System;
 using System.Data;
 using System.Linq;
@@ -52,6 +52,7 @@ namespace Infra.Testy.Jednostkowe
 			var kolumny = new DSRaportyPlacoweDefinicja().KPRaportyKolumny;
 			kolumny.AddKPRaportyKolumnyRow(1, "S", "T9983", "Składnik");
 			kolumny.AddKPRaportyKolumnyRow(2, "O", "K1*2", "Podwójnie");
+			kolumny.AddKPRaportyKolumnyRow(3, "T", "Uwaga testu", "Tekst");
 			return cntrl.DopiszDefinicjeRaportu(tytul, false, kolumny).nrRaportu;
 		}
 
@@ -112,6 +113,7 @@ namespace Infra.Testy.Jednostkowe
 			string[] wydruk = podglad.Split('\n');
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("T9983") && System.Text.RegularExpressions.Regex.IsMatch(l, @"125[.,]50"));
 			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Podwójnie") && System.Text.RegularExpressions.Regex.IsMatch(l, @"251[.,]00"));
+			Assert.Contains(wydruk, l => l.Contains("Raportowa") && l.Contains("Tekst") && l.Contains("Uwaga testu"));
 		}
 
 		[Fact]

@@ -55,11 +55,11 @@ namespace Infra.KP.RaportyPlacowe
                         base.poleWartosci.Text = wartosc.ToString();
                         break;
                     default:
-                        // A non-text column expects a boxed decimal here; any other boxed type
-                        // (int, double) makes the cast throw. "0.00" always gives two places, e.g.
-                        // 1234.5 becomes "1234.50", and the digit separator follows the current
-                        // culture.
-                        base.poleWartosci.Text = ((decimal)wartosc).ToString("0.00");
+                        // A non-text column shows a decimal with "0.00" (two places, e.g. 1234.5
+                        // becomes "1234.50", the digit separator following the current culture).
+                        // In the monthly layout every column is a sum column, while a text or
+                        // employment-fraction row holds a string: it is shown as it is.
+                        base.poleWartosci.Text = wartosc is decimal ? ((decimal)wartosc).ToString("0.00") : wartosc.ToString();
                         break;
                 }
         }
