@@ -107,13 +107,19 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, baza.PolDajInt("select count(*) from XFirmaCechyPPK where IdPPK=@0 and Aktywny=1", id, DbType.AnsiString, id.Length));
 		}
 
-		[Fact]
-		public void UczestnicyPokazujaUczestnikaInstytucji()
+		/// <summary>Instytucja testu i jej uczestnik 900741 z rejestracją (zgłoszoną albo nie).</summary>
+		void Uczestnik(int zgloszono)
 		{
 			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900741, 'Oszczędna', 'Ewa')");
 			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
-				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 1)", id, DbType.AnsiString, id.Length);
+				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, @1)", id, DbType.AnsiString, id.Length, zgloszono, DbType.Int32, 4);
+		}
+
+		[Fact]
+		public void UczestnicyPokazujaUczestnikaInstytucji()
+		{
+			Uczestnik(1);
 			DSPPK ds = null;
 			string[] wiersze = null, naglowki = null, zdarzenia = null;
 			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
@@ -142,10 +148,7 @@ namespace Infra.Testy.Jednostkowe
 		public void PrzyciskOdmowyMiesciTekstObokObrazka()
 		{
 			// Niezgłoszona rejestracja: przycisk "Odmowa przystąpienia" - tekst nie wchodzi pod obrazek i przycisk nie zachodzi na sąsiednie.
-			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
-			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900741, 'Oszczędna', 'Ewa')");
-			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
-				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 0)", id, DbType.AnsiString, id.Length);
+			Uczestnik(0);
 			Button odmowa = null;
 			System.Drawing.Rectangle[] inne = null;
 			int tekst = 0;
@@ -166,10 +169,7 @@ namespace Infra.Testy.Jednostkowe
 		public void EksportZdarzenPokazujeNaglowkiKolumn()
 		{
 			// Uczestnicy PPK → Import / Eksport → Eksport zdarzeń do pliku…: niezgłoszona rejestracja z podpisanymi kolumnami.
-			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
-			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 900741, 'Oszczędna', 'Ewa')");
-			baza.PolBezW("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, Aktywny, Zgloszono)"
-				+ " values (900741, @0, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 0, 1, 0)", id, DbType.AnsiString, id.Length);
+			Uczestnik(0);
 			string[] naglowki = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
