@@ -30,6 +30,28 @@ CREATE TABLE IF NOT EXISTS KPKUPiC (
     PRIMARY KEY (TypUmowy, NrEwid, NrUmowy)
 );
 
+-- Usunięcie umowy (CtrlKPZATR_UP.WywolanieKPZATR_UP_USUN usuwa okresy ubezpieczeń i wiersz KPKUPiC) usuwa, jak zapowiada
+-- jego pytanie, dane związane z umową: historię i aneksy, dane umowy, limity absencji, kary, nagrody, badania, kursy BHP,
+-- warunki szczególne, przydziały i składniki płacy umowy (nowa umowa osoby dostaje znów ten numer).
+DELIMITER //
+CREATE OR REPLACE TRIGGER KPKUPiCUsuniecie AFTER DELETE ON KPKUPiC FOR EACH ROW
+BEGIN
+    DELETE FROM KPKHP WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKUPiCDaneUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPLimityAbsPrac WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKOPKary WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKOPNagrody WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKOPBadania WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKOPKursBHP WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKOPWarunkiSzczegolne WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKUPiCStKosz WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKUPiCSlowSO WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKUPiCSklZUS WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPKUPlace WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    DELETE FROM KPStaleSkladniki WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+END //
+DELIMITER ;
+
 -- Absencje (KPAbsenc): numer absencji kolejny w osobie i typie umów.
 CREATE TABLE IF NOT EXISTS KPAbsenc (
     TypUmowy char(1) NOT NULL,

@@ -119,6 +119,7 @@ namespace Infra.XInfra
 			if (bank == null) return;
 			cntrl.Aktualizacja(bank, this);
 			Wczytaj();
+			bdsBanki.Position = bdsBanki.Find("TKursuBank", bank.tKursuBank);
 		}
 
 		private void Wybierz()

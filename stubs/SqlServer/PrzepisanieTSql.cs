@@ -21,6 +21,7 @@
 //   [EXEC] sp_configure 'opcja', n             -> CALL sp_configure('opcja', n);
 //   RECONFIGURE                                -> DO 0 (nothing to apply)
 //   sys.configurations                         -> configurations
+//   @@ROWCOUNT                                 -> ROW_COUNT()
 // sp_configure and the table configurations are in 020_konfiguracja.sql.
 // GETDATE(), LEN(), CHARINDEX(), STR() are stored functions (000_funkcje.sql); [nazwa] is read
 // by MariaDB itself in MSSQL mode.
@@ -295,6 +296,12 @@ namespace Stubs.SqlServer
 				// PRIMARY KEY CLUSTERED / NONCLUSTERED: rodzaju indeksu MariaDB nie zna.
 				if (x.Jest("CLUSTERED") || x.Jest("NONCLUSTERED"))
 					continue;
+				// @@ROWCOUNT: liczbę wierszy poprzedniego polecenia MariaDB podaje funkcją ROW_COUNT().
+				if (x.Jest("@@ROWCOUNT"))
+				{
+					w.Add(new Wezel(Rodzaj.Nazwa, "ROW_COUNT()"));
+					continue;
+				}
 				// DROP TRIGGER x: wyzwalacz SQL Server na kilka zdarzeń to w MariaDB trzy (x_I, x_U, x_D).
 				int t = Nastepny(l, i + 1);
 				if (x.Jest("DROP") && t < l.Count && l[t].Jest("TRIGGER") && Nastepny(l, t + 1) < l.Count && !l[Nastepny(l, t + 1)].Jest("IF"))

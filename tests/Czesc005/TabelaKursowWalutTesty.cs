@@ -189,12 +189,13 @@ namespace Infra.Testy.Jednostkowe
 		public void PobierzKursyZSerweraWpisujeKursySrednieDnia()
 		{
 			baza.PolBezW("insert into XWykazWalut (SyWaluty, NaWaluty, JePrzelicz, Aktywny) values ('TQX', 'Waluta testowa', 1, @0)", true, DbType.Boolean, 1);
-			new XTabKursowBanki(OkresTestu, "TKS", '2', "KOD", "Kursy średnie", null, "", null, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			// tabela banku za TKW: po zapisie aktualizacji okno zostaje przy niej
+			new XTabKursowBanki(OkresTestu, "TKZ", '2', "KOD", "Kursy średnie", null, "", null, "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
 			File.WriteAllLines(Path.Combine(UslugaLokalna.Katalog("KursyWalut"), "KursySrednie.txt"), new[] { DateTime.Today.ToString("yyyy-MM-dd") + ";TQX;4.3100" });
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXTabKursowWalut).Assembly);
 			menu.Inicjuj();
 			UstawOkres();
-			string[] wiersze = null;
+			string[] wiersze = null, zapisane = null;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 200 };
 			zegar.Tick += delegate
@@ -205,7 +206,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					krok = 1;
 					DataGridView banki = (DataGridView)okno.Controls.Find("dgBanki", true)[0];
-					banki.CurrentCell = banki.Rows.Cast<DataGridViewRow>().Single(w => Convert.ToString(w.Cells[0].FormattedValue) == "TKS").Cells[0];
+					banki.CurrentCell = banki.Rows.Cast<DataGridViewRow>().Single(w => Convert.ToString(w.Cells[0].FormattedValue) == "TKZ").Cells[0];
 					okno.BeginInvoke(new Action(() => Przycisk(okno, "&Aktualizacja kursów").PerformClick()));
 				}
 				else if (krok == 1 && dm != null)
@@ -217,7 +218,12 @@ namespace Infra.Testy.Jednostkowe
 				{
 					krok = 3;
 					wiersze = Ekran.Wiersze(dm.Controls.Find("dg", true)[0]);
-					dm.Close();
+					dm.BeginInvoke(new Action(() => ((Button)dm.Controls.Find("btnOK", true)[0]).PerformClick()));
+				}
+				else if (krok == 3 && dm == null)
+				{
+					krok = 4;
+					zapisane = Ekran.Wiersze(okno.Controls.Find("dgKursy", true)[0]);
 					okno.Close();
 				}
 			};
@@ -225,6 +231,8 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXTabKursowWalut)), null); }
 			finally { zegar.Dispose(); }
 			Assert.Contains("TQX|Waluta testowa|1|4,3100|", wiersze);
+			// OK zapisuje kursy; okno tabel pokazuje je przy tej samej tabeli banku
+			Assert.Contains(DateTime.Today.ToString("dd.MM.yyyy") + "|TQX|Waluta testowa|1|0,0000|0,0000|4,3100|", zapisane);
 		}
 
 		static Button Przycisk(Control c, string tekst)

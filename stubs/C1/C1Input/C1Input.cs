@@ -105,7 +105,7 @@ namespace C1.Win.C1Input
 				case FormatTypeEnum.MediumTime: return "hh:mm tt";
 				case FormatTypeEnum.ShortTime: return "t";
 				case FormatTypeEnum.ShortDateShortTime: return "g";
-				case FormatTypeEnum.ExtendedDate: return "F";
+				case FormatTypeEnum.ExtendedDate: return "d";
 				default: return null;
 			}
 		}

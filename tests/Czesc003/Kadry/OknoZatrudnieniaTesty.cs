@@ -163,6 +163,7 @@ namespace Infra.Testy.Jednostkowe
 			List<string> komunikaty = new List<string>();
 			int wierszUmowy = -1;
 			string[] zasloniete = null, sposoby = null;
+			string data = null;
 			bool szukajKlik = false;
 			// Okno otwierane przyciskiem Zakończ: zakończenie umowy z datą i sposobem rozwiązania;
 			// okno, które po kliknięciu nie zamyka się w 5 s, jest zamykane (test nie wisi, komunikaty mówią dlaczego).
@@ -174,7 +175,9 @@ namespace Infra.Testy.Jednostkowe
 					if (f.GetType().Name == "MessageBoxForm")
 					{
 						komunikaty.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f));
-						f.Close();
+						// Pytanie o świadectwo pracy (umowa bez numeru świadectwa): odpowiedź Tak.
+						Button tak = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+						if (f.Text == "Świadectwo pracy" && tak != null) tak.PerformClick(); else f.Close();
 						continue;
 					}
 					DateTime kiedy;
@@ -196,6 +199,7 @@ namespace Infra.Testy.Jednostkowe
 					{
 						zasloniete = new[] { "datarozwDateEdit", "sposobrozwiazProstySlownik" }.Where(n => !Widoczna(Pole<Control>(f, n))).ToArray();
 						Pole<Infra.Formy.InfraDateEdit>(f, "datarozwDateEdit").Value = new DateTime(2024, 6, 30);
+						data = Pole<Infra.Formy.InfraDateEdit>(f, "datarozwDateEdit").Text;
 						Pole<Infra.Formy.ProstySlownikKontrolka>(f, "sposobrozwiazProstySlownik").Wartosc = Infra.KP.Slowniki.KPSlZUmowy.DajNajmlodszyObiektDoDaty('1', "Z" + nrEwid, new DateTime(2024, 6, 30));
 						Kliknij(f, "buttonOK");
 					}
@@ -235,7 +239,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(0, wierszUmowy);
 			Assert.Equal(new[] { "Kod", "Nazwa", "Podstawa prawna" }, sposoby);
 			Assert.Equal(new string[0], zasloniete);
-			Assert.Equal(new string[0], komunikaty.ToArray());
+			Assert.Equal("30.06.2024", data); // data rozwiązania cała w polu (nie długa data z godziną)
+			Assert.Equal(new[] { "Świadectwo pracy: Czy zamierzasz wystawić świadectwo pracy po tej umowie?" }, komunikaty.ToArray());
+			Assert.Equal("T/1", baza.PolDajStr("select NrUmSwiadPr from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4));
 			DataTable h = baza.PolDajDT_DA("select DataZmiany, TypZmiany, Etat, KodZwoln from KPKHP where NrEwid=@0 order by DataZmiany", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "U 001/002", "Z  Z" + nrEwid }, h.Rows.Cast<DataRow>().Select(r => r["TypZmiany"] + " " + r["Etat"] + (r["KodZwoln"] == DBNull.Value ? "" : " " + r["KodZwoln"])).ToArray());
 			Assert.Equal(new DateTime(2024, 6, 30), baza.PolDajDateTime("select DataZakoncz from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4));
@@ -337,6 +343,25 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void UsuniecieUmowyUsuwaJejHistorieILimity()
+		{
+			// Usuń w oknie umów, Tak na pytanie ("usunięcie wszystkich danych związanych z tą umową: ... limity absencji"):
+			// bez historii umowy i jej limitów (nowa umowa osoby dostaje znów numer T/1 i pokazywała cudzą historię).
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Etat, Oper, DataCzas) values (@0, '1', 'T/1', '2024-01-01', 'U', 'UP', '2024-01-01', '001/002', 'TEST', '2024-01-01')", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKOP (SySlow, NrEwid, StatusUm) values ('XKP', @0, 'P')", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPLimityAbsPrac (NrEwid, Rok, TypUmowy, NrUmowy, PodstDodat, KodSkl, DataUprawn, LpZapisu, LimitDni) values (@0, 2024, '1', 'T/1', 'P', 'UW', '2024-01-01', 1, 20)", nrEwid, DbType.Int32, 4);
+			List<string> k = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				try { Pole<Button>(umowy, "buttonUsun").PerformClick(); } finally { umowy.Close(); }
+			}, f => false);
+			Assert.True(k.Count == 1 && k[0].Contains("anulowanie umowy podstawowej"), string.Join(" | ", k));
+			Assert.Equal(0, baza.PolDajInt("select (select count(*) from KPKUPiC where NrEwid=@0) + (select count(*) from KPKHP where NrEwid=@0) + (select count(*) from KPLimityAbsPrac where NrEwid=@0)", nrEwid, DbType.Int32, 4));
+		}
+
+		[Fact]
 		public void OknoDokumentowUmowyPokazujePodpisyKolumn()
 		{
 			// Dokument umowy T/1 w oknie z przycisku Dokumenty okna umów: siatka pod podpisami, bez pól klucza osoby i umowy.
@@ -405,8 +430,11 @@ namespace Infra.Testy.Jednostkowe
 				{
 					if (f.GetType().Name == "MessageBoxForm")
 					{
-						komunikaty.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f));
-						f.Close();
+						string tekst = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string;
+						komunikaty.Add(f.Text + ": " + tekst);
+						// Pytanie o usunięcie umowy: odpowiedź Tak.
+						Button tak = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+						if (tak != null && tekst != null && tekst.StartsWith("Czy decydujesz się na anulowanie umowy")) tak.PerformClick(); else f.Close();
 						continue;
 					}
 					DateTime kiedy;

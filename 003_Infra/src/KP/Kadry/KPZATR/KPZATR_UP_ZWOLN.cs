@@ -203,8 +203,8 @@ namespace Infra.KP.Kadry.KPZATR {
 
             bool swiadectwo = false;
             // The certificate question is asked only when the loaded contract has no certificate
-            // number, either empty or "0". Otherwise no certificate is requested.
-            if (kpKUPiC.nrUmSwiadPr == "" || kpKUPiC.nrUmSwiadPr == "0") {
+            // number, either empty (NULL in the table) or "0". Otherwise no certificate is requested.
+            if (String.IsNullOrEmpty(kpKUPiC.nrUmSwiadPr) || kpKUPiC.nrUmSwiadPr == "0") {
                 swiadectwo = OknaDialogowe.QuestionSzablon("Czy zamierzasz wystawić świadectwo pracy po tej umowie?", "Świadectwo pracy") == DialogResult.Yes;
             }
             if (swiadectwo) {
