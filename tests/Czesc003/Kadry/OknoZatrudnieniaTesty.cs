@@ -858,10 +858,12 @@ namespace Infra.Testy.Jednostkowe
 		public void OknoUmowCywilnoprawnychDopisujeRateUmowy()
 		{
 			// Umowa cywilnoprawna osoby (typ 2) od 15.01.2024, wypłata 10. dnia co miesiąc. Okno umów cywilnoprawnych ją pokazuje;
-			// Wzór płac i rachunki, w nim Nowa rata: rachunek 10.02.2024 (sobota) cofnięty na piątek 9.02.2024, w siatce i w bazie.
+			// Wzór płac i rachunki, w nim Nowa rata: rachunek 10.02.2024 (sobota) cofnięty na piątek 9.02.2024, w siatce i w bazie;
+			// następne raty co miesiąc, a rachunek wybrany w siatce zostaje wybrany po Nowej racie.
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataUmowyDo, StatusZatrudn, DzienWypl, IloscRatUC, IlMcyPowt, Oper, DataCzas)"
 				+ " values ('2', @0, 'C/1', 'P', 'UZ', '2024-01-15', '2024-12-31', 'Z', 10, 11, 1, 'TEST', '2024-01-01')", nrEwid, DbType.Int32, 4);
 			string[] umowy = null, rachunki = null;
+			int wybrany = -1;
 			List<string> komunikaty;
 			Action<CtrlKPZATR, OknoWyborOsobKPZATR> start = (c, okno) =>
 			{
@@ -879,7 +881,13 @@ namespace Infra.Testy.Jednostkowe
 				if (!(f is Infra.KP.Kadry.KPZATR_UC_UMOWA.FrmKPZATR_UC_UMOWA)) return false;
 				Button rata = Wszystkie(f).OfType<Button>().Single(b => b.Text == "Nowa rata");
 				rata.PerformClick();
-				rachunki = Pole<DataGridView>(f, "dgvRachunki").Rows.Cast<DataGridViewRow>().Where(w => w.DataBoundItem is DataRowView)
+				rata.PerformClick();
+				// Rachunek wybrany w siatce zostaje wybrany po akcji okna (po odświeżeniu był wybrany pierwszy).
+				DataGridView dgv = Pole<DataGridView>(f, "dgvRachunki");
+				dgv.CurrentCell = dgv.Rows[1].Cells.Cast<DataGridViewCell>().First(k => k.Visible);
+				rata.PerformClick();
+				wybrany = dgv.CurrentRow.Index;
+				rachunki = dgv.Rows.Cast<DataGridViewRow>().Where(w => w.DataBoundItem is DataRowView)
 					.Select(w => ((DateTime)((DataRowView)w.DataBoundItem)["DataRachunku"]).ToString("yyyy-MM-dd")).ToArray();
 				f.Close();
 				return true;
@@ -894,8 +902,9 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
 			Assert.Equal(new[] { "2 C/1" }, umowy);
-			Assert.Equal(new[] { "2024-02-09" }, rachunki);
-			Assert.Equal(new[] { "C/1 2024-02-09 0" }, r.Rows.Cast<DataRow>().Select(w => w["NrUmowy"] + " " + ((DateTime)w["DataRachunku"]).ToString("yyyy-MM-dd") + " " + w["NrRachunku"]).ToArray());
+			Assert.Equal(new[] { "2024-02-09", "2024-03-08", "2024-04-10" }, rachunki);
+			Assert.Equal(1, wybrany);
+			Assert.Equal("C/1 2024-02-09 0", r.Rows.Cast<DataRow>().Select(w => w["NrUmowy"] + " " + ((DateTime)w["DataRachunku"]).ToString("yyyy-MM-dd") + " " + w["NrRachunku"]).First());
 		}
 
 		[Fact]

@@ -31,7 +31,7 @@ namespace Infra.Testy.Jednostkowe
 		readonly DostepBd baza = Baza.Dostep();
 		static readonly int los = new Random().Next(100, 999);
 		readonly int nrEwid = 970000 + los;
-		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, system = "TS" + los, tytulZus = "T" + los;
+		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, zasilek = "TLZZ" + los, system = "TS" + los, tytulZus = "T" + los;
 		bool listaTestu, firmaTestu;
 		// Komunikat, którego test nie oczekuje (np. po Generuj albo Oblicz), zamyka strażnik, zamiast zawiesić przebieg testów.
 		readonly List<string> komunikaty = new List<string>();
@@ -70,16 +70,16 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS" })
+			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc" })
 				Sql("delete from " + t + " where NrEwid=@0", P(nrEwid));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
 			Sql("delete from KPAlgorytmy where IdAlgorytmu=@0", P(nrEwid));
 			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
-			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
+			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0 OR WzorzecLP=@1", P(wzorzec, "TA" + los));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
-			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP in ('C', 'P') AND RokObrach=2010 AND McObrach=12 AND (NrListy=@0 OR TytulListy=@1)", P(900 + los, "Nowa lista testu " + los));
+			Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP in ('C', 'P') AND RokObrach in (2010, 2026) AND McObrach=12 AND (NrListy=@0 OR TytulListy=@1)", P(900 + los, "Nowa lista testu " + los));
 			if (listaTestu) Sql("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=2010 AND McObrach=12 AND NrListy=1 AND TytulListy='Test'");
 		}
 
@@ -387,6 +387,44 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Matches(skladnikGodzin + @"\s+(Nadgodziny\s+)?750[.,]00", podglad);
 			Assert.Matches(skladnikStaly + @"\s+(Płaca zasadnicza\s+)?5[ ,.\u00a0]?000[.,]00", podglad);
 			Assert.Matches(@"Razem\D*5[ ,.\u00a0]?750[.,]00", podglad);
+		}
+
+		[Fact]
+		public void GenerowanieWgWzorcaWyplacaZasilekZKartotekiZasilkowej()
+		{
+			// Zasiłek kartoteki zasiłkowej (z absencji, do wypłaty na liście 2026/12): Generuj wg wzorca z zasiłkami z rejestru
+			// przenosi go na listę z kwotą zasiłku i zapisuje w kartotece numer listy.
+			Sql("update KPWyplatyWzorce set JakZSZ='1' where WzorzecLP=@0", P(wzorzec));
+			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl, SyWaluty) values (@0, 'Z', 'Zasiłek', 'ZM', 'PLN')", P(zasilek));
+			Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1)", P(wzorzec, zasilek));
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2026, 12, @0, 'Zasiłki testu', 0, '2026-12-31', @1, 'PLN')", P(900 + los, wzorzec));
+			Sql("insert into KPAbsenc (TypUmowy, NrEwid, NrAbsencji, NrUmowy, PodstDodat, KodAbsencji, DataOd, DataDo, NrDokumentu) values ('1', @0, 1, 'U1', 'P', 'CH', '2026-12-01', '2026-12-31', '')", P(nrEwid));
+			Sql("insert into KPZasChor (TypUmowy, NrEwid, NrZasilku, NrUmowy, PodstDodat, OkrZasOd, OkrZasDo, NrAbsencji, KodZasilku, DniKalend, CzyKorekta, KwotaZasilku, RokMcLPAbs, RokMcLPZas, NrListyAbs, NrListyZas)"
+				+ " values ('1', @0, 1, 'U1', 'P', '2026-12-01', '2026-12-31', 1, @1, 31, 0, 1500, '202612', '202612', 0, 0)", P(nrEwid, zasilek));
+			Uprawnienia upr = Prawa();
+			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+			bool wygenerowano = false;
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowanieLP okno in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => o.Visible).ToArray())
+				{
+					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
+					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
+					wygenerowano = osoby.CheckedItems.Count == 1;
+					okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
+					if (okno.Visible) okno.Close();
+				}
+			};
+			zegar.Start();
+			using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2026, 12), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2026, 12, 900 + los) })
+			{
+				rejestr.Show();
+				try { rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Generuj wg wzorca").PerformClick(); } finally { zegar.Dispose(); }
+			}
+			Assert.True(wygenerowano, string.Join("; ", komunikaty));
+			Assert.Equal(1500m, KPWyplatySkladniki.DajObiektyDlaSkladnika(1, 'P', new RokMiesiac(2026, 12), 900 + los, nrEwid, zasilek)?.Sum(s => s.wartoscLP ?? 0));
+			Assert.Equal(900 + los, baza.PolDajInt("select NrListyZas from KPZasChor where NrEwid=@0", P(nrEwid)));
 		}
 
 		/// <summary>Tekst podglądu wydruku (FrmWydruk) pokazanego przez akcję; okno parametrów wydruku zatwierdza OK.</summary>

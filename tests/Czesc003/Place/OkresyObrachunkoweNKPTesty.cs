@@ -5,6 +5,7 @@
 // Wiersze własne testu: okres firmy o losowym numerze z roku 17xx (bez poprzedniego okresu, więc bez kopiowania
 // tabel) oraz, gdy ich brak, okres NKP bieżącego okresu firmy z miesiącami 1999. Zasada miesiąca obrachunkowego
 // (wykaz składników stałych i listy płac): pierwszy otwarty miesiąc okresu firmy, w zamkniętym okresie - ostatni.
+// Otwarcie okresu z poprzednim okresem firmy kopiuje jego słowniki (zakłady, stanowiska kosztów) z liczbą wierszy.
 // Okna potrzebują ekranu (Xvfb).
 using System;
 using System.Data;
@@ -28,8 +29,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPOkresySprawRaporty", "KPOkresySprawozdawcze", "XOkresyModuly", "XOkresy" })
-				baza.PolBezW("delete from " + t + " where OkresO=@0", okres, DbType.Int32, 4);
+			foreach (string t in new[] { "KPOkresySprawRaporty", "KPOkresySprawozdawcze", "XOkresyModuly", "XZaklady", "XStanKosz", "XOkresy" })
+				baza.PolBezW("delete from " + t + " where OkresO in (@0, @1)", okres, DbType.Int32, 4, okres + 1, DbType.Int32, 4);
 		}
 
 		Uprawnienia Prawa()
@@ -84,6 +85,46 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(0, Convert.ToInt32(mies.Rows[0]["Mies"]));
 			Assert.Equal(Enumerable.Range(1, 12), mies.Rows.Cast<DataRow>().Skip(1).Select(r => Convert.ToInt32(r["Mies"])));
 			Assert.Throws<ArgumentException>(() => new CntrlKPOkresyObrachunkowe(Prawa()).OtworzOkresNKP(okres, null));
+		}
+
+		[Fact]
+		public void OtwarcieOkresuKopiujeZakladyIStanowiskaKosztowPoprzedniego()
+		{
+			// Okres z poprzednim okresem firmy (dwa kolejne lata 15xx; zakład i stanowisko kosztów pierwszego): "Otwórz okres"
+			// kopiuje słowniki poprzedniego; okno kopiowania pokazuje przy tabeli "Zakończono" i liczbę wierszy (kopie zakładów,
+			// stanowisk kosztów i struktur kończyły się "Błąd": ich zapytanie zwraca liczbę wierszy przez @@ROWCOUNT).
+			int rok = 1500 + okres % 100 * 2;
+			for (int i = 0; i < 2; i++)
+				baza.PolBezW("insert into XOkresy (OkresO, DataOd, DataDo, Opis) values (@0, @1, @2, 'ROK TESTOWY KOPII')",
+					okres + i, DbType.Int32, 4, new DateTime(rok + i, 1, 1), DbType.DateTime, 8, new DateTime(rok + i, 12, 31), DbType.DateTime, 8);
+			baza.PolBezW("insert into XZaklady (OkresO, SySlow, SyZak, NaZak) values (@0, 'XSZ', 'ZK13', 'ZAKLAD KOPII')", okres, DbType.Int32, 4);
+			baza.PolBezW("insert into XStanKosz (OkresO, SySlow, SyZak, SyStan, NaStan) values (@0, 'XSK', 'ZK13', 'SK13', 'STANOWISKO KOPII')", okres, DbType.Int32, 4);
+			System.Collections.Generic.Dictionary<string, string> kopie = null;
+			Timer kopiowanie = new Timer { Interval = 200 };
+			kopiowanie.Tick += (s, e) =>
+			{
+				Form kop = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmKPXOkresyModulyKopiowanieTabel");
+				if (kop == null || kop.Controls.OfType<Label>().Single().Text != "Kopiowanie zakończone") return;
+				kopie = kop.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+					.ToDictionary(r => r.Cells[0].FormattedValue.ToString(), r => r.Cells[1].FormattedValue + " " + r.Cells[2].FormattedValue);
+				kop.Close();
+			};
+			kopiowanie.Start();
+			try
+			{
+				Uruchom<FrmKPXOkresyModuly>("OkresyObrachunkoweNKP", okno =>
+				{
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DSXOkresyModulyMod.XOkresyModulyRow)((DataRowView)r.DataBoundItem).Row).XOOkresO == okres + 1).Cells[0];
+					okno.Controls.OfType<Button>().Single(b => b.Text == "Otwórz okres").PerformClick();
+				});
+			}
+			finally { kopiowanie.Dispose(); }
+			Assert.NotNull(kopie);
+			Assert.Equal("Zakończono Skopiowano 1 rekordów", kopie["Zakłady (XZaklady)"]);
+			Assert.Equal("Zakończono Skopiowano 1 rekordów", kopie["Stanowiska kosztów (XStanKosz)"]);
+			Assert.Equal("Zakończono Skopiowano 0 rekordów", kopie["Struktury organizacyjne (XSOWykaz, XSOModel, XSODef, XSOUser)"]);
+			Assert.Equal("ZAKLAD KOPII", baza.PolDajStr("select NaZak from XZaklady where OkresO=@0", okres + 1, DbType.Int32, 4));
 		}
 
 		[Fact]

@@ -51,7 +51,12 @@ namespace Infra.Testy.Jednostkowe
 				new XKOP(o.Nr, "T9W") { nazwisko = o.N, imie1 = "Ewa", status = o.S, oper = "TEST" }.Dopisz();
 		}
 
-		public void Dispose() { baza.PolBezW("delete from XKOP where SySlow='T9W'"); }
+		public void Dispose()
+		{
+			baza.PolBezW("delete from XKOP where SySlow='T9W' or (SySlow='XKP' and NrEwid=9204)");
+			baza.PolBezW("delete from KPKHP where NrEwid=9204");
+			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='T9K'");
+		}
 
 		/// <summary>Uprawnienia operatora (z prawem albo bez, gdy prawo null) i menu programu ustawione dla nich.</summary>
 		Uprawnienia Prawa(string prawo, string nazwa, string login, out MenuProgramu menu)
@@ -101,7 +106,11 @@ namespace Infra.Testy.Jednostkowe
 		{
 			MenuProgramu menu;
 			Prawa("KP", "Płacowa", "PLACE", out menu);
-			string[] naglowki = null;
+			// Osoba rejestru XKP w komórce (historia umowy): kolumna Komórka pokazuje kod i nazwę skróconą komórki.
+			new XKOP(9204, "XKP") { nazwisko = "Komorkowa", imie1 = "Ewa", status = "P", oper = "TEST" }.Dopisz();
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka) values (9204, '1', 'T/1', '2024-01-01', 'U', 'T9K')");
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'T9K', 'Komorka testu', 'KT9')");
+			string[] naglowki = null, wiersz = null;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -109,12 +118,14 @@ namespace Infra.Testy.Jednostkowe
 				if (okno == null) return;
 				zegar.Stop();
 				naglowki = Ekran.Naglowki(okno.Controls.Find("gridOknoWyboruKP", true)[0]);
+				wiersz = Ekran.Wiersze(okno.Controls.Find("gridOknoWyboruKP", true)[0]).Where(w => w.StartsWith("9204|")).ToArray();
 				okno.Close();
 			};
 			zegar.Start();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Metoda.Name == "PokazPlacoweKartoteki"), null); } finally { zegar.Dispose(); }
 
 			Assert.Equal(new[] { "Nr ewidencyjny", "Nazwisko", "Imię", "Drugie imię", "PESEL", "Status", "Komórka" }, naglowki);
+			Assert.Equal(new[] { "9204|Komorkowa|Ewa|||P|T9K KT9" }, wiersz);
 		}
 	}
 }

@@ -62,7 +62,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900971, '1', '1', @0, 'U', 'K1', '001/001'),"
 				+ " (900971, '1', '1', @1, 'A', 'K2', '001/001')", miesiac.AddYears(-1), DbType.DateTime, 8, miesiac.AddDays(9), DbType.DateTime, 8);
 
-			string[] grupy = null, podglad = null;
+			string[] grupy = null, podglad = null, ekran = null;
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlRaportyZatrudnieniaWewnetrzne));
 			Timer zegar = new Timer { Interval = 300 };
 			int tykniecia = 0;
@@ -74,6 +74,7 @@ namespace Infra.Testy.Jednostkowe
 					else if (f is Wydruki.Prezentacja.FrmWydruk w)
 					{
 						podglad = w.RaportGlowny.Tekst.ToArray();
+						ekran = w.Controls.OfType<TextBox>().Single().Lines;
 						w.Close();
 					}
 					else if (f is Infra.KP.RaportyZatrudnienia.Widok.FrmKPWewRaportMiesiecznyWarunki && grupy == null)
@@ -96,6 +97,11 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(podglad, l => l.Contains("Kod zmiany") && l.Contains("Licznik"));
 			// Przejście osoby raz, z datą bez godziny.
 			Assert.Single(podglad, l => l.Contains("GK1\tWEWNETRZNY JAN\t") && !l.Contains("00:00"));
+			// Na ekranie podglądu kolumny stoją osobno: nazwisko, data i licznik ruchu pod nagłówkami swoich kolumn.
+			string naglowek = ekran.First(l => l.Contains("Kod zmiany")), ruch = ekran.Single(l => l.Contains("GK1 "));
+			Assert.Equal(naglowek.IndexOf("Nazwisko i imiona"), ruch.IndexOf("WEWNETRZNY JAN"));
+			Assert.Matches(@"^\d\d\.\d\d\.\d{4} ", ruch.Substring(naglowek.IndexOf("Data")));
+			Assert.Equal(naglowek.IndexOf("Licznik"), ruch.LastIndexOf(' ') + 1);
 
 			// Wydruk okna liczy ruchy tak jak kontroler dla warunków miesiąca (wszystkie grupy umów).
 			var warunki = new WewRaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, GrupaUmow = Infra.XInfra.XKP.StrukturyDanychKP.TypUmowyOPraceEnum.Wszystkie };

@@ -293,7 +293,7 @@ namespace Infra.Testy.Jednostkowe
 				}
 				else if (warunki != null && podglad != null && wykres == null && krok++ == 1)
 					warunki.BeginInvoke((Action)(() => ((Button)warunki.Controls.Find("btnWykres", true).Single()).PerformClick()));
-				else if (warunki != null && podglad != null && (wykres != null || krok > 20))
+				else if (warunki != null && podglad != null && (wykres != null || krok > 50))
 					warunki.Close();
 				else if (okno != null && krok++ == 0)
 				{

@@ -1,6 +1,6 @@
 // Części etapu 10 (generowanie składników osoby na liście płac) CntrlListaPlac, których brakowało w częściach,
-// wołane przez pętlę etapu (CntrlListaPlac.9) i wycofywanie list (.4, __): absencje i zasiłki (nieobecności umowy
-// w miesiącu należnym, kod nieobecności to kod składnika typu A lub Z), ekwiwalent za urlop, czas pracy z ewidencji,
+// wołane przez pętlę etapu (CntrlListaPlac.9) i wycofywanie list (.4, __): absencje (nieobecności umowy w miesiącu
+// należnym, kod nieobecności to kod składnika typu A), zasiłki z kartoteki zasiłkowej, ekwiwalent za urlop, czas pracy z ewidencji,
 // dodatek stażowy, rachunki umów cywilnoprawnych i pożyczki (składniki stałe typu P potrącane dokumentem "PP").
 // Składniki do obliczenia algorytmem dostają pochodzenie "19" (przelicza je KPOblicz_Proc), pozostałe "10".
 using System;
@@ -32,14 +32,22 @@ namespace Infra.KP.ListaPlac
             Etap10_Nieobecnosci('A', pRejestr, pOkres, pRok, pMiesiac, pNrListy, pNrEwid, pTypUmowy, pNrUmowyWyplaty, pRokNal, pMiesNal, pWzorzec, pWstecz, pNrUmowy, pPodstDodat);
         }
 
-        /// <summary>Zasiłki ZUS umowy w miesiącu należnym (nieobecności o kodzie składnika typu Z), jak absencje.</summary>
+        /// <summary>
+        /// Zasiłki ZUS umowy z kartoteki zasiłkowej do wypłaty na liście miesiąca (RokMcLPZas), jeszcze bez listy: na listę
+        /// z kwotą zasiłku, jak je przekazuje kartoteka (CntrlKPPla.PrzekazanieDoListyPlacPlaZasilki). Wzorzec z wykazem składników ogranicza je do wykazu.
+        /// </summary>
         private void KPLPEtap10_Zasilki(char pRejestr, int pOkres, int pRok, int pMiesiac, int pNrListy, int pNrEwid, char pTypUmowy,
             string pNrUmowyWyplaty, int pRokNal, int pMiesNal, string pWzorzec, string pNrUmowy)
         {
-            KPKUPiC umowa = KPKUPiC.DajObiekt(pTypUmowy, pNrEwid, pNrUmowy);
-            bool wstecz = pRokNal != pRok || pMiesNal != pMiesiac;
-            Etap10_Nieobecnosci('Z', pRejestr, pOkres, pRok, pMiesiac, pNrListy, pNrEwid, pTypUmowy, pNrUmowyWyplaty, pRokNal, pMiesNal, pWzorzec, wstecz, pNrUmowy,
-                umowa == null ? 'P' : umowa.podstDodat);
+            RokMiesiac miesiacListy = new RokMiesiac(pRok, pMiesiac);
+            bool wykazWzorca = !string.IsNullOrEmpty(pWzorzec) && KPWyplatyWzorceSkladniki.DajWszystkoWzorzecLp(pWzorzec, new DataTable()).Rows.Count > 0;
+            foreach (DataRow r in KPZasChor.DajWierszeWOkresie(pNrEwid, new DateTime(1900, 1, 1), miesiacListy.KoniecMiesiaca).Rows)
+            {
+                KPZasChor zasilek = KPZasChor.DataRow2KPZasChor(r);
+                if (zasilek.typUmowy != pTypUmowy || zasilek.nrUmowy != pNrUmowy || zasilek.rokMcLPZas != string.Format("{0:0000}{1:00}", pRok, pMiesiac)
+                    || zasilek.nrListyZas.GetValueOrDefault(0) != 0 || (wykazWzorca && !KPWyplatyWzorceSkladniki.CzyIstnieje(pWzorzec, zasilek.kodZasilku))) continue;
+                new Kadry.KPPLA.CntrlKPPla(upr).PrzekazanieDoListyPlacPlaZasilki(zasilek, null, null, miesiacListy, pNrListy);
+            }
         }
 
         private void Etap10_Nieobecnosci(char sySlowSkPl, char pRejestr, int pOkres, int pRok, int pMiesiac, int pNrListy, int pNrEwid, char pTypUmowy,

@@ -4,6 +4,7 @@
 // wyliczenie listą płac i wycofanie rachunku. Wartość składnika wzoru wpisywana w siatce wzoru.
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
@@ -91,9 +92,10 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
             else cntrl.GetDataSkladnikiRachunku(dsSkladniki, rachunek);
         }
 
-        /// <summary>Wykonuje akcję okna, odświeża dane i pokazuje błąd akcji.</summary>
+        /// <summary>Wykonuje akcję okna, odświeża dane (wybrany rachunek zostaje wybrany) i pokazuje błąd akcji.</summary>
         private void Akcja(Action akcja)
         {
+            int wiersz = dgvRachunki.CurrentRow == null ? -1 : dgvRachunki.CurrentRow.Index;
             try
             {
                 akcja();
@@ -104,6 +106,8 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
             }
             WczytajWzor();
             WczytajRachunki();
+            if (wiersz > 0 && wiersz < dgvRachunki.Rows.Count)
+                dgvRachunki.CurrentCell = dgvRachunki.Rows[wiersz].Cells.Cast<DataGridViewCell>().First(k => k.Visible);
         }
 
         private void btnSkladkiZUS_Click(object sender, EventArgs e)

@@ -55,6 +55,9 @@ namespace Infra.KP.Wspolne.Widok
 		{
 			ds.CzyszczeniePrzedWczytaniemDanych();
 			XKOP.DajXKOPEWOSwgDS(ds, ds.XKOP.TableName, XKPConst.SymbolXNagObEw);
+			// Komórka: kod i nazwa skrócona komórki osoby, jak w oknie wyboru osób XKOP (OknoWyborOsobXKOP.InitDataSources).
+			Slowniki.KPSlKOrg.DajNazwyObszarSlownika(XKPConst.SymbolSlKOrg, ds);
+			ds.XKOP._KomorkaOpisColumn.Expression = "_KomorkaKod + ' ' + Parent(KPSlKOrg_XKOP).NazwaSkr";
 			bdsOsoby.DataSource = ds;
 			bdsOsoby.DataMember = ds.XKOP.TableName;
 			gridOknoWyboruKP.SetDataBinding(bdsOsoby, null);
