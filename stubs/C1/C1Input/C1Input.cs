@@ -318,7 +318,13 @@ namespace C1.Win.C1Input
 
 		public bool ValueIsDbNull
 		{
-			get { return value == null || value == DBNull.Value; }
+			get
+			{
+				// A text emptied in the control and not yet parsed into Value counts as null where the format reads an empty text so.
+				object v;
+				if (tekstZmieniony && !TextDetached && base.Text.Length == 0 && Parsuj("", Focused ? editFormat : displayFormat, out v)) return v == DBNull.Value;
+				return value == null || value == DBNull.Value;
+			}
 			set { if (value) Value = DBNull.Value; }
 		}
 

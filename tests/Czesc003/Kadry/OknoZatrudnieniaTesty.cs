@@ -545,6 +545,30 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoWarunkowUmowyPustyMianownikEtatuToBladPola()
+		{
+			// Aneksy → Dopisz: mianownik wymiaru etatu wyczyszczony jak przez użytkownika i opuszczony - błąd pola, nie wyjątek.
+			string blad = null;
+			Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				try { Pole<Button>(umowy, "buttonAneksy").PerformClick(); } finally { umowy.Close(); }
+			}, f =>
+			{
+				if (f is KPZATR_UP_ANEKS) { Kliknij(f, "buttonDopisz"); return true; }
+				if (!(f is KPZATR_ANEKS_DATA)) return false;
+				Infra.Formy.InfraTextBox m = Pole<Infra.Formy.InfraTextBox>(f, "txtWymiarEtatuMianownik");
+				m.Focus(); m.SelectAll(); m.SelectedText = "";
+				try { Pole<Control>(f, "txtWymiarEtatuLicznik").Focus(); blad = m._GetDialogBoxErrorMessage(); }
+				catch (Exception ex) { blad = ex.GetType().Name; }
+				f.Close();
+				return true;
+			});
+			Assert.Contains("Wymiar etatu musi być wypełniony", blad);
+		}
+
+		[Fact]
 		public void OknoBadanBezUmowyProsiOWyborUmowy()
 		{
 			// Osoba bez wybranej umowy: Dopisz w oknie badań prosi o wybór umowy (badanie należy do umowy).

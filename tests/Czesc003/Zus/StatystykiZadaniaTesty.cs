@@ -141,7 +141,7 @@ namespace Infra.Testy.Jednostkowe
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == metoda);
 			string warunki = null;
 			string[] nakladki = null;
-			int segmenty = -1;
+			int segmenty = -1, ikony = -1;
 			int krok = 0;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += delegate
@@ -155,6 +155,8 @@ namespace Infra.Testy.Jednostkowe
 					if (okno is FrmWarunkiPrezentacjiImienne)
 					{
 						ComboBox model = Wszystkie(okno).OfType<ComboBox>().Single(c => c.Name == "cmbModelStrukturyOrg");
+						// Lista pokazuje model (jest co najmniej model testu), więc obok niej nie stoi ikona błędu "To pole jest wymagane".
+						ikony = model.Text == "" ? -2 : Wszystkie(okno).Count(c => c.Visible && c.GetType().DeclaringType == typeof(ErrorProvider));
 						model.SelectedIndex = model.Items.Cast<DataRowView>().ToList().FindIndex(r => Convert.ToInt32(r["NrDef"]) == 9901);
 						segmenty = Wszystkie(okno).OfType<ComboBox>().Single(c => c.Name == "cmbNumerSegmentu").Items.Count;
 					}
@@ -181,6 +183,39 @@ namespace Infra.Testy.Jednostkowe
 			Assert.NotNull(warunki);
 			Assert.Equal(new string[0], nakladki);
 			Assert.Equal(metoda.Contains("Imienne") ? 1 : -1, segmenty);
+			Assert.Equal(metoda.Contains("Imienne") ? 0 : -1, ikony);
+		}
+
+		[Fact]
+		public void PrzeliczZostawiaWybranyWiersz()
+		{
+			// Stany dzienne: wybrany drugi z dni testu, Przelicz; po przeliczeniu i odczycie naliczeń wybrany jest ten sam dzień.
+			DateTime drugi = dzien.AddDays(1);
+			baza.PolBezW("insert into KPStArchD (SySlow, DataStanu, OkresO) values ('XKP', @0, @1)", drugi, DbType.DateTime, 8, CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPStatystyki) && p.Metoda.Name == "StatystykiDzienneXKP");
+			object[] wybrane = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmStatystykiWybor okno = Application.OpenForms.OfType<FrmStatystykiWybor>().FirstOrDefault(f => f.Visible);
+				DataGridView siatka = okno == null ? null : okno.Controls.OfType<DataGridView>().Single();
+				if (okno != null && krok++ == 0)
+				{
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(w => drugi.Equals(((DataRowView)w.DataBoundItem).Row["DataStanu"])).Cells[0];
+					okno.BeginInvoke((Action)(() => Wszystkie(okno).OfType<Button>().Single(b => b.Text == "&Przelicz").PerformClick()));
+				}
+				else if (okno != null && krok > 4)
+				{
+					wybrane = siatka.Rows.Cast<DataGridViewRow>().Where(w => w.Selected || w == siatka.CurrentRow).Select(w => ((DataRowView)w.DataBoundItem).Row["DataStanu"]).ToArray();
+					okno.Close();
+				}
+				if (krok > 60) zegar.Stop();
+			};
+			zegar.Start();
+			menu.Wywolaj(pozycja, null);
+			zegar.Dispose();
+			Assert.Equal(new object[] { drugi }, wybrane);
 		}
 
 		[Fact]

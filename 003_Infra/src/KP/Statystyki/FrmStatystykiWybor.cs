@@ -50,9 +50,13 @@ namespace Infra.KP.Statystyki
         {
             Button b = new Button { Text = tekst, Width = 110 };
             b.Click += delegate {
+                int wiersz = dgNaliczenia.CurrentRow == null ? -1 : dgNaliczenia.CurrentRow.Index;
                 akcja();
                 Odswiez();
                 UstawKolumny();
+                // Po odczycie naliczeń na nowo wybrany zostaje wiersz wybrany przed akcją.
+                if (wiersz >= 0 && wiersz < dgNaliczenia.Rows.Count)
+                    dgNaliczenia.CurrentCell = dgNaliczenia.Rows[wiersz].Cells[0];
             };
             przyciski.Controls.Add(b);
         }

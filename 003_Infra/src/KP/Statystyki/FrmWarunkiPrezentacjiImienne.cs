@@ -121,7 +121,8 @@ namespace Infra.KP.Statystyki {
 
             cmbModelStrukturyOrg.Enabled = true;
             cmbModelStrukturyOrg._Wymagane = true;
-            cmbModelStrukturyOrg._IsOk();
+            // Sprawdzenie po pokazaniu okna: lista pod Mono bierze wiersze modeli dopiero wtedy.
+            Shown += delegate { cmbModelStrukturyOrg._IsOk(); };
 
             base.ShowDialog(oknoRodzica);
         }
