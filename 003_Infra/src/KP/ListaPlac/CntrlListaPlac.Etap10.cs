@@ -29,7 +29,38 @@ namespace Infra.KP.ListaPlac
         private void KPLPEtap10_Absencje(char pRejestr, int pOkres, int pRok, int pMiesiac, int pNrListy, int pNrEwid, char pTypUmowy,
             string pNrUmowyWyplaty, int pRokNal, int pMiesNal, string pWzorzec, bool pWstecz, string pNrUmowy, char pPodstDodat)
         {
-            Etap10_Nieobecnosci('A', pRejestr, pOkres, pRok, pMiesiac, pNrListy, pNrEwid, pTypUmowy, pNrUmowyWyplaty, pRokNal, pMiesNal, pWzorzec, pWstecz, pNrUmowy, pPodstDodat);
+            KPWyplatyRejestr rejestr = KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRok, pMiesiac, pNrListy);
+            if (rejestr == null) return;
+            RokMiesiac miesiac = new RokMiesiac(pRokNal, pMiesNal);
+            int indeksK = SzukajXIndeksK(pRok, pMiesiac, pNrEwid, pTypUmowy, pNrUmowyWyplaty);
+            bool wykazWzorca = !string.IsNullOrEmpty(pWzorzec) && KPWyplatyWzorceSkladniki.DajWszystkoWzorzecLp(pWzorzec, new DataTable()).Rows.Count > 0;
+            CntrlAbsencje logikaAbs = new CntrlAbsencje(upr);
+
+            foreach (DataRow r in KPAbsenc.DajWszystkoNrEwid(pNrEwid, new DataSet()).Tables[0].Rows)
+            {
+                KPAbsenc abs = KPAbsenc.DataRow2KPAbsenc(r);
+                if (abs.typUmowy != pTypUmowy || abs.nrUmowy != pNrUmowy || abs.anulowanie == true || abs.dataOd == null || abs.dataDo == null) continue;
+                if (abs.podstDodat != null && abs.podstDodat != pPodstDodat) continue;
+                DateTime od = abs.dataOd.Value.Date > miesiac.PoczatekMiesiaca ? abs.dataOd.Value.Date : miesiac.PoczatekMiesiaca;
+                DateTime doDnia = abs.dataDo.Value.Date < miesiac.KoniecMiesiaca ? abs.dataDo.Value.Date : miesiac.KoniecMiesiaca;
+                if (od > doDnia) continue;
+                XSlSkPl skl = XSlSkPl.DajObiekt(abs.kodAbsencji);
+                if (skl == null || skl.sySlowSkPl != 'A') continue;
+                if (wykazWzorca && !KPWyplatyWzorceSkladniki.CzyIstnieje(pWzorzec, skl.kodSkl)) continue;
+                if (pWstecz)
+                {
+                    DateTime? rozliczona = KPWyplatySkladniki.DajOstatniaDateRozliczonaDlaNrAbsencji(pTypUmowy, pNrEwid, abs.nrAbsencji.Value);
+                    if (rozliczona != null && rozliczona.Value >= doDnia) continue;
+                }
+                if (KPWyplatySkladniki.CzyIstniejeZNrEwidKodSkladnikaNrAbsencjiIndeksK(pOkres, pRejestr, pRok, pMiesiac, pNrListy, pNrEwid, skl.kodSkl,
+                    abs.nrAbsencji.Value, indeksK, pNrUmowyWyplaty, od)) continue;
+
+                DniGodzRobocze czas;
+                logikaAbs.KPKalCzasRob(od, doDnia, pNrEwid, pTypUmowy.ToString(), pNrUmowy, out czas);
+                DopiszSkladnikDoObliczenia(rejestr, pNrEwid, pTypUmowy, pNrUmowyWyplaty, pNrUmowy, pPodstDodat, skl, czas.DniRobocze,
+                    pRokNal, pMiesNal, indeksK, abs.nrAbsencji, null, od, doDnia, czas.DniRobocze,
+                    czas.GodzinyRobocze.DecimalHM);
+            }
         }
 
         /// <summary>
@@ -47,43 +78,6 @@ namespace Infra.KP.ListaPlac
                 if (zasilek.typUmowy != pTypUmowy || zasilek.nrUmowy != pNrUmowy || zasilek.rokMcLPZas != string.Format("{0:0000}{1:00}", pRok, pMiesiac)
                     || zasilek.nrListyZas.GetValueOrDefault(0) != 0 || (wykazWzorca && !KPWyplatyWzorceSkladniki.CzyIstnieje(pWzorzec, zasilek.kodZasilku))) continue;
                 new Kadry.KPPLA.CntrlKPPla(upr).PrzekazanieDoListyPlacPlaZasilki(zasilek, null, null, miesiacListy, pNrListy);
-            }
-        }
-
-        private void Etap10_Nieobecnosci(char sySlowSkPl, char pRejestr, int pOkres, int pRok, int pMiesiac, int pNrListy, int pNrEwid, char pTypUmowy,
-            string pNrUmowyWyplaty, int pRokNal, int pMiesNal, string pWzorzec, bool pWstecz, string pNrUmowy, char pPodstDodat)
-        {
-            KPWyplatyRejestr rejestr = KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRok, pMiesiac, pNrListy);
-            if (rejestr == null) return;
-            RokMiesiac miesiac = new RokMiesiac(pRokNal, pMiesNal);
-            int indeksK = SzukajXIndeksK(pRok, pMiesiac, pNrEwid, pTypUmowy, pNrUmowyWyplaty);
-            bool wykazWzorca = !string.IsNullOrEmpty(pWzorzec) && KPWyplatyWzorceSkladniki.DajWszystkoWzorzecLp(pWzorzec, new DataTable()).Rows.Count > 0;
-            CntrlAbsencje logikaAbs = new CntrlAbsencje(upr);
-
-            foreach (DataRow r in KPAbsenc.DajWszystkoNrEwid(pNrEwid, new DataSet()).Tables[0].Rows)
-            {
-                KPAbsenc abs = KPAbsenc.DataRow2KPAbsenc(r);
-                if (abs.typUmowy != pTypUmowy || abs.nrUmowy != pNrUmowy || abs.anulowanie == true || abs.dataOd == null || abs.dataDo == null) continue;
-                if (abs.podstDodat != null && abs.podstDodat != pPodstDodat) continue;
-                DateTime od = abs.dataOd.Value.Date > miesiac.PoczatekMiesiaca ? abs.dataOd.Value.Date : miesiac.PoczatekMiesiaca;
-                DateTime doDnia = abs.dataDo.Value.Date < miesiac.KoniecMiesiaca ? abs.dataDo.Value.Date : miesiac.KoniecMiesiaca;
-                if (od > doDnia) continue;
-                XSlSkPl skl = XSlSkPl.DajObiekt(abs.kodAbsencji);
-                if (skl == null || skl.sySlowSkPl != sySlowSkPl) continue;
-                if (wykazWzorca && !KPWyplatyWzorceSkladniki.CzyIstnieje(pWzorzec, skl.kodSkl)) continue;
-                if (pWstecz)
-                {
-                    DateTime? rozliczona = KPWyplatySkladniki.DajOstatniaDateRozliczonaDlaNrAbsencji(pTypUmowy, pNrEwid, abs.nrAbsencji.Value);
-                    if (rozliczona != null && rozliczona.Value >= doDnia) continue;
-                }
-                if (KPWyplatySkladniki.CzyIstniejeZNrEwidKodSkladnikaNrAbsencjiIndeksK(pOkres, pRejestr, pRok, pMiesiac, pNrListy, pNrEwid, skl.kodSkl,
-                    abs.nrAbsencji.Value, indeksK, pNrUmowyWyplaty, od)) continue;
-
-                DniGodzRobocze czas;
-                logikaAbs.KPKalCzasRob(od, doDnia, pNrEwid, pTypUmowy.ToString(), pNrUmowy, out czas);
-                DopiszSkladnikDoObliczenia(rejestr, pNrEwid, pTypUmowy, pNrUmowyWyplaty, pNrUmowy, pPodstDodat, skl, czas.DniRobocze,
-                    pRokNal, pMiesNal, indeksK, abs.nrAbsencji, sySlowSkPl == 'Z' ? abs.nrAbsencji : null, od, doDnia, czas.DniRobocze,
-                    czas.GodzinyRobocze.DecimalHM);
             }
         }
 
