@@ -721,11 +721,11 @@ CREATE TABLE IF NOT EXISTS XMediaKategorie (
 
 -- Tytuł rachunku bankowego (005_InfraXInfra/src/XTytulKonta.cs).
 CREATE TABLE IF NOT EXISTS XTytulKonta (
-    SyTytulu varchar(60) NOT NULL,
+    KodTytuluKonta varchar(60) NOT NULL,
     Opis varchar(255) NULL,
     Oper varchar(30) NULL,
     DataCzas datetime NULL,
-    PRIMARY KEY (SyTytulu)
+    PRIMARY KEY (KodTytuluKonta)
 );
 
 -- Przynależność kontrahenta do grupy kontrahentów (005_InfraXInfra/src/XGrSyKth.cs).

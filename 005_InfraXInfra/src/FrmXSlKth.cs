@@ -1,6 +1,7 @@
 // FrmXSlKth: the contractors window of CntrlXSlKth (PokazSlownik, Szukaj): the contractors of the
 // controller's dictionaries (DSXSlKth from CntrlXSlKth.GetDataCechyOgolne); add, change and delete
-// through the controller (a contractor used elsewhere is not deleted), its addresses and record card;
+// through the controller (a contractor used elsewhere is not deleted), its addresses, record card and
+// additional information (CntrlXSlKthInfo, following the chosen contractor);
 // in search mode OK (or a double click) hands the chosen contractor to the controller.
 using System;
 using System.Data;
@@ -22,6 +23,7 @@ namespace Infra.XInfra
 		private readonly Button btnOk = new Button();
 		private bool szukanie;
 		private string szukanySySlow, szukanySyKth;
+		private CntrlXSlKthInfo info;
 
 		/// <summary>Czy okno ma stać nad innymi oknami.</summary>
 		public bool WymusOknoNaWierzch { get { return this.TopMost; } set { this.TopMost = value; } }
@@ -58,6 +60,7 @@ namespace Infra.XInfra
 			Przycisk("&Usuń", ref x, delegate { Usun(); });
 			Przycisk("&Adresy", ref x, delegate { XSlKth k = Biezacy(); if (k != null) cntrl.GetFrmAdresy(k.syKth, k.sySlow, ds, this, bds).ShowDialog(this); });
 			Przycisk("&Metryczka", ref x, delegate { XSlKth k = Biezacy(); if (k != null) cntrl.PokazMetryczke(k.sySlow, k.syKth, this); });
+			Przycisk("&Informacje", ref x, delegate { if (Biezacy() != null) (info ?? (info = new CntrlXSlKthInfo(upr, bds))).DajFrmXSlKthInfo(this).ShowDialog(this); });
 			btnOk.Text = "&OK"; btnOk.SetBounds(644, 426, 80, 26); btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			btnOk.Click += delegate { Wybierz(); };
 			btnOk.Visible = szukanie;

@@ -14,10 +14,10 @@ namespace Infra.XInfra
 		private readonly DSXTytulKonta ds = new DSXTytulKonta();
 
 		internal FrmXTytulKonta(Uprawnienia upr, CntrlXTytulKonta cntrl)
-			: base(upr, "Słownik tytułów kont", new Size(520, 360), "SyTytulu")
+			: base(upr, "Słownik tytułów kont", new Size(520, 360), "KodTytuluKonta")
 		{
 			this.cntrl = cntrl;
-			DodajKolumne("SyTytulu", "Tytuł", 140);
+			DodajKolumne("KodTytuluKonta", "Tytuł", 140);
 			DodajKolumne("Opis", "Opis", 330);
 			Wiaz(ds, ds.XTytulKonta.TableName);
 		}

@@ -10,7 +10,7 @@ using static Infra.Bazy.ParametryZapytania;
 
 namespace Infra.XInfra
 {
-    /// <summary>Tytuł rachunku bankowego (tabela XTytulKonta); klucz: SyTytulu.</summary>
+    /// <summary>Tytuł rachunku bankowego (tabela XTytulKonta); klucz: KodTytuluKonta.</summary>
     [InitDb]
     [InitUpr]
     public class XTytulKonta
@@ -25,7 +25,7 @@ namespace Infra.XInfra
         public static void SetUprawnienia(Uprawnienia upr1) { upr = upr1; }
 
         /// <summary>Kolumny tabeli XTytulKonta w kolejności zapytań.</summary>
-        internal const string Kolumny = "SyTytulu, Opis, Oper, DataCzas";
+        internal const string Kolumny = "KodTytuluKonta, Opis, Oper, DataCzas";
 
         public string syTytulu = "";
         public string opis = "";
@@ -50,21 +50,21 @@ namespace Infra.XInfra
         /// <summary>Wiersz o kluczu; brak - null.</summary>
         public static XTytulKonta DajObiekt(string syTytulu)
         {
-            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from XTytulKonta where SyTytulu=@0", Razem(P(syTytulu, DbType.AnsiString)));
+            DataTable dt = baza.PolDajDT_DA("select " + Kolumny + " from XTytulKonta where KodTytuluKonta=@0", Razem(P(syTytulu, DbType.AnsiString)));
             return dt.Rows.Count == 0 ? null : DataRow2XTytulKonta(dt.Rows[0]);
         }
 
         /// <summary>Wszystkie tytuły kont (wg symbolu) do tabeli "XTytulKonta".</summary>
         public static DataSet DajWszystko(DataSet ds)
         {
-            baza.PolDajDS_DA("select " + Kolumny + " from XTytulKonta order by SyTytulu", "XTytulKonta", ds);
+            baza.PolDajDS_DA("select " + Kolumny + " from XTytulKonta order by KodTytuluKonta", "XTytulKonta", ds);
             return ds;
         }
 
         /// <summary>Czy istnieje tytuł o symbolu.</summary>
         public static bool CzyIstnieje(string syTytulu)
         {
-            return baza.PolDajInt("select count(*) from XTytulKonta where SyTytulu=@0", Razem(P(syTytulu, DbType.AnsiString))) > 0;
+            return baza.PolDajInt("select count(*) from XTytulKonta where KodTytuluKonta=@0", Razem(P(syTytulu, DbType.AnsiString))) > 0;
         }
 
         /// <summary>Obiekt z wiersza (kolumny jak w tabeli XTytulKonta).</summary>
@@ -72,7 +72,7 @@ namespace Infra.XInfra
         {
             XTytulKonta o = new XTytulKonta();
             DataColumnCollection c = dr.Table.Columns;
-            if (c.Contains("SyTytulu") && !dr.IsNull("SyTytulu")) o.syTytulu = Convert.ToString(dr["SyTytulu"]).Trim();
+            if (c.Contains("KodTytuluKonta") && !dr.IsNull("KodTytuluKonta")) o.syTytulu = Convert.ToString(dr["KodTytuluKonta"]).Trim();
             if (c.Contains("Opis") && !dr.IsNull("Opis")) o.opis = Convert.ToString(dr["Opis"]).Trim();
             if (c.Contains("Oper") && !dr.IsNull("Oper")) o.oper = Convert.ToString(dr["Oper"]).Trim();
             if (c.Contains("DataCzas") && !dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
@@ -92,7 +92,7 @@ namespace Infra.XInfra
         /// <summary>Zmienia opis tytułu.</summary>
         public bool Modyfikuj()
         {
-            baza.PolBezW("update XTytulKonta set Opis=@1, Oper=@2, DataCzas=@3 where SyTytulu=@0",
+            baza.PolBezW("update XTytulKonta set Opis=@1, Oper=@2, DataCzas=@3 where KodTytuluKonta=@0",
                 Razem(P(syTytulu, DbType.AnsiString), P(opis, DbType.AnsiString), P(upr != null ? upr.Login : oper, DbType.AnsiString), P(DateTime.Now, DbType.DateTime)));
             return true;
         }
@@ -100,7 +100,7 @@ namespace Infra.XInfra
         /// <summary>Usuwa tytuł.</summary>
         public bool Usun()
         {
-            baza.PolBezW("delete from XTytulKonta where SyTytulu=@0", Razem(P(syTytulu, DbType.AnsiString)));
+            baza.PolBezW("delete from XTytulKonta where KodTytuluKonta=@0", Razem(P(syTytulu, DbType.AnsiString)));
             return true;
         }
     }

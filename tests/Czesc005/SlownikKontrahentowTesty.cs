@@ -1,6 +1,7 @@
 // Test zadania "Słownik kontrahentów" (Infra.XInfra.CntrlXSlKth.PokazSlownik): start programu
 // (MenuProgramu) uruchamia zadanie, okno FrmXSlKth pokazuje kontrahentów słowników kategorii K z bazy
-// (XSlKth); oraz usunięcie kontrahenta użytego w zleceniu jest wstrzymane (SprawdzReferencje). Test
+// (XSlKth), a przycisk Informacje - informacje dodatkowe wskazanego kontrahenta (CntrlXSlKthInfo, XSlKthInfo);
+// oraz usunięcie kontrahenta użytego w zleceniu jest wstrzymane (SprawdzReferencje). Test
 // dopisuje własny słownik (XNagObEw) i kontrahentów i usuwa je na końcu. Okno potrzebuje ekranu.
 using System;
 using System.Collections.Generic;
@@ -46,6 +47,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XSlKth where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSlKthKoresp where SySlow=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XSlKthInfo where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSZlec where SySlowKth=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TKK", DbType.String, 3);
 		}
@@ -102,6 +104,40 @@ namespace Infra.Testy.Jednostkowe
 			// adres domyślny: zaznaczone pole wyboru, nie tekst "True"
 			Assert.IsType<DataGridViewCheckBoxCell>(komorka);
 			Assert.Equal(true, komorka.Value);
+		}
+
+		[Fact]
+		public void InformacjePokazujaInformacjeDodatkoweKontrahenta()
+		{
+			baza.PolBezW("insert into XSlKthInfo (SySlow, SyKth, SyInfo, Info1War, Tabela) values (@0, @1, @2, @3, @4)", "TKK", DbType.AnsiString, 3, "K1", DbType.AnsiString, 2,
+				"100TerminZaplat", DbType.AnsiString, 15, "14 dni", DbType.AnsiString, 6, "XSlKthInfo", DbType.AnsiString, 10);
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlKth) && p.Opis == "Słownik kontrahentów");
+			List<string> wiersze = null;
+			bool klik = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlKthInfo info = Application.OpenForms.OfType<FrmXSlKthInfo>().FirstOrDefault();
+				FrmXSlKth okno = Application.OpenForms.OfType<FrmXSlKth>().FirstOrDefault();
+				if (info != null && info.Visible)
+				{
+					zegar.Stop();
+					wiersze = info.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells["SyInfo"].FormattedValue + "/" + r.Cells["Info1War"].FormattedValue).ToList();
+					info.Close(); okno.Close(); return;
+				}
+				if (okno == null || !okno.Visible || klik) return;
+				klik = true;
+				DataGridView grid = okno.Controls.OfType<DataGridView>().Single();
+				grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["SyKth"].Value) == "K1").Cells["SyKth"];
+				// bez przycisku okno zamyka się samo, a test widzi brak informacji
+				okno.BeginInvoke(new Action(() => { Button b = okno.Controls.OfType<Button>().SingleOrDefault(x => x.Text == "&Informacje"); if (b != null) b.PerformClick(); else okno.Close(); }));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(new[] { "100TerminZaplat/14 dni" }, wiersze);
 		}
 
 		[Fact]

@@ -36,7 +36,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			baza.PolBezW("delete from XTytulKonta where SyTytulu=@0", symbol, DbType.AnsiString, symbol.Length);
+			baza.PolBezW("delete from XTytulKonta where KodTytuluKonta=@0", symbol, DbType.AnsiString, symbol.Length);
 		}
 
 		[Fact]
@@ -54,7 +54,7 @@ namespace Infra.Testy.Jednostkowe
 				if (okno == null) return;
 				zegar.Stop();
 				foreach (DataGridViewRow r in okno.Controls.OfType<DataGridView>().Single().Rows)
-					wiersze.Add(r.Cells["SyTytulu"].Value + "/" + r.Cells["Opis"].Value);
+					wiersze.Add(r.Cells["KodTytuluKonta"].Value + "/" + r.Cells["Opis"].Value);
 				okno.Close();
 			};
 			zegar.Start();

@@ -111,6 +111,37 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ZmianaSkladnikaZapisujeKodZus()
+		{
+			// okno zmiany jest modalne: obsługuje je drugi zegar; kod ZUS składnika (czyta go eksport DRA/RSA) wpisany w jego polu
+			bool widoczne = false;
+			Timer zegarZmien = new Timer { Interval = 200 };
+			zegarZmien.Tick += delegate
+			{
+				Form zmien = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik płac");
+				if (zmien == null) return;
+				zegarZmien.Stop();
+				TextBox kodZus = zmien.Controls.Find("txtKodZusP", true).OfType<TextBox>().FirstOrDefault();
+				if (kodZus != null)
+				{
+					widoczne = kodZus.Visible && !kodZus.ReadOnly && zmien.ClientRectangle.Contains(kodZus.Bounds);
+					kodZus.Text = "711";
+				}
+				((Button)zmien.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (zmien.Visible) zmien.Close();
+			};
+			zegarZmien.Start();
+			Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl", okno =>
+			{
+				Wskaz(okno.Controls.Find("grid", true).Single(), "KodSkl", kod);
+				((Button)okno.Controls.Find("buttonZmień", true).Single()).PerformClick();
+			});
+			zegarZmien.Dispose();
+			Assert.True(widoczne);
+			Assert.Equal("711", baza.PolDajStr("select KodZusP from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length));
+		}
+
+		[Fact]
 		public void SlownikTypowSkladnikowPokazujeIDopisujeTypy()
 		{
 			// okno dopisania jest modalne: obsługuje je drugi zegar

@@ -98,8 +98,6 @@ namespace Infra.Automaty
                 lTekst.Text = tekst ?? "";
                 lTekst.ForeColor = kolorTekstu;
                 lTekst.Dock = DockStyle.Fill;
-                lTekst.MaximumSize = new Size(Width - 20, 0);
-                lTekst.AutoSize = true;
 
                 Controls.Add(lTekst);
                 Controls.Add(lNaglowek);

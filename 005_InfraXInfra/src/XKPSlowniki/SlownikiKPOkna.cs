@@ -35,7 +35,7 @@ namespace Infra.XInfra
         /// <summary>Okno dopisania / zmiany składnika (symbol słownika i kod tylko przy dopisaniu); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(XSlSkPl skl, bool nowy)
         {
-            Form f = OknoEdycji("Składnik płac", 254);
+            Form f = OknoEdycji("Składnik płac", 280);
             TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
             TextBox kod = Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
             TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
@@ -44,6 +44,7 @@ namespace Infra.XInfra
             TextBox przych = Pole(f, "Kod przychodu", "txtKodPrzych", 138, skl.kodPrzych, 60, true);
             TextBox naPasek = Pole(f, "Nazwa do paska", "txtNazwaDoPaska", 164, skl.nazwaDoPaska, 60, true);
             TextBox waluta = Pole(f, "Waluta", "txtSyWaluty", 190, skl.syWaluty, 3, true);
+            TextBox kodZus = Pole(f, "Kod ZUS", "txtKodZusP", 216, skl.kodZusP, 60, true);
             PokazEdycje(f, () =>
             {
                 if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
@@ -59,6 +60,7 @@ namespace Infra.XInfra
                 skl.kodPrzych = przych.Text.Trim();
                 skl.nazwaDoPaska = naPasek.Text.Trim();
                 skl.syWaluty = waluta.Text.Trim().ToUpper();
+                skl.kodZusP = kodZus.Text.Trim();
                 if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
                 {
                     OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);

@@ -70,6 +70,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, @1, 'P', 'NO', @2)",
 				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien.AddYears(-10), DbType.DateTime, 8);
 			ObInfDOK.Start.UstawSrodowisko("", Application.StartupPath);
+			// tytuł rachunku bankowego w słowniku (dokument czyta numery kont firmy wg tytułów)
+			XTytulKonta.SetBaza(baza);
+			new XTytulKonta(dziennik, "Tytuł testu", "T9S", DateTime.Now).Dopisz();
 		}
 
 		public void Dispose()
@@ -86,6 +89,7 @@ namespace Infra.Testy.Jednostkowe
 			if (dopisanoDziennik)
 				baza.PolBezW("delete from KPParGlob where OkresO=@0 and SyParam=@1", XKPConst.KPParGlobOkresO, DbType.Int16, 2, XKPConst.KPParGlobSyParamSymbolDziennika, DbType.AnsiString, 20);
 			if (dopisanoFirme) baza.PolBezW("delete from XFirmaCechy where SySlow='XFC' and SyPodm='T9S'");
+			new XTytulKonta(dziennik, "", "", DateTime.Now).Usun();
 			if (dopisanoParametr) baza.PolBezW("delete from XParGlob where OkresO=@0 and SyParam='10ConStr' and Oper='T9S'", CntrlXOkresy.okresFirmy.okresO, DbType.Int16, 2);
 		}
 

@@ -29,7 +29,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPAbsenc where NrEwid=900702");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid in (900702, 932704, 932705)");
 			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPLimityAbsPrac" })
-				baza.PolBezW("delete from " + t + " where NrEwid in (932704, 932705)");
+				baza.PolBezW("delete from " + t + " where NrEwid in (900702, 932704, 932705)");
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' AND Kod='K704'");
 			baza.PolBezW("delete from XSlSkPl where KodSkl='T9W'");
 		}
@@ -42,6 +42,9 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPAbsenc (TypUmowy, NrEwid, NrAbsencji, NrUmowy, KodAbsencji, DataOd, DataDo, Godzinowa, GodzRozpocz, GodzZakoncz, Anulowanie, TrybUdzielenia)"
 				+ " values ('1', 900702, 1, 'T702', 'UW', '2031-05-28', '2031-06-03', 0, '2031-05-28 00:00', '2031-06-03 00:00', 0, 'W'),"
 				+ " ('1', 900702, 2, 'T702', 'UW', '2031-07-01', '2031-07-02', 0, '2031-07-01 00:00', '2031-07-02 00:00', 0, 'W')");
+			// Umowa T702 rozwiązana z końcem czerwca (zapis 'Z' bez komórki): komórka z zawarcia umowy lub aneksu.
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka) values (900702, '1', 'T702', '2031-05-01', 'U', 'K704'),"
+				+ " (900702, '1', 'T702', '2031-06-30', 'Z', NULL)");
 			// Osoba 932704 z limitem urlopu 'T9W' w bieżącym roku: 26 dni, w tym 4 na żądanie.
 			string rok = DateTime.Today.Year.ToString();
 			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1) values ('XKP', 932704, 'Limitowa', 'Ola')");
@@ -154,7 +157,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { 1 }, absencje);
 			Assert.Equal(new[] { "Nr ewid.", "Nazwisko i imiona", "Komórka", "Absencja", "Od dnia", "Do dnia", "Dni kalend.", "Dni robocze", "Godziny rob.", "Tryb" }, naglowki);
 			Assert.Contains("Okres: 2031-06-01 - 2031-06-30, 1 - umowy o pracę", podglad);
-			Assert.Matches(@"900702\s+Urlopowa Anna\s+UW\s+2031-06-01\s+2031-06-03\s+3\s", podglad);
+			Assert.Matches(@"900702\s+Urlopowa Anna\s+K704\s+UW\s+2031-06-01\s+2031-06-03\s+3\s", podglad);
 		}
 			[Fact]
 		public void StanAbsencjiZLimitemPokazujeLimitOsoby()

@@ -125,7 +125,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				int okres = Infra.XInfra.CntrlXOkresy.okresFirmy.okresO;
 				RokMiesiac mc = new RokMiesiac(Infra.XInfra.CntrlXOkresy.okresFirmy.dataOd);
-				object[] om = { okres, DbType.Int32, 4, mc.Rok, DbType.Int32, 4, mc.Miesiac, DbType.Int32, 4, mc.PoczatekMiesiaca.AddDays(20), DbType.DateTime, 8 };
+				object[] om = { okres, DbType.Int32, 4, mc.Rok, DbType.Int32, 4, mc.Miesiac, DbType.Int32, 4, mc.KoniecMiesiaca, DbType.DateTime, 8 };
 				baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Imie2, PESEL, NIP) values ('XKP', 900984, 'Pfronowa', 'Ewa', '', '70010199847', '')");
 				baza.PolBezW("insert into KPKOP (SySlow, NrEwid, EmRen) values ('XKP', 900984, ' ')");
 				baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900984, 'R1', 'P', 'NO', '2000-01-01')");
@@ -137,7 +137,7 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, KodSkPl, WartoscLP, WartoscBilansowa) values "
 					+ "(@0, 'P', @1, @2, 9984, 998401, 900984, 'R1', '1', 'T9984', 3000, 3000), (@0, 'P', @1, @2, 9984, 998402, 900984, 'R1', '1', 'T9984Z', 500, 500)", om);
 
-				// Z menu: okno eksportu z wpisanym miesiącem, kluczami, dniem stanu i folderem; Eksportuj w wersji 9, potem 8;
+				// Z menu: okno eksportu z wpisanym miesiącem, kluczami, dniem stanu (dzień wypłaty listy, ostatni miesiąca) i folderem; Eksportuj w wersji 9, potem 8;
 				// komunikat o zapisie zamyka drugi zegar. Pliki XML czytane z folderów.
 				string folder = Path.Combine(Path.GetTempPath(), "pfron_" + Guid.NewGuid().ToString("N"));
 				Timer komunikaty = new Timer { Interval = 100 };

@@ -1,7 +1,8 @@
 // Testy zadań e-ZLA (Infra.KP.ImportZUS.CntrlImportZUS): "Import zwolnień lekarskich z ZUS" z menu
 // programu czyta pliki CSV z folderu parametru DIR_eZLA, przypisuje zwolnienie osobie po PESEL i jej
 // umowie o pracę, a osobie nieznanej daje błąd 1; wiersze zapisane w bazie odczytuje się z powrotem,
-// plik dostaje końcówkę _OK. "Dysponowanie zwolnień" pokazuje niezarejestrowane zwolnienia. Wiersze
+// plik dostaje końcówkę _OK. "Dysponowanie zwolnień" pokazuje niezarejestrowane zwolnienia, a Zarejestruj
+// zapisuje absencję zakwalifikowanego zwolnienia i mówi o tym całym tekstem powiadomienia. Wiersze
 // własne testu: serie 'T9...', osoba 900901 (XKOP, KPKUPiC); parametr DIR_eZLA przywracany na końcu.
 // Baza: 000_Infra/baza.sh; okna potrzebują ekranu (Xvfb).
 using System;
@@ -57,6 +58,10 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPImportZLA where Seria like 'T9%'");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", NrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", NrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKHP where NrEwid=@0", NrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPAbsenc where NrEwid=@0", NrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKalenDaty where NrKal=9901");
+			baza.PolBezW("delete from XSlSkPl where KodSkl='T9Z'");
 		}
 
 		public void Dispose()
@@ -174,6 +179,38 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(drugaLinia);
 			Assert.Equal(new[] { "Umowa", "Typ" }, umowy.Take(2));
 			Assert.DoesNotContain("AllowNew", umowy);
+		}
+
+		[Fact]
+		public void RejestracjaPokazujeCalyKomunikatOZapisanejAbsencji()
+		{
+			// Zwolnienie zakwalifikowane (kod absencji umowy, jak zapisuje okno kwalifikacji), umowa z kalendarzem pracy.
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz, Etat) values (@0, '1', '1', '2020-01-01', 'U', 9901, '001/001')", NrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKalenDaty (NrKal, DataDD, RodzajDnia, GodzNom) values (9901, '2026-03-02', 'R', 8), (9901, '2026-03-03', 'R', 8), (9901, '2026-03-04', 'R', 8), (9901, '2026-03-05', 'R', 8), (9901, '2026-03-06', 'R', 8)");
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, TypSkPl) values ('T9Z', 'A', 'Zwolnienie testu', 'W')");
+			File.WriteAllLines(Path.Combine(katalog, "ezla.csv"), new[] { "SERIA,NUMER,PESEL", Wiersz(seria, "0003", Pesel, "ANNA", "NOWAK", "2026-03-02", "2026-03-06") });
+			Uruchom("e-ZLA - Import zwolnień lekarskich z ZUS", f => { });
+			baza.PolBezW("update KPImportZLAUmowy set KodAbsencjiLimit='T9Z' where Seria=@0", seria, DbType.AnsiString, seria.Length);
+
+			// Zarejestruj: powiadomienie o zapisie pokazuje cały tekst (zawinięty w oknie powiadomienia), z datą końca.
+			string tekst = null;
+			bool miesciSie = false;
+			Uruchom("e-ZLA - Dysponowanie zwolnień lekarskich z ZUS", f =>
+			{
+				if (!(f is FrmEZLA_Dysponowanie)) return;
+				Infra.Formy.InfraFlexGrid g = (Infra.Formy.InfraFlexGrid)f.Controls.Find("dgMain", true).Single(), u = (Infra.Formy.InfraFlexGrid)f.Controls.Find("dgUmowy", true).Single();
+				g.Row = Enumerable.Range(g.Rows.Fixed, g.Rows.Count - g.Rows.Fixed).First(r => { g.Row = r; return g._BiezacyRekord["Seria"].ToString() == seria; });
+				u.Row = u.Rows.Fixed;
+				((Button)f.Controls.Find("btnZarejestruj", true).Single()).PerformClick();
+				Form toast = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.GetType().Name == "OknoPowiadomienia");
+				if (toast == null) return;
+				Label l = toast.Controls.OfType<Label>().First(k => k.Text.StartsWith("Zapisano"));
+				tekst = l.Text;
+				miesciSie = toast.ClientRectangle.Contains(l.Bounds) && TextRenderer.MeasureText(l.Text, l.Font, new Size(l.Width, 0), TextFormatFlags.WordBreak).Height <= l.Height;
+				toast.Dispose();
+			});
+			Assert.Equal("Zapisano absencję T9Z w okresie od 02.03.2026 do 06.03.2026", tekst);
+			Assert.True(miesciSie);
 		}
 	}
 }

@@ -65,7 +65,8 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void RaportPokazujePrzyjecieWMiesiacu()
 		{
-			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 900962, 'MIESIECZNY', 'JAN', 'M')");
+			// Bez płci (okno nowej osoby zostawia Płeć pustą): raport liczy ją jak pierwszy commit (nie 'M' - kobieta).
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 900962, 'MIESIECZNY', 'JAN', '')");
 			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', 'T962', 'na okres próbny')");
 			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', 900962, '1', 'P', 'T962', @0)",
 				miesiac.AddDays(9), DbType.DateTime, 8);

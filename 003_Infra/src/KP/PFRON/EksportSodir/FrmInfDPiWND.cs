@@ -55,9 +55,11 @@ namespace Infra.KP.PFRON.EksportSodir
             try
             {
                 RokMiesiac miesiac = new RokMiesiac(dtpMiesiac.Value);
+                // eksport bierze listy wypłacone przed podaną datą: stan na dzień obejmuje wypłaty tego dnia
+                DateTime doDnia = dtpData.Value.Date.AddDays(1);
                 IFormularz[] formularze = rbInfDP8.Checked
-                    ? new InfDP_8.CntrlFormularz(upr).Eksportuj(miesiac, txtKluczBrutto.Text, txtKluczSkladki.Text, chkZPCHR.Checked, dtpData.Value.Date, chk1raz.Checked)
-                    : new InfDP_9.CntrlFormularz(upr).Eksportuj(miesiac, txtKluczBrutto.Text, txtKluczSkladki.Text, chkZPCHR.Checked, dtpData.Value.Date, chk1raz.Checked);
+                    ? new InfDP_8.CntrlFormularz(upr).Eksportuj(miesiac, txtKluczBrutto.Text, txtKluczSkladki.Text, chkZPCHR.Checked, doDnia, chk1raz.Checked)
+                    : new InfDP_9.CntrlFormularz(upr).Eksportuj(miesiac, txtKluczBrutto.Text, txtKluczSkladki.Text, chkZPCHR.Checked, doDnia, chk1raz.Checked);
                 if (formularze == null || formularze.Length == 0)
                 {
                     OknaDialogowe.WarningSzablon("Brak danych spełniających warunki");

@@ -51,7 +51,7 @@ namespace Infra.KP.RaportyZatrudnienia.DostepDoDanych
             DSRuchZatrMies ds = new DSRuchZatrMies();
             baza.PolDajDS_DA("select u.TypUmowy, u.NrEwid, u.NrUmowy, u.DataUmowyOd, u.DataUmowyDo, u.DataZakoncz, IFNULL(u.StatusZatrudn,'') StatusZatrudnienia,"
                 + " h.TypZmiany KHPTypZmiany, h.DataZmiany KHPDataZmiany, h.DZawieszDo KHPDZawieszDo, IFNULL(h.Komorka,'') Komorka, IFNULL(o.Nazwisko,'') XKOPNazwisko,"
-                + " IFNULL(o.Imie1,'') XKOPImie1, IFNULL(o.Imie2,'') XKOPImie2, NULLIF(o.Plec,'') XKOPPlec,"
+                + " IFNULL(o.Imie1,'') XKOPImie1, IFNULL(o.Imie2,'') XKOPImie2, IFNULL(NULLIF(o.Plec,''),' ') XKOPPlec,"
                 + " exists(select 1 from KPKUPiC p where p.NrEwid=u.NrEwid AND p.TypUmowy=u.TypUmowy AND p.NrUmowy<>u.NrUmowy"
                 + " AND IFNULL(p.DataZakoncz, p.DataUmowyDo)=u.DataUmowyOd - INTERVAL 1 DAY) IstniejePoprzedniaZakonczona,"
                 + " exists(select 1 from KPKUPiC n where n.NrEwid=u.NrEwid AND n.TypUmowy=u.TypUmowy AND n.NrUmowy<>u.NrUmowy"

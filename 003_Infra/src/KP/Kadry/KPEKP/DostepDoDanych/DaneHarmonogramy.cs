@@ -225,7 +225,7 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
 
         private SymbolOpis Historia(UmowaIdentyfikator umowaId, DateTime dzien, string kolumna, string nazwa)
         {
-            DataTable dt = baza.PolDajDT_DA("select " + kolumna + ", " + nazwa + " from KPKHP where " + WarunekUmowy + " AND DataZmiany<=@3 order by DataZmiany desc",
+            DataTable dt = baza.PolDajDT_DA("select " + kolumna + ", " + nazwa + " from KPKHP where " + WarunekUmowy + " AND DataZmiany<=@3 AND TypZmiany in ('U','A') order by DataZmiany desc",
                 Razem(Umowa(umowaId), Data(dzien.Date)));
             if (dt.Rows.Count == 0) return new SymbolOpis("", "");
             DataRow r = dt.Rows[0];
