@@ -325,7 +325,7 @@ namespace Infra.GenerSQL
                 {
                     // Entries in the main list carry a five-character prefix, which is removed
                     // before export.
-                    zazn.Add(tabeleCheck.Items[i].ToString().Substring(5).Trim());
+                    zazn.Add(tabeleCheck.Items[i].ToString().Substring(5).Replace(" - Log", "").Trim());
                 }
 
             for (int i = 0; i < tabeleTechniczne.Items.Count; i++)
@@ -438,7 +438,7 @@ namespace Infra.GenerSQL
             for (int i = 0; i < tabeleCheck.Items.Count; i++)
                 if (tabeleCheck.CheckedItems.Contains(tabeleCheck.Items[i]))
                 {
-                    tabl.Add(tabeleCheck.Items[i].ToString().Substring(5).Trim());
+                    tabl.Add(tabeleCheck.Items[i].ToString().Substring(5).Replace(" - Log", "").Trim());
                 }
             // The table list is rebuilt after the drops so that removed tables disappear from the
             // check lists.

@@ -70,6 +70,7 @@ namespace Infra.XInfra
 			m.polaczenieSSL = polaczenieSSL.Checked; m.domyslny = domyslny.Checked;
 			try
 			{
+				if (m.domyslny == true) MailAccount.ZgasDomyslny();
 				if (modyfikowany != null) m.Modyfikuj(); else m.Dopisz();
 			}
 			catch (Exception exc)

@@ -7,7 +7,8 @@
 // LogRaport); the document
 // templates saved to files and read back (btnZapiszBackup, btnWczytajBackup); the drop of the checked
 // tables (btnUsunTabele; only the test's own table is checked) and their export to Excel (btnDoXLS,
-// ExportDoXLS); and the text-file lists: checked tables (btnLista), column types of the database
+// ExportDoXLS), the table having a change log (listed "name - Log"); and the text-file lists: checked
+// tables (btnLista), column types of the database
 // (dajTypy), structure of checked views (tab "widoki", btnStrukturaWidokow), definitions of checked
 // procedures (tab "procedury": the list as SQL Server gives it, all ticked by btnUstaw, btnDefProc), tables
 // holding the columns chosen in WczytajKolumny (button2),
@@ -311,10 +312,11 @@ namespace Infra.Testy.Jednostkowe
 		public void UsuniecieZaznaczonejTabeli()
 		{
 			baza.PolBezW("create table " + tabela + " (Id int not null primary key)");
+			baza.PolBezW("create table " + tabela + "_LOG (Id int null)");
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 			{
 				gs.Zaznacz(tabela);
-				Assert.Single(gs.Pole<CheckedListBox>("tabeleCheck").CheckedItems.Cast<object>());
+				Assert.EndsWith(tabela + " - Log", gs.Pole<CheckedListBox>("tabeleCheck").CheckedItems.Cast<object>().Single().ToString(), StringComparison.OrdinalIgnoreCase);
 				Assert.Empty(gs.Pole<CheckedListBox>("tabeleTechniczne").CheckedItems.Cast<object>());
 				gs.Klik("btnUsunTabele", f => OknoGenerSQL.Nacisnij(f, "Yes"));
 				Assert.DoesNotContain(gs.Lista("tabeleCheck"), w => w.EndsWith(". " + tabela, StringComparison.OrdinalIgnoreCase));
@@ -328,6 +330,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("create table " + tabela + " (Id int not null primary key, Nazwa varchar(20) null)");
 			baza.PolBezW("insert into " + tabela + " (Id, Nazwa) values (1, 'pierwszy')");
+			baza.PolBezW("create table " + tabela + "_LOG (Id int null)");
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 			{
 				gs.Zaznacz(tabela);

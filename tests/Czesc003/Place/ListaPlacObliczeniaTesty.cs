@@ -70,7 +70,7 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc" })
+			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc", "KPUCRachunki", "KPUCRachSkl" })
 				Sql("delete from " + t + " where NrEwid=@0", P(nrEwid));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
 			Sql("delete from KPAlgorytmy where IdAlgorytmu=@0", P(nrEwid));
@@ -389,6 +389,34 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Matches(@"Razem\D*5[ ,.\u00a0]?750[.,]00", podglad);
 		}
 
+		/// <summary>Rejestr list miesiąca (grudzień roku) stoi na liście testu: "Generuj wg wzorca" - okno generowania zaznacza tylko
+		/// osobę testu i generuje; wynik - pozycja osoby na liście wyboru (brak - "").</summary>
+		string GenerujZRejestru(char rejestrLP, int rok)
+		{
+			Uprawnienia upr = Prawa();
+			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+			string pozycja = null;
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowanieLP okno in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => o.Visible).ToArray())
+				{
+					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
+					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
+					pozycja = osoby.CheckedItems.Count == 1 ? osoby.GetItemText(osoby.CheckedItems[0]) : "";
+					if (pozycja != "") okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
+					if (okno.Visible) okno.Close();
+				}
+			};
+			zegar.Start();
+			using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), rejestrLP, new RokMiesiac(rok, 12), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, rejestrLP, rok, 12, 900 + los) })
+			{
+				rejestr.Show();
+				try { rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Generuj wg wzorca").PerformClick(); } finally { zegar.Dispose(); }
+			}
+			return pozycja;
+		}
+
 		[Fact]
 		public void GenerowanieWgWzorcaWyplacaZasilekZKartotekiZasilkowej()
 		{
@@ -401,30 +429,23 @@ namespace Infra.Testy.Jednostkowe
 			Sql("insert into KPAbsenc (TypUmowy, NrEwid, NrAbsencji, NrUmowy, PodstDodat, KodAbsencji, DataOd, DataDo, NrDokumentu) values ('1', @0, 1, 'U1', 'P', 'CH', '2026-12-01', '2026-12-31', '')", P(nrEwid));
 			Sql("insert into KPZasChor (TypUmowy, NrEwid, NrZasilku, NrUmowy, PodstDodat, OkrZasOd, OkrZasDo, NrAbsencji, KodZasilku, DniKalend, CzyKorekta, KwotaZasilku, RokMcLPAbs, RokMcLPZas, NrListyAbs, NrListyZas)"
 				+ " values ('1', @0, 1, 'U1', 'P', '2026-12-01', '2026-12-31', 1, @1, 31, 0, 1500, '202612', '202612', 0, 0)", P(nrEwid, zasilek));
-			Uprawnienia upr = Prawa();
-			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
-			bool wygenerowano = false;
-			Timer zegar = new Timer { Interval = 100 };
-			zegar.Tick += (s, e) =>
-			{
-				foreach (FrmGenerowanieLP okno in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => o.Visible).ToArray())
-				{
-					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
-					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
-					wygenerowano = osoby.CheckedItems.Count == 1;
-					okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
-					if (okno.Visible) okno.Close();
-				}
-			};
-			zegar.Start();
-			using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2026, 12), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2026, 12, 900 + los) })
-			{
-				rejestr.Show();
-				try { rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Generuj wg wzorca").PerformClick(); } finally { zegar.Dispose(); }
-			}
-			Assert.True(wygenerowano, string.Join("; ", komunikaty));
+			Assert.True(GenerujZRejestru('P', 2026) != "", string.Join("; ", komunikaty));
 			Assert.Equal(1500m, KPWyplatySkladniki.DajObiektyDlaSkladnika(1, 'P', new RokMiesiac(2026, 12), 900 + los, nrEwid, zasilek)?.Sum(s => s.wartoscLP ?? 0));
 			Assert.Equal(900 + los, baza.PolDajInt("select NrListyZas from KPZasChor where NrEwid=@0", P(nrEwid)));
+		}
+
+		[Fact]
+		public void GenerowanieWgWzorcaWyplacaRachunekUmowyZakonczonejMiesiacWczesniej()
+		{
+			// Umowa zlecenia z listopada, jej rachunek z datą wypłaty w grudniu: okno generowania listy cywilnoprawnej
+			// grudnia pokazuje osobę z umową, a Generuj przenosi składnik rachunku na listę.
+			Sql("insert into KPWyplatyWzorce (WzorzecLP, Opis, RejestrLP) values (@0, 'Wzorzec UC testu', 'C')", P("TA" + los));
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'C', 2010, 12, @0, 'Rachunki testu', 0, '2010-12-31', @1, 'PLN')", P(900 + los, "TA" + los));
+			Sql("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, DataUmowyDo) values ('2', @0, 'C1', 'P', 'UZ', '2010-11-01', '2010-11-30')", P(nrEwid));
+			Sql("insert into KPUCRachunki (NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku, NrDokumZrodlo) values (@0, '2', 'C1', '2010-12-10', 1, 'C1/001')", P(nrEwid));
+			Sql("insert into KPUCRachSkl (NrEwid, TypUmowy, NrUmowy, DataRachunku, NrRachunku, DataZmiany, KodSkladn, KwotaBazowa, Wartosc, Waluta, PochodzenieEtap, OkresO, IndeksK) values (@0, '2', 'C1', '2010-12-10', 1, '2010-11-01', @1, 0, 3000, 'PLN', 10, 1, 0)", P(nrEwid, skladnikStaly));
+			Assert.Equal(nrEwid + " Testowa Lista (2/C1)", GenerujZRejestru('C', 2010));
+			Assert.Equal(3000m, KPWyplatySkladniki.DajObiektyDlaSkladnika(1, 'C', new RokMiesiac(2010, 12), 900 + los, nrEwid, skladnikStaly)?.Sum(s => s.wartoscLP ?? 0));
 		}
 
 		/// <summary>Tekst podglądu wydruku (FrmWydruk) pokazanego przez akcję; okno parametrów wydruku zatwierdza OK.</summary>

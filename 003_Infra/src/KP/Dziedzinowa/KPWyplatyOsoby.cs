@@ -305,7 +305,7 @@ namespace Infra.KP.Dziedzinowa
             foreach (DataRow r in dt.Rows) w.Add(Convert.ToString(r[0]).Trim());
             return w.ToArray();
         }
-            /// <summary>Wybór osób: umowy (KPKUPiC) ważne w miesiącu z ostatnim przed końcem miesiąca zapisem historii
+            /// <summary>Wybór osób: umowy (KPKUPiC) ważne w miesiącu albo z rachunkiem (KPUCRachunki) z datą w miesiącu, z ostatnim przed końcem miesiąca zapisem historii
         /// warunków (KPKHP: komórka, stanowisko, etat) i nazwiskiem z kartoteki (XKOP). Grupa umów 'P' - umowy
         /// o pracę (typ '1'), inna - cywilnoprawne; null - obie. Filtry null nie ograniczają; status - XKOP.Status.</summary>
         private static void WyborOsob(RokMiesiac rokMiesiac, char? grupaUmow, char? statusZatrudnienia, string[] uprawnioneKomorki, string komorkaFiltr, string warunekDodatkowy, object[] parDodatkowe, DataTable dt)
@@ -314,7 +314,8 @@ namespace Infra.KP.Dziedzinowa
             string sql = "select u.NrEwid, u.TypUmowy, u.NrUmowy, concat(coalesce(x.Nazwisko, ''), ' ', coalesce(x.Imie1, '')) NazwiskoImie, u.PodstDodat, h.Komorka, h.StanowPr, h.NzStanowPr, h.Etat" +
                 " from KPKUPiC u left join XKOP x on x.NrEwid=u.NrEwid" +
                 " left join KPKHP h on h.NrEwid=u.NrEwid AND h.TypUmowy=u.TypUmowy AND h.NrUmowy=u.NrUmowy AND h.DataZmiany=(select max(h2.DataZmiany) from KPKHP h2 where h2.NrEwid=u.NrEwid AND h2.TypUmowy=u.TypUmowy AND h2.NrUmowy=u.NrUmowy AND h2.DataZmiany<=@1)" +
-                " where u.DataUmowyOd<=@1 AND (u.DataZakoncz IS NULL OR u.DataZakoncz>=@0) AND (u.DataUmowyDo IS NULL OR u.DataUmowyDo>=@0)";
+                " where (u.DataUmowyOd<=@1 AND (u.DataZakoncz IS NULL OR u.DataZakoncz>=@0) AND (u.DataUmowyDo IS NULL OR u.DataUmowyDo>=@0)" +
+                " OR exists (select 1 from KPUCRachunki r where r.NrEwid=u.NrEwid AND r.TypUmowy=u.TypUmowy AND r.NrUmowy=u.NrUmowy AND r.DataRachunku>=@0 AND r.DataRachunku<=@1))";
             if (grupaUmow.HasValue) sql += grupaUmow.Value == 'P' ? " AND u.TypUmowy='1'" : " AND u.TypUmowy<>'1'";
             if (statusZatrudnienia.HasValue) { sql += " AND x.Status=@" + (par.Count / 3); par.AddRange(Znak(statusZatrudnienia)); }
             if (!string.IsNullOrEmpty(komorkaFiltr)) { sql += " AND h.Komorka=@" + (par.Count / 3); par.AddRange(Tekst(komorkaFiltr)); }
