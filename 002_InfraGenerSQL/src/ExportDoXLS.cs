@@ -554,9 +554,10 @@ namespace Infra.GenerSQL
             // 
             // tbxFolderPlikow
             // 
-            this.tbxFolderPlikow.Location = new Point(289, 7);
+            // The fields stand right of their labels as Mono draws them (its font is wider than the designer's).
+            this.tbxFolderPlikow.Location = new Point(318, 7);
             this.tbxFolderPlikow.Name = "tbxFolderPlikow";
-            this.tbxFolderPlikow.Size = new Size(448, 20);
+            this.tbxFolderPlikow.Size = new Size(419, 20);
             this.tbxFolderPlikow.TabIndex = 6;
             // 
             // label2
@@ -690,7 +691,7 @@ namespace Infra.GenerSQL
             // 
             // tbxMaxRow
             // 
-            this.tbxMaxRow.Location = new Point(289, 163);
+            this.tbxMaxRow.Location = new Point(318, 163);
             this.tbxMaxRow.Name = "tbxMaxRow";
             this.tbxMaxRow.Size = new Size(121, 20);
             this.tbxMaxRow.TabIndex = 21;

@@ -7,7 +7,7 @@
 // LogRaport); the document
 // templates saved to files and read back (btnZapiszBackup, btnWczytajBackup); the drop of the checked
 // tables (btnUsunTabele; only the test's own table is checked) and their export to Excel (btnDoXLS,
-// ExportDoXLS), the table having a change log (listed "name - Log"); and the text-file lists: checked
+// ExportDoXLS: its fields right of their labels), the table having a change log (listed "name - Log"); and the text-file lists: checked
 // tables (btnLista), column types of the database
 // (dajTypy), structure of checked views (tab "widoki", btnStrukturaWidokow), definitions of checked
 // procedures (tab "procedury": the list as SQL Server gives it, all ticked by btnUstaw, btnDefProc), tables
@@ -18,6 +18,7 @@
 // contractors' towns taken from SlAnalSPO (button7, report in c:\temp).
 // The test's rows, tables, files and folder are removed at the end.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -351,6 +352,32 @@ namespace Infra.Testy.Jednostkowe
 				Assert.Equal("Nazwa", ws.Cells[1, 2].Text);
 				Assert.Equal("pierwszy", ws.Cells[2, 2].Text);
 			}
+		}
+
+		[Fact]
+		public void EksportDoXLSPokazujeEtykietyObokPol()
+		{
+			baza.PolBezW("create table " + tabela + " (Id int not null primary key)");
+			List<string> zachodzace = new List<string>();
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				gs.Klik("btnDoXLS", f =>
+				{
+					if (f.Name != "ExportDoXLS")
+						return OknoGenerSQL.Nacisnij(f, "OK");
+					OknoGenerSQL.Wszystkie(f).OfType<RadioButton>().Single(r => r.Name == "rbnGrupowo").Checked = true;
+					Application.DoEvents();
+					foreach (string[] p in new[] { new[] { "label2", "tbxFolderPlikow" }, new[] { "lblNazwa", "tbxNazwa" }, new[] { "label4", "tbxMaxRow" } })
+					{
+						Control etykieta = OknoGenerSQL.Wszystkie(f).Single(c => c.Name == p[0]), pole = OknoGenerSQL.Wszystkie(f).Single(c => c.Name == p[1]);
+						if (etykieta.Right > pole.Left)
+							zachodzace.Add(p[0]);
+					}
+					return false;
+				});
+			}
+			Assert.Empty(zachodzace);
 		}
 
 		/// <summary>Naciska przycisk listy do pliku tekstowego; Mono nie otwiera pliku programem skojarzonym (Win32Exception).</summary>

@@ -1,6 +1,7 @@
 // Test of GenerSQL's tab "Obca baza" (002): GenerSQL opened through its UDL file on a foreign database
 // (infra_obca, the second database of the stand-in's server, 000_Infra/baza.sh) creates the table INFRALog
 // there, puts triggers writing to it on every table of that database, removes them, and drops INFRALog.
+// Its backup (Kopia bazy), with a time column as the Dormenex table UMOWY has, is restored from its file.
 // The check of invoice positions against the warehouse documents (btnFAWZ, FrmFaPozWZ) reads the
 // warehouse database named by the parameter EMATSQL (FAParGlob), here the foreign database with its table
 // TRAN. The import of persons from DBF tables (btnDobroFiz) reads the tables PESEL and KOP of the database
@@ -11,6 +12,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -58,6 +60,43 @@ namespace Infra.Testy.Jednostkowe
 				gs.Klik("obcaBazaUsunPlikINFRA");
 				Assert.Equal(0, obca.PolDajInt("select count(*) from information_schema.tables where table_schema=database() and table_name='INFRALog'"));
 			}
+		}
+
+		[Fact]
+		public void KopiaObcejBazyOdtwarzaGodzine()
+		{
+			// Kopia bazy (FrmBackup) i Odtwórz bazę z kopii na obcej bazie; kolumna time jak UMOWY.POCZPRACY.
+			obca.PolBezW("alter table " + tabela + " add Godz time null");
+			obca.PolBezW("insert into " + tabela + " (Id, Nazwa, Godz) values (1, 'kopia', '07:30')");
+			string katalog = Path.Combine(Path.GetTempPath(), "p002_kopia" + tabela), plik = Path.Combine(katalog, "obca.bak");
+			Directory.CreateDirectory(katalog);
+			try
+			{
+				using (OknoGenerSQL gs = new OknoGenerSQL(Obca))
+					gs.Klik("btnBackup", f =>
+					{
+						if (f.Name != "FrmBackup")
+							return false;
+						OknoGenerSQL.Wszystkie(f).OfType<TextBox>().Single(t => t.Name == "tbxPlik").Text = plik;
+						OknoGenerSQL.Nacisnij(f, "Wykonaj");
+						return false;
+					});
+				obca.PolBezW("delete from " + tabela);
+				using (OknoGenerSQL gs = new OknoGenerSQL(Obca))
+					gs.Klik("btnRestore", f =>
+					{
+						if (f.GetType().Name != "DialogForm")
+							return OknoGenerSQL.Nacisnij(f, "OK");
+						ComboBox nazwa = OknoGenerSQL.Wszystkie(f).OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1);
+						nazwa.Text = katalog;
+						OknoGenerSQL.Nacisnij(f, "Open");
+						nazwa.Text = "obca.bak";
+						OknoGenerSQL.Nacisnij(f, "Open");
+						return true;
+					});
+				Assert.Equal("kopia 07:30:00", obca.PolDajStr("select concat(Nazwa, ' ', Godz) from " + tabela));
+			}
+			finally { Directory.Delete(katalog, true); }
 		}
 
 		[Fact]

@@ -749,7 +749,7 @@ namespace Infra.Narzedzia
                 byte[] b = (byte[])v;
                 return b.Length == 0 ? "''" : "0x" + BitConverter.ToString(b).Replace("-", "");
             }
-            if (v is IFormattable && !(v is string) && !(v is char))
+            if (v is IFormattable && !(v is string) && !(v is char) && !(v is TimeSpan))
                 return ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture);
             return "'" + Convert.ToString(v, CultureInfo.InvariantCulture).Replace("\\", "\\\\").Replace("'", "''")
                 .Replace("\r", "\\r").Replace("\n", "\\n") + "'";
