@@ -3,7 +3,8 @@
 // stored documents are files in the folder named by the environment variable INFRA_DOKUMENTY ("dokumenty"
 // beside the program without it), one subfolder a category and type. Druk keeps the markers it is given and
 // writes the filled document as text, one "MARKER=value" line a marker (a marker given several times keeps
-// every value, one line each, in call order); printing writes the same file.
+// every value, one line each, in call order); printing writes the same file, and a stored document printed again
+// without markers is written as it is.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -87,7 +88,8 @@ namespace ObInfDOK
         {
             string nazwa = string.IsNullOrEmpty(ZapamietajDokumentJako) ? Path.GetFileNameWithoutExtension(szablon) : ZapamietajDokumentJako;
             NazwaDokumentyDoZapisuNaDysk = Path.Combine(Path.GetTempPath(), nazwa + ".txt");
-            File.WriteAllLines(NazwaDokumentyDoZapisuNaDysk, Linie());
+            // A stored document printed again (no markers given) is printed as it is.
+            File.WriteAllLines(NazwaDokumentyDoZapisuNaDysk, znaczniki.Count == 0 && File.Exists(szablon) ? File.ReadAllLines(szablon) : Linie());
         }
 
         public void ZapiszBezEdycji() { Zapisz(); }

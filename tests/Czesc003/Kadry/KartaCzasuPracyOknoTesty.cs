@@ -1,7 +1,8 @@
 // Test okna karty czasu pracy części 003 (przycisk "Ewidencja czasu pracy" okna wyboru osób karty pracy z menu programu,
 // CtrlKPEKP.WywolanieKPEKP_KPCZPEWID): okno FrmKPCzPEwid z widokiem ewidencji UCEwidencjaCzasuPracy pokazuje zapisy
 // ewidencji umowy osoby z miesiąca warunków, a zamknięcie miesiąca jest dostępne, dopóki bilans miesiąca nie jest
-// zamknięty. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jednym zapisem ewidencji w marcu 2024.
+// zamknięty; wydruk karty drukuje też zapis bez kodu składnika godzin (jak z otwarcia miesiąca). Wiersze własne
+// testu: osoba XKP o losowym numerze z umową o pracę i jednym zapisem ewidencji w marcu 2024.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -112,6 +113,47 @@ namespace Infra.Testy.Jednostkowe
 			// The preview keeps an empty field's room: the total stands under its column's number.
 			string[] linie = podglad.Split('\n');
 			Assert.Equal(linie.First(l => l.TrimStart().StartsWith("1 ")).IndexOf(" 3 ") + 1, linie.First(l => l.TrimStart().StartsWith("Razem ")).IndexOf("248"));
+		}
+
+		[Fact]
+		public void WydrukKartyBezKoduGodzinPokazujeDzien()
+		{
+			// Zapis godzin podstawowych bez kodu składnika (jak z otwarcia miesiąca): karta drukuje się z godzinami dnia.
+			baza.PolBezW("update KPCzPEwid set KodSklGodzin=NULL where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPEKP) && p.Metoda.Name == "OknoWyboruOsobKPEKP");
+			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+			List<string> komunikaty = new List<string>();
+			string podglad = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobKPEKP okno = Application.OpenForms.OfType<OknoWyborOsobKPEKP>().FirstOrDefault(f => f.Visible && !obce.Contains(f));
+				if (okno == null) return;
+				zegar.Stop();
+				try
+				{
+					okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+					okno.RefCtrlKontrolna.WywolanieKPEKP_KPCZPEWID(okno, new WarunkiAkcjiGrupowej { GrupaUmow = TypUmowyOPraceEnum.Podstawowa, RokMiesiac = new RokMiesiac(2024, 3) });
+					FrmKPCzPEwid karta = Application.OpenForms.OfType<FrmKPCzPEwid>().First(f => !obce.Contains(f));
+					Control widok = karta.Controls.Find("ucEwidencja", true).Single();
+					using (Ekran.ZamykajKomunikaty(komunikaty))
+						podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)widok.Controls.Find("btnDrukuj", true).Single()).PerformClick());
+					karta.Close();
+				}
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+
+			Assert.Empty(komunikaty);
+			Assert.Matches(@"2024-03-04\s+R\s+8[.,]00\s+\S+ 07:00 - 15:00", podglad);
 		}
 
 		[Fact]

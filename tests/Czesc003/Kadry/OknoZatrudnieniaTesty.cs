@@ -11,6 +11,7 @@
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
 // (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
 // Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów.
+// Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -1205,6 +1206,31 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Grupa", "Nazwa", "Zawartość", "Nazwisko", "Imię", "Stanowisko", "Poufny" }, naglowki.Where(n => n.Length > 0));
 			Assert.Equal(new[] { "600700800" }, wiersze);
 			Assert.Equal("Kontakt - dopisanie", dopisanie);
+		}
+
+		[Fact]
+		public void SiatkaOsobPokazujeKomorkeUmowyZakonczonejPozniej()
+		{
+			// Umowa z zakończeniem zapisanym na jej koniec (wiersz Z bez komórki): siatka osób pokazuje komórkę z zatrudnienia.
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', @0, 'Test', 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka) values (@0, '1', 'T/1', '2024-01-01', 'U', @1), (@0, '1', 'T/1', '2099-12-31', 'Z', NULL)",
+				nrEwid, DbType.Int32, 4, "Z" + nrEwid, DbType.AnsiString, 10);
+			PozycjaMenu poz;
+			MenuProgramu menu = Menu(out poz);
+			string wiersz = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobKPZATR okno = Application.OpenForms.OfType<OknoWyborOsobKPZATR>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				try { wiersz = Ekran.Wiersze(okno.GridOknoWyboruKP).FirstOrDefault(w => w.Contains("Zatrudniona" + nrEwid)); }
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.NotNull(wiersz);
+			Assert.Contains("Z" + nrEwid + " Test", wiersz);
 		}
 
 		static IEnumerable<Control> Wszystkie(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Wszystkie(k))); }

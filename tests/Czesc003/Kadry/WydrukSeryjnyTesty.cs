@@ -1,7 +1,8 @@
 // Testy zadań "Wydruk seryjny dokumentów ..." części 003 (CntrlPrzetwarzanieSeryjneUmowy, CntrlPrzetwarzanieSeryjneUmowyStaz),
 // z menu programu (prawo KP-DOK-WYD). Umowy o pracę: okno wydruku dla okresu,
 // symbolu dziennika i wzorca nowej umowy (U) pokazuje w oknie wyboru zmianę historii pracy osoby testu bez dokumentu, a po
-// "Drukuj" tworzy dokument ze wzorca: plik wypełniony znacznikami osoby i wiersz KPDokPrac z numerem w dzienniku; umowy
+// "Drukuj" tworzy dokument ze wzorca: plik wypełniony znacznikami osoby i wiersz KPDokPrac z numerem w dzienniku, a druk
+// istniejących niezaakceptowanych drukuje ten dokument; umowy
 // cywilnoprawne tak samo dla umowy zlecenia (typ 2) ze wzorcem kategorii NKCDOK. Staż:
 // okno wyboru pokazuje progi stażu umowy, każdy w dniu data ciągłości + StazMin (lata.miesiące), tylko w okresie i nie
 // po końcu umowy; "Drukuj" wybranego progu tworzy jego dokument ze stażem i wymiarem z tablicy stażu. Wiersze i pliki własne testu (losowe numery, symbole), parametry dopisane tylko, gdy ich nie ma.
@@ -168,6 +169,19 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new object[] { "U", wzorzec, dziennik + "_" + dzien.Year + "_0000000001", dziennik, 1, dzien },
 				new object[] { dok["TypDok"], dok["SymbolDok"], dok["NazwaDok"], dok["SymbolDziennika"], Convert.ToInt32(dok["LpDok"]), Convert.ToDateTime(dok["DataDokumentu"]) });
 			Assert.Contains("XOSOBNAZ=Seryjna", File.ReadAllLines(ObInfDOK.Dokumenty.DajDokument("NKPDOK", "U", (string)dok["NazwaDok"])));
+
+			// Druk istniejącego niezaakceptowanego dokumentu drukuje ten dokument.
+			string wydruk = Path.Combine(Path.GetTempPath(), dok["NazwaDok"] + ".txt");
+			File.Delete(wydruk);
+			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowy), "PokazWydrukSeryjnyUmowyOPrace",
+				okno => Kontrolka<ComboBox>(okno, "cmbOpcja").SelectedValue = OpcjaDrukuUmowyEnum.Niezaakceptowane,
+				(w, elementy) =>
+				{
+					foreach (WyborDokumentuDruk el in elementy) el.Drukowac = el.NrEwid == nrEwid;
+					w.DialogResult = DialogResult.OK;
+				});
+			Assert.Null(blad);
+			Assert.Contains("XOSOBNAZ=Seryjna", File.ReadAllLines(wydruk));
 		}
 
 		[Fact]

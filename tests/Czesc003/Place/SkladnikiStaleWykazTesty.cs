@@ -2,6 +2,8 @@
 // miesiącu obrachunkowym NKP okno warunków (grupa umów podstawowych, data wartości) daje wydruk z wierszem osoby
 // z umową, jej składnikiem stałym (kod i nazwa) i wartością. Wiersze własne testu: osoba 900751 z umową S751,
 // składnik T9S; gdy ich brak - okres NKP bieżącego okresu firmy z jednym miesiącem. Okna potrzebują ekranu (Xvfb).
+// Bez wpisanego składnika nagłówek podaje "Wszystkie"; przy kilku zakładach (własne AT9Z, ZT9Z) podaje zakład wpisany
+// w oknie warunków.
 using System;
 using System.Data;
 using System.Linq;
@@ -29,6 +31,7 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from " + t + " where NrEwid=900751");
 			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900751");
 			baza.PolBezW("delete from XSlSkPl where KodSkl='T9S'");
+			baza.PolBezW("delete from XZaklady where SyZak in ('AT9Z', 'ZT9Z')");
 		}
 
 		public SkladnikiStaleWykazTesty()
@@ -60,8 +63,8 @@ namespace Infra.Testy.Jednostkowe
 			return u;
 		}
 
-		[Fact]
-		public void WykazPokazujeSkladnikStalyOsoby()
+		/// <summary>Uruchamia zadanie z menu; w oknie warunków data wartości 2031-06-01 i ustaw(okno), OK; zwraca tekst wydruku.</summary>
+		string[] Wydruk(Action<FrmPlaStaleDruk> ustaw)
 		{
 			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlKPPla).Assembly);
 			menu.Inicjuj();
@@ -83,7 +86,7 @@ namespace Infra.Testy.Jednostkowe
 				if (warunki != null && warunki.Visible && warunki.DialogResult == DialogResult.None)
 				{
 					warunki.DataWartosci = new DateTime(2031, 6, 1);
-					warunki.Zaklad = null; // osoba testu bez zakładu; zakład domyślny z bazy zawęziłby wykaz
+					ustaw(warunki);
 					warunki.DialogResult = DialogResult.OK;
 					return;
 				}
@@ -99,8 +102,29 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			return wydruk;
+		}
+
+		[Fact]
+		public void WykazPokazujeSkladnikStalyOsoby()
+		{
+			// osoba testu bez zakładu; zakład domyślny z bazy zawęziłby wykaz
+			string[] wydruk = Wydruk(w => w.Zaklad = null);
 			Assert.Contains(wydruk, l => l.Contains("Stała") && l.Contains("T9S") && l.Contains("Stały testowy") && System.Text.RegularExpressions.Regex.IsMatch(l, @"2345[.,]50")
 				&& l.Contains("31.12.2031") && !l.Contains("00:00")); // data do bez godziny
+			Assert.Contains(wydruk, l => l.Contains("{505} : Wszystkie")); // bez wpisanego składnika
+		}
+
+		[Fact]
+		public void NaglowekPodajeZakladWpisanyWOknie()
+		{
+			new MenuProgramu(baza, Prawa(), typeof(CntrlKPPla).Assembly).Inicjuj();
+			int okres = CntrlXOkresy.okresFirmy.okresO;
+			baza.PolBezW("insert into XZaklady (OkresO, SySlow, SyZak, NaZak) values (@0, 'XSZ', 'AT9Z', 'Zaklad pierwszy testu'), (@0, 'XSZ', 'ZT9Z', 'Zaklad wybrany testu')", okres, DbType.Int16, 2);
+			baza.PolBezW("update KPKHP set Zaklad='ZT9Z' where NrEwid=900751");
+			string[] wydruk = Wydruk(w => w.Controls.Find("txtZaklad", true).Single().Text = "ZT9Z");
+			Assert.Contains(wydruk, l => l.Contains("Stała") && l.Contains("T9S"));
+			Assert.Contains(wydruk, l => l.Contains("Zaklad wybrany testu"));
 		}
 	}
 }

@@ -222,7 +222,8 @@ namespace Infra.Testy.Jednostkowe
 		public void WydrukImiennyNumerujeOsobyIZaokraglaEtaty()
 		{
 			// Stany średnie imienne, pierwszy miesiąc okresu firmy: Przelicz, Pokaż, model testu (węzeł komórki T9901), Wydruk: osoba z umową
-			// w tej komórce ma Lp 1 i etat z dwoma miejscami po przecinku (jak kolumna Etat eksportu do Excela).
+			// w tej komórce ma Lp 1 i etat z dwoma miejscami po przecinku (jak kolumna Etat eksportu do Excela); nad osobami stoi ich węzeł
+			// (wiersze są posortowane wg węzła, pole Kod).
 			DateTime od = CntrlXOkresy.okresFirmy.dataOd;
 			int lp = od.Year * 100 + od.Month;
 			bool bylo = baza.PolDajInt("select count(*) from KPStArchS where SySlow='XKP' and LpNaliczenia=@0", lp, DbType.Int32, 4) > 0;
@@ -276,6 +277,7 @@ namespace Infra.Testy.Jednostkowe
 			}
 			Assert.NotNull(wiersze);
 			Assert.Contains(wiersze, w => w.Trim().StartsWith("1\tSTATZUSIMIENNA ANNA") && w.Contains("\t1,00\t"));
+			Assert.Contains(wiersze, w => w.Trim() == "T9901");
 		}
 
 		[Fact]

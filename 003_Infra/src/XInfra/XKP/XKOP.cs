@@ -143,11 +143,11 @@ namespace Infra.XInfra.XKP
         }
 
         /// <summary>
-        /// Zapytanie osób rejestru do okien wyboru: kolumny XKOP i kod komórki organizacyjnej z ostatniej
-        /// zmiany warunków umowy o pracę (KPKHP) jako _KomorkaKod.
+        /// Zapytanie osób rejestru do okien wyboru: kolumny XKOP i kod komórki organizacyjnej z ostatniego
+        /// zatrudnienia lub aneksu umowy o pracę (KPKHP; zapis zakończenia nie niesie komórki) jako _KomorkaKod.
         /// </summary>
         private const string ZapytanieWyboru = "select x.*, (select max(h.Komorka) from KPKHP h where h.NrEwid=x.NrEwid AND h.TypUmowy='1' "
-            + "AND h.DataZmiany=(select max(h2.DataZmiany) from KPKHP h2 where h2.NrEwid=x.NrEwid AND h2.TypUmowy='1')) as _KomorkaKod "
+            + "AND h.DataZmiany=(select max(h2.DataZmiany) from KPKHP h2 where h2.NrEwid=x.NrEwid AND h2.TypUmowy='1' AND h2.TypZmiany in ('U','A'))) as _KomorkaKod "
             + "from XKOP x where x.SySlow=@0";
 
         /// <summary>Wczytuje osoby rejestru (z kodem komórki) do tabeli okna wyboru osób.</summary>

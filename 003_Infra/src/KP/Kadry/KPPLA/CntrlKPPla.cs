@@ -548,7 +548,7 @@ namespace Infra.KP.Kadry.KPPLA
 			{
 				DSPlaStale ds = frm.Ds;
 				XZaklady zakladWybrany = null;
-				if (ileZakladow > 1) zakladWybrany = frm.Zaklad;
+				if (ileZakladow > 1) zaklad = zakladWybrany = frm.Zaklad;
 				string grupaUmow = KPEnumRozszerzenia.DajKod(frm.GrupaUmow);
 				DateTime dataWartosci = frm.DataWartosci;
 				string wybranySkladnik = frm.WybranySkladnik;

@@ -41,7 +41,7 @@ namespace Infra.KP.Kadry.KPPLA_STALE
             set { zaklad = value; txtZaklad.Text = value == null ? "" : value.syZak; }
         }
         public TypUmowyOPraceEnum GrupaUmow { get { return (TypUmowyOPraceEnum)Wartosc(cmbGrupaUmow); } set { Ustaw(cmbGrupaUmow, value); } }
-        public string WybranySkladnik { get { return txtSkladnik.Text.Trim(); } set { txtSkladnik.Text = value; } }
+        public string WybranySkladnik { get { return txtSkladnik.Text.Trim() == "" ? null : txtSkladnik.Text.Trim(); } set { txtSkladnik.Text = value; } }
         public DateTime DataWartosci { get { return dtpDataWartosci.Value.Date; } set { dtpDataWartosci.Value = value; } }
         public decimal Wartosc { get { return nudWartosc.Value; } set { nudWartosc.Value = value; } }
         public string Kategoria { get { return txtKategoria.Text.Trim(); } set { txtKategoria.Text = value; } }
@@ -63,7 +63,7 @@ namespace Infra.KP.Kadry.KPPLA_STALE
             }
             ds.KPLimityRok.Clear();
             ds.KPLimityMc.Clear();
-            if (WybranySkladnik == "") return;
+            if (WybranySkladnik == null) return;
             XSlSkPl skladnik = XSlSkPl.DajObiekt(WybranySkladnik);
             if (skladnik == null)
             {
