@@ -1,6 +1,6 @@
 // Test zadania "Słownik tytułów ubezpieczenia ZUS" części 003 (Infra.KP.Slowniki.CntrlKPSLTytUZUS.KPSLTYTUZUSView):
 // menu otwiera okno z tytułami z bazy i zasadami składek wskazanego tytułu, zmiana nazwy w oknie zmiany
-// zapisuje się, a OK zwraca wskazany tytuł. Wiersze własne testu: tytuły 'T901', 'T902'. Okna potrzebują
+// zapisuje się, a OK zwraca wskazany tytuł; definicje i zasady zmienia i usuwa okno. Wiersze własne testu: tytuły 'T901', 'T902'. Okna potrzebują
 // ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -135,7 +135,7 @@ namespace Infra.Testy.Jednostkowe
 				{
 					zegar.Stop();
 					DataGridView g = (DataGridView)okno.Controls.Find("gridDefinicje", false)[0];
-					widac = string.Join(";", g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["TypSkladki"].FormattedValue + " " + r.Cells["KodSklUbezp"].FormattedValue));
+					widac = string.Join(";", g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["TypSkladki"].FormattedValue + " " + r.Cells["KodSklUbezp"].FormattedValue + " " + r.Cells["Oper"].FormattedValue));
 					okno.Close();
 				}
 			};
@@ -143,8 +143,70 @@ namespace Infra.Testy.Jednostkowe
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
 
 			Assert.Equal("T9S T9P", baza.PolDajStr("select concat(KodSklUbezp, ' ', KodProcSklPlatnik) from KPSlTytUZUSDef where KodUbZUS='T901' and TypSkladki='T9D'"));
-			Assert.Equal("T9D T9S", widac);
+			// Operator zapisu definicji: login, jak przy tytułach i zasadach.
+			Assert.Equal("T9D T9S PLACE", widac);
 			Assert.True(wOknie);
+		}
+
+		[Fact]
+		public void ZmienDefinicjeIUsunZasadeZapisujaSieIWidacJeWOknie()
+		{
+			baza.PolBezW("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy)"
+				+ " values ('T901', 'T9D', '2026-01-01', '', 'T9S', '', '', 'T9P', '')");
+			MenuProgramu menu = Menu();
+			int krok = 0, zasady = -1;
+			string definicje = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				SLTytUzus okno = Application.OpenForms.OfType<SLTytUzus>().FirstOrDefault();
+				SLTytUZUSDefDopisz def = Application.OpenForms.OfType<SLTytUZUSDefDopisz>().FirstOrDefault();
+				Form pytanie = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox));
+				void kliknij(string tekst)
+				{
+					Button b = okno.Controls.OfType<Button>().FirstOrDefault(x => x.Text == tekst);
+					if (b == null) { zegar.Stop(); okno.Close(); }
+					else okno.BeginInvoke((Action)(() => b.PerformClick()));
+				}
+				if (krok == 0 && okno != null)
+				{
+					krok = 1;
+					DataGridView grid = (DataGridView)okno.Controls.Find("gridTytuly", false)[0];
+					grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901").Cells["KodUbZUS"];
+					kliknij("Zmień definicję");
+				}
+				else if (krok == 1 && def != null)
+				{
+					krok = 2;
+					def.Controls.Find("txt2", false)[0].Text = "T9X";
+					def.BeginInvoke((Action)(() => ((Button)def.Controls.Find("btnOK", false)[0]).PerformClick()));
+				}
+				else if (krok == 2 && def == null && okno != null)
+				{
+					krok = 3;
+					DataGridView g = (DataGridView)okno.Controls.Find("gridDefinicje", false)[0];
+					definicje = string.Join(";", g.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["TypSkladki"].FormattedValue + " " + r.Cells["KodSklUbezp"].FormattedValue));
+					kliknij("Usuń zasadę");
+				}
+				else if (krok == 3 && pytanie != null)
+				{
+					krok = 4;
+					pytanie.DialogResult = DialogResult.Yes;
+				}
+				else if (krok == 4 && pytanie == null && okno != null)
+				{
+					zegar.Stop();
+					zasady = ((DataGridView)okno.Controls.Find("gridSkladki", false)[0]).Rows.Count;
+					okno.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
+
+			Assert.Equal("T9D T9X", definicje);
+			Assert.Equal("T9X", baza.PolDajStr("select KodSklUbezp from KPSlTytUZUSDef where KodUbZUS='T901' and TypSkladki='T9D'"));
+			Assert.Equal(0, zasady);
+			Assert.Equal(0, baza.PolDajInt("select count(*) from KPSlSklZUS where KodUbZUS='T901'"));
 		}
 	}
 }

@@ -42,18 +42,19 @@ namespace Infra.KP.Slowniki
             pola[0].Enabled = tryb == TrybPracyDopiszModyfikujEnum.Dopisz;
             Button btnOK = new Button { Name = "btnOK", Text = "OK", Left = 120, Top = 255 };
             Button btnAnuluj = new Button { Name = "btnAnuluj", Text = "Anuluj", DialogResult = DialogResult.Cancel, Left = 210, Top = 255 };
-            btnOK.Click += (s, e) => { Przepisz(); DialogResult = DialogResult.OK; };
+            btnOK.Click += (s, e) => { Przepisz(upr); DialogResult = DialogResult.OK; };
             Controls.Add(btnOK); Controls.Add(btnAnuluj);
             AcceptButton = btnOK; CancelButton = btnAnuluj;
         }
 
-        private void Przepisz()
+        private void Przepisz(Uprawnienia upr)
         {
             KPSlTytUZUSDef k = Kpslstytuzusdef;
             k.odDnia = dtpOdDnia.Value.Date;
             k.typSkladki = pola[0].Text.Trim(); k.kodDniUbezp = pola[1].Text.Trim(); k.kodSklUbezp = pola[2].Text.Trim(); k.kodProcSklUbezp = pola[3].Text.Trim();
             k.kodSklPlatnik = pola[4].Text.Trim(); k.kodProcSklPlatnik = pola[5].Text.Trim(); k.kluczPodstawy = pola[6].Text.Trim();
             k.dataCzas = DateTime.Now;
+            k.oper = upr.Login;
             nrAlgUB = NrAlgorytmu(k.kodSklUbezp);
             nrAlgPL = NrAlgorytmu(k.kodSklPlatnik);
         }

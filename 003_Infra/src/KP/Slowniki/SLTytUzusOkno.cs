@@ -1,7 +1,7 @@
 // Okno słownika tytułów ubezpieczenia ZUS (CntrlKPSLTytUZUS.KPSLTYTUZUSView): brakowało go w częściach.
 // Siatka tytułów i pod nią zasady opłacania składek wskazanego tytułu (KPSLTYTUZUSDataSet kontrolera);
 // Pod zasadami definicje tytułu (KPSlTytUZUSDef) i przycisk Dopisz definicję (CntrlKPSlTytUZUSDef).
-// Dopisz / Zmień / Usuń tytuł i Dopisz zasadę przez kontrolery; OK zwraca wskazany tytuł (row).
+// Dopisz / Zmień / Usuń tytuł, Dopisz / Zmień / Usuń zasadę i definicję przez kontrolery; OK zwraca wskazany tytuł (row).
 using System;
 using System.Data;
 using System.Drawing;
@@ -26,13 +26,14 @@ namespace Infra.KP.Slowniki
             this.cntrl = cntrl;
             this.upr = upr;
             Text = "Słownik tytułów ubezpieczenia ZUS";
-            ClientSize = new Size(772, 620);
+            ClientSize = new Size(772, 652);
             StartPosition = FormStartPosition.CenterParent;
             gridTytuly = Siatka("gridTytuly", 8, 250);
             gridSkladki = Siatka("gridSkladki", 266, 190);
             gridDefinicje = Siatka("gridDefinicje", 464, 110);
             gridTytuly.DoubleClick += (s, e) => Wybierz();
-            string[] przyciski = { "Dopisz", "Zmień", "Usuń", "Dopisz zasadę", "Dopisz definicję", "OK", "Zamknij" };
+            string[] przyciski = { "Dopisz", "Zmień", "Usuń", "Dopisz zasadę", "Dopisz definicję", "OK", "Zamknij",
+                "Zmień zasadę", "Usuń zasadę", "Zmień definicję", "Usuń definicję" };
             EventHandler[] akcje = {
                 (s, e) => { cntrl.CntrlDopisz(this); Pokaz(); },
                 (s, e) => { string k = Kod(); if (k != null) { cntrl.CntrlZmien(k, this); Pokaz(k); } },
@@ -40,10 +41,11 @@ namespace Infra.KP.Slowniki
                 (s, e) => DopiszZasade(),
                 (s, e) => DopiszDefinicje(),
                 (s, e) => Wybierz(),
-                (s, e) => Close() };
+                (s, e) => Close(),
+                (s, e) => Zasada(true), (s, e) => Zasada(false), (s, e) => Definicja(true), (s, e) => Definicja(false) };
             for (int i = 0; i < przyciski.Length; i++)
             {
-                Button b = new Button { Text = przyciski[i], Location = new Point(8 + i * 108, 584), Size = new Size(100, 26) };
+                Button b = new Button { Text = przyciski[i], Location = new Point(8 + i % 7 * 108, 584 + i / 7 * 32), Size = new Size(100, 26) };
                 b.Click += akcje[i];
                 Controls.Add(b);
                 if (przyciski[i] == "Zamknij") CancelButton = b;
@@ -120,6 +122,32 @@ namespace Infra.KP.Slowniki
             CntrlKPSlTytUZUSDef definicje = CntrlKPSlTytUZUSDef.DajUchwyt(upr);
             definicje.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
             definicje.CntrlDopisz(k, null, this);
+            Pokaz(k);
+        }
+
+        /// <summary>Zmiana (CntrlZmien) albo usunięcie (CntrlUsun) wskazanej zasady przez kontroler zasad.</summary>
+        private void Zasada(bool zmien)
+        {
+            DataRowView v = bsSkladki.Current as DataRowView;
+            if (v == null) return;
+            string k = Kod();
+            CntrlKPSlSklZUS skladki = CntrlKPSlSklZUS.DajUchwyt(upr);
+            skladki.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
+            KPSlSklZUS zasada = KPSlSklZUS.DataRow2KPSlSklZUS(v.Row);
+            if (zmien) skladki.CntrlZmien(zasada, this); else skladki.CntrlUsun(zasada, this);
+            Pokaz(k);
+        }
+
+        /// <summary>Zmiana albo usunięcie wskazanej definicji przez kontroler definicji.</summary>
+        private void Definicja(bool zmien)
+        {
+            DataRowView v = bsDefinicje.Current as DataRowView;
+            if (v == null) return;
+            string k = Kod();
+            CntrlKPSlTytUZUSDef definicje = CntrlKPSlTytUZUSDef.DajUchwyt(upr);
+            definicje.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
+            KPSLTYTUZUSDataSet.KPSlTytUZUSDefRow wiersz = (KPSLTYTUZUSDataSet.KPSlTytUZUSDefRow)v.Row;
+            if (zmien) definicje.CntrlZmien(k, wiersz, this); else definicje.CntrlUsun(k, wiersz);
             Pokaz(k);
         }
 

@@ -42,6 +42,11 @@ namespace Infra.KP.Kadry.KPUC.Widok
         public override bool WczytanieDanychWybranejOsobyDataSet()
         {
             cntrlUC.GetData(WybranaOsoba.NrEwid, dane);
+            // Umowy także w zbiorze okna zatrudnienia, jak umowa o pracę po zapisie (CtrlKPZATR_UP.ZapamietanieDanychDataSet):
+            // zbiór wczytuje umowy osoby raz, a jego wykazy umów (np. "..." okresów ubezpieczeń) mają pokazać umowę wpisaną tu.
+            cntrlKPZATR.WczytanieDanychWybranejOsobyDataSet_Umowy();
+            foreach (System.Data.DataRow r in dane.KPKUPiC.Rows)
+                cntrlKPZATR.ZATRDataSet.KPKUPiC.AktualizujRekord(KPKUPiC.DajObiekt(r["TypUmowy"].ToString()[0], (int)r["NrEwid"], r["NrUmowy"].ToString()));
             return true;
         }
 
