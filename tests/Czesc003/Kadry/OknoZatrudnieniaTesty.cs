@@ -847,6 +847,34 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoStazuBezWierszyWyliczaOstatniaUmoweOsoby()
+		{
+			// Przycisk Staż okna wyboru czyści wybraną umowę; osoba bez staży: Wylicz staże liczy jej ostatnią umowę (T/1), nie prosi o wybór umowy.
+			short rodz = (short)(100 + nrEwid % 30000);
+			baza.PolBezW("insert into KPStazNaglowki (RodzStazu, NazwaSkr, DzienObliczWymiaruPlace, RodzStazPowiazany) values (@0, 'Staż testu', '1', 0)", rodz, DbType.Int16, 2);
+			int wierszy = -1;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					c.WybranaUmowa = null;
+					c.WywolanieKPZATR_STAZ(okno);
+					FrmKPZATR_STAZ staz = Application.OpenForms.OfType<FrmKPZATR_STAZ>().Single(f => f.Visible);
+					try
+					{
+						Pole<Button>(staz, "buttonWylicz").PerformClick();
+						wierszy = Ekran.Wiersze(Pole<Infra.Formy.InfraFlexGrid>(staz, "gridStaze")).Count(w => w.Contains("T/1"));
+					}
+					finally { staz.Close(); }
+				}, f => false);
+			}
+			finally { baza.PolBezW("delete from KPStazNaglowki where RodzStazu=@0", rodz, DbType.Int16, 2); }
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.True(wierszy > 0, wierszy.ToString());
+		}
+
+		[Fact]
 		public void OknoStazuZPrzyciskuZapisujeTabliceWymiarowIWylicza()
 		{
 			// Okno stażu otwarte jak przyciskiem "Staż pracy" (bez wybranej umowy), z wierszem stażu umowy T/1: numer tablicy

@@ -113,5 +113,47 @@ namespace Infra.Testy.Jednostkowe
 			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok from KPZDokU where KodUmowy='T9Z9'");
 			Assert.Equal(new[] { "U/TW1" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1]).ToArray());
 		}
+
+		[Fact]
+		public void ZmianaSystemuPoWpisaniuWierszaNieDajeBledu()
+		{
+			// Wiersz wpisany w siatce, kursor w wierszu nowym, potem wybór systemu wynagradzania: zestaw nowego klucza bez komunikatów błędu.
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
+			menu.Inicjuj();
+			List<string> komunikaty = new List<string>();
+			Exception blad = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
+				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
+				zegar.Stop();
+				try
+				{
+					listy[1].SelectedValue = "T9Z9";
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					int nowy = siatka.NewRowIndex;
+					siatka.CurrentCell = siatka.Rows[nowy].Cells[1];
+					siatka.BeginEdit(true);
+					siatka.EditingControl.Text = "TW1";
+					siatka.NotifyCurrentCellDirty(true);
+					siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
+					siatka.BeginEdit(true);
+					siatka.NotifyCurrentCellDirty(true);
+					listy[2].SelectedValue = "T9S9";
+					Application.DoEvents();
+				}
+				catch (Exception ex) { blad = ex; }
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
+				finally { zegar.Dispose(); }
+			Assert.Null(blad);
+			Assert.Empty(komunikaty);
+		}
 	}
 }

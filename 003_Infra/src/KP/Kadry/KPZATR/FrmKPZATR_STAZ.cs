@@ -1,6 +1,6 @@
 // Okno zakładki stażu pracy osoby w oknie zatrudnienia (kontroler CtrlKPZATR_STAZ): staże zapisane dla umów osoby
 // (KPUPStaz: rodzaj stażu, data ciągłości, staż LL:MM:DD, tablica wymiarów - wpisywana w siatce) i ich ponowne wyliczenie
-// dla wybranej umowy (bez niej: umowy bieżącego wiersza).
+// dla wybranej umowy (bez niej: umowy bieżącego wiersza, bez wiersza: ostatniej umowy osoby).
 // Brakowało w częściach; układ jak FrmKPZATR_Rejestr (OknoWybranaOsobaXKOP).
 using System;
 using System.Data;
@@ -69,13 +69,17 @@ namespace Infra.KP.Kadry.KPZATR
             staz.Modyfikuj();
         }
 
-        /// <summary>Wylicza staże (wszystkie rodzaje) umowy wybranej w oknie zatrudnienia (bez niej: umowy bieżącego wiersza) i zapisuje je.</summary>
+        /// <summary>Wylicza staże (wszystkie rodzaje) umowy wybranej w oknie zatrudnienia (bez niej: umowy bieżącego wiersza, bez wiersza: ostatniej umowy osoby) i zapisuje je.</summary>
         private void Wylicz()
         {
             KPKUPiC umowa = referencjaCtrl.CntrlKPZATR.WybranaUmowa;
             DataRowView biezacy = bindsourceStaze.Current as DataRowView;
             if ((umowa == null || umowa.nrEwid != referencjaCtrl.WybranaOsoba.NrEwid) && biezacy != null)
                 umowa = KPKUPiC.DajObiekt((Convert.ToString(biezacy["TypUmowy"]) + " ")[0], Convert.ToInt32(biezacy["NrEwid"]), Convert.ToString(biezacy["NrUmowy"]));
+            // Bez wiersza stażu (osoba bez wyliczonych staży): ostatnia umowa osoby, jak w oknach badań i okresów ubezpieczeń.
+            if ((umowa == null || umowa.nrEwid != referencjaCtrl.WybranaOsoba.NrEwid) && biezacy == null && referencjaCtrl.CntrlKPZATR.WczytanieDanychWybranejOsobyDataSet_Umowy())
+                umowa = CtrlKPZATR.FindOstatniaUmowaOkres(referencjaCtrl.WybranaOsoba.NrEwid, "P", DateTime.MinValue, DateTime.Now, referencjaCtrl.CntrlKPZATR.ZATRDataSet.KPKUPiC)
+                    ?? CtrlKPZATR.FindOstatniaUmowaOkres(referencjaCtrl.WybranaOsoba.NrEwid, "D", DateTime.MinValue, DateTime.Now, referencjaCtrl.CntrlKPZATR.ZATRDataSet.KPKUPiC);
             if (umowa == null || umowa.nrEwid != referencjaCtrl.WybranaOsoba.NrEwid)
             {
                 OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby.");

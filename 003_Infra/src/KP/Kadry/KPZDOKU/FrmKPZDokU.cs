@@ -175,6 +175,8 @@ namespace Infra.KP.Kadry.KPZDOKU
             TypUmowy = Convert.ToString(comboTypUmowy.SelectedValue);
             RodzajUmowy = Convert.ToString(comboRodzajUmowy.SelectedValue);
             SysWynagr = Convert.ToString(comboSysWynagr.SelectedValue).Trim();
+            // Edycja otwarta w siatce (wiersz nowy) kończy się przed odczytem zestawu innego klucza.
+            grid.EndEdit();
             cntrl.GetDataGrid(ds, TypUmowy, SysWynagr, RodzajUmowy);
             ds.KPZDokU.AcceptChanges();
         }
