@@ -36,10 +36,11 @@ namespace Infra.Formy
 			extender = new InfraFormExtender();
 			SuspendLayout();
 
+			// The label holds a prompt of up to four lines beside the date field.
 			lblEtykieta.AutoSize = false;
-			lblEtykieta.Location = new Point(12, 15);
-			lblEtykieta.Size = new Size(150, 20);
-			lblEtykieta.TextAlign = ContentAlignment.MiddleLeft;
+			lblEtykieta.Location = new Point(12, 18);
+			lblEtykieta.Size = new Size(150, 56);
+			lblEtykieta.TextAlign = ContentAlignment.TopLeft;
 
 			dataEdit.Location = new Point(168, 15);
 			dataEdit.Size = new Size(120, 20);
@@ -48,22 +49,22 @@ namespace Infra.Formy
 			dataEdit.VisibleButtons = DropDownControlButtonFlags.DropDown;
 			dataEdit._CustomValidation += DataEdit__CustomValidation;
 
-			extender.Location = new Point(12, 45);
+			extender.Location = new Point(12, 80);
 			extender.Size = new Size(276, 16);
 			extender.TabStop = false;
 
 			btnOK.Text = "&OK";
-			btnOK.Location = new Point(132, 68);
+			btnOK.Location = new Point(132, 103);
 			btnOK.Size = new Size(75, 23);
 			btnOK.Click += BtnOK_Click;
 
 			btnAnuluj.Text = "&Anuluj";
-			btnAnuluj.Location = new Point(213, 68);
+			btnAnuluj.Location = new Point(213, 103);
 			btnAnuluj.Size = new Size(75, 23);
 			btnAnuluj.DialogResult = DialogResult.Cancel;
 			btnAnuluj.CausesValidation = false;
 
-			ClientSize = new Size(300, 103);
+			ClientSize = new Size(300, 138);
 			Controls.Add(lblEtykieta);
 			Controls.Add(dataEdit);
 			Controls.Add(extender);

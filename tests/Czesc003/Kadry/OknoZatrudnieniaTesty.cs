@@ -10,7 +10,8 @@
 // rodzaj przychodu nowej umowy cywilnoprawnej tworzy jej wzór płac, a kwota wpisana w siatce wzoru trafia do bazy (KPUCPlaceWzor).
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
 // (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
-// Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów.
+// Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów;
+// umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
@@ -753,6 +754,48 @@ namespace Infra.Testy.Jednostkowe
 			DataTable o = baza.PolDajDT_DA("select TypUmowy, KodUbZUS, OkresOd, OkresDo, UbPodstDodat, KodNFZ from KPKUPiCUZUS where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			Assert.Equal(new[] { "2 011000 2024-03-01 2024-05-31 P " + nfz }, o.Rows.Cast<DataRow>().Select(r => r["TypUmowy"] + " " + r["KodUbZUS"] + " " + ((DateTime)r["OkresOd"]).ToString("yyyy-MM-dd") + " "
 				+ ((DateTime)r["OkresDo"]).ToString("yyyy-MM-dd") + " " + r["UbPodstDodat"] + " " + r["KodNFZ"]).ToArray());
+		}
+
+		[Fact]
+		public void UmowaZlecenieWpisanaPoWczytaniuUmowJestWWykazieUmowOkresowUbezpieczen()
+		{
+			// Umowy osoby wczytane przez okno okresów ubezpieczeń; potem umowa zlecenia (od 1.03.2024) wpisana w oknie umów
+			// cywilnoprawnych jest w wykazie umów "..." okna okresów bez ponownego uruchomienia programu.
+			string[] wykaz = null;
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZUS_OKUB(okno);
+				Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible).Close();
+				new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+				Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
+				try { Pole<Button>(uc, "buttonNowa").PerformClick(); }
+				finally { uc.Close(); }
+				c.WybranaUmowa = null;
+				c.WywolanieKPZUS_OKUB(okno);
+				FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible);
+				try { Pole<Button>(okresy, "helpButton").PerformClick(); }
+				finally { okresy.Close(); }
+			}, f =>
+			{
+				if (f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)
+				{
+					ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj");
+					rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains("UZ"));
+					Pole<DateTimePicker>(f, "dataOd").Value = new DateTime(2024, 3, 1);
+					Kliknij(f, "buttonOK");
+				}
+				else if (f is Infra.KP.Komponent.KPZATR.WykazUmowForm)
+				{
+					wykaz = Ekran.Wiersze(Wszystkie(f).OfType<DataGridView>().Single());
+					f.BeginInvoke((Action)(() => Wszystkie(f).OfType<Button>().Single(b => b.Text == "OK").PerformClick()));
+				}
+				else return false;
+				return true;
+			});
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.NotNull(wykaz);
+			Assert.Contains(wykaz, w => w.Contains("T/1"));
+			Assert.Contains(wykaz, w => w.StartsWith("2|") && w.Contains("|UZ|01.03.2024|"));
 		}
 
 		[Fact]

@@ -1,6 +1,6 @@
 // Testy zadań PPK części 003 (Infra.KP.PPK.CntrlPPK) uruchamianych z menu programu: "PPK: Słownik instytucji PPK"
 // zapisuje instytucję wpisaną w siatce (i jej zaznaczenie "Aktywna" przy Zapisz bez wyjścia z wiersza), "PPK: Uczestnicy PPK" pokazuje uczestnika instytucji z jego zdarzeniem
-// i cały tekst przycisku "Odmowa przystąpienia" obok jego obrazka;
+// i cały tekst przycisku "Odmowa przystąpienia" obok jego obrazka, a okno wyboru daty jego wydruków całe pytanie;
 // oraz zasady PPK: status uczestnika wg zdarzenia i daty domyślne (pierwsza wpłata, wznowienie wpłat co 4 lata od 2019).
 // Wiersze własne testu: instytucja o losowym identyfikatorze T..., osoba 900741. Okna potrzebują ekranu (Xvfb).
 using System;
@@ -163,6 +163,37 @@ namespace Infra.Testy.Jednostkowe
 			// Tekst wyśrodkowany w przycisku, obrazek przy prawej krawędzi.
 			Assert.True((odmowa.Width + tekst) / 2 <= odmowa.Width - odmowa.Image.Width - 4, odmowa.Width + " / " + tekst);
 			Assert.DoesNotContain(inne, r => r.IntersectsWith(odmowa.Bounds));
+		}
+
+		[Fact]
+		public void WyborDatyWydrukuPokazujeCalePytanie()
+		{
+			// Uczestnicy PPK → Wydruki → Wydruk nowych osób do zarejestrowania w PPK…: okno wyboru daty mieści całe (najdłuższe) pytanie.
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
+			string pytanie = null;
+			int wysokosc = 0, potrzebna = 0;
+			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+			{
+				okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
+				// zegar okna daty uruchomiony w obsłudze zegara zadania (pod Mono inny zegar nie tyka, dopóki ona trwa)
+				Timer zegar = new Timer { Interval = 200 };
+				zegar.Tick += (s, e) =>
+				{
+					foreach (Infra.Formy.FrmWyborDaty w in Application.OpenForms.OfType<Infra.Formy.FrmWyborDaty>().ToArray())
+					{
+						Label etykieta = w.Controls.OfType<Label>().First();
+						pytanie = etykieta.Text;
+						wysokosc = etykieta.Height;
+						potrzebna = TextRenderer.MeasureText(etykieta.Text, etykieta.Font, new System.Drawing.Size(etykieta.Width, int.MaxValue), TextFormatFlags.WordBreak).Height;
+						w.DialogResult = DialogResult.Cancel;
+					}
+				};
+				zegar.Start();
+				try { ((ToolStripMenuItem)typeof(FrmUczestnicyPPK).GetField("mnuWydrukWymaganychZmianNaDzien", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(okno)).PerformClick(); }
+				finally { zegar.Dispose(); }
+			});
+			Assert.Equal("Proszę wybrać datę, dla której utworzyć wydurk z listą osób do zapisania do PPK", pytanie);
+			Assert.True(potrzebna <= wysokosc, potrzebna + " > " + wysokosc);
 		}
 
 		[Fact]
