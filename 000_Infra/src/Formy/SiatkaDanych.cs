@@ -70,6 +70,8 @@ namespace Infra.Formy
 		{
 			DataRowView widok = e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex >= 0 && e.NewIndex < menedzer.Count ? menedzer.List[e.NewIndex] as DataRowView : null;
 			if (widok != null && dodawany != null && widok.Row == dodawany) return;
+			// Lista wczytana na nowo nie ma już dopisywanego elementu: siatka staje pod nią z wierszem nowym.
+			if (e.ListChangedType == ListChangedType.Reset) nowyWiersz.SetValue(this, false);
 			zmianaListy.Invoke(this, new[] { sender, e });
 		}
 

@@ -53,7 +53,10 @@ namespace C1.Win.C1Preview
 		{
 			base.OnLoad(e);
 			if (document is C1.Win.C1Report.DokumentRaportu d)
+			{
 				tekst.Lines = d.Linie();
+				tekst.Select(0, 0);
+			}
 		}
 
 		void Drukuj()

@@ -122,6 +122,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			List<string> komunikaty = new List<string>();
 			Exception blad = null;
+			int wierszeNowe = -1;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -144,6 +145,7 @@ namespace Infra.Testy.Jednostkowe
 					siatka.NotifyCurrentCellDirty(true);
 					listy[2].SelectedValue = "T9S9";
 					Application.DoEvents();
+					wierszeNowe = siatka.Rows.Cast<DataGridViewRow>().Count(w => w.IsNewRow);
 				}
 				catch (Exception ex) { blad = ex; }
 				finally { okno.Close(); }
@@ -154,6 +156,7 @@ namespace Infra.Testy.Jednostkowe
 				finally { zegar.Dispose(); }
 			Assert.Null(blad);
 			Assert.Empty(komunikaty);
+			Assert.Equal(1, wierszeNowe);
 		}
 	}
 }
