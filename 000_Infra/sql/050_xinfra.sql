@@ -696,6 +696,14 @@ CREATE TABLE IF NOT EXISTS XTabKonwSymbole (
     PRIMARY KEY (OkresO, SyTabKonw, SymbolSySlow)
 );
 
+-- Usunięcie tablicy konwersji (CntrlTabKonwObKonto.UsunWyk pyta "Usunąć całą definicję?") usuwa jej symbole.
+DELIMITER //
+CREATE OR REPLACE TRIGGER XTabKonwWykUsuniecie AFTER DELETE ON XTabKonwWyk FOR EACH ROW
+BEGIN
+    DELETE FROM XTabKonwSymbole WHERE OkresO = OLD.OkresO AND SyTabKonw = OLD.SyTabKonw;
+END //
+DELIMITER ;
+
 -- Logo podmiotu firmy w okresie (005 XFirmaCechyLogo.cs; zapis z okna danych firmy, odczyt m.in. na wydrukach listy płac).
 CREATE TABLE IF NOT EXISTS XFirmaCechyLogo (
     OkresO smallint NOT NULL,

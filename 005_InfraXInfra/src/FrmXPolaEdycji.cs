@@ -69,6 +69,8 @@ namespace Infra.XInfra
 			ComboBox c = new ComboBox();
 			c.DropDownStyle = ComboBoxStyle.DropDownList;
 			c.SetBounds(205, top, 285, 20);
+			// własny kontekst wiązania: lista ma pozycje od razu, więc wartość ustawiona przed pokazaniem okna (zmiana) zostaje
+			c.BindingContext = new BindingContext();
 			c.DataSource = tabela;
 			c.ValueMember = kolumnaWartosci;
 			c.DisplayMember = kolumnaOpisu;

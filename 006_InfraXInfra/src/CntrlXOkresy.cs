@@ -163,16 +163,18 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// Usuwa okres, w którym żaden moduł nie ma otwartego okresu (XOkresyModuly), po potwierdzeniu.
+        /// Usuwa okres, w którym żaden moduł poza XAD nie ma okresu (XOkresyModuly), po potwierdzeniu.
+        /// Okres XAD otwiera okno przy każdym dopisanym okresie: odchodzi razem z okresem.
         /// </summary>
         internal void Usun(XOkresy x)
         {
             if (x == null)
                 throw new ArgumentException("Nie wybrano okresu");
-            if (XOkresyModuly.DajModulyDlaOkresu(x.okresO).Length > 0)
+            if (Array.Exists(XOkresyModuly.DajModulyDlaOkresu(x.okresO), m => m != "XAD"))
                 throw new InvalidOperationException("Okres " + x.okresO.ToString() + " ma okresy modułów, nie można go usunąć");
             if (OknaDialogowe.Usunac(null) != DialogResult.Yes)
                 return;
+            baza.PolBezW("delete from XOkresyModuly where OkresO=@0 and SymbolModulu='XAD'", x.okresO, DbType.Int16, 2);
             x.Usun();
         }
 

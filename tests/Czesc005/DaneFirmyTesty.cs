@@ -142,6 +142,45 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ZmianaKontaktuPokazujeJegoGrupe()
+		{
+			new CntrlDaneFirmy(upr).DopiszInt(Firma("TF1", true));
+			XMedia m = new XMedia();
+			m.sySlow = "XFC"; m.syKlucz = "TF1"; m.idMedia = "1"; m.grMedia = grMedia; m.zawartosc = "123456789"; m.syPodm = "TF1";
+			m.Dopisz();
+			string grupa = null;
+			bool klikniete = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXMediaDM dialog = Application.OpenForms.OfType<FrmXMediaDM>().FirstOrDefault(f => f.Visible);
+				if (dialog != null)
+				{
+					grupa = dialog.Controls.OfType<ComboBox>().Single().Text;
+					dialog.Close();
+					return;
+				}
+				FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+				if (okno == null || klikniete) return;
+				klikniete = true;
+				TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+				zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Kontakty");
+				FrmXMedia kontakty = zakladki.SelectedTab.Controls.OfType<FrmXMedia>().Single();
+				okno.BeginInvoke((Action)delegate
+				{
+					Przyciski(kontakty).Single(b => b.Text == "&Zmień").PerformClick();
+					okno.Close();
+				});
+			};
+			zegar.Start();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy"), null);
+			zegar.Dispose();
+
+			Assert.Equal("Telefon", grupa);
+		}
+
+		[Fact]
 		public void KontoDomyslneFirmyWgDatyIWaluty()
 		{
 			// Konto główne ważne do 2020-01-31 nie obowiązuje w lutym: domyślne jest konto pomocnicze bez

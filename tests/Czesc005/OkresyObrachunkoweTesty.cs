@@ -4,7 +4,7 @@
 // okresu żadnego modułu z XModuly (tylko symbol NFK, który okno dopisuje zawsze), także modułu
 // z otwartym okresem. Zadanie "Okresy obrachunkowe" pokazuje to okno do obsługi: dopisany w nim okres ma
 // otwarty moduł XAD (CntrlOkresyObrachunkowe przez XInfra.dll), w którym "Dane firmy" → Działalności → Dopisz
-// dopisuje firmie działalność z kodów PKD roku okresu.
+// dopisuje firmie działalność z kodów PKD roku okresu; Usuń usuwa go razem z tym okresem modułu XAD.
 // Test dopisuje własny okres, moduł i okres modułu (numery losowe) i usuwa je.
 using System;
 using System.Collections.Generic;
@@ -133,6 +133,73 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("", bledy);
 			Assert.Equal(1, ile);
 			Assert.Equal("Źródło testu", baza.PolDajStr("select NzZrodla from FKZrodloDanych where OkresO=@0 and SyDanych='ZT'", nowy, DbType.Int16, 2));
+		}
+
+		[Fact]
+		public void OkresDopisanyWOknieDajeSieUsunac()
+		{
+			// Dopisanie okresu szuka XInfra.dll pod BaseDirectory; domena testów pod Mono ma bazę bez końcowego '/'.
+			AppDomainSetup folder = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+			if (!folder.ApplicationBase.EndsWith("/")) folder.ApplicationBase += "/";
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXOkresy).Assembly);
+			menu.Inicjuj();
+			List<string> komunikaty = new List<string>();
+			string[] poDopisaniu = null, poUsunieciu = null;
+			bool klikniete = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				foreach (Form m in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox)).ToArray())
+				{
+					object tresc = m.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m);
+					if ((string)tresc == "Czy usunąć wskazaną pozycję?")
+						m.DialogResult = DialogResult.Yes;
+					else
+					{
+						komunikaty.Add(m.Text + ": " + tresc);
+						m.Close();
+					}
+					return;
+				}
+				Form dialog = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.TopLevel).LastOrDefault();
+				if (dialog != null && dialog.Text == "Dopisanie okresu obrachunkowego")
+				{
+					dialog.Controls.OfType<TextBox>().First().Text = nowy.ToString();
+					DateTimePicker[] daty = dialog.Controls.OfType<DateTimePicker>().ToArray();
+					daty[0].Value = odNowego;
+					daty[1].Value = odNowego.AddYears(1).AddDays(-1);
+					Przycisk(dialog, "&Ok").PerformClick();
+				}
+				else if (dialog is FrmXOkresy && !klikniete)
+				{
+					klikniete = true;
+					Control siatka = Kontrolka<Control>(dialog, "dgMain");
+					Kliknij(dialog, Kontrolka<Button>(dialog, "btnAdd"), delegate
+					{
+						poDopisaniu = Ekran.Wiersze(siatka);
+						Kliknij(dialog, Kontrolka<Button>(dialog, "btnDel"), delegate
+						{
+							poUsunieciu = Ekran.Wiersze(siatka);
+							dialog.Close();
+						});
+					});
+				}
+			};
+			try
+			{
+				zegar.Start();
+				menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXOkresy) && p.Opis == "Okresy obrachunkowe"), null);
+			}
+			finally
+			{
+				zegar.Dispose();
+			}
+
+			Assert.Empty(komunikaty);
+			Assert.Contains(poDopisaniu, w => w.StartsWith(nowy + "|"));
+			Assert.DoesNotContain(poUsunieciu, w => w.StartsWith(nowy + "|"));
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XOkresyModuly where OkresO=@0", nowy, DbType.Int16, 2));
 		}
 
 		[Fact]

@@ -106,7 +106,7 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void UsuniecieTablicyPytaJedenRaz()
 		{
-			// Usuń: pyta kontroler (z ostrzeżeniem o symbolach konwersji), okno nie pyta drugi raz.
+			// Usuń: pyta kontroler (z ostrzeżeniem o symbolach konwersji), okno nie pyta drugi raz; symbole odchodzą z tablicą.
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
 			menu.Inicjuj();
 			UstawOkres();
@@ -132,6 +132,8 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "Uwaga" }, pytania.ToArray());
 			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
+			// "całą definicję": symbole tablicy odchodzą z nią (tablica dopisana znów pod tą nazwą ich nie pokazuje).
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2));
 		}
 
 		[Fact]
