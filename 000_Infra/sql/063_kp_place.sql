@@ -372,7 +372,7 @@ CREATE TABLE IF NOT EXISTS KPUCRachSkl (
 -- Parametry modułu KP, które generowanie i obliczanie list płac oraz wydruk pasków czytają zawsze (CntrlListaPlac:
 -- KPParGlob.DajObiekt(0, ...).tekstParam): wartości neutralne - bez programu pożyczek (ProgPS), bez składnika
 -- ekwiwalentu urlopowego (GFSDNI_EKU), ulgi (GFSULGA) i składnika ZUS odliczanego (GFKZUSODPP), klucza podstawy składki chorobowej i
--- wypadkowej (GFKZUSCW, pusty do wpisania), paski bez sum netto.
+-- wypadkowej (GFKZUSCW, pusty do wpisania), składników FEP zestawienia składek do DRA (GFKZUSFEP, pusty: bez FEP), paski bez sum netto.
 INSERT INTO KPParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, DodOpisParam, TabelaListaWartosci, Status, Aktywna)
 SELECT 0, p.SyParam, 'S', p.NaParam, 'LP', 'Listy płac', p.TekstParam, '', '', '1', 1 FROM (
     SELECT 'ProgPS' AS SyParam, 'Program pożyczek socjalnych (T - potrącenia rat na listach)' AS NaParam, 'N' AS TekstParam
@@ -380,6 +380,7 @@ SELECT 0, p.SyParam, 'S', p.NaParam, 'LP', 'Listy płac', p.TekstParam, '', '', 
     UNION ALL SELECT 'GFSULGA', 'Składnik ulgi podatkowej', ''
     UNION ALL SELECT 'GFKZUSODPP', 'Klucz składek ZUS odliczanych od przychodu', ''
     UNION ALL SELECT 'GFKZUSCW', 'Klucz podstawy składki chorobowej i wypadkowej', ''
+    UNION ALL SELECT 'GFKZUSFEP', 'Składniki FEP do zestawienia składek DRA', ''
     UNION ALL SELECT 'GFCzyNetto1', 'Pasek: suma netto 1 (TAK)', 'NIE'
     UNION ALL SELECT 'GFCzyNetto2', 'Pasek: suma netto 2 (TAK)', 'NIE'
 ) p WHERE NOT EXISTS (SELECT 1 FROM KPParGlob g WHERE g.OkresO = 0 AND g.SyParam = p.SyParam);

@@ -1,7 +1,8 @@
 // Test okna karty czasu pracy części 003 (przycisk "Ewidencja czasu pracy" okna wyboru osób karty pracy z menu programu,
 // CtrlKPEKP.WywolanieKPEKP_KPCZPEWID): okno FrmKPCzPEwid z widokiem ewidencji UCEwidencjaCzasuPracy pokazuje zapisy
 // ewidencji umowy osoby z miesiąca warunków, a zamknięcie miesiąca jest dostępne, dopóki bilans miesiąca nie jest
-// zamknięty; wydruk karty drukuje też zapis bez kodu składnika godzin (jak z otwarcia miesiąca). Wiersze własne
+// zamknięty; wydruk karty drukuje też zapis bez kodu składnika godzin (jak z otwarcia miesiąca). W oknach harmonogramu
+// i karty umowę osoby wybiera się z listy jej umów. Wiersze własne
 // testu: osoba XKP o losowym numerze z umową o pracę i jednym zapisem ewidencji w marcu 2024.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
@@ -171,6 +172,93 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(2, widziane.Count);
 			Assert.StartsWith("FrmWarunkiWyboruPrezentacji", widziane[0]);
 			Assert.StartsWith("FrmHarCzP", widziane[1]);
+		}
+
+		[Fact]
+		public void KartaCzasuPracyPozwalaWybracUmoweOsoby()
+		{
+			// Osoba z umową o pracę T/1 (zapis ewidencji 4.03.2024) i późniejszą umową zlecenia U/1, którą kontroler proponuje:
+			// w karcie czasu pracy umowa T/1 jest do wyboru, a jej wybór pokazuje jej ewidencję.
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, StatusZatrudn, Oper, DataCzas) values ('2', @0, 'U/1', 'P', 'UZ', '2024-02-01', 'P', 'TEST', '2024-02-01')",
+				nrEwid, DbType.Int32, 4);
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPEKP) && p.Metoda.Name == "OknoWyboruOsobKPEKP");
+			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+			string[] umowy = null;
+			DateTime[] przedWyborem = null, poWyborze = null;
+			Exception blad = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobKPEKP okno = Application.OpenForms.OfType<OknoWyborOsobKPEKP>().FirstOrDefault(f => f.Visible && !obce.Contains(f));
+				if (okno == null) return;
+				zegar.Stop();
+				try
+				{
+					okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+					okno.RefCtrlKontrolna.WywolanieKPEKP_KPCZPEWID(okno, new WarunkiAkcjiGrupowej { GrupaUmow = TypUmowyOPraceEnum.Podstawowa, RokMiesiac = new RokMiesiac(2024, 3) });
+					FrmKPCzPEwid karta = Application.OpenForms.OfType<FrmKPCzPEwid>().First(f => !obce.Contains(f));
+					ComboBox lista = (ComboBox)karta.Controls.Find("cmbUmowa", true).Single();
+					umowy = lista.Items.Cast<object>().Select(lista.GetItemText).ToArray();
+					przedWyborem = karta.DataTable.Cast<DSHarmonogramy.KPCzPEwidRow>().Select(r => r.DataDD).ToArray();
+					lista.SelectedIndex = Array.FindIndex(umowy, u => u.StartsWith("Umowa T/1"));
+					poWyborze = karta.DataTable.Cast<DSHarmonogramy.KPCzPEwidRow>().Select(r => r.DataDD).ToArray();
+					karta.Close();
+				}
+				catch (Exception ex) { blad = ex; }
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+
+			Assert.Null(blad);
+			Assert.Contains("Umowa T/1 (UP) od 01.01.2024", umowy);
+			Assert.Empty(przedWyborem);
+			Assert.Equal(new[] { new DateTime(2024, 3, 4) }, poWyborze);
+		}
+
+		[Fact]
+		public void HarmonogramPozwalaWybracUmoweOsoby()
+		{
+			// Osoba z umową o pracę T/1 (harmonogram 4.03.2024) i późniejszą umową zlecenia U/1, którą kontroler proponuje:
+			// w oknie harmonogramu umowa T/1 jest do wyboru, a jej wybór pokazuje jej harmonogram.
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, StatusZatrudn, Oper, DataCzas) values ('2', @0, 'U/1', 'P', 'UZ', '2024-02-01', 'P', 'TEST', '2024-02-01')",
+				nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPHarmCzP (TypUmowy, NrEwid, NrUmowy, DataDD, OkresR, NrKal, GodzNomin, RodzajDnia, Zamkniety) values ('1', @0, 'T/1', '2024-03-04', 1, @1, 8, 'R', 0)",
+				nrEwid, DbType.Int32, 4, NrKal, DbType.Int32, 4);
+			string[] umowy = null, przedWyborem = null, poWyborze = null;
+			try
+			{
+				Przycisk("toolstripbuttonHarmonogramyPracy", 2, f =>
+				{
+					if (f is FrmWarunkiWyboruPrezentacji)
+					{
+						foreach (NumericUpDown n in f.Controls.OfType<NumericUpDown>()) n.Value = n.Maximum == 12 ? 3 : 2024;
+						f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+						return true;
+					}
+					if (!(f is FrmHarCzP)) return false;
+					ComboBox lista = (ComboBox)f.Controls.Find("cmbUmowa", true).Single();
+					Control siatka = f.Controls.Find("gridHarmonogram", true).Single();
+					umowy = lista.Items.Cast<object>().Select(lista.GetItemText).ToArray();
+					przedWyborem = Ekran.Wiersze(siatka);
+					lista.SelectedIndex = Array.FindIndex(umowy, u => u.StartsWith("Umowa T/1"));
+					poWyborze = Ekran.Wiersze(siatka);
+					f.Close();
+					return true;
+				});
+			}
+			finally { baza.PolBezW("delete from KPHarmCzP where NrEwid=@0", nrEwid, DbType.Int32, 4); }
+
+			Assert.Contains("Umowa T/1 (UP) od 01.01.2024", umowy);
+			Assert.Empty(przedWyborem);
+			Assert.Contains(poWyborze, w => w.StartsWith("04.03.2024"));
 		}
 
 		[Fact]

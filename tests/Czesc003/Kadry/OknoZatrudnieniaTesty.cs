@@ -11,7 +11,7 @@
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
 // (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
 // Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów;
-// umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów.
+// umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów; bez umowy o pracę okno okresów prosi o wybór umowy.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
@@ -582,6 +582,21 @@ namespace Infra.Testy.Jednostkowe
 				try { Pole<Button>(badania, "buttonDopisz").PerformClick(); } finally { badania.Close(); }
 			}, f => false);
 			Assert.Contains(komunikaty, k => k.EndsWith("Wybierz umowę osoby."));
+		}
+
+		[Fact]
+		public void OknoOkresowBezUmowyOPraceProsiOWyborUmowy()
+		{
+			// Osoba bez umowy o pracę (okno okresów nie ma jej ostatniej umowy do wyboru): Dopisz podstawowy prosi o wybór umowy.
+			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WybranaUmowa = null;
+				c.WywolanieKPZUS_OKUB(okno);
+				FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+				try { Pole<Button>(okresy, "buttonDopiszP").PerformClick(); } finally { okresy.Close(); }
+			}, f => false);
+			Assert.Equal(new[] { "Wybierz umowę osoby." }, komunikaty.Select(k => k.Substring(k.IndexOf(": ") + 2)));
 		}
 
 		[Fact]

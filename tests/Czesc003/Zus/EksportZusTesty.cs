@@ -3,7 +3,8 @@
 // zgłoszenie ZUA (okno wyboru, lista osób) zapisuje plik KEDU z jej danymi, zgłoszenie (KPZUSDokZglosz) i datę dokumentu
 // w tytule ubezpieczenia; ZSWA zapisuje jej okres pracy w szczególnych warunkach; raport RSA i zestawienie absencji do
 // DRA biorą jej absencję z kodem świadczenia 151; zestawienie składek do DRA (wariant osobami) pokazuje jej tytuł
-// ubezpieczenia. Pliki idą do katalogu z parametru DIR_PP (ustawianego i przywracanego).
+// ubezpieczenia, wariant listami płac bez list kończy się komunikatem o braku danych. Pliki idą do katalogu z parametru
+// DIR_PP (ustawianego i przywracanego).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -345,6 +346,31 @@ namespace Infra.Testy.Jednostkowe
 				Assert.Contains(wiersze, w => w.Contains("Tytuł ubezp.\tPodstawa E/R\tEmer. ubezp."));
 			}
 			finally { baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and TypSkladki='OE' and DataZmiany='2099-01-01'"); }
+		}
+
+		[Fact]
+		public void ZestawienieSkladekDoDRAListamiPlacBezListKonczySieKomunikatemOBrakuDanych()
+		{
+			// Wariant "2 - listami płac" wybrany w oknie warunków (marzec 2099, bez list płac): wariant czyta parametr
+			// składników FEP (GFKZUSFEP) modułu; zestawienie kończy się komunikatem o braku danych, nie błędem.
+			int okna = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_DRUK_DRA_Warunki", f =>
+			{
+				FrmKPEXPZUS_DRUK_Warunki w = f as FrmKPEXPZUS_DRUK_Warunki;
+				if (w == null) return f.GetType().Name == "RaportPostepuDialog";
+				if (++okna == 1)
+				{
+					w.DataOd = od;
+					w.DataDo = od.AddMonths(1).AddDays(-1);
+					w.Controls.OfType<ComboBox>().Single(c => c.Items.Contains("2 - listami płac")).SelectedItem = "2 - listami płac";
+					w.DialogResult = DialogResult.OK;
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
+				return true;
+			});
+			Assert.Equal(2, okna);
+			Assert.True(komunikaty.Count == 1 && komunikaty[0].Contains("Brak danych spełniających warunki dla wydruku"), string.Join(" | ", komunikaty));
 		}
 
 		[Fact]

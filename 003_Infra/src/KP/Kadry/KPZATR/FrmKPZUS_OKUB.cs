@@ -41,8 +41,8 @@ namespace Infra.KP.Kadry.KPZATR
             bindingOkresy.Sort = "NrUmowy, UbPodstDodat, OkresOd";
             gridOkresy.DataSource = bindingOkresy;
             FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
-            przyciski.Controls.Add(Przycisk("buttonDopiszP", "Dopisz podstawowy", (s, e) => Akcja(() => referencjaCtrl.KPZUS_OKUB_Dopisz('P', new RokMiesiac(), this))));
-            przyciski.Controls.Add(Przycisk("buttonDopiszD", "Dopisz dodatkowy", (s, e) => Akcja(() => referencjaCtrl.KPZUS_OKUB_Dopisz('D', new RokMiesiac(), this))));
+            przyciski.Controls.Add(Przycisk("buttonDopiszP", "Dopisz podstawowy", (s, e) => Dopisz('P')));
+            przyciski.Controls.Add(Przycisk("buttonDopiszD", "Dopisz dodatkowy", (s, e) => Dopisz('D')));
             przyciski.Controls.Add(Przycisk("buttonZmien", "Zmień", (s, e) => ZOkresem(o => Akcja(() => Zmien(o, false)))));
             przyciski.Controls.Add(Przycisk("buttonPokaz", "Podgląd", (s, e) => ZOkresem(o => Akcja(() => Zmien(o, true)))));
             przyciski.Controls.Add(Przycisk("buttonPrzerwa", "Przerwa", (s, e) => ZOkresem(o => Akcja(() => referencjaCtrl.KPZUS_Przerwa_Dopisz(o, this)))));
@@ -88,6 +88,14 @@ namespace Infra.KP.Kadry.KPZATR
         {
             KPKUPiCUZUS okres = WybranyOkres;
             if (okres != null) akcja(okres);
+        }
+
+        /// <summary>Okres dopisuje się do wybranej umowy (kontroler czyta ją bez sprawdzenia); osoba bez umowy o pracę
+        /// (bez umów lub tylko z cywilnoprawną) - prośba o wybór umowy przyciskiem "...", jak w oknie badań.</summary>
+        private void Dopisz(char podstDodat)
+        {
+            if (referencjaCtrl.CntrlKPZATR.WybranaUmowa == null) { OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby."); return; }
+            Akcja(() => referencjaCtrl.KPZUS_OKUB_Dopisz(podstDodat, new RokMiesiac(), this));
         }
 
         /// <summary>Przerwa w ubezpieczeniu (UbezpieczPrzerwa '1') zmienia się oknem przerwy, inny okres - oknem okresu.</summary>

@@ -1,9 +1,12 @@
 // Okno harmonogramu czasu pracy osoby za miesiąc (CntrlFrmHarCzP; brakowało w częściach): okno wybranej osoby
-// z miesiącem, umową zaproponowaną przez kontroler, siatką dni harmonogramu (DSHarmonogramy.KPHarmCzP), wskaźnikami
-// miesiąca i przyciskami edycji, zapisu, otwarcia miesiąca, przywrócenia z kalendarza i cykli. Zmiany w oknie
-// zgłasza kontrolerowi, a kontroler ustawia okno przez jego właściwości i metody.
+// z miesiącem, umową zaproponowaną przez kontroler (do wyboru z umów osoby w okresie i grupie wyboru umów od kontrolera),
+// siatką dni harmonogramu (DSHarmonogramy.KPHarmCzP), wskaźnikami miesiąca i przyciskami edycji, zapisu, otwarcia
+// miesiąca, przywrócenia z kalendarza i cykli. Zmiany w oknie zgłasza kontrolerowi, a kontroler ustawia okno przez jego
+// właściwości i metody.
 using System;
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Kadry.KPEKP.Model;
@@ -22,7 +25,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         private readonly BindingSource bds = new BindingSource();
         private readonly DataGridView grid = new DataGridView { Name = "gridHarmonogram", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, ReadOnly = true };
         private readonly DateTimePicker dtpMiesiac = new DateTimePicker { Name = "dtpMiesiac", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM", Width = 90 };
-        private readonly Label lblUmowa = new Label { Name = "lblUmowa", AutoSize = true };
+        private readonly ComboBox cmbUmowa = new ComboBox { Name = "cmbUmowa", DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
         private readonly Label lblKomunikat = new Label { Name = "lblKomunikat", AutoSize = true, ForeColor = Color.Firebrick, Visible = false };
         private readonly Label lblWskazniki = new Label { Name = "lblWskazniki", AutoSize = true };
         private readonly Button btnEdytuj = new Button { Name = "btnEdytuj", Text = "Edytuj" };
@@ -31,7 +34,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         private readonly Button btnOtworz = new Button { Name = "btnOtworzMc", Text = "Otwórz miesiąc", AutoSize = true };
         private readonly Button btnKalendarz = new Button { Name = "btnZKalendarza", Text = "Z kalendarza", AutoSize = true, Enabled = false };
         private readonly Button btnCykle = new Button { Name = "btnCykle", Text = "Cykle", Enabled = false };
-        private bool ustawianie;
+        private bool ustawianie, ustawianieUmowy;
         private bool trybEdycji;
         private KrotkieDaneUmowy wybranaUmowa;
 
@@ -41,7 +44,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             this.upr = upr;
             Text = "Harmonogram czasu pracy";
             FlowLayoutPanel pasek = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, WrapContents = false };
-            pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, lblUmowa,
+            pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, cmbUmowa,
                 btnEdytuj, btnZapisz, btnAnuluj, btnOtworz, btnKalendarz, btnCykle });
             FlowLayoutPanel dol = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 26 };
             dol.Controls.AddRange(new Control[] { lblWskazniki, lblKomunikat });
@@ -66,6 +69,36 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             btnOtworz.Click += delegate { cntrl.OtworzHarmonogram(); };
             btnKalendarz.Click += delegate { cntrl.PrzywrocKalendarz(); };
             btnCykle.Click += delegate { cntrl.GenerujCykle(this); };
+            // Umowa wybrana przez użytkownika: kontroler wczytuje jej harmonogram (ZmianaUmowy).
+            cmbUmowa.SelectedIndexChanged += delegate
+            {
+                if (ustawianieUmowy || cmbUmowa.SelectedIndex < 0) return;
+                wybranaUmowa = (KrotkieDaneUmowy)((DataRowView)cmbUmowa.SelectedItem)["Umowa"];
+                lblKomunikat.Visible = false;
+                cntrl.ZmianaUmowy();
+            };
+        }
+
+        /// <summary>Umowy osoby w okresie i grupie wyboru umów (od kontrolera) na liście umów okna (też okna karty czasu
+        /// pracy); zaznaczona wybrana umowa.</summary>
+        internal static void WypelnijUmowy(ComboBox lista, IWybranaOsobaXKOP osoba, PrzedzialCzasu okres, TypUmowyOPraceEnum grupa, KrotkieDaneUmowy wybrana)
+        {
+            DataTable umowy = new DataTable();
+            umowy.Columns.Add("Umowa", typeof(KrotkieDaneUmowy));
+            umowy.Columns.Add("Opis");
+            if (osoba != null)
+                foreach (KrotkieDaneUmowy u in Infra.Testy.IoC.DajObiekt<Infra.KP.Kadry.KPZATR.Logika.ICntrlZatrudnienie>().DajWykazUmowKrotkieDane(osoba.NrEwid, okres, grupa, null))
+                    umowy.Rows.Add(u);
+            if (wybrana != null && !umowy.Rows.Cast<DataRow>().Any(r => wybrana.Equals(r["Umowa"])))
+                umowy.Rows.Add(wybrana);
+            foreach (DataRow r in umowy.Rows)
+            {
+                KrotkieDaneUmowy u = (KrotkieDaneUmowy)r["Umowa"];
+                r["Opis"] = "Umowa " + u.NrUmowy + " (" + u.KodUmowy + ") od " + u.DataUmowyOd.ToShortDateString();
+            }
+            lista.DisplayMember = "Opis";
+            lista.DataSource = umowy.DefaultView;
+            lista.SelectedIndex = umowy.Rows.IndexOf(umowy.Rows.Cast<DataRow>().FirstOrDefault(r => wybrana != null && wybrana.Equals(r["Umowa"])));
         }
 
         private void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
@@ -114,7 +147,9 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             set
             {
                 wybranaUmowa = value;
-                lblUmowa.Text = value == null ? "" : "Umowa " + value.NrUmowy + " od " + value.DataUmowyOd.ToShortDateString();
+                ustawianieUmowy = true;
+                WypelnijUmowy(cmbUmowa, WybranaOsoba, OkresWyboruUmow, TypUmowyOPRaceWyboruUmow, value);
+                ustawianieUmowy = false;
                 lblKomunikat.Visible = false;
             }
         }

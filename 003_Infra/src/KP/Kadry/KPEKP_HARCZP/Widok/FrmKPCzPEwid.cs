@@ -1,7 +1,8 @@
 // Okno karty (ewidencji) czasu pracy osoby za miesiąc (CntrlFrmKPCzPEwid; brakowało w częściach): okno wybranej osoby
-// z miesiącem, umową zaproponowaną przez kontroler, widokiem ewidencji umowy w miesiącu (UCEwidencjaCzasuPracy: zapisy
-// DSHarmonogramy.KPCzPEwid z przyciskami otwarcia / zamknięcia miesiąca, dopisania, zmiany, usunięcia, odbioru wolnego
-// i wydruku) i wskaźnikami; po wczytaniu danych zgłasza kontrolerowi OdswiezonoDane, po zmianie miesiąca - ZmianaRokMiesiac.
+// z miesiącem, umową zaproponowaną przez kontroler (do wyboru z umów osoby w okresie i grupie wyboru umów od kontrolera),
+// widokiem ewidencji umowy w miesiącu (UCEwidencjaCzasuPracy: zapisy DSHarmonogramy.KPCzPEwid z przyciskami otwarcia /
+// zamknięcia miesiąca, dopisania, zmiany, usunięcia, odbioru wolnego i wydruku) i wskaźnikami; po wczytaniu danych
+// zgłasza kontrolerowi OdswiezonoDane, po zmianie miesiąca - ZmianaRokMiesiac.
 using System;
 using System.Data;
 using System.Drawing;
@@ -21,11 +22,11 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         private readonly Uprawnienia upr;
         private readonly UCEwidencjaCzasuPracy ucEwidencja = new UCEwidencjaCzasuPracy { Name = "ucEwidencja", Dock = DockStyle.Fill, AutoodswiezanieDanych = false };
         private readonly DateTimePicker dtpMiesiac = new DateTimePicker { Name = "dtpMiesiac", Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM", Width = 90 };
-        private readonly Label lblUmowa = new Label { Name = "lblUmowa", AutoSize = true };
+        private readonly ComboBox cmbUmowa = new ComboBox { Name = "cmbUmowa", DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
         private readonly Label lblKomunikat = new Label { Name = "lblKomunikat", AutoSize = true, ForeColor = Color.Firebrick };
         private readonly Label lblWskazniki = new Label { Name = "lblWskazniki", AutoSize = true };
         private KrotkieDaneUmowy wybranaUmowa;
-        private bool autoodswiezanie = true;
+        private bool autoodswiezanie = true, ustawianieUmowy;
 
         public FrmKPCzPEwid(CntrlFrmKPCzPEwid cntrl, Uprawnienia upr) : base(cntrl)
         {
@@ -33,7 +34,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             this.upr = upr;
             Text = "Karta czasu pracy";
             FlowLayoutPanel pasek = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30, WrapContents = false };
-            pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, lblUmowa, lblKomunikat });
+            pasek.Controls.AddRange(new Control[] { new Label { Text = "Miesiąc", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, dtpMiesiac, cmbUmowa, lblKomunikat });
             // okno na szerokość widoku ewidencji: jego przyciski, zakotwiczone z prawej, nie wychodzą za lewą krawędź
             ClientSize = new Size(Math.Max(ClientSize.Width, ucEwidencja.Width + 16), ClientSize.Height);
             ucEwidencja.Uprawnienia = upr;
@@ -42,6 +43,14 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             panelFormularz.Controls.Add(pasek);
             panelFormularz.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 24, Controls = { lblWskazniki } });
             dtpMiesiac.ValueChanged += delegate { if (autoodswiezanie) { cntrl.ZmianaRokMiesiac(); OdswiezDane(); } };
+            // Umowa wybrana przez użytkownika: ewidencja tej umowy w miesiącu.
+            cmbUmowa.SelectedIndexChanged += delegate
+            {
+                if (ustawianieUmowy || cmbUmowa.SelectedIndex < 0) return;
+                wybranaUmowa = (KrotkieDaneUmowy)((DataRowView)cmbUmowa.SelectedItem)["Umowa"];
+                lblKomunikat.Text = "";
+                OdswiezDane();
+            };
         }
 
         public override void OtworzOknoDoEdycji(Form oknowywolujace)
@@ -83,7 +92,9 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             set
             {
                 wybranaUmowa = value;
-                lblUmowa.Text = value == null ? "" : "Umowa " + value.NrUmowy + " od " + value.DataUmowyOd.ToShortDateString();
+                ustawianieUmowy = true;
+                FrmHarCzP.WypelnijUmowy(cmbUmowa, WybranaOsoba, OkresWyboruUmow, TypUmowyOPRaceWyboruUmow, value);
+                ustawianieUmowy = false;
                 lblKomunikat.Text = "";
                 if (autoodswiezanie) OdswiezDane();
             }
