@@ -142,6 +142,37 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ZmianaSkladnikaZapisujeNrTablicyLimitow()
+		{
+			// składki ZUS do wzoru umowy cywilnoprawnej czytają stopę z tablicy limitów składnika procentowego (XSlSkPl.nrTablicyKP)
+			bool widoczne = false;
+			Timer zegarZmien = new Timer { Interval = 200 };
+			zegarZmien.Tick += delegate
+			{
+				Form zmien = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik płac");
+				if (zmien == null) return;
+				zegarZmien.Stop();
+				TextBox nrTablicy = zmien.Controls.Find("txtNrTablicyKP", true).OfType<TextBox>().FirstOrDefault();
+				if (nrTablicy != null)
+				{
+					widoczne = nrTablicy.Visible && !nrTablicy.ReadOnly && zmien.ClientRectangle.Contains(nrTablicy.Bounds);
+					nrTablicy.Text = "207";
+				}
+				((Button)zmien.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (zmien.Visible) zmien.Close();
+			};
+			zegarZmien.Start();
+			Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl", okno =>
+			{
+				Wskaz(okno.Controls.Find("grid", true).Single(), "KodSkl", kod);
+				((Button)okno.Controls.Find("buttonZmień", true).Single()).PerformClick();
+			});
+			zegarZmien.Dispose();
+			Assert.True(widoczne);
+			Assert.Equal(207, baza.PolDajInt("select NrTablicyKP from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length));
+		}
+
+		[Fact]
 		public void SlownikTypowSkladnikowPokazujeIDopisujeTypy()
 		{
 			// okno dopisania jest modalne: obsługuje je drugi zegar
@@ -164,6 +195,37 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(kod, typy);
 			Assert.Contains(kod + "N", typy);
 			Assert.Equal("TYP NOWY", baza.PolDajStr("select NazwaSkr from KPSlTypSkPl where SySlowSkPl='S' AND TypSkPl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
+		}
+
+		[Fact]
+		public void ZmianaTypuSkladnikaZapisujeNrTablicyLimitow()
+		{
+			// roczny limit dni typu absencji (CntrlAbsencje) czyta tablicę limitów typu składnika (KPSlTypSkPl.nrTablicyKP)
+			bool widoczne = false;
+			Timer zegarZmien = new Timer { Interval = 200 };
+			zegarZmien.Tick += delegate
+			{
+				Form zmien = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Typ składnika płac");
+				if (zmien == null) return;
+				zegarZmien.Stop();
+				TextBox nrTablicy = zmien.Controls.Find("txtNrTablicyKP", true).OfType<TextBox>().FirstOrDefault();
+				if (nrTablicy != null)
+				{
+					widoczne = nrTablicy.Visible && !nrTablicy.ReadOnly && zmien.ClientRectangle.Contains(nrTablicy.Bounds);
+					nrTablicy.Text = "207";
+				}
+				((Button)zmien.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (zmien.Visible) zmien.Close();
+			};
+			zegarZmien.Start();
+			Siatka<SlTypSkPl>(typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl", okno =>
+			{
+				Wskaz(okno.Controls.Find("grid", true).Single(), "TypSkPl", kod);
+				((Button)okno.Controls.Find("buttonZmień", true).Single()).PerformClick();
+			});
+			zegarZmien.Dispose();
+			Assert.True(widoczne);
+			Assert.Equal(207, baza.PolDajInt("select NrTablicyKP from KPSlTypSkPl where SySlowSkPl='S' AND TypSkPl=@0", kod, DbType.AnsiString, kod.Length));
 		}
 
 		[Fact]

@@ -35,7 +35,7 @@ namespace Infra.XInfra
         /// <summary>Okno dopisania / zmiany składnika (symbol słownika i kod tylko przy dopisaniu); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(XSlSkPl skl, bool nowy)
         {
-            Form f = OknoEdycji("Składnik płac", 280);
+            Form f = OknoEdycji("Składnik płac", 306);
             TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
             TextBox kod = Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
             TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
@@ -45,6 +45,7 @@ namespace Infra.XInfra
             TextBox naPasek = Pole(f, "Nazwa do paska", "txtNazwaDoPaska", 164, skl.nazwaDoPaska, 60, true);
             TextBox waluta = Pole(f, "Waluta", "txtSyWaluty", 190, skl.syWaluty, 3, true);
             TextBox kodZus = Pole(f, "Kod ZUS", "txtKodZusP", 216, skl.kodZusP, 60, true);
+            TextBox nrTablicy = Pole(f, "Nr tablicy", "txtNrTablicyKP", 242, skl.nrTablicyKP == 0 ? "" : skl.nrTablicyKP.ToString(), 9, true);
             PokazEdycje(f, () =>
             {
                 if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
@@ -61,6 +62,7 @@ namespace Infra.XInfra
                 skl.nazwaDoPaska = naPasek.Text.Trim();
                 skl.syWaluty = waluta.Text.Trim().ToUpper();
                 skl.kodZusP = kodZus.Text.Trim();
+                int.TryParse(nrTablicy.Text.Trim(), out skl.nrTablicyKP);
                 if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
                 {
                     OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);
@@ -118,13 +120,14 @@ namespace Infra.XInfra.XKPSlowniki
             });
         }
 
-        /// <summary>Okno dopisania / zmiany typu (symbol słownika, typ, nazwa); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
+        /// <summary>Okno dopisania / zmiany typu (symbol słownika, typ, nazwa, nr tablicy limitów); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(KPSlTypSkPl typ, bool nowy)
         {
-            Form f = OknoEdycji("Typ składnika płac", 124);
+            Form f = OknoEdycji("Typ składnika płac", 150);
             TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, typ.sySlowSkPl.ToString().Trim(), 1, nowy);
             TextBox typSk = Pole(f, "Typ", "txtTypSkPl", 34, typ.typSkPl, 10, nowy);
             TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, typ.nazwaSkr, 60, true);
+            TextBox nrTablicy = Pole(f, "Nr tablicy", "txtNrTablicyKP", 86, typ.nrTablicyKP == 0 ? "" : typ.nrTablicyKP.ToString(), 9, true);
             PokazEdycje(f, () =>
             {
                 if (sySlow.Text.Trim() == "" || typSk.Text.Trim() == "")
@@ -135,6 +138,7 @@ namespace Infra.XInfra.XKPSlowniki
                 typ.sySlowSkPl = char.ToUpper(sySlow.Text.Trim()[0]);
                 typ.typSkPl = typSk.Text.Trim();
                 typ.nazwaSkr = nazwa.Text.Trim();
+                int.TryParse(nrTablicy.Text.Trim(), out typ.nrTablicyKP);
                 if (nowy && KPSlTypSkPl.CzyIstnieje(typ.sySlowSkPl, typ.typSkPl))
                 {
                     OknaDialogowe.AsteriskSzablon("Typ występuje w słowniku.", f.Text, f);

@@ -38,6 +38,8 @@ namespace C1.Win.C1FlexGrid
 		string styleInfo = "";
 		bool allowEditing = true;
 		CellRange poprzedniZakres;
+		int zmianyKursora;
+		bool zmianaElementu;
 		/// <summary>Model row of each DataGridView row (hidden rows are left out).</summary>
 		readonly List<int> mapaWierszy = new List<int>();
 		/// <summary>Model column of each DataGridView column (the row header column is left out).</summary>
@@ -548,7 +550,8 @@ namespace C1.Win.C1FlexGrid
 		/// <summary>Makes one row per item of the bound list after the fixed rows.</summary>
 		void WczytajWiersze()
 		{
-			int staryWiersz = Row;
+			int staryWiersz = Row, zmiany = zmianyKursora;
+			object staryElement = staryWiersz >= rows.Fixed && staryWiersz < rows.Count ? rows[staryWiersz].Element : null;
 			rows.Lista.RemoveRange(rows.Fixed, rows.Lista.Count - rows.Fixed);
 			if (lista != null)
 			{
@@ -565,6 +568,21 @@ namespace C1.Win.C1FlexGrid
 				Menedzer_PositionChanged(this, EventArgs.Empty);
 			else if (staryWiersz >= rows.Fixed && staryWiersz < rows.Count)
 				Row = staryWiersz;
+			// Data read again under a cursor left on its row (another record there, or none): the cursor's record has changed.
+			object nowyElement = Row >= rows.Fixed ? rows[Row].Element : null;
+			DataRowView x = staryElement as DataRowView, y = nowyElement as DataRowView;
+			if (zmiany == zmianyKursora && !zmianaElementu && poprzedniZakres.Siatka != null && !(x != null && y != null ? x.Row == y.Row : Equals(staryElement, nowyElement)))
+			{
+				CellRange stary = poprzedniZakres;
+				poprzedniZakres = Selection;
+				zmianaElementu = true;
+				try
+				{
+					OnAfterRowColChange(new RangeEventArgs(stary, poprzedniZakres));
+					OnRowColChange(EventArgs.Empty);
+				}
+				finally { zmianaElementu = false; }
+			}
 		}
 
 		#endregion
@@ -1813,6 +1831,7 @@ namespace C1.Win.C1FlexGrid
 					finally { synchronizacja = false; }
 				}
 			}
+			zmianyKursora++;
 			OnAfterRowColChange(new RangeEventArgs(stary, nowy));
 			OnRowColChange(EventArgs.Empty);
 		}

@@ -6,6 +6,7 @@
 // tabel) oraz, gdy ich brak, okres NKP bieżącego okresu firmy z miesiącami 1999. Zasada miesiąca obrachunkowego
 // (wykaz składników stałych i listy płac): pierwszy otwarty miesiąc okresu firmy, w zamkniętym okresie - ostatni.
 // Otwarcie okresu z poprzednim okresem firmy kopiuje jego słowniki (zakłady, stanowiska kosztów) z liczbą wierszy.
+// "Zamknij okres" przy niezamkniętym miesiącu jest odrzucane z komunikatem podającym powód raz.
 // Okna potrzebują ekranu (Xvfb).
 using System;
 using System.Data;
@@ -152,6 +153,50 @@ namespace Infra.Testy.Jednostkowe
 				if (dopisano) baza.PolBezW("delete from KPOkresySprawozdawcze where OkresO=@0 AND Rok=1999 AND Mies=7", okresFirmy, DbType.Int32, 4);
 			}
 		}
+		[Fact]
+		public void OdmowaZamknieciaOkresuPokazujeKomunikatRaz()
+		{
+			// "Zamknij okres" bieżącego okresu firmy z niezamkniętym miesiącem (własny 1999/8): okno odmawia, a komunikat
+			// podaje powód raz (okno przekazywało tekst wyjątku i sam wyjątek, więc szablon błędu powtarzał go).
+			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlKPOkresyObrachunkowe).Assembly);
+			menu.Inicjuj();
+			int okresFirmy = CntrlXOkresy.okresFirmy.okresO;
+			bool dopisanoModul = baza.PolDajInt("select count(*) from XOkresyModuly where SymbolModulu='NKP' AND OkresO=@0", okresFirmy, DbType.Int32, 4) == 0;
+			if (dopisanoModul)
+				baza.PolBezW("insert into XOkresyModuly (SymbolModulu, OkresO, Rok, Mies, Status, DataOtw, Oper, DataCzas) values ('NKP', @0, 1999, 8, 'O', '1999-08-01', 'TESTER', '1999-08-01')", okresFirmy, DbType.Int32, 4);
+			baza.PolBezW("insert into KPOkresySprawozdawcze (OkresO, Rok, Mies, SymbolModulu, Status) values (@0, 1999, 8, 'NKP', 'O')", okresFirmy, DbType.Int32, 4);
+			System.Collections.Generic.List<string> komunikaty = new System.Collections.Generic.List<string>();
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPXOkresyModuly okno = Application.OpenForms.OfType<FrmKPXOkresyModuly>().FirstOrDefault(f => f.Visible);
+				if (okno == null) { if (++tykniecia > 100) zegar.Stop(); return; }
+				zegar.Stop();
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => ((DSXOkresyModulyMod.XOkresyModulyRow)((DataRowView)r.DataBoundItem).Row).XOOkresO == okresFirmy).Cells[0];
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zamknij okres").PerformClick();
+				okno.Close();
+			};
+			try
+			{
+				using (Ekran.ZamykajKomunikaty(komunikaty))
+				{
+					zegar.Start();
+					try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPOkresyObrachunkowe) && p.Metoda.Name == "OkresyObrachunkoweNKP"), null); }
+					finally { zegar.Dispose(); }
+				}
+				string komunikat = komunikaty.Single(k => k.StartsWith("Zamknięcie okresu"));
+				Assert.Equal(1, komunikat.Split(new[] { "nie wszystkie miesiące sprawozdawcze okresu są zamknięte" }, StringSplitOptions.None).Length - 1);
+				Assert.Equal("O", baza.PolDajStr("select Status from XOkresyModuly where SymbolModulu='NKP' AND OkresO=@0", okresFirmy, DbType.Int32, 4));
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPOkresySprawozdawcze where OkresO=@0 AND Rok=1999 AND Mies=8", okresFirmy, DbType.Int32, 4);
+				if (dopisanoModul) baza.PolBezW("delete from XOkresyModuly where SymbolModulu='NKP' AND OkresO=@0", okresFirmy, DbType.Int32, 4);
+			}
+		}
+
 			[Fact]
 		public void MiesiacObrachunkowyToPierwszyOtwartyAWZamknietymOkresieOstatni()
 		{

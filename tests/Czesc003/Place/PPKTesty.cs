@@ -166,6 +166,31 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void InstytucjaBezUczestnikowNieZostawiaPrzyciskowPoprzedniego()
+		{
+			// Program PPK zmieniony z instytucji z aktywnym uczestnikiem na instytucję bez uczestników: siatka pusta, bez przycisków uczestnika.
+			Uczestnik(1);
+			string pusta = "U" + id.Substring(1);
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja pusta', '2031-01-01', 1)", pusta, DbType.AnsiString, pusta.Length);
+			bool[] przedZmiana = null, poZmianie = null;
+			try
+			{
+				Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+				{
+					ComboBox instytucje = okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single();
+					Func<bool[]> przyciski = () => new[] { "btnUsun", "btnRezygnacjaOdmowa" }.Select(n => okno.Controls.Find(n, true).Single().Visible).ToArray();
+					instytucje.SelectedValue = id;
+					przedZmiana = przyciski();
+					instytucje.SelectedValue = pusta;
+					poZmianie = przyciski();
+				});
+			}
+			finally { baza.PolBezW("delete from XFirmaCechyPPK where IdPPK=@0", pusta, DbType.AnsiString, pusta.Length); }
+			Assert.Equal(new[] { true, true }, przedZmiana);
+			Assert.Equal(new[] { false, false }, poZmianie);
+		}
+
+		[Fact]
 		public void WyborDatyWydrukuPokazujeCalePytanie()
 		{
 			// Uczestnicy PPK → Wydruki → Wydruk nowych osób do zarejestrowania w PPK…: okno wyboru daty mieści całe (najdłuższe) pytanie.
