@@ -35,6 +35,7 @@ namespace Infra.XInfra
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, DataSource = bs,
                 Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
             grid.DoubleClick += delegate { Wybierz(); };
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, new[] { "nrMiasta", "nMiasta", "syKraj" }, new[] { "Nr", "Miejscowość", "Kraj" });
             Controls.Add(etykieta);
             Controls.Add(txtNazwa);
             Controls.Add(grid);

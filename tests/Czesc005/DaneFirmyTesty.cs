@@ -210,5 +210,206 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("TF1", CntrlDaneFirmy.DajDomyslneXFirmaCechy().syPodm);
 			Assert.Equal(1, cntrl.IlePodmiotow());
 		}
+
+		[Fact]
+		public void ZmianaFirmyZapisujeWybranaMiejscowoscIPoczte()
+		{
+			// Cechy ogólne -> Zmień: miejscowość i poczta wybrane w oknie (MiastaComboBox) są zapisane i pokazane po
+			// ponownym otwarciu okna (czytają je m.in. eksport przelewów list płac i nagłówki wydruków).
+			XSlMiast miasto = new XSlMiast();
+			miasto.nrMiasta = miasto.DajNumerKolejny(); miasto.nMiasta = "F21 Miasto " + okres; miasto.syKraj = "PL";
+			miasto.nazwaKlucz = XSlMiast.ObliczNazwaKlucz(miasto.nMiasta); miasto.oper = "TESTER"; miasto.dataCzas = DateTime.Now;
+			miasto.Dopisz();
+			try
+			{
+				new CntrlDaneFirmy(upr).DopiszInt(Firma("F21F", true));
+				List<string> pokazane = new List<string>();
+				Form pierwszy = null;
+				bool klikniete = false;
+				Timer zegar = new Timer();
+				zegar.Interval = 200;
+				zegar.Tick += delegate
+				{
+					FrmDaneFirmyCechyOgolneDM dialog = Application.OpenForms.OfType<FrmDaneFirmyCechyOgolneDM>().FirstOrDefault(f => f.Visible);
+					if (dialog != null && dialog != pierwszy)
+					{
+						List<MiastaComboBox> miasta = dialog.Controls.OfType<MiastaComboBox>().ToList();
+						if (pierwszy == null)
+						{
+							pierwszy = dialog;
+							miasta.ForEach(m => m.SelectedValue = miasto.nrMiasta);
+							dialog.Controls.OfType<Button>().Single(b => b.Text == "&OK").PerformClick();
+						}
+						else
+						{
+							pokazane = miasta.Select(m => m.SelectedText).ToList();
+							dialog.Close();
+						}
+						return;
+					}
+					FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+					if (okno == null || klikniete) return;
+					klikniete = true;
+					TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+					okno.BeginInvoke((Action)delegate
+					{
+						Przyciski(zakladki.TabPages[0]).Single(b => b.Text == "&Zmień").PerformClick();
+						Przyciski(zakladki.TabPages[0]).Single(b => b.Text == "&Zmień").PerformClick();
+						okno.Close();
+					});
+				};
+				zegar.Start();
+				menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy"), null);
+				zegar.Dispose();
+
+				Assert.Equal(new[] { miasto.nMiasta, miasto.nMiasta }, pokazane);
+				XFirmaCechy zapisana = XFirmaCechy.DajObiekt(okres, "XFC", "F21F");
+				Assert.Equal(miasto.nMiasta, XSlMiast.DajDaneMiejscowosci(zapisana.idMiejscowosc).NazwaMiasta);
+				Assert.Equal(miasto.nrMiasta, zapisana.idPocztaMiejsc);
+			}
+			finally
+			{
+				baza.PolBezW("delete from XSlMiast where NrMiasta=@0", miasto.nrMiasta, DbType.Int16, 2);
+			}
+		}
+
+		[Fact]
+		public void MetryczkaPokazujeFirmeBezZaznaczeniaTekstu()
+		{
+			// Cechy ogólne -> Metryczka: okno metryczki pokazuje cechy podmiotu, a jego tekst nie jest cały zaznaczony.
+			new CntrlDaneFirmy(upr).DopiszInt(Firma("F21F", true));
+			string tekst = null;
+			int zaznaczone = -1, tykniecia = 0;
+			bool klikniete = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmDaneFirmyMetryczkaFirmy metryczka = Application.OpenForms.OfType<FrmDaneFirmyMetryczkaFirmy>().FirstOrDefault(f => f.Visible);
+				if (metryczka != null)
+				{
+					if (++tykniecia < 3) return;
+					TextBox pole = metryczka.Controls.OfType<TextBox>().Single();
+					tekst = pole.Text;
+					zaznaczone = pole.SelectionLength;
+					metryczka.Close();
+					return;
+				}
+				FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+				if (okno == null || klikniete) return;
+				klikniete = true;
+				TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+				ToolStrip narzedzia = zakladki.TabPages[0].Controls.OfType<FrmDaneFirmyCechyOgolne>().Single().Controls.OfType<ToolStrip>().Single();
+				okno.BeginInvoke((Action)delegate
+				{
+					narzedzia.Items.Cast<ToolStripItem>().Single(i => i.Text == "Metryczka").PerformClick();
+					okno.Close();
+				});
+			};
+			zegar.Start();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy"), null);
+			zegar.Dispose();
+
+			Assert.Contains("syPodm: F21F", tekst);
+			Assert.Equal(0, zaznaczone);
+		}
+
+		[Fact]
+		public void MiejscowoscZOknaFirmySzukaWPodpisanymSlownikuIDopisujeZKrajem()
+		{
+			// Cechy ogólne -> Dopisz -> Miejscowość "+": słownik miejscowości z podpisanymi kolumnami, jego Dopisz otwiera okno
+			// miejscowości z krajem Polska (lista krajów związana w projektancie z DataSet przez pole "XPanstwa.NaPL").
+			bool dopisanyKraj = baza.PolBezW("insert into XPanstwa (SyKraj, NaPl) select 'PL', 'Polska' from dual where not exists (select 1 from XPanstwa where SyKraj='PL')") > 0;
+			string[] naglowki = null;
+			string kraj = null;
+			bool otwarte = false, klikniete = false, dopisane = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlMiastDM miasto = Application.OpenForms.OfType<FrmXSlMiastDM>().FirstOrDefault(f => f.Visible);
+				FrmXSlMiast slownik = Application.OpenForms.OfType<FrmXSlMiast>().FirstOrDefault(f => f.Visible);
+				FrmDaneFirmyCechyOgolneDM dialog = Application.OpenForms.OfType<FrmDaneFirmyCechyOgolneDM>().FirstOrDefault(f => f.Visible);
+				FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+				if (miasto != null)
+				{
+					kraj = miasto.Controls.Find("cmbKraj", true).Single().Text;
+					miasto.Close();
+				}
+				else if (slownik != null && !dopisane)
+				{
+					dopisane = true;
+					naglowki = Ekran.Naglowki(slownik.Controls.Find("grid", true).Single());
+					Button dopisz = slownik.Controls.OfType<Button>().Single(b => b.Text == "Dopisz");
+					slownik.BeginInvoke((Action)delegate { dopisz.PerformClick(); slownik.Close(); });
+				}
+				else if (dialog != null && !dopisane && !klikniete)
+				{
+					klikniete = true;
+					Button plus = (Button)dialog.Controls.OfType<MiastaComboBox>().First().Controls.Find("btnAdd", true).Single();
+					dialog.BeginInvoke((Action)delegate { plus.PerformClick(); dialog.Close(); });
+				}
+				else if (okno != null && !otwarte)
+				{
+					otwarte = true;
+					TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+					okno.BeginInvoke((Action)delegate { Przyciski(zakladki.TabPages[0]).Single(b => b.Text == "&Dopisz").PerformClick(); okno.Close(); });
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy"), null); }
+			finally
+			{
+				zegar.Dispose();
+				if (dopisanyKraj) baza.PolBezW("delete from XPanstwa where SyKraj='PL'");
+			}
+
+			Assert.Equal(new[] { "Nr", "Miejscowość", "Kraj" }, naglowki);
+			Assert.Equal("Polska", kraj);
+		}
+
+		[Fact]
+		public void MiejscowoscWpisywanaWOknieFirmyZostajeWpisana()
+		{
+			// Cechy ogólne -> Dopisz -> Miejscowość: pierwsza litera otwiera listę miejscowości, a następna dopisuje się do
+			// wpisanej (lista nie zastępuje wpisanego tekstu całą zaznaczoną nazwą).
+			XSlMiast miasto = new XSlMiast();
+			miasto.nrMiasta = miasto.DajNumerKolejny(); miasto.nMiasta = "L26 Miasto " + okres; miasto.syKraj = "PL";
+			miasto.nazwaKlucz = XSlMiast.ObliczNazwaKlucz(miasto.nMiasta); miasto.oper = "TESTER"; miasto.dataCzas = DateTime.Now;
+			miasto.Dopisz();
+			string wpisane = null;
+			bool otwarte = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmDaneFirmyCechyOgolneDM dialog = Application.OpenForms.OfType<FrmDaneFirmyCechyOgolneDM>().FirstOrDefault(f => f.Visible);
+				FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+				if (dialog != null && wpisane == null)
+				{
+					ComboBox lista = (ComboBox)dialog.Controls.OfType<MiastaComboBox>().First().Controls.Find("txtText", true).Single();
+					lista.Focus();
+					lista.SelectedText = "L";
+					lista.SelectedText = "2";
+					wpisane = lista.Text;
+					lista.DroppedDown = false;
+					dialog.Close();
+				}
+				else if (okno != null && !otwarte)
+				{
+					otwarte = true;
+					TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+					okno.BeginInvoke((Action)delegate { Przyciski(zakladki.TabPages[0]).Single(b => b.Text == "&Dopisz").PerformClick(); okno.Close(); });
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy"), null); }
+			finally
+			{
+				zegar.Dispose();
+				baza.PolBezW("delete from XSlMiast where NrMiasta=@0", miasto.nrMiasta, DbType.Int16, 2);
+			}
+			Assert.Equal("L2", wpisane);
+		}
 	}
 }

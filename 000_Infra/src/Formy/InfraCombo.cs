@@ -267,6 +267,33 @@ namespace Infra.Formy
 			UstawPierwszaWartosc();
 		}
 
+		// Pole "Tabela.Kolumna" listy związanej z DataSet: .NET wiąże listę z tą tabelą, Mono - z samym DataSet (jedna
+		// pozycja, SelectedValue daje wyjątek). Tu lista dostaje tabelę, a pole samą kolumnę.
+		protected override void OnDisplayMemberChanged(EventArgs e)
+		{
+			string kolumna = KolumnaTabeli(DisplayMember);
+			if (kolumna != null) { DisplayMember = kolumna; return; }
+			base.OnDisplayMemberChanged(e);
+		}
+
+		protected override void OnValueMemberChanged(EventArgs e)
+		{
+			string kolumna = KolumnaTabeli(ValueMember);
+			if (kolumna != null) { ValueMember = kolumna; return; }
+			base.OnValueMemberChanged(e);
+		}
+
+		private string KolumnaTabeli(string pole)
+		{
+			int kropka = pole == null ? -1 : pole.IndexOf('.');
+			if (kropka < 0) return null;
+			string tabela = pole.Substring(0, kropka);
+			System.Data.DataSet ds = DataSource as System.Data.DataSet;
+			if (ds != null && ds.Tables.Contains(tabela)) DataSource = ds.Tables[tabela];
+			else if (!(DataSource is System.Data.DataTable && ((System.Data.DataTable)DataSource).TableName == tabela)) return null;
+			return pole.Substring(kropka + 1);
+		}
+
 		private void UstawPierwszaWartosc()
 		{
 			if (pierwszaWartosc < Items.Count && (DataSource == null || pierwszaWartosc >= 0))

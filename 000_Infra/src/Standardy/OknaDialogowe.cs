@@ -271,9 +271,10 @@ namespace Infra.Standardy
 		{
 			if (tekst == null) tekst = "";
 			if (tytul == null) tytul = "";
-			if (oknoRodzica == null)
-				return MessageBox.Show(tekst, tytul, przyciski, ikona, domyslny);
-			return MessageBox.Show(oknoRodzica, tekst, tytul, przyciski, ikona, domyslny);
+			DialogResult wynik = oknoRodzica == null ? MessageBox.Show(tekst, tytul, przyciski, ikona, domyslny)
+				: MessageBox.Show(oknoRodzica, tekst, tytul, przyciski, ikona, domyslny);
+			Infra.Formy.OknaModalne.Przywroc(); // okno pod komunikatem (nie okno modalne pod nim) aktywne po nim pod Mono
+			return wynik;
 		}
 
 		/// <summary>

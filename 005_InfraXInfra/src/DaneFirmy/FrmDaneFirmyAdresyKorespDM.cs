@@ -1,5 +1,6 @@
 // FrmDaneFirmyAdresyKorespDM: adds a correspondence address of a company or changes one (CntrlDaneFirmy.
-// DopiszAdres / ModyfikujAdres): addressee, country, postal code, street, numbers and the default flag;
+// DopiszAdres / ModyfikujAdres): addressee, country, town (from the towns dictionary), postal code, street, numbers
+// and the default flag;
 // saves through the controller (DopiszAdresInt gives the next address number, ModyfikujAdresInt).
 using System;
 using System.Windows.Forms;
@@ -16,6 +17,7 @@ namespace Infra.XInfra.DaneFirmy
 		private readonly XFirmaCechy firma;
 		private readonly TextBox nazwa, syKraj, kodPoczt, ulica, nrDomu, nrLokalu;
 		private readonly CheckBox domyslny;
+		private readonly MiastaComboBox miejscowosc;
 		private XFirmaCechyKoresp modyfikowany = null;
 		private XFirmaCechyKoresp wynik = null;
 
@@ -26,6 +28,7 @@ namespace Infra.XInfra.DaneFirmy
 			this.firma = firma;
 			nazwa = Pole("Adresat", 100);
 			syKraj = Pole("Kraj", 3);
+			miejscowosc = FrmDaneFirmyCechyOgolneDM.Miasto(Pole("Miejscowość", 0), upr);
 			kodPoczt = Pole("Kod pocztowy", 10);
 			ulica = Pole("Ulica", 60);
 			nrDomu = Pole("Nr domu", 10);
@@ -37,7 +40,7 @@ namespace Infra.XInfra.DaneFirmy
 		{
 			this.Text += "dopisanie";
 			nazwa.Text = firma.naSkrFirmy;
-			syKraj.Text = firma.syKraj;
+			syKraj.Text = firma.syKraj; miejscowosc.SelectedValue = firma.idMiejscowosc;
 			ShowDialog(oknoRodzica);
 			return wynik;
 		}
@@ -46,7 +49,7 @@ namespace Infra.XInfra.DaneFirmy
 		{
 			this.Text += "zmiana";
 			modyfikowany = ent;
-			nazwa.Text = ent.nazwa; syKraj.Text = ent.syKraj; kodPoczt.Text = ent.kodPoczt;
+			nazwa.Text = ent.nazwa; syKraj.Text = ent.syKraj; kodPoczt.Text = ent.kodPoczt; miejscowosc.SelectedValue = ent.idMiejscowosc;
 			ulica.Text = ent.ulica; nrDomu.Text = ent.nrDomu; nrLokalu.Text = ent.nrLokalu; domyslny.Checked = ent.domyslny;
 			ShowDialog(oknoRodzica);
 			return wynik;
@@ -62,7 +65,7 @@ namespace Infra.XInfra.DaneFirmy
 			XFirmaCechyKoresp a = modyfikowany ?? new XFirmaCechyKoresp();
 			a.okresO = firma.okresO; a.sySlow = firma.sySlow; a.syPodm = firma.syPodm;
 			a.nazwa = nazwa.Text.Trim(); a.syKraj = syKraj.Text.Trim().ToUpper(); a.kodPoczt = kodPoczt.Text.Trim();
-			a.ulica = ulica.Text.Trim(); a.nrDomu = nrDomu.Text.Trim(); a.nrLokalu = nrLokalu.Text.Trim();
+			a.idMiejscowosc = Math.Max(0, miejscowosc.SelectedValue); a.ulica = ulica.Text.Trim(); a.nrDomu = nrDomu.Text.Trim(); a.nrLokalu = nrLokalu.Text.Trim();
 			a.domyslny = domyslny.Checked;
 			a.oper = upr.Login; a.dataCzas = DateTime.Now;
 			try

@@ -1,5 +1,6 @@
 // FrmDaneFirmyCechyOgolneDM: adds a company of the dictionary in the current period or changes one
-// (CntrlDaneFirmy.Dopisz / Modyfikuj): symbol (unique, fixed when changed), names, address, tax numbers,
+// (CntrlDaneFirmy.Dopisz / Modyfikuj): symbol (unique, fixed when changed), names, address (town and post office
+// chosen from the towns dictionary by its control MiastaComboBox), tax numbers,
 // currency, legal form, registration and the active flag. The first company of the dictionary is active;
 // when the active company is made inactive, another one of the dictionary becomes active.
 using System;
@@ -18,6 +19,7 @@ namespace Infra.XInfra.DaneFirmy
 		private readonly TextBox syPodm, naSkrFirmy, naFirmy1, naFirmy2, syKraj, kodPoczt, ulica, nrDomu, nrLokalu,
 			nIP, regon, pESEL, syWaluty, syFormyPraw, organRejestr, dokRejestr;
 		private readonly CheckBox placiVAT, aktywny;
+		private readonly MiastaComboBox miejscowosc, poczta;
 		private string sySlow = "";
 		private XFirmaCechy modyfikowany = null;
 		private XFirmaCechy wynik = null;
@@ -32,7 +34,9 @@ namespace Infra.XInfra.DaneFirmy
 			naFirmy1 = Pole("Nazwa", 60);
 			naFirmy2 = Pole("Nazwa c.d.", 60);
 			syKraj = Pole("Kraj", 3);
+			miejscowosc = Miasto(Pole("Miejscowość", 0), upr);
 			kodPoczt = Pole("Kod pocztowy", 10);
+			poczta = Miasto(Pole("Poczta", 0), upr);
 			ulica = Pole("Ulica", 60);
 			nrDomu = Pole("Nr domu", 10);
 			nrLokalu = Pole("Nr lokalu", 10);
@@ -53,6 +57,7 @@ namespace Infra.XInfra.DaneFirmy
 			this.sySlow = sySlow;
 			syKraj.Text = "PL";
 			syWaluty.Text = "PLN";
+			miejscowosc.SelectedValue = poczta.SelectedValue = 0;
 			if (cntrl.CzyPierwszyPodmiotWKluczu())
 			{
 				aktywny.Checked = true;
@@ -69,12 +74,24 @@ namespace Infra.XInfra.DaneFirmy
 			sySlow = ent.sySlow;
 			syPodm.Text = ent.syPodm; syPodm.ReadOnly = true;
 			naSkrFirmy.Text = ent.naSkrFirmy; naFirmy1.Text = ent.naFirmy1; naFirmy2.Text = ent.naFirmy2;
+			miejscowosc.SelectedValue = ent.idMiejscowosc; poczta.SelectedValue = ent.idPocztaMiejsc;
 			syKraj.Text = ent.syKraj; kodPoczt.Text = ent.kodPoczt; ulica.Text = ent.ulica; nrDomu.Text = ent.nrDomu; nrLokalu.Text = ent.nrLokalu;
 			nIP.Text = ent.nIP; regon.Text = ent.regon; pESEL.Text = ent.pESEL; syWaluty.Text = ent.syWaluty;
 			syFormyPraw.Text = ent.syFormyPraw; organRejestr.Text = ent.organRejestr; dokRejestr.Text = ent.dokRejestr;
 			placiVAT.Checked = ent.placiVAT; aktywny.Checked = ent.aktywny;
 			ShowDialog(oknoRodzica);
 			return wynik;
+		}
+
+		/// <summary>Kontrolka wyboru miejscowości ze słownika miejscowości w miejscu pola okna (niewymagana).</summary>
+		internal static MiastaComboBox Miasto(TextBox pole, Uprawnienia upr)
+		{
+			MiastaComboBox m = new MiastaComboBox();
+			m.Uprawnienia = upr; m._Wymagane = false; m.TabIndex = pole.TabIndex;
+			m.SetBounds(pole.Left, pole.Top, pole.Width, 24);
+			pole.Parent.Controls.Add(m);
+			pole.Dispose();
+			return m;
 		}
 
 		protected override bool Zatwierdz()
@@ -113,6 +130,7 @@ namespace Infra.XInfra.DaneFirmy
 			f.naSkrFirmy = naSkrFirmy.Text.Trim(); f.naFirmy1 = naFirmy1.Text.Trim(); f.naFirmy2 = naFirmy2.Text.Trim();
 			f.syKraj = syKraj.Text.Trim().ToUpper(); f.kodPoczt = kodPoczt.Text.Trim(); f.ulica = ulica.Text.Trim();
 			f.nrDomu = nrDomu.Text.Trim(); f.nrLokalu = nrLokalu.Text.Trim();
+			f.idMiejscowosc = Math.Max(0, miejscowosc.SelectedValue); f.idPocztaMiejsc = Math.Max(0, poczta.SelectedValue);
 			f.nIP = nIP.Text.Trim(); f.nIPKlucz = f.nIP.Replace("-", "").Replace(" ", "");
 			f.regon = regon.Text.Trim(); f.pESEL = pESEL.Text.Trim(); f.syWaluty = syWaluty.Text.Trim().ToUpper();
 			f.syFormyPraw = syFormyPraw.Text.Trim(); f.organRejestr = organRejestr.Text.Trim(); f.dokRejestr = dokRejestr.Text.Trim();

@@ -50,6 +50,7 @@ namespace Infra.XInfra.DaneFirmy
 				}
 				catch (Exception ex) { OknaDialogowe.ErrorSzablon(this, ex); }
 				tekst.Text = sb.ToString();
+				tekst.Select(0, 0);
 			};
 		}
 

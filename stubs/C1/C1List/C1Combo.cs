@@ -290,7 +290,31 @@ namespace C1.Win.C1List
 				}
 			}
 			base.OnTextChanged(e);
-			if (AutoDropDown && Focused && !readOnly && !DroppedDown && Text.Length > 0 && Items.Count > 0) DroppedDown = true;
+			if (AutoDropDown && Focused && !readOnly && !DroppedDown && Text.Length > 0 && Items.Count > 0)
+			{
+				// Mono, opening the list, puts the first matching item in the text, all of it selected: the next key would
+				// replace it. The typed text stays, with the caret after it (with AutoCompletion the completed rest selected).
+				string wpisany = Text;
+				int poz = SelectionStart;
+				DroppedDown = true;
+				if (Text != wpisany)
+				{
+					bool dopelniony = AutoCompletion && Text.StartsWith(wpisany, StringComparison.CurrentCultureIgnoreCase);
+					if (!dopelniony) Text = wpisany;
+					Select(poz, dopelniony ? Text.Length - poz : 0);
+				}
+			}
+		}
+
+		/// <summary>Escape with the list open closes the list, not the window (its cancel button).</summary>
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			if (keyData == Keys.Escape && DroppedDown)
+			{
+				DroppedDown = false;
+				return true;
+			}
+			return base.ProcessDialogKey(keyData);
 		}
 
 		/// <summary>With LimitToList, text that matches no item is refused (the previous selection comes back).</summary>

@@ -1109,6 +1109,7 @@ namespace Infra.KP.Kadry.KPEKP
             try
             {
                 referencjaCtrl.Wywolanie_Dopisz(this, Convert.ToInt32(rokNumeric.Value), absencjaProstySlownik.Text, refKPLimitAbsStan, wartosciBiezace.kpkupic, false);
+                OknaModalne.Przywroc(); // okno absencji (nie okno wyboru pod nim) aktywne po dialogu pod Mono
             }
             catch (Exception ex)
             {
@@ -1141,6 +1142,7 @@ namespace Infra.KP.Kadry.KPEKP
                     }
 
                     referencjaCtrl.Wywolanie_Zmien(this, Convert.ToInt32(rokNumeric.Value), wartosciBiezace.kpabsenc, refKPLimitAbsStan, wartosciBiezace.kpkupic);
+                    OknaModalne.Przywroc(); // okno absencji (nie okno wyboru pod nim) aktywne po dialogu pod Mono
                 }
             }
             catch (Exception ex)
@@ -1271,6 +1273,7 @@ namespace Infra.KP.Kadry.KPEKP
                 // The final argument true marks this as an over-limit entry. Button_DopiszClick
                 // passes false.
                 referencjaCtrl.Wywolanie_Dopisz(this, Convert.ToInt32(rokNumeric.Value), absencjaProstySlownik.Text, refKPLimitAbsStan, wartosciBiezace.kpkupic, true);
+                OknaModalne.Przywroc(); // okno absencji (nie okno wyboru pod nim) aktywne po dialogu pod Mono
             }
             catch (Exception ex)
             {

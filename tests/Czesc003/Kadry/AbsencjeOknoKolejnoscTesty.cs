@@ -1,0 +1,166 @@
+// Test okna absencji części 003 (przycisk "Absencje" okna wyboru osób karty pracy z menu programu): po dialogu zmiany
+// absencji zamkniętym przez OK (i po pytaniu o usunięcie) okno absencji daje się aktywować nad oknem wyboru osób, z którego je otwarto (pod Mono
+// chowało się pod nim). Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją.
+// Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using Infra.Bazy;
+using Infra.Bezpieczenstwo;
+using Infra.KP.Kadry.KPEKP;
+using Infra.Start;
+using Infra.XInfra.XKP;
+using Xunit;
+
+namespace Infra.Testy.Jednostkowe
+{
+	[Collection("Czesc003")]
+	public class AbsencjeOknoKolejnoscTesty : IDisposable
+	{
+		readonly DostepBd baza = Baza.Dostep();
+		readonly int nrEwid = new Random().Next(9600000, 9699999);
+
+		public AbsencjeOknoKolejnoscTesty()
+		{
+			Dispose();
+			XKOPBase.SetBaza(baza);
+			new XKOP(nrEwid, "XKP") { nazwisko = "K20Absencje" + nrEwid, imie1 = "Jan", status = "P", oper = "TEST" }.Dopisz();
+			string rok = DateTime.Today.Year.ToString();
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd, StatusZatrudn, Oper, DataCzas) values ('1', @0, '1', 'P', 'UP', '" + rok + "-01-01', 'P', 'TEST', now())",
+				nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Kalendarz) values (@0, '1', '1', '" + rok + "-01-01', 'U', 0)", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, Cykl) values ('K20A', 'A', 'Absencja K20', 'Absencja K20', 'D', 'W', 'M')");
+			baza.PolBezW("insert into KPAbsenc select '1', @0, 1, '1', 'P', 'K20A', '" + rok + "-01-05', '" + rok + "-01-05', 0, '" + rok + "-01-05', '" + rok + "-01-05', 1, 0, 0, '', 'F', '" + rok
+				+ "-01-05', '" + rok + "-01-05', '" + rok + "-01-05', null, null, 0, null, 0, '', '', '', '', '', null, '', null, 0, null, 0, null, '', 'TEST', now()", nrEwid, DbType.Int32, 4);
+		}
+
+		public void Dispose()
+		{
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPAbsenc" })
+				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from XSlSkPl where KodSkl='K20A'");
+		}
+
+		[Fact]
+		public void PoZmianieAbsencjiOknoAbsencjiZostajeAktywne()
+		{
+			// Symbol wpisany, wiersz absencji wybrany, "Zmień", w dialogu OK: po nim okno absencji daje się aktywować nad oknem wyboru.
+			string komunikat = null;
+			bool zapisana = false, nadOknemWyboru = false;
+			Przycisk(f =>
+			{
+				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
+				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
+				czekaj();
+				((Control)pole("absencjaProstySlownik")).Text = "K20A";
+				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
+				czekaj();
+				Timer z = new Timer { Interval = 300 };
+				z.Tick += (s, e) =>
+				{
+					Form d = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && o.Modal && !(o is OknoWyborOsobKPEKP));
+					if (d == null) return;
+					if (d is KPEKP_ABSENC_DopiszA)
+					{
+						zapisana = true;
+						((Button)typeof(KPEKP_ABSENC_DopiszA).GetField("buttonOK", bf).GetValue(d)).PerformClick();
+					}
+					else { komunikat = d.Text; d.Close(); }
+				};
+				z.Start();
+				((Button)pole("buttonZmien")).PerformClick();
+				z.Dispose();
+				// Mono aktywuje z powrotem okno modalne (okno wyboru), gdy aktywowane okno ma ten sam kontekst pętli co ono.
+				var kontekst = typeof(Form).GetField("context", bf);
+				Form wybor = Application.OpenForms.OfType<OknoWyborOsobKPEKP>().Single();
+				nadOknemWyboru = kontekst.GetValue(f) != kontekst.GetValue(wybor);
+				czekaj();
+				f.Close();
+				return true;
+			});
+			Assert.True(zapisana);
+			Assert.Null(komunikat);
+			Assert.True(nadOknemWyboru, "okno absencji po dialogu nie daje się aktywować nad oknem wyboru");
+		}
+
+		[Fact]
+		public void PoUsunieciuAbsencjiOknoAbsencjiZostajeNadOknemWyboru()
+		{
+			// Symbol wpisany, wiersz absencji wybrany, "Usuń", w pytaniu "Yes": po nim okno absencji daje się aktywować nad oknem wyboru.
+			bool zapytano = false, nadOknemWyboru = false;
+			Przycisk(f =>
+			{
+				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
+				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
+				czekaj();
+				((Control)pole("absencjaProstySlownik")).Text = "K20A";
+				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
+				czekaj();
+				Timer z = new Timer { Interval = 300 };
+				z.Tick += (s, e) =>
+				{
+					Form d = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && o.Modal && !(o is OknoWyborOsobKPEKP));
+					if (d == null) return;
+					zapytano = true;
+					d.DialogResult = DialogResult.Yes;
+				};
+				z.Start();
+				((Button)pole("buttonUsun")).PerformClick();
+				z.Dispose();
+				var kontekst = typeof(Form).GetField("context", bf);
+				nadOknemWyboru = kontekst.GetValue(f) != kontekst.GetValue(Application.OpenForms.OfType<OknoWyborOsobKPEKP>().Single());
+				czekaj();
+				f.Close();
+				return true;
+			});
+			Assert.True(zapytano);
+			Assert.True(nadOknemWyboru, "okno absencji po pytaniu nie daje się aktywować nad oknem wyboru");
+		}
+
+		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik "Absencje"; okno absencji obsłużone przez obsluz.</summary>
+		void Przycisk(Func<Form, bool> obsluz)
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPEKP) && p.Metoda.Name == "OknoWyboruOsobKPEKP");
+			Form[] poczatkowe = Application.OpenForms.Cast<Form>().ToArray();
+			bool klikniete = false, obsluzone = false;
+			Timer zegar = new Timer { Interval = 300 };
+			int tykniecia = 0;
+			zegar.Tick += (s, e) =>
+			{
+				if (++tykniecia > 100 || obsluzone) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !poczatkowe.Contains(f)).Reverse().ToArray()) f.Close(); return; }
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !poczatkowe.Contains(f)).ToArray())
+				{
+					if (f is OknoWyborOsobKPEKP okno && !klikniete)
+					{
+						klikniete = true;
+						okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+						for (int i = okno.GridOknoWyboruKP.Rows.Fixed; i < okno.GridOknoWyboruKP.Rows.Count; i++)
+							if ((okno.GridOknoWyboruKP.Rows[i].DataSource as DataRowView)?.Row["NrEwid"].Equals(nrEwid) == true) okno.GridOknoWyboruKP.Row = i;
+						ToolStripButton b = (ToolStripButton)typeof(OknoWyborOsobKPEKP).GetField("toolstripbuttonAbsencje", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);
+						okno.BeginInvoke((Action)(() => b.PerformClick()));
+					}
+					else if (f is KPEKP_ABSENC && !obsluzone)
+					{
+						zegar.Stop();
+						obsluzone = obsluz(f);
+						zegar.Start();
+					}
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+		}
+	}
+}
