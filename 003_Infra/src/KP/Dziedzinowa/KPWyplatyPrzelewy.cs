@@ -158,14 +158,14 @@ namespace Infra.KP.Dziedzinowa
             return o;
         }
 
-        /// <summary>Liczby przelewów listy: wszystkich, dopuszczonych do HB i dopuszczonych, lecz jeszcze nie przekazanych do HB.</summary>
-        public static void DajInformacjeOPrzelewachDlaListy(int okresO, char rejestrLP, RokMiesiac rm, int nrListy, out int ilosc, out int iloscDopuszczonychDoHB, out int iloscNieprzekazanychDoHB)
+        /// <summary>Liczby przelewów listy: wszystkich, dopuszczonych do HB i już przekazanych do HB (zrealizowanych; wycofanie etapu listy nie jest wtedy możliwe).</summary>
+        public static void DajInformacjeOPrzelewachDlaListy(int okresO, char rejestrLP, RokMiesiac rm, int nrListy, out int ilosc, out int iloscDopuszczonychDoHB, out int iloscPrzekazanychDoHB)
         {
-            DataTable dt = baza.PolDajDT_DA("select count(*), coalesce(sum(case when DostepnyDlaHB=1 then 1 else 0 end), 0), coalesce(sum(case when DostepnyDlaHB=1 AND coalesce(PrzekazanyDoHB, 0)=0 then 1 else 0 end), 0) from KPWyplatyPrzelewy where " + WarunekListy,
+            DataTable dt = baza.PolDajDT_DA("select count(*), coalesce(sum(case when DostepnyDlaHB=1 then 1 else 0 end), 0), coalesce(sum(case when PrzekazanyDoHB=1 then 1 else 0 end), 0) from KPWyplatyPrzelewy where " + WarunekListy,
                 Lista(okresO, rejestrLP, rm.Rok, rm.Miesiac, nrListy));
             ilosc = Convert.ToInt32(dt.Rows[0][0]);
             iloscDopuszczonychDoHB = Convert.ToInt32(dt.Rows[0][1]);
-            iloscNieprzekazanychDoHB = Convert.ToInt32(dt.Rows[0][2]);
+            iloscPrzekazanychDoHB = Convert.ToInt32(dt.Rows[0][2]);
         }
 
         /// <summary>Przelewy listy do tabeli KPWyplatyPrzelewy zbioru danych (wg osoby).</summary>

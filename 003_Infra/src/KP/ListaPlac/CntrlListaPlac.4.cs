@@ -82,7 +82,7 @@ namespace Infra.KP.ListaPlac
             if (ile_nieprzeniesionych > 0) etap = 41;
             if (etap == 41)
             {
-                // Any transfer not yet made available is taken to mean the transfers were already
+                // Any transfer already passed to the bank program means the transfers were
                 // carried out. The branch then only warns and writes nothing.
                 if (ile_nieudostepnionych > 0)
                 {
