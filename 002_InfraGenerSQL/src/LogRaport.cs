@@ -27,6 +27,8 @@ namespace Infra.GenerSQL
 		public LogRaport(DostepBd bza)
 		{
 			InitializeComponent();
+			Infra.Formy.SiatkaDanych.PokazujKolumny(siatka, new[] { "Tabela", "Akcja", "Operator", "DataCzas", "NrEwid", "Klucz", "Dane" },
+				new[] { "Tabela", "Akcja", "Operator", "Data zmiany", "Nr ewid.", "Klucz", "Dane" });
 			baza = bza;
 			analBazy = new AnalizaBazySql(baza);
 		}

@@ -20,6 +20,7 @@ namespace Infra.XInfra
 			DataView podobne = new DataView(ds.Tables["XSlMiast"]);
 			podobne.RowFilter = "NazwaKlucz='" + (nowe.nazwaKlucz ?? "").Replace("'", "''") + "'";
 			DataGridView siatka = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, DataSource = podobne, AllowUserToAddRows = false };
+			Infra.Formy.SiatkaDanych.PokazujKolumny(siatka, new[] { "nrMiasta", "nMiasta", "syKraj" }, new[] { "Nr", "Miejscowość", "Kraj" });
 			Label pytanie = new Label { Dock = DockStyle.Top, Height = 34, Text = "W słowniku są już miejscowości o tej nazwie. Dopisać nową miejscowość?" };
 			FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
 			Button nie = new Button { Text = "Nie", DialogResult = DialogResult.No };

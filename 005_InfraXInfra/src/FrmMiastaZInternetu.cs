@@ -40,6 +40,7 @@ namespace Infra.XInfra
             Label stan = new Label { Name = "lblStan", Dock = DockStyle.Top, Height = 22, TextAlign = ContentAlignment.MiddleLeft };
             grid = new DataGridView { Name = "grid", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false,
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, DataSource = miejscowosci };
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, new[] { "Miejscowosc", "KodPocztowy", "Gmina", "Powiat", "Wojewodztwo" }, new[] { "Miejscowość", "Kod pocztowy", "Gmina", "Powiat", "Województwo" });
             grid.DoubleClick += delegate { Wybierz(); };
             FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
             Button anuluj = new Button { Name = "buttonAnuluj", Text = "Anuluj", DialogResult = DialogResult.Cancel };

@@ -20,6 +20,7 @@ namespace Infra.XInfra
             StartPosition = FormStartPosition.CenterParent;
             grid = new DataGridView { Name = "grid", Location = new Point(8, 8), Size = new Size(504, 250), AllowUserToAddRows = false, AllowUserToDeleteRows = false,
                 Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom };
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, new[] { "DataDD", "NazwaSwieta", "ObnizaWymCZP" }, new[] { "Data", "Nazwa święta", "Obniża wymiar" });
             Controls.Add(grid);
             Button ok = new Button { Name = "buttonOK", Text = "OK", Location = new Point(340, 266), Size = new Size(84, 26), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             ok.Click += (s, e) => { grid.EndEdit(); ctrl.ZapamietanieXSwietaROB(); DialogResult = DialogResult.OK; };

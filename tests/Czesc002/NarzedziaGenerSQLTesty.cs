@@ -600,5 +600,27 @@ namespace Infra.Testy.Jednostkowe
 				baza.PolBezW("delete from XSlMiast where NMiasta in (@0, @1)", miasto, DbType.AnsiString, miasto.Length, poczta, DbType.AnsiString, poczta.Length);
 			}
 		}
+
+		[Fact]
+		public void LogPracownikowPokazujePodpisaneKolumny()
+		{
+			baza.PolBezW("create table " + tabela + " (NrEwid int not null primary key, Nazwa varchar(20) null)");
+			baza.PolBezW("insert into " + tabela + " (NrEwid, Nazwa) values (901, 'przed')");
+			string[] naglowki = null;
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				gs.Zaznacz(tabela);
+				gs.Klik("generuj");
+				baza.PolBezW("update " + tabela + " set Nazwa='po' where NrEwid=901");
+				gs.Klik("drukujLogPracowniczy", f =>
+				{
+					if (f.Name == "LogRaport")
+						naglowki = Ekran.Naglowki(f.Controls.Find("siatka", true).Single());
+					return false;
+				});
+			}
+
+			Assert.Equal(new[] { "Tabela", "Akcja", "Operator", "Data zmiany", "Nr ewid.", "Klucz", "Dane" }, naglowki);
+		}
 	}
 }

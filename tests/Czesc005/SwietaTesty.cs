@@ -95,5 +95,50 @@ namespace Infra.Testy.Jednostkowe
 			Assert.DoesNotContain("SR", rodzaje);
 			Assert.Equal(6, baza.PolDajInt("select count(*) from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2038, 1, 1), DbType.DateTime, 8, new DateTime(2039, 1, 1), DbType.DateTime, 8));
 		}
+
+		[Fact]
+		public void UzupelnienieDatSwiatRuchomychPokazujePodpisaneKolumny()
+		{
+			// Rok 2100 (poza latami, dla których liczy się Wielkanoc) i Generuj: okno uzupełnienia dat świąt ruchomych
+			// (TabXSwietaROB) pokazuje datę, nazwę i obniżenie wymiaru pod nagłówkami słownika świąt.
+			baza.PolBezW("delete from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2099, 1, 1), DbType.DateTime, 8, new DateTime(2101, 1, 1), DbType.DateTime, 8);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlXSwieta).Assembly);
+			menu.Inicjuj();
+			string[] naglowki = null;
+			bool klikniete = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				TabXSwietaROB uzupelnienie = Application.OpenForms.OfType<TabXSwietaROB>().FirstOrDefault(f => f.Visible);
+				if (uzupelnienie != null)
+				{
+					naglowki = Ekran.Naglowki(uzupelnienie.Controls.Find("grid", true).Single());
+					uzupelnienie.Close();
+					return;
+				}
+				SlXSwieta okno = Application.OpenForms.OfType<SlXSwieta>().FirstOrDefault();
+				if (okno == null || klikniete) return;
+				klikniete = true;
+				NumericUpDown rok = (NumericUpDown)okno.Controls.Find("numRok", true).Single();
+				Button generuj = (Button)okno.Controls.Find("buttonGeneruj", true).Single();
+				okno.BeginInvoke((Action)delegate
+				{
+					rok.Value = 2099;
+					generuj.PerformClick();
+					rok.Value = 2100;
+					generuj.PerformClick();
+					okno.Close();
+				});
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSwieta) && p.Opis == "Słownik świąt z pełną obsługą"), null); }
+			finally
+			{
+				zegar.Dispose();
+				baza.PolBezW("delete from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2099, 1, 1), DbType.DateTime, 8, new DateTime(2101, 1, 1), DbType.DateTime, 8);
+			}
+
+			Assert.Equal(new[] { "Data", "Nazwa święta", "Obniża wymiar" }, naglowki);
+		}
 	}
 }

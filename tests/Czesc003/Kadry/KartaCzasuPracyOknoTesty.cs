@@ -399,5 +399,69 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		static void BeginInvokeKlik(Form okno, ToolStripButton b) { okno.BeginInvoke((Action)(() => b.PerformClick())); }
+
+		[Fact]
+		public void OdbiorIOdwolanieWolnegoPokazujaPodpisaneKolumny()
+		{
+			// Zapis z przelicznikiem czasu wolnego i udzielony odbiór wolnego: przyciski "Odbiór wolnego" i "Odwołaj wolne"
+			// karty otwierają okna, których siatki mają nagłówki jak kolumny karty.
+			baza.PolBezW("update KPCzPEwid set PrzelicznikCzasuWolnego=1.5 where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("update KPKalenDaty set OkresR=1 where NrKal=@0", NrKal, DbType.Int32, 4);
+			baza.PolBezW("insert into KPCzPOdbiorWolnego (NrEwid, LpPoz, TypUmowy, NrUmowy, LpZapisu, DataOdbioru, GodzWybrane) values (@0, 1, '1', 'T/1', 1, '2024-03-20', 1)",
+				nrEwid, DbType.Int32, 4);
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
+			menu.Inicjuj();
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPEKP) && p.Metoda.Name == "OknoWyboruOsobKPEKP");
+			HashSet<Form> obce = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+			string[] odbior = null, odwolanie = null;
+			Exception blad = null;
+			Timer okna = new Timer { Interval = 300 };
+			okna.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f is FrmOdbiorWolnego || f is FrmOdwolajWolne)).ToArray())
+				{
+					if (f is FrmOdbiorWolnego) odbior = Ekran.Naglowki(f.Controls.Find("gridNadgodziny", true).Single());
+					else odwolanie = Ekran.Naglowki(f.Controls.Find("gridOdbiory", true).Single());
+					f.Close();
+				}
+			};
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				OknoWyborOsobKPEKP okno = Application.OpenForms.OfType<OknoWyborOsobKPEKP>().FirstOrDefault(f => f.Visible && !obce.Contains(f));
+				if (okno == null) return;
+				zegar.Stop();
+				try
+				{
+					okno.RefCtrlKontekstowa.WybierzOsoby(nrEwid);
+					okno.RefCtrlKontrolna.WywolanieKPEKP_KPCZPEWID(okno, new WarunkiAkcjiGrupowej { GrupaUmow = TypUmowyOPraceEnum.Podstawowa, RokMiesiac = new RokMiesiac(2024, 3) });
+					FrmKPCzPEwid karta = Application.OpenForms.OfType<FrmKPCzPEwid>().First(f => !obce.Contains(f));
+					okna.Start();
+					foreach (string przycisk in new[] { "btnOdbiorWolnego", "btnOdwolajWolne" })
+						((Button)karta.Controls.Find(przycisk, true).Single()).PerformClick();
+					karta.Close();
+				}
+				catch (Exception ex) { blad = ex; }
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(poz, null); }
+			finally
+			{
+				zegar.Dispose();
+				okna.Dispose();
+				baza.PolBezW("delete from KPCzPOdbiorWolnego where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			}
+
+			Assert.Null(blad);
+			Assert.Equal(new[] { "Typ umowy", "Nr ewid.", "Nr umowy", "Data", "Lp", "Nr kalendarza", "Okres rozliczeniowy", "Czas pracy", "Godziny wybrane",
+				"Termin odbioru", "Przelicznik czasu wolnego" }, odbior);
+			Assert.Equal(new[] { "Nr ewid.", "Lp odbioru", "Typ umowy", "Nr umowy", "Nr absencji", "Lp" }, odwolanie);
+		}
 	}
 }

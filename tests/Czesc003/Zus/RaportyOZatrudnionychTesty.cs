@@ -177,5 +177,50 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(wydruk, l => l.Trim() == "2\tPREM\t200");
 			Assert.Contains(wydruk, l => System.Text.RegularExpressions.Regex.IsMatch(l, @"Osób: 2, Etatów: 1[.,]5000") && l.Contains("4200"));
 		}
+
+		[Fact]
+		public void ZakladkaTytulowPokazujePodpisaneKolumny()
+		{
+			// Wykaz wydruków -> Tłumacz na wydruku RK-KP-R1 -> zakładka "Tłumacz - tytuły": siatka tytułów raportów pod
+			// nagłówkami do czytania.
+			new Wydruki.Podstawy.XWydrukiWykJez("PL", modul, "RK-KP-R1", "1.0", "Raporty o zatrudnionych", "", "", "", "Raporty R1", true, true, "",
+				"XX-SLOW-WYDRUKI", "", "", "", "TEST", DateTime.Now, "TEST", DateTime.Now).Dopisz();
+			baza.PolBezW("insert into KPRaportyTytuly (SyRaportu, NrRaportu, TytulRaportu) values ('R1', @0, 'Stan zatrudnienia')", nrRaportu, DbType.Int32, 4);
+			string[] naglowki = null;
+			bool kliknieto = false;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				if (++tykniecia > 80) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); return; }
+				FrmTlumaczRaportyOZatrudnionych okno = Application.OpenForms.OfType<FrmTlumaczRaportyOZatrudnionych>().FirstOrDefault(f => f.Visible);
+				if (okno != null)
+				{
+					zegar.Stop();
+					TabControl zakladki = Kontrolki(okno).OfType<TabControl>().Single();
+					zakladki.SelectedIndex = 1;
+					Application.DoEvents();
+					FrmTlumaczTytuly tytuly = (FrmTlumaczTytuly)zakladki.TabPages[1].Tag;
+					tytuly.Jezyk = jezyk;
+					naglowki = Ekran.Naglowki(Kontrolki(tytuly).OfType<DataGridView>().Single());
+					okno.Close();
+					return;
+				}
+				FrmWykazWydrukow wykaz = Application.OpenForms.OfType<FrmWykazWydrukow>().FirstOrDefault(f => f.Visible);
+				if (wykaz == null || kliknieto) return;
+				BindingSource bds = (BindingSource)typeof(FrmWykazWydrukow).GetField("bdsMain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wykaz);
+				for (int i = 0; i < bds.Count; i++)
+					if (((Wydruki.Wykaz.DSWykazWydrukow.XWydrukiWykJezRow)((DataRowView)bds[i]).Row).SymbolModulu == modul)
+						bds.Position = i;
+				kliknieto = true;
+				Button tlumacz = Kontrolki(wykaz).OfType<Button>().Single(b => b.Name == "btnTlumacz");
+				wykaz.BeginInvoke(new Action(() => { tlumacz.PerformClick(); wykaz.Close(); }));
+			};
+			zegar.Start();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlWykazWydrukow) && p.Metoda.Name == "PokazSlownik"), null);
+			zegar.Dispose();
+
+			Assert.Equal(new[] { "Raport", "Nr raportu", "Tekst", "Tłumaczenie" }, naglowki);
+		}
 	}
 }

@@ -53,6 +53,8 @@ namespace Infra.KP.RaportyOZatrudnionych
                 foreach (DataGridViewColumn k in dgTeksty.Columns)
                     k.ReadOnly = k.DataPropertyName != "Tlumaczenie";
             };
+            Infra.Formy.SiatkaDanych.PokazujKolumny(dgTeksty, new[] { "SyRaportu", "NrRaportu", "SyKolumny", "NrPytania", "Tekst", "Tlumaczenie" },
+                new[] { "Raport", "Nr raportu", "Kolumna", "Nr pytania", "Tekst", "Tłumaczenie" });
             Controls.Add(dgTeksty);
             Controls.Add(tls);
             Load += (s, e) => OdswiezJezyki(jezykPoczatkowy);

@@ -46,6 +46,8 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             CancelButton = zamknij;
             bds.DataSource = ds;
             bds.DataMember = ds.KPCzPEwidOdbiorWolnego.TableName;
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, new[] { "TypUmowy", "NrEwid", "NrUmowy", "DataDD", "LpZapisu", "NrKal", "OkresR", "CzasPracy", "GodzWybrane", "MaxTermin", "PrzelicznikCzasuWolnego" },
+                new[] { "Typ umowy", "Nr ewid.", "Nr umowy", "Data", "Lp", "Nr kalendarza", "Okres rozliczeniowy", "Czas pracy", "Godziny wybrane", "Termin odbioru", "Przelicznik czasu wolnego" });
             grid.DataSource = bds;
             dataOdbioru.Value = DateTime.Today;
             Wczytaj();

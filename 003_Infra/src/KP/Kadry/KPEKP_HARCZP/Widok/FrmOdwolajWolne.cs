@@ -39,6 +39,8 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             CancelButton = zamknij;
             bds.DataSource = ds;
             bds.DataMember = ds.KPCzPOdwolajWolne.TableName;
+            Infra.Formy.SiatkaDanych.PokazujKolumny(grid, new[] { "NrEwid", "LpPoz", "TypUmowy", "NrUmowy", "NrAbsencji", "LpZapisu" },
+                new[] { "Nr ewid.", "Lp odbioru", "Typ umowy", "Nr umowy", "Nr absencji", "Lp" });
             grid.DataSource = bds;
             Wczytaj();
         }
