@@ -462,6 +462,19 @@ namespace Wydruki.Prezentacja
 
         private void RaportGlowny_StartReport(object sender, EventArgs e)
         {
+            // Nagłówek firmy, gdy wydruk go nie podał: aktywna firma okresu z adresem (jak nagłówek paska płacowego).
+            if (NazwaPelnaFirmy == null && NazwaSkrFirmy == null && AdresFirmy == null && Infra.XInfra.CntrlXOkresy.okresFirmy != null)
+            {
+                Infra.XInfra.XFirmaCechy firma = Infra.XInfra.DaneFirmy.CntrlDaneFirmy.DajDomyslneXFirmaCechy();
+                if (firma != null)
+                {
+                    Infra.XInfra.XSlMiast miasto = Infra.XInfra.XSlMiast.DajObiekt(firma.idMiejscowosc);
+                    NazwaPelnaFirmy = (firma.naFirmy1 + " " + firma.naFirmy2).Trim();
+                    NazwaSkrFirmy = firma.naSkrFirmy;
+                    AdresFirmy = (firma.ulica + " " + firma.nrDomu + (string.IsNullOrEmpty(firma.nrLokalu) ? "" : "/" + firma.nrLokalu)).Trim()
+                        + ", " + (firma.kodPoczt + " " + (miasto == null ? "" : miasto.nMiasta)).Trim();
+                }
+            }
             // Detale bez własnego źródła dostają źródło przekazane do okna.
             if (detale != null && detale.DataSource.Recordset == null && zrodloDanych != null)
                 detale.DataSource.Recordset = zrodloDanych;
@@ -489,7 +502,7 @@ namespace Wydruki.Prezentacja
                 new[] { TytulWydruku1, tytul2, tytul3, tytul4 }.Where(t => !string.IsNullOrWhiteSpace(t)));
             UstawPole(fTytulPelny, tytulPelny, pierwsza ? ParamTytulPelnyStr1 : ParamTytulPelnyStrN);
             UstawPole(fTytulSkr, string.IsNullOrEmpty(tytulSkrot) ? TytulWydruku1 : tytulSkrot, !pierwsza && ParamTytulStrStrN && !ParamTytulPelnyStrN);
-            UstawPole(fDataWydruku, "Data wydruku: " + DateTime.Now.ToString("yyyy-MM-dd HH:mm"), pierwsza && ParamDataWydrukuWydrukuStrona1);
+            UstawPole(fDataWydruku, "Data wydruku: " + DateTime.Now.ToString("g"), pierwsza && ParamDataWydrukuWydrukuStrona1);
             if (fRaportWyboruN != null)
                 fRaportWyboruN.Visible = !pierwsza && ParamRaportWyboruStronaN;
             if (fNumeryN != null)

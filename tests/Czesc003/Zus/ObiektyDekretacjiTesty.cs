@@ -1,6 +1,6 @@
 // Okna obiektów dekretacji list płac do FK (nic w częściach ich nie otwiera, więc test woła je wprost): okno dopisania
 // zapisuje obiekt z kodem klucza zaliczania i przepisuje schematy okresu; wydruk daje wypełnione pola trzech
-// podraportów (obiekty dekretacji, pozycje VAT, grupy kosztów) przez zastępstwo C1Report.
+// podraportów (obiekty dekretacji, pozycje VAT, grupy kosztów) przez zastępstwo C1Report, pod nagłówkiem aktywnej firmy.
 using System;
 using System.Data;
 using System.Linq;
@@ -63,6 +63,13 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void WydrukDajePodrapotyObiektowVatIGrup()
 		{
+			// Nagłówek: aktywna firma okresu (własnego okresu testu) z adresem i data wydruku w kulturze polskiej.
+			DostepBd baza = Baza.Dostep();
+			Infra.XInfra.XOkresy poprzedni = Infra.XInfra.CntrlXOkresy.okresFirmy;
+			int okres = new Random().Next(30000, 32000);
+			Infra.XInfra.CntrlXOkresy.UstawOkresUzytkownika(new Infra.XInfra.XOkresy { okresO = okres });
+			baza.PolBezW("insert into XFirmaCechy (OkresO, SySlow, SyPodm, NaSkrFirmy, NaFirmy1, KodPoczt, Ulica, NrDomu, Aktywny) values (@0, 'XFC', 'TF', 'Firma T', 'Firma Testowa', '00-950', 'Prosta', '1', 1)",
+				okres, DbType.Int16, 2);
 			DSKP_FK_Obiekty_Dekretacji ds = new DSKP_FK_Obiekty_Dekretacji();
 			ds.XSlObiektyDekretacjiKP.AddXSlObiektyDekretacjiKPRow(1, klucz, "401-01", "231-01", "", "PP");
 			ds.XSlObiektyDekretacjiKP_VAT.AddXSlObiektyDekretacjiKP_VATRow(klucz, "V23");
@@ -91,9 +98,17 @@ namespace Infra.Testy.Jednostkowe
 				using (FrmKP_FK_Obiekty_Dekretacji_Wydruk f = new FrmKP_FK_Obiekty_Dekretacji_Wydruk(new CntrlKP_FK_Obiekty_Dekretacji(upr, 1, 'P'), upr))
 					f.Drukuj(new BindingSource(ds, "XSlObiektyDekretacjiKP"), new BindingSource(ds, "XSlObiektyDekretacjiKP_VAT"), new BindingSource(ds, "GrupyIKoszty"), ds);
 			}
-			finally { zegar.Dispose(); }
+			finally
+			{
+				zegar.Dispose();
+				baza.PolBezW("delete from XFirmaCechy where OkresO=@0", okres, DbType.Int16, 2);
+				Infra.XInfra.CntrlXOkresy.UstawOkresUzytkownika(poprzedni);
+			}
 
 			Assert.NotNull(wydruk);
+			Assert.Contains(wydruk, l => l.Contains("Firma Testowa"));
+			Assert.Contains(wydruk, l => l.Contains("Prosta 1, 00-950"));
+			Assert.Contains(wydruk, l => l.Contains("Data wydruku: " + DateTime.Now.ToString("dd.MM.yyyy")));
 			Assert.Contains(wydruk, l => l.Contains(klucz) && l.Contains("401-01") && l.Contains("231-01") && l.Contains("PP"));
 			Assert.Contains(wydruk, l => l.Contains(klucz) && l.Contains("V23"));
 			Assert.Contains(wydruk, l => l.Contains("Produkcja") && l.Contains("Koszty testu"));
