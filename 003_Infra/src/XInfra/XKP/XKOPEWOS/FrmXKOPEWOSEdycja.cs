@@ -195,7 +195,17 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 "nZaklad", "Pracodawca", "stPracy", "Stanowisko", "etat", "Etat", "kodZwoln", "Tryb zwolnienia", "kodZawodu", "Zawód", "syKraj", "Kraj" };
         public KPObcyPrac KPObcyPrac;
         private readonly CtrlXKOPEWOS_OBCYPRAC ctrl;
-        public FrmXKOPEWOS_OBCYPRAC_Dopisz(CtrlXKOPEWOS_OBCYPRAC ctrl) : base(ctrl.CntrlXKOPEWOS.UprawnieniaOperatora) { this.ctrl = ctrl; }
+        public FrmXKOPEWOS_OBCYPRAC_Dopisz(CtrlXKOPEWOS_OBCYPRAC ctrl) : base(ctrl.CntrlXKOPEWOS.UprawnieniaOperatora)
+        {
+            this.ctrl = ctrl;
+            // Okres zatrudnienia ma obie daty: kontroler wylicza z niego staż (KPObcyPracStaz_Generuj).
+            FormClosing += (s, e) =>
+            {
+                if (DialogResult != DialogResult.OK || (KPObcyPrac.dzZatrOd != null && KPObcyPrac.dzZatrDo != null)) return;
+                MessageBox.Show(this, "Proszę podać daty zatrudnienia od i do.", Text);
+                e.Cancel = true;
+            };
+        }
         public DialogResult Dopisz(int nrEwid, IWin32Window oknoRodzica) { return Modyfikuj(new KPObcyPrac { nrEwid = nrEwid, lpZapisu = ctrl.DajNowyLpZapisu(nrEwid) }, oknoRodzica); }
         public DialogResult Modyfikuj(KPObcyPrac ent, IWin32Window oknoRodzica)
         {

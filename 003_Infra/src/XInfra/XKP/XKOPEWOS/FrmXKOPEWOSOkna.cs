@@ -72,6 +72,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         private readonly ICtrlXKOPEWOS_PERSONAL ctrl;
 
         private readonly Button btnDokument = new Button { Name = "btnDokument", Text = "Dopisz dokument tożsamości", Dock = DockStyle.Bottom };
+        private readonly ComboBox cmbDokumenty = new ComboBox { Name = "cmbDokumenty", Dock = DockStyle.Bottom, DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true };
+        private readonly Button btnZmienDokument = new Button { Name = "btnZmienDokument", Text = "Zmień dokument tożsamości", Dock = DockStyle.Bottom };
+        private readonly Button btnUsunDokument = new Button { Name = "btnUsunDokument", Text = "Usuń dokument tożsamości", Dock = DockStyle.Bottom };
 
         public XKOPEWOS_PERSONAL(ICtrlXKOPEWOS_PERSONAL ctrl) : base((CtrlOknoWybranaOsobaXKOP)ctrl, "Kartoteka osobowa: DANE PERSONALNE")
         {
@@ -83,6 +86,21 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 catch (BrakUprawnienException) { OknaDialogowe.BrakUprawnieniaDoFunkcji(); }
                 catch (Exception ex) { OknaDialogowe.ErrorSzablon(Text, "Dokument tożsamości", this, ex); }
             };
+            // Zmiana i usunięcie dokumentu wybranego z listy (CtrlXKOPDokId.Modyfikuj, Usun).
+            panelFormularz.Controls.Add(cmbDokumenty);
+            panelFormularz.Controls.Add(btnZmienDokument);
+            panelFormularz.Controls.Add(btnUsunDokument);
+            cmbDokumenty.Format += (s, e) => { var d = (Infra.XInfra.XKP.Dziedzinowa.XKOPDokId)e.ListItem; e.Value = d.typDokum + " " + d.nrDokum; };
+            btnZmienDokument.Click += delegate { Dokument(d => new CtrlXKOPDokId(ctrl.XKop, ctrl.CtrlXKOPEWOS.UprawnieniaOperatora).Modyfikuj(d, this)); };
+            btnUsunDokument.Click += delegate { Dokument(d => new CtrlXKOPDokId(ctrl.XKop, ctrl.CtrlXKOPEWOS.UprawnieniaOperatora).Usun(d)); };
+        }
+
+        private void Dokument(Action<Infra.XInfra.XKP.Dziedzinowa.XKOPDokId> akcja)
+        {
+            if (cmbDokumenty.SelectedItem == null) return;
+            try { akcja((Infra.XInfra.XKP.Dziedzinowa.XKOPDokId)cmbDokumenty.SelectedItem); WczytanieDanychWybranejOsoby(); }
+            catch (BrakUprawnienException) { OknaDialogowe.BrakUprawnieniaDoFunkcji(); }
+            catch (Exception ex) { OknaDialogowe.ErrorSzablon(Text, "Dokument tożsamości", this, ex); }
         }
 
         /// <summary>Okno bez zmiany danych.</summary>
@@ -99,6 +117,10 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             if (ctrl is CtrlXKOPEWOS_PERSONAL)
                 foreach (System.Data.DataRow r in ((CtrlXKOPEWOS_PERSONAL)ctrl).dsDokId.XKOPDokId.Rows)
                     sb.Append("Dokument: ").Append(r["TypDokum"]).Append(" ").Append(r["NrDokum"]).Append("\r\n");
+            cmbDokumenty.Items.Clear();
+            foreach (System.Data.DataRow r in Infra.XInfra.XKP.Dziedzinowa.XKOPDokId.DajWszystkoNrEwid(WybranaOsoba.NrEwid, WybranaOsoba.SymbolXNagObEw).Rows)
+                cmbDokumenty.Items.Add(Infra.XInfra.XKP.Dziedzinowa.XKOPDokId.DataRow2XKOPDokId(r));
+            if (cmbDokumenty.Items.Count > 0) cmbDokumenty.SelectedIndex = 0;
             return sb.ToString();
         }
 
