@@ -969,8 +969,8 @@ CREATE TABLE IF NOT EXISTS XNaszaPoczta (
 -- Połączenie z bazą dokumentów (parametr 10ConStr bieżącego okresu firmy), które czytają wzorce dokumentów i wydruk seryjny
 -- dokumentów; zastępca ObInfDOK bierze folder dokumentów z INFRA_DOKUMENTY, a tekst połączenia (baza programu, jak w ustawieniu startu;
 -- okno parametrów sprawdza go, otwierając połączenie) tylko zapamiętuje.
-INSERT INTO XParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, TekstParam, Oper)
-SELECT o.OkresO, '10ConStr', 'S', 'Połączenie z bazą dokumentów', '600IDK', 'Data Source=127.0.0.1,3307;Initial Catalog=infra;User ID=infra;Password=infra', 'INFRA'
+INSERT INTO XParGlob (OkresO, SyParam, Typ, NaParam, SyGrupy, NaGrupy, TekstParam, Oper)
+SELECT o.OkresO, '10ConStr', 'S', 'Połączenie z bazą dokumentów', '600IDK', 'InfraDOK', 'Data Source=127.0.0.1,3307;Initial Catalog=infra;User ID=infra;Password=infra', 'INFRA'
 FROM XOkresy o
 WHERE o.DataOd <= CURDATE() AND o.DataDo >= CURDATE()
   AND NOT EXISTS (SELECT 1 FROM XParGlob p WHERE p.OkresO = o.OkresO AND p.SyParam = '10ConStr');

@@ -44,6 +44,7 @@ namespace Infra.XInfra
 					}
 				}
 				tekst.Text = sb.ToString();
+				tekst.Select(0, 0);
 			};
 		}
 	}

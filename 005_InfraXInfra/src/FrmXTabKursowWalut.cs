@@ -18,7 +18,7 @@ namespace Infra.XInfra
 		private readonly DSXTabKursowWalut ds = new DSXTabKursowWalut();
 		private readonly BindingSource bdsBanki = new BindingSource();
 		private readonly BindingSource bdsKursy = new BindingSource();
-		private readonly SplitContainer podzial = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 120 };
+		private readonly SplitContainer podzial = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
 		private readonly DataGridView dgBanki = Siatka("dgBanki");
 		private readonly DataGridView dgKursy = Siatka("dgKursy");
 		private readonly Button btnOK = new Button { Text = "OK", Width = 75, Visible = false };
@@ -60,7 +60,8 @@ namespace Infra.XInfra
 			CancelButton = btnZamknij;
 			Controls.Add(podzial);
 			Controls.Add(przyciski);
-			Load += delegate { Wczytaj(); };
+			// The tables' band is set once the container has the window's size (on the new 150x100 container it was cut down).
+			Load += delegate { podzial.SplitterDistance = 120; Wczytaj(); };
 		}
 
 		private static DataGridView Siatka(string nazwa)

@@ -72,10 +72,10 @@ namespace Infra.XInfra
             return o;
         }
 
-        /// <summary>Wszyscy kontrahenci wszystkich grup (z nazwą i NIP kontrahenta) do tabeli "XGrSyKth" (okno grup kontrahentów).</summary>
+        /// <summary>Wszyscy kontrahenci wszystkich grup (z nazwą, ulicą i NIP kontrahenta) do tabeli "XGrSyKth" (okno grup kontrahentów i jego wydruk).</summary>
         public static DataSet DajWszystkoGrupyKontrahentow(DataSet ds)
         {
-            baza.PolDajDS_DA("select g.SyGrKth, g.SyGrKth2, g.SySlow, g.SyKth, k.NaSkrKth NzSkr, k.NIP, k.NaKth1, k.NaKth2, k.NaKth3, k.NaKth4, k.NaKth5, k.NaKth6, g.Oper, g.DataCzas"
+            baza.PolDajDS_DA("select g.SyGrKth, g.SyGrKth2, g.SySlow, g.SyKth, k.NaSkrKth NzSkr, k.Ulica, k.NIP, k.NaKth1, k.NaKth2, k.NaKth3, k.NaKth4, k.NaKth5, k.NaKth6, g.Oper, g.DataCzas"
                 + " from XGrSyKth g left join XSlKth k on k.SySlow=g.SySlow AND k.SyKth=g.SyKth order by g.SyGrKth, g.SyGrKth2, g.SySlow, g.SyKth", "XGrSyKth", ds);
             return ds;
         }

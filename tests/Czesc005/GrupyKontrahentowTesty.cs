@@ -1,6 +1,7 @@
 // Test zadania "Grupy kontrahentów" (Infra.XInfra.GrupyKontrahentow.CntrlGrupyKontrahentow.PokazSlownik):
 // start programu (MenuProgramu) uruchamia zadanie, okno FrmGrupyKontrahentow pokazuje grupy z bazy
-// (XGrKthNag) i kontrahentów bieżącej grupy (XGrSyKth); oraz usunięcie grupy z podgrupami przez
+// (XGrKthNag) i kontrahentów bieżącej grupy (XGrSyKth), a Wydruk - podgląd wydruku kontrahentów grupy
+// (FrmGrupyKontrachentówWydruk); oraz usunięcie grupy z podgrupami przez
 // kontroler. Test używa własnych symboli i usuwa je na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
 using System;
 using System.Collections.Generic;
@@ -44,6 +45,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XGrSyKth where SyGrKth like @0", "TGK%", DbType.AnsiString, 4);
 			baza.PolBezW("delete from XGrKthNag where SyGrKth like @0", "TGK%", DbType.AnsiString, 4);
 			baza.PolBezW("delete from XSlKth where SySlow=@0", "TGS", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XSlKth where SySlow=@0", "TGKS", DbType.AnsiString, 4);
 			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TGS", DbType.String, 3);
 		}
 
@@ -214,6 +216,50 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal("TGK1A", biezaca);
 			Assert.Contains(kth, w => w.StartsWith("TGS|TGKK3|Trzeci"));
+		}
+
+		[Fact]
+		public void WydrukGrupyPokazujeKontrahentowGrupy()
+		{
+			// Wydruk bieżącej grupy: podgląd wydruku z kontrahentami grupy (symbol, nazwa skrócona, ulica).
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlGrupyKontrahentow).Assembly);
+			menu.Inicjuj();
+			new XSlKth { sySlow = "TGKS", syKth = "TGKK1", naSkrKth = "Pierwszy kth", ulica = "Testowa", syKraj = "PL", oper = "TESTER" }.Dopisz();
+			string[] wydruk = null;
+			bool klik = false;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				Form parametry = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FrmWyborParametrowWydruku");
+				Wydruki.Prezentacja.FrmWydruk podglad = Application.OpenForms.OfType<Wydruki.Prezentacja.FrmWydruk>().FirstOrDefault(f => f.Visible);
+				FrmGrupyKontrahentow okno = Application.OpenForms.OfType<FrmGrupyKontrahentow>().FirstOrDefault();
+				if (parametry != null) parametry.DialogResult = DialogResult.OK;
+				else if (podglad != null)
+				{
+					zegar.Stop();
+					podglad.RaportGlowny.Render();
+					wydruk = podglad.RaportGlowny.Tekst.ToArray();
+					podglad.Close();
+					okno.BeginInvoke(new Action(okno.Close));
+				}
+				else if (okno != null && !klik && okno.Controls.OfType<DataGridView>().First().Rows.Count > 1)
+				{
+					klik = true;
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().First();
+					Ekran.KliknijNaglowekWiersza(siatka, siatka.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["SyGrKth2"].Value) == "TGK1").Index);
+					// bez przycisku okno zamyka się samo, a test widzi brak wydruku
+					Button b = okno.Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<Button>().FirstOrDefault(c => c.Text == "Wyd&ruk");
+					okno.BeginInvoke(new Action(() => { if (b != null) b.PerformClick(); else okno.Close(); }));
+				}
+				else if (++tykniecia > 60) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlGrupyKontrahentow)), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.NotNull(wydruk);
+			Assert.Contains(wydruk, l => l.Contains("TGKK1") && l.Contains("Pierwszy kth") && l.Contains("Testowa"));
 		}
 
 		[Fact]

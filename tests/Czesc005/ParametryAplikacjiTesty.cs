@@ -155,14 +155,15 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void ParametryInfraDokZPolaczeniemZeSchematuPrzyjmujaOK()
 		{
-			// Tekst połączenia z bazą dokumentów, jaki schemat (000_Infra/sql/050_xinfra.sql) daje okresowi firmy: OK w oknie
-			// "Parametry InfraDok" sprawdza go, otwierając połączenie, i zapisuje parametry.
+			// Tekst połączenia z bazą dokumentów i grupa, jakie schemat (000_Infra/sql/050_xinfra.sql) daje okresowi firmy: okno
+			// "Parametry InfraDok" pokazuje grupę, OK sprawdza połączenie, otwierając je, i zapisuje parametry.
 			string polaczenie = baza.PolDajStr("select TekstParam from XParGlob where SyParam='10ConStr' and OkresO<>@0 order by OkresO limit 1", OkresTestu, DbType.Int16, 2);
+			string grupa = baza.PolDajStr("select NaGrupy from XParGlob where SyParam='10ConStr' and OkresO<>@0 order by OkresO limit 1", OkresTestu, DbType.Int16, 2);
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXParGlob).Assembly);
 			menu.Inicjuj();
 			UstawOkres();
-			new XParGlob(OkresTestu, "10ConStr", 'S', "Połączenie z bazą dokumentów", "600IDK", "InfraDOK", polaczenie, "", "", true, "X", DateTime.Now).Dopisz();
-			List<string> komunikaty = new List<string>();
+			new XParGlob(OkresTestu, "10ConStr", 'S', "Połączenie z bazą dokumentów", "600IDK", grupa, polaczenie, "", "", true, "X", DateTime.Now).Dopisz();
+			List<string> komunikaty = new List<string>(), wiersze = new List<string>();
 			Timer zegar = new Timer { Interval = 200 };
 			bool kliknieto = false;
 			zegar.Tick += delegate
@@ -172,6 +173,7 @@ namespace Infra.Testy.Jednostkowe
 				if (okno == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
 				if (kliknieto) { zegar.Stop(); okno.Close(); return; }
 				kliknieto = true;
+				wiersze.AddRange(Ekran.Wiersze(okno.Controls.Find("dgMain", true)[0]).Where(w => w.Contains("|10ConStr|")));
 				okno.BeginInvoke(new Action(((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick));
 			};
 			zegar.Start();
@@ -179,6 +181,7 @@ namespace Infra.Testy.Jednostkowe
 				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Parametry InfraDok"), null); }
 				finally { zegar.Dispose(); }
 			Assert.Empty(komunikaty);
+			Assert.Contains(wiersze, w => w.StartsWith("InfraDOK|10ConStr|"));
 			Assert.Equal("TESTER", XParGlob.DajObiekt(OkresTestu, "10ConStr").oper);
 		}
 	}

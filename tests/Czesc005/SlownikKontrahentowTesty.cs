@@ -1,6 +1,7 @@
 // Test zadania "Słownik kontrahentów" (Infra.XInfra.CntrlXSlKth.PokazSlownik): start programu
 // (MenuProgramu) uruchamia zadanie, okno FrmXSlKth pokazuje kontrahentów słowników kategorii K z bazy
-// (XSlKth), a przycisk Informacje - informacje dodatkowe wskazanego kontrahenta (CntrlXSlKthInfo, XSlKthInfo);
+// (XSlKth), a przycisk Informacje - informacje dodatkowe wskazanego kontrahenta (CntrlXSlKthInfo, XSlKthInfo),
+// Metryczka - jego dane bez zaznaczonego tekstu (FrmXSlKthCechyOgolneMetryczka);
 // oraz usunięcie kontrahenta użytego w zleceniu jest wstrzymane (SprawdzReferencje). Test
 // dopisuje własny słownik (XNagObEw) i kontrahentów i usuwa je na końcu. Okno potrzebuje ekranu.
 using System;
@@ -166,6 +167,43 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.False(dopisanie);
 			Assert.Contains(komunikaty, k => k.Contains("kategorii K"));
+		}
+
+		[Fact]
+		public void MetryczkaPokazujeKontrahentaBezZaznaczeniaTekstu()
+		{
+			// Metryczka wskazanego kontrahenta pokazuje jego dane, a tekst okna nie jest cały zaznaczony.
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSlKth) && p.Opis == "Słownik kontrahentów");
+			string tekst = null;
+			int zaznaczone = -1, tykniecia = 0;
+			bool klik = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXSlKthCechyOgolneMetryczka metryczka = Application.OpenForms.OfType<FrmXSlKthCechyOgolneMetryczka>().FirstOrDefault(f => f.Visible);
+				if (metryczka != null)
+				{
+					if (++tykniecia < 3) return;
+					TextBox pole = metryczka.Controls.OfType<TextBox>().Single();
+					tekst = pole.Text;
+					zaznaczone = pole.SelectionLength;
+					metryczka.Close();
+					return;
+				}
+				FrmXSlKth okno = Application.OpenForms.OfType<FrmXSlKth>().FirstOrDefault();
+				if (okno == null || !okno.Visible || klik) return;
+				klik = true;
+				DataGridView grid = okno.Controls.OfType<DataGridView>().Single();
+				grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["SyKth"].Value) == "K1").Cells["SyKth"];
+				okno.BeginInvoke(new Action(() => { okno.Controls.OfType<Button>().Single(b => b.Text == "&Metryczka").PerformClick(); okno.Close(); }));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Contains("NaSkrKth: Pierwszy", tekst);
+			Assert.Equal(0, zaznaczone);
 		}
 
 		[Fact]

@@ -1,6 +1,6 @@
 // Test zadania "Tabela kursów walut" (CntrlXTabKursowWalut.PokazSlownik): start programu (MenuProgramu)
 // uruchamia zadanie, okno FrmXTabKursowWalut pokazuje tabele kursów banków okresu i kursy wybranej tabeli
-// (XTabKursowWalut z nazwą waluty); oraz reguła kursu średniego, gdy bazie go brak: kurs z ostatniej tabeli
+// (XTabKursowWalut z nazwą waluty) pod pasem tabel banków; oraz reguła kursu średniego, gdy bazie go brak: kurs z ostatniej tabeli
 // źródła kursów średnich (zastępca czyta plik w katalogu INFRA_USLUGI) nie późniejszej niż dzień, zapisany
 // pod dniem tej tabeli. Test używa własnego okresu i katalogu usług, usuwa swoje wiersze na końcu.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb).
@@ -101,6 +101,32 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "TKW/Bank walut" }, banki.ToArray());
 			Assert.Equal(new[] { "EUR/4.21/41/A/2026" }, kursy.ToArray());
+		}
+
+		[Fact]
+		public void KursyTabeliMajaWiecejMiejscaNizTabeleBankow()
+		{
+			// Podział okna jak w kodzie okna: tabele banków u góry w pasie 120 punktów, kursy pod nimi w reszcie okna.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXTabKursowWalut).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			int wysokoscBanki = 0, wysokoscKursy = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXTabKursowWalut okno = Application.OpenForms.OfType<FrmXTabKursowWalut>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				wysokoscBanki = okno.Controls.Find("dgBanki", true).Single().Height;
+				wysokoscKursy = okno.Controls.Find("dgKursy", true).Single().Height;
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXTabKursowWalut)), null); }
+			finally { zegar.Dispose(); }
+
+			Assert.Equal(120, wysokoscBanki);
+			Assert.True(wysokoscKursy > wysokoscBanki, wysokoscBanki + " / " + wysokoscKursy);
 		}
 
 		[Fact]

@@ -1,7 +1,8 @@
 // FrmGrupyKontrahentow: the contractor groups window opened by CntrlGrupyKontrahentow.PokazSlownik and
 // Szukaj: the groups (XGrKthNag; a new row is added, a changed name saved through the controller when
 // the row is left), the contractors of the current group (XGrSyKth), adding a contractor to the group
-// (CntrlGrupyKontrahentow.DopiszKontrahentaDoGrupy) and deleting; in search mode returns the chosen group.
+// (CntrlGrupyKontrahentow.DopiszKontrahentaDoGrupy), deleting and the printout of the group's contractors
+// (first-commit FrmGrupyKontrachentówWydruk); in search mode returns the chosen group.
 using System;
 using System.Data;
 using System.Drawing;
@@ -79,6 +80,7 @@ namespace Infra.XInfra.GrupyKontrahentow
 			Przycisk(p, "&Usuń kontrahenta", delegate { UsunKontrahenta(); });
 			Przycisk(p, "&Dopisz kontrahenta", delegate { DopiszKontrahenta(); });
 			Przycisk(p, "Usuń &grupę", delegate { UsunGrupe(); });
+			Przycisk(p, "Wyd&ruk", delegate { Drukuj(); }).Width = 80;
 			btnWybierz.Text = "&Wybierz";
 			btnWybierz.Width = 110;
 			btnWybierz.Visible = false;
@@ -183,6 +185,13 @@ namespace Infra.XInfra.GrupyKontrahentow
 			try { cntrl.UsunGrInt(g); }
 			catch (Exception ex) { OknaDialogowe.UsuniecieNiePowiodloSie(this, ex); }
 			Odswiez();
+		}
+
+		private void Drukuj()
+		{
+			XGrKthNag g = Biezaca();
+			if (g == null) return;
+			new FrmGrupyKontrachentówWydruk(upr, ds).PokazWydruk(this, g.GroupCode, g.czy2PoziomyGr == true);
 		}
 
 		private void DopiszKontrahenta()
