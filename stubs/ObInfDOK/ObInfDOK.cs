@@ -4,7 +4,7 @@
 // beside the program without it), one subfolder a category and type. Druk keeps the markers it is given and
 // writes the filled document as text, one "MARKER=value" line a marker (a marker given several times keeps
 // every value, one line each, in call order); printing writes the same file, and a stored document printed again
-// without markers is written as it is.
+// without markers is written as it is; its window shows the file written.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -71,7 +71,7 @@ namespace ObInfDOK
             Controls.Add(pole);
             Controls.Add(ok);
             AcceptButton = ok;
-            Load += (s, e) => { Zapisz(); pole.Lines = Linie(); };
+            Load += (s, e) => { Zapisz(); pole.Lines = File.ReadAllLines(NazwaDokumentyDoZapisuNaDysk); pole.Select(0, 0); };
         }
 
         /// <summary>File the filled document was written to (null before it is written).</summary>

@@ -2,7 +2,8 @@
 // z menu programu (prawo KP-DOK-WYD). Umowy o pracę: okno wydruku dla okresu,
 // symbolu dziennika i wzorca nowej umowy (U) pokazuje w oknie wyboru zmianę historii pracy osoby testu bez dokumentu, a po
 // "Drukuj" tworzy dokument ze wzorca: plik wypełniony znacznikami osoby i wiersz KPDokPrac z numerem w dzienniku, a druk
-// istniejących niezaakceptowanych drukuje ten dokument; umowy
+// istniejących niezaakceptowanych drukuje ten dokument; dokument umowy bez daty zakończenia i osoby bez daty urodzenia
+// podaje "nadal", koniec umowy i pustą datę urodzenia, a jego Podgląd w oknie dokumentów umowy pokazuje jego treść; umowy
 // cywilnoprawne tak samo dla umowy zlecenia (typ 2) ze wzorcem kategorii NKCDOK. Staż:
 // okno wyboru pokazuje progi stażu umowy, każdy w dniu data ciągłości + StazMin (lata.miesiące), tylko w okresie i nie
 // po końcu umowy; "Drukuj" wybranego progu tworzy jego dokument ze stażem i wymiarem z tablicy stażu. Wiersze i pliki własne testu (losowe numery, symbole), parametry dopisane tylko, gdy ich nie ma.
@@ -40,6 +41,7 @@ namespace Infra.Testy.Jednostkowe
 		string blad;
 
 		readonly MenuProgramu menu;
+		readonly Uprawnienia upr;
 
 		public WydrukSeryjnyTesty()
 		{
@@ -47,7 +49,7 @@ namespace Infra.Testy.Jednostkowe
 			t.Columns.Add("Permission");
 			t.Columns.Add("Given");
 			t.Rows.Add("KP", "T");
-			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
 			upr.SetBaza(baza);
 			menu = new MenuProgramu(baza, upr, typeof(CntrlPrzetwarzanieSeryjneUmowy).Assembly);
 			menu.Inicjuj();
@@ -182,6 +184,72 @@ namespace Infra.Testy.Jednostkowe
 				});
 			Assert.Null(blad);
 			Assert.Contains("XOSOBNAZ=Seryjna", File.ReadAllLines(wydruk));
+		}
+
+		[Fact]
+		public void DokumentUmowyBezDatNiePokazujeDatyZerowej()
+		{
+			// umowa do dnia + rok, niezakończona; osoba testu bez daty urodzenia (puste kolumny czytane jako DateTime.MinValue)
+			Wzorzec("U");
+			baza.PolBezW("update KPKUPiC set DataUmowyDo=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, dzien.AddYears(1), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '1', @1, @2, 'U')",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
+			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowy), "PokazWydrukSeryjnyUmowyOPrace", okno => WybierzWzorzec(okno, wzorzec),
+				(w, elementy) =>
+				{
+					foreach (WyborDokumentuDruk el in elementy) el.Drukowac = el.NrEwid == nrEwid;
+					w.DialogResult = DialogResult.OK;
+				});
+
+			Assert.Null(blad);
+			string nazwa = baza.PolDajStr("select NazwaDok from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			string[] plik = File.ReadAllLines(ObInfDOK.Dokumenty.DajDokument("NKPDOK", "U", nazwa));
+			Assert.Equal(new[] { "KPUDTWAZN=" + dzien.AddYears(1).ToString("dd-MM-yyyy"), "KPUDTZWOLN=nadal", "XOSOBDTURO=" },
+				plik.Where(l => l.StartsWith("KPUDTWAZN=") || l.StartsWith("KPUDTZWOLN=") || l.StartsWith("XOSOBDTURO=")).OrderBy(l => l).ToArray());
+		}
+
+		[Fact]
+		public void PodgladZapisanegoDokumentuPokazujeJegoTresc()
+		{
+			// dokument nowej umowy z wydruku seryjnego, potem okno dokumentów umowy (przycisk Dokumenty okna umów) i Podgląd
+			Wzorzec("U");
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '1', @1, @2, 'U')",
+				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
+			Uruchom(typeof(CntrlPrzetwarzanieSeryjneUmowy), "PokazWydrukSeryjnyUmowyOPrace", okno => WybierzWzorzec(okno, wzorzec),
+				(w, elementy) =>
+				{
+					foreach (WyborDokumentuDruk el in elementy) el.Drukowac = el.NrEwid == nrEwid;
+					w.DialogResult = DialogResult.OK;
+				});
+			Assert.Null(blad);
+
+			string[] podglad = null;
+			bool klik = false;
+			int tykniecia = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += (s, e) =>
+			{
+				Form druk = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f is ObInfDOK.Druk);
+				Form okno = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f is Infra.KP.Kadry.KPDOKPRAC.FrmKPDOKPRAC);
+				if (druk != null)
+				{
+					podglad = druk.Controls.OfType<TextBox>().Single().Lines;
+					druk.Close();
+				}
+				else if (okno != null && !klik)
+				{
+					klik = true;
+					Button b = okno.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().First(x => x.Text == "Podgląd");
+					okno.BeginInvoke((Action)b.PerformClick);
+				}
+				else if (okno != null && (podglad != null || ++tykniecia > 50)) { zegar.Stop(); okno.Close(); }
+			};
+			zegar.Start();
+			try { new Infra.KP.Kadry.KPDOKPRAC.CntrlKPDOKPRAC(upr).PokazSlownik(nrEwid, "1", nrUmowy, null, null, "XKP", Infra.KP.Kadry.KPDOKPRAC.CntrlKPDOKPRAC.TypUmowy.UP, null); }
+			finally { zegar.Dispose(); }
+
+			Assert.NotNull(podglad);
+			Assert.Contains("XOSOBNAZ=Seryjna", podglad);
 		}
 
 		[Fact]

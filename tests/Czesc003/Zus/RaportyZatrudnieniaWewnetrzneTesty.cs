@@ -2,7 +2,7 @@
 // okno warunków otwiera się z menu programu; ruchy do wydruku to przejścia osoby między komórkami w
 // miesiącu: para G i H z kodami komórek (G z komórką źródłową, H z docelową) o liczniku łącznie zero. Osoba 900971 (XKOP, KPKUPiC, KPKHP) przechodzi
 // z K1 do K2 10. dnia bieżącego miesiąca okresu firmy; Wydruk okna pokazuje to przejście pod nagłówkiem i kolumnami;
-// wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
+// zakończenie umowy (wiersz bez komórki) nie jest przejściem; wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -108,6 +108,22 @@ namespace Infra.Testy.Jednostkowe
 			var wydrukowane = new CntrlRaportyZatrudnieniaWewnetrzne(upr).GenerujDaneWydruku(warunki).Where(r => r.NrEwid == 900971).ToList();
 			Assert.Equal(new[] { "GK1", "HK2" }, wydrukowane.Select(r => r.KodZmiany).OrderBy(k => k).ToArray());
 			Assert.Equal(0, wydrukowane.Sum(r => r.Licznik));
+		}
+	
+
+		[Fact]
+		public void ZakonczenieUmowyNieJestPrzejsciemDoInnejKomorki()
+		{
+			// Osoba w K1 od roku, umowa zakończona 10. dnia miesiąca (wiersz zakończenia bez komórki): żadnego ruchu G ani H.
+			XOkresy okres = CntrlXOkresy.okresFirmy;
+			DateTime miesiac = new DateTime(okres.dataOd.Year, okres.dataOd.Month, 1).AddMonths(1);
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec) values ('XKP', 900971, 'WEWNETRZNY', 'JAN', 'M')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 900971, '1', 'P', @0)", miesiac.AddYears(-1), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, Komorka, Etat) values (900971, '1', '1', @0, 'U', 'K1', '001/001'),"
+				+ " (900971, '1', '1', @1, 'Z', NULL, NULL)", miesiac.AddYears(-1), DbType.DateTime, 8, miesiac.AddDays(9), DbType.DateTime, 8);
+
+			var warunki = new WewRaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, GrupaUmow = Infra.XInfra.XKP.StrukturyDanychKP.TypUmowyOPraceEnum.Wszystkie };
+			Assert.Empty(new CntrlRaportyZatrudnieniaWewnetrzne(upr).GenerujDaneWydruku(warunki).Where(r => r.NrEwid == 900971).Select(r => r.KodZmiany));
 		}
 	}
 }

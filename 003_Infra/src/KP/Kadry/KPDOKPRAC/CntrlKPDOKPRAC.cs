@@ -1682,10 +1682,10 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             // KPUDTWAZN - Aktualne do
             try
             {
-                // 1753-01-01 is the stored marker for "no date". The end date falls back from
-                // dataZakoncz to dataUmowyDo, and if both are absent "nie określono" is printed.
-                DateTime? za = kpKUPiC.dataZakoncz == (Convert.ToDateTime("1753-01-01")) ? null : (DateTime?)kpKUPiC.dataZakoncz;
-                if (za == null) za = kpKUPiC.dataUmowyDo == (Convert.ToDateTime("1753-01-01")) ? null : (DateTime?)kpKUPiC.dataUmowyDo;
+                // A date at or before 1753-01-01 means "no date" (an empty column reads as DateTime.MinValue). The end date
+                // falls back from dataZakoncz to dataUmowyDo, and if both are absent "nie określono" is printed.
+                DateTime? za = kpKUPiC.dataZakoncz <= XKPConst.DataMinimalna ? null : (DateTime?)kpKUPiC.dataZakoncz;
+                if (za == null) za = kpKUPiC.dataUmowyDo <= XKPConst.DataMinimalna ? null : (DateTime?)kpKUPiC.dataUmowyDo;
                 obDruk.ZapamietajZnacznik("KPUDTWAZN", (za != null && za != DateTime.MinValue) ? za.Value.ToString(dateFormat) : "nie określono");
             }
             catch { obDruk.ZapamietajZnacznik("KPUDTWAZN", ""); }
@@ -1694,7 +1694,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             try
             {
                 // A contract with no termination date prints "nadal".
-                obDruk.ZapamietajZnacznik("KPUDTZWOLN", (kpKUPiC.dataZakoncz == (Convert.ToDateTime("1753-01-01")) ? "nadal" : kpKUPiC.dataZakoncz.ToString(dateFormat)));
+                obDruk.ZapamietajZnacznik("KPUDTZWOLN", (kpKUPiC.dataZakoncz <= XKPConst.DataMinimalna ? "nadal" : kpKUPiC.dataZakoncz.ToString(dateFormat)));
             }
             catch { obDruk.ZapamietajZnacznik("KPUDTZWOLN", ""); }
             // KPURUMOWY
@@ -2741,7 +2741,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             //XOSOBDTURO
             try
             {
-                obDruk.ZapamietajZnacznik("XOSOBDTURO", (xkop.dataUrodz == Convert.ToDateTime("1753-01-01")) ? "" : xkop.dataUrodz.ToString(dateFormat));
+                obDruk.ZapamietajZnacznik("XOSOBDTURO", (xkop.dataUrodz <= XKPConst.DataMinimalna) ? "" : xkop.dataUrodz.ToString(dateFormat));
             }
             catch { obDruk.ZapamietajZnacznik("XOSOBDTURO", ""); }
             // XOSOBNREW

@@ -36,7 +36,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
         {
             lblDane.Text = "Dokument: " + ent.nazwaDok + " (" + ent.typDok + ", wzorzec " + ent.symbolDok + ")\r\n"
                 + "Data dokumentu: " + (ent.dataDokumentu.HasValue ? ent.dataDokumentu.Value.ToShortDateString() : "") + "\r\n"
-                + "Utworzył: " + ent.oper + (ent.dataCzas.HasValue ? " " + ent.dataCzas.Value : "") + "\r\n"
+                + "Utworzył: " + ent.oper + (ent.dataUtworzenia.HasValue ? " " + ent.dataUtworzenia.Value : "") + "\r\n"
                 + (ent.blokadaEdycji ? "Zaakceptował: " + ent.operAkcept + (ent.dataAkcept.HasValue ? " " + ent.dataAkcept.Value : "") : "Niezaakceptowany");
             txtOpis.Text = ent.opisDok;
             txtKomentarz.Text = ent.komentarz;
