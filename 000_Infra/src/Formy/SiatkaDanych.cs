@@ -181,6 +181,8 @@ namespace Infra.Formy
 				try { menedzer.EndCurrentEdit(); }
 				catch (Exception ex)
 				{
+					// Komórka bieżąca odrzuconego elementu przestaje być bieżąca, zanim jego wiersz zniknie z siatki.
+					CurrentCell = null;
 					menedzer.CancelCurrentEdit();
 					Infra.Standardy.OknaDialogowe.ErrorSzablon(FindForm(), ex);
 				}

@@ -148,7 +148,7 @@ namespace Infra.Testy.Jednostkowe
 					if (konta != null) rachunki = Kolumna(Wszystkie(konta).OfType<InfraFlexGrid>().First(), "Rachunek");
 					if (nowe is FrmXKOPEWOS_KONTAKT) kontakty = Kolumna(Wszystkie(nowe).OfType<InfraFlexGrid>().First(), "Zawartosc");
 					// Okna zakładek: kolumny pod etykietami pól okna edycji, nie pod nazwami pól (np. NrEwid).
-					if (nowe is FrmXKOPEWOSZakladka && !(nowe is FrmXKOPEWOS_RODZINA))
+					if (nowe is FrmXKOPEWOSZakladka)
 					{
 						InfraFlexGrid g = Wszystkie(nowe).OfType<InfraFlexGrid>().First();
 						polaWNaglowkach.AddRange(Enumerable.Range(g.Cols.Fixed, g.Cols.Count - g.Cols.Fixed).Where(c => g.Cols[c].Visible && g.Cols[c].Caption == g.Cols[c].Name && g.Cols[c].Name.Skip(1).Any(char.IsUpper)).Select(c => nowe.GetType().Name + "." + g.Cols[c].Name));

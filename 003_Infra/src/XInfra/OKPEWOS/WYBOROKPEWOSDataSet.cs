@@ -44,9 +44,9 @@ namespace Infra.XInfra.OKPEWOS
         {
             public void AktualizujRekord(Infra.XInfra.XKP.XKOP xkop)
             {
-                // Osoba spoza wybranych nie jest dopisywana do wybranych.
-                if (xkop != null && Rows.Find(new object[] { xkop.sySlow, xkop.nrEwid }) != null)
-                    WyborOsobPomoc.AktualizujRekord(this, xkop);
+                // Osoba spoza wybranych (nowa osoba kartoteki) zostaje jedyną osobą wybraną.
+                if (xkop != null && Rows.Find(new object[] { xkop.sySlow, xkop.nrEwid }) == null) Clear();
+                WyborOsobPomoc.AktualizujRekord(this, xkop);
             }
         }
 

@@ -77,6 +77,9 @@ namespace Infra.KP.Kadry.KPZATR
                 r["Wartosc"] = (object)s.wartosc ?? DBNull.Value;
                 r["Oper"] = (object)s.oper ?? DBNull.Value;
                 r["DataCzas"] = (object)s.dataCzas ?? DBNull.Value;
+                // Opis składnika ze słownika składników zbioru, jak przy wczytaniu historii wynagrodzenia.
+                XSlSkPlRow opis = ((KPZATRUPANEKSDataSet)DataSet).XSlSkPl.FindByKodSkl(s.kodSkladn);
+                r["_SymbolOpis"] = opis == null || opis.IsNazwaSkrNull() ? "" : opis.NazwaSkr;
                 if (nowy) AddROBKPKUPlaceRow(r);
             }
 

@@ -218,6 +218,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
     public class FrmXKOPEWOS_RODZINA_Dopisz : FrmXKOPEWOSEdycja
     {
         public XKOPRodzina XKOPRodzina;
+        /// <summary>Pola okna i ich etykiety (też podpisy kolumn okna zakładki).</summary>
+        internal static readonly string[] Pola = { "kodPokrew", "Stopień pokrewieństwa", "nazwisko", "Nazwisko",
+            "imie1", "Imię", "imie2", "Drugie imię", "pesel", "PESEL", "dataUrodz", "Data urodzenia", "czyUbezpZUS", "Zgłoszony do ubezpieczenia" };
         public FrmXKOPEWOS_RODZINA_Dopisz(Uprawnienia upr) : base(upr) { }
         public DialogResult Dopisz(string sySlow, int nrEwid, int lpCzR, string nazwiskoImiona, IWin32Window oknoRodzica)
         {
@@ -227,8 +230,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             XKOPRodzina = Kopia(ent);
             XKOPRodzina.oper = upr.Login; XKOPRodzina.dataCzas = DateTime.Now;
-            return Edytuj(XKOPRodzina, "Członek rodziny: " + nazwiskoImiona.Replace("_", " "), oknoRodzica, "kodPokrew", "Stopień pokrewieństwa", "nazwisko", "Nazwisko",
-                "imie1", "Imię", "imie2", "Drugie imię", "pesel", "PESEL", "dataUrodz", "Data urodzenia", "czyUbezpZUS", "Zgłoszony do ubezpieczenia");
+            return Edytuj(XKOPRodzina, "Członek rodziny: " + nazwiskoImiona.Replace("_", " "), oknoRodzica, Pola);
         }
     }
 

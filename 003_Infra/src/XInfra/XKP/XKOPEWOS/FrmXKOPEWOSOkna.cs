@@ -38,6 +38,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             if (WybranaOsoba == null) return;
             ctrlZakladki.WczytanieDanychWybranejOsobyDataSet();
             txtDane.Text = OpisDanych();
+            txtDane.Select(0, 0);
         }
 
         public override void OtworzOknoDoEdycji(Form oknowywolujace)

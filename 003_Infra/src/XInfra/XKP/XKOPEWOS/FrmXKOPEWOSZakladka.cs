@@ -167,7 +167,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         public override void WczytanieDanychWybranejOsoby()
         {
             base.WczytanieDanychWybranejOsoby();
-            if (WybranaOsoba != null) bdsZakladka.DataSource = ctrl.dsRodz.XKOPRodzina;
+            if (WybranaOsoba != null) { bdsZakladka.DataSource = ctrl.dsRodz.XKOPRodzina; Kolumny(FrmXKOPEWOS_RODZINA_Dopisz.Pola); }
         }
         protected override void Dopisz() { ctrl.Dopisz(this); }
         protected override void Zmien(DataRow w) { ctrl.Modyfikuj(KP.Dziedzinowa.XKOPRodzina.DataRow2XKOPRodzina(w), this); }

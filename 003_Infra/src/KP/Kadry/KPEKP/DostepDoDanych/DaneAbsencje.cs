@@ -78,8 +78,9 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
                 Razem(Liczba(nrEwid), Znak(Pierwszy(typUmowy)), Tekst(nrUmowy), Data(odDnia.Date), Data(doDnia.Date)));
         }
 
-        /// <summary>Zapytanie kalendarza umowy w dniu: historia pracy obowiązująca w dniu i dzień jej kalendarza.</summary>
-        private const string KalendarzUmowy = "select h.NrEwid, h.TypUmowy, h.NrUmowy, h.DataZmiany, h.Kalendarz, h.Etat, k.DataDD KPKalenDatyDataDD, k.RodzajDnia KPKalenDatyRodzajDnia, k.GodzNom KPKalenDatyGodzNom"
+        /// <summary>Zapytanie kalendarza umowy w dniu: historia pracy obowiązująca w dniu i dzień jej kalendarza (dzień
+        /// zapytania także wtedy, gdy kalendarz nie ma go rozpisanego; rodzaj dnia i godziny wtedy puste).</summary>
+        private const string KalendarzUmowy = "select h.NrEwid, h.TypUmowy, h.NrUmowy, h.DataZmiany, h.Kalendarz, h.Etat, coalesce(k.DataDD, @3) KPKalenDatyDataDD, k.RodzajDnia KPKalenDatyRodzajDnia, k.GodzNom KPKalenDatyGodzNom"
             + " from KPKHP h left join KPKalenDaty k on k.NrKal=h.Kalendarz AND k.DataDD=@3"
             + " where h.NrEwid=@0 AND h.TypUmowy=@1 AND h.NrUmowy=@2 AND h.DataZmiany=(select max(h2.DataZmiany) from KPKHP h2 where h2.NrEwid=h.NrEwid AND h2.TypUmowy=h.TypUmowy AND h2.NrUmowy=h.NrUmowy AND h2.DataZmiany<=@3)";
 

@@ -521,7 +521,7 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
         public void DajDaneCzPEwidDoOdbioruWolnego(DSHarmonogramy.KPCzPEwidOdbiorWolnegoDataTable dt, UmowaIdentyfikator umowaId, int rok)
         {
             Wypelnij(dt, "select e.TypUmowy, e.NrEwid, e.NrUmowy, e.DataDD, e.LpZapisu, e.NrKal, k.OkresR, e.CzasPracy, e.PrzelicznikCzasuWolnego,"
-                + " (select sum(o.GodzWybrane) from KPCzPOdbiorWolnego o where o.NrEwid=e.NrEwid AND o.TypUmowy=e.TypUmowy AND o.NrUmowy=e.NrUmowy AND o.LpZapisu=e.LpZapisu) GodzWybrane"
+                + " coalesce((select sum(o.GodzWybrane) from KPCzPOdbiorWolnego o where o.NrEwid=e.NrEwid AND o.TypUmowy=e.TypUmowy AND o.NrUmowy=e.NrUmowy AND o.LpZapisu=e.LpZapisu), 0) GodzWybrane"
                 + " from KPCzPEwid e left join KPKalenDaty k on k.NrKal=e.NrKal AND k.DataDD=e.DataDD"
                 + " where e.NrEwid=@0 AND e.TypUmowy=@1 AND e.NrUmowy=@2 AND e.DataDD>=@3 AND e.DataDD<=@4 AND e.PrzelicznikCzasuWolnego>0 order by e.DataDD, e.LpZapisu",
                 Razem(Umowa(umowaId), Data(new DateTime(rok, 1, 1)), Data(new DateTime(rok, 12, 31))));

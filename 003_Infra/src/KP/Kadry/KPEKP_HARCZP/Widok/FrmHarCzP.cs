@@ -51,6 +51,8 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             panelFormularz.Controls.Add(grid);
             panelFormularz.Controls.Add(pasek);
             panelFormularz.Controls.Add(dol);
+            // okno na szerokość paska: przyciski paska (bez zawijania) nie wychodzą za prawą krawędź
+            ClientSize = new Size(Math.Max(ClientSize.Width, pasek.PreferredSize.Width + 16), ClientSize.Height);
             bds.DataSource = ds;
             bds.DataMember = ds.KPHarmCzP.TableName;
             grid.AutoGenerateColumns = false;

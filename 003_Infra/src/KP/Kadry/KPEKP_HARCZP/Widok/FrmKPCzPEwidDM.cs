@@ -102,7 +102,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             }
             ICntrlHarmonogramy harm = IoC.DajObiekt<ICntrlHarmonogramy>();
             if (wartosc == null)
-                wartosc = new KPCzPEwid { nrEwid = UmowaId.NrEwid, typUmowy = UmowaId.TypUmowy.DajKod()[0], nrUmowy = UmowaId.NrUmowy };
+                wartosc = new KPCzPEwid { nrEwid = UmowaId.NrEwid, typUmowy = UmowaId.TypUmowy.DajKod()[0], nrUmowy = UmowaId.NrUmowy, liczycDodZmianowy = false };
             wartosc.rodzajGodzin = RodzajeGodzin[rodzajGodzin.SelectedIndex, 0][0];
             wartosc.dataDD = dataDD;
             wartosc.nrKal = kal.Kalendarz;
