@@ -1,6 +1,7 @@
 // Kartoteka składników stałych osoby (wołana z FrmWyborOsobKPPLA; brakowało w częściach): okno danych w kontekście
 // wybranych osób - składniki stałe wybranej umowy osoby (CntrlKPPla.DajDaneKPPlaStale), ograniczone do składnika
 // z warunków początkowych.
+using System.Data;
 using System.Windows.Forms;
 using Infra.KP.Kadry.KPPLA;
 using Infra.KP.Wspolne.Model;
@@ -30,14 +31,38 @@ namespace Infra.KP.Kadry.KPPLA_STALE
             panelFormularz.Controls.Add(grid);
             FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
             Button btnDopisz = new Button { Name = "btnDopisz", Text = "Dopisz", AutoSize = true };
-            btnDopisz.Click += delegate { Dopisz(); };
+            btnDopisz.Click += delegate { Dopisz(null); };
             przyciski.Controls.Add(btnDopisz);
+            // zmiana i usunięcie składnika osoby: CntrlKPPla.ZmienKPStaleSkladniki / UsunKPStaleSkladniki
+            Button btnZmien = new Button { Name = "btnZmien", Text = "Zmień", AutoSize = true };
+            btnZmien.Click += delegate { if (WybranyWiersz() != null) Dopisz(WybranyWiersz()); };
+            przyciski.Controls.Add(btnZmien);
+            Button btnUsun = new Button { Name = "btnUsun", Text = "Usuń", AutoSize = true };
+            btnUsun.Click += delegate { Usun(); };
+            przyciski.Controls.Add(btnUsun);
             panelFormularz.Controls.Add(przyciski);
             Load += delegate { Wczytaj(); };
         }
 
-        /// <summary>Dopisanie składnika stałego wybranej umowy osoby (kod, data od, wartość; CntrlKPPla.DopiszKPStaleSkladniki).</summary>
-        private void Dopisz()
+        /// <summary>Wiersz składnika wybrany w siatce; brak - null.</summary>
+        private DSPlaStale.KPStaleSkladnikiRow WybranyWiersz()
+        {
+            DataRowView w = grid.CurrentRow == null ? null : grid.CurrentRow.DataBoundItem as DataRowView;
+            return w == null ? null : (DSPlaStale.KPStaleSkladnikiRow)w.Row;
+        }
+
+        /// <summary>Usunięcie wybranego składnika stałego po potwierdzeniu (CntrlKPPla.UsunKPStaleSkladniki).</summary>
+        private void Usun()
+        {
+            DSPlaStale.KPStaleSkladnikiRow wiersz = WybranyWiersz();
+            if (wiersz == null || MessageBox.Show(this, "Usunąć składnik " + wiersz.KodSkladnika + "?", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
+            cntrl.UsunKPStaleSkladniki(Infra.KP.Dziedzinowa.KPStaleSkladniki.DataRow2KPStaleSkladniki(wiersz));
+            Wczytaj();
+        }
+
+        /// <summary>Dopisanie składnika stałego wybranej umowy osoby (kod, data od, wartość; CntrlKPPla.DopiszKPStaleSkladniki),
+        /// a dla wiersza - zmiana jego daty od i wartości (CntrlKPPla.ZmienKPStaleSkladniki).</summary>
+        private void Dopisz(DSPlaStale.KPStaleSkladnikiRow wiersz)
         {
             UmowaIdentyfikator umowa = zf.WybranaUmowaId;
             if (umowa == null) return;
@@ -52,6 +77,13 @@ namespace Infra.KP.Kadry.KPPLA_STALE
                 f.Controls.AddRange(new Control[] { new Label { Text = "Składnik", Location = new System.Drawing.Point(8, 11), AutoSize = true }, txtSkladnik,
                     new Label { Text = "Od dnia", Location = new System.Drawing.Point(8, 37), AutoSize = true }, dtpOdDnia,
                     new Label { Text = "Wartość", Location = new System.Drawing.Point(8, 63), AutoSize = true }, txtWartosc, btnOK, btnAnuluj });
+                if (wiersz != null)
+                {
+                    txtSkladnik.Text = wiersz.KodSkladnika;
+                    txtSkladnik.ReadOnly = true;
+                    if (!wiersz.IsOdDniaNull()) dtpOdDnia.Value = wiersz.OdDnia;
+                    txtWartosc.Text = wiersz.IsWartoscNull() ? "" : wiersz.Wartosc.ToString();
+                }
                 f.AcceptButton = btnOK;
                 f.CancelButton = btnAnuluj;
                 btnOK.Click += delegate
@@ -61,6 +93,15 @@ namespace Infra.KP.Kadry.KPPLA_STALE
                     if (skladnik == null || !decimal.TryParse(txtWartosc.Text, out wartosc))
                     {
                         MessageBox.Show(f, skladnik == null ? "Nie ma składnika " + txtSkladnik.Text.Trim() : "Podaj wartość.", f.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
+                    if (wiersz != null)
+                    {
+                        Infra.KP.Dziedzinowa.KPStaleSkladniki zmieniany = Infra.KP.Dziedzinowa.KPStaleSkladniki.DataRow2KPStaleSkladniki(wiersz);
+                        zmieniany.odDnia = dtpOdDnia.Value.Date;
+                        zmieniany.wartosc = wartosc;
+                        cntrl.ZmienKPStaleSkladniki(zmieniany);
+                        f.DialogResult = DialogResult.OK;
                         return;
                     }
                     Infra.KP.Dziedzinowa.KPStaleSkladniki ent = new Infra.KP.Dziedzinowa.KPStaleSkladniki { typUmowy = umowa.TypUmowyKod, nrEwid = umowa.NrEwid, nrUmowy = umowa.NrUmowy,
