@@ -84,7 +84,7 @@ namespace Infra.Testy.Jednostkowe
 				.SelectMany(r => new[] { ObInfDOK.Dokumenty.DajDokument("NKPDOK", (string)r["TypDok"], (string)r["NazwaDok"]), ObInfDOK.Dokumenty.DajDokument("NKCDOK", (string)r["TypDok"], (string)r["NazwaDok"]), Path.Combine(Path.GetTempPath(), r["NazwaDok"] + ".txt") })
 				.Concat(new[] { plikWzorca }))
 				if (p != null && File.Exists(p)) File.Delete(p);
-			foreach (string t in new[] { "KPDokPrac", "KPKHP", "KPUPStaz", "KPKUPiC" })
+			foreach (string t in new[] { "KPDokPrac", "KPKHP", "KPUPStaz", "KPKUPiC", "KPKOP" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPStazTWymiary where RodzStazu=@0", rodzStazu, DbType.Int16, 2);
@@ -190,7 +190,9 @@ namespace Infra.Testy.Jednostkowe
 		public void DokumentUmowyBezDatNiePokazujeDatyZerowej()
 		{
 			// umowa do dnia + rok, niezakończona; osoba testu bez daty urodzenia (puste kolumny czytane jako DateTime.MinValue)
+			// i z danymi kadrowymi bez daty emerytury lub renty, jak je dopisuje Nowa osoba
 			Wzorzec("U");
+			new KPKOP("XKP", nrEwid).Dopisz();
 			baza.PolBezW("update KPKUPiC set DataUmowyDo=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, dzien.AddYears(1), DbType.DateTime, 8);
 			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '1', @1, @2, 'U')",
 				nrEwid, DbType.Int32, 4, nrUmowy, DbType.AnsiString, 20, dzien, DbType.DateTime, 8);
@@ -204,8 +206,8 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Null(blad);
 			string nazwa = baza.PolDajStr("select NazwaDok from KPDokPrac where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			string[] plik = File.ReadAllLines(ObInfDOK.Dokumenty.DajDokument("NKPDOK", "U", nazwa));
-			Assert.Equal(new[] { "KPUDTWAZN=" + dzien.AddYears(1).ToString("dd-MM-yyyy"), "KPUDTZWOLN=nadal", "XOSOBDTURO=" },
-				plik.Where(l => l.StartsWith("KPUDTWAZN=") || l.StartsWith("KPUDTZWOLN=") || l.StartsWith("XOSOBDTURO=")).OrderBy(l => l).ToArray());
+			Assert.Equal(new[] { "KPOEMRENDU=", "KPUDTWAZN=" + dzien.AddYears(1).ToString("dd-MM-yyyy"), "KPUDTZWOLN=nadal", "XOSOBDTURO=" },
+				plik.Where(l => l.StartsWith("KPOEMRENDU=") || l.StartsWith("KPUDTWAZN=") || l.StartsWith("KPUDTZWOLN=") || l.StartsWith("XOSOBDTURO=")).OrderBy(l => l).ToArray());
 		}
 
 		[Fact]

@@ -39,7 +39,7 @@ namespace Infra.XInfra.XKP
         public string kodWykszt = "";
         public string tytulNauk = "";
         public char emRen = ' ';
-        public DateTime dataEmRen = new DateTime(1900, 1, 1);
+        public DateTime dataEmRen = XKPConst.DataMinimalna;
         public DateTime? dataAtual = null;
         public string operAkual = "";
         public string operKadr = "";
