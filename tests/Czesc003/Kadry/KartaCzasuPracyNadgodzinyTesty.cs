@@ -1,8 +1,9 @@
 // Testy karty czasu pracy części 003 z nadgodzinami za wolne (przycisk "Ewidencja czasu pracy" okna wyboru osób karty
 // pracy z menu programu): zapis godzin nadliczbowych z przelicznikiem czasu wolnego, z którego nie odebrano jeszcze wolnego
 // (jak dopisany w karcie), otwiera okno odbioru wolnego ze wskaźnikami i drukuje się na karcie; karta drukuje się też, gdy
-// kalendarz umowy nie ma rozpisanego dnia po miesiącu; okno harmonogramu pokazuje swoje przyciski w oknie. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę, kalendarzem i zapisami
-// ewidencji w marcu 2024. Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
+// kalendarz umowy nie ma rozpisanego dnia po miesiącu; zamknięcie miesiąca liczy nadgodziny za wolne z karty; wydruk karty
+// nie liczy gotowości do nadgodzin i drukuje pracę w niedzielę; okno harmonogramu pokazuje swoje przyciski w oknie. Wiersze
+// własne testu: osoba XKP o losowym numerze z umową o pracę, kalendarzem i zapisami ewidencji w marcu 2024. Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -49,7 +50,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP", "KPCzPOdbiorWolnego", "KPHarmCzP" })
+			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP", "KPCzPOdbiorWolnego", "KPHarmCzP", "KPCzPBilans" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			foreach (string t in new[] { "KPKalenDaty", "KPKalenNorOkres", "KPSlKalen" })
 				baza.PolBezW("delete from " + t + " where NrKal=@0", NrKal, DbType.Int32, 4);
@@ -105,17 +106,21 @@ namespace Infra.Testy.Jednostkowe
 		public void OdbiorWolnegoBezOdebranychGodzinPokazujeWskazniki()
 		{
 			// 2 nadgodziny za wolne (przelicznik 1) 4.03.2024, z których nic jeszcze nie odebrano: "Odbiór wolnego" otwiera okno
-			// z nadgodzinami do rozliczenia.
+			// z nadgodzinami do rozliczenia i polem godzin obok (nie pod) jego etykietą.
 			baza.PolBezW("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, RodzajGodzin, DataDD, NrKal, RodzajDnia, CzasPracy, DataRozpPracy, GodzRozpPracy, DataZakPracy, GodzZakPracy, NrZmiany,"
 				+ " LiczycDodZmianowy, GodzNocne, GodzSwiatNiedz, PrzelicznikCzasuWolnego) values (@0, '1', 'T/1', 2, '2', '2024-03-04', @1, 'R', 2.00, '2024-03-04', 16.00, '2024-03-04', 18.00, '1', 0, 0, 0, 1.00)",
 				nrEwid, DbType.Int32, 4, NrKal, DbType.Int32, 4);
 			string wskazniki = null;
 			string[] wiersze = null;
+			int etykietaDo = 0, poleOd = -1;
 			Timer okna = new Timer { Interval = 300 };
 			okna.Tick += (s, e) =>
 			{
 				foreach (FrmOdbiorWolnego f in Application.OpenForms.OfType<FrmOdbiorWolnego>().Where(f => f.Visible).ToArray())
 				{
+					Control pole = f.Controls.Find("czasWolny", true).Single();
+					etykietaDo = pole.Parent.Controls.OfType<Label>().Single(l => l.Text == "godziny (gg.mm)").Right;
+					poleOd = pole.Left;
 					wskazniki = f.Controls.Find("lblWskazniki", true).Single().Text;
 					wiersze = Ekran.Wiersze(f.Controls.Find("gridNadgodziny", true).Single());
 					f.Close();
@@ -133,6 +138,7 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Matches(@"Nadgodziny nierozliczone: 2[,.]00 .* wolne do odebrania: 2[,.]00", wskazniki);
 			Assert.Single(wiersze);
+			Assert.InRange(etykietaDo, 1, poleOd);
 		}
 
 		[Fact]
@@ -171,6 +177,111 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(2, baza.PolDajInt("select count(*) from KPCzPEwid where NrEwid=@0", nrEwid, DbType.Int32, 4));
 			Assert.Empty(komunikaty);
 			Assert.Matches(@"2024-03-04\s+R\s+8[.,]00", podglad);
+		}
+
+		[Fact]
+		public void ZamkniecieMiesiacaLiczyNadgodzinyZaWolne()
+		{
+			// Dopisane w karcie ("Dopisz", "2 - nadl. za wolne") 2 nadgodziny za wolne 4.03.2024, potem "Zamknij m-c": bilans
+			// miesiąca ma 2 godziny nadliczbowe za wolne.
+			List<string> komunikaty = new List<string>();
+			Timer okna = new Timer { Interval = 300 };
+			okna.Tick += (s, e) =>
+			{
+				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
+				{
+					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 4;
+					((ComboBox)f.Controls.Find("rodzajGodzin", true).Single()).SelectedIndex = 2;
+					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 16;
+					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 18;
+					((NumericUpDown)f.Controls.Find("przelicznik", true).Single()).Value = 1;
+					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
+				}
+			};
+			try
+			{
+				Karta(karta =>
+				{
+					okna.Start();
+					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
+					okna.Stop();
+					using (Ekran.ZamykajKomunikaty(komunikaty))
+						((Button)karta.Controls.Find("btnZamknijMc", true).Single()).PerformClick();
+				});
+			}
+			finally { okna.Dispose(); }
+
+			Assert.Empty(komunikaty);
+			Assert.Matches(@"^2[,.]00$", baza.PolDajStr("select GodzNadlZaWolneWnPrac from KPCzPBilans where NrEwid=@0 and Rok=2024 and Miesiac=3", nrEwid, DbType.Int32, 4));
+		}
+
+		[Fact]
+		public void WydrukKartyGotowoscNieJestNadgodzinami()
+		{
+			// Do dnia z godzinami podstawowymi dopisane w karcie ("Dopisz", "3 - gotowość") 3 godziny gotowości 4.03.2024:
+			// "Drukuj" nie liczy ich do godzin nadliczbowych.
+			string podglad = null;
+			Timer okna = new Timer { Interval = 300 };
+			okna.Tick += (s, e) =>
+			{
+				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
+				{
+					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 4;
+					((ComboBox)f.Controls.Find("rodzajGodzin", true).Single()).SelectedIndex = 3;
+					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 16;
+					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 19;
+					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
+				}
+			};
+			try
+			{
+				Karta(karta =>
+				{
+					okna.Start();
+					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
+					okna.Stop();
+					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
+				});
+			}
+			finally { okna.Dispose(); }
+
+			// Razem: nominalne, absencje, wg harmonogramu, nadliczbowe.
+			Assert.Matches(@"Razem\s+248[,.]00\s+0[,.]00\s+8[,.]00\s+0[,.]00", podglad);
+		}
+
+		[Fact]
+		public void WydrukKartyZPracaWNiedziele()
+		{
+			// Dopisane w karcie ("Dopisz", "0 - podstawowe") 8 godzin w niedzielę 3.03.2024: "Drukuj" daje podgląd karty z
+			// godzinami w święta i niedziele, bez komunikatu.
+			List<string> komunikaty = new List<string>();
+			string podglad = null;
+			Timer okna = new Timer { Interval = 300 };
+			okna.Tick += (s, e) =>
+			{
+				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
+				{
+					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 3;
+					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 8;
+					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 16;
+					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
+				}
+			};
+			try
+			{
+				Karta(karta =>
+				{
+					okna.Start();
+					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
+					okna.Stop();
+					using (Ekran.ZamykajKomunikaty(komunikaty))
+						podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
+				});
+			}
+			finally { okna.Dispose(); }
+
+			Assert.Equal("8.00", baza.PolDajStr("select GodzSwiatNiedz from KPCzPEwid where NrEwid=@0 and DataDD='2024-03-03'", nrEwid, DbType.Int32, 4).Replace(',', '.'));
+			Assert.Empty(komunikaty);
 		}
 
 		[Fact]

@@ -116,20 +116,23 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 			/// <summary>
 		/// Kod rodzaju godzin (KPCzPEwid.RodzajGodzin, klucz KPTPowEKPLp). Godziny pracy podstawowej
 		/// (harmonogramu) mają kod "0" - tylko takie wiersze z czasem pracy liczą się jako dni przepracowane
-		/// (CntrlHarmonogramy); gotowość "G"; rodzaje godzin z dodatkami (NHP, SHP, OHP, OHPP) mają kod
-		/// równy nazwie, jak klucze tablicy powiązań z listą płac; pozostałe - pierwszą literę nazwy.
+		/// (CntrlHarmonogramy). Rodzaje godzin karty czasu pracy (UCEwidencjaCzasuPracy): 0 podstawowe (NHP),
+		/// 1 nadliczbowe płatne (Dodatkowa, OHP), 2 nadliczbowe za wolne (Przelicz, OHPP), 3 gotowość (G, SHP); tymi kodami
+		/// wydruk karty szuka też powiązań z listą płac (KPTPowEKPLp); pozostałe - pierwsza litera nazwy.
 		/// </summary>
 		public static string DajKod(this RodzajGodzinPracyEnum rodzaj) {
 			switch (rodzaj) {
 				case RodzajGodzinPracyEnum.Praca:
 				case RodzajGodzinPracyEnum.Podstawowe:
 				case RodzajGodzinPracyEnum.GodzinyPodstawowe:
-				case RodzajGodzinPracyEnum.H: return "0";
 				case RodzajGodzinPracyEnum.NHP:
+				case RodzajGodzinPracyEnum.H: return "0";
+				case RodzajGodzinPracyEnum.Dodatkowa:
+				case RodzajGodzinPracyEnum.OHP: return "1";
+				case RodzajGodzinPracyEnum.Przelicz:
+				case RodzajGodzinPracyEnum.OHPP: return "2";
 				case RodzajGodzinPracyEnum.SHP:
-				case RodzajGodzinPracyEnum.OHP:
-				case RodzajGodzinPracyEnum.OHPP:
-				case RodzajGodzinPracyEnum.G: return rodzaj.ToString();
+				case RodzajGodzinPracyEnum.G: return "3";
 				default: return rodzaj.ToString().Substring(0, 1);
 			}
 		}

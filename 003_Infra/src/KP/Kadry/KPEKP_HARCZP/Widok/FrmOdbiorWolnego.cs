@@ -24,8 +24,8 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         private readonly DataGridView grid = new DataGridView { Name = "gridNadgodziny", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
         private readonly Label wskazniki = new Label { Name = "lblWskazniki", AutoSize = true, Location = new Point(8, 8) };
         private readonly DateTimePicker dataOdbioru = new DateTimePicker { Name = "dataOdbioru", Format = DateTimePickerFormat.Short, Location = new Point(110, 36), Width = 100 };
-        private readonly NumericUpDown czasWolny = new NumericUpDown { Name = "czasWolny", DecimalPlaces = 2, Maximum = 24, Location = new Point(300, 36), Width = 60 };
-        private readonly CheckBox decyzjaPracodawcy = new CheckBox { Name = "decyzjaPracodawcy", Text = "decyzja pracodawcy", AutoSize = true, Location = new Point(370, 38) };
+        private readonly NumericUpDown czasWolny = new NumericUpDown { Name = "czasWolny", DecimalPlaces = 2, Maximum = 24, Location = new Point(320, 36), Width = 60 };
+        private readonly CheckBox decyzjaPracodawcy = new CheckBox { Name = "decyzjaPracodawcy", Text = "decyzja pracodawcy", AutoSize = true, Location = new Point(390, 38) };
 
         public FrmOdbiorWolnego(UmowaIdentyfikator umowaId, RokMiesiac rokMiesiac)
         {
