@@ -62,6 +62,16 @@ CREATE TABLE IF NOT EXISTS KPStazKluczOdlicz (
     PRIMARY KEY (RodzStazu, KodSkl)
 );
 
+-- Usunięcie rodzaju stażu (CtrlKPSlStaz.UsuniecieZapisu) usuwa jego tablice wymiarów i składniki: numer usuniętego rodzaju
+-- dostaje następny dopisany.
+DELIMITER //
+CREATE OR REPLACE TRIGGER KPStazNaglowkiUsuniecie AFTER DELETE ON KPStazNaglowki FOR EACH ROW
+BEGIN
+    DELETE FROM KPStazTWymiary WHERE RodzStazu = OLD.RodzStazu;
+    DELETE FROM KPStazKluczOdlicz WHERE RodzStazu = OLD.RodzStazu;
+END //
+DELIMITER ;
+
 -- Nagłówki tablic limitów i wskaźników KP (005 XKPSlowniki/KPLimityNaglowki.cs), limity miesięczne
 -- tablic od daty zmiany (KPLimityMc.cs; roczne KPLimityRok w 070_import.sql).
 CREATE TABLE IF NOT EXISTS KPLimityNaglowki (
@@ -93,3 +103,13 @@ CREATE TABLE IF NOT EXISTS KPLimityMc (
     DataCzas datetime NULL,
     PRIMARY KEY (NrTablicyKP, DataZmiany, Lp)
 );
+
+-- Usunięcie nagłówka tablicy (CtrlKPLimity.UsuniecieZapisu) usuwa jej limity miesięczne i roczne: numer usuniętej tablicy
+-- dostaje następna dopisana tablica.
+DELIMITER //
+CREATE OR REPLACE TRIGGER KPLimityNaglowkiUsuniecie AFTER DELETE ON KPLimityNaglowki FOR EACH ROW
+BEGIN
+    DELETE FROM KPLimityMc WHERE NrTablicyKP = OLD.NrTablicyKP;
+    DELETE FROM KPLimityRok WHERE NrTablicyKP = OLD.NrTablicyKP;
+END //
+DELIMITER ;

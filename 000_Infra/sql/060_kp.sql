@@ -519,6 +519,16 @@ CREATE TABLE IF NOT EXISTS KPSlTytUZUSDef (
     PRIMARY KEY (KodUbZUS, TypSkladki, OdDnia)
 );
 
+-- Usunięcie tytułu ubezpieczenia (SlTytUzus) usuwa jego reguły składek i definicje: tytuł dopisany znów pod tym kodem
+-- dostaje reguły domyślne.
+DELIMITER //
+CREATE OR REPLACE TRIGGER KPSlTytUZUSUsuniecie AFTER DELETE ON KPSlTytUZUS FOR EACH ROW
+BEGIN
+    DELETE FROM KPSlSklZUS WHERE KodUbZUS = OLD.KodUbZUS;
+    DELETE FROM KPSlTytUZUSDef WHERE KodUbZUS = OLD.KodUbZUS;
+END //
+DELIMITER ;
+
 -- Obowiązek składek ZUS ustalony dla umowy (KPKUPiCSklZUS): tytuł ubezpieczenia od OkresOd, typ składki od
 -- DataZmiany; ObowUbezp/ObowPlatnik 'O' obowiązkowa, 'D' dobrowolna, 'N' nie podlega.
 CREATE TABLE IF NOT EXISTS KPKUPiCSklZUS (

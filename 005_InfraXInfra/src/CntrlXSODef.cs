@@ -47,14 +47,15 @@ namespace Infra.XInfra
             return UcXSOTree.DajOpisWezla(new WezelModelu { Kod = (kod ?? "").Trim(), Nazwa = DajNazweElementu(sySlow, kod, okresO) });
         }
 
-        /// <summary>Opis elementu kod słownika sySlow w okresie (wg klucza elementu; brak elementu - sam kod).</summary>
+        /// <summary>Opis elementu kod słownika sySlow w okresie (nazwa skrócona, jak w CntrlRefleksja.I_PobierzOpis; słownik
+        /// bez niej - opis wg klucza elementu; brak elementu - sam kod).</summary>
         internal string DajNazweElementu(string sySlow, string kod, int okresO)
         {
             string nazwa = (kod ?? "").Trim();
             if (!string.IsNullOrEmpty(sySlow) && nazwa != "")
             {
                 IKlasaDziedzinowa element = new CntrlRefleksja(upr).DajObiekt(sySlow.Trim(), nazwa, okresO);
-                string opis = element == null ? null : element.I_PobierzOpis(element.I_DajKlucz());
+                string opis = element == null ? null : element is INazwaSkr ? ((INazwaSkr)element).DajNazweSkr() : element.I_PobierzOpis(element.I_DajKlucz());
                 if (!string.IsNullOrEmpty(opis)) nazwa = opis.Trim();
             }
             return nazwa;

@@ -36,6 +36,7 @@ namespace Infra.XInfra
 			this.ClientSize = new Size(820, 460);
 			Siatka(gridNaglowki, new Rectangle(8, 8, 470, 408));
 			Siatka(gridSzczegoly, new Rectangle(486, 8, 326, 408));
+			gridNaglowki.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 			gridNaglowki.Columns.Add(Kolumna("SySlow", "Symbol", 70));
 			gridNaglowki.Columns.Add(Kolumna("Kategoria", "Kat.", 40));
 			gridNaglowki.Columns.Add(Kolumna("NzSlow", "Nazwa", 220));
@@ -48,6 +49,7 @@ namespace Infra.XInfra
 			Przycisk(btnOk, "&OK", 646, delegate { Wybierz(); });
 			Przycisk(btnZamknij, "Za&mknij", 734, delegate { Close(); });
 			btnOk.Visible = false;
+			btnOk.Anchor = btnZamknij.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.CancelButton = btnZamknij;
 			bdsNaglowki.DataSource = ds;
 			bdsNaglowki.DataMember = ds.XNagObEw.TableName;

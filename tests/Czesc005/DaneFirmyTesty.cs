@@ -142,6 +142,45 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ZakladkaAdresowNiePrzestawiaWybranejFirmy()
+		{
+			// Firma wybrana na zakładce cech ogólnych zostaje wybrana po otwarciu adresów do korespondencji, a kontakty idą za nią.
+			CntrlDaneFirmy cntrl = new CntrlDaneFirmy(upr);
+			cntrl.DopiszInt(Firma("TF1", true));
+			cntrl.DopiszInt(Firma("TF2", false));
+			XMedia m = new XMedia();
+			m.sySlow = "XFC"; m.syKlucz = "TF2"; m.idMedia = "1"; m.grMedia = grMedia; m.zawartosc = "222333444"; m.syPodm = "TF2";
+			m.Dopisz();
+			string wybrana = null;
+			List<string> media = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmDaneFirmy okno = Application.OpenForms.OfType<FrmDaneFirmy>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				try
+				{
+					TabControl zakladki = okno.Controls.OfType<ToolStripContainer>().Single().ContentPanel.Controls.OfType<TabControl>().Single();
+					DataGridView firmy = zakladki.TabPages[0].Controls.OfType<FrmDaneFirmyCechyOgolne>().Single().Controls.OfType<DataGridView>().Single();
+					firmy.CurrentCell = firmy.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["SyPodm"].Value) == "TF2").Cells["SyPodm"];
+					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Adresy do korespondencji");
+					zakladki.SelectedTab = zakladki.TabPages.Cast<TabPage>().Single(t => t.Text == "Kontakty");
+					media = Wiersze(zakladki.SelectedTab.Controls.OfType<FrmXMedia>().Single(), "Zawartosc");
+					zakladki.SelectedTab = zakladki.TabPages[0];
+					wybrana = Convert.ToString(firmy.CurrentRow.Cells["SyPodm"].Value);
+				}
+				finally { okno.Close(); }
+			};
+			zegar.Start();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlDaneFirmy) && p.Opis == "Dane firmy"), null);
+			zegar.Dispose();
+
+			Assert.Equal("TF2", wybrana);
+			Assert.Equal(new[] { "222333444" }, media);
+		}
+
+		[Fact]
 		public void ZmianaKontaktuPokazujeJegoGrupe()
 		{
 			new CntrlDaneFirmy(upr).DopiszInt(Firma("TF1", true));

@@ -1,6 +1,7 @@
 // Zadanie "Słownik rodzajów stażu z pełną obsługą" (CtrlKPSlStaz.WywolanieSlownikPelnaObsluga) ze startu
 // programu (MenuProgramu): okno SlKPStazNaglowki pokazuje rodzaje stażu z bazy z opisem jednostki
-// wymiaru, a Nowy / Zapisz dopisuje rodzaj pod kolejnym numerem. Test dopisuje własne rodzaje (nazwy
+// wymiaru, a Nowy / Zapisz dopisuje rodzaj pod kolejnym numerem, Usuń usuwa rodzaj z jego tabelami wymiarów
+// i składnikami (numer dostaje następny dopisany). Test dopisuje własne rodzaje (nazwy
 // losowe) i usuwa je na końcu.
 using System;
 using System.Collections.Generic;
@@ -135,6 +136,60 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, zapis.Rows.Count);
 			Assert.Equal(26m, Convert.ToDecimal(zapis.Rows[0]["Wymiar"]));
 			Assert.Equal(nazwa + " T", zapis.Rows[0]["NazwaTablicySt"]);
+		}
+
+		[Fact]
+		public void UsuniecieRodzajuWOknieUsuwaJegoTabeleWymiarowISkladniki()
+		{
+			int rodzaj = baza.PolDajInt("select RodzStazu from KPStazNaglowki where NazwaSkr = @0", nazwa + " A", DbType.AnsiString, nazwa.Length + 2);
+			baza.PolBezW("insert into KPStazTWymiary (RodzStazu, NrTablicySt, DataZmiany, StazMin, Wymiar) values (@0, 1, '2026-01-01', 0, 20)", rodzaj, DbType.Int16, 2);
+			baza.PolBezW("insert into KPStazKluczOdlicz (RodzStazu, KodSkl) values (@0, @1)", rodzaj, DbType.Int16, 2, nazwa, DbType.AnsiString, nazwa.Length);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPSlStaz).Assembly);
+			menu.Inicjuj();
+			int krok = 0;
+			List<string> po = new List<string>();
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				SlKPStazNaglowki okno = Application.OpenForms.OfType<SlKPStazNaglowki>().FirstOrDefault();
+				Form pytanie = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox));
+				if (okno == null) return;
+				DataGridView siatka = (DataGridView)okno.Controls.Find("grid", true).Single();
+				if (krok == 0)
+				{
+					krok = 1;
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["NazwaSkr"].Value == nazwa + " A").Cells["NazwaSkr"];
+					Button usun = okno.Controls.Find("buttonUsuń", true).OfType<Button>().Single();
+					okno.BeginInvoke((Action)(() => usun.PerformClick()));
+				}
+				else if (krok == 1 && pytanie != null)
+				{
+					krok = 2;
+					pytanie.DialogResult = DialogResult.Yes;
+				}
+				else if (krok == 2 && pytanie == null)
+				{
+					zegar.Stop();
+					foreach (DataGridViewRow r in siatka.Rows)
+						po.Add(Convert.ToString(r.Cells["NazwaSkr"].Value));
+					okno.Close();
+				}
+			};
+			zegar.Start();
+			try
+			{
+				menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPSlStaz) && p.Opis == "Słownik rodzajów stażu z pełną obsługą"), null);
+				Assert.DoesNotContain(nazwa + " A", po);
+				Assert.Equal(0, baza.PolDajInt("select count(*) from KPStazNaglowki where RodzStazu = @0", rodzaj, DbType.Int16, 2));
+				Assert.Equal(0, baza.PolDajInt("select count(*) from KPStazTWymiary where RodzStazu = @0", rodzaj, DbType.Int16, 2));
+				Assert.Equal(0, baza.PolDajInt("select count(*) from KPStazKluczOdlicz where RodzStazu = @0", rodzaj, DbType.Int16, 2));
+			}
+			finally
+			{
+				zegar.Dispose();
+				baza.PolBezW("delete from KPStazTWymiary where RodzStazu = @0 and not exists (select 1 from KPStazNaglowki where RodzStazu = @0)", rodzaj, DbType.Int16, 2);
+				baza.PolBezW("delete from KPStazKluczOdlicz where KodSkl = @0", nazwa, DbType.AnsiString, nazwa.Length);
+			}
 		}
 	}
 }

@@ -94,6 +94,35 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "TNO1", "Zakres do=9999" }, Uruchom("Kreator list osobowych").OrderBy(s => s).ToArray());
 		}
 
+		[Fact]
+		public void PoPowiekszeniuOknaCechySaObokNaglowkow()
+		{
+			// Obie siatki zakotwiczone ze wszystkich stron: w powiększonym (zmaksymalizowanym) oknie siatka nagłówków (wyżej w kolejności) zakrywała
+			// cechy, a Zamknij zostawał w środku okna.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXNagObEw).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXNagObEw) && p.Opis == "Pokaż słownik nagłówków obiektów ewidencyjnych");
+			List<string> wynik = new List<string>();
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXNagObEw okno = Application.OpenForms.OfType<FrmXNagObEw>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				if (okno.Width < 1400) { okno.Size = new System.Drawing.Size(1400, 900); return; }
+				zegar.Stop();
+				DataGridView naglowki = (DataGridView)Pole(okno, "gridNaglowki"), cechy = (DataGridView)Pole(okno, "gridSzczegoly");
+				Button zamknij = (Button)Pole(okno, "btnZamknij");
+				if (naglowki.Bounds.IntersectsWith(cechy.Bounds)) wynik.Add("cechy pod nagłówkami");
+				if (!Ekran.WOknie(cechy)) wynik.Add("cechy poza oknem");
+				if (zamknij.Right < cechy.Right) wynik.Add("Zamknij w środku okna");
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); }
+			Assert.Empty(wynik);
+		}
+
 		static object Pole(object okno, string nazwa)
 		{
 			return okno.GetType().GetField(nazwa, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(okno);

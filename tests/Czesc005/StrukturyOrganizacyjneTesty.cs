@@ -62,7 +62,7 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			foreach (string tabela in new[] { "XSOWykaz", "XSOUser", "XSOModel", "XSODef", "XSlowSO" })
+			foreach (string tabela in new[] { "XSOWykaz", "XSOUser", "XSOModel", "XSODef", "XSlowSO", "XZaklady" })
 				baza.PolBezW("delete from " + tabela + " where OkresO=@0", OkresTestu, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlKOrg where Kod='TSO9733'");
 		}
@@ -144,6 +144,48 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegarDef.Dispose(); }
 			Assert.Equal(new[] { "A", "B/C", "K1 Dział testowy" }, wezly);
 			Assert.Equal("K1", baza.PolDajStr("select KodElem from XSODef where LpPoz=4 and OkresO=" + OkresTestu));
+		}
+
+		[Fact]
+		public void WezelZakladuMaWDrzewieNazweZakladu()
+		{
+			// Model z segmentem zakładów (XSZ): klucz zakładu (I_DajKlucz) to sam symbol, a jego opis wg klucza czyta
+			// okres z pierwszego członu; okno definicji otwierało się z błędem formatu zamiast drzewa.
+			new XSOWykaz(903, OkresTestu, "NKP", "Model zakładów", "R", "TESTER", DateTime.Now).Dopisz();
+			new XSOUser(OkresTestu, 903, '1', "NKP", "TESTER", DateTime.Now).Dopisz();
+			new XSOModel(903, OkresTestu, 1, 'S', "XSZ", 0, 0, 0, "TESTER", DateTime.Now).Dopisz();
+			baza.PolBezW("insert into XSODef (OkresO, NrDef, LpPoz, NrSegmPop, SySlowSegm, KodElem, AdresPop, LpPrez) values (@0, 903, 1, 0, 'XSZ', 'TZ9733', '', 1)", OkresTestu, DbType.Int32, 4);
+			baza.PolBezW("insert into XZaklady (OkresO, SyZak, NaZak) values (@0, 'TZ9733', 'Zakład testowy')", OkresTestu, DbType.Int32, 4);
+			List<string> wynik = new List<string>();
+			System.Threading.ThreadExceptionEventHandler bledy = (s, e) => wynik.Add("wyjątek: " + e.Exception.Message);
+			Application.ThreadException += bledy;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXSOUserWykaz lista = Application.OpenForms.OfType<FrmXSOUserWykaz>().FirstOrDefault(f => f.Visible);
+				FrmXSODef def = Application.OpenForms.OfType<FrmXSODef>().FirstOrDefault(f => f.Visible);
+				if (lista == null) return;
+				if (def != null)
+				{
+					wynik.AddRange(def.Controls.OfType<UcXSOTree>().Single().TreeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+					def.Close();
+				}
+				else if (lista.Tag == null)
+				{
+					lista.Tag = "Zmień";
+					DataGridView siatka = lista.Controls.OfType<DataGridView>().Single();
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["NrDef"].Value) == "903").Cells["NrDef"];
+					lista.BeginInvoke(new Action(Przycisk(lista, "&Zmień").PerformClick));
+				}
+				else lista.Close();
+			};
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXSOUser).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXSOUser) && p.Opis == "List struktur organizacyjnych - kadry"), null); }
+			finally { zegar.Dispose(); Application.ThreadException -= bledy; }
+			Assert.Equal(new[] { "TZ9733 Zakład testowy" }, wynik.ToArray());
 		}
 
 		[Fact]

@@ -2,7 +2,7 @@
 // progresywne") ze startu programu (MenuProgramu): okno SlLimity pokazuje nagłówki tablic z bazy -
 // wszystkie, tylko tablice limitów albo tylko progresywne - a Dopisz (okno SlLimityDopisz) dopisuje
 // tablicę pod nowym numerem; Miesięczne otwiera macierz progów tablicy (SlLimityWartosci z KPLimityView),
-// której Dopisz (okno KPLimityViewDopiszP) zapisuje nowy próg. Test dopisuje własne tablice (numery losowe)
+// której Dopisz (okno KPLimityViewDopiszP) zapisuje nowy próg; usunięcie tablicy usuwa jej progi. Test dopisuje własne tablice (numery losowe)
 // i usuwa je na końcu.
 using System;
 using System.Collections.Generic;
@@ -181,6 +181,31 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, zapisane.Rows.Count);
 			Assert.Equal("1", Convert.ToString(zapisane.Rows[0]["Kateg"]));
 			Assert.Equal(1000.01m, Convert.ToDecimal(zapisane.Rows[0]["MinMc"]));
+		}
+
+		[Fact]
+		public void UsuniecieTablicyUsuwaJejLimity()
+		{
+			// Usunięcie tablicy kontrolerem okna "Tabele limitów" (jak jego Usuń) usuwa jej limity miesięczne: tablica dopisana
+			// później pod tym numerem ich nie pokazuje.
+			baza.PolBezW("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, Stopa) values (@0, '2024-01-01', 1, 10)", limity, DbType.Int16, 2);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPLimity).Assembly);
+			menu.Inicjuj();
+			bool usunieto = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				SlLimity okno = Application.OpenForms.OfType<SlLimity>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				usunieto = okno.RefCtrl.UsuniecieZapisu(KPLimityNaglowki.DajObiekt(limity), okno);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPLimity) && p.Opis == "Tabele limitów"), null); }
+			finally { zegar.Dispose(); }
+			Assert.True(usunieto);
+			Assert.Equal(0, baza.PolDajInt("select count(*) from KPLimityMc where NrTablicyKP=@0", limity, DbType.Int16, 2));
 		}
 	}
 }

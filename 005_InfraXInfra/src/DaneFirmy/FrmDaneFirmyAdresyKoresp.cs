@@ -66,9 +66,10 @@ namespace Infra.XInfra.DaneFirmy
 
 		protected override void Wczytaj()
 		{
-			object wybrana = firmy.SelectedValue;
-			cntrl.GetData(ds);
-			if (wybrana != null) firmy.SelectedValue = wybrana;
+			// Tylko adresy: firmy (cntrl.GetData wczytuje je na nowo) wczytuje zakładka cech ogólnych, za której wybraną
+			// firmą idą pozostałe zakładki; ich ponowne wczytanie przestawiało ją na pierwszą.
+			ds.XFirmaCechyKoresp.Clear();
+			XFirmaCechyKoresp.DajWszystkoDlaDFAdresyKoresp(ds, CntrlXOkresy.okresFirmy.okresO);
 			Filtruj();
 		}
 

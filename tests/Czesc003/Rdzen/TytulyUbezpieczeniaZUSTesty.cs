@@ -1,6 +1,6 @@
 // Test zadania "Słownik tytułów ubezpieczenia ZUS" części 003 (Infra.KP.Slowniki.CntrlKPSLTytUZUS.KPSLTYTUZUSView):
 // menu otwiera okno z tytułami z bazy i zasadami składek wskazanego tytułu, zmiana nazwy w oknie zmiany
-// zapisuje się, a OK zwraca wskazany tytuł; definicje i zasady zmienia i usuwa okno. Wiersze własne testu: tytuły 'T901', 'T902'. Okna potrzebują
+// zapisuje się, a OK zwraca wskazany tytuł; definicje i zasady zmienia i usuwa okno, Usuń tytułu usuwa też jego zasady i definicje. Wiersze własne testu: tytuły 'T901', 'T902'. Okna potrzebują
 // ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
@@ -207,6 +207,32 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("T9X", baza.PolDajStr("select KodSklUbezp from KPSlTytUZUSDef where KodUbZUS='T901' and TypSkladki='T9D'"));
 			Assert.Equal(0, zasady);
 			Assert.Equal(0, baza.PolDajInt("select count(*) from KPSlSklZUS where KodUbZUS='T901'"));
+		}
+
+		[Fact]
+		public void UsuniecieTytuluUsuwaJegoZasadyIDefinicje()
+		{
+			baza.PolBezW("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodSklUbezp) values ('T901', 'T9D', '2026-01-01', 'T9S')");
+			MenuProgramu menu = Menu();
+			string[] tytuly = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				SLTytUzus okno = Application.OpenForms.OfType<SLTytUzus>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				DataGridView grid = (DataGridView)okno.Controls.Find("gridTytuly", false)[0];
+				grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901").Cells["KodUbZUS"];
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Usuń").PerformClick();
+				tytuly = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["KodUbZUS"].Value).ToArray();
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
+
+			Assert.DoesNotContain("T901", tytuly);
+			Assert.Equal(0, baza.PolDajInt("select count(*) from KPSlSklZUS where KodUbZUS='T901'"));
+			Assert.Equal(0, baza.PolDajInt("select count(*) from KPSlTytUZUSDef where KodUbZUS='T901'"));
 		}
 	}
 }
