@@ -214,7 +214,9 @@ namespace Infra.GenerSQL
 					DajTabeleDoCheckBoxa();
 					labelTabele.Text = "Tabele podstawowe";
 				}
-			if (tabControl.SelectedIndex == 0)
+			// The tabs that hide the technical list (procedures, views) leave none of it ticked, as the
+			// Log tab does: their buttons count its ticks with their own list's.
+			if (tabControl.SelectedIndex == 0 || !tabeleTechniczne.Visible)
 			{
 				tabeleTechniczne.SelectionMode = SelectionMode.None;
 				for (int i = 0; i < tabeleTechniczne.Items.Count; i++)

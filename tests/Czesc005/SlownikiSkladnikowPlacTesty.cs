@@ -111,6 +111,35 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void SlownikSkladnikowPlacPokazujeDopisanySkladnik()
+		{
+			// okno dopisania jest modalne: obsługuje je drugi zegar; słownik bez obszaru - symbol słownika wpisuje użytkownik
+			Timer zegarDopisz = new Timer { Interval = 200 };
+			zegarDopisz.Tick += delegate
+			{
+				Form dopisz = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik płac");
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("txtSySlowSkPl", true).Single().Text = "S";
+				dopisz.Controls.Find("txtKodSkl", true).Single().Text = kod + "N";
+				dopisz.Controls.Find("txtNazwaSkr", true).Single().Text = "P24 SKŁADNIK";
+				dopisz.Controls.Find("txtTypSkPl", true).Single().Text = "T";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarDopisz.Start();
+			string[] wiersze = null;
+			Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników płac z pełną obsługą", "KodSkl", okno =>
+			{
+				((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				wiersze = Ekran.Wiersze(okno.Controls.Find("grid", true).Single());
+			});
+			zegarDopisz.Dispose();
+			Assert.Equal("P24 SKŁADNIK", baza.PolDajStr("select NazwaSkr from XSlSkPl where KodSkl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
+			Assert.Contains(kod + "N|S|P24 SKŁADNIK|T", wiersze);
+		}
+
+		[Fact]
 		public void ZmianaSkladnikaZapisujeKodZus()
 		{
 			// okno zmiany jest modalne: obsługuje je drugi zegar; kod ZUS składnika (czyta go eksport DRA/RSA) wpisany w jego polu

@@ -74,6 +74,8 @@ namespace Infra.XInfra
                     return false;
                 }
                 ctrl.ZapamietanieDanychDataSet(skl);
+                // dopisany wiersz staje na końcu siatki (pod jej dolną krawędzią przy całym słowniku): siatka przewija się do niego
+                bs.Position = bs.Find("KodSkl", skl.kodSkl);
                 return true;
             });
         }

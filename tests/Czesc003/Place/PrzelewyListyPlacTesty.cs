@@ -63,6 +63,54 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose() { Usun(); }
 
 		[Fact]
+		public void KorygowanaKwotaPrzelewuWSiatceZGroszami()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+			// składnik gotówki X2G osoby (korekta kwoty przelewu przelicza go)
+			Sql("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, NrUmowy, PodstDodat, KodSkPl, WartoscLP, SyWaluty, WartoscBilansowa, WartoscWalutyLP, PochodzenieEtap)"
+				+ " values (1, 'P', 2011, 11, @0, 2, @1, 'U1', '1', 'U1', 'P', 'X2G', 0, 'PLN', 0, 0, '20')", P(nrListy, nrEwid));
+
+			// okno sum przelewów: na pierwszym przelewie (300,00) kwota 5000 wpisana w polu kwoty i "Koryguj kwotę"
+			string[] wiersze = null;
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowaniePrzelewow okno in Application.OpenForms.OfType<FrmGenerowaniePrzelewow>().Where(f => f.Visible).ToArray())
+					okno.AcceptButton.PerformClick();
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToArray())
+					f.Close();
+				foreach (FrmSumyPrzelewowView okno in Application.OpenForms.OfType<FrmSumyPrzelewowView>().Where(f => f.Visible).ToArray())
+				{
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					siatka.CurrentCell = siatka.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["Rachunek"].Value) == "R1-" + los).Cells["Rachunek"];
+					okno.Controls.OfType<NumericUpDown>().Single().Value = 5000m;
+					okno.Controls.OfType<Button>().Single(b => b.Text == "Koryguj kwotę").PerformClick();
+					wiersze = Ekran.Wiersze(siatka);
+					okno.Close();
+				}
+			};
+			zegar.Start();
+			try
+			{
+				using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2011, 11), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2011, 11, nrListy) })
+				{
+					rejestr.Show();
+					rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Przelewy").PerformClick();
+				}
+			}
+			finally { zegar.Dispose(); }
+
+			Assert.Contains(wiersze, w => w.Contains("|R1-" + los + "|5000,00|"));
+			Assert.Contains(wiersze, w => w.Contains("|R2-" + los + "|5250,00|"));
+		}
+
+		[Fact]
 		public void PrzelewyZRejestruZapisujaPrzelewyOsoby()
 		{
 			DataTable t = new DataTable();
