@@ -170,15 +170,15 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("711", baza.PolDajStr("select KodZusP from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length));
 		}
 
-		[Fact]
-		public void ZmianaSkladnikaZapisujeNrTablicyLimitow()
+		/// <summary>Okno słownika z menu (opis), wiersz kod w kolumnie kolumna, Zmień: w oknie zmiany o tytule tytul numer tablicy
+		/// limitów 207 i OK. Zwraca, czy pole numeru tablicy było widoczne, w oknie i do wpisania.</summary>
+		bool ZmienNrTablicy<T>(string tytul, Type kontroler, string opis, string kolumna) where T : Form
 		{
-			// składki ZUS do wzoru umowy cywilnoprawnej czytają stopę z tablicy limitów składnika procentowego (XSlSkPl.nrTablicyKP)
 			bool widoczne = false;
 			Timer zegarZmien = new Timer { Interval = 200 };
 			zegarZmien.Tick += delegate
 			{
-				Form zmien = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik płac");
+				Form zmien = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == tytul);
 				if (zmien == null) return;
 				zegarZmien.Stop();
 				TextBox nrTablicy = zmien.Controls.Find("txtNrTablicyKP", true).OfType<TextBox>().FirstOrDefault();
@@ -191,12 +191,20 @@ namespace Infra.Testy.Jednostkowe
 				if (zmien.Visible) zmien.Close();
 			};
 			zegarZmien.Start();
-			Siatka<SlSkPl>(typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl", okno =>
+			Siatka<T>(kontroler, opis, kolumna, okno =>
 			{
-				Wskaz(okno.Controls.Find("grid", true).Single(), "KodSkl", kod);
+				Wskaz(okno.Controls.Find("grid", true).Single(), kolumna, kod);
 				((Button)okno.Controls.Find("buttonZmień", true).Single()).PerformClick();
 			});
 			zegarZmien.Dispose();
+			return widoczne;
+		}
+
+		[Fact]
+		public void ZmianaSkladnikaZapisujeNrTablicyLimitow()
+		{
+			// składki ZUS do wzoru umowy cywilnoprawnej czytają stopę z tablicy limitów składnika procentowego (XSlSkPl.nrTablicyKP)
+			bool widoczne = ZmienNrTablicy<SlSkPl>("Składnik płac", typeof(CtrlXSlSkPl), "Słownik składników wynagrodzeń z pełną obsługą", "KodSkl");
 			Assert.True(widoczne);
 			Assert.Equal(207, baza.PolDajInt("select NrTablicyKP from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length));
 		}
@@ -230,29 +238,7 @@ namespace Infra.Testy.Jednostkowe
 		public void ZmianaTypuSkladnikaZapisujeNrTablicyLimitow()
 		{
 			// roczny limit dni typu absencji (CntrlAbsencje) czyta tablicę limitów typu składnika (KPSlTypSkPl.nrTablicyKP)
-			bool widoczne = false;
-			Timer zegarZmien = new Timer { Interval = 200 };
-			zegarZmien.Tick += delegate
-			{
-				Form zmien = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Typ składnika płac");
-				if (zmien == null) return;
-				zegarZmien.Stop();
-				TextBox nrTablicy = zmien.Controls.Find("txtNrTablicyKP", true).OfType<TextBox>().FirstOrDefault();
-				if (nrTablicy != null)
-				{
-					widoczne = nrTablicy.Visible && !nrTablicy.ReadOnly && zmien.ClientRectangle.Contains(nrTablicy.Bounds);
-					nrTablicy.Text = "207";
-				}
-				((Button)zmien.Controls.Find("buttonOK", true).Single()).PerformClick();
-				if (zmien.Visible) zmien.Close();
-			};
-			zegarZmien.Start();
-			Siatka<SlTypSkPl>(typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl", okno =>
-			{
-				Wskaz(okno.Controls.Find("grid", true).Single(), "TypSkPl", kod);
-				((Button)okno.Controls.Find("buttonZmień", true).Single()).PerformClick();
-			});
-			zegarZmien.Dispose();
+			bool widoczne = ZmienNrTablicy<SlTypSkPl>("Typ składnika płac", typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl");
 			Assert.True(widoczne);
 			Assert.Equal(207, baza.PolDajInt("select NrTablicyKP from KPSlTypSkPl where SySlowSkPl='S' AND TypSkPl=@0", kod, DbType.AnsiString, kod.Length));
 		}

@@ -70,6 +70,44 @@ namespace Infra.Testy.Jednostkowe
 			});
 		}
 
+		/// <summary>Karta testu z zapisem dopisanym w jej oknie "Dopisz" (dzień marca 2024; rodzaj godzin - pozycja listy okna,
+		/// null - podstawowe; godziny od - do; przelicznik czasu wolnego, null - bez zmiany), potem akcja na karcie, której
+		/// komunikaty trafiają do komunikaty.</summary>
+		void DopiszWKarcie(int dzien, int? rodzaj, int od, int doGodziny, int? przelicznik, List<string> komunikaty, Action<FrmKPCzPEwid> akcja)
+		{
+			Timer okna = new Timer { Interval = 300 };
+			okna.Tick += (s, e) =>
+			{
+				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
+				{
+					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = dzien;
+					if (rodzaj != null) ((ComboBox)f.Controls.Find("rodzajGodzin", true).Single()).SelectedIndex = rodzaj.Value;
+					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = od;
+					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = doGodziny;
+					if (przelicznik != null) ((NumericUpDown)f.Controls.Find("przelicznik", true).Single()).Value = przelicznik.Value;
+					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
+				}
+			};
+			try
+			{
+				Karta(karta =>
+				{
+					okna.Start();
+					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
+					okna.Stop();
+					using (Ekran.ZamykajKomunikaty(komunikaty))
+						akcja(karta);
+				});
+			}
+			finally { okna.Dispose(); }
+		}
+
+		/// <summary>Podgląd wydruku karty ("Drukuj").</summary>
+		static string Drukuj(FrmKPCzPEwid karta)
+		{
+			return ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
+		}
+
 		/// <summary>Okno wyboru osób karty pracy z menu programu z wybraną osobą testu dla obsluz, potem zamykane.</summary>
 		void Wybor(Action<OknoWyborOsobKPEKP, Uprawnienia> obsluz)
 		{
@@ -148,31 +186,7 @@ namespace Infra.Testy.Jednostkowe
 			// bez komunikatu.
 			List<string> komunikaty = new List<string>();
 			string podglad = null;
-			Timer okna = new Timer { Interval = 300 };
-			okna.Tick += (s, e) =>
-			{
-				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
-				{
-					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 4;
-					((ComboBox)f.Controls.Find("rodzajGodzin", true).Single()).SelectedIndex = 2;
-					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 16;
-					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 18;
-					((NumericUpDown)f.Controls.Find("przelicznik", true).Single()).Value = 1;
-					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
-				}
-			};
-			try
-			{
-				Karta(karta =>
-				{
-					okna.Start();
-					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
-					okna.Stop();
-					using (Ekran.ZamykajKomunikaty(komunikaty))
-						podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
-				});
-			}
-			finally { okna.Dispose(); }
+			DopiszWKarcie(4, 2, 16, 18, 1, komunikaty, karta => podglad = Drukuj(karta));
 
 			Assert.Equal(2, baza.PolDajInt("select count(*) from KPCzPEwid where NrEwid=@0", nrEwid, DbType.Int32, 4));
 			Assert.Empty(komunikaty);
@@ -185,31 +199,7 @@ namespace Infra.Testy.Jednostkowe
 			// Dopisane w karcie ("Dopisz", "2 - nadl. za wolne") 2 nadgodziny za wolne 4.03.2024, potem "Zamknij m-c": bilans
 			// miesiąca ma 2 godziny nadliczbowe za wolne.
 			List<string> komunikaty = new List<string>();
-			Timer okna = new Timer { Interval = 300 };
-			okna.Tick += (s, e) =>
-			{
-				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
-				{
-					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 4;
-					((ComboBox)f.Controls.Find("rodzajGodzin", true).Single()).SelectedIndex = 2;
-					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 16;
-					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 18;
-					((NumericUpDown)f.Controls.Find("przelicznik", true).Single()).Value = 1;
-					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
-				}
-			};
-			try
-			{
-				Karta(karta =>
-				{
-					okna.Start();
-					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
-					okna.Stop();
-					using (Ekran.ZamykajKomunikaty(komunikaty))
-						((Button)karta.Controls.Find("btnZamknijMc", true).Single()).PerformClick();
-				});
-			}
-			finally { okna.Dispose(); }
+			DopiszWKarcie(4, 2, 16, 18, 1, komunikaty, karta => ((Button)karta.Controls.Find("btnZamknijMc", true).Single()).PerformClick());
 
 			Assert.Empty(komunikaty);
 			Assert.Matches(@"^2[,.]00$", baza.PolDajStr("select GodzNadlZaWolneWnPrac from KPCzPBilans where NrEwid=@0 and Rok=2024 and Miesiac=3", nrEwid, DbType.Int32, 4));
@@ -221,29 +211,7 @@ namespace Infra.Testy.Jednostkowe
 			// Do dnia z godzinami podstawowymi dopisane w karcie ("Dopisz", "3 - gotowość") 3 godziny gotowości 4.03.2024:
 			// "Drukuj" nie liczy ich do godzin nadliczbowych.
 			string podglad = null;
-			Timer okna = new Timer { Interval = 300 };
-			okna.Tick += (s, e) =>
-			{
-				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
-				{
-					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 4;
-					((ComboBox)f.Controls.Find("rodzajGodzin", true).Single()).SelectedIndex = 3;
-					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 16;
-					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 19;
-					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
-				}
-			};
-			try
-			{
-				Karta(karta =>
-				{
-					okna.Start();
-					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
-					okna.Stop();
-					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
-				});
-			}
-			finally { okna.Dispose(); }
+			DopiszWKarcie(4, 3, 16, 19, null, new List<string>(), karta => podglad = Drukuj(karta));
 
 			// Razem: nominalne, absencje, wg harmonogramu, nadliczbowe.
 			Assert.Matches(@"Razem\s+248[,.]00\s+0[,.]00\s+8[,.]00\s+0[,.]00", podglad);
@@ -255,30 +223,7 @@ namespace Infra.Testy.Jednostkowe
 			// Dopisane w karcie ("Dopisz", "0 - podstawowe") 8 godzin w niedzielę 3.03.2024: "Drukuj" daje podgląd karty z
 			// godzinami w święta i niedziele, bez komunikatu.
 			List<string> komunikaty = new List<string>();
-			string podglad = null;
-			Timer okna = new Timer { Interval = 300 };
-			okna.Tick += (s, e) =>
-			{
-				foreach (FrmKPCzPEwidDM f in Application.OpenForms.OfType<FrmKPCzPEwidDM>().Where(f => f.Visible).ToArray())
-				{
-					((NumericUpDown)f.Controls.Find("dzien", true).Single()).Value = 3;
-					((NumericUpDown)f.Controls.Find("godzRozp", true).Single()).Value = 8;
-					((NumericUpDown)f.Controls.Find("godzZak", true).Single()).Value = 16;
-					((Button)f.Controls.Find("buttonOK", true).Single()).PerformClick();
-				}
-			};
-			try
-			{
-				Karta(karta =>
-				{
-					okna.Start();
-					((Button)karta.Controls.Find("btnDopisz", true).Single()).PerformClick();
-					okna.Stop();
-					using (Ekran.ZamykajKomunikaty(komunikaty))
-						podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
-				});
-			}
-			finally { okna.Dispose(); }
+			DopiszWKarcie(3, null, 8, 16, null, komunikaty, karta => Drukuj(karta));
 
 			Assert.Equal("8.00", baza.PolDajStr("select GodzSwiatNiedz from KPCzPEwid where NrEwid=@0 and DataDD='2024-03-03'", nrEwid, DbType.Int32, 4).Replace(',', '.'));
 			Assert.Empty(komunikaty);
@@ -295,7 +240,7 @@ namespace Infra.Testy.Jednostkowe
 			Karta(karta =>
 			{
 				using (Ekran.ZamykajKomunikaty(komunikaty))
-					podglad = ListaPlacObliczeniaTesty.Podglad(() => ((Button)karta.Controls.Find("btnDrukuj", true).Single()).PerformClick());
+					podglad = Drukuj(karta);
 			});
 
 			Assert.Empty(komunikaty);
