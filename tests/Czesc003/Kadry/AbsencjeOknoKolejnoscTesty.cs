@@ -122,6 +122,21 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(nadOknemWyboru, "okno absencji po pytaniu nie daje się aktywować nad oknem wyboru");
 		}
 
+		[Fact]
+		public void PolaOsobyNieWchodzaPodEtykietyOkna()
+		{
+			// Pola osoby z okna bazowego (Nr akt, Nazwisko, drugie imię) kończą się przed etykietami "Komórka", "Stanow.", "Etat".
+			string[] nakladki = null;
+			Przycisk(f =>
+			{
+				Control g = f.Controls.Find("groupNazwiskoImiona", true)[0];
+				nakladki = g.Controls.OfType<Label>().Where(l => l.Visible).SelectMany(l => g.Controls.OfType<TextBox>()
+					.Where(t => t.Visible && t.Bounds.IntersectsWith(l.Bounds)).Select(t => l.Text + "/" + t.Name)).ToArray();
+				return true;
+			});
+			Assert.Empty(nakladki);
+		}
+
 		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik "Absencje"; okno absencji obsłużone przez obsluz.</summary>
 		void Przycisk(Func<Form, bool> obsluz)
 		{

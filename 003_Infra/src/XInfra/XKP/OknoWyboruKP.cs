@@ -11,7 +11,7 @@ using Infra.Standardy;
 
 namespace Infra.XInfra.XKP
 {
-    public class OknoWyboruKP : Form, IObslugaWywolaniaInfraMenu
+    public class OknoWyboruKP : Infra.Formy.OknoBazoweProjektanta, IObslugaWywolaniaInfraMenu
     {
         protected MenuStrip menuOknoWyboruKP;
         protected ToolStrip toolOknoWyboruKP;

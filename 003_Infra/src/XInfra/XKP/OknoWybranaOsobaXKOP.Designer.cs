@@ -10,7 +10,7 @@ using Infra.XInfra.XKP.Wspolne.Model;
 
 namespace Infra.XInfra.XKP
 {
-    public partial class OknoWybranaOsobaXKOP : Form
+    public partial class OknoWybranaOsobaXKOP : OknoBazoweProjektanta
     {
         private ICtrlOknoWybranaOsobaXKOP ctrlokno = null;
         private WywolaniaOkienToolStripMenuItem wykazokienToolStripMenuItem = null;
