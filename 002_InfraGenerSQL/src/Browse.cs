@@ -1332,6 +1332,7 @@ namespace Infra.GenerSQL
             this.grid.AllowAddNew = true;
             this.grid.AllowDelete = true;
             this.grid.AllowEditing = true;
+            this.grid.DoubleClickAkceptujeOkno = false; // a double click edits the cell; the window is left by its close box
             this.grid.AutoSearchDelay = 5;
             this.grid.ColumnInfo = "10,1,0,0,0,85,Columns:0{Width:20;AllowEditing:False;}\t";
             this.grid.Dock = System.Windows.Forms.DockStyle.Fill;

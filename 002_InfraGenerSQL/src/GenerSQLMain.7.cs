@@ -1,5 +1,6 @@
 // Missing piece of the main window (its callers are in GenerSQLMain.2.cs and GenerSQLMain.4.cs):
-// filling the two table lists, optionally narrowed by the filter text, with progress reported.
+// filling the two table lists, optionally narrowed by the filter text, with progress reported (on the tabs of
+// procedures and views the filter narrows their list).
 using System;
 using System.Collections;
 using System.Windows.Forms;
@@ -22,6 +23,15 @@ namespace Infra.GenerSQL
 		private void DajTabeleDoCheckBoxa(bool zFiltrem, IRaportPostepu reporter)
 		{
 			string wzorzec = zFiltrem ? filtr.Text.Trim() : "";
+			// Na zakładkach procedur i widoków filtr zawęża ich listę (nie wstawia w jej miejsce tabel).
+			if (tabControl.SelectedTab == procedury || tabControl.SelectedTab == widoki)
+			{
+				if (tabControl.SelectedTab == procedury) DajProceduryDoCheckBoxa(); else DajWidokiDoCheckBoxa();
+				for (int i = tabeleCheck.Items.Count - 1; i >= 0; i--)
+					if (tabeleCheck.Items[i].ToString().IndexOf(wzorzec, StringComparison.OrdinalIgnoreCase) < 0)
+						tabeleCheck.Items.RemoveAt(i);
+				return;
+			}
 			tabele = analBazy.DajNazwyTabel();
 			if (reporter != null)
 				reporter.RaportPoczatekPracy(tabele.Count);

@@ -117,6 +117,7 @@ namespace Infra.GenerSQL
             this.buttonOK.UseVisualStyleBackColor = true;
             this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
             this.infraFlexGridWykanal.AllowEditing = true;
+            this.infraFlexGridWykanal.DoubleClickAkceptujeOkno = false; // a double click edits the cell; OK checks the dictionaries
             this.infraFlexGridWykanal.AutoSearchDelay = 5.0;
             this.infraFlexGridWykanal.ColumnInfo = resources.GetString("infraFlexGridWykanal.ColumnInfo");
             this.infraFlexGridWykanal.Dock = DockStyle.Fill;

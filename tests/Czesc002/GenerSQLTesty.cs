@@ -137,6 +137,21 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void DwuklikKomorkiPrzegladuNieZamykaOkna()
+		{
+			// Dwuklik w komórkę danych (kursor nad nią) zaczyna jej edycję, okno przeglądu zostaje.
+			DialogResult poDwukliku = DialogResult.Abort;
+			gs.Zaznacz(tabela);
+			gs.Klik("bBrowse", f =>
+			{
+				OknoGenerSQL.Dwuklik((C1.Win.C1FlexGrid.C1FlexGrid)OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "grid"));
+				poDwukliku = f.DialogResult;
+				return false;
+			});
+			Assert.Equal(DialogResult.None, poDwukliku);
+		}
+
+		[Fact]
 		public void StrukturaTabeliDoPliku()
 		{
 			// Plik raportu wybiera się w oknie otwierania pliku (musi istnieć); na końcu program otwiera go

@@ -1,7 +1,8 @@
 // Test of GenerSQL's tab "Obca baza" (002): GenerSQL opened through its UDL file on a foreign database
 // (infra_obca, the second database of the stand-in's server, 000_Infra/baza.sh) creates the table INFRALog
 // there, puts triggers writing to it on every table of that database, removes them, and drops INFRALog.
-// Its backup (Kopia bazy), with a time column as the Dormenex table UMOWY has, is restored from its file.
+// Its backup (Kopia bazy), with a time column as the Dormenex table UMOWY has and with a table's trigger, is restored
+// from its file.
 // The check of invoice positions against the warehouse documents (btnFAWZ, FrmFaPozWZ) reads the
 // warehouse database named by the parameter EMATSQL (FAParGlob), here the foreign database with its table
 // TRAN. The import of persons from DBF tables (btnDobroFiz) reads the tables PESEL and KOP of the database
@@ -62,12 +63,9 @@ namespace Infra.Testy.Jednostkowe
 			}
 		}
 
-		[Fact]
-		public void KopiaObcejBazyOdtwarzaGodzine()
+		/// <summary>Kopia bazy (FrmBackup) i Odtwórz bazę z kopii na obcej bazie, po kopii tabela testu opróżniona.</summary>
+		void KopiaIOdtworzenie()
 		{
-			// Kopia bazy (FrmBackup) i Odtwórz bazę z kopii na obcej bazie; kolumna time jak UMOWY.POCZPRACY.
-			obca.PolBezW("alter table " + tabela + " add Godz time null");
-			obca.PolBezW("insert into " + tabela + " (Id, Nazwa, Godz) values (1, 'kopia', '07:30')");
 			string katalog = Path.Combine(Path.GetTempPath(), "p002_kopia" + tabela), plik = Path.Combine(katalog, "obca.bak");
 			Directory.CreateDirectory(katalog);
 			try
@@ -94,9 +92,28 @@ namespace Infra.Testy.Jednostkowe
 						OknoGenerSQL.Nacisnij(f, "Open");
 						return true;
 					});
-				Assert.Equal("kopia 07:30:00", obca.PolDajStr("select concat(Nazwa, ' ', Godz) from " + tabela));
 			}
 			finally { Directory.Delete(katalog, true); }
+		}
+
+		[Fact]
+		public void KopiaObcejBazyOdtwarzaGodzine()
+		{
+			// Kolumna time jak UMOWY.POCZPRACY.
+			obca.PolBezW("alter table " + tabela + " add Godz time null");
+			obca.PolBezW("insert into " + tabela + " (Id, Nazwa, Godz) values (1, 'kopia', '07:30')");
+			KopiaIOdtworzenie();
+			Assert.Equal("kopia 07:30:00", obca.PolDajStr("select concat(Nazwa, ' ', Godz) from " + tabela));
+		}
+
+		[Fact]
+		public void KopiaObcejBazyOdtwarzaWyzwalaczeTabeli()
+		{
+			// Wyzwalacz tabeli (jak dziennik zmian GenerSQL albo wyzwalacze usuwania schematu) wraca z kopią.
+			obca.PolBezW("create trigger " + tabela + "_T before insert on " + tabela + " for each row set NEW.Nazwa = upper(NEW.Nazwa)");
+			KopiaIOdtworzenie();
+			obca.PolBezW("insert into " + tabela + " (Id, Nazwa) values (2, 'po kopii')");
+			Assert.Equal("PO KOPII", obca.PolDajStr("select Nazwa from " + tabela + " where Id=2"));
 		}
 
 		[Fact]

@@ -119,6 +119,15 @@ namespace Infra.Testy.Jednostkowe
 			}
 		}
 
+		/// <summary>Dwuklik w ostatnią komórkę pierwszego wiersza danych siatki (kursor nad nią), jak użytkownik.</summary>
+		public static void Dwuklik(C1.Win.C1FlexGrid.C1FlexGrid siatka)
+		{
+			siatka.Row = siatka.Rows.Fixed;
+			System.Drawing.Rectangle k = siatka.GetCellRect(siatka.Row, siatka.Cols.Count - 1, true);
+			Cursor.Position = siatka.PointToScreen(new System.Drawing.Point(k.X + 5, k.Y + 5));
+			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(siatka, new object[] { EventArgs.Empty });
+		}
+
 		public List<string> Lista(string nazwa)
 		{
 			return Pole<CheckedListBox>(nazwa).Items.Cast<object>().Select(o => o.ToString()).ToList();

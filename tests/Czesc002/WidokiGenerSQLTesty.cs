@@ -1,7 +1,8 @@
 // Test of GenerSQL's tab "Widoki" after a technical table was ticked on a tables tab: the views tab
 // hides the technical list, so "Przeglądaj widok" (button5) with one view ticked opens that view
 // (it counted the hidden ticks and answered "Należy zaznaczyć 1. i tylko 1. tabelę"). The test
-// makes its own view and drops it. Windows need a display (DISPLAY, Xvfb).
+// makes its own view and drops it. The filter box above the lists narrows the list of views there (it put the
+// tables in its place). Windows need a display (DISPLAY, Xvfb).
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -42,6 +43,20 @@ namespace Infra.Testy.Jednostkowe
 				});
 			}
 			Assert.Equal("6 g", wiersze);
+		}
+
+		[Fact]
+		public void FiltrNaZakladceWidokowZawezaListeWidokow()
+		{
+			baza.PolBezW("create view " + widok + " as (select 6 as Jeden)");
+			using (OknoGenerSQL gs = new OknoGenerSQL())
+			{
+				TabControl tc = gs.Pole<TabControl>("tabControl");
+				tc.SelectedTab = tc.TabPages["widoki"];
+				Application.DoEvents();
+				gs.Pole<TextBox>("filtr").Text = widok.Substring(1);
+				Assert.Equal(new[] { widok.ToLower() }, gs.Lista("tabeleCheck").Select(w => w.Trim().ToLower()));
+			}
 		}
 	}
 }

@@ -670,7 +670,7 @@ namespace Infra.Narzedzia
         }
 
         /// <summary>
-        /// Kopia bazy do pliku skryptu SQL: polecenia CREATE tabel i widoków oraz INSERT ich danych.
+        /// Kopia bazy do pliku skryptu SQL: polecenia CREATE tabel, ich wyzwalaczy i widoków oraz INSERT ich danych.
         /// </summary>
         /// <param name="nazwaBazy">Nazwa bazy (musi być bazą połączenia).</param>
         /// <param name="plik">Plik kopii.</param>
@@ -695,6 +695,11 @@ namespace Infra.Narzedzia
                     foreach (DataRow r in dane.Rows)
                         w.WriteLine("insert into " + Id(tabela) + " (" + string.Join(", ", dane.Columns.Cast<DataColumn>().Select(c => Id(c.ColumnName)))
                             + ") values (" + string.Join(", ", dane.Columns.Cast<DataColumn>().Select(c => Literal(r[c]))) + ");");
+                    // Wyzwalacze tabeli (drop table usuwa je z tabelą), po jej danych.
+                    foreach (DataRow t in Dt("select TRIGGER_NAME, ACTION_TIMING, EVENT_MANIPULATION, ACTION_STATEMENT from information_schema.TRIGGERS"
+                        + " where TRIGGER_SCHEMA=DATABASE() and EVENT_OBJECT_TABLE=@0 order by ACTION_ORDER", P(tabela)).Rows)
+                        w.WriteLine("create trigger " + Id(S(t, "TRIGGER_NAME")) + " " + S(t, "ACTION_TIMING") + " " + S(t, "EVENT_MANIPULATION") + " on " + Id(tabela)
+                            + " for each row " + S(t, "ACTION_STATEMENT").Replace("\r", " ").Replace("\n", " ") + ";");
                 }
                 foreach (string widok in DajNazwyWidokow())
                 {

@@ -7,9 +7,9 @@
 // save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl. The VAT read (btnVAT) lists and
 // reads the folder at once; the absences check (btnAga) writes to BrakiZAS.XML the sickness absences of
 // ABSENCJE that have no absence or benefit row; the VAT save (btnVAT2) first builds the analytics
-// conversion from WYKANAL in the WykAnal window and keeps it as KONWRDANALSYSLOW.XML (it is enabled once a
-// DEKVAT file with rows has been read), then writes the purchase registers RVATTZ* with their headers as
-// accounting documents (FKDokNag, FKDokVat, FKDokPoz) in the chosen period.
+// conversion from WYKANAL in the WykAnal window (a double click in its grid edits, only OK accepts it) and keeps it
+// as KONWRDANALSYSLOW.XML (it is enabled once a DEKVAT file with rows has been read), then writes the purchase
+// registers RVATTZ* with their headers as accounting documents (FKDokNag, FKDokVat, FKDokPoz) in the chosen period.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -115,6 +115,9 @@ namespace Infra.Testy.Jednostkowe
 				.Select(p => p.GetValue(f)).OfType<System.ComponentModel.BackgroundWorker>().Any(w => w.IsBusy);
 		}
 
+		/// <summary>Co test robi w oknie konwersji analityk (WykAnal), zanim naciśnie w nim OK.</summary>
+		Action<WykAnal> przyKonwersji;
+
 		/// <summary>Otwiera import przyciskiem okna GenerSQL, wczytuje pliki folderu i zapisuje je przyciskiem zapisu.</summary>
 		void Importuj(string zapisz) { Importuj("wykazPlikow", 1, zapisz); }
 
@@ -128,7 +131,7 @@ namespace Infra.Testy.Jednostkowe
 				gs.Klik("importMagic", f =>
 				{
 					if (f is OperPobrania) { K(f, "txtOperator").Text = "TESTMAGIC"; ((Button)K(f, "btnOK")).PerformClick(); return true; }
-					if (f is WykAnal) { ((Button)K(f, "buttonOK")).PerformClick(); return true; }
+					if (f is WykAnal) { przyKonwersji?.Invoke((WykAnal)f); ((Button)K(f, "buttonOK")).PerformClick(); return true; }
 					if (f is FrmXOkresy) { K(f, "txtOkres").Text = okresO.ToString(); ((Button)K(f, "btnOk")).PerformClick(); return true; }
 					if (!(f is ImportMagic)) return OknoGenerSQL.Nacisnij(f, "Yes", "OK");
 					// The import's steps wait for its lists and its background save, so they go by a timer.
@@ -212,8 +215,8 @@ namespace Infra.Testy.Jednostkowe
 			return string.Join(";", Enumerable.Range(1, ile).Select(i => (pola.ContainsKey(i) ? pola[i] : "").PadRight(10)));
 		}
 
-		[Fact]
-		public void ZapisVATDopisujeDokumentZakupuPoKonwersjiAnalityk()
+		/// <summary>Pliki Magic zapisu VAT: analityka (WYKANAL), rejestr, faktura zakupu z pozycją i jej zapis VAT.</summary>
+		void PlikiVAT()
 		{
 			baza.PolBezW("insert into XNagObEw values (@0, 'A', 'A', 0, 'Analityka testowa', '', '', 'A', 3, 3, 0, '', '', '', 0, 0, '', 'NFK', 0, '', now(), '', 'TESTMAGIC', now(), 'A', 0)", "K" + anal, DbType.AnsiString, 4);
 			File.WriteAllLines(Path.Combine(folder, "WYKANAL.txt"), new[] { anal.PadRight(3) + ";" + "Analityka testowa".PadRight(20) + "; ;K" });
@@ -227,6 +230,12 @@ namespace Infra.Testy.Jednostkowe
 				{ 4, "2020" }, { 5, "3" }, { 6, "23" }, { 7, "100" }, { 8, "23" }, { 9, "0" } }) });
 			File.WriteAllLines(Path.Combine(folder, "DEKVAT.txt"), new[] { Pola(21, new Dictionary<int, string> { { 1, "D1" }, { 3, "10/03/2020" },
 				{ 4, "12/03/2020" }, { 5, "3" }, { 6, "2020" }, { 7, rej1 }, { 8, rej1 }, { 21, "P1" } }) });
+		}
+
+		[Fact]
+		public void ZapisVATDopisujeDokumentZakupuPoKonwersjiAnalityk()
+		{
+			PlikiVAT();
 			Importuj("btnVAT", 5, "btnVAT2");
 
 			// The conversion: kind K is a contractor analytics (W) in the dictionary K plus the symbol.
@@ -240,6 +249,21 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("POBR|FV/1/2020|K" + anal + "|0000123|Z|14|P1", wiersz("select SyDokumentu, DokNr, SySlow, Analityka, RozrachTran, DokIloscDniZapl, NrPary from FKDokNag"));
 			Assert.Equal("2020|3|" + rej1 + "|True", wiersz("select RokVatNaliczony, MiesiacVatNaliczony, SyRejestru, ObrotKrajowy from FKDokVat"));
 			Assert.Equal("123.00|10Z(P)|100|123.00", wiersz("select KwotaPozBrutto, PozEwVat, ProcentR, KwotaPozBruttoR from FKDokPoz"));
+		}
+
+		[Fact]
+		public void DwuklikKomorkiKonwersjiAnalitykNieZatwierdzaOkna()
+		{
+			// Dwuklik w komórkę okna konwersji (kursor nad nią) zaczyna jej edycję; okno zatwierdza dopiero OK, po sprawdzeniu słowników.
+			PlikiVAT();
+			DialogResult poDwukliku = DialogResult.Abort;
+			przyKonwersji = f =>
+			{
+				OknoGenerSQL.Dwuklik((C1.Win.C1FlexGrid.C1FlexGrid)K(f, "infraFlexGridWykanal"));
+				poDwukliku = f.DialogResult;
+			};
+			Importuj("btnVAT", 5, "btnVAT2");
+			Assert.Equal(DialogResult.None, poDwukliku);
 		}
 	}
 }

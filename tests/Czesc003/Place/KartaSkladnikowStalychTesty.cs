@@ -38,6 +38,27 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void KartaDopisujeSkladnikStalyWybranejUmowy()
 		{
+			string[] stale = DopiszT9KWKarcie();
+			Assert.Empty(Application.OpenForms.OfType<FrmPlaStale>());
+			Assert.Matches(@"^T732 T9K 1234[.,]50$", Assert.Single(stale));
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPStaleSkladniki where KodSkladnika='T9K'"));
+		}
+
+		[Fact]
+		public void KartaDopisujeSkladnikDoUmowyTypuZWarunkowPoczatkowych()
+		{
+			// Osoba ma też umowę zlecenia rozpoczętą później: warunki początkowe "Umowy o pracę" / "Podstawowe" -
+			// składnik stały trafia do umowy o pracę T732, nie do zlecenia (domyślnej umowy kontekstu).
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('2', 900732, 'T732Z', 'P', 'UZ', '2030-03-01')");
+			string[] stale = DopiszT9KWKarcie();
+			Assert.Matches(@"^T732 T9K 1234[.,]50$", Assert.Single(stale));
+			Assert.Equal("1 T732", baza.PolDajStr("select concat(TypUmowy, ' ', NrUmowy) from KPStaleSkladniki where NrEwid=900732"));
+		}
+
+		/// <summary>Karta osoby 900732 z warunkami początkowymi domyślnymi (umowy o pracę, podstawowe): Dopisz T9K 1234,50 od 2030-02-01;
+		/// daje wiersze karty po dopisaniu (numer umowy, kod, wartość).</summary>
+		private string[] DopiszT9KWKarcie()
+		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
 			t.Columns.Add("Given");
@@ -93,9 +114,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Application.DoEvents();
-			Assert.Empty(Application.OpenForms.OfType<FrmPlaStale>());
-			Assert.Matches(@"^T732 T9K 1234[.,]50$", Assert.Single(stale));
-			Assert.Equal(1, baza.PolDajInt("select count(*) from KPStaleSkladniki where KodSkladnika='T9K'"));
+			return stale;
 		}
 
 		[Fact]

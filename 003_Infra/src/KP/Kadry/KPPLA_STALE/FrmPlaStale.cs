@@ -1,6 +1,6 @@
 // Kartoteka składników stałych osoby (wołana z FrmWyborOsobKPPLA; brakowało w częściach): okno danych w kontekście
-// wybranych osób - składniki stałe wybranej umowy osoby (CntrlKPPla.DajDaneKPPlaStale), ograniczone do składnika
-// z warunków początkowych.
+// wybranych osób - składniki stałe umowy osoby typu i grupy z warunków początkowych (CntrlKPPla.DajDaneKPPlaStale),
+// ograniczone do składnika z tych warunków.
 using System.Data;
 using System.Windows.Forms;
 using Infra.KP.Kadry.KPPLA;
@@ -64,7 +64,7 @@ namespace Infra.KP.Kadry.KPPLA_STALE
         /// a dla wiersza - zmiana jego daty od i wartości (CntrlKPPla.ZmienKPStaleSkladniki).</summary>
         private void Dopisz(DSPlaStale.KPStaleSkladnikiRow wiersz)
         {
-            UmowaIdentyfikator umowa = zf.WybranaUmowaId;
+            UmowaIdentyfikator umowa = Umowa();
             if (umowa == null) return;
             using (Form f = new Form { Text = "Składnik stały", ClientSize = new System.Drawing.Size(300, 120), FormBorderStyle = FormBorderStyle.FixedDialog,
                 StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false })
@@ -120,6 +120,13 @@ namespace Infra.KP.Kadry.KPPLA_STALE
             }
         }
 
+        /// <summary>Umowa wybranej osoby typu i grupy z warunków początkowych (KPKUPiC.DajDomyslnaUmowe); brak - null.</summary>
+        private UmowaIdentyfikator Umowa()
+        {
+            KrotkieDaneUmowy k = zf.WybranaOsoba == null ? null : Infra.KP.Dziedzinowa.KPKUPiC.DajDomyslnaUmowe(zf.WybranaOsoba.NrEwid, TypUmowy, GrupaUmow, null);
+            return k == null ? null : k.DajIdentyfikator();
+        }
+
         public override void ZmianaOsoby() { base.ZmianaOsoby(); Wczytaj(); }
 
         public override void ZmianaUmowy() { Wczytaj(); }
@@ -133,7 +140,7 @@ namespace Infra.KP.Kadry.KPPLA_STALE
         public void Wczytaj()
         {
             ds.KPStaleSkladniki.Clear();
-            UmowaIdentyfikator umowa = zf.WybranaUmowaId;
+            UmowaIdentyfikator umowa = Umowa();
             if (umowa != null)
                 cntrl.DajDaneKPPlaStale(umowa, string.IsNullOrEmpty(WybranySkladnik) ? null : WybranySkladnik, ds);
             grid.DataSource = ds.KPStaleSkladniki;
