@@ -22,6 +22,8 @@ namespace Infra.Formy
 			new Dictionary<Form, List<IKontrolkaDoWalidacji>>();
 
 		private bool supressKeyEvents = false;
+		// Esc wciśnięty w tym oknie: puszczenie Esc zamkniętego nim dialogu trafia do okna pod nim i go nie zamyka.
+		private bool escWcisniety = false;
 		private Form rozszerzonaForma = null;
 
 		public InfraFormExtender()
@@ -264,6 +266,7 @@ namespace Infra.Formy
 		{
 			if (supressKeyEvents || e.Handled) return;
 			Form form = (Form)sender;
+			if (e.KeyCode == Keys.Escape) escWcisniety = true;
 			if (e.KeyCode == Keys.Enter && !e.Control && !e.Alt && CzyEnterPrzechodzi(form.ActiveControl))
 			{
 				e.Handled = true;
@@ -276,8 +279,9 @@ namespace Infra.Formy
 		{
 			if (supressKeyEvents || e.Handled) return;
 			Form form = (Form)sender;
-			if (e.KeyCode == Keys.Escape && !e.Control && !e.Alt)
+			if (e.KeyCode == Keys.Escape && !e.Control && !e.Alt && escWcisniety)
 			{
+				escWcisniety = false;
 				e.Handled = true;
 				IButtonControl anuluj = form.CancelButton;
 				if (anuluj != null)

@@ -1,5 +1,6 @@
 // Test zadania "Zestawy dokumentów do umowy" części 003 (CntrlKPZDokU.PokazZestawyDokumentow): menu programu
-// otwiera okno (prawo KP-DOK-DEF), które czyta rodzaje umów typu z bazy. Wiersze własne testu: rodzaj umowy
+// otwiera okno (prawo KP-DOK-DEF), które czyta rodzaje umów typu z bazy, zapisuje dokument wpisany w wierszu nowym,
+// zmianę zapisanego dokumentu i zestaw systemu "(nieokreślone)". Wiersze własne testu: rodzaj umowy
 // 'T9Z9'. Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -157,6 +158,80 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Null(blad);
 			Assert.Empty(komunikaty);
 			Assert.Equal(1, wierszeNowe);
+		}
+
+		[Fact]
+		public void ZmianaSymboluZapisanegoDokumentuZapisujeSie()
+		{
+			// Zapisany dokument zestawu: symbol wzorca zmieniony w jego wierszu, kursor dalej w tym wierszu, Zapisz.
+			baza.PolBezW("insert into KPZDokU (TypUmowy, KodUmowy, SysWynagr, TypDok, SymbolDok) values ('1', 'T9Z9', 'T9S9', 'U', 'TW1')");
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
+			menu.Inicjuj();
+			List<string> komunikaty = new List<string>();
+			string pokazany = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
+				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
+				zegar.Stop();
+				listy[1].SelectedValue = "T9Z9";
+				listy[2].SelectedValue = "T9S9";
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				siatka.CurrentCell = siatka.Rows[0].Cells[1];
+				siatka.BeginEdit(true);
+				siatka.EditingControl.Text = "TW2";
+				siatka.NotifyCurrentCellDirty(true);
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+				pokazany = Convert.ToString(siatka.Rows[0].Cells[1].FormattedValue);
+				okno.Close();
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
+				finally { zegar.Dispose(); }
+			Assert.Empty(komunikaty);
+			Assert.Equal("TW2", pokazany);
+			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok from KPZDokU where KodUmowy='T9Z9'");
+			Assert.Equal(new[] { "U/TW2" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1]).ToArray());
+		}
+
+		[Fact]
+		public void ZestawBezSystemuWynagradzaniaZapisujeSie()
+		{
+			// System "(nieokreślone)" (umowy bez systemu wynagradzania, np. cywilnoprawne): dokument wpisany w wierszu nowym i Zapisz.
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
+			menu.Inicjuj();
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
+				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
+				zegar.Stop();
+				listy[1].SelectedValue = "T9Z9";
+				listy[2].SelectedIndex = listy[2].Items.OfType<DataRowView>().ToList().FindIndex(r => Convert.ToString(r["NazwaSkr"]) == "(nieokreślone)");
+				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+				int nowy = siatka.NewRowIndex;
+				siatka.CurrentCell = siatka.Rows[nowy].Cells[1];
+				siatka.BeginEdit(true);
+				siatka.EditingControl.Text = "TW3";
+				siatka.NotifyCurrentCellDirty(true);
+				siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
+				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+				okno.Close();
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
+				finally { zegar.Dispose(); }
+			Assert.Empty(komunikaty);
+			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok, SysWynagr from KPZDokU where KodUmowy='T9Z9'");
+			Assert.Equal(new[] { "U/TW3/" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1] + "/" + Convert.ToString(r[2]).Trim()).ToArray());
 		}
 	}
 }

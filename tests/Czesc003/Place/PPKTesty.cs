@@ -222,6 +222,27 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void PuszczenieEscZamknietegoDialoguNieZamykaOkna()
+		{
+			// Dialog okna zamyka się przy wciśnięciu Esc, jego puszczenie trafia już do okna uczestników: ono zostaje; Esc wciśnięty w nim je zamyka.
+			baza.PolBezW("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testowa', '2031-01-01', 1)", id, DbType.AnsiString, id.Length);
+			bool poPuszczeniu = false, poEsc = true; // okno otwarte (modalne: bez wyniku dialogu)
+			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+			{
+				Action<string> klawisz = n => typeof(Control).GetMethod(n, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(okno, new object[] { new KeyEventArgs(Keys.Escape) });
+				klawisz("OnKeyUp");
+				Application.DoEvents();
+				poPuszczeniu = okno.Visible && okno.DialogResult == DialogResult.None;
+				klawisz("OnKeyDown");
+				klawisz("OnKeyUp");
+				Application.DoEvents();
+				poEsc = okno.Visible && okno.DialogResult == DialogResult.None;
+			});
+			Assert.True(poPuszczeniu);
+			Assert.False(poEsc);
+		}
+
+		[Fact]
 		public void EksportZdarzenPokazujeNaglowkiKolumn()
 		{
 			// Uczestnicy PPK → Import / Eksport → Eksport zdarzeń do pliku…: niezgłoszona rejestracja z podpisanymi kolumnami.

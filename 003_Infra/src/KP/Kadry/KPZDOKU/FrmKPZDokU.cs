@@ -174,7 +174,8 @@ namespace Infra.KP.Kadry.KPZDOKU
         {
             TypUmowy = Convert.ToString(comboTypUmowy.SelectedValue);
             RodzajUmowy = Convert.ToString(comboRodzajUmowy.SelectedValue);
-            SysWynagr = Convert.ToString(comboSysWynagr.SelectedValue).Trim();
+            // "(nieokreślone)" ma kod " " (umowy bez systemu wynagradzania): to klucz zestawu, nie brak wyboru.
+            SysWynagr = Convert.ToString(comboSysWynagr.SelectedValue);
             // Edycja otwarta w siatce (wiersz nowy) kończy się przed odczytem zestawu innego klucza.
             grid.EndEdit();
             cntrl.GetDataGrid(ds, TypUmowy, SysWynagr, RodzajUmowy);
@@ -214,6 +215,8 @@ namespace Infra.KP.Kadry.KPZDOKU
             try
             {
                 grid.EndEdit();
+                // Wiersz zapisany, w którym stoi kursor, kończy edycję: dopiero wtedy jego zmiana jest zmianą wiersza tabeli.
+                foreach (DataRow r in ds.KPZDokU.Rows) if (r.HasVersion(DataRowVersion.Proposed)) r.EndEdit();
                 foreach (DataRow r in ds.KPZDokU.Rows)
                 {
                     if (r.RowState == DataRowState.Deleted || r.RowState == DataRowState.Modified)
