@@ -81,6 +81,14 @@ namespace Infra.XInfra
 			return c;
 		}
 
+		protected override void OnLoad(EventArgs e)
+		{
+			// OK / Anuluj, added first, come after the fields: the window opens in its first field, not on OK
+			btnOk.TabIndex = this.Controls.Count;
+			btnAnuluj.TabIndex = this.Controls.Count + 1;
+			base.OnLoad(e);
+		}
+
 		private void Rozmiesc()
 		{
 			btnOk.SetBounds(330, top + 5, 75, 23);

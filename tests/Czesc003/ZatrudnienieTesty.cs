@@ -98,6 +98,14 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void KopiowanyWpisPoprzedniejUmowyJestSprzedJejPoczatku()
+		{
+			// "Kopiuj z poprzedniej umowy" dla umowy T/2: ostatni zapis U/A przed jej początkiem - aneks umowy T/1, nie własny zapis T/2.
+			KPKHP poprzedni = KPKHP.DajObiektOstatniPrzedDataDla_PodstDodat_NrEwid_TylkoUA(900311, 'P', new DateTime(2024, 7, 1));
+			Assert.Equal("T/1 2024-03-01", poprzedni.nrUmowy + " " + poprzedni.dataZmiany.ToString("yyyy-MM-dd"));
+		}
+
+		[Fact]
 		public void UmowyOplacajaceSkladkiEmerytalneWgOstatniejZmianyZasad()
 		{
 			CntrlZatrudnienie cntrl = new CntrlZatrudnienie(null);

@@ -1,7 +1,7 @@
 // Test zadania "Słownik miejsc powstawania kosztów" (Infra.XInfra.CostCenterController.PokazSlownik):
 // start programu (MenuProgramu) uruchamia zadanie, okno DictionaryForm pokazuje miejsca powstawania
 // kosztów (XMPK) bieżącego okresu firmy, a innego okresu nie. Test używa własnych okresów i danych,
-// usuwa je na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb).
+// usuwa je na końcu; okno dopisania otwiera się z kursorem w polu Symbol. Okno potrzebuje ekranu (DISPLAY, Xvfb).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
+using Infra.Formy;
 using Infra.Start;
 using Infra.XInfra;
 using Xunit;
@@ -70,6 +71,43 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegar.Dispose(); CntrlXOkresy.UstawOkresUzytkownika(poprzedni); }
 
 			Assert.Equal(new[] { "TM1/Miejsce 1" }, wiersze.ToArray());
+		}
+
+		[Fact]
+		public void DopisanieOtwieraSieZKursoremWPoluSymbolu()
+		{
+			// Okno dopisania ma kursor w polu Symbol: wpisywany tekst trafia do pola, nie na przyciski
+			// (litera "A" na przycisku to skrót Anuluj i zamykała okno).
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CostCenterController) && p.Opis == "Słownik miejsc powstawania kosztów");
+			XOkresy poprzedni = CntrlXOkresy.okresFirmy;
+			XOkresy okres = new XOkresy();
+			okres.okresO = OkresTestu;
+			CntrlXOkresy.UstawOkresUzytkownika(okres);
+			string aktywne = null;
+			bool klik = false;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				DictionaryEditForm dm = Application.OpenForms.OfType<DictionaryEditForm>().FirstOrDefault(f => f.Visible);
+				if (dm != null)
+				{
+					TextBox symbol = dm.Controls.OfType<TextBox>().OrderBy(t => t.Top).First();
+					aktywne = dm.ActiveControl == symbol ? "Symbol" : Convert.ToString(dm.ActiveControl == null ? null : dm.ActiveControl.Text);
+					dm.Close();
+					return;
+				}
+				DictionaryForm okno = Application.OpenForms.OfType<DictionaryForm>().FirstOrDefault();
+				if (okno == null || !okno.Visible) return;
+				if (klik) { if (aktywne != null) { zegar.Stop(); okno.Close(); } return; }
+				klik = true;
+				okno.BeginInvoke(new Action(okno.Controls.OfType<InfraForm4Buttons>().Single().Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "&Dopisz").PerformClick));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); }
+			finally { zegar.Dispose(); CntrlXOkresy.UstawOkresUzytkownika(poprzedni); }
+
+			Assert.Equal("Symbol", aktywne);
 		}
 	}
 }

@@ -1553,8 +1553,8 @@ namespace C1.Win.C1FlexGrid
 				if (cols.Fixed > 0 && cols[0].Width > 0) dgv.RowHeadersWidth = Math.Max(cols[0].Width, 4);
 				if (rows.Fixed > 0 && rows[0].Height > 0) dgv.ColumnHeadersHeight = Math.Max(rows[0].Height, 4);
 				else if (rows.Fixed > 0) dgv.ColumnHeadersHeight = Math.Max(rows.DefaultSize + 2, 4);
-				// Mono draws no text in a DataGridView row lower than the font's height + 5.
-				dgv.RowTemplate.Height = Math.Max(rows.DefaultSize, Font.Height + 5);
+				// Mono draws no text in a DataGridView row lower than the font's height + 5, and cuts off "_" below + 6.
+				dgv.RowTemplate.Height = Math.Max(rows.DefaultSize, Font.Height + 6);
 				mapaWierszy.Clear();
 				bool ukryte = false;
 				int poziomZwiniecia = int.MaxValue;

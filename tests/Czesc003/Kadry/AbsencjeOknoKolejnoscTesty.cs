@@ -1,5 +1,5 @@
 // Test okna absencji części 003 (przycisk "Absencje" okna wyboru osób karty pracy z menu programu): po dialogu zmiany
-// absencji zamkniętym przez OK (i po pytaniu o usunięcie) okno absencji daje się aktywować nad oknem wyboru osób, z którego je otwarto (pod Mono
+// absencji zamkniętym przez OK (i po pytaniu o usunięcie, i po słowniku symboli absencji) okno absencji daje się aktywować nad oknem wyboru osób, z którego je otwarto (pod Mono
 // chowało się pod nim). Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
@@ -120,6 +120,36 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.True(zapytano);
 			Assert.True(nadOknemWyboru, "okno absencji po pytaniu nie daje się aktywować nad oknem wyboru");
+		}
+
+		[Fact]
+		public void PoSlownikuSymboliOknoAbsencjiZostajeNadOknemWyboru()
+		{
+			// Przycisk obok "Symbol absencji", słownik symboli zamknięty: po nim okno absencji daje się aktywować nad oknem wyboru.
+			string slownik = null;
+			bool nadOknemWyboru = false;
+			Przycisk(f =>
+			{
+				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Control symbol = (Control)typeof(KPEKP_ABSENC).GetField("absencjaProstySlownik", bf).GetValue(f);
+				Timer z = new Timer { Interval = 300 };
+				z.Tick += (s, e) =>
+				{
+					Form d = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && o.Modal && o != f && !(o is OknoWyborOsobKPEKP));
+					if (d == null) return;
+					slownik = d.Text;
+					d.Close();
+				};
+				z.Start();
+				symbol.Controls.OfType<Button>().Single().PerformClick();
+				z.Dispose();
+				var kontekst = typeof(Form).GetField("context", bf);
+				nadOknemWyboru = kontekst.GetValue(f) != kontekst.GetValue(Application.OpenForms.OfType<OknoWyborOsobKPEKP>().Single());
+				f.Close();
+				return true;
+			});
+			Assert.NotNull(slownik);
+			Assert.True(nadOknemWyboru, "okno absencji po słowniku symboli nie daje się aktywować nad oknem wyboru");
 		}
 
 		[Fact]

@@ -13,6 +13,7 @@
 // Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów;
 // umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów; bez umowy o pracę okno okresów prosi o wybór umowy.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
+// Okno okresu ubezpieczenia pokazuje zasady opłacania składek tytułu i daty początku wpisanych w nim (nie proponowanych).
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -697,6 +698,102 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Nr umowy", "Podst./dod.", "Tytuł ubezpieczenia", "Okres od", "Okres do" }, naglowki.Take(5));
 			Assert.Equal(new[] { "Składka", "Nazwa składki", "Płatnik", "Obowiązek płatnika", "Ubezpieczony", "Obowiązek ubezpieczonego", "Data zmiany" }, skladki);
 			Assert.Equal(1, strony);
+		}
+
+		[Fact]
+		public void OknoOkresuUbezpieczeniaPokazujeZasadyTytuluWpisanegoZamiastProponowanego()
+		{
+			// Dopisz podstawowy: okno okresu proponuje tytuł 011000 i pokazuje jego zasady (status P); użytkownik wpisuje
+			// tytuł testu i opuszcza pole: siatka pokazuje zasady wpisanego tytułu (OE: płatnik D, ubezpieczony N).
+			string tytul = "Y" + nrEwid % 100000;
+			bool zasadaTestu = baza.PolDajInt("select count(*) from KPSlSklZUS where KodUbZUS='011000' and StatusUb='P'") == 0;
+			if (zasadaTestu) baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('011000', 'P', 'OE', '1999-01-01', 'O', 'O')");
+			baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values (@0, 'Tytul testu')", tytul, DbType.AnsiString, tytul.Length);
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '1999-01-01', 'D', 'N')", tytul, DbType.AnsiString, tytul.Length);
+			string[] przed = null, po = null;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+					c.WywolanieKPZUS_OKUB(okno);
+					FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+					try { Pole<Button>(okresy, "buttonDopiszP").PerformClick(); }
+					finally { okresy.Close(); }
+				}, f =>
+				{
+					if (!(f is FrmKPZUS_OKUB_Dopisz)) return false;
+					Control siatka = Pole<Control>(f, "infraFlexGridRob");
+					przed = Ekran.Wiersze(siatka);
+					// Tytuł wpisany w pole i pole opuszczone (walidacja pola przy wyjściu z niego).
+					Infra.Formy.ProstySlownikKontrolka pole = Pole<Infra.Formy.ProstySlownikKontrolka>(f, "pskTytulUbezpieczenia");
+					pole.Text = tytul;
+					pole._IsOk();
+					po = Ekran.Wiersze(siatka);
+					Kliknij(f, "btnAnuluj");
+					return true;
+				});
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
+				baza.PolBezW("delete from KPSlSklZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
+				if (zasadaTestu) baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='011000' and StatusUb='P' and TypSkladki='OE' and DataZmiany='1999-01-01'");
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Contains(przed, w => w.StartsWith("OE|") && w.Contains("|O|Obowiązkowe|O|Obowiązkowe|"));
+			Assert.Equal("OE|D|Dobrowolne|N|Nie", po.Where(w => w.StartsWith("OE|")).Select(w => string.Join("|", w.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 5)))).Single());
+		}
+
+		[Fact]
+		public void OknoOkresuUbezpieczeniaPokazujeZasadyObowiazujaceOdWpisanejDaty()
+		{
+			// Dopisz podstawowy, tytuł testu wpisany (zasada OE od 1999: O/O, od 01.02.2024: D/N), potem początek okresu
+			// 01.03.2024 wpisany i pole opuszczone: siatka pokazuje zasadę obowiązującą od tej daty.
+			string tytul = "Y" + nrEwid % 100000;
+			baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values (@0, 'Tytul testu')", tytul, DbType.AnsiString, tytul.Length);
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '1999-01-01', 'O', 'O'), (@0, 'P', 'OE', '2024-02-01', 'D', 'N')",
+				tytul, DbType.AnsiString, tytul.Length);
+			string[] przed = null, po = null;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+					c.WywolanieKPZUS_OKUB(okno);
+					FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+					try { Pole<Button>(okresy, "buttonDopiszP").PerformClick(); }
+					finally { okresy.Close(); }
+				}, f =>
+				{
+					if (!(f is FrmKPZUS_OKUB_Dopisz)) return false;
+					Control siatka = Pole<Control>(f, "infraFlexGridRob");
+					// Tytuł, potem data wpisane w pola i pola opuszczone (walidacja pola przy wyjściu z niego).
+					Infra.Formy.ProstySlownikKontrolka pole = Pole<Infra.Formy.ProstySlownikKontrolka>(f, "pskTytulUbezpieczenia");
+					pole.Text = tytul;
+					pole._IsOk();
+					przed = Ekran.Wiersze(siatka);
+					Infra.Formy.InfraDateEdit od = Pole<Infra.Formy.InfraDateEdit>(f, "ideDataUbezpieczeniaOd");
+					od.Value = new DateTime(2024, 3, 1);
+					od._IsOk();
+					po = Ekran.Wiersze(siatka);
+					Kliknij(f, "btnAnuluj");
+					return true;
+				});
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
+				baza.PolBezW("delete from KPSlSklZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Func<string[], string> oe = w => w.Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))).Single();
+			Assert.Equal("OE|O|Obowiązkowe|O|Obowiązkowe|01.01.1999", oe(przed));
+			Assert.Equal("OE|D|Dobrowolne|N|Nie|01.02.2024", oe(po));
 		}
 
 		[Fact]

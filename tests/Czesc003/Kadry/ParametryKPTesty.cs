@@ -56,6 +56,21 @@ namespace Infra.Testy.Jednostkowe
 			return dane == null ? null : dane.Table.Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToString(r["SyParam"]).Trim() == symbol);
 		}
 
+		/// <summary>Ciemne piksele komórki "DIR_PP", jak siatka ją rysuje, w pasie znaku "_" (między szerokością "DIR" i "DIR_").</summary>
+		static int PikselePodkreslenia(DataGridView siatka)
+		{
+			DataGridViewCell k = siatka.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).First(c => Convert.ToString(c.FormattedValue).Trim() == "DIR_PP");
+			System.Drawing.Rectangle r = siatka.GetCellDisplayRectangle(k.ColumnIndex, k.RowIndex, false);
+			using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(siatka.Width, siatka.Height))
+			{
+				siatka.DrawToBitmap(b, new System.Drawing.Rectangle(0, 0, siatka.Width, siatka.Height));
+				Func<int, bool> ciemna = x => Enumerable.Range(r.Top, r.Height - 1).Any(y => b.GetPixel(x, y).GetBrightness() < 0.5f);
+				Func<string, int> szerokosc = t => TextRenderer.MeasureText(t, k.InheritedStyle.Font, System.Drawing.Size.Empty, TextFormatFlags.NoPadding).Width;
+				int x0 = Enumerable.Range(r.Left + 1, r.Width - 2).First(ciemna);
+				return Enumerable.Range(x0 + szerokosc("DIR") + 1, szerokosc("DIR_") - szerokosc("DIR") - 2).Count(ciemna);
+			}
+		}
+
 		[Fact]
 		public void OknoZMenuPokazujeIZapisujeParametrKP()
 		{
@@ -65,6 +80,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Parametry modułu INFRA KADRY-PŁACE", poz.Opis);
 
 			string przeczytana = null, folderZUS = null, kluczCW = null;
+			int podkreslenie = 0;
 			bool zapisano = false;
 			List<Exception> bledy = new List<Exception>();
 			ThreadExceptionEventHandler zbieraj = (s, e) => bledy.Add(e.Exception);
@@ -90,6 +106,7 @@ namespace Infra.Testy.Jednostkowe
 						// Folder plików ZUS (DIR_PP, czytany przez formularze KEDU) jest w oknie w grupie połączenia z programem ZUS.
 						folderZUS = wiersz.Table.Rows.Cast<DataRow>().Where(r => Convert.ToString(r["SyParam"]).Trim() == "DIR_PP").Select(r => Convert.ToString(r["NaGrupy"])).FirstOrDefault();
 						kluczCW = wiersz.Table.Rows.Cast<DataRow>().Where(r => Convert.ToString(r["SyParam"]).Trim() == "GFKZUSCW").Select(r => Convert.ToString(r["NaParam"])).FirstOrDefault();
+						podkreslenie = PikselePodkreslenia(Ekran.Siatka(okno.Controls.Find("dgMain", true).Single()));
 						okno.Controls.Find("dgMain", true).OfType<InfraFlexGrid>().Single().FinishEditing(true);
 						foreach (DataRow r in wiersz.Table.Rows.Cast<DataRow>().Where(r => r != wiersz).ToArray())
 							wiersz.Table.Rows.Remove(r);
@@ -108,6 +125,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("wartość", przeczytana);
 			Assert.Equal("Połączenie z programem ZUS", folderZUS);
 			Assert.Equal("Klucz podstawy składki chorobowej i wypadkowej", kluczCW);
+			Assert.True(podkreslenie > 0, "symbol DIR_PP bez narysowanego znaku _");
 			Assert.Equal("zmienione", baza.PolDajStr("select TekstParam from KPParGlob where OkresO=0 and SyParam=@0", symbol, DbType.AnsiString, symbol.Length));
 		}
 	}

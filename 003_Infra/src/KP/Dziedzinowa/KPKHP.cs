@@ -304,12 +304,12 @@ namespace Infra.KP.Dziedzinowa
         }
 
         /// <summary>
-        /// Ostatni zapis 'U'/'A' do daty włącznie spośród umów o pracę osoby o znaczniku
+        /// Ostatni zapis 'U'/'A' przed datą spośród umów o pracę osoby o znaczniku
         /// podstawowa/dodatkowa. Brak - null.
         /// </summary>
         public static KPKHP DajObiektOstatniPrzedDataDla_PodstDodat_NrEwid_TylkoUA(int nrEwid, char podstDodat, DateTime data)
         {
-            return Pierwszy(baza.PolDajDT_DA("select " + Kolumny + " from KPKHP where NrEwid=@0 AND TypUmowy='1' AND DataZmiany<=@2 AND TypZmiany in ('U','A')"
+            return Pierwszy(baza.PolDajDT_DA("select " + Kolumny + " from KPKHP where NrEwid=@0 AND TypUmowy='1' AND DataZmiany<@2 AND TypZmiany in ('U','A')"
                 + " AND NrUmowy in (select NrUmowy from KPKUPiC where NrEwid=@0 AND TypUmowy='1' AND PodstDodat=@1) order by DataZmiany desc",
                 Razem(Liczba(nrEwid), Znak(podstDodat), Data(data))));
         }

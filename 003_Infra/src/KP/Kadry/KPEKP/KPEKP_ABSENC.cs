@@ -1052,6 +1052,7 @@ namespace Infra.KP.Kadry.KPEKP
                 else
                 {
                     XSlSkPl xs = ctrlXSlSkPl.WywolaniePomocAbsencje(okabs.IdOkresO, absencjaProstySlownik.Wartosc as XSlSkPl, this);
+                    OknaModalne.Przywroc(); // okno absencji (nie okno wyboru pod nim) aktywne po dialogu pod Mono
                     if (xs != null) absencjaProstySlownik.Text = xs.kodSkl;
                 }
             }

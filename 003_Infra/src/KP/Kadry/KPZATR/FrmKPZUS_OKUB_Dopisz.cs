@@ -606,6 +606,8 @@ namespace Infra.KP.Kadry.KPZATR
                            UtworzTabeleRob();
                        }
                    }
+                   else
+                       UtworzTabeleRob();
                }
                else if (this.pskTytulUbezpieczenia.Text != this.kodUbZUS)
                    UtworzTabeleRob();
@@ -653,6 +655,8 @@ namespace Infra.KP.Kadry.KPZATR
                             UtworzTabeleRob();
                         }
                     }
+                    else
+                        UtworzTabeleRob();
                 }
 
                okresod = this.ideDataUbezpieczeniaOd.Value.Date;
