@@ -657,7 +657,7 @@ namespace Infra.XInfra
                 // after the type-based checks.
                 switch (parametryRow.SyParam)
                 {
-                    case "50Jak%VAT":
+                    case "50Jak%Vat":
                         // A DBNull TekstParam throws on access and is reported as the same
                         // invalid-value error.
                         try

@@ -83,9 +83,10 @@ namespace Infra.XInfra
 		}
 
 		/// <summary>Kontrahent o kluczu; brak - null.</summary>
-		/// <summary>Usuwa kontrahenta o kluczu obiektu.</summary>
+		/// <summary>Usuwa kontrahenta o kluczu obiektu z jego adresami do korespondencji.</summary>
 		public bool Usun()
 		{
+			baza.PolBezW("delete from XSlKthKoresp where SySlow=@0 AND SyKth=@1", Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
 			baza.PolBezW("delete from XSlKth where SySlow=@0 AND SyKth=@1", Razem(P(sySlow, DbType.AnsiString), P(syKth, DbType.AnsiString)));
 			return true;
 		}

@@ -4,6 +4,7 @@
 // a kontroler daje powiązanie dla rodzaju godzin. Wiersze własne testu: rodzaje godzin 'T91', 'T92'.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -104,6 +105,34 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Null(lp.KodGodz2ZM);
 			Assert.Equal("PLACE", baza.PolDajStr("select Oper from KPTPowEKPLp where RodzajGodzin='T92'"));
 			Assert.Equal("D2N", new CntrlKPTPowEKPLp(Prawa("KP")).DajKPTPowEKPLp("T93").KodGodz2ZM);
+		}
+
+		[Fact]
+		public void PowtorzonyRodzajGodzinWNowymWierszuDajeKomunikat()
+		{
+			// Rodzaj godzin, który już jest, wpisany w nowym wierszu i Tab: komunikat z powtórzonym kluczem (było: nic, a dalej wpisywany tekst dopisywał się do klucza).
+			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlMenu).Assembly);
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlMenu) && p.Metoda.Name == "PokazSlownik");
+			List<string> komunikaty = new List<string>();
+			int wierszeT91 = 0;
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				ZOknem(() => menu.Wywolaj(poz, null), okno =>
+				{
+					DataGridView dgv = Ekran.Siatka(okno.Controls.OfType<InfraFlexGrid>().Single());
+					dgv.Focus();
+					dgv.CurrentCell = dgv.Rows[dgv.RowCount - 1].Cells[0];
+					Wpisz(dgv, "T91", Keys.Tab);
+					for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k && komunikaty.Count == 0; System.Threading.Thread.Sleep(50)) Application.DoEvents();
+					// Klik w pierwszy wiersz: wiersz z powtórzonym kluczem odrzucony z komunikatem (był błąd nieobsłużony).
+					System.Drawing.Rectangle r = dgv.GetCellDisplayRectangle(1, 0, false);
+					MouseEventArgs mysz = new MouseEventArgs(MouseButtons.Left, 1, r.X + 5, r.Y + r.Height / 2, 0);
+					foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+						typeof(Control).GetMethod(m, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dgv, new object[] { mysz });
+					for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k && komunikaty.Count < 2; System.Threading.Thread.Sleep(50)) Application.DoEvents();
+					wierszeT91 = ((DataTable)okno.Controls.OfType<InfraFlexGrid>().Single().DataSource).Rows.Cast<DataRow>().Count(w => w.RowState != DataRowState.Detached && Convert.ToString(w["RodzajGodzin"]) == "T91");
+				});
+			Assert.Contains(komunikaty, k => k.Contains("T91"));
+			Assert.Equal(1, wierszeT91);
 		}
 	}
 }

@@ -153,6 +153,52 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void FormatStawkiVatInnyNizCLubDNieZapisanyOK()
+		{
+			// "Instaluj parametry testowe" zapisuje parametr jako "50Jak%Vat"; OK z wartością "X" ma odmówić zapisu.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlXParGlob).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Instaluj parametry testowe"), null);
+			List<string> komunikaty = new List<string>();
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				FrmXParGlob okno = Application.OpenForms.OfType<FrmXParGlob>().FirstOrDefault(f => f.Visible);
+				if (okno == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
+				Infra.Formy.InfraFlexGrid siatka = (Infra.Formy.InfraFlexGrid)okno.Controls.Find("dgMain", true)[0];
+				if (krok == 0)
+				{
+					krok++;
+					// Okno pokazuje parametry wszystkich okresów: wiersz okresu testu.
+					int w = Enumerable.Range(siatka.Rows.Fixed, siatka.Rows.Count - siatka.Rows.Fixed).First(r => siatka.Rows[r].DataSource is DataRowView v
+						&& Convert.ToInt32(v["OkresO"]) == OkresTestu && Convert.ToString(v["SyParam"]) == "50Jak%Vat");
+					siatka.StartEditing(w, siatka.Cols["TekstParam"].Index);
+					return;
+				}
+				if (krok == 1)
+				{
+					TextBox pole = (TextBox)siatka.Editor;
+					if (!pole.Visible) return;
+					krok++;
+					pole.SelectAll();
+					pole.SelectedText = "X";
+					okno.BeginInvoke(new Action(((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick));
+					return;
+				}
+				zegar.Stop();
+				okno.Close();
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlXParGlob) && p.Opis == "Parametry VAT"), null); }
+				finally { zegar.Dispose(); }
+			Assert.Contains(komunikaty, k => k.Contains("musi mieć wartość 'C' lub 'D'"));
+			Assert.Equal("C", XParGlob.DajObiekt(OkresTestu, "50Jak%Vat").tekstParam);
+		}
+
+		[Fact]
 		public void ParametryInfraDokZPolaczeniemZeSchematuPrzyjmujaOK()
 		{
 			// Tekst połączenia z bazą dokumentów i grupa, jakie schemat (000_Infra/sql/050_xinfra.sql) daje okresowi firmy: okno

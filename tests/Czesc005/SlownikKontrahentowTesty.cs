@@ -207,6 +207,17 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void UsuniecieKontrahentaUsuwaJegoAdresy()
+		{
+			// Usuń kontrahenta z adresem: nowy kontrahent o tym samym symbolu nie pokazuje w "Adresy" adresu usuniętego.
+			baza.PolBezW("insert into XSlKthKoresp (SySlow, SyKth, NrKol, Domyslny) values ('TKK', 'K1', 1, 1)");
+			XSlKth k1 = new XSlKth();
+			k1.sySlow = "TKK"; k1.syKth = "K1";
+			CntrlXSlKth.DajUchwyt(upr).Usun(k1);
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XSlKthKoresp where SySlow='TKK' and SyKth='K1'"));
+		}
+
+		[Fact]
 		public void KontrahentUzytyWZleceniuMaReferencje()
 		{
 			Assert.False(XSlKth.SprawdzReferencje("TKK", "K1"));

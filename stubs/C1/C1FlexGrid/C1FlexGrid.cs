@@ -78,7 +78,13 @@ namespace C1.Win.C1FlexGrid
 			dgv.SelectionChanged += delegate { if (!wPrzebudowie) OnAfterSelChange(new RangeEventArgs(poprzedniZakres, Selection)); };
 			dgv.ColumnHeaderMouseClick += Dgv_ColumnHeaderMouseClick;
 			dgv.ColumnWidthChanged += Dgv_ColumnWidthChanged;
-			dgv.DataError += delegate (object s, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; };
+			dgv.DataError += delegate (object s, DataGridViewDataErrorEventArgs e)
+			{
+				e.ThrowException = false;
+				// A value that the data refuses (e.g. a repeated key) is not dropped without a word: the grid says why.
+				if ((e.Context & DataGridViewDataErrorContexts.Commit) != 0 && e.Exception is DataException)
+					BeginInvoke((MethodInvoker)delegate { MessageBox.Show(FindForm(), e.Exception.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+			};
 			dgv.CellMouseEnter += delegate { OnMouseHoverCell(EventArgs.Empty); };
 			dgv.Click += delegate { OnClick(EventArgs.Empty); };
 			dgv.DoubleClick += delegate { OnDoubleClick(EventArgs.Empty); };
@@ -1828,6 +1834,11 @@ namespace C1.Win.C1FlexGrid
 				{
 					synchronizacja = true;
 					try { menedzer.Position = poz; }
+					catch (DataException ex)
+					{
+						// A new row that the data refuses (a repeated or empty key) does not end the program: the grid says why and drops it.
+						BeginInvoke((MethodInvoker)delegate { menedzer.CancelCurrentEdit(); MessageBox.Show(FindForm(), ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+					}
 					finally { synchronizacja = false; }
 				}
 			}
