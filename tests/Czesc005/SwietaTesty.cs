@@ -97,6 +97,41 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void EscPrzyRozwinietejLiscieZwijaTylkoListe()
+		{
+			// Dopisz, lista "Rodzaj święta" rozwinięta, Esc (jak pętla komunikatów: filtry, potem okno): lista zwinięta, okno dopisania zostaje.
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlXSwieta).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSwieta) && p.Opis == "Słownik świąt z pełną obsługą");
+			bool? zostalo = null, rozwinieta = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				SlXSwietaDopisz dm = Application.OpenForms.OfType<SlXSwietaDopisz>().FirstOrDefault(f => f.Visible);
+				SlXSwieta okno = Application.OpenForms.OfType<SlXSwieta>().FirstOrDefault(f => f.Visible);
+				if (dm != null && zostalo == null)
+				{
+					ComboBox rodzaj = dm.Controls.Find("rodzajCombo", true).OfType<ComboBox>().Single();
+					rodzaj.Focus();
+					rodzaj.DroppedDown = true;
+					Message m = Message.Create(rodzaj.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+					if (!Application.FilterMessage(ref m)) rodzaj.PreProcessControlMessage(ref m);
+					Application.DoEvents();
+					zostalo = dm.Visible && dm.DialogResult == DialogResult.None;
+					rozwinieta = rodzaj.DroppedDown;
+					dm.Close();
+				}
+				else if (okno != null && zostalo == null)
+					okno.BeginInvoke(new Action(((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick));
+				else if (okno != null && zostalo != null) { zegar.Stop(); okno.Close(); }
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); } finally { zegar.Dispose(); }
+			Assert.True(zostalo);
+			Assert.False(rozwinieta);
+		}
+
+		[Fact]
 		public void UzupelnienieDatSwiatRuchomychPokazujePodpisaneKolumny()
 		{
 			// Rok 2100 (poza latami, dla których liczy się Wielkanoc) i Generuj: okno uzupełnienia dat świąt ruchomych

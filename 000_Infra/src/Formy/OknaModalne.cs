@@ -4,7 +4,8 @@
 // po takim dialogu (np. karta z okna "Płacowe kartoteki" po oknie warunków początkowych) leży pod oknem modalnym i nie
 // daje się kliknąć. Tu, gdy pętla komunikatów jest bezczynna, okno modalne bez kontekstu dostaje własny. Pole jest
 // czytane przez refleksję; gdzie go nie ma (.NET Framework), nic się nie zmienia. Tak samo okno pokazane poza ekranem
-// (dialog wyśrodkowany nad mniejszym oknem rodzica) jest raz przesuwane na ekran, jak robi to .NET (CenterToParent).
+// (dialog wyśrodkowany nad mniejszym oknem rodzica) jest raz przesuwane na ekran, jak robi to .NET (CenterToParent),
+// a Esc przy rozwiniętej liście pola wyboru zwija tylko listę, jak na .NET (Mono naciskał nim Anuluj i zamykał dialog).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -28,6 +29,20 @@ namespace Infra.Formy
 				return;
 			wlaczone = true;
 			Application.Idle += delegate { Przywroc(); NaEkran(); };
+			Application.AddMessageFilter(new EscListy());
+		}
+
+		/// <summary>Esc (WM_KEYDOWN) w polu wyboru z rozwiniętą listą zwija listę i nie idzie dalej do okna.</summary>
+		sealed class EscListy : IMessageFilter
+		{
+			public bool PreFilterMessage(ref Message m)
+			{
+				ComboBox lista = m.Msg == 0x100 && (Keys)(int)m.WParam == Keys.Escape ? Control.FromHandle(m.HWnd) as ComboBox : null;
+				if (lista == null || !lista.DroppedDown)
+					return false;
+				lista.DroppedDown = false;
+				return true;
+			}
 		}
 
 		/// <summary>Okna modalne bez kontekstu dostają własny (okno pokazywane po dialogu woła to przy wczytaniu, przed
