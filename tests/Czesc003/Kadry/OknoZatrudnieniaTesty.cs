@@ -633,6 +633,42 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoBadanPoZmianieDrugiegoBadaniaZostajeNaNim()
+		{
+			// Trzy badania umowy T/1 (4.03.2024 pierwsze w siatce, 5.02.2024 drugie, 8.01.2024 trzecie); wskazane drugie,
+			// Zmień (wynik), OK: w siatce wskazane zostaje zmienione badanie (było ostatnie).
+			foreach (string d in new[] { "2024-01-08", "2024-02-05", "2024-03-04" })
+				baza.PolBezW("insert into KPKOPBadania (NrEwid, TypUmowy, NrUmowy, DataBadania, KodBadania, WynikBadania, Oper, DataCzas) values (@0, '1', 'T/1', @1, 'OKRES', 'zdolna', 'TEST', '2024-01-01')",
+					nrEwid, DbType.Int32, 4, DateTime.Parse(d), DbType.DateTime, 8);
+			string przed = null, po = null;
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+				c.WywolanieKPZATR_BADANIA(okno);
+				FrmKPZATR_BADANIA badania = Application.OpenForms.OfType<FrmKPZATR_BADANIA>().Single(f => f.Visible && f.Owner == okno);
+				try
+				{
+					Infra.Formy.InfraFlexGrid g = Pole<Infra.Formy.InfraFlexGrid>(badania, "gridBadania");
+					g.Row = g.Rows.Fixed + 1;
+					przed = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
+					Pole<Button>(badania, "buttonZmien").PerformClick();
+					po = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
+				}
+				finally { badania.Close(); }
+			}, f =>
+			{
+				if (!(f is FrmKPZATR_BADANIA_Dopisz)) return false;
+				Pole<TextBox>(f, "wynikBadania").Text = "zdolna bez ograniczeń";
+				Kliknij(f, "buttonOK");
+				return true;
+			});
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal("T/1|05.02.2024|OKRES|zdolna||", przed);
+			Assert.Equal("T/1|05.02.2024|OKRES|zdolna bez ograniczeń||", po);
+		}
+
+		[Fact]
 		public void OknoOkresowUbezpieczeniaDopisujeOkres()
 		{
 			// Okresy ubezpieczenia umowy T/1: Dopisz podstawowy; okno okresu proponuje tytuł 011000 od początku umowy,
@@ -700,6 +736,25 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, strony);
 		}
 
+		/// <summary>Okresy ubezpieczeń umowy T/1 → Dopisz podstawowy: dialog okresu obsługuje wDialogu, potem Anuluj. Daje komunikaty.</summary>
+		List<string> WDopisaniuOkresu(Action<Form> wDialogu)
+		{
+			return Prowadz((c, okno) =>
+			{
+				c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+				c.WywolanieKPZUS_OKUB(okno);
+				FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+				try { Pole<Button>(okresy, "buttonDopiszP").PerformClick(); }
+				finally { okresy.Close(); }
+			}, f =>
+			{
+				if (!(f is FrmKPZUS_OKUB_Dopisz)) return false;
+				wDialogu(f);
+				Kliknij(f, "btnAnuluj");
+				return true;
+			});
+		}
+
 		[Fact]
 		public void OknoOkresuUbezpieczeniaPokazujeZasadyTytuluWpisanegoZamiastProponowanego()
 		{
@@ -714,16 +769,8 @@ namespace Infra.Testy.Jednostkowe
 			List<string> komunikaty;
 			try
 			{
-				komunikaty = Prowadz((c, okno) =>
+				komunikaty = WDopisaniuOkresu(f =>
 				{
-					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
-					c.WywolanieKPZUS_OKUB(okno);
-					FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
-					try { Pole<Button>(okresy, "buttonDopiszP").PerformClick(); }
-					finally { okresy.Close(); }
-				}, f =>
-				{
-					if (!(f is FrmKPZUS_OKUB_Dopisz)) return false;
 					Control siatka = Pole<Control>(f, "infraFlexGridRob");
 					przed = Ekran.Wiersze(siatka);
 					// Tytuł wpisany w pole i pole opuszczone (walidacja pola przy wyjściu z niego).
@@ -731,8 +778,6 @@ namespace Infra.Testy.Jednostkowe
 					pole.Text = tytul;
 					pole._IsOk();
 					po = Ekran.Wiersze(siatka);
-					Kliknij(f, "btnAnuluj");
-					return true;
 				});
 			}
 			finally
@@ -760,16 +805,8 @@ namespace Infra.Testy.Jednostkowe
 			List<string> komunikaty;
 			try
 			{
-				komunikaty = Prowadz((c, okno) =>
+				komunikaty = WDopisaniuOkresu(f =>
 				{
-					c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
-					c.WywolanieKPZUS_OKUB(okno);
-					FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
-					try { Pole<Button>(okresy, "buttonDopiszP").PerformClick(); }
-					finally { okresy.Close(); }
-				}, f =>
-				{
-					if (!(f is FrmKPZUS_OKUB_Dopisz)) return false;
 					Control siatka = Pole<Control>(f, "infraFlexGridRob");
 					// Tytuł, potem data wpisane w pola i pola opuszczone (walidacja pola przy wyjściu z niego).
 					Infra.Formy.ProstySlownikKontrolka pole = Pole<Infra.Formy.ProstySlownikKontrolka>(f, "pskTytulUbezpieczenia");
@@ -780,8 +817,6 @@ namespace Infra.Testy.Jednostkowe
 					od.Value = new DateTime(2024, 3, 1);
 					od._IsOk();
 					po = Ekran.Wiersze(siatka);
-					Kliknij(f, "btnAnuluj");
-					return true;
 				});
 			}
 			finally
@@ -1178,6 +1213,59 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "2024-03-01 U", "2024-04-30 Z" }, h.Rows.Cast<DataRow>().Select(x => d(x["DataZmiany"]) + " " + x["TypZmiany"]).ToArray());
 			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10" }, r.Rows.Cast<DataRow>().Select(x => d(x[0])).ToArray());
 			Assert.Contains(w["NrUmowy"] + "|Zlecenie test|01.03.2024|30.06.2024|30.04.2024||", siatka);
+		}
+
+		[Fact]
+		public void OknoUmowCywilnoprawnychPoZmianieDrugiejUmowyZostajeNaNiej()
+		{
+			// Dwie umowy zlecenia wpisane w oknie (Nowa umowa od 15.01.2024, potem od 1.03.2024: ta pierwsza w siatce); wybrana
+			// druga w siatce, Zmień (koniec 30.06.2024), OK: wybrana zostaje umowa zmieniona, na której działa potem
+			// "Wzór płac i rachunki" (była pierwsza).
+			string kod = "Z" + nrEwid;
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa, StatusZatrud) values ('2', @0, 'Zlecenie test', 'Z')", kod, DbType.AnsiString, 10);
+			string przed = null, po = null;
+			int nowa = 0;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
+					try
+					{
+						Pole<Button>(uc, "buttonNowa").PerformClick();
+						Pole<Button>(uc, "buttonNowa").PerformClick();
+						Infra.Formy.InfraFlexGrid g = Pole<Infra.Formy.InfraFlexGrid>(uc, "gridUmowy");
+						g.Row = g.Rows.Fixed + 1;
+						przed = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
+						Pole<Button>(uc, "buttonZmien").PerformClick();
+						po = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
+					}
+					finally { uc.Close(); }
+				}, f =>
+				{
+					if (!(f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)) return false;
+					if (f.Text.StartsWith("Nowa"))
+					{
+						ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj");
+						rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains(kod));
+						Pole<DateTimePicker>(f, "dataOd").Value = nowa++ == 0 ? new DateTime(2024, 1, 15) : new DateTime(2024, 3, 1);
+					}
+					else
+					{
+						DateTimePicker @do = Pole<DateTimePicker>(f, "dataDo");
+						@do.Checked = true; @do.Value = new DateTime(2024, 6, 30);
+					}
+					Kliknij(f, "buttonOK");
+					return true;
+				});
+			}
+			finally { baza.PolBezW("delete from KPSlUmowy where TypUmowy='2' and Kod=@0", kod, DbType.AnsiString, 10); }
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Contains("|15.01.2024||", przed);
+			Assert.Contains("|15.01.2024|30.06.2024|", po);
 		}
 
 		[Fact]

@@ -79,10 +79,10 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("T9Z9", rodzaje);
 		}
 
-		[Fact]
-		public void DokumentWpisanyWWierszuNowymZapisujeSieRaz()
+		/// <summary>Okno z menu programu; gdy jego listy są wypełnione, krok dostaje listy (typ, rodzaj umowy, system) i siatkę,
+		/// potem okno się zamyka. Daje komunikaty pokazane w tym czasie.</summary>
+		List<string> WOknie(Action<ComboBox[], DataGridView> krok)
 		{
-			// Wiersz nowy siatki: typ dokumentu U z domyślnych, wpisany symbol wzorca, przejście niżej i Zapisz.
 			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
 			menu.Inicjuj();
 			List<string> komunikaty = new List<string>();
@@ -94,53 +94,66 @@ namespace Infra.Testy.Jednostkowe
 				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
 				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
 				zegar.Stop();
-				listy[1].SelectedValue = "T9Z9";
-				listy[2].SelectedValue = "T9S9";
-				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
-				int nowy = siatka.NewRowIndex;
-				siatka.CurrentCell = siatka.Rows[nowy].Cells[1];
-				siatka.BeginEdit(true);
-				siatka.EditingControl.Text = "TW1";
-				siatka.NotifyCurrentCellDirty(true);
-				siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
-				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
-				okno.Close();
+				try { krok(listy, okno.Controls.OfType<DataGridView>().Single()); }
+				finally { okno.Close(); }
 			};
 			zegar.Start();
 			using (Ekran.ZamykajKomunikaty(komunikaty))
 				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
 				finally { zegar.Dispose(); }
-			Assert.Empty(komunikaty);
-			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok from KPZDokU where KodUmowy='T9Z9'");
-			Assert.Equal(new[] { "U/TW1" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1]).ToArray());
+			return komunikaty;
+		}
+
+		/// <summary>Wpisuje symbol wzorca w wierszu siatki jak użytkownik (komórka zmieniona, edycja otwarta).</summary>
+		static void Wpisz(DataGridView siatka, int wiersz, string symbol)
+		{
+			siatka.CurrentCell = siatka.Rows[wiersz].Cells[1];
+			siatka.BeginEdit(true);
+			siatka.EditingControl.Text = symbol;
+			siatka.NotifyCurrentCellDirty(true);
+		}
+
+		/// <summary>Dokument wpisany w wierszu nowym zestawu (rodzaj T9Z9, system wybrany przez wybierz), przejście niżej i Zapisz.</summary>
+		List<string> DopiszWWierszuNowym(string symbol, Action<ComboBox> wybierzSystem)
+		{
+			return WOknie((listy, siatka) =>
+			{
+				listy[1].SelectedValue = "T9Z9";
+				wybierzSystem(listy[2]);
+				int nowy = siatka.NewRowIndex;
+				Wpisz(siatka, nowy, symbol);
+				siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
+				siatka.FindForm().Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+			});
+		}
+
+		string[] Zapisane()
+		{
+			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok, SysWynagr from KPZDokU where KodUmowy='T9Z9'");
+			return zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1] + "/" + Convert.ToString(r[2]).Trim()).ToArray();
+		}
+
+		[Fact]
+		public void DokumentWpisanyWWierszuNowymZapisujeSieRaz()
+		{
+			// Wiersz nowy siatki: typ dokumentu U z domyślnych, wpisany symbol wzorca, przejście niżej i Zapisz.
+			Assert.Empty(DopiszWWierszuNowym("TW1", l => l.SelectedValue = "T9S9"));
+			Assert.Equal(new[] { "U/TW1/T9S9" }, Zapisane());
 		}
 
 		[Fact]
 		public void ZmianaSystemuPoWpisaniuWierszaNieDajeBledu()
 		{
 			// Wiersz wpisany w siatce, kursor w wierszu nowym, potem wybór systemu wynagradzania: zestaw nowego klucza bez komunikatów błędu.
-			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
-			menu.Inicjuj();
-			List<string> komunikaty = new List<string>();
 			Exception blad = null;
 			int wierszeNowe = -1;
-			Timer zegar = new Timer { Interval = 300 };
-			zegar.Tick += (s, e) =>
+			List<string> komunikaty = WOknie((listy, siatka) =>
 			{
-				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
-				if (okno == null) return;
-				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
-				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
-				zegar.Stop();
 				try
 				{
 					listy[1].SelectedValue = "T9Z9";
-					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
 					int nowy = siatka.NewRowIndex;
-					siatka.CurrentCell = siatka.Rows[nowy].Cells[1];
-					siatka.BeginEdit(true);
-					siatka.EditingControl.Text = "TW1";
-					siatka.NotifyCurrentCellDirty(true);
+					Wpisz(siatka, nowy, "TW1");
 					siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
 					siatka.BeginEdit(true);
 					siatka.NotifyCurrentCellDirty(true);
@@ -149,12 +162,7 @@ namespace Infra.Testy.Jednostkowe
 					wierszeNowe = siatka.Rows.Cast<DataGridViewRow>().Count(w => w.IsNewRow);
 				}
 				catch (Exception ex) { blad = ex; }
-				finally { okno.Close(); }
-			};
-			zegar.Start();
-			using (Ekran.ZamykajKomunikaty(komunikaty))
-				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
-				finally { zegar.Dispose(); }
+			});
 			Assert.Null(blad);
 			Assert.Empty(komunikaty);
 			Assert.Equal(1, wierszeNowe);
@@ -165,73 +173,26 @@ namespace Infra.Testy.Jednostkowe
 		{
 			// Zapisany dokument zestawu: symbol wzorca zmieniony w jego wierszu, kursor dalej w tym wierszu, Zapisz.
 			baza.PolBezW("insert into KPZDokU (TypUmowy, KodUmowy, SysWynagr, TypDok, SymbolDok) values ('1', 'T9Z9', 'T9S9', 'U', 'TW1')");
-			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
-			menu.Inicjuj();
-			List<string> komunikaty = new List<string>();
 			string pokazany = null;
-			Timer zegar = new Timer { Interval = 300 };
-			zegar.Tick += (s, e) =>
+			List<string> komunikaty = WOknie((listy, siatka) =>
 			{
-				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
-				if (okno == null) return;
-				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
-				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
-				zegar.Stop();
 				listy[1].SelectedValue = "T9Z9";
 				listy[2].SelectedValue = "T9S9";
-				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
-				siatka.CurrentCell = siatka.Rows[0].Cells[1];
-				siatka.BeginEdit(true);
-				siatka.EditingControl.Text = "TW2";
-				siatka.NotifyCurrentCellDirty(true);
-				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
+				Wpisz(siatka, 0, "TW2");
+				siatka.FindForm().Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
 				pokazany = Convert.ToString(siatka.Rows[0].Cells[1].FormattedValue);
-				okno.Close();
-			};
-			zegar.Start();
-			using (Ekran.ZamykajKomunikaty(komunikaty))
-				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
-				finally { zegar.Dispose(); }
+			});
 			Assert.Empty(komunikaty);
 			Assert.Equal("TW2", pokazany);
-			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok from KPZDokU where KodUmowy='T9Z9'");
-			Assert.Equal(new[] { "U/TW2" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1]).ToArray());
+			Assert.Equal(new[] { "U/TW2/T9S9" }, Zapisane());
 		}
 
 		[Fact]
 		public void ZestawBezSystemuWynagradzaniaZapisujeSie()
 		{
 			// System "(nieokreślone)" (umowy bez systemu wynagradzania, np. cywilnoprawne): dokument wpisany w wierszu nowym i Zapisz.
-			MenuProgramu menu = new MenuProgramu(baza, Prawa("KP"), typeof(CntrlKPZDokU).Assembly);
-			menu.Inicjuj();
-			List<string> komunikaty = new List<string>();
-			Timer zegar = new Timer { Interval = 300 };
-			zegar.Tick += (s, e) =>
-			{
-				FrmKPZDokU okno = Application.OpenForms.OfType<FrmKPZDokU>().FirstOrDefault(f => f.Visible);
-				if (okno == null) return;
-				ComboBox[] listy = okno.Controls.OfType<ComboBox>().ToArray();
-				if (!listy[1].Items.OfType<DataRowView>().Any()) return;
-				zegar.Stop();
-				listy[1].SelectedValue = "T9Z9";
-				listy[2].SelectedIndex = listy[2].Items.OfType<DataRowView>().ToList().FindIndex(r => Convert.ToString(r["NazwaSkr"]) == "(nieokreślone)");
-				DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
-				int nowy = siatka.NewRowIndex;
-				siatka.CurrentCell = siatka.Rows[nowy].Cells[1];
-				siatka.BeginEdit(true);
-				siatka.EditingControl.Text = "TW3";
-				siatka.NotifyCurrentCellDirty(true);
-				siatka.CurrentCell = siatka.Rows[nowy + 1].Cells[1];
-				okno.Controls.OfType<Button>().Single(b => b.Text == "Zapisz").PerformClick();
-				okno.Close();
-			};
-			zegar.Start();
-			using (Ekran.ZamykajKomunikaty(komunikaty))
-				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPZDokU) && p.Metoda.Name == "PokazZestawyDokumentow"), null); }
-				finally { zegar.Dispose(); }
-			Assert.Empty(komunikaty);
-			DataTable zapisane = baza.PolDajDT_DA("select TypDok, SymbolDok, SysWynagr from KPZDokU where KodUmowy='T9Z9'");
-			Assert.Equal(new[] { "U/TW3/" }, zapisane.Rows.Cast<DataRow>().Select(r => r[0] + "/" + r[1] + "/" + Convert.ToString(r[2]).Trim()).ToArray());
+			Assert.Empty(DopiszWWierszuNowym("TW3", l => l.SelectedIndex = l.Items.OfType<DataRowView>().ToList().FindIndex(r => Convert.ToString(r["NazwaSkr"]) == "(nieokreślone)")));
+			Assert.Equal(new[] { "U/TW3/" }, Zapisane());
 		}
 	}
 }

@@ -142,6 +142,49 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void KreatorPoZmianieNazwyZostajeNaSlowniku()
+		{
+			// Dwa słowniki użytkownika testu (dwa następne wolne symbole 5xx); wskazany drugi, Zmień nazwę, OK: wskazany zostaje
+			// ten słownik (był pierwszy na liście), na nim działa potem Reorganizuj.
+			int ostatni = int.Parse(baza.PolDajStr("select coalesce(max(SymbSlow), '499') from KPSlowniki where SymbSlow like '5%'"));
+			string drugi = (ostatni + 2).ToString();
+			baza.PolBezW("insert into KPSlowniki (SymbSlow, Nazwa, KlasyfGus, KlasyfZus, TypKoduDostepu) values (@0, 'T9 słownik', 0, 0, 'N'), (@1, 'T9 słownik', 0, 0, 'N')",
+				(ostatni + 1).ToString(), DbType.AnsiString, 3, drugi, DbType.AnsiString, 3);
+			int krok = 0;
+			string wskazany = null;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form nazwa = Application.OpenForms.OfType<FrmKPSlownikiD>().FirstOrDefault();
+				Form kreator = Application.OpenForms.OfType<FrmKPSlownikiKreator>().FirstOrDefault();
+				if (nazwa == null && kreator != null && krok == 0)
+				{
+					krok = 1;
+					DataGridView g = (DataGridView)kreator.Controls.Find("siatka", true)[0];
+					g.CurrentCell = g.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(((DataRowView)r.DataBoundItem)["SymbSlow"]) == drugi).Cells[0];
+					Kliknij(kreator, "Zmień nazwę");
+				}
+				else if (nazwa != null && krok == 1)
+				{
+					krok = 2;
+					nazwa.Controls.Find("textNazwa", true)[0].Text = "T9 słownik";
+					Kliknij(nazwa, "OK");
+				}
+				else if (nazwa == null && kreator != null && krok == 2)
+				{
+					zegar.Stop();
+					DataGridViewRow w = ((DataGridView)kreator.Controls.Find("siatka", true)[0]).CurrentRow;
+					wskazany = w == null ? null : Convert.ToString(((DataRowView)w.DataBoundItem)["SymbSlow"]);
+					kreator.Close();
+				}
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlFrmKPSlownikiKreator)), null); } finally { zegar.Dispose(); }
+
+			Assert.Equal(drugi, wskazany);
+		}
+
+		[Fact]
 		public void KreatorDopisujeSlownikUzytkownikaZPierwszymWolnymSymbolem()
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlFrmKPSlownikiKreator));

@@ -134,8 +134,11 @@ namespace Infra.KP.Slowniki
             CntrlKPSlSklZUS skladki = CntrlKPSlSklZUS.DajUchwyt(upr);
             skladki.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
             KPSlSklZUS zasada = KPSlSklZUS.DataRow2KPSlSklZUS(v.Row);
+            int p = bsSkladki.Position;
             if (zmien) skladki.CntrlZmien(zasada, this); else skladki.CntrlUsun(zasada, this);
             Pokaz(k);
+            // Zasady wczytane od nowa: wskazana zostaje zmieniona (klucza okno zmiany nie zmienia), nie pierwsza zasada tytułu.
+            if (zmien) bsSkladki.Position = p;
         }
 
         /// <summary>Zmiana albo usunięcie wskazanej definicji przez kontroler definicji.</summary>
@@ -147,8 +150,10 @@ namespace Infra.KP.Slowniki
             CntrlKPSlTytUZUSDef definicje = CntrlKPSlTytUZUSDef.DajUchwyt(upr);
             definicje.dsKPSLTYTUZUS = cntrl.dsKPSLTYTUZUS;
             KPSLTYTUZUSDataSet.KPSlTytUZUSDefRow wiersz = (KPSLTYTUZUSDataSet.KPSlTytUZUSDefRow)v.Row;
+            int p = bsDefinicje.Position;
             if (zmien) definicje.CntrlZmien(k, wiersz, this); else definicje.CntrlUsun(k, wiersz);
             Pokaz(k);
+            if (zmien) bsDefinicje.Position = p; // jak zasada: zmieniona definicja zostaje wskazana
         }
 
         private void Wybierz()

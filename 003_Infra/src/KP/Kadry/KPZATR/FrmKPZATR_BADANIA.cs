@@ -46,7 +46,18 @@ namespace Infra.KP.Kadry.KPZATR
                 if (referencjaCtrl.CntrlKPZATR.WybranaUmowa == null) { OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby."); return; }
                 if (referencjaCtrl.Dopisz(this) != null) Odswiez();
             });
-            Dodaj(przyciski, "buttonZmien", "Zmień", (s, e) => { KPKOPBadania b = Biezace(); if (b != null && referencjaCtrl.Modyfikuj(b, this) != null) Odswiez(); });
+            Dodaj(przyciski, "buttonZmien", "Zmień", (s, e) =>
+            {
+                KPKOPBadania b = Biezace();
+                if (b == null || (b = referencjaCtrl.Modyfikuj(b, this)) == null) return;
+                Odswiez();
+                // Badania wczytane od nowa: wskazane zostaje zmienione badanie (z datą i kodem z okna zmiany), nie ostatnie wczytane.
+                for (int i = 0; i < bindsourceBadania.Count; i++)
+                {
+                    KPZATRDataSet.KPKOPBadaniaRow r = (KPZATRDataSet.KPKOPBadaniaRow)((DataRowView)bindsourceBadania[i]).Row;
+                    if (r.NrUmowy == b.nrUmowy && r.DataBadania == b.dataBadania && r.KodBadania == b.kodBadania) bindsourceBadania.Position = i;
+                }
+            });
             Dodaj(przyciski, "buttonUsun", "Usuń", (s, e) => Usun());
             Dodaj(przyciski, "buttonDrukuj", "Drukuj", (s, e) => referencjaCtrl.Drukuj(gridBadania, bindsourceBadania, checkWybranaUmowa.Checked, this));
             panelFormularz.Controls.Add(gridBadania);

@@ -57,7 +57,12 @@ namespace Infra.KP.Kadry.KPUC.Widok
             if (przycisk != "buttonNowa" && umowa == null) return;
             using (FrmUCUmowa okno = new FrmUCUmowa(referencjaCtrl.UC, referencjaCtrl.UprawnieniaOperatora, referencjaCtrl.WybranaOsoba.ObiektXKOP, umowa, przycisk == "buttonZakoncz"))
                 if (okno.ShowDialog(this) == DialogResult.OK)
+                {
                     referencjaCtrl.WczytanieDanychWybranejOsobyDataSet();
+                    // Umowy wczytane od nowa: wybrana zostaje umowa zmieniona lub zakończona (nie pierwsza w siatce).
+                    for (int i = 0; umowa != null && i < bindingUmowy.Count; i++)
+                        if (((DataRowView)bindingUmowy[i])["TypUmowy"].ToString() == umowa.typUmowy.ToString() && ((DataRowView)bindingUmowy[i])["NrUmowy"].ToString() == umowa.nrUmowy) bindingUmowy.Position = i;
+                }
             OknaModalne.Przywroc(); // okno umów (nie okno wyboru pod nim) aktywne po dialogu pod Mono
         }
 

@@ -167,8 +167,11 @@ namespace Infra.KP.Slowniki.KPSlRozne.Logika
                 // A null or empty name from the rename view means cancel, and nothing is written.
                 if (!string.IsNullOrEmpty(nazwa))
                 {
-                    logika.ZmienNazweSlownika(widok.WybranyWiersz.symbSlow, nazwa);
+                    string symbSlow = widok.WybranyWiersz.symbSlow;
+                    logika.ZmienNazweSlownika(symbSlow, nazwa);
+                    // As after adding: the reloaded grid selects the renamed dictionary again.
                     OdswiezDane();
+                    widok.WybierzWiersz(symbSlow);
                 }
             }
             else
