@@ -1,8 +1,8 @@
 // Test reguły kontrolera harmonogramów części 003 (CntrlHarmonogramy.KPEKP_CZEWID_Generuj, na której stoją
 // otwarcie karty pracy, rejestracja absencji i roczna karta pracy), przez IoC, jak je łączy start programu:
 // dzień bez harmonogramu dostaje godziny kalendarza umowy wg etatu od godziny 1. zmiany, dzień z harmonogramem
-// jego godziny i zmianę z godzinami nocnymi wg pory nocnej kalendarza, dzień całodniowej absencji nic, a
-// ponowne wygenerowanie nie dubluje wpisów. Wiersze własne testu: osoba 900703, kalendarz 9703. Baza: 000_Infra/baza.sh.
+// jego godziny i zmianę z godzinami nocnymi wg pory nocnej kalendarza, dzień całodniowej absencji wpis bez czasu
+// pracy z numerem absencji, a ponowne wygenerowanie nie dubluje wpisów. Wiersze własne testu: osoba 900703, kalendarz 9703. Baza: 000_Infra/baza.sh.
 using System;
 using System.Data;
 using Infra.Bazy;
@@ -41,7 +41,7 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose() { Usun(); }
 
 		[Fact]
-		public void GenerujeWpisyZKalendarzaIHarmonogramuBezDniAbsencjiIBezPowtorzen()
+		public void GenerujeWpisyZKalendarzaHarmonogramuIAbsencjiBezPowtorzen()
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
@@ -56,8 +56,8 @@ namespace Infra.Testy.Jednostkowe
 			harm.KPEKP_CZEWID_Generuj(umowa, new DateTime(2024, 3, 4), new DateTime(2024, 3, 6), null, null);
 			harm.KPEKP_CZEWID_Generuj(umowa, new DateTime(2024, 3, 4), new DateTime(2024, 3, 6), null, null);
 
-			DataTable w = baza.PolDajDT_DA("select DataDD, CzasPracy, GodzRozpPracy, GodzZakPracy, DataZakPracy, NrZmiany, GodzNocne from KPCzPEwid where NrEwid=900703 order by DataDD");
-			Assert.Equal(2, w.Rows.Count);
+			DataTable w = baza.PolDajDT_DA("select DataDD, CzasPracy, GodzRozpPracy, GodzZakPracy, DataZakPracy, NrZmiany, GodzNocne, NrAbsencji from KPCzPEwid where NrEwid=900703 order by DataDD");
+			Assert.Equal(3, w.Rows.Count);
 			// 4 marca: kalendarz 8:00 na pół etatu od 7:00 do 11:00, zmiana 1, bez godzin nocnych.
 			Assert.Equal(new DateTime(2024, 3, 4), Convert.ToDateTime(w.Rows[0]["DataDD"]));
 			Assert.Equal(4.00m, Convert.ToDecimal(w.Rows[0]["CzasPracy"]));
@@ -71,6 +71,10 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new DateTime(2024, 3, 6), Convert.ToDateTime(w.Rows[1]["DataZakPracy"]));
 			Assert.Equal("2", Convert.ToString(w.Rows[1]["NrZmiany"]));
 			Assert.Equal(4.30m, Convert.ToDecimal(w.Rows[1]["GodzNocne"]));
+			// 6 marca (urlop): bez czasu pracy, koniec = początek 1. zmiany, z numerem absencji.
+			Assert.Equal(0m, Convert.ToDecimal(w.Rows[2]["CzasPracy"]));
+			Assert.Equal(7.00m, Convert.ToDecimal(w.Rows[2]["GodzZakPracy"]));
+			Assert.Equal(1, Convert.ToInt32(w.Rows[2]["NrAbsencji"]));
 		}
 	}
 }

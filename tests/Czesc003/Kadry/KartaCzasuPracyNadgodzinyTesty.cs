@@ -2,7 +2,8 @@
 // pracy z menu programu): zapis godzin nadliczbowych z przelicznikiem czasu wolnego, z którego nie odebrano jeszcze wolnego
 // (jak dopisany w karcie), otwiera okno odbioru wolnego ze wskaźnikami i drukuje się na karcie; karta drukuje się też, gdy
 // kalendarz umowy nie ma rozpisanego dnia po miesiącu; zamknięcie miesiąca liczy nadgodziny za wolne z karty; wydruk karty
-// nie liczy gotowości do nadgodzin i drukuje pracę w niedzielę; okno harmonogramu pokazuje swoje przyciski w oknie. Wiersze
+// nie liczy gotowości do nadgodzin i drukuje pracę w niedzielę; okno harmonogramu pokazuje swoje przyciski w oknie; dni
+// całodniowej absencji mają w karcie wpisy z jej numerem (liczone w absencjach), a po jej usunięciu znów godziny pracy. Wiersze
 // własne testu: osoba XKP o losowym numerze z umową o pracę, kalendarzem i zapisami ewidencji w marcu 2024. Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP", "KPCzPOdbiorWolnego", "KPHarmCzP", "KPCzPBilans" })
+			foreach (string t in new[] { "KPKUPiC", "KPCzPEwid", "KPKHP", "KPCzPOdbiorWolnego", "KPHarmCzP", "KPCzPBilans", "KPAbsenc" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			foreach (string t in new[] { "KPKalenDaty", "KPKalenNorOkres", "KPSlKalen" })
 				baza.PolBezW("delete from " + t + " where NrKal=@0", NrKal, DbType.Int32, 4);
@@ -177,6 +178,52 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Matches(@"Nadgodziny nierozliczone: 2[,.]00 .* wolne do odebrania: 2[,.]00", wskazniki);
 			Assert.Single(wiersze);
 			Assert.InRange(etykietaDo, 1, poleOd);
+		}
+
+		[Fact]
+		public void OtwarcieMiesiacaPokazujeDniAbsencjiCalodniowej()
+		{
+			// Urlop 11-13.03.2024 zapisany przed "Otwórz m-c": karta ma wiersze tych dni z numerem absencji i bez czasu pracy,
+			// a wskaźniki liczą ich 24 godziny absencji.
+			baza.PolBezW("insert into KPAbsenc (TypUmowy, NrEwid, NrAbsencji, NrUmowy, PodstDodat, KodAbsencji, DataOd, DataDo, Godzinowa, Anulowanie) values ('1', @0, 7, 'T/1', 'P', 'UW', '2024-03-11', '2024-03-13', 0, 0)",
+				nrEwid, DbType.Int32, 4);
+			string wskazniki = null;
+			string[] wiersze = null;
+			Karta(karta =>
+			{
+				karta.Size = new System.Drawing.Size(3600, 1000);
+				((Button)karta.Controls.Find("btnOtworzMc", true).Single()).PerformClick();
+				wskazniki = karta.Controls.Find("lblWskazniki", true).Single().Text;
+				wiersze = Ekran.Wiersze(karta.Controls.Find("dgKartaCzasuPracy", true).Single());
+			});
+
+			Assert.Matches(@"absencje 24[,.]00 h", wskazniki);
+			// Pokazane kolumny siatki: 3 data, 13 czas pracy, 17 nr absencji, 20 czas absencji.
+			Assert.Equal(new[] { "11.03.2024||7|8", "12.03.2024||7|8", "13.03.2024||7|8" },
+				wiersze.Select(w => w.Split('|')).Where(k => k[17] != "").Select(k => k[3] + "|" + k[13] + "|" + k[17] + "|" + k[20]).ToArray());
+		}
+
+		[Fact]
+		public void UsuniecieAbsencjiPrzywracaJejDniWKarcie()
+		{
+			// Urlop 11-13.03.2024, miesiąc otwarty ("Otwórz m-c"), potem urlop usunięty (jak "Usuń" okna absencji): karta pokazuje
+			// te dni znów z godzinami pracy, bez numeru absencji.
+			baza.PolBezW("insert into KPAbsenc (TypUmowy, NrEwid, NrAbsencji, NrUmowy, PodstDodat, KodAbsencji, DataOd, DataDo, Godzinowa, GodzRozpocz, GodzZakoncz, DCiagAbsencji, Zawiesza, Anulowanie)"
+				+ " values ('1', @0, 7, 'T/1', 'P', 'UW', '2024-03-11', '2024-03-13', 0, '2024-03-11', '2024-03-13', '2024-03-11', 'F', 0)",
+				nrEwid, DbType.Int32, 4);
+			string[] wiersze = null;
+			Karta(karta => ((Button)karta.Controls.Find("btnOtworzMc", true).Single()).PerformClick());
+			Infra.KP.Kadry.KPEKP.Logika.ICntrlAbsencje absencje = IoC.DajObiekt<Infra.KP.Kadry.KPEKP.Logika.ICntrlAbsencje>();
+			absencje.UsunAbsencje(absencje.DajAbsencjeWOkresie(new UmowaIdentyfikator(nrEwid, TypUmowyEnum.UmowaOPrace, "T/1"), new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), true).Single());
+			Karta(karta =>
+			{
+				karta.Size = new System.Drawing.Size(3600, 1000);
+				wiersze = Ekran.Wiersze(karta.Controls.Find("dgKartaCzasuPracy", true).Single());
+			});
+
+			// Pokazane kolumny siatki: 3 data, 13 czas pracy, 17 nr absencji.
+			Assert.Equal(new[] { "11.03.2024|8|", "12.03.2024|8|", "13.03.2024|8|" },
+				wiersze.Select(w => w.Split('|')).Where(k => new[] { "11.03.2024", "12.03.2024", "13.03.2024" }.Contains(k[3])).Select(k => k[3] + "|" + k[13] + "|" + k[17]).ToArray());
 		}
 
 		[Fact]

@@ -282,6 +282,22 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoAbsencjiOsobyBezDatyUrodzeniaNiePokazujeWieku()
+		{
+			// Osoba bez daty urodzenia (jak dopisana w "Nowa osoba" bez niej): okno absencji nie liczy wieku od roku 1.
+			string wiek = null;
+			Przycisk("toolstripbuttonAbsencje", 1, f =>
+			{
+				if (!(f is KPEKP_ABSENC)) return false;
+				wiek = f.Controls.Find("lblWiekNaPoczatkuRoku", true).Single().Text;
+				f.Close();
+				return true;
+			});
+
+			Assert.EndsWith("= (brak daty urodzenia)", wiek);
+		}
+
+		[Fact]
 		public void AbsencjaRozliczonaDajeSieAnulowacPoWyborzeSymbolu()
 		{
 			// Absencja rozliczona zasiłkiem (KPZasChor), jej symbol wpisany: "Anuluj absencję" dostępne; okno zamyka się, absencja nieanulowana.

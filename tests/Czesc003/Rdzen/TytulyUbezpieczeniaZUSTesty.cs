@@ -209,12 +209,10 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(0, baza.PolDajInt("select count(*) from KPSlSklZUS where KodUbZUS='T901'"));
 		}
 
-		[Fact]
-		public void ZmianaDrugiejZasadyZostawiaJaWskazana()
+		/// <summary>Okno tytułów z menu, tytuł T901 wskazany, w siatce siatka wskazany wiersz wybrany przez wybierz, przycisk
+		/// przycisk; w jego dialogu typu T wDialogu (zmiana) i OK. Daje opis wiersza wskazanego w siatce po zamknięciu dialogu.</summary>
+		string WskazanyPoZmianie<T>(string siatka, Func<DataGridView, DataGridViewRow> wybierz, string przycisk, Action<T> wDialogu, Func<T, Button> ok, Func<DataGridViewRow, string> opis) where T : Form
 		{
-			// Tytuł T901 z dwiema zasadami (1999 i 2005); wskazana druga, Zmień zasadę (płatnik D), OK: wskazana zostaje
-			// zmieniona zasada (była pierwsza).
-			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('T901', 'P', 'T9E', '2005-01-01', 'O', 'O')");
 			MenuProgramu menu = Menu();
 			int krok = 0;
 			string wskazana = null;
@@ -222,33 +220,44 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Tick += (s, e) =>
 			{
 				SLTytUzus okno = Application.OpenForms.OfType<SLTytUzus>().FirstOrDefault();
-				SLSklZUSDopisz zmiana = Application.OpenForms.OfType<SLSklZUSDopisz>().FirstOrDefault();
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
 				if (krok == 0 && okno != null)
 				{
 					krok = 1;
 					DataGridView grid = (DataGridView)okno.Controls.Find("gridTytuly", false)[0];
 					grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901").Cells["KodUbZUS"];
-					DataGridView zasady = (DataGridView)okno.Controls.Find("gridSkladki", false)[0];
-					zasady.CurrentCell = zasady.Rows[1].Cells["TypSkladki"];
-					okno.BeginInvoke((Action)(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Zmień zasadę").PerformClick()));
+					DataGridView wiersze = (DataGridView)okno.Controls.Find(siatka, false)[0];
+					wiersze.CurrentCell = wybierz(wiersze).Cells[0];
+					okno.BeginInvoke((Action)(() => okno.Controls.OfType<Button>().Single(b => b.Text == przycisk).PerformClick()));
 				}
-				else if (krok == 1 && zmiana != null)
+				else if (krok == 1 && dialog != null)
 				{
 					krok = 2;
-					((ComboBox)zmiana.Controls.Find("comboPłatnik", false)[0]).SelectedItem = "D";
-					zmiana.BeginInvoke((Action)(() => zmiana.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick()));
+					wDialogu(dialog);
+					dialog.BeginInvoke((Action)(() => ok(dialog).PerformClick()));
 				}
-				else if (krok == 2 && zmiana == null && okno != null)
+				else if (krok == 2 && dialog == null && okno != null)
 				{
 					zegar.Stop();
-					DataGridViewRow w = ((DataGridView)okno.Controls.Find("gridSkladki", false)[0]).CurrentRow;
-					wskazana = w == null ? null : w.Cells["DataZmiany"].FormattedValue + " " + w.Cells["ObowPlatnik"].FormattedValue;
+					DataGridViewRow w = ((DataGridView)okno.Controls.Find(siatka, false)[0]).CurrentRow;
+					wskazana = w == null ? null : opis(w);
 					okno.Close();
 				}
 			};
 			zegar.Start();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
+			return wskazana;
+		}
 
+		[Fact]
+		public void ZmianaDrugiejZasadyZostawiaJaWskazana()
+		{
+			// Tytuł T901 z dwiema zasadami (1999 i 2005); wskazana druga, Zmień zasadę (płatnik D), OK: wskazana zostaje
+			// zmieniona zasada (była pierwsza).
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('T901', 'P', 'T9E', '2005-01-01', 'O', 'O')");
+			string wskazana = WskazanyPoZmianie<SLSklZUSDopisz>("gridSkladki", g => g.Rows[1], "Zmień zasadę",
+				d => ((ComboBox)d.Controls.Find("comboPłatnik", false)[0]).SelectedItem = "D", d => d.Controls.OfType<Button>().Single(b => b.Text == "OK"),
+				w => w.Cells["DataZmiany"].FormattedValue + " " + w.Cells["ObowPlatnik"].FormattedValue);
 			Assert.Equal("01.01.2005 D", wskazana);
 		}
 
@@ -259,40 +268,9 @@ namespace Infra.Testy.Jednostkowe
 			// wskazana zostaje zmieniona definicja (była pierwsza).
 			baza.PolBezW("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy)"
 				+ " values ('T901', 'T9D', '2026-01-01', '', 'T9S', '', '', 'T9P', ''), ('T901', 'T9F', '2026-01-01', '', 'T9S', '', '', 'T9P', '')");
-			MenuProgramu menu = Menu();
-			int krok = 0;
-			string wskazana = null;
-			Timer zegar = new Timer { Interval = 300 };
-			zegar.Tick += (s, e) =>
-			{
-				SLTytUzus okno = Application.OpenForms.OfType<SLTytUzus>().FirstOrDefault();
-				SLTytUZUSDefDopisz def = Application.OpenForms.OfType<SLTytUZUSDefDopisz>().FirstOrDefault();
-				if (krok == 0 && okno != null)
-				{
-					krok = 1;
-					DataGridView grid = (DataGridView)okno.Controls.Find("gridTytuly", false)[0];
-					grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["KodUbZUS"].Value == "T901").Cells["KodUbZUS"];
-					DataGridView definicje = (DataGridView)okno.Controls.Find("gridDefinicje", false)[0];
-					definicje.CurrentCell = definicje.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["TypSkladki"].Value == "T9F").Cells["TypSkladki"];
-					okno.BeginInvoke((Action)(() => okno.Controls.OfType<Button>().Single(b => b.Text == "Zmień definicję").PerformClick()));
-				}
-				else if (krok == 1 && def != null)
-				{
-					krok = 2;
-					def.Controls.Find("txt2", false)[0].Text = "T9X";
-					def.BeginInvoke((Action)(() => ((Button)def.Controls.Find("btnOK", false)[0]).PerformClick()));
-				}
-				else if (krok == 2 && def == null && okno != null)
-				{
-					zegar.Stop();
-					DataGridViewRow w = ((DataGridView)okno.Controls.Find("gridDefinicje", false)[0]).CurrentRow;
-					wskazana = w == null ? null : w.Cells["TypSkladki"].FormattedValue + " " + w.Cells["KodSklUbezp"].FormattedValue;
-					okno.Close();
-				}
-			};
-			zegar.Start();
-			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
-
+			string wskazana = WskazanyPoZmianie<SLTytUZUSDefDopisz>("gridDefinicje", g => g.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["TypSkladki"].Value == "T9F"), "Zmień definicję",
+				d => d.Controls.Find("txt2", false)[0].Text = "T9X", d => (Button)d.Controls.Find("btnOK", false)[0],
+				w => w.Cells["TypSkladki"].FormattedValue + " " + w.Cells["KodSklUbezp"].FormattedValue);
 			Assert.Equal("T9F T9X", wskazana);
 		}
 

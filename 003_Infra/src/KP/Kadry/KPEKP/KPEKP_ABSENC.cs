@@ -535,7 +535,7 @@ namespace Infra.KP.Kadry.KPEKP
             DateTime urodziny = referencjaCtrl.XKop.dataUrodz;
             DateTime wybranyRok = new DateTime((int)rokNumeric.Value, 1, 1);
 
-            if (urodziny != XKPConst.DataMinimalna)
+            if (urodziny > XKPConst.DataMinimalna)
             {
 
                 int wiek = wybranyRok.Year - 1 - referencjaCtrl.XKop.dataUrodz.Year;

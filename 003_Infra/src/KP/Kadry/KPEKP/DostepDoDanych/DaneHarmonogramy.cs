@@ -175,10 +175,13 @@ namespace Infra.KP.Kadry.KPEKP.DostepDoDanych
                 Razem(Umowa(umowaId), Liczba(nrKal), Data(rokMiesiac.KoniecMiesiaca))) > 0;
         }
 
+        /// <summary>Zdejmuje absencję z harmonogramu i usuwa wpisy jej dni w ewidencji (KPEKP_CZEWID_Generuj, wołane po
+        /// usunięciu absencji, tworzy je na nowo z harmonogramu).</summary>
         public void UsunAbsencjeZHarmonogramu(int nrEwid, TypUmowyEnum typUmowy, int nrAbsencji)
         {
             baza.PolBezW("update KPHarmCzP set NrAbsencji=null, GodzAbs=0 where NrEwid=@0 AND TypUmowy=@1 AND NrAbsencji=@2",
                 Razem(Liczba(nrEwid), Znak(Kod(typUmowy)), Liczba(nrAbsencji)));
+            baza.PolBezW("delete from KPCzPEwid where NrEwid=@0 AND TypUmowy=@1 AND NrAbsencji=@2", Razem(Liczba(nrEwid), Znak(Kod(typUmowy)), Liczba(nrAbsencji)));
         }
 
         #endregion

@@ -25,8 +25,9 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
         /// <summary>
         /// Tworzy wpisy godzin podstawowych ewidencji czasu pracy z harmonogramu (lub kalendarza) dla dni
-        /// okresu, które ich jeszcze nie mają. Dni wolne, dni całodniowych absencji i dni bez kalendarza
-        /// pomija.
+        /// okresu, które ich jeszcze nie mają. Dni wolne i dni bez kalendarza pomija; dzień całodniowej
+        /// absencji dostaje wpis bez czasu pracy (koniec = początek) z numerem absencji, jak go czytają
+        /// karta (czas absencji dnia), jej wydruk i roczna karta pracy (godziny nominalne dnia bez pracy).
         /// </summary>
         /// <param name="harmonogram">Wiersze harmonogramu (null: czytane z bazy przy wyliczaniu dnia).</param>
         public void KPEKP_CZEWID_Generuj(UmowaIdentyfikator umowaId, DateTime dataOd, DateTime dataDo, KPHarmCzP[] harmonogram, IRaportPostepu reporter)
@@ -43,8 +44,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 Pomocnicze.SprawdzAnuluj(reporter);
                 if (istniejace.Any(e => e.dataDD == dzien && e.rodzajGodzin.HasValue && e.rodzajGodzin.Value.ToString() == kodPodstawowe))
                     continue;
-                if (absencje.Any(a => a.godzinowa != true && a.dataOd.Value.Date <= dzien && a.dataDo.Value.Date >= dzien))
-                    continue;
+                KPAbsenc absencja = absencje.FirstOrDefault(a => a.godzinowa != true && a.dataOd.Value.Date <= dzien && a.dataDo.Value.Date >= dzien);
                 DniGodzRobocze dniowka;
                 if (!cntrlAbs.KPKalCzasRob(dzien, dzien, umowaId, out dniowka) || dniowka.GodzinyRobocze.DecimalHM <= 0)
                     continue;
@@ -57,12 +57,14 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 char nrZmiany;
                 PrzedzialCzasu czasPracy;
                 DajGodzineRozpIZakPracyZHarmLubKal(dzien, umowaId, dniowka, norma, out nrZmiany, out czasPracy);
+                if (absencja != null)
+                    czasPracy = new PrzedzialCzasu(czasPracy.DataOd.Value, czasPracy.DataOd.Value);
                 KPCzPEwid wpis = new KPCzPEwid(umowaId.NrEwid, umowaId.TypUmowy.DajKod()[0], umowaId.NrUmowy, null, null, kodPodstawowe[0], dzien, kal.Kalendarz,
-                    UstalRodzajDniaDlaHarmonogramow(dniowka.GodzinyRobocze.InfraSqlHM, dzien), dniowka.GodzinyRobocze.InfraSqlHM,
+                    UstalRodzajDniaDlaHarmonogramow(dniowka.GodzinyRobocze.InfraSqlHM, dzien), absencja != null ? 0m : dniowka.GodzinyRobocze.InfraSqlHM,
                     czasPracy.DataOd.Value.Date, czasPracy.DataDo.Value.Date, nrZmiany,
                     new WymiarCzasuHMS(czasPracy.DataOd.Value).InfraSqlHM, new WymiarCzasuHMS(czasPracy.DataDo.Value).InfraSqlHM,
                     null, false, WyliczGodzinyNocne(umowaId, czasPracy).InfraSqlHM, WyliczGodzinySwiatINiedziel((short)kal.Kalendarz, czasPracy).InfraSqlHM,
-                    null, null, null, null, null, null, null, null, upr.Login, DateTime.Now);
+                    null, absencja == null ? null : absencja.nrAbsencji, null, null, null, null, null, null, upr.Login, DateTime.Now);
                 d.DopiszEwidencjeCzasuPracy(wpis);
                 Pomocnicze.RaportujPostepu(reporter);
             }

@@ -14,10 +14,16 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 {
     public partial class CntrlHarmonogramy
     {
-        /// <summary>Zapisy ewidencji czasu pracy umowy w miesiącu, wg dni i zapisów.</summary>
+        /// <summary>Zapisy ewidencji czasu pracy umowy w miesiącu, wg dni i zapisów; wpis dnia całodniowej absencji (z jej
+        /// numerem) ma czas absencji (CustSumaGodzAbs) równy godzinom roboczym dnia.</summary>
         public void DajDaneEwidencjaCzasuPracy(DSHarmonogramy.KPCzPEwidDataTable dt, UmowaIdentyfikator umowaId, RokMiesiac rokMiesiac)
         {
             IoC.DajObiekt<IDaneHarmonogramy>().DajEwidencjeCzasuPracyWMiesiacu(dt, umowaId, rokMiesiac);
+            DniGodzRobocze dniowka;
+            foreach (DSHarmonogramy.KPCzPEwidRow w in dt)
+                if (!w.IsNrAbsencjiNull() && IoC.DajObiekt<ICntrlAbsencje>().KPKalCzasRob(w.DataDD, w.DataDD, umowaId, out dniowka))
+                    w.CustSumaGodzAbs = dniowka.GodzinyRobocze.InfraSqlHM;
+            dt.AcceptChanges();
         }
 
         /// <summary>Karta pracy miesiąca jest otwarta, dopóki bilans czasu pracy umowy za ten miesiąc nie jest zamknięty.</summary>
