@@ -35,6 +35,16 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XKOP where SySlow='XKP' AND NrEwid=900732");
 		}
 
+		/// <summary>W oknie wyboru osób osoba 900732 wybrana i kliknięty przycisk "Stałe składniki płac" (po obsłudze zegara).</summary>
+		static void KliknijStaleSkladniki(Form wybor)
+		{
+			Infra.Formy.InfraFlexGrid osoby = wybor.Controls.Find("gridOknoWyboruKP", true).OfType<Infra.Formy.InfraFlexGrid>().Single();
+			osoby.Row = Enumerable.Range(osoby.Rows.Fixed, osoby.Rows.Count - osoby.Rows.Fixed)
+				.Single(i => Convert.ToInt32(((DataRowView)osoby.Rows[i].DataSource)["NrEwid"]) == 900732);
+			ToolStripButton przycisk = wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Single(b => b.Text == "Stałe\nskładniki płac");
+			wybor.BeginInvoke((Action)(() => przycisk.PerformClick()));
+		}
+
 		[Fact]
 		public void KartaDopisujeSkladnikStalyWybranejUmowy()
 		{
@@ -104,11 +114,7 @@ namespace Infra.Testy.Jednostkowe
 				else if (wybor != null && krok == 0)
 				{
 					krok = 1;
-					Infra.Formy.InfraFlexGrid osoby = wybor.Controls.Find("gridOknoWyboruKP", true).OfType<Infra.Formy.InfraFlexGrid>().Single();
-					osoby.Row = Enumerable.Range(osoby.Rows.Fixed, osoby.Rows.Count - osoby.Rows.Fixed)
-						.Single(i => Convert.ToInt32(((DataRowView)osoby.Rows[i].DataSource)["NrEwid"]) == 900732);
-					ToolStripButton przycisk = wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Single(b => b.Text == "Stałe\nskładniki płac");
-					wybor.BeginInvoke((Action)(() => przycisk.PerformClick()));
+					KliknijStaleSkladniki(wybor);
 				}
 			};
 			zegar.Start();
@@ -174,11 +180,7 @@ namespace Infra.Testy.Jednostkowe
 				else if (wybor != null && krok == 0)
 				{
 					krok = 1;
-					Infra.Formy.InfraFlexGrid osoby = wybor.Controls.Find("gridOknoWyboruKP", true).OfType<Infra.Formy.InfraFlexGrid>().Single();
-					osoby.Row = Enumerable.Range(osoby.Rows.Fixed, osoby.Rows.Count - osoby.Rows.Fixed)
-						.Single(i => Convert.ToInt32(((DataRowView)osoby.Rows[i].DataSource)["NrEwid"]) == 900732);
-					ToolStripButton przycisk = wybor.Controls.Find("toolPasekNarzedzi", true).OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Single(b => b.Text == "Stałe\nskładniki płac");
-					wybor.BeginInvoke((Action)(() => przycisk.PerformClick()));
+					KliknijStaleSkladniki(wybor);
 				}
 			};
 			zegar.Start();
