@@ -669,6 +669,42 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoBadanPoDopisaniuBadaniaZostajeNaNim()
+		{
+			// Dwa badania umowy T/1 (5.02.2024 pierwsze w siatce, 8.01.2024 drugie); wskazane drugie, Dopisz badania z 4.03.2024
+			// (w siatce od najmłodszego, więc pierwsze), OK: wskazane zostaje dopisane badanie.
+			foreach (string d in new[] { "2024-01-08", "2024-02-05" })
+				baza.PolBezW("insert into KPKOPBadania (NrEwid, TypUmowy, NrUmowy, DataBadania, KodBadania, WynikBadania, Oper, DataCzas) values (@0, '1', 'T/1', @1, 'OKRES', 'zdolna', 'TEST', '2024-01-01')",
+					nrEwid, DbType.Int32, 4, DateTime.Parse(d), DbType.DateTime, 8);
+			string po = null;
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+				c.WywolanieKPZATR_BADANIA(okno);
+				FrmKPZATR_BADANIA badania = Application.OpenForms.OfType<FrmKPZATR_BADANIA>().Single(f => f.Visible && f.Owner == okno);
+				try
+				{
+					Infra.Formy.InfraFlexGrid g = Pole<Infra.Formy.InfraFlexGrid>(badania, "gridBadania");
+					g.Row = g.Rows.Fixed + 1;
+					Pole<Button>(badania, "buttonDopisz").PerformClick();
+					po = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
+				}
+				finally { badania.Close(); }
+			}, f =>
+			{
+				if (!(f is FrmKPZATR_BADANIA_Dopisz)) return false;
+				Pole<DateTimePicker>(f, "dataBadania").Value = new DateTime(2024, 3, 4);
+				Pole<TextBox>(f, "kodBadania").Text = "KONTR";
+				Pole<TextBox>(f, "wynikBadania").Text = "zdolna";
+				Kliknij(f, "buttonOK");
+				return true;
+			});
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal("T/1|04.03.2024|KONTR|zdolna||", po);
+		}
+
+		[Fact]
 		public void OknoOkresowUbezpieczeniaDopisujeOkres()
 		{
 			// Okresy ubezpieczenia umowy T/1: Dopisz podstawowy; okno okresu proponuje tytuł 011000 od początku umowy,

@@ -42,8 +42,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			baza.PolBezW("delete from KPKOP where SySlow='XKP' AND (NrEwid=@0 OR NrEwid IN (select NrEwid from XKOP where SySlow='XKP' AND Nazwisko='Nowakowa T9'))", nr, DbType.Int32, 4);
-			baza.PolBezW("delete from XKOP where SySlow='XKP' AND (NrEwid=@0 OR Nazwisko='Nowakowa T9')", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from KPKOP where SySlow='XKP' AND (NrEwid=@0 OR NrEwid IN (select NrEwid from XKOP where SySlow='XKP' AND Nazwisko LIKE 'Nowakowa T9%'))", nr, DbType.Int32, 4);
+			baza.PolBezW("delete from XKOP where SySlow='XKP' AND (NrEwid=@0 OR Nazwisko LIKE 'Nowakowa T9%')", nr, DbType.Int32, 4);
 		}
 
 		[Fact]
@@ -97,6 +97,8 @@ namespace Infra.Testy.Jednostkowe
 				try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
 			Assert.Empty(komunikaty);
 			Assert.Contains("PESEL: 90031512341", tekst);
+			// Osoba bez daty urodzenia: pole puste, nie data najmniejsza.
+			Assert.Contains("Data urodzenia: \r\n", tekst);
 			Assert.Equal(0, zaznaczone);
 		}
 
@@ -164,6 +166,73 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(komunikaty);
 			Assert.Equal(1, baza.PolDajInt("select count(*) from XKOP where SySlow='XKP' AND Nazwisko='Nowakowa T9'"));
 			Assert.Contains("Nazwisko: Nowakowa T9", tekst);
+		}
+
+		[Fact]
+		public void ZmianaNazwiskaNowejOsobyZmieniaNazweSkroconaWSiatce()
+		{
+			// Nowa osoba "Nowakowa T9 Ewa", w jej danych personalnych Zmień → nowe nazwisko → OK, okno zamknięte:
+			// siatka wyboru pokazuje nazwę skróconą z nowym nazwiskiem.
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlOKPEWOSParWywolanieMenu) && p.Opis == "Obsługa list osobowych");
+			List<string> komunikaty = new List<string>();
+			string nazwaSkr = null;
+			int tykniecia = 0, etap = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				if (++tykniecia > 100) etap = 9;
+				Form wybor = Application.OpenForms.OfType<Infra.XInfra.FrmXNagObEwWyborSySlow>().FirstOrDefault(f => f.Visible);
+				OknoWyborOsobOKPEWOSPar okno = Application.OpenForms.OfType<OknoWyborOsobOKPEWOSPar>().FirstOrDefault(f => f.Visible);
+				XKOPEWOS_PERSONAL dane = Application.OpenForms.OfType<XKOPEWOS_PERSONAL>().FirstOrDefault(f => f.Visible);
+				FrmXKOPEWOSEdycja edycja = Application.OpenForms.OfType<FrmXKOPEWOSEdycja>().FirstOrDefault(f => f.Visible);
+				if (etap == 0 && wybor != null)
+				{
+					DataGridView g = wybor.Controls.OfType<DataGridView>().First();
+					DataGridViewRow w = g.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (string)r.Cells["SySlow"].Value == "XKP");
+					if (w == null) return;
+					g.ClearSelection(); w.Selected = true;
+					wybor.AcceptButton.PerformClick();
+				}
+				else if (etap == 0 && okno != null)
+				{
+					ToolStripItem b = Narzedzia(okno).OfType<NowaOsobaToolStripButton>().First();
+					etap = 1;
+					okno.BeginInvoke(new Action(() => b.PerformClick()));
+				}
+				else if ((etap == 1 || etap == 3) && edycja != null)
+				{
+					edycja.Controls.Find("nazwisko", true)[0].Text = etap == 1 ? "Nowakowa T9" : "Nowakowa T9 Kowal";
+					edycja.Controls.Find("imie1", true)[0].Text = "Ewa";
+					etap++;
+					edycja.AcceptButton.PerformClick();
+				}
+				else if (etap == 2 && edycja == null && dane != null)
+				{
+					Button zmien = (Button)dane.Controls.Find("btnZmien", true).Single();
+					etap = 3;
+					dane.BeginInvoke(new Action(() => zmien.PerformClick()));
+				}
+				else if (etap == 4 && edycja == null && dane != null) { dane.Close(); etap = 5; }
+				else if (etap == 5 && dane == null && okno != null)
+				{
+					InfraFlexGrid grid = okno.GridOknoWyboruKP;
+					int nowa = baza.PolDajInt("select NrEwid from XKOP where SySlow='XKP' AND Nazwisko='Nowakowa T9 Kowal'");
+					int w = Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).First(i => Convert.ToInt32(grid[i, "NrEwid"]) == nowa);
+					nazwaSkr = grid.GetDataDisplay(w, grid.Cols["NazwaSkr"].Index);
+					etap = 9;
+				}
+				if (etap == 9)
+				{
+					zegar.Stop();
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is OknoWyborOsobOKPEWOSPar)).ToArray()) f.Close();
+					if (okno != null) okno.Close();
+				}
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Empty(komunikaty);
+			Assert.Equal("Nowakowa T9 Kowal Ewa", nazwaSkr);
 		}
 
 		static IEnumerable<ToolStripItem> Narzedzia(Control c)

@@ -1,6 +1,7 @@
 // Test zadania "Raporty zatrudnienia wewnętrzne w miesiącu - NKP" (CntrlRaportyZatrudnieniaWewnetrzne):
 // okno warunków otwiera się z menu programu; ruchy do wydruku to przejścia osoby między komórkami w
-// miesiącu: para G i H z kodami komórek (G z komórką źródłową, H z docelową) o liczniku łącznie zero. Osoba 900971 (XKOP, KPKUPiC, KPKHP) przechodzi
+// miesiącu: para G i H z kodami komórek (G - przyjście do komórki docelowej, H - wyjście ze źródłowej, obie z dniem
+// przejścia) o liczniku łącznie zero. Osoba 900971 (XKOP, KPKUPiC, KPKHP) przechodzi
 // z K1 do K2 10. dnia bieżącego miesiąca okresu firmy; Wydruk okna pokazuje to przejście pod nagłówkiem i kolumnami;
 // zakończenie umowy (wiersz bez komórki) nie jest przejściem; wiersze usuwane na końcu. Baza: 000_Infra/baza.sh.
 using System;
@@ -95,10 +96,10 @@ namespace Infra.Testy.Jednostkowe
 			// Podgląd: nagłówek z miesiącem i nagłówki kolumn nad wierszami ruchu.
 			Assert.Contains(podglad, l => l.Contains("za miesiąc " + miesiac.ToString("MM.yyyy")));
 			Assert.Contains(podglad, l => l.Contains("Kod zmiany") && l.Contains("Licznik"));
-			// Przejście osoby raz, z datą bez godziny.
-			Assert.Single(podglad, l => l.Contains("GK1\tWEWNETRZNY JAN\t") && !l.Contains("00:00"));
+			// Przejście osoby raz: przyjście do K2 w dniu przejścia, z datą bez godziny.
+			Assert.Single(podglad, l => l.Contains("GK2\tWEWNETRZNY JAN\t" + miesiac.AddDays(9).ToString("dd.MM.yyyy")) && !l.Contains("00:00"));
 			// Na ekranie podglądu kolumny stoją osobno: nazwisko, data i licznik ruchu pod nagłówkami swoich kolumn.
-			string naglowek = ekran.First(l => l.Contains("Kod zmiany")), ruch = ekran.Single(l => l.Contains("GK1 "));
+			string naglowek = ekran.First(l => l.Contains("Kod zmiany")), ruch = ekran.Single(l => l.Contains("GK2 "));
 			Assert.Equal(naglowek.IndexOf("Nazwisko i imiona"), ruch.IndexOf("WEWNETRZNY JAN"));
 			Assert.Matches(@"^\d\d\.\d\d\.\d{4} ", ruch.Substring(naglowek.IndexOf("Data")));
 			Assert.Equal(naglowek.IndexOf("Licznik"), ruch.LastIndexOf(' ') + 1);
@@ -106,7 +107,7 @@ namespace Infra.Testy.Jednostkowe
 			// Wydruk okna liczy ruchy tak jak kontroler dla warunków miesiąca (wszystkie grupy umów).
 			var warunki = new WewRaportMiesiecznyWarunki { Rok = miesiac.Year, Miesiac = miesiac.Month, GrupaUmow = Infra.XInfra.XKP.StrukturyDanychKP.TypUmowyOPraceEnum.Wszystkie };
 			var wydrukowane = new CntrlRaportyZatrudnieniaWewnetrzne(upr).GenerujDaneWydruku(warunki).Where(r => r.NrEwid == 900971).ToList();
-			Assert.Equal(new[] { "GK1", "HK2" }, wydrukowane.Select(r => r.KodZmiany).OrderBy(k => k).ToArray());
+			Assert.Equal(new[] { "GK2", "HK1" }, wydrukowane.Select(r => r.KodZmiany).OrderBy(k => k).ToArray());
 			Assert.Equal(0, wydrukowane.Sum(r => r.Licznik));
 		}
 	

@@ -44,19 +44,15 @@ namespace Infra.KP.Kadry.KPZATR
             Dodaj(przyciski, "buttonDopisz", "Dopisz", (s, e) =>
             {
                 if (referencjaCtrl.CntrlKPZATR.WybranaUmowa == null) { OknaDialogowe.AsteriskSzablon("Wybierz umowę osoby."); return; }
-                if (referencjaCtrl.Dopisz(this) != null) Odswiez();
+                KPKOPBadania b = referencjaCtrl.Dopisz(this);
+                if (b != null) { Odswiez(); Wskaz(b); }
             });
             Dodaj(przyciski, "buttonZmien", "Zmień", (s, e) =>
             {
                 KPKOPBadania b = Biezace();
                 if (b == null || (b = referencjaCtrl.Modyfikuj(b, this)) == null) return;
                 Odswiez();
-                // Badania wczytane od nowa: wskazane zostaje zmienione badanie (z datą i kodem z okna zmiany), nie ostatnie wczytane.
-                for (int i = 0; i < bindsourceBadania.Count; i++)
-                {
-                    KPZATRDataSet.KPKOPBadaniaRow r = (KPZATRDataSet.KPKOPBadaniaRow)((DataRowView)bindsourceBadania[i]).Row;
-                    if (r.NrUmowy == b.nrUmowy && r.DataBadania == b.dataBadania && r.KodBadania == b.kodBadania) bindsourceBadania.Position = i;
-                }
+                Wskaz(b);
             });
             Dodaj(przyciski, "buttonUsun", "Usuń", (s, e) => Usun());
             Dodaj(przyciski, "buttonDrukuj", "Drukuj", (s, e) => referencjaCtrl.Drukuj(gridBadania, bindsourceBadania, checkWybranaUmowa.Checked, this));
@@ -69,6 +65,17 @@ namespace Infra.KP.Kadry.KPZATR
             Button b = new Button { Name = nazwa, Text = tekst, Size = new Size(84, 26) };
             b.Click += akcja;
             rodzic.Controls.Add(b);
+        }
+
+        /// <summary>Badania wczytane od nowa: wskazane zostaje badanie dopisane albo zmienione (z datą i kodem z okna),
+        /// nie ostatnie wczytane (kontroler zwraca dopisaną / zmienioną encję).</summary>
+        private void Wskaz(KPKOPBadania b)
+        {
+            for (int i = 0; i < bindsourceBadania.Count; i++)
+            {
+                KPZATRDataSet.KPKOPBadaniaRow r = (KPZATRDataSet.KPKOPBadaniaRow)((DataRowView)bindsourceBadania[i]).Row;
+                if (r.NrUmowy == b.nrUmowy && r.DataBadania == b.dataBadania && r.KodBadania == b.kodBadania) bindsourceBadania.Position = i;
+            }
         }
 
         /// <summary>Badanie z bieżącego wiersza siatki; brak - null.</summary>

@@ -115,7 +115,8 @@ namespace Infra.KP.RaportyZatrudnienia.DostepDoDanych
         /// <summary>
         /// Zmiany warunków umów o pracę grupy (wszystkie - bez warunku) od ostatniej sprzed miesiąca do końca
         /// miesiąca (ta sprzed miesiąca z datą jego pierwszego dnia - stan na początek), po osobach, umowach
-        /// i datach, z nazwą komórki słownika sySlowKOrg. Komórkę podają umowa i aneks (TypZmianyHistoriaPracy.MaskaAU);
+        /// i datach malejąco (od najnowszej: tak czyta je GenerujDaneWydruku), z nazwą komórki słownika sySlowKOrg.
+        /// Komórkę podają umowa i aneks (TypZmianyHistoriaPracy.MaskaAU);
         /// zakończenie umowy jej nie ma i nie jest przejściem do innej komórki.
         /// </summary>
         public DSWewRuchZatrMies DajDSWewRuchZatrMies(int rok, int miesiac, TypUmowyOPraceEnum grupaUmow, string sySlow, string sySlowKOrg)
@@ -130,7 +131,7 @@ namespace Infra.KP.RaportyZatrudnienia.DostepDoDanych
                 + " left join KPSlKOrg k on k.SySlow=@3 AND k.Kod=h.Komorka left join XKOP o on o.SySlow=@2 AND o.NrEwid=h.NrEwid"
                 + " where h.TypUmowy='1' AND h.TypZmiany IN ('A','U') AND h.DataZmiany<=@1 AND h.DataZmiany>=IFNULL((select max(h2.DataZmiany) from KPKHP h2 where h2.TypUmowy=h.TypUmowy"
                 + " AND h2.NrEwid=h.NrEwid AND h2.NrUmowy=h.NrUmowy AND h2.TypZmiany IN ('A','U') AND h2.DataZmiany<@0), @0)" + (wszystkie ? "" : " AND u.PodstDodat=@4")
-                + " order by h.TypUmowy, h.NrEwid, h.NrUmowy, h.DataZmiany", "KPKHP", ds,
+                + " order by h.TypUmowy, h.NrEwid, h.NrUmowy, h.DataZmiany desc", "KPKHP", ds,
                 dataOd, DbType.DateTime, 8, dataDo, DbType.DateTime, 8, sySlow, DbType.AnsiString, 20, sySlowKOrg, DbType.AnsiString, 20,
                 wszystkie ? "" : grupaUmow.DajKod(), DbType.AnsiStringFixedLength, 1);
             return ds;

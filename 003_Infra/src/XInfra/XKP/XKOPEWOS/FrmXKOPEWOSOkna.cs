@@ -56,7 +56,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             for (int i = 0; i + 1 < polaIEtykiety.Length; i += 2)
             {
                 object w = obiekt.GetType().GetField(polaIEtykiety[i]).GetValue(obiekt);
-                sb.Append(polaIEtykiety[i + 1]).Append(": ").Append(w is DateTime ? ((DateTime)w).ToShortDateString() : Convert.ToString(w)).Append("\r\n");
+                sb.Append(polaIEtykiety[i + 1]).Append(": ").Append(w is DateTime ? ((DateTime)w == DateTime.MinValue ? "" : ((DateTime)w).ToShortDateString()) : Convert.ToString(w)).Append("\r\n");
             }
             return sb.ToString();
         }
@@ -129,6 +129,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         {
             if (ctrl.XKop == null) return;
             if (FrmXKOPEWOSEdycja.EdytujObiekt(ctrl.CtrlXKOPEWOS.UprawnieniaOperatora, ctrl.XKop, Text, this, Pola) != DialogResult.OK) return;
+            ctrl.XKop.nazwaSkr = ctrl.XKop.DajNazweSkr();
             if (!ctrl.ZapisanieDanychDoBazy()) { OknaDialogowe.WarningSzablon("Nie zapisano danych osoby."); return; }
             ctrl.ZapamietanieDanychDataSet();
         }
