@@ -64,6 +64,33 @@ namespace Infra.Testy.Jednostkowe
 		/// okno bez przycisków paska tytułu (składnik umowy) ma całą wysokość obszaru roboczego.
 		/// </summary>
 		[Fact]
+		public void LiteraIWOknieKomunikatuNieDajeBledu()
+		{
+			// Ostrzeżenie programu (przycisk OK) po włączeniu przez start (MenuProgramu.Inicjuj) obsługi okien pod Mono; litera
+			// "i" jak w pętli komunikatów (filtry, potem kontrolka z fokusem): bez wyjątku, okno zostaje jak na .NET.
+			OknaModalne.Wlacz();
+			Exception blad = null;
+			bool? zostalo = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				Form k = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+				if (k == null) return;
+				zegar.Stop();
+				Message m = Message.Create((k.ActiveControl ?? k).Handle, 0x102, (IntPtr)'i', IntPtr.Zero);
+				try { if (!Application.FilterMessage(ref m)) Control.FromHandle(m.HWnd).PreProcessControlMessage(ref m); }
+				catch (Exception ex) { blad = ex; }
+				Application.DoEvents();
+				zostalo = k.Visible;
+				k.Close();
+			};
+			zegar.Start();
+			try { Infra.Standardy.OknaDialogowe.WarningSzablon("Komunikat testu"); } finally { zegar.Dispose(); }
+			Assert.Null(blad);
+			Assert.True(zostalo);
+		}
+
+		[Fact]
 		public void PrzyciskiOkienLezaWOknie()
 		{
 			Uprawnienia upr = Prawa();

@@ -20,6 +20,7 @@ namespace Infra.GenerSQL
 		{
 			Application.EnableVisualStyles();
 			Application.ThreadException += (s, e) => { if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit(); };
+			Infra.Formy.OknaModalne.Wlacz();
 			Form glowna = new GenerSQLMain();
 			if (uruchom)
 				Application.Run(glowna);

@@ -133,6 +133,9 @@ namespace Infra.XInfra
             using (SlXSwietaDopisz okno = new SlXSwietaDopisz(ctrl))
                 okno.OtworzDoEdycji(s, tryb, this);
             Filtruj();
+            // dopisane święto staje się wierszem wskazanym: Zmień i Usuń działają na nim
+            int zapisane = tryb == TrybPracyDopiszModyfikujEnum.Dopisz ? bs.Find("DataDD", s.dataDD) : -1;
+            if (zapisane >= 0) bs.Position = zapisane;
         }
 
         private void Usun()

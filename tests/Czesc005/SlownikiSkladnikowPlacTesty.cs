@@ -1,7 +1,8 @@
 // Zadania słowników składników płac ze startu programu (MenuProgramu): "Słownik składników wynagrodzeń
 // z pełną obsługą" (CtrlXSlSkPl, okno SlSkPl pokazuje tylko składniki swojego obszaru, S), "Słownik
 // typów składników płac z pełną obsługą" (CtrlKPSlTypSkPl, SlTypSkPl) i "Klucze zaliczenia"
-// (CtrlKPKlZal, SlKlZal; Dopisz otwiera okno SlKlZalDopisz, które zapisuje nowy klucz). Test dopisuje
+// (CtrlKPKlZal, SlKlZal; Dopisz otwiera okno SlKlZalDopisz, które zapisuje nowy klucz). Typ i klucz dopisane
+// przez Dopisz są wierszem wskazanym siatki (Zmień i Usuń działają na nim). Test dopisuje
 // własne wiersze (kody losowe) i usuwa je.
 using System;
 using System.Collections.Generic;
@@ -45,7 +46,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1, @2)", kod, DbType.AnsiString, kod.Length, kod + "A", DbType.AnsiString, kod.Length + 1, kod + "N", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "N", DbType.AnsiString, kod.Length + 1);
 			baza.PolBezW("delete from KPOpisKlZal where KodSkl=@0", kod, DbType.AnsiString, kod.Length);
-			baza.PolBezW("delete from KPSlKlZal where KodKlucza in (@0, @1)", kod, DbType.AnsiString, kod.Length, kod + "K", DbType.AnsiString, kod.Length + 1);
+			baza.PolBezW("delete from KPSlKlZal where KodKlucza in (@0, @1, @2)", kod, DbType.AnsiString, kod.Length, kod + "K", DbType.AnsiString, kod.Length + 1,
+				"Z" + kod, DbType.AnsiString, kod.Length + 1);
 		}
 
 		/// <summary>Uruchamia zadanie z menu i czyta kolumnę siatki jego okna T.</summary>
@@ -244,6 +246,35 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void DopisanyTypJestWierszemWskazanym()
+		{
+			// okno dopisania jest modalne: obsługuje je drugi zegar; typ obszaru W staje za typami obszaru S
+			Timer zegarDopisz = new Timer { Interval = 200 };
+			zegarDopisz.Tick += delegate
+			{
+				Form dopisz = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Typ składnika płac");
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("txtSySlowSkPl", true).Single().Text = "W";
+				dopisz.Controls.Find("txtTypSkPl", true).Single().Text = kod + "N";
+				dopisz.Controls.Find("txtNazwaSkr", true).Single().Text = "TYP DOPISANY";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarDopisz.Start();
+			string wskazany = null;
+			Siatka<SlTypSkPl>(typeof(CtrlKPSlTypSkPl), "Słownik typów składników płac z pełną obsługą", "TypSkPl", okno =>
+			{
+				((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				DataGridViewRow wiersz = ((DataGridView)okno.Controls.Find("grid", true).Single()).CurrentRow;
+				wskazany = Convert.ToString(wiersz.Cells["TypSkPl"].Value) + "|" + Convert.ToString(wiersz.Cells["NazwaSkr"].Value);
+			});
+			zegarDopisz.Dispose();
+			Assert.Equal("TYP DOPISANY", baza.PolDajStr("select NazwaSkr from KPSlTypSkPl where SySlowSkPl='W' AND TypSkPl=@0", kod + "N", DbType.AnsiString, kod.Length + 1));
+			Assert.Equal(kod + "N|TYP DOPISANY", wskazany);
+		}
+
+		[Fact]
 		public void KluczeZaliczeniaDopisanieWOknie()
 		{
 			// okno dopisania jest modalne: obsługuje je drugi zegar
@@ -266,6 +297,35 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains(kod, klucze);
 			Assert.Contains(kod + "K", klucze);
 			Assert.Equal("KLUCZ NOWY", baza.PolDajStr("select NazwaSkr from KPSlKlZal where KodKlucza=@0", kod + "K", DbType.AnsiString, kod.Length + 1));
+		}
+
+		[Fact]
+		public void DopisanyKluczJestWierszemWskazanym()
+		{
+			// okno dopisania jest modalne: obsługuje je drugi zegar; klucz testowy (kod) stoi przed dopisywanym: bez wskazania
+			// okno zostaje na wcześniejszym wierszu
+			Timer zegarDopisz = new Timer { Interval = 200 };
+			zegarDopisz.Tick += delegate
+			{
+				SlKlZalDopisz dopisz = Application.OpenForms.OfType<SlKlZalDopisz>().FirstOrDefault();
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("symbolTextBox", true).Single().Text = "Z" + kod;
+				dopisz.Controls.Find("nazwaTextBox", true).Single().Text = "KLUCZ DOPISANY";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarDopisz.Start();
+			string wskazany = null;
+			Siatka<SlKlZal>(typeof(CtrlKPKlZal), "Klucze zaliczenia", "KodKlucza", okno =>
+			{
+				((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				DataGridViewRow wiersz = ((DataGridView)okno.Controls.Find("grid", true).Single()).CurrentRow;
+				wskazany = Convert.ToString(wiersz.Cells["KodKlucza"].Value) + "|" + Convert.ToString(wiersz.Cells["NazwaSkr"].Value);
+			});
+			zegarDopisz.Dispose();
+			Assert.Equal("KLUCZ DOPISANY", baza.PolDajStr("select NazwaSkr from KPSlKlZal where KodKlucza=@0", "Z" + kod, DbType.AnsiString, kod.Length + 1));
+			Assert.Equal("Z" + kod + "|KLUCZ DOPISANY", wskazany);
 		}
 
 		[Fact]

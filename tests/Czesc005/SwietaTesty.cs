@@ -1,7 +1,8 @@
 // Zadanie "Słownik świąt z pełną obsługą" (CtrlXSwieta.WywolanieSlXSwietaPelnaObsluga) ze startu
 // programu (MenuProgramu): w oknie SlXSwieta rok 2038 i Generuj - święta stałe przechodzą z roku
 // poprzedniego (w niedzielę nie obniżają wymiaru czasu pracy), ruchome liczą się od Wielkanocy
-// (2038: 25 kwietnia). Test dopisuje święta stałe roku 2037 i usuwa lata 2037-2038 na końcu.
+// (2038: 25 kwietnia); święto dopisane przez Dopisz (okno SlXSwietaDopisz) jest wierszem wskazanym siatki.
+// Test dopisuje święta stałe roku 2037 (i jedno roku 2036) i usuwa lata 2036-2038 na końcu.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -37,7 +38,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			baza.PolBezW("delete from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2037, 1, 1), DbType.DateTime, 8, new DateTime(2039, 1, 1), DbType.DateTime, 8);
+			baza.PolBezW("delete from XSwieta where DataDD>=@0 and DataDD<@1", new DateTime(2036, 1, 1), DbType.DateTime, 8, new DateTime(2039, 1, 1), DbType.DateTime, 8);
 		}
 
 		[Fact]
@@ -174,6 +175,46 @@ namespace Infra.Testy.Jednostkowe
 			}
 
 			Assert.Equal(new[] { "Data", "Nazwa święta", "Obniża wymiar" }, naglowki);
+		}
+
+		[Fact]
+		public void DopisaneSwietoJestWierszemWskazanym()
+		{
+			// Zmień i Usuń działają na wierszu wskazanym; święto przed dopisywanym (podpowiedź okna: dzisiejszy dzień roku 2036):
+			// bez wskazania okno zostaje na nim.
+			new XSwieta(new DateTime(2036, 1, DateTime.Today.DayOfYear == 1 ? 2 : 1), "Nowy Rok", "SS", true, true, true, "TESTER", DateTime.Now).Dopisz();
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlXSwieta).Assembly);
+			menu.Inicjuj();
+			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSwieta) && p.Opis == "Słownik świąt z pełną obsługą");
+			// okno dopisania jest modalne: obsługuje je drugi zegar (data podpowiedziana w roku okna: dzień dzisiejszy 2036)
+			Timer zegarDopisz = new Timer { Interval = 200 };
+			zegarDopisz.Tick += delegate
+			{
+				SlXSwietaDopisz dopisz = Application.OpenForms.OfType<SlXSwietaDopisz>().FirstOrDefault(f => f.Visible);
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("nazwaTextBox", true).Single().Text = "Święto dopisane";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			string wskazane = null;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				SlXSwieta okno = Application.OpenForms.OfType<SlXSwieta>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				zegar.Stop();
+				((NumericUpDown)okno.Controls.Find("numRok", true).Single()).Value = 2036;
+				zegarDopisz.Start();
+				((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				DataGridView siatka = (DataGridView)okno.Controls.Find("grid", true).Single();
+				wskazane = Convert.ToString(siatka.CurrentRow.Cells["NazwaSwieta"].Value);
+				okno.Close();
+			};
+			zegar.Start();
+			try { menu.Wywolaj(pozycja, null); } finally { zegar.Dispose(); zegarDopisz.Dispose(); }
+			Assert.Equal(1, baza.PolDajInt("select count(*) from XSwieta where NazwaSwieta=@0", "Święto dopisane", DbType.String, 15));
+			Assert.Equal("Święto dopisane", wskazane);
 		}
 	}
 }

@@ -2,7 +2,8 @@
 // progresywne") ze startu programu (MenuProgramu): okno SlLimity pokazuje nagłówki tablic z bazy -
 // wszystkie, tylko tablice limitów albo tylko progresywne - a Dopisz (okno SlLimityDopisz) dopisuje
 // tablicę pod nowym numerem; Miesięczne otwiera macierz progów tablicy (SlLimityWartosci z KPLimityView),
-// której Dopisz (okno KPLimityViewDopiszP) zapisuje nowy próg; usunięcie tablicy usuwa jej progi. Test dopisuje własne tablice (numery losowe)
+// której Dopisz (okno KPLimityViewDopiszP) zapisuje nowy próg; usunięcie tablicy usuwa jej progi. Tablica dopisana przez Dopisz
+// jest wierszem wskazanym siatki (Miesięczne, Roczne, Zmień i Usuń działają na niej). Test dopisuje własne tablice (numery losowe)
 // i usuwa je na końcu.
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,7 @@ namespace Infra.Testy.Jednostkowe
 		readonly Uprawnienia upr;
 		readonly int limity, progresja;
 		string[] kolumny;
+		string wskazana;
 
 		public TabeleLimitowTesty()
 		{
@@ -46,11 +48,12 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose()
 		{
 			baza.PolBezW("delete from KPLimityMc where NrTablicyKP=@0", limity, DbType.Int16, 2);
-			baza.PolBezW("delete from KPLimityNaglowki where NrTablicyKP in (@0, @1) or NazwaSkr=@2", limity, DbType.Int16, 2, limity + 1, DbType.Int16, 2,
-				"NOWA TEST " + limity, DbType.AnsiString, 20);
+			baza.PolBezW("delete from KPLimityNaglowki where NrTablicyKP in (@0, @1) or NazwaSkr in (@2, @3)", limity, DbType.Int16, 2, limity + 1, DbType.Int16, 2,
+				"NOWA TEST " + limity, DbType.AnsiString, 20, "NOWA TEST " + progresja, DbType.AnsiString, 20);
 		}
 
-		/// <summary>Tablice pokazane przez zadanie opis; z nazwaNowej najpierw dopisuje tablicę (Dopisz, okno SlLimityDopisz).</summary>
+		/// <summary>Tablice pokazane przez zadanie opis; z nazwaNowej najpierw dopisuje tablicę (Dopisz, okno SlLimityDopisz)
+		/// i zapamiętuje nazwę wiersza wskazanego po dopisaniu.</summary>
 		List<int> Tablice(MenuProgramu menu, string opis, string nazwaNowej = null)
 		{
 			PozycjaMenu pozycja = menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlKPLimity) && p.Opis == opis);
@@ -78,6 +81,7 @@ namespace Infra.Testy.Jednostkowe
 					((Button)okno.Controls.Find("buttonDopisz", true).Single()).PerformClick();
 				}
 				DataGridView grid = (DataGridView)okno.Controls.Find("grid", true).Single();
+				if (nazwaNowej != null) wskazana = Convert.ToString(grid.CurrentRow.Cells["NazwaSkr"].Value);
 				foreach (DataGridViewRow r in grid.Rows)
 					numery.Add(Convert.ToInt32(r.Cells["NrTablicyKP"].Value));
 				kolumny = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToArray();
@@ -113,6 +117,17 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "Nr tablicy", "Nazwa skrócona", "Progresja", "Opis" }, kolumny);
 			Assert.Contains(progresja, tylkoProgresywne);
 			Assert.DoesNotContain(limity, tylkoProgresywne);
+		}
+
+		[Fact]
+		public void DopisanaTablicaJestWierszemWskazanym()
+		{
+			// tablica przed dopisywaną (progresja; nowa dostaje większy numer): bez wskazania okno zostaje na wierszu wcześniejszej
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPLimity).Assembly);
+			menu.Inicjuj();
+			Tablice(menu, "Tabele progresywne", "NOWA TEST " + progresja);
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPLimityNaglowki where NazwaSkr=@0", "NOWA TEST " + progresja, DbType.AnsiString, 20));
+			Assert.Equal("NOWA TEST " + progresja, wskazana);
 		}
 
 		/// <summary>Klika przycisk o nazwie name w oknie okno.</summary>

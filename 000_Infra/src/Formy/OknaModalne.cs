@@ -6,9 +6,12 @@
 // czytane przez refleksję; gdzie go nie ma (.NET Framework), nic się nie zmienia. Tak samo okno pokazane poza ekranem
 // (dialog wyśrodkowany nad mniejszym oknem rodzica) jest raz przesuwane na ekran, jak robi to .NET (CenterToParent),
 // a Esc przy rozwiniętej liście pola wyboru zwija tylko listę, jak na .NET (Mono naciskał nim Anuluj i zamykał dialog).
+// Litera "i" w oknie komunikatu bez przycisku Ignore nic nie robi, jak na .NET (Mono szukał nią tego przycisku i kończył
+// się NullReferenceException w oknie błędu programu).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -32,11 +35,15 @@ namespace Infra.Formy
 			Application.AddMessageFilter(new EscListy());
 		}
 
-		/// <summary>Esc (WM_KEYDOWN) w polu wyboru z rozwiniętą listą zwija listę i nie idzie dalej do okna.</summary>
+		/// <summary>Esc (WM_KEYDOWN) w polu wyboru z rozwiniętą listą zwija listę i nie idzie dalej do okna; "i" (WM_CHAR)
+		/// w oknie komunikatu MessageBox bez przycisku Ignore nie idzie dalej.</summary>
 		sealed class EscListy : IMessageFilter
 		{
 			public bool PreFilterMessage(ref Message m)
 			{
+				Form komunikat = m.Msg == 0x102 && char.ToLower((char)(int)m.WParam) == 'i' ? Control.FromHandle(m.HWnd)?.FindForm() : null;
+				if (komunikat != null && komunikat.GetType().Name == "MessageBoxForm")
+					return !komunikat.Controls.OfType<Button>().Any(b => b.DialogResult == DialogResult.Ignore);
 				ComboBox lista = m.Msg == 0x100 && (Keys)(int)m.WParam == Keys.Escape ? Control.FromHandle(m.HWnd) as ComboBox : null;
 				if (lista == null || !lista.DroppedDown)
 					return false;

@@ -152,6 +152,9 @@ namespace Infra.XInfra.XKPSlowniki
                     return false;
                 }
                 ctrl.ZapamietanieDanychDataSet(typ);
+                // dopisany typ staje się wierszem wskazanym (Zmień i Usuń działają na nim), jak dopisany składnik płac
+                DataRow zapisany = Tabela.Rows.Find(new object[] { typ.sySlowSkPl.ToString(), typ.typSkPl });
+                for (int i = 0; i < bs.Count; i++) if (((DataRowView)bs[i]).Row == zapisany) bs.Position = i;
                 return true;
             });
         }
@@ -199,6 +202,9 @@ namespace Infra.XInfra.XKPSlowniki
         {
             using (SlKlZalDopisz okno = new SlKlZalDopisz(this))
                 okno.OtworzDoEdycji(klucz, tryb, this);
+            // dopisany klucz staje się wierszem wskazanym: Zmień i Usuń działają na nim
+            int zapisany = bs.Find("KodKlucza", klucz.kodKlucza);
+            if (zapisany >= 0) bs.Position = zapisany;
         }
         public static SlKlZal InitSlKlZal(CtrlKPKlZal ctrl) { return new SlKlZal(ctrl); }
         public CtrlKPKlZal RefCtrl { get { return ctrl; } }
@@ -256,6 +262,8 @@ namespace Infra.XInfra.XKPSlowniki
         {
             using (SlLimityDopisz okno = new SlLimityDopisz(this))
                 okno.OtworzDoEdycji(n, tryb, progresywna ? CtrlKPLimity.KlasaTabeliEnum.TabelaProgresywna : CtrlKPLimity.KlasaTabeliEnum.TabelaLimitow, this);
+            // dopisana tablica (numer nadany przy zapisie) staje się wierszem wskazanym: Miesięczne, Roczne, Zmień i Usuń działają na niej
+            for (int i = 0; i < bs.Count; i++) if (Equals(System.Convert.ToInt32(((DataRowView)bs[i]).Row["NrTablicyKP"]), n.nrTablicyKP)) bs.Position = i;
         }
         public static SlLimity InitSlLimityNaglowki(CtrlKPLimity ctrl) { return new SlLimity(ctrl); }
         public CtrlKPLimity RefCtrl { get { return ctrl; } }
