@@ -1,6 +1,7 @@
 // Test okna absencji części 003 (przycisk "Absencje" okna wyboru osób karty pracy z menu programu): po dialogu zmiany
 // absencji zamkniętym przez OK (i po pytaniu o usunięcie, i po słowniku symboli absencji) okno absencji daje się aktywować nad oknem wyboru osób, z którego je otwarto (pod Mono
-// chowało się pod nim). Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją.
+// chowało się pod nim). Przycisk "Plan urlopu" zakładki wniosków otwiera okno planowania urlopów, w którym plan dopisuje się
+// dialogiem. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją (i jej plany urlopów).
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -38,7 +39,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPAbsenc" })
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPAbsenc", "KPPlanUrlopu" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XSlSkPl where KodSkl='K20A'");
@@ -150,6 +151,45 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.NotNull(slownik);
 			Assert.True(nadOknemWyboru, "okno absencji po słowniku symboli nie daje się aktywować nad oknem wyboru");
+		}
+
+		[Fact]
+		public void PlanUrlopuDopisanyDialogiemJestWSiatce()
+		{
+			// Zakładka wniosków, "Plan urlopu", w oknie planowania "Dopisz", w dialogu daty, kod i OK: siatka planów pokazuje plan.
+			int rok = DateTime.Today.Year;
+			string[] wiersz = null;
+			Przycisk(f =>
+			{
+				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
+				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
+				czekaj();
+				((Control)pole("absencjaProstySlownik")).Text = "K20A";
+				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
+				czekaj();
+				((TabControl)pole("tabGrid")).SelectedTab = (TabPage)pole("tabpageWnioski");
+				((Button)pole("btnPlanUrlopu")).PerformClick();
+				Form plan = Application.OpenForms.OfType<Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmPlanUrlopow>().Single();
+				Timer z = new Timer { Interval = 300 };
+				z.Tick += (s, e) =>
+				{
+					Form d = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && o.Modal && o != plan && !(o is OknoWyborOsobKPEKP));
+					if (d == null) return;
+					z.Stop();
+					TextBox[] pola = d.Controls.OfType<TextBox>().ToArray();
+					pola[0].Text = rok + "-08-03"; pola[1].Text = rok + "-08-07"; pola[2].Text = "K20A";
+					d.Controls.OfType<Button>().Single(b => b.Text == "&OK").PerformClick();
+				};
+				z.Start();
+				((Button)plan.Controls.Find("btnDopisz", true).Single()).PerformClick();
+				z.Dispose();
+				DataGridView g = (DataGridView)plan.Controls.Find("gridPlany", true).Single();
+				wiersz = g.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue))).ToArray();
+				plan.Close();
+				return true;
+			});
+			Assert.Equal(new[] { string.Join("|", new DateTime(rok, 8, 3).ToString("d"), new DateTime(rok, 8, 7).ToString("d"), "K20A", "P", "1", "") }, wiersz);
 		}
 
 		[Fact]

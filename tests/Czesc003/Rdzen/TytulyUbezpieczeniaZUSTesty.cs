@@ -107,6 +107,7 @@ namespace Infra.Testy.Jednostkowe
 			MenuProgramu menu = Menu();
 			int krok = 0;
 			string widac = null;
+			string[] etykiety = null;
 			bool wOknie = false;
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
@@ -126,6 +127,7 @@ namespace Infra.Testy.Jednostkowe
 				else if (krok == 1 && def != null)
 				{
 					krok = 2;
+					etykiety = def.Controls.OfType<Label>().Select(l => l.Text).ToArray();
 					def.Controls.Find("txt0", false)[0].Text = "T9D";
 					def.Controls.Find("txt2", false)[0].Text = "T9S";
 					def.Controls.Find("txt5", false)[0].Text = "T9P";
@@ -146,6 +148,9 @@ namespace Infra.Testy.Jednostkowe
 			// Operator zapisu definicji: login, jak przy tytułach i zasadach.
 			Assert.Equal("T9D T9S PLACE", widac);
 			Assert.True(wOknie);
+			// Pola stóp to kody składników procentu (czyta je algorytm 14 i etap ubezpieczeń), nie stopy.
+			Assert.Contains("Składnik stopy ubezpieczonego", etykiety);
+			Assert.Contains("Składnik stopy płatnika", etykiety);
 		}
 
 		[Fact]

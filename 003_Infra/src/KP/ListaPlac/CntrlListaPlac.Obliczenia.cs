@@ -163,6 +163,28 @@ namespace Infra.KP.ListaPlac
                 }
             }
 
+            // Składnik aktywnego algorytmu systemu umowy (albo bez systemu) z podstawą z tego składnika (np. składka ZUS
+            // ze stopy procentowej etapu ubezpieczeń), którego osoba nie ma w buforze, dochodzi do bufora do obliczenia
+            // ("19") z kolejnościami słownika składników; po obliczeniu wołający zapisuje go na liście.
+            DataRow wzor = robSkladniki.Rows.Find(pIdPozycjiLP);
+            foreach (int idAlg in KPAlgorytmy.DajAlgorytmyZalezneOdSkladnika(pKodSkl))
+            {
+                KPAlgorytmy alg = KPAlgorytmy.DajObiekt(idAlg);
+                XSlSkPl wynik = XSlSkPl.DajObiekt(alg.kodSkladn);
+                if (wzor == null || wynik == null || alg.aktywny != true || alg.kodSklPodstawy != pKodSkl || !(string.IsNullOrEmpty(alg.sysWynagr) || alg.sysWynagr == pSysWynagr)
+                    || robSkladniki.Select("NrEwid=" + pNrEwid + " AND KodSkPl='" + alg.kodSkladn + "'").Length > 0) continue;
+                DataRow n = robSkladniki.NewRow();
+                n.ItemArray = wzor.ItemArray;
+                n["IdPozycjiLP"] = Math.Max(KPWyplatySkladniki.DajMaxIdPozycjiLP(pKPWS.okresO.Value, pRejestr, pRok, pMiesiac, pNrListy),
+                    robSkladniki.AsEnumerable().Max(r => Convert.ToInt32(r["IdPozycjiLP"]))) + 1;
+                n["KodSkPl"] = alg.kodSkladn;
+                n["WartoscLP"] = n["WartoscBilansowa"] = n["WartoscWalutyLP"] = 0m;
+                n["PochodzenieEtap"] = "19";
+                n["KolejnoscObliczania"] = wynik.kolejnoscOblicz;
+                n["KolejnoscPotracania"] = wynik.kolejnoscPotrac;
+                robSkladniki.Rows.Add(n);
+            }
+
             wartLPSuma = SumaKlucza(robSumaKlucza, KluczBrutto) - SumaKlucza(robSumaKlucza, KluczPotracen) + SumaKlucza(robSumaKlucza, KluczDodatkow);
         }
 

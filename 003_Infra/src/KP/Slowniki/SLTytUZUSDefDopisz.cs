@@ -19,8 +19,8 @@ namespace Infra.KP.Slowniki
 
         private readonly TextBox[] pola = new TextBox[7];
         private readonly DateTimePicker dtpOdDnia = new DateTimePicker { Name = "dtpOdDnia", Format = DateTimePickerFormat.Short, Left = 200, Width = 160 };
-        private static readonly string[] Opisy = { "Typ składki", "Kod dni ubezpieczenia", "Składnik ubezpieczonego", "Stopa ubezpieczonego",
-            "Składnik płatnika", "Stopa płatnika", "Klucz podstawy" };
+        private static readonly string[] Opisy = { "Typ składki", "Kod dni ubezpieczenia", "Składnik ubezpieczonego", "Składnik stopy ubezpieczonego",
+            "Składnik płatnika", "Składnik stopy płatnika", "Klucz podstawy" };
 
         public SLTytUZUSDefDopisz(CntrlKPSlTytUZUSDef cntrl, TrybPracyDopiszModyfikujEnum tryb, KPSlTytUZUSDef kpsl, Uprawnienia upr)
         {

@@ -84,8 +84,8 @@ namespace Infra.KP.Slowniki
         private static readonly System.Collections.Generic.Dictionary<string, string> Podpisy = new System.Collections.Generic.Dictionary<string, string> {
             { "KodUbZUS", "Kod" }, { "Nazwa", "Nazwa" }, { "Oper", "Operator" }, { "DataCzas", "Data zapisu" }, { "StatusUb", "Status ubezpieczonego" },
             { "TypSkladki", "Typ składki" }, { "DataZmiany", "Data zmiany" }, { "ObowPlatnik", "Obowiązek płatnika" }, { "ObowUbezp", "Obowiązek ubezpieczonego" },
-            { "OdDnia", "Od dnia" }, { "KodDniUbezp", "Kod dni ubezpieczenia" }, { "KodSklUbezp", "Składnik ubezpieczonego" }, { "KodProcSklUbezp", "Stopa ubezpieczonego" },
-            { "KodSklPlatnik", "Składnik płatnika" }, { "KodProcSklPlatnik", "Stopa płatnika" }, { "KluczPodstawy", "Klucz podstawy" }, { "Typ_NazwaSkr", "Typ i nazwa składki" } };
+            { "OdDnia", "Od dnia" }, { "KodDniUbezp", "Kod dni ubezpieczenia" }, { "KodSklUbezp", "Składnik ubezpieczonego" }, { "KodProcSklUbezp", "Składnik stopy ubezpieczonego" },
+            { "KodSklPlatnik", "Składnik płatnika" }, { "KodProcSklPlatnik", "Składnik stopy płatnika" }, { "KluczPodstawy", "Klucz podstawy" }, { "Typ_NazwaSkr", "Typ i nazwa składki" } };
 
         private string Kod()
         {

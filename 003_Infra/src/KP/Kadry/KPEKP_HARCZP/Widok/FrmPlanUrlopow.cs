@@ -1,11 +1,14 @@
 // Okno planowania urlopów osoby (CntrlFrmPlanUrlopow; brakowało w częściach): okno wybranej osoby z planami urlopów
-// osoby (KPPlanUrlopu) i realizacją zaznaczonego planu jako absencji (CntrlHarmonogramy.ZrealizujPlanUrlopu).
+// osoby (KPPlanUrlopu), ich dopisaniem (FrmPlanUrlopuDM), usunięciem i realizacją zaznaczonego planu jako absencji
+// (CntrlHarmonogramy.ZrealizujPlanUrlopu).
 using System;
 using System.Data;
 using System.Windows.Forms;
 using Infra.Bezpieczenstwo;
+using Infra.Formy;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.Kadry.KPEKP.Logika;
+using Infra.Standardy;
 using Infra.XInfra.XKP;
 
 namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
@@ -14,7 +17,9 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
     {
         private readonly Uprawnienia upr;
         private readonly DataGridView grid = new DataGridView { Name = "gridPlany", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
-        private readonly Button btnRealizuj = new Button { Name = "btnRealizuj", Text = "Realizuj plan", Dock = DockStyle.Bottom };
+        private readonly Button btnRealizuj = new Button { Name = "btnRealizuj", Text = "Realizuj plan", AutoSize = true };
+        private readonly Button btnDopisz = new Button { Name = "btnDopisz", Text = "&Dopisz", AutoSize = true };
+        private readonly Button btnUsun = new Button { Name = "btnUsun", Text = "&Usuń", AutoSize = true };
 
         public DataTable Plany { get; private set; }
 
@@ -28,7 +33,22 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             for (int i = 0; i < kolumny.GetLength(0); i++)
                 grid.Columns.Add(new DataGridViewTextBoxColumn { Name = kolumny[i, 0], DataPropertyName = kolumny[i, 0], HeaderText = kolumny[i, 1], DefaultCellStyle = { Format = kolumny[i, 2] } });
             panelFormularz.Controls.Add(grid);
-            panelFormularz.Controls.Add(btnRealizuj);
+            FlowLayoutPanel przyciski = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            przyciski.Controls.AddRange(new Control[] { btnDopisz, btnUsun, btnRealizuj });
+            panelFormularz.Controls.Add(przyciski);
+            btnDopisz.Click += delegate
+            {
+                new FrmPlanUrlopuDM(WybranaOsoba.NrEwid).ShowDialog(this);
+                OknaModalne.Przywroc(); // okno planów (nie okno wyboru pod nim) aktywne po dialogu pod Mono
+                WczytajPlany();
+            };
+            btnUsun.Click += delegate
+            {
+                DataRowView v = grid.CurrentRow == null ? null : grid.CurrentRow.DataBoundItem as DataRowView;
+                if (v == null || OknaDialogowe.QuestionSzablon("Usunąć plan urlopu od " + ((DateTime)v["OkresOd"]).ToShortDateString() + "?", Text, this) != DialogResult.Yes) return;
+                KPPlanUrlopu.DataRow2KPPlanUrlopu(v.Row).Usun();
+                WczytajPlany();
+            };
             btnRealizuj.Click += delegate
             {
                 DataRowView v = grid.CurrentRow == null ? null : grid.CurrentRow.DataBoundItem as DataRowView;
