@@ -3,6 +3,7 @@
 // jej składniki (składnik stały z KPStaleSkladniki, godziny z ewidencji czasu pracy do obliczenia algorytmem), potem
 // obliczenie osoby przyciskiem Oblicz okna edycji osoby listy (FrmKPLpOsobaEdycja, jak z rejestru) liczy godziny algorytmem 1 słownika algorytmów KP z wagą z wyrażenia
 // (NCalc, symbol WE - wymiar etatu) i zapisuje netto (X1N), które okno pokazuje do wypłaty, a pasek osoby (Drukuj), lista kasowa, paski listy i sumy wybranych składników (rejestr) drukują. Dane testu z losowymi kluczami, usuwane na końcu.
+// Składka ZUS: osoba z okresem ubezpieczenia tytułu z definicją (KPSlTytUZUSDef) dostaje stopę z tablicy limitów, a Oblicz wylicza algorytmem 14 składkę od klucza 0000002 i potrąca ją z wypłaty.
 // Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -30,8 +31,10 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		static readonly int los = new Random().Next(100, 999);
-		readonly int nrEwid = 970000 + los;
+		readonly int nrEwid = 970000 + los, nrEwidZus = 971000 + los, tablicaZus = 31000 + los;
 		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, zasilek = "TLZZ" + los, system = "TS" + los, tytulZus = "T" + los;
+		// Składka ZUS (własna osoba testu składki, żeby jej składniki i algorytm nie zmieniały obliczeń osoby pozostałych testów).
+		readonly string placaZus = "ZP" + los, stopaZus = "UZ" + los, skladkaZus = "ZS" + los, tytulSkladki = "Z" + los;
 		bool listaTestu, firmaTestu;
 		// Komunikat, którego test nie oczekuje (np. po Generuj albo Oblicz), zamyka strażnik, zamiast zawiesić przebieg testów.
 		readonly List<string> komunikaty = new List<string>();
@@ -71,11 +74,14 @@ namespace Infra.Testy.Jednostkowe
 		void Usun()
 		{
 			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc", "KPUCRachunki", "KPUCRachSkl" })
-				Sql("delete from " + t + " where NrEwid=@0", P(nrEwid));
-			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
-			Sql("delete from KPAlgorytmy where IdAlgorytmu=@0", P(nrEwid));
-			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2)", P(skladnikStaly, skladnikGodzin, potracenie));
-			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek));
+				Sql("delete from " + t + " where NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
+			Sql("delete from XKOP where SySlow='XKP' AND NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
+			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1)", P(nrEwid, nrEwidZus));
+			Sql("delete from KPSlSklZUS where KodUbZUS=@0", P(tytulSkladki));
+			Sql("delete from KPSlTytUZUSDef where KodUbZUS=@0", P(tytulSkladki));
+			Sql("delete from KPLimityMc where NrTablicyKP=@0", P(tablicaZus));
+			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2, @3, @4)", P(skladnikStaly, skladnikGodzin, potracenie, placaZus, skladkaZus));
+			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0 OR WzorzecLP=@1", P(wzorzec, "TA" + los));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
@@ -502,6 +508,62 @@ namespace Infra.Testy.Jednostkowe
 			}
 			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
 			Assert.Contains(skladniki, w => w.StartsWith(potracenie + "|") && w.Contains("123"));
+		}
+
+		[Fact]
+		public void ObliczenieOsobyPokazujeSkladkeZUSZeStopyTytulu()
+		{
+			// Wzorzec testu z ubezpieczeniami (JakZSU 1) i płacą osoby składki; stopa emerytalna 9,76% z tablicy limitów składnika
+			// stopy, tytuł z definicją (składka ubezpieczonego od klucza 0000002), algorytm 14 bez systemu: składka ze stopy.
+			Sql("update KPWyplatyWzorce set JakZSU='1' where WzorzecLP=@0", P(wzorzec));
+			Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1)", P(wzorzec, placaZus));
+			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP) values"
+				+ " (@0, 'S', 'Płaca ZUS', 'Płaca ZUS', 'K', 'W', 'PLN', 1, 0, 0), (@1, 'U', '% skł. emer.', '%Emer', 'P', 'OE', 'PLN', 0, 0, @3), (@2, 'S', 'Składka emer.', 'Emer', 'K', 'Z', 'PLN', 5, 1, 0)",
+				P(placaZus, stopaZus, skladkaZus, tablicaZus));
+			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000002', @0), ('0000003', @1)", P(placaZus, skladkaZus));
+			Sql("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, Stopa, MinMc, MaxMc) values (@0, '2010-01-01', 1, 0, 0, 9.76)", P(tablicaZus));
+			Sql("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy) values (@0, 'OE', '2010-01-01', '', @1, @2, '', '', '0000002')", P(tytulSkladki, skladkaZus, stopaZus));
+			Sql("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '2010-01-01', 'N', 'O')", P(tytulSkladki));
+			Sql("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, KodSklPodstawy, KodSklIlosc, Aktywny, SklPodstawyJestMnoznikiem, KontrolujWynik, WagaWyrazenie, Wart_Par1)"
+				+ " values (@0, 14, '', @1, @2, '', 1, 1, 0, '', '0000002')", P(nrEwidZus, skladkaZus, stopaZus));
+			Sql("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec, DataUrodz) values ('XKP', @0, 'Testowa', 'Skladka', 'M', '1980-01-01')", P(nrEwidZus));
+			Sql("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'U1', 'P', 'UP', '2010-01-01')", P(nrEwidZus));
+			Sql("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, SysWynagr, Kalendarz, Etat, MiejsceWypl, Komorka) values (@0, '1', 'U1', '2010-01-01', 'U', 'ZS', 1, '001/001', 'K', 'K1')", P(nrEwidZus));
+			Sql("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli) values (@0, '1', 'U1', @1, 1, '2010-01-01', 6000, 'PLN', 0, '', 0)", P(nrEwidZus, placaZus));
+			Sql("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, UbPodstDodat, UbezpieczPrzerwa, KodNFZ) values ('1', @0, 'U1', @1, '2010-01-01', 'P', 'P', '0', '07R')", P(nrEwidZus, tytulSkladki));
+
+			// Generowanie z menu tylko dla osoby składki.
+			bool wygenerowano = false;
+			ZadanieZOknem<FrmGenerowanieLP>("PokazGenerowanieLPWgWzorca", "Generowanie listy płac wg wzorca", okno =>
+			{
+				ComboBox wzorce = okno.Controls.OfType<ComboBox>().Single();
+				CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
+				for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwidZus.ToString());
+				wygenerowano = osoby.CheckedItems.Count == 1 && (string)wzorce.SelectedValue == wzorzec;
+				if (wygenerowano) okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
+				return wygenerowano;
+			});
+			Assert.True(wygenerowano, string.Join("; ", komunikaty));
+
+			// Oblicz wypłatę z okna edycji osoby listy.
+			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
+			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwidZus, "1", "U1", "Testowa Skladka", "P", "K1", "", "", "001/001", true);
+			string doWyplaty;
+			string[] skladniki;
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
+			{
+				okno.Show();
+				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
+				oblicz.ZawszeRozwijajMenu = false;
+				oblicz.AkcjaDomyslna = 0;
+				oblicz.PerformClick();
+				doWyplaty = okno.Controls.Find("txtDoWyplaty", true).Single().Text;
+				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
+				okno.Close();
+			}
+			// Składka: stopa 9,76% od 6000 (klucz 0000002) = 585,60, potrącona z wypłaty.
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladkaZus + @"\|.*\|585[.,]60\|"));
+			Assert.Matches("^5 ?414[.,]40", doWyplaty);
 		}
 	}
 }

@@ -348,6 +348,55 @@ namespace Infra.Testy.Jednostkowe
 			finally { baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and TypSkladki='OE' and DataZmiany='2099-01-01'"); }
 		}
 
+		/// <summary>
+		/// Zestawienie składek do DRA (wariant osobami) z listą płac 03.2099 osoby testu: podstawa 6000 (klucz podstawy
+		/// definicji tytułu) i składka zdrowotna ubezpieczonego 540 (składnik ubezpieczonego definicji OZ tytułu 0110,
+		/// zasada OZ: płatnik N, ubezpieczony O); wiersz wydruku osoby.
+		/// </summary>
+		string WierszDRAZeSkladkaZdrowotna()
+		{
+			string baza_ = "ZB" + nrEwid % 100000, skladka = "ZZ" + nrEwid % 100000, klucz = "K" + nrEwid % 1000000;
+			object[] n = { nrEwid, DbType.Int32, 4 };
+			baza.PolBezW("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, DataWyplaty) values (@0, 'P', 2099, 3, 99, 'ZUS TEST', '2099-03-28')",
+				CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4);
+			baza.PolBezW("insert into KPWyplatyOsoby (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy, PodsDodat) values (@0, 'P', 2099, 3, 99, @1, 'U1', '1', 'P')",
+				CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4, nrEwid, DbType.Int32, 4);
+			foreach (object[] w in new[] { new object[] { 1, baza_, 6000m }, new object[] { 2, skladka, 540m } })
+				baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, NrUmowy, PodstDodat, KodSkPl, WartoscLP, WartoscBilansowa, RokNalezny, McNalezny) values (@0, 'P', 2099, 3, 99, @1, @2, 'U1', '1', 'U1', 'P', @3, @4, @4, 2099, 3)",
+					CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4, w[0], DbType.Int32, 4, nrEwid, DbType.Int32, 4, w[1], DbType.AnsiString, 7, w[2], DbType.Decimal, 19);
+			baza.PolBezW("insert into XSlSkPl (KodSkl, NazwaSkr, RodzajMiaryEw) values (@0, 'ZUS TEST', 'K'), (@1, 'ZUS TEST', 'K')", baza_, DbType.AnsiString, 7, skladka, DbType.AnsiString, 7);
+			baza.PolBezW("insert into KPOpisKlZal (KodKlucza, KodSkl) values (@0, @1)", klucz, DbType.AnsiString, 7, baza_, DbType.AnsiString, 7);
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values ('0110', '0', 'OZ', '2099-01-01', 'N', 'O')");
+			baza.PolBezW("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy) values ('0110', 'OZ', '2099-01-01', '', @0, '', '', '', @1)",
+				skladka, DbType.AnsiString, 7, klucz, DbType.AnsiString, 7);
+			try
+			{
+				List<string> komunikaty;
+				List<string> wiersze = Wydruk("KPEXPZUS_DRUK_DRA_Warunki", out komunikaty);
+				Assert.Empty(komunikaty);
+				return wiersze.Single(w => w.Contains("ZUSTEST"));
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPWyplatyOsoby where NrEwid=@0", n);
+				baza.PolBezW("delete from KPSlTytUZUSDef where KodUbZUS='0110' and TypSkladki='OZ' and OdDnia='2099-01-01'");
+				baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and TypSkladki='OZ' and DataZmiany='2099-01-01'");
+				baza.PolBezW("delete from KPOpisKlZal where KodKlucza=@0", klucz, DbType.AnsiString, 7);
+				baza.PolBezW("delete from XSlSkPl where KodSkl in (@0, @1)", baza_, DbType.AnsiString, 7, skladka, DbType.AnsiString, 7);
+			}
+		}
+
+		[Fact]
+		public void ZestawienieSkladekDoDRAPokazujeSkladkeZdrowotnaUbezpieczonegoWGroszach()
+		{
+			// Składka zdrowotna pracownika jest finansowana przez ubezpieczonego (OZ_Ub, składnik ubezpieczonego definicji);
+			// kwoty z list płac (WartoscLP, cztery miejsca w bazie) jak kwoty pieniężne: podstawa 6000,00, nie 6000,0000.
+			string wiersz = WierszDRAZeSkladkaZdrowotna();
+			Assert.Matches("\t540,00", wiersz);
+			Assert.Contains("\t6000,00\t", wiersz);
+			Assert.Contains("\t0,00\t", wiersz);
+		}
+
 		[Fact]
 		public void ZestawienieSkladekDoDRAListamiPlacBezListKonczySieKomunikatemOBrakuDanych()
 		{

@@ -27,7 +27,7 @@ namespace Infra.KP.ExportZUS
             List<string> kolumny = new List<string> { "Zaklad", "NrEwid", "Nazwisko", "Imie1", "KodUbZUS" };
             if (wariant != '1')
                 kolumny.InsertRange(1, new[] { "RejestrLP", "RokObrach", "McObrach", "NrListy" });
-            kolumny.AddRange(new[] { "OE_Podst", "OE_Ub", "OE_Pl", "OR_Ub", "OR_Pl", "OC_Ub", "OW_Pl", "OZ_Podst", "OZ_Pl", "WyplatyZUS" });
+            kolumny.AddRange(new[] { "OE_Podst", "OE_Ub", "OE_Pl", "OR_Ub", "OR_Pl", "OC_Ub", "OW_Pl", "OZ_Podst", "OZ_Ub", "OZ_Pl", "WyplatyZUS" });
             if (czyFEP)
                 kolumny.Add("FEP");
             DataTable zrodlo = ((DataSet)bs.DataSource).Tables[bs.DataMember];
@@ -46,6 +46,7 @@ namespace Infra.KP.ExportZUS
             foreach (Field f in naglowek.Fields) f.Section = SectionTypeEnum.Header;
             C1Report naglowki;
             C1Report detale = FrmWydruk.RaportKolumn("DRA01Wariant" + wariant, Kolumny(kolumny), k => 1200, k => false, out naglowki);
+            foreach (Field f in detale.Fields) if (dane.Columns[f.Name].DataType == typeof(decimal)) f.Format = "0.00";
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA01", naglowek, null, naglowki, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);
@@ -58,7 +59,7 @@ namespace Infra.KP.ExportZUS
                 { "McObrach", "Miesiąc" }, { "NrListy", "Lista" }, { "NrEwid", "Nr ewid." }, { "Nazwisko", "Nazwisko" }, { "Imie1", "Imię" },
                 { "KodUbZUS", "Tytuł ubezp." }, { "OE_Podst", "Podstawa E/R" }, { "OE_Ub", "Emer. ubezp." }, { "OE_Pl", "Emer. płatnik" },
                 { "OR_Ub", "Rent. ubezp." }, { "OR_Pl", "Rent. płatnik" }, { "OC_Ub", "Chor. ubezp." }, { "OW_Pl", "Wypadk. płatnik" },
-                { "OZ_Podst", "Podstawa zdrow." }, { "OZ_Pl", "Zdrowotne" }, { "WyplatyZUS", "Wypłaty ZUS" }, { "FEP", "FEP" } };
+                { "OZ_Podst", "Podstawa zdrow." }, { "OZ_Ub", "Zdrow. ubezp." }, { "OZ_Pl", "Zdrow. płatnik" }, { "WyplatyZUS", "Wypłaty ZUS" }, { "FEP", "FEP" } };
             string[,] k = new string[pola.Count, 2];
             for (int i = 0; i < pola.Count; i++) { k[i, 0] = pola[i]; k[i, 1] = opisy[pola[i]]; }
             return k;
