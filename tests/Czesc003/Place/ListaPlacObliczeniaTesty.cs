@@ -14,6 +14,7 @@ using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Dziedzinowa;
 using Infra.KP.ListaPlac;
+using Infra.KP.Slowniki;
 using Infra.Formy;
 using Infra.KP.ListaPlac.Rejestr;
 using Infra.KP.ListaPlac.Wydruki;
@@ -34,7 +35,7 @@ namespace Infra.Testy.Jednostkowe
 		readonly int nrEwid = 970000 + los, nrEwidZus = 971000 + los, tablicaZus = 31000 + los;
 		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, zasilek = "TLZZ" + los, system = "TS" + los, tytulZus = "T" + los;
 		// Składka ZUS (własna osoba testu składki, żeby jej składniki i algorytm nie zmieniały obliczeń osoby pozostałych testów).
-		readonly string placaZus = "ZP" + los, stopaZus = "UZ" + los, skladkaZus = "ZS" + los, tytulSkladki = "Z" + los;
+		readonly string placaZus = "ZP" + los, stopaZus = "UZ" + los, stopaPlatnikaZus = "UP" + los, skladkaZus = "ZS" + los, tytulSkladki = "Z" + los;
 		bool listaTestu, firmaTestu;
 		// Komunikat, którego test nie oczekuje (np. po Generuj albo Oblicz), zamyka strażnik, zamiast zawiesić przebieg testów.
 		readonly List<string> komunikaty = new List<string>();
@@ -76,12 +77,12 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc", "KPUCRachunki", "KPUCRachSkl" })
 				Sql("delete from " + t + " where NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
-			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1)", P(nrEwid, nrEwidZus));
+			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1) OR KodSkladn=@2", P(nrEwid, nrEwidZus, skladkaZus));
 			Sql("delete from KPSlSklZUS where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPSlTytUZUSDef where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPLimityMc where NrTablicyKP=@0", P(tablicaZus));
 			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2, @3, @4)", P(skladnikStaly, skladnikGodzin, potracenie, placaZus, skladkaZus));
-			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus));
+			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6, @7)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus, stopaPlatnikaZus));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0 OR WzorzecLP=@1", P(wzorzec, "TA" + los));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
@@ -511,7 +512,14 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void ObliczenieOsobyPokazujeSkladkeZUSZeStopyTytulu()
+		public void ObliczenieOsobyPokazujeSkladkeZUSZeStopyTytulu() { SkladkaZUSZeStopyTytulu(false); }
+
+		// Definicja tytułu zapisana jak okno "Dopisz definicję" (KPSlTytUZUSDef_Zapisz, potem algorytm 14 z wagą, którą zapis
+		// zwraca: "50,00" przy innej stopie płatnika): waga nie jest udziałem, składka dalej stopa razy podstawa.
+		[Fact]
+		public void ObliczenieOsobyPokazujeSkladkeZUSTytuluZDefinicjiOkna() { SkladkaZUSZeStopyTytulu(true); }
+
+		void SkladkaZUSZeStopyTytulu(bool definicjaOkna)
 		{
 			// Wzorzec testu z ubezpieczeniami (JakZSU 1) i płacą osoby składki; stopa emerytalna 9,76% z tablicy limitów składnika
 			// stopy, tytuł z definicją (składka ubezpieczonego od klucza 0000002), algorytm 14 bez systemu: składka ze stopy.
@@ -522,10 +530,25 @@ namespace Infra.Testy.Jednostkowe
 				P(placaZus, stopaZus, skladkaZus, tablicaZus));
 			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000002', @0), ('0000003', @1)", P(placaZus, skladkaZus));
 			Sql("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, Stopa, MinMc, MaxMc) values (@0, '2010-01-01', 1, 0, 0, 9.76)", P(tablicaZus));
-			Sql("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy) values (@0, 'OE', '2010-01-01', '', @1, @2, '', '', '0000002')", P(tytulSkladki, skladkaZus, stopaZus));
+			if (definicjaOkna)
+			{
+				Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP) values (@0, 'U', '% skł. emer. pł.', '%EmerP', 'P', 'OE', 'PLN', 0, 0, @1)", P(stopaPlatnikaZus, tablicaZus));
+				// Zapis algorytmu sprawdza pętle po algorytmach składników klucza 0000002; algorytm 1 nadgodzin konstruktora nie ma
+				// w bazie wiersza słownika KPSlAlgorytm, a osoby składki nie dotyczy.
+				Sql("delete from KPAlgorytmy where IdAlgorytmu=@0", P(nrEwid));
+				new MenuProgramu(baza, Prawa(), typeof(CntrlListaPlac).Assembly).Inicjuj();
+				KPSlTytUZUSDef def = new KPSlTytUZUSDef { kodUbZUS = tytulSkladki, typSkladki = "OE", odDnia = new DateTime(2010, 1, 1), kodSklUbezp = skladkaZus, kodProcSklUbezp = stopaZus, kodProcSklPlatnik = stopaPlatnikaZus, kluczPodstawy = "0000002" };
+				string wagaU, wagaP;
+				CntrlKPSlTytUZUSDef.DajUchwyt(Prawa()).KPSlTytUZUSDef_Zapisz(def, out wagaU, out wagaP, false, null);
+				new CntrlKPAlgorytmy(Prawa()).KPAlgorytm14_Dopisz(def.kodSklUbezp, def.kodProcSklUbezp, def.kodDniUbezp, def.kluczPodstawy, "Współczynnik obliczenia dla ubezpieczonego", wagaU);
+			}
+			else
+			{
+				Sql("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy) values (@0, 'OE', '2010-01-01', '', @1, @2, '', '', '0000002')", P(tytulSkladki, skladkaZus, stopaZus));
+				Sql("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, KodSklPodstawy, KodSklIlosc, Aktywny, SklPodstawyJestMnoznikiem, KontrolujWynik, WagaWyrazenie, Wart_Par1)"
+					+ " values (@0, 14, '', @1, @2, '', 1, 1, 0, '', '0000002')", P(nrEwidZus, skladkaZus, stopaZus));
+			}
 			Sql("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '2010-01-01', 'N', 'O')", P(tytulSkladki));
-			Sql("insert into KPAlgorytmy (IdAlgorytmu, NrAlgorytmu, SysWynagr, KodSkladn, KodSklPodstawy, KodSklIlosc, Aktywny, SklPodstawyJestMnoznikiem, KontrolujWynik, WagaWyrazenie, Wart_Par1)"
-				+ " values (@0, 14, '', @1, @2, '', 1, 1, 0, '', '0000002')", P(nrEwidZus, skladkaZus, stopaZus));
 			Sql("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Plec, DataUrodz) values ('XKP', @0, 'Testowa', 'Skladka', 'M', '1980-01-01')", P(nrEwidZus));
 			Sql("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, KodUmowy, DataUmowyOd) values ('1', @0, 'U1', 'P', 'UP', '2010-01-01')", P(nrEwidZus));
 			Sql("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, SysWynagr, Kalendarz, Etat, MiejsceWypl, Komorka) values (@0, '1', 'U1', '2010-01-01', 'U', 'ZS', 1, '001/001', 'K', 'K1')", P(nrEwidZus));

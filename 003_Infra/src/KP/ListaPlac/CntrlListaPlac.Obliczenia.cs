@@ -48,7 +48,11 @@ namespace Infra.KP.ListaPlac
 
             Dictionary<string, decimal> symbole = new Dictionary<string, decimal>();
             foreach (DataRow r in robSymbole.Rows) symbole[(string)r["Symbol"]] = (decimal)r["Wartosc"];
-            decimal waga = string.IsNullOrWhiteSpace(alg.wagaWyrazenie) ? 1 : KPObliczWyrazenie(alg.wagaWyrazenie, symbole);
+            // Waga algorytmu 14 (składka tytułu ZUS) to udział tylko przy jednej stopie ubezpieczonego i płatnika definicji
+            // tytułu (jak KPLPEtap30_KwotyWolneOdPotr); inaczej składka to stopa razy podstawa.
+            bool bezWagi = alg.nrAlgorytmu == 14 && upr.DajDostepBd().PolDajInt("select count(*) from KPSlTytUZUSDef where KodProcSklUbezp=@0 AND KodProcSklPlatnik=@0 AND (KodSklUbezp=@1 OR KodSklPlatnik=@1)",
+                alg.kodSklPodstawy, DbType.AnsiString, Math.Max(1, alg.kodSklPodstawy.Length), alg.kodSkladn, DbType.AnsiString, Math.Max(1, alg.kodSkladn.Length)) == 0;
+            decimal waga = bezWagi || string.IsNullOrWhiteSpace(alg.wagaWyrazenie) ? 1 : KPObliczWyrazenie(alg.wagaWyrazenie, symbole);
             if (!string.IsNullOrEmpty(alg.kodSklIlosc)) waga *= SumaSkladnikaOsoby(robSkladniki, alg.kodSklIlosc, pKPWS.nrEwid.Value);
 
             int id = alg.idAlgorytmu.Value;
