@@ -53,13 +53,7 @@ namespace Infra.Testy.Jednostkowe
 			bool zapisana = false, nadOknemWyboru = false;
 			Przycisk(f =>
 			{
-				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
-				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
-				czekaj();
-				((Control)pole("absencjaProstySlownik")).Text = "K20A";
-				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
-				czekaj();
+				WpiszSymbol(f);
 				Timer z = new Timer { Interval = 300 };
 				z.Tick += (s, e) =>
 				{
@@ -73,13 +67,13 @@ namespace Infra.Testy.Jednostkowe
 					else { komunikat = d.Text; d.Close(); }
 				};
 				z.Start();
-				((Button)pole("buttonZmien")).PerformClick();
+				((Button)Pole(f, "buttonZmien")).PerformClick();
 				z.Dispose();
 				// Mono aktywuje z powrotem okno modalne (okno wyboru), gdy aktywowane okno ma ten sam kontekst pętli co ono.
 				var kontekst = typeof(Form).GetField("context", bf);
 				Form wybor = Application.OpenForms.OfType<OknoWyborOsobKPEKP>().Single();
 				nadOknemWyboru = kontekst.GetValue(f) != kontekst.GetValue(wybor);
-				czekaj();
+				Czekaj();
 				f.Close();
 				return true;
 			});
@@ -95,13 +89,7 @@ namespace Infra.Testy.Jednostkowe
 			bool zapytano = false, nadOknemWyboru = false;
 			Przycisk(f =>
 			{
-				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
-				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
-				czekaj();
-				((Control)pole("absencjaProstySlownik")).Text = "K20A";
-				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
-				czekaj();
+				WpiszSymbol(f);
 				Timer z = new Timer { Interval = 300 };
 				z.Tick += (s, e) =>
 				{
@@ -111,11 +99,11 @@ namespace Infra.Testy.Jednostkowe
 					d.DialogResult = DialogResult.Yes;
 				};
 				z.Start();
-				((Button)pole("buttonUsun")).PerformClick();
+				((Button)Pole(f, "buttonUsun")).PerformClick();
 				z.Dispose();
 				var kontekst = typeof(Form).GetField("context", bf);
 				nadOknemWyboru = kontekst.GetValue(f) != kontekst.GetValue(Application.OpenForms.OfType<OknoWyborOsobKPEKP>().Single());
-				czekaj();
+				Czekaj();
 				f.Close();
 				return true;
 			});
@@ -131,8 +119,7 @@ namespace Infra.Testy.Jednostkowe
 			bool nadOknemWyboru = false;
 			Przycisk(f =>
 			{
-				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				Control symbol = (Control)typeof(KPEKP_ABSENC).GetField("absencjaProstySlownik", bf).GetValue(f);
+				Control symbol = (Control)Pole(f, "absencjaProstySlownik");
 				Timer z = new Timer { Interval = 300 };
 				z.Tick += (s, e) =>
 				{
@@ -161,15 +148,9 @@ namespace Infra.Testy.Jednostkowe
 			string[] wiersz = null;
 			Przycisk(f =>
 			{
-				var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-				Func<string, object> pole = n => typeof(KPEKP_ABSENC).GetField(n, bf).GetValue(f);
-				Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
-				czekaj();
-				((Control)pole("absencjaProstySlownik")).Text = "K20A";
-				typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
-				czekaj();
-				((TabControl)pole("tabGrid")).SelectedTab = (TabPage)pole("tabpageWnioski");
-				((Button)pole("btnPlanUrlopu")).PerformClick();
+				WpiszSymbol(f);
+				((TabControl)Pole(f, "tabGrid")).SelectedTab = (TabPage)Pole(f, "tabpageWnioski");
+				((Button)Pole(f, "btnPlanUrlopu")).PerformClick();
 				Form plan = Application.OpenForms.OfType<Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmPlanUrlopow>().Single();
 				Timer z = new Timer { Interval = 300 };
 				z.Tick += (s, e) =>
@@ -205,6 +186,23 @@ namespace Infra.Testy.Jednostkowe
 				return true;
 			});
 			Assert.Empty(nakladki);
+		}
+
+		static readonly System.Reflection.BindingFlags bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+		/// <summary>Prywatne pole okna absencji (z projektanta).</summary>
+		static object Pole(Form f, string nazwa) { return typeof(KPEKP_ABSENC).GetField(nazwa, bf).GetValue(f); }
+
+		/// <summary>Pętla komunikatów przez 2 s (okno wczytuje dane).</summary>
+		static void Czekaj() { for (DateTime k = DateTime.Now.AddSeconds(2); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); }
+
+		/// <summary>Symbol absencji testu wpisany w oknie, jak po wyjściu z pola.</summary>
+		static void WpiszSymbol(Form f)
+		{
+			Czekaj();
+			((Control)Pole(f, "absencjaProstySlownik")).Text = "K20A";
+			typeof(KPEKP_ABSENC).GetMethod("absencjaProstySlownik_Validated", bf).Invoke(f, new object[] { null, EventArgs.Empty });
+			Czekaj();
 		}
 
 		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik "Absencje"; okno absencji obsłużone przez obsluz.</summary>

@@ -415,6 +415,14 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "01.06.2024|A", "01.03.2024|A", "01.01.2024|U" }, w.Select(x => string.Join("|", x.Split('|').Take(2))).ToArray());
 		}
 
+		/// <summary>Okno umów cywilnoprawnych osoby (jak przycisk okna zatrudnienia): akcja na nim, potem jego zamknięcie.</summary>
+		static void OknoUC(CtrlKPZATR c, Form okno, Action<Form> akcja)
+		{
+			new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
+			Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
+			try { akcja(uc); } finally { uc.Close(); }
+		}
+
 		/// <summary>
 		/// Otwiera okno zatrudnienia z menu, wybiera osobę testu i wywołuje <paramref name="start"/>; okna otwierane
 		/// po drodze wypełnia <paramref name="obsluz"/> (true: okno obsłużone). Zwraca komunikaty (MessageBox zamykany),
@@ -884,10 +892,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				komunikaty = Prowadz((c, okno) =>
 				{
-					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
-					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
-					try { Pole<Button>(uc, "buttonNowa").PerformClick(); }
-					finally { uc.Close(); }
+					OknoUC(c, okno, uc => { Pole<Button>(uc, "buttonNowa").PerformClick(); });
 					// Jak przycisk okna wyboru: bez wybranej umowy.
 					c.WybranaUmowa = null;
 					c.WywolanieKPZUS_OKUB(okno);
@@ -949,10 +954,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				c.WywolanieKPZUS_OKUB(okno);
 				Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible).Close();
-				new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
-				Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
-				try { Pole<Button>(uc, "buttonNowa").PerformClick(); }
-				finally { uc.Close(); }
+				OknoUC(c, okno, uc => { Pole<Button>(uc, "buttonNowa").PerformClick(); });
 				c.WybranaUmowa = null;
 				c.WywolanieKPZUS_OKUB(okno);
 				FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible);
@@ -1146,14 +1148,11 @@ namespace Infra.Testy.Jednostkowe
 			List<string> komunikaty;
 			Action<CtrlKPZATR, OknoWyborOsobKPZATR> start = (c, okno) =>
 			{
-				new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
-				Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Single(f => f.Visible);
-				try
+				OknoUC(c, okno, uc =>
 				{
 					umowy = ((BindingSource)Pole<Infra.Formy.InfraFlexGrid>(uc, "gridUmowy").DataSource).Cast<DataRowView>().Select(v => v["TypUmowy"] + " " + v["NrUmowy"]).ToArray();
 					Pole<Button>(uc, "buttonWzor").PerformClick();
-				}
-				finally { uc.Close(); }
+				});
 			};
 			Func<Form, bool> obsluz = f =>
 			{
@@ -1201,15 +1200,12 @@ namespace Infra.Testy.Jednostkowe
 			{
 				komunikaty = Prowadz((c, okno) =>
 				{
-					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
-					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
-					try
+					OknoUC(c, okno, uc =>
 					{
 						foreach (string przycisk in new[] { "buttonNowa", "buttonZmien", "buttonZakoncz" })
 							Pole<Button>(uc, przycisk).PerformClick();
 						siatka = Ekran.Wiersze(Pole<Infra.Formy.InfraFlexGrid>(uc, "gridUmowy"));
-					}
-					finally { uc.Close(); }
+					});
 				}, f =>
 				{
 					if (!(f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)) return false;
@@ -1266,9 +1262,7 @@ namespace Infra.Testy.Jednostkowe
 			{
 				komunikaty = Prowadz((c, okno) =>
 				{
-					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
-					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
-					try
+					OknoUC(c, okno, uc =>
 					{
 						Pole<Button>(uc, "buttonNowa").PerformClick();
 						Pole<Button>(uc, "buttonNowa").PerformClick();
@@ -1277,8 +1271,7 @@ namespace Infra.Testy.Jednostkowe
 						przed = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
 						Pole<Button>(uc, "buttonZmien").PerformClick();
 						po = Ekran.Wiersze(g)[g.Row - g.Rows.Fixed];
-					}
-					finally { uc.Close(); }
+					});
 				}, f =>
 				{
 					if (!(f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)) return false;
@@ -1321,14 +1314,11 @@ namespace Infra.Testy.Jednostkowe
 			{
 				komunikaty = Prowadz((c, okno) =>
 				{
-					new Infra.KP.Kadry.KPUC.Widok.CntrlFrmUC(c).OtwarcieOknaDoEdycji(okno);
-					Form uc = Application.OpenForms.OfType<Infra.KP.Kadry.KPUC.Widok.FrmUC>().Last(f => f.Visible);
-					try
+					OknoUC(c, okno, uc =>
 					{
 						Pole<Button>(uc, "buttonNowa").PerformClick();
 						Pole<Button>(uc, "buttonWzor").PerformClick();
-					}
-					finally { uc.Close(); }
+					});
 				}, f =>
 				{
 					if (f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)
