@@ -36,6 +36,8 @@ namespace Infra.Testy.Jednostkowe
 		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, zasilek = "TLZZ" + los, system = "TS" + los, tytulZus = "T" + los;
 		// Składka ZUS (własna osoba testu składki, żeby jej składniki i algorytm nie zmieniały obliczeń osoby pozostałych testów).
 		readonly string placaZus = "ZP" + los, stopaZus = "UZ" + los, stopaPlatnikaZus = "UP" + los, skladkaZus = "ZS" + los, tytulSkladki = "Z" + los;
+		// Zaliczka podatku (ta sama osoba składki): składnik podatku, koszty, kwota zmniejszająca, rodzaj przychodu, klucz składek.
+		readonly string podatek = "PD" + los, koszty = "KU" + los, kwotaZmn = "KZ" + los, przychod = "R" + los, kluczSkladek = "K" + los;
 		bool listaTestu, firmaTestu;
 		// Komunikat, którego test nie oczekuje (np. po Generuj albo Oblicz), zamyka strażnik, zamiast zawiesić przebieg testów.
 		readonly List<string> komunikaty = new List<string>();
@@ -77,12 +79,13 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc", "KPUCRachunki", "KPUCRachSkl" })
 				Sql("delete from " + t + " where NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
-			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1) OR KodSkladn=@2", P(nrEwid, nrEwidZus, skladkaZus));
+			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1) OR KodSkladn in (@2, @3)", P(nrEwid, nrEwidZus, skladkaZus, podatek));
+			Sql("delete from KPSlRodzPrzy where KodPrzych=@0", P(przychod));
 			Sql("delete from KPSlSklZUS where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPSlTytUZUSDef where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPLimityMc where NrTablicyKP=@0", P(tablicaZus));
-			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2, @3, @4)", P(skladnikStaly, skladnikGodzin, potracenie, placaZus, skladkaZus));
-			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6, @7)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus, stopaPlatnikaZus));
+			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2, @3, @4, @5)", P(skladnikStaly, skladnikGodzin, potracenie, placaZus, skladkaZus, podatek));
+			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus, stopaPlatnikaZus, podatek, koszty, kwotaZmn));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
 			Sql("delete from KPWyplatyWzorce where WzorzecLP=@0 OR WzorzecLP=@1", P(wzorzec, "TA" + los));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P("T" + los));
@@ -398,7 +401,7 @@ namespace Infra.Testy.Jednostkowe
 
 		/// <summary>Rejestr list miesiąca (grudzień roku) stoi na liście testu: "Generuj wg wzorca" - okno generowania zaznacza tylko
 		/// osobę testu i generuje; wynik - pozycja osoby na liście wyboru (brak - "").</summary>
-		string GenerujZRejestru(char rejestrLP, int rok)
+		string GenerujZRejestru(char rejestrLP, int rok, int? osoba = null)
 		{
 			Uprawnienia upr = Prawa();
 			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
@@ -409,7 +412,7 @@ namespace Infra.Testy.Jednostkowe
 				foreach (FrmGenerowanieLP okno in Application.OpenForms.OfType<FrmGenerowanieLP>().Where(o => o.Visible).ToArray())
 				{
 					CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
-					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == nrEwid.ToString());
+					for (int i = 0; i < osoby.Items.Count; i++) osoby.SetItemChecked(i, ((KodOpis)osoby.Items[i]).Kod == (osoba ?? nrEwid).ToString());
 					pozycja = osoby.CheckedItems.Count == 1 ? osoby.GetItemText(osoby.CheckedItems[0]) : "";
 					if (pozycja != "") okno.Controls.OfType<Button>().Single(b => b.Text == "Generuj").PerformClick();
 					if (okno.Visible) okno.Close();
@@ -519,14 +522,20 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void ObliczenieOsobyPokazujeSkladkeZUSTytuluZDefinicjiOkna() { SkladkaZUSZeStopyTytulu(true); }
 
-		void SkladkaZUSZeStopyTytulu(bool definicjaOkna)
+		// Zaliczka podatku na liście z wypłatą w 2026: rodzaj przychodu płacy (podatek 'Z', koszty 'S'), składnik podatku z tablicą
+		// skali 1, koszty 250 (składnik stały), kwota zmniejszająca (typ O, tablica 3) i algorytm 10 systemu płacy osoby zapisany jak Dopisz w Drzewie
+		// obliczeń (kolejność obliczenia wg typów parametrów słownika): (6000 - 585,60 - 250) = 5164 x 12% - 300 = 319,68, 320 zł.
+		[Fact]
+		public void ObliczenieOsobyPokazujeZaliczkePodatku() { SkladkaZUSZeStopyTytulu(false, true); }
+
+		void SkladkaZUSZeStopyTytulu(bool definicjaOkna, bool zaliczka = false)
 		{
 			// Wzorzec testu z ubezpieczeniami (JakZSU 1) i płacą osoby składki; stopa emerytalna 9,76% z tablicy limitów składnika
 			// stopy, tytuł z definicją (składka ubezpieczonego od klucza 0000002), algorytm 14 bez systemu: składka ze stopy.
 			Sql("update KPWyplatyWzorce set JakZSU='1' where WzorzecLP=@0", P(wzorzec));
 			Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1)", P(wzorzec, placaZus));
 			Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP) values"
-				+ " (@0, 'S', 'Płaca ZUS', 'Płaca ZUS', 'K', 'W', 'PLN', 1, 0, 0), (@1, 'U', '% skł. emer.', '%Emer', 'P', 'OE', 'PLN', 0, 0, @3), (@2, 'S', 'Składka emer.', 'Emer', 'K', 'Z', 'PLN', 5, 1, 0)",
+				+ " (@0, 'S', 'Płaca ZUS', 'Płaca ZUS', 'K', 'W', 'PLN', 1, 0, 0), (@1, 'U', '% skł. emer.', '%Emer', 'P', 'OE', 'PLN', 0, 0, @3), (@2, 'S', 'Składka emer.', 'Emer', 'W', 'Z', 'PLN', 5, 1, 0)",
 				P(placaZus, stopaZus, skladkaZus, tablicaZus));
 			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000002', @0), ('0000003', @1)", P(placaZus, skladkaZus));
 			Sql("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, Stopa, MinMc, MaxMc) values (@0, '2010-01-01', 1, 0, 0, 9.76)", P(tablicaZus));
@@ -555,9 +564,25 @@ namespace Infra.Testy.Jednostkowe
 			Sql("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli) values (@0, '1', 'U1', @1, 1, '2010-01-01', 6000, 'PLN', 0, '', 0)", P(nrEwidZus, placaZus));
 			Sql("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, UbPodstDodat, UbezpieczPrzerwa, KodNFZ) values ('1', @0, 'U1', @1, '2010-01-01', 'P', 'P', '0', '07R')", P(nrEwidZus, tytulSkladki));
 
+			if (zaliczka)
+			{
+				Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2026, 12, @0, 'Podatek testu', 0, '2026-12-28', @1, 'PLN')", P(900 + los, wzorzec));
+				Sql("insert into KPSlRodzPrzy (KodPrzych, Nazwa, RejestrLP, TypKUP, TypPodatku, KodSklPodatku) values (@0, 'Wynagrodzenie testu', 'P', 'S', 'Z', @1)", P(przychod, podatek));
+				Sql("update XSlSkPl set KodPrzych=@0 where KodSkl=@1", P(przychod, placaZus));
+				Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP, Dokladnosc) values"
+					+ " (@0, 'S', 'Zaliczka podatku', 'Podatek', 'W', 'P', 'PLN', 0, 2, 1, 1), (@1, 'S', 'Koszty uzyskania', 'KUP', 'W', 'W', 'PLN', 1, 0, 0, 0), (@2, 'S', 'Kwota zmniejszająca', 'KZP', 'W', 'O', 'PLN', 1, 0, 3, 0)", P(podatek, koszty, kwotaZmn));
+				Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('0000003', @0), (@1, @2)", P(podatek, kluczSkladek, skladkaZus));
+				Sql("insert into KPWyplatyWzorceSkladniki (WzorzecLP, KodSkl) values (@0, @1)", P(wzorzec, koszty));
+				Sql("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli) values (@0, '1', 'U1', @1, 2, '2010-01-01', 250, 'PLN', 0, '', 0)", P(nrEwidZus, koszty));
+				Sql("delete from KPAlgorytmy where IdAlgorytmu=@0", P(nrEwid)); // pętla po algorytmach klucza 0000002, jak wyżej
+				new MenuProgramu(baza, Prawa(), typeof(CntrlListaPlac).Assembly).Inicjuj();
+				new CntrlKPAlgorytmy(Prawa()).DopiszAlgorytm(new KPAlgorytmy(KPAlgorytmy.DajMaxWartoscIdAlg() + 1, 10, "ZS", podatek, "", "", true, 0, 0, ' ', 'B', false, false,
+					"        ;        ", "", "", przychod, koszty, kluczSkladek, "", "", "", kwotaZmn, "", "INFRA", DateTime.Now));
+				Assert.NotEqual("", GenerujZRejestru('P', 2026, nrEwidZus));
+			}
 			// Generowanie z menu tylko dla osoby składki.
-			bool wygenerowano = false;
-			ZadanieZOknem<FrmGenerowanieLP>("PokazGenerowanieLPWgWzorca", "Generowanie listy płac wg wzorca", okno =>
+			bool wygenerowano = zaliczka;
+			if (!zaliczka) ZadanieZOknem<FrmGenerowanieLP>("PokazGenerowanieLPWgWzorca", "Generowanie listy płac wg wzorca", okno =>
 			{
 				ComboBox wzorce = okno.Controls.OfType<ComboBox>().Single();
 				CheckedListBox osoby = okno.Controls.OfType<CheckedListBox>().Single();
@@ -573,7 +598,8 @@ namespace Infra.Testy.Jednostkowe
 			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwidZus, "1", "U1", "Testowa Skladka", "P", "K1", "", "", "001/001", true);
 			string doWyplaty;
 			string[] skladniki;
-			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }),
+				zaliczka ? KPWyplatyRejestr.DajObiekt(1, 'P', 2026, 12, 900 + los) : KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 1)))
 			{
 				okno.Show();
 				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
@@ -584,9 +610,10 @@ namespace Infra.Testy.Jednostkowe
 				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
 				okno.Close();
 			}
-			// Składka: stopa 9,76% od 6000 (klucz 0000002) = 585,60, potrącona z wypłaty.
+			// Składka: stopa 9,76% od 6000 (klucz 0000002) = 585,60, potrącona z wypłaty (z zaliczką podatku 320).
 			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladkaZus + @"\|.*\|585[.,]60\|"));
-			Assert.Matches("^5 ?414[.,]40", doWyplaty);
+			if (zaliczka) Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + podatek + @"\|.*\|320[.,]00\|"));
+			Assert.Matches(zaliczka ? "^5 ?094[.,]40" : "^5 ?414[.,]40", doWyplaty);
 		}
 	}
 }

@@ -258,8 +258,8 @@ namespace Infra.KP.ListaPlac
 
         /// <summary>
         /// Etap podatku umowy: dla każdego aktywnego algorytmu podatku (nr 10) systemu wynagradzania umowy (albo bez
-        /// systemu) dopisuje do listy jego składnik do obliczenia ("19") ze stopą podatku z tablicy limitów składnika
-        /// na dzień wypłaty jako wartością początkową, jeśli go na liście nie ma. Fałsz, gdy składnik podatku ma
+        /// systemu) dopisuje do listy jego składnik do obliczenia ("19") ze stopą pierwszego progu (najniższe Lp) tablicy
+        /// limitów składnika na dzień wypłaty jako wartością początkową, jeśli go na liście nie ma. Fałsz, gdy składnik podatku ma
         /// tablicę limitów bez stopy na ten dzień (brak limitów podatkowych).
         /// </summary>
         public bool KPLPEtap10_Podatek_Nowa(char pRejestr, int pOkresO, int pRok, int pMiesiac, int pNrListy, int pNrEwid, char pTypUmowy,
@@ -277,7 +277,7 @@ namespace Infra.KP.ListaPlac
                 decimal stopa = 0;
                 if (skl.nrTablicyKP > 0)
                 {
-                    KPLimityMc lim = KPLimityMc.DajObiekt(skl.nrTablicyKP, dataWyplaty);
+                    KPLimityMc lim = KPLimityMc.DajObiektMinLp(skl.nrTablicyKP, dataWyplaty);
                     if (lim == null) return false;
                     stopa = lim.stopa;
                 }
