@@ -142,9 +142,10 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
-		public void ZmianaSkladnikaZapisujeKodZus()
+		public void ZmianaSkladnikaZapisujeKodZusIDokladnosc()
 		{
-			// okno zmiany jest modalne: obsługuje je drugi zegar; kod ZUS składnika (czyta go eksport DRA/RSA) wpisany w jego polu
+			// okno zmiany jest modalne: obsługuje je drugi zegar; kod ZUS składnika (czyta go eksport DRA/RSA) wpisany w jego polu,
+			// dokładność 1 (wynik algorytmu, np. zaliczka podatku, w pełnych złotych)
 			bool widoczne = false;
 			Timer zegarZmien = new Timer { Interval = 200 };
 			zegarZmien.Tick += delegate
@@ -158,6 +159,8 @@ namespace Infra.Testy.Jednostkowe
 					widoczne = kodZus.Visible && !kodZus.ReadOnly && zmien.ClientRectangle.Contains(kodZus.Bounds);
 					kodZus.Text = "711";
 				}
+				TextBox dokladnosc = zmien.Controls.Find("txtDokladnosc", true).OfType<TextBox>().FirstOrDefault();
+				if (dokladnosc != null) dokladnosc.Text = "1";
 				((Button)zmien.Controls.Find("buttonOK", true).Single()).PerformClick();
 				if (zmien.Visible) zmien.Close();
 			};
@@ -170,6 +173,7 @@ namespace Infra.Testy.Jednostkowe
 			zegarZmien.Dispose();
 			Assert.True(widoczne);
 			Assert.Equal("711", baza.PolDajStr("select KodZusP from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length));
+			Assert.Equal(1m, decimal.Parse(baza.PolDajStr("select Dokladnosc from XSlSkPl where KodSkl=@0", kod, DbType.AnsiString, kod.Length)));
 		}
 
 		/// <summary>Okno słownika z menu (opis), wiersz kod w kolumnie kolumna, Zmień: w oknie zmiany o tytule tytul numer tablicy

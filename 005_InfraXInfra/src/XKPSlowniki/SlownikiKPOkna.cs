@@ -35,7 +35,7 @@ namespace Infra.XInfra
         /// <summary>Okno dopisania / zmiany składnika (symbol słownika i kod tylko przy dopisaniu); zapis przez kontroler (ZapisanieDanychDoBazy).</summary>
         private void Edytuj(XSlSkPl skl, bool nowy)
         {
-            Form f = OknoEdycji("Składnik płac", 306);
+            Form f = OknoEdycji("Składnik płac", 332);
             TextBox sySlow = Pole(f, "Symbol słownika", "txtSySlowSkPl", 8, skl.sySlowSkPl.ToString().Trim(), 1, nowy);
             TextBox kod = Pole(f, "Kod", "txtKodSkl", 34, skl.kodSkl, 10, nowy);
             TextBox nazwa = Pole(f, "Nazwa", "txtNazwaSkr", 60, skl.nazwaSkr, 60, true);
@@ -46,6 +46,7 @@ namespace Infra.XInfra
             TextBox waluta = Pole(f, "Waluta", "txtSyWaluty", 190, skl.syWaluty, 3, true);
             TextBox kodZus = Pole(f, "Kod ZUS", "txtKodZusP", 216, skl.kodZusP, 60, true);
             TextBox nrTablicy = Pole(f, "Nr tablicy", "txtNrTablicyKP", 242, skl.nrTablicyKP == 0 ? "" : skl.nrTablicyKP.ToString(), 9, true);
+            TextBox dokladnosc = Pole(f, "Dokładność", "txtDokladnosc", 268, skl.dokladnosc.ToString(), 9, true);
             PokazEdycje(f, () =>
             {
                 if (sySlow.Text.Trim() == "" || kod.Text.Trim() == "")
@@ -63,6 +64,7 @@ namespace Infra.XInfra
                 skl.syWaluty = waluta.Text.Trim().ToUpper();
                 skl.kodZusP = kodZus.Text.Trim();
                 int.TryParse(nrTablicy.Text.Trim(), out skl.nrTablicyKP);
+                decimal.TryParse(dokladnosc.Text.Trim(), out skl.dokladnosc);
                 if (nowy && XSlSkPl.CzyIstnieje(skl.kodSkl))
                 {
                     OknaDialogowe.AsteriskSzablon("Składnik występuje w słowniku.", f.Text, f);
