@@ -73,10 +73,11 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void DopisanieAlgorytmuPrzyjmujeNumerZeSlownika()
 		{
-			// Drzewo obliczeń → składnik → Dopisz → "Nr algorytmu" 8 (wiersz KPSlAlgorytm z 060_kp.sql) i "System płacy"
-			// (klucz: symbol słownika XSW i kod rozdzielone "\n"), wyjście z pól.
+			// Drzewo obliczeń → składnik → Dopisz → "Nr algorytmu" 7 (wiersz KPSlAlgorytm z 060_kp.sql) i "System płacy"
+			// (klucz: symbol słownika XSW i kod rozdzielone "\n"), wyjście z pól: siatka pokazuje parametry algorytmu.
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis.StartsWith("Algorytmy KP - Drzewo"));
 			string opis = null, blad = null, system = null;
+			string[] parametry = null;
 			bool naEkranie = false;
 			int tykniecia = 0;
 			bool klik = false;
@@ -91,7 +92,7 @@ namespace Infra.Testy.Jednostkowe
 					naEkranie = Screen.FromControl(dm).WorkingArea.Contains(dm.Bounds);
 					var psk = (ProstySlownikKontrolka)dm.Controls.Find("pskNrAlgorytmu", true)[0];
 					TextBox nr = psk.Controls.OfType<TextBox>().First();
-					nr.Focus(); nr.Text = "8";
+					nr.Focus(); nr.Text = "7";
 					var sys = (ProstySlownikKontrolka)dm.Controls.Find("pskSysPl", true)[0];
 					TextBox sp = sys.Controls.OfType<TextBox>().First();
 					sp.Focus(); sp.Text = "T9S";
@@ -99,6 +100,8 @@ namespace Infra.Testy.Jednostkowe
 					system = sys.Controls.OfType<Label>().First().Text;
 					opis = psk.Controls.OfType<Label>().First().Text;
 					blad = psk._GetDialogBoxErrorMessage();
+					var siatka = (C1.Win.C1FlexGrid.C1FlexGrid)dm.Controls.Find("dgParametry", true)[0];
+					parametry = Enumerable.Range(siatka.Rows.Fixed, siatka.Rows.Count - siatka.Rows.Fixed).Select(r => (string)siatka.GetData(r, "Opis")).ToArray();
 					dm.Close(); drzewo.Close();
 				}
 				else if (!klik && drzewo != null && drzewo.Visible)
@@ -111,8 +114,10 @@ namespace Infra.Testy.Jednostkowe
 			};
 			zegar.Start();
 			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-			Assert.Equal("Podstawa zasiłku wg ustawy o świadczeniach z tytułu choroby i macierzyństwa", opis);
+			Assert.Equal("Wynagrodzenie za urlop: (składniki zmienne + zasadnicze) / czas pracy z podstaw urlopowych", opis);
 			Assert.Equal("Nr algorytmu: ", blad);
+			Assert.Equal(new[] { "Klucz składników zmiennych podstawy", "Klucz składników zasadniczych podstawy", "Klucz czasu pracy",
+				"Godziny urlopu wg kalendarza absencji", "Stawka godzinowa zaokrąglona do groszy" }, parametry);
 			Assert.Equal("System testu", system);
 			Assert.True(naEkranie, "okno dopisywania wyśrodkowane nad mniejszym drzewem leży poza ekranem");
 		}
