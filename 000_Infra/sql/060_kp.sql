@@ -50,6 +50,27 @@ BEGIN
     DELETE FROM KPKUPlace WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
     DELETE FROM KPStaleSkladniki WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
 END //
+-- Zmiana numeru umowy (GenerSQL: Zmiana nr umowy, NrUmowyKPKUPiC zmienia go w KPKUPiC) przenosi na nowy numer, jak klucze
+-- kaskadowe, te same dane umowy i jej okresy ubezpieczeń.
+CREATE OR REPLACE TRIGGER KPKUPiCZmianaNumeru AFTER UPDATE ON KPKUPiC FOR EACH ROW
+BEGIN
+    IF NEW.NrUmowy <> OLD.NrUmowy THEN
+        UPDATE KPKHP SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKUPiCDaneUmowy SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPLimityAbsPrac SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKOPKary SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKOPNagrody SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKOPBadania SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKOPKursBHP SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKOPWarunkiSzczegolne SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKUPiCStKosz SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKUPiCSlowSO SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKUPiCSklZUS SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKUPlace SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPStaleSkladniki SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPKUPiCUZUS SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+    END IF;
+END //
 DELIMITER ;
 
 -- Absencje (KPAbsenc): numer absencji kolejny w osobie i typie umów.

@@ -1,6 +1,6 @@
 // Tests of GenerSQL's buttons that rewrite numbers across the database (002), each through its button
 // on the main window: the change of contract numbers (btnKPZmianaNrUmowy, NrUmowyKPKUPiC: every civil
-// contract of KPKUPiC gets a new number, its payroll components and cost split follow), the change of an
+// contract of KPKUPiC gets a new number, its data, history, payroll components and cost split follow), the change of an
 // employee's record number (btnPrzenumerujNrEwid) and the absence reconciliation (btnUzgodnijAbsencje;
 // both FrmPrzenumerujPracownikow). The whole-database buttons run over the other parts' rows too: the
 // rows that they rewrite are copied to tables of the test's own before the click and put back at the end,
@@ -86,9 +86,14 @@ namespace Infra.Testy.Jednostkowe
 				nrEwid, DbType.Int32, 4, los % 30000, DbType.Int16, 2);
 			baza.PolBezW("insert into XKPRozdKo (OkresO, RejestrLP, NrDokumentu, RodzajKosztow, Rok, Miesiac, ListaPlac, NrEwid, NrUmowy, KontoKosztow, GrupaZdarz, SymbolZdarz) values (1, 'C', 'D', 'R', 2026, 1, 1, @0, 'U-A', '501', 'G', 'S')",
 				nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany) values (@0, '2', 'U-C', '2026-02-01', 'U')", nrEwid, DbType.Int32, 4);
 			string osoby = Osoby("KPKUPiC");
-			Zachowaj(new[] { "KPKUPiC", "TypUmowy<>'1'", osoby }, new[] { "KPKUPiCDaneUmowy", "TypUmowy<>'1'", osoby }, new[] { "KPWyplatySkladniki", "TypUmowy<>'1'", osoby },
-				new[] { "XKPRozdKo", "1=1", osoby }, new[] { "KPUCRachunki", "TypUmowy<>'1'", osoby }, new[] { "KPParGlob", "SyParam='GFNUMERUC'" });
+			// Umowy cywilnoprawne z tabelami idącymi za ich numerem (trigger KPKUPiCZmianaNumeru): usunięcie umów przy przywróceniu
+			// usuwa ich wiersze (trigger KPKUPiCUsuniecie), więc wracają z kopii.
+			Zachowaj(new[] { "KPKUPiC", "KPKHP", "KPKUPiCDaneUmowy", "KPLimityAbsPrac", "KPKOPKary", "KPKOPNagrody", "KPKOPBadania", "KPKOPKursBHP",
+				"KPKOPWarunkiSzczegolne", "KPKUPiCStKosz", "KPKUPiCSlowSO", "KPKUPiCSklZUS", "KPKUPlace", "KPStaleSkladniki", "KPKUPiCUZUS", "KPWyplatySkladniki", "KPUCRachunki" }
+				.Select(t => new[] { t, "TypUmowy<>'1'", osoby }).ToArray());
+			Zachowaj(new[] { "XKPRozdKo", "1=1", osoby }, new[] { "KPParGlob", "SyParam='GFNUMERUC'" });
 
 			using (OknoGenerSQL gs = new OknoGenerSQL())
 				gs.Klik("btnKPZmianaNrUmowy", f =>
@@ -101,7 +106,8 @@ namespace Infra.Testy.Jednostkowe
 				});
 
 			Assert.Equal("2025000001;2026000001;2026000002", Kolumna("select NrUmowy from KPKUPiC where NrEwid=@0 order by DataUmowyOd"));
-			Assert.Equal("U-A;U-B;U-C", Kolumna("select NrWlasnyUmowy from KPKUPiCDaneUmowy where NrEwid=@0 order by NrUmowy"));
+			Assert.Equal("2025000001 U-B;2026000001 U-A;2026000002 U-C", Kolumna("select concat(NrUmowy, ' ', NrWlasnyUmowy) from KPKUPiCDaneUmowy where NrEwid=@0 order by NrUmowy"));
+			Assert.Equal("2026000002", Kolumna("select NrUmowy from KPKHP where NrEwid=@0"));
 			Assert.Equal("2026000002", Kolumna("select NrUmowyWyplaty from KPWyplatySkladniki where NrEwid=@0"));
 			Assert.Equal("2026000001", Kolumna("select NrUmowy from XKPRozdKo where NrEwid=@0"));
 		}
