@@ -6,6 +6,7 @@ using System.IO;
 using System.Data;
 using Infra.Narzedzia;
 using System.Text;
+using System.Text.RegularExpressions;
 using Infra.Bazy;
 using Infra.Formy;
 using Infra.Standardy;
@@ -693,11 +694,14 @@ namespace Infra.GenerSQL
 			lLicznik.Visible = false;
 		}
 
+		/// <summary>Przecinek między wartościami linii pliku: poza tekstem w apostrofach i poza nawiasami (eksport pisze datę jako CONVERT(DATETIME, '...', 120)).</summary>
+		static readonly Regex przecinekWartosci = new Regex(@",(?=(?:'[^']*'|\((?:'[^']*'|\([^()]*\)|[^'()])*\)|[^'()])*$)");
+
 		private string DajWarunekWhere(ArrayList pk, string liniaNazwy, string liniaWartosci)
 		{
 			string warunek = "";
 			string[] nazwyPol = liniaNazwy.Split(new char[] { ',' });
-			string[] wartoscPol = liniaWartosci.Split(new char[] { ',' });
+			string[] wartoscPol = przecinekWartosci.Split(liniaWartosci);
 			for (int k = 0; k < pk.Count; k++)
 			{
 				for (int w = 0; w < nazwyPol.Length; w++)
@@ -719,7 +723,7 @@ namespace Infra.GenerSQL
 		{
 			string wyrSet = "";
 			string[] nazwyPol = liniaNazwy.Split(new char[] { ',' });
-			string[] wartoscPol = liniaWartosci.Split(new char[] { ',' });
+			string[] wartoscPol = przecinekWartosci.Split(liniaWartosci);
 			for (int w = 0; w < nazwyPol.Length; w++)
 			{
 				bool znaleziono = false;
