@@ -51,7 +51,8 @@ BEGIN
     DELETE FROM KPStaleSkladniki WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
 END //
 -- Zmiana numeru umowy (GenerSQL: Zmiana nr umowy, NrUmowyKPKUPiC zmienia go w KPKUPiC) przenosi na nowy numer, jak klucze
--- kaskadowe, te same dane umowy i jej okresy ubezpieczeń.
+-- kaskadowe, te same dane umowy, jej okresy ubezpieczeń, rachunki i numer umowy składników list (numer dokumentu źródłowego
+-- rachunków i składników NrUmowyKPKUPiC składa potem z nowego NrUmowy).
 CREATE OR REPLACE TRIGGER KPKUPiCZmianaNumeru AFTER UPDATE ON KPKUPiC FOR EACH ROW
 BEGIN
     IF NEW.NrUmowy <> OLD.NrUmowy THEN
@@ -69,6 +70,9 @@ BEGIN
         UPDATE KPKUPlace SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
         UPDATE KPStaleSkladniki SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
         UPDATE KPKUPiCUZUS SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPUCRachunki SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPUCRachSkl SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
+        UPDATE KPWyplatySkladniki SET NrUmowy = NEW.NrUmowy WHERE TypUmowy = OLD.TypUmowy AND NrEwid = OLD.NrEwid AND NrUmowy = OLD.NrUmowy;
     END IF;
 END //
 DELIMITER ;

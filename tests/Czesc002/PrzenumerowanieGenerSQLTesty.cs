@@ -82,7 +82,7 @@ namespace Infra.Testy.Jednostkowe
 			Umowa("U-A", new DateTime(2026, 1, 1));
 			Umowa("U-B", new DateTime(2025, 3, 1));
 			Umowa("U-C", new DateTime(2026, 2, 1));
-			baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, TypUmowy, NrUmowyWyplaty) values (1, 'C', 2026, 2, @1, 1, @0, '2', 'U-C')",
+			baza.PolBezW("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, TypUmowy, NrUmowyWyplaty, NrUmowy, NrDokumZrodlo) values (1, 'C', 2026, 2, @1, 1, @0, '2', 'U-C', 'U-C', 'U-C       0001')",
 				nrEwid, DbType.Int32, 4, los % 30000, DbType.Int16, 2);
 			baza.PolBezW("insert into XKPRozdKo (OkresO, RejestrLP, NrDokumentu, RodzajKosztow, Rok, Miesiac, ListaPlac, NrEwid, NrUmowy, KontoKosztow, GrupaZdarz, SymbolZdarz) values (1, 'C', 'D', 'R', 2026, 1, 1, @0, 'U-A', '501', 'G', 'S')",
 				nrEwid, DbType.Int32, 4);
@@ -91,7 +91,7 @@ namespace Infra.Testy.Jednostkowe
 			// Umowy cywilnoprawne z tabelami idącymi za ich numerem (trigger KPKUPiCZmianaNumeru): usunięcie umów przy przywróceniu
 			// usuwa ich wiersze (trigger KPKUPiCUsuniecie), więc wracają z kopii.
 			Zachowaj(new[] { "KPKUPiC", "KPKHP", "KPKUPiCDaneUmowy", "KPLimityAbsPrac", "KPKOPKary", "KPKOPNagrody", "KPKOPBadania", "KPKOPKursBHP",
-				"KPKOPWarunkiSzczegolne", "KPKUPiCStKosz", "KPKUPiCSlowSO", "KPKUPiCSklZUS", "KPKUPlace", "KPStaleSkladniki", "KPKUPiCUZUS", "KPWyplatySkladniki", "KPUCRachunki" }
+				"KPKOPWarunkiSzczegolne", "KPKUPiCStKosz", "KPKUPiCSlowSO", "KPKUPiCSklZUS", "KPKUPlace", "KPStaleSkladniki", "KPKUPiCUZUS", "KPWyplatySkladniki", "KPUCRachunki", "KPUCRachSkl" }
 				.Select(t => new[] { t, "TypUmowy<>'1'", osoby }).ToArray());
 			Zachowaj(new[] { "XKPRozdKo", "1=1", osoby }, new[] { "KPParGlob", "SyParam='GFNUMERUC'" });
 
@@ -108,7 +108,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("2025000001;2026000001;2026000002", Kolumna("select NrUmowy from KPKUPiC where NrEwid=@0 order by DataUmowyOd"));
 			Assert.Equal("2025000001 U-B;2026000001 U-A;2026000002 U-C", Kolumna("select concat(NrUmowy, ' ', NrWlasnyUmowy) from KPKUPiCDaneUmowy where NrEwid=@0 order by NrUmowy"));
 			Assert.Equal("2026000002", Kolumna("select NrUmowy from KPKHP where NrEwid=@0"));
-			Assert.Equal("2026000002", Kolumna("select NrUmowyWyplaty from KPWyplatySkladniki where NrEwid=@0"));
+			Assert.Equal("2026000002 20260000020001", Kolumna("select concat(NrUmowyWyplaty, ' ', NrDokumZrodlo) from KPWyplatySkladniki where NrEwid=@0"));
 			Assert.Equal("2026000001", Kolumna("select NrUmowy from XKPRozdKo where NrEwid=@0"));
 		}
 
