@@ -2,10 +2,12 @@
 // the main window's buttons do their work on the database stand-in (window: OknoGenerSQL). The
 // test's table ("P010_T...") and its log table are dropped at the end.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.GenerSQL;
@@ -137,6 +139,53 @@ namespace Infra.Testy.Jednostkowe
 				return false;
 			});
 			Assert.Equal("1 pierwszy;2 drugi", wiersze);
+		}
+
+		[Fact]
+		public void NowyWierszTabeliOKluczuZDwochKolumnWpisanyKomorkamiIZapisany()
+		{
+			// Klucz (Id, Nr): nowy wiersz wpisany komórka po komórce z Tab nie daje komunikatu (był po każdej komórce, gdy
+			// kolumna klucza była jeszcze pusta); "Zapisz zmiany" go zapisuje. Wiersz opuszczony z pustym Nr - komunikat.
+			baza.PolBezW("alter table " + tabela + " add Nr int not null default 0, drop primary key, add primary key (Id, Nr)");
+			List<string> komunikaty = new List<string>(), poWpisaniu = null, poOpuszczeniu = null;
+			string[] wiersze = null;
+			gs.Zaznacz(tabela);
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				gs.Klik("bBrowse", f =>
+				{
+					if (!(f is Browse)) return true;
+					DataGridView dgv = Ekran.Siatka(OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "grid"));
+					Action czekaj = () => { for (DateTime k = DateTime.Now.AddSeconds(1); DateTime.Now < k; System.Threading.Thread.Sleep(50)) Application.DoEvents(); };
+					Action<string> wpisz = tekst =>
+					{
+						dgv.BeginEdit(true);
+						dgv.EditingControl.Text = tekst;
+						typeof(DataGridView).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dgv, new object[] { Keys.Tab });
+						czekaj();
+					};
+					dgv.Focus();
+					dgv.CurrentCell = dgv.Rows[dgv.RowCount - 1].Cells[0];
+					wpisz("3"); wpisz("trzeci"); wpisz("5");
+					// Tab z ostatniej kolumny stawia kursor w linii nowego wiersza; klik w pierwszy wiersz - bez komunikatu.
+					dgv.CurrentCell = dgv.Rows[0].Cells[0];
+					czekaj();
+					poWpisaniu = komunikaty.ToList();
+					wiersze = Ekran.Wiersze(dgv);
+					Button zapisz = (Button)OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "bZapisz");
+					zapisz.Focus();
+					zapisz.PerformClick();
+					dgv.Focus();
+					dgv.CurrentCell = dgv.Rows[dgv.RowCount - 1].Cells[0];
+					wpisz("4");
+					OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "textWhere").Focus();
+					czekaj();
+					poOpuszczeniu = komunikaty.ToList();
+					return false;
+				});
+			Assert.Empty(poWpisaniu);
+			Assert.Equal("3|trzeci|5", wiersze.Last());
+			Assert.Equal("3 trzeci 5", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa, Nr from " + tabela + " where Id=3").Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2])));
+			Assert.Contains(poOpuszczeniu, k => k.Contains("'Nr'"));
 		}
 
 		[Fact]

@@ -198,6 +198,8 @@ namespace C1.Win.C1FlexGrid
 		/// <summary>A row the user began in the new-row line: a model row (or a new item of the bound list) is made for it.</summary>
 		void Dgv_UserAddedRow(object sender, DataGridViewRowEventArgs e)
 		{
+			// Mono raises it again at each cell of the row begun.
+			if (e.Row.Index < mapaWierszy.Count) return;
 			Row r = new Row(this);
 			IBindingList bl = lista as IBindingList;
 			if (bl != null && bl.AllowNew)
@@ -212,6 +214,8 @@ namespace C1.Win.C1FlexGrid
 					else r.Element = bl.AddNew();
 					r.IndeksDanych = bl.IndexOf(r.Element);
 				}
+				// The list first commits the new row that the cursor left, and the data refuses it: see OdrzucNowyWiersz.
+				catch (DataException ex) { OdrzucNowyWiersz(ex); return; }
 				finally { synchronizacja = false; if (listaZmian != null) listaZmian.ListChanged += Lista_ListChanged; }
 			}
 			rows.Lista.Add(r);
@@ -647,7 +651,11 @@ namespace C1.Win.C1FlexGrid
 				if (w == null && c.Wlasciwosc.ComponentType == typeof(DataRowView)) w = DBNull.Value;
 				c.Wlasciwosc.SetValue(r.Element, w);
 				IEditableObject edytowany = r.Element as IEditableObject;
-				if (edytowany != null && edytorPokazany == null) edytowany.EndEdit();
+				if (edytowany != null && edytorPokazany == null)
+					try { edytowany.EndEdit(); }
+					// A new row that the data refuses yet (its key may take several cells) stays open till the cursor leaves it:
+					// the grid's new-row line becomes its row (Mono moves the cursor to the new-row line after an edit there).
+					catch (DataException) when (r.Element is DataRowView { IsNew: true }) { if (dgv.CurrentCell?.RowIndex == dgv.NewRowIndex) Przebuduj(); }
 			}
 			else
 			{
@@ -1834,11 +1842,8 @@ namespace C1.Win.C1FlexGrid
 				{
 					synchronizacja = true;
 					try { menedzer.Position = poz; }
-					catch (DataException ex)
-					{
-						// A new row that the data refuses (a repeated or empty key) does not end the program: the grid says why and drops it.
-						BeginInvoke((MethodInvoker)delegate { menedzer.CancelCurrentEdit(); MessageBox.Show(FindForm(), ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error); });
-					}
+					// The new-row line that the cursor only passed (nothing typed: still the grid's new-row line) goes without a word.
+					catch (DataException ex) { OdrzucNowyWiersz(dgv.NewRowIndex == mapaWierszy.Count - 1 ? null : ex); }
 					finally { synchronizacja = false; }
 				}
 			}
@@ -1984,7 +1989,27 @@ namespace C1.Win.C1FlexGrid
 		/// <summary>Mono raises Enter again when the focus moves between the grid and its cell editor: Enter comes once, till Leave.</summary>
 		bool wejscie;
 		protected override void OnEnter(EventArgs e) { if (wejscie) return; wejscie = true; base.OnEnter(e); }
-		protected override void OnLeave(EventArgs e) { wejscie = false; base.OnLeave(e); }
+		protected override void OnLeave(EventArgs e)
+		{
+			wejscie = false;
+			// Leaving the grid (e.g. for the window's save button) leaves its new row too: it is committed (not the new-row line).
+			DataRowView nowy = Row < rows.Fixed || dgv.CurrentCell.RowIndex == dgv.NewRowIndex ? null : rows[Row].Element as DataRowView;
+			if (nowy != null && nowy.IsNew)
+				try { nowy.EndEdit(); }
+				catch (DataException ex) { OdrzucNowyWiersz(ex); }
+			base.OnLeave(e);
+		}
+
+		/// <summary>A new row that the data refuses when the cursor leaves it (a repeated or empty key) is dropped with a message (none: without).</summary>
+		void OdrzucNowyWiersz(DataException ex)
+		{
+			BeginInvoke((MethodInvoker)delegate
+			{
+				foreach (Row w in rows.Lista.ToArray())
+					if (w.Element is DataRowView { IsNew: true } nowy) nowy.CancelEdit();
+				if (ex != null) MessageBox.Show(FindForm(), ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			});
+		}
 
 		protected override void OnGotFocus(EventArgs e)
 		{
