@@ -1,6 +1,7 @@
 // Test zadania "Algorytmy KP - Drzewo obliczeń" (CntrlKPAlgorytmy.PokazSlownik): okno FrmKPAlgorytmy pokazuje składnik
 // z jego algorytmem z bazy. Wiersze własne testu: składnik 'T9ALG', algorytm 99901. Okna potrzebują ekranu (Xvfb).
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -154,6 +155,45 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(4, sposoby);
 			Assert.Equal(3, okresy);
 			Assert.True(wPolu);
+		}
+		[Fact]
+		public void NumerZmienionyNaBrakujacyCzysciParametryIOknoZostaje()
+		{
+			// "Nr algorytmu" 2 i wyjście z pola (parametry algorytmu), potem 99 i wyjście: okno zostaje bez parametrów
+			// (znikało, program stawał), a OK podaje komunikat słownika.
+			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis == "Algorytmy KP - test okna dopisywania");
+			int po2 = -1, po99 = -1, tykniecia = 0;
+			bool otwarte = false;
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += (s, e) =>
+			{
+				Form okno = Application.OpenForms.OfType<Infra.KP.Techniczne.FrmKPAlgorytmyDM>().FirstOrDefault();
+				if (okno == null || !okno.Visible)
+				{
+					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
+					return;
+				}
+				zegar.Stop();
+				var siatka = (C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dgParametry", true)[0];
+				TextBox nr = okno.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First();
+				Control inne = okno.Controls.Find("chkAktywny", true)[0];
+				nr.Focus(); nr.Text = "2"; inne.Focus();
+				po2 = Ekran.Wiersze(siatka).Length;
+				nr.Focus(); nr.Text = "99"; inne.Focus();
+				Application.DoEvents();
+				po99 = Ekran.Wiersze(siatka).Length;
+				otwarte = okno.Visible;
+				((Button)okno.Controls.Find("btnOK", true)[0]).PerformClick();
+				okno.Close();
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.True(po2 > 0);
+			Assert.Equal(0, po99);
+			Assert.True(otwarte);
+			Assert.Contains(komunikaty, k => k.Contains("Brak pozycji o kodzie '99' w słowniku"));
 		}
 		[Fact]
 		public void ParametrWpisanyWSiatceZapisanyIPokazanyPoOtwarciuAlgorytmu()

@@ -1084,6 +1084,7 @@ namespace Infra.KP.Slowniki
         internal void PrzygotujTabeleWartosciParametrow(KPSlAlgorytm wybranyAlgorytm, DSKPAlgorytmy ds)
         {
             ds.WartosciParametrow.Clear();
+            if (wybranyAlgorytm == null) return;
             if (wybranyAlgorytm.par1_typ.HasValue && wybranyAlgorytm.par1_typ.Value != ' ' && wybranyAlgorytm.par1_typ.Value != 0)
             {
                 ds.WartosciParametrow.AddWartosciParametrowRow(1, wybranyAlgorytm.par1_Opis, wybranyAlgorytm.par1_typ.Value.ToString(), wybranyAlgorytm.par1_Format, null);
