@@ -145,10 +145,11 @@ namespace Infra.Testy.Jednostkowe
 		public void NowyWierszTabeliOKluczuZDwochKolumnWpisanyKomorkamiIZapisany()
 		{
 			// Klucz (Id, Nr): nowy wiersz wpisany komórka po komórce z Tab nie daje komunikatu (był po każdej komórce, gdy
-			// kolumna klucza była jeszcze pusta); "Zapisz zmiany" go zapisuje. Wiersz opuszczony z pustym Nr - komunikat.
+			// kolumna klucza była jeszcze pusta); "Zapisz zmiany" go zapisuje. Wiersz z pustym Nr opuszczony (wyjście z siatki,
+			// Tab za ostatnią kolumnę) - komunikat, a pozostałe wiersze zostają (znikał ostatni).
 			baza.PolBezW("alter table " + tabela + " add Nr int not null default 0, drop primary key, add primary key (Id, Nr)");
 			List<string> komunikaty = new List<string>(), poWpisaniu = null, poOpuszczeniu = null;
-			string[] wiersze = null;
+			string[] wiersze = null, wierszePo = null;
 			gs.Zaznacz(tabela);
 			using (Ekran.ZamykajKomunikaty(komunikaty))
 				gs.Klik("bBrowse", f =>
@@ -179,13 +180,18 @@ namespace Infra.Testy.Jednostkowe
 					wpisz("4");
 					OknoGenerSQL.Wszystkie(f).Single(c => c.Name == "textWhere").Focus();
 					czekaj();
+					dgv.Focus();
+					dgv.CurrentCell = dgv.Rows[dgv.RowCount - 1].Cells[0];
+					wpisz("4"); wpisz(""); wpisz("");
 					poOpuszczeniu = komunikaty.ToList();
+					wierszePo = Ekran.Wiersze(dgv);
 					return false;
 				});
 			Assert.Empty(poWpisaniu);
 			Assert.Equal("3|trzeci|5", wiersze.Last());
 			Assert.Equal("3 trzeci 5", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa, Nr from " + tabela + " where Id=3").Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2])));
-			Assert.Contains(poOpuszczeniu, k => k.Contains("'Nr'"));
+			Assert.Equal(2, poOpuszczeniu.Count(k => k.Contains("'Nr'")));
+			Assert.Equal(new[] { "1|pierwszy|0", "2|drugi|0", "3|trzeci|5" }, wierszePo);
 		}
 
 		[Fact]

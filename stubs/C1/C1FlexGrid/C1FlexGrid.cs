@@ -1522,7 +1522,8 @@ namespace C1.Win.C1FlexGrid
 			}
 			try
 			{
-				if (dgv.IsCurrentCellInEditMode) dgv.CancelEdit();
+				// A cursor on the new-row line leaves it as a cancelled edit (Mono, else, brings no new-row line back).
+				if (dgv.IsCurrentCellInEditMode || biezaca != null && biezaca.RowIndex == dgv.NewRowIndex) dgv.CancelEdit();
 				dgv.AllowUserToAddRows = false;
 				dgv.RowCount = 0;
 				mapaKolumn.Clear();

@@ -127,8 +127,9 @@ namespace Infra.Testy.Jednostkowe
 		{
 			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis == "Algorytmy KP - test okna dopisywania");
 			string tytul = null;
-			int sposoby = -1, okresy = -1, tykniecia = 0;
-			bool wPolu = false;
+			int sposoby = -1, okresy = -1, tykniecia = 0, po2 = -1, po99 = -1;
+			bool wPolu = false, otwarte = false;
+			List<string> komunikaty = new List<string>();
 			Timer zegar = new Timer { Interval = 300 };
 			zegar.Tick += (s, e) =>
 			{
@@ -147,38 +148,10 @@ namespace Infra.Testy.Jednostkowe
 				TextBox nr = okno.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First();
 				nr.Focus();
 				wPolu = nr.Focused;
-				okno.Close();
-			};
-			zegar.Start();
-			try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
-			Assert.Equal("Definiowanie parametrów algorytmu dla składnika", tytul);
-			Assert.Equal(4, sposoby);
-			Assert.Equal(3, okresy);
-			Assert.True(wPolu);
-		}
-		[Fact]
-		public void NumerZmienionyNaBrakujacyCzysciParametryIOknoZostaje()
-		{
-			// "Nr algorytmu" 2 i wyjście z pola (parametry algorytmu), potem 99 i wyjście: okno zostaje bez parametrów
-			// (znikało, program stawał), a OK podaje komunikat słownika.
-			var poz = menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPAlgorytmy) && p.Opis == "Algorytmy KP - test okna dopisywania");
-			int po2 = -1, po99 = -1, tykniecia = 0;
-			bool otwarte = false;
-			List<string> komunikaty = new List<string>();
-			Timer zegar = new Timer { Interval = 300 };
-			zegar.Tick += (s, e) =>
-			{
-				Form okno = Application.OpenForms.OfType<Infra.KP.Techniczne.FrmKPAlgorytmyDM>().FirstOrDefault();
-				if (okno == null || !okno.Visible)
-				{
-					if (++tykniecia > 30) { zegar.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Close(); }
-					return;
-				}
-				zegar.Stop();
-				var siatka = (C1.Win.C1FlexGrid.C1FlexGrid)okno.Controls.Find("dgParametry", true)[0];
-				TextBox nr = okno.Controls.Find("pskNrAlgorytmu", true)[0].Controls.OfType<TextBox>().First();
-				Control inne = okno.Controls.Find("chkAktywny", true)[0];
-				nr.Focus(); nr.Text = "2"; inne.Focus();
+				// Numer 2 i wyjście z pola (parametry algorytmu), potem 99 i wyjście: okno zostaje bez parametrów (znikało,
+				// program stawał), a OK podaje komunikat słownika.
+				Control inne = okno.Controls.Find("chkAktywny", true)[0], siatka = okno.Controls.Find("dgParametry", true)[0];
+				nr.Text = "2"; inne.Focus();
 				po2 = Ekran.Wiersze(siatka).Length;
 				nr.Focus(); nr.Text = "99"; inne.Focus();
 				Application.DoEvents();
@@ -190,6 +163,10 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			using (Ekran.ZamykajKomunikaty(komunikaty))
 				try { menu.Wywolaj(poz, null); } finally { zegar.Dispose(); }
+			Assert.Equal("Definiowanie parametrów algorytmu dla składnika", tytul);
+			Assert.Equal(4, sposoby);
+			Assert.Equal(3, okresy);
+			Assert.True(wPolu);
 			Assert.True(po2 > 0);
 			Assert.Equal(0, po99);
 			Assert.True(otwarte);
