@@ -15,8 +15,9 @@ namespace Infra.XInfra
         private SlSkPl(CtrlXSlSkPl ctrl) : base("Słownik składników płac")
         {
             this.ctrl = ctrl;
+            // nowy składnik w walucie, którą proponuje okno nowej listy płac (PLN): lista wycenia tylko składniki w swojej walucie
             PrzyciskEdycji("Dopisz", 96, (s, e) => Edytuj(new XSlSkPl { sySlowSkPl = string.IsNullOrEmpty(ctrl.SymbolSlSkPl) ? ' ' : ctrl.SymbolSlSkPl[0],
-                typSkPl = (ctrl.MaskaTypSkPl ?? "").IndexOfAny(new[] { '*', '%' }) < 0 ? ctrl.MaskaTypSkPl ?? "" : "" }, true));
+                typSkPl = (ctrl.MaskaTypSkPl ?? "").IndexOfAny(new[] { '*', '%' }) < 0 ? ctrl.MaskaTypSkPl ?? "" : "", syWaluty = "PLN" }, true));
             PrzyciskEdycji("Zmień", 184, (s, e) =>
             {
                 DataRow r = Biezacy();

@@ -515,6 +515,57 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void SkladnikDopisanyWSlownikuBezWalutyLiczySieNaLiscie()
+		{
+			// Płaca zasadnicza dopisana Dopisz w słowniku składników wynagrodzeń (okno "Składnik płac", pole Waluta nieruszane),
+			// potem Generuj wg wzorca i Oblicz: do wypłaty (X1N) płaca z nadgodzinami po potrąceniu (lista liczy tylko składniki w swojej walucie).
+			Sql("delete from XSlSkPl where KodSkl=@0", P(skladnikStaly));
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2010, 12, @0, 'Waluta testu', 0, '2010-12-28', @1, 'PLN')", P(900 + los, wzorzec));
+			// okno dopisania jest modalne: obsługuje je drugi zegar
+			Timer zegarDopisz = new Timer { Interval = 100 }, zegarSlownika = new Timer { Interval = 100 };
+			zegarDopisz.Tick += (s, e) =>
+			{
+				Form dopisz = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Składnik płac");
+				if (dopisz == null) return;
+				zegarDopisz.Stop();
+				dopisz.Controls.Find("txtKodSkl", true).Single().Text = skladnikStaly;
+				dopisz.Controls.Find("txtNazwaSkr", true).Single().Text = "Płaca zasadnicza";
+				dopisz.Controls.Find("txtTypSkPl", true).Single().Text = "W";
+				dopisz.Controls.Find("txtRodzajMiaryEw", true).Single().Text = "K";
+				((Button)dopisz.Controls.Find("buttonOK", true).Single()).PerformClick();
+				if (dopisz.Visible) dopisz.Close();
+			};
+			zegarSlownika.Tick += (s, e) =>
+			{
+				SlSkPl slownik = Application.OpenForms.OfType<SlSkPl>().FirstOrDefault(f => f.Visible);
+				if (slownik == null) return;
+				zegarSlownika.Stop();
+				zegarDopisz.Start();
+				((Button)slownik.Controls.Find("buttonDopisz", true).Single()).PerformClick();
+				slownik.Close();
+			};
+			zegarSlownika.Start();
+			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CtrlXSlSkPl).Assembly);
+			menu.Inicjuj();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSlSkPl) && p.Opis == "Słownik składników wynagrodzeń z pełną obsługą"), null); } finally { zegarDopisz.Dispose(); zegarSlownika.Dispose(); }
+			Assert.NotEqual("", GenerujZRejestru('P', 2010));
+			DSKPLpWyborOsob.WyborOsobRow osoba = new DSKPLpWyborOsob().WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
+			string[] skladniki;
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 900 + los)))
+			{
+				okno.Show();
+				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
+				oblicz.ZawszeRozwijajMenu = false;
+				oblicz.AkcjaDomyslna = 0;
+				oblicz.PerformClick();
+				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
+				okno.Close();
+			}
+			Assert.Contains("X1N|Do wypłaty|||||5550,00", skladniki);
+			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
+		}
+
+		[Fact]
 		public void ObliczenieOsobyPokazujeSkladkeZUSZeStopyTytulu() { SkladkaZUSZeStopyTytulu(false); }
 
 		// Definicja tytułu zapisana jak okno "Dopisz definicję" (KPSlTytUZUSDef_Zapisz, potem algorytm 14 z wagą, którą zapis
