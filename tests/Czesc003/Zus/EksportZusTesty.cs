@@ -3,8 +3,8 @@
 // zgłoszenie ZUA (okno wyboru, lista osób) zapisuje plik KEDU z jej danymi, zgłoszenie (KPZUSDokZglosz) i datę dokumentu
 // w tytule ubezpieczenia; ZSWA zapisuje jej okres pracy w szczególnych warunkach; raport RSA i zestawienie absencji do
 // DRA biorą jej absencję z kodem świadczenia 151; zestawienie składek do DRA (wariant osobami) pokazuje jej tytuł
-// ubezpieczenia, wariant listami płac bez list kończy się komunikatem o braku danych. Pliki idą do katalogu z parametru
-// DIR_PP (ustawianego i przywracanego).
+// ubezpieczenia i sumy kolumn kwot (wariant listami płac z sumami także sumy listy), wariant listami płac bez list
+// kończy się komunikatem o braku danych. Pliki idą do katalogu z parametru DIR_PP (ustawianego i przywracanego).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -282,8 +282,8 @@ namespace Infra.Testy.Jednostkowe
 				nrEwid, DbType.Int32, 4, kodAbsencji, DbType.AnsiString, kodAbsencji.Length);
 		}
 
-		/// <summary>Wydruk zadania z okna warunków (okres marzec 2099): wiersze danych wydruku osoby testu.</summary>
-		List<string> Wydruk(string metoda, out List<string> komunikaty)
+		/// <summary>Wydruk zadania z okna warunków (okres marzec 2099, wariant z listy okna lub domyślny): wiersze danych wydruku osoby testu.</summary>
+		List<string> Wydruk(string metoda, out List<string> komunikaty, string wariant = null)
 		{
 			int okna = 0;
 			List<string> wiersze = null;
@@ -307,6 +307,8 @@ namespace Infra.Testy.Jednostkowe
 				{
 					w.DataOd = od;
 					w.DataDo = od.AddMonths(1).AddDays(-1);
+					if (wariant != null)
+						w.Controls.OfType<ComboBox>().Single(c => c.Items.Contains(wariant)).SelectedItem = wariant;
 					w.DialogResult = DialogResult.OK;
 				}
 				else
@@ -351,9 +353,9 @@ namespace Infra.Testy.Jednostkowe
 		/// <summary>
 		/// Zestawienie składek do DRA (wariant osobami) z listą płac 03.2099 osoby testu: podstawa 6000 (klucz podstawy
 		/// definicji tytułu) i składka zdrowotna ubezpieczonego 540 (składnik ubezpieczonego definicji OZ tytułu 0110,
-		/// zasada OZ: płatnik N, ubezpieczony O); wiersz wydruku osoby.
+		/// zasada OZ: płatnik N, ubezpieczony O); wiersze wydruku w wariancie z okna (domyślnie osobami).
 		/// </summary>
-		string WierszDRAZeSkladkaZdrowotna()
+		List<string> WydrukDRAZeSkladkaZdrowotna(string wariant = null)
 		{
 			string baza_ = "ZB" + nrEwid % 100000, skladka = "ZZ" + nrEwid % 100000, klucz = "K" + nrEwid % 1000000;
 			object[] n = { nrEwid, DbType.Int32, 4 };
@@ -372,9 +374,9 @@ namespace Infra.Testy.Jednostkowe
 			try
 			{
 				List<string> komunikaty;
-				List<string> wiersze = Wydruk("KPEXPZUS_DRUK_DRA_Warunki", out komunikaty);
+				List<string> wiersze = Wydruk("KPEXPZUS_DRUK_DRA_Warunki", out komunikaty, wariant);
 				Assert.Empty(komunikaty);
-				return wiersze.Single(w => w.Contains("ZUSTEST"));
+				return wiersze;
 			}
 			finally
 			{
@@ -391,10 +393,25 @@ namespace Infra.Testy.Jednostkowe
 		{
 			// Składka zdrowotna pracownika jest finansowana przez ubezpieczonego (OZ_Ub, składnik ubezpieczonego definicji);
 			// kwoty z list płac (WartoscLP, cztery miejsca w bazie) jak kwoty pieniężne: podstawa 6000,00, nie 6000,0000.
-			string wiersz = WierszDRAZeSkladkaZdrowotna();
+			string wiersz = WydrukDRAZeSkladkaZdrowotna().Single(w => w.Contains("ZUSTEST"));
 			Assert.Matches("\t540,00", wiersz);
 			Assert.Contains("\t6000,00\t", wiersz);
 			Assert.Contains("\t0,00\t", wiersz);
+		}
+
+		[Theory]
+		[InlineData("1 - osobami")]
+		[InlineData("3 - listami płac z sumami")]
+		public void ZestawienieSkladekDoDRAPokazujeSumyKolumnKwot(string wariant)
+		{
+			// Pod zestawieniem sumy kolumn kwot (podstawa 6000,00, składka zdrowotna 540,00); w wariancie 3 także pod listą płac.
+			List<string> wiersze = WydrukDRAZeSkladkaZdrowotna(wariant).Select(w => w.Trim()).ToList();
+			List<string> sumy = wiersze.Where(w => w.StartsWith("Razem")).ToList();
+			Assert.True(sumy.Count == (wariant.StartsWith("3") ? 2 : 1), string.Join(" | ", wiersze));
+			Assert.All(sumy, s => Assert.Contains("\t6000,00\t540,00\t", s));
+			Assert.Equal("Razem", sumy.Last().Split('\t')[0]);
+			if (wariant.StartsWith("3"))
+				Assert.StartsWith("Razem lista P/2099/3/99\t", sumy[0]);
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 // Wydruk zestawienia składek do DRA (brakowało w części; woła go CntrlExpZus.KPEXPZUS_DRUK_DRA_Warunki)
 // przez FrmWydruk (KP-ZUS-DRA01): nagłówek - zakład, okres, warianty i progi FP/FGŚP; pozycje - wiersze
-// RobRCZA w kolejności źródła (osoba lub lista płac, podstawy i składki ubezpieczeń).
+// RobRCZA w kolejności źródła (osoba lub lista płac, podstawy i składki ubezpieczeń); stopki - sumy kolumn kwot
+// zestawienia i (wariant 3) każdej listy płac.
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -46,7 +47,24 @@ namespace Infra.KP.ExportZUS
             foreach (Field f in naglowek.Fields) f.Section = SectionTypeEnum.Header;
             C1Report naglowki;
             C1Report detale = FrmWydruk.RaportKolumn("DRA01Wariant" + wariant, Kolumny(kolumny), k => 1200, k => false, out naglowki);
-            foreach (Field f in detale.Fields) if (dane.Columns[f.Name].DataType == typeof(decimal)) f.Format = "0.00";
+            // Sumy kolumn kwot pod zestawieniem, w wariancie 3 także pod każdą listą płac (grupy w kolejności wierszy).
+            SectionTypeEnum[] stopki = wariant == '3' ? new[] { SectionTypeEnum.Footer, SectionTypeEnum.GroupFooter5 } : new[] { SectionTypeEnum.Footer };
+            if (wariant == '3')
+                foreach (string g in new[] { "Zaklad", "RejestrLP", "RokObrach", "McObrach", "NrListy" }) detale.Groups.Add(g, g, 1);
+            foreach (Field f in detale.Fields.ToList()) if (dane.Columns[f.Name].DataType == typeof(decimal))
+            {
+                f.Format = "0.00";
+                foreach (SectionTypeEnum s in stopki)
+                {
+                    Field suma = detale.Fields.Add("Suma" + s + f.Name, "Sum(" + f.Name + ")", f.Left, 0, f.Width, f.Height);
+                    suma.Calculated = true; suma.Format = f.Format; suma.Section = s;
+                }
+            }
+            foreach (SectionTypeEnum s in stopki)
+            {
+                Field razem = detale.Fields.Add("Razem" + s, s == SectionTypeEnum.Footer ? "\"Razem\"" : "\"Razem lista \" & [RejestrLP] & \"/\" & [RokObrach] & \"/\" & [McObrach] & \"/\" & [NrListy]", 0, 0, detale.Fields["OE_Podst"].Left, 255);
+                razem.Calculated = true; razem.Section = s;
+            }
             FrmWydruk fw = new FrmWydruk(oknoRodzica, upr, XKPConst.SymbolModulu, "KP-ZUS-DRA01", naglowek, null, naglowki, null, detale, null, dane,
                 new Dictionary<string, string>());
             fw.PokazSlownik(oknoRodzica);
