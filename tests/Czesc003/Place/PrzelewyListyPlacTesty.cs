@@ -178,5 +178,64 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(przelewy.AsEnumerable().Select(r => r["Rachunek"] + ":" + r["Kwota"] + ":" + r["NrWysylki"]), hb.AsEnumerable().Select(r => r["KontoKth"] + ":" + r["Kwota"] + ":" + r["NrWysylki"]));
 			Assert.All(hb.AsEnumerable(), r => Assert.Equal(rachunekPlatnika, r["KontoNasze"]));
 		}
+
+		[Fact]
+		public void PrzelewUsunietyZHBWysylanyPonownie()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+
+			// "Przelewy": oba przelewy wysłane do HB; drugi raz "Przelewy" (przeglądać: Tak): na pierwszym "Usuń z HB",
+			// potem zaznaczony "Wyślij" i "Wyślij do HB" (ponowne obliczenie przelewów zaniechane: Anuluj)
+			int widok = 0, generowanie = 0;
+			string wiersz = null;
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowaniePrzelewow okno in Application.OpenForms.OfType<FrmGenerowaniePrzelewow>().Where(f => f.Visible).ToArray())
+					if (generowanie++ == 0) okno.AcceptButton.PerformClick(); else okno.Close();
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox)).ToArray())
+					f.DialogResult = DialogResult.Yes;
+				foreach (FrmSumyPrzelewowView okno in Application.OpenForms.OfType<FrmSumyPrzelewowView>().Where(f => f.Visible).ToArray())
+				{
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					if (widok++ == 0)
+						foreach (DataGridViewRow r in siatka.Rows) r.Cells["Wybor"].Value = true;
+					else
+					{
+						DataGridViewRow r1 = siatka.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["Rachunek"].Value) == "R1-" + los);
+						siatka.CurrentCell = r1.Cells["Rachunek"];
+						okno.Controls.OfType<Button>().Single(b => b.Text == "Usuń z HB").PerformClick();
+						wiersz = Ekran.Wiersze(siatka)[r1.Index];
+						r1.Cells["Wybor"].Value = true;
+					}
+					siatka.EndEdit();
+					okno.Controls.OfType<Button>().Single(b => b.Text == "Wyślij do HB").PerformClick();
+				}
+			};
+			zegar.Start();
+			try
+			{
+				using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2011, 11), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2011, 11, nrListy) })
+				{
+					rejestr.Show();
+					for (int i = 0; i < 2; i++)
+						rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Przelewy").PerformClick();
+				}
+			}
+			finally { zegar.Dispose(); }
+
+			// Po "Usuń z HB" przelew nie jest już w HB ("W HB" odznaczone), a wysłany ponownie ma jedną dyspozycję.
+			Assert.EndsWith("|R1-" + los + "|300,00|0,00|False", wiersz);
+			DataTable przelewy = baza.PolDajDT_DA("select Rachunek, Kwota, PrzekazanyDoHB, NrWysylki from KPWyplatyPrzelewy where OkresO=1 AND RejestrLP='P' AND RokObrach=2011 AND McObrach=11 AND NrListy=@0 AND NrEwid=@1 order by Rachunek", P(nrListy, nrEwid));
+			Assert.All(przelewy.AsEnumerable(), r => Assert.True(Convert.ToBoolean(r["PrzekazanyDoHB"])));
+			DataTable hb = baza.PolDajDT_DA("select KontoKth, Kwota, NrWysylki from HBDyspozycjePrzelewu where System='NKP' AND SyKth=@0 order by KontoKth", P(nrEwid.ToString()));
+			Assert.Equal(przelewy.AsEnumerable().Select(r => r["Rachunek"] + ":" + r["Kwota"] + ":" + r["NrWysylki"]), hb.AsEnumerable().Select(r => r["KontoKth"] + ":" + r["Kwota"] + ":" + r["NrWysylki"]));
+		}
 	}
 }

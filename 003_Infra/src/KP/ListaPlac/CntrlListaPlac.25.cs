@@ -381,6 +381,9 @@ namespace Infra.KP.ListaPlac
                 if (!c.CzyPrzelewZrealizowany(hbDysp))
                 {
                     c.UsunHBDyspozycjePrzelewu(hbDysp);
+                    // Without its order the transfer is no longer passed: it can be sent again.
+                    WycofajKPWyplatyPrzelewy(przelewKP.okresO.Value, przelewKP.nrWysylki.Value);
+                    rw.PrzekazanyDoHB = rw.DostepnyDlaHB = false;
                 }
             }
         }
