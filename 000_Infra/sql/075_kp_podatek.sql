@@ -42,3 +42,16 @@ VALUES (1, '2020-01-01', 1, 1, '1', 17, 0, 85528, 'INSTALACJA', NULL),
     (1, '2022-07-01', 2, 1, '2', 32, 120000, 999999999.99, 'INSTALACJA', NULL),
     (3, '2022-07-01', 1, 0, '', 0, 3600, 3600, 'INSTALACJA', NULL),
     (28, '2020-01-01', 1, 0, '', 0, 0, 85528, 'INSTALACJA', NULL);
+
+-- Tablice PPK (etap PPK obliczenia listy, KPLPEtap10_PPK w CntrlListaPlac.11.cs; wzór rachunków umów cywilnoprawnych
+-- KPUCGenerujPPK): stopa w procentach w MinMc i MaxMc od 1.07.2019. Tablica 24 - wpłata podstawowa pracodawcy (S0PPK1),
+-- 25 - wpłata uczestnika (S0PPK2 bez wpłaty indywidualnej), 26 - wpłata podstawowa uczestnika.
+INSERT IGNORE INTO KPLimityNaglowki (NrTablicyKP, NazwaSkr, Kalendarzowo, RazyEtat, CzyKategorie, CzyProgresja, Opis255, Oper, DataCzas)
+VALUES (24, 'PPK - wpłata podstawowa pracodawcy', 1, 0, 0, 0, 'Stopa wpłaty podstawowej finansowanej przez pracodawcę (%)', 'INSTALACJA', NULL),
+    (25, 'PPK - wpłata uczestnika', 1, 0, 0, 0, 'Stopa wpłaty finansowanej przez uczestnika PPK (%)', 'INSTALACJA', NULL),
+    (26, 'PPK - wpłata podstawowa uczestnika', 1, 0, 0, 0, 'Stopa wpłaty podstawowej finansowanej przez uczestnika PPK (%)', 'INSTALACJA', NULL);
+
+INSERT IGNORE INTO KPLimityMc (NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinMc, MaxMc, Oper, DataCzas)
+VALUES (24, '2019-07-01', 1, 0, '', 0, 1.5, 1.5, 'INSTALACJA', NULL),
+    (25, '2019-07-01', 1, 0, '', 0, 2, 2, 'INSTALACJA', NULL),
+    (26, '2019-07-01', 1, 0, '', 0, 2, 2, 'INSTALACJA', NULL);

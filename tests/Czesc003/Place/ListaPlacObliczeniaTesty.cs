@@ -4,6 +4,7 @@
 // obliczenie osoby przyciskiem Oblicz okna edycji osoby listy (FrmKPLpOsobaEdycja, jak z rejestru) liczy godziny algorytmem 1 słownika algorytmów KP z wagą z wyrażenia
 // (NCalc, symbol WE - wymiar etatu) i zapisuje netto (X1N), które okno pokazuje do wypłaty, a pasek osoby (Drukuj), lista kasowa, paski listy i sumy wybranych składników (rejestr) drukują. Dane testu z losowymi kluczami, usuwane na końcu.
 // Składka ZUS: osoba z okresem ubezpieczenia tytułu z definicją (KPSlTytUZUSDef) dostaje stopę z tablicy limitów, a Oblicz wylicza algorytmem 14 składkę od klucza 0000002 i potrąca ją z wypłaty.
+// PPK: aktywny uczestnik aktywnej instytucji dostaje przy Oblicz stopy PPK z systemowych tablic limitów 24 i 25 (S0PPK1, S0PPK2).
 // Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -38,7 +39,9 @@ namespace Infra.Testy.Jednostkowe
 		readonly string placaZus = "ZP" + los, stopaZus = "UZ" + los, stopaPlatnikaZus = "UP" + los, skladkaZus = "ZS" + los, tytulSkladki = "Z" + los;
 		// Zaliczka podatku (ta sama osoba składki): składnik podatku, koszty, kwota zmniejszająca, rodzaj przychodu, klucz składek.
 		readonly string podatek = "PD" + los, koszty = "KU" + los, kwotaZmn = "KZ" + los, przychod = "R" + los, kluczSkladek = "K" + los;
-		bool listaTestu, firmaTestu;
+		// Instytucja PPK testu (aktywna, pierwsza wg identyfikatora).
+		readonly string instytucjaPPK = "0L" + los;
+		bool listaTestu, firmaTestu, skladnikiPPK;
 		// Komunikat, którego test nie oczekuje (np. po Generuj albo Oblicz), zamyka strażnik, zamiast zawiesić przebieg testów.
 		readonly List<string> komunikaty = new List<string>();
 		readonly IDisposable straznik;
@@ -81,6 +84,9 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
 			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1) OR KodSkladn in (@2, @3)", P(nrEwid, nrEwidZus, skladkaZus, podatek));
 			Sql("delete from KPSlRodzPrzy where KodPrzych=@0", P(przychod));
+			Sql("delete from KPKOP_PPK where NrEwid=@0", P(nrEwid));
+			Sql("delete from XFirmaCechyPPK where IdPPK=@0", P(instytucjaPPK));
+			if (skladnikiPPK) Sql("delete from XSlSkPl where KodSkl in ('S0PPK1', 'S0PPK2')");
 			Sql("delete from KPSlSklZUS where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPSlTytUZUSDef where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPLimityMc where NrTablicyKP=@0", P(tablicaZus));
@@ -512,6 +518,39 @@ namespace Infra.Testy.Jednostkowe
 			}
 			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
 			Assert.Contains(skladniki, w => w.StartsWith(potracenie + "|") && w.Contains("123"));
+		}
+
+		// Osoba aktywnym uczestnikiem PPK (zgłoszona rejestracja w aktywnej instytucji), lista z wypłatą w 2026: Oblicz wypłatę
+		// dopisuje stopy PPK z systemowych tablic 24 i 25 (S0PPK1 1,5, S0PPK2 2) bez komunikatu o brakujących tablicach.
+		// Składniki stóp w słowniku (obliczenie czyta kolejność obliczania każdego składnika listy): dopisane, gdy ich nie ma.
+		[Fact]
+		public void ObliczenieOsobyUczestnikaPPKPokazujeStopyPPK()
+		{
+			skladnikiPPK = baza.PolDajInt("select count(*) from XSlSkPl where KodSkl in ('S0PPK1', 'S0PPK2')") == 0;
+			if (skladnikiPPK)
+				Sql("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP) values"
+					+ " ('S0PPK1', 'S', '% PPK pracodawcy', '%PPK1', 'P', 'W', 'PLN', 0, 0, 24), ('S0PPK2', 'S', '% PPK uczestnika', '%PPK2', 'P', 'W', 'PLN', 0, 0, 25)");
+			Sql("insert into XFirmaCechyPPK (IdPPK, NazwaPPK, DataUruchomienia, Aktywny) values (@0, 'Instytucja testu', '2019-07-01', 1)", P(instytucjaPPK));
+			Sql("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, IndywWplataDodatProcent, FirmaDodProcent, Aktywny, Zgloszono)"
+				+ " values (@0, @1, '2026-01-01', 'REJESTRACJA', '2026-01-01', 0, 0, 0, 0, 1, 1)", P(nrEwid, instytucjaPPK));
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2026, 12, @0, 'PPK testu', 0, '2026-12-28', @1, 'PLN')", P(900 + los, wzorzec));
+			Assert.NotEqual("", GenerujZRejestru('P', 2026));
+			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
+			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
+			string[] skladniki;
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2026, 12, 900 + los)))
+			{
+				okno.Show();
+				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
+				oblicz.ZawszeRozwijajMenu = false;
+				oblicz.AkcjaDomyslna = 0;
+				oblicz.PerformClick();
+				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
+				okno.Close();
+			}
+			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, @"^S0PPK1\|.*\|1[.,]50(\||$)"));
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, @"^S0PPK2\|.*\|2[.,]00(\||$)"));
 		}
 
 		[Fact]
