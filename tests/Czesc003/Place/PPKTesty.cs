@@ -166,6 +166,26 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OznaczJakoWyslaneZglaszaRejestracje()
+		{
+			// Rejestracja ze stawkami domyślnymi (eksport zdarzeń nie pisze dla niej pliku): "Oznacz jako wysłane" zgłasza ją,
+			// informacja o zmianie oczekującej na zgłoszenie znika, a uczestnik jest aktywny.
+			Uczestnik(0);
+			bool przed = false, po = true;
+			Uruchom<FrmUczestnicyPPK>("PokazUczestnicyPPK", okno =>
+			{
+				okno.Controls.Find("cbxXFirmaCechyPPK", true).OfType<ComboBox>().Single().SelectedValue = id;
+				Control informacja = okno.Controls.Find("lblInformacjaZdarzenie", true).Single();
+				przed = informacja.Visible;
+				okno.Controls.Find("pnlPrzyciskiUczestnicy", true).Single().Controls.OfType<Button>().Single(b => b.Text == "Oznacz jako wysłane").PerformClick();
+				po = informacja.Visible;
+			});
+			Assert.True(przed);
+			Assert.False(po);
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPKOP_PPK where NrEwid=900741 AND IdPPK=@0 AND Zgloszono=1", id, DbType.AnsiString, id.Length));
+		}
+
+		[Fact]
 		public void InstytucjaBezUczestnikowNieZostawiaPrzyciskowPoprzedniego()
 		{
 			// Program PPK zmieniony z instytucji z aktywnym uczestnikiem na instytucję bez uczestników: siatka pusta, bez przycisków uczestnika.

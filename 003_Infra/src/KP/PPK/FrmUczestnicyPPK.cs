@@ -117,6 +117,10 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
       // Required for Windows Form Designer support
       //
       InitializeComponent();
+      // btnOznaczJakoWyslane_Click nie miał przycisku: wpis, którego eksport zdarzeń nie zapisuje do pliku (rejestracja ze stawkami domyślnymi), oznacza jako zgłoszony
+      Button btnOznaczJakoWyslane = new Button { Name = "btnOznaczJakoWyslane", Text = "Oznacz jako wysłane", Location = new Point(383, 25), Size = new Size(135, 23), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+      btnOznaczJakoWyslane.Click += this.btnOznaczJakoWyslane_Click;
+      this.pnlPrzyciskiUczestnicy.Controls.Add(btnOznaczJakoWyslane);
       this.cntrl = pCntrl;
       this.upr = pUpr;
       this.infraFormExtender.ExtendForm();
