@@ -535,22 +535,27 @@ namespace Infra.Testy.Jednostkowe
 				+ " values (@0, @1, '2026-01-01', 'REJESTRACJA', '2026-01-01', 0, 0, 0, 0, 1, 1)", P(nrEwid, instytucjaPPK));
 			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2026, 12, @0, 'PPK testu', 0, '2026-12-28', @1, 'PLN')", P(900 + los, wzorzec));
 			Assert.NotEqual("", GenerujZRejestru('P', 2026));
-			DSKPLpWyborOsob wybor = new DSKPLpWyborOsob();
-			DSKPLpWyborOsob.WyborOsobRow osoba = wybor.WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
-			string[] skladniki;
-			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2026, 12, 900 + los)))
+			string[] skladniki = ObliczOsobe(2026);
+			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, @"^S0PPK1\|.*\|1[.,]50(\||$)"));
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, @"^S0PPK2\|.*\|2[.,]00(\||$)"));
+		}
+
+		/// <summary>Oblicz wypłatę (polecenie 0) w oknie edycji osoby testu na liście P/rok/12/900+los: wiersze siatki składników.</summary>
+		string[] ObliczOsobe(int rok)
+		{
+			DSKPLpWyborOsob.WyborOsobRow osoba = new DSKPLpWyborOsob().WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
+			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', rok, 12, 900 + los)))
 			{
 				okno.Show();
 				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
 				oblicz.ZawszeRozwijajMenu = false;
 				oblicz.AkcjaDomyslna = 0;
 				oblicz.PerformClick();
-				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
+				string[] skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
 				okno.Close();
+				return skladniki;
 			}
-			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
-			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, @"^S0PPK1\|.*\|1[.,]50(\||$)"));
-			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, @"^S0PPK2\|.*\|2[.,]00(\||$)"));
 		}
 
 		[Fact]
@@ -588,18 +593,7 @@ namespace Infra.Testy.Jednostkowe
 			menu.Inicjuj();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CtrlXSlSkPl) && p.Opis == "Słownik składników wynagrodzeń z pełną obsługą"), null); } finally { zegarDopisz.Dispose(); zegarSlownika.Dispose(); }
 			Assert.NotEqual("", GenerujZRejestru('P', 2010));
-			DSKPLpWyborOsob.WyborOsobRow osoba = new DSKPLpWyborOsob().WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
-			string[] skladniki;
-			using (FrmKPLpOsobaEdycja okno = new FrmKPLpOsobaEdycja(new KontekstWybranychOsob(Prawa(), new IKluczXKOP[] { osoba }), KPWyplatyRejestr.DajObiekt(1, 'P', 2010, 12, 900 + los)))
-			{
-				okno.Show();
-				DropDownButton oblicz = (DropDownButton)okno.Controls.Find("btnOblicz", true).Single();
-				oblicz.ZawszeRozwijajMenu = false;
-				oblicz.AkcjaDomyslna = 0;
-				oblicz.PerformClick();
-				skladniki = Ekran.Wiersze(okno.Controls.Find("dg", true).Single());
-				okno.Close();
-			}
+			string[] skladniki = ObliczOsobe(2010);
 			Assert.Contains("X1N|Do wypłaty|||||5550,00", skladniki);
 			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
 		}

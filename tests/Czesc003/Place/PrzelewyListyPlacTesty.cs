@@ -62,8 +62,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose() { Usun(); }
 
-		[Fact]
-		public void KorygowanaKwotaPrzelewuWSiatceZGroszami()
+		/// <summary>Prawa płacowej (KP) i klasy programu zainicjowane jak po starcie (MenuProgramu).</summary>
+		Uprawnienia Prawa()
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
@@ -72,6 +72,13 @@ namespace Infra.Testy.Jednostkowe
 			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
 			upr.SetBaza(baza);
 			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+			return upr;
+		}
+
+		[Fact]
+		public void KorygowanaKwotaPrzelewuWSiatceZGroszami()
+		{
+			Uprawnienia upr = Prawa();
 			// składnik gotówki X2G osoby (korekta kwoty przelewu przelicza go)
 			Sql("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, NrUmowyWyplaty, TypUmowy, NrUmowy, PodstDodat, KodSkPl, WartoscLP, SyWaluty, WartoscBilansowa, WartoscWalutyLP, PochodzenieEtap)"
 				+ " values (1, 'P', 2011, 11, @0, 2, @1, 'U1', '1', 'U1', 'P', 'X2G', 0, 'PLN', 0, 0, '20')", P(nrListy, nrEwid));
@@ -113,13 +120,7 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void PrzelewyZRejestruZapisujaPrzelewyOsoby()
 		{
-			DataTable t = new DataTable();
-			t.Columns.Add("Permission");
-			t.Columns.Add("Given");
-			t.Rows.Add("KP", "T");
-			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			upr.SetBaza(baza);
-			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+			Uprawnienia upr = Prawa();
 
 			string rachunekOkna = null, sumy = null;
 			DataGridViewColumn wHB = null;
@@ -182,13 +183,7 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void PrzelewUsunietyZHBWysylanyPonownie()
 		{
-			DataTable t = new DataTable();
-			t.Columns.Add("Permission");
-			t.Columns.Add("Given");
-			t.Rows.Add("KP", "T");
-			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			upr.SetBaza(baza);
-			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
+			Uprawnienia upr = Prawa();
 
 			// "Przelewy": oba przelewy wysłane do HB; drugi raz "Przelewy" (przeglądać: Tak): na pierwszym "Usuń z HB",
 			// potem zaznaczony "Wyślij" i "Wyślij do HB" (ponowne obliczenie przelewów zaniechane: Anuluj)
