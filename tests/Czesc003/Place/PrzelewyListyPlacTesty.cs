@@ -6,8 +6,10 @@
 // HBDyspozycjePrzelewu).
 // Dane testu z losowymi kluczami, usuwane na końcu. Okno potrzebuje ekranu (DISPLAY, Xvfb). Baza: 000_Infra/baza.sh.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
@@ -231,6 +233,66 @@ namespace Infra.Testy.Jednostkowe
 			Assert.All(przelewy.AsEnumerable(), r => Assert.True(Convert.ToBoolean(r["PrzekazanyDoHB"])));
 			DataTable hb = baza.PolDajDT_DA("select KontoKth, Kwota, NrWysylki from HBDyspozycjePrzelewu where System='NKP' AND SyKth=@0 order by KontoKth", P(nrEwid.ToString()));
 			Assert.Equal(przelewy.AsEnumerable().Select(r => r["Rachunek"] + ":" + r["Kwota"] + ":" + r["NrWysylki"]), hb.AsEnumerable().Select(r => r["KontoKth"] + ":" + r["Kwota"] + ":" + r["NrWysylki"]));
+		}
+
+		[Fact]
+		public void PrzelewWHBZatrzymujeWycofanieEtapuPoPonownymWyslaniuInnego()
+		{
+			Uprawnienia upr = Prawa();
+
+			// "Przelewy": oba wysłane do HB; drugi raz: pierwszy "Usuń z HB" i wysłany sam ponownie; trzeci raz: pierwszy
+			// "Usuń z HB" i Anuluj; potem "Wycofaj etap" listy
+			int widok = 0, generowanie = 0;
+			string[] wiersze = null;
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowaniePrzelewow okno in Application.OpenForms.OfType<FrmGenerowaniePrzelewow>().Where(f => f.Visible).ToArray())
+					if (generowanie++ == 0) okno.AcceptButton.PerformClick(); else okno.Close();
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().DeclaringType == typeof(MessageBox)).ToArray())
+				{
+					komunikaty.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+					f.DialogResult = DialogResult.Yes;
+				}
+				foreach (FrmSumyPrzelewowView okno in Application.OpenForms.OfType<FrmSumyPrzelewowView>().Where(f => f.Visible).ToArray())
+				{
+					DataGridView siatka = okno.Controls.OfType<DataGridView>().Single();
+					DataGridViewRow r1 = siatka.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["Rachunek"].Value) == "R1-" + los);
+					if (widok > 0)
+					{
+						siatka.CurrentCell = r1.Cells["Rachunek"];
+						okno.Controls.OfType<Button>().Single(b => b.Text == "Usuń z HB").PerformClick();
+					}
+					if (widok == 2) wiersze = Ekran.Wiersze(siatka);
+					if (widok == 0) foreach (DataGridViewRow r in siatka.Rows) r.Cells["Wybor"].Value = true;
+					if (widok == 1) r1.Cells["Wybor"].Value = true;
+					siatka.EndEdit();
+					string przycisk = widok++ == 2 ? "Anuluj" : "Wyślij do HB";
+					okno.Controls.OfType<Button>().Single(b => b.Text == przycisk).PerformClick();
+				}
+			};
+			zegar.Start();
+			try
+			{
+				using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2011, 11), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2011, 11, nrListy) })
+				{
+					rejestr.Show();
+					Button[] akcje = rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().ToArray();
+					for (int i = 0; i < 3; i++) akcje.Single(b => b.Text == "Przelewy").PerformClick();
+					akcje.Single(b => b.Text == "Wycofaj etap").PerformClick();
+				}
+			}
+			finally { zegar.Dispose(); }
+
+			// Drugi przelew, wciąż w HB, ma zaznaczone "Wyślij" i "W HB", pierwszy po "Usuń z HB" żadnego; wycofanie etapu
+			// odmówione, a drugi przelew i jego dyspozycja zostają.
+			Assert.Equal(new[] { "False|", "True|" }, wiersze.Select(w => w.Substring(0, w.IndexOf('|') + 1)));
+			Assert.Equal(new[] { "False", "True" }, wiersze.Select(w => w.Substring(w.LastIndexOf('|') + 1)));
+			Assert.Equal("Cofanie etapu: Przelewy zostały zrealizowane. Wycofanie etapu nie jest możliwe.", komunikaty.Last());
+			DataTable przelewy = baza.PolDajDT_DA("select Rachunek, DostepnyDlaHB, PrzekazanyDoHB from KPWyplatyPrzelewy where OkresO=1 AND RejestrLP='P' AND RokObrach=2011 AND McObrach=11 AND NrListy=@0 AND NrEwid=@1 order by Rachunek", P(nrListy, nrEwid));
+			Assert.Equal(new[] { "R1-" + los + ":False:False", "R2-" + los + ":True:True" }, przelewy.AsEnumerable().Select(r => r["Rachunek"] + ":" + Convert.ToBoolean(r["DostepnyDlaHB"]) + ":" + Convert.ToBoolean(r["PrzekazanyDoHB"])));
+			Assert.Equal(new[] { "R2-" + los }, baza.PolDajDT_DA("select KontoKth from HBDyspozycjePrzelewu where System='NKP' AND SyKth=@0", P(nrEwid.ToString())).AsEnumerable().Select(r => Convert.ToString(r[0])));
 		}
 	}
 }

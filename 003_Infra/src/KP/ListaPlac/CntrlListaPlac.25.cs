@@ -383,7 +383,7 @@ namespace Infra.KP.ListaPlac
                     c.UsunHBDyspozycjePrzelewu(hbDysp);
                     // Without its order the transfer is no longer passed: it can be sent again.
                     WycofajKPWyplatyPrzelewy(przelewKP.okresO.Value, przelewKP.nrWysylki.Value);
-                    rw.PrzekazanyDoHB = rw.DostepnyDlaHB = false;
+                    rw.PrzekazanyDoHB = rw.DostepnyDlaHB = rw.Wybor = false;
                 }
             }
         }
