@@ -21,7 +21,18 @@ namespace Infra.Testy.Jednostkowe
 		public static void KliknijNaglowekWiersza(DataGridView siatka, int wiersz)
 		{
 			Rectangle r = siatka.GetCellDisplayRectangle(-1, wiersz, false);
-			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + r.Height / 2, 0);
+			Kliknij(siatka, new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + r.Height / 2, 0));
+		}
+
+		/// <summary>A left click in the middle of a cell (on a check box's box), through the grid's own mouse handling.</summary>
+		public static void KliknijKomorke(DataGridViewCell komorka)
+		{
+			Rectangle r = komorka.DataGridView.GetCellDisplayRectangle(komorka.ColumnIndex, komorka.RowIndex, false);
+			Kliknij(komorka.DataGridView, new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
+		}
+
+		static void Kliknij(DataGridView siatka, MouseEventArgs e)
+		{
 			foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
 				typeof(Control).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(siatka, new object[] { e });
 		}

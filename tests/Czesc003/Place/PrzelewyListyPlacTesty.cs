@@ -240,7 +240,8 @@ namespace Infra.Testy.Jednostkowe
 		{
 			Uprawnienia upr = Prawa();
 
-			// "Przelewy": oba wysłane do HB; drugi raz: pierwszy "Usuń z HB" i wysłany sam ponownie; trzeci raz: pierwszy
+			// "Przelewy": oba wysłane do HB; drugi raz: pierwszy "Usuń z HB", klik w "Wyślij" obu (drugi, w HB, zostaje
+			// zaznaczony) i pierwszy wysłany sam ponownie; trzeci raz: pierwszy
 			// "Usuń z HB" i Anuluj; potem "Wycofaj etap" listy
 			int widok = 0, generowanie = 0;
 			string[] wiersze = null;
@@ -266,7 +267,8 @@ namespace Infra.Testy.Jednostkowe
 					}
 					if (widok == 2) wiersze = Ekran.Wiersze(siatka);
 					if (widok == 0) foreach (DataGridViewRow r in siatka.Rows) r.Cells["Wybor"].Value = true;
-					if (widok == 1) r1.Cells["Wybor"].Value = true;
+					if (widok == 1)
+						foreach (DataGridViewRow r in siatka.Rows) Ekran.KliknijKomorke(r.Cells["Wybor"]);
 					siatka.EndEdit();
 					string przycisk = widok++ == 2 ? "Anuluj" : "Wyślij do HB";
 					okno.Controls.OfType<Button>().Single(b => b.Text == przycisk).PerformClick();
@@ -286,7 +288,8 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegar.Dispose(); }
 
 			// Drugi przelew, wciąż w HB, ma zaznaczone "Wyślij" i "W HB", pierwszy po "Usuń z HB" żadnego; wycofanie etapu
-			// odmówione, a drugi przelew i jego dyspozycja zostają.
+			// odmówione, a drugi przelew i jego dyspozycja zostają; pierwszy, zaznaczony po "Usuń z HB", wysłany sam.
+			Assert.Contains("Eksport przelewów: Wygenerowanych przelewów:  1", komunikaty);
 			Assert.Equal(new[] { "False|", "True|" }, wiersze.Select(w => w.Substring(0, w.IndexOf('|') + 1)));
 			Assert.Equal(new[] { "False", "True" }, wiersze.Select(w => w.Substring(w.LastIndexOf('|') + 1)));
 			Assert.Equal("Cofanie etapu: Przelewy zostały zrealizowane. Wycofanie etapu nie jest możliwe.", komunikaty.Last());
