@@ -31,6 +31,13 @@ namespace Infra.Testy.Jednostkowe
 			Kliknij(komorka.DataGridView, new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
 		}
 
+		/// <summary>A left click on a column's header (a sort where the column sorts), through the grid's own mouse handling.</summary>
+		public static void KliknijNaglowekKolumny(DataGridView siatka, string kolumna)
+		{
+			Rectangle r = siatka.GetCellDisplayRectangle(siatka.Columns[kolumna].Index, -1, false);
+			Kliknij(siatka, new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
+		}
+
 		static void Kliknij(DataGridView siatka, MouseEventArgs e)
 		{
 			foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })

@@ -240,11 +240,12 @@ namespace Infra.Testy.Jednostkowe
 		{
 			Uprawnienia upr = Prawa();
 
-			// "Przelewy": oba wysłane do HB; drugi raz: pierwszy "Usuń z HB", klik w "Wyślij" obu (drugi, w HB, zostaje
+			// "Przelewy": oba wysłane do HB; drugi raz: pierwszy "Usuń z HB", sortowanie nagłówkiem, klik w "Wyślij" obu (drugi, w HB, zostaje
 			// zaznaczony) i pierwszy wysłany sam ponownie; trzeci raz: pierwszy
 			// "Usuń z HB" i Anuluj; potem "Wycofaj etap" listy
 			int widok = 0, generowanie = 0;
 			string[] wiersze = null;
+			string posortowany = null;
 			List<string> komunikaty = new List<string>();
 			Timer zegar = new Timer { Interval = 100 };
 			zegar.Tick += (s, e) =>
@@ -268,7 +269,12 @@ namespace Infra.Testy.Jednostkowe
 					if (widok == 2) wiersze = Ekran.Wiersze(siatka);
 					if (widok == 0) foreach (DataGridViewRow r in siatka.Rows) r.Cells["Wybor"].Value = true;
 					if (widok == 1)
+					{
+						// wiersze posortowane malejąco po rachunku (dwa kliknięcia w nagłówek): drugi przelew pierwszy
+						for (int i = 0; i < 2; i++) Ekran.KliknijNaglowekKolumny(siatka, "Rachunek");
+						posortowany = Convert.ToString(siatka.Rows[0].Cells["Rachunek"].Value);
 						foreach (DataGridViewRow r in siatka.Rows) Ekran.KliknijKomorke(r.Cells["Wybor"]);
+					}
 					siatka.EndEdit();
 					string przycisk = widok++ == 2 ? "Anuluj" : "Wyślij do HB";
 					okno.Controls.OfType<Button>().Single(b => b.Text == przycisk).PerformClick();
@@ -289,6 +295,7 @@ namespace Infra.Testy.Jednostkowe
 
 			// Drugi przelew, wciąż w HB, ma zaznaczone "Wyślij" i "W HB", pierwszy po "Usuń z HB" żadnego; wycofanie etapu
 			// odmówione, a drugi przelew i jego dyspozycja zostają; pierwszy, zaznaczony po "Usuń z HB", wysłany sam.
+			Assert.Equal("R2-" + los, posortowany);
 			Assert.Contains("Eksport przelewów: Wygenerowanych przelewów:  1", komunikaty);
 			Assert.Equal(new[] { "False|", "True|" }, wiersze.Select(w => w.Substring(0, w.IndexOf('|') + 1)));
 			Assert.Equal(new[] { "False", "True" }, wiersze.Select(w => w.Substring(w.LastIndexOf('|') + 1)));
