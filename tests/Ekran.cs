@@ -24,18 +24,11 @@ namespace Infra.Testy.Jednostkowe
 			Kliknij(siatka, new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + r.Height / 2, 0));
 		}
 
-		/// <summary>A left click in the middle of a cell (on a check box's box), through the grid's own mouse handling.</summary>
+		/// <summary>A left click in the middle of a cell (on a check box's box; a column's header cell sorts), through the grid's own mouse handling.</summary>
 		public static void KliknijKomorke(DataGridViewCell komorka)
 		{
 			Rectangle r = komorka.DataGridView.GetCellDisplayRectangle(komorka.ColumnIndex, komorka.RowIndex, false);
 			Kliknij(komorka.DataGridView, new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
-		}
-
-		/// <summary>A left click on a column's header (a sort where the column sorts), through the grid's own mouse handling.</summary>
-		public static void KliknijNaglowekKolumny(DataGridView siatka, string kolumna)
-		{
-			Rectangle r = siatka.GetCellDisplayRectangle(siatka.Columns[kolumna].Index, -1, false);
-			Kliknij(siatka, new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
 		}
 
 		static void Kliknij(DataGridView siatka, MouseEventArgs e)

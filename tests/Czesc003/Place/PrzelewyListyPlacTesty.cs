@@ -271,7 +271,7 @@ namespace Infra.Testy.Jednostkowe
 					if (widok == 1)
 					{
 						// wiersze posortowane malejąco po rachunku (dwa kliknięcia w nagłówek): drugi przelew pierwszy
-						for (int i = 0; i < 2; i++) Ekran.KliknijNaglowekKolumny(siatka, "Rachunek");
+						for (int i = 0; i < 2; i++) Ekran.KliknijKomorke(siatka.Columns["Rachunek"].HeaderCell);
 						posortowany = Convert.ToString(siatka.Rows[0].Cells["Rachunek"].Value);
 						foreach (DataGridViewRow r in siatka.Rows) Ekran.KliknijKomorke(r.Cells["Wybor"]);
 					}
