@@ -67,12 +67,18 @@ namespace DaneInstallWS
         public void WczytajWszystko(int pWersjaLiczba1, int pWersjaLiczba2)
         {
             splash.Show();
-            WczytajGmPowWoj(pWersjaLiczba1, pWersjaLiczba2);
-            WczytajBanki(pWersjaLiczba1, pWersjaLiczba2);
-            WczytajPKDDzialyPKD(pWersjaLiczba1, pWersjaLiczba2);
-            WczytajUS();
-            WczytajDaneInstalacyjneKPSlRozne(baza);
-            splash.Close();
+            try
+            {
+                WczytajGmPowWoj(pWersjaLiczba1, pWersjaLiczba2);
+                WczytajBanki(pWersjaLiczba1, pWersjaLiczba2);
+                WczytajPKDDzialyPKD(pWersjaLiczba1, pWersjaLiczba2);
+                WczytajUS();
+                WczytajDaneInstalacyjneKPSlRozne(baza);
+            }
+            finally
+            {
+                splash.Close();
+            }
         }
 
         public void WczytajPKDDzialyPKD(int pL1, int pL2)
@@ -327,13 +333,13 @@ namespace DaneInstallWS
                         String nazwa = dRow["nazwa"].ToString();
 
                         // Looks up the district's LpPow by its combined GUS code, so districts
-                        // must be loaded before municipalities. When none is found (0), the break
-                        // stops the whole loop, not just this row. The version is still written
+                        // must be loaded before municipalities. When none is found (0), only this
+                        // row is skipped. The version is still written
                         // afterwards.
                         lpPow = baza.PolDajInt("select LpPow from XSlPow where KodGus=@0"
                             , kodW + kodP, DbType.AnsiString, (kodW + kodP).Length
                             );
-                        if (lpPow == 0) break;
+                        if (lpPow == 0) continue;
 
                         baza.PolBezW
                             ("if not exists (select * from XSlGmin where LpPow = @0 "
