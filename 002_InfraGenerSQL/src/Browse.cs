@@ -735,10 +735,10 @@ namespace Infra.GenerSQL
                 var defKolumny = analBazy.DajDefKolumnyTabeli(tabela, p);
                 ctext += " [" + p + "]=@" + counter.ToString();
                 if (defKolumny.typ.ToUpper() == "DATETIME")
-                {//dla daty porównanie z samym dniem
-                    // Deleted rows only carry the Original version. A datetime key is sent as the
-                    // date alone, so it matches only stored values whose time part is zero.
-                    o[counter * 3] = ((DateTime)wiersz[p, DataRowVersion.Original]).Date;
+                {//dla daty porównanie z pełną wartością
+                    // Deleted rows only carry the Original version. A datetime key is sent with
+                    // its time part, so it matches the stored value exactly.
+                    o[counter * 3] = wiersz[p, DataRowVersion.Original];
                 }
                 else
                 {//dla stringów i cyfr
