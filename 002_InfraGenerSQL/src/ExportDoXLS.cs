@@ -133,9 +133,9 @@ namespace Infra.GenerSQL
             }
 
             string folder = tbxFolderPlikow.Text;
-            // A trailing backslash is dropped because Exportuj adds its own separator before the
-            // file name.
-            if (folder.EndsWith("\\")) folder = folder.Substring(0, folder.Length - 1);
+            // A trailing backslash is dropped, except on a root folder, because Exportuj adds its
+            // own separator before the file name.
+            if (folder.EndsWith("\\") && folder != Path.GetPathRoot(folder)) folder = folder.Substring(0, folder.Length - 1);
             tbxFolderPlikow.Text = folder;
 
             DirectoryInfo di = new DirectoryInfo(tbxFolderPlikow.Text);
