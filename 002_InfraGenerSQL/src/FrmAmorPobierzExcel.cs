@@ -21,7 +21,8 @@ namespace Infra.GenerSQL
         private void btnSzukaj_Click(object sender, EventArgs e)
         {
             openFileDialog.CheckFileExists = true;
-            openFileDialog.ShowDialog(this);
+            if (openFileDialog.ShowDialog(this) != DialogResult.OK)
+                return;
             // The text box is only overwritten when the dialog leaves a non-blank file name.
             if (!String.IsNullOrWhiteSpace(openFileDialog.FileName))
                 tbxPlikNazwa.Text = openFileDialog.FileName;
@@ -71,6 +72,12 @@ namespace Infra.GenerSQL
             // Both static accessors need the database before any CzyIstnieje or Dopisz call.
             AMNKaSTra.SetBaza(baza);
             AMDefKont.SetBaza(baza);
+            int rokSpr, miesSpr;
+            if (!int.TryParse(tbxRok.Text, out rokSpr) || !int.TryParse(tbxMies.Text, out miesSpr))
+            {
+                MessageBox.Show("Nieprawidłowy rok lub miesiąc");
+                return;
+            }
             DataTable tabela = new DataTable();
             tabela = ReadExcel(tbxPlikNazwa.Text);
             int licznik = 0;
@@ -88,8 +95,6 @@ namespace Infra.GenerSQL
                     // syRodzWNP "PROGR" and wskWNP true.
                     int kRST = int.Parse(wiersz["KRST"].ToString());
                     string nrInw = wiersz["NrInw"].ToString();
-                    // int.Parse throws FormatException on an empty or non-numeric month or year,
-                    // which ends the loop with no message.
                     int rok = int.Parse(tbxRok.Text);
                     int mies = int.Parse(tbxMies.Text);
                     // An asset is skipped when a record already exists for this year, month, KRST
