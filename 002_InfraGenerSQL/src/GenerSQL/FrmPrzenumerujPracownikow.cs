@@ -75,7 +75,7 @@ namespace GenerSQL
                     // rejects both.
                     Int32.TryParse(tbxStary.Text, out stary);
                     Int32.TryParse(tbxNowy.Text, out nowy);
-                    if (stary == 0 || nowy == 0)
+                    if (stary <= 0 || nowy <= 0)
                     {
                         MessageBox.Show("Numer stary lub numer nowy nie jest liczbą większą od zera", "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
@@ -160,7 +160,6 @@ namespace GenerSQL
                 KopiujDoNowego(stary, nowy, "KPKUPiCDaneUmowy");
                 KopiujDoNowego(stary, nowy, "KPKOPNagrody");
                 KopiujDoNowego(stary, nowy, "KPUCPlaceWzor");
-                KopiujDoNowego(stary, nowy, "KPDokPrac");
                 KopiujDoNowego(stary, nowy, "KPKUPiCKontrola");
                 KopiujDoNowego(stary, nowy, "KPKUPlace");
                 KopiujDoNowego(stary, nowy, "KPStZatrD");
