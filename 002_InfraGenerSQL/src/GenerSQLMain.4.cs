@@ -36,6 +36,8 @@ namespace Infra.GenerSQL
             }
 
             // Blank lines are skipped. Every other line is sent to the web service on its own.
+            try
+            {
             while ((wartosc = plik.ReadLine()) != null)
             {
                 if (wartosc.Length > 0)
@@ -66,7 +68,11 @@ namespace Infra.GenerSQL
                     dfs.KontrahenciDopiszWiersz(wartosc);
                 }
             }
-            plik.Close();
+            }
+            finally
+            {
+                plik.Close();
+            }
             MessageBox.Show("Wczytanie przebiegło pomyślnie", "Komunikat:", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
@@ -303,18 +309,26 @@ namespace Infra.GenerSQL
             wiatrak.Minimum = 0;
             wiatrak.Maximum = zazn.Count;
             wiatrak.Value = 0;
-            StreamWriter sw = new StreamWriter(openFileDialog.FileName, false, System.Text.Encoding.Default);
-            this.Refresh();
-            foreach (string widok in zazn)
+            StreamWriter sw = null;
+            try
             {
-                PiszStrukture(widok, sw, true);
-                wiatrak.Value++;
+                sw = new StreamWriter(openFileDialog.FileName, false, System.Text.Encoding.Default);
+                this.Refresh();
+                foreach (string widok in zazn)
+                {
+                    PiszStrukture(widok, sw, true);
+                    wiatrak.Value++;
+                }
             }
-            sw.Close();
+            finally
+            {
+                if (sw != null)
+                    sw.Close();
+                wiatrak.Visible = false;
+                Cursor.Show();
+            }
             Process.Start(openFileDialog.FileName);
             UsunZaznaczeniaCheckBoxa();
-            wiatrak.Visible = false;
-            Cursor.Show();
         }
 
         private void btnDoXLS_Click(object sender, EventArgs e)
@@ -472,6 +486,7 @@ namespace Infra.GenerSQL
                 ArrayList fkGrupy = analBazy.UsunFKMiedzyTabelami("Grupy", "Funkcje");
                 if (!analBazy.ZmienNazweKolumny("Funkcje", "grupa", "grupaOld"))
                 {
+                    analBazy.DodajFK("Funkcje", fkGrupy);
                     return;
                 }
 
@@ -492,6 +507,8 @@ namespace Infra.GenerSQL
 
                 if (!analBazy.DodajPolaDoTabeli("Funkcje", dodaj))
                 {
+                    analBazy.ZmienNazweKolumny("Funkcje", "grupaOld", "grupa");
+                    analBazy.DodajFK("Funkcje", fkGrupy);
                     return;
                 }
 
@@ -499,6 +516,7 @@ namespace Infra.GenerSQL
                 opis.Add(new DefPolTabeli(0, "grupaOld", "", 0, 0, 0, "", false));
                 if (!analBazy.UsunPolaTabeli("Funkcje", opis))
                 {
+                    analBazy.DodajFK("Funkcje", fkGrupy);
                     return;
                 }
 
@@ -598,7 +616,7 @@ namespace Infra.GenerSQL
                 string skNrUmowy = "";
                 try
                 {
-                    skNrUmowy = baza.PolDajStr("select max(nrUmowy) from KPKUPiC where year(DataUmowyOd)=@0 and TypUmowy=@1", 
+                    skNrUmowy = baza.PolDajStr("select max(nrUmowy) from KPKUPiC where year(DataUmowyDo)=@0 and TypUmowy=@1", 
                         DateTime.Parse(row["TERWYKDO"].ToString()).Date.Year, System.Data.DbType.Int16, 16, sTypUmowy,
                         System.Data.DbType.String, sTypUmowy.Length);
                     // Builds the next contract number by keeping the first five characters and
@@ -708,6 +726,8 @@ namespace Infra.GenerSQL
                 // The record number is taken per employee just before insertion, so it must stay
                 // inside the loop, right after the contracts are written.
                 int lp = KPPodatki.DajKolejneLpZapisu(umowa.nrEwid);
+                decimal dochod;
+                decimal.TryParse(row["DOCHOD"].ToString(), out dochod);
                 KPPodatki pod = new KPPodatki()
                 {
                     dataCzas = DateTime.Now,
@@ -730,7 +750,7 @@ namespace Infra.GenerSQL
                     skladkiUZ=decimal.Parse(row["KASACH"].ToString()),
                     skladkiUZOdlicz=decimal.Parse(row["KASACHP"].ToString()),
                     skladkiZUS=decimal.Parse(row["FEMER"].ToString())+decimal.Parse(row["FRENT"].ToString())+decimal.Parse(row["FCHOR"].ToString()),
-                    stopaPodatku=Math.Round(decimal.Parse(row["WPLPOD"].ToString())/decimal.Parse(row["DOCHOD"].ToString()),0,MidpointRounding.AwayFromZero),
+                    stopaPodatku=dochod==0 ? 0 : Math.Round(decimal.Parse(row["WPLPOD"].ToString())*100/dochod,0,MidpointRounding.AwayFromZero),
                     sumaOdliczOdPodat=0,
                     sumaOdliczOdPrzych=0,
                     typPodatku='Z',typZapisu=' ',
