@@ -322,7 +322,7 @@ namespace Infra.GenerSQL
             dt = bazaDBF.PolDajDT_DA("select * from PESEL order by Nazwisko, Imie1, Imie2");
             wiatrak.Minimum = 0;
             // The progress bar range is set here, but the loop below never advances Value.
-            wiatrak.Maximum = dt.Rows.Count - 1;
+            wiatrak.Maximum = Math.Max(0, dt.Rows.Count - 1);
             wiatrak.Value = 0;
             wiatrak.Visible = true;
             // sprd always holds the current stage or region text. The final error message uses it
