@@ -187,12 +187,12 @@ namespace Infra.GenerSQL
 					uruchom = false;
 					return;
 				}
-				// This branch needs a non-empty registry string, so a single file skips the dialog
-				// only in INFRA mode with a stored value. Outside INFRA mode the dialog always
+				// This branch needs an empty registry string, so a single file skips the dialog
+				// only when no value is stored. With a stored value the dialog always
 				// opens.
-				if (plikiUDL.Length == 1 && !string.IsNullOrWhiteSpace(UDL))
+				if (plikiUDL.Length == 1 && string.IsNullOrWhiteSpace(UDL))
 				{
-					connection = plikiUDL[0].Name;
+					connection = plikiUDL[0].FullName;
 					uruchom = true;
 				}
 				else
@@ -224,8 +224,8 @@ namespace Infra.GenerSQL
             // skipped.
             if (!INFRA || !INFRAklucz)
             {
-                // A relative name from plikiUDL[0].Name resolves against the current directory,
-                // not the startup folder scanned above.
+                // The full path from plikiUDL[0].FullName points into the startup folder scanned
+                // above, whatever the current directory.
                 StreamReader Plik = new StreamReader(connection);
                 connection = Plik.ReadLine();
                 connection = Plik.ReadLine();
