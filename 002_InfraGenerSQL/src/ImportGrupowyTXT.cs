@@ -45,6 +45,8 @@ namespace Infra.GenerSQL
 			FileInfo[] listaPlikow = sciezka.GetFiles();
 			
 			plikLog = new StreamWriter(plikLOG, false, Encoding.Default);
+			try
+			{
 			
 			plikLog.WriteLine("Import danych przeprowadzony: " + DateTime.Now);
 			plikLog.WriteLine();
@@ -55,7 +57,11 @@ namespace Infra.GenerSQL
 			Imp(listaPlikow, "XNagObEw");
 			Imp(listaPlikow, "XSlMiast");
 			Imp(listaPlikow, "XSlKth");
-			plikLog.Close();
+			}
+			finally
+			{
+				plikLog.Close();
+			}
 			
 			System.Diagnostics.Process.Start(plikLOG);
 		}
@@ -109,8 +115,9 @@ namespace Infra.GenerSQL
 			{
 				sr = new StreamReader(sciezka, Encoding.Default);
 			}
-			catch
+			catch(Exception e)
 			{
+				plikLog.WriteLine("Nie można otworzyć pliku: " + e.Message);
 				return;
 			}
 			baza.OtworzPolaczenie();
@@ -155,6 +162,7 @@ namespace Infra.GenerSQL
 			catch
 			{
 				baza.ZamknijPolaczenie();
+				sr.Close();
 
 				Cursor.Current = Cursors.Default;
 				MessageBox.Show("Wczytanie nie powiodło się - " + pTabela, "Błąd!", 
