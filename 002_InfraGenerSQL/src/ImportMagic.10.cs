@@ -138,7 +138,7 @@ namespace Infra.GenerSQL
                             {
                                 case "0": o.metodaZaokr = '0'; break;
                                 case "1": o.metodaZaokr = '+'; break;
-                                case "-1": o.metodaZaokr = '+'; break;
+                                case "-1": o.metodaZaokr = '-'; break;
                             }
                             switch (dWyplZapis.ColS(3))
                             {
@@ -157,7 +157,11 @@ namespace Infra.GenerSQL
                             o.dokladnosc = 0.01M;
                         }
                     }
-                    catch { }
+                    catch (Exception zap)
+                    {
+                        plikLog.WriteLine(DoBledu(nazwaSlowTab + " / SKPLZ - " + komunikatError));
+                        plikLog.WriteLine(zap.Message);
+                    }
                     // An absence-based component is linked to a limit table only when SLTYABS
                     // holds the same day count as column 16. The table number comes from the 'A'
                     // type that GenSLTYABS created, so that import must run first to get the link.
