@@ -422,7 +422,7 @@ namespace Infra.GenerSQL
                     {
                         pierszyDataOd = wier.DataOd;
                         if (i > 0)
-                            dataDoPrev = ((DSImportMagicPom.KPAbsencRow)wiersze1[i - 1]).DataDo;
+                            dataDoPrev = wier.DataOd.AddDays(-1);
                     }
                     else
                         break;
@@ -550,11 +550,11 @@ namespace Infra.GenerSQL
             string and_or = or_zamiast_and ? " OR " : " AND ";
             string pole1 = dt.Columns[poleSelect1].Caption;
             string pole2 = "";
-            string select = pole1 + " = '" + wartoscPola1 + "'";
+            string select = pole1 + " = '" + wartoscPola1.Replace("'", "''") + "'";
             if (poleSelect2 > 0)
             {
                 pole2 = dt.Columns[poleSelect2].Caption;
-                select = select + and_or + pole2 + " = '" + wartoscPola2 + "'";
+                select = select + and_or + pole2 + " = '" + wartoscPola2.Replace("'", "''") + "'";
             }
 
             DataRow[] rw = dt.Select(select);
@@ -887,7 +887,7 @@ namespace Infra.GenerSQL
             // start date.
             WierszTabeli[] wiersze = ZwrocWierszeZTabeli("ABSENCJE", 8, 0, "0", "");
             DataTable newtab = ds_TabeleMagic.Tables["ABSENCJE"].Clone();
-            foreach (WierszTabeli wier in wiersze)
+            foreach (WierszTabeli wier in wiersze ?? new WierszTabeli[0])
             {
                 if (wier.ColDD(2).Year < 2017)
                     continue;
