@@ -483,9 +483,9 @@ namespace Infra.GenerSQL
 			nazwaPlikuLog = Directory.GetCurrentDirectory();
 			if (!nazwaPlikuLog.EndsWith("\\"))
 				nazwaPlikuLog += "\\";
-			// The log name carries only the hour and minute, e.g. IMPORT_9_5.LOG at 09:05, so a
-			// second run in the same minute overwrites the earlier log.
-			nazwaPlikuLog = nazwaPlikuLog + "IMPORT_" + DateTime.Now.Hour.ToString() + "_" + DateTime.Now.Minute.ToString() + ".LOG";
+			// The log name carries the date, hour and minute, e.g. IMPORT_20240105_9_5.LOG at 09:05
+			// on 5 January 2024, so a second run in the same minute overwrites the earlier log.
+			nazwaPlikuLog = nazwaPlikuLog + "IMPORT_" + DateTime.Now.ToString("yyyyMMdd") + "_" + DateTime.Now.Hour.ToString() + "_" + DateTime.Now.Minute.ToString() + ".LOG";
 			plikLog = new StreamWriter(nazwaPlikuLog, false, Encoding.Default);
 			plikLog.WriteLine("Import danych przeprowadzony: " + DateTime.Now.ToString());
 			plikLog.WriteLine();
@@ -608,6 +608,11 @@ namespace Infra.GenerSQL
 					while (xokres == null)
 					{
 						xokres = cntrlXOKRES.Szukaj(null, " OKRES BIEŻĄCY");
+						if (xokres == null)
+						{
+							baza.ZamknijPolaczenie();
+							return;
+						}
 						if (xokres != null)
 						{
 							DialogResult odp = MessageBox.Show(string.Format("Wybrano jako BIEŻĄCY okres: {0}  - czy na pewno kontynuować?", xokres.okresO), "Potwierdź", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -631,9 +636,19 @@ namespace Infra.GenerSQL
 					plikLog.WriteLine(nazwaMetody);
 					// A table is marked generated only when its method returns true; a false
 					// result leaves it eligible for the next run.
-					if ((bool)metoda.Invoke(this, null))
+					bool wynik;
+					try
 					{
-						tabela["Wygenerowana"] = true;
+						wynik = (bool)metoda.Invoke(this, null);
+					}
+					catch
+					{
+						baza.ZamknijPolaczenie();
+						throw;
+					}
+					if (wynik)
+					{
+						this.Invoke((MethodInvoker)delegate { tabela["Wygenerowana"] = true; });
 					}
 				}
 
