@@ -49,11 +49,17 @@ namespace Infra.GenerSQL
 
                     Infra.XInfra.XMedia ob = new Infra.XInfra.XMedia();
 
-                    // ToArray()[0] throws when the code in column 1 has no conversion entry. The
-                    // outer catch then ends the loop, so the remaining contacts are not imported.
+                    // A code in column 1 with no conversion entry is logged and that row is
+                    // skipped. The remaining contacts are still imported.
                     string symbol = tabKonw.AsEnumerable()
                         .Where(w => w[1].ToString() == row1.ColS(1))
-                        .Select(rw => rw[6].ToString()).ToArray()[0];
+                        .Select(rw => rw[6].ToString()).FirstOrDefault();
+                    if (symbol == null)
+                    {
+                        plikLog.WriteLine(DoBledu(nazTab + " / xMedia - " + row1.ColS(1)));
+                        OK = false;
+                        continue;
+                    }
 
                     // One XMedia object is reused for all four slots of a row. Only the fields
                     // below it are reassigned per slot, so everything set here is shared by all of
@@ -270,7 +276,7 @@ namespace Infra.GenerSQL
                                 {
                                     if (checkBoxDouble.Checked) ob.Dopisz();
                                 }
-                                else OK = OK && ob.Dopisz();
+                                else OK = ob.Dopisz() && OK;
                             }
                             catch (Exception ex1)
                             {
@@ -513,8 +519,8 @@ namespace Infra.GenerSQL
 
 
             // Conversion entries whose column 3 starts with "A" are analytic patterns, keyed by
-            // source code. All others are settlement patterns. Add throws on a repeated code, and
-            // this loop runs outside the try.
+            // source code. All others are settlement patterns. A repeated code keeps its first
+            // entry.
             Dictionary<string, Infra.XInfra.XNagObEw> SyRozrachL = new Dictionary<string, Infra.XInfra.XNagObEw>();
             Dictionary<string, Infra.XInfra.XNagObEw> SyRozrachP = new Dictionary<string, Infra.XInfra.XNagObEw>();
 
@@ -525,9 +531,15 @@ namespace Infra.GenerSQL
                 ImportMagic.WierszTabeli row1 = new ImportMagic.WierszTabeli(row);
                 Infra.XInfra.XNagObEw xNag = Infra.XInfra.XNagObEw.DajXNagObEw(row1.ColS("SySlowObNag"));
                 if (row1.ColS(3).StartsWith("A"))
-                    SyRozrachL.Add(row1.ColS(1), xNag);
+                {
+                    if (!SyRozrachL.ContainsKey(row1.ColS(1)))
+                        SyRozrachL.Add(row1.ColS(1), xNag);
+                }
                 else  //"R"
-                    SyRozrachP.Add(row1.ColS(1), xNag);
+                {
+                    if (!SyRozrachP.ContainsKey(row1.ColS(1)))
+                        SyRozrachP.Add(row1.ColS(1), xNag);
+                }
             }
 
             int licz1 = tabZrodlo.Rows.Count;
@@ -578,7 +590,7 @@ namespace Infra.GenerSQL
                                     xTPKOpis.kontoParent = row.ColSZ(1, 3);
                                     xTPKOpis.statusDopisaniaInt = 0;
                                     xTPKOpis.ksiegowalny = false;
-                                    OK = ZapisXTPKOpis(xTPKOpis, row, pom);
+                                    OK &= ZapisXTPKOpis(xTPKOpis, row, pom);
                                 }
                                 else if (row.ColI(4) == 2 && row.ColI(2) == 0)
                                 {
@@ -587,7 +599,7 @@ namespace Infra.GenerSQL
                                     xTPKOpis.kontoParent = row.ColSZ(1, 3);
                                     xTPKOpis.statusDopisaniaInt = 0;
                                     xTPKOpis.ksiegowalny = false;
-                                    OK = ZapisXTPKOpis(xTPKOpis, row, pom);
+                                    OK &= ZapisXTPKOpis(xTPKOpis, row, pom);
 
                                     // The definition belongs to the parent account and describes
                                     // its four-digit children. Repeated children reach the
@@ -598,7 +610,7 @@ namespace Infra.GenerSQL
                                     fKTPKDefinicjaKonta.typSymb = 'N';
                                     fKTPKDefinicjaKonta.dlSymb = 4;
                                     fKTPKDefinicjaKonta.obraz = "9999";
-                                    OK = ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
+                                    OK &= ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
                                 }
                                 else if (row.ColI(4) == 2 && row.ColI(2) != 0)//WN MA
                                 {
@@ -607,7 +619,7 @@ namespace Infra.GenerSQL
                                     xTPKOpis.kontoParent = row.ColSZ(1, 3);
                                     xTPKOpis.statusDopisaniaInt = 0;
                                     xTPKOpis.ksiegowalny = false;
-                                    OK = ZapisXTPKOpis(xTPKOpis, row, pom);
+                                    OK &= ZapisXTPKOpis(xTPKOpis, row, pom);
 
                                     fKTPKDefinicjaKonta.konto = xTPKOpis.kontoParent;
                                     fKTPKDefinicjaKonta.poziom = 0;
@@ -615,7 +627,7 @@ namespace Infra.GenerSQL
                                     fKTPKDefinicjaKonta.typSymb = 'N';
                                     fKTPKDefinicjaKonta.dlSymb = 4;
                                     fKTPKDefinicjaKonta.obraz = "9999";
-                                    OK = ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
+                                    OK &= ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
                                 }
                                 else if (row.ColI(4) == 3)
                                 {
@@ -682,7 +694,7 @@ namespace Infra.GenerSQL
                                                 // posting moves down to that level and this account
                                                 // is not postable.
                                                 xTPKOpis.ksiegowalny = !pokazRozrach;
-                                                OK = ZapisXTPKOpis(xTPKOpis, row, pom);
+                                                OK &= ZapisXTPKOpis(xTPKOpis, row, pom);
 
                                                 fKTPKDefinicjaKonta.konto = xTPKOpis.kontoParent;
                                                 fKTPKDefinicjaKonta.poziom = 1;
@@ -691,7 +703,7 @@ namespace Infra.GenerSQL
                                                 fKTPKDefinicjaKonta.typSymb = tabdef.typSymb;
                                                 fKTPKDefinicjaKonta.dlSymb = tabdef.dlSymbUzyt;
                                                 fKTPKDefinicjaKonta.obraz = tabdef.obraz;
-                                                OK = ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
+                                                OK &= ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
                                                
                                                 if (pokazRozrach)
                                                 {
@@ -710,7 +722,7 @@ namespace Infra.GenerSQL
                                                     xTPKOpis.kontoParent = row.ColSZ(1, 3) + "-" + row.ColSZ(2, 4) + "-" + sysymbol;
                                                     xTPKOpis.statusDopisaniaInt = -1;
                                                     xTPKOpis.ksiegowalny = true;
-                                                    OK = ZapisXTPKOpis(xTPKOpis, row, pom + " poziom3");
+                                                    OK &= ZapisXTPKOpis(xTPKOpis, row, pom + " poziom3");
 
 
                                                     // A fresh object is used so that nothing from the
@@ -723,7 +735,7 @@ namespace Infra.GenerSQL
                                                     fKTPKDefinicjaKonta.typSymb = tabdef.typSymb;
                                                     fKTPKDefinicjaKonta.dlSymb = tabdef.dlSymbUzyt;
                                                     fKTPKDefinicjaKonta.obraz = tabdef.obraz;
-                                                    OK = ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom + " poziom3");
+                                                    OK &= ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom + " poziom3");
                                                 }
                                             }
                                         }
@@ -738,7 +750,7 @@ namespace Infra.GenerSQL
                                         xTPKOpis.kontoParent = row.ColSZ(1, 3) + "-" + row.ColSZ(2, 4);
                                         xTPKOpis.statusDopisaniaInt = 0;
                                         xTPKOpis.ksiegowalny = !pokazRozrach;
-                                        OK = ZapisXTPKOpis(xTPKOpis, row, pom);
+                                        OK &= ZapisXTPKOpis(xTPKOpis, row, pom);
 
                                         fKTPKDefinicjaKonta.konto = xTPKOpis.kontoParent;
                                         fKTPKDefinicjaKonta.poziom = 1;
@@ -746,7 +758,7 @@ namespace Infra.GenerSQL
                                         fKTPKDefinicjaKonta.typSymb = 'N';
                                         fKTPKDefinicjaKonta.dlSymb = 7;
                                         fKTPKDefinicjaKonta.obraz = "9999999";
-                                        OK = ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
+                                        OK &= ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom);
                                         if (pokazRozrach)
                                         {
                                             xTPKOpis = new Infra.XInfra.XTPKOpis();
@@ -762,7 +774,7 @@ namespace Infra.GenerSQL
                                             xTPKOpis.kontoParent = row.ColSZ(1, 3) + "-" + row.ColSZ(2, 4) + "-" + row.ColSZ(3, 7);
                                             xTPKOpis.statusDopisaniaInt = -1;
                                             xTPKOpis.ksiegowalny = true;
-                                            OK = ZapisXTPKOpis(xTPKOpis, row, pom + " poziom3");
+                                            OK &= ZapisXTPKOpis(xTPKOpis, row, pom + " poziom3");
 
 
                                             fKTPKDefinicjaKonta = new Infra.NFK.FKTPKDefinicjaKonta();
@@ -773,7 +785,7 @@ namespace Infra.GenerSQL
                                             fKTPKDefinicjaKonta.typSymb = tabdef.typSymb;
                                             fKTPKDefinicjaKonta.dlSymb = tabdef.dlSymbUzyt;
                                             fKTPKDefinicjaKonta.obraz = tabdef.obraz;
-                                            OK = ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom + " poziom3");
+                                            OK &= ZapisFKTPKDefinicjaKonta(fKTPKDefinicjaKonta, row, pom + " poziom3");
                                         }
                                     }
                                 }
@@ -792,7 +804,7 @@ namespace Infra.GenerSQL
                 MessageBox.Show("Wystąpił błąd. Przerywam", "Błąd - " + nazTabKonw, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            // OK holds the result of the most recent save call, since each call assigns it.
+            // OK is false if any save call failed.
             return OK;
         }
 
