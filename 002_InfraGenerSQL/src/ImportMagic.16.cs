@@ -205,7 +205,7 @@ namespace Infra.GenerSQL
                         // Registers that already exist in period 1 are left untouched, so running
                         // the import again does not duplicate them.
                         if (!FKRejestry.CzyIstnieje((int)rejestr.okresO, rejestr.syRejestru))
-                            czyjestok = rejestr.Dopisz();
+                            czyjestok &= rejestr.Dopisz();
                     }
                     catch (Exception eq)
                     {
@@ -358,7 +358,7 @@ namespace Infra.GenerSQL
                     try
                     {
                         if (!FKGruntyRejestr.CzyIstnieje(gr.sySlow, gr.syKth, gr.numerDecyzji))
-                            czyjestok = gr.Dopisz();
+                            czyjestok &= gr.Dopisz();
 
                         // Runs whether or not the record was just added, so a decision that
                         // already exists is overwritten with the imported values.
@@ -407,7 +407,7 @@ namespace Infra.GenerSQL
                     try
                     {
                         if (!FKGruntyOplaty.CzyIstnieje(go.sySlow, go.syKth, go.numerDecyzji, (int)go.rokOplatyOd))
-                            czyjestok = go.Dopisz();
+                            czyjestok &= go.Dopisz();
 
                         // Like the decision, an existing charge for the same decision and year is
                         // updated with the imported amounts.
