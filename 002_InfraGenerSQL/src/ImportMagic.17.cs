@@ -45,13 +45,16 @@ namespace Infra.GenerSQL
                 okres = xokres;
             }
 
-            // The archive period is asked for repeatedly until the user confirms one: No asks
-            // again, and Cancel closes the database connection and stops the whole import.
+            // The archive period is asked for repeatedly until the user confirms one or closes the
+            // picker: No asks again, and Cancel closes the database connection and stops the whole
+            // import.
             if (xokresH == null && czyRdekrety)
             {
                 while (xokresH == null)
                 {
                     xokresH = cntrlXOKRES.Szukaj(null, "OKRES ARCHIWALNY");
+                    if (xokresH == null)
+                        return false;
                     if (xokresH != null)
                     {
                         DialogResult wybor = MessageBox.Show($"Wybrano jako okres HISTORYCZNY: {xokresH.okresO}  - czy na pewno kontynuować?", "Potwierdź", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -314,11 +317,11 @@ namespace Infra.GenerSQL
                                     // collide. When the register is the same, the existing header
                                     // is kept and its postings are still imported under it.
                                     dow.dowodNr = dow.dowodNr + "_" + dow.syRejestru;
-                                    if (!FKDowNag.CzyIstnieje(dow.okresO.Value, dow.rok.Value, dow.mies.Value, dow.dowodNr)) ok = dow.DopiszNowy();
+                                    if (!FKDowNag.CzyIstnieje(dow.okresO.Value, dow.rok.Value, dow.mies.Value, dow.dowodNr)) ok &= dow.DopiszNowy();
                                 }
                             }
                             else
-                                ok = dow.DopiszNowy();
+                                ok &= dow.DopiszNowy();
                         }
                         catch (Exception ex)
                         {
@@ -432,7 +435,7 @@ namespace Infra.GenerSQL
                                 // An existing posting is skipped instead of re-inserted, so a
                                 // rerun adds only what is missing.
                                 if (!FKDekrety.CzyIstnieje(dek1.okresO.Value, dek1.rok.Value, dek1.mies.Value, dek1.dowodNr, dek1.nrPozycjiKs.Value, dek1.nrDekretu.Value))    
-                                    ok = dek1.Dopisz();
+                                    ok &= dek1.Dopisz();
                             }
                             catch (Exception ex)
                             {
@@ -531,7 +534,7 @@ namespace Infra.GenerSQL
                                     if (czyPlZ==false)
                                     {
                                         if (!FKDekretyWaluta.CzyIstnieje(dekwal.okresO, dekwal.rok, dekwal.mies, dekwal.dowodNr, dekwal.nrPozycjiKs, dekwal.nrDekretu))
-                                            ok = dekwal.Dopisz();
+                                            ok &= dekwal.Dopisz();
                                     }
                                 }
                                 catch (Exception ex)
@@ -644,7 +647,7 @@ namespace Infra.GenerSQL
                                         try
                                         {
                                             if (!FKRDekrety.CzyIstnieje(rdek.okresO, rdek.rok, rdek.mies, rdek.dowodNr, rdek.nrPozycjiKs, rdek.nrDekretu, rdek.zStrony, rdek.nrPozycjiRozr))
-                                                ok = rdek.Dopisz();
+                                                ok &= rdek.Dopisz();
                                             // A posting with amounts on both sides is split into
                                             // two settlement items: the WN row keeps only the
                                             // debit balance, and a second row with side MA carries
@@ -669,7 +672,7 @@ namespace Infra.GenerSQL
                                                 drdek.saldoRozlMA = x;
                                                 drdek.saldoRozlWalMA = t;
                                                 if (!FKRDekrety.CzyIstnieje(drdek.okresO, drdek.rok, drdek.mies, drdek.dowodNr, drdek.nrPozycjiKs, drdek.nrDekretu, drdek.zStrony, drdek.nrPozycjiRozr))
-                                                    ok = drdek.Dopisz();
+                                                    ok &= drdek.Dopisz();
                                             }
                                         }
                                         catch (Exception ex)
@@ -699,7 +702,7 @@ namespace Infra.GenerSQL
                         {
                             dow.dowodObWN = ObWN;
                             dow.dowodObMA = ObMA;
-                            ok = dow.Modyfikuj();
+                            ok &= dow.Modyfikuj();
                         }
                         catch (Exception ex)
                         {
