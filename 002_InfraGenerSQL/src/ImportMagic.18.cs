@@ -243,11 +243,14 @@ namespace Infra.GenerSQL
             PrzypiszBazeiUprawnienia();
 
             xokres = null;
-            // Keeps asking until a period is confirmed. No picks a new period; Cancel closes the
-            // database connection and forces the form to close without importing.
+            // Keeps asking until a period is confirmed or the picker is dismissed. No picks a new
+            // period; Cancel closes the database connection and forces the form to close without
+            // importing.
             while (xokres == null)
             {
                 xokres = cntrlXOKRES.Szukaj(null, "OKRES POBIERANIA VAT");
+                if (xokres == null)
+                    return;
                 if (xokres != null)
                 {
                     DialogResult rsNowyOkres = MessageBox.Show(String.Format("Wybrano jako okres VAT: {0}  - czy na pewno kontynuować?", xokres.okresO),
@@ -311,9 +314,9 @@ namespace Infra.GenerSQL
             nazwaPlikuLog = Directory.GetCurrentDirectory();
             if (!nazwaPlikuLog.EndsWith("\\"))
                 nazwaPlikuLog += "\\";
-            // The name holds only the hour and minute, and the file is opened with overwrite, so
+            // The name holds the date, hour and minute, and the file is opened with overwrite, so
             // two imports in the same minute share one log.
-            nazwaPlikuLog = nazwaPlikuLog + "IMPORT_" + DateTime.Now.Hour.ToString() + "_"  + DateTime.Now.Minute.ToString() + ".LOG";
+            nazwaPlikuLog = nazwaPlikuLog + "IMPORT_" + DateTime.Now.ToString("yyyyMMdd") + "_" + DateTime.Now.Hour.ToString() + "_"  + DateTime.Now.Minute.ToString() + ".LOG";
             plikLog = new StreamWriter(nazwaPlikuLog, false, Encoding.Default);
             plikLog.WriteLine("Import danych przeprowadzony: " + DateTime.Now.ToString());
             plikLog.WriteLine();
