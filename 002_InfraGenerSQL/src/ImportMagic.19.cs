@@ -80,8 +80,7 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                         WierszTabeli row_n = new WierszTabeli(row);
 
                         // The three lookups return null when nothing matches. Every later use of
-                        // the first element is guarded by a null check, except the fallbacks that
-                        // read wiersze_waluta directly.
+                        // the first element is guarded by a null check.
                         WierszTabeli[] wiersze_dek_vat = ZwrocWierszeZTabeli5("DEKVAT", 8, 6, 5, 1, 0, row_n.ColS(1), rok.ToString(), miesiac.ToString(), row_n.ColS(3), "", false);
                         WierszTabeli[] wiersze_waluta = ZwrocWierszeZTabeli5("DEKVWAL", 1, 3, 4, 2, 0, row_n.ColS(1), rok.ToString(), miesiac.ToString(), row_n.ColS(3), "", false);
                         WierszTabeli[] wiersze_wa_fa = ZwrocWierszeZTabeli5("DEKVWAFA", 3, 1, 2, 5, 4, row_n.ColS(1), rok.ToString(), miesiac.ToString(), row_n.ColS(4), row_n.ColS(3), false);
@@ -139,8 +138,8 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
 
                         // For sales, a header that already exists is not written again. Only its
                         // VAT-due year, month and dates are updated, on the header VAT record and
-                        // on all of its items. Then the row is skipped. dokLp is not incremented
-                        // on this path.
+                        // on all of its items. Then the row is skipped and dokLp moves to the
+                        // next number.
                         if(czySprzedaz)                   
                         {
                             obiekt = "UZUPELNIJ VAT";
@@ -189,6 +188,7 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                                 }
                                 // This skips creating a new header whether or not the VAT record
                                 // was found.
+                                dokLp++;
                                 continue;
                             }
                         }
@@ -239,7 +239,7 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                         if (!dokN.dokTermZapl.HasValue)
                         {
                             if (wiersze_dek_vat != null) dokN.dokTermZapl = wiersze_dek_vat[0].ColDDNull(19);
-                            else dokN.dokTermZapl = wiersze_waluta[0].ColDDNull(9);
+                            else if (wiersze_waluta != null) dokN.dokTermZapl = wiersze_waluta[0].ColDDNull(9);
                         }
                         try
                         {
@@ -423,9 +423,9 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
 
                         }
                         // Without a VAT row, column 1 of the currency row serves as both register
-                        // symbols. If both lookups are null, this throws into the outer handler.
-                        dokV.syRejestru = (wiersze_dek_vat != null ? wiersze_dek_vat[0].ColS(7) : wiersze_waluta[0].ColS(1));
-                        dokV.syRejestruVat = (wiersze_dek_vat != null ? wiersze_dek_vat[0].ColS(8) : wiersze_waluta[0].ColS(1));
+                        // symbols. If both lookups are null, column 1 of the header is used.
+                        dokV.syRejestru = (wiersze_dek_vat != null ? wiersze_dek_vat[0].ColS(7) : (wiersze_waluta != null ? wiersze_waluta[0].ColS(1) : row_n.ColS(1)));
+                        dokV.syRejestruVat = (wiersze_dek_vat != null ? wiersze_dek_vat[0].ColS(8) : (wiersze_waluta != null ? wiersze_waluta[0].ColS(1) : row_n.ColS(1)));
                         // The string "MT".Contains is true for the types "M" and "T". It is also
                         // true for an empty type.
                         if ("MT".Contains(dicRejSymb[symbRej])) dokV.tranTrojstronna = true; else dokV.tranTrojstronna = false;
@@ -527,12 +527,12 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                                 // Without a matching posting, rate and unit come from the currency
                                 // row. The booking rate and settlement rate are the same value
                                 // here, and the settlement amount is 0.
-                                fk_n_w.kursJednPrzelTran = wiersze_waluta[0].ColI(16);
+                                fk_n_w.kursJednPrzelTran = Math.Max((short)1, wiersze_waluta[0].ColI(16));
                                 fk_n_w.dataKursTranKsiegi = null;
                                 fk_n_w.kursTranKsiegi = (double)wiersze_waluta[0].ColN(15);
                                 fk_n_w.syWalRozl = wiersze_waluta[0].ColS(14);
                                 fk_n_w.kursTranRozl = (double)wiersze_waluta[0].ColN(15);
-                                fk_n_w.kursJednPrzelRozl = wiersze_waluta[0].ColI(16);
+                                fk_n_w.kursJednPrzelRozl = Math.Max((short)1, wiersze_waluta[0].ColI(16));
                                 fk_n_w.dokKwotaWalRozl = 0;
                             }
                             fk_n_w.kursTranVAT = (double)row_n.ColN(20);
@@ -558,7 +558,7 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
 
                         int lpoz = 1;
 
-                        foreach (WierszTabeli roww in wiersze_dekret)
+                        foreach (WierszTabeli roww in wiersze_dekret ?? new List<WierszTabeli>())
                         {
                             FKDokPoz poz = new FKDokPoz();
                             obiekt = "FKDOKPOZ";
@@ -688,11 +688,9 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                             {
                                 if (fk_n_w != null)
                                 {
-                                    // For every line item, this writes one record for each entry
-                                    // in dicRVTab_DVWAPO, and each record takes this item's
-                                    // dokLpPoz. The per-position match is not filtered by the
-                                    // current item.
-                                    foreach (KeyValuePair<WierszTabeli, List<WierszTabeli>> iii in dicRVTab_DVWAPO)
+                                    // For every line item, this writes one record for its own
+                                    // entry in dicRVTab_DVWAPO, under this item's dokLpPoz.
+                                    foreach (KeyValuePair<WierszTabeli, List<WierszTabeli>> iii in dicRVTab_DVWAPO.Where(k => k.Key == roww))
                                     {
 
                                         obiekt = "FKDOKPozWaluta";
@@ -733,9 +731,9 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                                             pozW.kwotaPozVATWal = Math.Round((decimal)(((double)ww.ColN(10) / fk_n_w.kursTranVAT.Value) * (double)fk_n_w.kursJednPrzelTran), 2);
                                         }
                                         catch { pozW.kwotaPozVATWal = 0; }
-                                        // The deductible percent comes from column 6 of the item
-                                        // row and is never below 0.
-                                        int procentR = Math.Max(iii.Key.ColI(6), 0);
+                                        // The deductible percent comes from the item's procentR
+                                        // and is never below 0.
+                                        int procentR = Math.Max((int)poz.procentR, 0);
 
                                         try
                                         {
