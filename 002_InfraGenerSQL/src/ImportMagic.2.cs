@@ -53,7 +53,10 @@ namespace Infra.GenerSQL
                     dlgResult = MessageBox.Show("Dopisywać do istniejacego KPWYPLSKL ?", "UWAGA", System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                 // Cancel ends the whole save here, before any period or generator work.
                 if (dlgResult == System.Windows.Forms.DialogResult.Cancel)
+                {
+                    baza.ZamknijPolaczenie();
                     return;
+                }
                 if (dlgResult == System.Windows.Forms.DialogResult.Yes)
                     doplisz = "Tak";
                 // With "Tak" the existing file is appended to. With no prompt or with No, it is
@@ -157,7 +160,11 @@ namespace Infra.GenerSQL
                         nagObEwSPI.Dodaj();
                     }
                 }
-                else return;
+                else
+                {
+                    baza.ZamknijPolaczenie();
+                    return;
+                }
             }
             // Each file name maps to a generator method. Files with no case here are skipped and
             // stay not generated.
@@ -265,13 +272,21 @@ namespace Infra.GenerSQL
                     // The generator is found by name through reflection. Each name in the switch
                     // must be a public instance method on this form, with no parameters, returning
                     // bool, because the result is cast.
+                    try
+                    {
                     MethodInfo theMethod = this.GetType().GetMethod(nazwaProcedury);
                     plikLog.WriteLine(nazwaProcedury);
                     // A table is marked generated only when its method returns true, so a false
                     // result leaves it for the next run.
                     if ((bool)theMethod.Invoke(this, null))
                     {
-                        rowPlik["Wygenerowana"] = true;
+                        this.Invoke((System.Windows.Forms.MethodInvoker)delegate { rowPlik["Wygenerowana"] = true; });
+                    }
+                    }
+                    catch
+                    {
+                        baza.ZamknijPolaczenie();
+                        throw;
                     }
                 }
                 // Once a generator sets this flag, the loop stops after the current table and
@@ -465,10 +480,10 @@ namespace Infra.GenerSQL
                 did = nazwaTabeli;
                 if (ds_TabeleMagic.Tables.IndexOf(dt.TableName) > 0) 
                     ds_TabeleMagic.Tables.Remove(dt.TableName);
-                if (plikTXT == "WYPLUM")
+                if (nazwaTabeli == "WYPLUM")
                     dt.PrimaryKey = new DataColumn[] {dt.Columns[1],dt.Columns[2],
                     dt.Columns[4],dt.Columns[5],dt.Columns[14],dt.Columns[0]};
-                if (plikTXT == "DEKRETY")
+                if (nazwaTabeli == "DEKRETY")
                     dt.PrimaryKey = new DataColumn[]{dt.Columns[27],dt.Columns[1],
                 dt.Columns[2],dt.Columns[4],
                 dt.Columns[5],dt.Columns[6],
@@ -566,6 +581,8 @@ namespace Infra.GenerSQL
                   "Błąd(DANYCH) - tabela: " + nazwaTabeli + " Linia " + nr.ToString(),
                   System.Windows.Forms.MessageBoxButtons.OK,
                   System.Windows.Forms.MessageBoxIcon.Hand);
+                sr.Close();
+                fs.Close();
                 throw ex;
             }
             sr.Close();
