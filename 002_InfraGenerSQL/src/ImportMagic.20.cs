@@ -140,6 +140,8 @@ namespace Infra.GenerSQL {
 				// Everything from the first comma on is dropped, e.g. "42,5" gives 42.
 				if (c.Contains(","))          // cos takiego:	42.000000,0000000,0000000
 					c = c.Remove(c.IndexOf(","));
+				if (c.Contains("."))
+					c = c.Remove(c.IndexOf("."));
 				int d = 0;
 				if (!int.TryParse(c, out d))
 					return 0;
