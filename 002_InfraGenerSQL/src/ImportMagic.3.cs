@@ -262,10 +262,14 @@ namespace Infra.GenerSQL
                     }
                     #endregion
 
-                    // Answering Yes after a failed main record still runs all the dependent steps
-                    // below for this employee with the same xkop.
+                    // Answering Yes after a failed main record skips all the dependent steps
+                    // below for this employee and moves on to the next row.
                     if (xkop.nrEwid == 0 || !GenerXKop(ref xkop, wt))
+                    {
                         if (MessageBox.Show("Wystąpił błąd. Kontynuować ?", "Błąd - XKop", MessageBoxButtons.YesNo, MessageBoxIcon.Error, MessageBoxDefaultButton.Button2) == DialogResult.No) return false;
+                        if (wymusZamkniecie) return true;
+                        continue;
+                    }
 
                     // Every step below follows the same pattern. A false result asks the user
                     // whether to continue, and No ends the whole import with false. Records
