@@ -93,7 +93,7 @@ namespace Infra.GenerSQL
                             }
                             catch
                             { }
-                            ok = ok && objKPKUPlace.Dopisz();
+                            ok = objKPKUPlace.Dopisz() && ok;
                         }
                     }
                     catch (Exception e2)
@@ -256,7 +256,7 @@ namespace Infra.GenerSQL
                                 {
                                     if (KPAbsenc.CzyIstnieje(objKPAbs.typUmowy, objKPAbs.nrEwid, objKPAbs.nrAbsencji))
                                         objKPAbs.nrAbsencji = lpM++;
-                                    ok = ok && objKPAbs.Dopisz();
+                                    ok = objKPAbs.Dopisz() && ok;
                                 }
                             }
                             catch (Exception e2)
@@ -276,7 +276,7 @@ namespace Infra.GenerSQL
                             // A null dataOd or dataDo makes .Value throw here, so the row is
                             // logged and not written.
                             if (!KPAbsenc.CzyIstnieje(objKPAbs.typUmowy, objKPAbs.nrEwid, objKPAbs.dataOd.Value, objKPAbs.dataDo.Value))
-                                ok = ok && objKPAbs.Dopisz();
+                                ok = objKPAbs.Dopisz() && ok;
                         }
                         catch (Exception e2)
                         {
@@ -367,9 +367,14 @@ namespace Infra.GenerSQL
                     else continue;
 
                     KPKUPiC kpkupic = KPKUPiC.DajObiekt('1', objKPLimPr.nrEwid, objKPLimPr.nrUmowy);
-                    // KPKUPiC.DajObiekt is checked for null in GenerKPAbsenc, but here a null
-                    // reaches podstDodat and throws. The outer catch then ends the whole
-                    // employee's import.
+                    // A row whose contract has no KPKUPiC record is logged, skipped and makes the
+                    // result false, and the remaining rows of the employee are still imported.
+                    if (kpkupic == null)
+                    {
+                        plikLog.WriteLine(DoBledu(tabela + " / KPLimityAbsPrac " + linia + " " + dane));
+                        ok = false;
+                        continue;
+                    }
                     objKPLimPr.podstDodat = kpkupic.podstDodat;
                     DateTime dataUprawn = rowNankua.ColDD(5);
                     objKPLimPr.dataUprawn = dataUprawn;
@@ -469,7 +474,7 @@ namespace Infra.GenerSQL
                         {
                             continue;
                         }
-                        ok = ok && objKPLimPr.Dopisz();
+                        ok = objKPLimPr.Dopisz() && ok;
                     }
                     catch (Exception e2)
                     {
@@ -509,7 +514,7 @@ namespace Infra.GenerSQL
                                 if (checkBoxDouble.Checked)
                                     objKPLimPrBO.Dopisz();
                             }
-                            else ok = ok && objKPLimPrBO.Dopisz();
+                            else ok = objKPLimPrBO.Dopisz() && ok;
                         }
                         catch (Exception e2)
                         {
@@ -551,7 +556,7 @@ namespace Infra.GenerSQL
                                 if (checkBoxDouble.Checked)
                                     objKPLimPrWE.Dopisz();
                             }
-                            else ok = ok && objKPLimPrWE.Dopisz();
+                            else ok = objKPLimPrWE.Dopisz() && ok;
                         }
                         catch (Exception e2)
                         {
@@ -593,6 +598,7 @@ namespace Infra.GenerSQL
                 foreach (WierszTabeli rowPracLp in rows)
                 {
                     i++;
+                    dane = xkop.nazwisko + " " + xkop.imie1 + " " + rowKop.ColS(1) + " / " + rowKop.ColS(60);
                     //Kadrowo płacowa Wypłaty do osób
                     KPWyplatyOsoby objKPWyplOsoby = new KPWyplatyOsoby();
 
@@ -621,7 +627,7 @@ namespace Infra.GenerSQL
                     {
                         // When the payout header already exists, only its components are imported,
                         // with a null contract.
-                        ok = ok && GenerKPWyplatySkladniki(rowKop, xkop, rowPracLp, null, objKPWyplOsoby.okresO.Value);
+                        ok = GenerKPWyplatySkladniki(rowKop, xkop, rowPracLp, null, objKPWyplOsoby.okresO.Value) && ok;
                     }
                     else
                     {
@@ -657,11 +663,11 @@ namespace Infra.GenerSQL
                                 if (checkBoxDouble.Checked)
                                     objKPWyplOsoby.Dopisz();
                             }
-                            else ok = ok && objKPWyplOsoby.Dopisz();
+                            else ok = objKPWyplOsoby.Dopisz() && ok;
                             // Components are imported even when the header insert ran under
                             // checkBoxDouble or returned false, and ok is already false at that
                             // point.
-                            ok = ok && GenerKPWyplatySkladniki(rowKop, xkop, rowPracLp, objKPKUPIC, objKPWyplOsoby.okresO.Value);
+                            ok = GenerKPWyplatySkladniki(rowKop, xkop, rowPracLp, objKPKUPIC, objKPWyplOsoby.okresO.Value) && ok;
                         }
                         catch (Exception e2)
                         {
