@@ -160,7 +160,7 @@ namespace Infra.GenerSQL
                         {
                             // Once one insert returns 0 the result stays false, but the remaining
                             // items are still processed.
-                            flagOk = flagOk && kpwyplskl.DopiszAutoLP() > 0;
+                            flagOk = kpwyplskl.DopiszAutoLP() > 0 && flagOk;
                         }
                     }
                     catch (Exception e)
@@ -344,7 +344,7 @@ namespace Infra.GenerSQL
                                 kpkup.okresOd = new DateTime(1999, 1, 1);
 
                             if (!KPKUPiCUZUS.CzyIstnieje(kpkup.typUmowy.Value, kpkup.nrEwid, kpkup.nrUmowy, kpkup.kodUbZUS, kpkup.okresOd.Value))
-                                flagOk = flagOk && kpkup.Dopisz();
+                                flagOk = kpkup.Dopisz() && flagOk;
                         }
                     }
                     catch (Exception e)
@@ -418,9 +418,8 @@ namespace Infra.GenerSQL
                     kpStaleSkladniki = ((object)kpStSkl).ToString();
                     try
                     {
-                        // The result is overwritten, not combined, so only the last inserted row
-                        // decides the returned value.
-                        flagOk = kpStSkl.Dopisz();
+                        // A false result from any row's insert makes the returned value false.
+                        if (!kpStSkl.Dopisz()) flagOk = false;
                     }
                     catch (Exception e)
                     {
@@ -556,9 +555,9 @@ namespace Infra.GenerSQL
                     kpZasChor = ((object)kpZasChorel).ToString();
                     try
                     {
-                        // As with fixed components, only the last insert decides the returned
-                        // value.
-                        flagOk = kpZasChorel.Dopisz();
+                        // As with fixed components, a false result from any insert makes the
+                        // returned value false.
+                        if (!kpZasChorel.Dopisz()) flagOk = false;
                     }
                     catch (Exception e)
                     {
