@@ -120,9 +120,8 @@ namespace Infra.GenerSQL
 
                     try
                     {
-                        // retBool is overwritten on every row, so the method reports only the
-                        // result of the last insert attempted.
-                        retBool = vv.Dopisz();
+                        // A false result from any row's insert makes the method report false.
+                        if (!vv.Dopisz()) retBool = false;
                     }
                     catch (Exception excp)
                     {
@@ -214,7 +213,7 @@ namespace Infra.GenerSQL
 
                     try
                     {
-                        retBool = vv.Dopisz();
+                        if (!vv.Dopisz()) retBool = false;
                     }
                     catch (Exception excp)
                     {
@@ -294,6 +293,7 @@ namespace Infra.GenerSQL
 
                     pom2 = vv.ToString();
 
+                    bool zapisOk = false;
                     try
                     {
                         // The new number is not expected to exist yet. When it does and
@@ -305,6 +305,7 @@ namespace Infra.GenerSQL
                             if (checkBoxDouble.Checked) retBool = vv.Dopisz();
                         }
                         else retBool = vv.Dopisz();
+                        zapisOk = retBool;
                     }
                     catch (Exception excp)
                     {
@@ -317,9 +318,9 @@ namespace Infra.GenerSQL
                     // Column 6 is a flag string in which position i set to 'T' marks seniority
                     // kind i. For example, "TNT" creates kinds 1 and 3.
                     char[] pomStaz = row.ColS(6).ToCharArray();
-                    // Without any 'T' no seniority records are created, and this also happens
-                    // after a failed insert above.
-                    if (!row.ColS(6).Contains("T"))
+                    // Without any 'T', or after a failed insert above, no seniority records are
+                    // created.
+                    if (!zapisOk || !row.ColS(6).Contains("T"))
                     {
                         continue;
                     }
