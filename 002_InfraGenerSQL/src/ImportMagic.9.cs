@@ -119,9 +119,9 @@ namespace Infra.GenerSQL
                     s.dataDD = wiersz.ColDD(1);
                     s.nazwaSwieta = "Święto";
                     s.rodzajSwieta = "SS";
-                    // A holiday on the first day of a month is marked as not lowering the
+                    // A holiday falling on a Sunday is marked as not lowering the
                     // working-time norm. Every other day is marked as lowering it.
-                    s.obnizaWymCZP = (s.dataDD.Day > 1) ? true : false;
+                    s.obnizaWymCZP = (s.dataDD.DayOfWeek != DayOfWeek.Sunday) ? true : false;
 
                     s.oper = oper;
                     s.dataCzas = DateTime.Now;
