@@ -413,8 +413,10 @@ namespace Infra.GenerSQL
                     dt.ReadXml("ROB_" + nazwaTabeli + ".XML");
                     // The table is added under the same name, so later code finds it by the file's
                     // base name.
+                    if (ds_TabeleMagic.Tables.Contains(nazwaTabeli))
+                        ds_TabeleMagic.Tables.Remove(nazwaTabeli);
                     ds_TabeleMagic.Tables.Add(dt);
-                    dr["Wczytana"] = true;
+                    this.Invoke((System.Windows.Forms.MethodInvoker)delegate { dr["Wczytana"] = true; });
                 }
                 else
                 {
@@ -422,7 +424,7 @@ namespace Infra.GenerSQL
                     // next load.
                     if (DaneZPlikuTXT(nazwaTabeli, dr["NazwaPliku"].ToString()))
                     {
-                        dr["Wczytana"] = true;
+                        this.Invoke((System.Windows.Forms.MethodInvoker)delegate { dr["Wczytana"] = true; });
                     }
                 }
             }
@@ -488,10 +490,10 @@ namespace Infra.GenerSQL
             // Inicjacja pliku LOGa
             nazwaPlikuLog = Directory.GetCurrentDirectory();
             if (!nazwaPlikuLog.EndsWith("\\")) nazwaPlikuLog += "\\";
-            // The log name uses only the hour and minute. For example, 14:05 gives
-            // "IMPORT_14_5.LOG". A run in the same minute, or at the same time on another day,
-            // overwrites the earlier log because append is false.
-            nazwaPlikuLog = nazwaPlikuLog + "IMPORT_" + DateTime.Now.Hour.ToString()
+            // The log name uses the date, hour and minute. For example, 14:05 on 5 January 2024
+            // gives "IMPORT_20240105_14_5.LOG". A run in the same minute overwrites the earlier
+            // log because append is false.
+            nazwaPlikuLog = nazwaPlikuLog + "IMPORT_" + DateTime.Now.ToString("yyyyMMdd") + "_" + DateTime.Now.Hour.ToString()
                 + "_" + DateTime.Now.Minute.ToString() + ".LOG";
                 // Encoding.Default writes in the system ANSI code page, not UTF-8.
                 plikLog = new StreamWriter(nazwaPlikuLog, false, System.Text.Encoding.Default);
