@@ -353,6 +353,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
                 }
                 catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -455,7 +456,9 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
                 if (!prac.IsBADANIALEKOSTNull())
                 {
                     var dataost = prac.BADANIALEKOST;
-                    var datanast = prac.BADANIALEKNAST;
+                    DateTime? datanast = null;
+                    if (!prac.IsBADANIALEKNASTNull())
+                        datanast = prac.BADANIALEKNAST;
                     bool typ2;
                     nrumowy = DajNrUmowy(nrewid, dataost, out typ2);
                     if (typ2)
@@ -493,7 +496,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -538,7 +541,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -715,7 +718,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
                 }
                 catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -1154,6 +1157,8 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
             Infra.XInfra.XKP.Dziedzinowa.XKOPDokId doki = new Infra.XInfra.XKP.Dziedzinowa.XKOPDokId();
             string doid = "DO";
             string nrdokum = prac.DOWODOSOBISTY;
+            if (String.IsNullOrWhiteSpace(nrdokum))
+                return;
             doki.sySlow = "XKP";
             doki.nrEwid = int.Parse(prac.OSOBA);
             if (Infra.XInfra.XKP.Dziedzinowa.XKOPDokId.CzyIstnieje(doki.nrEwid, doki.sySlow, doid, nrdokum))
@@ -1351,7 +1356,7 @@ namespace Infra.GenerSQL.Indywidualne_pobrania
             kop.plec = (prac.PLEC + " ")[0];
             kop.kodWykszt = prac.IsWYKSZTALCENIENull() ? "" : prac.WYKSZTALCENIE;
             kop.tytulNauk = "";
-            kop.emRen = "ER".Contains(prac.RODZAJSWIADZUS.ToUpper()) ? prac.RODZAJSWIADZUS.ToUpper()[0] : ' ';
+            kop.emRen = !String.IsNullOrEmpty(prac.RODZAJSWIADZUS) && "ER".Contains(prac.RODZAJSWIADZUS.ToUpper()) ? prac.RODZAJSWIADZUS.ToUpper()[0] : ' ';
             if (prac.RODZAJSWIADZUS.ToUpper() == "R" && !prac.IsDATAWAZNRENTYNull())
                 kop.dataEmRen = prac.DATAWAZNRENTY;
             if (!prac.IsDATAOSTATZMNull())
