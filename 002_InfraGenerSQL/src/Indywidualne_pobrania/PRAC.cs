@@ -240,6 +240,7 @@ try{x.wOJEWODZTWO = dr.IsNull("WOJEWODZTWO")?(Int32?)null: Int32.Parse(dr["WOJEW
 try{x.pOWIAT = dr.IsNull("POWIAT")?"":dr["POWIAT"].ToString();}catch{}
 try{x.eTAT_L = dr.IsNull("ETAT_L")?(Int32?)null: Int32.Parse(dr["ETAT_L"].ToString());}catch{}
 try{x.eTAT_M = dr.IsNull("ETAT_M")?(Int32?)null: Int32.Parse(dr["ETAT_M"].ToString());}catch{}
+try{x.iLGODZIEN = dr.IsNull("ILGODZIEN")?(Decimal?)null: Decimal.Parse(dr["ILGODZIEN"].ToString());}catch{}
 
 try{x.dATA_ZATR = dr.IsNull("DATA_ZATR")?(DateTime?)null: DateTime.Parse(dr["DATA_ZATR"].ToString());}catch{}
 try{x.zWOLNIENIE = dr.IsNull("ZWOLNIENIE")?(Int32?)null: Int32.Parse(dr["ZWOLNIENIE"].ToString());}catch{}
@@ -305,6 +306,13 @@ try{x.pIEL_MAL = dr.IsNull("PIEL_MAL")?(Int32?)null: Int32.Parse(dr["PIEL_MAL"].
 try{x.oBC_PIT8A = dr.IsNull("OBC_PIT8A")?(Int32?)null: Int32.Parse(dr["OBC_PIT8A"].ToString());}catch{}
 try{x.dO_P_150 = dr.IsNull("DO_P_150")?(Int32?)null: Int32.Parse(dr["DO_P_150"].ToString());}catch{}
 try{x.iL_M_CHOR = dr.IsNull("IL_M_CHOR")?(Int32?)null: Int32.Parse(dr["IL_M_CHOR"].ToString());}catch{}
+try{x.dNI_1 = dr.IsNull("DNI_1")?(Decimal?)null: Decimal.Parse(dr["DNI_1"].ToString());}catch{}
+try{x.dNI_2 = dr.IsNull("DNI_2")?(Decimal?)null: Decimal.Parse(dr["DNI_2"].ToString());}catch{}
+try{x.dNI_3 = dr.IsNull("DNI_3")?(Decimal?)null: Decimal.Parse(dr["DNI_3"].ToString());}catch{}
+try{x.dNI_4 = dr.IsNull("DNI_4")?(Decimal?)null: Decimal.Parse(dr["DNI_4"].ToString());}catch{}
+try{x.dNI_5 = dr.IsNull("DNI_5")?(Decimal?)null: Decimal.Parse(dr["DNI_5"].ToString());}catch{}
+try{x.dNI_6 = dr.IsNull("DNI_6")?(Decimal?)null: Decimal.Parse(dr["DNI_6"].ToString());}catch{}
+try{x.dNI_7 = dr.IsNull("DNI_7")?(Decimal?)null: Decimal.Parse(dr["DNI_7"].ToString());}catch{}
 
 
 // Columns are read only for the fields assigned in this method. Fields with no line here keep
