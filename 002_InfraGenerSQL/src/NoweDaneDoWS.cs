@@ -75,6 +75,12 @@ namespace Infra.GenerSQL
 					licznik.Refresh();
 					linia = linia.Replace("'", "");
 					linia = linia.Trim();
+					if (linia.IndexOf(" ") < 0)
+					{
+						if (linia.Length > 0)
+							MessageBox.Show(linia, "Nie wczytano");
+						continue;
+					}
 					pkd = "'" + linia.Substring(0, linia.IndexOf(" ")) + "'";
 					nazwa = "'" + linia.Substring(linia.IndexOf(" ") + 1) + "'";
 					cmd = "if not exists (select * from PKD_1 where Wersja=1 and SyPKD="+pkd+") insert into PKD_1 (Wersja, SyPKD, NaPKD) values ( 1, "+pkd+", "+nazwa+")";
@@ -87,6 +93,10 @@ namespace Infra.GenerSQL
 			catch (Exception ee)
 			{
 				MessageBox.Show(ee.Message);
+			}
+			finally
+			{
+				sr.Close();
 			}
 
 
@@ -125,6 +135,12 @@ namespace Infra.GenerSQL
 					licznik.Refresh();
 					linia = linia.Replace("'", "");
 					linia = linia.Trim();
+					if (linia.IndexOf(" ") < 0)
+					{
+						if (linia.Length > 0)
+							MessageBox.Show(linia, "Nie wczytano");
+						continue;
+					}
 					pkd = "'" + linia.Substring(0, linia.IndexOf(" ")) + "'";
 					nazwa = "'" + linia.Substring(linia.IndexOf(" ") + 1) + "'";
 					cmd = "if not exists (select * from PKDDzialy_1 where Wersja=1 and SyPKDDzial="+pkd+") insert into PKDDzialy_1 (Wersja, SyPKDDzial, NaPKDDzial) values ( 1, "+pkd+", "+nazwa+")";
@@ -137,6 +153,10 @@ namespace Infra.GenerSQL
 			catch (Exception ee)
 			{
 				MessageBox.Show(ee.Message);
+			}
+			finally
+			{
+				sr.Close();
 			}
 
 		}
