@@ -30,7 +30,13 @@ namespace Infra.GenerSQL
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			okres = int.Parse(txtOkres.Text);
+			int parsed;
+			if (!int.TryParse(txtOkres.Text, out parsed))
+			{
+				txtOkres.Focus();
+				return;
+			}
+			okres = parsed;
 			Close();
 		}
 
