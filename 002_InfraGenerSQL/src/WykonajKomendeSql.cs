@@ -144,7 +144,7 @@ namespace Infra.GenerSQL
                 }
                 else
                 {
-                    s = s + ", " + defPK;
+                    s = s + " and " + defPK;
                 }
                 s = s + "=@" + ii.ToString();
 
@@ -184,7 +184,7 @@ namespace Infra.GenerSQL
                 }
                 else
                 {
-                    s = s + ", " + def.nazwa + "=@" + ii.ToString();
+                    s = s + " and " + def.nazwa + "=@" + ii.ToString();
                 }
                 ii++;
             }
@@ -217,7 +217,7 @@ namespace Infra.GenerSQL
                 }
                 else
                 {
-                    s = s + ", " + defPK;
+                    s = s + " and " + defPK;
                 }
                 s = s + "=@" + ii.ToString();
                 ii++;
