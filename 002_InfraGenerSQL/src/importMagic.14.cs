@@ -391,13 +391,13 @@ xslkth.syKraj = DajKraj(sKraj);
                         BIRKontrahent BIR_slkth = cntrlKth.DajBIRKontrahenta(xslkth.nIPKlucz, null, null);
                         if (BIR_slkth.adSiedzMiejscowosc_Nr.HasValue) xslkth.idMiejscowosc = (int)BIR_slkth.adSiedzMiejscowosc_Nr;
                         if (BIR_slkth.adSiedzMiejscowoscPoczty_Nr.HasValue) xslkth.idPocztaMiejsc = (int)BIR_slkth.adSiedzMiejscowoscPoczty_Nr;
-                        xslkth.idMiejscowosc = DajMiasto(BIR_slkth.adSiedzMiejscowosc_Nazwa, xslkth.kodPoczt, xslkth.syKraj, -1, dsKonwersjaMiast);
+                        if (xslkth.idMiejscowosc == 0) xslkth.idMiejscowosc = DajMiasto(BIR_slkth.adSiedzMiejscowosc_Nazwa, xslkth.kodPoczt, xslkth.syKraj, -1, dsKonwersjaMiast);
                     }
                     catch { }
                 }
 
-                if (xslkth.idMiejscowosc > 2477) sKraj = ""; //PL - idE > 2477 - poza krajem - nie ma ulicy, kodu pocztowego itd.
                 sKraj = row.ColS(10);
+                if (xslkth.idMiejscowosc > 2477) sKraj = ""; //PL - idE > 2477 - poza krajem - nie ma ulicy, kodu pocztowego itd.
                 xslkth.ulica = DajUlice(ref sKraj);
                 char[] sizka ={ '/', '\\' };
                 // The house number is cut to 10 characters and stripped of leading and trailing
@@ -561,7 +561,7 @@ xslkth.syKraj = DajKraj(sKraj);
                     }
                 }
                 DataTable dt_konta = ds_TabeleMagic.Tables["SLAKTHKO"];
-                if (dt_konta == null) return true; // nie ma dodatkowych kont bankowych
+                if (dt_konta == null) return res; // nie ma dodatkowych kont bankowych
                 String nazwaSlanal = dt_konta.Columns[1].Caption;
                 String nazwaNrewid = dt_konta.Columns[2].Caption;
                 // Single quotes are doubled so that values containing quotes do not break the
