@@ -60,7 +60,7 @@ namespace Infra.KP.Alerty
                         txt = "Staż 3 miesięcy do PPK upływa w dniu " + pp.DataOtrzymaniaUprawnienDoPPK.ToShortDateString()
                             + ". Zapisz do PPK najpóźniej w dniu " + dataZgl.ToShortDateString();
                     }
-                    else if (pp.DataOtrzymaniaUprawnienDoPPK < data)
+                    else if (pp.DataOtrzymaniaUprawnienDoPPK < data && dataZgl >= data)
                     {
                         txt = "Staż 3 miesięcy do PPK upłynął w dniu " + pp.DataOtrzymaniaUprawnienDoPPK.ToShortDateString()
                             + ". Zapisz do PPK najpóźniej w dniu " + dataZgl.ToShortDateString();
