@@ -88,7 +88,9 @@ namespace Infra.KP.Alerty
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine("BŁĄD W ALERTACH KP: " + ex.ToString());
-                System.Diagnostics.Debugger.Break();
+                OknaDialogowe.WarningSzablon("Utworzenie raportu weryfikacji danych kadrowych nie powiodło się - " + ex.Message);
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
             }
         }
 
@@ -496,11 +498,11 @@ namespace Infra.KP.Alerty
                 // limit. With a limit of 3, three contracts in a row give "3".
                 if (!bKoniecUmowy || (ileDotychczas > 0 && ileDotychczas >= slUmowa.limitIlosc))
                 {
-                    // Unlike the other checks, the number of days shown here is dblIle, the
-                    // distance from dt2, and not the days left from today.
+                    // As in the other checks, the number of days shown here is the days left
+                    // from today.
                     string sOpis = dblIle > 0 && dblIle < ileDniAlert
                         ? "Kończy się" + ileDotychczas.ToString() + " umowa na czas określony za " +
-                          dblIle.ToString() + " dni"
+                          (dataKoniec - DateTime.Today).TotalDays.ToString() + " dni"
                         : "Skończyła się " + ileDotychczas.ToString() + " umowa  na czas określony w dniu " +
                           dataKoniec.ToShortDateString();
                     rw = new KPKUPiCKontrola(
