@@ -69,6 +69,7 @@ namespace Infra.KP.Alerty
             // pokaż okienko prezentujące zaawansowanie operacji
             SplashDialog sd = new SplashDialog("Proszę czekać", "Trwa jednorazowa weryfikacja składników listy płac");
             sd.Show();
+            bool bledy = false;
             try {
                 // Only pay items of the current calendar year are read.
                 KPWyplatySkladniki[] odczytane = Bazy.Narzedzia.DataTable2Obiekt<KPWyplatySkladniki>(
@@ -94,7 +95,7 @@ namespace Infra.KP.Alerty
                             o.Modyfikuj();
                         }
                     }
-                    catch { }
+                    catch { bledy = true; }
                 }
             }
             finally {
@@ -103,6 +104,9 @@ namespace Infra.KP.Alerty
                 sd.Close();
             }
 
+            if (bledy) {
+                return;
+            }
             // Marks the repair as done with "T" so later startups return early.
             if (uparam == null) {
                 uparam = new Automaty.UtilParams(LoginModulNPK, KodParamCzyWykonano, "T", upr.Login, DateTime.Now);
