@@ -36,6 +36,7 @@ namespace Infra.KP.Alerty
                 bool cnt = false;
                 bool show = false;
                 bool upd = false;
+                bool failed = false;
                 string symb = Environment.MachineName;
                 // Parameter keys seem limited to 10 characters; longer machine names are replaced
                 // by the first 10 characters of the Base64 MD5 hash so each machine still gets a
@@ -80,17 +81,18 @@ namespace Infra.KP.Alerty
                                 if (param == null) {
                                     if (ProcessNode1(el)) {
                                         upd = true;
-                                        cnt = true;
-                                        show = true;
                                     }
                                 }
                             }
                             if (upd) {
                                 xdoc.Save(fi.FullName);
+                                cnt = true;
+                                show = true;
                             }
                         }
                         catch (Exception e) {
                             e.ToString();
+                            failed |= upd;
                         }
                     }
                     // The PPK module and its periods are created only when some menu entry was
@@ -100,14 +102,16 @@ namespace Infra.KP.Alerty
                             XModuly xmodol = new XModuly("PPK", 31, 31, "INFRA - Pracownicze Plany Kapitałowe", 1, 0, '\0', DateTime.Now);
                             xmodol.Dopisz();
                         }
-                        // Copies every NKP period row to PPK; nothing prevents duplicate rows if
-                        // this block runs again.
+                        // Copies every NKP period row to PPK, unless PPK already has period rows.
                         upr.DajDostepBd().PolBezW(@"INSERT INTO XOkresyModuly (SymbolModulu, OkresO, Rok, Mies, Status, OperOtw, DataOtw, DataOstOper, OperZamkn, DataZamkn, OperArch, DataArch, Oper, DataCzas)
-SELECT 'PPK', OkresO, Rok, Mies, Status, OperOtw, DataOtw, DataOstOper, OperZamkn, DataZamkn, OperArch, DataArch, Oper, DataCzas FROM XOkresyModuly WHERE SymbolModulu='NKP'");
+SELECT 'PPK', OkresO, Rok, Mies, Status, OperOtw, DataOtw, DataOstOper, OperZamkn, DataZamkn, OperArch, DataArch, Oper, DataCzas FROM XOkresyModuly WHERE SymbolModulu='NKP' AND NOT EXISTS (SELECT 1 FROM XOkresyModuly p WHERE p.SymbolModulu='PPK')");
                     }
 
                     if (show) {
                         OknaDialogowe.AsteriskSzablon("Zaktualizowano menu systemu INFRA ERP. Proszę zamknąć i uruchomić ponownie system INFRA ERP");
+                    }
+                    if (failed) {
+                        return;
                     }
                     // Saving the version marks this machine as done, even when no file changed.
                     if (param == null) {
