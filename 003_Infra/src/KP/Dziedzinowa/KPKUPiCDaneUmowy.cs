@@ -153,15 +153,15 @@ public class KPKUPiCDaneUmowy:IKlasaDziedzinowa
         */
         public bool Usun()
         {
+            // The operator and time are also set on this object in memory. The database column
+            // DataCzas still gets the server's GetDate(), not this value.
+            oper = upr.Login;
+            dataCzas = DateTime.Now;
             // Deletion opens its own connection and transaction. If a caller already holds a
             // transaction, OtworzTransakcje reports false and this method leaves commit, rollback
             // and closing to that caller.
             baza.OtworzPolaczenie();
             bool czyTransakcja = baza.OtworzTransakcje();
-            // The operator and time are also set on this object in memory. The database column
-            // DataCzas still gets the server's GetDate(), not this value.
-            oper = upr.Login;
-            dataCzas = DateTime.Now;
             try
             {
                 // The row is first updated with the current operator and a server time stamp, then
@@ -300,7 +300,7 @@ public class KPKUPiCDaneUmowy:IKlasaDziedzinowa
 		       // The search compares the text form of each key part, scanning linearly. A null
 		       // field on x compares as an empty string, so it matches only cells whose text is
 		       // also empty.
-		       while( i < dt.Rows.Count && (dt.Rows[i]["TypUmowy"].ToString() != x.typUmowy.ToString() || dt.Rows[i]["NrEwid"].ToString() != x.nrEwid.ToString() || dt.Rows[i]["NrUmowy"].ToString() != x.nrUmowy.ToString()) ) {
+		       while( i < dt.Rows.Count && (dt.Rows[i]["TypUmowy"].ToString() != x.typUmowy.ToString() || dt.Rows[i]["NrEwid"].ToString() != x.nrEwid.ToString() || dt.Rows[i]["NrUmowy"].ToString() != (x.nrUmowy ?? "")) ) {
 		    	   i++;
 		       }
 		       // The result is the index of the first match, or -1 when the scan ran past the last
