@@ -183,7 +183,7 @@ namespace Infra.KP.Dziedzinowa
                 // Matching is by string form on the eight key columns. A null nullable field gives
                 // "", the same text DBNull gives, so null keys match null cells. The scan is
                 // linear and returns the first match.
-                for (; i < dt.Rows.Count && (dt.Rows[i]["NrEwid"].ToString() != x.nrEwid.ToString() || dt.Rows[i]["KodZasilku"].ToString() != x.kodZasilku.ToString() || dt.Rows[i]["TypUmowy"].ToString() != x.typUmowy.ToString() || dt.Rows[i]["PodstDodat"].ToString() != x.podstDodat.ToString() || dt.Rows[i]["RokNal"].ToString() != x.rokNal.ToString() || dt.Rows[i]["KwartNal"].ToString() != x.kwartNal.ToString() || dt.Rows[i]["RokOLP"].ToString() != x.rokOLP.ToString() || dt.Rows[i]["McOLP"].ToString() != x.mcOLP.ToString()); i++) ;
+                for (; i < dt.Rows.Count && (dt.Rows[i]["NrEwid"].ToString() != x.nrEwid.ToString() || dt.Rows[i]["KodZasilku"].ToString() != (x.kodZasilku ?? "") || dt.Rows[i]["TypUmowy"].ToString() != x.typUmowy.ToString() || dt.Rows[i]["PodstDodat"].ToString() != x.podstDodat.ToString() || dt.Rows[i]["RokNal"].ToString() != x.rokNal.ToString() || dt.Rows[i]["KwartNal"].ToString() != x.kwartNal.ToString() || dt.Rows[i]["RokOLP"].ToString() != x.rokOLP.ToString() || dt.Rows[i]["McOLP"].ToString() != x.mcOLP.ToString()); i++) ;
                 // Returns -1 when no row matches, the same value the x == null branch returns.
                 return (i == dt.Rows.Count) ? -1 : i;
             }
