@@ -29,6 +29,7 @@ namespace Infra.KP.Dziedzinowa
 		public Char? typKoduDostepu = null;
 		public String oper = null;
 		public DateTime? dataCzas = null;
+		private String symbSlowOryg = null;
 		
 	public KPSlowniki(String symbSlow, String nazwa, Boolean? klasyfGus, Boolean? klasyfZus, Char? typKoduDostepu, String oper, DateTime? dataCzas)
 	{
@@ -89,15 +90,17 @@ namespace Infra.KP.Dziedzinowa
 			klasyfZus==null ? (object)System.DBNull.Value : klasyfZus, System.Data.DbType.Boolean, klasyfZus.HasValue ? 1 : 1, 
 			typKoduDostepu==null ? (object)System.DBNull.Value : typKoduDostepu, System.Data.DbType.StringFixedLength, typKoduDostepu.HasValue ? 1 : 1, 
 			upr.Login, System.Data.DbType.AnsiString, upr.Login.Length);
+		symbSlowOryg = symbSlow;
 		return true;
 	}
 	
 	/// <summary>
-	/// Matches on the object's current symbSlow, so setting a new symbol updates the row that
-	/// already has the new symbol.
+	/// Matches on the symbol the object was loaded or saved with (or its current symbSlow if none),
+	/// so setting a new symbol renames that row.
 	/// </summary>
 	public Boolean Modyfikuj()
 	{
+		String klucz = symbSlowOryg ?? symbSlow;
 		baza.PolBezW("update KPSlowniki set SymbSlow=@0, Nazwa=@1, KlasyfGus=@2, KlasyfZus=@3, TypKoduDostepu=@4, Oper=@5, DataCzas=GetDate() where SymbSlow=@6", 
 			symbSlow==null ? (object)System.DBNull.Value : symbSlow, System.Data.DbType.AnsiString,symbSlow == null ? 1 : symbSlow.Length, 
 			nazwa==null ? (object)System.DBNull.Value : nazwa, System.Data.DbType.AnsiString,nazwa == null ? 1 : nazwa.Length, 
@@ -105,7 +108,8 @@ namespace Infra.KP.Dziedzinowa
 			klasyfZus==null ? (object)System.DBNull.Value : klasyfZus, System.Data.DbType.Boolean, klasyfZus.HasValue ? 1 : 1, 
 			typKoduDostepu==null ? (object)System.DBNull.Value : typKoduDostepu, System.Data.DbType.StringFixedLength, typKoduDostepu.HasValue ? 1 : 1, 
 			upr.Login, System.Data.DbType.AnsiString, upr.Login.Length, 
-			symbSlow==null ? (object)System.DBNull.Value : symbSlow, System.Data.DbType.AnsiString,symbSlow == null ? 1 : symbSlow.Length);
+			klucz==null ? (object)System.DBNull.Value : klucz, System.Data.DbType.AnsiString,klucz == null ? 1 : klucz.Length);
+		symbSlowOryg = symbSlow;
 		return true;
 	}
 	
@@ -152,6 +156,7 @@ namespace Infra.KP.Dziedzinowa
 		{
 		KPSlowniki x = new KPSlowniki();
 			try { x.symbSlow = dr.IsNull("SymbSlow") ? null : dr["SymbSlow"].ToString(); } catch {}
+			x.symbSlowOryg = x.symbSlow;
 			try { x.nazwa = dr.IsNull("Nazwa") ? null : dr["Nazwa"].ToString(); } catch {}
 			try { x.klasyfGus = dr.IsNull("KlasyfGus") ? (Boolean?)null : Boolean.Parse(dr["KlasyfGus"].ToString()); } catch {}
 			try { x.klasyfZus = dr.IsNull("KlasyfZus") ? (Boolean?)null : Boolean.Parse(dr["KlasyfZus"].ToString()); } catch {}
@@ -167,14 +172,13 @@ namespace Infra.KP.Dziedzinowa
 	}
 	
 	/// <summary>
-	/// Returns -1 when x is null or no row matches. x.symbSlow is called with ToString(), so a null
-	/// symbol throws here instead of matching.
+	/// Returns -1 when x is null or no row matches. A null symbol compares as an empty string.
 	/// </summary>
 	public static int SzukajPozWDT(KPSlowniki x, DataTable dt)
 	{
 		if(x == null) return -1;
 		int i = 0;
-		while(i < dt.Rows.Count && dt.Rows[i]["SymbSlow"].ToString() != x.symbSlow.ToString()){ i++; }
+		while(i < dt.Rows.Count && dt.Rows[i]["SymbSlow"].ToString() != (x.symbSlow ?? "")){ i++; }
 		return i == dt.Rows.Count ? -1 : i;
 	}
 
