@@ -227,15 +227,14 @@ namespace Infra.KP.Dziedzinowa {
 		public static int SzukajPozWDT(KPWyplatyKursyWalut x, DataTable dt) {
 			if(x!=null) {
 				int i = 0;
-				// Compares by text form, so a null field in x matches only an empty cell; a null
-				// syWaluty throws NullReferenceException from ToString.
+				// Compares by text form, so a null field in x matches only an empty cell.
 				while(	i<dt.Rows.Count && 
 						!(dt.Rows[i]["OkresO"].ToString() == x.okresO.ToString() &&
 						dt.Rows[i]["RejestrLP"].ToString() == x.rejestrLP.ToString() &&
 						dt.Rows[i]["RokObrach"].ToString() == x.rokObrach.ToString() &&
 						dt.Rows[i]["McObrach"].ToString() == x.mcObrach.ToString() &&
 						dt.Rows[i]["NrListy"].ToString() == x.nrListy.ToString() &&
-						dt.Rows[i]["SyWaluty"].ToString() == x.syWaluty.ToString())
+						dt.Rows[i]["SyWaluty"].ToString() == (x.syWaluty ?? ""))
 					)
 					i++;
 				// Returns -1 when the loop runs past the last row, also for an empty table.
