@@ -122,6 +122,7 @@ namespace Infra.KP.Eksport.SAP.Logika
       {
         foreach (Model.DSEksport.XKPRozdKoRow r in ds.XKPRozdKo.Rows)
       {
+          if (r.rejestrLP[0] != rejestrLP) continue;
           Model.DSEksport.INFRA_do_SAPRow r1 = ds.INFRA_do_SAP.NewINFRA_do_SAPRow();
           r1.Numer_dokumentu = nrListy.ToString().PadLeft(4, '0');
           r1.Jednostka_gospodarcza = parGlobKod.DajWartosc();
