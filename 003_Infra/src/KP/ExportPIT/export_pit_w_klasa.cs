@@ -374,7 +374,7 @@ namespace Infra.KP.ExportPIT {
                     if (robKOPWID.Rows.Count > 0)
                         foreach (DataRow wierszep in robKOPWID.Rows) {
                             XKOPDokId rtab = Infra.XInfra.XKP.Dziedzinowa.XKOPDokId.DataRow2XKOPDokId(wierszep);
-                            if (rtab.syKraj != tab.adKod)
+                            if (rtab.syKraj != tab.adKraj)
                                 continue;
 
                             // Only documents flagged for the tax office count.
