@@ -43,8 +43,9 @@ namespace Infra.KP.ExportZUS {
 					if (row.TypUmowy == "1" && row.StatusUb == "P") rodzAsyst = "100"; //Praktykant
 					else if (row.TypUmowy == "1" && row.StatusUb == "U") rodzAsyst = "100";		//Nauczyciel akademicki
 
-					// If both dates are null okresDo keeps the last person's value, or
-					// DateTime.Now for the first, and then shifts one more day.
+					// If both dates are null okresDo starts from DateTime.Now for each
+					// person, and then shifts one more day.
+					okresDo = DateTime.Now;
 					if (!row.IsOkresDoNull() || !row.IsDataZakonczNull())
 						okresDo = (row.IsOkresDoNull()?row.DataZakoncz:row.OkresDo);
 					// The form takes the day after the end date, for example an end of 31.03 gives
@@ -52,8 +53,9 @@ namespace Infra.KP.ExportZUS {
 					okresDo = okresDo.AddDays(1);
 	                    
 
-					// dataZakon is not reset per person, so a row with no end date reuses the
-					// previous person's date.
+					// dataZakon is reset per person, so a row with no end date passes no
+					// date.
+					dataZakon = null;
 					if( row.IsDataZakonczNull() == false ) {
 						dataZakon = row.DataZakoncz;
 					}
@@ -191,12 +193,10 @@ namespace Infra.KP.ExportZUS {
                         }
                     }
 
-					// Year groups are built from this same worker's components, so every
-					// RokNalezny here matches a group and this Where keeps nothing; sumaD stays 0
-					// for each worker.
+					// sumaD sums this worker's components due in the report year.
 					decimal sumaD =
                         skadnikiDlaPracownika
-                        .Where(s => kwotyWgRoku.Select(r => r.RokNalezny).Contains(s.RokNalezny) != true)
+                        .Where(s => s.RokNalezny == vRokRaportu)
                         .Select(s => s.KUDoZAS)
                         .DefaultIfEmpty(0)
                         .Sum();
@@ -386,9 +386,11 @@ namespace Infra.KP.ExportZUS {
 						kopDok = DajDokument(row2.NrEwid, "XKP");
 						kopRodzina = XKOPRodzina.DajObiekt("XKP", row2.NrEwid, row2.LpCzR);
 
-                        // miastoNazwa and gminaNazwa are not cleared per member, so a member
-                        // without another address, or whose city is not found, gets the earlier
-                        // member's names.
+                        // miastoNazwa and gminaNazwa are cleared per member, so a member
+                        // without another address, or whose city is not found, gets empty
+                        // names.
+                        miastoNazwa = "";
+                        gminaNazwa = "";
                         if (kopRodzina.innyAdresZam.Value)
                         {
                             
