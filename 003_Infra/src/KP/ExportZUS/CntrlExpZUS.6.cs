@@ -563,6 +563,7 @@ namespace Infra.KP.ExportZUS
                     else
                         MessageBox.Show("Brak danych spełniających warunki dla wydruku.", " Operacja nie powiodła się", MessageBoxButtons.OK);
                 }
+                dlg.Dispose();
             }
         }
         #endregion =============================================================
