@@ -155,6 +155,9 @@ namespace Infra.KP.ExportZUS
                 nrEwid = 0;
                 foreach (Infra.KP.Dziedzinowa.KPKOPWarunkiSzczegolne kpKOPWarSzcz in lstKPKOpWartunkiSzczegolne)
                 {
+                    XKOP xkopPoprz = xkop;
+                    XKOPDokId dPoprz = d;
+                    string ss_kodZusPoprz = ss_kodZus;
                     // nrEwid was reset to 0 just above, so the first record always opens a new
                     // employee block. Rows must come grouped by employee, otherwise one person
                     // would be split across several items.
@@ -222,8 +225,8 @@ namespace Infra.KP.ExportZUS
                         // first four go out as one item and the fifth then goes to slot 1 of a new
                         // item through the goto.
                         case 5:
-                            ZUS_ZSWA_Item zszi = new ZUS_ZSWA_Item(!czyKorekta, czyKorekta, xkop.pESEL, xkop.nIP, d.typDokum, d.nrDokum, xkop.nazwisko.ToUpper(), xkop.imie1.ToUpper(), xkop.dataUrodz,
-                                ss_kodZus,
+                            ZUS_ZSWA_Item zszi = new ZUS_ZSWA_Item(!czyKorekta, czyKorekta, xkopPoprz.pESEL, xkopPoprz.nIP, dPoprz.typDokum, dPoprz.nrDokum, xkopPoprz.nazwisko.ToUpper(), xkopPoprz.imie1.ToUpper(), xkopPoprz.dataUrodz,
+                                ss_kodZusPoprz,
                                 rodzaj1, dtOd1, dtDo1, rodzaj1_Etat,
                                 rodzaj2, dtOd2, dtDo2, rodzaj2_Etat,
                                 rodzaj3, dtOd3, dtDo3, rodzaj3_Etat,
@@ -337,10 +340,8 @@ namespace Infra.KP.ExportZUS
                             bylFormularz = KPEkspZUS_Form_RCA(vMcRaportu, vRokRaportu, vNrRaportu, vDataDok, frm.kodZusUMZAK);
                                 bylyFormularze = bylFormularz || bylyFormularze;
 
-                            // The flag is cumulative over the whole dialog session, so RPA can
-                            // still be generated after an earlier RCA produced data even if this
-                            // one did not.
-                            if (bylyFormularze)
+                            // RPA is generated only when this RCA pass produced data.
+                            if (bylFormularz)
                             {
                                 bylFormularzRPA = KPEkspZUS_Form_RPA(vMcRaportu, vRokRaportu, vNrRaportu, vDataDok, frm.kodZusUMZAK);
                             }
@@ -381,6 +382,7 @@ namespace Infra.KP.ExportZUS
                         MessageBox.Show("Brak danych spełniających warunki dla formularza " + vKodFormularza, "Operacja nie powiodła się",
                                         MessageBoxButtons.OK);
                 }
+                reporter.Dispose();
 
             } // while
         }
@@ -548,11 +550,13 @@ namespace Infra.KP.ExportZUS
                     foreach (DSExportZus.KpWyplatySkladnikiRow skladnik in ds.KpWyplatySkladniki)
                     {
 
-                        // A missing absence number only shows a warning. The next line still reads
-                        // the field and throws, which stops the export.
+                        // A missing absence number shows a warning and the component is skipped.
                         if (skladnik.IsNrAbsencjiNull())
+                        {
                             MessageBox.Show("Lista nr " + skladnik.NrListy.ToString() + " pracownik nr " + skladnik.NrEwid.ToString() + " składnik " + skladnik.KodSkPl + " pusty numer absencji", 
                             "Popraw dane", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            continue;
+                        }
 
                         nrAbs = skladnik.NrAbsencji;
 
@@ -726,9 +730,8 @@ namespace Infra.KP.ExportZUS
                         odDnia = umw_row.OkresOd.Date;
                     }
 
-                    // OkresDo is read without a null check, so an open-ended contract would throw
-                    // here.
-                    if (System.DateTime.Compare(dt_kon_bie.Date, umw_row.OkresDo) > 0)
+                    // OkresDo is read only when set; an open-ended contract keeps the month end.
+                    if (!umw_row.IsOkresDoNull() && System.DateTime.Compare(dt_kon_bie.Date, umw_row.OkresDo) > 0)
                     {
                         doDnia = umw_row.OkresDo.Date;
                     }
