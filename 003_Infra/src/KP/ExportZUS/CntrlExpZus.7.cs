@@ -347,7 +347,7 @@ namespace Infra.KP.ExportZUS
                         {
                             if (ds.RobRCZA.FindByNrEwidKodUbZUSRejestrLPRokObrachMcObrachNrListy(
                                 vNrEwid,
-                                tmpKodUBZUS, "", (short)parOkresOd.Year, (short)parOkresOd.Month, 0) != null)
+                                akcjaRCA_UZlec ? kodUbZusZlecenie : tmpKodUBZUS, "", (short)parOkresOd.Year, (short)parOkresOd.Month, 0) != null)
                                 continue;
 
                             DSExportZus.RobRCZARow row = ds.RobRCZA.NewRobRCZARow();
@@ -548,6 +548,10 @@ namespace Infra.KP.ExportZUS
                                                         row.McObrach.ToString() +
                                                         row.NrListy.ToString();
 
+                                    if (ds.RobRCZA.FindByNrEwidKodUbZUSRejestrLPRokObrachMcObrachNrListy(row.NrEwid, row.KodUbZUS, row.RejestrLP,
+                                        row.RokObrach, row.McObrach, row.NrListy) != null)
+                                        tmpIstniala = true;
+
                                     decimal tmpWyplacono = 0;
 
                                     decimal tmpWyplaconoSuma = 0;
@@ -578,9 +582,8 @@ namespace Infra.KP.ExportZUS
                                 row.Nazwisko = XKOpDok.nazwisko;
                                 row.Imie1 = XKOpDok.imie1;
 
-                                // Failures of the insert or merge, such as a duplicate key in
-                                // variants '1' or '2', are swallowed, and the row is then simply
-                                // missing.
+                                // Failures of the insert or merge are swallowed, and the row is
+                                // then simply missing.
                                 try
                                 {
                                     if (!tmpIstniala)
@@ -588,7 +591,7 @@ namespace Infra.KP.ExportZUS
                                     else
                                     {
                                         DSExportZus.RobRCZARow rowTmp = ds.RobRCZA.FindByNrEwidKodUbZUSRejestrLPRokObrachMcObrachNrListy(
-                                        row.NrEwid, "", row.RejestrLP,
+                                        row.NrEwid, row.KodUbZUS, row.RejestrLP,
                                         row.RokObrach, row.McObrach, row.NrListy);
 
                                         // The merged amounts are accepted at once, so the existing
