@@ -167,7 +167,10 @@ namespace Infra.KP.ExportZUS
                     foreach (DSExportZus.KpWyplatySkladnikiRow rowKpWyplatySkladniki in ds.KpWyplatySkladniki)
                     {
                         if (rowKpWyplatySkladniki.IsNrAbsencjiNull())
+                        {
                             MessageBox.Show(String.Format("Lista nr {0} pracownik nr {1} składnik {2} pusty numer absencji", rowKpWyplatySkladniki.NrListy.ToString(), rowKpWyplatySkladniki.NrEwid.ToString(), rowKpWyplatySkladniki.KodSkPl), "Popraw dane", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            continue;
+                        }
 
                         int absnr = rowKpWyplatySkladniki.NrAbsencji;
                         xslsk = XSlSkPl.DajObiekt(rowKpWyplatySkladniki.KodSkPl);
@@ -353,6 +356,7 @@ namespace Infra.KP.ExportZUS
                 else
                     MessageBox.Show("Brak danych spełniających warunki dla wydruku.", " Operacja nie powiodła się", MessageBoxButtons.OK);
             }
+            rp.Dispose();
         }
 
 
