@@ -426,6 +426,8 @@ namespace Infra.KP.ExportZUS
                     }
 
 
+                    if (uprOsoba == null) continue;
+
                     zzz = new ZUS_ZUA();
 
                     zus_ZUA_Item = new ZUS_ZUA_Item
@@ -592,6 +594,8 @@ namespace Infra.KP.ExportZUS
                             zawod = null;
                         }
                     }
+
+                    if (uprOsoba == null) continue;
 
                     zzz = new ZUS_ZZA();
 
