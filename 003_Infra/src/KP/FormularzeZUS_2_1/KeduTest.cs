@@ -38,8 +38,8 @@ namespace Infra.KP.FormularzeZUS_2_1
         [InfraExecutable("Infra", "test kedu")]
         public XmlDocument test()
         {
-            // The constructor exception is swallowed, so a failed construction ends in a
-            // NullReferenceException at the call below.
+            // The constructor exception is passed on to the caller, so a failed construction
+            // does not reach the call below.
             ZUS_ZZA zza = null;
             ZUS_ZZA_Item zzaItem = null;
 
@@ -47,7 +47,7 @@ namespace Infra.KP.FormularzeZUS_2_1
             {
                 zza = new ZUS_ZZA();
             }
-            catch { };
+            catch { throw; };
 
 
             // Passes a null item and empty or zero arguments; the result depends on how ZUS_ZZA
