@@ -20,11 +20,11 @@ namespace Infra.KP.FormularzeZUS_2_1
             Assembly asm = Assembly.GetExecutingAssembly();
             // If no resource ends with "kedu_3.xsd", schema is null and loading the stream fails.
             String schema = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("kedu_3.xsd"));
-            System.IO.Stream schemaStream = asm.GetManifestResourceStream(schema);
-            
+            using (System.IO.Stream schemaStream = asm.GetManifestResourceStream(schema))
             if (dokumentXML.Schemas.Count == 0)
             {
-                dokumentXML.Schemas.Add(null, new System.Xml.XmlTextReader(schemaStream));
+                using (System.Xml.XmlTextReader schemaReader = new System.Xml.XmlTextReader(schemaStream))
+                    dokumentXML.Schemas.Add(null, schemaReader);
                 dokumentXML.Validate(XmlDocument_ValidationEventHandler);
             }
 
@@ -94,11 +94,11 @@ namespace Infra.KP.FormularzeZUS_2_1
         {
             Assembly asm = Assembly.GetExecutingAssembly();
             String schema = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("kedu_3.xsd"));
-            System.IO.Stream schemaStream = asm.GetManifestResourceStream(schema);
-
+            using (System.IO.Stream schemaStream = asm.GetManifestResourceStream(schema))
             if (dokumentXML.Schemas.Count == 0)
             {
-                dokumentXML.Schemas.Add(null, new System.Xml.XmlTextReader(schemaStream));
+                using (System.Xml.XmlTextReader schemaReader = new System.Xml.XmlTextReader(schemaStream))
+                    dokumentXML.Schemas.Add(null, schemaReader);
                 dokumentXML.Validate(XmlDocument_ValidationEventHandler);
             }
 
