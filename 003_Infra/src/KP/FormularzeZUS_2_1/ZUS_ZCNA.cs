@@ -67,15 +67,14 @@ namespace Infra.KP.FormularzeZUS_2_1
       // is written. The saved file and the returned document are therefore the cleaned version.
       xDokument = new WalidacjaXML().DajPoprawneStringi(xDokument);
 
-      // The file name uses only the first item's surname and first name, trimmed. Two forms for
-      // people with the same names write to the same file, and the later one replaces the earlier.
-      // An empty array throws on pozycjeFormularza[0], and a null surname or first name throws on
-      // Trim.
+      // The file name uses only the first item's surname and first name, trimmed, and the
+      // sequence number in the batch. An empty array throws on pozycjeFormularza[0], and a null
+      // surname or first name throws on Trim.
       xDokument.Save(
 
         this.katalogZapisu + "ZUS_ZCNA_" +
         pozycjeFormularza[0].nazwisko.Trim() + "_" + pozycjeFormularza[0].imiePierwsze.Trim() +
-        ".XML"
+        "_" + nrKolejny + ".XML"
         );
 
       return xDokument;
@@ -159,7 +158,7 @@ namespace Infra.KP.FormularzeZUS_2_1
         result_item.A.p11 = item.czyPozostajeWeWspolnymGospodarstwie_A_P11;
         result_item.A.p12 = KodStopniaNiepelnosprawnosci(item.kodNiepelnosprawnosci_A_P12);
 
-        result_item.A.p2Specified = ( result_item.A.p2 != null );
+        result_item.A.p2Specified = ( result_item.A.p2.Year > 1900 );
         // The birth date is emitted only when its year is after 1900, so an unset DateTime (year
         // 1) leaves the field out of the XML.
         result_item.A.p9Specified = ( result_item.A.p9.Year > 1900 );
