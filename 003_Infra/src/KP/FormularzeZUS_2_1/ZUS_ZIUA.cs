@@ -67,13 +67,13 @@ namespace Infra.KP.FormularzeZUS_2_1
       // returned document.
       xDokument = new WalidacjaXML().DajPoprawneStringi(xDokument);
 
-      // The name is built from the person's trimmed surname and first name. Another ZIUA form for
-      // someone with the same names overwrites this file.
+      // The name is built from the person's trimmed surname and first name and the sequence
+      // number in the batch.
       xDokument.Save(
 
         this.katalogZapisu + "ZUS_ZIUA_" +
         pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() +
-        ".XML"
+        "_" + nrKolejny + ".XML"
         );
 
       return xDokument;
@@ -176,9 +176,9 @@ namespace Infra.KP.FormularzeZUS_2_1
       result_item.p6 = DajStr(item.imiePierwsze_IV_P6);
       result_item.p7 = item.dataUrodzenia_IV_P7;
 
-      // Unlike section III, the new birth date is always emitted, even when it was never set and
-      // is still DateTime's default.
-      result_item.p7Specified = true;
+      // As in section III, only a birth year after 1900 is written, so an unset date leaves p7 out
+      // of the XML.
+      result_item.p7Specified = (result_item.p7.Year > 1900);
 
       return result_item;
     }
