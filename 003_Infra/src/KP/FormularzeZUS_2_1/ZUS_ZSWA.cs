@@ -41,9 +41,9 @@ namespace Infra.KP.FormularzeZUS_2_1
             // them.
             Kedu.Items = ZSWA();
 
-            // ToShortDateString follows the current culture, so the file name, and any separators
-            // it puts into it, depend on the machine's regional settings.
-            string nazwaPliku = "ZUS_ZSWA_" + rok.ToString() + "_" + dataDokumentu.ToShortDateString() + ".XML";
+            // ToShortDateString follows the current culture, so the file name depends on the
+            // machine's regional settings; path separators in the date are replaced with dashes.
+            string nazwaPliku = "ZUS_ZSWA_" + rok.ToString() + "_" + dataDokumentu.ToShortDateString().Replace('/', '-').Replace('\\', '-') + ".XML";
 
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(ZUSKedu_2_1.t_KEDU));
             XmlDocument xmlDoc = new XmlDocument();
