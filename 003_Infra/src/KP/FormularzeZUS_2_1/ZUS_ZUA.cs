@@ -31,9 +31,9 @@ namespace Infra.KP.FormularzeZUS_2_1
             ZgloszenieDoUb = parZgloszenieDoUb;
             ZgloszenieZmiany = parZgloszenieZmiany;
             Kedu.Items = ZUA();
-            // The file is named by surname and first name, so two people with the same names
-            // overwrite each other's file. A null name throws here.
-            string nazwaPliku = "ZUS_ZUA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + ".XML";
+            // The file is named by surname, first name and the sequence number in the batch.
+            // A null name throws here.
+            string nazwaPliku = "ZUS_ZUA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + "_" + nrKolejny + ".XML";
 
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(ZUSKedu_2_1.t_KEDU));
             XmlDocument xmlDoc = new XmlDocument();
