@@ -63,9 +63,9 @@ namespace Infra.KP.FormularzeZUS_2_1
       // document match.
       xDokument = new WalidacjaXML().DajPoprawneStringi(xDokument);
 
-      // The file is named by the trimmed surname and first name; a second form for the same names
-      // replaces the first.
-      xDokument.Save(this.katalogZapisu + "ZUS_ZZA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() +".XML");
+      // The file is named by the trimmed surname and first name and the sequence number in the
+      // batch.
+      xDokument.Save(this.katalogZapisu + "ZUS_ZZA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + "_" + nrKolejny +".XML");
       return xDokument;
     }
 
@@ -176,11 +176,11 @@ namespace Infra.KP.FormularzeZUS_2_1
         return result;
       }
       // When no compulsory-insurance date was given to the constructor, this field is still the
-      // default DateTime, and it is emitted as it stands.
+      // default DateTime, and the date is then left out.
       result.p1 = item.dataPowstaniaObowUBZdrow;
       result.p2 = item.kodNFZObow;
 
-      result.p1Specified = (result.p1 != null);
+      result.p1Specified = (result.p1 != default(DateTime));
 
       return result;
     }
@@ -204,7 +204,7 @@ namespace Infra.KP.FormularzeZUS_2_1
       result.p1 = item.dataPowstaniaDobrUBZdrow;
       result.p2 = item.kodNFZDobr;
 
-      result.p1Specified = (result.p1 != null);
+      result.p1Specified = (result.p1 != default(DateTime));
 
       return result;
     }
