@@ -36,14 +36,14 @@ namespace Infra.KP.FormularzeZUS_2_10
             // company period that was active at construction.
             okresB = CntrlXOkresy.okresFirmy.okresO;
 
-            // A failed parameter lookup leaves the folder empty; it then becomes "\\", and the
-            // existence check below decides whether construction fails.
+            // A failed parameter lookup stops construction, so nothing is built without a short
+            // name or with a folder that was never read.
             try
             {
                 nazwaSkr = KPParGlob.DajObiekt(0, "NaSkrZUSPP").tekstParam.Trim();
                 katalogZapisu = KPParGlob.DajObiekt(0, "DIR_PP").tekstParam.Trim();
             }
-            catch { }
+            catch { throw; }
             // File names are appended straight onto this path when saving, so it must end with a
             // separator.
             if (!(katalogZapisu.EndsWith("\\"))) katalogZapisu += "\\";
