@@ -19,7 +19,7 @@ namespace Infra.KP.FormularzeZUS_2_10
 
         public string RodzajDokumentu
         {
-            get {if(rodzajDokumentu.ToUpper()=="DO") return "1"; else return ""; }
+            get {if(rodzajDokumentu != null && rodzajDokumentu.ToUpper()=="DO") return "1"; else return ""; }
             set { rodzajDokumentu = value; }
         }
 
