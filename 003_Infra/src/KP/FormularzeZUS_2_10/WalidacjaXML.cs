@@ -28,13 +28,15 @@ namespace Infra.KP.FormularzeZUS_2_10
             // unless the document has been validated against these schemas.
             if (dokumentXML.Schemas.Count == 0)
             {
-                dokumentXML.Schemas.Add(null, new XmlTextReader(plikKedu_5_3xsd));
+                using (XmlTextReader czytnikXsd = new XmlTextReader(plikKedu_5_3xsd)) dokumentXML.Schemas.Add(null, czytnikXsd);
 
-                dokumentXML.Schemas.Add(null, new XmlTextReader(plikKedu_5_3xsdXmldsig));
+                using (XmlTextReader czytnikXmldsig = new XmlTextReader(plikKedu_5_3xsdXmldsig)) dokumentXML.Schemas.Add(null, czytnikXmldsig);
                 // The handler ignores every validation error, so an invalid document still goes on
                 // to be normalised and saved.
                 dokumentXML.Validate(XmlDocument_ValidationEventHandler);
             }
+            if (plikKedu_5_3xsd != null) plikKedu_5_3xsd.Dispose();
+            if (plikKedu_5_3xsdXmldsig != null) plikKedu_5_3xsdXmldsig.Dispose();
             List<XmlNode> listaDecimali = new List<XmlNode>();
             DajListeDecimali(dokumentXML.DocumentElement, listaDecimali);
             // W polu dec oczekiwane jest natychmiastowe podanie wszystkich znaków liczby, bez przecinka, jako separatora dziesiętnych, o ustalonej na 0-16 liczbie znaków.
@@ -101,11 +103,13 @@ namespace Infra.KP.FormularzeZUS_2_10
             Stream plikKedu_5_3xsdXmldsig = assembly.GetManifestResourceStream(resourceNamexsdXmldsig);
             if (dokumentXML.Schemas.Count == 0)
             {
-                dokumentXML.Schemas.Add(null, new XmlTextReader(plikKedu_5_3xsd));
+                using (XmlTextReader czytnikXsd = new XmlTextReader(plikKedu_5_3xsd)) dokumentXML.Schemas.Add(null, czytnikXsd);
 
-                dokumentXML.Schemas.Add(null, new XmlTextReader(plikKedu_5_3xsdXmldsig));
+                using (XmlTextReader czytnikXmldsig = new XmlTextReader(plikKedu_5_3xsdXmldsig)) dokumentXML.Schemas.Add(null, czytnikXmldsig);
                 dokumentXML.Validate(XmlDocument_ValidationEventHandler);
             }
+            if (plikKedu_5_3xsd != null) plikKedu_5_3xsd.Dispose();
+            if (plikKedu_5_3xsdXmldsig != null) plikKedu_5_3xsdXmldsig.Dispose();
             List<XmlNode> listaStringow = new List<XmlNode>();
             DajListeStringow(dokumentXML.DocumentElement, listaStringow);
 
