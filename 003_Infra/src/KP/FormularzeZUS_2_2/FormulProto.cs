@@ -53,7 +53,7 @@ namespace Infra.KP.FormularzeZUS_2_2
             }
             // Callers build file paths by plain concatenation, so the folder must end with a
             // backslash.
-            if (!katalogZapisu.EndsWith("\\")) katalogZapisu += "\\";
+            if (katalogZapisu != "" && !katalogZapisu.EndsWith("\\")) katalogZapisu += "\\";
             if (!Directory.Exists(katalogZapisu))
             {
                 System.Windows.Forms.MessageBox.Show("Błędna ścieżka zapisu formularzy ZUS  - " + katalogZapisu, "Błąd ", System.Windows.Forms.MessageBoxButtons.OK);
@@ -282,9 +282,9 @@ namespace Infra.KP.FormularzeZUS_2_2
         {
             get
             {
-                // Only "DO" maps to document type "1"; any other type maps to an empty string. A
-                // null rodzajDokumentu throws.
-                if (rodzajDokumentu.ToUpper() == "DO")
+                // Only "DO" maps to document type "1"; any other type, or none, maps to an empty
+                // string.
+                if (rodzajDokumentu != null && rodzajDokumentu.ToUpper() == "DO")
                     return "1";
                 else
                     return "";
@@ -378,12 +378,14 @@ namespace Infra.KP.FormularzeZUS_2_2
             // types.
             if (dokumentXML.Schemas.Count == 0)
             {
-                dokumentXML.Schemas.Add(null, new XmlTextReader(schematStream));
-                dokumentXML.Schemas.Add(null, new XmlTextReader(schematStream2));
+                using (XmlTextReader czytnik = new XmlTextReader(schematStream)) dokumentXML.Schemas.Add(null, czytnik);
+                using (XmlTextReader czytnik2 = new XmlTextReader(schematStream2)) dokumentXML.Schemas.Add(null, czytnik2);
                 // The handler ignores every error. Validation here only attaches type information
                 // to nodes; it never rejects the document.
                 dokumentXML.Validate(XmlDocument_ValidationEventHandler);
             }
+            schematStream?.Dispose();
+            schematStream2?.Dispose();
 
             List<XmlNode> listaDecimali = new List<XmlNode>();
             DajListeDecimali(dokumentXML.DocumentElement, listaDecimali);
@@ -446,10 +448,12 @@ namespace Infra.KP.FormularzeZUS_2_2
 
             if (dokumentXML.Schemas.Count == 0)
             {
-                dokumentXML.Schemas.Add(null, new XmlTextReader(schematStream));
-                dokumentXML.Schemas.Add(null, new XmlTextReader(schematStream2));
+                using (XmlTextReader czytnik = new XmlTextReader(schematStream)) dokumentXML.Schemas.Add(null, czytnik);
+                using (XmlTextReader czytnik2 = new XmlTextReader(schematStream2)) dokumentXML.Schemas.Add(null, czytnik2);
                 dokumentXML.Validate(XmlDocument_ValidationEventHandler);
             }
+            schematStream?.Dispose();
+            schematStream2?.Dispose();
 
             List<XmlNode> listaStringow = new List<XmlNode>();
             DajListeStringow(dokumentXML.DocumentElement, listaStringow);
