@@ -151,6 +151,17 @@ namespace Infra.KP.ImportZUS
 
         private void btnZarejestruj_Click(object sender, EventArgs e)
         {      
+            if (dgMain._BiezacyRekordIndeks == -1)
+            {
+                InfraToastNotifier.Ostrzezenie("Nie zaznaczono pozycji", "");
+                return;
+            }
+            if (dgUmowy._BiezacyRekordIndeks == -1)
+            {
+                InfraToastNotifier.Ostrzezenie("Nie zaznaczono umowy", "");
+                return;
+            }
+
             KPImportZLA kpImportZLA = KPImportZLA.DajObiekt(this.dgMain._BiezacyRekord["Seria"].ToString(), this.dgMain._BiezacyRekord["Numer"].ToString(), this.dgMain._BiezacyRekord["Pesel"].ToString());
             int curRow = dgMain.Row;
 
@@ -183,11 +194,11 @@ namespace Infra.KP.ImportZUS
                     kpImportZLAUm = RejestrujAbsencje(kpImportZLA, kpImportZLAUm, kpImportZLA.odDnia.Value, kpImportZLA.doDnia.Value, false);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // A missing odDnia, szpiDoDnia or doDnia throws on .Value and ends up here.
                 // Segments already saved stay saved, and the list is still reloaded.
-                InfraToastNotifier.Blad("Zapis absencji przerwany z powodu brakujących danych.", "");
+                Infra.Standardy.OknaDialogowe.ErrorSzablon("Zapis absencji przerwany", ex);
             }
 
             this.UstawDane();
@@ -288,7 +299,7 @@ namespace Infra.KP.ImportZUS
 
                 // With a relationship digit and a family member's birth date, the member is looked
                 // up by that date. Their name becomes the absence comment.
-                if (kpImportZLA.pokrew != null && Char.IsDigit(kpImportZLA.pokrew.Value) && Convert.ToInt32(kpImportZLA.pokrew.Value) >= 1 && kpImportZLA.dataUrodzCzR != null)
+                if (kpImportZLA.pokrew != null && Char.IsDigit(kpImportZLA.pokrew.Value) && Char.GetNumericValue(kpImportZLA.pokrew.Value) >= 1 && kpImportZLA.dataUrodzCzR != null)
                 {
                     XKOPRodzina rodzina = XKOPRodzina.DajObiektDataUrodz("XKP", kpImportZLA.nrEwid, kpImportZLA.dataUrodzCzR.Value);
 
@@ -298,9 +309,8 @@ namespace Infra.KP.ImportZUS
 
                         if (wynik != System.Windows.Forms.DialogResult.Yes)
                         {
-                            // Declining stops before any save, and the certificate stays
-                            // unregistered.
-                            return null;
+                            // Declining stops before any save of this segment.
+                            return ret;
                         }
                     }
                     else
