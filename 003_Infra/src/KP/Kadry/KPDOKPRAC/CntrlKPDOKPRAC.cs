@@ -182,7 +182,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
                 kategoria = this.DajKategorie(typUmowy);
 
                 FrmKPDOKPRAC frm;
-                if ((typDok != "" || typDok != null) && dataDok.HasValue)
+                if (!String.IsNullOrEmpty(typDok) && dataDok.HasValue)
                 {
                     frm = new FrmKPDOKPRAC(this.upr, this, true, typUmowyEnum);
                 }
@@ -386,7 +386,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             // ones.
             ds.Tables["KPDokPrac"].Clear();
   
-            if ((typDok != null || typDok != "") && dataDok.HasValue)
+            if (!String.IsNullOrEmpty(typDok) && dataDok.HasValue)
             {
                 KPDokPrac.DajWszystkoFrmKPDOKPRACNrEwidTypUmowyNrUmowyTypDokDataDok(ds, nrEwid, typUmowy, nrUmowy, typDok, dataDok.Value);
             }
@@ -1331,7 +1331,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
                 else
                 {
 
-                    foreach (DataRow row in dataView.Table.Rows)
+                    foreach (DataRow row in dataView.ToTable().Rows)
                     {
                         obDruk.ZapamietajZnacznik("KPKZAWODY",
                          row["KodZawoduWyucz"]?.ToString() + "|" +
@@ -1640,6 +1640,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             {
                 dataTableAbs = KPKUPiC.DajWykazUmowOPrace(kpKUPiC);
                 dataTableAbs.DefaultView.Sort = "DataUmowyOd";
+                dataTableAbs = dataTableAbs.DefaultView.ToTable();
                 // When there are contract rows, the employment range runs from the first row's
                 // start to the last row's termination. Otherwise both ends stay at DataMaksymalna.
                 if (dataTableAbs.Rows.Count > 0)
@@ -1904,7 +1905,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
 
             // For a change of type 'A', the previous position and organisational unit are those in
             // force on the day before that change, within the same contract.
-            if (kpKHPprzd.typZmiany == 'A')
+            if (kpKHPprzd != null && kpKHPprzd.typZmiany == 'A')
             {
 
                 var ssopech = KPKHP.DajStanowiskoPracyPracownika(idum, kpKHPprzdUA.dataZmiany.AddDays(-1));
@@ -2300,7 +2301,7 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             {
                 // Contract type 'A' with no salary rows prints "BEZ ZMIAN" in the first column.
                 // Any other type prints an empty six-pipe row.
-                if (kpKHPprzd.typZmiany == 'A')
+                if (kpKHPprzd != null && kpKHPprzd.typZmiany == 'A')
                 {
                     obDruk.ZapamietajZnacznik("KPUPLACE", "BEZ ZMIAN||||||");
                 }
@@ -2745,11 +2746,6 @@ namespace Infra.KP.Kadry.KPDOKPRAC
             }
             catch { obDruk.ZapamietajZnacznik("XOSOBDTURO", ""); }
             // XOSOBNREW
-            try
-            {
-                obDruk.ZapamietajZnacznik("XOSOBNREW", xkop.nrEwid.ToString());
-            }
-            catch { obDruk.ZapamietajZnacznik("XOSOBNREW", ""); }
             try
             {
                 obDruk.ZapamietajZnacznik("XOSOBNREW", xkop.nrEwid.ToString());
