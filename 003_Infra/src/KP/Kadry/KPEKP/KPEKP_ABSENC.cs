@@ -257,7 +257,7 @@ namespace Infra.KP.Kadry.KPEKP
                 // Seniority kind 5 is never recalculated here.
                 if (kpstazNagl.RodzStazu == 5) continue;
 
-                // This sum must be taken before UsunAbsencStaz runs, because the difference
+                // This sum must be taken before UsunAbsencStaz runs, because the first difference
                 // computed further down compares against this pre-deletion value.
                 var aktualnaSuma = KPAbsencStaz.SumujAbsencStaz(warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.typUmowy, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrEwid, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrUmowy, kodAbs, (int)kpstazNagl.RodzStazu);
                 KPAbsencStaz.UsunAbsencStaz(warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.typUmowy, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrEwid, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrUmowy, kodAbs, kpstazNagl.RodzStazu);
@@ -312,6 +312,7 @@ namespace Infra.KP.Kadry.KPEKP
                     // Worked example: a sum of 10 before and 14 after gives roznica = 4, so
                     // dataCiagl moves 4 days later. A negative difference moves it earlier.
                     int roznica = aktualnaSumaPo - aktualnaSuma;
+                    aktualnaSuma = aktualnaSumaPo;
 
                     var aa1 = KPUPStaz.DajObiekt(warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrEwid, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.typUmowy, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrUmowy, kpstazNagl.RodzStazu);
                     aa1.dataCiagl = aa1.dataCiagl.AddDays(roznica);
@@ -363,13 +364,13 @@ namespace Infra.KP.Kadry.KPEKP
         }
 
         /// <summary>
-        /// Column indexes 2, 3, 6 and 9 must match the layout in gridAbsencje.ColumnInfo. Only row
-        /// 0 is excluded here.
+        /// Column indexes 2, 3, 6 and 9 must match the layout in gridAbsencje.ColumnInfo. The fixed
+        /// rows are excluded here.
         /// </summary>
         void grid_OwnerDrawCell(object sender, OwnerDrawCellEventArgs e)
         {
             //tylko dla wierszy danych
-            if (e.Row < 1) return;
+            if (e.Row < gridAbsencje.Rows.Fixed) return;
 
             if (e.Col == _GodzRoboczeCol)
             {
@@ -641,11 +642,11 @@ namespace Infra.KP.Kadry.KPEKP
             {
                 katUA = wartosciBiezace.kpkupic != null && wartosciBiezace.kpkupic.typUmowy == TypUmowy.UmowaOPrace.Symbol;
 
-                mozliwoscEdycji = (katUA && EKP_UCABS_EDYCJA) || (!katUA && EKP_UPABS_EDYCJA);
+                mozliwoscEdycji = (katUA && EKP_UPABS_EDYCJA) || (!katUA && EKP_UCABS_EDYCJA);
 
-                mozliwoscUsuwania = (katUA && EKP_UCABS_USUN) || (!katUA && EKP_UPABS_USUN);
+                mozliwoscUsuwania = (katUA && EKP_UPABS_USUN) || (!katUA && EKP_UCABS_USUN);
 
-                mozliwoscZmiany = (katUA && EKP_UCABS_ZMIEN) || (!katUA && EKP_UPABS_ZMIEN);
+                mozliwoscZmiany = (katUA && EKP_UPABS_ZMIEN) || (!katUA && EKP_UCABS_ZMIEN);
 
                 mozliwoscDruku = katUA && EKP_UPABS_DRUK;
 
@@ -1175,6 +1176,9 @@ namespace Infra.KP.Kadry.KPEKP
             // Wychwycenie odpowiedzi
             if (OknaDialogowe.QuestionSzablon("Czy usunąć wskazany okres absencji ?") != DialogResult.Yes) return;
 
+            var wybranaAbsencja = WybranyWiersz;
+            string kodUsuwanej = wybranaAbsencja != null ? wybranaAbsencja.KodAbsencji : absencjaProstySlownik.Text;
+
             #region Obsługa błędów
 
             try
@@ -1194,7 +1198,7 @@ namespace Infra.KP.Kadry.KPEKP
 
             try
             {
-                LadujStazAbsencje(absencjaProstySlownik.Text);
+                LadujStazAbsencje(kodUsuwanej);
             }
             catch { }
             #endregion
