@@ -263,8 +263,8 @@ namespace Infra.KP.Kadry.KPEKP
                 // the user.
                 if (walidacja.CzySkroconoAbsencje)
                 {
-                    UstawWartoscDataPocz(przedzial.DataOd.Value.Date);
-                    datakoncInfraDate.Value = przedzial.DataDo.Value.Date;
+                    UstawWartoscDataPocz(walidacja.OkresAbsencji.DataOd.Value.Date);
+                    datakoncInfraDate.Value = walidacja.OkresAbsencji.DataDo.Value.Date;
 
                     if (godzinowa)
                     {
@@ -648,7 +648,7 @@ namespace Infra.KP.Kadry.KPEKP
             }
 
             //Enabled dla txtKodChoroby 
-            if (selektor.typSkPl.ToUpper()[0] == TypySkladnikowPlac.SlownikA.Chorobowe.MaskaTypu[0])
+            if (selektor != null && selektor.typSkPl.ToUpper()[0] == TypySkladnikowPlac.SlownikA.Chorobowe.MaskaTypu[0])
             {
                 groupboxOkolicznosci.Enabled = false;
                 txtKodChoroby.Enabled = true;
