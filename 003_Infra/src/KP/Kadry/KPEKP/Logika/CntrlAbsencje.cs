@@ -363,7 +363,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                         if (limity.akcja3 != "BO" && limity.akcja3 != "WE")
                         {
                             dniOficjalnePoprzednie += limity.limitDni;
-                            godzinyOficjalnePoprzednie += WymiarCzasuHMS.FromDecimalHM(limity.limitGodz);
+                            godzinyOficjalnePoprzednie += WymiarCzasuHMS.FromInfraSqlHM(limity.limitGodz);
                         }
                     }
                 }
@@ -472,6 +472,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 if (lim.akcja3 == "WE")
                 {
                     idxOstatni = i - 1;
+                    break;
                 }
             }
 
@@ -937,6 +938,10 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 }
 
                 var umowa = umowyPracownika.LastOrDefault(u => u.DataUmowyOd <= abs.dataOd);
+                if (umowa == null)
+                {
+                    continue;
+                }
                 DateTime dataOd = Math2.Max(poczatekRoku, abs.dataOd.Value);
                 DateTime dataDo = Math2.Min(new DateTime?[] { abs.dataDo, koniecRoku, umowa.DataZakoncz, umowa.DataUmowyDo },
                     PorownywanieDatyNullEnum.PomijajNull).Value;
@@ -965,7 +970,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                     }
                     var diff = (koniec - start).Days + 1;
                     retMcyDni += diff;
-                    retWymDni = diff * mnoznk;
+                    retWymDni += diff * mnoznk;
 
                     start = koniec.AddDays(1);
                 }
@@ -2667,6 +2672,11 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
             daneAbsencji.DajDaneZestawienieAbsencjiWydruk(dt, okresCzasu.DataOd.Value, okresCzasu.DataDo.Value);
 
+            foreach (DSRobAbsencje.ROBAbsencjeRow obcy in dt.Rows.Cast<DSRobAbsencje.ROBAbsencjeRow>().Where(r => r.NrEwid != nrEwid).ToArray())
+            {
+                dt.Rows.Remove(obcy);
+            }
+
             ICntrlKPWspolne cntrlKpWspolneOrg = IoC.DajObiekt<ICntrlKPWspolne>();
             DSXKOPNazwiskoImiona dsNazwiska = cntrlKpWspolneOrg.DajNazwiskoImionaOsob("XKP", new int[] { nrEwid });
             foreach (DSRobAbsencje.ROBAbsencjeRow row in dt.Rows)
@@ -3268,7 +3278,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
                     if (absencja.trybUdzielenia.Value == 'T')
                     {
-                        potential.PrzysTel += absencja.godzRobocze.Value;
+                        potential.PrzysTel += (Decimal)absencja.dniRobocze.Value;
                     }
 
                     limitAbsencji.LimitPrzyslugujacy = potential;
