@@ -174,9 +174,8 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 nrZmiany = '1';
                 godzRozpPracyWHarm = new WymiarCzasuHMS(kalendarzNorma.gRoz1Zm);
                 godzPrzerwy = WymiarCzasuHMS.FromInfraSqlHM(kalendarzNorma.ilGodzPrzerw);
-                // The calendar path does not add the break, even though it reads the break length,
-                // so the end is start + working hours only.
-                godzZakPracyWHarm = WymiarCzasuHMS.FromDecimalHM(godzRozpPracyWHarm.DecimalHM + dniGodzRobocze.GodzinyRobocze.DecimalHM);
+                // With a calendar, the end time is also start + working hours + break.
+                godzZakPracyWHarm = WymiarCzasuHMS.FromDecimalHM(godzRozpPracyWHarm.DecimalHM + dniGodzRobocze.GodzinyRobocze.DecimalHM + godzPrzerwy.DecimalHM);
             }
 
             // Jak zakończenie pracy wypada poza dniem, to przesuwamy datę zakończenia
