@@ -220,7 +220,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                     czEwid.przelicznikCzasuWolnego = przelicznik;
                     cntrlHarmon.ZmienEwidencjeCzasuPracy(czEwid);
                     //musimy teraz wyliczyc ponownie ewidencje czasu pracy
-                    cntrlHarmon.KPEKP_CZEWID_Generuj(umowaId, dataOdbioru, dataOdbioru, null, null);
+                    cntrlHarmon.KPEKP_CZEWID_Generuj(umowaIdOdbior, dataOdbioru, dataOdbioru, null, null);
                 }
 
                 czyPowodzenie = true;
