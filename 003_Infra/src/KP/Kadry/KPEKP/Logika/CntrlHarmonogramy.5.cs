@@ -178,7 +178,15 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 {
                     // skoro występuje to mogą istnieć absencje na dany dzien lub godzinki
                     // nalezy wyznaczyć przedziały czasowe dla absencji i przywracać pracę w odstępach czasowych gdzie jej nie ma
-                    PrzedzialCzasu pzPraca = new PrzedzialCzasu(nowa.DataRozp.Value.Add((TimeSpan)WymiarCzasuHMS.FromInfraSqlHM(nowa.GodzRozp.Value)), nowa.DataRozp.Value.Add((TimeSpan)(WymiarCzasuHMS.FromInfraSqlHM(nowa.GodzZak.Value) + WymiarCzasuHMS.FromInfraSqlHM(godzinyPodstawoweCzEwid.CustSumaGodzAbs))));
+                    PrzedzialCzasu pzPraca = null;
+                    if (nowa.DataRozp.HasValue && nowa.GodzRozp.HasValue && nowa.GodzZak.HasValue && godzinyPodstawoweCzEwid != null)
+                    {
+                        pzPraca = new PrzedzialCzasu(nowa.DataRozp.Value.Add((TimeSpan)WymiarCzasuHMS.FromInfraSqlHM(nowa.GodzRozp.Value)), nowa.DataRozp.Value.Add((TimeSpan)(WymiarCzasuHMS.FromInfraSqlHM(nowa.GodzZak.Value) + WymiarCzasuHMS.FromInfraSqlHM(godzinyPodstawoweCzEwid.CustSumaGodzAbs))));
+                    }
+                    else
+                    {
+                        dpTmp.Add(nowa);
+                    }
                     // Only absences with both a start and an end take part in the split. They are
                     // sorted so that work gaps and absences can be interleaved by start time.
                     Tuple<PrzedzialCzasu, KPAbsenc>[] pzAbsencji = zdSimple.Where(k => k.dataOd.HasValue && k.dataDo.HasValue).Select(k => new { Okres = new PrzedzialCzasu(k.dataOd.Value, k.dataDo.Value), ObiektAbsencji = k }).OrderBy(k => k.Okres.DataOd).Select(k => new Tuple<PrzedzialCzasu, KPAbsenc>(k.Okres, k.ObiektAbsencji)).ToArray();
@@ -187,7 +195,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                     // absences cut out of it leave only the real work. Example: work 07:00–11:00
                     // with 4 hours of absence gives 07:00–15:00. Removing an absence from 11:00 to
                     // 15:00 leaves 07:00–11:00 as work.
-                    PrzedzialCzasu[] pzDoZaraportowania = pzPraca.Roznica(pzAbsencji.Select(k => k.Item1).ToArray());
+                    PrzedzialCzasu[] pzDoZaraportowania = pzPraca != null ? pzPraca.Roznica(pzAbsencji.Select(k => k.Item1).ToArray()) : new PrzedzialCzasu[0];
                     // Union drops identical items, and the loop below re-sorts the combined list
                     // by start time.
                     var zdWszystkie = pzDoZaraportowania.Select(k => new { Okres = k, CzyPraca = true, ObiektAbsencji = (KPAbsenc)null }).Union(pzAbsencji.Select(k => new { Okres = k.Item1, CzyPraca = false, ObiektAbsencji = k.Item2 }));
