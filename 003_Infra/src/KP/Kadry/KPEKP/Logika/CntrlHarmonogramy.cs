@@ -318,9 +318,9 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 }
                 if (!row.IsNrAbsencjiNull() && row.NrAbsencji > 0)
                 {
-                    // An absence day counts the larger of its absence hours and its standard
-                    // hours, so a full-day absence is never counted as less than the standard.
-                    decimal ga = Math.Max(WymiarCzasuHMS.FromInfraSqlHM(row.GodzAbs).DecimalHM, WymiarCzasuHMS.FromInfraSqlHM(row.GodzNomin).DecimalHM);
+                    // An absence day counts its recorded absence hours, so an hourly absence
+                    // counts only its own span.
+                    decimal ga = WymiarCzasuHMS.FromInfraSqlHM(row.GodzAbs).DecimalHM;
                     godzAbs += ga;
                 }
             }
