@@ -166,7 +166,7 @@ namespace Infra.KP.Kadry.KPEKP {
 
         private void toolstripbuttonHarmonogramyPracy_Click(object sender, EventArgs e) {
             //Najpierw okno warunków
-            Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruPrezentacji frmWarunkiWyboruPrezentacji = new Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruPrezentacji(UprawnieniaOperatora);
+            using (Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruPrezentacji frmWarunkiWyboruPrezentacji = new Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruPrezentacji(UprawnieniaOperatora)) {
             DialogResult result = frmWarunkiWyboruPrezentacji.ShowDialog(this);
             if (result == System.Windows.Forms.DialogResult.OK) {
                 try {
@@ -188,6 +188,7 @@ namespace Infra.KP.Kadry.KPEKP {
                     MessageBox.Show(ex.Message);
                 }
             }
+            }
         }
         private void toolstripbuttonPlanowanieUrlopow_Click(object sender, EventArgs e) {
             try {
@@ -207,7 +208,7 @@ namespace Infra.KP.Kadry.KPEKP {
         }
         private void toolstripbuttonEwidencjaCzasuPracy_Click(object sender, EventArgs e) {
             //Najpierw okno warunków
-            Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruCzasPracy frmWarunkiWyboruEwidencji = new Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruCzasPracy(UprawnieniaOperatora);
+            using (Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruCzasPracy frmWarunkiWyboruEwidencji = new Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmWarunkiWyboruCzasPracy(UprawnieniaOperatora)) {
             DialogResult result = frmWarunkiWyboruEwidencji.ShowDialog(this);
             if (result == System.Windows.Forms.DialogResult.OK) {
                 try {
@@ -225,6 +226,7 @@ namespace Infra.KP.Kadry.KPEKP {
                 catch (Exception ex) {
                     MessageBox.Show(ex.Message);
                 }
+            }
             }
         }
 
