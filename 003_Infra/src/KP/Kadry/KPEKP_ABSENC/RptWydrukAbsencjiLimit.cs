@@ -133,7 +133,7 @@ namespace Infra.KP.Kadry.KPEKP_ABSENC
         #region pomocnicze
         private Field PoleRaportWyboru { get { return repRaportWyboru.Fields["txtRaportWyboru"]; } }
 
-        private Field PoleLimitWykorzystany { get { return repDetale_I.Fields["LimitWykorzystany_osoba"]; } }
+        private Field PoleLimitWykorzystany { get { return rptDetale.Fields["LimitWykorzystany_osoba"]; } }
         private Field PoleSumaKomorkiLimitWykorzystany { get { return zbiorczy ? repDetale_Z.Fields["LimitWykorzystany"] : rptDetale.Fields["LimitWykorzystany_Kom"]; } }
         private Field PoleSumaOgolemLimitWykorzystany { get { return zbiorczy ? repDetale_Z.Fields["LimitWykorzystanyOgolem"] : rptDetale.Fields["LimitWykorzystanyOgolem"]; } }
 
@@ -143,7 +143,7 @@ namespace Infra.KP.Kadry.KPEKP_ABSENC
 
         private Field PoleLimitPozostalyZalegly { get { return rptDetale.Fields["LimitPozostalyZalegly_osoba"]; } }
         private Field PoleSumaKomorkiLimitPozostalyZalegly { get { return zbiorczy ? repDetale_Z.Fields["LimitPozostalyZalegly"] : rptDetale.Fields["LimitPozostalyZalegly_Kom"]; } }
-        private Field PoleSumaOgolemLimitPozostalyZalegly { get { return zbiorczy ? repDetale_Z.Fields["LimitPozostalyZaleglyOgolem"] : repDetale_Z.Fields["LimitPozostalyZaleglyOgolem"]; } }
+        private Field PoleSumaOgolemLimitPozostalyZalegly { get { return zbiorczy ? repDetale_Z.Fields["LimitPozostalyZaleglyOgolem"] : rptDetale.Fields["LimitPozostalyZaleglyOgolem"]; } }
 
         #endregion
 
