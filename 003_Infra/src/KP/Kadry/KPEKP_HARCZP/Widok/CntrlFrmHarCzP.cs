@@ -331,7 +331,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
                 return;
             }
             CntrlHarmonogramy cntrl = new CntrlHarmonogramy(upr);
-            DateTime poczatekMiesiaca = DateTime.Now;
+            DateTime poczatekMiesiaca = new DateTime(widok.WybranyRokMiesiac.Value.Rok, widok.WybranyRokMiesiac.Value.Miesiac, 1);
 
 
             CntrlKPWspolne cntrlKpWsp = new CntrlKPWspolne(upr);
