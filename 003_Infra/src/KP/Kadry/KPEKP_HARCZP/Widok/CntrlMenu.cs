@@ -157,8 +157,8 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         [InfraPerm("KP", "EKP", "PLAN")]
         public void KPEKP_PlanUrlopu_ALL_Druk()
         {
-            // The right checked is in the HR group although the attribute declares KP.
-            if (upr.CzyUprawniony("HR", "EKP","PLAN","DRUK"))
+            // The right checked is in the KP group declared by the attribute.
+            if (upr.CzyUprawniony("KP", "EKP","PLAN","DRUK"))
             {
                 FrmPlanUrlopuWieluParametry f = new FrmPlanUrlopuWieluParametry(upr);
                 DialogResult res=f.ShowDialog();
