@@ -160,6 +160,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
                         harmonogram.OtwarcieOknaDoEdycji(this);
                     }
                 }
+                raport.Dispose();
             }
         }
 
@@ -210,6 +211,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
                     OdswiezDane();
                     bds.Position = pos;
                 }
+                raport.Dispose();
             }
         }
     }
