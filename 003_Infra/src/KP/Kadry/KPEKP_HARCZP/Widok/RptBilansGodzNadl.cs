@@ -92,6 +92,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
 					pole = PolePodraportStatWgKom;
 					pole.Visible = true;
 					pole.Subreport.DataSource.Recordset = zrCollecting;
+					pole.Subreport.StartSection -= PolePodraportStatWgKom_StartSection;
 					pole.Subreport.StartSection += PolePodraportStatWgKom_StartSection;
 					if (zrCollecting.Count == 0)
 					{
@@ -153,6 +154,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
 					pole = PolePodraportImiennyWgKom;
 					pole.Visible = true;
 					pole.Subreport.DataSource.Recordset = zrCollecting;
+					pole.Subreport.StartSection -= PolePodraportImiennyWgKom_StartSection;
 					pole.Subreport.StartSection += PolePodraportImiennyWgKom_StartSection;
 					if (zrCollecting.Count == 0)
 					{
