@@ -371,6 +371,11 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
 
             // Printing depends only on a contract being set, not on the mode.
             btnDrukuj.Enabled = czyUmowaZapodana;
+
+            if (upr != null)
+            {
+                WylaczPrzyciskiBezUprawnien();
+            }
         }
 
         /// <summary>
@@ -561,28 +566,30 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
         {
             if (UzupelnijNormyBezWymaganychGodzinRozp ())
             {
-                Infra.Formy.RaportPostepuDialog otwarcie = new RaportPostepuDialog();
-                otwarcie.InformacjaFormat = "Generowanie danych. Wykonano kroków: {1} z {2}.";
-                otwarcie.Text = "Otwieranie miesiąca";
-                otwarcie.InformacjaPoczatkowa = "Generowanie danych, proszę czekać...";
-                otwarcie.Logika = delegate(Infra.Standardy.IRaportPostepu reporter)
+                using (Infra.Formy.RaportPostepuDialog otwarcie = new RaportPostepuDialog())
                 {
-                    ICntrlHarmonogramy logika = IoC.DajObiekt<ICntrlHarmonogramy>();
-                    logika.OtworzEwidencjeCzasuPracy(Umowa, RokMiesiac, reporter);
-                    return null;
-                };
-                otwarcie.ShowDialog(this.FindForm());
+                    otwarcie.InformacjaFormat = "Generowanie danych. Wykonano kroków: {1} z {2}.";
+                    otwarcie.Text = "Otwieranie miesiąca";
+                    otwarcie.InformacjaPoczatkowa = "Generowanie danych, proszę czekać...";
+                    otwarcie.Logika = delegate(Infra.Standardy.IRaportPostepu reporter)
+                    {
+                        ICntrlHarmonogramy logika = IoC.DajObiekt<ICntrlHarmonogramy>();
+                        logika.OtworzEwidencjeCzasuPracy(Umowa, RokMiesiac, reporter);
+                        return null;
+                    };
+                    otwarcie.ShowDialog(this.FindForm());
 
-                // Cancel returns without refreshing. Abort reports the error captured by the
-                // dialog. Only a completed run reloads the grid.
-                if (otwarcie.DialogResult == DialogResult.Cancel)
-                {
-                    return;
-                }
-                else if (otwarcie.DialogResult == DialogResult.Abort)
-                {
-                    Standardy.OknaDialogowe.ErrorSzablon("Wystąpił błąd podczas otwierania miesiąca", "Błąd", otwarcie.Blad);
-                    return;
+                    // Cancel returns without refreshing. Abort reports the error captured by the
+                    // dialog. Only a completed run reloads the grid.
+                    if (otwarcie.DialogResult == DialogResult.Cancel)
+                    {
+                        return;
+                    }
+                    else if (otwarcie.DialogResult == DialogResult.Abort)
+                    {
+                        Standardy.OknaDialogowe.ErrorSzablon("Wystąpił błąd podczas otwierania miesiąca", "Błąd", otwarcie.Blad);
+                        return;
+                    }
                 }
 
                 OdswiezDane();
@@ -621,25 +628,27 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
                     logika.DajOsobeDoZamknieciaKartyPracy(ds.KPCzEwidZamknij, umowaId,
                         RokMiesiac);
                     
-                    Infra.Formy.RaportPostepuDialog zamykanie = new Infra.Formy.RaportPostepuDialog();
-                    zamykanie.InformacjaFormat = "Zamykanie miesiąca. Wykonano kroków: {1} z {2}.";
-                    zamykanie.Text = "Zamykanie miesiąca";
-                    zamykanie.InformacjaPoczatkowa = "Zamykanie miesiąca, proszę czekać...";
-                    zamykanie.Logika = delegate(Infra.Standardy.IRaportPostepu reporter)
+                    using (Infra.Formy.RaportPostepuDialog zamykanie = new Infra.Formy.RaportPostepuDialog())
                     {
-                        logika.KPEKP_CZEWID_Zamknij_ALG(ds.KPCzEwidZamknij, RokMiesiac, false, reporter);
-                        return null;
-                    };
-                    zamykanie.ShowDialog(this.FindForm());
+                        zamykanie.InformacjaFormat = "Zamykanie miesiąca. Wykonano kroków: {1} z {2}.";
+                        zamykanie.Text = "Zamykanie miesiąca";
+                        zamykanie.InformacjaPoczatkowa = "Zamykanie miesiąca, proszę czekać...";
+                        zamykanie.Logika = delegate(Infra.Standardy.IRaportPostepu reporter)
+                        {
+                            logika.KPEKP_CZEWID_Zamknij_ALG(ds.KPCzEwidZamknij, RokMiesiac, false, reporter);
+                            return null;
+                        };
+                        zamykanie.ShowDialog(this.FindForm());
 
-                    if (zamykanie.DialogResult == DialogResult.Cancel)
-                    {
-                        return;
-                    }
-                    else if (zamykanie.DialogResult == DialogResult.Abort)
-                    {
-                        Standardy.OknaDialogowe.ErrorSzablon("Wystąpił błąd podczas zamykania miesiąca", "Błąd", zamykanie.Blad);
-                        return;
+                        if (zamykanie.DialogResult == DialogResult.Cancel)
+                        {
+                            return;
+                        }
+                        else if (zamykanie.DialogResult == DialogResult.Abort)
+                        {
+                            Standardy.OknaDialogowe.ErrorSzablon("Wystąpił błąd podczas zamykania miesiąca", "Błąd", zamykanie.Blad);
+                            return;
+                        }
                     }
                     
                     OdswiezDane();
@@ -666,27 +675,29 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
                 {
                     DSHarmonogramy.KPCzPEwidRow biezacyWiersz = WybranyWiersz;
 
-                    FrmKPCzPEwidDM frmDodaj = new FrmKPCzPEwidDM(upr);
-                    frmDodaj.RokMiesiac = RokMiesiac;
-                    if (biezacyWiersz != null)
+                    using (FrmKPCzPEwidDM frmDodaj = new FrmKPCzPEwidDM(upr))
                     {
-                        // Preselects the day of the current row in the add form.
-                        frmDodaj.DzienPoczatkowy = biezacyWiersz.DataDD.Day;
-                    }
+                        frmDodaj.RokMiesiac = RokMiesiac;
+                        if (biezacyWiersz != null)
+                        {
+                            // Preselects the day of the current row in the add form.
+                            frmDodaj.DzienPoczatkowy = biezacyWiersz.DataDD.Day;
+                        }
 
-                    frmDodaj.UmowaId = umowaId;
-                    DialogResult wynikDodania = frmDodaj.ShowDialog(this.FindForm());
-                    if (wynikDodania == DialogResult.OK)
-                    {
-                        KPCzPEwid nowyRekord = frmDodaj.Wartosc;
+                        frmDodaj.UmowaId = umowaId;
+                        DialogResult wynikDodania = frmDodaj.ShowDialog(this.FindForm());
+                        if (wynikDodania == DialogResult.OK)
+                        {
+                            KPCzPEwid nowyRekord = frmDodaj.Wartosc;
 
-                        ICntrlHarmonogramy logika = IoC.DajObiekt<ICntrlHarmonogramy>();
-                        logika.DopiszEwidencjeCzasuPracy(nowyRekord);
+                            ICntrlHarmonogramy logika = IoC.DajObiekt<ICntrlHarmonogramy>();
+                            logika.DopiszEwidencjeCzasuPracy(nowyRekord);
 
-                        OdswiezDane();
-                        // Selection is set after the refresh, because the refresh reselects the
-                        // previously chosen day.
-                        ZaznaczWierszKPCzPEwid(nowyRekord);
+                            OdswiezDane();
+                            // Selection is set after the refresh, because the refresh reselects the
+                            // previously chosen day.
+                            ZaznaczWierszKPCzPEwid(nowyRekord);
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -749,6 +760,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
                         OdswiezDane();
                         ZaznaczWierszKPCzPEwid(nowyRekord);
                     }
+                    frmZmien.Dispose();
                 }
                 catch (Exception ex)
                 {
@@ -799,6 +811,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             {
                 Standardy.OknaDialogowe.ErrorSzablon("Wystąpił błąd przy pracy funkcji do odbioru wolnego.", "Odbiór wolnego", ex);
             }
+            frmOW.Dispose();
         }
 
         private void btnOdwolajWolne_Click(object sender, EventArgs e)
@@ -815,6 +828,7 @@ namespace Infra.KP.Kadry.KPEKP_HARCZP.Widok
             {
                 Standardy.OknaDialogowe.ErrorSzablon("Wystąpił błąd przy pracy funkcji do odwołania wolnego.", "Odwołaj wolne", ex);
             }
+            frmOW.Dispose();
         }
 
         private void btnRozdzielnik_Click(object sender, EventArgs e)
