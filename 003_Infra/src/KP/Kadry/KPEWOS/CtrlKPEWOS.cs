@@ -51,7 +51,7 @@ namespace Infra.KP.Kadry.KPEWOS
             CtrlKPEWOS ctrl = new CtrlKPEWOS(par_uprawnienia);
             // The context is created with a reference back to this controller before
             // InicjowanieObiektow runs.
-            ctrl.wyborosobKontekst = new Infra.KP.Kontekst.WyborOsobA.WyborOsobAKontekst(ctrl);
+            ctrl.WyborOsobKontekst = new Infra.KP.Kontekst.WyborOsobA.WyborOsobAKontekst(ctrl);
             // A null result means initialisation failed, and the window-call collection is then
             // never built.
             if (ctrl.InicjowanieObiektow())
