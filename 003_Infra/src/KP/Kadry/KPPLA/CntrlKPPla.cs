@@ -112,7 +112,7 @@ namespace Infra.KP.Kadry.KPPLA
 
 			ICntrlZatrudnienie cntrlZat = IoC.DajObiekt<ICntrlZatrudnienie>();
 			UmowaIdentyfikator poprzUmowaId = cntrlZat.DajPoprzedniaUmowe(umowaId);
-			if (poprzUmowaId == null || !CzyIstniejaSkladnikiKPPlaStale(poprzUmowaId)) //jeżeli nie istnieje poprzednia umowa wychodzimy
+			if (poprzUmowaId == null) //jeżeli nie istnieje poprzednia umowa wychodzimy
 			{
 				return;
 			}
@@ -676,7 +676,7 @@ namespace Infra.KP.Kadry.KPPLA
 				// on the order.
 				WyznaczWartoscKolumnyLPNazImieSortIUsunNazwiska(bs, ds);
 				RptPlaStaleDruk rpt = new RptPlaStaleDruk(upr);
-				rpt.DrukujZPodgladem(bs, zaklad != null ? "{191} : " + zaklad.naZak : "", "{191} : " + (grupaUmow == "P" ? "Podstawowe" : "Dodatkowe"), "{505} : " + (wybranySkladnik == null ? "Wszystkie" : XSlSkPl.DajNazweSkr(wybranySkladnik)), kategoria != "" ? "{511} : " + kategoria : "", wartosc != 0 ? "{509} : " + wartosc.ToString() : "", "{512} : " + dataWartosci.ToShortDateString());
+				rpt.DrukujZPodgladem(bs, zaklad != null ? "{191} : " + zaklad.naZak : "", "{191} : " + (grupaUmow == "P" ? "Podstawowe" : "Dodatkowe"), "{505} : " + (string.IsNullOrEmpty(wybranySkladnik) ? "Wszystkie" : XSlSkPl.DajNazweSkr(wybranySkladnik)), kategoria != "" ? "{511} : " + kategoria : "", wartosc != 0 ? "{509} : " + wartosc.ToString() : "", "{512} : " + dataWartosci.ToShortDateString());
 			}
 		}
 		#endregion
@@ -1924,7 +1924,7 @@ namespace Infra.KP.Kadry.KPPLA
 					if (dochod > row.MaxRok)
 					{
 						podatek += row.Stopa * (row.MaxRok - row.MinRok) / 100;
-						dochodRemaining -= row.MaxRok;
+						dochodRemaining -= (row.MaxRok - row.MinRok);
 						stopa = Math.Max((decimal)stopa, row.Stopa);
 					}
 					else
