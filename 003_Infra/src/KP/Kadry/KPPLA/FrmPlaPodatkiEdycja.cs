@@ -118,6 +118,8 @@ namespace Infra.KP.Kadry.KPPLA
             // The stored category is looked up by Kateg in the list the income code loaded. The
             // table row index is used as the combo position because the binding source has no sort
             // or filter. If the category is not found, the selection stays as it is.
+            blokadaZdarzeniaKategorii = true;
+
             if (!String.IsNullOrWhiteSpace(ent.kosztyKategoria))
             {
                 Int32 pos = dsKoszty.KPLimityWybor.FirstIndexOf(r => r.Kateg == ent.kosztyKategoria);
@@ -151,6 +153,8 @@ namespace Infra.KP.Kadry.KPPLA
                     cmbKategoriaUlga.SelectedIndex = 0;
                 }
             }
+
+            blokadaZdarzeniaKategorii = false;
 
             this.ShowDialog(oknoRodzica);
 
@@ -613,9 +617,9 @@ namespace Infra.KP.Kadry.KPPLA
                     ent.dataCzas = DateTime.Now;
                     ent.dataPrzychodu = dtpDataPrzychodu.Value;
                     ent.kodPrzych = pskKodPrzychodu.Text;
-                    // An empty string is stored when no category is selected or the value is not a
-                    // string.
-                    ent.kosztyKategoria = cmbKategoriaKoszty.SelectedValue as String ?? "";
+                    // An empty string is stored when no category or the "(brak)" row is selected,
+                    // or the value is not a string.
+                    ent.kosztyKategoria = cmbKategoriaKoszty.SelectedIndex > 0 ? cmbKategoriaKoszty.SelectedValue as String ?? "" : "";
                     ent.kosztyKorekta = (Decimal)nudKorektaRR.Value;
                     ent.kosztyUzyskania = (Decimal)nudKUP.Value;
                     // Each new entry takes the next record number for this employee.
@@ -641,7 +645,7 @@ namespace Infra.KP.Kadry.KPPLA
                     // type.
                     ent.typZapisu = '0';
                     ent.ulga = (Decimal)nudUlgaKwota.Value;
-                    ent.ulgaKategoria = cmbKategoriaUlga.SelectedValue as String ?? "";
+                    ent.ulgaKategoria = cmbKategoriaUlga.SelectedIndex > 0 ? cmbKategoriaUlga.SelectedValue as String ?? "" : "";
                     ent.ulgaKorekta = (Decimal)nudKorektaUlgaDoRR.Value;
 
                     String syZakB = "";
@@ -678,7 +682,7 @@ namespace Infra.KP.Kadry.KPPLA
                     ent.dataCzas = DateTime.Now;
                     ent.dataPrzychodu = dtpDataPrzychodu.Value;
                     ent.kodPrzych = pskKodPrzychodu.Text;
-                    ent.kosztyKategoria = cmbKategoriaKoszty.SelectedValue as String ?? "";
+                    ent.kosztyKategoria = cmbKategoriaKoszty.SelectedIndex > 0 ? cmbKategoriaKoszty.SelectedValue as String ?? "" : "";
                     ent.kosztyKorekta = (Decimal)nudKorektaRR.Value;
                     ent.kosztyUzyskania = (Decimal)nudKUP.Value;
                     ent.lpZapisu = modyfikowany.lpZapisu;
@@ -703,7 +707,7 @@ namespace Infra.KP.Kadry.KPPLA
                     ent.typPodatku = TypPodatku[0];
                     ent.typZapisu = modyfikowany.typZapisu;
                     ent.ulga = (Decimal)nudUlgaKwota.Value;
-                    ent.ulgaKategoria = cmbKategoriaUlga.SelectedValue as String ?? "";
+                    ent.ulgaKategoria = cmbKategoriaUlga.SelectedIndex > 0 ? cmbKategoriaUlga.SelectedValue as String ?? "" : "";
                     ent.ulgaKorekta = (Decimal)nudKorektaUlgaDoRR.Value;
 
                     ret = ent;
