@@ -155,6 +155,7 @@ namespace Infra.KP.Kadry.KPPLA
                     frm.Show(kontekst.OknoNadrzedne);
                 }
             }
+            frmWarPocz.Dispose();
         }
 
         void btnStale_Click(object sender, EventArgs e)
@@ -195,6 +196,7 @@ namespace Infra.KP.Kadry.KPPLA
                             frm.Show(kontekst.OknoNadrzedne);
 
                         }
+                        frmWarPocz.Dispose();
                     }
                     catch (Exception ex)
                     {
@@ -238,6 +240,7 @@ namespace Infra.KP.Kadry.KPPLA
                             frm.OkresSpraw = okregobież;
                             frm.Show(kontekst.OknoNadrzedne);
                         }
+                        frmWarPocz.Dispose();
 
                     }
 
@@ -297,6 +300,7 @@ namespace Infra.KP.Kadry.KPPLA
             {
 
                 frmPlaStaleZbioroweDM.ShowDialog(this);
+                frmPlaStaleZbioroweDM.Dispose();
 
             }
             catch (Exception ex)
@@ -314,6 +318,7 @@ namespace Infra.KP.Kadry.KPPLA
             {
 
                 frmPlaStaleZbioroweUstawKategor.ShowDialog(this);
+                frmPlaStaleZbioroweUstawKategor.Dispose();
 
             }
             catch (Exception ex)
@@ -364,6 +369,7 @@ namespace Infra.KP.Kadry.KPPLA
                 // is reported as well.
                 var frmROZLICZANIEROCZNE = new Kadry.KPPLA_PODATKI.FrmPlaPodatkiRozliczRoczneZbiorowo(upr, cntrl);
                 frmROZLICZANIEROCZNE.ShowDialog(this);
+                frmROZLICZANIEROCZNE.Dispose();
             }
             catch (Exception ex)
             {
@@ -378,8 +384,9 @@ namespace Infra.KP.Kadry.KPPLA
             {
                 cntrl.KPPLA_WYPLATY_AkcjeZbiorowe_DRUK(this);
             }
-            catch
+            catch (Exception ex)
             {
+                OknaDialogowe.ErrorSzablon("Wystąpił błąd w funkcji wydruku kartoteki zarobkowej", "Błąd", ex);
             }
         }
         void MnuKPPlaZasilkiAkcjeAkcjeGlobalneMinimalnyZasilek_Click(object sender, EventArgs e)
@@ -389,8 +396,9 @@ namespace Infra.KP.Kadry.KPPLA
                 cntrl.KPPLA_ZASILKI_AkcjeZbiorowe_MinimalnyZASILEKMc(this);
 
             }
-            catch
+            catch (Exception ex)
             {
+                OknaDialogowe.ErrorSzablon("Wystąpił błąd w funkcji zbiorowego wyrównania miesięcznego zasiłku macierzyńskiego", "Błąd", ex);
             }
         }
 
