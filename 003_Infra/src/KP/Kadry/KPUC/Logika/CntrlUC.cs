@@ -58,12 +58,12 @@ namespace Infra.KP.Kadry.KPUC.Logika
         }
         /// <summary>
         /// True only when the status lookup returns something other than an empty string; a null
-        /// result also counts as true here.
+        /// result counts as false here.
         /// </summary>
         public bool jest_etat(int p_nrewid, DateTime p_dataod)
         {
             string stat = baza.daj_stat(p_nrewid, p_dataod);
-            return (stat != "");
+            return !string.IsNullOrEmpty(stat);
         }
 
         /// <summary>
@@ -109,13 +109,13 @@ namespace Infra.KP.Kadry.KPUC.Logika
 
                     int c = dzMies;
 
-                    // Payment days above 28 may not exist in every month, so the last day of the
-                    // month is used instead. Example: day 30 in February 2023 becomes 28 February.
+                    // Payment days above 28 may not exist in every month; in such a month the last
+                    // day is used instead. Example: day 30 in February 2023 becomes 28 February.
                     if (c > 28)
                     {
                         dojdVChwili = new DateTime(ro, mies, 1);
                         dojdVChwili = dojdVChwili.AddMonths(1);
-                        d = dojdVChwili.AddDays(-1);
+                        d = new DateTime(ro, mies, Math.Min(c, dojdVChwili.AddDays(-1).Day));
                     }
                     else { d = new DateTime(ro, mies, dzMies); }
 
