@@ -61,7 +61,7 @@ namespace Infra.KP.Kadry.KPZATR
             else
             {
                 CtrlKPZATR opzp_ctrlKP = DajUchwytWKontekscie(ctrlkontekstowa.WyborOsobKontekst, ctrlkontekstowa.UprawnieniaOperatora);
-                if (ctrlkontekstowa.WybranaOsoba != null)
+                if (opzp_ctrlKP != null && ctrlkontekstowa.WybranaOsoba != null)
                     opzp_ctrlKP.WybranaOsoba = ctrlkontekstowa.WybranaOsoba;
                 return opzp_ctrlKP;
             }
@@ -236,8 +236,9 @@ namespace Infra.KP.Kadry.KPZATR
                 XKOP.DajXKOPEWOSwgDS(WyborOsobDataSet.ObiektDataSet, WyborOsobDataSet.XKOPforWYBOROSOB.TableName, SymbolXNagObEw);
                 KPSlKOrg.DajNazwyObszarSlownika(XKPConst.SymbolSlKOrg, WyborOsobDataSet.ObiektDataSet);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(datasource + ": " + ex.Message);
             }
         }
 
@@ -257,8 +258,9 @@ namespace Infra.KP.Kadry.KPZATR
                 datasource = WyborOsobDataSet.XKOPforWYBOROSOB.TableName;
                 XKOP.DajXKOPEWOSwgDS(WyborOsobDataSet.ObiektDataSet, WyborOsobDataSet.XKOPforWYBOROSOB.TableName, SymbolXNagObEw, nrewid);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(datasource + ": " + ex.Message);
             }
         }
 
@@ -429,8 +431,9 @@ namespace Infra.KP.Kadry.KPZATR
                 ZATRDataSet.KPSlUmowy.Clear();
                 ZATRDataSet = (KPZATRDataSet)KPSlUmowy.DajWszystko(ZATRDataSet);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(datasource + ": " + ex.Message);
             }
             datasource = "Błąd";
             try
@@ -439,8 +442,9 @@ namespace Infra.KP.Kadry.KPZATR
                 ZATRDataSet.KPSlZUmowy.Clear();
                 ZATRDataSet = (KPZATRDataSet)KPSlZUmowy.DajWszystko(ZATRDataSet);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(datasource + ": " + ex.Message);
             }
         }
         #endregion
