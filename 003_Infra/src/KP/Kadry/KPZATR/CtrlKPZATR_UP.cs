@@ -690,8 +690,9 @@ namespace Infra.KP.Kadry.KPZATR
                 KPKOPKursBHP.UsunWpisyNieWOkresie(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyOd, dataZakończeniaDlaWpisowPoza);
                 KPCzPBilans.UsunWpisyPrzedData(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyOd);
                 // This call gets the raw end date, not the limit computed above. It is therefore
-                // also called when the contract has no end date.
-                KPCzPEwid.UsunWpisyPoDacie(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyDo);
+                // called only when the contract has an end date.
+                if (kpkupic.dataUmowyDo != XKPConst.DataMinimalna && kpkupic.dataUmowyDo != XKPConst.DataZerowa)
+                    KPCzPEwid.UsunWpisyPoDacie(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyDo);
                 KPKOPBadania.UsunWpisyNieWOkresie(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyOd, dataZakończeniaDlaWpisowPoza);
                 KPPlanUrlopu.UsunWpisyNieWOkresie(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyOd, dataZakończeniaDlaWpisowPoza);
                 KPHarmCzP.UsunWpisyNieWOkresie(kpkupic.nrEwid, kpkupic.typUmowy, kpkupic.nrUmowy, kpkupic.dataUmowyOd, dataZakończeniaDlaWpisowPoza);
