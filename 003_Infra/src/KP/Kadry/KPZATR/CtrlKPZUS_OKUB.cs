@@ -689,7 +689,7 @@ namespace Infra.KP.Kadry.KPZATR
                     foreach (DataRow dr in xfrm.DataSetOsw.KPKOPOswiadczRok.Rows)
                     {
                         OSWRok = KPKOPOswiadczRok.DataRow2KPKOPOswiadczRok(dr);
-                        // Any error while saving one declaration is swallowed, and the remaining
+                        // Any error while saving one declaration is reported, and the remaining
                         // rows are still saved.
                         try
                         {
@@ -718,8 +718,9 @@ namespace Infra.KP.Kadry.KPZATR
                             OSWRok.Modyfikuj();
 
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            MessageBox.Show("Błąd zapisu oświadczenia: " + ex.Message);
                         }
                     }
                 }
