@@ -342,7 +342,7 @@ namespace Infra.KP.Kadry.KPZATR
                             // Mid-year step: the new entitlement less the one already granted at
                             // the previous step's fraction, so only the difference is added.
                             // Example: 26 days nabyty, previous 20 at etat 1.0 gives 26 - 20 = 6.
-                            vPrzysluga = vWymNabytyEtat - Math.Round(wymStPop * wymEtatu.DecimalEtat,0,MidpointRounding.AwayFromZero);
+                            vPrzysluga = vWymNabytyEtat - Math.Round(wymStPop * wymagEtatu.DecimalEtat,0,MidpointRounding.AwayFromZero);
                             // Caps the running total for the year at the seniority entitlement, so
                             // the earlier grants plus this one never exceed vWymNabytyStaz.
                             decimal wczesniej = Math.Min(vWymNabytyStaz, ilUrlScum + vPrzysluga);
