@@ -380,10 +380,10 @@ namespace Infra.KP.Kadry.KPZATR
             catch (Exception_NieokreslonyKPKalenNorRok exc)
 			{
 				Infra.Standardy.OknaDialogowe.AsteriskSzablon(exc.Message);
-				// This exception counts as saved and closes the window, but ZatwierdzPrzyDispose
-				// is not reached when a call inside the using throws. The other two handled
+				// This exception keeps the window open, because ZatwierdzPrzyDispose is not
+				// reached when a call inside the using throws. The other two handled
 				// exceptions keep the window open, and any other exception propagates.
-				czyzapisano = true;
+				czyzapisano = false;
 			}
 			catch (Exception_NieokreslonyObiektUmowy exc)
 			{
@@ -837,8 +837,9 @@ namespace Infra.KP.Kadry.KPZATR
 
 		private void buttonZapamietajZestaw_Click(object sender, EventArgs e)
 		{
-			// short.Parse throws on an empty or non-numeric calendar.
-			CtrlKPZATR.WarZatrud_KPZATRANEKS.Kalendarz = short.Parse(kalendarzProstySlownik.Text);
+			// An empty or non-numeric calendar is stored as 0, the same as no calendar.
+			short kalendarz_temp;
+			CtrlKPZATR.WarZatrud_KPZATRANEKS.Kalendarz = short.TryParse(kalendarzProstySlownik.Text, out kalendarz_temp) ? kalendarz_temp : (short)0;
 			CtrlKPZATR.WarZatrud_KPZATRANEKS.Komorka = komorkaProstySlStrukt.Text;
 			CtrlKPZATR.WarZatrud_KPZATRANEKS.MiejscePracy = miejscepracyText.Text;
 			CtrlKPZATR.WarZatrud_KPZATRANEKS.MiejsceWypl = miejscewyplatyProstySlownik.Text;
@@ -865,7 +866,7 @@ namespace Infra.KP.Kadry.KPZATR
 			if (CtrlKPZATR.WarZatrud_KPZATRANEKS.DaneReady)
 			{
 				SuspendLayout();
-				kalendarzProstySlownik.Text = CtrlKPZATR.WarZatrud_KPZATRANEKS.Kalendarz.ToString("00");
+				kalendarzProstySlownik.Text = CtrlKPZATR.WarZatrud_KPZATRANEKS.Kalendarz == 0 ? "" : CtrlKPZATR.WarZatrud_KPZATRANEKS.Kalendarz.ToString("00");
 				komorkaProstySlStrukt.Text = CtrlKPZATR.WarZatrud_KPZATRANEKS.Komorka;
 				miejscepracyText.Text = CtrlKPZATR.WarZatrud_KPZATRANEKS.MiejscePracy;
 				miejscewyplatyProstySlownik.Text = CtrlKPZATR.WarZatrud_KPZATRANEKS.MiejsceWypl;
