@@ -33,6 +33,7 @@ namespace Infra.KP.Kadry.KPZATR
         Infra.KP.Kadry.KPZATR.CtrlKPZATR_UP_ANEKS refctrlKPZATRUPANEKS = null;
         private KPZATRUPANEKSDataSet datasetKPZATRUPANEKS = null;
         private Infra.KP.Dziedzinowa.KPKHP biezacyKPKHP = null;
+        private DateTime? dataWczytaniaKPKHP = null;
 
         public KPZATR_ANGAZ_DATA()
             : base()
@@ -136,8 +137,9 @@ namespace Infra.KP.Kadry.KPZATR
         {
             // History is re-read only when the date changed or nothing is loaded yet. This keeps
             // the user's dictionary choices when validation runs again on the same date.
-            if (biezacyKPKHP == null || biezacyKPKHP.dataZmiany != datazmianyDate.Value.Date)
+            if (biezacyKPKHP == null || dataWczytaniaKPKHP != datazmianyDate.Value.Date)
             {
+                dataWczytaniaKPKHP = datazmianyDate.Value.Date;
                 Infra.KP.Dziedzinowa.KPKUPiC kpkUPiC = refctrlKPZATRUPANEKS.ReferencjaKPKUPiC;
                 KPZATRUPANEKSDataSet.KPKHPRow rowKPKHP = null;
                 if (kpkUPiC != null)
