@@ -445,7 +445,8 @@ namespace Infra.KP.Kadry.KPZATR
             if (ctrlXSlSkPl == null)
             {
                 ctrlXSlSkPl = CtrlXSlSkPl.DajUchwyt(refIOknoWywolujace.Uprawnienia);
-                ctrlXSlSkPl.ModyfikacjaSlownika += new CtrlXSlSkPl.ModyfikacjaSlownikaHandler(ctrlXSlSkPl_ModyfikacjaSlownika);
+                if (ctrlXSlSkPl != null)
+                    ctrlXSlSkPl.ModyfikacjaSlownika += new CtrlXSlSkPl.ModyfikacjaSlownikaHandler(ctrlXSlSkPl_ModyfikacjaSlownika);
             }
 
             if (ctrlXSlSkPl == null)
