@@ -176,7 +176,7 @@ namespace Infra.KP.Kadry.KPZATR
 
         private void grid_OwnerDrawCell(object sender, C1.Win.C1FlexGrid.OwnerDrawCellEventArgs e)
         {
-            if (e.Row < 1) return;
+            if (e.Row < grid.Rows.Fixed) return;
             if (e.Col == NormaDobowaCol || e.Col == LimitGodzCol)
             {
                 tmp_v = grid[e.Row, e.Col];
@@ -757,7 +757,7 @@ namespace Infra.KP.Kadry.KPZATR
                 {
                     Infra.Standardy.OknaDialogowe.AsteriskSzablon(
                         KomunikatyKP.KPZATR.KP017(d,
-                        KPEnumRozszerzenia.DajOpis( TypUmowyEnum.PracaNaEtatInVar), grumowCombo.SelectedText));
+                        KPEnumRozszerzenia.DajOpis( TypUmowyEnum.PracaNaEtatInVar), grumowCombo.Text));
                 }
                 else
                 {
