@@ -83,8 +83,8 @@ namespace Infra.KP.Kadry.KPZATR
 
                 this.FormClosing += new FormClosingEventHandler(KPZATR_UP_FormClosing);
                 // Visible is still false in the constructor, so this call does not change the
-                // panel. OtworzOknoDoEdycji calls PokazUkryjPanelPrzyciskow after showing the
-                // form.
+                // panel. OtworzOknoDoEdycji calls PokazUkryjPanelPrzyciskow before showing a
+                // dialog and after showing the form.
                 bindingsourceXKOP_Table1_CurrentChanged(bindingsourceXKOP_Table1, EventArgs.Empty);
                 infraFormExtender.ExtendForm();
             }
@@ -178,6 +178,7 @@ namespace Infra.KP.Kadry.KPZATR
         /// <param name="ukryjMenu">bool informujący czy ukryć pasek menu</param>
         public override void OtworzOknoDoEdycji(Form oknowywolujace, bool showInTaskbar, bool dialog, bool ukryjMenu)
         {
+            dataset.XKOP.DefaultView.Sort = dataset.XKOP.NrEwidColumn.ColumnName;
             this.WczytanieDanychWybranejOsoby();
             base.TrybPracyOkna = TrybPracyOknaEnum.EDYCJA;
             if (this.MainMenuStrip != null)
@@ -201,6 +202,7 @@ namespace Infra.KP.Kadry.KPZATR
                 this.MainMenuStrip.Enabled = !ukryjMenu;
                 if (dialog)
                 {
+                    PokazUkryjPanelPrzyciskow();
                     this.ShowDialog(oknowywolujace);
                 }
                 else
@@ -376,9 +378,10 @@ namespace Infra.KP.Kadry.KPZATR
         void KPZATR_UP_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The dataset comes from the context controller and outlives this form. The sorts set
-            // here are cleared so later users of it do not inherit them.
+            // here are cleared or restored so later users of it do not inherit them.
             bindingsourceXKOP.Sort = "";
             bindingsourceXKOP_Table1.Sort = "";
+            dataset.XKOP.DefaultView.Sort = wartosciPoczatkowe.xkopewosDataSet_XKOP_DefaultView_Sort;
         }
         #endregion
 
