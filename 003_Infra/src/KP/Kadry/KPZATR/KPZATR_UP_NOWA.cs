@@ -57,7 +57,7 @@ namespace Infra.KP.Kadry.KPZATR
 
             WczytanieDanychWybranejOsoby();
 
-            BlokowaneKontrolki(false);
+            BlokowaneKontrolki(podstawowaRadioButton.Checked || dodatkowaRadioButton.Checked);
 
             rodzajumowyProstySlownik.Select();
             ShowDialog(oknowywolujace);
