@@ -164,6 +164,24 @@ namespace Infra.KP.Kadry.KPZATR {
             KPSlZUmowy kpslzumowy = (KPSlZUmowy)this.sposobrozwiazProstySlownik.Wartosc;
             if (kpslzumowy == null)
                 return;
+
+            //Sprawdzenie czy istnieje absencja po podanej dacie zwolnienia
+            KPAbsenc[] absencje = KPAbsenc.DajAbsencjeWOkresie(
+            new UmowaIdentyfikator(temp.nrEwid, temp.typUmowy, temp.nrUmowy),
+            this.datarozwDateEdit.Value.AddDays(1),
+            new DateTime(2100, 12, 31), true);
+            string absencjaopis;
+            for (int i = 0; i < absencje.Length; i++) {
+                // Only absences whose type code begins with 'C' are let through. Any other absence
+                // starting after the end date stops the save, and the message shows the first one
+                // found.
+                if (XSlSkPl.DajObiekt(absencje[i].kodAbsencji).typSkPl[0] != 'C') {
+                    absencjaopis = "Istnieje zarejestrowana absencja po podanej dacie zwolnienia. Okres absencji od " + absencje[i].dataOd.Value.ToString("dd'/'MM'/'yyyy") + " do " + absencje[i].dataDo.Value.ToString("dd'/'MM'/'yyyy");
+                    MessageBox.Show(absencjaopis, "Zakończenie umowy niemożliwe", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+            }
+
             temp.kodZakoncz = kpslzumowy.kod;
             temp.dataZakoncz = this.datarozwDateEdit.Value;
 
@@ -179,27 +197,10 @@ namespace Infra.KP.Kadry.KPZATR {
             // Only the first character of the change-type symbol is stored.
             kphphisppracy.typZmiany = TypZmianyHistoriaPracy.ZakonczenieUmowy.Symbol[0];
             kphphisppracy.kodZwoln = temp.kodZakoncz;
-            // The changed contract and its history entry are handed to the controller before the
-            // absence check runs, so a blocked save still leaves them there.
+            // The changed contract and its history entry are handed to the controller after the
+            // absence check has passed.
             this.referencjaCtrl.KpKUPiC = temp;
             this.referencjaCtrl.KpKHP = kphphisppracy;
-
-            //Sprawdzenie czy istnieje absencja po podanej dacie zwolnienia
-            KPAbsenc[] absencje = KPAbsenc.DajAbsencjeWOkresie(
-            new UmowaIdentyfikator(temp.nrEwid, temp.typUmowy, temp.nrUmowy),
-            temp.dataZakoncz.AddDays(1),
-            new DateTime(2100, 12, 31), true);
-            string absencjaopis;
-            for (int i = 0; i < absencje.Length; i++) {
-                // Only absences whose type code begins with 'C' are let through. Any other absence
-                // starting after the end date stops the save, and the message shows the first one
-                // found.
-                if (XSlSkPl.DajObiekt(absencje[i].kodAbsencji).typSkPl[0] != 'C') {
-                    absencjaopis = "Istnieje zarejestrowana absencja po podanej dacie zwolnienia. Okres absencji od " + absencje[i].dataOd.Value.ToString("dd'/'MM'/'yyyy") + " do " + absencje[i].dataDo.Value.ToString("dd'/'MM'/'yyyy");
-                    MessageBox.Show(absencjaopis, "Zakończenie umowy niemożliwe", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
-            }
 
             bool swiadectwo = false;
             // The certificate question is asked only when the loaded contract has no certificate
