@@ -64,7 +64,7 @@ namespace Infra.KP.Kadry.KPZATR_Stkosz
 			{
 				Form f = new FrmKPZATR_StKosz(upr, this, tryb);
 				if (modal)
-					f.ShowDialog(oknoRodzica);
+					using (f) f.ShowDialog(oknoRodzica);
 				else
 					f.Show(oknoRodzica);
 			}
