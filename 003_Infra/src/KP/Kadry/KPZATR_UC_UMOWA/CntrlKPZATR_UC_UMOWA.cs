@@ -201,9 +201,8 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
                 pPK3 = new KPUCPlaceWzor(nrEwid, typUmowy, nrUmowy, dataWplaty,
                 "S0PPK3", "", null, 0, 0, 0, kpkop_ppk.firmaDodProcent.Value, 0, '\0', null, null, "", "", "", upr.Login, DateTime.Now);
             }
-            // The condition tests indywWplataProcent, while the stored value is
-            // indywWplataDodatProcent.
-            if (kpkop_ppk.indywWplataProcent.Value > 0)
+            // The condition and the stored value both use indywWplataDodatProcent.
+            if (kpkop_ppk.indywWplataDodatProcent.HasValue && kpkop_ppk.indywWplataDodatProcent.Value > 0)
             {
                 pPK4 = new KPUCPlaceWzor(nrEwid, typUmowy, nrUmowy, dataWplaty,
                "S0PPK4", "", null, 0, 0, 0, kpkop_ppk.indywWplataDodatProcent.Value, 0, '\0', null, null, "", "", "", upr.Login, DateTime.Now);
