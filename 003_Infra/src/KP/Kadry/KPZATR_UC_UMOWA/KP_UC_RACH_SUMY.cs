@@ -96,6 +96,8 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
       public KP_UC_RACH_SUMY(Uprawnienia upr, KPKUPiC umowa,int nrRachunku,DateTime dataRachunku)
       {
           upr.DajDostepBd().OtworzPolaczenie();
+          try
+          {
 
           // The income kind gives the component codes for the deductible-cost rate, the tax rate,
           // and the cost and tax amounts. Without it those four fields stay null.
@@ -531,7 +533,11 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
           catch
           {
           }
-          upr.DajDostepBd().ZamknijPolaczenie();
+          }
+          finally
+          {
+              upr.DajDostepBd().ZamknijPolaczenie();
+          }
       }
     }
 }
