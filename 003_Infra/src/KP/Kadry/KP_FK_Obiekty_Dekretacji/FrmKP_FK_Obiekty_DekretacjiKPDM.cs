@@ -161,7 +161,7 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
             // btnOK repeats the same test to decide whether to save the symbol.
             if ((parGlobCzyFKSQL.tekstParam == Boolean.TrueString ||
                         parGlobCzyFKSQL.tekstParam == "TAK" || parGlobCzyFKSQL.tekstParam == "T") &&
-                        (parGlobProgFK.tekstParam == "" || parGlobProgFK.tekstParam == null || parGlobProgFK.tekstParam == "0"))
+                        (parGlobProgFK == null || parGlobProgFK.tekstParam == "" || parGlobProgFK.tekstParam == null || parGlobProgFK.tekstParam == "0"))
             {
                 this.pskSyRej.PlikDLL = "nfk.dll";
                 this.pskSyRej.KlasaDziedzinowa = "Infra.NFK.FKRejestry";
@@ -268,13 +268,13 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
                 KPParGlob parGlobProgFK = KPParGlob.DajObiekt(0, "ProgFK");
                 if ((parGlobCzyFKSQL.tekstParam == Boolean.TrueString ||
                         parGlobCzyFKSQL.tekstParam == "TAK" || parGlobCzyFKSQL.tekstParam == "T") &&
-                        (parGlobProgFK.tekstParam == "" || parGlobProgFK.tekstParam == null || parGlobProgFK.tekstParam == "0"))
+                        (parGlobProgFK == null || parGlobProgFK.tekstParam == "" || parGlobProgFK.tekstParam == null || parGlobProgFK.tekstParam == "0"))
                 {
                     syRejestru = this.pskSyRej.Text;
                 }
                 if ((parGlobCzyFKSQL.tekstParam == Boolean.TrueString ||
                         parGlobCzyFKSQL.tekstParam == "TAK" || parGlobCzyFKSQL.tekstParam == "T") &&
-                        parGlobProgFK.tekstParam == "4")
+                        parGlobProgFK != null && parGlobProgFK.tekstParam == "4")
                 {
                     kodStawkVAT = this.pskStawkaVAT.Text;
                 }
@@ -301,6 +301,9 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
                     try
                     {
                         ent.Dopisz();
+                        this.modyfikacja = true;
+                        this.modyfikowany1 = ent;
+                        pskKodZal.Enabled = false;
                         // Runs only after Dopisz succeeded. An exception from either call leaves
                         // ret null and keeps the dialog open.
                         cntrl.KPFK_Schematy_Dopisz();
@@ -388,9 +391,12 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
                 txtWzor._PoleWymagane = false;
                 txtWzor._ClearErrors();
 
-                // Re-running Load restores the account controls from the global parameters. In
-                // edit mode it also reapplies the stored entry's values.
+                // Re-running Load restores the account controls from the global parameters. The
+                // stored entry's values are not reapplied.
+                bool trybModyfikacji = this.modyfikacja;
+                this.modyfikacja = false;
                 this.FrmKP_FK_Obiekty_DekretacjiDM_Load(null, null);
+                this.modyfikacja = trybModyfikacji;
             }
         }
 
@@ -401,7 +407,7 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
             {
                 // The VAT rate is shown and required only when persons are summed and ProgFK is
                 // "4". Unchecking hides it and clears it.
-                if (parGlobProgFK.tekstParam == "4")
+                if (parGlobProgFK != null && parGlobProgFK.tekstParam == "4")
                 {
                     this.pskStawkaVAT.Visible = true;
                     this.pskStawkaVAT.Wymagane = true;
