@@ -117,7 +117,7 @@ namespace Infra.KP.Komponent
                 }
                 // The warning shows whenever OkresO differs from the firm's current period.
                 lblOkres.Visible = !(okresO == XInfra.CntrlXOkresy.okresFirmy.okresO);
-                if (!lblOkres.Visible && edycja && okresO > -1)
+                if (okresO == XInfra.CntrlXOkresy.okresFirmy.okresO && edycja && okresO > -1)
                 {
                     pskStanowiskoKosztow.Enabled = true;
                     pskZleceniaProdukcyjne.Enabled = true;
@@ -414,7 +414,7 @@ namespace Infra.KP.Komponent
                 return;
             }
             // Any value starting with "t" or "T" turns this on.
-            if (GFCzyFKSQL.tekstParam.ToUpper().StartsWith("T"))
+            if (GFCzyFKSQL != null && GFCzyFKSQL.tekstParam.ToUpper().StartsWith("T"))
             {
                 v_czytajTPK = true;   
             }
@@ -423,7 +423,7 @@ namespace Infra.KP.Komponent
                 v_czytajStkosz = true;
             }
 
-            v_slRodzajKosztow = GFSlowRK.tekstParam;
+            if (GFSlowRK != null) v_slRodzajKosztow = GFSlowRK.tekstParam;
             // This is set straight on the account control, so KontoZZaslepka is not switched here.
             kntKontoKosztow.SlownikZaslepka = v_slRodzajKosztow;
             // A missing GFZespol45 or a non-numeric value falls back to Zespol.Brak.
@@ -611,10 +611,10 @@ namespace Infra.KP.Komponent
         {
             string temp = "";
 
-            if (SyZak != "") temp += "XSZ" + "|" + SyZak + "\n";
+            if (!string.IsNullOrEmpty(SyZak)) temp += "XSZ" + "|" + SyZak + "\n";
             if (Komorka != "") temp += "XSK" + "|" + Komorka + "\n";
-            if (SyStan != "") temp += "XST" + "|" + SyStan + "\n";
-            if (Zlecenie != "") temp += "XZL" + "|" + Zlecenie + "\n";
+            if (!string.IsNullOrEmpty(SyStan)) temp += "XST" + "|" + SyStan + "\n";
+            if (!string.IsNullOrEmpty(Zlecenie)) temp += "XZL" + "|" + Zlecenie + "\n";
             // Drops the trailing "\n" so no empty line sits between built and extra entries.
             if (temp.Length > 0) temp = temp.Substring(0, temp.Length - 1);
             
