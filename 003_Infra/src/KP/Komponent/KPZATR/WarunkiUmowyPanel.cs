@@ -255,13 +255,12 @@ namespace Infra.KP.Komponent.KPZATR
                     zmianaOsobyUmowy = true;
                 }
 
-                // The contract is looked up only when the person is known. If no row matches, the
-                // previously held contract is kept.
+                // The contract is looked up only when the person is known. If no row matches, no
+                // contract is held.
                 if (xkop != null && zmkpkupic)
                 {
                     IKPKUPiCRow kpkupicrow = dataset.KPKUPiC.FindTypUmowyNrEwidNrUmowy(oui.TypUmowy.ToString(), oui.NrEwid, oui.NrUmowy);
-                    if (kpkupicrow != null)
-                        umowa = KPKUPiC.DataRow2KPKUPiC(kpkupicrow.RefDataRow);
+                    umowa = kpkupicrow != null ? KPKUPiC.DataRow2KPKUPiC(kpkupicrow.RefDataRow) : null;
                 }
 
                 SetOsobaUmowa(xkop, umowa);
@@ -393,10 +392,11 @@ namespace Infra.KP.Komponent.KPZATR
                 return false;
             }
 
-            // A missing person or contract in the selection stops the display only when
-            // AllowMessage_NieWskazanoUmowy is true. Otherwise the check passes.
+            // A missing person or contract in the selection stops the display. A message is shown
+            // only when AllowMessage_NieWskazanoUmowy is true.
             if (RefWybranaOsobaUmowa == null || RefWybranaOsobaUmowa.RefXKOP == null
                 || RefWybranaOsobaUmowa.RefKPKUPiC == null)
+            {
                 if (AllowMessage_NieWskazanoUmowy)
                 {
                     // A null or empty custom message falls back to the default one.
@@ -404,8 +404,11 @@ namespace Infra.KP.Komponent.KPZATR
                         SetKomunikat(KomunikatyKP.KPZATR.KP006(" dla wybranej osoby, do prezentacji warunków zatrudnienia"));
                     else
                         SetKomunikat(alternatemessage_NieWskazanoUmowy);
-                    return false;
                 }
+                else
+                    ResetKomunikat();
+                return false;
+            }
             return true;
         }
 
@@ -550,6 +553,11 @@ namespace Infra.KP.Komponent.KPZATR
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && refWykazUmowForm != null)
+            {
+                refWykazUmowForm.Dispose();
+                refWykazUmowForm = null;
             }
             base.Dispose(disposing);
         }
