@@ -148,6 +148,7 @@ namespace Infra.KP.Kontekst
                     wywolanieelementemkolekcji = new WywolaniaOkienElementKolekcji(idelementKolekcji, opisMenuElementKolekcji);
                     wywolanieelementemkolekcji.OtwarcieOknaDoEdycji =
                         new OtwarcieOknaDoEdycjiDelegate(ctrlkpewos.WywolanieOknaElementemKolekcjiXKOPEWOS_OSOBISTE);
+                    wywolaniaokienkolekcja.Add(wywolanieelementemkolekcji);
                 }
                 if (uprawnieniaoperatora.CzyUprawniony("KP", "EWOSOB", "OBCYPRAC"))
                 {
@@ -156,6 +157,7 @@ namespace Infra.KP.Kontekst
                     wywolanieelementemkolekcji = new WywolaniaOkienElementKolekcji(idelementKolekcji, opisMenuElementKolekcji);
                     wywolanieelementemkolekcji.OtwarcieOknaDoEdycji =
                         new OtwarcieOknaDoEdycjiDelegate(ctrlkpewos.WywolanieOknaElementemKolekcjiXKOPEWOS_OBCYPRAC);
+                    wywolaniaokienkolekcja.Add(wywolanieelementemkolekcji);
                 }
                 // From here on, entries are added for every operator of the main register, with no
                 // permission check. These windows open through the employment controller, not the
