@@ -39,9 +39,11 @@ namespace Infra.KP.Kooperacja.EInfra.Widok
                 rptRaport.Fields["Info"].Visible = false;
 
 
-            C1.Win.C1Preview.C1PrintPreviewDialog preview = new C1.Win.C1Preview.C1PrintPreviewDialog();
-            preview.Document = rptRaport.Document;
-            preview.ShowDialog(oknoRodzica);
+            using (C1.Win.C1Preview.C1PrintPreviewDialog preview = new C1.Win.C1Preview.C1PrintPreviewDialog())
+            {
+                preview.Document = rptRaport.Document;
+                preview.ShowDialog(oknoRodzica);
+            }
             
         }
 
