@@ -415,6 +415,7 @@ namespace Infra.KP.ListaPlac
                                     return;
                                 }
                                 int rn1 = 0;
+                                iloscDniPracyMiesiac = 0;
 
                                 for (int rn = 0; rn < data.Rows.Count; rn++)
                                 {
@@ -497,7 +498,7 @@ namespace Infra.KP.ListaPlac
                             }
                             else
                             {
-                                wyplSkl.wartoscLP = wynagKorektyA;
+                                wyplSkl.wartoscLP = wynagEtOryg + wynagKorektyA;
                             }
                             wyplSkl.symbDokPlac = "";
                             wyplSkl.nrDokumZrodlo = "";
