@@ -516,18 +516,20 @@ namespace Infra.KP.ListaPlac
                                             roRaportSkladka.nrDokumZrodlo = 
                                                 (maxPrzekazDate.HasValue ? maxPrzekazDate.Value.ToShortDateString() : "");
 
-                                            // Only the list value is refreshed. The balance and
-                                            // currency values of the existing item keep their
-                                            // earlier amounts.
+                                            // The list, balance and currency values are all
+                                            // refreshed to the new total.
                                             roRaportSkladka.wartoscLP = wartB;
+                                            roRaportSkladka.wartoscBilansowa = wartB;
+                                            roRaportSkladka.wartoscWalutyLP = wartB;
                                             roRaportSkladka.dataCzas = DateTime.Now;
                                             roRaportSkladka.oper = upr.Login;
                                             roRaportSkladka.Modyfikuj();
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
-                                        // i ignor
+                                        // The failure is written to the list report.
+                                        new Infra.KP.Dziedzinowa.KPWyplatyRaport(pRejestr, pRok, pMiesiac, pNrListy, DateTime.Now, 4, "PPK Nie zapisano składki S5PPK: " + ex.Message, pNrEwid, 0, upr.Login, DateTime.Now).Dopisz();
                                     }
                                 }
                             }
