@@ -218,9 +218,18 @@ namespace Infra.KP.ListaPlac
                         if (chceZwrotUlgiZAutomatu)
                         {
                             // The marker is always written with value 1, and only on the
-                            // automatic-refund path. It is never removed when that flag later
+                            // automatic-refund path. It is removed when that flag later
                             // turns off.
                             this.DopiszLubAktualizujSkladnikUlgiKlasySredniej(listaPlac, nrEwid, 1, "SPITUKS0", nrUmowyWyplaty, nrUmowy, typUmowy, podstDodat, iloscDniPracy, indeksK, "", pochodzenieEtap);                       
+                        }
+                        else
+                        {
+                            Infra.KP.Dziedzinowa.KPWyplatySkladniki wsSpituks0 = KPWyplatySkladniki.DajObiekt(listaPlac.okresO.Value, listaPlac.rejestrLP.Value, listaPlac.rokObrach.Value,
+                           listaPlac.mcObrach.Value, listaPlac.nrListy.Value, "", nrEwid, nrUmowyWyplaty, "SPITUKS0");
+                            if (wsSpituks0 != null)
+                            {
+                                wsSpituks0.Usun();
+                            }
                         }
                         //Dopisz składnik SPITUKS1 z przychodem do ulgi
                         this.DopiszLubAktualizujSkladnikUlgiKlasySredniej(listaPlac, nrEwid, przychDoUlgi, "SPITUKS1", nrUmowyWyplaty, nrUmowy, typUmowy, podstDodat, iloscDniPracy, indeksK, "", pochodzenieEtap);
@@ -239,9 +248,9 @@ namespace Infra.KP.ListaPlac
                         // already over-applied.
                         decimal przychDoUlgiPrzekroczenieLimitu = skl1 - wartSpitukniety;
                         
-                        // Only the sign is kept, as +1 or -1. Exactly zero counts as -1. It sets
+                        // Only the sign is kept, as +1 or -1. Exactly zero counts as +1. It sets
                         // the sign of kwotaZwrotu below.
-                        decimal przekroczenieLimitu = (decimal)(przychDoUlgiPrzekroczenieLimitu > 0 ? 1 : -1);
+                        decimal przekroczenieLimitu = (decimal)(przychDoUlgiPrzekroczenieLimitu >= 0 ? 1 : -1);
 
                         //Pobrana zaliczka na podatek
                         decimal pit08 = this.SS_MK(nrEwid, rejestr, pRokMiesiacWyplaty, vKodPodatkuW, kodSlUlgi_pomPUD_ESF_POKL, null);
