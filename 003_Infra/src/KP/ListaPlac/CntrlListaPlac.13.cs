@@ -40,16 +40,16 @@ namespace Infra.KP.ListaPlac
 
             //Tylko jesli istnieją jakieś waluty, oprócz podstawowej do przeliczania to operujemy na kursach walut
             Boolean IstniejewalutaInnaNizbazowa = false;
-            // If no bank table of kind '2' exists, the flag starts false and this loop never runs,
-            // so the foreign-currency flag stays false and the method returns null.
-            for (int Licz = 0; (Licz < vDsD.Tables["KPWyplatySkladniki"].Rows.Count) && (facetWszystkieWalutyMajuKursy == true); Licz++)
+            // If no bank table of kind '2' exists, the flag starts false and this loop runs only
+            // until the first foreign-currency component is found.
+            for (int Licz = 0; (Licz < vDsD.Tables["KPWyplatySkladniki"].Rows.Count) && (facetWszystkieWalutyMajuKursy == true || IstniejewalutaInnaNizbazowa == false); Licz++)
             {
 
                 KPWyplatySkladniki vKPWyplatySkladniki = KPWyplatySkladniki.DataRow2KPWyplatySkladniki(vDsD.Tables["KPWyplatySkladniki"].Rows[Licz]);
                 // A component lacks a rate only when its currency is set, differs from the company
                 // base currency and has no stored rate for this list; the loop stops at the first
                 // such component.
-                facetWszystkieWalutyMajuKursy = (!string.IsNullOrEmpty(vKPWyplatySkladniki.syWaluty) && vKPWyplatySkladniki.syWaluty != podstawowaXFirmaWalutyWal && KPWyplatyKursyWalut.CzyIstnieje(pOkres, pRejestr, pRok, pMiesiac, pNrListy, vKPWyplatySkladniki.syWaluty) == false ? false : true);
+                facetWszystkieWalutyMajuKursy = facetWszystkieWalutyMajuKursy && (!string.IsNullOrEmpty(vKPWyplatySkladniki.syWaluty) && vKPWyplatySkladniki.syWaluty != podstawowaXFirmaWalutyWal && KPWyplatyKursyWalut.CzyIstnieje(pOkres, pRejestr, pRok, pMiesiac, pNrListy, vKPWyplatySkladniki.syWaluty) == false ? false : true);
 				if (!string.IsNullOrEmpty(vKPWyplatySkladniki.syWaluty) && vKPWyplatySkladniki.syWaluty != podstawowaXFirmaWalutyWal)
 					IstniejewalutaInnaNizbazowa = true;
             }
@@ -151,9 +151,14 @@ namespace Infra.KP.ListaPlac
                                 }
 
 
-                                // This result is used without a null check, unlike the component
+                                // A missing list-currency rate is handled like the component
                                 // lookup.
                                 XTabKursowWalut vKursWalutyListy = vCtrlXTabKursWalut.SzukajKursSredni(inna, dataKursow, oknoRodzica);
+                                if (vKursWalutyListy == null)
+                                {
+                                    OknaDialogowe.ErrorSzablon("Brak kursu " + inna);
+                                    return DateTime.MinValue;
+                                }
                                 vKursListyWF.kursDoWalutyBilansowej = vKursWalutyListy.kursSredni;
                                 vKursListyWF.dataKursu = dataKursow;
                                 vKursListyWF.tKursowBank = vKursWalutyListy.tKursuBank;
