@@ -239,7 +239,6 @@ namespace Infra.KP.ListaPlac
                                 {
                                     kPMem.wartoscWalutyLP = kPMem.wartoscBilansowa / kPMem.kursDoWalutyLP;
                                 }
-                                kPMem.wartoscWalutyLP = 0;
                             }
 
                             if (kPLPWYALL.syWaluty == walutaBilansowa)
@@ -250,7 +249,7 @@ namespace Infra.KP.ListaPlac
                             else
                             {
                                 kPMem.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(pOkresO, pRejestr, new RokMiesiac(pRok, pMiesiac), pNrListy, kPLPWYALL.syWaluty);
-                                kPMem.wartoscWalutyLP = kPMem.wartoscBilansowa * kPMem.kursDoWalutyBilansowej;
+                                if (kPMem.kursDoWalutyBilansowej != 0) kPMem.wartoscLP = kPMem.wartoscBilansowa / kPMem.kursDoWalutyBilansowej;
                             }
                         }
 
@@ -322,7 +321,7 @@ namespace Infra.KP.ListaPlac
                                 if ( kwotaTylkoUS > 12800)
                                 {
                                     nowaKwota = 0;
-                                    if((decimal)sumaTmp != 0)
+                                    if((decimal)sumaTmp != 0 && System.Diagnostics.Debugger.IsAttached)
                                     {
                                         System.Diagnostics.Debugger.Break();
                                     }
@@ -386,12 +385,14 @@ namespace Infra.KP.ListaPlac
                 {
                     KPWyplatySkladniki kPLPSkladnikiWyplatymemstorage = KPWyplatySkladniki.DajObiekt(pOkresO, pRejestr, pRok, pMiesiac, pNrListy, int.Parse(dtROBPotracenia.Rows[i]["IdPozycjiLP"].ToString()));
                     // A deduction missing from storage counts as zero, so the difference is minus
-                    // the computed amount. If that difference is not zero, the stored object is
-                    // still null when it is modified below.
+                    // the computed amount. If that difference is not zero, it is reported, and a
+                    // missing stored object is left unmodified.
                     decimal ROZNICA = (decimal)(kPLPSkladnikiWyplatymemstorage != null && kPLPSkladnikiWyplatymemstorage.wartoscWalutyLP != null ? kPLPSkladnikiWyplatymemstorage.wartoscWalutyLP.Value : 0) - (decimal)dtROBPotracenia.Rows[i]["WartoscWalutyLP"];
                     if (ROZNICA != 0)
                     {
                         KPLPRaport_Zapisz(pRejestr, pRok, pMiesiac, pNrListy, 2, "Niezrealizowane potrącenie " + dtROBPotracenia.Rows[i]["KodSkPl"].ToString() + XSlSkPl.DajObiekt(dtROBPotracenia.Rows[i]["KodSkPl"].ToString()).nazwaSkr, pNrEwid, ROZNICA);
+                        if (kPLPSkladnikiWyplatymemstorage == null)
+                            continue;
                         kPLPSkladnikiWyplatymemstorage.wartoscWalutyLP = (decimal)dtROBPotracenia.Rows[i]["WartoscWalutyLP"];
                         // The balance and list amounts are taken from the currency amount by
                         // dividing by the stored rates. A stored rate of zero makes these
