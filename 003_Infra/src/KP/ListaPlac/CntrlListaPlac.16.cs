@@ -191,7 +191,7 @@ namespace Infra.KP.ListaPlac
                 foreach (PrzedzialCzasu okres in okresZal2.RoznicaBezBrzeguDni(okresHist2))
                 {
                     DateTime dzienDoKal;
-                    if (okres.DataOd.Value == miesOkres.PoczatekMiesiaca) dzienDoKal = okres.DataDo.Value.AddDays(1); else dzienDoKal = okres.DataOd.Value.AddDays(-1);
+                    if (okres.DataOd.Value == miesOkres2.PoczatekMiesiaca) dzienDoKal = okres.DataDo.Value.AddDays(1); else dzienDoKal = okres.DataOd.Value.AddDays(-1);
 
                     var aktDzienDoKalUmowa = krotkieDaneUmowyPraca2 == null ? null
                         : krotkieDaneUmowyPraca2.Select(umowa => new { umowa, okresUmowy = new PrzedzialCzasu(umowa.DataUmowyOd, umowa.DataZakoncz ?? umowa.DataUmowyDo ?? DateTime.MaxValue) })
