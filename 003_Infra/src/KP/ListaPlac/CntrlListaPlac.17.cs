@@ -37,7 +37,7 @@ namespace Infra.KP.ListaPlac
 				}
 				else if (aAlg.wart_Par2 == "R")
 					if (!XInfra.XKPSlowniki.KPLimityNaglowki.DajObiekt(aMnoznikLimitId).kalendarzowo.Value) aWynik *= XInfra.XKPSlowniki.KPLimityMc.DajObiekt(aMnoznikLimitId, new DateTime(pDataWyplaty.Year, 1, 1)).minMc;
-					else aWynik *= XInfra.XKPSlowniki.KPLimityMc.DajObiekt(aMnoznikLimitId, new DateTime(pKPWS.rokObrach.Value, 1, 1).AddDays(-1)).minMc;
+					else aWynik *= XInfra.XKPSlowniki.KPLimityMc.DajObiekt(aMnoznikLimitId, new DateTime(pKPWS.rokObrach.Value, 1, 1).AddYears(1).AddDays(-1)).minMc;
 
 
 			aWynik *= pWartWaga;
