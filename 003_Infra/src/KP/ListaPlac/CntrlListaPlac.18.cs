@@ -438,6 +438,7 @@ namespace Infra.KP.ListaPlac
                             if (pWartPocz < minV)
                                 return 0;
 
+                            ret = pWartPocz;
                             first = false;
                         }
                         if (!kpLimitNaglowek.czyProgresja.Value)
