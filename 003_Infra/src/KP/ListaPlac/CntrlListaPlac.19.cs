@@ -36,11 +36,25 @@ namespace Infra.KP.ListaPlac
         public decimal KPAlgorytm7_Oblicz(int pIdAlgorytmu, decimal pWartPocz, KPWyplatySkladniki pKPWS, DateTime pDataWyplaty, DateTime pDataCiaglosci, decimal pWartWaga,
                                     System.Data.DataTable pRobSkladniki)
         {
+            System.IO.StreamWriter plik;
+            try
+            {
             System.IO.FileInfo info = new System.IO.FileInfo(@"c:\temp\LogAlgorytm7.txt");
             // The log is removed once it exceeds about 10 MB, so it does not grow without bound.
             if (info.Exists && info.Length > 10000000) info.Delete();
-            System.IO.FileStream fStream = new System.IO.FileStream(@"c:\temp\LogAlgorytm7.txt", System.IO.FileMode.Append);
-            System.IO.StreamWriter plik = new System.IO.StreamWriter(fStream, System.Text.Encoding.UTF8);
+            System.IO.FileStream fStream = new System.IO.FileStream(@"c:\temp\LogAlgorytm7.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite);
+            plik = new System.IO.StreamWriter(fStream, System.Text.Encoding.UTF8);
+            }
+            catch (System.IO.IOException)
+            {
+                plik = new System.IO.StreamWriter(System.IO.Stream.Null);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                plik = new System.IO.StreamWriter(System.IO.Stream.Null);
+            }
+            try
+            {
             plik.WriteLine();
             plik.WriteLine("-----------------------------------------------------------");
             plik.WriteLine(DateTime.Now.ToString("yyyy-MM-dd hh:mm") + " " + pKPWS.nrEwid.ToString() + " - Rodzaj urlopu=" + pKPWS.kodSkPl + "; Wart.pocz.=" + pWartPocz.ToString("n2"));
@@ -159,7 +173,7 @@ namespace Infra.KP.ListaPlac
                     {
                         // A change in base pay since the stored basis scales the base part. For
                         // example, with 4000 stored and 4400 now, mnVar2 × 1.1.
-                        if (podstUrlop.placaZasadnicza.Value != dlaZasad)
+                        if (podstUrlop.placaZasadnicza.Value != dlaZasad && podstUrlop.placaZasadnicza.Value != 0)
                         {
                             decimal wspolczynnikZmianyPlacyZa;
                             wspolczynnikZmianyPlacyZa = dlaZasad / podstUrlop.placaZasadnicza.Value;
@@ -335,6 +349,11 @@ namespace Infra.KP.ListaPlac
             plik.WriteLine("-------------------------------------------------------------");
             plik.Close();
             return wWag;
+            }
+            finally
+            {
+                plik.Close();
+            }
         }
 
         public KPPodstUrlop KPAlgorytm7_ObliczPodstawe(KPWyplatySkladniki pKPWS, int pRokPodst, int pMiesPodst, string pKodUrlopu, string pWartPar1, string pWartPar2, string pWartPar3)
