@@ -255,8 +255,9 @@ namespace Infra.KP.ListaPlac
                 // Distinct compares every selected field. One employee whose rows differ in, for
                 // example, Poprawny appears more than once.
                 var osoby = from r in ds.RobKPWyplatySkladniki
-                            select new { r.NrEwid, r.NrUmowy, r.OkresO, r.NrListy, r.PodstDodat, r.TypUmowy, r.Poprawny };
+                            select new { r.NrEwid, r.NrUmowy, r.OkresO, r.NrListy, r.PodstDodat, r.TypUmowy, r.Poprawny, r.RejestrLP };
                 var unikalneOsoby = osoby.Distinct().ToList();
+                var osobyBledne = new HashSet<string>();
 
                 raporter.RaportWiadomoscEx("Zapis do list płac (osoby)");
                 raporter.RaportPoczatekPracyEx(unikalneOsoby.Count());
@@ -271,10 +272,10 @@ namespace Infra.KP.ListaPlac
                     {
                         // A person already on the list for this contract is not added again, so a
                         // repeated import does not duplicate people.
-                        if (!KPWyplatyOsoby.CzyIstnieje(item.OkresO, 'P', par_rok, par_miesiac, item.NrListy, item.NrEwid, item.NrUmowy, item.TypUmowy[0]))
+                        if (!KPWyplatyOsoby.CzyIstnieje(item.OkresO, item.RejestrLP[0], par_rok, par_miesiac, item.NrListy, item.NrEwid, item.NrUmowy, item.TypUmowy[0]))
                         {
                             //Dopisuje osobę
-                            this.KPWyplaty_Osoby_Dopisz('P', item.OkresO, par_rok, par_miesiac, item.NrListy, item.NrEwid, item.TypUmowy[0], item.NrUmowy, item.PodstDodat[0], "0");
+                            this.KPWyplaty_Osoby_Dopisz(item.RejestrLP[0], item.OkresO, par_rok, par_miesiac, item.NrListy, item.NrEwid, item.TypUmowy[0], item.NrUmowy, item.PodstDodat[0], "0");
                         }
                     }
                     catch (Exception ex)
@@ -282,6 +283,7 @@ namespace Infra.KP.ListaPlac
                         // A failure for one person is shown and the loop carries on with the next
                         // person.
                         MessageBox.Show(ex.Message);
+                        osobyBledne.Add(item.NrEwid + "/" + item.NrUmowy);
                     }
                 }
 
@@ -293,6 +295,8 @@ namespace Infra.KP.ListaPlac
                 foreach (DSKPLpImportCSV.RobKPWyplatySkladnikiRow wiersz in ds.RobKPWyplatySkladniki)
                 {
                     raporter.RaportPostep(1);
+                    if (!wiersz.Poprawny) continue;
+                    if (osobyBledne.Contains(wiersz.NrEwid + "/" + wiersz.NrUmowy)) continue;
                     KPWyplatySkladniki wKPWyplatySkladniki = KPWyplatySkladniki.DataRow2KPWyplatySkladniki(wiersz);
                     //pobierz składnik o danym kodzie
                     var skladnik = XSlSkPl.DajObiekt(wKPWyplatySkladniki.kodSkPl);
