@@ -93,9 +93,9 @@ namespace Infra.KP.ListaPlac
             DniGodzRobocze vDGRPozprzedni = new DniGodzRobocze(); 
 
             // Obciążający wymiar - skł. trzymiesięczny ////
-            for (int i = 1; vMiesTrzyBrutto <= 3 && new DateTime(vRok, vMc, 1).AddMonths(1).AddDays(-1) > vDataUmowyOd; i++)
+            for (int i = 1; vMiesTrzyBrutto <= 3 && new DateTime(vRok, vP, 1).AddDays(-1) > vDataUmowyOd; i++)
             {
-                vP = vMc - i; 
+                vP = vP - 1; 
                 if (vP <= 0)
                 {
                     // When stepping back lands on zero or below, month 12 of the previous year is
@@ -143,7 +143,7 @@ namespace Infra.KP.ListaPlac
             vIlMiesObj = 0;
             vMiesTrzyNetto = 0;
             vP = vMc;
-            for (int i = 1; i < 13 && new DateTime(vRok, vP, 1).AddMonths(1).AddDays(-1) < vDataUmowyOd; i++)
+            for (int i = 1; i < 13 && new DateTime(vRok, vP, 1).AddDays(-1) > vDataUmowyOd; i++)
             {
                 vP = vMc - i;
                 if (vP <= 0)
@@ -151,7 +151,7 @@ namespace Infra.KP.ListaPlac
                     // Wrapping back across January keeps the month in 1..12. For example, month 2
                     // at i = 3 gives -1 + 12 = 11 of the previous year.
                     vP = vP + 12;
-                    vRok = vRok - 1;
+                    vRok = pDataZwolnienia.Year - 1;
                 }
                 vSKDwanascieMiesLic = vSKDwanascieMiesLic + SK_MK(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(vRok, vP), vSkladnikZasilkiZUS, 'B', null);
 
@@ -159,8 +159,8 @@ namespace Infra.KP.ListaPlac
                     new UmowaIdentyfikator(pKPWS.nrEwid.Value, pKPWS.typUmowy.Value, pKPWS.nrUmowy), out vDGRAktualny);
 
                 tCA.DajCzasAbsencjiWOkresie
-                   (pKPWS.nrEwid.Value, (TypUmowyEnum)pKPWS.typUmowy.Value
-                   , (TypUmowyOPraceEnum)pKPWS.podstDodat.Value
+                   (pKPWS.nrEwid.Value, (TypUmowyEnum)int.Parse(pKPWS.typUmowy.Value.ToString())
+                   , ((pKPWS.podstDodat.Value == 'P') ? TypUmowyOPraceEnum.POpracuOKrAbsNierob : TypUmowyOPraceEnum.EwidencjaPasywna)
                    , new DateTime(vRok, vP, 1), new DateTime(vRok, vP, 1).AddMonths(1).AddDays(-1), out vDGRPozprzedni);                                    
                 vIlMiesObj = vIlMiesObj + vDGRAktualny.DniRobocze;
                 vMiesTrzyNetto = vMiesTrzyNetto + vDGRAktualny.DniRobocze - vDGRPozprzedni.DniRobocze;
@@ -385,7 +385,7 @@ namespace Infra.KP.ListaPlac
                     if (vKPWS.okresO.Value == pKPWS.okresO.Value
                         && vKPWS.rejestrLP.Value == pKPWS.rejestrLP.Value
                         && vKPWS.rokObrach.Value == pKPWS.rokObrach.Value
-                        && vKPWS.mcObrach.Value == pKPWS.mcNalezny.Value
+                        && vKPWS.mcObrach.Value == pKPWS.mcObrach.Value
                         && vKPWS.nrListy.Value == pKPWS.nrListy.Value
                         && vKPWS.nrEwid.Value == pKPWS.nrEwid.Value
                         && vKPWS.nrUmowy == pKPWS.nrUmowy
@@ -503,7 +503,7 @@ namespace Infra.KP.ListaPlac
                     if (vKPWS.okresO.Value == pKPWS.okresO.Value
                         && vKPWS.rejestrLP.Value == pKPWS.rejestrLP.Value
                         && vKPWS.rokObrach.Value == pKPWS.rokObrach.Value
-                        && vKPWS.mcObrach.Value == pKPWS.mcNalezny.Value
+                        && vKPWS.mcObrach.Value == pKPWS.mcObrach.Value
                         && vKPWS.nrListy.Value == pKPWS.nrListy.Value
                         && vKPWS.nrEwid.Value == pKPWS.nrEwid.Value
                         && vKPWS.nrUmowy == pKPWS.nrUmowy
@@ -537,7 +537,7 @@ namespace Infra.KP.ListaPlac
                     vRowSkladnik["IloscDniPracy"] = new DateTime(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value, 1).AddMonths(1).AddDays(-1).Day;
                     vRowSkladnik["IndeksK"] = pKPWS.indeksK.Value;
                     vRowSkladnik["KodSkPl"] = vKPAlgorytmy.wart_Par7;
-                    vRowSkladnik["KolejnoscObliczania"] = XInfra.XSlSkPl.DajObiekt(vKPAlgorytmy.wart_Par2).kolejnoscOblicz;
+                    vRowSkladnik["KolejnoscObliczania"] = XInfra.XSlSkPl.DajObiekt(vKPAlgorytmy.wart_Par7).kolejnoscOblicz;
                     vRowSkladnik["KolejnoscPotracania"] = 0;
 
                     vRowSkladnik["KursDoWalutyBilansowej"] = 1;
