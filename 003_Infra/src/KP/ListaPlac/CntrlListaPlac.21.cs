@@ -565,7 +565,7 @@ namespace Infra.KP.ListaPlac
             }
 
 
-            // The correction rows are matched on period, register, year, due month, list, person,
+            // The correction rows are matched on period, register, year, settlement month, list, person,
             // contract, component and the description "Korekta system". An existing row is updated
             // instead of being duplicated.
             if(podatekPrzedUlga != 0)
@@ -581,7 +581,7 @@ namespace Infra.KP.ListaPlac
                     if(wiersz.okresO.Value == pKPWS.okresO.Value)
                         if(wiersz.rejestrLP.Value == pKPWS.rejestrLP.Value)
                             if(wiersz.rokObrach.Value == pKPWS.rokObrach.Value)
-                                if(wiersz.mcObrach.Value == pKPWS.mcNalezny.Value)
+                                if(wiersz.mcObrach.Value == pKPWS.mcObrach.Value)
                                     if(wiersz.nrListy.Value == pKPWS.nrListy.Value)
                                         if(wiersz.nrEwid.Value == pKPWS.nrEwid.Value)
                                             if(wiersz.nrUmowy == pKPWS.nrUmowy)
@@ -694,7 +694,7 @@ namespace Infra.KP.ListaPlac
                     if (wiersz.okresO.Value == pKPWS.okresO.Value)
                         if (wiersz.rejestrLP.Value == pKPWS.rejestrLP.Value)
                             if (wiersz.rokObrach.Value == pKPWS.rokObrach.Value)
-                                if (wiersz.mcObrach.Value == pKPWS.mcNalezny.Value)
+                                if (wiersz.mcObrach.Value == pKPWS.mcObrach.Value)
                                     if (wiersz.nrListy.Value == pKPWS.nrListy.Value)
                                         if (wiersz.nrEwid.Value == pKPWS.nrEwid.Value)
                                             if (wiersz.nrUmowy == pKPWS.nrUmowy)
