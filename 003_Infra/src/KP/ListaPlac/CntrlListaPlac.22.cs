@@ -155,7 +155,7 @@ namespace Infra.KP.ListaPlac
 				wynik = pWartPocz * Math.Round(
 						PodstteRealneCzyZerowe,
 						vIleCyfr) / 100;
-				vSK_OB_WartPotr = Math.Min(wynik, vSK_OB_WartPotr);
+				vSK_OB_WartPotr = Math.Min(wynik, Math.Abs(vSK_OB_WartPotr));
 				wynik = wynik - vSK_OB_WartPotr;
 			}
 
@@ -355,7 +355,7 @@ namespace Infra.KP.ListaPlac
 
 							// Only employment contracts with the same ZUS insurance code as the
 							// current contract are added into the shared base.
-							if (kupiczusCurrent != null && kupiczus.kodUbZUS == kupiczusCurrent.kodUbZUS)
+							if (kupiczus != null && kupiczusCurrent != null && kupiczus.kodUbZUS == kupiczusCurrent.kodUbZUS)
 							{
 								//tet24%
 								vPodstawaNarMcNal += SK_LP(pKPWS.nrEwid.Value, 'C', new RokMiesiac(wr.rokObrach.Value, wr.mcObrach.Value), wr.nrListy.Value, vKPAlg.wart_Par1, 'B', "");
@@ -371,10 +371,15 @@ namespace Infra.KP.ListaPlac
 					if (kUPwlkzus != null && kUPwlkzus.statusZatrudn == "P")
 					{
 						var robWyl = KPWyplatyOsoby.DajWierszeRejestrRokMcNrEwid('P', pDataWyplaty.Year, pDataWyplaty.Month, pKPWS.nrEwid.Value);
+						var przetworzoneListy = new List<string>();
 
 						foreach (DataRow r in robWyl.Rows)
 						{
 							var wr = KPWyplatyOsoby.DataRow2KPWyplatyOsoby(r);
+							var idListy = new ListaIdentyfikator() { RokOb = wr.rokObrach.Value, McOb = wr.mcObrach.Value, NrListy = wr.nrListy.Value };
+							if (przetworzoneListy.Contains(idListy.ToString()))
+								continue;
+							przetworzoneListy.Add(idListy.ToString());
 							//Wspólne umowy o pracę
 							//sprawdź ubezpieczenia
 							var kupiczus2 = KPKUPiCUZUS.DajObiektNajmłodszyDlaUmoway(wr.typUmowy.Value,
@@ -383,7 +388,7 @@ namespace Infra.KP.ListaPlac
 									"P", null, "");
 							if (kupiczus2 != null)
 							{
-								if (kupiczus.kodUbZUS == kupiczus2.kodUbZUS)
+								if (kupiczus != null && kupiczus.kodUbZUS == kupiczus2.kodUbZUS)
 								{
 									//tet24%
 									vPodstawaNarMcNal += SK_LP(pKPWS.nrEwid.Value, 'P',
@@ -577,12 +582,12 @@ namespace Infra.KP.ListaPlac
 				for (var ji = 0; ji < robSkladniki.Rows.Count && !jest; ji++)
 				{
 					var wrS = KPWyplatySkladniki.DataRow2KPWyplatySkladniki(robSkladniki.Rows[ji]);
-					// The match uses mcNalezny against the row's accounting month, while a new row
-					// stores mcObrach in both month columns.
+					// The match uses the accounting month, which a new row stores in both month
+					// columns.
 					if (wrS.okresO.Value == pKPWS.okresO.Value
 						&& wrS.rejestrLP.Value == pKPWS.rejestrLP.Value
 						&& wrS.rokObrach.Value == pKPWS.rokObrach.Value
-						&& wrS.mcObrach.Value == pKPWS.mcNalezny.Value
+						&& wrS.mcObrach.Value == pKPWS.mcObrach.Value
 						&& wrS.nrListy.Value == pKPWS.nrListy.Value
 						&& wrS.nrEwid.Value == pKPWS.nrEwid.Value
 						&& wrS.nrUmowy == pKPWS.nrUmowy
