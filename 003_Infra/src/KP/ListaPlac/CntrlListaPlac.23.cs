@@ -316,7 +316,7 @@ namespace Infra.KP.ListaPlac
 					wyn = pWartPocz * 100 / (100 - pka);
 				else if (typKUP == 'P')
 					wyn = pWartPocz * 100 / (100 - pka * (100 - knp) / 100);
-				else if (typKUP == 'S' && par3 == "T" && pka * (pWartPocz - pkupb / 100) <= knpMin)
+				else if (typKUP == 'S' && par3 == "T" && pka * (pWartPocz - pkupb) / 100 <= knpMin)
 					wyn = pWartPocz;
 				else
 					wyn = (pWartPocz - knpMin - pka * pkupb / 100) * 100 / (100 - pka);
@@ -509,6 +509,7 @@ namespace Infra.KP.ListaPlac
 				OknaDialogowe.ErrorSzablon("Wystąpił bład podczas sprawdzania list płac.", 
 					"Sprawdzenie list płac", rpd.Blad);
 			}
+			rpd.Dispose();
 		}
 
 		public void KPLPEtap30_Ster(char pRejestr, int pOkres, int pRok, int pMiesiac, int pNrListy, DateTime pDataWyplaty, IRaportPostepu raporter)
@@ -532,7 +533,7 @@ namespace Infra.KP.ListaPlac
 				{
 
 				// The connection stays open for the whole loop over employees and is closed
-				// afterwards; an exception in the loop skips the close.
+				// afterwards, also when an exception occurs in the loop.
 				DataTable robWyplOsoby = KPWyplatyOsoby.DajWiersze(pOkres, pRejestr, pRok, pMiesiac, pNrListy);
 
 				//Raport postepu dla pracy z bazami
@@ -541,6 +542,8 @@ namespace Infra.KP.ListaPlac
 					raporter.RaportPoczatekPracy(robWyplOsoby.Rows.Count);
 				}
 				upr.DajDostepBd().OtworzPolaczenie();
+				try
+				{
 				for (int i = 0; i < robWyplOsoby.Rows.Count; i++)
 				{
 					KPWyplatyOsoby kpwo = KPWyplatyOsoby.DataRow2KPWyplatyOsoby(robWyplOsoby.Rows[i]);
@@ -555,7 +558,11 @@ namespace Infra.KP.ListaPlac
 						raporter.RaportPostep(1);
 					}
 				}
-				upr.DajDostepBd().ZamknijPolaczenie();
+				}
+				finally
+				{
+					upr.DajDostepBd().ZamknijPolaczenie();
+				}
 				if (raporter != null)
 				{
 					raporter.RaportKoniecPracy();
