@@ -102,7 +102,7 @@ namespace Infra.KP.ListaPlac
                 listyC
                     .ForEach(wr =>
                     {
-                        var bz = KPWyplatySkladniki.DajObiektyDlaSkladnika(CntrlXOkresy.okresFirmy.okresO, 'C', rm, wr.nrListy.Value, ne.Value
+                        var bz = KPWyplatySkladniki.DajObiektyDlaSkladnika(CntrlXOkresy.okresFirmy.okresO, 'C', new RokMiesiac(wr.rokObrach.Value, wr.mcObrach.Value), wr.nrListy.Value, ne.Value
                             , "S0PPK1");
                         if (bz != null && bz.Length > 0)
                         {
