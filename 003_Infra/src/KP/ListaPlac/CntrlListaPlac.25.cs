@@ -81,11 +81,17 @@ namespace Infra.KP.ListaPlac
                             new int?(pOkresO), new char?(pRejestrLP), new int?(pRok), new int?(pMc),
                             new int?(pNrListy), new int?(pNrEwid), rw.Rachunek, pNrUmowy);
                         // An existing transfer for this account is deleted and rebuilt unless it
-                        // was already passed to home banking. Then it is kept and the whole cash
-                        // group stops here.
+                        // was already passed to home banking. Then it is kept, its amount is
+                        // taken off what is left, and the split moves on to the next row.
                         if (kpPrzelew.przekazanyDoHB.Value == false) kpPrzelew.Usun();
                         else
                         {
+                            pKwotaGot -= kpPrzelew.kwota.Value;
+                            if (i < ds.XKOPBank.Count - 1)
+                            {
+                                rw = ds.XKOPBank[++i];
+                                continue; //przelew przekazany do HB (nie nadpisuj)
+                            }
                             break; //przelew przekazany do HB (nie nadpisuj)
                         }
                     }
@@ -207,9 +213,11 @@ namespace Infra.KP.ListaPlac
                             if (kpPrzelew.przekazanyDoHB.Value == false) kpPrzelew.Usun();
                             else
                             {
-                                // A transfer already in home banking is left as it is. Move on to
-                                // the next row, or stop at the end of the list.
-                                if (i < ds.XKOPBank.Count - 1)
+                                // A transfer already in home banking is left as it is and its
+                                // amount is taken off what is left. Move on to the next row of this
+                                // group, or stop at the end of the group.
+                                pKwotaGot -= kpPrzelew.kwota.Value;
+                                if (i < ds.XKOPBank.Count - 1 && !ds.XKOPBank[i + 1].IsKodSkladNull() && ds.XKOPBank[i + 1].KodSklad == pKodSklad)
                                 {
                                     rw = ds.XKOPBank[++i];
                                     continue; //przelew przekazany do HB (nie nadpisuj)
@@ -226,10 +234,10 @@ namespace Infra.KP.ListaPlac
                         {
                             if (rw.ZLStKwota > 0)
                             {
-                                // Unlike the cash split, a fixed amount here is not capped by the
-                                // component value and is not rounded. The percentage below is not
+                                // Like the cash split, a fixed amount here is capped by what is
+                                // left, but it is not rounded. The percentage below is not
                                 // rounded either.
-                                pKwota = rw.ZLStKwota;
+                                pKwota = Math.Min(pKwotaGot, rw.ZLStKwota);
                                 pKwotaGot -= pKwota;
                             }
                             else
@@ -518,6 +526,8 @@ namespace Infra.KP.ListaPlac
             String kon_nazwaF = dir + "kontrah.TXT"; //kontrahenci
 
             Int32 il = 0;
+            StreamWriter zay = null;
+            StreamWriter kon = null;
             try
             {
                 if (ds.KPWyplatyPrzelewy.Count > 0)
@@ -536,8 +546,8 @@ namespace Infra.KP.ListaPlac
                         XSlBank.SetUprawnienia(upr);
                         // Encoding.Default is the system ANSI code page. Each line is then
                         // converted with WinToMaz before writing.
-                        StreamWriter zay = new StreamWriter(zay_nazwaF, true, Encoding.Default);
-                        StreamWriter kon = new StreamWriter(kon_nazwaF, true, Encoding.Default);
+                        zay = new StreamWriter(zay_nazwaF, true, Encoding.Default);
+                        kon = new StreamWriter(kon_nazwaF, true, Encoding.Default);
 
                         foreach (DataRow wiersz in wiersze)
                         {
@@ -700,8 +710,8 @@ namespace Infra.KP.ListaPlac
                             dane = dane.WinToMaz();
                             kon.WriteLine(dane);
                         }
-                        // The writers are closed only on success. An exception in the loop skips
-                        // closing and leaves the files as they are.
+                        // The writers are closed here on success. After an exception in the loop
+                        // they are closed in the finally block below.
                         zay.Close();
                         kon.Close();
 
@@ -715,6 +725,11 @@ namespace Infra.KP.ListaPlac
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Wystąpił błąd");
                 return false;
+            }
+            finally
+            {
+                if (zay != null) zay.Close();
+                if (kon != null) kon.Close();
             }
         }
 
