@@ -238,6 +238,9 @@ namespace Infra.Testy.Jednostkowe
 				Assert.Equal("Ogółem=1 w XKOP=1", komunikaty.Last());
 				Assert.Equal("2019Z00001 2 01 2019-03-01 1000.00", baza.PolDajStr("select concat(u.NrUmowy, ' ', u.TypUmowy, ' ', u.KodUmowy, ' ', date(u.DataUmowyOd), ' ', p.Przychod) "
 					+ "from XKOP o join KPKUPiC u on u.NrEwid=o.NrEwid join KPPodatki p on p.NrEwid=o.NrEwid where o.SySlow='XKP' and o.PESEL=@0", pesel, DbType.AnsiString, 11));
+				// stopa podatku w procentach: 144 z dochodu 800
+				Assert.Equal("18.00", baza.PolDajStr("select cast(p.StopaPodatku as char) from XKOP o join KPPodatki p on p.NrEwid=o.NrEwid where o.SySlow='XKP' and o.PESEL=@0",
+					pesel, DbType.AnsiString, 11));
 			}
 			finally
 			{
