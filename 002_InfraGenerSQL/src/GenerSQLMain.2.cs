@@ -764,23 +764,31 @@ namespace Infra.GenerSQL
 			wiatrak.Minimum = 0;
 			wiatrak.Maximum = check.Count;
 			wiatrak.Value = 0;
-			StreamWriter tekst = new StreamWriter(openFileDialog.FileName, false, Encoding.Default);
-			this.Refresh();
-			foreach (string tab in check)
+			StreamWriter tekst = null;
+			try
 			{
-				string tabela = tab;
-				if (tabela.IndexOf("- Log") > 0)
+				tekst = new StreamWriter(openFileDialog.FileName, false, Encoding.Default);
+				this.Refresh();
+				foreach (string tab in check)
 				{
-					tabela = tabela.Substring(0, tabela.IndexOf("- Log"));
+					string tabela = tab;
+					if (tabela.IndexOf("- Log") > 0)
+					{
+						tabela = tabela.Substring(0, tabela.IndexOf("- Log"));
+					}
+					PiszStrukture(tabela.Trim(), tekst, ktory);
+					wiatrak.Value++;
 				}
-				PiszStrukture(tabela.Trim(), tekst, ktory);
-				wiatrak.Value++;
 			}
-			tekst.Close();
+			finally
+			{
+				if (tekst != null)
+					tekst.Close();
+				wiatrak.Visible = false;
+				Cursor.Show();
+			}
 			System.Diagnostics.Process.Start(openFileDialog.FileName);
 			UsunZaznaczeniaCheckBoxa();
-			wiatrak.Visible = false;
-			Cursor.Show();
 		}
 
 	}
