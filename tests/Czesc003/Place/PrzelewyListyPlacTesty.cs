@@ -183,6 +183,40 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void PrzelewyPomijajaPrzelewWHBIDzielaResztePlacy()
+		{
+			Uprawnienia upr = Prawa();
+			// przelew na pierwszy rachunek już przekazany do HB (300), drugi rachunek (100%) dostaje resztę gotówki
+			Sql("insert into KPWyplatyPrzelewy (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, Rachunek, NrUmowyWyplaty, NrBanku, SyWaluty, Kwota, TypUmowy, PrzekazanyDoHB, DostepnyDlaHB)"
+				+ " values (1, 'P', 2011, 11, @0, @1, @2, 'U1', @3, 'PLN', 300, '1', 1, 1)", P(nrListy, nrEwid, "R1-" + los, bank));
+
+			Timer zegar = new Timer { Interval = 100 };
+			zegar.Tick += (s, e) =>
+			{
+				foreach (FrmGenerowaniePrzelewow okno in Application.OpenForms.OfType<FrmGenerowaniePrzelewow>().Where(f => f.Visible).ToArray())
+					okno.AcceptButton.PerformClick();
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToArray())
+					f.Close();
+				foreach (FrmSumyPrzelewowView okno in Application.OpenForms.OfType<FrmSumyPrzelewowView>().Where(f => f.Visible).ToArray())
+					okno.Close();
+			};
+			zegar.Start();
+			try
+			{
+				using (FrmKPLpRejestr rejestr = new FrmKPLpRejestr(upr, new CntrlListaPlac(upr), 'P', new RokMiesiac(2011, 11), 1) { WybranyObiekt = KPWyplatyRejestr.DajObiekt(1, 'P', 2011, 11, nrListy) })
+				{
+					rejestr.Show();
+					rejestr.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Przelewy").PerformClick();
+				}
+			}
+			finally { zegar.Dispose(); }
+
+			// Przelewy osoby razem równe wypłacie (X1N 5550): 300 w HB zostaje, drugi rachunek 5250.
+			DataTable przelewy = baza.PolDajDT_DA("select Rachunek, Kwota from KPWyplatyPrzelewy where OkresO=1 AND RejestrLP='P' AND RokObrach=2011 AND McObrach=11 AND NrListy=@0 AND NrEwid=@1 order by Rachunek", P(nrListy, nrEwid));
+			Assert.Equal(new[] { "R1-" + los + ":300.00", "R2-" + los + ":5250.00" }, przelewy.AsEnumerable().Select(r => r["Rachunek"] + ":" + Convert.ToDecimal(r["Kwota"]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).ToArray());
+		}
+
+		[Fact]
 		public void PrzelewUsunietyZHBWysylanyPonownie()
 		{
 			Uprawnienia upr = Prawa();
