@@ -33,7 +33,7 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		static readonly int los = new Random().Next(100, 999);
-		readonly int nrEwid = 970000 + los, nrEwidZus = 971000 + los, tablicaZus = 31000 + los;
+		readonly int nrEwid = 970000 + los, nrEwidZus = 971000 + los, tablicaZus = 31000 + los, tablicaLimitu = 30000 + los;
 		readonly string wzorzec = "TW" + los, skladnikStaly = "TLZ" + los, skladnikGodzin = "TLN" + los, potracenie = "TLP" + los, zasilek = "TLZZ" + los, system = "TS" + los, tytulZus = "T" + los;
 		// Składka ZUS (własna osoba testu składki, żeby jej składniki i algorytm nie zmieniały obliczeń osoby pozostałych testów).
 		readonly string placaZus = "ZP" + los, stopaZus = "UZ" + los, stopaPlatnikaZus = "UP" + los, skladkaZus = "ZS" + los, tytulSkladki = "Z" + los;
@@ -89,7 +89,8 @@ namespace Infra.Testy.Jednostkowe
 			if (skladnikiPPK) Sql("delete from XSlSkPl where KodSkl in ('S0PPK1', 'S0PPK2')");
 			Sql("delete from KPSlSklZUS where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPSlTytUZUSDef where KodUbZUS=@0", P(tytulSkladki));
-			Sql("delete from KPLimityMc where NrTablicyKP=@0", P(tablicaZus));
+			Sql("delete from KPLimityMc where NrTablicyKP in (@0, @1)", P(tablicaZus, tablicaLimitu));
+			Sql("delete from KPLimityNaglowki where NrTablicyKP=@0", P(tablicaLimitu));
 			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2, @3, @4, @5)", P(skladnikStaly, skladnikGodzin, potracenie, placaZus, skladkaZus, podatek));
 			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus, stopaPlatnikaZus, podatek, koszty, kwotaZmn));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
@@ -556,6 +557,21 @@ namespace Infra.Testy.Jednostkowe
 				okno.Close();
 				return skladniki;
 			}
+		}
+
+		// Nadgodziny liczone algorytmem 5 z tablicą limitów bez progresji (miesięcznie, 0 - 8): 10 godzin ograniczone do 8, razy
+		// waga "WE * 75" = 600.
+		[Fact]
+		public void ObliczenieAlgorytmem5OgraniczaWartoscDoLimitu()
+		{
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2010, 12, @0, 'Limit testu', 0, '2010-12-28', @1, 'PLN')", P(900 + los, wzorzec));
+			Sql("insert into KPLimityNaglowki (NrTablicyKP, NazwaSkr, Kalendarzowo, CzyProgresja) values (@0, 'Limit testu', 0, 0)", P(tablicaLimitu));
+			Sql("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, Stopa, MinMc, MaxMc) values (@0, '2010-01-01', 1, 0, 0, 8)", P(tablicaLimitu));
+			Sql("update KPAlgorytmy set NrAlgorytmu=5, Wart_Par1=@1, Wart_Par2='M' where IdAlgorytmu=@0", P(nrEwid, tablicaLimitu.ToString()));
+			Assert.NotEqual("", GenerujZRejestru('P', 2010));
+			string[] skladniki = ObliczOsobe(2010);
+			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikGodzin + @"\|.*\|600[.,]00\|"));
 		}
 
 		[Fact]
