@@ -79,7 +79,7 @@ namespace Infra.Testy.Jednostkowe
 
 		void Usun()
 		{
-			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc", "KPUCRachunki", "KPUCRachSkl" })
+			foreach (string t in new[] { "KPWyplatySkladniki", "KPWyplatyOsoby", "KPWyplatyRaport", "KPCzPEwid", "KPStaleSkladniki", "KPKHP", "KPKUPiC", "KPKUPiCUZUS", "KPZasChor", "KPAbsenc", "KPUCRachunki", "KPUCRachSkl", "KPPodstUrlop" })
 				Sql("delete from " + t + " where NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid in (@0, @1)", P(nrEwid, nrEwidZus));
 			Sql("delete from KPAlgorytmy where IdAlgorytmu in (@0, @1) OR KodSkladn in (@2, @3)", P(nrEwid, nrEwidZus, skladkaZus, podatek));
@@ -91,6 +91,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from KPSlTytUZUSDef where KodUbZUS=@0", P(tytulSkladki));
 			Sql("delete from KPLimityMc where NrTablicyKP in (@0, @1)", P(tablicaZus, tablicaLimitu));
 			Sql("delete from KPLimityNaglowki where NrTablicyKP=@0", P(tablicaLimitu));
+			Sql("delete from KPSlSysPl where SySlow='XSW' AND Kod=@0", P(system));
 			Sql("delete from KPOpisKlZal where KodSkl in (@0, @1, @2, @3, @4, @5)", P(skladnikStaly, skladnikGodzin, potracenie, placaZus, skladkaZus, podatek));
 			Sql("delete from XSlSkPl where KodSkl in (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10)", P(skladnikStaly, skladnikGodzin, potracenie, zasilek, placaZus, stopaZus, skladkaZus, stopaPlatnikaZus, podatek, koszty, kwotaZmn));
 			Sql("delete from KPWyplatyWzorceSkladniki where WzorzecLP=@0", P(wzorzec));
@@ -572,6 +573,21 @@ namespace Infra.Testy.Jednostkowe
 			string[] skladniki = ObliczOsobe(2010);
 			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
 			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikGodzin + @"\|.*\|600[.,]00\|"));
+		}
+
+		// Nadgodziny liczone algorytmem 7 (wynagrodzenie urlopowe z bieżącego miesiąca, sumowanie B): stawka to płaca zasadnicza
+		// (5000, klucz podstawy) przez czas pracy (10 godzin, klucz czasu), razy 10 godzin = 5000.
+		[Fact]
+		public void ObliczenieAlgorytmem7LiczyWynagrodzenieUrlopowe()
+		{
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2010, 12, @0, 'Urlop testu', 0, '2010-12-28', @1, 'PLN')", P(900 + los, wzorzec));
+			Sql("insert into KPSlSysPl (SySlow, Kod, NazwaSkr, RodzajStawki, KodZasad) values ('XSW', @0, 'System testu', 'M', @1)", P(system, skladnikStaly));
+			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values (@0, @1), (@2, @3)", P("A" + los, skladnikStaly, "C" + los, skladnikGodzin));
+			Sql("update KPAlgorytmy set NrAlgorytmu=7, IloscMcyWstecz=0, SposobSumowania='B', WagaWyrazenie='', Wart_Par1='', Wart_Par2=@1, Wart_Par3=@2 where IdAlgorytmu=@0", P(nrEwid, "A" + los, "C" + los));
+			Assert.NotEqual("", GenerujZRejestru('P', 2010));
+			string[] skladniki = ObliczOsobe(2010);
+			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
+			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikGodzin + @"\|.*\|5000[.,]00\|"));
 		}
 
 		[Fact]
