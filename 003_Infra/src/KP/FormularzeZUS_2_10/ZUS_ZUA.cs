@@ -23,7 +23,7 @@ namespace Infra.KP.FormularzeZUS_2_10
 
 
         /// <summary>
-        /// nrKolejny is accepted but not used in the shown code.
+        /// nrKolejny is used only in the file name.
         /// </summary>
         public XmlDocument TworzFormularz(ZUS_ZUA_Item parPozycjaFormularza,
                                     string parNumerIdFormularza, bool parZgloszenieDoUb,
@@ -61,11 +61,11 @@ namespace Infra.KP.FormularzeZUS_2_10
             // Only strings are cleaned here, unlike the RPA form, which also cleans decimals.
             dokument = walidator.DajPoprawneStringi(dokument);
 
-            // The file name uses the trimmed surname and first name. Two people with the same name
-            // overwrite each other's file, and a null name throws before saving.
+            // The file name uses the trimmed surname and first name and the sequence number in the
+            // batch; a null name throws before saving.
             dokument.Save(katalogZapisu + "ZUS_ZUA_" +
                     pozycjaFormularza.nazwisko.Trim() + "_" +
-                    pozycjaFormularza.imiePierwsze.Trim() + ".XML");
+                    pozycjaFormularza.imiePierwsze.Trim() + "_" + nrKolejny + ".XML");
             return dokument;
         }
 
