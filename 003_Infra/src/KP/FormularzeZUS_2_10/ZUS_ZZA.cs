@@ -42,10 +42,10 @@ namespace Infra.KP.FormularzeZUS_2_10
             // The document that is saved and returned is the one this call returns, not the
             // serialized original.
             xmldoc = new WalidacjaXML().DajPoprawneStringi(xmldoc); 
-            // katalogZapisu is joined without a separator, so it must end with one. Forms for two
-            // people with the same surname and first name share a file name, and the later one
-            // overwrites the earlier. A null name throws.
-            xmldoc.Save(katalogZapisu + "ZUS_ZZA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + ".XML");           
+            // katalogZapisu is joined without a separator, so it must end with one. The sequence
+            // number in the batch keeps apart the files of two people with the same surname and
+            // first name. A null name throws.
+            xmldoc.Save(katalogZapisu + "ZUS_ZZA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + "_" + nrKolejny + ".XML");           
             return xmldoc;           
         }
 
