@@ -254,10 +254,10 @@ namespace Infra.KP.FormularzeZUS_2_10 {
             // below and the returned document both hold the cleaned values, not the raw field
             // values.
             xmlDokument = new WalidacjaXML().DajPoprawneStringi(xmlDokument);
-            // The file name is built from the trimmed surname and first name, so a second form for
-            // the same person in the same katalogZapisu overwrites the earlier file. A null
-            // nazwisko or imiePierwsze throws here, after the document has already been built.
-            xmlDokument.Save(katalogZapisu + "ZUS_ZWUA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + ".XML");
+            // The file name is built from the trimmed surname and first name and the sequence
+            // number in the batch. A null nazwisko or imiePierwsze throws here, after the document
+            // has already been built.
+            xmlDokument.Save(katalogZapisu + "ZUS_ZWUA_" + pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() + "_" + nrKolejny + ".XML");
             return xmlDokument;
         }
         
