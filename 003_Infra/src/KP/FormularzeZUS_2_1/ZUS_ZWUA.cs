@@ -67,13 +67,13 @@ namespace Infra.KP.FormularzeZUS_2_1
       // Cleaning happens after all sections are filled and before the file is saved.
       xDokument = new WalidacjaXML().DajPoprawneStringi(xDokument);
 
-      // The file is keyed only by the trimmed surname and first name, so a later form for the same
-      // names overwrites it.
+      // The file is keyed by the trimmed surname and first name and the sequence number in the
+      // batch.
       xDokument.Save(
 
         this.katalogZapisu + "ZUS_ZWUA_" +
         pozycjaFormularza.nazwisko.Trim() + "_" + pozycjaFormularza.imiePierwsze.Trim() +
-        ".XML"
+        "_" + nrKolejny + ".XML"
         );
 
       return xDokument;
