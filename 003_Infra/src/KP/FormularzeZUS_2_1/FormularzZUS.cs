@@ -36,7 +36,7 @@ namespace Infra.KP.FormularzeZUS_2_1
                 nazwaSkr = KPParGlob.DajObiekt(0, "NaSkrZUSPP").tekstParam.Trim();
                 katalogZapisu = KPParGlob.DajObiekt(0, "DIR_PP").tekstParam.Trim();
             }
-            catch { }
+            catch { throw; }
             if (!katalogZapisu.EndsWith("\\")) katalogZapisu += "\\";
             if (!System.IO.Directory.Exists(katalogZapisu))
             {
