@@ -97,7 +97,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			new ZUS_ZZA().TworzFormularz(Osoba("0110"), true, "", 1, new DateTime(2026, 3, 5));
 			XmlDocument d = new XmlDocument();
-			d.Load(Path.Combine(katalog, "ZUS_ZZA_KOWALSKI_JAN.XML"));
+			d.Load(Path.Combine(katalog, "ZUS_ZZA_KOWALSKI_JAN_1.XML"));
 			Assert.Equal("80010112345", Wartosc(d, "/KEDU/ZUSZZA/III/p1"));
 			Assert.Null(Wartosc(d, "/KEDU/ZUSZZA/III/p2"));
 			Assert.Equal("KOWALSKI", Wartosc(d, "/KEDU/ZUSZZA/III/p5"));
