@@ -1,8 +1,9 @@
 // Testy zadań eksportu ZUS (CntrlExpZus) z menu programu, na osobie wpisanej do bazy (kartoteka, dokument tożsamości,
 // umowa, tytuł ubezpieczenia 0110 od 1 marca 2099 z obowiązkiem emerytalnym; losowy numer, dane usuwane na końcu):
 // zgłoszenie ZUA (okno wyboru, lista osób) zapisuje plik KEDU z jej danymi, zgłoszenie (KPZUSDokZglosz) i datę dokumentu
-// w tytule ubezpieczenia; ZSWA zapisuje jej okres pracy w szczególnych warunkach; raport RSA i zestawienie absencji do
-// DRA biorą jej absencję z kodem świadczenia 151; zestawienie składek do DRA (wariant osobami) pokazuje jej tytuł
+// w tytule ubezpieczenia, a z drugą osobą o tych samych nazwisku i imieniu dwa pliki; ZSWA zapisuje jej okres pracy w
+// szczególnych warunkach; raport RSA i zestawienie absencji do DRA biorą jej absencję z kodem świadczenia 151, a RSA
+// także jej przerwę bez daty końca (do końca miesiąca); zestawienie składek do DRA (wariant osobami) pokazuje jej tytuł
 // ubezpieczenia i sumy kolumn kwot (wariant listami płac z sumami także sumy listy), wariant listami płac bez list
 // kończy się komunikatem o braku danych. Pliki idą do katalogu z parametru DIR_PP (ustawianego i przywracanego).
 using System;
@@ -84,10 +85,13 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XSlSkPl where KodSkl=@0", kodAbsencji, DbType.AnsiString, kodAbsencji.Length);
 			baza.PolBezW("delete from KPWyplatyRejestr where RokObrach=2099 and NrListy=99 and TytulListy='ZUS TEST'");
 			baza.PolBezW("delete from KPSlSklZUS where KodUbZUS='0110' and StatusUb='0' and DataZmiany='2099-01-01'");
-			foreach (string t in new[] { "XKOP", "KPKOP", "XKOPDokId" })
-				baza.PolBezW("delete from " + t + " where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
-			foreach (string t in new[] { "KPKUPiC", "KPKUPiCUZUS", "KPKUPiCSklZUS", "KPZUSDokZglosz", "KPKOPWarunkiSzczegolne", "KPKHP", "KPAbsenc", "KPWyplatySkladniki" })
-				baza.PolBezW("delete from " + t + " where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			foreach (int e in new[] { nrEwid, nrEwid + 1 })
+			{
+				foreach (string t in new[] { "XKOP", "KPKOP", "XKOPDokId" })
+					baza.PolBezW("delete from " + t + " where SySlow='XKP' and NrEwid=@0", e, DbType.Int32, 4);
+				foreach (string t in new[] { "KPKUPiC", "KPKUPiCUZUS", "KPKUPiCSklZUS", "KPZUSDokZglosz", "KPKOPWarunkiSzczegolne", "KPKHP", "KPAbsenc", "KPWyplatySkladniki" })
+					baza.PolBezW("delete from " + t + " where NrEwid=@0", e, DbType.Int32, 4);
+			}
 			for (int i = 0; i < 2; i++)
 			{
 				if (bylo[i] == null)
@@ -225,6 +229,37 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("151", tekst);
 			Assert.Contains("2099-03-10", tekst);
 			Assert.Contains("2099-03-19", tekst);
+		}
+
+		[Fact]
+		public void RaportRSAZPrzerwaBezDatyKoncaZapisujePrzerweDoKoncaMiesiaca()
+		{
+			// Okres przerwy w ubezpieczeniu (urlop bezpłatny, kod 111) od 15 marca, bez daty końca.
+			baza.PolBezW("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, KodNFZ, UbPodstDodat, UbezpieczPrzerwa, KodZUSPrzerwy) values ('1', @0, 'U1', '0110', '2099-03-15', '0', '07R', 'P', '1', '111')",
+				nrEwid, DbType.Int32, 4);
+			int okna = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_Raporty_Wybor", f =>
+			{
+				FrmKPEXPZUS_Raporty_Wybor w = f as FrmKPEXPZUS_Raporty_Wybor;
+				if (w == null) return f.GetType().Name == "RaportPostepuDialog";
+				if (++okna == 1)
+				{
+					w.KodFormularza = "RSA";
+					((DateTimePicker)typeof(FrmKPEXPZUS_Raporty_Wybor).GetField("dtpMiesiac", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w)).Value = od;
+					w.NrRaportu = "01";
+					w.DataDok = new DateTime(2099, 4, 10);
+					w.DialogResult = DialogResult.OK;
+				}
+				else
+					w.DialogResult = DialogResult.Cancel;
+				return true;
+			});
+			Assert.Equal(2, okna);
+			Assert.Equal(new[] { "Operacja przebiegła poprawnie" }, komunikaty.Select(k => k.Split(':')[0]));
+			string tekst = File.ReadAllText(Path.Combine(katalog, "ZUS_RSA_3_2099.XML"));
+			Assert.Contains("111", tekst);
+			Assert.Contains("2099-03-15", tekst);
+			Assert.Contains("2099-03-31", tekst);
 		}
 
 		/// <summary>Eksport raportu RCA za marzec 2099 z okna wyboru raportów; zwraca komunikaty.</summary>
@@ -487,6 +522,49 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("0110", tekst);
 			Assert.Equal(1, baza.PolDajInt("select count(*) from KPZUSDokZglosz where SyForm='ZUA' and NrEwid=@0 and Pesel='44051401359'", nrEwid, DbType.Int32, 4));
 			Assert.Equal(dataDok, baza.PolDajDateTime("select DataDokZglosz from KPKUPiCUZUS where NrEwid=@0", nrEwid, DbType.Int32, 4));
+		}
+
+		[Fact]
+		public void ZgloszenieZUADwochOsobOTymSamymNazwiskuIImieniuZapisujeDwaPliki()
+		{
+			// Druga osoba o tym samym nazwisku i imieniu (inny PESEL), z tym samym tytułem ubezpieczenia.
+			object[] n2 = { nrEwid + 1, DbType.Int32, 4 };
+			baza.PolBezW("insert into XKOP (SySlow, NrEwid, Nazwisko, Imie1, Imie2, PESEL, NIP, Plec, DataUrodz) values ('XKP', @0, 'ZUSTEST', 'JAN', '', '44051401373', '', 'M', '1944-05-14')", n2);
+			baza.PolBezW("insert into KPKOP (SySlow, NrEwid, NazRodowe, ObywKraj) values ('XKP', @0, 'ZUSTEST', 'PL')", n2);
+			baza.PolBezW("insert into XKOPDokId (SySlow, NrEwid, TypDokum, NrDokum, DataWyd) values ('XKP', @0, 'DO', 'ABC123457', '2090-01-01')", n2);
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, DataUmowyOd) values ('1', @0, 'U1', '2099-03-01')", n2);
+			baza.PolBezW("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, KodNFZ, UbPodstDodat) values ('1', @0, 'U1', '0110', '2099-03-01', '0', '07R', 'P')", n2);
+			baza.PolBezW("insert into KPKUPiCSklZUS (NrEwid, TypUmowy, NrUmowy, KodUbZUS, OkresOd, TypSkladki, DataZmiany, ObowUbezp, ObowPlatnik) values (@0, '1', 'U1', '0110', '2099-03-01', 'OE', '2099-03-01', 'O', 'O')", n2);
+			int wybor = 0;
+			List<string> komunikaty = Uruchom("KPEXPZUS_Zgloszenia_Wybor", f =>
+			{
+				FrmKPEXPZUS_Zgloszenia_Wybor w = f as FrmKPEXPZUS_Zgloszenia_Wybor;
+				FrmKPEXPZUS_Zgloszenia_Osoby o = f as FrmKPEXPZUS_Zgloszenia_Osoby;
+				if (w != null && ++wybor == 1)
+				{
+					w.KodFormularza = "ZUA";
+					w.CelZlozenia = "0";
+					w.TypUmowy = 'P';
+					w.DataUmOd = od;
+					w.DataUmDo = od.AddMonths(1).AddDays(-1);
+					w.DataDok = new DateTime(2099, 3, 5);
+					w.DialogResult = DialogResult.OK;
+				}
+				else if (w != null)
+					w.DialogResult = DialogResult.Cancel;
+				else if (o != null)
+				{
+					foreach (DSExportZus.RetListaOsobRow r in o.DsExportZUS.RetListaOsob)
+						r.Zaznaczenie = r.NrEwid == nrEwid || r.NrEwid == nrEwid + 1;
+					o.DialogResult = DialogResult.OK;
+				}
+				return w != null || o != null;
+			});
+			Assert.Empty(komunikaty);
+			string[] pliki = Directory.GetFiles(katalog, "ZUS_ZUA_ZUSTEST_JAN*");
+			Assert.Equal(2, pliki.Length);
+			Assert.Contains(pliki, p => File.ReadAllText(p).Contains("44051401359"));
+			Assert.Contains(pliki, p => File.ReadAllText(p).Contains("44051401373"));
 		}
 	}
 }
