@@ -172,14 +172,14 @@ namespace Infra.KP.FormularzeZUS_2_1
         public DateTime dataUrodzenia;
 
         /// <summary>
-        /// Any document kind other than "DO" (in any case) maps to an empty code. A null kind
-        /// throws on ToUpper, though it is only read when neither PESEL nor NIP is set.
+        /// Any document kind other than "DO" (in any case), or none, maps to an empty code. It is
+        /// only read when neither PESEL nor NIP is set.
         /// </summary>
         public string RodzajDokumentu
         {
             get
             {
-                if (rodzajDokumentu.ToUpper() == "DO")
+                if (rodzajDokumentu != null && rodzajDokumentu.ToUpper() == "DO")
                     return "1";
                 else
                     return "";
