@@ -130,7 +130,7 @@ namespace Infra.KP.FormularzeZUS_2_1
 
         internal string RodzDokum(string rodzDok)
         {
-            return rodzDok.Trim().ToUpper() == "DO" ? "1" : "";
+            return (rodzDok ?? "").Trim().ToUpper() == "DO" ? "1" : "";
         }
 
         internal string DajStr(string wartosc)
