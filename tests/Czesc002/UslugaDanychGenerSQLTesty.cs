@@ -61,5 +61,24 @@ namespace Infra.Testy.Jednostkowe
 				"if not exists (select * from PKD_1 where Wersja=1 and SyPKD='01.11') insert into PKD_1 (Wersja, SyPKD, NaPKD) values ( 1, '01.11', 'Uprawa zbóż')",
 				"if not exists (select * from PKD_1 where Wersja=1 and SyPKD='01.12') insert into PKD_1 (Wersja, SyPKD, NaPKD) values ( 1, '01.12', 'Uprawa ryżus')" }, Komendy());
 		}
+
+		[Fact]
+		public void PustyWierszPlikuPKDNieWstrzymujeWczytania()
+		{
+			// A blank line in the middle of the file is skipped, and the codes after it still reach the service.
+			string plik = Path.Combine(gs.Katalog, "pkd.txt");
+			File.WriteAllLines(plik, new[] { "01.11 Uprawa zbóż", "", "01.13 Uprawa warzyw" });
+			gs.Klik("daneDoWS", f =>
+			{
+				if (f.Name != "NoweDaneDoWS")
+					return false;
+				OknoGenerSQL.Wszystkie(f).OfType<TextBox>().Single(t => t.Name == "plikPKD").Text = plik;
+				OknoGenerSQL.Wszystkie(f).OfType<Button>().Single(b => b.Name == "pobierzPKD").PerformClick();
+				return false;
+			});
+			Assert.Equal(new[] {
+				"if not exists (select * from PKD_1 where Wersja=1 and SyPKD='01.11') insert into PKD_1 (Wersja, SyPKD, NaPKD) values ( 1, '01.11', 'Uprawa zbóż')",
+				"if not exists (select * from PKD_1 where Wersja=1 and SyPKD='01.13') insert into PKD_1 (Wersja, SyPKD, NaPKD) values ( 1, '01.13', 'Uprawa warzyw')" }, Komendy());
+		}
 	}
 }

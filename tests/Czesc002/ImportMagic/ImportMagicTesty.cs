@@ -4,7 +4,7 @@
 // 1). The test makes its own folder with REJESTR.txt (two registers with random symbols), the layout
 // file and a company period (number 700-799, dates in the 22nd century), and removes them at the end;
 // it gives the import operator in OperPobrania, picks the period in FrmXOkresy and answers Yes. The KP
-// save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl. The VAT read (btnVAT) lists and
+// save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl and the holidays of SWIETA.txt to XSwieta. The VAT read (btnVAT) lists and
 // reads the folder at once; the absences check (btnAga) writes to BrakiZAS.XML the sickness absences of
 // ABSENCJE that have no absence or benefit row; the VAT save (btnVAT2) first builds the analytics
 // conversion from WYKANAL in the WykAnal window (a double click in its grid edits, only OK accepts it) and keeps it
@@ -64,6 +64,8 @@ namespace Infra.Testy.Jednostkowe
 			foreach (KeyValuePair<string, int> v in new Dictionary<string, int> { { "RVAT", 30 }, { "RTVAT", 10 }, { "DEKVAT", 21 } })
 				for (int i = 1; i <= v.Value; i++)
 					s.Rows.Add(lp++, v.Key, i, "POLE" + i, 10, "String");
+			// SWIETA: 1 date of the holiday (10).
+			s.Rows.Add(lp++, "SWIETA", 1, "POLE1", 10, "String");
 			struktura = Path.Combine(Application.StartupPath, "EXStruktury.XML");
 			bylaStruktura = File.Exists(struktura);
 			if (bylaStruktura)
@@ -89,6 +91,7 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from FKRejestry where OkresO=1 AND SyRejestru in (@0, @1)", rej1, DbType.AnsiString, rej1.Length, rej2, DbType.AnsiString, rej2.Length);
 			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' AND Kod=@0", kodSys, DbType.AnsiString, kodSys.Length);
+			baza.PolBezW("delete from XSwieta where DataDD=@0", Swieto, DbType.DateTime, 8);
 			baza.PolBezW("delete from FKZrodloDanych where Oper='TESTMAGIC'");
 			baza.PolBezW("delete from XSlowOperator where Operator='TESTMAGIC'");
 			baza.PolBezW("delete from XOkresy where OkresO=@0", okresO, DbType.Int32, 4);
@@ -186,6 +189,20 @@ namespace Infra.Testy.Jednostkowe
 
 			DataTable t = baza.PolDajDT_DA("select NazwaSkr, KodZasad, RodzajStawki from KPSlSysPl where SySlow='XSW' AND Kod=@0", kodSys, DbType.AnsiString, kodSys.Length);
 			Assert.Equal("System testowy|SABC|M", string.Join("|", t.Rows[0].ItemArray.Select(v => v.ToString().Trim())));
+		}
+
+		/// <summary>A Saturday that is the first day of its month.</summary>
+		static readonly DateTime Swieto = new DateTime(2102, 4, 1);
+
+		[Fact]
+		public void ZapisKPSwietoWSoboteObnizaWymiar()
+		{
+			// A holiday on a Saturday lowers the working-time norm, also on the first day of a month.
+			File.WriteAllLines(Path.Combine(folder, "SWIETA.txt"), new[] { Swieto.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) });
+			Importuj("zapiszSQL_KP");
+
+			DataTable t = baza.PolDajDT_DA("select ObnizaWymCZP from XSwieta where DataDD=@0", Swieto, DbType.DateTime, 8);
+			Assert.True(Convert.ToBoolean(t.Rows.Cast<DataRow>().Single()[0]));
 		}
 
 		static string Absencja(int nr, string od, string kod, string umowa)
