@@ -4,7 +4,8 @@
 // 1). The test makes its own folder with REJESTR.txt (two registers with random symbols), the layout
 // file and a company period (number 700-799, dates in the 22nd century), and removes them at the end;
 // it gives the import operator in OperPobrania, picks the period in FrmXOkresy and answers Yes. The KP
-// save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl and the holidays of SWIETA.txt to XSwieta. The VAT read (btnVAT) lists and
+// save (zapiszSQL_KP) writes the pay systems of SLSYSTPL.txt to KPSlSysPl, the holidays of SWIETA.txt to XSwieta and the pay
+// components of SLSKPL.txt with their rounding from SKPLZ.txt to XSlSkPl. The VAT read (btnVAT) lists and
 // reads the folder at once; the absences check (btnAga) writes to BrakiZAS.XML the sickness absences of
 // ABSENCJE that have no absence or benefit row; the VAT save (btnVAT2) first builds the analytics
 // conversion from WYKANAL in the WykAnal window (a double click in its grid edits, only OK accepts it) and keeps it
@@ -28,7 +29,7 @@ namespace Infra.Testy.Jednostkowe
 	{
 		readonly DostepBd baza = Baza.Dostep();
 		readonly Random los = new Random();
-		readonly string rej1, rej2, kodSys, folder, struktura, anal;
+		readonly string rej1, rej2, kodSys, folder, struktura, anal, kodSkl;
 		readonly int okresO, nrEwid;
 		readonly DateTime start = DateTime.Now.AddSeconds(-1);
 		readonly bool bylaStruktura;
@@ -41,6 +42,7 @@ namespace Infra.Testy.Jednostkowe
 			okresO = 700 + los.Next(100);
 			nrEwid = los.Next(800000, 899999);
 			anal = "Q" + los.Next(10, 99);
+			kodSkl = "Y" + los.Next(100, 999);
 			folder = Path.Combine(Path.GetTempPath(), "magic" + los.Next(1000000));
 			Directory.CreateDirectory(folder);
 			// Layout of REJESTR: field 1 symbol (5 characters), 2 name (20), 3 journal kind (1), 4 posting A
@@ -66,6 +68,11 @@ namespace Infra.Testy.Jednostkowe
 					s.Rows.Add(lp++, v.Key, i, "POLE" + i, 10, "String");
 			// SWIETA: 1 date of the holiday (10).
 			s.Rows.Add(lp++, "SWIETA", 1, "POLE1", 10, "String");
+			// SLSKPL (pay components, 34 fields) and SKPLZ (their rounding: 1 code, 2 method, 3 precision): every field 10 characters.
+			for (int i = 1; i <= 34; i++)
+				s.Rows.Add(lp++, "SLSKPL", i, "POLE" + i, 10, "String");
+			for (int i = 1; i <= 3; i++)
+				s.Rows.Add(lp++, "SKPLZ", i, "POLE" + i, 10, "String");
 			struktura = Path.Combine(Application.StartupPath, "EXStruktury.XML");
 			bylaStruktura = File.Exists(struktura);
 			if (bylaStruktura)
@@ -92,6 +99,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from FKRejestry where OkresO=1 AND SyRejestru in (@0, @1)", rej1, DbType.AnsiString, rej1.Length, rej2, DbType.AnsiString, rej2.Length);
 			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' AND Kod=@0", kodSys, DbType.AnsiString, kodSys.Length);
 			baza.PolBezW("delete from XSwieta where DataDD=@0", Swieto, DbType.DateTime, 8);
+			baza.PolBezW("delete from XSlSkPl where KodSkl=@0", "S" + kodSkl, DbType.AnsiString, kodSkl.Length + 1);
 			baza.PolBezW("delete from FKZrodloDanych where Oper='TESTMAGIC'");
 			baza.PolBezW("delete from XSlowOperator where Operator='TESTMAGIC'");
 			baza.PolBezW("delete from XOkresy where OkresO=@0", okresO, DbType.Int32, 4);
@@ -189,6 +197,23 @@ namespace Infra.Testy.Jednostkowe
 
 			DataTable t = baza.PolDajDT_DA("select NazwaSkr, KodZasad, RodzajStawki from KPSlSysPl where SySlow='XSW' AND Kod=@0", kodSys, DbType.AnsiString, kodSys.Length);
 			Assert.Equal("System testowy|SABC|M", string.Join("|", t.Rows[0].ItemArray.Select(v => v.ToString().Trim())));
+		}
+
+		[Fact]
+		public void ZapisKPSkladnikaZaokraglanegoWDol()
+		{
+			// A general component (type S) whose SKPLZ row gives method -1 (down) and precision -1 (0.01) is stored
+			// with rounding '-'; its yes/no fields are all N.
+			Dictionary<int, string> pola = new Dictionary<int, string> { { 1, kodSkl }, { 2, "Premia tst" }, { 3, "Premia" }, { 4, "W" },
+				{ 5, "S" }, { 6, "PLN" }, { 11, "1" }, { 12, "1" }, { 14, "1" }, { 22, "N" } };
+			foreach (int b in new[] { 7, 8, 10, 18, 19, 20, 24, 25 })
+				pola.Add(b, "N");
+			File.WriteAllLines(Path.Combine(folder, "SLSKPL.txt"), new[] { Pola(34, pola) });
+			File.WriteAllLines(Path.Combine(folder, "SKPLZ.txt"), new[] { Pola(3, new Dictionary<int, string> { { 1, kodSkl }, { 2, "-1" }, { 3, "-1" } }) });
+			Importuj("wykazPlikow", 2, "zapiszSQL_KP");
+
+			DataTable t = baza.PolDajDT_DA("select MetodaZaokr, Dokladnosc from XSlSkPl where KodSkl=@0", "S" + kodSkl, DbType.AnsiString, kodSkl.Length + 1);
+			Assert.Equal("-|0.0100", string.Join("|", t.Rows.Cast<DataRow>().Single().ItemArray.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture))));
 		}
 
 		/// <summary>A Saturday that is the first day of its month.</summary>
