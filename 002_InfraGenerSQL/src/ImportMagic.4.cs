@@ -169,10 +169,10 @@ namespace Infra.GenerSQL
                     // branch is the usual path.
                     if (Infra.XInfra.XKP.XKOP.CzyIstnieje(xkop.sySlow, xkop.nrEwid))
                     {
-                        r = r && xkop.Modyfikuj();
+                        r = xkop.Modyfikuj() && r;
 
                     }
-                    else r = r && xkop.Dopisz();
+                    else r = xkop.Dopisz() && r;
                 }
                 catch (Exception e)
                 {
@@ -257,7 +257,7 @@ namespace Infra.GenerSQL
 
                 try
                 {
-                    r = r && kpKop.Dopisz();
+                    r = kpKop.Dopisz() && r;
                 }
                 catch (Exception e)
                 {
@@ -334,7 +334,7 @@ namespace Infra.GenerSQL
 
                             try
                             {
-                                    r = r && o.Dopisz();
+                                    r = o.Dopisz() && r;
                             }
                             catch (System.Exception e)
                             {
@@ -394,7 +394,7 @@ namespace Infra.GenerSQL
 
                     try
                     {
-                            r = r && o.Dopisz();
+                            r = o.Dopisz() && r;
                     }
                     catch (System.Exception e)
                     {
@@ -528,7 +528,7 @@ namespace Infra.GenerSQL
                             r = r;
                             if (checkBoxDouble.Checked) o.Dopisz();
                         }
-                        else r = r && o.Dopisz();
+                        else r = o.Dopisz() && r;
                     }
                     catch (System.Exception e)
                     {
@@ -570,7 +570,7 @@ namespace Infra.GenerSQL
                             r = r;
                             if (checkBoxDouble.Checked) o.Dopisz();
                         }
-                        else r = r && o.Dopisz();
+                        else r = o.Dopisz() && r;
                     }
                     catch (System.Exception e)
                     {
@@ -647,7 +647,7 @@ namespace Infra.GenerSQL
 
                     try
                     {
-                            r = r && o.Dopisz();
+                            r = o.Dopisz() && r;
                     }
                     catch (System.Exception e)
                     {
@@ -718,7 +718,7 @@ namespace Infra.GenerSQL
 
                     try
                     {
-                        r = r && o.Dopisz();
+                        r = o.Dopisz() && r;
                     }
                     catch (System.Exception e)
                     {
