@@ -55,7 +55,7 @@ namespace Infra.GenerSQL
 				{
 					// A failure here is only logged. result stays true unless Dopisz returns false
 					// or something outside this block throws.
-					result = result && xxxx.Dopisz();
+					result = xxxx.Dopisz() && result;
 				}
 				catch (Exception ex2)
 				{
@@ -163,7 +163,7 @@ namespace Infra.GenerSQL
 
 					try
 					{
-						result = result && xx.Dopisz();
+						result = xx.Dopisz() && result;
 					}
 					catch (Exception ex2)
 					{
@@ -235,7 +235,7 @@ namespace Infra.GenerSQL
 						{
 							if (checkBoxDouble.Checked) xx.Dopisz();
 						}
-						else result = result && xx.Dopisz();
+						else result = xx.Dopisz() && result;
 					}
 					catch (Exception ex2)
 					{
@@ -315,7 +315,7 @@ namespace Infra.GenerSQL
 						{
 							if (checkBoxDouble.Checked) xx.Dopisz();
 						}
-						else result = result && xx.Dopisz();
+						else result = xx.Dopisz() && result;
 					}
 					catch (Exception ex2)
 					{
@@ -374,7 +374,7 @@ namespace Infra.GenerSQL
 						{
 							if (checkBoxDouble.Checked) xx.Dopisz();
 						}
-						else result = result && xx.Dopisz();
+						else result = xx.Dopisz() && result;
 					}
 					catch (Exception ex2)
 					{
@@ -432,7 +432,7 @@ namespace Infra.GenerSQL
 						{
 							if (checkBoxDouble.Checked) xx.Dopisz();
 						}
-						else result = result && xx.Dopisz();
+						else result = xx.Dopisz() && result;
 					}
 					catch (Exception ex2)
 					{
@@ -561,7 +561,7 @@ namespace Infra.GenerSQL
 					
 					try
 					{
-						result = result && xx.Dopisz();
+						result = xx.Dopisz() && result;
 					}
 					catch (Exception ex2)
 					{
@@ -668,7 +668,7 @@ namespace Infra.GenerSQL
 					{
 						if (checkBoxDouble.Checked) xx.Dopisz();
 					}
-					else result = result && xx.Dopisz();
+					else result = xx.Dopisz() && result;
 
 				}
 				catch (Exception ex2)
@@ -753,7 +753,7 @@ namespace Infra.GenerSQL
 						{
 							if (checkBoxDouble.Checked) xx.Dopisz();
 						}
-						else result = result && xx.Dopisz();
+						else result = xx.Dopisz() && result;
 
 					}
 					catch (Exception ex2)
