@@ -9,7 +9,8 @@
 // Staż pracy wyliczony z zatrudnienia u poprzedniego pracodawcy (KPObcyPrac, KPUPStaz); rata umowy cywilnoprawnej (KPUCRachunki);
 // rodzaj przychodu nowej umowy cywilnoprawnej tworzy jej wzór płac, a kwota wpisana w siatce wzoru trafia do bazy (KPUCPlaceWzor).
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
-// (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu.
+// (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu, a zmiana umowy bez końca zostawia jej
+// ewidencję czasu pracy.
 // Historia umowy w oknie aneksów od najmłodszej zmiany; okres ubezpieczenia umowy cywilnoprawnej wybranej w oknie okresów;
 // umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów; bez umowy o pracę okno okresów prosi o wybór umowy.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
@@ -46,7 +47,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
-			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary", "KPUCPlaceWzor", "KPDokPrac" })
+			foreach (string t in new[] { "KPKUPiC", "KPKHP", "KPUCRachunki", "KPKUPiCDaneUmowy", "KPUPStaz", "KPLimityAbsPrac", "KPKOP", "KPKUPiCUZUS", "KPKOPBadania", "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary", "KPUCPlaceWzor", "KPDokPrac", "KPCzPEwid" })
 				baza.PolBezW("delete from " + t + " where NrEwid=@0 or NrEwid=@0 + 1", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from XKOP where SySlow='XKP' and NrEwid=@0", nrEwid, DbType.Int32, 4);
 			baza.PolBezW("delete from KPSlZUmowy where TypUmowy='1' and Kod=@0", "Z" + nrEwid, DbType.AnsiString, 10);
@@ -1436,6 +1437,35 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new DateTime(2024, 6, 30), (DateTime)baza.PolDajDT_DA("select DataUmowyDo from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows[0][0]);
 			Assert.Equal(new[] { "2024-03-01", "2024-03-01", "2024-03-01" }, new[] { "KPKOPKursBHP", "KPKOPNagrody", "KPKOPKary" }.Select(tab => string.Join(",",
 				baza.PolDajDT_DA("select * from " + tab + " where NrEwid=@0", nrEwid, DbType.Int32, 4).Rows.Cast<DataRow>().Select(r => ((DateTime)r[3]).ToString("yyyy-MM-dd")))).ToArray());
+		}
+
+		[Fact]
+		public void ZmianaUmowyBezKoncaZostawiaEwidencjeCzasuPracy()
+		{
+			// Umowa T/1 (od 1.01.2024, bez końca) z wpisem ewidencji czasu pracy z 4.03.2024; w oknie umów Zmień, OK bez zmian:
+			// wpis ewidencji zostaje.
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa) values ('1', @0, 'Test')", "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Etat, Oper, DataCzas) values (@0, '1', 'T/1', '2024-01-01', 'U', 'UP', '2024-01-01', '001/002', 'TEST', '2024-01-01')",
+				nrEwid, DbType.Int32, 4);
+			baza.PolBezW("update KPKUPiC set KodUmowy=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, "Z" + nrEwid, DbType.AnsiString, 10);
+			baza.PolBezW("insert into KPCzPEwid (NrEwid, TypUmowy, NrUmowy, LpZapisu, RodzajGodzin, DataDD, NrKal, RodzajDnia, CzasPracy, DataRozpPracy, GodzRozpPracy, DataZakPracy, GodzZakPracy, NrZmiany,"
+				+ " LiczycDodZmianowy, GodzNocne, GodzSwiatNiedz) values (@0, '1', 'T/1', 1, '0', '2024-03-04', 1, 'R', 8.00, '2024-03-04', 7.00, '2024-03-04', 15.00, '1', 0, 0, 0)", nrEwid, DbType.Int32, 4);
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				try { Pole<Button>(umowy, "buttonZmien").PerformClick(); }
+				finally { umowy.Close(); }
+			}, f =>
+			{
+				if (!(f is KPZATR_UP_NOWA)) return false;
+				Kliknij(f, "buttonOK");
+				return true;
+			});
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(1, baza.PolDajInt("select count(*) from KPCzPEwid where NrEwid=@0", nrEwid, DbType.Int32, 4));
 		}
 
 		/// <summary>Kontrolka widoczna w oknie i na każdym poziomie w obszarze rodzica, niezasłonięta przez kontrolkę leżącą przed nią.</summary>
