@@ -1249,6 +1249,43 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void OknoUmowCywilnoprawnychDatujeRatyDniemWyplaty()
+		{
+			// Nowa umowa zlecenia 1.06-31.10.2024, 3 raty co miesiąc 30. dnia: rata lipcowa 30.07 (nie 31.07), sierpniowa
+			// 30.08, ostatnia przesunięta na koniec umowy 31.10.
+			string kod = "Z" + nrEwid, przedmiot = "Przedmiot " + nrEwid;
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa, StatusZatrud) values ('2', @0, 'Zlecenie test', 'Z')", kod, DbType.AnsiString, 10);
+			List<string> komunikaty;
+			DataTable r;
+			try
+			{
+				komunikaty = Prowadz((c, okno) => OknoUC(c, okno, uc => Pole<Button>(uc, "buttonNowa").PerformClick()), f =>
+				{
+					if (!(f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)) return false;
+					ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj");
+					rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains(kod));
+					Pole<DateTimePicker>(f, "dataOd").Value = new DateTime(2024, 6, 1);
+					DateTimePicker @do = Pole<DateTimePicker>(f, "dataDo");
+					@do.Checked = true; @do.Value = new DateTime(2024, 10, 31);
+					Pole<ComboBox>(f, "comboPrzedmiot").Text = przedmiot;
+					Pole<NumericUpDown>(f, "numDzienWypl").Value = 30;
+					Pole<NumericUpDown>(f, "numIloscRat").Value = 3;
+					Kliknij(f, "buttonOK");
+					return true;
+				});
+				r = baza.PolDajDT_DA("select DataRachunku from KPUCRachunki where NrEwid=@0 order by DataRachunku", nrEwid, DbType.Int32, 4);
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlUmowy where TypUmowy='2' and Kod=@0", kod, DbType.AnsiString, 10);
+				baza.PolBezW("delete from XSlPrzedmUC where Opis=@0", przedmiot, DbType.AnsiString, przedmiot.Length);
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { "2024-07-30", "2024-08-30", "2024-10-31" }, r.Rows.Cast<DataRow>().Select(x => ((DateTime)x[0]).ToString("yyyy-MM-dd")).ToArray());
+		}
+
+		[Fact]
 		public void OknoUmowCywilnoprawnychPoZmianieDrugiejUmowyZostajeNaNiej()
 		{
 			// Dwie umowy zlecenia wpisane w oknie (Nowa umowa od 15.01.2024, potem od 1.03.2024: ta pierwsza w siatce); wybrana
