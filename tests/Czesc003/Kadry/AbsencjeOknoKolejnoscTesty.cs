@@ -2,6 +2,7 @@
 // absencji zamkniętym przez OK (i po pytaniu o usunięcie, i po słowniku symboli absencji) okno absencji daje się aktywować nad oknem wyboru osób, z którego je otwarto (pod Mono
 // chowało się pod nim). Przycisk "Plan urlopu" zakładki wniosków otwiera okno planowania urlopów, w którym plan dopisuje się
 // dialogiem. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją (i jej plany urlopów).
+// Bez praw do absencji umów cywilnoprawnych absencję umowy o pracę można zmienić.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -112,6 +113,22 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void BezPrawDoAbsencjiUmowCywilnoprawnychAbsencjeUmowyOPraceMoznaZmienic()
+		{
+			// Prawa KP bez absencji umów cywilnoprawnych (KP/EKP/UCABS odebrane); symbol wpisany, wiersz absencji umowy o pracę
+			// wybrany: "Zmień" dostępny.
+			bool zmien = false;
+			Przycisk(f =>
+			{
+				WpiszSymbol(f);
+				zmien = ((Button)Pole(f, "buttonZmien")).Enabled;
+				f.Close();
+				return true;
+			}, "KP/EKP/UCABS");
+			Assert.True(zmien);
+		}
+
+		[Fact]
 		public void PoSlownikuSymboliOknoAbsencjiZostajeNadOknemWyboru()
 		{
 			// Przycisk obok "Symbol absencji", słownik symboli zamknięty: po nim okno absencji daje się aktywować nad oknem wyboru.
@@ -205,12 +222,13 @@ namespace Infra.Testy.Jednostkowe
 			Czekaj();
 		}
 
-		/// <summary>Okno wyboru osób karty pracy z menu programu, osoba testu wybrana, klik "Absencje"; okno absencji obsłużone przez obsluz.</summary>
-		void Przycisk(Func<Form, bool> obsluz)
+		/// <summary>Okno wyboru osób karty pracy z menu programu (prawa KP bez odebranych), osoba testu wybrana, klik "Absencje"; okno absencji obsłużone przez obsluz.</summary>
+		void Przycisk(Func<Form, bool> obsluz, params string[] odebrane)
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission"); t.Columns.Add("Given");
 			t.Rows.Add("KP", "T");
+			foreach (string o in odebrane) t.Rows.Add(o, "N");
 			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
 			upr.SetBaza(baza);
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CtrlKPEKP).Assembly);
