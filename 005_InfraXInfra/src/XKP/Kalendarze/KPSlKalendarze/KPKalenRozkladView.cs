@@ -233,10 +233,10 @@ namespace Infra.XInfra.XKP.Kalendarze.KPSlKalendarze
         private void gridRozklad_OwnerDrawCell(object sender, OwnerDrawCellEventArgs e)
         {
             // Only the hour columns 6, 8 and 10 are drawn as time; all other cells keep default
-            // drawing. Row 0 and cells hidden by a blank style are left alone.
+            // drawing. Fixed rows and cells hidden by a blank style are left alone.
             if (e.Col == GodzNomCol || e.Col == GodzRobNormaCol || e.Col == WymiarGodzCol)
             {
-                if (e.Row < 1 || e.Style.Display == DisplayEnum.None)
+                if (e.Row < gridRozklad.Rows.Fixed || e.Style.Display == DisplayEnum.None)
                     return;
             }
             else
