@@ -15,6 +15,7 @@
 // umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów; bez umowy o pracę okno okresów prosi o wybór umowy.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno okresu ubezpieczenia pokazuje zasady opłacania składek tytułu i daty początku wpisanych w nim (nie proponowanych).
+// Okno aneksu zapamiętuje i powtarza zestaw bez kalendarza; menu Okno okna umów ma zakładki Osobiste i Poprzedni pracodawcy.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -143,6 +144,27 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Equal(new[] { "Umowy o pracę", "Umowy cywilnoprawne", "Limity absencji - warunki", "Kursy BHP", "Badania lekarskie",
 				"Nagrody", "Kary", "Okresy ubezpieczenia", "Staż pracy" }, tytuly);
+		}
+
+		[Fact]
+		public void MenuOknaUmowZawieraZakladkiOsobisteIPoprzedniPracodawcy()
+		{
+			// Menu Okno okna umów o pracę: operator z prawem do całego KP ma w nim także zakładki Osobiste i Poprzedni pracodawcy.
+			string[] pozycje = null;
+			List<string> k = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				try
+				{
+					pozycje = Wszystkie(umowy).OfType<MenuStrip>().SelectMany(m => m.Items.OfType<ToolStripMenuItem>()).Where(i => i.Name == "Okno")
+						.SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()).Select(i => i.Text).ToArray();
+				}
+				finally { umowy.Close(); }
+			}, f => false);
+			Assert.True(k.Count == 0, string.Join(" | ", k));
+			Assert.Contains("Osobiste", pozycje);
+			Assert.Contains("Poprzedni pracodawcy", pozycje);
 		}
 
 		/// <summary>Klika przycisk okna po powrocie z bieżącego zdarzenia (okno modalne otwiera się z pętli komunikatów).</summary>
@@ -414,6 +436,50 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.True(k.Count == 0, string.Join(" | ", k));
 			Assert.Equal(new[] { "01.06.2024|A", "01.03.2024|A", "01.01.2024|U" }, w.Select(x => string.Join("|", x.Split('|').Take(2))).ToArray());
+		}
+
+		[Fact]
+		public void OknoAneksuZestawBezKalendarzaZapamietanyIPowtorzony()
+		{
+			// Okno aneksu (Aneksy, Dopisz): Zapamiętaj zestaw przy pustym kalendarzu (pole nieobowiązkowe), potem Powtórz
+			// zestaw: bez błędu, a kalendarz znów pusty (nie "00", którego słownik nie zna).
+			baza.PolBezW("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, KodUmowy, DataUmowy, Etat, Oper, DataCzas) values (@0, '1', 'T/1', '2024-01-01', 'U', 'UP', '2024-01-01', '001/002', 'TEST', '2024-01-01')",
+				nrEwid, DbType.Int32, 4);
+			string kalendarz = null, blad = null;
+			bool dopisz = false;
+			List<string> k = Prowadz((c, okno) =>
+			{
+				c.WywolanieKPZATR_UP(okno);
+				KPZATR_UP umowy = Application.OpenForms.OfType<KPZATR_UP>().Single(f => f.Visible && f.Owner == okno);
+				for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+				try { Pole<Button>(umowy, "buttonAneksy").PerformClick(); } finally { umowy.Close(); }
+			}, f =>
+			{
+				if (f is KPZATR_UP_ANEKS)
+				{
+					if (!dopisz) { dopisz = true; Kliknij(f, "buttonDopisz"); return false; }
+					if (kalendarz == null) return false;
+					f.Close();
+					return true;
+				}
+				if (!(f is KPZATR_ANEKS_DATA)) return false;
+				Infra.Formy.ProstySlownikKontrolka pole = Pole<Infra.Formy.ProstySlownikKontrolka>(f, "kalendarzProstySlownik");
+				f.BeginInvoke((Action)(() =>
+				{
+					try
+					{
+						pole.Text = "";
+						Pole<Button>(f, "buttonZapamietajZestaw").PerformClick();
+						Pole<Button>(f, "buttonPowtorzZestaw").PerformClick();
+					}
+					catch (Exception e) { blad = e.ToString(); }
+					finally { kalendarz = pole.Text; f.Close(); }
+				}));
+				return true;
+			});
+			Assert.True(k.Count == 0, string.Join(" | ", k));
+			Assert.Null(blad);
+			Assert.Equal("", kalendarz);
 		}
 
 		/// <summary>Okno umów cywilnoprawnych osoby (jak przycisk okna zatrudnienia): akcja na nim, potem jego zamknięcie.</summary>
