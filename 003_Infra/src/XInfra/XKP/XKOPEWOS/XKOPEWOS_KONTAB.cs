@@ -235,9 +235,10 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         private void XKOPEWOS_KONTAB_FormClosing(object sender, FormClosingEventArgs e)
         {
 			// The data set belongs to the controller, so the sorts set by this window are removed
-			// when it closes.
+			// or restored when it closes.
 			bindingsourceXKOP.Sort = "";
             bindingsourceXKOPBank.Sort = "";
+            xkopewosDataSet.XKOP.DefaultView.Sort = wartosciPoczatkowe.xkopewosDataSet_XKOP_DefaultView_Sort;
         }
 
         private void embednumPriorytet_WejscieDoEdycjiPriorytetu(object sender, EventArgs e)
