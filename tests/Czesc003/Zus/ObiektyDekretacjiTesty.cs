@@ -1,5 +1,5 @@
 // Okna obiektów dekretacji list płac do FK (nic w częściach ich nie otwiera, więc test woła je wprost): okno dopisania
-// zapisuje obiekt z kodem klucza zaliczania i przepisuje schematy okresu; wydruk daje wypełnione pola trzech
+// zapisuje obiekt z kodem klucza zaliczania i przepisuje schematy okresu; okno modyfikacji zapisuje odznaczony rozdzielnik kosztów; wydruk daje wypełnione pola trzech
 // podraportów (obiekty dekretacji, pozycje VAT, grupy kosztów) przez zastępstwo C1Report, pod nagłówkiem aktywnej firmy.
 using System;
 using System.Data;
@@ -50,6 +50,44 @@ namespace Infra.Testy.Jednostkowe
 					Assert.NotNull(f.Dopisz(null));
 				Assert.Equal(klucz, baza.PolDajStr("select KodKlucza from XSlObiektyDekretacjiKP where OkresO=@0 and RejestrLP='P'", okres, DbType.Int16, 2));
 				Assert.Equal(klucz, baza.PolDajStr("select KodKlucza from KPFK_Schematy where OkresO=@0 and RejestrLP='P'", okres, DbType.Int16, 2));
+			}
+			finally
+			{
+				zegar.Dispose();
+				foreach (string t in new[] { "XSlObiektyDekretacjiKP", "KPFK_Schematy" })
+					baza.PolBezW("delete from " + t + " where OkresO=@0", okres, DbType.Int16, 2);
+				baza.PolBezW("delete from KPSlKlZal where KodKlucza=@0", klucz, DbType.AnsiString, 10);
+			}
+		}
+
+		[Fact]
+		public void ModyfikacjaOdznaczaRozdzielnikKosztow()
+		{
+			// Obiekt zapisany z rozdzielnikiem kosztów (wzór konta Wn): w oknie modyfikacji rozdzielnik odznaczony, OK:
+			// obiekt zapisany bez rozdzielnika i bez wzoru.
+			DostepBd baza = Baza.Dostep();
+			int okres = new Random().Next(20000, 30000);
+			baza.PolBezW("insert into KPSlKlZal (KodKlucza, NazwaSkr) values (@0, 'Klucz testu')", klucz, DbType.AnsiString, 10);
+			Infra.XInfra.XKP.Dziedzinowa.XSlObiektyDekretacjiKP ent = new Infra.XInfra.XKP.Dziedzinowa.XSlObiektyDekretacjiKP(okres, 'P', 1, klucz, false, false, "", "", "", true, "4*", "", "TEST", DateTime.Now);
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmKP_FK_Obiekty_DekretacjiKPDM f = Application.OpenForms.OfType<FrmKP_FK_Obiekty_DekretacjiKPDM>().FirstOrDefault(o => o.Visible);
+				if (f == null) return;
+				zegar.Stop();
+				((CheckBox)f.Controls.Find("chkRozdzielnik", true).Single()).Checked = false;
+				((Button)f.Controls.Find("btnOK", true).Single()).PerformClick();
+				if (f.Visible) f.Close();
+			};
+			zegar.Start();
+			try
+			{
+				ent.Dopisz();
+				using (FrmKP_FK_Obiekty_DekretacjiKPDM f = new FrmKP_FK_Obiekty_DekretacjiKPDM(new CntrlKP_FK_Obiekty_Dekretacji(upr, okres, 'P'), upr))
+					Assert.NotNull(f.Modyfikuj(ent, null));
+				DataRow r = baza.PolDajDT_DA("select RozdzielnikKosztow, KontoKosztowWNWzor from XSlObiektyDekretacjiKP where OkresO=@0 and RejestrLP='P'", okres, DbType.Int16, 2).Rows[0];
+				Assert.False(Convert.ToBoolean(r[0]));
+				Assert.Equal("", Convert.ToString(r[1]).Trim());
 			}
 			finally
 			{
