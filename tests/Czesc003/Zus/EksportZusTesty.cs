@@ -199,10 +199,9 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(Directory.GetFiles(katalog));
 		}
 
-		[Fact]
-		public void RaportRSAZAbsencjiOsobyZapisujePlikKEDUZOkresemPrzerwy()
+		/// <summary>Raport RSA za marzec 2099 z okna wyboru raportów: pierwsze okno zatwierdzone, drugie anulowane.</summary>
+		void UruchomRaportRSA()
 		{
-			DopiszAbsencje();
 			int okna = 0;
 			List<string> komunikaty = Uruchom("KPEXPZUS_Raporty_Wybor", f =>
 			{
@@ -222,6 +221,13 @@ namespace Infra.Testy.Jednostkowe
 			});
 			Assert.Equal(2, okna);
 			Assert.Equal(new[] { "Operacja przebiegła poprawnie" }, komunikaty.Select(k => k.Split(':')[0]));
+		}
+
+		[Fact]
+		public void RaportRSAZAbsencjiOsobyZapisujePlikKEDUZOkresemPrzerwy()
+		{
+			DopiszAbsencje();
+			UruchomRaportRSA();
 			XmlDocument d = new XmlDocument();
 			d.Load(Path.Combine(katalog, "ZUS_RSA_3_2099.XML"));
 			string tekst = d.OuterXml;
@@ -237,25 +243,7 @@ namespace Infra.Testy.Jednostkowe
 			// Okres przerwy w ubezpieczeniu (urlop bezpłatny, kod 111) od 15 marca, bez daty końca.
 			baza.PolBezW("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, KodNFZ, UbPodstDodat, UbezpieczPrzerwa, KodZUSPrzerwy) values ('1', @0, 'U1', '0110', '2099-03-15', '0', '07R', 'P', '1', '111')",
 				nrEwid, DbType.Int32, 4);
-			int okna = 0;
-			List<string> komunikaty = Uruchom("KPEXPZUS_Raporty_Wybor", f =>
-			{
-				FrmKPEXPZUS_Raporty_Wybor w = f as FrmKPEXPZUS_Raporty_Wybor;
-				if (w == null) return f.GetType().Name == "RaportPostepuDialog";
-				if (++okna == 1)
-				{
-					w.KodFormularza = "RSA";
-					((DateTimePicker)typeof(FrmKPEXPZUS_Raporty_Wybor).GetField("dtpMiesiac", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w)).Value = od;
-					w.NrRaportu = "01";
-					w.DataDok = new DateTime(2099, 4, 10);
-					w.DialogResult = DialogResult.OK;
-				}
-				else
-					w.DialogResult = DialogResult.Cancel;
-				return true;
-			});
-			Assert.Equal(2, okna);
-			Assert.Equal(new[] { "Operacja przebiegła poprawnie" }, komunikaty.Select(k => k.Split(':')[0]));
+			UruchomRaportRSA();
 			string tekst = File.ReadAllText(Path.Combine(katalog, "ZUS_RSA_3_2099.XML"));
 			Assert.Contains("111", tekst);
 			Assert.Contains("2099-03-15", tekst);
