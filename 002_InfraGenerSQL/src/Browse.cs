@@ -734,16 +734,9 @@ namespace Infra.GenerSQL
 
                 var defKolumny = analBazy.DajDefKolumnyTabeli(tabela, p);
                 ctext += " [" + p + "]=@" + counter.ToString();
-                if (defKolumny.typ.ToUpper() == "DATETIME")
-                {//dla daty porównanie z pełną wartością
-                    // Deleted rows only carry the Original version. A datetime key is sent with
-                    // its time part, so it matches the stored value exactly.
-                    o[counter * 3] = wiersz[p, DataRowVersion.Original];
-                }
-                else
-                {//dla stringów i cyfr
-                    o[counter * 3] = wiersz[p, DataRowVersion.Original];
-                }
+                // Deleted rows only carry the Original version. A datetime key is sent with its time
+                // part, as any other key, so it matches the stored value exactly.
+                o[counter * 3] = wiersz[p, DataRowVersion.Original];
                 o[counter * 3 + 1] = analBazy.DBtyp(defKolumny.typ);
                 o[counter * 3 + 2] = defKolumny.rozmiar;
                 counter++;
