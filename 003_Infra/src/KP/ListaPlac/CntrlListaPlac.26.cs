@@ -96,9 +96,9 @@ namespace Infra.KP.ListaPlac
             {
                 
             }
-            // An exception also ends with true, so the caller can't tell a failure from a
+            // An exception ends with false, so the caller can tell a failure from a
             // successful export.
-            return true;
+            return false;
         }
 
         /// <summary>
@@ -130,6 +130,7 @@ namespace Infra.KP.ListaPlac
                     append = true;
             }
 
+            System.IO.StreamWriter plikHB = null;
             try
             {
                 if (ds.KPWyplatyPrzelewy.Count > 0)
@@ -150,8 +151,8 @@ namespace Infra.KP.ListaPlac
 
                         // The file is opened only after a selected row is known to exist, so an
                         // empty selection leaves an existing file untouched. If a row fails, the
-                        // writer is never closed and the method returns false.
-                        System.IO.StreamWriter plikHB = new System.IO.StreamWriter(plik, append, System.Text.Encoding.Default);
+                        // writer is closed and the method returns false.
+                        plikHB = new System.IO.StreamWriter(plik, append, System.Text.Encoding.Default);
 
                         int OkresO = CntrlXOkresy.okresFirmy.okresO;
 
@@ -207,7 +208,7 @@ namespace Infra.KP.ListaPlac
                             // The title is padded to 70 characters so both 35-character substrings
                             // below exist even for a short title; double quotes are stripped
                             // because they would end the quoted field early.
-                            sBank = p.tytulPrzelewu.PadRight(70).Replace("\"", "");
+                            sBank = p.tytulPrzelewu.Replace("\"", "").PadRight(70);
                             s += "\"" + sBank.Substring(0, 35) + "???";
                             s += sBank.Substring(35, 35).Trim() + "???\" ";
                             s += "\"PLN\" ";
@@ -233,6 +234,8 @@ namespace Infra.KP.ListaPlac
             }
             catch
             {
+                if (plikHB != null)
+                    plikHB.Close();
                 return false;
             }
         }
@@ -267,6 +270,7 @@ namespace Infra.KP.ListaPlac
             // written without encoding conversion.
             bool Win = !String.IsNullOrEmpty(slHBP.wersjaHB);
 
+            System.IO.StreamWriter plikHB = null;
             try
             {
                 if (ds.KPWyplatyPrzelewy.Count > 0)
@@ -280,7 +284,7 @@ namespace Infra.KP.ListaPlac
                         XSlBank.SetBaza(upr.DajDostepBd());
                         XSlBank.SetUprawnienia(upr);
 
-                        System.IO.StreamWriter plikHB = new System.IO.StreamWriter(plik, append, System.Text.Encoding.Default);
+                        plikHB = new System.IO.StreamWriter(plik, append, System.Text.Encoding.Default);
 
                         int OkresO = CntrlXOkresy.okresFirmy.okresO;
 
@@ -360,6 +364,8 @@ namespace Infra.KP.ListaPlac
             }
             catch
             {
+                if (plikHB != null)
+                    plikHB.Close();
                 return false;
             }
         }
@@ -395,6 +401,7 @@ namespace Infra.KP.ListaPlac
                 wersjaHB = "4120414";
 
 
+            System.IO.StreamWriter plikHB = null;
             try
             {
                 if (ds.KPWyplatyPrzelewy.Count > 0)
@@ -406,7 +413,7 @@ namespace Infra.KP.ListaPlac
                     {
                         // This format always overwrites the file; the user has already confirmed,
                         // or the method returned false.
-                        System.IO.StreamWriter plikHB = new System.IO.StreamWriter(plik, false, System.Text.Encoding.Default);
+                        plikHB = new System.IO.StreamWriter(plik, false, System.Text.Encoding.Default);
 
                         int OkresO = CntrlXOkresy.okresFirmy.okresO;
                         string s = "";
@@ -451,6 +458,8 @@ namespace Infra.KP.ListaPlac
             }
             catch
             {
+                if (plikHB != null)
+                    plikHB.Close();
                 return false;
             }
         }
