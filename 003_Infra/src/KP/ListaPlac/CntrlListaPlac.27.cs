@@ -102,6 +102,8 @@ namespace Infra.KP.ListaPlac
 
                 foreach (KPWyplatySkladniki skladnik in wyplataX1N)
                 {
+                    if (podatekRR == 0)
+                        break;
                     // The posted tax is capped at the net value of this X1N row. What is left over
                     // carries on to the person's next X1N row. Example: settlement 500, row net
                     // 300, so 300 is posted here and 200 goes to the next row.
@@ -148,8 +150,7 @@ namespace Infra.KP.ListaPlac
 
                     kpws.DopiszAutoLP();
 
-                    // Nothing stops the loop after the settlement is used up. When it reaches 0,
-                    // later rows get a zero posting and a zero adjustment.
+                    // Once the settlement is used up and reaches 0, the loop stops at the next row.
                     podatekRR -= podatekDoWyplaty;
 
                     //Koryguj kwoty w składniku podstawowym w Kp_Wyplaty_Skladniki
@@ -217,16 +218,16 @@ namespace Infra.KP.ListaPlac
             decimal podatekRR = kpPodat.podatekRozliczenie.Value;
             decimal podatekPobrany = 0;
 
-            // The December rows are read for the whole register and then filtered to people on
-            // this list. The sum therefore covers every such person, not only the person passed
-            // in.
+            // The December rows are read for the whole register and then filtered to the person
+            // passed in, if that person is on this list. The sum therefore covers only that
+            // person.
             KPPodatki[] kppRoczen = KPPodatki.DajObiektyRozliczenieRoczne(pRejestrLP, "RR", pRokO, 12);
             if (kppRoczen != null)
             {
                 foreach (KPPodatki kpp in kppRoczen)
                 {
                     KPWyplatyOsoby kpOso = kpWypOsoby.Cast<KPWyplatyOsoby>().Where(ob => ob.nrEwid == kpp.nrEwid.Value).FirstOrDefault();
-                    if (kpOso != null)
+                    if (kpOso != null && kpp.nrEwid.Value == pNrEwid)
                         podatekPobrany += kpp.podatekPobrany.Value;
                 }
             }
@@ -293,6 +294,11 @@ namespace Infra.KP.ListaPlac
             catch
             {
                 return null;
+            }
+            finally
+            {
+                if (frWybWaluty != null)
+                    frWybWaluty.Dispose();
             }
 
             DSSortyPieniezne ds = new DSSortyPieniezne();
