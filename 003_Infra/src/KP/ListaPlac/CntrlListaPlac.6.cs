@@ -187,8 +187,10 @@ namespace Infra.KP.ListaPlac
                             using (MemoryStream mem = new MemoryStream())
                             {
                                 mem.Write(logo.logo, 0, logo.logo.Length);
-                                // The stream is not rewound before FromStream.
-                                img = Image.FromStream(mem);
+                                // The stream is rewound before FromStream and the image is copied so it outlives the stream.
+                                mem.Position = 0;
+                                using (Image tmp = Image.FromStream(mem))
+                                    img = new Bitmap(tmp);
                             }
                         }
                     }
