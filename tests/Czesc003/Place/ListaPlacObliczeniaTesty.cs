@@ -580,6 +580,25 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void ObliczenieAlgorytmem7LiczyWynagrodzenieUrlopowe()
 		{
+			Assert.Contains(ObliczAlgorytmem7(), w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikGodzin + @"\|.*\|5000[.,]00\|"));
+		}
+
+		// Ten sam wynik 5000 z kontrolą wyniku (miesięcznie, obrachunkowo) wg tablicy limitów składnika: pod maksimum 8000
+		// zostaje, ponad maksimum 3000 jest do niego obcięty.
+		[Theory]
+		[InlineData(8000, "5000")]
+		[InlineData(3000, "3000")]
+		public void KontrolaWynikuOgraniczaWynikDoMaksimumMiesiaca(int maksimum, string wynik)
+		{
+			Sql("insert into KPLimityNaglowki (NrTablicyKP, NazwaSkr, Kalendarzowo, CzyProgresja, CzyKategorie) values (@0, 'Limit testu', 0, 0, 0)", P(tablicaLimitu));
+			Sql("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, Stopa, MinMc, MaxMc) values (@0, '2010-01-01', 1, 0, 0, @1)", P(tablicaLimitu, maksimum));
+			Sql("update XSlSkPl set NrTablicyKP=@0 where KodSkl=@1", P(tablicaLimitu, skladnikGodzin));
+			Sql("update KPAlgorytmy set KontrolujWynik=1, OkresKontrolny='M', SklZakresuWyniku='' where IdAlgorytmu=@0", P(nrEwid));
+			Assert.Contains(ObliczAlgorytmem7(), w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikGodzin + @"\|.*\|" + wynik + @"[.,]00\|"));
+		}
+
+		string[] ObliczAlgorytmem7()
+		{
 			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, TytulListy, Etap, DataWyplaty, Wzorzec, SyWaluty) values (1, 'P', 2010, 12, @0, 'Urlop testu', 0, '2010-12-28', @1, 'PLN')", P(900 + los, wzorzec));
 			Sql("insert into KPSlSysPl (SySlow, Kod, NazwaSkr, RodzajStawki, KodZasad) values ('XSW', @0, 'System testu', 'M', @1)", P(system, skladnikStaly));
 			Sql("insert into KPOpisKlZal (KodKlucza, KodSkl) values (@0, @1), (@2, @3)", P("A" + los, skladnikStaly, "C" + los, skladnikGodzin));
@@ -587,7 +606,7 @@ namespace Infra.Testy.Jednostkowe
 			Assert.NotEqual("", GenerujZRejestru('P', 2010));
 			string[] skladniki = ObliczOsobe(2010);
 			Assert.True(komunikaty.Count == 0, string.Join("; ", komunikaty));
-			Assert.Contains(skladniki, w => System.Text.RegularExpressions.Regex.IsMatch(w, "^" + skladnikGodzin + @"\|.*\|5000[.,]00\|"));
+			return skladniki;
 		}
 
 		[Fact]

@@ -758,7 +758,7 @@ namespace Infra.KP.ListaPlac
                             //Za każdą korektą odkłada brakującą kwotę
                             res = sukBrutto - limitMc.minMc;
                             // Example: month sum 2800 with min 3000 gives res -200.
-                            maxExcess = sukBrutto - limitMc.maxMc;
+                            maxExcess = sukBrutto + wynik - limitMc.maxMc;
                         }
                     }
                     //obrachunkowo
@@ -775,7 +775,7 @@ namespace Infra.KP.ListaPlac
                                 kodSklWynik, 'B', pNrListyDoPominiecia);
                             //Za każdą korektą odkłada brakującą kwotę
                             res = sukBrutto - limitMc.minMc;
-                            maxExcess = sukBrutto - limitMc.maxMc;
+                            maxExcess = sukBrutto + wynik - limitMc.maxMc;
                         }
                     }
 
@@ -788,8 +788,8 @@ namespace Infra.KP.ListaPlac
                         //kwota sie nie Zaokrągla! co kontroluje - co wyplacamy
                     }
 
-                    if (maxExcess < decimal.Zero)
-                        wynik = wynik - (wynik + maxExcess); //uwzglednij przekroczenie maksimum
+                    if (maxExcess > decimal.Zero)
+                        wynik = wynik - maxExcess; //uwzglednij przekroczenie maksimum
 
                 }
                 //kontrola roku
