@@ -536,7 +536,7 @@ namespace Infra.KP.ListaPlac
                         skladnik.okresO.Value, skladnik.rejestrLP.Value, new RokMiesiac(skladnik.rokObrach.Value, skladnik.mcObrach.Value), skladnik.nrListy.Value, skladnik.syWaluty);
                     if (skladnik.syWaluty == rejestr.syWaluty)
                     {
-                        skladnik.kursDoWalutyLP = 1;
+                        skladnik.kursDoWalutyLP = skladnik.kursDoWalutyBilansowej;
                     }
                     else
                     {
@@ -591,7 +591,7 @@ namespace Infra.KP.ListaPlac
                         skladnik.okresO.Value, skladnik.rejestrLP.Value, new RokMiesiac(skladnik.rokObrach.Value, skladnik.mcObrach.Value), skladnik.nrListy.Value, skladnik.syWaluty);
                     if (skladnik.syWaluty == pSyWalutyLP)
                     {
-                        skladnik.kursDoWalutyLP = 1;
+                        skladnik.kursDoWalutyLP = skladnik.kursDoWalutyBilansowej;
                     }
                     else
                     {
