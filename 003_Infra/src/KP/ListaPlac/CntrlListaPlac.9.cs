@@ -260,8 +260,6 @@ namespace Infra.KP.ListaPlac
                             // najpierw okresy 3, 2 i 1 miesiąc wstecz
                             DateTime dtPokres = new DateTime(pRok, pMiesiac, 1);
 
-                            // Unlike absences, sickness benefits are passed the due month in place
-                            // of the payroll month.
                             KPLPEtap10_Zasilki(pRejestr, pOkres, pRok, pMiesNalezny, pNrListy, localNrEwid,
                                 Convert.ToChar(kpWyplatyOsoby.Rows[i]["TypUmowy"].ToString()[0]),
                                 localNrUmowyWyplaty, dtPokres.AddMonths(-3).Year, dtPokres.AddMonths(-3).Month, pWzorzecLP, wielokrotneUmowy.nrUmowy);
@@ -276,7 +274,7 @@ namespace Infra.KP.ListaPlac
                         }
 
                         // W każdym razie pokrywają okres
-                        KPLPEtap10_Zasilki(pRejestr, pOkres, pRok, pMiesNalezny, pNrListy, localNrEwid,
+                        KPLPEtap10_Zasilki(pRejestr, pOkres, pRok, pMiesiac, pNrListy, localNrEwid,
                             Convert.ToChar(kpWyplatyOsoby.Rows[i]["TypUmowy"].ToString()[0]),
                             localNrUmowyWyplaty, pRokNalezny, pMiesNalezny, pWzorzecLP, wielokrotneUmowy.nrUmowy);
                         // koniec pętli wielokrotne umowy Abs/Zasl
@@ -303,14 +301,14 @@ namespace Infra.KP.ListaPlac
                     // the list; 'D' runs only under the template's insurance setting, 'P' for both
                     // registers.
                     if (KPWyplatySkladniki.CzyIstniejeNrEwidNaLiscie(pOkres,pRejestr,pRok,pMiesiac,pNrListy,pPodstDodat,localNrEwid ))
-                        KPLPEtap10_Ubezp(pRejestr, pOkres, pRok, pMiesNalezny, pNrListy, localNrEwid,
+                        KPLPEtap10_Ubezp(pRejestr, pOkres, pRok, pMiesiac, pNrListy, localNrEwid,
                         Convert.ToChar(kpWyplatyOsoby.Rows[i]["TypUmowy"].ToString()[0]),
                         localNrUmowyWyplaty, 'D', false);
                 }
                     // This call is not guarded by the register or the template setting, only by
                     // zawiera and items existing on the list.
                     if (KPWyplatySkladniki.CzyIstniejeNrEwidNaLiscie(pOkres, pRejestr, pRok, pMiesiac, pNrListy, pPodstDodat, localNrEwid)&& zawiera)
-                        KPLPEtap10_Ubezp(pRejestr, pOkres, pRok, pMiesNalezny, pNrListy, localNrEwid,
+                        KPLPEtap10_Ubezp(pRejestr, pOkres, pRok, pMiesiac, pNrListy, localNrEwid,
                             Convert.ToChar(kpWyplatyOsoby.Rows[i]["TypUmowy"].ToString()[0]),
                             localNrUmowyWyplaty, 'P', false);
 
@@ -333,8 +331,7 @@ namespace Infra.KP.ListaPlac
                         );
                     }
 
-                // The employee is recorded under the due month, not the payroll month.
-                KPLPRejestr_Osoba(pRejestr, new RokMiesiac(pRok, pMiesNalezny), pNrListy, localNrEwid, localNrUmowyWyplaty);
+                KPLPRejestr_Osoba(pRejestr, new RokMiesiac(pRok, pMiesiac), pNrListy, localNrEwid, localNrUmowyWyplaty);
 
                 // Progress moves one step per employee row, whether or not any pay items were
                 // built.
