@@ -222,7 +222,7 @@ namespace Infra.Testy.Jednostkowe
 			Uprawnienia upr = Prawa();
 
 			// "Przelewy": oba przelewy wysłane do HB; drugi raz "Przelewy" (przeglądać: Tak): na pierwszym "Usuń z HB",
-			// potem zaznaczony "Wyślij" i "Wyślij do HB" (ponowne obliczenie przelewów zaniechane: Anuluj)
+			// potem zaznaczony "Wyślij" i "Wyślij do HB"; ponownego obliczenia przelewów (okna parametrów) już nie ma
 			int widok = 0, generowanie = 0;
 			string wiersz = null;
 			Timer zegar = new Timer { Interval = 100 };
@@ -262,6 +262,7 @@ namespace Infra.Testy.Jednostkowe
 			finally { zegar.Dispose(); }
 
 			// Po "Usuń z HB" przelew nie jest już w HB ("W HB" odznaczone), a wysłany ponownie ma jedną dyspozycję.
+			Assert.Equal(1, generowanie);
 			Assert.EndsWith("|R1-" + los + "|300,00|0,00|False", wiersz);
 			DataTable przelewy = baza.PolDajDT_DA("select Rachunek, Kwota, PrzekazanyDoHB, NrWysylki from KPWyplatyPrzelewy where OkresO=1 AND RejestrLP='P' AND RokObrach=2011 AND McObrach=11 AND NrListy=@0 AND NrEwid=@1 order by Rachunek", P(nrListy, nrEwid));
 			Assert.All(przelewy.AsEnumerable(), r => Assert.True(Convert.ToBoolean(r["PrzekazanyDoHB"])));

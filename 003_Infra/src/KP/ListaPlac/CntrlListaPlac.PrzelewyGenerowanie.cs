@@ -60,8 +60,8 @@ namespace Infra.KP.ListaPlac
 
             #region *** wstrzymanie operacji generowania gdy wykonano już etap 40
             // Stage 40 means transfers already exist. Answering Yes opens the view with the
-            // still-empty dataset and the default title, date and account, then generation
-            // continues below; only No leaves the method.
+            // list's saved transfers and the default title, date and account; either answer
+            // leaves the method.
             if (kpWyplaty.etap == "40")
             {
                if (MessageBox.Show(oknoRodzica,
@@ -72,14 +72,12 @@ namespace Infra.KP.ListaPlac
                         ,dsKPLpPrzelewy
                         ,tytulPrzelUlozony, dataPrzel, nrKonta
                         , oknoRodzica);
-               else
-                  return;
+               return;
             }
             #endregion
 
             // przygotowanie raportów listy płac
             dsKPLpPrzelewy = new DSKPLpPrzelewy();
-            // The dataset is refilled here, so any view opened above never sees these rows.
             KPWyplatyOsoby.DajWszystkoDlaRejestru(pOkresO, pRejestrLP, new RokMiesiac(pRok, pMc), pNrListy, true, dsKPLpPrzelewy);
             #region *** wstrzymanie operacji generowania jeśli lista zamknięta
             // The closure check runs after the dataset is filled, so a closed list still costs one
@@ -330,8 +328,8 @@ namespace Infra.KP.ListaPlac
          #endregion
 
          #region *** szukanie przelewu
-         // Default parameters used only until a saved transfer is found; the rate below is taken
-         // for PLN before syWaluty is replaced by the saved transfer's currency.
+         // Default parameters used only until a saved transfer is found; the rate is taken again
+         // once syWaluty holds the saved transfer's currency.
          string tytulPrzelUlozony = ""
                , nrKonta = ""
                , bankPlatnika = ""
@@ -343,8 +341,8 @@ namespace Infra.KP.ListaPlac
             string walutaBilansowa = XFirmaCechy.DajWaluteBilansowa(pOkresO);
             decimal razemKursPrzeliczeniaWaluty = 1.0M;
             decimal razemWyplacone = 0.0M;
-            // The rate is looked up for the default PLN, not for the currency read from the saved
-            // transfer.
+            // This first rate is for the default PLN; it is looked up again for the currency read
+            // from the saved transfer.
             if (walutaBilansowa != syWaluty) // czy jest różna waluta bilansowa i czy ustawiona dialogowa
             {
                razemKursPrzeliczeniaWaluty = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(pOkresO, pRejestrLP
@@ -404,6 +402,13 @@ namespace Infra.KP.ListaPlac
                }
             }
          #endregion
+            razemKursPrzeliczeniaWaluty = 1.0M;
+            if (walutaBilansowa != syWaluty)
+            {
+               razemKursPrzeliczeniaWaluty = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(pOkresO, pRejestrLP
+                  , pRokMiesiac, pNrListy, syWaluty);
+            }
+            if (razemKursPrzeliczeniaWaluty == 0) razemKursPrzeliczeniaWaluty = 1.0M;
             #region *** wstrzymanie operacji generowania jeżeli już przekazano
 
             // przekazanyDoHB.Value throws if the flag is unset; a transfer already passed to HB
