@@ -348,7 +348,7 @@ for (int l1 = 1; l1 < 7; l1++)
         {
             string sskl = skladnik.kodSkPl;
             Decimal kproc = Math.Min(skladnik.wartoscBilansowa.Value, potpo - dlgccs);
-            KPWyplatySkladniki abc = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(wrx, pRejestr, new RokMiesiac(rok, mca), pNrListy, pNrEwid, skladnik.kodSkPl, "");
+            KPWyplatySkladniki abc = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(wrx, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, pNrEwid, skladnik.kodSkPl, "");
             // With no component row on this list yet, a new negative correction row is written;
             // otherwise the existing row's value is reduced and its currency amounts are
             // recalculated at the stored rates.
@@ -375,13 +375,13 @@ for (int l1 = 1; l1 < 7; l1++)
                 if (wry2 == "PLN")
                     abc.kursDoWalutyBilansowej = dck;
                 else
-                    abc.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(rok, mca), pNrListy, wry2);
+                    abc.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, wry2);
 
                 wry2 = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRokO, pMiesiacO, pNrListy).syWaluty;
                 if (wry2 == "PLN")
                     abc.kursDoWalutyLP = dck;
                 else
-                    abc.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(rok, mca), pNrListy, wry2);
+                    abc.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, wry2);
 
                 abc.kwartalNalezny = 0;
                 abc.mcNalezny = pMiesiacO;
