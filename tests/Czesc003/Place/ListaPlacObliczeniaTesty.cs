@@ -663,7 +663,11 @@ namespace Infra.Testy.Jednostkowe
 		[Fact]
 		public void ObliczenieOsobyPokazujeZaliczkePodatku() { SkladkaZUSZeStopyTytulu(false, true); }
 
-		void SkladkaZUSZeStopyTytulu(bool definicjaOkna, bool zaliczka = false)
+		// Ta sama składka ustalona dla umowy (KPKUPiCSklZUS, typ OE obowiązkowy dla ubezpieczonego, bez płatnika).
+		[Fact]
+		public void ObliczenieOsobyPokazujeSkladkeZUSUstalonaDlaUmowy() { SkladkaZUSZeStopyTytulu(false, false, true); }
+
+		void SkladkaZUSZeStopyTytulu(bool definicjaOkna, bool zaliczka = false, bool skladkaUmowy = false)
 		{
 			// Wzorzec testu z ubezpieczeniami (JakZSU 1) i płacą osoby składki; stopa emerytalna 9,76% z tablicy limitów składnika
 			// stopy, tytuł z definicją (składka ubezpieczonego od klucza 0000002), algorytm 14 bez systemu: składka ze stopy.
@@ -698,6 +702,8 @@ namespace Infra.Testy.Jednostkowe
 			Sql("insert into KPKHP (NrEwid, TypUmowy, NrUmowy, DataZmiany, TypZmiany, SysWynagr, Kalendarz, Etat, MiejsceWypl, Komorka) values (@0, '1', 'U1', '2010-01-01', 'U', 'ZS', 1, '001/001', 'K', 'K1')", P(nrEwidZus));
 			Sql("insert into KPStaleSkladniki (NrEwid, TypUmowy, NrUmowy, KodSkladnika, Identyfikator, OdDnia, Wartosc, SyWaluty, IndeksK, Kategor, CzyWartoscWgTabeli) values (@0, '1', 'U1', @1, 1, '2010-01-01', 6000, 'PLN', 0, '', 0)", P(nrEwidZus, placaZus));
 			Sql("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, StatusUb, UbPodstDodat, UbezpieczPrzerwa, KodNFZ) values ('1', @0, 'U1', @1, '2010-01-01', 'P', 'P', '0', '07R')", P(nrEwidZus, tytulSkladki));
+			if (skladkaUmowy)
+				Sql("insert into KPKUPiCSklZUS (NrEwid, TypUmowy, NrUmowy, KodUbZUS, OkresOd, TypSkladki, DataZmiany, ObowUbezp, ObowPlatnik) values (@0, '1', 'U1', @1, '2010-01-01', 'OE', '2010-01-01', 'O', 'N')", P(nrEwidZus, tytulSkladki));
 
 			if (zaliczka)
 			{

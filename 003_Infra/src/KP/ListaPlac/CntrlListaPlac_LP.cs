@@ -112,7 +112,7 @@ namespace Infra.KP.ListaPlac {
                         }
                         // The employee share is only written when it differs from the extra-base
                         // item, so one item is not booked twice.
-                        if (procWynagr > 0 && skladNaPracowniku != null && skladNaDodatkowe != null && skladNaPracowniku != skladNaDodatkowe) {
+                        if (procWynagr > 0 && skladNaPracowniku != null && skladNaPracowniku != skladNaDodatkowe) {
                             // From 2020 on, by list year or payout year, retirees get health types
                             // O1 and O2 only on the added base. Before 2020 they are charged as
                             // usual.
@@ -181,7 +181,7 @@ namespace Infra.KP.ListaPlac {
                             }
                         }
                         // A null skladNaDodatkowe still lets the employee item through here,
-                        // unlike the first pass.
+                        // as in the first pass.
                         if (procWynagr > 0 && skladNaPracowniku != null && skladNaPracowniku != skladNaDodatkowe) {
                             if (!KPWyplatySkladniki.CzyIstnieje(pOkres, pRejestr, pRok, pMiesiac, pNrListy, pNrEwid, pNrUmowy, skladNaPracowniku)) {
                                 var cvar2 = new KPWyplatySkladniki(pOkres, (char)pRejestr, (int)pRok, (int)pMiesiac, (int)pNrListy, 0, (int)pNrEwid, pNrUmowy, pTypUmowy, pNrUmowy, upc.podstDodat,  //umowa nakladajaca podstawe
