@@ -262,8 +262,8 @@ namespace Infra.KP.ListaPlac.Rejestr
             finally
             {
                 this.dg.Redraw = redrawGrid;
+                this.pobieranieDanych = false;
             }
-            this.pobieranieDanych = false;
 
             // CurrentChanged events raised while the grid was reloaded were ignored by the guard,
             // so the button state and operator info are updated once here for the final current
@@ -471,6 +471,8 @@ namespace Infra.KP.ListaPlac.Rejestr
             bool wybranyJestSkladnik = this.WybranySkladnikWiersz != null;
             bool sSklPropSklaniki = this.ds.KPWyplatySkladniki.Count > 0;
             bool czyListaPlacZamknieta = this.listaPlac.dataZamkniecia.HasValue;
+            KrotkieDaneUmowy umowa = this.ucWarunkiUmowyPanel1.WybranaUmowa;
+            bool czyUmowaZakonczona = umowa != null && umowa.DataZakoncz != null && umowa.DataZakoncz.Value < new DateTime(this.listaPlac.rokObrach.Value, this.listaPlac.mcObrach.Value, 1);
 
             // The stage comes back as text. A null or non-numeric value leaves maxEtap at 0 and
             // does not block anything. Stage 41 or higher blocks every editing action.
@@ -487,7 +489,7 @@ namespace Infra.KP.ListaPlac.Rejestr
             // Printing depends only on the list number and on having components, not on the closed
             // state or the stage.
             this.btnDrukuj.Enabled = !czyListaZerowa && sSklPropSklaniki;
-            this.btnGeneruj.Enabled = !czyListaPlacZamknieta;
+            this.btnGeneruj.Enabled = !czyListaPlacZamknieta && !czyUmowaZakonczona;
         }
 
         #endregion Metody wewnętrzne
@@ -572,11 +574,13 @@ namespace Infra.KP.ListaPlac.Rejestr
 
         private void btnWyborOsob_Click(object sender, System.EventArgs e)
         {
-            FrmKPLpWyborOsob frmWyboruOsob = new FrmKPLpWyborOsob(this.upr, this.cntrl, this.listaPlac);
-            DialogResult wynik = frmWyboruOsob.ShowDialog(this);
-            if (wynik == DialogResult.OK)
+            using (FrmKPLpWyborOsob frmWyboruOsob = new FrmKPLpWyborOsob(this.upr, this.cntrl, this.listaPlac))
             {
-                this.zf.ListaWybranychOsob = frmWyboruOsob.WybraneOsobyKontekst.ListaWybranychOsob;
+                DialogResult wynik = frmWyboruOsob.ShowDialog(this);
+                if (wynik == DialogResult.OK)
+                {
+                    this.zf.ListaWybranychOsob = frmWyboruOsob.WybraneOsobyKontekst.ListaWybranychOsob;
+                }
             }
         }
 
@@ -609,6 +613,7 @@ namespace Infra.KP.ListaPlac.Rejestr
                     // Reload and select the new component by its idPozycjiLP.
                     this.OdswiezSkladniki(frmEdycji.WprowadzonySkladnikListyPlac.idPozycjiLP.Value);
                 }
+                frmEdycji.Dispose();
             }
             catch (Exception ex)
             {
@@ -662,6 +667,7 @@ namespace Infra.KP.ListaPlac.Rejestr
 
                     this.OdswiezSkladniki(frmEdycji.WprowadzonySkladnikListyPlac.idPozycjiLP.Value);
                 }
+                frmEdycji.Dispose();
             }
             catch (Exception ex)
             {
@@ -845,8 +851,10 @@ namespace Infra.KP.ListaPlac.Rejestr
                                 MessageBox.Show("Wystąpiły błędy, sprawdź raport.", "Uwaga", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 FrmKPWyplatyRaport raport = new FrmKPWyplatyRaport(this.upr, this.cntrl, this.listaPlac.rejestrLP.Value, new RokMiesiac(this.listaPlac.rokObrach.Value, this.listaPlac.mcObrach.Value), this.listaPlac.nrListy.Value);
                                 raport.ShowDialog(this);
+                                raport.Dispose();
                             }
                         }
+                        frmOblicz.Dispose();
                     }
                     break;
                 case 1: // oblicz przelewy
@@ -927,6 +935,7 @@ namespace Infra.KP.ListaPlac.Rejestr
                 MessageBox.Show("Wystąpiły błędy, sprawdź raport.", "Uwaga", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 FrmKPWyplatyRaport raport = new FrmKPWyplatyRaport(this.upr, this.cntrl, this.listaPlac.rejestrLP.Value, new RokMiesiac(this.listaPlac.rokObrach.Value, this.listaPlac.mcObrach.Value), this.listaPlac.nrListy.Value);
                 raport.ShowDialog(this);
+                raport.Dispose();
             }
         }
 
@@ -1032,7 +1041,9 @@ namespace Infra.KP.ListaPlac.Rejestr
                     // Odświerzyć dane.. 
                     this.OdswiezSkladniki();
                 }
+                przenoszenieSkladnikow.Dispose();
             }
+            frmPrzenoszenie.Dispose();
         }
 
         /// <summary>
@@ -1132,7 +1143,7 @@ namespace Infra.KP.ListaPlac.Rejestr
 
                 oKPKHP = KPKHP.DajObiektOstatniPrzedData(nrEwid, typUmowy, nrUmowy, koniecMiesiaca.AddDays(-1));
 
-                using (FrmWczytajKontoZlecenie editor = new FrmWczytajKontoZlecenie(this.upr, "Zamień konto we wszystkich składnikach", ik.syZak, ik.syStan, ik.syZlec, ik.kontoKosztow, ik.okresO.Value, oKPKHP != null ? oKPKHP.komorka : null))
+                using (FrmWczytajKontoZlecenie editor = new FrmWczytajKontoZlecenie(this.upr, "Zamień konto we wszystkich składnikach", ik?.syZak, ik?.syStan, ik?.syZlec, ik?.kontoKosztow, ik != null ? ik.okresO.Value : this.listaPlac.okresO.Value, oKPKHP != null ? oKPKHP.komorka : null))
                 {
                     editor.ShowDialog(this);
 
