@@ -660,7 +660,7 @@ namespace Infra.KP.ListaPlac.Wydruki {
                 chkAdresDoKopert.Enabled = false;
             } else {
                 chkPasekOdNowejStrony.Enabled = true;
-                chkAdresDoKopert.Enabled = true;
+                WlaczWylaczAdresDoKopert();
             }
         }
 
