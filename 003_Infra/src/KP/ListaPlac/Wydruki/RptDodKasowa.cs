@@ -167,7 +167,7 @@ namespace Infra.KP.ListaPlac.Wydruki
             }
             else
             {
-                if (warunkiWydruku.CzyDrukowacKwotePrzyPokwitowaniu)
+                if (warunkiWydruku.CzyDrukowacKwotePrzyPokwitowaniu || kolumny.Any(k => k.Format == "0.00"))
                 {
                     if (kolumny.Length == 3)
                     {
