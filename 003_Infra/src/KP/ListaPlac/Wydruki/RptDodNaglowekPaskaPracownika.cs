@@ -181,7 +181,7 @@ namespace Infra.KP.ListaPlac.Wydruki
             MenedzerKolumnRaportu menLinia2 = new MenedzerKolumnRaportu(PoleMenedzerLinia2, false);
 
             // firma - regon
-            KolumnaRaportu regonFirmy = new KolumnaStala("RegonFirmy", "REGON: " + firma.regon);
+            KolumnaRaportu regonFirmy = new KolumnaStala("RegonFirmy", "REGON: " + (firma != null ? firma.regon : null));
             regonFirmy.StylKolumny.Width = 18;
             regonFirmy.Wyrownanie = C1.Win.C1Report.FieldAlignEnum.LeftTop;
             regonFirmy.PokazLinie = false;
@@ -189,7 +189,7 @@ namespace Infra.KP.ListaPlac.Wydruki
             regonFirmy.Czcionka.Size *= 0.8f;
 
             // firma - nip
-            KolumnaRaportu nipFirmy = new KolumnaStala("NipFirmy", "NIP: " + firma.nIP);
+            KolumnaRaportu nipFirmy = new KolumnaStala("NipFirmy", "NIP: " + (firma != null ? firma.nIP : null));
             nipFirmy.StylKolumny.Width = 17;
             menLinia2.DodajKolumne(nipFirmy);
             nipFirmy.Czcionka.Size *= 0.8f;
