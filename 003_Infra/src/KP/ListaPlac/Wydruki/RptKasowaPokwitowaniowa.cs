@@ -126,7 +126,9 @@ namespace Infra.KP.ListaPlac.Wydruki {
 				skalowacz.DostusujSzerokoscDoStrony(cntrlWydruk.RaportGlowny);
 
 				cntrlWydruk.ShowDialog(oknoRodzica);
+				cntrlWydruk.RaportGlowny.StartReport -= new EventHandler(RaportGlowny_StartReport);
 			}
+			cntrlWydruk.Dispose();
 		}
 
 		/// <summary>
