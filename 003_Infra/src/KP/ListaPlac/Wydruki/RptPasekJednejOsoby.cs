@@ -90,6 +90,7 @@ namespace Infra.KP.ListaPlac.Wydruki {
 			form.Raport = rptPasek;
 
 			form.ShowDialog(oknoRodzica);
+			form.Dispose();
 		}
 
 		private Field PoleRptNaglowekPracownika { get { return rptPasek.Fields["rptNaglowekPracownika"]; } }
