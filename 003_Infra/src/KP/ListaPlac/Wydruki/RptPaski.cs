@@ -153,7 +153,7 @@ namespace Infra.KP.ListaPlac.Wydruki
 			PrzygotujNaglowkiSumKryteriow();
 
 			//paski pracownikow
-			if (this.warunki.RodzajWydruku == RodzajWydrukuEnum.Pojedyncza || this.warunki.RodzajWydruku == RodzajWydrukuEnum.SkumulowanaPaski || (this.warunki.RodzajWydruku == RodzajWydrukuEnum.ZbiorczoMiesiacPaski && !this.warunki.TylkoPodsumowania.Value))
+			if (this.warunki.RodzajWydruku == RodzajWydrukuEnum.Pojedyncza || this.warunki.RodzajWydruku == RodzajWydrukuEnum.SkumulowanaPaski || (this.warunki.RodzajWydruku == RodzajWydrukuEnum.ZbiorczoMiesiacPaski && !this.warunki.TylkoPodsumowania.GetValueOrDefault(false)))
 			{
 				RptDodNaglowekPaskaPracownika rapNaglowek = new RptDodNaglowekPaskaPracownika();
 				this.PoleRptNaglowekPracownika.Subreport = rapNaglowek.DajRaport(this.warunki, this.menOsoby, this.cntrl);
@@ -443,10 +443,11 @@ namespace Infra.KP.ListaPlac.Wydruki
 				this.cntrlWydruk.ParamStronicowanieStrona1iN = false;
 			}
 
-			// The group footer handlers switch this to Before after the first group. Resetting it
+			// The group footer handlers switch these to Before after the first group. Resetting them
 			// at every report start keeps the first group from opening a new page when the report
 			// is rendered again.
 			this.rptPaskiDetale.Sections[SectionTypeEnum.GroupHeader1].ForcePageBreak = ForcePageBreakEnum.None;
+			this.rptPaskiDetale.Sections[SectionTypeEnum.GroupHeader2].ForcePageBreak = ForcePageBreakEnum.None;
 
 			// A null TylkoPodsumowania counts as slips being printed.
 			if (this.warunki.KazdyPasekOdNowejStrony && !this.warunki.TylkoPodsumowania.GetValueOrDefault(false))
