@@ -235,7 +235,10 @@ namespace Infra.KP.ListaPlac.Wydruki
                                         bs, null);
 
             if (cntrlWydruk.Anuluj)
+            {
+                cntrlWydruk.Dispose();
                 return;
+            }
             // Attached only when the preview was not cancelled. It resets the running total before
             // each render of the main report.
             cntrlWydruk.RaportGlowny.StartReport += new EventHandler(RaportGlowny_StartReport);
@@ -251,6 +254,7 @@ namespace Infra.KP.ListaPlac.Wydruki
             skalowanieRap.DostusujSzerokoscDoRaportu(rptRaportWyboru, this.cntrlWydruk.RaportGlowny);
             skalowanieRap.DostusujSzerokoscDoStrony(cntrlWydruk.RaportGlowny);
             cntrlWydruk.ShowDialog(oknoRodzica);
+            cntrlWydruk.Dispose();
         }
 
         private void RaportGlowny_StartReport(object sender, EventArgs e)
