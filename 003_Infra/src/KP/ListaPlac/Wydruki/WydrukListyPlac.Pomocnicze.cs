@@ -35,13 +35,18 @@ namespace Infra.KP.ListaPlac.Wydruki
         private Dictionary<string, WartosciSkladnika> sumySkladnikow = new Dictionary<string, WartosciSkladnika>();
 
         /// <summary>
-        /// Repeated codes are summed into one entry; name, sector, deduction order and currency are
-        /// taken from the first row seen for that code.
+        /// Repeated codes are summed into one entry (transfer and cash codes one entry per currency);
+        /// name, sector, deduction order and currency are taken from the first row seen for that entry.
         /// </summary>
         public void DodajSkladnik(DSWydrukListyPlac.SkladnikiDoPaskaRow skladnik)
         {
             WartosciSkladnika wSkladnika;
-            if (!sumySkladnikow.TryGetValue(skladnik.KodSkPl, out wSkladnika))
+            string klucz = skladnik.KodSkPl;
+            if (!skladnik.IsSyWalutyNull()
+                && (String.Equals(klucz, "X3P", StringComparison.CurrentCultureIgnoreCase)
+                    || String.Equals(klucz, "X2G", StringComparison.CurrentCultureIgnoreCase)))
+                klucz += "\0" + skladnik.SyWaluty;
+            if (!sumySkladnikow.TryGetValue(klucz, out wSkladnika))
             {
                 wSkladnika = new WartosciSkladnika();
                 wSkladnika.KolejnoscPotracania = skladnik.KolejnoscPotrac;
@@ -57,7 +62,7 @@ namespace Infra.KP.ListaPlac.Wydruki
             wSkladnika.WartoscWalutaLP += skladnik.WartoscWalutyLP;
             // Storing back is harmless for an existing entry (same reference) and inserts a new
             // one.
-            sumySkladnikow[skladnik.KodSkPl] = wSkladnika;
+            sumySkladnikow[klucz] = wSkladnika;
         }
 
         /// <summary>
@@ -82,9 +87,10 @@ namespace Infra.KP.ListaPlac.Wydruki
             foreach (string kod in sumySkladnikow.Keys)
             {
                 var w = sumySkladnikow[kod];
+                string kodSkl = kod.Split('\0')[0];
                 // Bank transfer and cash codes are grouped by currency symbol for the summary rows
                 // instead of being placed in a sector.
-                if (String.Equals(kod, "X3P", StringComparison.CurrentCultureIgnoreCase)) //RŚD
+                if (String.Equals(kodSkl, "X3P", StringComparison.CurrentCultureIgnoreCase)) //RŚD
                 {
                     if (skladnikiPrzelewy.ContainsKey(w.SyWaluty))
                     {
@@ -101,7 +107,7 @@ namespace Infra.KP.ListaPlac.Wydruki
                     }
                     continue;
                 }
-                if (String.Equals(kod, "X2G", StringComparison.CurrentCultureIgnoreCase)) //Gotówka
+                if (String.Equals(kodSkl, "X2G", StringComparison.CurrentCultureIgnoreCase)) //Gotówka
                 {
                     if (skladnikiGotowka.ContainsKey(w.SyWaluty))
                     {
