@@ -263,13 +263,16 @@ namespace Infra.KP.PFRON.EksportSodir.InfDP_8
             Infra.Xml.XmlCreator<wniosek> xc = new Infra.Xml.XmlCreator<wniosek>(false);
 
             var formularzeFiz = new IFormularz[formularze.Count];
+            var uzyteNazwyPlikow = new HashSet<string>();
             for (int i = 0; i < formularze.Count; i++)
             {
                 var formularz = formularze[i];
                 var daneEwid = formularz?.pytanie?.parametry?.dokument?.tresc?.metrykaPracownika?.daneEwidencyjne;
                 // The name has the form infdp8_MM-yyyy_PESEL. If there is no PESEL, the list index
-                // is used.
+                // is used. A name already used gets the form's number appended after an underscore.
                 string nazwaPliku = string.Format("infdp8_{0}-{1}_{2}", rokMiesiac.Miesiac.ToString("00"), rokMiesiac.Rok, daneEwid?.pesel ?? i.ToString());
+                if (!uzyteNazwyPlikow.Add(nazwaPliku))
+                    nazwaPliku += "_" + (i + 1).ToString();
                 var kwDoFStr = formularz?.pytanie?.parametry?.dokument?.tresc?.metrykaPracownika?.zatrudnienie?.kwDofWyplata;
                 // The amount is parsed back from the form text and passed on under
                 // KluczWartosciKWDOF. A missing amount counts as 0.

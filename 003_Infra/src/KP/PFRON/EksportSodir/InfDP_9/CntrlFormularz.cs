@@ -257,6 +257,7 @@ namespace Infra.KP.PFRON.EksportSodir.InfDP_9
             }
             XmlCreator<wniosek> xc = new XmlCreator<wniosek>(false);
             var formularz = new IFormularz[formularze.Count];
+            var uzyteNazwy = new HashSet<string>();
 
             for (int i = 0; i < formularze.Count; i++)
             {
@@ -264,8 +265,11 @@ namespace Infra.KP.PFRON.EksportSodir.InfDP_9
                 var evidNr = w?.pytanie?.parametry?.dokument?.tresc?.metrykaPracownika?.daneEwidencyjne;
 
                 // The file name is built as month-year followed by the PESEL, for example
-                // infdp9_03-2021_<pesel>. It falls back to the list index if the PESEL is missing.
+                // infdp9_03-2021_<pesel>. It falls back to the list index if the PESEL is missing. A name
+                // already used gets the form's number appended after an underscore.
                 var nazwa = $"infdp9_{rokMiesiac.Miesiac.ToString("00")}-{rokMiesiac.Rok}_{evidNr?.pesel ?? i.ToString()}";
+                if (!uzyteNazwy.Add(nazwa))
+                    nazwa += "_" + (i + 1).ToString();
 
                 var kwDof = w?.pytanie?.parametry?.dokument?.tresc?.metrykaPracownika?.zatrudnienie?.kwDofWyplata;
                 // The subsidy is parsed back from its text form, so the value passed along matches
