@@ -216,5 +216,28 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(komunikaty);
 			Assert.Equal(1, wiersze);
 		}
+
+		// Sam zwrot wpłaty (ujemny S3PPK1, brak pozostałych kodów) daje tylko korektę, bez zerowego wiersza wpłaty.
+		[Fact]
+		public void NaliczenieSamegoZwrotuZapisujeTylkoKorekte()
+		{
+			kluczCW = baza.PolDajStr("select TekstParam from KPParGlob where OkresO=0 AND SyParam='GFKZUSCW'") ?? "";
+			Sql("insert into KPSlKlZal (KodKlucza) values (@0)", P(firma));
+			Sql("update KPParGlob set TekstParam=@0 where OkresO=0 AND SyParam='GFKZUSCW'", P(firma));
+			Sql("insert into KPKOP_PPK (NrEwid, IdPPK, DataPrzystapieniaZmiany, Zdarzenie, Data1Naliczenia, CzyIndywWplata, IndywWplataProcent, IndywWplataDodatProcent, Aktywny, Zgloszono)"
+				+ " values (@0, @1, '2031-02-01', 'REJESTRACJA', '2031-02-02', 0, 2, 0, 1, 1)", P(nrEwid, id));
+			Sql("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, DataWyplaty) values (1, 'P', 2031, 7, @0, '2031-07-10')", P(los));
+			Sql("insert into KPWyplatySkladniki (OkresO, RejestrLP, RokObrach, McObrach, NrListy, IdPozycjiLP, NrEwid, KodSkPl, WartoscBilansowa, SyWaluty) values (1, 'P', 2031, 7, @0, 1, @1, 'S3PPK1', -30, 'PLN')", P(los, nrEwid));
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("PPK", "T");
+			Uprawnienia upr = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(CntrlPPK).Assembly).Inicjuj();
+			new CntrlPPK(upr).TworzSkladki(id, 'P', new Infra.Typy.RokMiesiac(2031, 7), DateTime.Today, "0");
+			Assert.Equal(0, baza.PolDajInt("select count(*) from PPKSkladki where IdPPK=@0 AND NrEwid=@1", P(id, nrEwid)));
+			Assert.Equal(1, baza.PolDajInt("select count(*) from PPKKorekty where IdPPK=@0 AND NrEwid=@1 AND SkladkaPodZak=-30", P(id, nrEwid)));
+		}
 	}
 }

@@ -34,8 +34,8 @@ namespace Infra.KP.PPK
         [InfraExecutable("PPK", "PPK: Uczestnicy PPK")]
         public void PokazUczestnicyPPK()
         {
-            FrmUczestnicyPPK wUczestnicyPPK = new FrmUczestnicyPPK(upr, this);
-            wUczestnicyPPK.ShowDialog();
+            using (FrmUczestnicyPPK wUczestnicyPPK = new FrmUczestnicyPPK(upr, this))
+                wUczestnicyPPK.ShowDialog();
         }
 
 
@@ -158,7 +158,9 @@ namespace Infra.KP.PPK
                     var zdarzenia = dsZdarzeniaPPK.KPKOP_PPK_OSOBY.FindByNrEwidIdPPK(nrEwid, idPPK);
                     // Any employee with a PPK component but whose latest event is unreported stops
                     // the whole run before anything is written; FindBy returns null for an
-                    // employee without events, which would fail here too.
+                    // employee without events, who is skipped as not active.
+                    if (zdarzenia == null)
+                        continue;
                     if (!zdarzenia.Zgloszono)
                         throw new InvalidOperationException(string.Format("Osoba {0} {1} ma nieprzekazane zdarzenie do PPK. Zdarzenie: {2}, data zdarzenia {3}",
                             zdarzenia.NrEwid, zdarzenia.IsNazwiskoImieNull() ? "" : zdarzenia.NazwiskoImie, zdarzenia.Zdarzenie, zdarzenia.DataPrzystapieniaZmiany.ToShortDateString()));
@@ -189,7 +191,7 @@ namespace Infra.KP.PPK
                     decimal podstawaPPK = wCntrlListaPlac.SK_MK(nrEwid, rejestrLP, rokMiesiac, klZala, 'B');
 
                     // Sprawdź czy nie jest zwrotem skladek
-                    if (s1 >= 0 || s2 >= 0 || s3 >= 0 || s4 >= 0)
+                    if (s1 > 0 || s2 > 0 || s3 > 0 || s4 > 0 || (s1 == 0 && s2 == 0 && s3 == 0 && s4 == 0))
                     {
                         var skladka = new PPKSkladki();
                         skladka.idPPK = idPPK;
@@ -695,15 +697,15 @@ namespace Infra.KP.PPK
                 string slownieDni = "";
                 if (lata > 0)
                     slownieDni += lata + " " + Konwersje.Strings.OdmienSlowoWgLiczebnika(lata, "", "rok", "lata", "lat");
-                else if (mies > 0)
+                if (mies > 0)
                     slownieDni += (slownieDni.Length > 0 ? " " : "") + mies + " " +
                             Konwersje.Strings.OdmienSlowoWgLiczebnika(mies,
                             "miesi", "ąc", "ące", "ęcy");
-                else if (dniPozostale > 0)
+                if (dniPozostale > 0)
                     slownieDni += (slownieDni.Length > 0 ? " " : "") + dniPozostale + " " +
                             Konwersje.Strings.OdmienSlowoWgLiczebnika(dniPozostale,
                             "d", "zień", "ni", "ni");
-                else
+                if (slownieDni.Length == 0)
                     slownieDni = "brak";
 
                 var wiek = new WymiarCzasuLMD(dane.DataUrodz, dataUmowyIWieku);
@@ -795,9 +797,6 @@ namespace Infra.KP.PPK
                    dataWymaganegoZgloszenia ?? DateTime.MaxValue, czyObowiazujacyNieprzynalezny,
                    kwalifikacjaGrupa, sortGrup
                    );
-                // The column is cleared unconditionally, so the required enrolment date is never
-                // kept in the row whatever was computed.
-                os.SetDataWymaganegoZgloszeniaNull();
                 if (dataKwalifikacjiDo == null)
                     os.SetDataOtrzymaniaUprawnienDoPPKNull();
                 if (dataWymaganegoZgloszenia == null)
