@@ -1318,7 +1318,7 @@ public class FrmUczestnicyPPK : System.Windows.Forms.Form
           DialogResult r = f.ShowDialog(this);
           if (r == DialogResult.OK)
           {
-            DSPPK.PracDoAkcjiZbiorczejRow wybranaOsoba = f.DaneWprowadzoneOsoby.First(o => o.CustWybor);
+            DSPPK.PracDoAkcjiZbiorczejRow wybranaOsoba = f.DaneWprowadzoneOsoby.FirstOrDefault(o => o.CustWybor);
             if (wybranaOsoba != null)
             {
               // Nothing is stored until the registration dialog returns OK.
