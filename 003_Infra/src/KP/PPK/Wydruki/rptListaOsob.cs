@@ -89,9 +89,11 @@ namespace Infra.KP.PPK.Wydruki
             // 20 mm is about 0.787 in, which is about 1134 twips at 1440 twips per inch.
             double margines = SkalowanieRaportow.InchesToTwips(SkalowanieRaportow.MmToInch(20));
             skal.MinimalizujMarginesy(rptWydruk, margines);
-            C1PrintPreviewForm wyniki = new C1PrintPreviewForm();
-            wyniki.Raport = rptWydruk;
-            wyniki.ShowDialog(oknoRodzica);
+            using (C1PrintPreviewForm wyniki = new C1PrintPreviewForm())
+            {
+                wyniki.Raport = rptWydruk;
+                wyniki.ShowDialog(oknoRodzica);
+            }
         }
 
         /// <summary>
