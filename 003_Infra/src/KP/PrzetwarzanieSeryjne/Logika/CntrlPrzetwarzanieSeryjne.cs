@@ -227,7 +227,7 @@ namespace Infra.KP.PrzetwarzanieSeryjne.Logika
         /// <param name="reporter">Raportowanie postępu</param>
         public void DrukujSeryjnieUmowyNoweDokumenty(ParametryWydrukuUmowy parametry, IRaportPostepu reporter)
         {
-            DrukujSeryjnieUmowyNoweDokumenty(parametry, reporter, DajNoweDokumentyUmowyDoDruku(parametry));
+            DrukujSeryjnieUmowyNoweDokumenty(parametry, reporter, DajNoweDokumentyUmowyDoDruku(parametry) ?? new DSNowyDokumentUmowy());
         }
 
         /// <summary>
