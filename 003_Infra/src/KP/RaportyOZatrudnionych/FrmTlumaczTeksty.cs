@@ -122,6 +122,7 @@ namespace Infra.KP.RaportyOZatrudnionych
             if (pnlTlumaczenieTekstow != null)
             {
                 this.toolStripContainer1.ContentPanel.Controls.Remove(pnlTlumaczenieTekstow);
+                pnlTlumaczenieTekstow.Dispose();
                 pnlTlumaczenieTekstow = null;
             }
         }
