@@ -28,7 +28,7 @@ namespace Infra.KP.RaportyPlacowe
                     Wyrownanie = C1.Win.C1Report.FieldAlignEnum.LeftTop;
                     break;
                 default:
-                    Wyrownanie = C1.Win.C1Report.FieldAlignEnum.LeftBottom;
+                    Wyrownanie = C1.Win.C1Report.FieldAlignEnum.RightBottom;
                     break;
             }
         }
