@@ -290,13 +290,13 @@ namespace Infra.KP.RaportyPlacowe
 
                 // From 9 columns the page is rotated; from 11 the fonts and heights are also
                 // scaled.
-                if (liczbaKolumn >= 9)
+                if (liczbaKolumn - liczbaKoluLewych >= 9)
                 {
                     skalowanie.ObrocRaport(cntrlWydruk.RaportGlowny);
                 }
-                if (liczbaKolumn > 10)
+                if (liczbaKolumn - liczbaKoluLewych > 10)
                 {
-                    int n = liczbaKolumn - 10;
+                    int n = liczbaKolumn - liczbaKoluLewych - 10;
                     ParametrySkalowania parSkal = new ParametrySkalowania();
                     parSkal.SkalujCzcionke = true;
                     parSkal.SkalujWPionie = true;
