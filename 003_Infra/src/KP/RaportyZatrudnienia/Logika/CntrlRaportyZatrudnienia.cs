@@ -67,8 +67,10 @@ namespace Infra.KP.RaportyZatrudnienia.Logika
                 return;
             }
             // The conditions form calls back into this controller to generate and show the report.
-            FrmKPRaportMiesiecznyWarunki frm = new FrmKPRaportMiesiecznyWarunki(this, this.upr, CntrlXOkresy.okresFirmy);
-            frm.ShowDialog();
+            using (FrmKPRaportMiesiecznyWarunki frm = new FrmKPRaportMiesiecznyWarunki(this, this.upr, CntrlXOkresy.okresFirmy))
+            {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>
