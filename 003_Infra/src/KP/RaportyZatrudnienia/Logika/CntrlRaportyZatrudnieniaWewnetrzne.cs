@@ -69,8 +69,8 @@ namespace Infra.KP.RaportyZatrudnienia.Logika
 		[InfraPerm("HR", "PULPITM", "STATYS")]
 		public void PokazRuchZatrudnieniaWewnetrzny()
 		{
-			var formaWarunkow = new FrmKPWewRaportMiesiecznyWarunki(this, this.upr, CntrlXOkresy.okresFirmy);
-			formaWarunkow.ShowDialog();
+			using (var formaWarunkow = new FrmKPWewRaportMiesiecznyWarunki(this, this.upr, CntrlXOkresy.okresFirmy))
+				formaWarunkow.ShowDialog();
 		}
 
 		/// <summary>
