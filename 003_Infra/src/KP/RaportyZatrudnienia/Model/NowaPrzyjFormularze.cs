@@ -14,7 +14,7 @@ namespace Infra.KP.RaportyZatrudnienia.Model
 	/// Filter settings for the monthly hiring and termination report. Each setter raises
 	/// PropertyChanged with the property's name, so bound controls see every change.
 	/// </summary>
-	public class PrzyjZwolRaportMiesiecznyWarunki
+	public class PrzyjZwolRaportMiesiecznyWarunki : INotifyPropertyChanged
 	{
 		int rok;
 		int miesiac;
