@@ -257,8 +257,8 @@ namespace Infra.KP.RocznaKartaPracy
 		    wROBKOP.NazwiskoImie = opE.nazwisko + " " + opE.imie1 + (opE.imie2.Length > 0 ? ", " + opE.imie2 : "");
 
 		    wROBKOP.Rok = this.vRok;
-		    // The format uses "hh", a 12-hour clock with no AM/PM marker.
-		    wROBKOP.DataCzas = DateTime.Now.ToString("dd.MM.yyyy hh:mm:ss");
+		    // The format uses "HH", a 24-hour clock.
+		    wROBKOP.DataCzas = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
 		    // A year past 3000 marks an open-ended contract and prints no end date.
 		    wROBKOP.UmowaOdDo = pDataOd.ToString("dd.MM.yyyy") + "-" + (pDataDO.Year > 3000 ? "" : pDataDO.ToString("dd.MM.yyyy"));
 		
@@ -510,7 +510,7 @@ namespace Infra.KP.RocznaKartaPracy
 				    }
 				    else
 				    {
-					    wCP.T1Dz33 = DodajGodzMin(wCP.T1Dz33, WymiarCzasuHMS.FromInfraSqlHM(wCPe.czasPracy.Value - wCPe.godzSwiatNiedz.Value));
+					    wCP.T1Dz33 = DodajGodzMin(wCP.T1Dz33, WymiarCzasuHMS.FromInfraSqlHM(wCPe.czasPracy.Value) - WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzSwiatNiedz.Value));
 					    wCP.T1Dz34 = DodajGodzMin(wCP.T1Dz34, WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzSwiatNiedz.Value));
 				    }
 				    wCP.T1Dz35 = DodajGodzMin(wCP.T1Dz35, WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzNocne.Value));
@@ -532,7 +532,7 @@ namespace Infra.KP.RocznaKartaPracy
 					    }
 					    else
 					    {
-						    wCP.T2Dz33 = DodajGodzMin(wCP.T2Dz33, WymiarCzasuHMS.FromInfraSqlHM(wCPe.czasPracy.Value - wCPe.godzSwiatNiedz.Value));
+						    wCP.T2Dz33 = DodajGodzMin(wCP.T2Dz33, WymiarCzasuHMS.FromInfraSqlHM(wCPe.czasPracy.Value) - WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzSwiatNiedz.Value));
 						    wCP.T2Dz34 = DodajGodzMin(wCP.T2Dz34, WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzSwiatNiedz.Value));
 					    }
 					    wCP.T2Dz35 = DodajGodzMin(wCP.T2Dz35, WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzNocne.Value));
@@ -552,7 +552,7 @@ namespace Infra.KP.RocznaKartaPracy
 						    }
 						    else
 						    {
-							    wCP.T3Dz33 = DodajGodzMin(wCP.T3Dz33, WymiarCzasuHMS.FromInfraSqlHM(wCPe.czasPracy.Value - wCPe.godzSwiatNiedz.Value));
+							    wCP.T3Dz33 = DodajGodzMin(wCP.T3Dz33, WymiarCzasuHMS.FromInfraSqlHM(wCPe.czasPracy.Value) - WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzSwiatNiedz.Value));
 							    wCP.T3Dz34 = DodajGodzMin(wCP.T3Dz34, WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzSwiatNiedz.Value));
 						    }
 						    wCP.T3Dz35 = DodajGodzMin(wCP.T3Dz35, WymiarCzasuHMS.FromInfraSqlHM(wCPe.godzNocne.Value));
