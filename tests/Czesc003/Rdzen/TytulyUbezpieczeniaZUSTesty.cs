@@ -25,6 +25,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from KPSlSklZUS where KodUbZUS like 'T90%'");
 			baza.PolBezW("delete from KPSlTytUZUSDef where KodUbZUS like 'T90%'");
 			baza.PolBezW("delete from KPSlTypSkPl where TypSkPl='T9E'");
+			baza.PolBezW("delete from KPAlgorytmy where KodSkladn='T9S'");
+			baza.PolBezW("delete from XSlSkPl where KodSkl in ('T9S', 'T9U', 'T9N')");
 		}
 
 		public TytulyUbezpieczeniaZUSTesty()
@@ -252,6 +254,23 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlKPSLTytUZUS)), null); } finally { zegar.Dispose(); }
 			return wskazana;
+		}
+
+		[Fact]
+		public void Algorytm14DefinicjiMaSkladnikDniUbezpieczenia()
+		{
+			// Algorytm 14 składki T9S ze stopy T9U, jak go dopisuje zapis definicji z kodem dni T9N: składnik ilości to dni.
+			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP) values"
+				+ " ('T9S', 'S', 'Składka', 'Skł', 'W', 'Z', 'PLN', 5, 1, 0), ('T9U', 'U', '% skł.', '%Skł', 'P', 'OE', 'PLN', 0, 0, 0), ('T9N', 'S', 'Dni', 'Dni', 'I', 'Z', 'PLN', 0, 0, 0)");
+			Menu();
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			new CntrlKPAlgorytmy(u).KPAlgorytm14_Dopisz("T9S", "T9U", "T9N", "", "Współczynnik obliczenia dla ubezpieczonego", "50,00");
+			Assert.Equal("T9N", baza.PolDajStr("select KodSklIlosc from KPAlgorytmy where KodSkladn='T9S' and NrAlgorytmu=14"));
 		}
 
 		[Fact]

@@ -131,7 +131,7 @@ namespace Infra.KP.Slowniki
                 a.sysWynagr = "";
                 a.kodSkladn = parSklWynik;
                 a.kodSklPodstawy = parSklPods;
-                a.kodSklIlosc = "";
+                a.kodSklIlosc = parSklDni;
                 a.wart_Par1 = parKluczPods;
                 a.wart_Par2 = "";
                 a.wart_Par3 = "";
@@ -650,7 +650,7 @@ namespace Infra.KP.Slowniki
             // month still counts. The contract must start no later than the first working day of
             // its calendar in that month. A missing calendar, or a calendar with no dates in that
             // month, stops the calculation with an exception.
-            if (iloscMcyDane == 0 && !(typUmowyC == 'C')) // bo przy zleceniu i ciągłości gdy dojdzie miesiace wypłaty to jest liczony
+            if (iloscMcyDane == 0 && !(typUmowyC == 'P')) // bo przy zleceniu i ciągłości gdy dojdzie miesiace wypłaty to jest liczony
             {
                 DSAbsencje.KPKHPRow ob = cabs.KPJakiKalPrac(krDaneUmPocz.DajIdentyfikator(), dataOdUmowyPocz);
 
