@@ -23,10 +23,12 @@ namespace Infra.KP.Slowniki
         [InfraPerm("KP", "SLOWNIKI", "ALGORYTMY")]
         public void PokazSlownik()
         {
-            // Modal browsing window; this form is not disposed explicitly.
-            FrmKPSlAlgorytm frm = new FrmKPSlAlgorytm(upr,this);
-            frm.Tryb = 2;
-            frm.ShowDialog();
+            // Modal browsing window; the using block disposes the form after it closes.
+            using (FrmKPSlAlgorytm frm = new FrmKPSlAlgorytm(upr,this))
+            {
+                frm.Tryb = 2;
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>
