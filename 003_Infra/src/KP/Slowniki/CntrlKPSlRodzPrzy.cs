@@ -49,7 +49,10 @@ namespace Infra.KP.Slowniki
             {
                 SlRodzPrzy itemSlownik = new SlRodzPrzy(upr, this);
                 if (modal)
+                {
                     itemSlownik.ShowDialog(oknoRodzica);
+                    itemSlownik.Dispose();
+                }
                 else itemSlownik.Show(oknoRodzica);
             }
         }
@@ -216,6 +219,7 @@ namespace Infra.KP.Slowniki
                     }
                 }
             }
+            dlg.Dispose();
         }
 
 
