@@ -132,7 +132,7 @@ namespace Infra.KP.Slowniki
             }
             KPSlSklZUS a = new KPSlSklZUS();
             a.kodUbZUS = kodUB;
-            SLSklZUSDopisz d = new SLSklZUSDopisz(this, Infra.XInfra.XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Dopisz, a);
+            using (SLSklZUSDopisz d = new SLSklZUSDopisz(this, Infra.XInfra.XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Dopisz, a))
             if(d.ShowDialog(oknoRodzica)==DialogResult.OK)
             {
                 a = d.Kpslsklzus;
@@ -151,7 +151,7 @@ namespace Infra.KP.Slowniki
                 OknaDialogowe.BrakUprawnieniaDoFunkcji();
                 return;
             }
-            SLSklZUSDopisz d = new SLSklZUSDopisz(this, Infra.XInfra.XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Modyfikuj, kpslsklzus);
+            using (SLSklZUSDopisz d = new SLSklZUSDopisz(this, Infra.XInfra.XKP.StrukturyDanychKP.TrybPracyDopiszModyfikujEnum.Modyfikuj, kpslsklzus))
             if (d.ShowDialog(oknoRodzica) == DialogResult.OK)
             {
                 kpslsklzus = d.Kpslsklzus;
