@@ -257,6 +257,25 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void DopisanieDefinicjiOIstniejacymKluczuZapisujeNowyKodDni()
+		{
+			// Definicja T901/T9D od 2026-01-01 z kodem dni T9A; zapis dopisania definicji o tym kluczu z kodem dni T9N.
+			baza.PolBezW("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy)"
+				+ " values ('T901', 'T9D', '2026-01-01', 'T9A', 'T9S', '', '', 'T9P', '')");
+			Menu();
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			t.Rows.Add("KP", "T");
+			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			u.SetBaza(baza);
+			KPSlTytUZUSDef def = new KPSlTytUZUSDef { kodUbZUS = "T901", typSkladki = "T9D", odDnia = new DateTime(2026, 1, 1), kodDniUbezp = "T9N", kodSklUbezp = "T9S", kodProcSklPlatnik = "T9P" };
+			string wagaU, wagaP;
+			CntrlKPSlTytUZUSDef.DajUchwyt(u).KPSlTytUZUSDef_Zapisz(def, out wagaU, out wagaP, false, null);
+			Assert.Equal("T9N", baza.PolDajStr("select KodDniUbezp from KPSlTytUZUSDef where KodUbZUS='T901' and TypSkladki='T9D'"));
+		}
+
+		[Fact]
 		public void Algorytm14DefinicjiMaSkladnikDniUbezpieczenia()
 		{
 			// Algorytm 14 składki T9S ze stopy T9U, jak go dopisuje zapis definicji z kodem dni T9N: składnik ilości to dni.

@@ -18,6 +18,7 @@ namespace Infra.KP.Slowniki
         KPSLTYTUZUSDataSet ds;
 
         private Uprawnienia upr = null;
+        private bool zapisano = false;
         /// <summary>
         /// Shared by every instance. SetBaza must run before adding or editing so the algorithm
         /// layer gets the same connection.
@@ -64,6 +65,7 @@ namespace Infra.KP.Slowniki
                 kpsl = drukiForm1.Kpslstytuzusdef;
                 string wagaU, wagaP;
                 KPSlTytUZUSDef_Zapisz(kpsl, out wagaU, out wagaP, false, oknoRodzica);
+                if (!zapisano) return;
 				
                 // A zero algorithm number from the dialog means none was chosen, so a calculation
                 // algorithm is created using the employee share returned by the save.
@@ -126,6 +128,7 @@ namespace Infra.KP.Slowniki
             // rate dialog shows.
             retWagaU = "50,00";
             retWagaP = "50,00";
+            zapisano = false;
 			// At least one contribution code must be filled. With neither, the method returns
 			// before any write and the out values keep their defaults.
 			if (kpsl.kodSklPlatnik == "" && kpsl.kodSklUbezp == "")
@@ -168,12 +171,14 @@ namespace Infra.KP.Slowniki
                     item.kodDniUbezp = kpsl.kodDniUbezp;
                     item.Modyfikuj();
                 }
-                // kpsl1 still holds the days code loaded before the loop, so its own Modyfikuj
-                // runs last and stores that value for its row.
+                // kpsl1 was loaded before the loop, so it takes the new days code before its own
+                // Modyfikuj runs last and stores that value for its row.
+                kpsl1.kodDniUbezp = kpsl.kodDniUbezp;
                 kpsl1.Modyfikuj();
             }
             else
                 kpsl.Dopisz();
+            zapisano = true;
         }
 
         public void CntrlZmien(KPSlSklZUS kpslsklzus, IWin32Window oknoRodzica)
