@@ -106,7 +106,9 @@ namespace Infra.KP.Slowniki
 			dataset.CzyszczeniePrzedWczytaniemDanych();
 			try {
 				dataset = (KPSTORGDataSet)KPSlKOrg.DajObszarSlownika(SymbolSlKOrg, dataset);
-			} catch { }
+			} catch (Exception ex) {
+				System.Windows.Forms.MessageBox.Show(ex.Message);
+			}
 		}
 
 		public void ZapamietanieDanychDataSet(KPSlKOrg kpsl) { dataset.KPSlKOrg.AktualizujRekord(kpsl); }
