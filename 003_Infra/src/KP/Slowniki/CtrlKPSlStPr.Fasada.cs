@@ -163,10 +163,13 @@ namespace Infra.KP.Slowniki
 			try
 			{
 				// The call may return a different object, which replaces the dataset. Any
-				// exception is swallowed, leaving the dataset empty after the clear above.
+				// exception is shown to the user, and the dataset stays empty after the clear above.
 				this.dataset = (KPSTORGDataSet)KPSlStPr.DajObszarSlownika(SymbolSlStPr, dataset);
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+			}
 		}
 
 		public void ZapamietanieDanychDataSet(KPSlStPr kpsl)
