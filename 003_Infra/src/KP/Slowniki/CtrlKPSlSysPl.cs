@@ -186,7 +186,7 @@ namespace Infra.KP.Slowniki
 
         /// <summary>
         /// Does nothing until InicjowanieObiektow has created the dataset. Load errors are
-        /// swallowed, so the dataset may stay cleared after a failed load.
+        /// shown to the user, and the dataset may stay cleared after a failed load.
         /// </summary>
         public void WczytanieDanychKPSLSYSPLDataSet()
         {
@@ -197,8 +197,9 @@ namespace Infra.KP.Slowniki
             	// Only rows whose dictionary symbol matches SymbolSlSysPl are loaded.
             	dataset = (KPSLSYSPLDataSet)KPSlSysPl.DajObszarSlownika(SymbolSlSysPl, dataset);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
