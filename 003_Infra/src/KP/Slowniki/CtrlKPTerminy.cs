@@ -107,12 +107,13 @@ namespace Infra.KP.Slowniki
             dataset.CzyszczeniePrzedWczytaniemDanych();
             try
             {
-                // Any load failure is swallowed here, leaving the dataset cleared but empty rather
-                // than stopping the caller.
+                // Any load failure is shown to the user here, leaving the dataset cleared but empty
+                // rather than stopping the caller.
                 dataset = (KPTERMINYDataSet)KPTerminy.DajWszystko(dataset);
             }
-                catch
+                catch (Exception ex)
                {
+                    MessageBox.Show(ex.Message);
                 }
         }
 
