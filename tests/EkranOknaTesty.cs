@@ -178,6 +178,22 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Contains("\"Hala testu\"", wezly);
 		}
 
+		/// <summary>Usunięcie ostatniego znacznika miejsca pracy zostawia to miejsce pracy w danych słownika.</summary>
+		[Fact]
+		public void UsuniecieOstatniegoZnacznikaZostawiaMiejscePracy()
+		{
+			DostepBd baza = Baza.Dostep();
+			baza.PolBezW("insert into KPSlMPracy (IdRodzica, IdMPracy, Znacznik, Domyslny) values (31990, 31990, 'Hala G3', 0), (31990, 31991, 'Stanowisko G3', 0)");
+			try
+			{
+				Infra.KP.Slowniki.CtrlKPSlMPracy ctrl = Infra.KP.Slowniki.CtrlKPSlMPracy.DajUchwyt(Prawa());
+				ctrl.WczytanieDanychKPSLMPRACYDataSet();
+				Assert.True(ctrl.UsuniecieZapisu(Infra.KP.Slowniki.KPSlMPracy.DajObiekt(31990, 31991), null));
+				Assert.NotNull(ctrl.KPSlMPracyDataSet.MiejscaPracy.FindByIdRodzica(31990));
+			}
+			finally { baza.PolBezW("delete from KPSlMPracy where IdRodzica=31990"); }
+		}
+
 		/// <summary>Okno okresów: siatka okresów modułów (siatka podrzędna okresów) nie zakrywa okresów; klik w nagłówek wiersza
 		/// okresu rozwija pod nim okresy modułów tego okresu (bieżący okres ma otwarty XAD).</summary>
 		[Fact]

@@ -496,7 +496,7 @@ execute ('select max(IdRodzica) from KPSlMPracy where IdRodzica=IdMPracy')",
                 znx.Delete();
             KPSlMPracyDataSet.Znaczniki.AcceptChanges();
             // Jeżeli nie ma pozycji podzielonych dla bieżącej pozycji - usunięcie jest obsługiwane tylko z poziomu obszaru miejsca pracy!
-            if (KPSlMPracyDataSet.Znaczniki.Select("IdRodzica=" + kpsl.idRodzica.ToString()).Length < 1)
+            if (kpsl.idRodzica == kpsl.idMPracy && KPSlMPracyDataSet.Znaczniki.Select("IdRodzica=" + kpsl.idRodzica.ToString()).Length < 1)
             {
                 /* Miejsce pracy */
                 // usunięcie z obszaru
@@ -528,6 +528,7 @@ execute ('select max(IdRodzica) from KPSlMPracy where IdRodzica=IdMPracy')",
                 // w przypadku wypadku
                 baza.ZamknijTransakcje(false);
                 baza.ZamknijPolaczenie();
+                return null;
             }
             // jeżeli wszystko OK - potwierdzenie transakcji
             baza.ZamknijTransakcje(true);
