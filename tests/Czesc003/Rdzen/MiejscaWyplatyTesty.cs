@@ -56,5 +56,13 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("Kasa oddziału", KPSlMWyp.DajObiekt("9902").nazwaSkr);
 			Assert.Equal("KADRY", baza.PolDajStr("select Oper from KPSlMWyp where NrMWyp='9902'"));
 		}
+
+		[Fact]
+		public void NastepnyNumerLiczonyOdNajwiekszegoNumeruJakoLiczby()
+		{
+			// Tekstowo '9909' > '99010'; liczbowo największy jest 99010.
+			baza.PolBezW("insert into KPSlMWyp (NrMWyp, NazwaSkr) values ('9909', 'Kasa 9'), ('99010', 'Kasa 10')");
+			Assert.Equal(99010, KPSlMWyp.NrMWypMax());
+		}
 	}
 }

@@ -150,9 +150,9 @@ namespace Infra.KP.Slowniki
 		public static int NrMWypMax()
 		{
 			int max = 0 ;
-			// ISNULL gives 0 for an empty table. Convert.ToInt32 throws if the stored key is not
+			// ISNULL gives 0 for an empty table. The query throws if a stored key is not
 			// numeric.
-			string lp = baza.PolDajStr("select ISNULL(MAX(NrMWyp),0) from KPSlMWyp");
+			string lp = baza.PolDajStr("select ISNULL(MAX(CAST(NrMWyp AS int)),0) from KPSlMWyp");
 			if (lp != null && lp.Length > 0) 
 				max = Convert.ToInt32(lp) ;
 			return max ;
