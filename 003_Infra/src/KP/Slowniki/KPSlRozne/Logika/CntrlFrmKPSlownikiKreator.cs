@@ -117,9 +117,10 @@ namespace Infra.KP.Slowniki.KPSlRozne.Logika
         {
             FrmKPSlownikiD dialog = new FrmKPSlownikiD();
             System.Windows.Forms.DialogResult res=dialog.ShowDialog(oknoRodzica);
+            string nazwa = res == System.Windows.Forms.DialogResult.OK ? dialog.WpisanaNazwa : null;
+            dialog.Dispose();
             if (res == System.Windows.Forms.DialogResult.OK)
             {
-                string nazwa = dialog.WpisanaNazwa;
                 try
                 {
                     // Any failure from adding is shown to the user and leaves the list as it was.
