@@ -72,12 +72,14 @@ namespace Infra.KP.Slowniki.KPSlRozne.Logika
             KPSlowniki wynik = null;
             // Read-only mode returns the chosen dictionary. Edit mode in PokazEdycjeSlownikow
             // opens the entries and always returns nothing.
-            FrmWyborSlownika widok = new FrmWyborSlownika(this, TrybPracySlownikaEnum.ReadOnly);
-            DialogResult odp = widok.ShowDialog();
-            // Only OK yields a result. Closing or cancelling returns null.
-            if (odp == DialogResult.OK)
+            using (FrmWyborSlownika widok = new FrmWyborSlownika(this, TrybPracySlownikaEnum.ReadOnly))
             {
-                wynik = widok.WybranyWiersz;
+                DialogResult odp = widok.ShowDialog();
+                // Only OK yields a result. Closing or cancelling returns null.
+                if (odp == DialogResult.OK)
+                {
+                    wynik = widok.WybranyWiersz;
+                }
             }
             return wynik;
         }
@@ -91,8 +93,10 @@ namespace Infra.KP.Slowniki.KPSlRozne.Logika
             {
                 throw new BrakUprawnienException();
             }
-            FrmWyborSlownika widok = new FrmWyborSlownika(this, TrybPracySlownikaEnum.Edycja);
-            widok.ShowDialog();
+            using (FrmWyborSlownika widok = new FrmWyborSlownika(this, TrybPracySlownikaEnum.Edycja))
+            {
+                widok.ShowDialog();
+            }
         }
         #endregion
 
