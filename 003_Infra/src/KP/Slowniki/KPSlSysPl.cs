@@ -323,9 +323,9 @@ namespace Infra.KP.Slowniki
         /// <returns>tablica dataset z fragmentem słownika</returns>
         public static DataSet DajOpisyElementowDlaModelu(int okresO, string sySlow, DataSet ds)
         {
-            // An entry matches when either boundary is NULL, or when the period's start date falls
-            // within OdDnia..DoDnia inclusive.
-            baza.PolDajDS_DA("SELECT KP.Kod Kod, KP.NazwaSkr Nazwa from KPSlSysPl KP, XOkresy XO WHERE XO.okresO = @0 AND KP.SySlow = @1 AND (KP.OdDnia is null OR KP.DoDnia is null OR (KP.OdDnia <= XO.DataOd AND XO.DataOd <= KP.DoDnia))", 
+            // An entry matches when the period's start date falls within OdDnia..DoDnia inclusive,
+            // a NULL boundary leaving that side open.
+            baza.PolDajDS_DA("SELECT KP.Kod Kod, KP.NazwaSkr Nazwa from KPSlSysPl KP, XOkresy XO WHERE XO.okresO = @0 AND KP.SySlow = @1 AND (KP.OdDnia is null OR KP.OdDnia <= XO.DataOd) AND (KP.DoDnia is null OR XO.DataOd <= KP.DoDnia)", 
                              "Elementy", ds, new object[] { okresO, DbType.Int16, 2, sySlow, DbType.AnsiString, sySlow.Length });
             return ds;
         }
@@ -342,7 +342,7 @@ namespace Infra.KP.Slowniki
         /// <returns>tablica dataset z wskazanym rekordem słownika</returns>
         public static DataSet DajOpisElementuDlaModelu(int okresO, string sySlow, string kod, DataSet ds)
         {
-            baza.PolDajDS_DA("SELECT KP.Kod Kod, KP.NazwaSkr Nazwa from KPSlSysPl KP, XOkresy XO WHERE XO.okresO = @0 AND KP.SySlow = @1 AND KP.Kod = @2 AND (KP.OdDnia is null OR KP.DoDnia is null OR (KP.OdDnia <= XO.DataOd AND XO.DataOd <= KP.DoDnia))", 
+            baza.PolDajDS_DA("SELECT KP.Kod Kod, KP.NazwaSkr Nazwa from KPSlSysPl KP, XOkresy XO WHERE XO.okresO = @0 AND KP.SySlow = @1 AND KP.Kod = @2 AND (KP.OdDnia is null OR KP.OdDnia <= XO.DataOd) AND (KP.DoDnia is null OR XO.DataOd <= KP.DoDnia)", 
                              "Elementy", ds, new object[] { okresO, DbType.Int16, 2, sySlow, DbType.AnsiString, sySlow.Length, kod, DbType.AnsiString, kod.Length });
             return ds;
         }
