@@ -153,7 +153,7 @@ namespace Infra.KP.Slowniki
                 // used by OpisMiejscaPracy.
                 miejscapracyTreeView.SelectedNode = lastselectedNode;
                 miejscapracyTreeView.Select(); //by sie odswiezyla wartosc miejsca pracy
-                miejscepracyTextBox.Text = OpisMiejscaPracy(miejscapracyTreeView.SelectedNode);
+                miejscepracyTextBox.Text = miejscapracyTreeView.SelectedNode != null ? OpisMiejscaPracy(miejscapracyTreeView.SelectedNode) : "";
             }
         }
 
@@ -183,7 +183,7 @@ namespace Infra.KP.Slowniki
                     XKPTreeNodeCollectionBuilder.MiejscaPracy.Build(miejscapracyTreeView.Nodes, kpslmpracyDataSet);
                     // Find returns an empty array if no node has that name, so [0] throws.
                     // lastselectedNode then keeps the node chosen when Dopisz was pressed.
-                    try { lastselectedNode = miejscapracyTreeView.Nodes.Find(XKPTreeNodeCollectionBuilder.MiejscaPracy.TreeNodeName(co.idMPracy, co.idRodzica), false)[0]; }
+                    try { lastselectedNode = miejscapracyTreeView.Nodes.Find(XKPTreeNodeCollectionBuilder.MiejscaPracy.TreeNodeName(co.idMPracy, co.idRodzica), true)[0]; }
                     catch { }
                     miejscepracyTextBox.ReadOnly = true;
                     ButtonEnableDisable();
