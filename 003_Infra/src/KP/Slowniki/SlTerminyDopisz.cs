@@ -58,7 +58,7 @@ namespace Infra.KP.Slowniki
                 kt.SkladowaDzien = 31;
             // A blank month component is given a default before it is selected in the combo.
             if (kt.SkladowaMiesiac.Trim().Length < 1)
-                kt.SkladowaMiesiac = RodzajTerminuKP.Wyplata.Symbol;
+                kt.SkladowaMiesiac = RodzajTerminuMiesiac.BiezacyMiesiac.Symbol;
             koddzienNumeric.Value = kt.SkladowaDzien;
             kodmiesiacCombo.SelectedValue = kt.SkladowaMiesiac;
             kodmiesiacCombo.ResetText();
