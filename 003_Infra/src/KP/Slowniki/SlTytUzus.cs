@@ -326,7 +326,8 @@ namespace Infra.KP.Slowniki
 
         public string I_PobierzOpis(string klucz)
             {
-            return KPSlTytUZUS.DajObiekt(klucz).nazwa;
+            KPSlTytUZUS obiekt = KPSlTytUZUS.DajObiekt(klucz);
+            return obiekt == null ? null : obiekt.nazwa;
             }
 
        public string I_DajKlucz()
