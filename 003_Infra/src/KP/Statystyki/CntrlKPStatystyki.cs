@@ -717,9 +717,9 @@ namespace Infra.KP.Statystyki {
             bool isExternalTransaction = !baza.OtworzTransakcje();
             try {
                 if (CzyKryteriumObslugujeModelSO(kryteriumPodst)) {
-                    // The segment recalculation here uses the current company period, not the
-                    // period of lpNaliczenia.
-                    WykonajNaliczenieSOMiesieczne(baza, upr, lpNaliczenia, nrDef, CntrlXOkresy.okresFirmy.okresO);
+                    // The segment recalculation here uses the company period of lpNaliczenia.
+                    DajRokMiesiacNaliczenia(lpNaliczenia, out int rokNal, out int miesiacNal);
+                    WykonajNaliczenieSOMiesieczne(baza, upr, lpNaliczenia, nrDef, DajOkresODlaStatystykMiesiecznych(rokNal, miesiacNal));
                     KPStZatrS.DajWszystkoDoSumowania(ds, lpNaliczenia, XKPConst.SymbolXNagObEw, status, nrDef, uwzglednijUmowyCywilnoprawne);
                 } else {
                     KPStZatrS.DajWszystkoDoSumowaniaBezSO(ds, lpNaliczenia, XKPConst.SymbolXNagObEw, status, uwzglednijUmowyCywilnoprawne);
@@ -1165,9 +1165,9 @@ namespace Infra.KP.Statystyki {
             while (koniec > 0 && maDef[koniec - 1] == false)
                 koniec--;
 
-            // When no date has the model, poczatek ends at Length and koniec at 0. The size would
-            // then be negative, and creating the array throws OverflowException.
-            DateTime[] wynik = new DateTime[koniec - poczatek];
+            // When no date has the model, poczatek ends at Length and koniec at 0. The result is
+            // then an empty array.
+            DateTime[] wynik = new DateTime[Math.Max(0, koniec - poczatek)];
             for (int i = poczatek; i < koniec; i++) {
                 wynik[i - poczatek] = datyNaliczenia[i];
             }
