@@ -285,7 +285,7 @@ namespace Infra.KP.Statystyki
             poprzednieParametry.KryteriumPodstawoweIndex = bdsKryteriumPodstawowe.Position;
             poprzednieParametry.ModelSOIndex = bdsXSOUser.Position;
             poprzednieParametry.KryteriumDodatkoweIndex = bdsKryteriumDodatkowe.Position;
-            poprzednieParametry.PrzedzialyWieku = dsPrzedzialWieku;
+            poprzednieParametry.PrzedzialyWieku = (DSPrzedzialWieku)dsPrzedzialWieku.Copy();
             poprzednieParametry.TylkoKody = chkTylkoKody.Checked;
         }
 
@@ -307,7 +307,7 @@ namespace Infra.KP.Statystyki
                 // Positions are restored by index, not by key. This is only correct while the
                 // lists have the same rows in the same order as when ZapiszParametry ran.
                 bdsKryteriumDodatkowe.Position = poprzednieParametry.KryteriumDodatkoweIndex;
-                dsPrzedzialWieku = poprzednieParametry.PrzedzialyWieku;
+                dsPrzedzialWieku = (DSPrzedzialWieku)poprzednieParametry.PrzedzialyWieku.Copy();
                 bdsPrzedzialWieku.DataSource = dsPrzedzialWieku;
                 bdsPrzedzialWieku.ResetBindings(false);
                 chkTylkoKody.Checked = poprzednieParametry.TylkoKody;
@@ -896,7 +896,10 @@ namespace Infra.KP.Statystyki
                 // that model is not in the loaded list, Find returns -1.
                 int modelSOIndex = bdsXSOUser.Find("NrDef", computedSO.nrDef);
 
-                bdsXSOUser.Position = modelSOIndex;
+                if (modelSOIndex >= 0)
+                {
+                    bdsXSOUser.Position = modelSOIndex;
+                }
             }
         }
 
