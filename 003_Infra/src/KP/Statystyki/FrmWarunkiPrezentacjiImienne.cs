@@ -169,6 +169,10 @@ namespace Infra.KP.Statystyki {
 		}
 
         private void btnWydruk_Click(object sender, EventArgs e) {
+            if (!InfraFormExtender.Validate(this)) {
+                return;
+            }
+
             Int32 rok, miesiac;
             CntrlKPStatystyki.DajRokMiesiacNaliczenia(lpNaliczeniaMiesieczne, out rok, out miesiac);
 
@@ -371,12 +375,12 @@ namespace Infra.KP.Statystyki {
                     dniGodzRobocze = new DniGodzRobocze();
                     var dataKOkresu = new DateTime(dataPoczOkresu.Year, dataPoczOkresu.Month, 1).AddMonths(1).AddDays(-1);
                     // The working-day range includes its last day only when the interval runs to
-                    // the period end and that end is the month's last day, or when the period is a
-                    // single day. Otherwise dataKonPrzedzialu is the day the next row takes over,
+                    // the period end, which is the month's last day or the contract's end.
+                    // Otherwise dataKonPrzedzialu is the day the next row takes over,
                     // so one day is dropped. Example: next row from day 15 means days 1–14 are
                     // counted here.
                     bool czyPrzedzialKoniecMiesiaca = dataKonPrzedzialu == dataKonOkresu &&
-                        (dataKonOkresu == dataKOkresu ||dataPoczOkresu == dataKonOkresu);
+                        (dataKonOkresu <= dataKOkresu ||dataPoczOkresu == dataKonOkresu);
                     cntrlAbs.KPKalCzasRob(dataPoczOkresu, dataKonPrzedzialu.AddDays(czyPrzedzialKoniecMiesiaca ? 0 : -1), nrEwid, rek1.typUmowy.Value.ToString(), rek1.nrUmowy, out dniGodzRobocze);
                     ilDniProp = dniGodzRobocze.DniRobocze;
 
