@@ -124,11 +124,11 @@ namespace Infra.KP.Statystyki.Prezentacja
 			string connectionString = String.Format("file://{0};Excel 8.0", PlikWynikowy);
 
 			Bazy.ExcelSQL excel = new Bazy.ExcelSQL(connectionString);
-			excel.OtworzPolaczenie();
 			// The connection is closed and disposed even when creating sheets or inserting rows
 			// fails, which can leave a partly written file.
 			try
 			{
+				excel.OtworzPolaczenie();
 				PrzygotujArkuszExcel(excel);
 				EksportujWarunkiPrezentacji(excel);
 				EksportujDaneExcel(excel, statystyki);
@@ -278,9 +278,9 @@ namespace Infra.KP.Statystyki.Prezentacja
 				.Append(", [").Append(danePrezentacji.KryteriumDodatkoweNazwa).Append("] VARCHAR(200)");
 			}
 			createTableSql
-				.Append(", [Pełnozatrudnieni - ogółem] INT, [Pełnozatrudnieni - kobiety] INT, [Pełnozatrudnieni - mężczyźni] INT")
-				.Append(", [Niepełnozatrudnieni - ogółem] INT, [Niepełnozatrudnieni - kobiety] INT, [Niepełnozatrudnieni - mężczyźni] INT")
-				.Append(", [Młodociani] INT, [Emeryci / renciści] INT)");
+				.Append(", [Pełnozatrudnieni - ogółem] DOUBLE, [Pełnozatrudnieni - kobiety] DOUBLE, [Pełnozatrudnieni - mężczyźni] DOUBLE")
+				.Append(", [Niepełnozatrudnieni - ogółem] DOUBLE, [Niepełnozatrudnieni - kobiety] DOUBLE, [Niepełnozatrudnieni - mężczyźni] DOUBLE")
+				.Append(", [Młodociani] DOUBLE, [Emeryci / renciści] DOUBLE)");
 
 			excel.PolBezW(createTableSql.ToString());
 		}
@@ -532,7 +532,7 @@ namespace Infra.KP.Statystyki.Prezentacja
 				insertSql.Append("'").Append(PrzygotujTekstSql(kluczDodOpis)).Append("', ");
 
 			// Numbers go in as quoted text in the current culture's decimal format. In a culture
-			// that uses a comma, 1.5 becomes '1,5', and the INT column may round it.
+			// that uses a comma, 1.5 becomes '1,5'.
 			insertSql.Append("'").Append(pelnozatrOgolem).Append("', ");
 			insertSql.Append("'").Append(pelnozatrKobiety).Append("', ");
 			insertSql.Append("'").Append(pelnozatrMezcz).Append("', ");
