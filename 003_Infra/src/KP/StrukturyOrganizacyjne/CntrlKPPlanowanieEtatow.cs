@@ -82,6 +82,8 @@ namespace Infra.KP.StrukturyOrganizacyjne
 			{
 				cntrlStatystyki.PrzeliczNaliczenieDzienne(XInfra.XKP.XKPConst.SymbolXNagObEw, dataStanu);
 			}
+			try
+			{
 			DSStatystykiPrezentacja ds = cntrlStatystyki.DajNaliczonaStatystykeDzienna(dataStanu, "1", "", "P", new DSPrzedzialWieku(), nrDef);
 
 			foreach (DSStatystykiPrezentacja.StatystykiSumaRow r in ds.StatystykiSuma)
@@ -112,11 +114,15 @@ namespace Infra.KP.StrukturyOrganizacyjne
 					pe.IloscEtatowRzeczywista = 0;
 				}
 			}
+			}
+			finally
+			{
 			// The daily statistic is removed only when this method created it; an existing one,
 			// even if recalculated, is kept for other users.
 			if (!czyNaliczonoTymczasowo)
 			{
 				cntrlStatystyki.UsunNaliczenieDzienne(XInfra.XKP.XKPConst.SymbolXNagObEw, dataStanu);
+			}
 			}
 
 		}
@@ -130,8 +136,8 @@ namespace Infra.KP.StrukturyOrganizacyjne
 			CntrlXSODef cntrlXsoDef = new CntrlXSODef(upr);
 			try
 			{
-				// The model is read for the company period, not the okresO parameter.
-				cntrlXsoDef.DajModelStruktury(nrDef, CntrlXOkresy.okresFirmy.okresO, ds);
+				// The model is read for the okresO parameter.
+				cntrlXsoDef.DajModelStruktury(nrDef, okresO, ds);
 				foreach (DSXSODef.XSODefRow r in ds.XSODef)
 				{
 					PlanEtatow pe = ZnajdzPlanEtatow(listaPlanEtatow, r.LpPrez);
