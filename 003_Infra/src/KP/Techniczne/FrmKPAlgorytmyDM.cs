@@ -103,10 +103,10 @@ namespace Infra.KP.Techniczne
             this.cntrl = cntrl;
             this.upr = upr;
             this.kodSkladnikaAlgorytmu = kodSkladnikaAlgorytmu;
-            // The summation list is assigned after this, with the four modes in display order B,
-            // O, W, N.
-            cmbSposobSumowania.SelectedIndex = -1;
+            // The summation list is assigned first, with the four modes in display order B,
+            // O, W, N, and then the selection is cleared.
             bdsSposobSumowania.DataSource = new BindingList<KodOpis>(new KodOpis[] { SposobSumowaniaBiezacaLista, SposobSumowaniaObrachunkowyMc, SposobSumowaniaWypłatyMc, SposobSumowaniaNaleznyMc });
+            cmbSposobSumowania.SelectedIndex = -1;
         }
 
         /// <summary>
@@ -758,6 +758,7 @@ namespace Infra.KP.Techniczne
                         e.ErrorMessage = "Istnieje już definicja algorytmu dla danego kodu składnika oraz systemu wynagradzania.";
                     }
                 }
+                fmRB.Dispose();
             }
         }
 
