@@ -114,6 +114,17 @@ namespace Infra.Testy.Jednostkowe
 			return u;
 		}
 
+		/// <summary>Kontekst wybranych osób założony bez listy, potem z listą pustą i z listą z osobą: wybrana jest ta osoba.</summary>
+		[Fact]
+		public void KontekstBezListyOsobWybieraOsobePrzypisanejListy()
+		{
+			IKluczXKOP osoba = new DSKPLpWyborOsob().WyborOsob.AddWyborOsobRow(nrEwid, "1", "U1", "Testowa Lista", "P", "K1", "", "", "001/001", true);
+			KontekstWybranychOsob kontekst = new KontekstWybranychOsob(Prawa(), null);
+			kontekst.ListaWybranychOsob = new IKluczXKOP[0];
+			kontekst.ListaWybranychOsob = new IKluczXKOP[] { osoba };
+			Assert.Same(osoba, kontekst.WybranaOsoba);
+		}
+
 		decimal Wartosc(string kod)
 		{
 			return KPWyplatySkladniki.DajObiektyDlaSkladnika(1, 'P', new RokMiesiac(2010, 12), 1, nrEwid, kod).Sum(s => s.wartoscLP ?? 0);

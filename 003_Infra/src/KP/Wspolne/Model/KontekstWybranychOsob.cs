@@ -130,11 +130,15 @@ namespace Infra.KP.Wspolne.Model
                     this.listaOsob = value;
                     if (this.listaOsob != null)
                     {
-                        // Only an index past the end is moved, to the last element. A new empty
-                        // list gives -1.
+                        // An index past the end is moved to the last element, and -1 to the first
+                        // element of a non-empty list. A new empty list gives -1.
                         if (!(this.wybranaOsobaIndex < this.listaOsob.Length))
                         {
                             this.wybranaOsobaIndex = this.listaOsob.Length - 1;
+                        }
+                        else if (this.wybranaOsobaIndex < 0)
+                        {
+                            this.wybranaOsobaIndex = 0;
                         }
                     }
                     // ZaproponujUmowe leaves the contract untouched when nobody is selected, so it
@@ -157,7 +161,7 @@ namespace Infra.KP.Wspolne.Model
         {
             get
             {
-                return this.ListaWybranychOsob.Length;
+                return this.ListaWybranychOsob == null ? 0 : this.ListaWybranychOsob.Length;
             }
         }
 
