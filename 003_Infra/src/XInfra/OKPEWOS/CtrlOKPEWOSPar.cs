@@ -67,8 +67,13 @@ namespace Infra.XInfra.OKPEWOS
                     catch { }
                 }
             }
-            catch  {}
-            // Restored even when loading failed, because the outer catch swallows the error.
+            catch
+            {
+                // Restored before the error is passed on to the caller.
+                WyborOsobKontekst.DataSet.XKOP._NazwaMiastaColumn.Expression = tmpout;
+                throw;
+            }
+            // Restored after a successful load; on failure the catch above restores it.
             WyborOsobKontekst.DataSet.XKOP._NazwaMiastaColumn.Expression = tmpout;
             // The added towns are marked unchanged so they are not seen as edits.
             wyborosobOKontekst.DataSet.XSlMiast.AcceptChanges();
