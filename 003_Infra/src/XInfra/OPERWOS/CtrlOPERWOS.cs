@@ -27,6 +27,7 @@ namespace Infra.XInfra.OPERWOS
 
             // pobranie uchwytu
             CtrlOPERWOS ctrl = DajUchwytWKontekscie(ctrlkontekstowa.WyborOsobKontekst, ctrlkontekstowa.UprawnieniaOperatora);
+            if (ctrl == null) return null;
             // ustawienie wywolania konktekstowego
             if (ctrlkontekstowa.WybranaOsoba != null) ctrl.wybranaOsoba = ctrlkontekstowa.WybranaOsoba;
             // wczytanie nowych danych
@@ -53,7 +54,7 @@ namespace Infra.XInfra.OPERWOS
                 KPKOP.DajObszarSySlow(WyborOsobDataSet.ObiektDataSet, this.SymbolXNagObEw);
                 XKOP.DajXKOPEWOSwgDS(WyborOsobDataSet.ObiektDataSet, NazwaTabeli, this.SymbolXNagObEw);
             }
-            catch { }
+            catch { throw; }
             
             OknoWyborOsobOPERWOS okno = ObslugaWywolaniaInfraMenu as OknoWyborOsobOPERWOS;
             string loginOperatora = okno.LoginOperatora;
