@@ -600,7 +600,7 @@ namespace Infra.XInfra.XKP
             System.Reflection.PropertyInfo trybReadOnlyPropertyInfo = null;
             foreach (Control cont in Controls)
             {
-                trybReadOnlyPropertyInfo = cont.GetType().GetProperty("ReadOnly", System.Reflection.BindingFlags.SetProperty);
+                trybReadOnlyPropertyInfo = cont.GetType().GetProperty("ReadOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
                 if (trybReadOnlyPropertyInfo == null) continue;
                 trybReadOnlyPropertyInfo.SetValue(cont, trybReadOnly, null);
             }
