@@ -225,9 +225,9 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         public void KPObcyPracStaz_Generuj(int nrEwid)
         {
             XKOPEWOSDataSet.KPObcyPracDataTable prc = CntrlXKOPEWOS.EWOSDataSet.KPObcyPrac;
-            // The in-memory rows of the currently selected person are cleared before reloading
-            // nrEwid. This keeps stale rows of that person out of the loop below.
-            prc.WyczyscDaneOsoby(WybranaOsoba.NrEwid);
+            // The in-memory rows of person nrEwid are cleared before reloading them.
+            // This keeps stale rows of that person out of the loop below.
+            prc.WyczyscDaneOsoby(nrEwid);
             prc.PobierzRekordy(nrEwid);
             // Each header's Symbol must be an integer string, because int.Parse below throws on
             // anything else.
@@ -239,7 +239,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 KPObcyPracStaz.UsunWszystkieDlaPrac(nrEwid);
 
                 // Seniority rows are built separately for each employment and each seniority kind.
-                foreach (XKOPEWOSDataSet.KPObcyPracRow obcyPrac in prc.Cast<XKOPEWOSDataSet.KPObcyPracRow>())
+                foreach (XKOPEWOSDataSet.KPObcyPracRow obcyPrac in prc.Cast<XKOPEWOSDataSet.KPObcyPracRow>().Where(row => row.NrEwid == nrEwid))
                 {
                     PrzedzialCzasu okr = new PrzedzialCzasu(obcyPrac.DzZatrOd, obcyPrac.DzZatrDo);
 
