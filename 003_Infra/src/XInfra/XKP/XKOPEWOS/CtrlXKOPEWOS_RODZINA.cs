@@ -108,11 +108,11 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             FrmXKOPEWOS_RODZINA_Dopisz okno = new FrmXKOPEWOS_RODZINA_Dopisz(upr);
 
             // The proposed number starts from the current row count and moves up while a number is
-            // taken. Because CzyIstnieje adds one and the loop also passes poz+1, the check looks
-            // two ahead of the number offered. For example, with 3 rows it checks 5 while offering
+            // taken. Because CzyIstnieje adds one, the loop passes poz, so the check looks at the
+            // number offered. For example, with 3 rows it checks 4 while offering
             // 4.
             int poz = dsRodz.XKOPRodzina.Rows.Count;
-            while (CzyIstnieje(SySlow, NrEwid, poz + 1))
+            while (CzyIstnieje(SySlow, NrEwid, poz))
             {
                 poz++;
             }
