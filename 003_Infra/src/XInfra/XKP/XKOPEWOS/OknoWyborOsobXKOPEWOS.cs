@@ -267,12 +267,10 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             {
                 RefCtrlXKOPEWOS.WywolanieXKOPEWOS_N(this);
                 // Moves the grid to the new person by NrEwid, the same key OdswiezenieGrida uses
-                // for position. Any exception in this handler is ignored without a message.
+                // for position. An exception in this handler is shown as its message text.
                 GridOknoWyboruKP._UstawNaWierszu(new string[] { "NrEwid", RefCtrlXKOPEWOS.WybranaOsoba.NrEwid.ToString() });
             }
-            catch (Exception)
-            {
-            }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         /// <summary>
