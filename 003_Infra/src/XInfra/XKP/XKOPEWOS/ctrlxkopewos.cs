@@ -45,8 +45,8 @@ namespace Infra.XInfra.XKP.XKOPEWOS
         public WybranaOsobaXKOP WybranaOsoba { get { return wybranaOsoba; } }
 
         /// <summary>
-        /// Loads the person list for the selection window. Load errors are swallowed, so on failure
-        /// the list stays cleared or is only partly filled.
+        /// Loads the person list for the selection window. Load errors are shown to the operator, and
+        /// on failure the list stays cleared or is only partly filled.
         /// </summary>
         public virtual void WczytanieDanychWYBOROSOBDataSet()
         {
@@ -58,7 +58,7 @@ namespace Infra.XInfra.XKP.XKOPEWOS
                 nazwat = WyborOsobDataSet.XKOPforWYBOROSOB.TableName; XKOP.DajXKOPEWOSwgDS(WyborOsobDataSet.ObiektDataSet, WyborOsobDataSet.XKOPforWYBOROSOB.TableName, SymbolXNagObEw);
                 Infra.KP.Slowniki.KPSlKOrg.DajNazwyObszarSlownika(XKPConst.SymbolSlKOrg, WyborOsobDataSet.ObiektDataSet);
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(nazwat + ": " + ex.Message); }
         }
 
         /// <summary>
@@ -437,7 +437,11 @@ namespace Infra.XInfra.XKP.XKOPEWOS
             // When the register is empty and its header is not accepted yet, the range window runs
             // first. Cancelling it returns null and stops the new record.
             if (XKOP.LiczbaRekordow() < 1 && !xkpNagObEw.akceptacja)
-                xkpNagObEw = new XKOPEWOS_ZakresOd(this).PokazOkno(oknowywolujace);
+            {
+                XNagObEw nagZOkna = new XKOPEWOS_ZakresOd(this).PokazOkno(oknowywolujace);
+                if (nagZOkna == null) return null;
+                xkpNagObEw = nagZOkna;
+            }
 
             if (xkpNagObEw == null) return null;
 
