@@ -27,6 +27,9 @@ public class WykazWydrukowTest : IDisposable
 		baza = Infra.Testy.Jednostkowe.Baza.Dostep();
 		XWydrukiWykJez.SetBaza(baza);
 		XWydrukiWersje.SetBaza(baza);
+		XJezykiTeksty.SetBaza(baza);
+		XWydrukiJezykiTeksty.SetBaza(baza);
+		Wydruki.XJezyki.SetBaza(baza);
 
 		string sufiks = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
 		modA = "TA" + sufiks;
@@ -62,7 +65,7 @@ public class WykazWydrukowTest : IDisposable
 
 	public void Dispose()
 	{
-		foreach (string tabela in new[] { "XWydrukiWykJez", "XWydrukiWersje" })
+		foreach (string tabela in new[] { "XWydrukiWykJez", "XWydrukiWersje", "XJezykiTeksty", "XWydrukiJezykiTeksty" })
 			foreach (string modul in new[] { modA, modB })
 				baza.PolBezW("delete from " + tabela + " where SymbolModulu=@0", modul, DbType.AnsiString, modul.Length);
 		baza.Dispose();
@@ -112,6 +115,20 @@ public class WykazWydrukowTest : IDisposable
 		Assert.Equal("Payroll", ds.XWydrukiWykJez.FindBySyJezykaSymbolModuluSymbolWydruku("EN", modA, "A-1").TytulSkrot);
 		Assert.True(XWydrukiWykJez.CzySaWersjeJezykowe(modA, "A-1"));
 		Assert.False(XWydrukiWykJez.CzySaWersjeJezykowe(modA, "A-2"));
+	}
+
+	[Fact]
+	public void ZapisTlumaczeniaNieDopisujePustychTekstow()
+	{
+		new XJezykiTeksty("PL", modA, 1, 250, "Razem", 'T', DateTime.Now, "TESTER", "TESTER", DateTime.Now).Dopisz();
+		new XWydrukiJezykiTeksty("PL", modA, "A-1", 1, "TESTER", DateTime.Now).Dopisz();
+		PrintTranslationController tlumacz = new PrintTranslationController(DajUprawnienia(), modA, "A-1");
+		DSWydruki ds = tlumacz.GetData(new DSWydruki());
+
+		// Język EN wybrany, tekst "Razem" nieprzetłumaczony: zapis nie dopisuje pustego tłumaczenia.
+		tlumacz.GetTlum(ds, "EN");
+		Assert.True(tlumacz.ZapiszTeksty(ds, "EN"));
+		Assert.Equal(0, baza.PolDajInt("select count(*) from XJezykiTeksty where SyJezyka='EN' and SymbolModulu=@0", modA, DbType.AnsiString, modA.Length));
 	}
 
 	[Fact]

@@ -36,6 +36,7 @@ namespace Wydruki.Podstawy {
         f.ZmienJezyk(syJezyka);
       }
       f.ShowDialog(oknoRodzica);
+      f.Dispose();
     }
 
     public Form GetWindow(string syJezyka) {
@@ -183,6 +184,7 @@ namespace Wydruki.Podstawy {
             jt = XJezykiTeksty.DajObiekt(jezyk, syModulu, r.LpTekstu);
           }
           catch { }
+          if (jt == null && r.TekstTlumaczony == "") { continue; }
           // An existing translated text only has its content and audit fields updated; a new one
           // also needs a link row tying the text to this printout.
           if (jt != null) {
