@@ -97,6 +97,14 @@ public class WykazWydrukowTest : IDisposable
 	}
 
 	[Fact]
+	public void WydrukZKluczemKrotszymNizTrzyCzlonyNieBlokujeWykazu()
+	{
+		Dopisz("PL", modB, "B-2", "Bez klucza", "Bez klucza", "", "XX-SLOW", true);
+
+		Assert.Equal(new[] { "B-1" }, Symbole(cntrl.GetData(new DSWykazWydrukow(), modB), modB));
+	}
+
+	[Fact]
 	public void PonowneWczytanieNieDublujeWierszy()
 	{
 		DSWykazWydrukow ds = new DSWykazWydrukow();

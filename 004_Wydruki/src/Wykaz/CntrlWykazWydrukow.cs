@@ -44,9 +44,11 @@ namespace Wydruki.Wykaz
             {
                 string klUpr = ds.XWydrukiWykJez[i].KluczUprawnienie;
                 string[] kl = klUpr.Split('-');
-                // A key split on '-' into three parts uses the three-argument check; any other
-                // count goes to the four-argument check, which needs at least four parts.
-                if (kl.Length == 3)
+                // A key split on '-' into three parts uses the three-argument check; four or more
+                // parts go to the four-argument check; a key with fewer parts cannot be checked.
+                if (kl.Length < 3)
+                    ds.XWydrukiWykJez.Rows.RemoveAt(i);
+                else if (kl.Length == 3)
                 {
                     if (!upr.CzyUprawniony(kl[0], kl[1], kl[2]))
                         ds.XWydrukiWykJez.Rows.RemoveAt(i);
@@ -97,6 +99,7 @@ namespace Wydruki.Wykaz
             frmMain = new FrmWykazWydrukow(this, upr, "Wykaz wydruków systemu INFRA NET", "");
             // Shown modally, so the call returns only after the window is closed.
             frmMain.ShowDialog();
+            frmMain.Dispose();
         }
 
         //------------------------------------------------
@@ -104,6 +107,7 @@ namespace Wydruki.Wykaz
         {
             frmMain = new FrmWykazWydrukow(this, upr, "Wykaz wydruków modułu " + modul, modul);
             frmMain.ShowDialog();
+            frmMain.Dispose();
         }
 
         #endregion
