@@ -188,6 +188,23 @@ public class WykazWydrukowTest : IDisposable
 		}
 	}
 
+	[Fact]
+	public void OknoWykazuModuluPokazujeWydrukiTegoModulu()
+	{
+		using (FrmWykazWydrukow f = new FrmWykazWydrukow(cntrl, DajUprawnienia(), "Wykaz wydruków modułu " + modB, modB))
+		{
+			f.Show();
+			Application.DoEvents();
+			C1FlexGrid siatka = Kontrolki(f).OfType<C1FlexGrid>().Single();
+			List<string> wiersze = new List<string>();
+			for (int r = siatka.Rows.Fixed; r < siatka.Rows.Count; r++)
+				wiersze.Add(siatka[r, "SymbolModulu"] + "/" + siatka[r, "SymbolWydruku"]);
+
+			Assert.Equal(new[] { modB + "/B-1" }, wiersze.ToArray());
+			f.Close();
+		}
+	}
+
 	Uprawnienia DajUprawnienia()
 	{
 		DataTable prawa = new DataTable();

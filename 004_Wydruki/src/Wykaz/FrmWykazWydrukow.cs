@@ -68,6 +68,7 @@ namespace Wydruki.Wykaz
 		private CellNoteManager cmgrOpis = null;
 		private CellNoteManager cmgrTytul = null;
         private FrmWydruk frmWydruk = null;
+        private Dictionary<string, Bitmap> ikony = new Dictionary<string, Bitmap>();
         private System.ComponentModel.IContainer components = null;
 
 		#region Nasze metody
@@ -78,6 +79,7 @@ namespace Wydruki.Wykaz
 			// podstawic uprawnienia
 			this.upr = upr;
 			this.cntrl = cntrl;
+			this.modul = modul;
 			infraFormExtender1.ExtendForm();
 			SetData();
 
@@ -120,6 +122,14 @@ namespace Wydruki.Wykaz
             DSWydrukWykaz.XWydrukiWykJezRow row = (DSWydrukWykaz.XWydrukiWykJezRow)((DataRowView)bdsWydruk.Current).Row;
 
             repDetale.Fields["RepTytulPelny"].Visible = true;
+            foreach (string nazwa in new string[] { "Tytul2", "Tytul3", "Tytul4" })
+            {
+                if (!repDetale.Fields["RepTytulPelny"].Subreport.Fields[nazwa].Visible)
+                {
+                    repDetale.Fields["RepTytulPelny"].Subreport.Sections[SectionTypeEnum.Header].Height += repDetale.Fields["RepTytulPelny"].Subreport.Fields[nazwa].Height;
+                    repDetale.Fields["RepTytulPelny"].Subreport.Fields[nazwa].Visible = true;
+                }
+            }
             repDetale.Fields["RepTytulPelny"].Subreport.Fields["Tytul1"].Text = row.Tytul1;
             repDetale.Fields["RepTytulPelny"].Subreport.Fields["Tytul2"].Text = row.Tytul2;
             repDetale.Fields["RepTytulPelny"].Subreport.Fields["Tytul3"].Text = row.Tytul3;
@@ -158,10 +168,20 @@ namespace Wydruki.Wykaz
 		private void bdsMain_CurrentChanged(object sender, System.EventArgs e)
 		{
 			// When there is no current row, for example when the filter leaves the list empty, the
-			// cast throws. The exception is swallowed and the labels and buttons keep their
-			// previous state.
+			// labels are cleared and both buttons are disabled.
 			try
 			{
+				if(bdsMain.Current == null)
+				{
+					lblOpMod.Text = "";
+					lblDCMod.Text = "";
+					lblOpZal.Text = "";
+					lblDCZal.Text = "";
+					lblBlokada.Visible = false;
+					btnParametry.Enabled = false;
+					btnTlumacz.Enabled = false;
+					return;
+				}
 				lblOpMod.Text = upr.DajOpisUzytkownika(((DSWykazWydrukow.XWydrukiWykJezRow)((DataRowView)bdsMain.Current).Row).Oper);
 				lblDCMod.Text = ((DSWykazWydrukow.XWydrukiWykJezRow)((DataRowView)bdsMain.Current).Row).DataCzas.ToString();
 				lblOpZal.Text = upr.DajOpisUzytkownika(((DSWykazWydrukow.XWydrukiWykJezRow)((DataRowView)bdsMain.Current).Row).OperZaloz);
@@ -196,12 +216,21 @@ namespace Wydruki.Wykaz
 
 		/// <summary>
 		/// strName is the full manifest resource name, for example "Wydruki.Ikony.Opis.bmp". A new
-		/// Bitmap is created on every call.
+		/// Bitmap is loaded on the first call for a name and reused afterwards.
 		/// </summary>
 		private System.Drawing.Bitmap GetEmbeddedIcon(string strName)
 		{
-			Assembly asm = Assembly.GetExecutingAssembly();
-			Bitmap bmp   = new Bitmap(asm.GetManifestResourceStream(strName));
+			Bitmap bmp;
+			if(!ikony.TryGetValue(strName, out bmp))
+			{
+				Assembly asm = Assembly.GetExecutingAssembly();
+				using(System.IO.Stream s = asm.GetManifestResourceStream(strName))
+				using(Bitmap tmp = new Bitmap(s))
+				{
+					bmp = new Bitmap(tmp);
+				}
+				ikony[strName] = bmp;
+			}
 			return bmp;
 		}
 		
@@ -303,6 +332,7 @@ namespace Wydruki.Wykaz
 					{
 						FrmWersje frmWersje = new FrmWersje(dgMain[dgMain.MouseRow, "SymbolWydruku"].ToString(), dgMain[dgMain.MouseRow, "SymbolModulu"].ToString(), cntrl);
 						frmWersje.ShowDialog(this);
+						frmWersje.Dispose();
 					}
 				}
 			}catch{}
@@ -316,6 +346,7 @@ namespace Wydruki.Wykaz
 					{
 						FrmTlumaczenia frmTlumaczenia = new FrmTlumaczenia(dgMain[dgMain.MouseRow, "SymbolWydruku"].ToString(), dgMain[dgMain.MouseRow, "SymbolModulu"].ToString(), cntrl);
 						frmTlumaczenia.ShowDialog(this);
+						frmTlumaczenia.Dispose();
 					}
 				}
 			}catch{}
@@ -353,6 +384,8 @@ namespace Wydruki.Wykaz
 			{				
                 case 0: // drukujemy wybrany wydruk
 					// Czy mozliwa jest edycja
+					if(bdsMain.Current == null)
+						break;
 					if(!((DSWykazWydrukow.XWydrukiWykJezRow)((DataRowView)bdsMain.Current).Row).CzyWydrukZListy)
 					{
 						OknaDialogowe.AsteriskSzablon("Ten wydruk nie może być drukowany z listy", "Wydruk z listy niedostępny");
@@ -464,14 +497,17 @@ namespace Wydruki.Wykaz
                         "TYTULSKROT",
                         "CZYTLUMACZ");
                     // The print dialog opens only if FrmWydruk was not cancelled while it was
-                    // being built. Errors raised while it is shown are swallowed.
+                    // being built. Errors raised while it is shown are reported to the user.
                     if (frmWydruk.Anuluj == false)
                     {
                         try
                         {
                             frmWydruk.PokazSlownik();
                         }
-                        catch{}
+                        catch (Exception ex)
+                        {
+                            OknaDialogowe.ErrorSzablon(ex.Message, "Błąd wydruku");
+                        }
                     }
 
 					break;
@@ -615,6 +651,12 @@ namespace Wydruki.Wykaz
 			if (disposing && components != null)
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				foreach (Bitmap b in ikony.Values)
+					b.Dispose();
+				ikony.Clear();
 			}
 			base.Dispose(disposing);
 		}
