@@ -184,7 +184,7 @@ namespace Infra.XInfra {
 			for(int i =0; i<dt.Rows.Count; i++) {
 				int levelAktualne = (dt.Rows[i]["Konto"].ToString()).Split(new char[]{znakR}).Length;
 				if( levelAktualne > level) {
-					break;
+					continue;
 				}
 				wynik = dt.Rows[i]["Konto"].ToString()+" - "+dt.Rows[i]["NzKonta"].ToString();
 			}
@@ -390,14 +390,14 @@ namespace Infra.XInfra {
 		}
 
 		/// <summary>
-		/// Compares the SymbolWzorca column, not the OkresO alias, so tables filled by the queries
-		/// above, which rename it, throw here. It returns -1 for a null object or when no row
+		/// Compares the OkresO alias, as the queries above name the SymbolWzorca column, together
+		/// with Konto. It returns -1 for a null object or when no row
 		/// matches.
 		/// </summary>
 		public static int SzukajPozWDT(AccountTemplate x, DataTable dt) {
 			if(x!=null) {
 				int i = 0;
-				while((i < dt.Rows.Count) && ((dt.Rows[i]["SymbolWzorca"].ToString()!=x.symbolWzorca.ToString()) || (dt.Rows[i]["Konto"].ToString()!=x.konto.ToString()))) {
+				while((i < dt.Rows.Count) && ((dt.Rows[i]["OkresO"].ToString()!=x.symbolWzorca.ToString()) || (dt.Rows[i]["Konto"].ToString()!=x.konto.ToString()))) {
 					i++;
 				}
 				return (i==dt.Rows.Count? -1: i);
