@@ -61,6 +61,7 @@ namespace Infra.XInfra
             if( modal )
             {
                 frm.ShowDialog( oknoRodzica );
+                frm.Dispose();
             }
             else
             {
