@@ -105,12 +105,15 @@ namespace Infra.XInfra
 
                 try
                 {
-                    // Until GetData has been given a dataset, this.ds is null, so this reload
-                    // throws and is ignored. Only the keys change.
-                    this.GetData(this.ds);
+                    // Until GetData has been given a dataset, this.ds is null, so no reload
+                    // is done. Only the keys change.
+                    if (this.ds != null)
+                        this.GetData(this.ds);
                 }
-                catch
-                { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
             catch
             {
@@ -137,11 +140,13 @@ namespace Infra.XInfra
         /// <returns></returns>
         public XKontaBankowe Szukaj(bool czyWyborTylkoAktywne, IWin32Window oknoRodzica)
         {
-            FrmXKontaBankowe frm = new FrmXKontaBankowe(upr, this, tryb, null);
-            frm.WyborTylkoAktywnegoKontaPrzyOK = czyWyborTylkoAktywne;
-            frm.ShowOK();
-            frm.ShowDialog(oknoRodzica);
-            return frm.ent;
+            using (FrmXKontaBankowe frm = new FrmXKontaBankowe(upr, this, tryb, null))
+            {
+                frm.WyborTylkoAktywnegoKontaPrzyOK = czyWyborTylkoAktywne;
+                frm.ShowOK();
+                frm.ShowDialog(oknoRodzica);
+                return frm.ent;
+            }
         }
 
         public FrmXKontaBankowe DajFrmXKontaBankowe(Form topForm)
