@@ -36,6 +36,7 @@ namespace Infra.XInfra
 			// ShowDialog blocks until the window closes.
 			frmMain = new FrmXNaszaPoczta(upr, this);
             frmMain.ShowDialog();
+            frmMain.Dispose();
 		}
 
 		/// <summary>
