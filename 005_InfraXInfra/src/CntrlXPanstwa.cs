@@ -28,6 +28,7 @@ namespace Infra.XInfra
                 // ShowDialog blocks until the window closes. Show below returns at once, so code
                 // after a non-modal call runs while the list is still open.
                 frmMain.ShowDialog(oknoRodzica);
+                frmMain.Dispose();
             }
             else
             {
