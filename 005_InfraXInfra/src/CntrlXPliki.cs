@@ -79,9 +79,12 @@ namespace Infra.XInfra
                     {
                         ms.Write(plik.plik, 0, plik.plik.Length);
                         // Image.FromStream needs its stream for as long as the image is used. Here
-                        // the stream is disposed when the using block ends, while the image is
-                        // still returned.
-                        obraz = Image.FromStream(ms);                        
+                        // the stream is disposed when the using block ends, so a copy that does
+                        // not depend on the stream is returned.
+                        using (Image tymczasowy = Image.FromStream(ms))
+                        {
+                            obraz = new Bitmap(tymczasowy);
+                        }
                     }
                 }
             }
