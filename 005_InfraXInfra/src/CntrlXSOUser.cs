@@ -339,7 +339,17 @@ namespace Infra.XInfra
                         // Deleting the existing target model runs inside the outer transaction, so
                         // if a later step fails the deletion is rolled back together with the
                         // copy.
-                        UsunTakzeZWykazuWszysktich(docelowyModel);
+                        if (docelowyModel != null)
+                        {
+                            UsunTakzeZWykazuWszysktich(docelowyModel);
+                        }
+                        else
+                        {
+                            XSOWykaz docelowyWykaz = XSOWykaz.DajObiekt(docelowyNrDef, okresODocelowy);
+                            XSODef.UsunDefinicjeDrzewa(docelowyWykaz.nrDef.Value, docelowyWykaz.okresO.Value);
+                            XSOModel.UsunSegmentyPowyzejNumeru(docelowyWykaz.nrDef.Value, docelowyWykaz.okresO.Value, -1);
+                            docelowyWykaz.Usun();
+                        }
                     }
                     else
                         docelowyNrDef = XSOWykaz.DajNumerKolejny();
