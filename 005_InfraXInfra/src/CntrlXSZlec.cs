@@ -152,7 +152,7 @@ namespace Infra.XInfra
         {
             CntrlXSZlecWyk contrXSZlecWyk = new CntrlXSZlecWyk(upr);
             Int32 liczbaWykonawcow = contrXSZlecWyk.DajLiczbeWykonawcow(ent.okresO.Value, ent.syZlec);
-            return !ent.ClosedDay.HasValue && liczbaWykonawcow > 0;
+            return !ent.ClosedDay.HasValue && liczbaWykonawcow == 0;
         }
 
         internal DateTime DajDateZamkniecia(XSZlec zlec)
