@@ -69,7 +69,9 @@ namespace Infra.XInfra
 				{
 					d = XSZlecWyk.DajNajmlodszaDateZamknieciaBezStan(okresO, syZlec, syStan);
 				}
-				catch { }
+				// No other closed executor: max() gives NULL, which PolDajDateTime cannot convert;
+				// that means no date. A database error passes on and rolls the caller back.
+				catch (InvalidCastException) { }
 			}
 			return d;
 		}
