@@ -127,14 +127,13 @@ namespace Infra.XInfra
 			baza.ZamknijTransakcje(true);
 			baza.ZamknijPolaczenie();
 		}
-		catch
+		catch (Exception ex)
 		{
 			// On any failure the transaction is rolled back before the connection closes. The
-			// original exception is replaced by a plain one, so callers see only that the change
-			// failed.
+			// original exception is wrapped in a plain one, carrying its message and cause.
 			baza.ZamknijTransakcje(false);
 			baza.ZamknijPolaczenie();
-			throw new Exception();
+			throw new Exception(ex.Message, ex);
 		}
  	}
 
