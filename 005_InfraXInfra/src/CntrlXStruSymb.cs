@@ -53,8 +53,8 @@ namespace Infra.XInfra {
             // The permission is checked here as well as declared in the attribute. The form always
             // works on the company's current accounting period.
             if (upr.CzyUprawniony("XX", "STRU", "SYMB")) {
-                FrmXStruSymb f = new FrmXStruSymb(upr, this, CntrlXOkresy.okresFirmy);
-                f.ShowDialog();
+                using (FrmXStruSymb f = new FrmXStruSymb(upr, this, CntrlXOkresy.okresFirmy))
+                    f.ShowDialog();
             }
             else {
                 OknaDialogowe.BrakUprawnieniaDoFunkcji();
@@ -389,8 +389,8 @@ namespace Infra.XInfra {
         }
 
         internal void Metryczka(XStruSymb ent, IWin32Window oknoRodzica) {
-            FrmXStruSymbMetryczka frm = new FrmXStruSymbMetryczka(this,upr,ent,CntrlXOkresy.okresFirmy);
-            frm.ShowDialog(oknoRodzica);
+            using (FrmXStruSymbMetryczka frm = new FrmXStruSymbMetryczka(this,upr,ent,CntrlXOkresy.okresFirmy))
+                frm.ShowDialog(oknoRodzica);
         }
         #endregion
     }
