@@ -60,7 +60,10 @@ namespace Infra.XInfra
 
             FrmXTabKursowWalut sl = new FrmXTabKursowWalut(this.upr, this);
             if (modal)
+            {
                 sl.ShowDialog(oknoRodzica);
+                sl.Dispose();
+            }
             else
                 sl.Show(oknoRodzica);
         }
@@ -78,8 +81,8 @@ namespace Infra.XInfra
 
             XTabKursowBanki bank = XTabKursowBanki.DajObiekt(pOkresO, symbBanku);
 
-            // When the bank header is missing, one is created and saved with both the symbol and
-            // the name set to NBP, whatever symbBanku was. Rate lookups below still use symbBanku.
+            // When the bank header is missing, one is created and saved under symbBanku with the
+            // name set to NBP. Rate lookups below also use symbBanku.
             if (bank == null)
             {
                 bank = new XTabKursowBanki()
@@ -95,7 +98,7 @@ namespace Infra.XInfra
                     operZaloz = "",
                     rodzTab = '2',
                     statusTran = ' ',
-                    tKursuBank = "NBP",
+                    tKursuBank = symbBanku,
                     okresO = pOkresO
                 };
                 bank.Dopisz();
@@ -368,6 +371,7 @@ namespace Infra.XInfra
         {
             FrmXTabKursowWalutDM form = new FrmXTabKursowWalutDM(upr, this, ent);
             form.ShowDialog(oknoRodzica);
+            form.Dispose();
         }
 
 
