@@ -79,7 +79,7 @@ namespace Infra.XInfra
 
 		/// <summary>
 		/// Suggests a unit symbol only when the period has exactly one; otherwise empty. The row is
-		/// read from all units, not filtered by okresO.
+		/// read from the units of okresO.
 		/// </summary>
 		public string PodpowiedzSyZak(int okresO)
 		{
@@ -87,7 +87,7 @@ namespace Infra.XInfra
 			if (XZaklady.DajIloscZakladow(okresO) == 1)
 			{
 				DataSet ds = new DataSet();
-				XZaklady.DajWszystko(ds);
+				XZaklady.DajWszystkoDlaOkresu(ds, okresO);
 
 				syZak = ds.Tables[0].Rows[0]["SyZak"].ToString();
 			}
