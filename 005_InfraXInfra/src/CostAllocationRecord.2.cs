@@ -236,16 +236,16 @@ namespace Infra.XInfra {
 					if(
 						dt.Rows[i]["OkresO"].ToString() != x.okresO.ToString() ||
 						dt.Rows[i]["RejestrLP"].ToString() != x.rejestrLP.ToString() ||
-						dt.Rows[i]["NrDokumentu"].ToString() != x.nrDokumentu.ToString() ||
-						dt.Rows[i]["RodzajKosztow"].ToString() != x.CostType.ToString() ||
+						dt.Rows[i]["NrDokumentu"].ToString() != (x.nrDokumentu ?? "") ||
+						dt.Rows[i]["RodzajKosztow"].ToString() != (x.CostType ?? "") ||
 						dt.Rows[i]["Rok"].ToString() != x.Year.ToString() ||
 						dt.Rows[i]["Miesiac"].ToString() != x.miesiac.ToString() ||
 						dt.Rows[i]["ListaPlac"].ToString() != x.listaPlac.ToString() ||
 						dt.Rows[i]["NrEwid"].ToString() != x.nrEwid.ToString() ||
-						dt.Rows[i]["NrUmowy"].ToString() != x.nrUmowy.ToString() ||
-						dt.Rows[i]["KontoKosztow"].ToString() != x.kontoKosztow.ToString() ||
-						dt.Rows[i]["GrupaZdarz"].ToString() != x.grupaZdarz.ToString() ||
-						dt.Rows[i]["SymbolZdarz"].ToString() != x.symbolZdarz.ToString()) ++i;
+						dt.Rows[i]["NrUmowy"].ToString() != (x.nrUmowy ?? "") ||
+						dt.Rows[i]["KontoKosztow"].ToString() != (x.kontoKosztow ?? "") ||
+						dt.Rows[i]["GrupaZdarz"].ToString() != (x.grupaZdarz ?? "") ||
+						dt.Rows[i]["SymbolZdarz"].ToString() != (x.symbolZdarz ?? "")) ++i;
 					else
 						break;
 
