@@ -371,10 +371,11 @@ namespace Infra.XInfra
             }
             catch (Exception)
             {
-                // A rollback discards every insert and update made in this run. In-memory rows
-                // that were already added stay in the data set.
+                // A rollback discards every insert and update made in this run. The data set is
+                // then reloaded from the database.
                 baza.ZamknijTransakcje(false);
                 baza.ZamknijPolaczenie();
+                WczytanieDanychDataSet();
                 return false;
             }
             baza.ZamknijTransakcje(true);
@@ -431,6 +432,8 @@ namespace Infra.XInfra
                 // April 1 + d + e − 10 gives April (d+e−9). For example, d=20 and e=3 gives April
                 // 14.
                 ddd = dt.AddDays(-10);
+                if ((licznik_dzien == 6) && ((licznik_miesiac == 29) || ((licznik_miesiac == 28) && (obliczenia_1 > 10))))
+                    ddd = ddd.AddDays(-7);
 
                 resultData = System.Convert.ToDateTime(ddd);
             }
@@ -539,6 +542,12 @@ namespace Infra.XInfra
                 // The in-memory row is removed only after a successful database delete.
                 if (kpsl.Usun())
                     dataset.XSwieta.UsunZapisSlownika(kpsl.dataDD);
+                else
+                {
+                    baza.ZamknijTransakcje(false);
+                    baza.ZamknijPolaczenie();
+                    return false;
+                }
 
             }
             catch (Exception)

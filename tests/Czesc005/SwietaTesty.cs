@@ -98,6 +98,15 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void WielkanocWLatachWyjatkowRegulyGaussa()
+		{
+			// Lata wyjątków reguły Gaussa (d=29, e=6 oraz d=28, e=6, a>10): Wielkanoc tydzień wcześniej niż z samej reguły.
+			CtrlXSwieta ctrl = CtrlXSwieta.DajUchwyt(upr);
+			Assert.Equal(new DateTime(2049, 4, 18), ctrl.WyliczDateWielkanocy(2049));
+			Assert.Equal(new DateTime(2076, 4, 19), ctrl.WyliczDateWielkanocy(2076));
+		}
+
+		[Fact]
 		public void EscPrzyRozwinietejLiscieZwijaTylkoListe()
 		{
 			// Dopisz, lista "Rodzaj święta" rozwinięta, Esc (jak pętla komunikatów: filtry, potem okno): lista zwinięta, okno dopisania zostaje.
