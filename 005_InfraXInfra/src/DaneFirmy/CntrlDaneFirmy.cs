@@ -82,6 +82,7 @@ public class CntrlDaneFirmy
        FrmDaneFirmy f = new FrmDaneFirmy(this, upr, true);
 
        f.ShowDialog(oknoRodzica);
+       f.Dispose();
        return znaleziony;
     }
 
@@ -312,7 +313,8 @@ public class CntrlDaneFirmy
 	/// </summary>
 	internal void ZapiszLogo(string fileName, string syPodm)
 	{
-		System.IO.FileStream f = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+		System.IO.FileStream f = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+		try {
 		byte[] plik = new byte[f.Length];
 		// The length is passed to Read via string parsing; a file over int.MaxValue bytes makes
 		// int.Parse throw.
@@ -338,7 +340,9 @@ public class CntrlDaneFirmy
 			try { logo.Dopisz(); } 
 			catch (Exception e) { OknaDialogowe.DodawanieNiePowiodloSie(null, e); }
 		}
-		f.Close();
+		} finally {
+			f.Close();
+		}
 	}	
 }
 }
