@@ -44,7 +44,7 @@ namespace Infra.XInfra
       this.btnZamknijForme.Location = new System.Drawing.Point(0, 0);
       this.btnZamknijForme.Name = "btnZamknijForme";
       this.btnZamknijForme.Size = new System.Drawing.Size(2, 2);
-      this.btnZamknijForme.TabIndex = 4;
+      this.btnZamknijForme.TabIndex = 6;
       this.btnZamknijForme.UseVisualStyleBackColor = true;
       this.btnZamknijForme.Enter += new System.EventHandler(this.btnZamknijForme_Enter);
       // 
