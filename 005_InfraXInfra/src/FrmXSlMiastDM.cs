@@ -195,7 +195,7 @@ namespace Infra.XInfra {
                 // The chosen province may differ from the one suggested in komentarzSyWoj. If the
                 // suggestion is non-blank, the user must confirm, and "No" keeps the dialog open.
                 // Without a suggestion, the chosen province is taken silently.
-                if (modyfikowany.komentarzSyWoj != cmbWoj.SelectedValue.ToString()) {
+                if (cmbWoj.SelectedValue != null && modyfikowany.komentarzSyWoj != cmbWoj.SelectedValue.ToString()) {
                     if (!String.IsNullOrWhiteSpace(modyfikowany.komentarzSyWoj)) {
                         var res = OknaDialogowe.QuestionSzablon("Przypisano inne województwo niż sugerowane w komentarzu. Czy zapisać wprowadzone zmiany?", "Uwaga!", this);
                         if (res == DialogResult.Yes) {
