@@ -305,10 +305,11 @@ namespace Infra.XInfra
 
         private void bgw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            WalutownikWS.WalutownikWSClient sw = null;
             try
             {
                 // Any failure, including creating the client, ends in progress code 7.
-                WalutownikWS.WalutownikWSClient sw = new WalutownikWS.WalutownikWSClient();
+                sw = new WalutownikWS.WalutownikWSClient();
                 bgw.ReportProgress(1);
                 bool test;
                 try
@@ -349,6 +350,20 @@ namespace Infra.XInfra
             catch
             {
                 bgw.ReportProgress(7);
+            }
+            finally
+            {
+                if (sw != null)
+                {
+                    try
+                    {
+                        sw.Close();
+                    }
+                    catch
+                    {
+                        sw.Abort();
+                    }
+                }
             }
             wait = false;
 

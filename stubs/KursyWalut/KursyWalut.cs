@@ -1,7 +1,7 @@
 // Stand-in for the online currency-rate sources (outside servers): the central bank's table of average
 // rates that CntrlXTabKursowWalut.DajKursZBazyLubInternetu and FrmXTabKursowWalutDM ("Pobierz kursy z serwera")
 // read (Infra.Internet.SrednieKursyWalut), and the rates web service whose availability FrmXTabKursowWalutDM checks
-// (WalutownikWS.WalutownikWSClient.Test).
+// (WalutownikWS.WalutownikWSClient.Test, then Close or Abort).
 // They answer from a local file: <INFRA_USLUGI>/KursyWalut/KursySrednie.txt, one rate a line
 // "yyyy-MM-dd;SYMBOL;kurs" (kurs with a dot); no data is shipped. Called members only.
 using System;
@@ -54,5 +54,11 @@ namespace Infra.XInfra.WalutownikWS
 		{
 			return File.Exists(Infra.Internet.SrednieKursyWalut.Plik);
 		}
+
+		/// <summary>Zamyka kanał klienta (zastępca nie otwiera kanału: nie ma czego zamykać).</summary>
+		public void Close() { }
+
+		/// <summary>Przerywa kanał klienta, gdy zamknięcie się nie uda (zastępca: nic do przerwania).</summary>
+		public void Abort() { }
 	}
 }
