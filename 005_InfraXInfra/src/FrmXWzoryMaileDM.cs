@@ -70,10 +70,12 @@ namespace Infra.XInfra
 
       if (edycja)
       {
-        // This is the same object the caller passed in. Its temat and tresc are changed even if
+        // This is the same object the caller passed in. Its temat and tresc are restored if
         // the save below fails.
         xWzoryMaile = cntrl.xWzoryMaile;
       }
+      var staryTemat = xWzoryMaile.temat;
+      var staraTresc = xWzoryMaile.tresc;
       try
       {
         xWzoryMaile.temat = txtTemat.Text;
@@ -84,6 +86,8 @@ namespace Infra.XInfra
       }
       catch (Exception ex)
       {
+        xWzoryMaile.temat = staryTemat;
+        xWzoryMaile.tresc = staraTresc;
         OknaDialogowe.ModyfikacjaNiePowiodlaSie(this, ex);
         return;
       }
