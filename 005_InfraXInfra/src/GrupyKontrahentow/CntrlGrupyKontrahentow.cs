@@ -186,14 +186,14 @@ namespace Infra.XInfra.GrupyKontrahentow
         internal void GetDataTlumacz(DSGrupyKontrahentow ds, String syJezyka)
         {
             ds.XGrKthNagJez.Clear();
-            // Any load failure is ignored. Whatever rows did load are kept, and the loop below
-            // fills the gaps.
+            // A load failure is passed on to the caller, so the loop below runs only after a
+            // complete load.
             try
             {
                 XGrKthNagJez.DajWszystko(ds, syJezyka);
             }
             catch
-            { }
+            { throw; }
             // Relies on XGrKthNag already being filled, because an empty header table adds
             // nothing. Each header gets exactly one row for the language. A missing translation
             // gets the base name, an empty operator and "Brak".
