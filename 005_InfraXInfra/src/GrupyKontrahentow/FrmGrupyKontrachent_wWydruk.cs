@@ -60,6 +60,7 @@ namespace Infra.XInfra.GrupyKontrahentow
             {
                 w.ShowDialog(this);
             }
+            w.Dispose();
         }
     }
 }
