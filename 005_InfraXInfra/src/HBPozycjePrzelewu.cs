@@ -140,7 +140,7 @@ namespace Infra.XInfra{
   public static int SzukajPozWDT(HBPozycjePrzelewu x, DataTable dt) {
    if(x!=null) {
     int i=0;
-    while(i<dt.Rows.Count && (dt.Rows[i]["System"].ToString()!=x.system.ToString() || dt.Rows[i]["NrPrzelewu"].ToString()!=x.nrPrzelewu.ToString() || dt.Rows[i]["OkresO"].ToString()!=x.okresO.ToString() || dt.Rows[i]["RokFK"].ToString()!=x.rokFK.ToString() || dt.Rows[i]["MiesFK"].ToString()!=x.miesFK.ToString() || dt.Rows[i]["DowodNr"].ToString()!=x.dowodNr.ToString() || dt.Rows[i]["NrPozycjiKs"].ToString()!=x.nrPozycjiKs.ToString() || dt.Rows[i]["NrDekretu"].ToString()!=x.nrDekretu.ToString() || dt.Rows[i]["ZStrony"].ToString()!=x.zStrony.ToString() || dt.Rows[i]["NrPozycjiRozr"].ToString()!=x.nrPozycjiRozr.ToString())) i++;
+    while(i<dt.Rows.Count && (dt.Rows[i]["System"].ToString()!=(x.system??"") || dt.Rows[i]["NrPrzelewu"].ToString()!=(x.nrPrzelewu??"") || dt.Rows[i]["OkresO"].ToString()!=x.okresO.ToString() || dt.Rows[i]["RokFK"].ToString()!=x.rokFK.ToString() || dt.Rows[i]["MiesFK"].ToString()!=x.miesFK.ToString() || dt.Rows[i]["DowodNr"].ToString()!=(x.dowodNr??"") || dt.Rows[i]["NrPozycjiKs"].ToString()!=x.nrPozycjiKs.ToString() || dt.Rows[i]["NrDekretu"].ToString()!=x.nrDekretu.ToString() || dt.Rows[i]["ZStrony"].ToString()!=(x.zStrony??"") || dt.Rows[i]["NrPozycjiRozr"].ToString()!=x.nrPozycjiRozr.ToString())) i++;
     if(i==dt.Rows.Count) return -1; else return i;
    } else return -1; }
   /// <summary>
