@@ -385,7 +385,7 @@ namespace Infra.XInfra
 		    if (x != null)
 		    {
 			    int i = 0;
-				    while (i < dt.Rows.Count && !(dt.Rows[i]["Rok"].ToString() == x.rok.ToString() && dt.Rows[i]["KontoKlucz"].ToString() == x.kontoKlucz.ToString() && dt.Rows[i]["ImpNrWB"].ToString() == x.impNrWB.ToString() && dt.Rows[i]["InfraLpWB"].ToString() == x.infraLpWB.ToString() )) i++;
+				    while (i < dt.Rows.Count && !(dt.Rows[i]["Rok"].ToString() == x.rok.ToString() && dt.Rows[i]["KontoKlucz"].ToString() == (x.kontoKlucz ?? "") && dt.Rows[i]["ImpNrWB"].ToString() == x.impNrWB.ToString() && dt.Rows[i]["InfraLpWB"].ToString() == x.infraLpWB.ToString() )) i++;
 				    // Returns -1 when x is null or no row matches. Otherwise it returns the index
 				    // of the first match, so duplicate keys in the table can never yield a later
 				    // row.
@@ -540,8 +540,8 @@ namespace Infra.XInfra
         }
 
         /// <summary>
-        /// The distinct operation codes with their descriptions for one account. GetString throws
-        /// on a NULL code or description, and a null kontoKlucz throws before the query runs.
+        /// The distinct operation codes with their descriptions for one account. A NULL code or
+        /// description is passed as null, and a null kontoKlucz throws before the query runs.
         /// </summary>
         public static KodOpis[] DajOperacjeDlaKonta(string kontoKlucz)
         {
@@ -555,7 +555,7 @@ WHERE	KontoKlucz = @0";
             {
                 while (reader.Read())
                 {
-                    wynik.Add(new KodOpis(reader.GetString(0), reader.GetString(1)));
+                    wynik.Add(new KodOpis(reader.IsDBNull(0) ? null : reader.GetString(0), reader.IsDBNull(1) ? null : reader.GetString(1)));
                 }
             }
             return wynik.ToArray();
@@ -563,7 +563,7 @@ WHERE	KontoKlucz = @0";
 
         /// <summary>
         /// The distinct sides (ImpStrona) used with one operation code on one account. A NULL side
-        /// makes GetString throw.
+        /// is returned as null.
         /// </summary>
         public static string[] DajStronyDlaOperacji(string kontoKlucz, string kodOperacji)
         {
@@ -580,7 +580,7 @@ WHERE	KontoKlucz = @0
             {
                 while (reader.Read())
                 {
-                    wynik.Add(reader.GetString(0));
+                    wynik.Add(reader.IsDBNull(0) ? null : reader.GetString(0));
                 }
             }
             return wynik.ToArray();
