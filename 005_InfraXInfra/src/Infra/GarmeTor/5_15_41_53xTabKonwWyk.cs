@@ -413,7 +413,7 @@ t.syTabKonw,
 t.sySlow, 
 x.NzSlow,
 CASE(t.AlgKonw)
-    WHEN 'A' THEN 'Słownik '+t.SySlow+' - analityka '+t.SySlowAnal+' '+x2.NzSlow
+    WHEN 'A' THEN 'Słownik '+t.SySlow+' - analityka '+t.SySlowAnal+' '+ISNULL(x2.NzSlow,'')
 	WHEN 'K' THEN 'Słownik '+t.SySlow+' - konta'
 	ELSE ''
 END as RodzKonw, 
@@ -447,7 +447,7 @@ from XTabKonwWyk t LEFT OUTER JOIN XNagObEw x2 ON t.SySlowAnal=x2.SySlow, XNagOb
 			{	// zwracana jest liczba tabel konwersji danego typu dla danego słownika podstawowego w danym roku zwiększona o jeden
 				return (baza.PolDajInt("Select COUNT(*) from XTabKonwWyk where OkresO=@0 and AlgKonw=@1 and SySlow=@2", CntrlXOkresy.okresFirmy.okresO, DbType.Int16, 2, algKonw, DbType.StringFixedLength, 1, sySlow, DbType.String, sySlow.Length) + 1);
 			}
-			catch { return 1; }
+			catch { throw; }
 		}
 
 		public static DataSet DajWszystkoOkresO(DataSet ds)
@@ -490,10 +490,10 @@ from XTabKonwWyk t LEFT OUTER JOIN XNagObEw x2 ON t.SySlowAnal=x2.SySlow, XNagOb
 		/// (np. SKonBil),a opis to Nazwa wyrażenia tabeli konwersji słownika</returns>
 		public static KodOpis[] DajTabliceKonwersjiDlaSlownikow(int okresO, string sySlow, string sySlowAnal)
 		{
-			string sql = "SELECT\tSyTabKonw, NzTabKonw\r\nFROM\tXTabKonwWyk\r\nWHERE\tOkresO = @0\r\n\tAND\tSySlow = @1\r\n    AND SySlowAnal = @2";
+			string sql = "SELECT\tSyTabKonw, NzTabKonw\r\nFROM\tXTabKonwWyk\r\nWHERE\tOkresO = @0\r\n\tAND\tSySlow = @1\r\n    AND (SySlowAnal = @2 OR (@2 IS NULL AND SySlowAnal IS NULL))";
 			List<KodOpis> listKO = new List<KodOpis>();
 			using (IDataReader dr = baza.PolDajDataReader(sql, okresO, DbType.Int16, 2,
-				sySlow, DbType.AnsiString, sySlow.Length, sySlowAnal, DbType.AnsiString, sySlowAnal.Length))
+				sySlow, DbType.AnsiString, sySlow.Length, sySlowAnal == null ? (object)DBNull.Value : (object)sySlowAnal, DbType.AnsiString, sySlowAnal == null ? 1 : sySlowAnal.Length))
 				while (dr.Read())
 				{
 					// GetString throws on a NULL NzTabKonw, so each returned table needs a name.
