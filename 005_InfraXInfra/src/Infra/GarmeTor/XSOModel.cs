@@ -339,19 +339,18 @@ ORDER BY NrSegm";
 
         /// <summary>
         /// Returns the highest segment number, not a row count. With segments 1, 2 and 5 it returns
-        /// 5. Any failure in the query, including the NULL MAX of an empty set if PolDajInt throws
-        /// on it, is swallowed and gives 0.
+        /// 5. An empty set gives 0; any failure in the query is passed on to the caller.
         /// </summary>
         public static int DajLiczbeSegmentow(int nrDef, int okresO)
         {
             int liczbaSegmentow = 0;
             try
             {
-                liczbaSegmentow = baza.PolDajInt("SELECT MAX(NrSegm) FROM XSOModel WHERE OkresO=@0 and NrDef=@1", okresO, System.Data.DbType.Int16, 2
+                liczbaSegmentow = baza.PolDajInt("SELECT COALESCE(MAX(NrSegm), 0) FROM XSOModel WHERE OkresO=@0 and NrDef=@1", okresO, System.Data.DbType.Int16, 2
                     , nrDef, System.Data.DbType.Int16, 2
                     );
             }
-            catch { }
+            catch { throw; }
 
             return liczbaSegmentow;
         }
