@@ -25,9 +25,9 @@ namespace Infra.XInfra.InterfejsyZewnetrzne
             {
                 String name = p.ProcessName;
                 String tytul = p.MainWindowTitle;
-                SetFocus(new HandleRef(null, p.MainWindowHandle));
 
             }
+            SetFocus(new HandleRef(this, this.Handle));
         }
 
         /// <summary>
