@@ -1149,7 +1149,7 @@ namespace Infra.XInfra.KontrolkaKonto
 
                             if (this.AnalitykaChanged != null && segmentPoprzedni.definicja != null && segmentPoprzedni.definicja.sySlow != "")
                             {
-                                AnalitykaChanged(this, new AnalitykaEventArgs(seg.NazwaSegmentu, segmentPoprzedni.definicja.sySlow));
+                                AnalitykaChanged(this, new AnalitykaEventArgs(segmentPoprzedni.definicja.sySlow, seg.segment));
                             }
                         }
                     }
@@ -1196,14 +1196,14 @@ namespace Infra.XInfra.KontrolkaKonto
 
                 if (i > 0)
                 {
-                    if (segmenty.Count > 0)
+                    if (segmenty.ContainsKey(i - 1))
                     {
                         //Syntetyka
                         Segment segmentPoprzedni = segmenty[i - 1];
 
                         if (this.AnalitykaChanged != null && segmentPoprzedni.definicja != null && segmentPoprzedni.definicja.sySlow != "")
                         {
-                            AnalitykaChanged(this, new AnalitykaEventArgs("", segmentPoprzedni.definicja.sySlow));
+                            AnalitykaChanged(this, new AnalitykaEventArgs(segmentPoprzedni.definicja.sySlow, ""));
                         }
                     }
                 }
@@ -1490,11 +1490,14 @@ namespace Infra.XInfra.KontrolkaKonto
                 konto = segmentyKonta[0];
             }
 
-            for (int i = pozycja; i < segmenty.Count; i++)
+            foreach (int i in new List<int>(segmenty.Keys))
             {
                 try
                 {
-                    segmenty.Remove(i);
+                    if (i >= pozycja)
+                    {
+                        segmenty.Remove(i);
+                    }
                 }
                 catch { }
             }
@@ -1676,7 +1679,7 @@ namespace Infra.XInfra.KontrolkaKonto
 p20.DajWartosc(),
 p30.DajWartosc(), upr, KontoZZaslepka, SlownikZaslepka);
 
-            segmenty.Add(lokacja, s2);
+            segmenty[lokacja] = s2;
             return true;
         }
 
