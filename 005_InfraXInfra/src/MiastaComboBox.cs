@@ -78,8 +78,10 @@ namespace Infra.XInfra
             }
             catch
             {
+                busy = false;
+                throw;
             }
-            // Reset after the catch so that a failed load still releases the flag.
+            // The catch resets the flag before rethrowing, so a failed load still releases it.
             busy = false;
         }
 
