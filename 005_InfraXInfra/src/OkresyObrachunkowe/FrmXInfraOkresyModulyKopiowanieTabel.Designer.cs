@@ -160,6 +160,8 @@ namespace Infra.XInfra.OkresyObrachunkowe
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnAnuluj;
+            // After CancelButton, which gives a button without a DialogResult Cancel: a click while copying only cancels the copy.
+            this.btnAnuluj.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ClientSize = new System.Drawing.Size(568, 314);
             this.Controls.Add(this.panel1);
             this.Name = "FrmXInfraOkresyModulyKopiowanieTabel";
