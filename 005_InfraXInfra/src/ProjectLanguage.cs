@@ -151,7 +151,7 @@ namespace Infra.XInfra
 		int i=0;
 		// Values are compared as strings, so the project number must print the same as in the
 		// table. Gives -1 when x is null or nothing matches.
-		while(i<dt.Rows.Count && !(dt.Rows[i]["SymbolProjektu"].ToString()==x.symbolProjektu.ToString() && dt.Rows[i]["SyJezyka"].ToString()==x.LanguageSymbol.ToString() && dt.Rows[i]["Konto"].ToString()==x.konto.ToString()))
+		while(i<dt.Rows.Count && !(dt.Rows[i][dt.Columns.Contains("OkresO")?"OkresO":"SymbolProjektu"].ToString()==x.symbolProjektu.ToString() && dt.Rows[i]["SyJezyka"].ToString()==x.LanguageSymbol.ToString() && dt.Rows[i]["Konto"].ToString()==x.konto.ToString()))
 			i++;
 		return (i==dt.Rows.Count)?-1:i;
 		}
