@@ -654,7 +654,7 @@ namespace Infra.XInfra
                 dataset.KPLimityRokDataZmiany.LoadUnique_DataZmiany(tbl3);
                 dataset.KPLimityRok.Merge(tbl3, true);
             }
-            catch { }
+            catch { throw; }
             
         }
 
@@ -768,8 +768,9 @@ namespace Infra.XInfra
             try
             {
                 // The row is removed from the dataset only when the database delete reports
-                // success; a false result still returns true and still raises the change event.
-                if (kpsl.Usun()) dataset.XSlSkPl.UsunZapisSlownika(kpsl.sySlowSkPl.ToString(), kpsl.kodSkl);
+                // success; a false result returns false without raising the change event.
+                if (!kpsl.Usun()) return false;
+                dataset.XSlSkPl.UsunZapisSlownika(kpsl.sySlowSkPl.ToString(), kpsl.kodSkl);
             }
             catch (SYS.Exception)
             {
