@@ -151,7 +151,7 @@ namespace Infra.XInfra
 
             //  sprawdzenie czy istnieje tego dnia święto
 
-            bool istnieje = XSwieta.CzyIstnieje(DateTime.Now);
+            bool istnieje = XSwieta.CzyIstnieje(dataDateEdit.Value);
             
 
             if (istnieje)
