@@ -60,7 +60,8 @@ namespace Infra.Testy.Jednostkowe
 		{
 			baza.PolBezW("delete from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2);
 			baza.PolBezW("delete from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2);
-			baza.PolBezW("delete from XOkresy where OkresO=@0", OkresTestu, DbType.Int16, 2);
+			baza.PolBezW("delete from XOkresy where OkresO in (@0, @1)", OkresTestu, DbType.Int16, 2, OkresTestu + 1, DbType.Int16, 2);
+			baza.PolBezW("delete from XTPKOpis where OkresO=@0", OkresTestu + 1, DbType.Int16, 2);
 			baza.PolBezW("delete from KPSlKOrg where SySlow='XSK' and Kod='TKO9'");
 			baza.PolBezW("delete from KPSlSysPl where SySlow='XSW' and Kod='TKO8'");
 			baza.PolBezW("delete from KPSlStPr where SySlow='XSS' and Kod='TKO7'");
@@ -287,6 +288,56 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Empty(komunikaty);
 			Assert.Contains("TKO9/" + kod + "/" + nazwa, symbole);
 			if (naglowki != null) Assert.Equal(naglowki.Split('|'), widziane);
+		}
+
+		[Fact]
+		public void PowiazanieZKontemInnegoOkresuZapisujeWpisaneKonto()
+		{
+			// Rodzaj K, okres docelowy inny niż okres firmy: konto wpisane w polu tekstowym (lista kont jest wtedy ukryta)
+			// zostaje zapisane przy symbolu z nazwą konta z okresu docelowego.
+			foreach (int okres in new[] { OkresTestu, OkresTestu + 1 })
+				baza.PolBezW("insert into XOkresy (OkresO, DataOd, DataDo, Opis) values (@0, @1, @2, 'ROK TESTOWY')", okres, DbType.Int32, 4,
+					new DateTime(okres - 8000, 1, 1), DbType.DateTime, 8, new DateTime(okres - 8000, 12, 31), DbType.DateTime, 8);
+			baza.PolBezW("insert into XTPKOpis (OkresO, Konto, Poziom, KontoParent, NzKonta) values (@0, '403-01', 1, '403', 'Koszty roku docelowego')", OkresTestu + 1, DbType.Int16, 2);
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			List<string> komunikaty = new List<string>();
+			Form powiazanie = null;
+			int krok = 0;
+			Timer zegar = new Timer { Interval = 300 };
+			zegar.Tick += delegate
+			{
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
+				if (okno == null) return;
+				if (krok == 0)
+				{
+					krok = 1;
+					okno.BeginInvoke(new Action(okno.Controls.OfType<FlowLayoutPanel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Text == "Ustal &powiązanie").PerformClick));
+				}
+				else if (krok == 1 && (powiazanie = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Name == "FrmTabKonwObKontoUstalPowiazanie")) != null)
+				{
+					krok = 2;
+					((InfraC1Combo)powiazanie.Controls.Find("cmbOkres", true)[0]).SelectedValue = OkresTestu + 1;
+					powiazanie.Controls.Find("txtKonto", true)[0].Text = "403-01";
+					Button ok = (Button)powiazanie.Controls.Find("btnOK", true)[0];
+					powiazanie.BeginInvoke(new Action(() => { try { ok.PerformClick(); } catch (Exception ex) { komunikaty.Add(ex.GetType().Name); } }));
+				}
+				else if (krok == 2 && powiazanie.Visible) { komunikaty.Add("OK odmówione"); powiazanie.DialogResult = DialogResult.Cancel; }
+				else if (krok == 2)
+				{
+					zegar.Stop();
+					okno.BeginInvoke(new Action(okno.Close));
+				}
+			};
+			zegar.Start();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
+				finally { zegar.Dispose(); }
+
+			Assert.Empty(komunikaty);
+			DataTable symbol = baza.PolDajDT_DA("select Konto, NzAnalitykiKonta, OkresODocelowy from XTabKonwSymbole where OkresO=@0 and SyTabKonw='TKO1' and SymbolSySlow='K1'", OkresTestu, DbType.Int16, 2);
+			Assert.Equal("403-01/Koszty roku docelowego/" + (OkresTestu + 1), symbol.Rows[0]["Konto"] + "/" + symbol.Rows[0]["NzAnalitykiKonta"] + "/" + symbol.Rows[0]["OkresODocelowy"]);
 		}
 	}
 }

@@ -230,16 +230,17 @@ namespace Infra.XInfra.TabKonwObKonto
             }
             if(xTabWyk.algKonw == 'K')
             {
-                ret.konto=pskKonto.Konto;
-                // The account name is taken from the company's current period, not from the target
-                // period.
-                XTPKOpis pkan = XTPKOpis.DajObiekt(CntrlXOkresy.okresFirmy.okresO, pskKonto.Konto);
+                int okres = Convert.ToInt32(cmbOkres.SelectedValue);
+                ret.konto = okres != CntrlXOkresy.okresFirmy.okresO ? txtKonto.Text : pskKonto.Konto;
+                // The account name is taken from the target period.
+                XTPKOpis pkan = XTPKOpis.DajObiekt(okres, ret.konto);
                 ret.nzAnalitykiKonta = pkan.nzKonta;
             }
             if (xTabWyk.algKonw == 'L')
             {
-                ret.konto = pskKonto.Konto;
-                XTPKOpis pkan = XTPKOpis.DajObiekt(CntrlXOkresy.okresFirmy.okresO, txtKonto.Text);
+                int okres = Convert.ToInt32(cmbOkres.SelectedValue);
+                ret.konto = okres != CntrlXOkresy.okresFirmy.okresO ? txtKonto.Text : pskKonto.Konto;
+                XTPKOpis pkan = XTPKOpis.DajObiekt(okres, ret.konto);
                 ret.nzAnalitykiKonta = pkan.nzKonta;
             }
             // Stamps the modification with the current time and the logged-in user.
