@@ -39,9 +39,8 @@ namespace Infra.XInfra.Wspolne
                 // Cancellation is checked before each step, so a cancelled task stops at the next
                 // progress report with AnulujException.
                 SprawdzAnuluj(reporter);
-                // The bar always advances by exactly one step, whatever kroki holds; a value of 0
-                // still moves it.
-                reporter.RaportPostep(1);
+                // The bar advances by the number of steps given in kroki.
+                reporter.RaportPostep(kroki);
             }
         }
 
