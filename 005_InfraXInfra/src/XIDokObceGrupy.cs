@@ -425,8 +425,7 @@ namespace Infra.XInfra
                 catch { }
                 try
                 {
-                    // Rows from DajWszystkoOkresO have no CzyDoJednegoDowodu column, so line 353
-                    // throws there and that field keeps false.
+                    // Rows from DajWszystkoOkresO also carry the CzyDoJednegoDowodu column.
                     x.IsVoucherNumberFromDocument = dr.IsNull("CzyNrDowoduWgNrDokum") ? (bool?)null : bool.Parse(dr["CzyNrDowoduWgNrDokum"].ToString());
                 }
                 catch { }
@@ -564,13 +563,13 @@ namespace Infra.XInfra
 
         /// <summary>
         /// Loads all versions for one period and keys the table the same way as GetAll. This select
-        /// does not list czyDoJednegoDowodu, so that column is absent from the result.
+        /// lists the same columns as GetAll.
         /// </summary>
         public static DataSet DajWszystkoOkresO(DataSet ds, int okresO)
         {
             // The parameter is declared as Int32 with size 4 here, while the other queries declare
             // OkresO as Int16 with size 2.
-            baza.PolDajDS_DA("select okresO, grupaDokRodzSystemu, podgrupaNrSystemu, odDnia, nazwaGrupyDokumentow, syDokumentuFK, rdRejestruFK, syRejestru, czyNrDowoduWgNrDokum, przedrostekNrDowodu, nrDokumentuOdZnaku, nrDokumentuDoZnaku, poziomDekretacji, czyDekretacjaWgPozycji, indeksPozycjiOpis, indeksPozycjiSySlow, czyIndeksPozycjiKlasyfKwoty, sySlowKth, infoGrupaNumeracjiKth, formatNrDowodu, algDowodDtSporzadzenia, algDowodDtOperacji, oper, dataCzas from XIDokObceGrupy where OkresO=@0",
+            baza.PolDajDS_DA("select okresO, grupaDokRodzSystemu, podgrupaNrSystemu, odDnia, nazwaGrupyDokumentow, syDokumentuFK, rdRejestruFK, syRejestru, czyDoJednegoDowodu, czyNrDowoduWgNrDokum, przedrostekNrDowodu, nrDokumentuOdZnaku, nrDokumentuDoZnaku, poziomDekretacji, czyDekretacjaWgPozycji, indeksPozycjiOpis, indeksPozycjiSySlow, czyIndeksPozycjiKlasyfKwoty, sySlowKth, infoGrupaNumeracjiKth, formatNrDowodu, algDowodDtSporzadzenia, algDowodDtOperacji, oper, dataCzas from XIDokObceGrupy where OkresO=@0",
                 "XIDokObceGrupy", ds, 
                 okresO, DbType.Int32, 4
                 );
