@@ -204,18 +204,37 @@ namespace Infra.XInfra
             // With no company period selected, the new index is stored under period 0.
             if (CntrlXOkresy.okresFirmy != null) okres = CntrlXOkresy.okresFirmy.okresO;
             int nowyIndeks = -1;
+            baza.OtworzPolaczenie();
+            Boolean transakcja = baza.OtworzTransakcje();
             try
             {
-                // Between reading the maximum and inserting, another session can take the same
-                // number, because nothing locks the table.
-                nowyIndeks = baza.PolDajInt("select max(IndeksK) from XIndeksKosztow") + 1;
+                try
+                {
+                    // The locks taken when reading the maximum are held until the transaction ends,
+                    // so another session waits until the insert is done.
+                    nowyIndeks = baza.PolDajInt("select max(IndeksK) from XIndeksKosztow with (updlock, holdlock)") + 1;
+                }
+                catch
+                {
+                }
+                if (nowyIndeks < 1) nowyIndeks = 1;
+                x = new XIndeksKosztow(okres, nowyIndeks, syZak, syStan, kontoKosztow, syZlec, upr.Login, DateTime.Now);
+                x.Dopisz();
+                if (transakcja)
+                {
+                    baza.ZamknijTransakcje(true);
+                    baza.ZamknijPolaczenie();
+                }
             }
             catch
             {
+                if (transakcja)
+                {
+                    baza.ZamknijTransakcje(false);
+                    baza.ZamknijPolaczenie();
+                }
+                throw;
             }
-            if (nowyIndeks < 1) nowyIndeks = 1;
-            x = new XIndeksKosztow(okres, nowyIndeks, syZak, syStan, kontoKosztow, syZlec, upr.Login, DateTime.Now);
-            x.Dopisz();
             return x;
         }
 

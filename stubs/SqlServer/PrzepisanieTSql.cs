@@ -22,6 +22,8 @@
 //   RECONFIGURE                                -> DO 0 (nothing to apply)
 //   sys.configurations                         -> configurations
 //   @@ROWCOUNT                                 -> ROW_COUNT()
+//   FROM t WITH (UPDLOCK, HOLDLOCK)            -> FROM t ... FOR UPDATE (at the end of the command)
+//   INSERT ... OUTPUT inserted.c SELECT ...    -> INSERT ... SELECT ... RETURNING c
 // sp_configure and the table configurations are in 020_konfiguracja.sql.
 // GETDATE(), LEN(), CHARINDEX(), STR() are stored functions (000_funkcje.sql); [nazwa] is read
 // by MariaDB itself in MSSQL mode.
@@ -261,7 +263,11 @@ namespace Stubs.SqlServer
 
 			l = Wywolania(l);
 			if (poziomPolecenia)
+			{
+				l = Blokada(l);
+				l = Output(l);
 				l = Podzial(l);
+			}
 			l = Top(l);
 			l = InZLimitem(l);
 			l = Konkatenacja(l);
@@ -611,6 +617,39 @@ namespace Stubs.SqlServer
 				l.InsertRange(p, wywolanie);
 				p += 1;
 			}
+			return l;
+		}
+
+		/// <summary>Koniec pierwszego polecenia: indeks ';' albo Count.</summary>
+		private static int KoniecPolecenia(List<Wezel> l)
+		{
+			int k = l.FindIndex(w => w.JestZnak(";"));
+			return k < 0 ? l.Count : k;
+		}
+
+		/// <summary>FROM t WITH (UPDLOCK, HOLDLOCK) -> FROM t ... FOR UPDATE (blokada do końca transakcji).</summary>
+		private static List<Wezel> Blokada(List<Wezel> l)
+		{
+			int i = l.FindIndex(w => w.Jest("WITH"));
+			if (i < 0) return l;
+			int g = Nastepny(l, i + 1);
+			if (g >= l.Count || l[g].Rodzaj != Rodzaj.Grupa || !l[g].Dzieci.Exists(w => w.Jest("UPDLOCK"))) return l;
+			l.RemoveRange(i, g - i + 1);
+			l.Insert(KoniecPolecenia(l), new Wezel(Rodzaj.Nazwa, " FOR UPDATE"));
+			return l;
+		}
+
+		/// <summary>INSERT ... OUTPUT inserted.c SELECT ... -> INSERT ... SELECT ... RETURNING c.</summary>
+		private static List<Wezel> Output(List<Wezel> l)
+		{
+			int u = Nastepny(l, 0);
+			int o = l.FindIndex(w => w.Jest("OUTPUT"));
+			if (u >= l.Count || !l[u].Jest("INSERT") || o < 0) return l;
+			int s = l.FindIndex(o, w => w.Jest("SELECT"));
+			if (s < 0) return l;
+			List<Wezel> kolumny = l.GetRange(o + 1, s - o - 1).FindAll(w => !w.Jest("inserted") && !w.JestZnak("."));
+			l.RemoveRange(o, s - o);
+			l.Insert(KoniecPolecenia(l), new Wezel(Rodzaj.Nazwa, " RETURNING " + Tekst(Przytnij(kolumny))));
 			return l;
 		}
 
