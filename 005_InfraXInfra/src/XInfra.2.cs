@@ -237,7 +237,8 @@ namespace Infra.XInfra
 
 	public string I_PobierzOpis(string klucz) 
 	{
-		return GetByKey(CntrlXOkresy.okresFirmy.okresO, klucz).naOperacji;
+		DocumentParameter x = GetByKey(CntrlXOkresy.okresFirmy.okresO, klucz);
+		return (x == null) ? null : x.naOperacji;
 	}
 
 	public string I_DajKlucz()
@@ -405,10 +406,10 @@ namespace Infra.XInfra
 							if (System.IO.File.Exists(xg.TekstParam))	//podano nazwe pliku i on istnieje
 							{
 								CntrlXPliki cPliki = new CntrlXPliki(permissions);
+								XPliki px = cPliki.DodajPlik(xg.TekstParam, xg.NaParam);
 								int idStary;
 								if (!xg.IsTabelaListaWartosciNull() && Int32.TryParse(xg.TabelaListaWartosci,out idStary)) //na TabelaListaWartosci był wcześniej idKolStary
 									cPliki.UsunPlik(idStary);
-								XPliki px = cPliki.DodajPlik(xg.TekstParam, xg.NaParam);
 								xg.TekstParam = px.idPliku.Value.ToString();	//na tekstparam ustawiam id nowego
 								xg.TabelaListaWartosci = "";					//na tabelaListaWartosci ustawiam "" - w tym miejscu 
 																				//	ma być z premedytacją wpisane "", bo inaczej nie ma 
