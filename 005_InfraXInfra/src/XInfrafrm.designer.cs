@@ -24,8 +24,9 @@ namespace Infra.XInfra {
         [InfraExecutable("Infra", "Słownik grup zleceń produkcyjnych")]
         [InfraPerm("XX", "SLOW", "ZLEC")]        public void PokazSlownik(){
             if(upr.CzyUprawniony("XX", "SLOW", "ZLEC")){
-                ProductionGroupForm frmxszlecgrupy = new ProductionGroupForm(upr, this, CntrlXOkresy.okresFirmy);
-                frmxszlecgrupy.ShowDialog();
+                using(ProductionGroupForm frmxszlecgrupy = new ProductionGroupForm(upr, this, CntrlXOkresy.okresFirmy)){
+                    frmxszlecgrupy.ShowDialog();
+                }
             }else Standardy.OknaDialogowe.BrakUprawnieniaDoFunkcji();
         }
         #endregion element PokazSlownik :: Pokazuje okienko ze słownikiem bez możliwości wybrania
