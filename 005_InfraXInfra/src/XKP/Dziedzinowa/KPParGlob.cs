@@ -286,9 +286,10 @@ namespace Infra.XInfra.XKP.Dziedzinowa
 
         public static void ZapiszWartosc(String syParam, String wartosc)
         {
-            // Assumes the parameter exists in period 0; if not, DajObiekt returns null and the
-            // next line throws.
+            // Assumes the parameter exists in period 0; if not, DajObiekt returns null and an
+            // InvalidOperationException naming the parameter is thrown.
             KPParGlob par = DajObiekt(0, syParam);
+            if (par == null) throw new InvalidOperationException("Brak parametru " + syParam + " w okresie 0.");
             par.tekstParam = wartosc;
             // Modyfikuj also overwrites Oper and DataCzas with the current user and server time.
             par.Modyfikuj();
