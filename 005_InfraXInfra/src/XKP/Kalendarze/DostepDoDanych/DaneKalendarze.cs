@@ -53,15 +53,15 @@ WHERE	NrKal = @0
 
         public StrukturyDanychKP.SymbolOpis[] DajKalendarze(PrzedzialCzasu okresCzasu)
         {
-            // A calendar matches when each of its bounds is null or lies inside the period, so a
-            // set start date before the period excludes it.
+            // A calendar matches when its validity overlaps the period; a null bound is treated
+            // as open-ended.
             string sql =
         @"SELECT	NrKal, NazwaSkr
 FROM	KPSlKalen
 WHERE	(OdDnia IS NULL 
-		OR	(@0 <= OdDnia AND OdDnia <= @1))
+		OR	OdDnia <= @1)
 	AND	(DoDnia IS NULL
-		OR (@0 <= DoDnia AND DoDnia <= @1))
+		OR @0 <= DoDnia)
 		
 select * from kpslkalen";
 
