@@ -105,6 +105,7 @@ namespace Infra.XInfra.XKP.Kalendarze.KPSlKalendarze
         private readonly int StartSumCol = 0;
         private readonly int EndSumCol = 0;
         private bool FilteringFlag = false;
+        private int poprzedniWiersz = -1;
         private decimal tmp_d = default(decimal);
         private object tmp_v = null;
         private IContainer components = null;
@@ -227,6 +228,8 @@ namespace Infra.XInfra.XKP.Kalendarze.KPSlKalendarze
         {
             // The current row's summed columns get the highlighted blank style, so their hidden
             // values stay invisible on the highlight background.
+            UstawStylAgregowanychKolumn(poprzedniWiersz, poprzedniWiersz, NormalBlankCellStyle);
+            poprzedniWiersz = gridRozklad.Row;
             UstawStylAgregowanychKolumn(gridRozklad.Row, gridRozklad.Row, HighlightBlankCellStyle);
         }
 
@@ -274,7 +277,7 @@ namespace Infra.XInfra.XKP.Kalendarze.KPSlKalendarze
             {
                 // Subtotal rows are skipped so their sums stay visible; only data rows get the
                 // blank style.
-                if (gridRozklad.Rows.Count < nrWiersza || gridRozklad.Rows[nrWiersza].IsNode)
+                if (gridRozklad.Rows.Count <= nrWiersza || gridRozklad.Rows[nrWiersza].IsNode)
                     continue;
                 for (int nrKolumny = kolumnaOd; nrKolumny < kolumnaDo; nrKolumny++)
                     gridRozklad.SetCellStyle(nrWiersza, nrKolumny, style);
