@@ -86,7 +86,7 @@ namespace Infra.XInfra.XKP.Kontrolki
 		{
 			bool b = destinationType == typeof(InstanceDescriptor);
 			if (!b)
-				b = base.CanConvertFrom (context, destinationType);
+				b = base.CanConvertTo (context, destinationType);
 			return b;
 		}
 
