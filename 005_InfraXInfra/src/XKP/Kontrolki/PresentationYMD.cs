@@ -35,8 +35,8 @@ namespace Infra.XInfra.XKP.Kontrolki
 		}
 
 		/// <summary>
-		/// Gives "long YMD", "short MD" and the like; the empty description gives "" and drops the
-		/// figure.
+		/// Gives "long YMD", "short MD" and the like; the empty description gives "empty" and drops
+		/// the figure.
 		/// </summary>
 		public override string ToString()
 		{
@@ -44,7 +44,7 @@ namespace Infra.XInfra.XKP.Kontrolki
 			switch(Description)
 			{
 				case YMD_DescriptionEnum.empty : 
-					result="";
+					result="empty";
 					break;
 				case YMD_DescriptionEnum.longYMD : 
 					result="long";
