@@ -79,7 +79,7 @@ namespace Infra.XInfra.XKP.Kontrolki
 		{
 			bool b = destinationType == typeof(InstanceDescriptor);
 			if (!b)
-				b = base.CanConvertFrom (context, destinationType);
+				b = base.CanConvertTo (context, destinationType);
 			return b;
 		}
 
