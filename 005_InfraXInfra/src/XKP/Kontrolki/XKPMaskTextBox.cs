@@ -52,6 +52,10 @@ namespace Infra.XInfra.XKP.Kontrolki
 			{
 				this.WyrejestrujKontrolke();
 			}
+			if(disposing && components != null)
+			{
+				components.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 		#endregion
@@ -315,6 +319,8 @@ namespace Infra.XInfra.XKP.Kontrolki
 			// parse.
 			this.Value=null;
 			this.UpdateValueWithCurrentText();
+			if(xkpMask == XKPMaskEnum.None)
+				this.Value = base.Value;
 		}
 
 		private void XKPMaskTextBox_ValueChanged(object sender, System.EventArgs e)
@@ -385,8 +391,11 @@ namespace Infra.XInfra.XKP.Kontrolki
 				string komunikat = "Pole " + this._NazwaPola + " jest wymagane!";
 				this.erpShowError.SetError(this,"");
 				this.erpShowInfo.SetError(this,"");
-				this.erpShowRequired.SetError(this,komunikat);
-				ikona=this.erpShowRequired.Icon;
+				if(bledy)
+				{
+					this.erpShowRequired.SetError(this,komunikat);
+					ikona=this.erpShowRequired.Icon;
+				}
 				errorProviderText=komunikat;
 				return false;
 			}
@@ -513,8 +522,9 @@ namespace Infra.XInfra.XKP.Kontrolki
 				this.MaskInfo.PromptChar= '_';
 				MaskInfo.EditMask = this.EmptyText = ""; 
 				editMask = this.MaskInfo.EditMask;
-				this.Text = System.Convert.ToString(ValueXKP);
+				string tekst = System.Convert.ToString(ValueXKP);
 				NullText="";
+				this.Text = tekst;
 			}		
 			else if (xkpmask == XKPMaskEnum.TimeHHMM )
 			{
