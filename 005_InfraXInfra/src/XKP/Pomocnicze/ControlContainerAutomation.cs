@@ -20,7 +20,10 @@ namespace Infra.XInfra.XKP.Pomocnicze
             {
                 // Each pass steps one level down through the active control of the nearest
                 // container, stopping at a leaf or at the control that holds focus.
-                _ActiveControl = _ActiveControl.GetContainerControl().ActiveControl;
+                Control _NextControl = _ActiveControl.GetContainerControl().ActiveControl;
+                if (_NextControl == null)
+                    break;
+                _ActiveControl = _NextControl;
 
                 if (_ActiveControl.Controls.Count < 1 || _ActiveControl.Focused)
                     break;
