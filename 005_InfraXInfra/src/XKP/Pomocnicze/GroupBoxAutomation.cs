@@ -185,6 +185,14 @@ namespace Infra.XInfra.XKP.Pomocnicze
                 // their own validating children are also unregistered.
                 WszystkieKotnrolkiDoWalidacjiWyrejestruj(kontrolkadowalidacji);
             }
+
+            foreach(Control kontrolka in kontener.Controls)
+            {
+                if(!(kontrolka is Infra.Formy.IKontrolkaDoWalidacji))
+                {
+                    WszystkieKotnrolkiDoWalidacjiWyrejestruj(kontrolka);
+                }
+            }
         }
     }
 }
