@@ -66,6 +66,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 			// Rounds to the nearest month, for example 2.5 gives 2 years 6 months; days are
 			// dropped.
 			int m=Convert.ToInt32(12*(value-l));
+			if (m==12) { l++; m=0; }
 			this.lata=l;
 			this.miesiace=m;
 			this.dni=0;
