@@ -70,7 +70,7 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP {
 				this.Licznik = 0;
 			// A short string is padded with '0', for example "1" becomes "1000000", giving 100/1
 			// through this path.
-			if(!int.TryParse(etattxt.PadRight(7, '0').Substring(4, 3), out this.Fraction.Mianownik)) {
+			if(!int.TryParse(etattxt.PadRight(7, '0').Substring(4, 3), out this.Fraction.Mianownik) || this.Mianownik == 0) {
 				this.Mianownik = 1;
 			}
 			return this;
