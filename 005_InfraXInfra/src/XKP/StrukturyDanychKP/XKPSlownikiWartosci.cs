@@ -343,9 +343,10 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP
                 try
                 {
                     // A period whose start or end date repeats one already added is skipped by the
-                    // empty catch, but lp has already been incremented, so every later index
-                    // stored in the date maps points one slot past its period.
-                    this.Add(lp++, new OkresObrachKP(xokresy));
+                    // empty catch, and lp is incremented only after a successful add, so every
+                    // later index stored in the date maps still points to its period.
+                    this.Add(lp, new OkresObrachKP(xokresy));
+                    lp++;
                 }
                 catch { }
             }
@@ -370,7 +371,8 @@ namespace Infra.XInfra.XKP.StrukturyDanychKP
         public void Add(int index, OkresObrachKP okresobrachkp)
         {
             DataOdSorted.Add(okresobrachkp.DataOd, index);
-            DataDoSorted.Add(okresobrachkp.DataDo, index);
+            try { DataDoSorted.Add(okresobrachkp.DataDo, index); }
+            catch { DataOdSorted.Remove(okresobrachkp.DataOd); throw; }
             base.Add(okresobrachkp);
         }
 
