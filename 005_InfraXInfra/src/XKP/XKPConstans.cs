@@ -657,12 +657,12 @@ namespace Infra.XInfra.XKP
         }
 
         /// <summary>
-        /// Only the account number is returned, not the full three-part key that I_PobierzObiekt
+        /// Returns the full three-part key "nrEwid\nsySlow\nrachunek" that I_PobierzObiekt
         /// expects.
         /// </summary>
         public override string I_DajKlucz()
         {
-            return this.rachunek;
+            return this.nrEwid.ToString() + XKPConst.ZnakiCzlonyKluczaPSK[0] + this.sySlow + XKPConst.ZnakiCzlonyKluczaPSK[0] + this.rachunek;
         }
 
         #endregion
