@@ -151,6 +151,17 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void SwietoNieObnizajaceWymiaruMaNormeDnia()
+		{
+			// święto w poniedziałek, które nie obniża wymiaru czasu pracy: dzień święta z normą dnia wg roku
+			baza.PolBezW("update XSwieta set ObnizaWymCZP=0 where DataDD=@0", swieto, DbType.DateTime, 8);
+			CtrlKPKalendarze ctrl = CtrlKPKalendarze.DajUchwyt(upr);
+			Assert.True(ctrl.KPKalenRozkladGeneruj(2041, nrKal, new DateTime(2041, 11, 1), new DateTime(2041, 11, 30), true, true));
+			DataTable dni = KPKalenDaty.DajWierszeZaOkres(nrKal, new DateTime(2041, 11, 1), new DateTime(2041, 11, 30));
+			Assert.Equal("SS/0.00/SS/8.00", Opis(Dzien(dni, 11, 11)));
+		}
+
+		[Fact]
 		public void NowyOkresNormySkracaOkresyKtoreZachodzi()
 		{
 			CtrlKPKalendarze ctrl = CtrlKPKalendarze.DajUchwyt(upr);

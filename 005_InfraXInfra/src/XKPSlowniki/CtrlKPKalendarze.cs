@@ -391,9 +391,8 @@ namespace Infra.XInfra.XKPSlowniki
                if (UprawnieniaOperatora != null)
                   tabrow.Oper = kpkalennorokres.oper = UprawnieniaOperatora.Login;
             }
-            // AcceptChanges makes the deletions final in memory. The database side is then rebuilt
-            // separately below, not through a DataAdapter.
-            dataset.KPKalenNorOkres.AcceptChanges();
+            // The changes stay pending in memory until the database side, rebuilt separately below
+            // and not through a DataAdapter, has been written.
          }
          catch
          {
@@ -426,12 +425,14 @@ namespace Infra.XInfra.XKPSlowniki
          {
             // This rolls back the outer transaction as well when one was open, because
             // ZamknijTransakcje does not check ownership.
+            dataset.KPKalenNorOkres.RejectChanges();
             ZamknijTransakcje(false);
             return false;
          }
 
          if (transakcja)
             ZamknijTransakcje(true);
+         dataset.KPKalenNorOkres.AcceptChanges();
          return true;
       }
 
@@ -677,7 +678,7 @@ namespace Infra.XInfra.XKPSlowniki
          catch (System.Exception)
          {
             ZamknijTransakcje(false);
-            return wynik;
+            throw;
          }
 
          if (transakcja)
@@ -968,9 +969,9 @@ namespace Infra.XInfra.XKPSlowniki
                   datakonc0 = datakonc;
                wynik = PrzeliczCyklRozklad(kpslkalen, kpkalennorrok, datapocz0, datakonc0, domyslny, null);
                if (!wynik) break;
-               // Only the result of the last save is returned, so a failed save of an earlier
-               // period is not reported when a later one succeeds.
+               // A failed save stops the loop, so its result is returned.
                wynik = ZapisanieKPKalenDatyDoBazy(nrkal, datapocz0, datakonc0);
+               if (!wynik) break;
             }
          return wynik;
       }
@@ -1003,12 +1004,14 @@ namespace Infra.XInfra.XKPSlowniki
         DateTime datakonc1 = Infra.XInfra.XKP.XKPConst.DataZerowa;
         wspolnaData = System.DateTime.Now; //ustalenie wspólnej godziny modyfikacji
       var datastart = datapocz; // data startu odliczania bloków kalendarza
+        if (kpkalennorrok.cyklDniRob < 1 && kpkalennorrok.cyklDniWolne < 1)
+            return false;
         // Example: 4 working and 2 free days from 1 Jan give 1–4 Jan working and 5–6 Jan free,
         // then again from 7 Jan.
         while (true) // praca do przodu
         {
-            // When both cycle lengths are 0, datastart never moves and the loop never ends. At
-            // least one length must be above 0.
+            // Both cycle lengths at 0 are rejected before the loop, since datastart would never
+            // move. At least one length must be above 0.
             if (kpkalennorrok.cyklDniRob > 0)
             {
             OkresCykluOgranicz(datastart, kpkalennorrok.cyklDniRob, datakonc, out datapocz1, out datakonc1);
@@ -1117,9 +1120,8 @@ namespace Infra.XInfra.XKPSlowniki
             }
 
             tabKPKalDZwiersz_d3 = RefKPKALENDDataSet.KPKalenDaty.FindByNrKalDataDD(iKpslkalen, data);
-            // The holiday row is cleared on every day, so UstalRodzajDnia always looks it up
-            // itself by date.
-            tabXswietaZwiersz_d0 = null;
+            // The holiday row is looked up for every day and passed to UstalRodzajDnia.
+            tabXswietaZwiersz_d0 = RefKPKALENDDataSet.XSwieta.FindByDataDD(data);
             rodzajdniaNorma = UstalRodzajDnia(kpkalennorrok, data, tabXswietaZwiersz_d0);
 
             if (wymuszonyrodzajdniacyklu == null || wymuszonyrodzajdniacyklu.Length < 1)
@@ -1222,8 +1224,8 @@ namespace Infra.XInfra.XKPSlowniki
          decimal normaDob;
          normaDob = default(decimal);
          bool zmiana = false;
-         // The end date is excluded, so the last day of the period is not recalculated.
-         for (DateTime dtemp = kpkalennorokres.okresNOd; dtemp < kpkalennorokres.okresNDo; dtemp = dtemp.AddDays(1))
+         // The end date is included, so every day of the period is recalculated.
+         for (DateTime dtemp = kpkalennorokres.okresNOd; dtemp <= kpkalennorokres.okresNDo; dtemp = dtemp.AddDays(1))
          {
             normaDob = default(decimal);
             dwyo = Infra.XInfra.XKP.Pomocnicze.XKPDate.DzienTygodnia(dtemp);
