@@ -324,6 +324,7 @@ namespace Infra.XInfra.XKPSlowniki
 
             // One time stamp and one operator are used for every row written.
             KPOpisKlZal kpsl = new KPOpisKlZal(kodklucza);
+            object[][] stareOpisy = null;
 
             /*
                 * Ustawianie daty
@@ -361,8 +362,9 @@ namespace Infra.XInfra.XKPSlowniki
                 xmlopisklucza += "</root>";
                 // Local rows of this key are dropped and accepted before the database call, so the
                 // data set then holds only what PelnyOpisKlucza adds. Apostrophes are doubled for
-                // the DataTable filter syntax. If the call fails, the transaction rolls back but
-                // these local rows stay removed.
+                // the DataTable filter syntax. If the call fails, the transaction rolls back and
+                // these local rows are put back.
+                stareOpisy = KPSklPlDataSet.KPOpisKlZal.Select("KodKlucza='" + (kodklucza ?? "").Replace("'", "''") + "'").Select(w => w.ItemArray).ToArray();
                 foreach (DataRow r in KPSklPlDataSet.KPOpisKlZal.Select("KodKlucza='" + (kodklucza ?? "").Replace("'", "''") + "'"))
                     r.Delete();
                 KPSklPlDataSet.AcceptChanges();
@@ -374,6 +376,7 @@ namespace Infra.XInfra.XKPSlowniki
                 if (failuremessage.Length < 1) failuremessage = XInfra.XKP.KomunikatyXINFRA.XKP.XKP020("OPIS KLUCZA ZALICZENIA");
                 baza.ZamknijTransakcje(false);
                 baza.ZamknijPolaczenie();
+                if (stareOpisy != null) PrzywrocOpisyKlZal("KodKlucza", kodklucza, stareOpisy);
                 return false;
             }
             baza.ZamknijTransakcje(true);
@@ -418,6 +421,7 @@ namespace Infra.XInfra.XKPSlowniki
 
             KPOpisKlZal kpsl = new KPOpisKlZal();
             kpsl.kodSkl = kodskl;
+            object[][] stareOpisy = null;
 
             /*
                 * Ustawianie daty
@@ -449,7 +453,8 @@ namespace Infra.XInfra.XKPSlowniki
                 }
                 xmlopisklucza += "</root>";
                 // Same order as for a key: local rows of this component are dropped before
-                // SkladnikOpisujacyKlucze writes the new set, and stay dropped if it fails.
+                // SkladnikOpisujacyKlucze writes the new set, and are put back if it fails.
+                stareOpisy = KPSklPlDataSet.KPOpisKlZal.Select("KodSkl='" + (kodskl ?? "").Replace("'", "''") + "'").Select(w => w.ItemArray).ToArray();
                 foreach (DataRow r in KPSklPlDataSet.KPOpisKlZal.Select("KodSkl='" + (kodskl ?? "").Replace("'", "''") + "'"))
                     r.Delete();
                 KPSklPlDataSet.AcceptChanges();
@@ -461,11 +466,22 @@ namespace Infra.XInfra.XKPSlowniki
                 if (failuremessage.Length < 1) failuremessage = XInfra.XKP.KomunikatyXINFRA.XKP.XKP020("OPISY KLUCZY ZALICZENIA ZA POMOCĄ WYBRANEGO SKŁADNIKA");
                 baza.ZamknijTransakcje(false);
                 baza.ZamknijPolaczenie();
+                if (stareOpisy != null) PrzywrocOpisyKlZal("KodSkl", kodskl, stareOpisy);
                 return false;
             }
             baza.ZamknijTransakcje(true);
             baza.ZamknijPolaczenie();
             return true;
+        }
+
+        private void PrzywrocOpisyKlZal(string kolumna, string kod, object[][] stareOpisy)
+        {
+            foreach (DataRow r in KPSklPlDataSet.KPOpisKlZal.Select(kolumna + "='" + (kod ?? "").Replace("'", "''") + "'"))
+                r.Delete();
+            KPSklPlDataSet.KPOpisKlZal.AcceptChanges();
+            foreach (object[] w in stareOpisy)
+                KPSklPlDataSet.KPOpisKlZal.Rows.Add(w);
+            KPSklPlDataSet.KPOpisKlZal.AcceptChanges();
         }
 
         #endregion
