@@ -192,7 +192,11 @@ namespace Infra.XInfra.XKPSlowniki
 
                 dataset.KPStazTWymiary.Merge(KPStazTWymiary_DataTable, true);
             }
-            catch { wynik = true; }
+            catch (Exception ex)
+            {
+                wynik = true;
+                MessageBox.Show(ex.Message);
+            }
             return !wynik;
         }
 
