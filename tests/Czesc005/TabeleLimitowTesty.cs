@@ -48,6 +48,7 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose()
 		{
 			baza.PolBezW("delete from KPLimityMc where NrTablicyKP=@0", limity, DbType.Int16, 2);
+			baza.PolBezW("delete from KPLimityRok where NrTablicyKP=@0", limity, DbType.Int16, 2);
 			baza.PolBezW("delete from KPLimityNaglowki where NrTablicyKP in (@0, @1) or NazwaSkr in (@2, @3)", limity, DbType.Int16, 2, limity + 1, DbType.Int16, 2,
 				"NOWA TEST " + limity, DbType.AnsiString, 20, "NOWA TEST " + progresja, DbType.AnsiString, 20);
 		}
@@ -196,6 +197,26 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(1, zapisane.Rows.Count);
 			Assert.Equal("1", Convert.ToString(zapisane.Rows[0]["Kateg"]));
 			Assert.Equal(1000.01m, Convert.ToDecimal(zapisane.Rows[0]["MinMc"]));
+		}
+
+		[Fact]
+		public void ZmianaLimituZachowujeJegoKategorie()
+		{
+			// limit tablicy limitów (nie progresywnej) z własną kategorią: zapis zmiany (jak okno "Tabele limitów") jej nie zmienia
+			new MenuProgramu(baza, upr, typeof(CtrlKPLimity).Assembly).Inicjuj();
+			DateTime data = new DateTime(2024, 1, 1);
+			baza.PolBezW("insert into KPLimityMc (NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinMc, MaxMc, Oper, DataCzas) values (@0, @1, 1, 0, 'A', 10, 0, 1000, 'TESTER', @1)",
+				limity, DbType.Int16, 2, data, DbType.DateTime, 8);
+			baza.PolBezW("insert into KPLimityRok (NrTablicyKP, DataZmiany, Lp, CzyPrzedzial, Kateg, Stopa, MinRok, MaxRok, Oper, DataCzas) values (@0, @1, 1, 0, 'A', 10, 0, 1000, 'TESTER', @1)",
+				limity, DbType.Int16, 2, data, DbType.DateTime, 8);
+			KPLimityMc mc = KPLimityMc.DajObiekt(limity, data, 1);
+			mc.stopa = 20;
+			mc.Modyfikuj();
+			KPLimityRok rok = KPLimityRok.DajObiektNajstarszyDoDaty(limity, data, 1);
+			rok.stopa = 20;
+			rok.Modyfikuj();
+			Assert.Equal("A", baza.PolDajStr("select Kateg from KPLimityMc where NrTablicyKP=@0 and Lp=1", limity, DbType.Int16, 2).Trim());
+			Assert.Equal("A", baza.PolDajStr("select Kateg from KPLimityRok where NrTablicyKP=@0 and Lp=1", limity, DbType.Int16, 2).Trim());
 		}
 
 		[Fact]

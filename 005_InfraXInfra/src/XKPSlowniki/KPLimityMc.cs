@@ -116,10 +116,10 @@ namespace Infra.XInfra.XKPSlowniki
 		// wczeœniej zainicjalizowaæ pola obiektu (nie przyjmuje parametrów). Zwracane jest true je¿eli siê powiedzie.
 		public override bool Modyfikuj()
 		{
-			// Kateg is always overwritten with lp as text, so any category set on the object
-			// before this call is not saved. This keeps the rule DopiszProgres sets up, that Kateg
-			// equals Lp.
-			kateg = lp.ToString();
+			// Kateg is filled with lp as text only when it is empty, so a category stored through
+			// DopiszLimit is kept. Rows from DopiszProgres already hold Kateg equal to Lp.
+			if( string.IsNullOrEmpty( kateg ) )
+				kateg = lp.ToString();
 			// The where clause uses the object's own NrTablicyKP, DataZmiany and Lp, so the key
 			// columns are set to the values they already have. Moving a row to another key is not
 			// possible through this method.

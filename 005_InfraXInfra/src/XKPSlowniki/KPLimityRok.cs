@@ -69,10 +69,10 @@ namespace Infra.XInfra.XKPSlowniki
 			return DopiszLimit();
 		}
 
-		/// <summary>Zapisuje próg pod jego kluczem (kategoria = Lp, jak KPLimityMc.Modyfikuj).</summary>
+		/// <summary>Zapisuje próg pod jego kluczem (pusta kategoria = Lp, jak KPLimityMc.Modyfikuj).</summary>
 		public override bool Modyfikuj()
 		{
-			kateg = lp.ToString();
+			if (string.IsNullOrEmpty(kateg)) kateg = lp.ToString();
 			baza.PolBezW("update KPLimityRok set CzyPrzedzial=@3, Kateg=@4, Stopa=@5, MinRok=@6, MaxRok=@7, Oper=@8, DataCzas=@9 "
 				+ "where NrTablicyKP=@0 and DataZmiany=@1 and Lp=@2",
 				nrTablicyKP, DbType.Int32, 4,
