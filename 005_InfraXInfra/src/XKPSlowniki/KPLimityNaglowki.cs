@@ -237,11 +237,12 @@ namespace Infra.XInfra.XKPSlowniki
             try 
 	        {	        
                 // With LEFT JOINs a row comes back whenever the header exists, even if nothing
-                // links to it. Any query error is swallowed, which leaves dt null.
+                // links to it. Any query error is passed on to the caller.
                 dt = baza.PolDajDT_DA("SELECT TOP 1 b.NrTablicyKP, c.NrTablicyKP, d.NrTablicyKP, e.NrTablicyKP, f.NrTablicyKP FROM KPLimityNaglowki AS a LEFT OUTER JOIN KPLimityMc AS b ON b.NrTablicyKP = a.NrTablicyKP LEFT OUTER JOIN KPLimityRok AS c ON c.NrTablicyKP = a.NrTablicyKP LEFT OUTER JOIN KPSlKlZal AS d ON d.NrTablicyKP = a.NrTablicyKP LEFT OUTER JOIN KPSlTypSkPl AS e ON e.NrTablicyKP = a.NrTablicyKP LEFT OUTER JOIN XSlSkPl AS f ON f.NrTablicyKP = a.NrTablicyKP WHERE a.NrTablicyKP=@0", nrtablicykp, DbType.Int16, 2); 
 	        }
 	        catch 
 	        {
+                throw;
 	        }
             // The result is true when the check finds that dt holds data; a null dt counts as
             // having no links.
