@@ -280,7 +280,7 @@ namespace Infra.XInfra.XKPSlowniki
         }
         private static bool CzyPoprawneSortowanie(string orderBy)
         {
-            if (orderBy == null) return true;
+            if (orderBy == null) return false;
             foreach (char ch in orderBy)
             {
                 // The only characters accepted are letters, digits, '_', '.', ',' and space, so
