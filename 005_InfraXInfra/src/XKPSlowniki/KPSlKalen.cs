@@ -44,6 +44,7 @@ namespace Infra.XInfra.XKPSlowniki
             }
             catch
             {
+                throw;
             }
 
             return null;
