@@ -208,6 +208,8 @@ namespace Infra.XInfra.XKPSlowniki
 		  this.bindingSource.CurrentChanged += new System.EventHandler(this.bindingSource_CurrentChanged);
       this.aktywnewokresieRadio.CheckedChanged += new System.EventHandler(this.WarunkiFiltrowania_Changed);
       
+      this.tabOpis.Selecting -= new TabControlCancelEventHandler(tabOpis_Selecting);
+      this.tabOpis.Deselecting -= new TabControlCancelEventHandler(tabOpis_Deselecting);
       this.tabOpis.Selecting += new TabControlCancelEventHandler(tabOpis_Selecting);
       this.tabOpis.Deselecting += new TabControlCancelEventHandler(tabOpis_Deselecting);
 
@@ -229,10 +231,13 @@ namespace Infra.XInfra.XKPSlowniki
       this.refOknoSplashDialog.Show();
       try
       {
-        // Exceptions are swallowed, so the splash is always closed and the flag always reset.
+        // Exceptions are caught and reported, so the splash is always closed and the flag always reset.
         this.refCtrl.KopiowanieKompletNowyRok(roknastepny);
       }
-      catch { }
+      catch (Exception ex)
+      {
+        OknaDialogowe.AsteriskSzablon(ex.Message);
+      }
       this.refOknoSplashDialog.Close();
       this.trwakopiowanie_KompletNowyRok = false;
     }
@@ -1288,7 +1293,7 @@ namespace Infra.XInfra.XKPSlowniki
         if (!this.infraFormExtender.Validate()) return;
         if (this.NoweWartosciCharakterystyka())
         {
-          ZapisDanych();
+          if (!ZapisDanych()) return;
           KontrolkiTrybDATASHOW();
           // The saved calendar is found again in the grid by its number.
           grid.Row = grid._SzukajWiersza(new string[] { refCtrl.RefKPKALENDDataSet.KPSlKalen.NrKalColumn.ColumnName, returnKPSlKalen.nrKal.ToString() });
