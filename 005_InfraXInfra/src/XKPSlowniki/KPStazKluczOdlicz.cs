@@ -116,11 +116,11 @@ namespace Infra.XInfra.XKPSlowniki
         }
 
         /// <summary>
-        /// Returns only the component code, not the two-part key the I_ methods accept.
+        /// Returns the two-part key "type number\ncomponent code" that the I_ methods accept.
         /// </summary>
         public string I_DajKlucz()
         {
-            return kodSkl;
+            return rodzStazu.ToString() + "\n" + kodSkl;
         }
 
         public static void SetBaza(Infra.Bazy.DostepBd baza1)
