@@ -251,10 +251,10 @@ namespace Infra.XInfra.XKPSlowniki
 
         public void WycofajZmiany()
         {
-			if (this.AutoZapisZmian)
+			if (this.AutoZapisZmian && !runeventUserChangedRodzStazuDoWymiaru)
 			{
-				// With automatic saving, the start value is first re-read from the current
-				// selection, so the text is set back to what is already stored.
+				// With automatic saving and no pending user change, the start value is first
+				// re-read from the current selection, so the text is set back to what is already stored.
 				wymiarwgstazuProstySlownik_Enter(null, null);
 			}
 			this.wymiarwgstazuProstySlownik.Text = this.wartoscpoczKPStazNaglowki != null ? this.wartoscpoczKPStazNaglowki.rodzStazu.ToString() : "";
