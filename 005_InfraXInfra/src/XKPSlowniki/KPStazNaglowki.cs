@@ -124,8 +124,8 @@ namespace Infra.XInfra.XKPSlowniki {
 			if(kodSkl != null && kodSkl.Trim().Length < 1) kodSkl = null;
 			// The new key is computed in SQL as the current maximum plus one, starting at 6 on an
 			// empty table (isnull gives 5, then +1), so the incoming rodzStazu value is ignored
-			// and replaced by what the second select returns.
-			rodzStazu = baza.PolDajInt("insert into KPStazNaglowki(RodzStazu, NazwaSkr, Kalendarzowo, RazyEtat, ProporcjaPelnyMcZatrud, SyJeWymiaru, DzienObliczWymiaruPlace, RodzStazPowiazany, KodSkl, Oper, DataCzas) select (isnull(max(RodzStazu),5)+1), @1, @2, @3, @4, @5, @6, @7, @8, @9, @10 from KPStazNaglowki;select max(RodzStazu) from KPStazNaglowki",
+			// and replaced by the key of the inserted row returned by the output clause.
+			rodzStazu = baza.PolDajInt("insert into KPStazNaglowki(RodzStazu, NazwaSkr, Kalendarzowo, RazyEtat, ProporcjaPelnyMcZatrud, SyJeWymiaru, DzienObliczWymiaruPlace, RodzStazPowiazany, KodSkl, Oper, DataCzas) output inserted.RodzStazu select (isnull(max(RodzStazu),5)+1), @1, @2, @3, @4, @5, @6, @7, @8, @9, @10 from KPStazNaglowki with (updlock, holdlock)",
 				rodzStazu, DbType.Int16, 2,
 				nazwaSkr, DbType.AnsiString, nazwaSkr.Length,
 				kalendarzowo, DbType.Boolean, 1,
@@ -288,10 +288,9 @@ WHERE   RodzStazu = @0";
 				} catch { }
 				
 				try {
-					// A database NULL arrives as DBNull, not null, so ToString turns it into an
-					// empty string here.
+					// A database NULL arrives as DBNull, not null, so both are mapped to null here.
 					o = dr["KodSkl"];
-					if(o == null)
+					if(o == null || o == DBNull.Value)
 						x.kodSkl = null;
 					else
 						x.kodSkl = o.ToString(); 
