@@ -243,15 +243,14 @@ namespace Infra.XInfra.XKPSlowniki
             if (x != null)
             {
                 int i = 0;
-                // Matching is by string form on both sides, so it depends on the DataRow values
-                // and the fields formatting alike under the current culture; for example, a
-                // decimal 5.00 read from the database and a field holding 5 give different strings
-                // and will not match.
+                // Matching is by string form on both sides for the other key columns, so it depends
+                // on the DataRow values and the fields formatting alike under the current culture;
+                // the minimum service is compared by value, so 5.00 and 5 match.
                 while ((i < dt.Rows.Count)
                     && ((dt.Rows[i]["RodzStazu"].ToString() != x.rodzStazu.ToString())
                     || (dt.Rows[i]["NrTablicySt"].ToString() != x.nrTablicySt.ToString())
                     || (dt.Rows[i]["DataZmiany"].ToString() != x.dataZmiany.ToString())
-                    || (dt.Rows[i]["StazMin"].ToString() != x.stazMin.ToString())))
+                    || (!dt.Rows[i]["StazMin"].Equals(x.stazMin))))
                 {
                     i = i + 1;
                 }
@@ -503,9 +502,8 @@ namespace Infra.XInfra.XKPSlowniki
 
         public string I_DajKlucz()
         {
-            // Returns only the table number, not the two-part key that I_PobierzObiekt expects, so
-            // this value cannot be passed back to it directly.
-            return this.nrTablicySt.ToString();
+            // Returns the two-part key that I_PobierzObiekt expects: type of service and table number.
+            return this.rodzStazu.ToString() + "\n" + this.nrTablicySt.ToString();
         }
         #endregion
     }
