@@ -54,6 +54,8 @@ namespace Infra.XInfra.XKPSlowniki {
         );
       this.nrtabelikpProstySlownik.OnSzukajClick +=
         new Infra.Formy.Szukaj(this.nrtabelikpProstySlownik_OnSzukajClick);
+      this.nrtabelikpProstySlownik._CustomValidation +=
+        new Infra.Formy.ValidateControl(this.nrtabelikpProstySlownik__CustomValidation);
       this.infraFormExtender.ExtendForm();
     }
 
