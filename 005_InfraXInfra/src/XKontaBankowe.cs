@@ -350,7 +350,7 @@ WHERE SySlow = 'XFC'
         else {
             // Fallback when the subject has no main account joined to a bank: take any main
             // account of the dictionary regardless of SyPodm.
-            dt=baza.PolDajDT_DA(@"select k.sySlow, k.syKlucz, k.syKraj, k.nrBanku, k.nrKonta, k.kodTytuluKonta, k.kontoIBAN, k.syWaluty, k.czyGlowne, k.hBProgram, k.aktywny, k.syKth, k.syPodm, k.wBFormat, k.oper, k.dataCzas from XKontaBankowe k WHERE SySlow=@0 AND CzyGlowne = 'TRUE'","XKontaBankowe",
+            dt=baza.PolDajDT_DA(@"select k.sySlow, k.syKlucz, k.syKraj, k.nrBanku, k.nrKonta, k.kodTytuluKonta, k.kontoIBAN, k.syWaluty, k.czyGlowne, k.hBProgram, k.aktywny, k.syKth, k.syPodm, k.doDnia, k.wBFormat, k.oper, k.dataCzas from XKontaBankowe k WHERE SySlow=@0 AND CzyGlowne = 'TRUE'","XKontaBankowe",
             sySlow, DbType.String, sySlow.Length
             );
             if (dt.Rows.Count > 0){
@@ -360,10 +360,9 @@ WHERE SySlow = 'XFC'
                 dt.AsEnumerable().ToList().ForEach(rw => rw.SetField<string>("SyPodm", syPodm));
                 dt.AsEnumerable().ToList().Select(rw => DataRow2XKontaBankowe(rw)).ToList()
                 .ForEach(ob => ob.Modyfikuj());
-                // The recursive call now finds the updated row through the first query, provided
-                // its bank number has a match in XSlBank; if it has none, the first query stays
-                // empty and this branch runs again on every call.
-                return DajGlowne(sySlow,syPodm);
+                // The first updated row is returned directly, whether or not its bank number has
+                // a match in XSlBank.
+                return DataRow2XKontaBankowe(dt.Rows[0]);
             }
             if(dt.Rows.Count == 0) {
                 // Last fallback: the first account of the dictionary that has a HBProgram value,
@@ -544,10 +543,9 @@ WHERE k.NrBanku=b.NrBanku AND k.SySlow=@0 AND k.SyKth=@1"
     }
 
     public string I_PobierzOpis(string klucz) {
-        // A key that does not resolve gives null here, and reading ob.nrKonta then throws
-        // NullReferenceException.
+        // A key that does not resolve gives null here, and an empty string is returned.
         XKontaBankowe ob=(XKontaBankowe)(I_PobierzObiekt(klucz));
-        if(ob.nrKonta != null) {
+        if(ob != null && ob.nrKonta != null) {
             XSlBank xSlBank=XSlBank.DajObiekt(ob.nrBanku);
             if(xSlBank != null)
                 return xSlBank.nzBank1+" ("+ob.kodTytuluKonta+")";

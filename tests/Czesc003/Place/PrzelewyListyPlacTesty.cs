@@ -58,6 +58,7 @@ namespace Infra.Testy.Jednostkowe
 			Sql("delete from XKOPBank where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
 			Sql("delete from XKOP where SySlow='XKP' AND NrEwid=@0", P(nrEwid));
 			Sql("delete from XKontaBankowe where SySlow='XFC' AND NrBanku=@0", P(bank));
+			Sql("delete from XKontaBankowe where SySlow='TKB' AND NrBanku=@0", P(bank));
 			Sql("delete from XSlBank where NrBanku=@0", P(bank));
 			Sql("delete from XFirmaCechy where OkresO=1 AND SySlow='XFC' AND SyPodm=@0", P(firma));
 		}
@@ -75,6 +76,16 @@ namespace Infra.Testy.Jednostkowe
 			upr.SetBaza(baza);
 			new MenuProgramu(baza, upr, typeof(CntrlListaPlac).Assembly).Inicjuj();
 			return upr;
+		}
+
+		[Fact]
+		public void GlowneKontoSlownikaDlaPodmiotuBezKontaZachowujeDateDo()
+		{
+			// Podmiot bez własnego konta głównego dostaje konto główne słownika; jego "do dnia" zostaje w bazie.
+			Sql("insert into XKontaBankowe (SySlow, SyKlucz, SyKraj, NrBanku, NrKonta, SyWaluty, CzyGlowne, Aktywny, SyPodm, DoDnia) values ('TKB', 'K1', 'PL', @0, @1, 'PLN', 1, 1, 'P1', '2030-12-31')", P(bank, rachunekPlatnika));
+			Prawa();
+			Assert.Equal(rachunekPlatnika, Infra.XInfra.XKontaBankowe.DajGlowne("TKB", "P2").nrKonta);
+			Assert.Equal(new DateTime(2030, 12, 31), baza.PolDajDateTime("select DoDnia from XKontaBankowe where SySlow='TKB' AND NrBanku=@0", P(bank)));
 		}
 
 		[Fact]
