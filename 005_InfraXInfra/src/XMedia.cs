@@ -231,9 +231,9 @@ namespace Infra.XInfra
 		public static DataSet DajWszystkoXSlKthMetryczka(DataSet ds, string sySlow, string syKth)
 		{
 		// This view returns only summary columns, NazwiskoImie among them. SySlow, SyKlucz and
-		// IdMedia are not selected, so the columns used for the primary key below do not exist in
+		// IdMedia are selected as well, so the columns used for the primary key below exist in
 		// this table.
-		baza.PolDajDS_DA(@"select m.syMedia, i.TypMedia, m.kategoriaM, m.naMedia, m.stanowisko, m.nazwisko + ' ' + m.imie as NazwiskoImie, m.zawartosc, m.poufny, m.operPoufny from XMedia m, XMediaInstal i WHERE i.GrMedia=m.GrMedia AND m.SySlow=@0 AND m.SyKth=@1", "XMedia", ds, sySlow, DbType.String, sySlow.Length, syKth, DbType.String, syKth.Length);
+		baza.PolDajDS_DA(@"select m.sySlow, m.syKlucz, m.idMedia, m.syMedia, i.TypMedia, m.kategoriaM, m.naMedia, m.stanowisko, m.nazwisko + ' ' + m.imie as NazwiskoImie, m.zawartosc, m.poufny, m.operPoufny from XMedia m, XMediaInstal i WHERE i.GrMedia=m.GrMedia AND m.SySlow=@0 AND m.SyKth=@1", "XMedia", ds, sySlow, DbType.String, sySlow.Length, syKth, DbType.String, syKth.Length);
 		ds.Tables["XMedia"].PrimaryKey = new DataColumn[] {ds.Tables["XMedia"].Columns["SySlow"], ds.Tables["XMedia"].Columns["SyKlucz"], ds.Tables["XMedia"].Columns["IdMedia"]};
 		return ds;
 		}

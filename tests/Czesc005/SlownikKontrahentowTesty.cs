@@ -49,6 +49,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XSlKth where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSlKthKoresp where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSlKthInfo where SySlow=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XMedia where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSZlec where SySlowKth=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TKK", DbType.String, 3);
 		}
@@ -204,6 +205,16 @@ namespace Infra.Testy.Jednostkowe
 
 			Assert.Contains("NaSkrKth: Pierwszy", tekst);
 			Assert.Equal(0, zaznaczone);
+		}
+
+		[Fact]
+		public void MetryczkaCzytaKontaktKontrahenta()
+		{
+			// Kontakt (XMedia) kontrahenta trafia do danych metryczki z kluczem tabeli.
+			baza.PolBezW("insert into XMedia (SySlow, SyKlucz, IdMedia, SyKth, GrMedia, NaMedia, Poufny) values ('TKK', 'K1', '1', 'K1', '10TelStacj', '22 111 22 33', 0)");
+			DSCechyOgolneMetryczka ds = new DSCechyOgolneMetryczka();
+			new CntrlXSlKth(upr).GetDataMetryczka(ds, "TKK", "K1");
+			Assert.Equal("22 111 22 33", ds.XMedia.Single().NaMedia);
 		}
 
 		[Fact]
