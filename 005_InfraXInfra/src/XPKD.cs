@@ -257,11 +257,11 @@ namespace Infra.XInfra
 
         static public DataSet DajWszystkoRok(DataSet ds, String modul)
         {
-            // The year comes from the company period for the given module. The result of DajOkres
-            // is used without a null check.
+            // The year comes from the company period for the given module. When DajOkres returns
+            // null, the query matches no rows.
             XOkresyModuly xokm = XOkresyModuly.DajOkres(CntrlXOkresy.okresFirmy.okresO, modul);
             baza.PolDajDS_DA("select rok, syPKD, naPKD, syPKDDzial, oper, dataCzas from XPKD where Rok=@0"
-                , "XPKD", ds, new object[] {xokm.rok, DbType.Int32, 4});
+                , "XPKD", ds, new object[] {xokm == null ? (object)DBNull.Value : xokm.rok, DbType.Int32, 4});
 
             DataColumn[] kol = new DataColumn[2];
             kol[0] = ds.Tables["XPKD"].Columns["Rok"];

@@ -256,14 +256,14 @@ namespace Infra.XInfra
         public static DataSet DajWszystkoRok(DataSet ds, String modul)
         {
             XOkresyModuly okm = XOkresyModuly.DajOkres(CntrlXOkresy.okresFirmy.okresO, modul);
-            // The warning is only shown and does not stop the method. If okm is null, the next
-            // statement that reads okm.rok throws.
+            // The warning is only shown and does not stop the method. If okm is null, the query
+            // matches no rows.
             if (okm == null || okm.status != "O")
                 OknaDialogowe.AsteriskSzablon("Moduł " + modul + " nie otwarty w okresie " + CntrlXOkresy.okresFirmy.okresO.ToString() + ". Proszę otworzyć.");
             // Only entries for the year of the module's period are loaded, not the year of the
             // firm's period.
             baza.PolDajDS_DA("select rok, syPKDDzial, naPKDDzial, oper, dataCzas from XPKDDzialy where Rok=@0",
-                "XPKDDzialy", ds, okm.rok, DbType.Int32, 4);
+                "XPKDDzialy", ds, okm == null ? (object)DBNull.Value : okm.rok, DbType.Int32, 4);
             ds.Tables["XPKDDzialy"].PrimaryKey = new DataColumn[] { ds.Tables["XPKDDzialy"].Columns["Rok"], ds.Tables["XPKDDzialy"].Columns["SyPKDDzial"] };
             return ds;
         }

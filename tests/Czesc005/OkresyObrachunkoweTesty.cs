@@ -110,6 +110,31 @@ namespace Infra.Testy.Jednostkowe
 			Assert.False(zamknij);
 		}
 
+		[Fact]
+		public void DzialalnosciModuluBezOkresuOstrzegajaIDajaPusteSlownikiPKD()
+		{
+			// Słowniki PKD okna działalności firmy dla modułu bez okresu w okresie firmy: ostrzeżenie i puste listy.
+			XPKD.SetBaza(baza);
+			XPKDDzialy.SetBaza(baza);
+			XOkresy biezacy = CntrlXOkresy.okresFirmy, bezModulu = new XOkresy();
+			bezModulu.okresO = nowy;
+			List<string> komunikaty = new List<string>();
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray()) { komunikaty.Add(f.Text); f.Close(); }
+			};
+			DSXPKDPodmiotDM ds = new DSXPKDPodmiotDM();
+			CntrlXOkresy.UstawOkresUzytkownika(bezModulu);
+			zegar.Start();
+			try { new CntrlXPKDPodmiot(CntrlXPKDPodmiot.Slownik.XFirmaCechy, upr, "XFC", "X", modul).GetDataDM(ds); }
+			finally { zegar.Dispose(); CntrlXOkresy.UstawOkresUzytkownika(biezacy); }
+
+			Assert.Single(komunikaty);
+			Assert.Empty(ds.XPKD);
+			Assert.Empty(ds.XPKDDzialy);
+		}
+
 		static Button Przycisk(Control c, string tekst)
 		{
 			return c.Controls.OfType<Button>().FirstOrDefault(b => b.Text == tekst) ?? c.Controls.Cast<Control>().Select(k => Przycisk(k, tekst)).FirstOrDefault(b => b != null);
