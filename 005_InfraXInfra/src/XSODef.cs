@@ -314,6 +314,8 @@ namespace Infra.XInfra
 			// the SQL text. A non-numeric entry throws FormatException before anything is changed.
 			// Example: " 3, 7,,12" becomes "3, 7, 12".
 			string bezpiecznaLista = string.Join ( ", ", Array.ConvertAll ( ( listaLpPoz ?? "" ).Split ( new char [] { ',' }, StringSplitOptions.RemoveEmptyEntries ), poz => int.Parse ( poz.Trim () ).ToString () ) );
+			// An empty list keeps nothing, so every node of the model is removed.
+			string warunekListy = bezpiecznaLista.Length > 0 ? " AND lpPoz NOT IN(" + bezpiecznaLista + ")" : "";
 
 			baza.OtworzPolaczenie();
 			bool transakcja = baza.OtworzTransakcje();
@@ -322,9 +324,9 @@ namespace Infra.XInfra
 			{
 				// Rows are stamped with the current login first, then deleted in the same
 				// transaction.
-				baza.PolBezW ( "update XSODef set Oper=@0, DataCzas=GETDATE() where okresO=@1 AND nrDef=@2 AND lpPoz NOT IN(" + bezpiecznaLista + ")", upr.Login, DbType.String, upr.Login.Length, okresO, DbType.Int16, 2, nrDef, DbType.Int16, 2 );
+				baza.PolBezW ( "update XSODef set Oper=@0, DataCzas=GETDATE() where okresO=@1 AND nrDef=@2" + warunekListy, upr.Login, DbType.String, upr.Login.Length, okresO, DbType.Int16, 2, nrDef, DbType.Int16, 2 );
 
-				baza.PolBezW ( "DELETE FROM XSODef WHERE okresO=@0 AND nrDef=@1 AND lpPoz NOT IN(" + bezpiecznaLista + ")", okresO, DbType.Int16, 2, nrDef, DbType.Int16, 2 );
+				baza.PolBezW ( "DELETE FROM XSODef WHERE okresO=@0 AND nrDef=@1" + warunekListy, okresO, DbType.Int16, 2, nrDef, DbType.Int16, 2 );
 
 				if ( transakcja )
 				{
