@@ -285,7 +285,7 @@ namespace Infra.XInfra
 			// CenaSr is value divided by quantity rounded to two places, e.g. 125.50 / 4.000 gives
 			// 31.38; the left joins keep materials whose order or material record is missing, with
 			// those columns null.
-			baza.PolDajDS_DA(@"select ZM.okresO, ZM.syZlec, ZM.syMat, ZM.normaIlo, ZM.normaWar, ZM.opis, ZM.status, ZM.aktywny, ZM.oper, ZM.dataCzas, Z.syZak, Z.naZlec, K.naMat, K.syJeMi, CAST((ZM.normaWar / ZM.NormaIlo) AS DECIMAL(14,2)) AS CenaSr, Z.DzOtw, Z.DzZam, Z.DzTerminWyk 
+			baza.PolDajDS_DA(@"select ZM.okresO, ZM.syZlec, ZM.syMat, ZM.normaIlo, ZM.normaWar, ZM.opis, ZM.status, ZM.aktywny, ZM.oper, ZM.dataCzas, Z.syZak, Z.naZlec, K.naMat, K.syJeMi, CAST((ZM.normaWar / NULLIF(ZM.NormaIlo, 0)) AS DECIMAL(14,2)) AS CenaSr, Z.DzOtw, Z.DzZam, Z.DzTerminWyk 
                                from XSZlecMat ZM LEFT OUTER JOIN XSZlec Z ON ZM.okresO = Z.okresO AND ZM.syZlec = Z.syZlec
                                                  LEFT OUTER JOIN EMKAIM K ON ZM.okresO = K.okresO AND ZM.syMat = K.syMat
                                WHERE ZM.okresO = @0", "XSZlecMat", ds,
