@@ -238,21 +238,20 @@ namespace Infra.XInfra
         //===============================================
         public static XSlHBProgram GetDefaultObject()
         {
-            // The first row in whatever order the server returns is the default; it is read before
-            // seeding, so on an empty table this returns null even though the standard modules get
-            // added.
+            // The first row in whatever order the server returns is the default; it is read after
+            // seeding, so the standard modules are already present.
+            SprawdzDopiszHB();
             DataTable dt = baza.PolDajDT_DA("select hBProgram, opis, wersjaHB, aktywny,oper,dataCzas from XSlHBProgram");
             XSlHBProgram ent = null;
             if (dt.Rows.Count > 0)
                 ent = DataRow2XSlHBProgram(dt.Rows[0]);
-            SprawdzDopiszHB();
             return ent;
         }
 
         static void SprawdzDopiszHB()
         {
-            // One instance is reused for every insert, so wersjaHB set for HBBZWBK carries into
-            // HBCITIDIRECT if both are missing.
+            // One instance is reused for every insert; fields set for one module are reset where
+            // the next one needs a different value.
             XSlHBProgram sl = new XSlHBProgram("", "", "", true, "", null);
             if (GetObject("HBELIXIROM") == null)
             {
@@ -277,6 +276,7 @@ namespace Infra.XInfra
             {
                 sl.hBProgram = "HBCITIDIRECT";
                 sl.opis = "CITI DIRECT - Moduł HB";
+                sl.wersjaHB = "";
                 sl.Dopisz();
             }
         }
