@@ -316,16 +316,16 @@ namespace Infra.XInfra
                 //aktualizacja informacji o koszyku w NAnaliz*********************************
                 //sprawdzenie czy jest w parametrach wybrana metoda aktualizacji
                 Infra.XInfra.Refleksja.CntrlRefleksja cntrlRef = new Infra.XInfra.Refleksja.CntrlRefleksja(upr);
-                // The switch is the "05AktTPK" parameter of the finance module, read for the
-                // current company period. It is not read for this record's okresO.
-                Standardy.IParametr par = cntrlRef.DajParametr("NFK.dll","Infra.NFK.FKParGlob", "05AktTPK",CntrlXOkresy.okresFirmy.okresO);
+                // The switch is the "05AktTPK" parameter of the finance module, read for this
+                // record's okresO, or for the current company period when okresO is null.
+                Standardy.IParametr par = cntrlRef.DajParametr("NFK.dll","Infra.NFK.FKParGlob", "05AktTPK",okresO ?? CntrlXOkresy.okresFirmy.okresO);
                 // The parameter value is compared to bool.TrueString, which is "True" with that
                 // casing. Any other text, or a missing parameter, skips the analytic update.
                 if (par != null && par.DajWartosc() == bool.TrueString)
                 {
-                  // The analytic entry is keyed by the current company period with this record's
+                  // The analytic entry is keyed by this record's period with this record's
                   // sySlow and syStan. The short and full names passed here are both naStan.
-                  XTPKOpis.AktualizujNazweAnalityki(CntrlXOkresy.okresFirmy.okresO,sySlow,syStan,DajNazweSkr(),DajNazwePelna());
+                  XTPKOpis.AktualizujNazweAnalityki(okresO ?? CntrlXOkresy.okresFirmy.okresO,sySlow,syStan,DajNazweSkr(),DajNazwePelna());
                 }
                 //*****************************************************************************
 
@@ -361,7 +361,7 @@ namespace Infra.XInfra
                 // If the period has no rows, or the maximum code is not a whole number, Parse
                 // throws. The exception is swallowed, and the result counts from 0, so 1 is
                 // returned.
-                ile = Int32.Parse (baza.PolDajStr("Select max(SyStan) from XStanKosz where okresO=@0", okresO, DbType.Int16,2));
+                ile = Int32.Parse (baza.PolDajStr("Select top 1 SyStan from XStanKosz where okresO=@0 order by len(SyStan) desc, SyStan desc", okresO, DbType.Int16,2));
             }
             catch{}
             return ile+1;
@@ -555,11 +555,13 @@ namespace Infra.XInfra
             if (klucz.Contains("\n"))
             {
                 // DajObiekt returns null when no record exists for the key.
-                return DajObiekt(DajOkresklucza(klucz), DajKluczklucza(klucz)).naStan;
+                XStanKosz x = DajObiekt(DajOkresklucza(klucz), DajKluczklucza(klucz));
+                return x == null ? null : x.naStan;
             }
             else
             {
-                return DajObiekt(CntrlXOkresy.okresFirmy.okresO, klucz).naStan;
+                XStanKosz x = DajObiekt(CntrlXOkresy.okresFirmy.okresO, klucz);
+                return x == null ? null : x.naStan;
             }
         }
 
