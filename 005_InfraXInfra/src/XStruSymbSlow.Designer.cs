@@ -201,6 +201,8 @@ namespace Infra.XInfra {
         // zwraca obiekt wybranej pozycji, null jeżeli nie znalazło
         public static XStruSymbSlow FindByColumn(string nazwaKolumny, string wartKolumny, 
                     System.Data.DataTable dt) {
+            if( dt != null && !dt.Columns.Contains(nazwaKolumny) )
+                throw new System.ArgumentException("Brak kolumny " + nazwaKolumny + " w tabeli XStruSymbSlow", "nazwaKolumny");
             try {
                 int poz = 0;
                 while( poz < dt.Rows.Count &&
