@@ -357,8 +357,10 @@ namespace Infra.XInfra
             XSwieta xswietax=null;
             foreach (KPKALENDDataSet.XSwietaROBRow row in xswietarob)
             {
-                // Every row is inserted. DataRow2XSwieta reads the DataDD column, so the new dates
+                // Every row that has a date is inserted. DataRow2XSwieta reads the DataDD column, so the new dates
                 // replace the ones deleted by UsunWgXSwietaROB.
+                if (row.IsNull("DataDD"))
+                    continue;
                 xswietax = DataRow2XSwieta(row);
                 xswietax.Dopisz();
             }
