@@ -319,7 +319,7 @@ namespace Infra.XInfra
                 string[] split2 = dt.Rows[i]["Konto"].ToString().Split(znakR);
 				int d = split2.Length;
 				if(d>c)
-					break;
+					continue;
 				znalezione = dt.Rows[i]["Konto"].ToString() + " - " + dt.Rows[i]["NzKonta"].ToString();
 			}
 			
@@ -865,7 +865,7 @@ namespace Infra.XInfra
                 "		when 'K' then\r\n" +
                 "			(select top (1) kth.kodPoczt + ' ' + (CASE WHEN kthPoczta.NMiasta IS NOT NULL AND kthPoczta.NMiasta = '' THEN COALESCE(kthMiasto.NMiasta, '') ELSE COALESCE(kthPoczta.NMiasta, '') END) + ', '\r\n" +
                 "					+ (CASE WHEN kth.ulica IS NOT NULL AND kth.ulica <> '' AND kthMiasto.NMiasta IS NOT NULL AND kthMiasto.NMiasta <> '' AND kthPoczta.NMiasta IS NOT NULL AND kthPoczta.NMiasta <> '' AND kthMiasto.NMiasta <> kthPoczta.NMiasta THEN kthMiasto.NMiasta + ', ' ELSE '' END)\r\n" +
-                "					+ (CASE WHEN kth.ulica IS NOT NULL AND kth.ulica <> '' THEN kth.ulica ELSE (CASE WHEN kthMiasto.NMiasta IS NOT NULL AND kthMiasto.NMiasta <> '' THEN kthMiasto.NMiasta ELSE (CASE WHEN kthPoczta.NMiasta IS NOT NULL AND kthPoczta.NMiasta <> NULL THEN kthPoczta.NMiasta ELSE '' END) END) END)\r\n" +
+                "					+ (CASE WHEN kth.ulica IS NOT NULL AND kth.ulica <> '' THEN kth.ulica ELSE (CASE WHEN kthMiasto.NMiasta IS NOT NULL AND kthMiasto.NMiasta <> '' THEN kthMiasto.NMiasta ELSE (CASE WHEN kthPoczta.NMiasta IS NOT NULL AND kthPoczta.NMiasta <> '' THEN kthPoczta.NMiasta ELSE '' END) END) END)\r\n" +
                 "					+ ' ' + kth.NrDomu + (CASE WHEN kth.NrLokalu IS NOT NULL AND kth.NrLokalu <> '' THEN '/' + kth.NrLokalu ELSE '' END) \r\n" +
                 "					+ (CASE WHEN kth.SyKraj IS NOT NULL AND kth.SyKraj <> '' AND kth.SyKraj <> 'PL' THEN ', ' + (CASE WHEN kthPanstwo.NaPL IS NOT NULL AND kthPanstwo.NaPL <> '' THEN kthPanstwo.NaPL ELSE kth.SyKraj END) ELSE '' END) AS AdresKth\r\n" +
                 "			FROM	XSlKth kth\r\n" +
@@ -1126,7 +1126,7 @@ namespace Infra.XInfra
                             " and XTPKOpis.StatusDopisaniaInt=2" +
                             (syslow!=null && syslow!="" ? " and XTPKOpis.SySlow =@1" : "") +
                             (analityka!=null && analityka!="" ? " and XTPKOpis.SySlow =@1 and XTPKOpis.Analityka=@2" : ""),
-                            CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4, syslow, DbType.String, syslow.Length, analityka, DbType.String, analityka.Length);
+                            CntrlXOkresy.okresFirmy.okresO, DbType.Int32, 4, syslow, DbType.String, syslow == null ? 0 : syslow.Length, analityka, DbType.String, analityka == null ? 0 : analityka.Length);
         }
 
         public static void AktualizujNazweAnalityki(int okresO, string sySlow, string syAnal, string nowaNzKonta, string nowaNzPelnaKonta)
