@@ -190,7 +190,7 @@ namespace Infra.XInfra
 		public static string DajOstatniSymbol(int symbolProjektu, string konto, char znakR, char znakSepOtw, char znakSepZam)
 		{
 			// The parameter size is konto.Length+1 so the appended "%" fits. The ascending order
-			// is what the early break below relies on.
+			// puts the last child at the end of the rows that pass.
 			DataTable dt =
 			baza.PolDajDT_DA("select konto Konto, nzkonta NzKonta from XTPKProjekty where SymbolProjektu=@0 AND Konto like @1 order by konto asc", symbolProjektu, DbType.Int16, 2, konto+"%", DbType.AnsiString, konto.Length+1);
 
@@ -204,11 +204,11 @@ namespace Infra.XInfra
 				// This count uses a plain String.Split on znakR, so separators inside markers
 				// count here, unlike the level count above.
 				int ile1 = dt.Rows[i]["Konto"].ToString().Split(znakR).Length;
-				// Rows are sorted, so the scan stops at the first deeper row. symb keeps the last
+				// Deeper rows are skipped. symb keeps the last
 				// row that passed.
 				if (ile1 > ile2)
 				{
-					break;
+					continue;
 				}
 				else
 				{
@@ -388,7 +388,7 @@ namespace Infra.XInfra
 		}
 
 		/// <summary>
-		/// Linear search on the SymbolProjektu and Konto columns, compared as text. Returns -1 for
+		/// Linear search on the OkresO and Konto columns, compared as text. Returns -1 for
 		/// a null x or no match.
 		/// </summary>
 		public static int SzukajPozWDT(XTPKProjekty x, DataTable dt)
@@ -396,7 +396,7 @@ namespace Infra.XInfra
 			if (x!=null)
 			{
 				int i=0;
-				while(i<dt.Rows.Count && (dt.Rows[i]["SymbolProjektu"].ToString()!=x.symbolProjektu.ToString() || dt.Rows[i]["Konto"].ToString()!=x.konto.ToString()))
+				while(i<dt.Rows.Count && (dt.Rows[i]["OkresO"].ToString()!=x.symbolProjektu.ToString() || dt.Rows[i]["Konto"].ToString()!=x.konto.ToString()))
 				{
 					i++;
 				}
@@ -545,7 +545,7 @@ namespace Infra.XInfra
         public bool ModyfikujSubkontaSyntetyki()
         {
             string k2 = konto + "%";
-            baza.PolBezW("update XTPKOpis set RdKonta=@0, StronaSalda=@1, Typsalda=@2, Oper=@3, DataCzas=@4 where SymbolProjektu=@5 and Konto like @6", rdKonta, DbType.AnsiString, rdKonta.Length, 
+            baza.PolBezW("update XTPKProjekty set RdKonta=@0, StronaSalda=@1, Typsalda=@2, Oper=@3, DataCzas=@4 where SymbolProjektu=@5 and Konto like @6", rdKonta, DbType.AnsiString, rdKonta.Length, 
 				stronaSalda, DbType.AnsiString, stronaSalda.Length, 
 				typsalda, DbType.StringFixedLength, 1, oper, DbType.AnsiString, oper.Length, dataCzas, DbType.DateTime, 4, symbolProjektu, DbType.Int16, 2, k2, DbType.AnsiString, k2.Length);
             return true;
