@@ -108,7 +108,7 @@ public class XZaklady : Infra.Standardy.IKlasaDziedzinowa, Infra.Standardy.INazw
             // ("True"). A missing parameter or any other text leaves them alone.
             if (tpk != null && tpk.DajWartosc() == bool.TrueString)
             {
-                XTPKOpis.AktualizujNazweAnalityki (CntrlXOkresy.okresFirmy.okresO, sySlow, syZak, DajNazweSkr(), DajNazwePelna());
+                XTPKOpis.AktualizujNazweAnalityki (okresO.Value, sySlow, syZak, DajNazweSkr(), DajNazwePelna());
             }
             if (jestOtwarta) { upr.DajDostepBd().ZamknijTransakcje(true); upr.DajDostepBd().ZamknijPolaczenie();}
             return true;
@@ -217,9 +217,9 @@ public class XZaklady : Infra.Standardy.IKlasaDziedzinowa, Infra.Standardy.INazw
         int liczba = 0;
         try
         {
-            // SyZak is text, so max() is a string maximum. For example, "9" beats "10", giving 10.
-            // With no rows or a non-numeric maximum the parse fails and the result is 1.
-            liczba = int.Parse(baza.PolDajStr("Select max(SyZak) from XZaklady where okresO=@0", new object[] { okresO, DbType.Int16, 2 }));
+            // SyZak is text, so only purely numeric symbols are compared, as numbers. For example, "10" beats "9", giving 11.
+            // With no numeric symbols the parse fails and the result is 1.
+            liczba = int.Parse(baza.PolDajStr("Select max(case when SyZak <> '' and SyZak not like '%[^0-9]%' then cast(SyZak as int) end) from XZaklady where okresO=@0", new object[] { okresO, DbType.Int16, 2 }));
         } catch { }
         return liczba + 1;
     }
@@ -309,8 +309,10 @@ public class XZaklady : Infra.Standardy.IKlasaDziedzinowa, Infra.Standardy.INazw
     private int OkresOZKlucza(string klucz)
     {
         // The key is split into at most 3 parts, and the first part is taken as the period.
+        // A key with no separator is the symbol alone and uses the company's current period.
         String[] wynik = klucz.Split(XKP.XKPConst.ZnakiCzlonyKluczaPSK, 3, StringSplitOptions.None);
         if (wynik.Length == 0) return 0;
+        else if (wynik.Length == 1) return Convert.ToInt32(CntrlXOkresy.okresFirmy.okresO);
         else return Convert.ToInt32(wynik[0]);
     }
 
