@@ -372,8 +372,10 @@ namespace Infra.XInfra
         /// </summary>
         private void btnAdd_Click(object sender, EventArgs e) {
             int oldRow = this.dgMain.Row;
+            bool anulowano = false;
             try {
                 XOkresy xOkresy = this.cntrl.Dodaj(this);
+                anulowano = xOkresy == null;
                 // When Dodaj returns null (presumably cancelled), the dereference below throws.
                 // The catch then handles it by restoring the previous row.
                 if (xOkresy != null) {
@@ -381,7 +383,10 @@ namespace Infra.XInfra
                 }
                 this.UstawDane(cntrl.DajDane(this.dsXOkresy));
                 this.dgMain._UstawNaWierszu("OkresO", xOkresy.okresO.ToString());
-            } catch {
+            } catch (Exception ex) {
+                if (!anulowano) {
+                    Standardy.OknaDialogowe.AsteriskSzablon(ex.Message, "Dopisanie okresu", this);
+                }
                 if (oldRow > this.dgMain.Splits[0].Rows.Count - 1) {
                     this.dgMain.Row = this.dgMain.Splits[0].Rows.Count - 1;
                 } else {
@@ -391,6 +396,7 @@ namespace Infra.XInfra
         }
 
         private void btnChange_Click(object sender, EventArgs e) {
+            bool anulowano = false;
             try {
                 if (dgMain.Row < 0) {
                     OknaDialogowe.AsteriskSzablon("Nie zaznaczono pozycji");
@@ -399,9 +405,13 @@ namespace Infra.XInfra
                 // The record is found by the number in txtOkres, not by the grid row. The two stay
                 // in step through dgMain_RowColChange.
                 XOkresy xOkresy = cntrl.Modyfikuj(cntrl.DajXOkresy(int.Parse(this.txtOkres.Text)), this);
+                anulowano = xOkresy == null;
                 this.UstawDane(cntrl.DajDane(this.dsXOkresy));
                 dgMain._UstawNaWierszu("OkresO", xOkresy.okresO.ToString());
-            } catch {
+            } catch (Exception ex) {
+                if (!anulowano) {
+                    Standardy.OknaDialogowe.AsteriskSzablon(ex.Message, "Zmiana okresu", this);
+                }
             }
         }
 
@@ -757,7 +767,7 @@ namespace Infra.XInfra
                     otwColl.Add("NFK");
                 }
                 if (otwColl.Count > 0) {
-                    this.btnOtworz.Enabled = true;
+                    this.btnOtworz.Enabled = upr.CzyUprawniony("XX", "ADMIN", "XOKRESO", "NOWY");
                     this.btnOtworz.Commands = otwColl.ToArray();
                 } else {
                     this.btnOtworz.Enabled = false;

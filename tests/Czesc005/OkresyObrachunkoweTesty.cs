@@ -111,6 +111,37 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void BezPrawaNowyOtwarcieOkresuModuluWylaczonePoWyborzeWiersza()
+		{
+			// Prawo NOWY (XX/ADMIN/XOKRESO) odebrane: przebudowa menu przy zmianie wiersza nie włącza "Otwórz".
+			DataTable prawa = new DataTable();
+			prawa.Columns.Add("Permission");
+			prawa.Columns.Add("Given");
+			prawa.Rows.Add("XX", "T");
+			prawa.Rows.Add("XX/ADMIN/XOKRESO/NOWY", "N");
+			bool? otworz = null;
+			Timer zegar = new Timer();
+			zegar.Interval = 200;
+			zegar.Tick += delegate
+			{
+				FrmXOkresy okno = Application.OpenForms.OfType<FrmXOkresy>().FirstOrDefault();
+				if (okno == null) return;
+				zegar.Stop();
+				BindingManagerBase lista = Kontrolka<TextBox>(okno, "txtOkres").DataBindings["Text"].BindingManagerBase;
+				for (int i = 0; i < lista.Count; i++)
+					if (Convert.ToInt32(((DataRowView)((CurrencyManager)lista).List[i])["OkresO"]) == okres)
+						lista.Position = i;
+				otworz = Kontrolka<DropDownButton>(okno, "btnOtworz").Enabled;
+				Kontrolka<Button>(okno, "btnOk").PerformClick();
+			};
+			zegar.Start();
+			new CntrlXOkresy(new Uprawnienia(prawa, "Tester", "TESTER", "Infra", null)).Szukaj(null, "test");
+			zegar.Dispose();
+
+			Assert.False(otworz);
+		}
+
+		[Fact]
 		public void DzialalnosciModuluBezOkresuOstrzegajaIDajaPusteSlownikiPKD()
 		{
 			// Słowniki PKD okna działalności firmy dla modułu bez okresu w okresie firmy: ostrzeżenie i puste listy.
