@@ -39,8 +39,8 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose() { Usun(); }
 
-		/// <summary>Menu programu operatora PLACE z prawem do całego KP.</summary>
-		private MenuProgramu Menu()
+		/// <summary>Prawa operatora PLACE do całego KP.</summary>
+		private Uprawnienia Prawa()
 		{
 			DataTable t = new DataTable();
 			t.Columns.Add("Permission");
@@ -48,7 +48,13 @@ namespace Infra.Testy.Jednostkowe
 			t.Rows.Add("KP", "T");
 			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
 			u.SetBaza(baza);
-			MenuProgramu menu = new MenuProgramu(baza, u, typeof(CntrlKPSLTytUZUS).Assembly);
+			return u;
+		}
+
+		/// <summary>Menu programu operatora PLACE z prawem do całego KP.</summary>
+		private MenuProgramu Menu()
+		{
+			MenuProgramu menu = new MenuProgramu(baza, Prawa(), typeof(CntrlKPSLTytUZUS).Assembly);
 			menu.Inicjuj();
 			return menu;
 		}
@@ -263,12 +269,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into KPSlTytUZUSDef (KodUbZUS, TypSkladki, OdDnia, KodDniUbezp, KodSklUbezp, KodProcSklUbezp, KodSklPlatnik, KodProcSklPlatnik, KluczPodstawy)"
 				+ " values ('T901', 'T9D', '2026-01-01', 'T9A', 'T9S', '', '', 'T9P', '')");
 			Menu();
-			DataTable t = new DataTable();
-			t.Columns.Add("Permission");
-			t.Columns.Add("Given");
-			t.Rows.Add("KP", "T");
-			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			u.SetBaza(baza);
+			Uprawnienia u = Prawa();
 			KPSlTytUZUSDef def = new KPSlTytUZUSDef { kodUbZUS = "T901", typSkladki = "T9D", odDnia = new DateTime(2026, 1, 1), kodDniUbezp = "T9N", kodSklUbezp = "T9S", kodProcSklPlatnik = "T9P" };
 			string wagaU, wagaP;
 			CntrlKPSlTytUZUSDef.DajUchwyt(u).KPSlTytUZUSDef_Zapisz(def, out wagaU, out wagaP, false, null);
@@ -282,12 +283,7 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("insert into XSlSkPl (KodSkl, SySlowSkPl, NazwaSkr, NazwaDoPaska, RodzajMiaryEw, TypSkPl, SyWaluty, KolejnoscOblicz, KolejnoscPotrac, NrTablicyKP) values"
 				+ " ('T9S', 'S', 'Składka', 'Skł', 'W', 'Z', 'PLN', 5, 1, 0), ('T9U', 'U', '% skł.', '%Skł', 'P', 'OE', 'PLN', 0, 0, 0), ('T9N', 'S', 'Dni', 'Dni', 'I', 'Z', 'PLN', 0, 0, 0)");
 			Menu();
-			DataTable t = new DataTable();
-			t.Columns.Add("Permission");
-			t.Columns.Add("Given");
-			t.Rows.Add("KP", "T");
-			Uprawnienia u = new Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
-			u.SetBaza(baza);
+			Uprawnienia u = Prawa();
 			new CntrlKPAlgorytmy(u).KPAlgorytm14_Dopisz("T9S", "T9U", "T9N", "", "Współczynnik obliczenia dla ubezpieczonego", "50,00");
 			Assert.Equal("T9N", baza.PolDajStr("select KodSklIlosc from KPAlgorytmy where KodSkladn='T9S' and NrAlgorytmu=14"));
 		}
