@@ -1,4 +1,4 @@
-﻿// Co widać na ekranie (zgłoszenie 19, punkty 5 i 6): okna, które czytają swoje zasoby (ComponentResourceManager
+﻿// Co widać na ekranie: okna, które czytają swoje zasoby (ComponentResourceManager
 // w InitializeComponent), mają je w budowie pod nazwą, o którą proszą; przyciski okien pisanych tu leżą w oknie.
 using System;
 using System.Collections.Generic;

@@ -541,7 +541,7 @@ namespace Wydruki.Wykaz
                     // wywolaj formę z HZ
                     try
                     {
-                        // The KP classes stand in this same assembly (one library, PLAN.md), not in kpnet.dll.
+                        // The KP classes stand in this same assembly (one library), not in kpnet.dll.
                         Assembly assembly = typeof(FrmWykazWydrukow).Assembly;
                         Type type = assembly.GetType("Infra.KP.RaportyOZatrudnionych.CntrlRaportyOZatrudnionych");
 
