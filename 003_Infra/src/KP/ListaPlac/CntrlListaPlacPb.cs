@@ -57,7 +57,7 @@ Decimal dlg5ctemp = 0, dlg5wso = 0, dxg = 0;
 string sp = "";
 Decimal dlgccs = 0, dlgtemp = 0, dlgktemp = 0, dlgotemp = 0, dlgptemp = 0, dlgrtemp = 0, dlgstemp = 0, dlgc5 = 0;
 Decimal[] dlgl = new Decimal[7];
-Decimal dlgl1 = 0, drrrr = 0; string gtempd = "";
+Decimal dlgl1 = 0, wyplataMiesiaca = 0; string gtempd = "";
 decimal kpo = 0, ccx = 0;
 
 int i = 0;
@@ -190,7 +190,7 @@ Decimal skdpm2 = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000004", '
 Decimal wtsm2 = SK3_MK(pRejestr, pOkres, rok, mca, pNrEwid, 0, 'B');
 
 // Total pay for the month before deductions for this employee.
-drrrr = skdpm1 + skdpm2 - wtsm2;
+wyplataMiesiaca = skdpm1 + skdpm2 - wtsm2;
 char rejLP = pRejestr;
 DateTime dataOd = new DateTime(rok, mca, 1);
 
@@ -232,7 +232,7 @@ dlgotemp = (dlgl1 * (ccx + kpo - dlgktemp)) / 100 - dlgstemp;
 // Net pay from those components after contributions, dlgrtemp and tax; this is the starting free
 // amount for order 1.
 potta = ccx + kpo - dlgktemp - dlgrtemp - dlgotemp;
-char wrlx = pRejestr; int wrx = pOkres; string wry2;
+char wrlx = pRejestr; int wrx = pOkres; string symbolWaluty;
 
 DateTime wpkedk = (dataDniaMiesiaca).AddDays(-1);
 DataTable wrr = new DataTable();
@@ -311,9 +311,9 @@ for (int l1 = 1; l1 < 7; l1++)
     {
         potpo = 0;
     }
-    // Ceiling for this order starts from the month's total pay (drrrr) minus the free amounts of
+    // Ceiling for this order starts from the month's total pay (wyplataMiesiaca) minus the free amounts of
     // every order up to and including this one, then is scaled by wpo.
-    potpoa[l1] = drrrr;
+    potpoa[l1] = wyplataMiesiaca;
     for (int j = 1; j <= l1; j++)
     { potpoa[l1] = potpoa[l1] - wtpo[j]; }
 
@@ -329,10 +329,10 @@ for (int l1 = 1; l1 < 7; l1++)
     }
     // If what would remain after this order's deductions falls below the order's minimum (dlgl),
     // the excess grows so the remainder reaches that minimum; the expression reduces to dlgl[l1] -
-    // drrrr + dlg5li.
-    if (drrrr - dlg5li + potpo < dlgl[l1])
+    // wyplataMiesiaca + dlg5li.
+    if (wyplataMiesiaca - dlg5li + potpo < dlgl[l1])
     {
-        potpo = potpo + dlgl[l1] - drrrr + dlg5li - potpo;
+        potpo = potpo + dlgl[l1] - wyplataMiesiaca + dlg5li - potpo;
     }
 
     dlgccs = 0;
@@ -348,89 +348,89 @@ for (int l1 = 1; l1 < 7; l1++)
         {
             string sskl = skladnik.kodSkPl;
             Decimal kproc = Math.Min(skladnik.wartoscBilansowa.Value, potpo - dlgccs);
-            KPWyplatySkladniki abc = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(wrx, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, pNrEwid, skladnik.kodSkPl, "");
+            KPWyplatySkladniki korektaSkladnika = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(wrx, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, pNrEwid, skladnik.kodSkPl, "");
             // With no component row on this list yet, a new negative correction row is written;
             // otherwise the existing row's value is reduced and its currency amounts are
             // recalculated at the stored rates.
-            if (abc == null)
+            if (korektaSkladnika == null)
             {
-                abc = new KPWyplatySkladniki();
-                abc.dataCzas = DateTime.Today;
+                korektaSkladnika = new KPWyplatySkladniki();
+                korektaSkladnika.dataCzas = DateTime.Today;
 
-                abc.dniRobAbsencji = (Decimal)0;
-                abc.godzRobAbsencji = (Decimal)0;
-                abc.idPozycjiLP = 0;
-                abc.iloscDniPracy = 0;
-                abc.indeksK = SzukajXIndeksK(pRokO, pMiesiacO, pNrEwid, pTypUmowy, pNrUmowy);
-
-
-                abc.kodSkPl = skladnik.kodSkPl;
-
-                abc.kolejnoscObliczania = 0;
-                abc.kolejnoscPotracania = l1;
+                korektaSkladnika.dniRobAbsencji = (Decimal)0;
+                korektaSkladnika.godzRobAbsencji = (Decimal)0;
+                korektaSkladnika.idPozycjiLP = 0;
+                korektaSkladnika.iloscDniPracy = 0;
+                korektaSkladnika.indeksK = SzukajXIndeksK(pRokO, pMiesiacO, pNrEwid, pTypUmowy, pNrUmowy);
 
 
+                korektaSkladnika.kodSkPl = skladnik.kodSkPl;
 
-                wry2 = XInfra.XSlSkPl.DajObiekt(skladnik.kodSkPl).syWaluty;
-                if (wry2 == "PLN")
-                    abc.kursDoWalutyBilansowej = dck;
+                korektaSkladnika.kolejnoscObliczania = 0;
+                korektaSkladnika.kolejnoscPotracania = l1;
+
+
+
+                symbolWaluty = XInfra.XSlSkPl.DajObiekt(skladnik.kodSkPl).syWaluty;
+                if (symbolWaluty == "PLN")
+                    korektaSkladnika.kursDoWalutyBilansowej = dck;
                 else
-                    abc.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, wry2);
+                    korektaSkladnika.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
 
-                wry2 = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRokO, pMiesiacO, pNrListy).syWaluty;
-                if (wry2 == "PLN")
-                    abc.kursDoWalutyLP = dck;
+                symbolWaluty = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRokO, pMiesiacO, pNrListy).syWaluty;
+                if (symbolWaluty == "PLN")
+                    korektaSkladnika.kursDoWalutyLP = dck;
                 else
-                    abc.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, wry2);
+                    korektaSkladnika.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
 
-                abc.kwartalNalezny = 0;
-                abc.mcNalezny = pMiesiacO;
-                abc.mcObrach = pMiesiacO;
-                abc.nrAbsencji = null;
-                abc.nrDokumZrodlo = "";
+                korektaSkladnika.kwartalNalezny = 0;
+                korektaSkladnika.mcNalezny = pMiesiacO;
+                korektaSkladnika.mcObrach = pMiesiacO;
+                korektaSkladnika.nrAbsencji = null;
+                korektaSkladnika.nrDokumZrodlo = "";
 
-                abc.nrEwid = pNrEwid;
-                abc.nrListy = pNrListy;
-                abc.nrUmowy = pNrUmowy;
+                korektaSkladnika.nrEwid = pNrEwid;
+                korektaSkladnika.nrListy = pNrListy;
+                korektaSkladnika.nrUmowy = pNrUmowy;
 
-                abc.nrUmowyWyplaty = pNrUmowy;
+                korektaSkladnika.nrUmowyWyplaty = pNrUmowy;
 
-                abc.nrZasilku = null;
-
-
-                abc.okresAbsDo = null;
-                abc.okresAbsOd = null;
-                abc.okresO = pOkres;
+                korektaSkladnika.nrZasilku = null;
 
 
-                abc.opisPzycji = "";
-                abc.pochodzenieEtap = "20";
-                abc.podstDodat = pPodstawowaDodatkowa;
-                abc.rejestrLP = pRejestr;
-                abc.rokNalezny = pRokO;
-                abc.rokObrach = pRokO;
-                abc.symbDokPlac = "";
-                abc.syWaluty = XInfra.XSlSkPl.DajObiekt(skladnik.kodSkPl).syWaluty;
-                abc.typUmowy = pTypUmowy;
+                korektaSkladnika.okresAbsDo = null;
+                korektaSkladnika.okresAbsOd = null;
+                korektaSkladnika.okresO = pOkres;
+
+
+                korektaSkladnika.opisPzycji = "";
+                korektaSkladnika.pochodzenieEtap = "20";
+                korektaSkladnika.podstDodat = pPodstawowaDodatkowa;
+                korektaSkladnika.rejestrLP = pRejestr;
+                korektaSkladnika.rokNalezny = pRokO;
+                korektaSkladnika.rokObrach = pRokO;
+                korektaSkladnika.symbDokPlac = "";
+                korektaSkladnika.syWaluty = XInfra.XSlSkPl.DajObiekt(skladnik.kodSkPl).syWaluty;
+                korektaSkladnika.typUmowy = pTypUmowy;
 
 
                 dlgccs = dlgccs + kproc;
-                abc.wartoscBilansowa = (Decimal)(-kproc);
+                korektaSkladnika.wartoscBilansowa = (Decimal)(-kproc);
 
 
-                abc.wartoscWalutyLP = abc.wartoscBilansowa / abc.kursDoWalutyLP;
+                korektaSkladnika.wartoscWalutyLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyLP;
 
-                abc.wartoscLP = abc.wartoscBilansowa / abc.kursDoWalutyBilansowej;
+                korektaSkladnika.wartoscLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyBilansowej;
 
-                abc.DopiszAutoLP();
+                korektaSkladnika.DopiszAutoLP();
             }
             else
             {
                 dlgccs = dlgccs + kproc;
-                abc.wartoscBilansowa = abc.wartoscBilansowa - kproc;
-                abc.wartoscWalutyLP = abc.wartoscBilansowa / abc.kursDoWalutyLP;
-                abc.wartoscLP = abc.wartoscBilansowa / abc.kursDoWalutyBilansowej;
-                abc.Modyfikuj();
+                korektaSkladnika.wartoscBilansowa = korektaSkladnika.wartoscBilansowa - kproc;
+                korektaSkladnika.wartoscWalutyLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyLP;
+                korektaSkladnika.wartoscLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyBilansowej;
+                korektaSkladnika.Modyfikuj();
             }
             KPLPRaport_Zapisz(pRejestr, pRokO, pMiesiacO, pNrListy, 30, "Przekroczony limit potrąceń w kolejności=" + l1.ToString() + ", Korekta " + skladnik.kodSkPl + " o kwotę " , pNrEwid, kproc);
             // False is returned as soon as any correction is written, and it is never set back to
