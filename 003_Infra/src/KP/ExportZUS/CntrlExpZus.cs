@@ -356,7 +356,7 @@ namespace Infra.KP.ExportZUS
         {
             try
             {
-                ZUS_ZUA zzz = null;
+                ZUS_ZUA formularz = null;
                 ZUS_ZUA_Item zus_ZUA_Item = null;
                 XKOP xOsoba = null;
                 XKOPDokId docOsoba = null;
@@ -428,7 +428,7 @@ namespace Infra.KP.ExportZUS
 
                     if (uprOsoba == null) continue;
 
-                    zzz = new ZUS_ZUA();
+                    formularz = new ZUS_ZUA();
 
                     zus_ZUA_Item = new ZUS_ZUA_Item
                         (
@@ -498,7 +498,7 @@ namespace Infra.KP.ExportZUS
 
                     // Purpose "0" is passed as a flag with no code; any other purpose is passed as
                     // its code. The pre-increment gives the first form number 1.
-                    zzz.TworzFormularz(zus_ZUA_Item, strNrEwid, (parCelDokumentu == "0"), (parCelDokumentu != "0" ? (String)parCelDokumentu : null), ++nrKolejny, parDataDok);
+                    formularz.TworzFormularz(zus_ZUA_Item, strNrEwid, (parCelDokumentu == "0"), (parCelDokumentu != "0" ? (String)parCelDokumentu : null), ++nrKolejny, parDataDok);
 
                     // The submission is recorded for every generated form, whatever the purpose.
                     KPZUSDOK_Zglosz("ZUA", dsRow.NrEwid, 0, parDataDok, xOsoba );
@@ -528,7 +528,7 @@ namespace Infra.KP.ExportZUS
         {
             try
             {
-                ZUS_ZZA zzz = null;
+                ZUS_ZZA formularz = null;
 
                 ZUS_ZZA_Item zus_ZZA_Item = null;
                 XKOP xOsoba = null;
@@ -597,7 +597,7 @@ namespace Infra.KP.ExportZUS
 
                     if (uprOsoba == null) continue;
 
-                    zzz = new ZUS_ZZA();
+                    formularz = new ZUS_ZZA();
 
                     zus_ZZA_Item = new ZUS_ZZA_Item
                         (
@@ -646,7 +646,7 @@ namespace Infra.KP.ExportZUS
 
                     String strNrEwid = ((int)dsRow.NrEwid).ToString();
 
-                    zzz.TworzFormularz(zus_ZZA_Item, strNrEwid, (parCelDokumentu == "0"), (parCelDokumentu != "0" ? (String)parCelDokumentu : null), ++nrKolejny, parDataDok);
+                    formularz.TworzFormularz(zus_ZZA_Item, strNrEwid, (parCelDokumentu == "0"), (parCelDokumentu != "0" ? (String)parCelDokumentu : null), ++nrKolejny, parDataDok);
 
                     KPZUSDOK_Zglosz("ZZA", dsRow.NrEwid, 0, parDataDok, xOsoba );
 
@@ -674,7 +674,7 @@ namespace Infra.KP.ExportZUS
         {
             try
             {
-                ZUS_ZIUA zzz = null;
+                ZUS_ZIUA formularz = null;
                 ZUS_ZIUA_Item zus_ZIUA_Item = null;
                 XKOP xOsoba = null;
                 XKOPDokId docOsoba = null;
@@ -687,7 +687,7 @@ namespace Infra.KP.ExportZUS
                     xOsoba = XKOP.DajObiekt("XKP", dsRow.NrEwid);
                     docOsoba = DajDokument(dsRow.NrEwid, "XKP");
 
-                    zzz = new ZUS_ZIUA();
+                    formularz = new ZUS_ZIUA();
 
                     // With no earlier submission, the current data is recorded first and then read
                     // back. The old and new identity on the form are then the same, and the person
@@ -722,7 +722,7 @@ namespace Infra.KP.ExportZUS
                             );
 
                         // The purpose code is passed here as-is, even when it is "0".
-                        zzz.TworzFormularz(zus_ZIUA_Item, parCelDokumentu, ++nrKolejny, parDataDok);
+                        formularz.TworzFormularz(zus_ZIUA_Item, parCelDokumentu, ++nrKolejny, parDataDok);
 
                         KPZUSDOK_Zglosz("ZIUA", dsRow.NrEwid, 0, parDataDok, xOsoba );
 
