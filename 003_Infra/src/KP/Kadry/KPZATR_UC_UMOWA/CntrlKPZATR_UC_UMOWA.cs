@@ -632,11 +632,11 @@ namespace Infra.KP.Kadry.KPZATR_UC_UMOWA
                     plaWzorSklProcSumaryczny.Dopisz();
             }
             //2019-12-01, Pakiet składników
-            System.Data.DataSet dssssssssss = new System.Data.DataSet();
-            XSlSkPl.DajKodPrzych(dssssssssss, kodPrzych);
-            if (dssssssssss.Tables.Count > 0)
+            System.Data.DataSet dsKodPrzych = new System.Data.DataSet();
+            XSlSkPl.DajKodPrzych(dsKodPrzych, kodPrzych);
+            if (dsKodPrzych.Tables.Count > 0)
             {
-                System.Data.DataTable tab = dssssssssss.Tables[0];
+                System.Data.DataTable tab = dsKodPrzych.Tables[0];
                 if (tab.Rows.Count > 0)
                 {
                     foreach (System.Data.DataRow row in tab.Rows)
