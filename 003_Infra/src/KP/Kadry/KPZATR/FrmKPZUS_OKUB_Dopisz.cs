@@ -591,9 +591,9 @@ namespace Infra.KP.Kadry.KPZATR
            {
                if (dtRob != null && dtRob.Rows.Count > 0)
                {
-                   DataRow[] rrr = dtRob.Select("Zmiana = true");
+                   DataRow[] zmienioneWiersze = dtRob.Select("Zmiana = true");
 
-                   if (rrr.Length > 0)
+                   if (zmienioneWiersze.Length > 0)
                    {
                        if (MessageBox.Show("Zasady podlegania ubezpieczeniom zostały zmienione, Kontynuowanie spowoduje anulowanie zmian. Czy na pewno zmienić tytuł ubezpieczenia?", "Ostrzeżenie", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
                        {
@@ -640,9 +640,9 @@ namespace Infra.KP.Kadry.KPZATR
             {
                 if (dtRob != null && dtRob.Rows.Count > 0)
                 {
-                    DataRow[] rrr = dtRob.Select("Zmiana = true");
+                    DataRow[] zmienioneWiersze = dtRob.Select("Zmiana = true");
 
-                    if (rrr.Length > 0)
+                    if (zmienioneWiersze.Length > 0)
                     {
                         if (MessageBox.Show("Zasady podlegania ubezpieczeniom zostały zmienione, Kontynuowanie spowoduje anulowanie zmian. Czy na pewno zmienić Okres ubezpieczenia?", "Ostrzeżenie", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
                         {
