@@ -267,7 +267,7 @@ namespace Infra.XInfra
 					daneDoSlownika.XNagObEwDetails.Rows.Add(new object[]{daneDoSlownika.XNagObEw.Rows[n]["SySlow"].ToString(), "", ""});
 				}
 			}
-			catch (Exception xxx) { xxx.ToString(); }
+			catch (Exception ex) { ex.ToString(); }
 
 			#region Wypełnienie wiersz widoków
 
