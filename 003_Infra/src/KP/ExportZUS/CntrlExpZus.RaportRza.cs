@@ -46,8 +46,8 @@ namespace Infra.KP.ExportZUS
 
                 ///pobranie wszystkich list placowych z danego miesiąca
                 KPWyplatyRejestr.DajListyPlacDlaRejestruMcaWyplatyBezListy0RCA('P', new RokMiesiac(vRokRaportu, vMcRaportu), ds.KPWyplatyRejestr);
-                // Both P and C registers are loaded into the same table; the loop at line 86
-                // filters them back by register.
+                // Both P and C registers are loaded into the same table; the loop over
+                // ds.KPWyplatyRejestr below filters them back by register.
                 KPWyplatyRejestr.DajListyPlacDlaRejestruMcaWyplatyBezListy0RCA('C', new RokMiesiac(vRokRaportu, vMcRaportu), ds.KPWyplatyRejestr);
 
                 ///pobranie listy umów z zakresu dat raportu
@@ -175,8 +175,8 @@ namespace Infra.KP.ExportZUS
                     if (ds.RobRCZA.FindByNrEwidKodUbZUSRejestrLPRokObrachMcObrachNrListy(vNrEwid, vKodUbZus, "", 0, 0, 0) != null)
                         continue;
 
-                    // The row is added before the form item is built, so the duplicate check at
-                    // line 163 sees it for later contracts of the same person.
+                    // The row is added before the form item is built, so the duplicate check
+                    // above sees it for later contracts of the same person.
                     DSExportZus.RobRCZARow rowRobRCZA = ds.RobRCZA.NewRobRCZARow();
                     rowRobRCZA.NrEwid = vNrEwid;
                     rowRobRCZA.KodUbZUS = vKodUbZus;

@@ -206,9 +206,9 @@ namespace Infra.KP.ExportZUS
                             czyUznane = true;
                             parRowRobRCZA.OE_Podst = sk;
                             // For the wYchSuwak case the insured share goes to OE_Ub unless
-                            // parWar1 is set or parWar2 applies to a code not ending in "1"; line
-                            // 190 uses the exact negation, so ssu lands in exactly one of OE_Ub
-                            // and OE_Pfron.
+                            // parWar1 is set or parWar2 applies to a code not ending in "1"; the
+                            // OE_Pfron line below uses the exact negation, so ssu lands in exactly
+                            // one of OE_Ub and OE_Pfron.
                             parRowRobRCZA.OE_Ub = !(parWar1 || (parWar2 && !parKodUbZus.EndsWith("1"))) ? ssu : 0m;
                             parRowRobRCZA.OE_Pfron = !(!parWar1 && (!parWar2 || parKodUbZus.EndsWith("1"))) ? ssu : 0m;
                             // The payer share goes to the budget only under parWar1 and to
@@ -216,7 +216,7 @@ namespace Infra.KP.ExportZUS
                             // nowhere for this title.
                             parRowRobRCZA.OE_Budzet = (parWar1 ? ssp : 0m);
                             // Adds to OE_Pfron rather than overwriting it, so with parWar2 set it
-                            // can hold both the insured share from line 190 and the payer share.
+                            // can hold both the insured share set above and the payer share.
                             parRowRobRCZA.OE_Pfron += (parWar2 ? ssp : 0m);
                         }
                         if (wYchRZBBone)

@@ -93,7 +93,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
         {
             int wstawione = 0;
             // Deleting the old records and inserting the new ones run in one transaction. Commit
-            // is requested only at line 188, so an exception before it leaves the previous records
+            // is requested only at the end, so an exception before it leaves the previous records
             // in place.
             using (ITransakcjaBD t = IoC.DajObiekt<ITransakcjaBD>())
             {
