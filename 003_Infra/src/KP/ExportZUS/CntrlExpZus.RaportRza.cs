@@ -94,7 +94,7 @@ namespace Infra.KP.ExportZUS
                             if(kpWyplatyRejestrRow.RejestrLP != sRejestrLP)
                                 continue;
                             
-                            bUmowaMaWypłaty = KPWyplatyOsoby.DajWierszeRejestrRokMcNrEwidNrListy(kpWyplatyRejestrRow.RejestrLP[0], (int)kpWyplatyRejestrRow.RokObrach, (int)kpWyplatyRejestrRow.McObrach, kpKUPiCUZUSRow.NrEwid, kpWyplatyRejestrRow.NrListy).Rows.Count > 0;
+                            bUmowaMaWypłaty = KPWyplatyOsoby.DajWierszeRejestrRokMcNrEwidNrListy(kpWyplatyRejestrRow.RejestrLP[0], kpWyplatyRejestrRow.RokObrach, kpWyplatyRejestrRow.McObrach, kpKUPiCUZUSRow.NrEwid, kpWyplatyRejestrRow.NrListy).Rows.Count > 0;
                             if (bUmowaMaWypłaty)
                                 break;
                         }

@@ -380,13 +380,13 @@ namespace Infra.KP.ExportZUS
             kodsklubezp = kpsltytuzusdef.kodSklUbezp;
             kodskplatnik = kpsltytuzusdef.kodSklPlatnik;
 
-            RokMiesiac rok_mc = new RokMiesiac((int)parKPwyprej.RokObrach, (int)parKPwyprej.McObrach);
+            RokMiesiac rok_mc = new RokMiesiac(parKPwyprej.RokObrach, parKPwyprej.McObrach);
 
-            decimal sk = cntrlListaPlac.SK_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, (int)parKPwyprej.NrListy, kluczpodszus, 'B', kpwos.nrUmowyWyplaty);
+            decimal sk = cntrlListaPlac.SK_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, parKPwyprej.NrListy, kluczpodszus, 'B', kpwos.nrUmowyWyplaty);
             if (sk == 0)
-                sk = cntrlListaPlac.SK_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, (int)parKPwyprej.NrListy, kluczpodszus, 'B', kpwos.nrUmowyWyplaty);
-            decimal ssu = cntrlListaPlac.SS_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, (int)parKPwyprej.NrListy, kodsklubezp, 'B', (char)kpwos.podsDodat, kpwos.nrUmowyWyplaty);
-            decimal ssp = cntrlListaPlac.SS_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, (int)parKPwyprej.NrListy, kodskplatnik, 'B', (char)kpwos.podsDodat, kpwos.nrUmowyWyplaty);
+                sk = cntrlListaPlac.SK_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, parKPwyprej.NrListy, kluczpodszus, 'B', kpwos.nrUmowyWyplaty);
+            decimal ssu = cntrlListaPlac.SS_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, parKPwyprej.NrListy, kodsklubezp, 'B', (char)kpwos.podsDodat, kpwos.nrUmowyWyplaty);
+            decimal ssp = cntrlListaPlac.SS_LP(parNrEwid, parKPwyprej.RejestrLP[0], rok_mc, parKPwyprej.NrListy, kodskplatnik, 'B', (char)kpwos.podsDodat, kpwos.nrUmowyWyplaty);
 
             // As in UzupelnijRobRCZA, the base is cleared when both contributions are zero, except
             // for OZ.
