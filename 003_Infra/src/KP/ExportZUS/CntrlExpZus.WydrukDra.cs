@@ -731,8 +731,7 @@ namespace Infra.KP.ExportZUS
             {
                 throw;
             }
-            bool czy = true;
-            return czy;
+            return true;
           
         }
         #endregion 

@@ -81,9 +81,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 komWydrBil.Add(daneWgKom);
             }
 
-            var result = komWydrBil.ToArray();
-
-            return result;
+            return komWydrBil.ToArray();
         }
 
         /// <summary>
@@ -152,9 +150,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 pracWnydr.Add(daneImieNazwisko);
             }
 
-            var result = pracWnydr.ToArray();
-
-            return result;
+            return pracWnydr.ToArray();
         }
 
         /// <summary>
@@ -228,9 +224,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 komWydrBil.Add(daneWgKom);
             }
 
-            var result = komWydrBil.ToArray();
-
-            return result;
+            return komWydrBil.ToArray();
         }
 
         /// <summary>

@@ -106,9 +106,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 
             // Both days are added, because one work period can fall into the windows of this day
             // and the next.
-            WymiarCzasuHMS wynik = WymiarCzasuHMS.FromDecimalHM(dlugoscNocyDD + dlugoscNocyNast);
-
-            return wynik;
+            return WymiarCzasuHMS.FromDecimalHM(dlugoscNocyDD + dlugoscNocyNast);
         }
 
         /// <summary>
@@ -164,9 +162,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 ? poraNocnaNast.Select(p => new WymiarCzasuHMS(p.WyliczDlugosc()).DecimalHM).Sum()
                 : decimal.Zero;
 
-            WymiarCzasuHMS wynik = WymiarCzasuHMS.FromDecimalHM(dlugoscNocyDD + dlugoscNocyNast);
-
-            return wynik;
+            return WymiarCzasuHMS.FromDecimalHM(dlugoscNocyDD + dlugoscNocyNast);
         }
 
 
@@ -413,9 +409,7 @@ namespace Infra.KP.Kadry.KPEKP.Logika
                 rezultat.Add(wierszWydruku);
             }
 
-            var result = rezultat.ToArray();
-
-            return result;
+            return rezultat.ToArray();
         }
 
     }
