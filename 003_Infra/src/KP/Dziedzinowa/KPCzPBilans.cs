@@ -1,7 +1,7 @@
 // Klasa dziedzinowa tabeli KPCzPBilans (bilans czasu pracy umowy w miesiącu i okresie rozliczeniowym
 // kalendarza: norma, godziny przepracowane, nadliczbowe płatne i za wolne, absencje, bilanse okresu),
 // w układzie pozostałych klas dziedzinowych KP. Brakowała w częściach; pola z konstruktora wołanego
-// w CntrlHarmonogramy.2 (zamknięcie ewidencji; nazwy godzin z kolumn zbioru DSHarmonogramy.KPCzPBilans),
+// w CntrlHarmonogramy.EwidencjaZamkniecie (zamknięcie ewidencji; nazwy godzin z kolumn zbioru DSHarmonogramy.KPCzPBilans),
 // metody z wywołań (CtrlKPZATR_UP, dostęp do danych harmonogramów).
 using System;
 using System.Collections.Generic;

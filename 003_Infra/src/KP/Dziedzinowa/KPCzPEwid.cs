@@ -1,6 +1,6 @@
 // Klasa dziedzinowa tabeli KPCzPEwid (ewidencja czasu pracy: zapis dnia umowy z rodzajem godzin,
 // godzinami rozpoczęcia i zakończenia, czasem pracy, nocnymi i świątecznymi), w układzie pozostałych
-// klas dziedzinowych KP. Brakowała w częściach; pola z konstruktora wołanego w CntrlHarmonogramy.3,
+// klas dziedzinowych KP. Brakowała w częściach; pola z konstruktora wołanego w CntrlHarmonogramy.OdbiorWolnego,
 // metody z wywołań (CntrlRocznaKartaPracy, CtrlKPZATR_UP, DaneHarmonogramy).
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 // Klasa dziedzinowa tabeli KPCzPOdbiorWolnego (odbiór czasu wolnego za godziny nadliczbowe: zapis
 // ewidencji czasu pracy umowy powiązany z absencją udzieloną jako wolne w dniu odbioru), w układzie
 // pozostałych klas dziedzinowych KP. Brakowała w częściach; pola z konstruktora wołanego
-// w CntrlHarmonogramy.3 (KPCzPAbsSkojarz) i z odczytów (OdwolajWolne). Nazw czterech pól po
+// w CntrlHarmonogramy.OdbiorWolnego (KPCzPAbsSkojarz) i z odczytów (OdwolajWolne). Nazw czterech pól po
 // DecyzjaPracodawcy (przekazywane false, null, 0, 0) kod nie podaje: nazwano je wg rozliczenia odbioru.
 using System;
 using System.Data;

@@ -1,7 +1,7 @@
 // Klasa dziedzinowa tabeli KPKOPWarunkiSzczegolne (okresy pracy osoby w warunkach szczególnych lub
 // o szczególnym charakterze, z kodem warunku i kodem ZUS). Brakowała w częściach; pola z konstruktora
-// wołanego w CntrlHarmonogramy.10 (naliczenie wg stanowisk, źródło danych 'S'), metody z wywołań
-// (CntrlHarmonogramy.10, CntrlExpZus.3, CntrlKPDOKPRAC).
+// wołanego w CntrlHarmonogramy.WarunkiSzczegolne (naliczenie wg stanowisk, źródło danych 'S'), metody z wywołań
+// (CntrlHarmonogramy.WarunkiSzczegolne, CntrlExpZus.Raporty, CntrlKPDOKPRAC).
 using System;
 using System.Collections.Generic;
 using System.Data;

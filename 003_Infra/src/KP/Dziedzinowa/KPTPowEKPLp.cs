@@ -1,6 +1,6 @@
 // Wiersz tablicy domyślnych powiązań karty pracy z listą płac (tabela KPTPowEKPLp): dla rodzaju
 // godzin pracy kody składników płac, na które idą godziny 2. i 3. zmiany (i nocne), w święta
-// i niedziele oraz w dni wolne. Brakował w częściach; pola z wywołań (CntrlHarmonogramy.6).
+// i niedziele oraz w dni wolne. Brakował w częściach; pola z wywołań (CntrlHarmonogramy.WydrukSkladnikow).
 using System;
 using System.Data;
 

@@ -1,7 +1,7 @@
 // Część kontrolera harmonogramów, której brakowało w częściach: tworzenie i odświeżanie ewidencji
 // czasu pracy (KPCzPEwid) z harmonogramu lub kalendarza, godziny nocne i niedzielno-świąteczne
 // okresu pracy, pory nocne dnia (wg godziny rozpoczęcia pory nocnej w normie kalendarza) i składniki
-// płac wg typu. Metody z wywołań w CntrlHarmonogramy.2/.3/.4/.7, CntrlAbsencje i CntrlRocznaKartaPracy.
+// płac wg typu. Metody z wywołań w CntrlHarmonogramy.EwidencjaZamkniecie/.OdbiorWolnego/.WydrukEwidencji/.WydrukGodzinPracy, CntrlAbsencje i CntrlRocznaKartaPracy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
