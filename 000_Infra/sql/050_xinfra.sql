@@ -370,7 +370,7 @@ CREATE TABLE IF NOT EXISTS KPSlTypSkPl (
 );
 ALTER TABLE KPSlTypSkPl ADD COLUMN IF NOT EXISTS ZaliczacSwieta bit NULL;
 -- Typy składek ZUS (obszar U), dla których słownik tytułów ubezpieczenia generuje zasady (CntrlKPSlSklZUS.KPSLSKLZUS_Gen)
--- i których nazwy czytają okresy ubezpieczeń (KPSlSklZUS.DajTabele); pola raportu RCA wg typu (CntrlExpZUS.6.cs).
+-- i których nazwy czytają okresy ubezpieczeń (KPSlSklZUS.DajTabele); pola raportu RCA wg typu (CntrlExpZus.UzupelnianieRcza.cs).
 INSERT IGNORE INTO KPSlTypSkPl (SySlowSkPl, TypSkPl, NazwaSkr) VALUES ('U', 'OE', 'Składka emerytalna'), ('U', 'OR', 'Składka rentowa'),
     ('U', 'OC', 'Składka chorobowa'), ('U', 'OW', 'Składka wypadkowa'), ('U', 'OZ', 'Składka zdrowotna'), ('U', 'O1', 'Fundusz Pracy'),
     ('U', 'O2', 'Fundusz Gwarantowanych Świadczeń Pracowniczych');
@@ -607,7 +607,7 @@ CREATE TABLE IF NOT EXISTS XSOUser (
     PRIMARY KEY (OkresO, NrDef, SymbolModulu)
 );
 
--- Segmenty (poziomy) modelu struktury organizacyjnej (005 Infra/GarmeTor/XSOModel.cs).
+-- Segmenty (poziomy) modelu struktury organizacyjnej (005 XSOModel.cs).
 CREATE TABLE IF NOT EXISTS XSOModel (
     NrDef smallint NOT NULL,
     OkresO smallint NOT NULL,
@@ -662,7 +662,7 @@ CREATE TABLE IF NOT EXISTS XTabKursowWalut (
     PRIMARY KEY (OkresO, TKursuBank, SyWaluty, DataObOd)
 );
 
--- Tablice konwersji obiektów słownika na konto lub analitykę w okresie (005 Infra/GarmeTor/5_15_41_53xTabKonwWyk.cs)
+-- Tablice konwersji obiektów słownika na konto lub analitykę w okresie (005 Infra/GarmeTor/XTabKonwWyk.cs)
 -- i ich pozycje - symbol słownika z kontem / analityką okresu docelowego (005 XTabKonwSymbole.cs).
 CREATE TABLE IF NOT EXISTS XTabKonwWyk (
     OkresO smallint NOT NULL,
@@ -801,7 +801,7 @@ CREATE TABLE IF NOT EXISTS XStanKosz (
     PRIMARY KEY (OkresO, SyStan)
 );
 
--- Parametry operacji dokumentów w okresie (005 XInfra.2.cs, klasa DocumentParameter): operacja przychodowa,
+-- Parametry operacji dokumentów w okresie (005 DocumentParameter.cs): operacja przychodowa,
 -- rozchodowa, specjalna, moduły (EM, WY, BH, AM), aktywność.
 CREATE TABLE IF NOT EXISTS XParDok (
     OkresO smallint NOT NULL,

@@ -1,6 +1,6 @@
 // Słownik warunków szczególnych pracy przypisanych stanowiskom pracy (tabela KPSlWarSzczeg_StanowSl:
 // stanowisko, warunek ze słownika różnych SymbSlow/Kod, okres obowiązywania, metoda liczenia dni, źródło
-// danych). Brakował w częściach; metoda z wywołania w CntrlHarmonogramy.10 (naliczenie wg stanowisk).
+// danych). Brakował w częściach; metoda z wywołania w CntrlHarmonogramy.WarunkiSzczegolne (naliczenie wg stanowisk).
 using System.Data;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;

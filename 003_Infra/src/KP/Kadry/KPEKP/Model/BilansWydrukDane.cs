@@ -1,6 +1,6 @@
 // Dane wydruków bilansu czasu pracy (BilCzPWydruk*) i bilansu godzin nadliczbowych za wolne
 // (BilGodzNadlWydruk*): sumy okresu rozliczeniowego w miesiącu, grupowane wg komórki i osoby.
-// Brakowały w częściach; pola z wywołań (CntrlHarmonogramy.8, .9, .10, RptWariantZbiorczy, RptBilansGodzNadl).
+// Brakowały w częściach; pola z wywołań (CntrlHarmonogramy.WydrukBilansu, .WydrukNadgodzin, .WarunkiSzczegolne, RptWariantZbiorczy, RptBilansGodzNadl).
 using Infra.Typy;
 using Infra.XInfra.XKP.StrukturyDanychKP;
 

@@ -1,6 +1,6 @@
 // Dane pomocnicze harmonogramów i absencji: dzień harmonogramu wyliczony z kalendarza
 // (DaneHarmZKalen), okres rozliczeniowy z wymiarem (DaneOkresuR), identyfikator absencji.
-// Brakowały w częściach; pola z wywołań (CntrlHarmonogramy, CntrlHarmonogramy.2, CntrlAbsencje,
+// Brakowały w częściach; pola z wywołań (CntrlHarmonogramy, CntrlHarmonogramy.EwidencjaZamkniecie, CntrlAbsencje,
 // CntrlFrmHarCzP, RptWariantZbiorczy, RptBilansGodzNadl).
 using System;
 using Infra.Typy;

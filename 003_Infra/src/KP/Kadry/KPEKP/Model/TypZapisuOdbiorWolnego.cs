@@ -1,5 +1,5 @@
 // Rodzaj zapisu odbioru czasu wolnego za nadgodziny (KPCzPOdbiorWolnego.TypZapisu): brakował w
-// częściach; CntrlHarmonogramy.3 zapisuje odbiór powiązany z wpisem ewidencji czasu pracy.
+// częściach; CntrlHarmonogramy.OdbiorWolnego zapisuje odbiór powiązany z wpisem ewidencji czasu pracy.
 namespace Infra.KP.Kadry.KPEKP.Model
 {
     /// <summary>Rodzaj zapisu odbioru wolnego.</summary>

@@ -1,6 +1,6 @@
 // Kontroler tablicy domyślnych powiązań karty pracy z listą płac (tabela KPTPowEKPLp): odczyt
 // powiązania dla rodzaju godzin i obsługa tablicy w oknie FrmKPTPowEKPLp. Brakował w częściach;
-// metody z wywołań (CntrlHarmonogramy.6, okno tablicy).
+// metody z wywołań (CntrlHarmonogramy.WydrukSkladnikow, okno tablicy).
 using System;
 using System.Data;
 using Infra.Bazy;

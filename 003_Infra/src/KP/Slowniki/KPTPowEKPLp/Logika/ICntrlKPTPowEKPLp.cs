@@ -1,5 +1,5 @@
 // Interfejs kontrolera tablicy domyślnych powiązań karty pracy z listą płac, przez który go
-// rozwiązuje IoC (RejestracjaInstancjiIoC); członkowie z wywołań (CntrlHarmonogramy.6).
+// rozwiązuje IoC (RejestracjaInstancjiIoC); członkowie z wywołań (CntrlHarmonogramy.WydrukSkladnikow).
 using Infra.XInfra.XKP.StrukturyDanychKP;
 
 namespace Infra.KP.Slowniki.KPTPowEKPLp.Logika
