@@ -1,4 +1,4 @@
-// Brakujący element CntrlListaPlac: dopisanie osoby do listy płac (wołają CntrlListaPlac.2, .12, __ i
+// Brakujący element CntrlListaPlac: dopisanie osoby do listy płac (wołają CntrlListaPlac.ImportCSV, .UlgaKlasaSrednia, __ i
 // FrmKPLpOsobaEdycja przed dopisaniem składników i generowaniem); osoba już będąca na liście zostaje.
 using System;
 using Infra.KP.Dziedzinowa;
@@ -14,7 +14,7 @@ namespace Infra.KP.ListaPlac
             if (KPWyplatyOsoby.CzyIstnieje(okresO, rejestrLP, rokObrach, mcObrach, nrListy, nrEwid, nrUmowy, typUmowy))
                 return;
             XInfra.XKP.XKOP osoba = XInfra.XKP.XKOP.DajObiekt("XKP", nrEwid);
-            // Miejsce wypłaty, zakład i komórka z warunków umowy na koniec miesiąca listy, jak przy dopisaniu osoby w CntrlListaPlac.6.
+            // Miejsce wypłaty, zakład i komórka z warunków umowy na koniec miesiąca listy, jak przy dopisaniu osoby w CntrlListaPlac.WydrukListy.
             KPKHP w = KPKHP.DajObiektOstatniPrzedDataTylkoUA(nrEwid, typUmowy, nrUmowy, new Infra.Typy.RokMiesiac(rokObrach, mcObrach).KoniecMiesiaca);
             new KPWyplatyOsoby(okresO, rejestrLP, rokObrach, mcObrach, nrListy, nrEwid, nrUmowy, typUmowy, podstDodat,
                 w == null ? null : w.miejsceWypl, w == null ? null : w.zaklad, w == null ? null : w.komorka, null, null, etap, w == null ? null : w.nzMiejsceWypl,

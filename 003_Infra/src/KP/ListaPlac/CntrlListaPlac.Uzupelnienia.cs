@@ -1,6 +1,6 @@
 // Część CntrlListaPlac, której brakowało w częściach: suma klucza z całego miesiąca obrachunku
-// (SK_MO z pięcioma wartościami, wołana przez algorytm podstawy urlopu, CntrlListaPlac.19.cs) i indeks
-// kosztów umowy w miesiącu (SzukajXIndeksK, CntrlListaPlac.10-12.cs): przydział umowy do kont i stanowisk
+// (SK_MO z pięcioma wartościami, wołana przez algorytm podstawy urlopu, CntrlListaPlac.Algorytm7Urlop.cs) i indeks
+// kosztów umowy w miesiącu (SzukajXIndeksK, CntrlListaPlac.Etap10SkladnikiUmowy, .Etap10RachunkiPPK i .UlgaKlasaSrednia): przydział umowy do kont i stanowisk
 // kosztów (KPKUPiCStKosz) ważny na koniec miesiąca, jako indeks XIndeksKosztow (tworzony, gdy go brak).
 using System;
 using Infra.KP.Dziedzinowa;

@@ -1,4 +1,4 @@
-// Stałe algorytmów KP, których brakowało w częściach (wołane w obliczeniach list płac, CntrlListaPlac.18.cs):
+// Stałe algorytmów KP, których brakowało w częściach (wołane w obliczeniach list płac, CntrlListaPlac.Algorytmy4Do6.cs):
 // sposób sumowania algorytmu (KPAlgorytmy.SposobSumowania, kody jak w oknie algorytmu FrmKPAlgorytmyDM) i rodzaj
 // sumowanych składników (waluta sumowania 'B' - wartości bilansowe, jak w SS_OB i SK_OB).
 namespace Infra.KP.Slowniki

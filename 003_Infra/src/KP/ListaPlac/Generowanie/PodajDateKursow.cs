@@ -1,4 +1,4 @@
-// Okno daty tabeli kursów walut dla obliczeń listy płac (CntrlListaPlac.13, pobranie kursów składników
+// Okno daty tabeli kursów walut dla obliczeń listy płac (CntrlListaPlac.KursyWalut, pobranie kursów składników
 // w walutach innych niż waluta bazowa firmy): brakowało go w częściach. Pokazuje walutę bazową, proponuje
 // datę; po OK retDataKursow to data wybrana, po anulowaniu zostaje data proponowana.
 using System;
