@@ -13,7 +13,6 @@ using Infra.XInfra;
 using Infra.XInfra.XKP.Dziedzinowa;
 using Infra.XInfra.XKPSlowniki;
 using Infra.KP.ListaPlac;
-using s = Infra.XInfra.XKPSlowniki;
 
 namespace Infra.KP.ListaPlac
 {

@@ -90,14 +90,14 @@ namespace Infra.KP.ListaPlac
                     // The component value from the list being computed (pRobSkladniki) is added to
                     // the amount from other lists of the same settlement month.
                     skladS1 = SS_OB(kod1, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pRobSkladniki);
-                    skladS1 = skladS1 + this.SS_MO((int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod1, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, (int)pKPWS.nrListy.Value);
+                    skladS1 = skladS1 + this.SS_MO(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod1, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pKPWS.nrListy.Value);
                 }
                 else skladS1 = 1;
                 if (kod2.Length > 0)
                 {
                     skladK1 = 0;
                     skladK1 = SK_OB(kod2, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pRobSkladniki);
-                    skladK1 = skladK1 + this.SK_MO((int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod2, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, (int)pKPWS.nrListy.Value, null);
+                    skladK1 = skladK1 + this.SK_MO(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod2, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pKPWS.nrListy.Value, null);
                 }
                 else
                     skladK1 = 1;
@@ -105,21 +105,21 @@ namespace Infra.KP.ListaPlac
                 if (kod3.Length > 0)
                 {
                     skladS2 = SS_OB(kod3, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pRobSkladniki);
-                    skladS2 = skladS2 + this.SS_MO((int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod3, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, (int)pKPWS.nrListy.Value);
+                    skladS2 = skladS2 + this.SS_MO(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod3, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pKPWS.nrListy.Value);
                 }
                 else skladS2 = 1;
 
                 if (kod4.Length > 0)
                 {
                     skladK2 = SK_OB(kod4, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pRobSkladniki);
-                    skladK2 = skladK2 + this.SK_MO((int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod4, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, (int)pKPWS.nrListy.Value, null);
+                    skladK2 = skladK2 + this.SK_MO(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod4, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pKPWS.nrListy.Value, null);
                 }
                 else skladK2 = 1;
 
                 if (kod5.Length > 0)
                 {
                     skladK3 = SK_OB(kod5, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pRobSkladniki);
-                    skladK3 = skladK3 + this.SK_MO((int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod5, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, (int)pKPWS.nrListy.Value, null);
+                    skladK3 = skladK3 + this.SK_MO(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), kod5, KPAlgorytmyRodzajSkladnika.OKRES_BIEZACO, pKPWS.nrListy.Value, null);
                 }
                 else skladK3 = 0;
             }
@@ -364,7 +364,7 @@ namespace Infra.KP.ListaPlac
                 // Control runs only for a non-zero result, after weighting and rounding, so the
                 // limits are applied to the final amount. The period check runs first and the
                 // range check second, and both adjust ret by reference.
-                this.KPAlg_KontrolujWynik_T((int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), pDataWyplaty, kpAlg.kodSkladn, kpAlg.okresKontrolny.Value, pKPWS.nrListy.Value, ref ret);
+                this.KPAlg_KontrolujWynik_T(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), pDataWyplaty, kpAlg.kodSkladn, kpAlg.okresKontrolny.Value, pKPWS.nrListy.Value, ref ret);
                 this.KPAlg_KontrolujWynik_S(kpAlg.sklZakresuWyniku, (int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), pKPWS.nrListy.Value, ref ret, pRobSkladniki);
             }
 

@@ -321,7 +321,7 @@ namespace Infra.KP.ListaPlac
                                 if ( kwotaTylkoUS > 12800)
                                 {
                                     nowaKwota = 0;
-                                    if((decimal)sumaTmp != 0 && System.Diagnostics.Debugger.IsAttached)
+                                    if(sumaTmp != 0 && System.Diagnostics.Debugger.IsAttached)
                                     {
                                         System.Diagnostics.Debugger.Break();
                                     }

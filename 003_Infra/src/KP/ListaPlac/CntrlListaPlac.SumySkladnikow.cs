@@ -823,7 +823,7 @@ namespace Infra.KP.ListaPlac
                         // In settlement mode the yearly limit is looked up as of January 1 of the
                         // settlement year.
                         XInfra.XKPSlowniki.KPLimityRok limitRok = XInfra.XKPSlowniki.KPLimityRok.DajObiektNajnowszyDoDatyMinLP(
-                            idListyDegr.Value, new DateTime((int)rokMiesiacObrach.Rok, 1, 1));
+                            idListyDegr.Value, new DateTime(rokMiesiacObrach.Rok, 1, 1));
                         if (limitRok != null)
                         {
                             if (!limitRok.czyPrzedzial || limitRok.minRok == limitRok.maxRok) limitRok.minRok = 0;
