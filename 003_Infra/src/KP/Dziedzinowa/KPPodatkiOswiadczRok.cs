@@ -1,6 +1,6 @@
 // Klasa dziedzinowa tabeli KPPodatkiOswiadczRok (roczne oświadczenia podatkowe osoby: adres do PIT, odliczenia,
 // zaniechanie poboru, zwolnienie PIT-0). Brakowała w częściach; pola z inicjalizatora obiektu i odczytów list płac
-// (CntrlListaPlac__.cs, .12.cs, .21.cs), KPPla, eksportu PIT i okresów obrachunkowych, metody z ich wywołań.
+// (CntrlListaPlac.SkladnikiWprowadzone.cs, .UlgaKlasaSrednia.cs, .Algorytm10PolskiLad.cs), KPPla, eksportu PIT i okresów obrachunkowych, metody z ich wywołań.
 using System;
 using System.Collections.Generic;
 using System.Data;

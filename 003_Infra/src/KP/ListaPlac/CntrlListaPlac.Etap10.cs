@@ -1,5 +1,5 @@
 // Części etapu 10 (generowanie składników osoby na liście płac) CntrlListaPlac, których brakowało w częściach,
-// wołane przez pętlę etapu (CntrlListaPlac.Etap10Petla) i wycofywanie list (.CofanieEtapu, __): absencje (nieobecności umowy w miesiącu
+// wołane przez pętlę etapu (CntrlListaPlac.Etap10Petla) i wycofywanie list (.CofanieEtapu, .SkladnikiWprowadzone): absencje (nieobecności umowy w miesiącu
 // należnym, kod nieobecności to kod składnika typu A), zasiłki z kartoteki zasiłkowej, ekwiwalent za urlop, czas pracy z ewidencji,
 // dodatek stażowy, rachunki umów cywilnoprawnych i pożyczki (składniki stałe typu P potrącane dokumentem "PP").
 // Składniki do obliczenia algorytmem dostają pochodzenie "19" (przelicza je KPOblicz_Proc), pozostałe "10".

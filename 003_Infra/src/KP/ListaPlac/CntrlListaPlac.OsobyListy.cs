@@ -1,4 +1,4 @@
-// Brakujący element CntrlListaPlac: dopisanie osoby do listy płac (wołają CntrlListaPlac.ImportCSV, .UlgaKlasaSrednia, __ i
+// Brakujący element CntrlListaPlac: dopisanie osoby do listy płac (wołają CntrlListaPlac.ImportCSV, .UlgaKlasaSrednia, .SkladnikiWprowadzone i
 // FrmKPLpOsobaEdycja przed dopisaniem składników i generowaniem); osoba już będąca na liście zostaje.
 using System;
 using Infra.KP.Dziedzinowa;
