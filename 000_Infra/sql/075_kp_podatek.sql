@@ -1,4 +1,4 @@
--- Zaliczka na podatek dochodowy (algorytm 10, CntrlListaPlac.21.cs dla wypłat od 2022, CntrlListaPlac.20.cs wcześniej):
+-- Zaliczka na podatek dochodowy (algorytm 10, CntrlListaPlac.Algorytm10PolskiLad.cs dla wypłat od 2022, CntrlListaPlac.Algorytmy9I10.cs wcześniej):
 -- wiersz słownika algorytmów i systemowe tablice limitów, które obliczenie czyta po numerze. Po 070_import.sql
 -- (tabela KPLimityRok; KPLimityNaglowki i KPLimityMc w 052_xinfra_kp.sql).
 
@@ -43,7 +43,7 @@ VALUES (1, '2020-01-01', 1, 1, '1', 17, 0, 85528, 'INSTALACJA', NULL),
     (3, '2022-07-01', 1, 0, '', 0, 3600, 3600, 'INSTALACJA', NULL),
     (28, '2020-01-01', 1, 0, '', 0, 0, 85528, 'INSTALACJA', NULL);
 
--- Tablice PPK (etap PPK obliczenia listy, KPLPEtap10_PPK w CntrlListaPlac.11.cs; wzór rachunków umów cywilnoprawnych
+-- Tablice PPK (etap PPK obliczenia listy, KPLPEtap10_PPK w CntrlListaPlac.Etap10RachunkiPPK.cs; wzór rachunków umów cywilnoprawnych
 -- KPUCGenerujPPK): stopa w procentach w MinMc i MaxMc od 1.07.2019. Tablica 24 - wpłata podstawowa pracodawcy (S0PPK1),
 -- 25 - wpłata uczestnika (S0PPK2 bez wpłaty indywidualnej), 26 - wpłata podstawowa uczestnika.
 INSERT IGNORE INTO KPLimityNaglowki (NrTablicyKP, NazwaSkr, Kalendarzowo, RazyEtat, CzyKategorie, CzyProgresja, Opis255, Oper, DataCzas)

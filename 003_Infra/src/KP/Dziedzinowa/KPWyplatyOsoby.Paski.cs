@@ -1,5 +1,5 @@
 // Część klasy dziedzinowej KPWyplatyOsoby: zapytania wydruków pasków listy płac, których brakowało w częściach
-// (wołają CntrlListaPlac.6): osoby pasków (dane osoby, miejsce wypłaty i komórka z listy z nazwą ze słownika komórek, nazwa rodzaju umowy,
+// (wołają CntrlListaPlac.WydrukListy): osoby pasków (dane osoby, miejsce wypłaty i komórka z listy z nazwą ze słownika komórek, nazwa rodzaju umowy,
 // kod NFZ z okresów ubezpieczenia umowy) i daty wypłat list,
 // na które liczy się statystyki zatrudnienia do podziału wydruku. Wydruki zbiorcze i skumulowane dają jedną
 // pozycję na osobę i umowę (z pierwszej listy). Podziału wg segmentów modelu organizacyjnego zapytania nie

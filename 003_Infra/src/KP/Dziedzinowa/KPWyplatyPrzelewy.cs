@@ -1,5 +1,5 @@
 // Klasa dziedzinowa tabeli KPWyplatyPrzelewy (przelewy wypłat osób z list płac, z dopuszczeniem i przekazaniem
-// do home bankingu). Brakowała w częściach; pola z konstruktora wołanego z 24 wartościami (CntrlListaPlac.25.cs)
+// do home bankingu). Brakowała w częściach; pola z konstruktora wołanego z 24 wartościami (CntrlListaPlac.PrzelewyWyliczenieIEksport.cs)
 // i odczytów (bank, klasyfBudzet), metody z wywołań list płac.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Część klasy dziedzinowej KPWyplatySkladniki: zapytania wydruków pasków listy płac i wprowadzania danych
-// wg dokumentów, których brakowało w częściach (wołają CntrlListaPlac.5 i .6). Składniki paska są sumowane na
+// wg dokumentów, których brakowało w częściach (wołają CntrlListaPlac.WycofanieEtapowIDane i .WydrukListy). Składniki paska są sumowane na
 // osobę, umowę i składnik; sektor paska to numer klucza zaliczania 0000001-0000005 składnika (2 brutto, 3 potrącenia,
 // 4 dodatki); składniki poza tymi kluczami pasek pomija, poza gotówką X2G i przelewem X3P (sektor 0), Wartosc - wartość w walucie wydruku (bilansowa albo w walucie listy).
 using System;

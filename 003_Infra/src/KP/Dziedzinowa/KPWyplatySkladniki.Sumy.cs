@@ -1,5 +1,5 @@
 // Część klasy dziedzinowej KPWyplatySkladniki: sumy składników zapisanych na listach płac, których
-// brakowało w częściach (wywołania SS_*, SK_*, SKA_*, SP_* w CntrlListaPlac.7.cs). Wartość składnika
+// brakowało w częściach (wywołania SS_*, SK_*, SKA_*, SP_* w CntrlListaPlac.SumySkladnikow.cs). Wartość składnika
 // liczy się jak w sumach po wierszach roboczych (SS_OB, SK_OB, SKA_OB, SP_OB): składnik o mierze
 // ewidencyjnej 'W' - wartość bilansowa (waluta sumowania 'B') lub w walucie listy, inny - WartoscLP.
 // Zakresy: LP jedna lista, MO miesiąc obrachunku, MK miesiąc kalendarzowy (data wypłaty listy),

@@ -365,7 +365,7 @@ namespace Infra.KP.ListaPlac
                 // limits are applied to the final amount. The period check runs first and the
                 // range check second, and both adjust ret by reference.
                 this.KPAlg_KontrolujWynik_T(pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), pDataWyplaty, kpAlg.kodSkladn, kpAlg.okresKontrolny.Value, pKPWS.nrListy.Value, ref ret);
-                this.KPAlg_KontrolujWynik_S(kpAlg.sklZakresuWyniku, (int)pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), pKPWS.nrListy.Value, ref ret, pRobSkladniki);
+                this.KPAlg_KontrolujWynik_S(kpAlg.sklZakresuWyniku, pKPWS.nrEwid.Value, pKPWS.rejestrLP.Value, new RokMiesiac(pKPWS.rokObrach.Value, pKPWS.mcObrach.Value), pKPWS.nrListy.Value, ref ret, pRobSkladniki);
             }
 
             return ret;
