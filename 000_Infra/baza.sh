@@ -82,7 +82,7 @@ for plik in "$REPO"/stubs/SqlServer/*.sql "$KATALOG"/sql/*.sql; do
 	[ -f "$plik" ] || continue
 	klient infraSQL_Belrevel <"$plik" >/dev/null || { echo "baza: błąd w $plik (infraSQL_Belrevel)" >&2; exit 1; }
 done
-# the columns that GenerSQLMain.4.cs (PobierzDBFUZlec) and GenerSQLMain.5.cs (DopiszZPesel) read
+# the columns that GenerSQLMain.ObslugaBazy.cs (PobierzDBFUZlec) and GenerSQLMain.PobieranieDBF.cs (DopiszZPesel) read
 klient DBF_Belrevel_KPUmZl <<'SQL'
 CREATE TABLE IF NOT EXISTS ZLECENIE (ROK int, PESEL varchar(11), RODZAJ char(1), TERWYKOD date, TERWYKDO date,
 	DATAZ date, TRESC varchar(60), TRESC2 varchar(60), TRESC3 varchar(60), KODUB varchar(6), PRZYCHOD decimal(12,2),
