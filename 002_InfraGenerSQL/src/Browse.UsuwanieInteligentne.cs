@@ -1,4 +1,4 @@
-// Missing piece of the table browser (its caller is Browse.UsunInteligentnie): deleting a row
+// Part of the table browser (its caller is Browse.UsunInteligentnie): deleting a row
 // together with the rows that depend on it. Rows whose foreign key deletes by cascade are left to
 // the database; for other foreign keys the referencing columns are set to null where they all may
 // be null, otherwise the referencing rows are deleted the same way first.

@@ -1,4 +1,4 @@
-// Missing piece of the main window (its callers are in GenerSQLMain.2.cs and GenerSQLMain.4.cs):
+// Part of the main window (its callers are in GenerSQLMain.Start.cs and GenerSQLMain.ObslugaBazy.cs):
 // filling the two table lists, optionally narrowed by the filter text, with progress reported (on the tabs of
 // procedures and views the filter narrows their list).
 using System;
