@@ -207,7 +207,7 @@ namespace Infra.GenerSQL
 
         private void filtr_TextChanged(object sender, System.EventArgs e)
         {
-            DajTabeleDoCheckBoxa(true, (IRaportPostepu)null);
+            DajTabeleDoCheckBoxa(true, null);
         }
 
         private void button5_Click_1(object sender, System.EventArgs e)

@@ -307,9 +307,7 @@ namespace Infra.GenerSQL
 
         private void backgroundWorkerZapiszVAT_DoWork(object sender, DoWorkEventArgs e)
         {
-            int okres = 9;
-            // The period always comes from the confirmed xokres; the 9 is overwritten at once.
-            okres = xokres.okresO;
+            int okres = xokres.okresO;
 
             nazwaPlikuLog = Directory.GetCurrentDirectory();
             if (!nazwaPlikuLog.EndsWith("\\"))

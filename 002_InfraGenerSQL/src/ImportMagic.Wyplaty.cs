@@ -415,7 +415,7 @@ namespace Infra.GenerSQL
                     kpStSkl.dataCzas = DateTime.Now;
                     kodSkl = kpStSkl.kodSkladnika;
                     if (kodSkl == "") kodSkl = " Pusty kod składnika !!! ";
-                    kpStaleSkladniki = ((object)kpStSkl).ToString();
+                    kpStaleSkladniki = kpStSkl.ToString();
                     try
                     {
                         // A false result from any row's insert makes the returned value false.
@@ -552,7 +552,7 @@ namespace Infra.GenerSQL
                     kpZasChorel.nrZasilkuMagic = row.ColI(26);
                     kpZasChorel.oper = oper;
                     kpZasChorel.dataCzas = DateTime.Now;
-                    kpZasChor = ((object)kpZasChorel).ToString();
+                    kpZasChor = kpZasChorel.ToString();
                     try
                     {
                         // As with fixed components, a false result from any insert makes the
