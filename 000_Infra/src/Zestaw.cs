@@ -1,4 +1,4 @@
-// Attributes of the Infra assembly: the tests and GenerSQL (importMagic.14: CntrlXSlKth.DajBIRKontrahenta)
+// Attributes of the Infra assembly: the tests and GenerSQL (ImportMagic.Kontrahenci: CntrlXSlKth.DajBIRKontrahenta)
 // reach the parts' internal members.
 using System.Runtime.CompilerServices;
 
