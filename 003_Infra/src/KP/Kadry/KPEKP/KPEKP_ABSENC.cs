@@ -270,13 +270,13 @@ namespace Infra.KP.Kadry.KPEKP
                 // longer carry this contract's keys.
                 for (int i = 0; i < ds2.KPAbsencStazKrok1.Rows.Count; i++)
                 {
-                    var a = KPAbsenc.DajObiekt(ds2.KPAbsencStazKrok1[i].NrUmowy, ds2.KPAbsencStazKrok1[i].TypUmowy[0], ds2.KPAbsencStazKrok1[i].NrEwid, ds2.KPAbsencStazKrok1[i].OdlOkrOd, '\0');;
-                    if (a == null)
+                    var absencja = KPAbsenc.DajObiekt(ds2.KPAbsencStazKrok1[i].NrUmowy, ds2.KPAbsencStazKrok1[i].TypUmowy[0], ds2.KPAbsencStazKrok1[i].NrEwid, ds2.KPAbsencStazKrok1[i].OdlOkrOd, '\0');;
+                    if (absencja == null)
                     {
-                        var aa = KPAbsencStaz.DataRow2KPAbsencStaz(ds2.KPAbsencStazKrok1[i]);
-                        aa.typUmowy = '\0';
-                        aa.nrUmowy = "0";
-                        aa.Modyfikuj();
+                        var absencStaz = KPAbsencStaz.DataRow2KPAbsencStaz(ds2.KPAbsencStazKrok1[i]);
+                        absencStaz.typUmowy = '\0';
+                        absencStaz.nrUmowy = "0";
+                        absencStaz.Modyfikuj();
                     }
                 }
                 //wyszukanie skladnikow staż w KearsenciAbsenc
@@ -297,14 +297,14 @@ namespace Infra.KP.Kadry.KPEKP
                     for (int j = 0; j < ds2.KPAbsenc.Rows.Count; j++)
                     {
 
-                        var aa = KPAbsencStaz.DajObiekt((int)kpstazNagl.RodzStazu, WybranaOsoba.NrEwid, ds2.KPAbsenc[j].PodstDodat[0], ds2.KPAbsenc[j].KodAbsencji, ds2.KPAbsenc[j].DataOd);
-                        if (aa == null)
+                        var absencStaz = KPAbsencStaz.DajObiekt((int)kpstazNagl.RodzStazu, WybranaOsoba.NrEwid, ds2.KPAbsenc[j].PodstDodat[0], ds2.KPAbsenc[j].KodAbsencji, ds2.KPAbsenc[j].DataOd);
+                        if (absencStaz == null)
                         {
-                            aa = new KPAbsencStaz((int)kpstazNagl.RodzStazu, WybranaOsoba.NrEwid, ds2.KPAbsenc[j].PodstDodat[0], ds2.KPAbsenc[j].KodAbsencji,
+                            absencStaz = new KPAbsencStaz((int)kpstazNagl.RodzStazu, WybranaOsoba.NrEwid, ds2.KPAbsenc[j].PodstDodat[0], ds2.KPAbsenc[j].KodAbsencji,
                             ds2.KPAbsenc[j].DataOd, ds2.KPAbsenc[j].DataDo, 'T', ds2.KPAbsenc[j].TypUmowy[0], ds2.KPAbsenc[j].NrUmowy,
                             new WymiarCzasuLMD(ds2.KPAbsenc[j].DataOd, ds2.KPAbsenc[j].DataDo).ToString(),
                             uprawnienia.Login, DateTime.Now);
-                            aa.Dopisz();
+                            absencStaz.Dopisz();
                         }
                     }
 
@@ -314,9 +314,9 @@ namespace Infra.KP.Kadry.KPEKP
                     int roznica = aktualnaSumaPo - aktualnaSuma;
                     aktualnaSuma = aktualnaSumaPo;
 
-                    var aa1 = KPUPStaz.DajObiekt(warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrEwid, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.typUmowy, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrUmowy, kpstazNagl.RodzStazu);
-                    aa1.dataCiagl = aa1.dataCiagl.AddDays(roznica);
-                    aa1.Modyfikuj();
+                    var kpupstaz = KPUPStaz.DajObiekt(warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrEwid, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.typUmowy, warunkiumowyPanel.RefWybranaOsobaUmowa.RefKPKUPiC.nrUmowy, kpstazNagl.RodzStazu);
+                    kpupstaz.dataCiagl = kpupstaz.dataCiagl.AddDays(roznica);
+                    kpupstaz.Modyfikuj();
                 }
 
 
