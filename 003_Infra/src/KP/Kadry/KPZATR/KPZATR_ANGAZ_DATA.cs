@@ -476,7 +476,7 @@ namespace Infra.KP.Kadry.KPZATR
         {
             // Rows with a null base code are skipped. Codes are compared trimmed, and only rows of
             // the same contract and change date count.
-            var qq = from
+            var kodySkladnikow = from
                          r in datasetKPZATRUPANEKS.ROBKPKUPlace.Cast<KPZATRUPANEKSDataSet.ROBKPKUPlaceRow>()
                      where
                          r.NrEwid == skladnik.nrEwid.Value
@@ -489,7 +489,7 @@ namespace Infra.KP.Kadry.KPZATR
                          r.KodSkladn.Trim();
 
 
-            return qq.ToArray();
+            return kodySkladnikow.ToArray();
         }
         //*************************************************************************************************
         private Dziedzinowa.KPKUPlace KPKUPlaceDoObiektuDziedzinowej()
