@@ -128,25 +128,25 @@ namespace Wydruki.Podstawy {
       db.OtworzPolaczenie();
       db.OtworzTransakcje();
       try {
-        XWydrukiWykJez wwwj = null;
+        XWydrukiWykJez wydrukJez = null;
         // The Polish record is required: its version, flags, description, permission key and
         // method data are copied into a new translated record below.
-        XWydrukiWykJez wwwjOrg = XWydrukiWykJez.DajObiekt("PL", syModulu, syWydruku);
+        XWydrukiWykJez wydrukPL = XWydrukiWykJez.DajObiekt("PL", syModulu, syWydruku);
         // A missing translation is treated as "not yet stored" and leads to an insert instead of
         // an update.
         try {
-          wwwj = XWydrukiWykJez.DajObiekt(jezyk, syModulu, syWydruku);
+          wydrukJez = XWydrukiWykJez.DajObiekt(jezyk, syModulu, syWydruku);
         }
         catch { }
-        if (wwwj != null) {
-          wwwj.tytulSkrot = ds.XWydrukiWykJezDoTab[0][2].ToString();
-          wwwj.tytul1 = ds.XWydrukiWykJezDoTab[1][2].ToString();
-          wwwj.tytul2 = ds.XWydrukiWykJezDoTab[2][2].ToString();
-          wwwj.tytul3 = ds.XWydrukiWykJezDoTab[3][2].ToString();
-          wwwj.tytul4 = ds.XWydrukiWykJezDoTab[4][2].ToString();
-          wwwj.oper = upr.Login;
-          wwwj.dataCzas = DateTime.Now;
-          if (wwwj.Modyfikuj() == false) {
+        if (wydrukJez != null) {
+          wydrukJez.tytulSkrot = ds.XWydrukiWykJezDoTab[0][2].ToString();
+          wydrukJez.tytul1 = ds.XWydrukiWykJezDoTab[1][2].ToString();
+          wydrukJez.tytul2 = ds.XWydrukiWykJezDoTab[2][2].ToString();
+          wydrukJez.tytul3 = ds.XWydrukiWykJezDoTab[3][2].ToString();
+          wydrukJez.tytul4 = ds.XWydrukiWykJezDoTab[4][2].ToString();
+          wydrukJez.oper = upr.Login;
+          wydrukJez.dataCzas = DateTime.Now;
+          if (wydrukJez.Modyfikuj() == false) {
             db.ZamknijTransakcje(false);
             db.ZamknijPolaczenie();
             return false;
@@ -155,12 +155,12 @@ namespace Wydruki.Podstawy {
         else {
           // Constructor argument order differs from the grid: lines 1 to 4 (rows 1 to 4) come
           // before the short title (row 0).
-          wwwj = new XWydrukiWykJez(jezyk, syModulu, syWydruku, wwwjOrg.wersjaOd,
+          wydrukJez = new XWydrukiWykJez(jezyk, syModulu, syWydruku, wydrukPL.wersjaOd,
             ds.XWydrukiWykJezDoTab[1][2].ToString(), ds.XWydrukiWykJezDoTab[2][2].ToString(),
             ds.XWydrukiWykJezDoTab[3][2].ToString(), ds.XWydrukiWykJezDoTab[4][2].ToString(), ds.XWydrukiWykJezDoTab[0][2].ToString(),
-            wwwjOrg.czyTlumacz, wwwjOrg.czyWydrukZListy, wwwjOrg.opis512, wwwjOrg.kluczUprawnienie, wwwjOrg.plikDLL, wwwjOrg.nazwaMetody, wwwjOrg.sciezkaKlasy,
+            wydrukPL.czyTlumacz, wydrukPL.czyWydrukZListy, wydrukPL.opis512, wydrukPL.kluczUprawnienie, wydrukPL.plikDLL, wydrukPL.nazwaMetody, wydrukPL.sciezkaKlasy,
             upr.Login, DateTime.Now, upr.Login, DateTime.Now);
-          if (wwwj.Dopisz() == false) {
+          if (wydrukJez.Dopisz() == false) {
             db.ZamknijTransakcje(false);
             db.ZamknijPolaczenie();
             return false;
@@ -168,7 +168,7 @@ namespace Wydruki.Podstawy {
         }
         XJezykiTeksty jt = null;
         XJezykiTeksty jtPL = null;
-        XWydrukiJezykiTeksty wwwt = null;
+        XWydrukiJezykiTeksty wydrukTekst = null;
         foreach (DSWydruki.XJezykiTekstyRow r in ds.XJezykiTeksty.Rows) {
           try {
             // Texts never given a translated value are skipped, so an untouched row creates no
@@ -200,13 +200,13 @@ namespace Wydruki.Podstawy {
           else {
             jt = new XJezykiTeksty(jezyk, syModulu, (int)r.LpTekstu, (int)r.DlugoscTekstu, r.TekstTlumaczony,
               r.GrupaTekstu[0], DateTime.Now, upr.Login, upr.Login, DateTime.Now);
-            wwwt = new XWydrukiJezykiTeksty(jezyk, syModulu, syWydruku, (int)r.LpTekstu, upr.Login, DateTime.Now);
+            wydrukTekst = new XWydrukiJezykiTeksty(jezyk, syModulu, syWydruku, (int)r.LpTekstu, upr.Login, DateTime.Now);
             if (jt.Dopisz() == false) {
               db.ZamknijTransakcje(false);
               db.ZamknijPolaczenie();
               return false;
             }
-            if (wwwt.Dopisz() == false) {
+            if (wydrukTekst.Dopisz() == false) {
               db.ZamknijTransakcje(false);
               db.ZamknijPolaczenie();
               return false;
