@@ -28,224 +28,224 @@ namespace Infra.KP.ListaPlac
 {
     public bool KPLPEtap30_KwotyWolneOdPotr(char pRejestr, int pOkres, int pRokO, int pMiesiacO, int pNrListy, int pNrEwid, char pTypUmowy, char pPodstawowaDodatkowa, DateTime pDataWyplaty, string pNrUmowy)
 {
-int dck = 1;
+int kursPLN = 1;
 int rok = pDataWyplaty.Year;
 int mca = pDataWyplaty.Month;
 // First day of the month after payment; one day back gives the last day of the payment month,
 // which is the reference date for every limit lookup below.
-DateTime dataDniaMiesiaca = (new DateTime(rok, mca, 1)).AddMonths(1);
+DateTime pierwszyDzienNastepnegoMiesiaca = (new DateTime(rok, mca, 1)).AddMonths(1);
 
-DateTime dtd = dataDniaMiesiaca.AddDays(-1);
-int sss = 17;
-int ddd = 19;
+DateTime ostatniDzienMiesiaca = pierwszyDzienNastepnegoMiesiaca.AddDays(-1);
+int nrTablicyPlacyMinimalnej = 17;
+int nrTablicyKwotMinimalnych = 19;
 
-XInfra.XKPSlowniki.KPLimityMc lmll = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sss, dtd);
-Decimal Lkw = lmll.minMc;
-KPKHP sKhpp = KPKHP.DajObiektOstatniPrzedDataTylkoUA(pNrEwid, pTypUmowy, pNrUmowy, dtd);
+XInfra.XKPSlowniki.KPLimityMc limitPlacyMinimalnej = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(nrTablicyPlacyMinimalnej, ostatniDzienMiesiaca);
+Decimal placaMinimalna = limitPlacyMinimalnej.minMc;
+KPKHP sKhpp = KPKHP.DajObiektOstatniPrzedDataTylkoUA(pNrEwid, pTypUmowy, pNrUmowy, ostatniDzienMiesiaca);
 XInfra.XKP.StrukturyDanychKP.WymiarEtatu wmEtat = new XInfra.XKP.StrukturyDanychKP.WymiarEtatu();
 wmEtat = wmEtat.FromString00L00M(sKhpp.etat);
 // Minimum wage scaled to the employment fraction and rounded to whole units; e.g. 4000 at half
 // time gives 2000.
-Lkw = Math.Round(Lkw * wmEtat.DecimalEtat);
-KPSlTytUZUSDef[] sdefe = KPSlTytUZUSDef.DajObiekty("011000");
-Decimal dlgoso = 0, dlgopr = 0; string suoso = "";
-Decimal dlgrso = 0, dlgopu = 0; string suuso = "";
-Decimal dlgwso = 0; string suhpso = "";
-Decimal dlg5li = 0; string uptemp = "";
-Decimal dlg5lp = 0;
-Decimal dlg5ctemp = 0, dlg5wso = 0, dxg = 0;
-string sp = "";
-Decimal dlgccs = 0, dlgtemp = 0, dlgktemp = 0, dlgotemp = 0, dlgptemp = 0, dlgrtemp = 0, dlgstemp = 0, dlgc5 = 0;
-Decimal[] dlgl = new Decimal[7];
-Decimal dlgl1 = 0, wyplataMiesiaca = 0; string gtempd = "";
-decimal kpo = 0, ccx = 0;
+placaMinimalna = Math.Round(placaMinimalna * wmEtat.DecimalEtat);
+KPSlTytUZUSDef[] definicjeSkladek = KPSlTytUZUSDef.DajObiekty("011000");
+Decimal stopaEmerytalna = 0, stopaEmerytalnaPlatnika = 0; string kodSkladkiEmerytalnej = "";
+Decimal stopaRentowa = 0, stopaRentowaPlatnika = 0; string kodSkladkiRentowej = "";
+Decimal stopaChorobowa = 0; string kodSkladkiChorobowej = "";
+Decimal dlg5li = 0; string kluczSkladnikow = "";
+Decimal stopaOdliczanaOdPodatku = 0;
+Decimal dlg5ctemp = 0, dlg5wso = 0, kwotaZmniejszajacaPodatek = 0;
+string kluczPodstawy = "";
+Decimal dlgccs = 0, dlgtemp = 0, skladkiSpoleczne = 0, podatek = 0, placaMinimalnaNetto = 0, skladkaZdrowotna = 0, odliczenieOdPodatku = 0, skladkaZdrowotnaPlacyMinimalnej = 0;
+Decimal[] kwotyMinimalne = new Decimal[7];
+Decimal stopaPodatku = 0, wyplataMiesiaca = 0; string kodSkladnikaUlgi = "";
+decimal kwotaNieoskladkowana = 0, kwotaOskladkowana = 0;
 
 int i = 0;
 XInfra.XSlSkPl sspl;
-KPLimityMc tabti;
-Decimal dlgtemp1;
+KPLimityMc limitKolejnosci;
+Decimal stopaSkladekSpolecznych;
 
-for (i = 0; i < sdefe.Length; i++)
+for (i = 0; i < definicjeSkladek.Length; i++)
 {
-    if (sdefe[i].typSkladki == "OE")
+    if (definicjeSkladek[i].typSkladki == "OE")
     {
-        sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklUbezp);
-        dlgoso = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
+        sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklUbezp);
+        stopaEmerytalna = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
 
-        sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklPlatnik);
-        dlgopr = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
-        suoso = sdefe[i].kodSklUbezp;
+        sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklPlatnik);
+        stopaEmerytalnaPlatnika = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
+        kodSkladkiEmerytalnej = definicjeSkladek[i].kodSklUbezp;
         // When employee and employer rates share one code, the employee rate is multiplied by the
         // weight from algorithm 14.
-        if (sdefe[i].kodProcSklUbezp == sdefe[i].kodProcSklPlatnik)
+        if (definicjeSkladek[i].kodProcSklUbezp == definicjeSkladek[i].kodProcSklPlatnik)
         {
-            KPAlgorytmy kpa = KPAlgorytmy.DajAlgorytmDlaNrAlgKodSklKodSklPodstawy(14, sdefe[i].kodSklUbezp, sdefe[i].kodProcSklUbezp);
+            KPAlgorytmy kpa = KPAlgorytmy.DajAlgorytmDlaNrAlgKodSklKodSklPodstawy(14, definicjeSkladek[i].kodSklUbezp, definicjeSkladek[i].kodProcSklUbezp);
             if (kpa != null)
             {
-                Decimal ch = KPObliczWyrazenie(kpa.wagaWyrazenie, null);
+                Decimal waga = KPObliczWyrazenie(kpa.wagaWyrazenie, null);
 
-                dlgoso = dlgoso * ch;
+                stopaEmerytalna = stopaEmerytalna * waga;
 
             }
         }
     }
     else
     {
-        if (sdefe[i].typSkladki == "OR")
+        if (definicjeSkladek[i].typSkladki == "OR")
         {
-            sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklUbezp);
-            dlgrso = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
-            sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklPlatnik);
-            dlgopu = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
-            suuso = sdefe[i].kodSklUbezp;
-            if (sdefe[i].kodProcSklUbezp == sdefe[i].kodProcSklPlatnik)
+            sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklUbezp);
+            stopaRentowa = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
+            sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklPlatnik);
+            stopaRentowaPlatnika = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
+            kodSkladkiRentowej = definicjeSkladek[i].kodSklUbezp;
+            if (definicjeSkladek[i].kodProcSklUbezp == definicjeSkladek[i].kodProcSklPlatnik)
             {
-                KPAlgorytmy kpa = KPAlgorytmy.DajAlgorytmDlaNrAlgKodSklKodSklPodstawy(14, sdefe[i].kodSklUbezp, sdefe[i].kodProcSklUbezp);
+                KPAlgorytmy kpa = KPAlgorytmy.DajAlgorytmDlaNrAlgKodSklKodSklPodstawy(14, definicjeSkladek[i].kodSklUbezp, definicjeSkladek[i].kodProcSklUbezp);
                 if (kpa != null)
                 {
-                    Decimal ch = KPObliczWyrazenie(kpa.wagaWyrazenie, null);
-                    dlgrso = dlgrso * ch;
+                    Decimal waga = KPObliczWyrazenie(kpa.wagaWyrazenie, null);
+                    stopaRentowa = stopaRentowa * waga;
                 }
             }
         }
         else
         {
-            if (sdefe[i].typSkladki == "OC")
+            if (definicjeSkladek[i].typSkladki == "OC")
             {
-                sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklUbezp);
-                dlgwso = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
-                suhpso = sdefe[i].kodSklUbezp;
-                sp = sdefe[i].kluczPodstawy;
+                sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklUbezp);
+                stopaChorobowa = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
+                kodSkladkiChorobowej = definicjeSkladek[i].kodSklUbezp;
+                kluczPodstawy = definicjeSkladek[i].kluczPodstawy;
 
             }
             else
             {
-                if (sdefe[i].typSkladki == "OZ")
+                if (definicjeSkladek[i].typSkladki == "OZ")
                 {
-                    sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklUbezp);
-                    dlg5li = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
+                    sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklUbezp);
+                    dlg5li = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
                 }
                 else
                 {
-                    if (sdefe[i].typSkladki == "O3")
+                    if (definicjeSkladek[i].typSkladki == "O3")
                     {
-                        sspl = XInfra.XSlSkPl.DajObiekt(sdefe[i].kodProcSklUbezp);
-                        dlg5lp = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, dtd).maxMc;
+                        sspl = XInfra.XSlSkPl.DajObiekt(definicjeSkladek[i].kodProcSklUbezp);
+                        stopaOdliczanaOdPodatku = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(sspl.nrTablicyKP, ostatniDzienMiesiaca).maxMc;
                     }
                 }
             }
         }
     }
 }
-KPStaleSkladniki kpss = null;
+KPStaleSkladniki stalySkladnik = null;
 string[] skl5 = XInfra.XSlSkPl.DajSkladnikiDlaTypNrTablicy(2, "S");
 for (i = 0; i < skl5.Length; i++)
 {
-    kpss = KPStaleSkladniki.DajSkladnikDlaNrEwidTypUmowyNrUmowyData(pNrEwid, pTypUmowy, pNrUmowy, skl5[i], dtd);
-    if (kpss != null)
+    stalySkladnik = KPStaleSkladniki.DajSkladnikDlaNrEwidTypUmowyNrUmowyData(pNrEwid, pTypUmowy, pNrUmowy, skl5[i], ostatniDzienMiesiaca);
+    if (stalySkladnik != null)
     {
-        dlg5wso = XInfra.XKPSlowniki.KPLimityMc.DajObiekt(2, kpss.kategor, dtd).maxMc;
+        dlg5wso = XInfra.XKPSlowniki.KPLimityMc.DajObiekt(2, stalySkladnik.kategor, ostatniDzienMiesiaca).maxMc;
         // Stops at the first component from the list that is set for this employee on the date;
         // later ones are ignored.
         i = skl5.Length + 1;
     }
 }
-gtempd = XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc(0, "GFSULGA");
+kodSkladnikaUlgi = XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc(0, "GFSULGA");
 // When the table-3 limit cannot be read, the tax reduction is taken as zero.
 try
 {
-    dxg = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(3, dtd).maxMc;
+    kwotaZmniejszajacaPodatek = XInfra.XKPSlowniki.KPLimityMc.DajObiektNajstarszyDoDatyMinLp(3, ostatniDzienMiesiaca).maxMc;
 
 }
 catch
 {
-    dxg = 0;
+    kwotaZmniejszajacaPodatek = 0;
 }
 // Contributions on the scaled minimum wage; each rate is a percentage and each part is rounded to
 // 2 places before summing.
-dlgccs = Math.Round((Lkw * dlgoso) / 100, 2) + Math.Round((Lkw * dlgrso) / 100, 2) + Math.Round((Lkw * dlgwso) / 100, 2);
-dlgc5 = Math.Round((Lkw - dlgccs) * dlg5li / 100, 2);
-dlg5ctemp = Math.Round((Lkw - dlgccs) * dlg5lp / 100, 2);
+dlgccs = Math.Round((placaMinimalna * stopaEmerytalna) / 100, 2) + Math.Round((placaMinimalna * stopaRentowa) / 100, 2) + Math.Round((placaMinimalna * stopaChorobowa) / 100, 2);
+skladkaZdrowotnaPlacyMinimalnej = Math.Round((placaMinimalna - dlgccs) * dlg5li / 100, 2);
+dlg5ctemp = Math.Round((placaMinimalna - dlgccs) * stopaOdliczanaOdPodatku / 100, 2);
 
 
-dlgl1 = (XInfra.XKPSlowniki.KPLimityRok.DajObiektNajstarszyDoDaty(1, new DateTime(rok, 1, 1), 1)).stopa; //stopa opodatkowania 
-// Estimated tax on the minimum wage after contributions, less the reduction dxg and dlg5ctemp,
+stopaPodatku = (XInfra.XKPSlowniki.KPLimityRok.DajObiektNajstarszyDoDaty(1, new DateTime(rok, 1, 1), 1)).stopa; //stopa opodatkowania 
+// Estimated tax on the minimum wage after contributions, less the reduction kwotaZmniejszajacaPodatek and dlg5ctemp,
 // never below zero.
-dlgtemp = Math.Max((dlgl1 * Math.Round(Lkw - dlgccs - dlg5wso, 0)) / (100) - (dxg) - dlg5ctemp, 0);
+dlgtemp = Math.Max((stopaPodatku * Math.Round(placaMinimalna - dlgccs - dlg5wso, 0)) / (100) - (kwotaZmniejszajacaPodatek) - dlg5ctemp, 0);
 
-dlgptemp = Lkw - dlgccs - dlgc5 - dlgtemp;
-// Minimum remaining amount for each order 1 to 6, as a percentage from table ddd of the net
+placaMinimalnaNetto = placaMinimalna - dlgccs - skladkaZdrowotnaPlacyMinimalnej - dlgtemp;
+// Minimum remaining amount for each order 1 to 6, as a percentage from table nrTablicyKwotMinimalnych of the net
 // minimum wage; an order with no entry gets zero.
 for (i = 1; i <= 6; i++)
 {
-    tabti = XInfra.XKPSlowniki.KPLimityMc.DajObiekt(ddd, i.ToString(), dtd);
-    if (tabti == null)
-        dlgl[i] = 0;
+    limitKolejnosci = XInfra.XKPSlowniki.KPLimityMc.DajObiekt(nrTablicyKwotMinimalnych, i.ToString(), ostatniDzienMiesiaca);
+    if (limitKolejnosci == null)
+        kwotyMinimalne[i] = 0;
     else
-        dlgl[i] = dlgptemp * tabti.maxMc / 100;
+        kwotyMinimalne[i] = placaMinimalnaNetto * limitKolejnosci.maxMc / 100;
 }
 
-Decimal skdpm1 = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000002", 'B');
-Decimal skdpm2 = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000004", 'B');
-Decimal wtsm2 = SK3_MK(pRejestr, pOkres, rok, mca, pNrEwid, 0, 'B');
+Decimal sumaBrutto = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000002", 'B');
+Decimal sumaDodatkow = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000004", 'B');
+Decimal potraceniaBezKolejnosci = SK3_MK(pRejestr, pOkres, rok, mca, pNrEwid, 0, 'B');
 
 // Total pay for the month before deductions for this employee.
-wyplataMiesiaca = skdpm1 + skdpm2 - wtsm2;
+wyplataMiesiaca = sumaBrutto + sumaDodatkow - potraceniaBezKolejnosci;
 char rejLP = pRejestr;
 DateTime dataOd = new DateTime(rok, mca, 1);
 
 
-Decimal[] wtpo = new Decimal[8];
-Decimal[] skpoa = new Decimal[8];
-Decimal[] potpoa = new Decimal[8];
-Decimal wpo = 0;
-Decimal potpo = 0;
-Decimal potta = 0;
-bool cpot = true;
+Decimal[] kwotyWolne = new Decimal[8];
+Decimal[] sumyPotracen = new Decimal[8];
+Decimal[] podstawyPulapu = new Decimal[8];
+Decimal udzialDoPotracenia = 0;
+Decimal przekroczenie = 0;
+Decimal wyplataNetto = 0;
+bool bezKorekt = true;
 
 // A zero or failing base total gives a contribution rate of zero instead of stopping the step.
 try
 {
-    dlgtemp1 = Math.Round((SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), suhpso, 'B') + SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), suuso, 'B') + SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), suoso, 'B')) * 100 / SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), sp, 'B'), 2);
+    stopaSkladekSpolecznych = Math.Round((SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), kodSkladkiChorobowej, 'B') + SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), kodSkladkiRentowej, 'B') + SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), kodSkladkiEmerytalnej, 'B')) * 100 / SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), kluczPodstawy, 'B'), 2);
 }
 catch
 {
-    dlgtemp1 = 0;
+    stopaSkladekSpolecznych = 0;
 }
-uptemp = XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc(0, "GFKBEZLIMPOT");
-string[] wkd = KPOpisKlZal.DajKodySkladnikowDlaKlZal(uptemp);
-// Components in the group are split by whether they belong to the base group sp: those that do pay
-// contributions (ccx), those that do not (kpo).
-for (i = 0; i < wkd.Length; i++)
+kluczSkladnikow = XInfra.XKP.Dziedzinowa.KPParGlob.DajWartosc(0, "GFKBEZLIMPOT");
+string[] kodySkladnikow = KPOpisKlZal.DajKodySkladnikowDlaKlZal(kluczSkladnikow);
+// Components in the group are split by whether they belong to the base group kluczPodstawy: those that do pay
+// contributions (kwotaOskladkowana), those that do not (kwotaNieoskladkowana).
+for (i = 0; i < kodySkladnikow.Length; i++)
 {
-    dlgtemp = SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), wkd[i], 'B');
-    bool dff1 = KPOpisKlZal.CzyIstnieje(sp, wkd[i]);
-    if (dff1)
-        ccx = ccx + dlgtemp;
+    dlgtemp = SS_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), kodySkladnikow[i], 'B');
+    bool czyOskladkowany = KPOpisKlZal.CzyIstnieje(kluczPodstawy, kodySkladnikow[i]);
+    if (czyOskladkowany)
+        kwotaOskladkowana = kwotaOskladkowana + dlgtemp;
     else
-        kpo = kpo + dlgtemp;
+        kwotaNieoskladkowana = kwotaNieoskladkowana + dlgtemp;
 }
-dlgktemp = Math.Round((dlgtemp1 * ccx) / 100, 2);
-dlgrtemp = Math.Round(dlg5li * (ccx - dlgktemp) / 100, 2);
-dlgstemp = Math.Round(dlg5lp * (ccx - dlgktemp) / 100, 2);
-dlgotemp = (dlgl1 * (ccx + kpo - dlgktemp)) / 100 - dlgstemp;
-// Net pay from those components after contributions, dlgrtemp and tax; this is the starting free
+skladkiSpoleczne = Math.Round((stopaSkladekSpolecznych * kwotaOskladkowana) / 100, 2);
+skladkaZdrowotna = Math.Round(dlg5li * (kwotaOskladkowana - skladkiSpoleczne) / 100, 2);
+odliczenieOdPodatku = Math.Round(stopaOdliczanaOdPodatku * (kwotaOskladkowana - skladkiSpoleczne) / 100, 2);
+podatek = (stopaPodatku * (kwotaOskladkowana + kwotaNieoskladkowana - skladkiSpoleczne)) / 100 - odliczenieOdPodatku;
+// Net pay from those components after contributions, skladkaZdrowotna and tax; this is the starting free
 // amount for order 1.
-potta = ccx + kpo - dlgktemp - dlgrtemp - dlgotemp;
+wyplataNetto = kwotaOskladkowana + kwotaNieoskladkowana - skladkiSpoleczne - skladkaZdrowotna - podatek;
 char wrlx = pRejestr; int wrx = pOkres; string symbolWaluty;
 
-DateTime wpkedk = (dataDniaMiesiaca).AddDays(-1);
-DataTable wrr = new DataTable();
-wrr = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajListyPlacDlaRejestruDatWyplatyBezListy0(rejLP, dataOd, wpkedk);
+DateTime dataDo = (pierwszyDzienNastepnegoMiesiaca).AddDays(-1);
+DataTable listyPlac = new DataTable();
+listyPlac = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajListyPlacDlaRejestruDatWyplatyBezListy0(rejLP, dataOd, dataDo);
 
-for (int l1 = 1; l1 < 7; l1++)
+for (int kolejnosc = 1; kolejnosc < 7; kolejnosc++)
 {
     DataTable dtSkl = new DataTable();
-    foreach (DataRow dr in wrr.Rows)
+    foreach (DataRow dr in listyPlac.Rows)
     {
 
         KPWyplatyRejestr kpwr = KPWyplatyRejestr.DataRow2KPWyplatyRejestr(dr);
-        DataTable kpws = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajWierszeOkresRejestrRokMiesNrEwidNrListyKolejnoscPotrac(kpwr.okresO.Value, pRejestr, kpwr.rokObrach.Value, kpwr.mcObrach.Value, pNrEwid, kpwr.nrListy.Value, l1);
+        DataTable kpws = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajWierszeOkresRejestrRokMiesNrEwidNrListyKolejnoscPotrac(kpwr.okresO.Value, pRejestr, kpwr.rokObrach.Value, kpwr.mcObrach.Value, pNrEwid, kpwr.nrListy.Value, kolejnosc);
 
         if (dtSkl.Rows.Count == 0)
             dtSkl = kpws;
@@ -262,14 +262,14 @@ for (int l1 = 1; l1 < 7; l1++)
             }
         }
     }
-    if (l1 == 1)
-        wtpo[1] = potta;
+    if (kolejnosc == 1)
+        kwotyWolne[1] = wyplataNetto;
     else
     {
         // Free amount left for this priority order is the previous order's free amount minus
         // whatever that order's deductions already took, never going below zero; e.g. 1000 free
         // and 400 taken leaves 600.
-        wtpo[l1] = wtpo[l1 - 1] - Math.Min(skpoa[l1 - 1], wtpo[l1 - 1]);
+        kwotyWolne[kolejnosc] = kwotyWolne[kolejnosc - 1] - Math.Min(sumyPotracen[kolejnosc - 1], kwotyWolne[kolejnosc - 1]);
 
     }
 
@@ -280,18 +280,18 @@ for (int l1 = 1; l1 < 7; l1++)
     // Share of pay that may be deducted: 0.6 for order 1, 0.5 for order 2, and for order 3
     // whichever share applies to an earlier order that already had deductions, otherwise the full
     // amount.
-    if (l1 == 1) wpo = 0.6m;
+    if (kolejnosc == 1) udzialDoPotracenia = 0.6m;
     else
-    if (l1 == 2) wpo = 0.5m;
+    if (kolejnosc == 2) udzialDoPotracenia = 0.5m;
     else
-    if (l1 == 3)
+    if (kolejnosc == 3)
     {
-        if (skpoa[1] > 0) wpo = 0.6m;
+        if (sumyPotracen[1] > 0) udzialDoPotracenia = 0.6m;
         else
-        if (skpoa[2] > 0) wpo = 0.5m;
-        else wpo = 1;
+        if (sumyPotracen[2] > 0) udzialDoPotracenia = 0.5m;
+        else udzialDoPotracenia = 1;
     }
-    else wpo = 1;
+    else udzialDoPotracenia = 1;
 
 
 
@@ -300,39 +300,39 @@ for (int l1 = 1; l1 < 7; l1++)
 
         KPWyplatySkladniki kpwss = KPWyplatySkladniki.DataRow2KPWyplatySkladniki(dko);
         XInfra.XSlSkPl sks = XInfra.XSlSkPl.DajObiekt(kpwss.kodSkPl);
-        if (sks.kolejnoscPotrac == l1) skpoa[l1] = skpoa[l1] + kpwss.wartoscBilansowa.Value;
+        if (sks.kolejnoscPotrac == kolejnosc) sumyPotracen[kolejnosc] = sumyPotracen[kolejnosc] + kpwss.wartoscBilansowa.Value;
     }
 
-    if (wtpo[l1] < skpoa[l1])
+    if (kwotyWolne[kolejnosc] < sumyPotracen[kolejnosc])
     {
-        potpo = skpoa[l1] - wtpo[l1];
+        przekroczenie = sumyPotracen[kolejnosc] - kwotyWolne[kolejnosc];
     }
     else
     {
-        potpo = 0;
+        przekroczenie = 0;
     }
     // Ceiling for this order starts from the month's total pay (wyplataMiesiaca) minus the free amounts of
-    // every order up to and including this one, then is scaled by wpo.
-    potpoa[l1] = wyplataMiesiaca;
-    for (int j = 1; j <= l1; j++)
-    { potpoa[l1] = potpoa[l1] - wtpo[j]; }
+    // every order up to and including this one, then is scaled by udzialDoPotracenia.
+    podstawyPulapu[kolejnosc] = wyplataMiesiaca;
+    for (int j = 1; j <= kolejnosc; j++)
+    { podstawyPulapu[kolejnosc] = podstawyPulapu[kolejnosc] - kwotyWolne[j]; }
 
-    decimal techpo = potpoa[l1] * wpo;
+    decimal pulap = podstawyPulapu[kolejnosc] * udzialDoPotracenia;
     dlg5li = 0;
-    for (int k = 1; k <= l1; k++) dlg5li = dlg5li + skpoa[k];
-    dlg5ctemp = Math.Min(dlg5li, potpo);
-    if (techpo >= dlg5ctemp)
-        potpo = 0;
+    for (int k = 1; k <= kolejnosc; k++) dlg5li = dlg5li + sumyPotracen[k];
+    dlg5ctemp = Math.Min(dlg5li, przekroczenie);
+    if (pulap >= dlg5ctemp)
+        przekroczenie = 0;
     else
     {
-        potpo = dlg5ctemp - techpo;
+        przekroczenie = dlg5ctemp - pulap;
     }
-    // If what would remain after this order's deductions falls below the order's minimum (dlgl),
-    // the excess grows so the remainder reaches that minimum; the expression reduces to dlgl[l1] -
+    // If what would remain after this order's deductions falls below the order's minimum (kwotyMinimalne),
+    // the excess grows so the remainder reaches that minimum; the expression reduces to kwotyMinimalne[kolejnosc] -
     // wyplataMiesiaca + dlg5li.
-    if (wyplataMiesiaca - dlg5li + potpo < dlgl[l1])
+    if (wyplataMiesiaca - dlg5li + przekroczenie < kwotyMinimalne[kolejnosc])
     {
-        potpo = potpo + dlgl[l1] - wyplataMiesiaca + dlg5li - potpo;
+        przekroczenie = przekroczenie + kwotyMinimalne[kolejnosc] - wyplataMiesiaca + dlg5li - przekroczenie;
     }
 
     dlgccs = 0;
@@ -340,14 +340,14 @@ for (int l1 = 1; l1 < 7; l1++)
     sortLog.Sort = "KodSkPl,NrListy";
     // Walks the sorted components from the end, taking from each until the whole excess is
     // covered; each takes at most its own balance value, so the loop may finish with dlgccs still
-    // below potpo.
-    for (Int32 p = sortLog.Count - 1; p >= 0 && dlgccs < potpo; p--)
+    // below przekroczenie.
+    for (Int32 p = sortLog.Count - 1; p >= 0 && dlgccs < przekroczenie; p--)
     {
         KPWyplatySkladniki skladnik = KPWyplatySkladniki.DataRow2KPWyplatySkladniki(sortLog[p].Row);
-        if (dlgccs < potpo)
+        if (dlgccs < przekroczenie)
         {
             string sskl = skladnik.kodSkPl;
-            Decimal kproc = Math.Min(skladnik.wartoscBilansowa.Value, potpo - dlgccs);
+            Decimal kwotaKorekty = Math.Min(skladnik.wartoscBilansowa.Value, przekroczenie - dlgccs);
             KPWyplatySkladniki korektaSkladnika = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(wrx, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, pNrEwid, skladnik.kodSkPl, "");
             // With no component row on this list yet, a new negative correction row is written;
             // otherwise the existing row's value is reduced and its currency amounts are
@@ -367,19 +367,19 @@ for (int l1 = 1; l1 < 7; l1++)
                 korektaSkladnika.kodSkPl = skladnik.kodSkPl;
 
                 korektaSkladnika.kolejnoscObliczania = 0;
-                korektaSkladnika.kolejnoscPotracania = l1;
+                korektaSkladnika.kolejnoscPotracania = kolejnosc;
 
 
 
                 symbolWaluty = XInfra.XSlSkPl.DajObiekt(skladnik.kodSkPl).syWaluty;
                 if (symbolWaluty == "PLN")
-                    korektaSkladnika.kursDoWalutyBilansowej = dck;
+                    korektaSkladnika.kursDoWalutyBilansowej = kursPLN;
                 else
                     korektaSkladnika.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
 
                 symbolWaluty = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRokO, pMiesiacO, pNrListy).syWaluty;
                 if (symbolWaluty == "PLN")
-                    korektaSkladnika.kursDoWalutyLP = dck;
+                    korektaSkladnika.kursDoWalutyLP = kursPLN;
                 else
                     korektaSkladnika.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
 
@@ -414,8 +414,8 @@ for (int l1 = 1; l1 < 7; l1++)
                 korektaSkladnika.typUmowy = pTypUmowy;
 
 
-                dlgccs = dlgccs + kproc;
-                korektaSkladnika.wartoscBilansowa = (Decimal)(-kproc);
+                dlgccs = dlgccs + kwotaKorekty;
+                korektaSkladnika.wartoscBilansowa = (Decimal)(-kwotaKorekty);
 
 
                 korektaSkladnika.wartoscWalutyLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyLP;
@@ -426,23 +426,23 @@ for (int l1 = 1; l1 < 7; l1++)
             }
             else
             {
-                dlgccs = dlgccs + kproc;
-                korektaSkladnika.wartoscBilansowa = korektaSkladnika.wartoscBilansowa - kproc;
+                dlgccs = dlgccs + kwotaKorekty;
+                korektaSkladnika.wartoscBilansowa = korektaSkladnika.wartoscBilansowa - kwotaKorekty;
                 korektaSkladnika.wartoscWalutyLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyLP;
                 korektaSkladnika.wartoscLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyBilansowej;
                 korektaSkladnika.Modyfikuj();
             }
-            KPLPRaport_Zapisz(pRejestr, pRokO, pMiesiacO, pNrListy, 30, "Przekroczony limit potrąceń w kolejności=" + l1.ToString() + ", Korekta " + skladnik.kodSkPl + " o kwotę " , pNrEwid, kproc);
+            KPLPRaport_Zapisz(pRejestr, pRokO, pMiesiacO, pNrListy, 30, "Przekroczony limit potrąceń w kolejności=" + kolejnosc.ToString() + ", Korekta " + skladnik.kodSkPl + " o kwotę " , pNrEwid, kwotaKorekty);
             // False is returned as soon as any correction is written, and it is never set back to
             // true.
-            cpot = false;
+            bezKorekt = false;
         }
     }
     // The order's total is reduced by the whole excess, even if the loop above corrected less, so
     // the next order's free amount is based on the reduced figure.
-    skpoa[l1] = skpoa[l1] - potpo;
+    sumyPotracen[kolejnosc] = sumyPotracen[kolejnosc] - przekroczenie;
 }
-return cpot;
+return bezKorekt;
 }
 }
 }
