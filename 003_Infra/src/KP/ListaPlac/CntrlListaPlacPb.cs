@@ -185,13 +185,12 @@ for (i = 1; i <= 6; i++)
         kwotyMinimalne[i] = placaMinimalnaNetto * limitKolejnosci.maxMc / 100;
 }
 
-Decimal sumaBrutto = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000002", 'B');
-Decimal sumaDodatkow = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), "0000004", 'B');
+Decimal sumaBrutto = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), KluczBrutto, 'B');
+Decimal sumaDodatkow = SK_MK(pNrEwid, pRejestr, new RokMiesiac(rok, mca), KluczDodatkow, 'B');
 Decimal potraceniaBezKolejnosci = SK3_MK(pRejestr, pOkres, rok, mca, pNrEwid, 0, 'B');
 
 // Total pay for the month before deductions for this employee.
 wyplataMiesiaca = sumaBrutto + sumaDodatkow - potraceniaBezKolejnosci;
-char rejLP = pRejestr;
 DateTime dataOd = new DateTime(rok, mca, 1);
 
 
@@ -232,11 +231,11 @@ podatek = (stopaPodatku * (kwotaOskladkowana + kwotaNieoskladkowana - skladkiSpo
 // Net pay from those components after contributions, skladkaZdrowotna and tax; this is the starting free
 // amount for order 1.
 wyplataNetto = kwotaOskladkowana + kwotaNieoskladkowana - skladkiSpoleczne - skladkaZdrowotna - podatek;
-char wrlx = pRejestr; int wrx = pOkres; string symbolWaluty;
+string symbolWaluty;
 
 DateTime dataDo = (pierwszyDzienNastepnegoMiesiaca).AddDays(-1);
 DataTable listyPlac = new DataTable();
-listyPlac = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajListyPlacDlaRejestruDatWyplatyBezListy0(rejLP, dataOd, dataDo);
+listyPlac = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajListyPlacDlaRejestruDatWyplatyBezListy0(pRejestr, dataOd, dataDo);
 
 for (int kolejnosc = 1; kolejnosc < 7; kolejnosc++)
 {
@@ -346,9 +345,8 @@ for (int kolejnosc = 1; kolejnosc < 7; kolejnosc++)
         KPWyplatySkladniki skladnik = KPWyplatySkladniki.DataRow2KPWyplatySkladniki(sortLog[p].Row);
         if (dlgccs < przekroczenie)
         {
-            string sskl = skladnik.kodSkPl;
             Decimal kwotaKorekty = Math.Min(skladnik.wartoscBilansowa.Value, przekroczenie - dlgccs);
-            KPWyplatySkladniki korektaSkladnika = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(wrx, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, pNrEwid, skladnik.kodSkPl, "");
+            KPWyplatySkladniki korektaSkladnika = Infra.KP.Dziedzinowa.KPWyplatySkladniki.DajObiektDlaSkladnika(pOkres, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, pNrEwid, skladnik.kodSkPl, "");
             // With no component row on this list yet, a new negative correction row is written;
             // otherwise the existing row's value is reduced and its currency amounts are
             // recalculated at the stored rates.
@@ -357,8 +355,8 @@ for (int kolejnosc = 1; kolejnosc < 7; kolejnosc++)
                 korektaSkladnika = new KPWyplatySkladniki();
                 korektaSkladnika.dataCzas = DateTime.Today;
 
-                korektaSkladnika.dniRobAbsencji = (Decimal)0;
-                korektaSkladnika.godzRobAbsencji = (Decimal)0;
+                korektaSkladnika.dniRobAbsencji = 0;
+                korektaSkladnika.godzRobAbsencji = 0;
                 korektaSkladnika.idPozycjiLP = 0;
                 korektaSkladnika.iloscDniPracy = 0;
                 korektaSkladnika.indeksK = SzukajXIndeksK(pRokO, pMiesiacO, pNrEwid, pTypUmowy, pNrUmowy);
@@ -375,13 +373,13 @@ for (int kolejnosc = 1; kolejnosc < 7; kolejnosc++)
                 if (symbolWaluty == "PLN")
                     korektaSkladnika.kursDoWalutyBilansowej = kursPLN;
                 else
-                    korektaSkladnika.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
+                    korektaSkladnika.kursDoWalutyBilansowej = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(pOkres, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
 
                 symbolWaluty = Infra.KP.Dziedzinowa.KPWyplatyRejestr.DajObiekt(pOkres, pRejestr, pRokO, pMiesiacO, pNrListy).syWaluty;
                 if (symbolWaluty == "PLN")
                     korektaSkladnika.kursDoWalutyLP = kursPLN;
                 else
-                    korektaSkladnika.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(wrx, wrlx, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
+                    korektaSkladnika.kursDoWalutyLP = KPWyplatyKursyWalut.DajKursDoWalutyBilansowej(pOkres, pRejestr, new RokMiesiac(pRokO, pMiesiacO), pNrListy, symbolWaluty);
 
                 korektaSkladnika.kwartalNalezny = 0;
                 korektaSkladnika.mcNalezny = pMiesiacO;
@@ -415,7 +413,7 @@ for (int kolejnosc = 1; kolejnosc < 7; kolejnosc++)
 
 
                 dlgccs = dlgccs + kwotaKorekty;
-                korektaSkladnika.wartoscBilansowa = (Decimal)(-kwotaKorekty);
+                korektaSkladnika.wartoscBilansowa = -kwotaKorekty;
 
 
                 korektaSkladnika.wartoscWalutyLP = korektaSkladnika.wartoscBilansowa / korektaSkladnika.kursDoWalutyLP;
