@@ -408,7 +408,7 @@ namespace Infra.XInfra
 
             DateTime resultData;
             DateTime dt;
-            DateTime ddd;
+            DateTime dataWielkanocy;
 
             // When 22+d+e is at most 31, Easter falls in March on day 22+d+e. Otherwise it falls
             // in April on day d+e-9.
@@ -419,9 +419,9 @@ namespace Infra.XInfra
                 // March 1 plus 21 days gives March 22, the base day of the March case.
                 dt = dt.AddDays(21);
                 dt = dt.AddDays(licznik_miesiac);
-                ddd = dt.AddDays(licznik_dzien);
+                dataWielkanocy = dt.AddDays(licznik_dzien);
 
-                resultData = System.Convert.ToDateTime(ddd);
+                resultData = dataWielkanocy;
             }
             else
             {
@@ -431,11 +431,11 @@ namespace Infra.XInfra
                 dt = dt.AddDays(licznik_dzien);
                 // April 1 + d + e − 10 gives April (d+e−9). For example, d=20 and e=3 gives April
                 // 14.
-                ddd = dt.AddDays(-10);
+                dataWielkanocy = dt.AddDays(-10);
                 if ((licznik_dzien == 6) && ((licznik_miesiac == 29) || ((licznik_miesiac == 28) && (obliczenia_1 > 10))))
-                    ddd = ddd.AddDays(-7);
+                    dataWielkanocy = dataWielkanocy.AddDays(-7);
 
-                resultData = System.Convert.ToDateTime(ddd);
+                resultData = dataWielkanocy;
             }
             return resultData;
         }
