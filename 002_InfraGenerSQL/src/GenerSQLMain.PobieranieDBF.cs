@@ -762,15 +762,15 @@ namespace Infra.GenerSQL
                     }
                     else
                     {
-                        Infra.XInfra.XSlMiast mmm = new Infra.XInfra.XSlMiast();
-                        mmm.nMiasta = MiastoDb;
-                        mmm.nazwaKlucz = MiastoNazwaKlucz;
-                        mmm.syKraj = "PL";
-                        mmm.komentarzKodPoczt = dr["KodPocztowy"].ToString();
-                        mmm.miastoWies = ' ';
-                        mmm.nrMiasta = mmm.DajNumerKolejny();
-                        miastoNr = mmm.nrMiasta;
-                        mmm.Dopisz();
+                        Infra.XInfra.XSlMiast noweMiasto = new Infra.XInfra.XSlMiast();
+                        noweMiasto.nMiasta = MiastoDb;
+                        noweMiasto.nazwaKlucz = MiastoNazwaKlucz;
+                        noweMiasto.syKraj = "PL";
+                        noweMiasto.komentarzKodPoczt = dr["KodPocztowy"].ToString();
+                        noweMiasto.miastoWies = ' ';
+                        noweMiasto.nrMiasta = noweMiasto.DajNumerKolejny();
+                        miastoNr = noweMiasto.nrMiasta;
+                        noweMiasto.Dopisz();
                     }
                     xk.idMiejscowosc = miastoNr;
                 }
@@ -782,15 +782,15 @@ namespace Infra.GenerSQL
                         pocztaNr = XSlMiast.SzukajNMiastaPLpoKluczu(Poczta);
                     else
                     {
-                        Infra.XInfra.XSlMiast mmm = new Infra.XInfra.XSlMiast();
-                        mmm.nMiasta = Poczta;
-                        mmm.nazwaKlucz = PocztaNazwaKlucz;
-                        mmm.syKraj = "PL";
-                        mmm.komentarzKodPoczt = dr["KodPocztowy"].ToString();
-                        mmm.miastoWies = ' ';
-                        mmm.nrMiasta = mmm.DajNumerKolejny();
-                        pocztaNr = mmm.nrMiasta;
-                        mmm.Dopisz();
+                        Infra.XInfra.XSlMiast noweMiasto = new Infra.XInfra.XSlMiast();
+                        noweMiasto.nMiasta = Poczta;
+                        noweMiasto.nazwaKlucz = PocztaNazwaKlucz;
+                        noweMiasto.syKraj = "PL";
+                        noweMiasto.komentarzKodPoczt = dr["KodPocztowy"].ToString();
+                        noweMiasto.miastoWies = ' ';
+                        noweMiasto.nrMiasta = noweMiasto.DajNumerKolejny();
+                        pocztaNr = noweMiasto.nrMiasta;
+                        noweMiasto.Dopisz();
                     }
                     xk.idPocztaMiejsc = pocztaNr;
                 }
