@@ -148,7 +148,6 @@ namespace Infra.GenerSQL
                 KontrolkaKonto.SetUprawnienia(upr);
                 CntrlXOkresy.UstawOkresUzytkownika(okres);
                 KontrolkaKonto kntKonto = new KontrolkaKonto();
-                bool test1 = false;
 
                 if (tabele.Rows.Count > 0) //po co pusta tabela 
                 {
@@ -179,7 +178,7 @@ namespace Infra.GenerSQL
                         // Any failure while checking accounts or document kinds is swallowed, and
                         // the import goes on; missing accounts are looked for again for each
                         // posting.
-                        test1 = SprawdzDopiszKonta(okres.okresO);
+                        SprawdzDopiszKonta(okres.okresO);
                         SprawdzRodzDok(okres.okresO);
                     }
                     catch { }

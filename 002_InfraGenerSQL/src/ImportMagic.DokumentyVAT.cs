@@ -690,7 +690,7 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                                 {
                                     // For every line item, this writes one record for its own
                                     // entry in dicRVTab_DVWAPO, under this item's dokLpPoz.
-                                    foreach (KeyValuePair<WierszTabeli, List<WierszTabeli>> iii in dicRVTab_DVWAPO.Where(k => k.Key == roww))
+                                    foreach (KeyValuePair<WierszTabeli, List<WierszTabeli>> wpis in dicRVTab_DVWAPO.Where(k => k.Key == roww))
                                     {
 
                                         obiekt = "FKDOKPozWaluta";
@@ -709,7 +709,7 @@ private void Dopisz_Dokument(int okres, string nazwaTab , bool czySprzedaz )
                                         WierszTabeli ww;
                                         // An empty DEKVWAPO list throws here outside any inner
                                         // try. The outer handler then stops the import.
-                                        ww = iii.Value[0];
+                                        ww = wpis.Value[0];
                                         try
                                         {
                                             // The currency amount is the PLN amount divided by the
