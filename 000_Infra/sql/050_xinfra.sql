@@ -514,7 +514,7 @@ CREATE TABLE IF NOT EXISTS XJeMiary (
     PRIMARY KEY (SyJedn)
 );
 
--- Grupy kontrahentów (005 ContractorGroupHeader.cs, klasa XGrKthNag; CntrlGrupyKontrahentow): SyGrKth2 = SyGrKth - grupa,
+-- Grupy kontrahentów (005 XGrKthNag.cs; CntrlGrupyKontrahentow): SyGrKth2 = SyGrKth - grupa,
 -- inny SyGrKth2 - jej podgrupa (Czy2PoziomyGr); kontrahenci grup w XGrSyKth.
 CREATE TABLE IF NOT EXISTS XGrKthNag (
     SyGrKth varchar(60) NOT NULL,
@@ -767,7 +767,7 @@ CREATE TABLE IF NOT EXISTS XStruSymbSlow (
     PRIMARY KEY (OkresO, Symbol)
 );
 
--- Wykonawcy zleceń (stanowiska kosztów) w okresie (005 OrderExecution.cs, klasa XSZlecWyk).
+-- Wykonawcy zleceń (stanowiska kosztów) w okresie (005 XSZlecWyk.cs).
 CREATE TABLE IF NOT EXISTS XSZlecWyk (
     OkresO smallint NOT NULL,
     SyStan varchar(20) NOT NULL,
