@@ -235,7 +235,7 @@ namespace Infra.KP.ListaPlac
             decimal sumaSkladekDlaPIT = 0;
             // This adds up the year-to-date social contributions that count for PIT for this
             // entry, across every component marked with key 0000004.
-            IEnumerable<global::Infra.Typy.KodOpis> lSkSkl = XInfra.XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", "0000004");
+            IEnumerable<global::Infra.Typy.KodOpis> lSkSkl = XInfra.XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", KluczDodatkow);
             foreach (global::Infra.Typy.KodOpis skSkl in lSkSkl)
             {
                 DataSet zbioz = new DataSet();

@@ -286,7 +286,7 @@ namespace Infra.KP.ListaPlac
                 vZaoKaraPien = int.Parse(vKPAlgorytmy.wart_Par8);
             }
 
-            decimal vIlTerminow = SK_OB("0000002", 'B', robSkladniki);
+            decimal vIlTerminow = SK_OB(KluczBrutto, 'B', robSkladniki);
 
             decimal vKorektaWynagrUst = 0;
             decimal vKorektaKaraPienieznychUst = 0;

@@ -221,7 +221,7 @@ namespace Infra.KP.ListaPlac
             )
         {
             DataSet dsEE = new DataSet();
-            dsEE = KPOpisKlZal.DajWszystkoKodKlucza(dsEE, "0000003");
+            dsEE = KPOpisKlZal.DajWszystkoKodKlucza(dsEE, KluczPotracen);
 
             decimal wartosc = 0M;
 

@@ -313,7 +313,7 @@ namespace Infra.KP.ListaPlac
                                 decimal kwota = (decimal)rowUops["WartoscLP"];
                                 decimal nowaKwota;
 
-                                decimal kwotaTylkoUS = WyliczPrzychodDoUlgi(roboczy, pNrEwid, pRejestr, new RokMiesiac(kPLPWYALL.dataWyplaty.Value), skladnikWynagrodzenia, skladnikWyplaty, XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", "0000004"));
+                                decimal kwotaTylkoUS = WyliczPrzychodDoUlgi(roboczy, pNrEwid, pRejestr, new RokMiesiac(kPLPWYALL.dataWyplaty.Value), skladnikWynagrodzenia, skladnikWyplaty, XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", KluczDodatkow));
                                 
                                 // When the income counted for the relief is above 12800, the
                                 // deferred item is set to zero. Otherwise it becomes the smaller

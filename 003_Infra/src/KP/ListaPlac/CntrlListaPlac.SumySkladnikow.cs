@@ -395,7 +395,7 @@ namespace Infra.KP.ListaPlac
 
             // Components listed under this fixed key code enter the 'W' currency sum with a minus
             // sign; sums of other measures never look at this list.
-            string[] kodySkladnikowUjEwW = XInfra.XKPSlowniki.KPOpisKlZal.DajKodySkladnikowDlaKlZal("0000003");
+            string[] kodySkladnikowUjEwW = XInfra.XKPSlowniki.KPOpisKlZal.DajKodySkladnikowDlaKlZal(KluczPotracen);
 
             foreach (DataRow row in robSkladniki.Rows)
             {

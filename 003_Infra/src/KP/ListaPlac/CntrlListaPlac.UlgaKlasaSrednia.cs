@@ -61,7 +61,7 @@ namespace Infra.KP.ListaPlac
             var komp = kompensaty.ToDictionary(o => o.nrEwid.Value, o => o);
 
             //Tworzenie listy wszystkich dostępnych wzorów
-            var vKodyWzorySkArr = XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", "0000004");
+            var vKodyWzorySkArr = XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", KluczDodatkow);
 
             //Zastosowanie domyślnej umowy jeżeli jedna dla pracownika
             var cntrlZatrudnienie = new CntrlZatrudnienie(upr);
@@ -136,7 +136,7 @@ namespace Infra.KP.ListaPlac
 
             KPPodatkiOswiadczRok dokOswPod = KPPodatkiOswiadczRok.DajObiekt(nrEwid, pRokMiesiacWyplaty.Rok);
             //Tworzenie listy wszystkich dostępnych wzorów
-            Infra.Typy.KodOpis[] vKodyWzorySkArr = XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", "0000004");
+            Infra.Typy.KodOpis[] vKodyWzorySkArr = XSlSkPl.DajSkladnikiDlaSySlowKluczaZal("Z", KluczDodatkow);
 
             var cntrlZatrudnienie = new CntrlZatrudnienie(upr);
             var mc = new RokMiesiac(pRokO, pMiesiacO);
