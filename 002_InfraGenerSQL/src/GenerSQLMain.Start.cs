@@ -386,7 +386,7 @@ namespace Infra.GenerSQL
 								break;
 							case "DATETIME":
 								DateTime data = (DateTime)zam[z];
-								linia = linia + "CONVERT(DATETIME, '" + data.ToString("yyyy-MM-dd") + "', 120)";
+								linia = linia + "CONVERT(DATETIME, '" + data.ToString("yyyy-MM-dd HH:mm:ss") + "', 120)";
 								break;
 							case "BIT":
 								linia += (zam.ItemArray[z].ToString().ToUpper() == "TRUE" ? "1" : "0");

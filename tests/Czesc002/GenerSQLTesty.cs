@@ -98,12 +98,12 @@ namespace Infra.Testy.Jednostkowe
 		{
 			string folder = Path.Combine(gs.Katalog, "eksport");
 			Directory.CreateDirectory(folder);
-			baza.PolBezW("alter table " + tabela + " add Data datetime not null default '2026-01-05'");
+			baza.PolBezW("alter table " + tabela + " add Data datetime not null default '2026-01-05 08:30:15'");
 			gs.Pole<FolderBrowserDialog>("folderDialog").SelectedPath = folder;
 			gs.Zaznacz(tabela);
 			gs.Klik("export", f => OknoGenerSQL.Nacisnij(f, "OK", "O.K."));
 			string plik = Directory.GetFiles(folder).Single();
-			string data = ",CONVERT(DATETIME, '2026-01-05', 120)";
+			string data = ",CONVERT(DATETIME, '2026-01-05 08:30:15', 120)";
 			Assert.Equal(new[] { "[Id],[Nazwa],[Data]", "1,'pierwszy'" + data, "2,'drugi'" + data }, File.ReadAllLines(plik));
 
 			baza.PolBezW("update " + tabela + " set Nazwa='zmieniony' where Id=1");
@@ -115,14 +115,14 @@ namespace Infra.Testy.Jednostkowe
 				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1])));
 			Assert.True(File.Exists(plik + ".wczytano"));
 
-			// Z wymianą wartości: wiersz o istniejącym kluczu bierze wartości zmienione w pliku (tekst z przecinkiem, data), brakujący wraca.
+			// Z wymianą wartości: wiersz o istniejącym kluczu bierze wartości zmienione w pliku (tekst z przecinkiem, data), brakujący wraca; godzina zostaje.
 			File.WriteAllText(plik, File.ReadAllText(plik + ".wczytano").Replace("'pierwszy'" + data, "'pierwszy, nowy'" + data.Replace("01-05", "03-05")));
 			File.Delete(plik + ".wczytano");
 			baza.PolBezW("delete from " + tabela + " where Id=2");
 			gs.Zaznacz(tabela);
 			int okno = 0;
 			gs.Klik("import", f => OknoGenerSQL.Nacisnij(f, ++okno == 2 ? "Yes" : "No", "OK"));
-			Assert.Equal("1 pierwszy, nowy 2026-03-05;2 drugi 2026-01-05", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa, date_format(Data, '%Y-%m-%d') from " + tabela + " order by Id")
+			Assert.Equal("1 pierwszy, nowy 2026-03-05 08:30:15;2 drugi 2026-01-05 08:30:15", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa, date_format(Data, '%Y-%m-%d %H:%i:%s') from " + tabela + " order by Id")
 				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2])));
 		}
 
