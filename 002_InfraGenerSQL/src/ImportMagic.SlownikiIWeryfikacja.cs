@@ -675,20 +675,21 @@ namespace Infra.GenerSQL {
         noweParametry.status = "999";
         noweParametry.aktywne = true;
         string waluta_nazwa = "NIEZDEFINIOWANA";
-        // The euro cases fall through in groups: each group sets a shared Polish name and then
-        // jumps to "EURO". For example, "AT" ends with naPL "Niemcy" and EUR currency, which
-        // overwrites any name read from the old system.
+        // The euro cases jump to "EURO", which sets the EUR currency. Only "DE", "FR" and "NL"
+        // also set their own Polish name; the others keep the name read from the old system.
         switch (pKraj) {
           case "AD":
           case "AT":
           case "BE":
           case "CY":
+            goto case "EURO";
           case "DE":
             noweParametry.naPL = "Niemcy";
             goto case "EURO";
           case "EE":
           case "ES":
           case "FI":
+            goto case "EURO";
           case "FR":
             noweParametry.naPL = "Francja";
             goto case "EURO";
@@ -699,6 +700,7 @@ namespace Infra.GenerSQL {
           case "LU":
           case "LV":
           case "MT":
+            goto case "EURO";
           case "NL":
             noweParametry.naPL = "Holandia";
             goto case "EURO";

@@ -307,5 +307,33 @@ namespace Infra.Testy.Jednostkowe
 			Importuj("btnVAT", 5, "btnVAT2");
 			Assert.Equal(DialogResult.None, poDwukliku);
 		}
+
+		[Fact]
+		public void NowyKrajStrefyEuroMaSwojaNazweZDanychMagic()
+		{
+			// Kraj kontrahenta spoza XPanstwa dopisuje się z nazwami z tabeli krajów Magic (BWPANSTW), waluta euro.
+			XPanstwa.SetBaza(baza);
+			string[] kraje = { "AT", "ES", "IT" }, nazwy = { "Austria", "Hiszpania", "Włochy" };
+			string[] nowe = kraje.Where(k => !XPanstwa.CzyIstnieje(k)).ToArray();
+			try
+			{
+				ImportMagic im = new ImportMagic(baza);
+				DataTable bw = new DataTable("BWPANSTW");
+				foreach (string c in new[] { "NrLiniiTXT", "POLE1", "POLE2", "POLE3", "POLE4", "POLE5" })
+					bw.Columns.Add(c);
+				for (int i = 0; i < kraje.Length; i++)
+					bw.Rows.Add(i + 1, kraje[i], nazwy[i], nazwy[i], "EUR", "T");
+				((DataSet)typeof(ImportMagic).GetField("ds_TabeleMagic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(im)).Tables.Add(bw);
+				foreach (string k in nowe)
+					typeof(ImportMagic).GetMethod("DajKraj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(im, new object[] { k });
+				foreach (string k in nowe)
+					Assert.Equal(nazwy[Array.IndexOf(kraje, k)] + " EUR", baza.PolDajStr("select concat(NaPl, ' ', SyWaluty) from XPanstwa where SyKraj=@0", k, DbType.AnsiString, 3));
+			}
+			finally
+			{
+				foreach (string k in nowe)
+					baza.PolBezW("delete from XPanstwa where SyKraj=@0", k, DbType.AnsiString, 3);
+			}
+		}
 	}
 }
