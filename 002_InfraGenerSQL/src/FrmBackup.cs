@@ -84,12 +84,12 @@ namespace Infra.GenerSQL
                 // The value column holds 1 for on and 0 for off.
                 dataSource = this.analBazy.baza.PolDajDT_DA("select name, value from sys.configurations where name = 'show advanced options' or name = 'xp_cmdshell'");
                 this.grid.DataSource = dataSource;
+                this.grid.Columns[0].Width = 150;
             }
             catch (Exception exception)
             {
                 MessageBox.Show(exception.Message, "Błąd wykonania", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            this.grid.Columns[0].Width = 150;
         }
 
         private void btnWlaczOpcje_Click(object sender, EventArgs e)
