@@ -75,9 +75,9 @@ namespace Infra.GenerSQL
                             ohKUPiC.skOkWyp = false;
                             ohKUPiC.skOkWypPodst = "";
                             ohKUPiC.statusZatrudn = "P";
-                            // A failed contract write only shows a message box. The loop goes on,
-                            // and the assignment, insurance and pay entries below are still
-                            // written with this contract number.
+                            // A failed contract write shows a message box and then goes on to the
+                            // outer catch, so no assignment, insurance or pay entry is written for
+                            // the missing contract and the step label is returned.
                             try
                             {
                                 ohKUPiC.Dopisz();
@@ -85,6 +85,7 @@ namespace Infra.GenerSQL
                             catch (Exception ex)
                             {
                                 MessageBox.Show(ex.Message);
+                                throw;
                             }
                         }
                         else // nie znaleziono podstawowego wpisu co ploszkiem w KOP
