@@ -92,7 +92,7 @@ namespace Infra.KP.Dziedzinowa
     public static bool CzyIstnieje(int? rokMiesiac)
     {
       int ile = 0;
-      ile = baza.PolDajInt(@"select count(*) from KPLimityZUSNiepelnosp where RokMiesiac=@0", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int16, rokMiesiac==null ? 1 : 2);
+      ile = baza.PolDajInt(@"select count(*) from KPLimityZUSNiepelnosp where RokMiesiac=@0", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int32, rokMiesiac==null ? 1 : 2);
       return ile > 0;
     }
     /// <summary>
@@ -102,7 +102,7 @@ namespace Infra.KP.Dziedzinowa
     {
       // Oper always comes from the current login, not from the field. DataCzas is set by the
       // server with GetDate(), so it never depends on the client clock.
-      baza.PolBezW("insert into KPLimityZUSNiepelnosp(RokMiesiac, StanZatrAllEtatyMcLimit, StanZatrAllEtatyMcReal, StanZatrInwalEtatyMcReal, WskZatrInwalMcLimit, WskZatrInwalMcReal, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, GetDate())", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int16, rokMiesiac==null ? 1 : 2, new Paczka(stanZatrAllEtatyMcLimit == null ? DBNull.Value : (object)stanZatrAllEtatyMcLimit, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrAllEtatyMcReal == null ? DBNull.Value : (object)stanZatrAllEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrInwalEtatyMcReal == null ? DBNull.Value : (object)stanZatrInwalEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(wskZatrInwalMcLimit == null ? DBNull.Value : (object)wskZatrInwalMcLimit, 5, 2), DbType.Decimal, 5, new Paczka(wskZatrInwalMcReal == null ? DBNull.Value : (object)wskZatrInwalMcReal, 5, 2), DbType.Decimal, 5, upr.Login, DbType.AnsiString, upr.Login.Length
+      baza.PolBezW("insert into KPLimityZUSNiepelnosp(RokMiesiac, StanZatrAllEtatyMcLimit, StanZatrAllEtatyMcReal, StanZatrInwalEtatyMcReal, WskZatrInwalMcLimit, WskZatrInwalMcReal, Oper, DataCzas) values (@0, @1, @2, @3, @4, @5, @6, GetDate())", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int32, rokMiesiac==null ? 1 : 2, new Paczka(stanZatrAllEtatyMcLimit == null ? DBNull.Value : (object)stanZatrAllEtatyMcLimit, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrAllEtatyMcReal == null ? DBNull.Value : (object)stanZatrAllEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrInwalEtatyMcReal == null ? DBNull.Value : (object)stanZatrInwalEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(wskZatrInwalMcLimit == null ? DBNull.Value : (object)wskZatrInwalMcLimit, 5, 2), DbType.Decimal, 5, new Paczka(wskZatrInwalMcReal == null ? DBNull.Value : (object)wskZatrInwalMcReal, 5, 2), DbType.Decimal, 5, upr.Login, DbType.AnsiString, upr.Login.Length
       );
       return true;
     }
@@ -113,7 +113,7 @@ namespace Infra.KP.Dziedzinowa
     {
       // The key is both written and matched with the same value, so this method cannot move a row
       // to another RokMiesiac. Changing the key takes a delete and then an insert.
-      baza.PolBezW("update KPLimityZUSNiepelnosp set RokMiesiac=@0, StanZatrAllEtatyMcLimit=@1, StanZatrAllEtatyMcReal=@2, StanZatrInwalEtatyMcReal=@3, WskZatrInwalMcLimit=@4, WskZatrInwalMcReal=@5, Oper=@6, DataCzas=GetDate() where RokMiesiac=@7", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int16, rokMiesiac==null ? 1 : 2, new Paczka(stanZatrAllEtatyMcLimit == null ? DBNull.Value : (object)stanZatrAllEtatyMcLimit, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrAllEtatyMcReal == null ? DBNull.Value : (object)stanZatrAllEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrInwalEtatyMcReal == null ? DBNull.Value : (object)stanZatrInwalEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(wskZatrInwalMcLimit == null ? DBNull.Value : (object)wskZatrInwalMcLimit, 5, 2), DbType.Decimal, 5, new Paczka(wskZatrInwalMcReal == null ? DBNull.Value : (object)wskZatrInwalMcReal, 5, 2), DbType.Decimal, 5, upr.Login, DbType.AnsiString, upr.Login.Length, rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int16, rokMiesiac==null ? 1 : 2
+      baza.PolBezW("update KPLimityZUSNiepelnosp set RokMiesiac=@0, StanZatrAllEtatyMcLimit=@1, StanZatrAllEtatyMcReal=@2, StanZatrInwalEtatyMcReal=@3, WskZatrInwalMcLimit=@4, WskZatrInwalMcReal=@5, Oper=@6, DataCzas=GetDate() where RokMiesiac=@7", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int32, rokMiesiac==null ? 1 : 2, new Paczka(stanZatrAllEtatyMcLimit == null ? DBNull.Value : (object)stanZatrAllEtatyMcLimit, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrAllEtatyMcReal == null ? DBNull.Value : (object)stanZatrAllEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(stanZatrInwalEtatyMcReal == null ? DBNull.Value : (object)stanZatrInwalEtatyMcReal, 10, 3), DbType.Decimal, 5, new Paczka(wskZatrInwalMcLimit == null ? DBNull.Value : (object)wskZatrInwalMcLimit, 5, 2), DbType.Decimal, 5, new Paczka(wskZatrInwalMcReal == null ? DBNull.Value : (object)wskZatrInwalMcReal, 5, 2), DbType.Decimal, 5, upr.Login, DbType.AnsiString, upr.Login.Length, rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int32, rokMiesiac==null ? 1 : 2
       );
       return true;
     }
@@ -134,7 +134,7 @@ namespace Infra.KP.Dziedzinowa
         // The row is first stamped with the current login and server time, then deleted. Both
         // steps commit or roll back as one unit.
         Modyfikuj();
-        baza.PolBezW("delete from KPLimityZUSNiepelnosp where RokMiesiac=@0 ", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int16, rokMiesiac==null ? 1 : 2);
+        baza.PolBezW("delete from KPLimityZUSNiepelnosp where RokMiesiac=@0 ", rokMiesiac==null ? DBNull.Value : (object) rokMiesiac, DbType.Int32, rokMiesiac==null ? 1 : 2);
       
        // Commit and close only when this call started the transaction. Otherwise the caller that
        // opened it keeps ownership.
