@@ -3,7 +3,8 @@
 // miesiąc kalendarzowy daty wypłaty), wartość wg miary ewidencyjnej i waluty sumowania, składniki klucza
 // "0000003" z minusem, usuwanie składników etapu. Wiersze własne testu: osoba 900971, składniki TZ*,
 // klucz TZK, lipiec 1990; usuwane na końcu. Oraz wybór osób na listę wg umów: umowy ważne w miesiącu, grupa
-// umów rejestru, komórka z warunków zatrudnienia. Baza: 000_Infra/baza.sh.
+// umów rejestru, komórka z warunków zatrudnienia. Przeniesienie składnika na listę bez tej osoby przelicza
+// etap osoby i rejestru listy docelowej. Baza: 000_Infra/baza.sh.
 using System;
 using System.Linq;
 using Infra.Bazy;
@@ -48,6 +49,7 @@ namespace Infra.Testy.Jednostkowe
 		void Usun()
 		{
 			baza.PolBezW("delete from KPWyplatySkladniki where NrEwid=900971");
+			baza.PolBezW("delete from KPWyplatyOsoby where NrEwid=900971");
 			baza.PolBezW("delete from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=1990 AND McObrach=7");
 			baza.PolBezW("delete from KPOpisKlZal where KodSkl like 'TZ%'");
 			baza.PolBezW("delete from XSlSkPl where KodSkl like 'TZ%'");
@@ -101,6 +103,24 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(KPWyplatySkladniki.CzyIstnieje(1, 'P', 1990, 7, 1, 900971, "U1", "TZS1"));
 			Assert.Equal(100m, KPWyplatySkladniki.DajObiektDlaSkladnika(1, 'P', lipiec, 1, 900971, "TZS1", "").wartoscLP);
 			Assert.True(KPWyplatySkladniki.CzyIstnieje(1, 'P', 1990, 7, 2, 900971, "U1", "TZS1"));
+		}
+
+		[Fact]
+		public void PrzeniesienieSkladnikaNaListeBezOsobyPrzeliczaEtapListyDocelowej()
+		{
+			KPWyplatyOsoby.SetBaza(baza);
+			baza.PolBezW("insert into KPWyplatyOsoby (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy, PodsDodat, Etap) values (1, 'P', 1990, 7, 1, 900971, 'U1', '1', 'P', '21')");
+			System.Data.DataTable t = new System.Data.DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			Infra.Bezpieczenstwo.Uprawnienia upr = new Infra.Bezpieczenstwo.Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			KPWyplatyOsoby zrodlo = KPWyplatyOsoby.DajObiektBezTypuUmowy(1, 'P', 1990, 7, 1, 900971, "U1");
+			// Składnik etapu 10 idzie na listę 2, na której osoba (etap 21 na liście 1) nie ma jeszcze wiersza.
+			new Infra.KP.ListaPlac.CntrlListaPlac(upr).KPWyplatyPrzeniesSkladniki(zrodlo, 2, KPWyplatySkladniki.DajObiektDlaSkladnika(1, 'P', lipiec, 1, 900971, "TZS1", ""));
+			Assert.Equal("10", KPWyplatyOsoby.DajObiektBezTypuUmowy(1, 'P', 1990, 7, 2, 900971, "U1").etap);
+			Assert.Equal(10, baza.PolDajInt("select Etap from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=1990 AND McObrach=7 AND NrListy=2"));
+			Assert.Equal("21", KPWyplatyOsoby.DajObiektBezTypuUmowy(1, 'P', 1990, 7, 1, 900971, "U1").etap);
 		}
 	}
 }

@@ -78,12 +78,10 @@ namespace Infra.KP.ListaPlac
                         }
                     }
                 }
-                // The source register is always recalculated; the target register only when the
-                // person was already on it.
+                // The source and target registers are both recalculated, also when the person row
+                // was just added to the target.
                 KPLPRejestr_Osoba(listaPlacOsoby.rejestrLP.Value, new RokMiesiac(listaPlacOsoby.rokObrach.Value, listaPlacOsoby.mcObrach.Value), listaPlacOsoby.nrListy.Value, listaPlacOsoby.nrEwid.Value, listaPlacOsoby.nrUmowyWyplaty);
-                if (czyJest) {
-                    KPLPRejestr_Osoba(wyplatyOsoby.rejestrLP.Value, new RokMiesiac(wyplatyOsoby.rokObrach.Value, wyplatyOsoby.mcObrach.Value), wyplatyOsoby.nrListy.Value, wyplatyOsoby.nrEwid.Value, wyplatyOsoby.nrUmowyWyplaty);
-                }
+                KPLPRejestr_Osoba(wyplatyOsoby.rejestrLP.Value, new RokMiesiac(wyplatyOsoby.rokObrach.Value, wyplatyOsoby.mcObrach.Value), wyplatyOsoby.nrListy.Value, wyplatyOsoby.nrEwid.Value, wyplatyOsoby.nrUmowyWyplaty);
                 trans.ZatwierdzPrzyDispose();
             }
         }
