@@ -182,6 +182,21 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void ImportZwolnieniaBezDatyUrodzeniaZInnymPeselemDajeBladOsoby()
+		{
+			// Imię i nazwisko osoby kartoteki, inny PESEL, pusta data urodzenia: osoba nierozpoznana (błąd 1), import idzie dalej.
+			string[] p = Wiersz(seria, "0004", "81020300000", "ANNA", "NOWAK", "2026-03-02", "2026-03-06").Split(',');
+			p[7] = "";
+			File.WriteAllLines(Path.Combine(katalog, "ezla.csv"), new[] { "SERIA,NUMER,PESEL", string.Join(",", p) });
+			string komunikat = null;
+			Uruchom("e-ZLA - Import zwolnień lekarskich z ZUS", f => komunikat = komunikat ?? f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string);
+			KPImportZLA zla = KPImportZLA.DajObiekt(seria, "0004", "81020300000");
+			Assert.True(zla != null, komunikat);
+			Assert.Null(zla.nrEwid);
+			Assert.Equal(1, zla.nrBledu);
+		}
+
+		[Fact]
 		public void RejestracjaPokazujeCalyKomunikatOZapisanejAbsencji()
 		{
 			// Zwolnienie zakwalifikowane (kod absencji umowy, jak zapisuje okno kwalifikacji), umowa z kalendarzem pracy.

@@ -231,7 +231,7 @@ namespace Infra.KP.ImportZUS
                     {
                         nrewid = from xk in ds.XKOP
                                  where xk.Imie1.ToUpper() == zlarow.Imie.ToUpper() && xk.Nazwisko.ToUpper() == zlarow.Nazwisko.ToUpper() &&
-                                                                 !xk.IsDataUrodzNull() &&
+                                                                 !xk.IsDataUrodzNull() && !zlarow.IsDataUrodzNull() &&
                                                                 xk.DataUrodz.Date == zlarow.DataUrodz.Date
                                  select xk.NrEwid;
                         if (nrewid.Count() > 0)
