@@ -263,7 +263,7 @@ namespace Infra.KP.ExportZUS
                     {
                         parRowRobRCZA.OC_Podst = sk;
                         if (!wYchRZBBone) parRowRobRCZA.OC_Ub = ssu;
-                        if (wYchRZB) parRowRobRCZA.OC_Budzet = ssp;
+                        if (wYchRZB || wYchRZBBone) parRowRobRCZA.OC_Budzet = ssp;
                         if (wYchRZBBone) parRowRobRCZA.OC_Pfron = ssu;
                         if (!(wYchRZB || wYchSuwak || wYchRZBBone)) parRowRobRCZA.OC_Pl = ssp;
                     }
