@@ -138,6 +138,43 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void NieudaneUsuniecieTablicyPokazujeBlad()
+		{
+			// Wiersz tablicy trzyma w tej chwili transakcja innego użytkownika: usunięcie się nie udaje, okno mówi o tym
+			// ("Usuwanie"), a tablica zostaje.
+			DostepBd inny = Baza.Dostep();
+			inny.OtworzTransakcje();
+			inny.PolBezW("update XTabKonwWyk set NzTabKonw='Zmieniana' where OkresO=@0 and SyTabKonw='TKO1'", OkresTestu, DbType.Int16, 2);
+			baza.OtworzPolaczenie();
+			baza.PolBezW("set innodb_lock_wait_timeout=1");
+			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
+			menu.Inicjuj();
+			UstawOkres();
+			List<string> pytania = new List<string>();
+			bool klik = false;
+			Timer zegar = new Timer { Interval = 200 };
+			zegar.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
+				{
+					pytania.Add(f.Text);
+					f.DialogResult = DialogResult.Yes;
+				}
+				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
+				if (okno == null || klik) return;
+				klik = true;
+				Button usun = okno.Controls.OfType<InfraForm4Buttons>().Single().Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "&Usuń");
+				okno.BeginInvoke(new Action(() => { usun.PerformClick(); okno.Close(); }));
+			};
+			zegar.Start();
+			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
+			finally { zegar.Dispose(); baza.ZamknijPolaczenie(); inny.ZamknijTransakcje(false); }
+
+			Assert.Equal(new[] { "Uwaga", "Usuwanie" }, pytania.ToArray());
+			Assert.Equal(1, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
+		}
+
+		[Fact]
 		public void AktualizacjaZOknaBierzeSymboleZeSlownika()
 		{
 			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TKO9', 'Komórka próbna', 'Kom. próbna')");

@@ -132,7 +132,7 @@ namespace Infra.XInfra.TabKonwObKonto
                 DostepBd db = upr.DajDostepBd();
                 db.OtworzPolaczenie();
                 // The delete runs in its own transaction so that a failure inside Usun leaves no
-                // partial removal.
+                // partial removal; the failure is then passed on to the caller.
                 db.OtworzTransakcje();
                 try
                 {
@@ -144,6 +144,7 @@ namespace Infra.XInfra.TabKonwObKonto
                 {
                     db.ZamknijTransakcje(false);
                     db.ZamknijPolaczenie();
+                    throw;
                 }
             }
         }
