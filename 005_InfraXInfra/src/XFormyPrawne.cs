@@ -93,11 +93,11 @@ namespace Infra.XInfra
 			// Commit or rollback and closing the connection happen only when OtworzTransakcje
 			// returned true; otherwise the transaction and connection are left as they are.
 			bool t = baza.OtworzTransakcje();
-			XFormyPrawne xFormyPrawne = XFormyPrawne.DajXFormyPrawne(syFormyPraw); //some trick to log deletion
-            xFormyPrawne.oper = XFormyPrawne.upr.Login;
-            xFormyPrawne.dataCzas = DateTime.Now;
 			try
 			{
+				XFormyPrawne xFormyPrawne = XFormyPrawne.DajXFormyPrawne(syFormyPraw); //some trick to log deletion
+                xFormyPrawne.oper = XFormyPrawne.upr.Login;
+                xFormyPrawne.dataCzas = DateTime.Now;
 				// The update stamps the deleting login and time on the row, in the same
 				// transaction, before the delete removes it.
 				xFormyPrawne.ModyfikujXFormyPrawne();
