@@ -574,12 +574,13 @@ namespace Infra.XInfra
                     {
                         // Media rows are matched to the partner by SySlow and by SyKlucz equal to
                         // SyKth. Types T, K and S print with the "T: " prefix, F prints with "F:
-                        // ", and any other type is left out.
+                        // ", and any other type, or a group missing from XMediaInstal, is left out.
                         IEnumerable<DSXMedia.XMediaRow> erc = dsMedia.XMedia.Where(m => m.SySlow == kontrahent.SySlow && m.SyKlucz == kontrahent.SyKth);
                         StringBuilder sb = new StringBuilder();
                         foreach (DSXMedia.XMediaRow media in erc)
                         {
                             DSXMediaInstal.XMediaInstalRow mediaIns = dsMediaInstal.XMediaInstal.FindByGrMedia(media.GrMedia);
+                            if (mediaIns == null) continue;
                             if (mediaIns.TypMedia == "T" || mediaIns.TypMedia == "K" || mediaIns.TypMedia == "S")
                             {
                                 if (sb.Length > 0) sb.AppendLine();
