@@ -1297,7 +1297,7 @@ namespace Infra.XInfra.Refleksja
 
 				public string I_DajKlucz()
 				{
-						return I_DajKlucz();
+						return "";
 				}
 		}
 }
