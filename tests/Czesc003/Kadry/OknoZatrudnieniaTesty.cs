@@ -16,6 +16,7 @@
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno okresu ubezpieczenia pokazuje zasady opłacania składek tytułu i daty początku wpisanych w nim (nie proponowanych).
 // Okno aneksu zapamiętuje i powtarza zestaw bez kalendarza; menu Okno okna umów ma zakładki Osobiste i Poprzedni pracodawcy.
+// Przerwę w okresie ubezpieczenia dopisuje prawo dopisania (NOWY), nie samo prawo zmiany.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
 using System.Collections.Generic;
@@ -864,6 +865,20 @@ namespace Infra.Testy.Jednostkowe
 				Kliknij(f, "btnAnuluj");
 				return true;
 			});
+		}
+
+		[Fact]
+		public void PrzerwaUbezpieczeniaWymagaPrawaDopisaniaNieZmiany()
+		{
+			// Operator z prawem zmiany okresów ubezpieczenia (KP/ZUS/OKUB/ZMIANA), bez praw EDYCJA i NOWY: przerwy nie dopisze.
+			DataTable t = new DataTable();
+			t.Columns.Add("Permission"); t.Columns.Add("Given");
+			t.Rows.Add("KP", "T"); t.Rows.Add("KP/ZUS/OKUB/EDYCJA", "N"); t.Rows.Add("KP/ZUS/OKUB/NOWY", "N");
+			Uprawnienia upr = new Uprawnienia(t, "Kadrowa", "KADRY", "INFRA", null);
+			upr.SetBaza(baza);
+			new MenuProgramu(baza, upr, typeof(CtrlKPZATR).Assembly).Inicjuj();
+			CtrlKPZUS_OKUB okub = new CtrlKPZUS_OKUB(CtrlKPZATR.DajUchwyt(upr));
+			Assert.Throws<BrakUprawnienException>(() => okub.KPZUS_Przerwa_Dopisz(null, null));
 		}
 
 		[Fact]

@@ -427,7 +427,7 @@ namespace Infra.KP.Kadry.KPZATR
         {
             Uprawnienia uprawnienia = cntrlKPZATR.UprawnieniaOperatora;
 
-            if (!uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "EDYCJA") && !uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "ZMIANA"))
+            if (!uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "EDYCJA") && !uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "NOWY"))
             {
                 throw new BrakUprawnienException();
             }
@@ -466,9 +466,9 @@ namespace Infra.KP.Kadry.KPZATR
         {
             Uprawnienia uprawnienia = cntrlKPZATR.UprawnieniaOperatora;
 
-            // Changing a break checks NOWY, while adding a break checks ZMIANA. The rights are
-            // paired the opposite way from the ordinary period methods.
-            if (!tylkoPodglad && !uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "EDYCJA") && !uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "NOWY"))
+            // View-only mode skips the permission check. Changing a break needs EDYCJA or ZMIANA,
+            // as for an ordinary period.
+            if (!tylkoPodglad && !uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "EDYCJA") && !uprawnienia.CzyUprawniony("KP", "ZUS", "OKUB", "ZMIANA"))
             {
                 throw new BrakUprawnienException();
             }
