@@ -92,9 +92,11 @@ namespace Infra.KP.Dziedzinowa
             {
               kpabsenc = KPAbsenc.DajObiekt( return_row.TypUmowy.ToCharArray()[0], return_row.NrEwid, return_row.NrAbsencji );
               // Non-short-circuit &: both sides are evaluated. When getinfrasql is false and
-              // nothing is stored, kpabsenc stays null and is passed on to AktualizujRekord.
+              // nothing is stored, there is no absence to fill the row from: null is returned.
               if (kpabsenc == null & getinfrasql )
                   kpabsenc = new KPAbsenc(return_row.TypUmowy.ToCharArray()[0], return_row.NrEwid, return_row.NrAbsencji, return_row.KodAbsencji );
+              if (kpabsenc == null)
+                  return null;
               
               AktualizujRekord( kpabsenc, return_row );
               return_row._Loaded = true;
