@@ -1,7 +1,7 @@
 // Test okna absencji części 003 (przycisk "Absencje" okna wyboru osób karty pracy z menu programu): po dialogu zmiany
 // absencji zamkniętym przez OK (i po pytaniu o usunięcie, i po słowniku symboli absencji) okno absencji daje się aktywować nad oknem wyboru osób, z którego je otwarto (pod Mono
 // chowało się pod nim). Przycisk "Plan urlopu" zakładki wniosków otwiera okno planowania urlopów, w którym plan dopisuje się
-// dialogiem. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją (i jej plany urlopów).
+// dialogiem, a plan sięgający za koniec umowy realizuje się absencją skróconą do końca umowy. Wiersze własne testu: osoba XKP o losowym numerze z umową o pracę i jedną absencją (i jej plany urlopów).
 // Bez praw do absencji umów cywilnoprawnych absencję umowy o pracę można zmienić.
 // Okna potrzebują ekranu (Xvfb). Baza: 000_Infra/baza.sh.
 using System;
@@ -188,6 +188,32 @@ namespace Infra.Testy.Jednostkowe
 				return true;
 			});
 			Assert.Equal(new[] { string.Join("|", new DateTime(rok, 8, 3).ToString("d"), new DateTime(rok, 8, 7).ToString("d"), "K20A", "P", "1", "") }, wiersz);
+		}
+
+		[Fact]
+		public void PlanUrlopuZaKoniecUmowyRealizowanyDoKoncaUmowy()
+		{
+			// Umowa zakończona 5.08, plan urlopu 3-7.08: w oknie planowania "Realizuj plan" zapisuje absencję 3-5.08.
+			int rok = DateTime.Today.Year;
+			baza.PolBezW("update KPKUPiC set DataZakoncz=@1 where NrEwid=@0", nrEwid, DbType.Int32, 4, new DateTime(rok, 8, 5), DbType.DateTime, 8);
+			baza.PolBezW("insert into KPPlanUrlopu (NrEwid, PodstDodat, OkresOd, OkresDo, KodAbsencji, TypUmowy, NrUmowy) values (@0, 'P', @1, @2, 'K20A', '1', '1')",
+				nrEwid, DbType.Int32, 4, new DateTime(rok, 8, 3), DbType.DateTime, 8, new DateTime(rok, 8, 7), DbType.DateTime, 8);
+			string blad = null;
+			Przycisk(f =>
+			{
+				WpiszSymbol(f);
+				((TabControl)Pole(f, "tabGrid")).SelectedTab = (TabPage)Pole(f, "tabpageWnioski");
+				((Button)Pole(f, "btnPlanUrlopu")).PerformClick();
+				Form plan = Application.OpenForms.OfType<Infra.KP.Kadry.KPEKP_HARCZP.Widok.FrmPlanUrlopow>().Single();
+				try { ((Button)plan.Controls.Find("btnRealizuj", true).Single()).PerformClick(); }
+				catch (Exception e) { blad = e.Message; }
+				plan.Close();
+				plan.Dispose();
+				return true;
+			});
+			Assert.Null(blad);
+			DataTable a = baza.PolDajDT_DA("select DataOd, DataDo from KPAbsenc where NrEwid=@0 and DataOd=@1", nrEwid, DbType.Int32, 4, new DateTime(rok, 8, 3), DbType.DateTime, 8);
+			Assert.Equal(new[] { new DateTime(rok, 8, 5) }, a.Rows.Cast<DataRow>().Select(r => Convert.ToDateTime(r["DataDo"])).ToArray());
 		}
 
 		[Fact]

@@ -21,13 +21,6 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 			string uwagi = "";
 			DateTime data = DateTime.Now;
 			string[] bledy;
-			// Validation runs before the holiday is shortened, so it checks the full planned
-			// range, while the save below uses the shortened one.
-			if (!cntrlAbs.KPEKP_ABS_Valid((int)plan.nrEwid, plan.typUmowy.Value.ToString(), plan.nrUmowy, plan.kodAbsencji, XInfra.XKP.XKPConst.SymbolModulu, plan.okresOd.Value.Year, TrybUdzieleniaAbsencjiEnum.Automatycznie, CzasAbsencjiEnum.Bezprzerwowo,
-							   plan.okresOd.Value, plan.okresDo.Value, default (WymiarCzasuHMS), default (WymiarCzasuHMS), default (int?), out bledy))
-			{
-				throw new ArgumentException("Nie można zarejestrować absencji z powodu następujących błędów:" + Environment.NewLine + string.Join(Environment.NewLine, bledy));
-			}
 			ICntrlZatrudnienie cntrlZatrudnienie = Testy.IoC.DajObiekt<Kadry.KPZATR.Logika.ICntrlZatrudnienie>();
 			var umowaId = new UmowaIdentyfikator(plan.nrEwid.Value, XInfra.XKP.KPEnumParser.DajTypUmowy(plan.typUmowy.Value.ToString()), plan.nrUmowy);
 			KPKUPiC umowa = cntrlZatrudnienie.DajUmowe(umowaId);
@@ -37,6 +30,12 @@ namespace Infra.KP.Kadry.KPEKP.Logika
 			{
 				//skrócenie urlopu
 				plan.okresDo = umowa.dataZakoncz;
+			}
+			// Validation runs after the holiday is shortened, so it checks the range that is saved.
+			if (!cntrlAbs.KPEKP_ABS_Valid((int)plan.nrEwid, plan.typUmowy.Value.ToString(), plan.nrUmowy, plan.kodAbsencji, XInfra.XKP.XKPConst.SymbolModulu, plan.okresOd.Value.Year, TrybUdzieleniaAbsencjiEnum.Automatycznie, CzasAbsencjiEnum.Bezprzerwowo,
+							   plan.okresOd.Value, plan.okresDo.Value, default (WymiarCzasuHMS), default (WymiarCzasuHMS), default (int?), out bledy))
+			{
+				throw new ArgumentException("Nie można zarejestrować absencji z powodu następujących błędów:" + Environment.NewLine + string.Join(Environment.NewLine, bledy));
 			}
 
 			// The transaction is closed only if this call opened it, so an outer caller's
