@@ -1,6 +1,7 @@
 // Reguła wyliczania stażu pracy w oknie zatrudnienia (CtrlKPZATR_STAZ.KPDodajUP): do stażu danego rodzaju liczą się dni
 // zakończonych umów, których staż tego rodzaju zaliczono (KPUPStaz, 'T'), bez okresów absencji odliczanych od stażu
-// (KPAbsencStaz, 'T'); umowa niezaliczona i absencja nieodliczana nie zmieniają wyniku. Wiersze własne testu: osoba 9402.
+// (KPAbsencStaz, 'T'); umowa niezaliczona i absencja nieodliczana nie zmieniają wyniku. Łączenie okresów (KPDodajPrzedzialy)
+// pomija okres zaczęty po dacie bazowej. Wiersze własne testu: osoba 9402.
 using System;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
@@ -50,6 +51,19 @@ namespace Infra.Testy.Jednostkowe
 			Assert.True(staz.KPDodajUP(9402, '1', 1, 'P', new DateTime(2022, 1, 1), out przedzialy, out dniZatrudnienia, out dniPracy));
 			Assert.Equal(366, dniZatrudnienia);
 			Assert.Equal(356, dniPracy);
+		}
+
+		[Fact]
+		public void LaczenieOkresowPomijaOkresPoDacieBazowej()
+		{
+			// Data bazowa 1.01.2021: rok 2020 liczy się 366 dniami, okres z marca 2021 wcale.
+			CtrlKPZATR_STAZ staz = new CtrlKPZATR_STAZ(CtrlKPZATR.DajUchwyt(upr));
+			PrzedzialCzasu[] wynik;
+			int dni;
+			Assert.True(staz.KPDodajPrzedzialy(new DateTime(2021, 1, 1), new[] { new PrzedzialCzasu(new DateTime(2020, 1, 1), new DateTime(2020, 12, 31)) },
+				new[] { new PrzedzialCzasu(new DateTime(2021, 3, 1), new DateTime(2021, 3, 31)) }, out wynik, out dni));
+			Assert.Equal(1, wynik.Length);
+			Assert.Equal(366, dni);
 		}
 	}
 }

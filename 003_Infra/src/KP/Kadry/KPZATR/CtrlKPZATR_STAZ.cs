@@ -279,13 +279,13 @@ namespace Infra.KP.Kadry.KPZATR
                 for (int i = 0; i < listaPrzedzialow.Length; i++)
                 {
                     PrzedzialCzasu pc = listaPrzedzialow[i];
-                    // A range starting after the base date is nulled, but the next check rebuilds
-                    // it as a reversed range ending on the base date, so it is not dropped.
+                    // A range starting after the base date is dropped; one that starts before it and
+                    // ends after it is cut at the base date.
                     if (pc.DataOd > dataBazowa)
                     {
                         listaPrzedzialow[i] = null;
                     }
-                    if (pc.DataDo > dataBazowa)
+                    else if (pc.DataDo > dataBazowa)
                     {
                         listaPrzedzialow[i] = new PrzedzialCzasu(pc.DataOd, dataBazowa);
                     }
