@@ -1,6 +1,7 @@
 // Klasa dziedzinowa tabeli XSlObiektyDekretacjiKP_VAT (pozycja VAT obiektu dekretacji KP okresu:
 // rodzaj kosztów = kod klucza zaliczania -> pozycja VAT eksportu do FK). Brakowała w częściach;
-// członkowie z wywołań: CntrlKPOkresyObrachunkowe (kopiowanie do nowego okresu), CntrlSAP (DajObiekt, pozVAT).
+// członkowie z wywołań: CntrlKPOkresyObrachunkowe (kopiowanie do nowego okresu), CntrlSAP (DajObiekt, pozVAT),
+// FrmKP_FK_Obiekty_DekretacjiKPDM (Zapisz: stawka VAT wybrana w oknie obiektu dekretacji).
 using System;
 using System.Data;
 using Infra.Bazy;
@@ -43,6 +44,15 @@ namespace Infra.XInfra.XKP.Dziedzinowa
             o.oper = dr.IsNull("Oper") ? "" : Convert.ToString(dr["Oper"]);
             if (!dr.IsNull("DataCzas")) o.dataCzas = Convert.ToDateTime(dr["DataCzas"]);
             return o;
+        }
+
+        /// <summary>Zapisuje pozycję VAT rodzaju kosztów w okresie: zmienia istniejącą, a bez niej dopisuje.</summary>
+        public void Zapisz()
+        {
+            object[] w = { okresO, DbType.Int16, 2, kodKlucza ?? "", DbType.AnsiString, Math.Max(1, (kodKlucza ?? "").Length), pozVAT ?? "", DbType.AnsiString, Math.Max(1, (pozVAT ?? "").Length),
+                oper ?? "", DbType.AnsiString, Math.Max(1, (oper ?? "").Length), dataCzas, DbType.DateTime, 8 };
+            if (baza.PolBezW("update XSlObiektyDekretacjiKP_VAT set PozVAT=@2, Oper=@3, DataCzas=@4 where OkresO=@0 AND KodKlucza=@1", w) == 0)
+                baza.PolBezW("insert into XSlObiektyDekretacjiKP_VAT (OkresO, KodKlucza, PozVAT, Oper, DataCzas) values (@0, @1, @2, @3, @4)", w);
         }
 
         /// <summary>

@@ -301,6 +301,7 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
                     try
                     {
                         ent.Dopisz();
+                        if (kodStawkVAT != "") new XSlObiektyDekretacjiKP_VAT { okresO = cntrl.OkresO, kodKlucza = pskKodZal.Text, pozVAT = kodStawkVAT, oper = upr.Login }.Zapisz();
                         this.modyfikacja = true;
                         this.modyfikowany1 = ent;
                         pskKodZal.Enabled = false;
@@ -334,6 +335,7 @@ namespace Infra.KP.Kadry.KP_FK_Obiekty_Dekretacji
                     try
                     {
                         ent.Modyfikuj();
+                        if (kodStawkVAT != "") new XSlObiektyDekretacjiKP_VAT { okresO = cntrl.OkresO, kodKlucza = pskKodZal.Text, pozVAT = kodStawkVAT, oper = upr.Login }.Zapisz();
                         // Same order as when adding: Modyfikuj first, then the controller update.
                         // Any exception leaves ret null and keeps the dialog open.
                         cntrl.KPFK_Schematy_Dopisz();
