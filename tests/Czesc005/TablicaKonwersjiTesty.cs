@@ -108,6 +108,35 @@ namespace Infra.Testy.Jednostkowe
 		public void UsuniecieTablicyPytaJedenRaz()
 		{
 			// Usuń: pyta kontroler (z ostrzeżeniem o symbolach konwersji), okno nie pyta drugi raz; symbole odchodzą z tablicą.
+			string[] pytania = UsunWOknie();
+
+			Assert.Equal(new[] { "Uwaga" }, pytania);
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
+			// "całą definicję": symbole tablicy odchodzą z nią (tablica dopisana znów pod tą nazwą ich nie pokazuje).
+			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2));
+		}
+
+		[Fact]
+		public void NieudaneUsuniecieTablicyPokazujeBlad()
+		{
+			// Wiersz tablicy trzyma w tej chwili transakcja innego użytkownika: usunięcie się nie udaje, okno mówi o tym
+			// ("Usuwanie"), a tablica zostaje.
+			DostepBd inny = Baza.Dostep();
+			inny.OtworzTransakcje();
+			inny.PolBezW("update XTabKonwWyk set NzTabKonw='Zmieniana' where OkresO=@0 and SyTabKonw='TKO1'", OkresTestu, DbType.Int16, 2);
+			baza.OtworzPolaczenie();
+			baza.PolBezW("set innodb_lock_wait_timeout=1");
+			string[] pytania;
+			try { pytania = UsunWOknie(); }
+			finally { baza.ZamknijPolaczenie(); inny.ZamknijTransakcje(false); }
+
+			Assert.Equal(new[] { "Uwaga", "Usuwanie" }, pytania);
+			Assert.Equal(1, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
+		}
+
+		// Okno tablic z menu: Usuń na pierwszej tablicy (Tak na każde pytanie), potem zamknięcie; zwraca tytuły pytań.
+		string[] UsunWOknie()
+		{
 			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
 			menu.Inicjuj();
 			UstawOkres();
@@ -130,48 +159,7 @@ namespace Infra.Testy.Jednostkowe
 			zegar.Start();
 			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
 			finally { zegar.Dispose(); }
-
-			Assert.Equal(new[] { "Uwaga" }, pytania.ToArray());
-			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
-			// "całą definicję": symbole tablicy odchodzą z nią (tablica dopisana znów pod tą nazwą ich nie pokazuje).
-			Assert.Equal(0, baza.PolDajInt("select count(*) from XTabKonwSymbole where OkresO=@0", OkresTestu, DbType.Int16, 2));
-		}
-
-		[Fact]
-		public void NieudaneUsuniecieTablicyPokazujeBlad()
-		{
-			// Wiersz tablicy trzyma w tej chwili transakcja innego użytkownika: usunięcie się nie udaje, okno mówi o tym
-			// ("Usuwanie"), a tablica zostaje.
-			DostepBd inny = Baza.Dostep();
-			inny.OtworzTransakcje();
-			inny.PolBezW("update XTabKonwWyk set NzTabKonw='Zmieniana' where OkresO=@0 and SyTabKonw='TKO1'", OkresTestu, DbType.Int16, 2);
-			baza.OtworzPolaczenie();
-			baza.PolBezW("set innodb_lock_wait_timeout=1");
-			MenuProgramu menu = new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly);
-			menu.Inicjuj();
-			UstawOkres();
-			List<string> pytania = new List<string>();
-			bool klik = false;
-			Timer zegar = new Timer { Interval = 200 };
-			zegar.Tick += delegate
-			{
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-				{
-					pytania.Add(f.Text);
-					f.DialogResult = DialogResult.Yes;
-				}
-				FrmTabKonwObKonto okno = Application.OpenForms.OfType<FrmTabKonwObKonto>().FirstOrDefault(f => f.Visible);
-				if (okno == null || klik) return;
-				klik = true;
-				Button usun = okno.Controls.OfType<InfraForm4Buttons>().Single().Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<Button>()).Single(b => b.Text == "&Usuń");
-				okno.BeginInvoke(new Action(() => { usun.PerformClick(); okno.Close(); }));
-			};
-			zegar.Start();
-			try { menu.Wywolaj(menu.DajPozycje().Single(p => p.Klasa == typeof(CntrlTabKonwObKonto)), null); }
-			finally { zegar.Dispose(); baza.ZamknijPolaczenie(); inny.ZamknijTransakcje(false); }
-
-			Assert.Equal(new[] { "Uwaga", "Usuwanie" }, pytania.ToArray());
-			Assert.Equal(1, baza.PolDajInt("select count(*) from XTabKonwWyk where OkresO=@0", OkresTestu, DbType.Int16, 2));
+			return pytania.ToArray();
 		}
 
 		[Fact]
