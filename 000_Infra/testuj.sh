@@ -10,6 +10,11 @@ export MONO_IOMAP=all
 unset LC_ALL
 export LANG=pl_PL.UTF-8 DOTNET_CLI_UI_LANGUAGE=en
 dotnet build Infra.sln
+# The databases as they stand before the tests: a run again after a crash starts from them, not from the data
+# that the crashed test left behind.
+BAZA=(--protocol=socket --socket=.db/mariadb.sock -uroot)
+STAN=$(mktemp)
+mariadb-dump "${BAZA[@]}" --routines --add-drop-database --databases infra infra_obca infraSQL_Belrevel DBF_Belrevel_KPUmZl >"$STAN"
 testy() {
     if [ -z "$DISPLAY" ]; then
         xvfb-run -a -s "-screen 0 1600x1000x24" dotnet test tests/Tests.csproj --no-build --blame-hang-timeout 5m
@@ -26,7 +31,7 @@ for RUN in 1 2 3; do
     # The host died (or hung while dying) only after every test had run and passed: nothing to run again.
     grep -q "All tests finished running" "$LOG" && grep -qE "Passed!.*Failed: +0," "$LOG" && exit 0
     # A host that crashed natively (and then hung) with no test failed: the tests run again.
-    if grep -q "Test host process crashed" "$LOG"; then grep -qE "Failed: +[1-9]" "$LOG" && exit 1; continue; fi
+    if grep -q "Test host process crashed" "$LOG"; then grep -qE "Failed: +[1-9]" "$LOG" && exit 1; mariadb "${BAZA[@]}" <"$STAN"; continue; fi
     if grep -q "inactivity time" "$LOG"; then
         echo "A test hung (killed after the inactivity time):" >&2
         grep -hE -A1 "inactivity time|running when|did not complete" "$LOG" >&2 || true
