@@ -444,10 +444,11 @@ ORDER BY CzyGlowne DESC, Aktywny DESC, ISNULL(DoDnia, CONVERT(datetime, '9999-01
 
     //** dajWszystkoXSlKthMetryczka
     public static DataSet DajWszystkoXSlKthMetryczka(DataSet ds, string sySlow, string syKth) {
-      // This query does not return SySlow, SyKlucz or NrBanku, so those column lookups give null
-      // and the key array has null entries.
       baza.PolDajDS_DA(@"select 
+k.sySlow, 
+k.syKlucz, 
 k.syKraj, 
+k.nrBanku, 
 k.nrKonta, 
 k.kodTytuluKonta, 
 k.kontoIBAN, 

@@ -50,6 +50,8 @@ namespace Infra.Testy.Jednostkowe
 			baza.PolBezW("delete from XSlKthKoresp where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XSlKthInfo where SySlow=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XMedia where SySlow=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XKontaBankowe where SySlow=@0", "TKK", DbType.AnsiString, 3);
+			baza.PolBezW("delete from XSlBank where NrBanku=@0", "TKKB1", DbType.AnsiString, 5);
 			baza.PolBezW("delete from XSZlec where SySlowKth=@0", "TKK", DbType.AnsiString, 3);
 			baza.PolBezW("delete from XNagObEw where SySlow=@0", "TKK", DbType.String, 3);
 		}
@@ -215,6 +217,17 @@ namespace Infra.Testy.Jednostkowe
 			DSCechyOgolneMetryczka ds = new DSCechyOgolneMetryczka();
 			new CntrlXSlKth(upr).GetDataMetryczka(ds, "TKK", "K1");
 			Assert.Equal("22 111 22 33", ds.XMedia.Single().NaMedia);
+		}
+
+		[Fact]
+		public void MetryczkaCzytaKontoBankoweKontrahenta()
+		{
+			// Konto bankowe (XKontaBankowe) kontrahenta trafia do danych metryczki z kluczem tabeli.
+			baza.PolBezW("insert into XSlBank (NrBanku, NzBank1, NzBank2) values ('TKKB1', 'Bank', 'próbny')");
+			baza.PolBezW("insert into XKontaBankowe (SySlow, SyKlucz, SyKraj, NrBanku, NrKonta, SyKth) values ('TKK', 'K1', 'PL', 'TKKB1', '1234', 'K1')");
+			DSCechyOgolneMetryczka ds = new DSCechyOgolneMetryczka();
+			new CntrlXSlKth(upr).GetDataMetryczka(ds, "TKK", "K1");
+			Assert.Equal("TKKB1/1234", ds.XKontaBankowe.Single().NrBanku + "/" + ds.XKontaBankowe.Single().NrKonta);
 		}
 
 		[Fact]
