@@ -210,6 +210,22 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void AktualizacjaSymboluBezOkresuDocelowegoBierzeNazweZeSlownika()
+		{
+			// Symbol zapisany bez okresu docelowego: "Aktualizacja" odświeża jego nazwę ze słownika zamiast się wycofać.
+			baza.PolBezW("insert into KPSlKOrg (SySlow, Kod, Nazwa, NazwaSkr) values ('XSK', 'TKO9', 'Komórka próbna', 'Kom. próbna')");
+			new XTabKonwSymbole(OkresTestu, "TKO1", "TKO9", "Stara nazwa", null, null, "", "", "TESTER", DateTime.Now, "TESTER", DateTime.Now).Dopisz();
+			new MenuProgramu(baza, upr, typeof(CntrlTabKonwObKonto).Assembly).Inicjuj();
+			UstawOkres();
+			List<string> komunikaty = new List<string>();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				CntrlTabKonwObKonto.DajUchwyt(upr).Aktualizacja(XTabKonwWyk.DajObiekt(OkresTestu, "TKO1"));
+
+			Assert.Empty(komunikaty);
+			Assert.Equal("Kom. próbna", baza.PolDajStr("select NzSymbolSySlow from XTabKonwSymbole where OkresO=@0 and SyTabKonw='TKO1' and SymbolSySlow='TKO9'", OkresTestu, DbType.Int16, 2));
+		}
+
+		[Fact]
 		public void DopisanieRodzajuABezSlownikaAnalitykiOdmowione()
 		{
 			// Rodzaj A (analityka słownika SySlowAnal) bez słownika analityki: "Aktualizacja" kończyła się wtedy

@@ -269,10 +269,11 @@ namespace Infra.XInfra.TabKonwObKonto
                         CntrlXOkresy.okresFirmy.okresO, ent.syTabKonw, sy);
                     if (ts != null)
                     {
-                        // When the target period equals the stored period the name from the source
-                        // row is used as is; otherwise the name is re-read from the object valid
-                        // in the target period, because the row belongs to the current period.
-                        if (ts.okresODocelowy == ts.okresO)
+                        // When the target period is not set or equals the stored period the name
+                        // from the source row is used as is; otherwise the name is re-read from the
+                        // object valid in the target period, because the row belongs to the current
+                        // period.
+                        if (!ts.okresODocelowy.HasValue || ts.okresODocelowy == ts.okresO)
                         {
                             // Only a changed name is written, so unchanged symbols keep their
                             // previous operator and timestamp.
