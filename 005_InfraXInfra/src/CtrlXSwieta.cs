@@ -467,12 +467,12 @@ namespace Infra.XInfra
             // Wczytujemy dane z bazy
             try
             {
-                // Load errors are swallowed, so the data set can end up empty or partly loaded
-                // with no signal to the caller.
+                // A load error is shown; the data set can then be empty or partly loaded.
                 dataset = (KPKALENDDataSet)XSwieta.DajWszystko(dataset);
             }
-            catch
+            catch (Exception ec)
             {
+                OknaDialogowe.ErrorSzablon("Wczytanie świąt nie powiodło się", ec);
             }
         }
 
