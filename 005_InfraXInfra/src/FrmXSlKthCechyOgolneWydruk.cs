@@ -82,7 +82,7 @@ namespace Infra.XInfra
             BindingSource filtrSource = new BindingSource();
             filtrSource.Filter = dodatkowyFiltrZGrida;
             
-            cWydruk = new FrmWydruk(oknoRodzica, upr, "XAD", "XX-SL-KTH", null, rptLegenda, rptNaglowki, rptNumery, rptRaport, null, filtrSource, tabelaTranslacjiDoFiltra, new string[0]);
+            cWydruk = new FrmWydruk(oknoRodzica, upr, "XAD", "XX-SL-KTH", null, rptLegenda, rptNaglowki, rptNumery, rptRaport, rptFiltr, filtrSource, tabelaTranslacjiDoFiltra, new string[0]);
             // True means the parameter dialog was confirmed, and only then should PokazWydruk be
             // called.
             return !cWydruk.Anuluj;
