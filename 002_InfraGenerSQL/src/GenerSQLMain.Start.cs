@@ -364,6 +364,8 @@ namespace Infra.GenerSQL
 							case "CHAR":
 							case "VARCHAR":
 							case "NVARCHAR":
+							case "NCHAR":
+							case "UNIQUEIDENTIFIER":
 								wartosc = zam.ItemArray[z].ToString();
 								wartosc = wartosc.Replace("'", "''");
 								wartosc = wartosc.Replace("\n", "<%10%>");
@@ -375,6 +377,7 @@ namespace Infra.GenerSQL
 								linia = linia + "'" + wartosc + "'";
 								break;
 							case "TEXT":
+							case "NTEXT":
 								wartosc = zam.ItemArray[z].ToString();
 								if (wartosc.Length > 1000)
 									wartosc = wartosc.Substring(0, 1000) + "...";
@@ -385,6 +388,9 @@ namespace Infra.GenerSQL
 								linia = linia + "'" + wartosc + "'";
 								break;
 							case "DATETIME":
+							case "DATETIME2":
+							case "SMALLDATETIME":
+							case "DATE":
 								DateTime data = (DateTime)zam[z];
 								linia = linia + "CONVERT(DATETIME, '" + data.ToString("yyyy-MM-dd HH:mm:ss") + "', 120)";
 								break;
@@ -393,6 +399,7 @@ namespace Infra.GenerSQL
 								break;
 							case "DECIMAL":
 							case "MONEY":
+							case "SMALLMONEY":
 							case "FLOAT":
 							case "NUMERIC":
 							case "REAL":
@@ -402,9 +409,11 @@ namespace Infra.GenerSQL
 							case "INT":
 							case "BIGINT":
 							case "SMALLINT":
+							case "TINYINT":
 								linia = linia + zam.ItemArray[z].ToString();
 								break;
 							case "BINARY":
+							case "VARBINARY":
 								linia = linia + "convert(VARBINARY(MAX), '0x" + ByteArrayToString((Byte[])zam[pole.nazwa]) + "', 1)";
 								break;
 							default:

@@ -126,6 +126,30 @@ namespace Infra.Testy.Jednostkowe
 				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2])));
 		}
 
+		/// <summary>Eksportuje tabelę testu do pliku, usuwa jej wiersze i wczytuje plik z powrotem (bez pytań o czyszczenie i wymianę).</summary>
+		void EksportUsuniecieIImport()
+		{
+			string folder = Path.Combine(gs.Katalog, "eksport");
+			Directory.CreateDirectory(folder);
+			gs.Pole<FolderBrowserDialog>("folderDialog").SelectedPath = folder;
+			gs.Zaznacz(tabela);
+			gs.Klik("export", f => OknoGenerSQL.Nacisnij(f, "OK", "O.K."));
+			baza.PolBezW("delete from " + tabela);
+			gs.Zaznacz(tabela);
+			gs.Klik("import", f => OknoGenerSQL.Nacisnij(f, "No", "OK"));
+		}
+
+		[Fact]
+		public void EksportIImportKolumnTinyintIDate()
+		{
+			// Kolumny typów tinyint i date przechodzą przez plik eksportu ze swoimi wartościami.
+			baza.PolBezW("alter table " + tabela + " add Maly tinyint null, add Dzien date null");
+			baza.PolBezW("update " + tabela + " set Maly = 7, Dzien = '2026-02-03'");
+			EksportUsuniecieIImport();
+			Assert.Equal("1 pierwszy 7 2026-02-03;2 drugi 7 2026-02-03", string.Join(";", baza.PolDajDT_DA("select Id, Nazwa, Maly, date_format(Dzien, '%Y-%m-%d') from " + tabela + " order by Id")
+				.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2] + " " + r[3])));
+		}
+
 		[Fact]
 		public void PrzegladTabeli()
 		{
