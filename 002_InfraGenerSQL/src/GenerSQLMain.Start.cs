@@ -605,7 +605,8 @@ namespace Infra.GenerSQL
 							wartosci = wartosci.Replace("<%10%>", "\n");
 							wartosci = wartosci.Replace("<%13%>", "\r");
 							wartosci = wartosci.Replace("<%,%>", ",,");
-							wartosci = wartosci.Replace("\"", "");
+							// cudzysłów poza tekstem w apostrofach (za nim parzysta liczba apostrofów); w tekście to dane, zostaje
+							wartosci = Regex.Replace(wartosci, "\"(?=(?:[^']*'[^']*')*[^']*$)", "");
 							bool taJestW = false;
 							if (updateOld)
 							{

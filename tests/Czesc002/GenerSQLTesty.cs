@@ -151,6 +151,15 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void EksportIImportTekstuZCudzyslowem()
+		{
+			// Cudzysłów w tekście wraca z pliku eksportu bez zmian.
+			baza.PolBezW("update " + tabela + " set Nazwa = 'rura 2\" \"A\"' where Id = 1");
+			EksportUsuniecieIImport();
+			Assert.Equal("rura 2\" \"A\"", baza.PolDajStr("select Nazwa from " + tabela + " where Id = 1"));
+		}
+
+		[Fact]
 		public void PrzegladTabeli()
 		{
 			string wiersze = null;
