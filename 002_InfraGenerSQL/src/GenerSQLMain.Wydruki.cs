@@ -253,7 +253,7 @@ namespace Infra.GenerSQL
             wybraneTabele.Add(tabeleCheck.Items[i].ToString().Substring(5).Replace(" - Log", "").Trim());
         for (int j = 0; j < tabeleTechniczne.Items.Count; j++)
             wybraneTabele.Add(tabeleTechniczne.Items[j].ToString().Substring(4, tabeleTechniczne.Items[j].ToString().Length - 4).Trim());
-        if (openFileDialog.ShowDialog() == DialogResult.Abort)
+        if (openFileDialog.ShowDialog() != DialogResult.OK)
             return;
         Cursor.Hide();
         wiatrak.Visible = true;
@@ -350,7 +350,7 @@ namespace Infra.GenerSQL
         SortedList polaTabel = new SortedList();
         // The column list covers every item of both lists, not only the checked ones.
         polaTabel = DajPosortowanePola();
-        if (openFileDialog.ShowDialog() == DialogResult.Abort)
+        if (openFileDialog.ShowDialog() != DialogResult.OK)
             return;
         StreamWriter plikTxt;
         plikTxt = new StreamWriter(openFileDialog.FileName);
@@ -470,7 +470,7 @@ namespace Infra.GenerSQL
         int pocz = potrzebnePola.Count;
         if (pocz == 0)
             return;
-            if (openFileDialog.ShowDialog() == DialogResult.Abort)
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
             return;
         StreamWriter plikTxt;
         // Encoding.Default is the system ANSI code page. The other reports use StreamWriter's
@@ -552,7 +552,7 @@ namespace Infra.GenerSQL
         // the function.
         if (zaznaczeniaWyboru.Count == 0)
             return;
-        if (openFileDialog.ShowDialog() == DialogResult.Abort || openFileDialog.FileName.Length == 0)
+        if (openFileDialog.ShowDialog() != DialogResult.OK || openFileDialog.FileName.Length == 0)
             return;
         Cursor.Hide();
         wiatrak.Visible = true;
@@ -604,7 +604,7 @@ namespace Infra.GenerSQL
             if (tabeleTechniczne.CheckedItems.Contains(tabeleTechniczne.Items[x]))
                 wybraneTabele.Add(tabeleTechniczne.Items[x].ToString().Substring(4, tabeleTechniczne.Items[x].ToString().Length - 4).Trim());
         // No file is requested when no table is checked.
-        if (wybraneTabele.Count == 0 || openFileDialog.ShowDialog() == DialogResult.Abort)
+        if (wybraneTabele.Count == 0 || openFileDialog.ShowDialog() != DialogResult.OK)
             return;
         Cursor.Hide();
         wiatrak.Visible = true;
@@ -732,7 +732,7 @@ namespace Infra.GenerSQL
                 if (!typyPol.Contains(pole.typ))
                     typyPol.Add(pole.typ);
         }
-        if (pola.Count == 0 || openFileDialog.ShowDialog() == DialogResult.Abort)
+        if (pola.Count == 0 || openFileDialog.ShowDialog() != DialogResult.OK)
             return;
         Cursor.Hide();
         plikTxt = new StreamWriter(openFileDialog.FileName);
@@ -822,7 +822,7 @@ namespace Infra.GenerSQL
                         ileWpisow.Add("1");
                     }
             }
-            if (openFileDialog.ShowDialog() == DialogResult.Abort)
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
                 return;
             plikTxt = new StreamWriter(openFileDialog.FileName);
             plikTxt.WriteLine ("Log aktywności - eUsługi        " + DateTime.Now.ToString());
@@ -863,7 +863,7 @@ namespace Infra.GenerSQL
     {
             DaneInstallWS.pl.infra.ws.EUslugiLog eUslugiLog = new DaneInstallWS.pl.infra.ws.EUslugiLog();
             DataTable eLog = eUslugiLog.EPodatnikDajLog();
-            if (openFileDialog.ShowDialog() == DialogResult.Abort)
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
                 return;
             StreamWriter plikTxt;
             plikTxt = new StreamWriter(openFileDialog.FileName);
@@ -916,7 +916,7 @@ namespace Infra.GenerSQL
             DaneInstallWS.InfraInfraPl.WebService web = new DaneInstallWS.InfraInfraPl.WebService();
             DataTable t = web.Kontrah();
             // Drukowanie listy
-            if (openFileDialog.ShowDialog() == DialogResult.Abort)
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }

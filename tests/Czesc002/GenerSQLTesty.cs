@@ -160,6 +160,22 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void AnulowanieWyboruPlikuRaportuNiePiszeRaportu()
+		{
+			// Cancel w oknie wyboru pliku kończy raport: plik poprzedniego raportu zostaje, jak był.
+			string plik = Path.Combine(gs.Katalog, "poprzedni.txt");
+			foreach (string przycisk in new[] { "sprPola", "dajPola", "btnLista", "dajTypy" })
+			{
+				File.WriteAllText(plik, "poprzedni raport");
+				gs.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+				gs.Zaznacz(tabela);
+				Exception blad = Record.Exception(() => gs.Klik(przycisk, f => OknoGenerSQL.Nacisnij(f, "Cancel")));
+				Assert.True(blad == null, przycisk + ": " + blad);
+				Assert.Equal(przycisk + ": poprzedni raport", przycisk + ": " + File.ReadAllText(plik));
+			}
+		}
+
+		[Fact]
 		public void PrzegladTabeli()
 		{
 			string wiersze = null;
