@@ -5,6 +5,7 @@ namespace Infra.GenerSQL
     using System.ComponentModel;
     using System.Data;
     using System.Drawing;
+    using System.Linq;
     using System.Windows.Forms;
 
     using Infra.Narzedzia;
@@ -95,9 +96,10 @@ namespace Infra.GenerSQL
             // argumenty ( int pSyKoIN, ..., int pSyKoRe, string pKomunikat) 
             bool przecinki;
             przecinki = true;
-            // ii is never reset, so each placeholder across all four sections gets its own index.
-            // For 3 columns and 1 key: where @0, values @1..@3, column check @4..@6, set @7..@9,
-            // key @10.
+            // The generated call passes one argument per column, in column order, so a placeholder
+            // is the index of its column: ii restarts at 0 for the values, the check and the set,
+            // and a key column takes its column's index. For 3 columns with the key first: where
+            // @0, values @0..@2, column check @0..@2, set @0..@2, key @0.
             int ii;
             foreach (DefPolTabeli def in definicjaPola)
             {
@@ -146,9 +148,7 @@ namespace Infra.GenerSQL
                 {
                     s = s + " and " + defPK;
                 }
-                s = s + "=@" + ii.ToString();
-
-                ii++;
+                s = s + "=@" + definicjaPola.Cast<DefPolTabeli>().ToList().FindIndex(d => d.nazwa == defPK).ToString();
             }
             s = s + ")\n" +
                     "     insert into " + sSQL + " (";
@@ -174,6 +174,7 @@ namespace Infra.GenerSQL
             s = s + "if not exists\n";
             s = s + "   (select * from " + sSQL + " where ";
             przecinki = true;
+            ii = 0;
             foreach (DefPolTabeli def in definicjaPola)
             {
                 // wszytkie pola = parametry
@@ -191,6 +192,7 @@ namespace Infra.GenerSQL
             s = s + ")\n";
             s = s + "    update " + sSQL + " set ";
             przecinki = true;
+            ii = 0;
             foreach (DefPolTabeli def in definicjaPola)
             {
                 // wszytkie pola = parametry
@@ -219,8 +221,7 @@ namespace Infra.GenerSQL
                 {
                     s = s + " and " + defPK;
                 }
-                s = s + "=@" + ii.ToString();
-                ii++;
+                s = s + "=@" + definicjaPola.Cast<DefPolTabeli>().ToList().FindIndex(d => d.nazwa == defPK).ToString();
             }
             s = s + "\";\n"+
                     " try\n"+

@@ -176,6 +176,25 @@ namespace Infra.Testy.Jednostkowe
 		}
 
 		[Fact]
+		public void KodZapisuTabeliOdwolujeSieDoArgumentowJejKolumn()
+		{
+			// Wygenerowana metoda podaje poleceniu po jednym argumencie na kolumnę (@0 Id, @1 Nazwa, @2 DataCzas):
+			// klucz i każda kolumna w każdej części polecenia biorą argument swojej kolumny.
+			baza.PolBezW("alter table " + tabela + " add DataCzas datetime null");
+			string kod;
+			using (WykonajKomendeSQL okno = new WykonajKomendeSQL(baza, tabela))
+			{
+				okno.Controls.Find("textBox", true).Single().Text = tabela;
+				typeof(WykonajKomendeSQL).GetMethod("generuj_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(okno, new object[] { null, EventArgs.Empty });
+				kod = okno.Controls.Find("textBox", true).Single().Text;
+			}
+			Assert.Contains("where Id=@0)", kod);
+			Assert.Contains("values (@0, @1, @2)", kod);
+			Assert.Contains("where Id=@0 and Nazwa=@1 and DataCzas=@2)", kod);
+			Assert.Contains("set Id=@0, Nazwa=@1, DataCzas=@2\n      where Id=@0\"", kod);
+		}
+
+		[Fact]
 		public void PrzegladTabeli()
 		{
 			string wiersze = null;
