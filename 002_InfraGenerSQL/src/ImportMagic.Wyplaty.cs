@@ -494,6 +494,7 @@ namespace Infra.GenerSQL
                     kpZasChorel.nrZasilku = KPZasChor.DajNastepnyNrZasilku(TypUmowyEnum.UmowaOPrace, kpZasChorel.nrEwid.Value);
                     if (KPZasChor.CzyIstniejeDlaNrZasilkuMagic('1', kpZasChorel.nrEwid.Value, kpZasChorel.nrAbsencji.Value, row.ColI(26)))
                     {
+                        continue;
                     }
                     kpZasChorel.podstDodat = kpumowa.PodstDodat;
                     // Both ends are counted, so a benefit from the 1st to the 10th gives 10

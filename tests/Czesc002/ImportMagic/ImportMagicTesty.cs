@@ -106,6 +106,9 @@ namespace Infra.Testy.Jednostkowe
 			foreach (string t in new[] { "FKDokPoz", "FKDokVat", "FKDokKontrahenci", "FKDokNag", "FKDokumenty" })
 				baza.PolBezW("delete from " + t + " where OkresO=@0", okresO, DbType.Int32, 4);
 			baza.PolBezW("delete from KPKUPiC where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPZasChor where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("delete from KPAlgorytmy where KodSkladn=@0", "Z" + kodSkl, DbType.AnsiString, kodSkl.Length + 1);
+			baza.PolBezW("delete from XSlSkPl where KodSkl=@0", "Z" + kodSkl, DbType.AnsiString, kodSkl.Length + 1);
 			baza.PolBezW("delete from XNagObEw where SySlow=@0", "K" + anal, DbType.AnsiString, 4);
 			File.Delete("BrakiZAS.XML");
 			if (bylaStruktura)
@@ -306,6 +309,42 @@ namespace Infra.Testy.Jednostkowe
 			};
 			Importuj("btnVAT", 5, "btnVAT2");
 			Assert.Equal(DialogResult.None, poDwukliku);
+		}
+
+		[Fact]
+		public void ZasilekChorobowyWczytanyPonownieNieJestDopisywanyDrugiRaz()
+		{
+			// Zasiłek z KAZAS (umowa U1, składnik Z + kod, numer zasiłku Magic 1) wczytany drugi raz dla tej samej osoby
+			// już jest (ta sama absencja i numer Magic): zostaje jeden wiersz KPZasChor.
+			Infra.KP.Dziedzinowa.KPKUPiC.SetBaza(baza);
+			Infra.KP.Dziedzinowa.KPZasChor.SetBaza(baza);
+			Infra.KP.Dziedzinowa.KPAbsenc.SetBaza(baza);
+			Infra.KP.Slowniki.KPAlgorytmy.SetBaza(baza);
+			XSlSkPl.SetBaza(baza);
+			baza.PolBezW("insert into KPKUPiC(TypUmowy, NrEwid, NrUmowy, PodstDodat) values ('1', @0, 'U1', 'D')", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into XSlSkPl(KodSkl) values (@0)", "Z" + kodSkl, DbType.AnsiString, kodSkl.Length + 1);
+			baza.PolBezW("insert into KPAlgorytmy(IdAlgorytmu, KodSkladn, KodSklPodstawy, SysWynagr) values (@0, @1, 'P01', '')",
+				los.Next(900000000, 999999999), DbType.Int32, 4, "Z" + kodSkl, DbType.AnsiString, kodSkl.Length + 1);
+			ImportMagic im = new ImportMagic(baza);
+			DataTable kazas = new DataTable("KAZAS");
+			kazas.Columns.Add("NrLiniiTXT");
+			for (int i = 1; i <= 26; i++)
+				kazas.Columns.Add("POLE" + i);
+			Dictionary<int, string> pola = new Dictionary<int, string> { { 1, nrEwid.ToString() }, { 2, "A" }, { 3, "2020" }, { 4, "3" }, { 5, "1" },
+				{ 6, "U1" }, { 8, "02/03/2020" }, { 9, "06/03/2020" }, { 10, "1" }, { 11, kodSkl }, { 12, "80" }, { 18, "0" }, { 19, "100" },
+				{ 21, "1" }, { 22, "12" }, { 23, "50" }, { 26, "1" } };
+			kazas.Rows.Add(Enumerable.Range(0, 27).Select(i => i == 0 ? "1" : pola.ContainsKey(i) ? pola[i] : "").ToArray<object>());
+			((DataSet)typeof(ImportMagic).GetField("ds_TabeleMagic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(im)).Tables.Add(kazas);
+			DataTable kop = new DataTable();
+			for (int i = 0; i <= 60; i++)
+				kop.Columns.Add("POLE" + i);
+			DataRow osoba = kop.Rows.Add(Enumerable.Range(0, 61).Select(i => i == 1 ? nrEwid.ToString() : i == 60 ? "A" : "").ToArray<object>());
+			Infra.XInfra.XKP.XKOP xkop = new Infra.XInfra.XKP.XKOP { nrEwid = nrEwid, nazwisko = "Testowy", imie1 = "Jan" };
+
+			Assert.True(im.GenerKPZasChor(new ImportMagic.WierszTabeli(osoba), xkop));
+			Assert.True(im.GenerKPZasChor(new ImportMagic.WierszTabeli(osoba), xkop));
+			Assert.Equal("1 250.00", string.Join(";", baza.PolDajDT_DA("select NrZasilkuMagic, KwotaZasilku from KPZasChor where NrEwid=@0", nrEwid, DbType.Int32, 4)
+				.Rows.Cast<DataRow>().Select(r => r[0] + " " + Convert.ToDecimal(r[1]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))));
 		}
 
 		[Fact]
