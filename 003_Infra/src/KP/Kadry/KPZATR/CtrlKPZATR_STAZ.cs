@@ -697,34 +697,34 @@ namespace Infra.KP.Kadry.KPZATR
                     PrzedzialCzasu[] pcOP;
                     PrzedzialCzasu[] pcOdl;
 
-                    // Failures are ignored, so a failed step passes on null or zero outputs to the
-                    // following steps.
+                    // A failed step stops the calculation, so no continuity date is saved from its
+                    // null or zero outputs.
                     if (!KPDodajUP(nrEwid, typUmowy, wRodzStaz, 'P', tStatDat, out pcUP, out dniUmowPrac, out tDNIPRACY))
                     {
-
+                        throw new Exception("Błąd wyliczania stażu rodzaju " + wRodzStaz);
                     }
 
                     if (!KPDodajUP(nrEwid, typUmowy, wRodzStaz, 'D', tStatDat, out pcOb, out dniUmowObc, out tDNIPRACY))
                     {
-
+                        throw new Exception("Błąd wyliczania stażu rodzaju " + wRodzStaz);
                     }
 
                     // Merges contract periods of basis 'P' and 'D' so that outside employment can
                     // be cut against them.
                     if (!KPDodajPrzedzialy(tStatDat, pcUP, pcOb, out pcSum, out tDNIZatrudnienia))
                     {
-
+                        throw new Exception("Błąd wyliczania stażu rodzaju " + wRodzStaz);
                     }
 
 
                     if (!KPDodajOP(nrEwid, wRodzStaz, tStatDat, pcSum, tVDataUpr, out pcOP, out dniUmowObcWew, out tDNIPRACY))
                     {
-
+                        throw new Exception("Błąd wyliczania stażu rodzaju " + wRodzStaz);
                     }
 
                     if (!KPDodajPrzedzialy(tStatDat, pcSum, pcOP, out pcOdl, out tDNIPRACY))
                     {
-
+                        throw new Exception("Błąd wyliczania stażu rodzaju " + wRodzStaz);
                     }
 
 
@@ -867,6 +867,7 @@ namespace Infra.KP.Kadry.KPZATR
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
