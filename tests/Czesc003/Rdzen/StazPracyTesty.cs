@@ -1,13 +1,15 @@
 // Reguła wyliczania stażu pracy w oknie zatrudnienia (CtrlKPZATR_STAZ.KPDodajUP): do stażu danego rodzaju liczą się dni
 // zakończonych umów, których staż tego rodzaju zaliczono (KPUPStaz, 'T'), bez okresów absencji odliczanych od stażu
 // (KPAbsencStaz, 'T'); umowa niezaliczona i absencja nieodliczana nie zmieniają wyniku. Łączenie okresów (KPDodajPrzedzialy)
-// pomija okres zaczęty po dacie bazowej. Wiersze własne testu: osoba 9402.
+// pomija okres zaczęty po dacie bazowej. Stawka za staż (KPSkladniki_Daj_Staz, tryb '3') przy ciągłości od 29 lutego
+// w lutym roku nieprzestępnego. Wiersze własne testu: osoba 9402, rodzaj stażu 94.
 using System;
 using Infra.Bazy;
 using Infra.Bezpieczenstwo;
 using Infra.KP.Kadry.KPZATR;
 using Infra.Start;
 using Infra.Typy;
+using Infra.XInfra.XKPSlowniki;
 using System.Data;
 using Xunit;
 
@@ -37,6 +39,7 @@ namespace Infra.Testy.Jednostkowe
 
 		public void Dispose()
 		{
+			baza.PolBezW("delete from KPStazTWymiary where RodzStazu=94");
 			baza.PolBezW("delete from KPAbsencStaz where NrEwid=9402");
 			baza.PolBezW("delete from KPUPStaz where NrEwid=9402");
 			baza.PolBezW("delete from KPKUPiC where NrEwid=9402");
@@ -64,6 +67,18 @@ namespace Infra.Testy.Jednostkowe
 				new[] { new PrzedzialCzasu(new DateTime(2021, 3, 1), new DateTime(2021, 3, 31)) }, out wynik, out dni));
 			Assert.Equal(1, wynik.Length);
 			Assert.Equal(366, dni);
+		}
+
+		[Fact]
+		public void StawkaStazuPrzyCiaglosciOd29LutegoWLutymRokuNieprzestepnego()
+		{
+			// Ciągłość od 29.02.2000, zmiana 10.02.2023: rocznica 28.02, więc stawka ze stażu do końca stycznia (22 lata 11 mies.).
+			baza.PolBezW("insert into KPUPStaz (NrEwid, TypUmowy, NrUmowy, RodzStazu, Zalicz, DataCiagl, NrTablicySt) values (9402, '1', 'T9S/1', 94, 'T', '2000-02-29', 1)");
+			baza.PolBezW("insert into KPStazTWymiary (RodzStazu, NrTablicySt, DataZmiany, StazMin, StazMax, Wymiar) values (94, 1, '2000-01-01', 0, 23, 10), (94, 1, '2000-01-01', 23, 99, 20)");
+			KPStazNaglowki nag = new KPStazNaglowki { rodzStazu = 94, dzienObliczWymiaruPlace = '3' };
+			decimal wymiar;
+			CtrlKPZATR_STAZ.KPSkladniki_Daj_Staz(false, nag, 9402, '1', "T9S/1", new DateTime(2023, 2, 10), out wymiar);
+			Assert.Equal(10M, wymiar);
 		}
 	}
 }

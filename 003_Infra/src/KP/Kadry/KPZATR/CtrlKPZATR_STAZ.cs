@@ -599,9 +599,9 @@ namespace Infra.KP.Kadry.KPZATR
                         // figure applies.
                         if (dataZmiany.Month == kpupstaz.dataCiagl.Month)
                         {
-                            // Throws when the anniversary day does not exist in this month, for
-                            // example day 31 in a 30-day month or 29 February in a non-leap year.
-                            DateTime dataWylicz = new DateTime(dataZmiany.Year, dataZmiany.Month, kpupstaz.dataCiagl.Day);
+                            // An anniversary day that this month lacks (29 February in a non-leap
+                            // year) falls on the last day of the month.
+                            DateTime dataWylicz = new DateTime(dataZmiany.Year, dataZmiany.Month, Math.Min(kpupstaz.dataCiagl.Day, DateTime.DaysInMonth(dataZmiany.Year, dataZmiany.Month)));
 
                             if (dataZmiany >= dataWylicz.AddDays(-1))
                                 wymiarStazu = wymiarStazuPolStaj;
