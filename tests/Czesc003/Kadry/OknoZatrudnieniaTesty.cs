@@ -15,6 +15,7 @@
 // umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów; bez umowy o pracę okno okresów prosi o wybór umowy.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno okresu ubezpieczenia pokazuje zasady opłacania składek tytułu i daty początku wpisanych w nim (nie proponowanych).
+// Okno okresu ubezpieczenia otwiera się dla umowy bez statusu zatrudnienia.
 // Okno aneksu zapamiętuje i powtarza zestaw bez kalendarza; menu Okno okna umów ma zakładki Osobiste i Poprzedni pracodawcy.
 // Przerwę w okresie ubezpieczenia dopisuje prawo dopisania (NOWY), nie samo prawo zmiany.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
@@ -955,6 +956,34 @@ namespace Infra.Testy.Jednostkowe
 			Func<string[], string> oe = w => w.Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))).Single();
 			Assert.Equal("OE|O|Obowiązkowe|O|Obowiązkowe|01.01.1999", oe(przed));
 			Assert.Equal("OE|D|Dobrowolne|N|Nie|01.02.2024", oe(po));
+		}
+
+		[Fact]
+		public void OknoOkresuUbezpieczeniaUmowyBezStatusuZatrudnieniaOtwieraSie()
+		{
+			// Umowa T/1 bez zapisanego statusu zatrudnienia, z okresem 011000 w styczniu 2024 (status ubezpieczenia P): okno
+			// okresu otwiera Dopisz podstawowy (status Obcy), Zmień i Podgląd okresu (status P: Pracownik); każde Anuluj.
+			baza.PolBezW("update KPKUPiC set StatusZatrudn=NULL where NrEwid=@0", nrEwid, DbType.Int32, 4);
+			baza.PolBezW("insert into KPKUPiCUZUS (TypUmowy, NrEwid, NrUmowy, KodUbZUS, OkresOd, OkresDo, StatusUb, UbPodstDodat, UbezpieczPrzerwa) values ('1', @0, 'T/1', '011000', '2024-01-01', '2024-01-31', 'P', 'P', '0')",
+				nrEwid, DbType.Int32, 4);
+			List<int> statusy = new List<int>();
+			List<string> komunikaty = Prowadz((c, okno) =>
+			{
+				c.UstawWybranaUmowe(new Infra.XInfra.XKP.StrukturyDanychKP.UmowaIdentyfikator(nrEwid, '1', "T/1"));
+				c.WywolanieKPZUS_OKUB(okno);
+				FrmKPZUS_OKUB okresy = Application.OpenForms.OfType<FrmKPZUS_OKUB>().Single(f => f.Visible && f.Owner == okno);
+				try { foreach (string przycisk in new[] { "buttonDopiszP", "buttonZmien", "buttonPokaz" }) Pole<Button>(okresy, przycisk).PerformClick(); }
+				finally { okresy.Close(); }
+			}, f =>
+			{
+				if (!(f is FrmKPZUS_OKUB_Dopisz)) return false;
+				statusy.Add(Pole<ComboBox>(f, "cmbStatusUbezp").SelectedIndex);
+				Kliknij(f, "btnAnuluj");
+				return true;
+			});
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { 0, 1, 1 }, statusy);
 		}
 
 		[Fact]

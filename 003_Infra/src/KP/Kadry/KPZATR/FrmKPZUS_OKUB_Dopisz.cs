@@ -154,7 +154,7 @@ namespace Infra.KP.Kadry.KPZATR
             this.pskTytulUbezpieczenia.Text = kodUbZUS;
             
 
-            if (wybranaUmowa.statusZatrudn.ToUpper()[0] == 'O' || wybranaUmowa.statusZatrudn.ToUpper()[0] == ' ')
+            if (char.ToUpper(statusZatrudn) == 'O' || statusZatrudn == ' ')
                 this.cmbStatusUbezp.SelectedIndex = 0; //Obcy
             else
                 this.cmbStatusUbezp.SelectedIndex = 1;
@@ -215,7 +215,7 @@ namespace Infra.KP.Kadry.KPZATR
             // Flag '1' suppresses the rules grid: UtworzTabeleRob returns early for it.
             this.ubezpPrzerwa = wybranyOkres.ubezpieczPrzerwa.Value;
             
-            statusZatrudn = char.Parse(wybranaUmowa.statusZatrudn.Substring(0, 1));
+            statusZatrudn = String.IsNullOrEmpty(wybranaUmowa.statusZatrudn) ? 'O' : wybranaUmowa.statusZatrudn[0];
 
             this.cmbKodAbsencji.Visible = czyDodatkowe;
             this.txtKodAbsencjiOpis.Visible = czyDodatkowe;
@@ -285,7 +285,7 @@ namespace Infra.KP.Kadry.KPZATR
             bool czyDodatkowe = (ubezpPodstDodat == 'D');
             this.ubezpPrzerwa = wybranyOkres.ubezpieczPrzerwa.Value;
 
-            statusZatrudn = char.Parse(wybranaUmowa.statusZatrudn.Substring(0, 1));
+            statusZatrudn = String.IsNullOrEmpty(wybranaUmowa.statusZatrudn) ? 'O' : wybranaUmowa.statusZatrudn[0];
 
             this.cmbKodAbsencji.Visible = czyDodatkowe;
             this.txtKodAbsencjiOpis.Visible = czyDodatkowe;
