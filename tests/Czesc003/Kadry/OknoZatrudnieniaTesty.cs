@@ -15,7 +15,7 @@
 // umowa zlecenia wpisana po wczytaniu umów osoby jest w wykazie umów okna okresów; bez umowy o pracę okno okresów prosi o wybór umowy.
 // Siatka osób pokazuje komórkę z zatrudnienia także wtedy, gdy umowa ma już zapisane zakończenie (wiersz bez komórki).
 // Okno okresu ubezpieczenia pokazuje zasady opłacania składek tytułu i daty początku wpisanych w nim (nie proponowanych).
-// Okno okresu ubezpieczenia otwiera się dla umowy bez statusu zatrudnienia.
+// Zmiana daty początku przebudowuje też pustą siatkę zasad; okno okresu otwiera się dla umowy bez statusu zatrudnienia.
 // Okno aneksu zapamiętuje i powtarza zestaw bez kalendarza; menu Okno okna umów ma zakładki Osobiste i Poprzedni pracodawcy.
 // Przerwę w okresie ubezpieczenia dopisuje prawo dopisania (NOWY), nie samo prawo zmiany.
 // Okno potrzebuje ekranu (Xvfb). Baza: 000_Infra/baza.sh.
@@ -956,6 +956,43 @@ namespace Infra.Testy.Jednostkowe
 			Func<string[], string> oe = w => w.Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))).Single();
 			Assert.Equal("OE|O|Obowiązkowe|O|Obowiązkowe|01.01.1999", oe(przed));
 			Assert.Equal("OE|D|Dobrowolne|N|Nie|01.02.2024", oe(po));
+		}
+
+		[Fact]
+		public void OknoOkresuUbezpieczeniaPokazujeZasadyPoZmianieDatyGdySiatkaPusta()
+		{
+			// Tytuł testu z zasadą OE dopiero od 01.02.2024: na proponowany początek umowy (01.01.2024) siatka pusta;
+			// początek okresu 01.03.2024 wpisany i pole opuszczone: siatka pokazuje zasadę obowiązującą od tej daty.
+			string tytul = "Y" + nrEwid % 100000;
+			baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values (@0, 'Tytul testu')", tytul, DbType.AnsiString, tytul.Length);
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '2024-02-01', 'D', 'N')",
+				tytul, DbType.AnsiString, tytul.Length);
+			string[] przed = null, po = null;
+			List<string> komunikaty;
+			try
+			{
+				komunikaty = WDopisaniuOkresu(f =>
+				{
+					Control siatka = Pole<Control>(f, "infraFlexGridRob");
+					Infra.Formy.ProstySlownikKontrolka pole = Pole<Infra.Formy.ProstySlownikKontrolka>(f, "pskTytulUbezpieczenia");
+					pole.Text = tytul;
+					pole._IsOk();
+					przed = Ekran.Wiersze(siatka);
+					Infra.Formy.InfraDateEdit od = Pole<Infra.Formy.InfraDateEdit>(f, "ideDataUbezpieczeniaOd");
+					od.Value = new DateTime(2024, 3, 1);
+					od._IsOk();
+					po = Ekran.Wiersze(siatka);
+				});
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
+				baza.PolBezW("delete from KPSlSklZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.DoesNotContain(przed, w => w.StartsWith("OE|"));
+			Assert.Equal(new[] { "OE|D|Dobrowolne|N|Nie|01.02.2024" }, po.Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))));
 		}
 
 		[Fact]

@@ -658,6 +658,8 @@ namespace Infra.KP.Kadry.KPZATR
                     else
                         UtworzTabeleRob();
                 }
+                else if (this.ideDataUbezpieczeniaOd.Value.Date != this.okresod)
+                    UtworzTabeleRob();
 
                okresod = this.ideDataUbezpieczeniaOd.Value.Date;
             }
