@@ -4,7 +4,8 @@
 // "0000003" z minusem, usuwanie składników etapu. Wiersze własne testu: osoba 900971, składniki TZ*,
 // klucz TZK, lipiec 1990; usuwane na końcu. Oraz wybór osób na listę wg umów: umowy ważne w miesiącu, grupa
 // umów rejestru, komórka z warunków zatrudnienia. Przeniesienie składnika na listę bez tej osoby przelicza
-// etap osoby i rejestru listy docelowej. Baza: 000_Infra/baza.sh.
+// etap osoby i rejestru listy docelowej; kopiowanie składnika z listy na listę bierze tylko wiersze listy źródłowej.
+// Baza: 000_Infra/baza.sh.
 using System;
 using System.Linq;
 using Infra.Bazy;
@@ -27,6 +28,10 @@ namespace Infra.Testy.Jednostkowe
 			KPWyplatySkladniki.SetBaza(baza);
 			XSlSkPl.SetBaza(baza);
 			KPOpisKlZal.SetBaza(baza);
+			// Bazy klas dziedzinowych jak po starcie programu (lista, osoby, umowy), także gdy klasa testów biegnie sama.
+			Infra.Bezpieczenstwo.Uprawnienia prawa = new Infra.Bezpieczenstwo.Uprawnienia(new System.Data.DataTable(), "Płacowa", "PLACE", "INFRA", null);
+			prawa.SetBaza(baza);
+			new Infra.Start.MenuProgramu(baza, prawa, typeof(KPWyplatySkladniki).Assembly).Inicjuj();
 			Usun();
 			baza.PolBezW("insert into XSlSkPl (KodSkl, RodzajMiaryEw) values ('TZS1', 'K'), ('TZW1', 'W'), ('TZW2', 'W')");
 			baza.PolBezW("insert into KPOpisKlZal (KodKlucza, KodSkl) values ('TZK', 'TZS1'), ('TZK', 'TZW1'), ('TZK', 'TZW2'), ('0000003', 'TZW2')");
@@ -121,6 +126,24 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("10", KPWyplatyOsoby.DajObiektBezTypuUmowy(1, 'P', 1990, 7, 2, 900971, "U1").etap);
 			Assert.Equal(10, baza.PolDajInt("select Etap from KPWyplatyRejestr where OkresO=1 AND RejestrLP='P' AND RokObrach=1990 AND McObrach=7 AND NrListy=2"));
 			Assert.Equal("21", KPWyplatyOsoby.DajObiektBezTypuUmowy(1, 'P', 1990, 7, 1, 900971, "U1").etap);
+		}
+
+		[Fact]
+		public void KopiowanieSkladnikaBierzeWierszeTylkoZListyZrodlowej()
+		{
+			// Lista 3 lipca z osobą; składnik TZS1 jest na liście 1 (100) i 2 (50), kopiowany z listy 2.
+			baza.PolBezW("insert into KPWyplatyRejestr (OkresO, RejestrLP, RokObrach, McObrach, NrListy, DataWyplaty) values (1, 'P', 1990, 7, 3, '1990-07-30')");
+			baza.PolBezW("insert into KPKUPiC (TypUmowy, NrEwid, NrUmowy, PodstDodat, DataUmowyOd) values ('1', 900971, 'U1', 'P', '1990-01-01')");
+			baza.PolBezW("insert into KPWyplatyOsoby (OkresO, RejestrLP, RokObrach, McObrach, NrListy, NrEwid, NrUmowyWyplaty, TypUmowy, PodsDodat, Etap) values (1, 'P', 1990, 7, 3, 900971, 'U1', '1', 'P', '10')");
+			baza.PolBezW("update KPWyplatySkladniki set PodstDodat='P', NrUmowy='U1', OpisPzycji='Wg umowy', KursDoWalutyBilansowej=1, KursDoWalutyLP=1, SymbDokPlac='', NrDokumZrodlo='',"
+				+ " KolejnoscObliczania=1, KolejnoscPotracania=0, IloscDniPracy=0, DniRobAbsencji=0, GodzRobAbsencji=0, IndeksK=0 where NrEwid=900971");
+			System.Data.DataTable t = new System.Data.DataTable();
+			t.Columns.Add("Permission");
+			t.Columns.Add("Given");
+			Infra.Bezpieczenstwo.Uprawnienia upr = new Infra.Bezpieczenstwo.Uprawnienia(t, "Płacowa", "PLACE", "INFRA", null);
+			upr.SetBaza(baza);
+			new Infra.KP.ListaPlac.CntrlListaPlac(upr).KopiujSkladnikZListyDoListy(KPWyplatyRejestr.DajObiekt(1, 'P', 1990, 7, 3), KPWyplatyRejestr.DajObiekt(1, 'P', 1990, 7, 2), "TZS1", false);
+			Assert.Equal(50m, KPWyplatySkladniki.SumujSkladnikZJednejListy_SS_LP(900971, 'P', lipiec, 3, "TZS1", 'B'));
 		}
 	}
 }

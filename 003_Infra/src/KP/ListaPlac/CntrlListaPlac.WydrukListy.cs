@@ -42,7 +42,7 @@ namespace Infra.KP.ListaPlac
                 }                
                 DSKPWyplatySkladniki ds = new DSKPWyplatySkladniki();
                 // Source rows are read by period, settlement year/month, register and component
-                // code only. The source list number is not part of this filter.
+                // code; rows of the other lists of that month are skipped in the loop below.
                 KPWyplatySkladniki.DajWszystkoOkresORokMiesRejestrLPKodSkl(ds,listaZrodlowa.okresO.Value, listaZrodlowa.rokObrach.Value, listaZrodlowa.mcObrach.Value, listaZrodlowa.rejestrLP.Value, kodSkladnika);
                 CntrlZatrudnienie cntrlZatrudnienie = new CntrlZatrudnienie(upr);
                 CntrlXSOUser cntrlxSOUser = new CntrlXSOUser(upr);
@@ -52,6 +52,8 @@ namespace Infra.KP.ListaPlac
                 int nrDefSoOsoby = cntrlxSOUser.DajPodstawowyModelModulu(listaPlac.okresO.Value, "NKP");
                 foreach (DSKPWyplatySkladniki.KpWyplatySkladnikiRow rw in ds.KpWyplatySkladniki)
                 {
+                    if (rw.NrListy != listaZrodlowa.nrListy.Value)
+                        continue;
                     // The contract is looked up as valid on the first day of the settlement month,
                     // and if none is found, on the last day. A source row whose employee has no
                     // matching contract on either day is skipped silently.
