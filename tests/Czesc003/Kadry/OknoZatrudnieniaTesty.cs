@@ -6,7 +6,8 @@
 // umów o pracę aneks (Aneksy, Dopisz) i zakończenie umowy trafiają do bazy (KPKHP, KPKUPiC). Okna dopisania wypełniane
 // jak przez użytkownika i czytane z bazy: nowa umowa (okno umów, Dopisz, potem warunki umowy; KPKUPiC, KPKHP), badanie
 // lekarskie (KPKOPBadania), okres ubezpieczenia i przerwa w nim (KPKUPiCUZUS), limit urlopu (okno limitów, KPLimityAbsPrac).
-// Staż pracy wyliczony z zatrudnienia u poprzedniego pracodawcy (KPObcyPrac, KPUPStaz); rata umowy cywilnoprawnej (KPUCRachunki);
+// Staż pracy wyliczony z zatrudnienia u poprzedniego pracodawcy (KPObcyPrac, KPUPStaz); rata umowy cywilnoprawnej (KPUCRachunki),
+// także raty dopisane zmianą umowy na więcej rat;
 // rodzaj przychodu nowej umowy cywilnoprawnej tworzy jej wzór płac, a kwota wpisana w siatce wzoru trafia do bazy (KPUCPlaceWzor).
 // Okna kursów BHP, nagród i kar (bez okna dopisania) pokazują zapisy osoby, najmłodszy pierwszy; zmiana końca umowy
 // (okno umów, Zmień) usuwa z tych rejestrów zapisy umowy spoza jej nowego okresu, a zmiana umowy bez końca zostawia jej
@@ -1393,6 +1394,57 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal(new[] { "2024-03-01 U", "2024-04-30 Z" }, h.Rows.Cast<DataRow>().Select(x => d(x["DataZmiany"]) + " " + x["TypZmiany"]).ToArray());
 			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10" }, r.Rows.Cast<DataRow>().Select(x => d(x[0])).ToArray());
 			Assert.Contains(w["NrUmowy"] + "|Zlecenie test|01.03.2024|30.06.2024|30.04.2024||", siatka);
+		}
+
+		[Fact]
+		public void OknoUmowCywilnoprawnychPoZmianieNaWiecejRatDopisujeRaty()
+		{
+			// Nowa umowa zlecenia 1.03-31.05.2024, 3 raty 10. dnia; Zmień: koniec 30.06.2024 i 4 raty - czwarta rata 10.07.2024
+			// dopisana do trzech zapisanych.
+			string kod = "Z" + nrEwid, przedmiot = "Przedmiot " + nrEwid;
+			baza.PolBezW("insert into KPSlUmowy (TypUmowy, Kod, Nazwa, StatusZatrud) values ('2', @0, 'Zlecenie test', 'Z')", kod, DbType.AnsiString, 10);
+			List<string> komunikaty;
+			DataTable r;
+			try
+			{
+				komunikaty = Prowadz((c, okno) =>
+				{
+					OknoUC(c, okno, uc =>
+					{
+						Pole<Button>(uc, "buttonNowa").PerformClick();
+						Pole<Button>(uc, "buttonZmien").PerformClick();
+					});
+				}, f =>
+				{
+					if (!(f is Infra.KP.Kadry.KPUC.Widok.FrmUCUmowa)) return false;
+					if (f.Text.StartsWith("Nowa"))
+					{
+						ComboBox rodzaj = Pole<ComboBox>(f, "comboRodzaj");
+						rodzaj.SelectedIndex = rodzaj.Items.Cast<string>().ToList().FindIndex(t => t.Contains(kod));
+						Pole<DateTimePicker>(f, "dataOd").Value = new DateTime(2024, 3, 1);
+						DateTimePicker @do = Pole<DateTimePicker>(f, "dataDo");
+						@do.Checked = true; @do.Value = new DateTime(2024, 5, 31);
+						Pole<ComboBox>(f, "comboPrzedmiot").Text = przedmiot;
+						Pole<NumericUpDown>(f, "numIloscRat").Value = 3;
+					}
+					else
+					{
+						Pole<DateTimePicker>(f, "dataDo").Value = new DateTime(2024, 6, 30);
+						Pole<NumericUpDown>(f, "numIloscRat").Value = 4;
+					}
+					Kliknij(f, "buttonOK");
+					return true;
+				});
+				r = baza.PolDajDT_DA("select DataRachunku from KPUCRachunki where NrEwid=@0 order by DataRachunku", nrEwid, DbType.Int32, 4);
+			}
+			finally
+			{
+				baza.PolBezW("delete from KPSlUmowy where TypUmowy='2' and Kod=@0", kod, DbType.AnsiString, 10);
+				baza.PolBezW("delete from XSlPrzedmUC where Opis=@0", przedmiot, DbType.AnsiString, przedmiot.Length);
+			}
+
+			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			Assert.Equal(new[] { "2024-04-10", "2024-05-10", "2024-06-10", "2024-07-10" }, r.Rows.Cast<DataRow>().Select(x => ((DateTime)x[0]).ToString("yyyy-MM-dd")).ToArray());
 		}
 
 		[Fact]

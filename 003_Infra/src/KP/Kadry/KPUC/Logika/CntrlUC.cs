@@ -139,7 +139,8 @@ namespace Infra.KP.Kadry.KPUC.Logika
         }
 
         /// <summary>
-        /// Recomputes dates of the not yet numbered instalments after a change. Returns null when
+        /// Recomputes dates of the not yet numbered instalments after a change, and adds unsaved
+        /// instalments past the stored ones when the instalment count grew. Returns null when
         /// there is no end date or no instalments are stored, and the caller then generates them
         /// anew.
         /// </summary>
@@ -162,6 +163,7 @@ namespace Infra.KP.Kadry.KPUC.Logika
                     }
                     // Only the remaining iloscRatUC - je instalments are redated, and they fill
                     // slots je onward in stored order.
+                    if (r.Length < ent.iloscRatUC) Array.Resize(ref r, ent.iloscRatUC);
                     for (int i = 0; i < ent.iloscRatUC - je; i++)
                     {
                         int ro = (dataZaplaty.AddMonths((i + 1) * ent.ilMcyPowt)).Year;
@@ -171,15 +173,15 @@ namespace Infra.KP.Kadry.KPUC.Logika
                         int dzMies = Math.Min(ent.dzienWypl, DateTime.DaysInMonth(ro, mies));
                         DateTime dataMoze = new DateTime(ro, mies, dzMies);
                         if (dataMoze < ent.dataUmowyDo && i == (ent.iloscRatUC - (je + 1))) { dataMoze = ent.dataUmowyDo; }
-                        // When the new instalment count exceeds the stored rows, the index runs
-                        // past the array and those dates are dropped silently.
-                        try
+                        // Slots past the stored rows get new instalments, which the caller inserts.
+                        if (r[i + je] == null)
                         {
-                            r[i + je].dataRachunku = dataMoze;
+                            XKOPBank oB = XKOPBank.DajObiekt_NrEwid_KodSklNull_PriorytetMin_DoDniaNull_OdDniaMax(ent.nrEwid);
+                            r[i + je] = new KPUCRachunki(ent.nrEwid, ent.typUmowy, ent.nrUmowy, dataMoze, 0, "",
+                                                         false, '\0', oB != null ? oB.rachunek : string.Empty,
+                                                         upr.Login, DateTime.Now);
                         }
-                        catch
-                        {
-                        }
+                        r[i + je].dataRachunku = dataMoze;
                     }
                     return r;
                 }
@@ -247,6 +249,8 @@ namespace Infra.KP.Kadry.KPUC.Logika
         {
             Boolean jestDodatnie = false;
 
+            // Instalments past the stored ones are inserted, the stored ones updated.
+            int zapisane = KPUCRachunki.DajRachunkiDlaUmowy(ent.nrEwid, ent.nrUmowy, ent.typUmowy).Length;
             KPUCRachunki[] rac = ZmodyfikujKPUCRachunki(ent);
 
             // With no stored instalments, fresh ones are generated and inserted instead of
@@ -307,7 +311,7 @@ namespace Infra.KP.Kadry.KPUC.Logika
                     for (int i = 0; i < rac.Length; i++)
                     {
                         //Zapis do bazy
-                        if (jestDodatnie) { rac[i].Dopisz(); }
+                        if (jestDodatnie || i >= zapisane) { rac[i].Dopisz(); }
                         else
                         {
                             rac[i].Modyfikuj((int)rac[i].nrRachunku,(DateTime) rac[i].dataRachunku);
