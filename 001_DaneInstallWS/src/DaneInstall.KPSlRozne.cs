@@ -34,6 +34,7 @@ namespace DaneInstallWS
 			for (int k = 0; k < kolumny.Count; k++)
 				sql += "@" + (k + 2) + ", ";
 			sql += "'Instalacja', getdate())";
+			Exception blad = null;
 			foreach (DataRow dRow in dTab.Rows)
 				try
 				{
@@ -48,8 +49,10 @@ namespace DaneInstallWS
 					}
 					pBaza.PolBezW(sql, par.ToArray());
 				}
-				catch { }
-			WpiszWersjeDanych(kod, wNowa);
+				catch (Exception e) { blad = e; }
+			// Wiersz, który nie wszedł: błąd pokazany, wersja niezapisana (zestaw wczytany znowu następnym razem).
+			if (blad == null) WpiszWersjeDanych(kod, wNowa);
+			else Infra.Standardy.OknaDialogowe.ErrorSzablon("Błąd", blad);
 		}
 	}
 }

@@ -102,8 +102,9 @@ namespace DaneInstallWS
                 splash.Napis = "PKD działy";
                 dTab = DajDane(kod, wNowa);
                 // Each row is inserted on its own. A row that fails to parse or insert is skipped
-                // silently, and the version is still recorded. That row is never retried until the
-                // service offers a higher version.
+                // and the other rows still go in; the error is then shown and the version is not
+                // recorded, so the set is loaded again on the next run.
+                Exception blad = null;
                 for (int i = 0; i < dTab.Rows.Count; i++)
                     try
                     {
@@ -119,8 +120,9 @@ namespace DaneInstallWS
                             ,  naPKD, DbType.AnsiString, naPKD.Length
                             );
                     }
-                    catch { }
-                WpiszWersjeDanych(kod, wNowa);
+                    catch (Exception e) { blad = e; }
+                if (blad == null) WpiszWersjeDanych(kod, wNowa);
+                else OknaDialogowe.ErrorSzablon("Błąd", blad);
             }
 
 
@@ -131,6 +133,7 @@ namespace DaneInstallWS
             {
                 splash.Napis = "PKD";
                 dTab = DajDane(kod, wNowa);
+                Exception blad = null;
                 for (int i = 0; i < dTab.Rows.Count; i++)
                     try
                     {
@@ -138,7 +141,7 @@ namespace DaneInstallWS
                         syPKD = dRow["SyPKD"].ToString();
                         // The section number is the part of the code before the first "." For
                         // example "01.11" gives 1. A code with no "." makes Substring throw, and
-                        // the row is skipped.
+                        // the row is skipped like any row that fails.
                         sy = int.Parse(syPKD.Substring(0, syPKD.IndexOf(".")));
                         naPKD = dRow["NaPKD"].ToString();
                         baza.PolBezW
@@ -151,8 +154,9 @@ namespace DaneInstallWS
                             ,  sy, DbType.Int16, 2
                             );
                     }
-                    catch { }
-                WpiszWersjeDanych(kod, wNowa);
+                    catch (Exception e) { blad = e; }
+                if (blad == null) WpiszWersjeDanych(kod, wNowa);
+                else OknaDialogowe.ErrorSzablon("Błąd", blad);
             }
 
         }
@@ -242,6 +246,7 @@ namespace DaneInstallWS
             {
                 splash.Napis = "Wykaz województw";
                 dTab = DajDane(kod, wNowa);
+                Exception blad = null;
                 for (int i = 0; i < dTab.Rows.Count; i++)
                     try 
                     {
@@ -256,8 +261,9 @@ namespace DaneInstallWS
                             , dRow["nazwa"].ToString(), DbType.AnsiString, dRow["nazwa"].ToString().Length
                             );
                     }
-                    catch { }
-                WpiszWersjeDanych(kod, wNowa);
+                    catch (Exception e) { blad = e; }
+                if (blad == null) WpiszWersjeDanych(kod, wNowa);
+                else OknaDialogowe.ErrorSzablon("Błąd", blad);
             }
 
             kod = "POWIATY";
@@ -280,6 +286,7 @@ namespace DaneInstallWS
                     lpPow = 0;
                 }
 
+                Exception blad = null;
                 for (int i = 0; i < dTab.Rows.Count; i++)
                     try
                     {
@@ -301,8 +308,9 @@ namespace DaneInstallWS
                             , 2
                             );
                     }
-                    catch { }
-                WpiszWersjeDanych(kod, wNowa);
+                    catch (Exception e) { blad = e; }
+                if (blad == null) WpiszWersjeDanych(kod, wNowa);
+                else OknaDialogowe.ErrorSzablon("Błąd", blad);
             }
 
 
@@ -323,6 +331,7 @@ namespace DaneInstallWS
                 {
                     lpGm = 0;
                 }
+                Exception blad = null;
                 for (int i = 0; i < dTab.Rows.Count; i++)
                     try 
                     {
@@ -352,8 +361,9 @@ namespace DaneInstallWS
                             , ++lpGm, DbType.Int16, 2
                             );
                     }
-                    catch { }
-                WpiszWersjeDanych(kod, wNowa);
+                    catch (Exception e) { blad = e; }
+                if (blad == null) WpiszWersjeDanych(kod, wNowa);
+                else OknaDialogowe.ErrorSzablon("Błąd", blad);
             }
             
             try
@@ -458,6 +468,7 @@ namespace DaneInstallWS
 
                 dTab = DajDane(kod, wNowa);
                 string NrBanku, SymbolBanku, Ulica, Kod, Miasto;
+                Exception blad = null;
                 for (int i = 0; i < dTab.Rows.Count; i++)
                     try 
                     {
@@ -490,8 +501,9 @@ namespace DaneInstallWS
                             , SymbolBanku + "-" + Miasto, DbType.AnsiString, (SymbolBanku + "-" + Miasto).Length
                             );
                     }
-                    catch { }
-                WpiszWersjeDanych(kod, wNowa);
+                    catch (Exception e) { blad = e; }
+                if (blad == null) WpiszWersjeDanych(kod, wNowa);
+                else OknaDialogowe.ErrorSzablon("Błąd", blad);
             }
 
             // This second pass runs on every call. It reads the city back from the text after the

@@ -2,7 +2,8 @@
 // "dajDane"): the data sets of the install-data service (its stand-in answers from files in the
 // folder INFRA_USLUGI names) land in the dictionaries - a province, its district and municipality,
 // the town made from the municipality, a bank linked to that town, a PKD section and code, and a
-// tax office in that town - and each data set is loaded once per version. The test writes its own
+// tax office in that town - and each data set is loaded once per version; a data set with a row
+// that does not load is not recorded as loaded (the error is shown). The test writes its own
 // data sets (versions above those recorded in XWersjaDb, keys "Q?"), removes its rows and puts the
 // recorded versions back. The load shows a splash window (DISPLAY, Xvfb).
 using System;
@@ -123,6 +124,20 @@ namespace Infra.Testy.Jednostkowe
 			new DaneInst(baza).WczytajPKDDzialyPKD(0, 0);
 			Assert.Equal("Dział testowy", Pole("select NaPKDDzial from XPKDDzialy where SyPKDDzial=@0", dzial, DbType.Int16, 2));
 			Assert.Equal((wersja + 1).ToString(), Pole("select Numer1 from XWersjaDb where ModulDll='PKDDzialy'"));
+		}
+
+		[Fact]
+		public void ZestawZWierszemBezWczytaniaNieJestZapisanyJakoWczytany()
+		{
+			// Dział "X" (nie liczba) nie wchodzi; pozostałe wiersze tak, a wersja zestawu nie jest zapisana, więc następne
+			// wczytanie weźmie zestaw znowu. Błąd pokazany komunikatem.
+			Zestaw("PKDDzialy", wersja, new[] { "SyPKDDzial", "NaPKDDzial" }, new[] { "X", "Dział zły" }, new[] { dzial.ToString(), "Dział testowy" });
+			List<string> komunikaty = new List<string>();
+			using (Ekran.ZamykajKomunikaty(komunikaty))
+				new DaneInst(baza).WczytajPKDDzialyPKD(0, 0);
+			Assert.Equal("Dział testowy", Pole("select NaPKDDzial from XPKDDzialy where SyPKDDzial=@0", dzial, DbType.Int16, 2));
+			Assert.NotEqual(wersja.ToString(), Pole("select Numer1 from XWersjaDb where ModulDll='PKDDzialy'"));
+			Assert.Single(komunikaty);
 		}
 	}
 }
