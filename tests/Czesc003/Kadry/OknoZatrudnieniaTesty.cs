@@ -920,14 +920,13 @@ namespace Infra.Testy.Jednostkowe
 			Assert.Equal("OE|D|Dobrowolne|N|Nie", po.Where(w => w.StartsWith("OE|")).Select(w => string.Join("|", w.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 5)))).Single());
 		}
 
-		[Fact]
-		public void OknoOkresuUbezpieczeniaPokazujeZasadyObowiazujaceOdWpisanejDaty()
+		/// <summary>Dopisz podstawowy, tytuł testu z zasadami OE (wiersze "(@0, 'P', 'OE', data, płatnik, ubezpieczony)") wpisany,
+		/// potem początek okresu 01.03.2024 wpisany i pole opuszczone: wiersze siatki zasad przed zmianą daty i po niej.</summary>
+		string[][] ZasadyPrzedIPoZmianieDaty(string zasadyOE)
 		{
-			// Dopisz podstawowy, tytuł testu wpisany (zasada OE od 1999: O/O, od 01.02.2024: D/N), potem początek okresu
-			// 01.03.2024 wpisany i pole opuszczone: siatka pokazuje zasadę obowiązującą od tej daty.
 			string tytul = "Y" + nrEwid % 100000;
 			baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values (@0, 'Tytul testu')", tytul, DbType.AnsiString, tytul.Length);
-			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '1999-01-01', 'O', 'O'), (@0, 'P', 'OE', '2024-02-01', 'D', 'N')",
+			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values " + zasadyOE,
 				tytul, DbType.AnsiString, tytul.Length);
 			string[] przed = null, po = null;
 			List<string> komunikaty;
@@ -954,46 +953,29 @@ namespace Infra.Testy.Jednostkowe
 			}
 
 			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
+			return new[] { przed, po };
+		}
+
+		[Fact]
+		public void OknoOkresuUbezpieczeniaPokazujeZasadyObowiazujaceOdWpisanejDaty()
+		{
+			// Zasada OE od 1999: O/O, od 01.02.2024: D/N; siatka pokazuje zasadę obowiązującą od wpisanej daty.
+			string[][] siatka = ZasadyPrzedIPoZmianieDaty("(@0, 'P', 'OE', '1999-01-01', 'O', 'O'), (@0, 'P', 'OE', '2024-02-01', 'D', 'N')");
+
 			Func<string[], string> oe = w => w.Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))).Single();
-			Assert.Equal("OE|O|Obowiązkowe|O|Obowiązkowe|01.01.1999", oe(przed));
-			Assert.Equal("OE|D|Dobrowolne|N|Nie|01.02.2024", oe(po));
+			Assert.Equal("OE|O|Obowiązkowe|O|Obowiązkowe|01.01.1999", oe(siatka[0]));
+			Assert.Equal("OE|D|Dobrowolne|N|Nie|01.02.2024", oe(siatka[1]));
 		}
 
 		[Fact]
 		public void OknoOkresuUbezpieczeniaPokazujeZasadyPoZmianieDatyGdySiatkaPusta()
 		{
-			// Tytuł testu z zasadą OE dopiero od 01.02.2024: na proponowany początek umowy (01.01.2024) siatka pusta;
-			// początek okresu 01.03.2024 wpisany i pole opuszczone: siatka pokazuje zasadę obowiązującą od tej daty.
-			string tytul = "Y" + nrEwid % 100000;
-			baza.PolBezW("insert into KPSlTytUZUS (KodUbZUS, Nazwa) values (@0, 'Tytul testu')", tytul, DbType.AnsiString, tytul.Length);
-			baza.PolBezW("insert into KPSlSklZUS (KodUbZUS, StatusUb, TypSkladki, DataZmiany, ObowPlatnik, ObowUbezp) values (@0, 'P', 'OE', '2024-02-01', 'D', 'N')",
-				tytul, DbType.AnsiString, tytul.Length);
-			string[] przed = null, po = null;
-			List<string> komunikaty;
-			try
-			{
-				komunikaty = WDopisaniuOkresu(f =>
-				{
-					Control siatka = Pole<Control>(f, "infraFlexGridRob");
-					Infra.Formy.ProstySlownikKontrolka pole = Pole<Infra.Formy.ProstySlownikKontrolka>(f, "pskTytulUbezpieczenia");
-					pole.Text = tytul;
-					pole._IsOk();
-					przed = Ekran.Wiersze(siatka);
-					Infra.Formy.InfraDateEdit od = Pole<Infra.Formy.InfraDateEdit>(f, "ideDataUbezpieczeniaOd");
-					od.Value = new DateTime(2024, 3, 1);
-					od._IsOk();
-					po = Ekran.Wiersze(siatka);
-				});
-			}
-			finally
-			{
-				baza.PolBezW("delete from KPSlTytUZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
-				baza.PolBezW("delete from KPSlSklZUS where KodUbZUS=@0", tytul, DbType.AnsiString, tytul.Length);
-			}
+			// Zasada OE dopiero od 01.02.2024: na proponowany początek umowy (01.01.2024) siatka pusta; po wpisaniu
+			// 01.03.2024 pokazuje zasadę obowiązującą od tej daty.
+			string[][] siatka = ZasadyPrzedIPoZmianieDaty("(@0, 'P', 'OE', '2024-02-01', 'D', 'N')");
 
-			Assert.True(komunikaty.Count == 0, string.Join(" | ", komunikaty));
-			Assert.DoesNotContain(przed, w => w.StartsWith("OE|"));
-			Assert.Equal(new[] { "OE|D|Dobrowolne|N|Nie|01.02.2024" }, po.Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))));
+			Assert.DoesNotContain(siatka[0], w => w.StartsWith("OE|"));
+			Assert.Equal(new[] { "OE|D|Dobrowolne|N|Nie|01.02.2024" }, siatka[1].Where(x => x.StartsWith("OE|")).Select(x => string.Join("|", x.Split('|').Where((k, i) => i == 0 || (i >= 2 && i <= 6)))));
 		}
 
 		[Fact]
