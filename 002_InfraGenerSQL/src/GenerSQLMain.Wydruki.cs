@@ -150,10 +150,11 @@ namespace Infra.GenerSQL
                 pola.Clear();
                 pola = analBazy.DajPKTabeli(referr);
                 int i = 0;
+                string nazwaKlucza = kluczObcy.nazwaKlucza;
                 // Pairs each foreign-key row with the referenced table's primary-key column at the
-                // same position i. It stops at the end of that key's columns or when the
-                // referenced table changes.
-                while (referr == kluczObcy.tabela && i < pola.Count)
+                // same position i. It stops at the end of that key's rows (the next row belongs to
+                // another key) or of the primary key's columns.
+                while (obiektFK + i < kluczeObce.Count && ((Infra.Narzedzia.KluczeObce)kluczeObce[obiektFK + i]).nazwaKlucza == nazwaKlucza && i < pola.Count)
                 {
                     kluczObcy = (Infra.Narzedzia.KluczeObce)kluczeObce[obiektFK + i];
                     referr = kluczObcy.tabela;
@@ -188,9 +189,10 @@ namespace Infra.GenerSQL
                 plikTxt.WriteLine(kluczObcy.nazwaKlucza);
                 plikTxt.WriteLine("   " + referr + " --> " + tabela + "     On update " + kluczObcy.updateRule + "  On delete " + kluczObcy.deleteRule);
                 int i = 0;
+                string nazwaKlucza = kluczObcy.nazwaKlucza;
                 // Same position pairing as for outgoing keys: the i-th referencing column maps to
-                // the i-th column of this table's primary key.
-                while (referr == kluczObcy.tabela && i < pola.Count)
+                // the i-th column of this table's primary key, up to the end of that key's rows.
+                while (obiektFK + i < kluczeObce.Count && ((Infra.Narzedzia.KluczeObce)kluczeObce[obiektFK + i]).nazwaKlucza == nazwaKlucza && i < pola.Count)
                 {
                     kluczObcy = (Infra.Narzedzia.KluczeObce)kluczeObce[obiektFK + i];
                     referr = kluczObcy.tabela;

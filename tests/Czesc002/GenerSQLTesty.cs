@@ -31,6 +31,7 @@ namespace Infra.Testy.Jednostkowe
 		public void Dispose()
 		{
 			gs.Dispose();
+			baza.PolBezW("drop table if exists " + tabela + "_B, " + tabela + "_A");
 			baza.PolBezW("drop table if exists " + tabela + "_LOG");
 			baza.PolBezW("drop table if exists " + tabela);
 		}
@@ -293,6 +294,26 @@ namespace Infra.Testy.Jednostkowe
 			Assert.StartsWith("definicja tabeli " + tabela.ToLower(), raport[0].ToLower());
 			Assert.Contains(raport, w => w.StartsWith("   1.  Id ") && w.Contains(" int"));
 			Assert.Contains(raport, w => w.StartsWith("   2.  Nazwa ") && w.Contains(" 20 ") && w.Contains("NULL"));
+		}
+
+		[Fact]
+		public void StrukturaTabelZKluczemObcymKrotszymNizKluczGlowny()
+		{
+			// Klucz obcy _B wskazuje jedną kolumną klucz unikalny _A, której klucz główny ma dwie kolumny:
+			// raport obu tabel kończy parę kolumn na końcu klucza obcego.
+			baza.PolBezW("create table " + tabela + "_A (Id int not null, Nr int not null, primary key (Id, Nr), unique (Id))");
+			baza.PolBezW("create table " + tabela + "_B (Id int not null primary key, IdA int null, foreign key (IdA) references " + tabela + "_A (Id))");
+			string plik = Path.Combine(gs.Katalog, "struktura.txt");
+			File.WriteAllText(plik, "");
+			using (OknoGenerSQL okno = new OknoGenerSQL())
+				foreach (string t in new[] { tabela + "_B", tabela + "_A" })
+				{
+					okno.Pole<OpenFileDialog>("openFileDialog").FileName = plik;
+					okno.Zaznacz(t);
+					Exception blad = Record.Exception(() => okno.Klik("btnStruktura", f => OknoGenerSQL.Nacisnij(f, "Yes", "Open")));
+					Assert.True(blad == null || blad is System.ComponentModel.Win32Exception, blad == null ? "" : blad.ToString());
+					Assert.Contains("     IdA             -> Id", File.ReadAllLines(plik));
+				}
 		}
 
 		[Fact]
