@@ -141,14 +141,13 @@ namespace Infra.KP.ListaPlac
                         // Reset so the next account row does not reuse this amount when nothing is
                         // left to split.
                         pKwota = 0;
-                        // Errors from saving are swallowed. The method still reports success for
-                        // this row.
+                        // An error from saving is shown and the row does not count as written.
                         try
                         {
                             kpPrzelew.Dopisz();
+                            wynik = true;
                         }
-                        catch { }
-                        wynik = true;
+                        catch (Exception ex) { MessageBox.Show(ex.Message, "Wystąpił błąd"); }
                     }
 
 
@@ -273,9 +272,9 @@ namespace Infra.KP.ListaPlac
                             try
                             {
                                 kpPrzelew.Dopisz();
+                                wynik = true;
                             }
-                            catch { }
-                            wynik = true;
+                            catch (Exception ex) { MessageBox.Show(ex.Message, "Wystąpił błąd"); }
 
                         }
 
